@@ -1,0 +1,17 @@
+namespace CYREVIA.Framework.DataBase
+{
+	/// <summary>
+	/// Enum que indica o tipo de banco de dados.
+	/// </summary>
+	public enum DataBaseType
+	{
+		/// <summary>
+		/// Indica que se trata de um bando de dados Oracle.
+		/// </summary>
+		Oracle = 0,
+		/// <summary>
+		/// Indica que se trata de um bando de dados SqlServer.
+		/// </summary>
+		SqlServer = 1
+	}
+}

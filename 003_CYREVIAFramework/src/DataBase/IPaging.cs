@@ -1,0 +1,15 @@
+namespace CYREVIA.Framework.DataBase
+{
+    /// <summary>
+    /// Interface for paging
+    /// </summary>
+    public interface IPaging
+    {
+
+        /// <summary>
+        /// Populate the IPaging
+        /// </summary>
+        void PopulateSource(Data.Paging paging);
+
+    }
+}

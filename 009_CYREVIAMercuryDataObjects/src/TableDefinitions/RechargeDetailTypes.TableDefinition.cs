@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+
+namespace CYREVIA.Mercury.DataObjects.TableDefinitions
+{
+	/// <summary>
+	/// Column layout of the RechargeDetailTypes lookup table. Its RDT_ID values are mirrored by
+	/// RdtIdValues.
+	/// </summary>
+	public static class RechargeDetailTypesTd
+    {
+
+		public static string TableName
+		{
+			get { return "RechargeDetailTypes"; }
+		}	
+
+        public static DataField _RDT_ID { get { return gRDT_ID; } }
+        private static DataField gRDT_ID = new DataField("RDT_ID", DataField.pkInt);
+
+        /// <summary>
+        /// These numbers are matched against RDT_ID rows, so a renumbering here must go together
+        /// with the table data.
+        /// </summary>
+        public enum RdtIdValues
+        {
+            Default = 0,
+            Common = 1,
+            FullTank = 2,
+        }
+                    
+        public static DataField _RDT_DESC { get { return gRDT_DESC; } }
+        private static DataField gRDT_DESC = new DataField("RDT_DESC", DataField.pkString);        
+                
+        private static readonly List<DataField> _PKFields = new List<DataField>
+            {
+                gRDT_ID
+            };        
+
+        public static List<DataField> PKFields
+        {
+            get { return _PKFields; }
+        }
+	}
+
+
+}

@@ -1,0 +1,34 @@
+namespace CYREVIA.Mercury.DataObjects.TableDefinitions
+{
+  /// <summary>
+  /// Only two columns are defined, and no key list is exposed.
+  /// </summary>
+  public static class StateTd
+  {
+    #region Attributes
+
+    private static DataField gST_CODE    = new DataField("ST_CODE", DataField.CharType);
+    private static DataField gST_DESC    = new DataField("ST_DESC", DataField.NumberType);
+
+    #endregion
+
+    #region Propriedades
+
+    public static string TableName
+    {
+      get { return "States"; }
+    }
+
+    public static DataField _ST_CODE
+    {
+      get { return gST_CODE; }
+    }
+    
+    public static DataField _ST_DESC
+    {
+      get { return gST_DESC; }
+    }
+
+    #endregion
+  }
+}

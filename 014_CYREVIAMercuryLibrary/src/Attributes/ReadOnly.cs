@@ -1,0 +1,40 @@
+using System;
+
+namespace CYREVIA.Mercury.Library.Attributes
+{
+    [AttributeUsage(AttributeTargets.All, Inherited = false, AllowMultiple = true)]
+    public sealed class ReadOnly : Attribute
+    {
+        private bool _IsReadOnlyUpdate = false;
+        private bool _IsReadOnlyInsert = false;
+
+        public ReadOnly()
+        {
+            _IsReadOnlyUpdate = true;
+            _IsReadOnlyInsert = true;
+        }
+
+        public ReadOnly(bool pIsReadOnlyUpdate, bool pIsReadOnlyInsert)
+        {
+            _IsReadOnlyUpdate = pIsReadOnlyUpdate;
+            _IsReadOnlyInsert = pIsReadOnlyInsert;
+        }
+
+        public bool IsReadOnlyUpdate
+        {
+            get
+            {
+                return _IsReadOnlyUpdate;
+            }
+        }
+
+        public bool IsReadOnlyInsert
+        {
+            get
+            {
+                return _IsReadOnlyInsert;
+            }
+        }
+    }
+
+}

@@ -1,0 +1,1066 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.OracleClient;
+using CYREVIA.Mercury.Library.Interface;
+using CYREVIA.Mercury.Library.Base;
+using CYREVIA.Mercury.Library.Collections;
+using CYREVIA.Framework.DataBase;
+
+namespace CYREVIA.Mercury.Library.Class
+{
+    public partial class Provider : CYREVIA.Mercury.Library.Base.Object
+    {
+        #region Constructor
+
+        public Provider(Decimal pPRV_ID)
+        {
+            try
+            {
+                Build(pPRV_ID);
+            }
+            catch (Exception e)
+            {
+                throw (e);
+            }
+            finally
+            {
+                Row = null;
+            }
+        }
+         public Provider(string pCpf_Cnpj, int pTipoDocumento)
+        {
+           try
+            {
+                Build(pCpf_Cnpj,pTipoDocumento);
+            }
+            catch (Exception e)
+            {
+                throw (e);
+            }
+            finally
+            {
+                Row = null;
+            }
+        }
+
+        public Provider()
+        {
+
+        }
+
+        public Provider(Decimal pPRV_ID, string pPRV_DESC)
+        {
+            try
+            {
+                PRV_ID = pPRV_ID;
+                PRV_DESC = pPRV_DESC;
+            }
+            catch (Exception e)
+            {
+                throw (e);
+            }
+            finally
+            {
+                Row = null;
+            }
+        }
+
+        public Provider(Decimal pPRV_ID, string pPRV_DESC, String pPRV_CODE)
+        {
+            try
+            {
+                PRV_ID = pPRV_ID;
+                PRV_DESC = pPRV_DESC;
+                PRV_CODE = pPRV_CODE;
+            }
+            catch (Exception e)
+            {
+                throw (e);
+            }
+            finally
+            {
+                Row = null;
+            }
+        }
+
+        public Provider(Decimal pPRV_ID, string pPRV_LONGDESC, string pPRV_DESC, object pPRV_SHORTDESC, object pPRV_CONTACT,
+                        object pPRVINF_PSW, string pPRV_STATUS, object pPRVINF_UPDATEPSW, object pPRV_CONTACTDEPARTMENT,
+                        object pPRV_RECEIVENEWS, object pPRV_HOMEPAGE, object pPRV_CODE, object pPRV_QTYCREDITS, object pPRV_RAMOATIV,
+                        object pPRV_ADMINTAX, object pPRV_MINADMINTAX, object pPRV_MAXNEGACCOUNTVALUE, object pPRV_UNIQUEFUNC, object pPRVINF_PRVSRVID,
+                        object pPRV_CARDTYPE, object pPRV_CARDVALUE, object pPRV_CARDUSED, object pPRV_COMMENT, object pPRV_FEEDBACK, object pPRV_CHARGECARD, object pPRV_DELIVERY,
+                        object pPRV_MIGRATIONSTATUS)
+        {
+            try
+            {
+                BuildCollection(pPRV_ID, pPRV_LONGDESC, pPRV_DESC, pPRV_SHORTDESC, pPRV_CONTACT,
+                                pPRVINF_PSW, pPRV_STATUS, pPRVINF_UPDATEPSW,
+                                pPRV_CONTACTDEPARTMENT, pPRV_RECEIVENEWS, pPRV_HOMEPAGE,
+                                pPRV_CODE, pPRV_QTYCREDITS, pPRV_RAMOATIV, pPRV_ADMINTAX, pPRV_MINADMINTAX, pPRV_MAXNEGACCOUNTVALUE, pPRV_UNIQUEFUNC, pPRVINF_PRVSRVID,
+                                pPRV_CARDTYPE, pPRV_CARDVALUE, pPRV_CARDUSED, pPRV_COMMENT, pPRV_FEEDBACK, pPRV_CHARGECARD, pPRV_DELIVERY, pPRV_MIGRATIONSTATUS);
+            }
+            catch (Exception e)
+            {
+                throw (e);
+            }
+            finally
+            {
+                Row = null;
+            }
+        }
+
+        public Provider(Decimal pPRV_ID, string pPRV_LONGDESC, string pPRV_DESC, object pPRV_SHORTDESC, object pPRV_CONTACT,
+                        object pPRVINF_PSW, string pPRV_STATUS, object pPRVINF_UPDATEPSW, object pPRV_CONTACTDEPARTMENT,
+                        object pPRV_RECEIVENEWS, object pPRV_HOMEPAGE, object pPRV_CODE, object pPRV_QTYCREDITS, object pPRV_RAMOATIV,
+                        object pPRV_ADMINTAX, object pPRV_MINADMINTAX, object pPRV_MAXNEGACCOUNTVALUE, object pPRV_UNIQUEFUNC, object pPRVINF_PRVSRVID,
+                        object pPRV_CARDTYPE, object pPRV_CARDVALUE, object pPRV_CARDUSED, object pPRV_COMMENT, object pPRV_FEEDBACK, object pPRV_CHARGECARD, object pPRV_DELIVERY,
+                        object pPRV_REGDATE, object pPRV_MIGRATIONSTATUS)
+        {
+            try
+            {
+                BuildCollection_2(pPRV_ID, pPRV_LONGDESC, pPRV_DESC, pPRV_SHORTDESC, pPRV_CONTACT,
+                                  pPRVINF_PSW, pPRV_STATUS, pPRVINF_UPDATEPSW,
+                                  pPRV_CONTACTDEPARTMENT, pPRV_RECEIVENEWS, pPRV_HOMEPAGE,
+                                  pPRV_CODE, pPRV_QTYCREDITS, pPRV_RAMOATIV, pPRV_ADMINTAX, pPRV_MINADMINTAX, pPRV_MAXNEGACCOUNTVALUE, pPRV_UNIQUEFUNC, pPRVINF_PRVSRVID,
+                                  pPRV_CARDTYPE, pPRV_CARDVALUE, pPRV_CARDUSED, pPRV_COMMENT, pPRV_FEEDBACK, pPRV_CHARGECARD, pPRV_DELIVERY, pPRV_REGDATE, pPRV_MIGRATIONSTATUS);
+            }
+            catch (Exception e)
+            {
+                throw (e);
+            }
+            finally
+            {
+                Row = null;
+            }
+        }
+        #endregion
+       
+
+        #region Properties
+        public Decimal PRV_ADMINTAX
+        {
+            get
+            {
+                return _PRV_ADMINTAX;
+            }
+            set
+            {
+                _PRV_ADMINTAX = value;
+            }
+        }
+        public decimal PRV_CARDUSED
+        {
+            get { return _PRV_CARDUSED; }
+            set { _PRV_CARDUSED = value; }
+        }
+        public Decimal PRV_FEEDBACK
+        {
+            get { return _PRV_FEEDBACK; }
+            set { _PRV_FEEDBACK = value; }
+        }
+        public Decimal PRV_CARDVALUE
+        {
+            get { return _PRV_CARDVALUE; }
+            set { _PRV_CARDVALUE = value; }
+        }
+        public Decimal PRV_CARDTYPE
+        {
+            get { return _PRV_CARDTYPE; }
+            set { _PRV_CARDTYPE = value; }
+        }
+        public string OrdersFilter
+        {
+            get
+            {
+                return _OrdersFilter;
+            }
+            set
+            {
+                _OrdersFilter = value;
+            }
+        }
+        public string PC_ID
+        {
+            get
+            {
+                if (ProvidersXConditions.Rows.Count > 0)
+                    return ProvidersXConditions.Rows[0]["PC_ID"].ToString();
+                else
+                    return "";
+            }
+        }
+        public string APPS_ID
+        {
+            get
+            {
+                return _APPS_ID;
+            }
+            set
+            {
+                _APPS_ID = value;
+            }
+        }
+
+        public int OrdersPage
+        {
+            get
+            {
+                return _OrdersPage;
+            }
+            set
+            {
+                _OrdersPage = value;
+            }
+        }
+
+        public int OrdersNumberOfRegs
+        {
+            get
+            {
+                return _OrdersNumberOfRegs;
+            }
+            set
+            {
+                _OrdersNumberOfRegs = value;
+            }
+        }
+
+        public ProviderStatusType PRV_STATUS
+        {
+            get
+            {
+                return _PRV_STATUS;
+            }
+            set
+            {
+                _PRV_STATUS = value;
+            }
+        }
+        public string CEI
+        {
+            get
+            {
+                foreach (DataRow item in providerDocuments.Rows)
+                {
+                    if (Convert.ToDecimal(item["DT_ID"]) == 14)
+                    {
+                        return item["PRVDOC_NUMBER"].ToString();
+                    }
+                }
+                return "";
+            }
+        }
+        public string CNPJ
+        {
+            get
+            {
+                foreach (DataRow item in providerDocuments.Rows)
+                {
+                    if (Convert.ToDecimal(item["DT_ID"]) == 8)
+                    {
+                        return item["PRVDOC_NUMBER"].ToString();
+                    }
+                }
+                return "";
+            }
+        }
+        public Decimal PRV_ACCEPTCONTRACT
+        {
+            get
+            {
+                return _PRV_ACCEPTCONTRACT;
+            }
+            set
+            {
+                _PRV_ACCEPTCONTRACT = value;
+            }
+        }
+
+        public string PRV_LONGDESC
+        {
+            get
+            {
+                return _PRV_LONGDESC;
+            }
+            set
+            {
+                _PRV_LONGDESC = value;
+            }
+        }
+
+        public string RVG_DAYSTORECHARGE
+        {
+            get
+            {
+                return _RVG_DAYSTORECHARGE;
+            }
+            set
+            {
+                _RVG_DAYSTORECHARGE = value;
+            }
+        }
+
+        public string RVG_DESC
+        {
+            get
+            {
+                return _RVG_DESC;
+            }
+            set
+            {
+                _RVG_DESC = value;
+            }
+        }
+
+        public string PRV_RAMOATIV
+        {
+            get
+            {
+                return _PRV_RAMOATIV;
+            }
+            set
+            {
+                _PRV_RAMOATIV = value;
+            }
+        }
+
+        public string PRV_CODE
+        {
+            get
+            {
+                return _PRV_CODE;
+            }
+            set
+            {
+                _PRV_CODE = value;
+            }
+        }
+
+        public string PRVT_CODE
+        {
+            get 
+            {
+                foreach (ProviderType o in ProviderType.List(this.PRV_ID))
+                {
+                    if (o.PRVT_CODE == "2")
+                    {
+                        return o.PRVT_CODE;
+                    }
+                }
+                return "0";
+            }
+        }
+
+        public decimal PRV_QTYCREDITS
+        {
+            get
+            {
+                return _PRV_QTYCREDITS;
+            }
+            set
+            {
+                _PRV_QTYCREDITS = value;
+            }
+        }
+
+         public string PRV_HOMEPAGE
+        {
+            get
+            {
+                return _PRV_HOMEPAGE;
+            }
+            set
+            {
+                _PRV_HOMEPAGE = value;
+            }
+        }
+
+        public Decimal PRV_RECEIVENEWS
+        {
+            get
+            {
+                return _PRV_RECEIVENEWS;
+            }
+            set
+            {
+                _PRV_RECEIVENEWS = value;
+            }
+        }
+
+        public Decimal PRV_ID
+        {
+            get
+            {
+                return _PRV_ID;
+            }
+            set
+            {
+                _PRV_ID = value;
+            }
+        }
+
+        public decimal PRV_MINADMINTAX
+        {
+            get
+            {
+                return _PRV_MINADMINTAX;
+            }
+            set
+            {
+                _PRV_MINADMINTAX = value;
+            }
+        }
+
+        public decimal PRV_MAXNEGACCOUNTVALUE
+        {
+            get
+            {
+                return _PRV_MAXNEGACCOUNTVALUE;
+            }
+            set
+            {
+                _PRV_MAXNEGACCOUNTVALUE = value;
+            }
+        }
+
+        public decimal PRV_MAXIMUMCARD_CORP
+        {
+            get { return _PRV_MAXIMUMCARD_CORP; }
+            set { _PRV_MAXIMUMCARD_CORP = value; }
+        }
+
+        public decimal PRV_CARDVALUE_CORP
+        {
+            get { return _PRV_CARDVALUE_CORP; }
+            set { _PRV_CARDVALUE_CORP = value; }
+        }
+
+        public decimal PRV_ADMINTAXCARD_CORP
+        {
+            get { return _PRV_ADMINTAXCARD_CORP; }
+            set { _PRV_ADMINTAXCARD_CORP = value; }
+        }
+
+        public decimal PRV_MINADMINTAXCARD_CORP
+        {
+            get { return _PRV_MINADMINTAXCARD_CORP; }
+            set { _PRV_MINADMINTAXCARD_CORP = value; }
+        }
+
+        public decimal PRV_MINCARDORDER_CORP
+        {
+            get { return _PRV_MINCARDORDER_CORP; }
+            set { _PRV_MINCARDORDER_CORP = value; }
+        }
+
+        public decimal PRV_MAXCARDORDER_CORP
+        {
+            get { return _PRV_MAXCARDORDER_CORP; }
+            set { _PRV_MAXCARDORDER_CORP = value; }
+        }
+
+        public decimal PRV_ADMINTAX_CORP
+        {
+            get { return _PRV_ADMINTAX_CORP; }
+            set { _PRV_ADMINTAX_CORP = value; }
+        }
+
+        public decimal PRV_MINADMINTAX_CORP
+        {
+            get { return _PRV_MINADMINTAX_CORP; }
+            set { _PRV_MINADMINTAX_CORP = value; }
+        }
+
+        public decimal PRV_MINFIRSTRECHARGE_CORP
+        {
+            get { return _PRV_MINFIRSTRECHARGE_CORP; }
+            set { _PRV_MINFIRSTRECHARGE_CORP = value; }
+        }
+
+        public decimal PRV_MINRECHARGE_CORP
+        {
+            get { return _PRV_MINRECHARGE_CORP; }
+            set { _PRV_MINRECHARGE_CORP = value; }
+        }
+
+        public decimal PRV_MAXRECHARGE_CORP
+        {
+            get { return _PRV_MAXRECHARGE_CORP; }
+            set { _PRV_MAXRECHARGE_CORP = value; }
+        }
+
+        public ProviderEmails[] PRVEM_EMAILS_CORP
+        {
+            get { return _PRVEM_EMAILS_CORP; }
+            set { _PRVEM_EMAILS_CORP = value; }
+        }
+
+        public ProviderTelephones[] PRVTEL_TELEPHONES_CORP
+        {
+            get { return _PRVTEL_TELEPHONES_CORP; }
+            set { _PRVTEL_TELEPHONES_CORP = value; }
+        }
+
+        public string PRV_LOGIN_CORP
+        {
+            get { return _PRV_LOGIN_CORP; }
+            set { _PRV_LOGIN_CORP = value; }
+        }
+
+        public string PRV_CONTACT_CORP
+        {
+            get { return _PRV_CONTACT_CORP; }
+            set { _PRV_CONTACT_CORP = value; }
+        }
+
+        public decimal PRV_UNIQUEFUNC
+         {
+             get { return _PRV_UNIQUEFUNC; }
+             set { _PRV_UNIQUEFUNC = value; }
+        }
+
+        public decimal PRVINF_PRVSRVID
+         {
+             get { return _PRVINF_PRVSRVID; }
+             set { _PRVINF_PRVSRVID = value; }
+        }
+
+        public System.DateTime PRVUP_NEXTBILLPROCESS
+        {
+            get { return _PRVUP_NEXTBILLPROCESS; }
+            set { _PRVUP_NEXTBILLPROCESS = value; }
+        }
+        public Int32 PRVUP_PAYLIMITDAY
+        {
+            get { return _PRVUP_PAYLIMITDAY; }
+            set { _PRVUP_PAYLIMITDAY = value; }
+        }
+
+        public string CPF
+        {
+            get
+            {
+                foreach (DataRow item in providerDocuments.Rows)
+                {
+                    if (Convert.ToDecimal(item["DT_ID"]) == 6)
+                    {
+                        return item["PRVDOC_NUMBER"].ToString();
+                    }
+                }
+                return "";
+            }
+        }
+
+        public string PRVINF_UPDATEPSW
+        {
+            get
+            {
+                return _PRVINF_UPDATEPSW;
+            }
+            set
+            {
+                _PRVINF_UPDATEPSW = value;
+            }
+        }
+
+        public string PRV_CONTACT
+        {
+            get
+            {
+                return _PRV_CONTACT;
+            }
+            set
+            {
+                _PRV_CONTACT = value;
+            }
+        }
+
+        public string PRV_SHORTDESC
+        {
+            get
+            {
+                return _PRV_SHORTDESC;
+            }
+            set
+            {
+                _PRV_SHORTDESC = value;
+            }
+        }
+
+      
+
+        public String PRV_REGUSER
+        {
+            get
+            {
+                return _PRV_REGUSER;
+            }
+            set
+            {
+                _PRV_REGUSER = value;
+            }
+        }
+
+        public string RVG_ID
+        {
+            get
+            {
+                return _RVG_ID;
+            }
+            set
+            {
+                _RVG_ID = value;
+            }
+        }
+
+        public string INSCR
+        {
+            get
+            {
+                foreach (DataRow item in providerDocuments.Rows)
+                {
+                    if (Convert.ToDecimal(item["DT_ID"]) == 13)
+                    {
+                        return item["PRVDOC_NUMBER"].ToString();
+                    }
+                }
+                return "";
+            }
+        }
+
+        public string PRV_DESC
+        {
+            get
+            {
+                return _PRV_DESC;
+            }
+            set
+            {
+                _PRV_DESC = value;
+            }
+        }
+
+        public Nullable<decimal> OWN_ID
+        {
+            get 
+            {
+                return _OWN_ID;
+            }
+            set
+            {
+                _OWN_ID = value;
+            }
+        }
+
+        public Nullable<decimal> CED_ID
+        {
+            get
+            {
+                return _CED_ID;
+            }
+            set
+            {
+                _CED_ID = value;
+            }
+        }
+
+        public string PRV_CONTACTDEPARTMENT
+        {
+            get
+            {
+                return _PRV_CONTACTDEPARTMENT;
+            }
+            set
+            {
+                _PRV_CONTACTDEPARTMENT = value;
+            }
+        }
+
+        public decimal PRV_CHARGECANCELTAX
+        {
+            get
+            {
+                return _PRV_CHARGECANCELTAX;
+            }
+            set
+            {
+                _PRV_CHARGECANCELTAX = value;
+            }
+        }
+
+        public string PRVEM_ACCOUNT
+        {
+            get
+            {
+                foreach (DataRow item in providerEmails.Rows)
+                {
+                    if (Convert.ToDecimal(item["EMT_ID"]) == 2)
+                    {
+                        return item["PRVEM_ACCOUNT"].ToString();
+                    }
+                }
+                return "";
+            }
+        }
+
+        public Telephone Phone
+        {
+            get
+            {
+                Telephone lResult = Telephone.Parse(String.Empty);
+
+                foreach (DataRow drTelefone in this.providerTelephones.Rows)
+                {
+                    if (Convert.ToDecimal(drTelefone["TT_ID"]) == 2)
+                    {
+                        lResult = Telephone.Parse(String.Format("{0} {1}", drTelefone["PRVTEL_AREACODE"], drTelefone["PRVTEL_NUMBER"]));
+                        lResult.PhoneMask = !String.IsNullOrEmpty(drTelefone["TT_MASK"].ToString()) ? drTelefone["TT_MASK"].ToString() : String.Empty;
+                        break;
+                    }
+                }
+
+                return lResult;
+            }
+        }
+        public Telephone Fax
+        {
+            get
+            {
+                Telephone lResult = Telephone.Parse(String.Empty);
+
+                foreach (DataRow drTelefone in this.providerTelephones.Rows)
+                {
+                    if (Convert.ToDecimal(drTelefone["TT_ID"]) == 4)
+                    {
+                        lResult = Telephone.Parse(String.Format("{0} {1}", drTelefone["PRVTEL_AREACODE"], drTelefone["PRVTEL_NUMBER"]));
+                        lResult.PhoneMask = !String.IsNullOrEmpty(drTelefone["TT_MASK"].ToString()) ? drTelefone["TT_MASK"].ToString() : String.Empty;
+                        break;
+                    }
+                }
+
+                return lResult;
+            }
+        }
+
+        public string PRV_COMMENT
+        {
+            get { return _PRV_COMMENT; }
+            set { _PRV_COMMENT = value; }
+        }
+
+        public string PRVINF_PSW
+        {
+            get
+            {
+                return _PRVINF_PSW;
+            }
+            set
+            {
+                _PRVINF_PSW = value;
+            }
+        }
+
+        public Account Account
+        {
+            get
+            {
+                if (this._Account == null)
+                    this._Account = new Account(this);
+
+                return this._Account;
+            }
+            set
+            {
+                this._Account = value;
+            }
+        }
+
+        public DataTable Groups
+        {
+            get
+            {
+                if (gProperties_List_Parameters.Count == 0)
+                    gProperties_List_Parameters.Add("PRV_ID", PRV_ID);
+
+                return ReturnData.ReturnDataTable(@"SELECT PRVGRP_SEQNBR,
+														    PRVGRP_DESC,
+														    PRVGRP_STATUS 
+													   FROM PROVIDERGROUPS 
+													  WHERE PRV_ID =>>PRV_ID 
+                                                        AND (PRVGRP_STATUS = 'A' 
+                                                         OR PRVGRP_STATUS = 'F' )
+                                                        AND PRVGRPTP_ID IS NULL
+													  ORDER BY PRVGRP_DESC", gProperties_List_Parameters);
+            }
+        }
+
+
+        // Collection de RechargeInfo
+        public RechargeInfoCollection RechargeInfos
+        {
+            get
+            {
+                RechargeInfoCollection _RechargeInfoCollection = new RechargeInfoCollection();
+                return _RechargeInfoCollection.GetRechargeInfoCollection_v1(this, 1, 50000, OrdersFilter);
+            }
+        }
+
+        public RechargeInfoCollection RechargeInfo(string pApplicationCardBalance)
+        {
+            try
+            {
+                RechargeInfoCollection _RechargeInfoCollection = new RechargeInfoCollection();
+                return _RechargeInfoCollection.GetRechargeInfoCollection_v1(this, 1, 50000, OrdersFilter, pApplicationCardBalance);
+            }
+            catch (Exception e)
+            {
+                throw new Exception("Erro ao retornar a lista de recharge info de um providers com paginação", e);
+            }
+        }
+
+        public RechargeInfoCollection RechargeInfo(string[] pCardStatus)
+        {
+            try
+            {
+                String statusNames = "";
+                foreach (String item in pCardStatus)
+		        {
+                    statusNames += "'" + (item == null ? item : item.Replace("'", "''")) + "'" + ",";
+		        }
+                statusNames = statusNames.Remove(statusNames.Length-1,1);
+                RechargeInfoCollection _RechargeInfoCollection = new RechargeInfoCollection();
+                return _RechargeInfoCollection.GetRechargeInfoCollection_v2(this, 1, 50000, OrdersFilter, statusNames);
+            }
+            catch (Exception e)
+            {
+                throw new Exception("Erro ao retornar a lista de recharge info de um providers com paginação", e);
+            }
+        }
+
+        //Collection de Orders
+        public CYREVIA.Mercury.Library.Collections.OrderCollection Orders
+        {
+            get
+            {
+                _Orders = new CYREVIA.Mercury.Library.Collections.OrderCollection(OrdersFilter + " AND A.PRV_ID=" + PRV_ID, OrdersNumberOfRegs, OrdersPage);
+                return _Orders;
+            }
+        }
+
+        public DataTable ProvidersXConditions
+        {
+
+            get
+            {
+                if (gProperties_List_Parameters.Count == 0)
+                    gProperties_List_Parameters.Add("PRV_ID", PRV_ID);
+
+                DataTable lResult;
+                if (Provider.gTransaction == null)
+                    lResult = ReturnData.ReturnDataTable(@"SELECT PC_ID                                                              
+                                                        FROM PROVIDERSXCONDITIONS
+                                                       WHERE PRV_ID = >>PRV_ID
+                                                         AND PRVC_STATUS = 'A'", gProperties_List_Parameters);
+                else
+                   lResult = ReturnData.ReturnDataTable(@"SELECT PC_ID                                                              
+                                                        FROM PROVIDERSXCONDITIONS
+                                                       WHERE PRV_ID = >>PRV_ID
+                                                         AND PRVC_STATUS = 'A'", gProperties_List_Parameters);
+
+                return lResult;
+            }
+        }
+
+        public DataTable ProviderConditions
+        {
+            get
+            {
+                DataTable lResult;
+                if (Provider.gTransaction == null)
+                    lResult = ReturnData.ReturnDataTable(@"SELECT PC_ID,
+                                                                 PC_DESCRIPTION,
+                                                                 PC_PRIORITY
+                                                            FROM PROVIDERCONDITIONS
+                                                           WHERE PC_STATUS = 'A'");
+                else
+                    lResult = ReturnData.ReturnDataTable(@"SELECT PC_ID,
+                                                                 PC_DESCRIPTION,
+                                                                 PC_PRIORITY
+                                                            FROM PROVIDERCONDITIONS
+                                                           WHERE PC_STATUS = 'A'");
+
+                return lResult;
+            }
+        }
+
+        public DataTable providerDocuments
+        {
+            get
+            {
+                if (gProperties_List_Parameters.Count == 0)
+                    gProperties_List_Parameters.Add("PRV_ID", PRV_ID);
+                DataTable lResult;
+
+                if (gTransaction == null)
+                    lResult = ReturnData.ReturnDataTable(@"SELECT PROVIDERDOCUMENTS.DT_ID, DT_DESC,PROVIDERDOCUMENTS.PRVDOC_NUMBER
+                                        FROM PROVIDERDOCUMENTS
+                                            JOIN DOCUMENTTYPES ON PROVIDERDOCUMENTS.DT_ID = DOCUMENTTYPES.DT_ID
+                                        WHERE PRV_ID = >>PRV_ID
+                                            AND PRVDOC_STATUS = 'A'", gProperties_List_Parameters);
+                else
+                     lResult = ReturnData.ReturnDataTable(gTransaction, @"SELECT PROVIDERDOCUMENTS.DT_ID, DT_DESC,PROVIDERDOCUMENTS.PRVDOC_NUMBER
+                                        FROM PROVIDERDOCUMENTS
+                                            JOIN DOCUMENTTYPES ON PROVIDERDOCUMENTS.DT_ID = DOCUMENTTYPES.DT_ID
+                                        WHERE PRV_ID = >>PRV_ID
+                                            AND PRVDOC_STATUS = 'A'", gProperties_List_Parameters);
+
+                return lResult;
+            }
+        }
+
+        public DataTable providerEmails
+        {
+            get
+            {
+                if (gProperties_List_Parameters.Count == 0)
+                    gProperties_List_Parameters.Add("PRV_ID", PRV_ID);
+
+                return ReturnData.ReturnDataTable(@"SELECT PROVIDEREMAILS.EMT_ID, EMT_DESC, PRVEM_ACCOUNT,PRVEM_SEQNBR 
+                                                        FROM PROVIDEREMAILS 
+                                                            JOIN EMAILTYPES ON PROVIDEREMAILS.EMT_ID = EMAILTYPES.EMT_ID 
+                                                        WHERE PRV_ID = >>PRV_ID
+                                                            AND PRVEM_STATUS IN ('A','B')", gProperties_List_Parameters);
+            }
+        }
+
+        public DataTable providerTelephones
+        {
+            get
+            {
+                if (gProperties_List_Parameters.Count == 0)
+                    gProperties_List_Parameters.Add("PRV_ID", PRV_ID);
+
+                return ReturnData.ReturnDataTable(@"SELECT PROVIDERTELEPHONES.TT_ID, TT_DESC, PRVTEL_AREACODE, PRVTEL_NUMBER, PRVTEL_COMPLEMENT, TT_MASK
+                                                                             FROM PROVIDERTELEPHONES
+			                                                                 JOIN TELEPHONETYPES ON PROVIDERTELEPHONES.TT_ID = TELEPHONETYPES.TT_ID
+			                                                                WHERE PRV_ID = >>PRV_ID
+			                                                                  AND PRVTEL_STATUS = 'A'", gProperties_List_Parameters);
+            }
+        }
+
+        public DataTable providerAddresses
+        {
+            get
+            {
+                if (gProperties_List_Parameters.Count == 0)
+                    gProperties_List_Parameters.Add("PRV_ID", PRV_ID);
+
+                return ReturnData.ReturnDataTable(@"SELECT PRVADD.AT_ID, 
+                                                                                    ADDT.AT_SHORTDESC, 
+                                                                                    PRVADD.ST_CODE, 
+                                                                                    PRVADD.PRVADD_ADDRESS,
+                                                                                    PRVADD.PRVADD_ADDNBR,
+                                                                                    PRVADD.PRVADD_ADDCOMP, 
+                                                                                    PRVADD.PRVADD_DISTRICT,
+                                                                                    PRVADD.PRVADD_CITY,
+                                                                                    PRVADD.PRVADD_ZIP,
+                                                                                    PRVADD.LTR_CODE,
+                                                                                    PRVADD.CIT_ID, 
+                                                                                    PRVADD.PRVADD_SEQNBR,
+                                                                                    CIT.CIT_EXTERNALCODE
+                                                                               FROM PROVIDERADDRESSES PRVADD  
+                                                                               JOIN ADDRESSTYPES ADDT
+                                                                                 ON PRVADD.AT_ID = ADDT.AT_ID
+                                                                               LEFT JOIN CITIES CIT
+                                                                                 ON PRVADD.CIT_ID = CIT.CIT_ID    
+                                                                              WHERE PRVADD.PRV_ID = >>PRV_ID
+                                                                                AND PRVADD.PRVADD_STATUS = 'A'", gProperties_List_Parameters);
+            }
+        }
+
+        public DataTable providerRegistration
+        {
+            get
+            {
+                if (gProperties_List_Parameters.Count == 0)
+                    gProperties_List_Parameters.Add("PRV_ID", PRV_ID);
+
+                return ReturnData.ReturnDataTable(@"SELECT PRV_INSCRMUNICIPAL, 
+                                                                 PRV_INSCRESTADUAL, 
+                                                                 PRV_IDENTIFYNBR, 
+                                                                 PRV_RAMOATIV
+                                                            FROM PROVIDERS
+                                                           WHERE PRV_ID = >>PRV_ID", gProperties_List_Parameters);
+
+            }
+        }
+
+        public DataTable providerResponsible
+        {
+            get
+            {
+                if (gProperties_List_Parameters.Count == 0)
+                    gProperties_List_Parameters.Add("PRV_ID", PRV_ID);
+
+                return ReturnData.ReturnDataTable(@" SELECT  PRO_ID, SG_GROUPID, PRO_NAME, PRO_LOGIN,  PRO_PASSWORD, PRO_DOCNBR, PROF_ID, PRO_STATUS, PRO_REGDATE, PRO_REGUSER, PRO_TYPE, PRO_USERBLOCK
+                                                                        FROM PREREGISTRATIONOPERATOR 
+                                                                        WHERE PRV_ID = >>PRV_ID
+                                                                            AND  PRO_STATUS = 'A'", gProperties_List_Parameters);
+
+            }
+        }
+
+      
+        #endregion
+
+        #region Attributes
+
+        private string _OrdersFilter = string.Empty;
+        private string _APPS_ID = string.Empty;
+        private string _PRV_COMMENT = string.Empty;
+        private int _OrdersPage = 1;
+        private int _OrdersNumberOfRegs = 10000;
+        private decimal _PRV_ADMINTAX = 0;
+        private decimal _PRV_MINADMINTAX = 0;
+        private decimal _PRV_MAXNEGACCOUNTVALUE = 0;
+        private decimal _PRV_MAXIMUMCARD_CORP = 0;
+        private decimal _PRV_CARDVALUE_CORP = 0;
+        private decimal _PRV_ADMINTAXCARD_CORP = 0;
+        private decimal _PRV_MINADMINTAXCARD_CORP = 0;
+        private decimal _PRV_MINCARDORDER_CORP = 0;
+        private decimal _PRV_MAXCARDORDER_CORP = 0;
+        private decimal _PRV_ADMINTAX_CORP = 0;
+        private decimal _PRV_MINADMINTAX_CORP = 0;
+        private decimal _PRV_MINFIRSTRECHARGE_CORP = 0;
+        private decimal _PRV_MINRECHARGE_CORP = 0;
+        private decimal _PRV_MAXRECHARGE_CORP = 0;
+        private decimal _PRV_UNIQUEFUNC = 0;
+        private decimal _PRVINF_PRVSRVID = 0;
+        private decimal _PRV_CARDTYPE = 0;
+        private decimal _PRV_CARDVALUE = 0;
+        private decimal _PRV_CARDUSED = 0;
+        private decimal _PRV_FEEDBACK = 0;
+        private decimal _PRV_CHARGECARD = 0;
+        private decimal _PRV_DELIVERY = 0;
+        private decimal _PRV_ACCEPTCONTRACT = 0;
+        private decimal _PRV_CHARGECANCELTAX = 0;
+        private decimal _PRV_MIGRATIONSTATUS = 0;
+        private string _PRV_LOGIN_CORP = string.Empty;
+        private string _PRV_CONTACT_CORP = string.Empty;
+        private ProviderStatusType _PRV_STATUS = ProviderStatusType.Active;
+        //Collection de Orders
+        CYREVIA.Mercury.Library.Collections.OrderCollection _Orders = null;
+
+        private Int32 _PRVUP_PAYLIMITDAY = 0;
+
+        private ReturnData.List_Data_Parameters gProperties_List_Parameters = new ReturnData.List_Data_Parameters();
+
+        #endregion
+
+    
+
+
+
+    }
+
+}

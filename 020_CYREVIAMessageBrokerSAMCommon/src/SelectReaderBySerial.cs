@@ -1,0 +1,7 @@
+namespace CYREVIA.MessageBroker.SAMCommon
+{
+    /// <summary>
+    /// Lets shared code obtain a reader from its serial string alone.
+    /// </summary>
+    public delegate SmartCardReader SelectReaderBySerial(string pSerial);
+}

@@ -1,0 +1,19 @@
+namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
+{
+    public partial class ScheduledHoursXTpsAction
+    {
+        protected global::System.Web.UI.WebControls.Literal litScheduledHoursGroup;
+        protected global::System.Web.UI.WebControls.TextBox txtScheduleHoursGroup;
+        protected global::System.Web.UI.WebControls.Literal litHours;
+        protected global::System.Web.UI.WebControls.TextBox txtHours;
+        protected global::System.Web.UI.WebControls.Literal litMaxQtde;
+        protected global::System.Web.UI.WebControls.TextBox txtMaxQtde;
+        protected global::System.Web.UI.WebControls.Repeater rptActions;
+        protected global::System.Web.UI.WebControls.HiddenField hidTxtFields;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl gridActions;
+        protected global::System.Web.UI.WebControls.Button btnSave;
+        protected global::System.Web.UI.WebControls.Button btnBack;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl fdsMainForm;
+        protected global::System.Web.UI.WebControls.HiddenField hidRowEditId;
+    }
+}

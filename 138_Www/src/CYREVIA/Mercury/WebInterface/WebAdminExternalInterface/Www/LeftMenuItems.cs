@@ -1,0 +1,4 @@
+namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www
+{
+    public enum LeftMenuItems { None = 0, Access, PreUserRegister, Schedule }
+}

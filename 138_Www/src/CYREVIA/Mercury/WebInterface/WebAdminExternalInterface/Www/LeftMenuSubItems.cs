@@ -1,0 +1,4 @@
+namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www
+{
+    public enum LeftMenuSubItems { None = 0 }
+}

@@ -1,0 +1,7 @@
+using CYREVIA.Mercury.DataObjects;
+
+public class HttpResponseBase
+{
+    public HttpResponseBase()
+    { }
+}
