@@ -8,8 +8,6 @@ using System.Collections.Generic;
 
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using Db = CYREVIA.Framework.DataBase;
-using Sec = CYREVIA.Framework.Encryption;
-using sqlTypes = CYREVIA.Framework.DataBase.SqlTypes;
 
 namespace CYREVIA.Mercury.DataObjects 
 {

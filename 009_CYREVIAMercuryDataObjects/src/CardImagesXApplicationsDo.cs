@@ -1,5 +1,4 @@
 using System;
-using CYREVIA.Framework.Data;
 using CYREVIA.Framework.DataBase;
 using DataBase = CYREVIA.Framework.DataBase;
 

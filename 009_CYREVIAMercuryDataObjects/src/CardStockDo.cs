@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Encryption;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System;
 using System.Data.OracleClient;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.OracleClient;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Encryption;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System.Data.SqlClient;
 

@@ -7,11 +7,8 @@ namespace CYREVIA.Mercury.DataObjects
     using System.Data;
     using System.Data.OracleClient;
     using System.Data.SqlClient;
-    using CYREVIA.Framework.Library;
-    using CYREVIA.Framework.Security;
     using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
-    using CYREVIA.Mercury.DataObjects.Library;
     using CYREVIA.Framework.DataBase;
 
     /// <summary>

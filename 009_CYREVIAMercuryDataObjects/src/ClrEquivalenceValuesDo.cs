@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CYREVIA.DataObjects;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System.Data.OracleClient;
 using System.Diagnostics;

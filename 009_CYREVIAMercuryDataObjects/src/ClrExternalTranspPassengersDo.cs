@@ -1,7 +1,5 @@
 using System;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Configuration;
-using CYREVIA.Framework.Security;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OracleClient;

@@ -2,9 +2,6 @@ using System;
 using System.Runtime.Serialization.Formatters.Binary;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Framework.SS;
-using CYREVIA.Framework.Security;
-using CYREVIA.Framework.Security.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects
 {

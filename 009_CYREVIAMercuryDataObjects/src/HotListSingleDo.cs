@@ -1,6 +1,5 @@
 using System;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Security;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 

@@ -5,7 +5,6 @@ namespace CYREVIA.Mercury.DataObjects
     using System.Data.OracleClient;
     using CYREVIA.Framework;
     using CYREVIA.Framework.DataBase;
-    using CYREVIA.Framework.Security;
     using System;
 
     /// <summary>

@@ -4,7 +4,6 @@ namespace CYREVIA.Mercury.DataObjects
     using System.Collections.Generic;
     using System.Data;
     using CYREVIA.Framework.DataBase;
-    using CYREVIA.Framework.Encryption;
     using OracleClient = System.Data.OracleClient;
     
 

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.OracleClient;
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.Base;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects

@@ -2,7 +2,6 @@ namespace CYREVIA.Mercury.DataObjects
 {
   using System;
   using CYREVIA.Framework.DataBase;
-  using CYREVIA.Framework.Encryption;
   using CYREVIA.Mercury.DataObjects.DataObjects;
   using CYREVIA.Mercury.DataObjects.QueryDictionaries;
   using CYREVIA.Mercury.DataObjects.TableDefinitions;

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OracleClient;
-using CYREVIA.Common.Constants;
-using CYREVIA.Common.Data;
-using CYREVIA.Framework.Data;
 using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.DataObjects

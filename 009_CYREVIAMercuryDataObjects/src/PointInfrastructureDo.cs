@@ -4,7 +4,6 @@ using System.ComponentModel;
 using CYREVIA.Framework.DataBase;
 
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Framework.Security;
 
 namespace CYREVIA.Mercury.DataObjects
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OracleClient;
-using CYREVIA.Framework.UsefulClasses;
 using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.DataObjects

@@ -1,10 +1,6 @@
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.Interface;
 using System.Data.OracleClient;
-using CYREVIA.Mercury.Cache;
 using CYREVIA.Mercury.Exceptions;
-using CYREVIA.Mercury.Types;
-using CYREVIA.Mercury.DataObjects.Types;
 
 namespace CYREVIA.Mercury.DataObjects
 {

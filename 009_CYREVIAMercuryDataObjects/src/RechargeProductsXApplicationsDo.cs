@@ -3,7 +3,6 @@ using System;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System.Data.OracleClient;
-using CYREVIA.Mercury.Encryption;
 
 
 namespace CYREVIA.Mercury.DataObjects

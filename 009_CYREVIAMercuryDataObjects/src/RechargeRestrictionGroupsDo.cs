@@ -5,10 +5,8 @@ using System.Data.OracleClient;
 
 using CYREVIA.Framework;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Util;
 
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.Encryption;
 
 namespace CYREVIA.Mercury.DataObjects
 {

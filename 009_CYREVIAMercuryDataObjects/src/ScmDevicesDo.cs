@@ -2,7 +2,6 @@ using System;
 using System.Data.OracleClient;
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Security;
 
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 

@@ -1,7 +1,6 @@
 using System;
 
 using CYREVIA.Framework;
-using CYREVIA.Framework.DataTypes;
 using CYREVIA.Framework.Exceptions;
 
 using CYREVIA.Framework.DataBase;

@@ -2,7 +2,6 @@ using System;
 
 using CYREVIA.Framework;
 using CYREVIA.Framework.Exceptions;
-using CYREVIA.Framework.DataTypes;
 using CYREVIA.Framework.DataBase;
 
 using CYREVIA.Mercury.DataObjects.TableDefinitions;

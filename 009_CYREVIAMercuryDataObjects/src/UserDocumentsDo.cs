@@ -1,8 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Encryption;
-using CYREVIA.Framework.Security;
-using CYREVIA.Framework.Services;
-using CYREVIA.Mercury.DataObjects.Reports;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.OracleClient;
 using CYREVIA.Framework.DataBase;
 
-using CYREVIA.Framework.Encryption;
 
 namespace CYREVIA.Mercury.DataObjects
 {

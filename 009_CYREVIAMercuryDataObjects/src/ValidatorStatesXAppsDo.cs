@@ -7,9 +7,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.OracleClient;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Encryption;
-using CYREVIA.Framework.Security;
-using evol.register;
 
 
 namespace CYREVIA.Mercury.DataObjects

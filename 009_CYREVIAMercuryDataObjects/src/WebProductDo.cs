@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using CYREVIA.Framework;
-using CYREVIA.Framework.Validation;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects

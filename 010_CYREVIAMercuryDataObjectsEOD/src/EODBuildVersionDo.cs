@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CYREVIA.Framework.DataBase.Base;
 using CYREVIA.Framework.DataBase;
 using System.Data;
 using System.Data.OracleClient;

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using CYREVIA.Framework.Encryption;
 
 namespace CYREVIA.Framework.DataBase
 {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using CYREVIA.Framework.Encryption;
+using CYREVIA.Mercury.Utility;
 using System.Data;
 using System.Diagnostics;
 using System.Data.Common;
@@ -925,6 +925,7 @@ namespace CYREVIA.Framework.DataBase
         Updating,
         Deleting
     }
+#if false // ItemType and DataBaseType are built from DataBase/ItemType.cs and DataBase/DataBaseType.cs
     public enum ItemType
     {
         String,
@@ -939,4 +940,5 @@ namespace CYREVIA.Framework.DataBase
         Oracle,
         SqlServer
     }
+#endif
 }

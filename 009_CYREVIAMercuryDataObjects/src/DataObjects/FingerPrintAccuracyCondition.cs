@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Logging;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries.Base;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 

@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections.Generic;
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Logging;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries.Base;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using System.Data;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Logging;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries.Base;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 

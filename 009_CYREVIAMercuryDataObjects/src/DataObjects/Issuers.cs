@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using DataObjects.SiDad;
 using System;
 using System.Data;
 

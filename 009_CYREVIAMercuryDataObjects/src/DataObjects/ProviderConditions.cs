@@ -1,7 +1,6 @@
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.DataObjectsDo;
 using CYREVIA.Mercury.DataObjects.DataObjectsTd;
-using DataObjects.SiDad;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,7 +1,6 @@
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.DataObjectsDo;
 using CYREVIA.Mercury.DataObjects.DataObjectsTd;
-using DataObjects.SiDad;
 using System;
 
 namespace CYREVIA.Mercury.DataObjects.DataObjects

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Security;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries.Base;
-using CYREVIA.Mercury.DataObjects.Extensions;
 
 namespace CYREVIA.Mercury.DataObjects.DataObjects
 {

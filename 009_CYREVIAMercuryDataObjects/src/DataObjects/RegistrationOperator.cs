@@ -2,7 +2,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 {
   using System;
   using CYREVIA.Framework.DataBase;
-  using CYREVIA.Framework.Security;
   using CYREVIA.Mercury.DataObjects.DataObjectsDo;
   using System.Collections.Generic;
 

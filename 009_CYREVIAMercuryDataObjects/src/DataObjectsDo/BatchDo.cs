@@ -1,6 +1,4 @@
-using CYREVIA.Framework.Configuration;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.System.Tools.Util;
 using System;
 using System.Collections.Generic;
 using System.Data;

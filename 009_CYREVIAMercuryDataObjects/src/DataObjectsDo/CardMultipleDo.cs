@@ -1,5 +1,4 @@
 using System;
-using CYREVIA.Framework.Data;
 using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.DataObjects.DataObjectsDo

@@ -1,6 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Encryption;
-using CYREVIA.Framework.Security;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects.DataObjectsDo

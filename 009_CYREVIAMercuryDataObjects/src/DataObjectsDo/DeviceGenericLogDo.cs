@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.OracleClient;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Encryption;
-using CYREVIA.Framework.Security;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects.DataObjectsDo

@@ -1,13 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using CYREVIA.Framework.Business;
-using CYREVIA.Framework.BusinessException;
-using CYREVIA.Framework.Configuration;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Log;
-using CYREVIA.Framework.Operation;
-using CYREVIA.Framework.Security;
 using CYREVIA.Mercury.DataObjects.DataObjectsDo;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System.Data.OracleClient;

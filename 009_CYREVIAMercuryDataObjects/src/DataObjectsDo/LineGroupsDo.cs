@@ -3,7 +3,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
     #region Using
 
     using CYREVIA.Framework.DataBase;
-    using CYREVIA.Framework.Encryption;
     using System;
     using System.Collections.Generic;
     using System.Data;

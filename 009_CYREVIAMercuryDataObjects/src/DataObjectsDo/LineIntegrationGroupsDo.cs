@@ -4,8 +4,6 @@ using System.Xml.Serialization;
 using System.Data;
 using System.Data.SqlClient;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Security;
-using CYREVIA.Mercury.ApplicationServices;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System.Data.OracleClient;
 

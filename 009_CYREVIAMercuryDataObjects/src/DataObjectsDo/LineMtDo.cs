@@ -5,9 +5,6 @@ using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Framework.DataBase;
 using System.Data.OracleClient;
 using System.Data.SqlClient;
-using CYREVIA.Mercury.SystemConfiguration;
-using CYREVIA.Framework.Configuration.Xml;
-using CYREVIA.Framework.Configuration;
 
 namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
 {

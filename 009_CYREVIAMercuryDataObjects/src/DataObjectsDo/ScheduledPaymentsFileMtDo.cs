@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.OracleClient;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Security;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects.DataObjectsDo

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OracleClient;
-using CYREVIA.Framework.Business;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.DataObjectsTd;
 

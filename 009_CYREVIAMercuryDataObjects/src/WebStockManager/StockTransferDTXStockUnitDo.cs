@@ -1,12 +1,8 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using CYREVIA.Mercury.ServiceProxy;
 using CYREVIA.Framework.DataBase;
 using System.Data.OracleClient;
-using CYREVIA.Framework.Bpo.DataCommon.SessionUtils;
-using CYREVIA.Mercury.DbBpo.Common;
-using CYREVIA.Framework.DataBase.Extensions;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 namespace CYREVIA.Mercury.DataObjects.WebStockManager
 {

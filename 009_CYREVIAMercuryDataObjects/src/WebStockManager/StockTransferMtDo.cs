@@ -5,7 +5,6 @@ using System.Data.OracleClient;
 
 using CYREVIA.Framework;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Encryption;
 
 namespace CYREVIA.Mercury.DataObjects.WebStockManager
 {

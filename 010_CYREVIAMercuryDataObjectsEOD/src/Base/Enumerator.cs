@@ -1,7 +1,6 @@
 using System;
 
 using System.ComponentModel;
-using CYREVIA.Framework.DataBase.Base;
 using CYREVIA.Framework.DataBase;
 using System.Data.OracleClient;
 using System.Data.SqlClient;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections.Generic;
 using System.Linq;
 
-using CYREVIA.DataAccess;
 using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.DataObjects

@@ -7,7 +7,6 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Framework.Encryption;
 
 namespace CYREVIA.Mercury.DataObjects.DataObjects.Finger
 {

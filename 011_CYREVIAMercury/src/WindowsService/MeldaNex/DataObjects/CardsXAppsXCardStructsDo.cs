@@ -1,7 +1,6 @@
 using System;
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataBase.Exceptions;
 using CYREVIA.Mercury.DataObjects;
 
 

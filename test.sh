@@ -1,0 +1,10 @@
+#!/usr/bin/env bash
+# Builds every layer in Mercury.sln and runs its tests under Mono (the database is started first).
+set -eo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+if [ -x db/start ]; then db/start; fi
+dotnet build Mercury.sln
+dotnet test Mercury.sln --no-build 2>&1 | tee /tmp/mercury-test.log
+awk '/^(Passed|Failed)!/ { for (i = 1; i <= NF; i++) { if ($i == "Failed:") f += $(i+1); if ($i == "Passed:") p += $(i+1) } }
+     END { printf "%d passed, %d failed\n", p, f }' /tmp/mercury-test.log
