@@ -18,7 +18,7 @@ namespace CYREVIA.Mercury.TranGate
                 if (!File.Exists(sfilepath))
                 {
                     EventLog.WriteEntry("BilletRegistrationService", $"Arquivo BanksResource.xml não encontrado em: {sfilepath}", EventLogEntryType.Information);
-                    sfilepath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase.Replace("file:///", "")), @"Config\BanksResource.xml");
+                    sfilepath = Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath), @"Config\BanksResource.xml");
                 }
 
                 if (!File.Exists(sfilepath))

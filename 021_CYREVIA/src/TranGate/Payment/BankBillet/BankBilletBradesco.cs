@@ -11,7 +11,6 @@ using System.Security.Cryptography.Pkcs;
 using System.Web.Script.Serialization;
 
 using CYREVIA.TranGate.Util;
-using CYREVIA.Mercury.DataObjects;
 
 namespace CYREVIA.TranGate.Payment.BankBillet
 {

@@ -4,7 +4,6 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Web.Script.Serialization;
-using CYREVIA.Mercury.DataObjects;
 using CYREVIA.TranGate.Util;
 
 using CYREVIA.Mercury.TranGate;

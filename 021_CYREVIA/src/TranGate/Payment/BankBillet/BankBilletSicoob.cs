@@ -4,10 +4,6 @@ using System.Linq;
 using System.Text;
 using CYREVIA.TranGate.Payment.Models;
 using System.IO;
-using CYREVIA.FileObject.Generation.Xml.Xml;
-using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.Framework;
-using CYREVIA.Mercury.Framework.Mercury;
 using CYREVIA.Mercury.TranGate;
 using CYREVIA.Framework.DataBase;
 using System.Configuration;
@@ -16,10 +12,8 @@ using System.Security.Cryptography.X509Certificates;
 using CYREVIA.TranGate.Models.Request;
 using Newtonsoft.Json;
 using CYREVIA.TranGate.Util;
-using CYREVIA.IoLayer.Connection;
 using System.Net;
 using CYREVIA.TranGate.Models.Response;
-using CYREVIA.IoLayer.Exceptions;
 using System.Web.Script.Serialization;
 
 namespace CYREVIA.TranGate.Payment.BankBillet
@@ -121,7 +115,7 @@ namespace CYREVIA.TranGate.Payment.BankBillet
         public static CYREVIA.Framework.DataBase.DataBase CreateDatabase()
         {
             string strPath = Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory) + "\\Web.config";
-            return new CYREVIA.Framework.DataBase.DataBase(CYREVIA.Framework.DataBase.DataBaseType.SQLServer, ConfigurationManager.ConnectionStrings["WebApi"].ConnectionString);
+            return new CYREVIA.Framework.DataBase.DataBase(CYREVIA.Framework.DataBase.DataBaseType.SqlServer, ConfigurationManager.ConnectionStrings["WebApi"].ConnectionString);
         }
 
         /// <summary>
