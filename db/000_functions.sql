@@ -1,0 +1,45 @@
+-- Oracle built-ins that MariaDB (sql_mode=ORACLE) lacks, as stored functions in the schema.
+-- MariaDB has no overloading: each takes the argument list Mercury's SQL uses.
+DELIMITER $$
+
+-- TO_DATE(text, format): Oracle format elements turned into STR_TO_DATE's.
+CREATE OR REPLACE FUNCTION TO_DATE(P_TEXT VARCHAR2, P_FORMAT VARCHAR2) RETURN DATE
+AS
+  V_FORMAT VARCHAR2(100);
+BEGIN
+  V_FORMAT := UPPER(P_FORMAT);
+  V_FORMAT := REPLACE(REPLACE(V_FORMAT, 'YYYY', '%Y'), 'RRRR', '%Y');
+  V_FORMAT := REPLACE(REPLACE(REPLACE(V_FORMAT, 'HH24', '%H'), 'HH12', '%h'), 'HH', '%h');
+  V_FORMAT := REPLACE(REPLACE(V_FORMAT, 'MI', '%i'), 'SS', '%s');
+  V_FORMAT := REPLACE(REPLACE(REPLACE(REPLACE(V_FORMAT, 'DD', '%d'), 'MONTH', '%M'), 'MON', '%b'), 'MM', '%m');
+  V_FORMAT := REPLACE(REPLACE(V_FORMAT, 'YY', '%y'), 'RR', '%y');
+  V_FORMAT := REPLACE(REPLACE(V_FORMAT, 'AM', '%p'), 'PM', '%p');
+  RETURN STR_TO_DATE(P_TEXT, V_FORMAT);
+END;
+$$
+
+-- TO_NUMBER(text)
+CREATE OR REPLACE FUNCTION TO_NUMBER(P_TEXT VARCHAR2) RETURN DECIMAL(38,10)
+AS
+BEGIN
+  RETURN CAST(TRIM(P_TEXT) AS DECIMAL(38,10));
+END;
+$$
+
+-- TRUNC(date): the day at midnight.
+CREATE OR REPLACE FUNCTION TRUNC(P_DATE DATE) RETURN DATE
+AS
+BEGIN
+  RETURN DATE(P_DATE);
+END;
+$$
+
+-- REGEXP_LIKE(text, pattern): case-sensitive, as in Oracle; 1 or 0 serves as the condition.
+CREATE OR REPLACE FUNCTION REGEXP_LIKE(P_TEXT VARCHAR2, P_PATTERN VARCHAR2) RETURN NUMBER(1)
+AS
+BEGIN
+  RETURN CASE WHEN P_TEXT REGEXP CONCAT('(?-i)', P_PATTERN) THEN 1 ELSE 0 END;
+END;
+$$
+
+DELIMITER ;

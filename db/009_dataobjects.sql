@@ -1,0 +1,38 @@
+-- Tables, sequences and procedures of the DataObjects layer (part 009) that a job uses.
+
+-- PreregistrationLocalTd
+CREATE TABLE PREREGISTRATIONLOCAL (
+  PRL_ID      NUMBER(10)    NOT NULL,
+  PRL_DESC    VARCHAR2(100) NOT NULL,
+  PRL_COMMENT VARCHAR2(500),
+  PRL_STATUS  CHAR(1)       DEFAULT 'A' NOT NULL,
+  PRL_REGUSER VARCHAR2(50),
+  PRL_REGDATE DATE          DEFAULT SYSDATE,
+  CONSTRAINT PK_PREREGISTRATIONLOCAL PRIMARY KEY (PRL_ID)
+);
+
+-- SendMailsTd.SequenceName
+CREATE SEQUENCE SMA_ID START WITH 1 INCREMENT BY 1 NOCACHE;
+
+DELIMITER $$
+
+-- PreRegsitrationLocalDo.ListLocal: the active locations, or only P_PRL_ID's when given.
+-- P_RESULT 1 with a message when the caller's procedure version is not this one's.
+-- (Oracle's P_CURSOR OUT: here the result set comes back directly.)
+CREATE OR REPLACE PROCEDURE WSCH_LISTLOCAL(P_PROC_VERSION IN NUMBER, P_RESULT OUT NUMBER,
+  P_RESULT_MSG OUT VARCHAR2, P_PRL_ID IN NUMBER)
+AS
+BEGIN
+  P_RESULT := 0;
+  IF P_PROC_VERSION <> 15001 THEN
+    P_RESULT := 1;
+    P_RESULT_MSG := 'Versão de procedure incompatível: ' || P_PROC_VERSION;
+  END IF;
+  SELECT PRL_ID, PRL_DESC, PRL_COMMENT, PRL_STATUS, PRL_REGUSER, PRL_REGDATE
+    FROM PREREGISTRATIONLOCAL
+   WHERE P_RESULT = 0 AND PRL_STATUS = 'A' AND (P_PRL_ID IS NULL OR PRL_ID = P_PRL_ID)
+   ORDER BY PRL_DESC;
+END;
+$$
+
+DELIMITER ;

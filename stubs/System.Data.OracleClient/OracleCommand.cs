@@ -1,0 +1,237 @@
+// Stand-in for the Oracle client (System.Data.OracleClient): the command. Each execution builds a
+// MySqlConnector command: ":name" binds become "@NAME" (outside quotes and comments); a stored
+// procedure becomes "CALL name(...)" with its arguments in the procedure's own order, OUT values
+// travelling in user variables and copied back into the parameters; a cursor parameter is left
+// out, since a MariaDB procedure hands its result set back directly; ALTER SESSION does nothing.
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Text;
+using System.Text.RegularExpressions;
+using MySqlConnector;
+
+namespace System.Data.OracleClient
+{
+    public sealed class OracleCommand : DbCommand
+    {
+        private static readonly Regex gAlterSession = new Regex(@"^\s*ALTER\s+SESSION\b", RegexOptions.IgnoreCase);
+
+        private readonly OracleParameterCollection gParameters = new OracleParameterCollection();
+        private OracleConnection gConnection;
+        private OracleTransaction gTransaction;
+
+        public OracleCommand() { }
+
+        public OracleCommand(string commandText, OracleConnection connection)
+        {
+            CommandText = commandText;
+            gConnection = connection;
+        }
+
+        public override string CommandText { get; set; }
+        public override int CommandTimeout { get; set; } = 30;
+        public override CommandType CommandType { get; set; } = CommandType.Text;
+        public override bool DesignTimeVisible { get; set; }
+        public override UpdateRowSource UpdatedRowSource { get; set; }
+
+        public new OracleConnection Connection
+        {
+            get { return gConnection; }
+            set { gConnection = value; }
+        }
+
+        protected override DbConnection DbConnection
+        {
+            get { return gConnection; }
+            set { gConnection = (OracleConnection)value; }
+        }
+
+        public new OracleTransaction Transaction
+        {
+            get { return gTransaction; }
+            set { gTransaction = value; }
+        }
+
+        protected override DbTransaction DbTransaction
+        {
+            get { return gTransaction; }
+            set { gTransaction = (OracleTransaction)value; }
+        }
+
+        public new OracleParameterCollection Parameters
+        {
+            get { return gParameters; }
+        }
+
+        protected override DbParameterCollection DbParameterCollection
+        {
+            get { return gParameters; }
+        }
+
+        public override void Cancel() { }
+        public override void Prepare() { }
+
+        protected override DbParameter CreateDbParameter()
+        {
+            return new OracleParameter();
+        }
+
+        public override int ExecuteNonQuery()
+        {
+            if (IsNoOp) return 0;
+            List<OracleParameter> lOut = new List<OracleParameter>();
+            using (MySqlCommand lCommand = Build(lOut))
+            {
+                int lRows = lCommand.ExecuteNonQuery();
+                CopyOut(lOut);
+                return lRows;
+            }
+        }
+
+        public override object ExecuteScalar()
+        {
+            if (IsNoOp) return null;
+            using (DbDataReader lReader = ExecuteDbDataReader(CommandBehavior.Default))
+                return lReader.Read() ? lReader.GetValue(0) : null;
+        }
+
+        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
+        {
+            List<OracleParameter> lOut = new List<OracleParameter>();
+            MySqlCommand lCommand = Build(lOut);
+            MySqlDataReader lReader = lCommand.ExecuteReader(behavior & ~CommandBehavior.CloseConnection);
+            return new OracleDataReader(lReader, delegate
+            {
+                lCommand.Dispose();
+                CopyOut(lOut);
+                if ((behavior & CommandBehavior.CloseConnection) != 0) gConnection.Close();
+            });
+        }
+
+        private bool IsNoOp
+        {
+            get { return CommandType == CommandType.Text && gAlterSession.IsMatch(CommandText ?? string.Empty); }
+        }
+
+        private MySqlCommand Build(List<OracleParameter> pOut)
+        {
+            MySqlCommand lCommand = new MySqlCommand();
+            lCommand.Connection = gConnection.Inner;
+            lCommand.CommandTimeout = CommandTimeout;
+            lCommand.CommandText = CommandType == CommandType.StoredProcedure ? Call(lCommand, pOut) : Binds(lCommand);
+            return lCommand;
+        }
+
+        private void Bind(MySqlCommand pCommand, OracleParameter pParameter)
+        {
+            string lName = "@" + pParameter.BindName;
+            if (!pCommand.Parameters.Contains(lName)) pCommand.Parameters.AddWithValue(lName, pParameter.ValueToSend());
+        }
+
+        /// <summary>Rewrites ":name" to "@NAME" outside quotes and comments, binding each name used.</summary>
+        private string Binds(MySqlCommand pCommand)
+        {
+            string lText = CommandText ?? string.Empty;
+            StringBuilder lResult = new StringBuilder(lText.Length);
+            int i = 0;
+            while (i < lText.Length)
+            {
+                char c = lText[i];
+                int lEnd = i + 1;
+                if (c == '\'' || c == '"')
+                {
+                    lEnd = lText.IndexOf(c, i + 1);
+                    lEnd = lEnd < 0 ? lText.Length : lEnd + 1;
+                }
+                else if (c == '-' && i + 1 < lText.Length && lText[i + 1] == '-')
+                {
+                    lEnd = lText.IndexOf('\n', i);
+                    lEnd = lEnd < 0 ? lText.Length : lEnd;
+                }
+                else if (c == '/' && i + 1 < lText.Length && lText[i + 1] == '*')
+                {
+                    lEnd = lText.IndexOf("*/", i + 2, StringComparison.Ordinal);
+                    lEnd = lEnd < 0 ? lText.Length : lEnd + 2;
+                }
+                else if (c == ':' && i + 1 < lText.Length && (char.IsLetterOrDigit(lText[i + 1]) || lText[i + 1] == '_'))
+                {
+                    while (lEnd < lText.Length && (char.IsLetterOrDigit(lText[lEnd]) || lText[lEnd] == '_' || lText[lEnd] == '$' || lText[lEnd] == '#')) lEnd++;
+                    int lIndex = gParameters.IndexOf(lText.Substring(i + 1, lEnd - i - 1));
+                    if (lIndex < 0) throw new InvalidOperationException("ORA-01008: not all variables bound (" + lText.Substring(i, lEnd - i) + ")");
+                    Bind(pCommand, gParameters.Items[lIndex]);
+                    lResult.Append('@').Append(gParameters.Items[lIndex].BindName);
+                    i = lEnd;
+                    continue;
+                }
+                lResult.Append(lText, i, lEnd - i);
+                i = lEnd;
+            }
+            return lResult.ToString();
+        }
+
+        /// <summary>"CALL name(@IN, @__O_OUT...)" with the arguments in the routine's declared order;
+        /// a ReturnValue parameter makes it "SET @__O_X = name(...)" for a function.</summary>
+        private string Call(MySqlCommand pCommand, List<OracleParameter> pOut)
+        {
+            string lName = CommandText.Trim();
+            List<string> lArguments = new List<string>();
+            StringBuilder lSets = new StringBuilder();
+            foreach (string lParameterName in RoutineParameters(lName))
+            {
+                int lIndex = gParameters.IndexOf(lParameterName);
+                if (lIndex < 0) { lArguments.Add("NULL"); continue; }
+                OracleParameter lParameter = gParameters.Items[lIndex];
+                if (lParameter.Direction == ParameterDirection.Input)
+                {
+                    Bind(pCommand, lParameter);
+                    lArguments.Add("@" + lParameter.BindName);
+                    continue;
+                }
+                string lVariable = "@__O_" + lParameter.BindName;
+                if (lParameter.Direction == ParameterDirection.InputOutput)
+                {
+                    Bind(pCommand, lParameter);
+                    lSets.Append("SET ").Append(lVariable).Append(" = @").Append(lParameter.BindName).Append("; ");
+                }
+                lArguments.Add(lVariable);
+                pOut.Add(lParameter);
+            }
+            OracleParameter lReturn = gParameters.Items.Find(p => p.Direction == ParameterDirection.ReturnValue);
+            if (lReturn != null)
+            {
+                pOut.Add(lReturn);
+                return lSets + "SET @__O_" + lReturn.BindName + " = " + lName + "(" + string.Join(", ", lArguments) + ")";
+            }
+            return lSets + "CALL " + lName + "(" + string.Join(", ", lArguments) + ")";
+        }
+
+        /// <summary>The routine's parameter names in declared order, from information_schema.</summary>
+        private List<string> RoutineParameters(string pName)
+        {
+            int lDot = pName.LastIndexOf('.');
+            List<string> lNames = new List<string>();
+            using (MySqlCommand lCommand = new MySqlCommand(
+                "SELECT PARAMETER_NAME FROM information_schema.PARAMETERS WHERE SPECIFIC_SCHEMA = COALESCE(@S, DATABASE()) " +
+                "AND SPECIFIC_NAME = @N AND ORDINAL_POSITION > 0 ORDER BY ORDINAL_POSITION", gConnection.Inner))
+            {
+                lCommand.Parameters.AddWithValue("@S", lDot < 0 ? null : pName.Substring(0, lDot));
+                lCommand.Parameters.AddWithValue("@N", pName.Substring(lDot + 1));
+                using (MySqlDataReader lReader = lCommand.ExecuteReader())
+                    while (lReader.Read()) lNames.Add(lReader.GetString(0));
+            }
+            return lNames;
+        }
+
+        /// <summary>Reads the OUT user variables back into their parameters.</summary>
+        private void CopyOut(List<OracleParameter> pOut)
+        {
+            if (pOut.Count == 0) return;
+            List<string> lVariables = pOut.ConvertAll(p => "@__O_" + p.BindName);
+            using (MySqlCommand lCommand = new MySqlCommand("SELECT " + string.Join(", ", lVariables), gConnection.Inner))
+            using (MySqlDataReader lReader = lCommand.ExecuteReader())
+            {
+                lReader.Read();
+                for (int i = 0; i < pOut.Count; i++) pOut[i].Value = pOut[i].ValueReceived(lReader.GetValue(i));
+            }
+        }
+    }
+}
