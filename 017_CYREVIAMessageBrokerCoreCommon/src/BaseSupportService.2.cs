@@ -1,10 +1,8 @@
 using System;
 using System.Data.Common;
 using CYREVIA.MessageBroker.ProtocolAdapterStructs;
-using CYREVIA.MessageBroker.WifiStructs;
 using System.Collections.Concurrent;
 using System.Xml.Serialization;
-using MessagingToolkit.QRCode.Codec;
 
 namespace CYREVIA.MessageBroker.CoreCommon
 {

@@ -53,6 +53,7 @@ namespace CYREVIA.MessageBroker.CoreCommon
             TripleDES TCHCryptObject = TripleDES.Create();
 
             TCHCryptObject.Mode = CipherMode.CBC;
+            TCHCryptObject.Padding = PaddingMode.Zeros;
             TCHCryptObject.IV = _IniVector;
             TCHCryptObject.KeySize = TRIPLEDES_KEY_SIZE * 8;
             TCHCryptObject.Key = _Key;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
+using CYREVIA.MessageBroker.CoreCommon;
 
 namespace CYREVIA.MessageBroker.ProtocolAdapterStructs
 {
@@ -47,7 +48,7 @@ namespace CYREVIA.MessageBroker.ProtocolAdapterStructs
             switch (MessageVersion)
             {
                 case 1:
-                    ChangePasswordRequest_V1 objChangePasswordRequest_V1 = (ChangePasswordRequest_V1)Common.FromBytes(pData, ChangePasswordRequest_V1.GetSize(), typeof(ChangePasswordRequest_V1));
+                    ChangePasswordRequest_V1 objChangePasswordRequest_V1 = (ChangePasswordRequest_V1)StructureMarshal.FromBytes(pData, ChangePasswordRequest_V1.GetSize(), typeof(ChangePasswordRequest_V1));
 
                     CurrentPassword = (objChangePasswordRequest_V1.CurrentPsw.ToString());
                     NewPassword = (objChangePasswordRequest_V1.NewPsw.ToString());
@@ -64,7 +65,7 @@ namespace CYREVIA.MessageBroker.ProtocolAdapterStructs
                     break;
 
                 case 2:
-                    ChangePasswordRequest_V2 objChangePasswordRequest_V2 = (ChangePasswordRequest_V2)Common.FromBytes(pData, ChangePasswordRequest_V2.GetSize(), typeof(ChangePasswordRequest_V2));
+                    ChangePasswordRequest_V2 objChangePasswordRequest_V2 = (ChangePasswordRequest_V2)StructureMarshal.FromBytes(pData, ChangePasswordRequest_V2.GetSize(), typeof(ChangePasswordRequest_V2));
 
                     // Encoding.Default is the machine's ANSI code page. Trim strips whitespace
                     // padding but keeps NUL characters.

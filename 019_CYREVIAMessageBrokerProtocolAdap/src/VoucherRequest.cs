@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using CYREVIA.MessageBroker.CoreCommon;
 
 namespace CYREVIA.MessageBroker.ProtocolAdapterStructs
 {
@@ -298,7 +299,7 @@ namespace CYREVIA.MessageBroker.ProtocolAdapterStructs
                     {
                         // Reads the fixed part from offset 0. The reason bytes come after it and
                         // are not part of the structure.
-                        _TmpData = (VoucherRequestV1)CYREVIA.MessageBroker.ProtocolAdapterStructs.Common.FromBytes(pData, (int)VoucherRequestV1.GetSize(), typeof(VoucherRequestV1), 0);
+                        _TmpData = (VoucherRequestV1)StructureMarshal.FromBytes(pData, (int)VoucherRequestV1.GetSize(), typeof(VoucherRequestV1), 0);
                         _issuer = _TmpData.IssuerId;
                         _cardSerialNumber = _TmpData.CrdIntSnr;
                         _appId = _TmpData.ApplicationId;
@@ -318,7 +319,7 @@ namespace CYREVIA.MessageBroker.ProtocolAdapterStructs
                     {
                         if (pData != null)
                         {
-                            Common.ByteStreamReader reader = new Common.ByteStreamReader(pData);
+                            ByteStreamReader reader = new ByteStreamReader(pData);
                             // Fields are read strictly in wire order. The application id comes
                             // before the issuer, and both are two bytes, so swapping these reads
                             // would silently exchange the two values.
@@ -341,7 +342,7 @@ namespace CYREVIA.MessageBroker.ProtocolAdapterStructs
                     {
                         if (pData != null)
                         {
-                            Common.ByteStreamReader reader = new Common.ByteStreamReader(pData);
+                            ByteStreamReader reader = new ByteStreamReader(pData);
                             _cardSerialNumber = reader.GetUInt64();
                             _appId = reader.GetUInt16();
                             _issuer = reader.GetUInt16();
@@ -360,7 +361,7 @@ namespace CYREVIA.MessageBroker.ProtocolAdapterStructs
                     {
                         if (pData != null)
                         {
-                            Common.ByteStreamReader reader = new Common.ByteStreamReader(pData);
+                            ByteStreamReader reader = new ByteStreamReader(pData);
                             _cardSerialNumber = reader.GetUInt64();
                             _appId = reader.GetUInt16();
                             _issuer = reader.GetUInt16();
@@ -379,7 +380,7 @@ namespace CYREVIA.MessageBroker.ProtocolAdapterStructs
                     {
                         if (pData != null)
                         {
-                            Common.ByteStreamReader reader = new Common.ByteStreamReader(pData);
+                            ByteStreamReader reader = new ByteStreamReader(pData);
                             _cardSerialNumber = reader.GetUInt64();
                             _appId = reader.GetUInt16();
                             _issuer = reader.GetUInt16();
@@ -401,7 +402,7 @@ namespace CYREVIA.MessageBroker.ProtocolAdapterStructs
                     {
                         if (pData != null)
                         {
-                            Common.ByteStreamReader reader = new Common.ByteStreamReader(pData);
+                            ByteStreamReader reader = new ByteStreamReader(pData);
                             _cardSerialNumber = reader.GetUInt64();
                             _appId = reader.GetUInt16();
                             _issuer = reader.GetUInt16();
@@ -428,7 +429,7 @@ namespace CYREVIA.MessageBroker.ProtocolAdapterStructs
                     {
                         if (pData != null)
                         {
-                            Common.ByteStreamReader reader = new Common.ByteStreamReader(pData);
+                            ByteStreamReader reader = new ByteStreamReader(pData);
                             _cardSerialNumber = reader.GetUInt64();
                             _appId = reader.GetUInt16();
                             _issuer = reader.GetUInt16();
@@ -455,7 +456,7 @@ namespace CYREVIA.MessageBroker.ProtocolAdapterStructs
                     {
                         if (pData != null)
                         {
-                            Common.ByteStreamReader reader = new Common.ByteStreamReader(pData);
+                            ByteStreamReader reader = new ByteStreamReader(pData);
                             _cardSerialNumber = reader.GetUInt64();
                             _appId = reader.GetUInt16();
                             _issuer = reader.GetUInt16();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using CYREVIA.MessageBroker.WifiStructs;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -10,7 +9,6 @@ using System.IO;
 using System.Reflection;
 using CYREVIA.MessageBroker.Common;
 
-using CYREVIA.MessageBroker.TcpCommon;
 
 
 namespace CYREVIA.MessageBroker.SAMCommon

@@ -1,6 +1,5 @@
 using System;
 using System.Net.Sockets;
-using CYREVIA.MessageBroker.SAM.ProtocolAdapter;
 using CYREVIA.MessageBroker.Common;
 
 namespace CYREVIA.MessageBroker.SAMCommon

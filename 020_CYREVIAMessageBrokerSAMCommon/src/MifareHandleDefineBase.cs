@@ -1,8 +1,4 @@
-using CYREVIA.Common.Data;
 using CYREVIA.MessageBroker.ProtocolAdapterStructs;
-using CYREVIA.MessageBroker.ProtocolAdapterStructs.RepacotTransaction.PreSale;
-using CYREVIA.MessageBroker.WifiStructs;
-using CYREVIA.MessageBroker.WifiStructs.Summary;
 using System;
 using System.Collections.Generic;
 using System.IO;

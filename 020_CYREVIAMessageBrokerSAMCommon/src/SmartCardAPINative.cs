@@ -199,7 +199,7 @@ namespace CYREVIA.MessageBroker.SAMCommon
 			UInt32 auxProtocol = 0x00;
 
 			long returnError = SCardConnect(pContext, pReaderName, (uint)pShareMode, (uint)pProtocol, out pCardHandle, out activeProtocol);
-			if (returnError == (long)SCardAbstractor.ErrorCode.SUCCESS)
+			if (returnError == (long)SmartCardAbstractor.ErrorCode.SUCCESS)
 			{
 				// VERIFICA SE O STATUS DO CARTAO EH ACESSAVEL.
 				// O MESMO TEM QUE ESTAR ACESSIVEL PARA PODER VALIDAR
@@ -212,7 +212,7 @@ namespace CYREVIA.MessageBroker.SAMCommon
 				byte[] attribute = new byte[0x10];
 				returnError = SCardStatus(pCardHandle, pReaderName, ref readerLength, out readerState, out activeProtocol, attribute, ref attributeLength);
 				// VERIFICA COMUNICACAO COM CARTAO
-				if (returnError == (long)SCardAbstractor.ErrorCode.SUCCESS && attribute[2] != endProtocolSpecs)
+				if (returnError == (long)SmartCardAbstractor.ErrorCode.SUCCESS && attribute[2] != endProtocolSpecs)
 				{
 					// RESOLVE O ERRO DA CARD READER ATRAVES DE
 					// TENTATIVAS DE RECONEXAO.
@@ -221,12 +221,12 @@ namespace CYREVIA.MessageBroker.SAMCommon
 						// Reconnecting with SCARD_RESET_CARD resets the card; the loop stops at
 						// the first failure and returns that code.
 						returnError = SCardReconnect(pCardHandle, (uint)pShareMode, (uint)pProtocol, (uint)SCARD_RESET_CARD, ref auxProtocol);
-						if (returnError != (long)SCardAbstractor.ErrorCode.SUCCESS)
+						if (returnError != (long)SmartCardAbstractor.ErrorCode.SUCCESS)
 							break;
 					}
 				}
 			}
-			else if (returnError == (long)SCardAbstractor.ErrorCode.SCARD_W_RESET_CARD)
+			else if (returnError == (long)SmartCardAbstractor.ErrorCode.SCARD_W_RESET_CARD)
 			{
 				returnError = SCardReconnect(pCardHandle, (uint)pShareMode, (uint)pProtocol, (uint)SCARD_RESET_CARD, ref auxProtocol);
 			}
@@ -270,7 +270,7 @@ namespace CYREVIA.MessageBroker.SAMCommon
 					returncode = SCardReconnect(pCardHandle, (uint)SmartCardShareMode.SCARD_SHARE_SHARED, (uint)Protocol, (uint)SCARD_RESET_CARD, ref aux);
 					gCounterGetStatusReconnects++;
 				}
-				else if (returncode == (long)SCardAbstractor.ErrorCode.SUCCESS) { break; }
+				else if (returncode == (long)SmartCardAbstractor.ErrorCode.SUCCESS) { break; }
 			}
 
 			return returncode;
@@ -352,7 +352,7 @@ namespace CYREVIA.MessageBroker.SAMCommon
 
 			// Present or specific state both count as a card being there; the ATR is then returned
 			// as hex text.
-			if (returncode == (long)SCardAbstractor.ErrorCode.SUCCESS && (pState == SCARD_PRESENT || pState == SCARD_SPECIFIC))
+			if (returncode == (long)SmartCardAbstractor.ErrorCode.SUCCESS && (pState == SCARD_PRESENT || pState == SCARD_SPECIFIC))
 			{
 				// Each byte is padded to two digits, e.g. 0x5 gives "05"; all 16 slots are
 				// formatted, not just pAtrLen bytes.
@@ -360,14 +360,14 @@ namespace CYREVIA.MessageBroker.SAMCommon
 					pAtr += String.Format("{0:X}", b).PadLeft(2, '0');
 				return true;
 			}
-			else if (returncode == (long)SCardAbstractor.ErrorCode.SCARD_W_RESET_CARD)
+			else if (returncode == (long)SmartCardAbstractor.ErrorCode.SCARD_W_RESET_CARD)
 			{
 				uint rreturn = 0;
 				// The state and ATR checked after this reconnect are still the ones read before
 				// it.
 				returncode = SCardReconnect(pCardHandle, (uint)SmartCardShareMode.SCARD_SHARE_SHARED, 1, (uint)SCARD_RESET_CARD, ref rreturn);
 
-				if (returncode == (long)SCardAbstractor.ErrorCode.SUCCESS && (pState == SCARD_PRESENT || pState == SCARD_SPECIFIC))
+				if (returncode == (long)SmartCardAbstractor.ErrorCode.SUCCESS && (pState == SCARD_PRESENT || pState == SCARD_SPECIFIC))
 				{
 					foreach (byte b in Atr)
 						pAtr += String.Format("{0:X}", b).PadLeft(2, '0');

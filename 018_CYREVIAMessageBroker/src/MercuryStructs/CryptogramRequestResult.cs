@@ -1,4 +1,5 @@
 using CYREVIA.MessageBroker.CoreCommon;
+using CYREVIA.MessageBroker.SAMCommon;
 using System;
 using System.Diagnostics;
 using SamBoxEthStructs = CYREVIA.MessageBroker.MercuryStructs.SamBoxEthernetStructs;
@@ -128,7 +129,7 @@ namespace CYREVIA.MessageBroker.MercuryStructs
                     CSN = StringHEX.HexStringToByteArray(pDebitRequestItem.csn),
                     PurseData = new TPurseData
                     {
-                        PurseTrans = new TPurseTrans[2]
+                        PurseTrans = new SAMCommon.TPurseTrans[2]
                     }
                 };
                 // The purse counters are 3-byte fields. Only the first two bytes from BitConverter
@@ -261,9 +262,9 @@ namespace CYREVIA.MessageBroker.MercuryStructs
                                     PurseData = new TPurseData
                                     {
                                         PurseMan = (TPurseMan)StructureMarshal.FromBytes(reader.GetBytes(18), 18, typeof(TPurseMan)),
-                                        PurseTrans = new TPurseTrans[2] { 
-                                            (TPurseTrans)StructureMarshal.FromBytes(reader.GetBytes(19), 19, typeof(TPurseTrans)), 
-                                            (TPurseTrans)StructureMarshal.FromBytes(reader.GetBytes(19), 19, typeof(TPurseTrans)) 
+                                        PurseTrans = new SAMCommon.TPurseTrans[2] { 
+                                            (SAMCommon.TPurseTrans)StructureMarshal.FromBytes(reader.GetBytes(19), 19, typeof(SAMCommon.TPurseTrans)), 
+                                            (SAMCommon.TPurseTrans)StructureMarshal.FromBytes(reader.GetBytes(19), 19, typeof(SAMCommon.TPurseTrans)) 
                                         }
                                     }
                                 };

@@ -1,4 +1,5 @@
 using CYREVIA.MessageBroker.CoreCommon;
+using CYREVIA.MessageBroker.SAMCommon;
 using System.Diagnostics;
 
 namespace CYREVIA.MessageBroker.MercuryStructs
@@ -70,12 +71,12 @@ namespace CYREVIA.MessageBroker.MercuryStructs
                     PurseData = new TPurseData
                     {
                         PurseMan = (TPurseMan) StructureMarshal.FromBytes(reader.GetBytes(18), 18, typeof(TPurseMan)),
-                        PurseTrans = new TPurseTrans[2]
+                        PurseTrans = new SAMCommon.TPurseTrans[2]
                     }
                 };
 
-                (CreditInfo.PurseData.PurseTrans[0]) = (TPurseTrans) StructureMarshal.FromBytes(reader.GetBytes(19), 19, typeof(TPurseTrans));
-                CreditInfo.PurseData.PurseTrans[1] = (TPurseTrans) StructureMarshal.FromBytes(reader.GetBytes(19), 19, typeof(TPurseTrans));
+                (CreditInfo.PurseData.PurseTrans[0]) = (SAMCommon.TPurseTrans) StructureMarshal.FromBytes(reader.GetBytes(19), 19, typeof(SAMCommon.TPurseTrans));
+                CreditInfo.PurseData.PurseTrans[1] = (SAMCommon.TPurseTrans) StructureMarshal.FromBytes(reader.GetBytes(19), 19, typeof(SAMCommon.TPurseTrans));
                 // Whatever follows the 76 fixed bytes is the card command, possibly empty.
                 ApduCommand = reader.ReadRemainingBytes();
             }
