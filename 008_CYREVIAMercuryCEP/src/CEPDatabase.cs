@@ -375,7 +375,7 @@ namespace CYREVIA.Mercury.CEP
             // result changes in between.
             DataBase database = returnBase();
             SqlQuery sql = null;
-            if (database.DataBaseType == DataBaseType.SqlDataClient)
+            if (database.DataBaseType == DataBaseType.SqlServer)
                 sql = new SqlQuery(returnBase(), GetQueryLike(str_CEP));
             else
                 sql = new SqlQuery(returnBase(), GetQueryLikeOracle(str_CEP));
@@ -490,7 +490,7 @@ namespace CYREVIA.Mercury.CEP
                 DataBase base_ = returnBase();
                 // Only the dialect is chosen from this connection; the query runs on a fresh
                 // returnBase() result.
-                if (base_.DataBaseType == DataBaseType.OracleDataAccess)
+                if (base_.DataBaseType == DataBaseType.Oracle)
                     sql = new SqlQuery(returnBase(), GetQueryOracle(str_CEP));
                 else
                     sql = new SqlQuery(returnBase(), GetQuery(str_CEP));
@@ -535,7 +535,7 @@ namespace CYREVIA.Mercury.CEP
 
                 // Oracle table structure are differents from SqlServer
                 DataBase base_ = Instance.CreateDatabase(str_Connection);
-                if (base_.DataBaseType == DataBaseType.OracleDataAccess)
+                if (base_.DataBaseType == DataBaseType.Oracle)
                     sql = new SqlQuery(base_, GetQueryOracle(str_CEP));
                 else
                     sql = new SqlQuery(base_, GetQuery(str_CEP));

@@ -17,7 +17,7 @@ namespace CYREVIA.Mercury.CEP
             ConfigurationReader config = ConfigurationCache.Fetch(configfile);
 
             // Any provider value other than "oracle", in any letter case, selects SQL Server.
-            DataBaseType dbtype = config.Provider.ToLower() == "oracle" ? DataBaseType.OracleDataAccess : DataBaseType.SqlDataClient;
+            DataBaseType dbtype = config.Provider.ToLower() == "oracle" ? DataBaseType.Oracle : DataBaseType.SqlServer;
             
             return new DataBase(dbtype, config.ConnectionString);
         }
@@ -29,9 +29,9 @@ namespace CYREVIA.Mercury.CEP
             // The dialect is inferred only from the text "initial catalog" after position 0;
             // anything else, including other casings, is treated as Oracle.
             if (ConnectionString.IndexOf("initial catalog") > 0)
-                dbtype = DataBaseType.SqlDataClient;
+                dbtype = DataBaseType.SqlServer;
             else
-                dbtype = DataBaseType.OracleDataAccess;
+                dbtype = DataBaseType.Oracle;
 
             return new DataBase(dbtype, ConnectionString);
         }

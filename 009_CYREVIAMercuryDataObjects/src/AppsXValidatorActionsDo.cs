@@ -14,16 +14,16 @@ namespace CYREVIA.Mercury.DataObjects {
 		/// validator action ids.
 		/// </summary>
 		private static void ValidateInsert(DataFieldCollection pValues, OperationResult pResult) {
-			DataObjects.GenericDataObject.ValidateConversion(pValues, pResult);
+			GenericDataObject.ValidateConversion(pValues, pResult);
 			if (pResult.IsValid) {
 
 #region BTI:: REQ
  
-						DataObjects.GenericDataObject.ValidateRequired(TableDefinitions.ApplicationXValidatorActionTd._APP_ID, pValues, pResult);
+						GenericDataObject.ValidateRequired(TableDefinitions.ApplicationXValidatorActionTd._APP_ID, pValues, pResult);
 					
-						DataObjects.GenericDataObject.ValidateRequired(TableDefinitions.ApplicationXValidatorActionTd._ISS_ID, pValues, pResult);
+						GenericDataObject.ValidateRequired(TableDefinitions.ApplicationXValidatorActionTd._ISS_ID, pValues, pResult);
 					
-						DataObjects.GenericDataObject.ValidateRequired(TableDefinitions.ApplicationXValidatorActionTd._VA_ID, pValues, pResult);
+						GenericDataObject.ValidateRequired(TableDefinitions.ApplicationXValidatorActionTd._VA_ID, pValues, pResult);
 					
 #endregion BTI:: REQ
 			}
@@ -34,14 +34,14 @@ namespace CYREVIA.Mercury.DataObjects {
 		/// validator action linked to that pair, depending on the procedure.
 		/// </summary>
 		private static void ValidateDelete(DataFieldCollection pValues, OperationResult pResult) {
-			DataObjects.GenericDataObject.ValidateConversion(pValues, pResult);
+			GenericDataObject.ValidateConversion(pValues, pResult);
 			if (pResult.IsValid) {
 
 #region BTI:: REQ
  
-						DataObjects.GenericDataObject.ValidateRequired(TableDefinitions.ApplicationXValidatorActionTd._APP_ID, pValues, pResult);
+						GenericDataObject.ValidateRequired(TableDefinitions.ApplicationXValidatorActionTd._APP_ID, pValues, pResult);
 					
-						DataObjects.GenericDataObject.ValidateRequired(TableDefinitions.ApplicationXValidatorActionTd._ISS_ID, pValues, pResult);
+						GenericDataObject.ValidateRequired(TableDefinitions.ApplicationXValidatorActionTd._ISS_ID, pValues, pResult);
 					#endregion BTI:: REQ
 			}
 		}

@@ -26,13 +26,13 @@ namespace CYREVIA.Mercury.DataObjects
 				{
                     // On Oracle the procedure is called unqualified; on SQL Server it is called
                     // through the MERCURY schema, so a rename must change both names.
-                    if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+                    if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
                         oQuery = new SqlQuery(pTransaction, "INS_CLREXTERNALCHECKINGACCOUNT");
                     else
                         oQuery = new SqlQuery(pTransaction, "MERCURY.INS_CLREXTERNALCHECKINGACCOUNT");
 					// Parameters are added in a fixed order because the result is read back by
 					// position: 1 is P_RESULT, 2 is P_RESULT_MSG and 3 is the new id.
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
                         ((OracleParameter)oParam).OracleType = OracleType.UInt32;
                         else
                         ((SqlParameter)oParam).SqlDbType = SqlDbType.Int;oParam.ParameterName = "P_PROC_VERSION";
@@ -42,7 +42,7 @@ namespace CYREVIA.Mercury.DataObjects
 					oParam.Value = "10001";
 					aOutput.Add(oParam);
 					
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.UInt32;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Int;
@@ -53,7 +53,7 @@ namespace CYREVIA.Mercury.DataObjects
 					
 					// The message buffer holds 200 characters, so a longer message from the
 					// procedure arrives cut off or makes the call fail, depending on the provider.
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 					{
 						((OracleParameter)oParam).OracleType = OracleType.VarChar;
 						((OracleParameter)oParam).Size = 200;
@@ -68,7 +68,7 @@ namespace CYREVIA.Mercury.DataObjects
 					oParam.Value = String.Empty;
 					aOutput.Add(oParam);
 					
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.UInt32;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Int;
@@ -80,7 +80,7 @@ namespace CYREVIA.Mercury.DataObjects
 					aOutput.Add(oParam);
 					
 
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.UInt32;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Int;
@@ -90,7 +90,7 @@ namespace CYREVIA.Mercury.DataObjects
 					aOutput.Add(oParam);
 					
 
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.UInt32;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Int;
@@ -100,7 +100,7 @@ namespace CYREVIA.Mercury.DataObjects
 					aOutput.Add(oParam);
 					
 
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.UInt32;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Int;
@@ -110,7 +110,7 @@ namespace CYREVIA.Mercury.DataObjects
 					aOutput.Add(oParam);
 					
 
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.DateTime;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.DateTime;
@@ -120,7 +120,7 @@ namespace CYREVIA.Mercury.DataObjects
 					aOutput.Add(oParam);
 					
 
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.Number;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Decimal;

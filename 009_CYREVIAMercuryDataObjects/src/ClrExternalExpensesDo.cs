@@ -26,13 +26,13 @@ namespace CYREVIA.Mercury.DataObjects
 				{
                     // The Oracle name is unqualified and the SQL Server name uses the MERCURY
                     // schema; both must name the same procedure.
-                    if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+                    if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
                         oQuery = new SqlQuery(pTransaction, "INS_CLREXTERNALEXPENSES");
                     else
                         oQuery = new SqlQuery(pTransaction, "MERCURY.INS_CLREXTERNALEXPENSES");
 					// The order of this list must not change, because the outcome is read by
 					// index: 1 is the status, 2 the message and 3 the new id.
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
                         ((OracleParameter)oParam).OracleType = OracleType.UInt32;
                         else
                         ((SqlParameter)oParam).SqlDbType = SqlDbType.Int;oParam.ParameterName = "P_PROC_VERSION";
@@ -40,7 +40,7 @@ namespace CYREVIA.Mercury.DataObjects
 					oParam.Value = "10001";
 					aOutput.Add(oParam);
 					
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.UInt32;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Int;
@@ -50,7 +50,7 @@ namespace CYREVIA.Mercury.DataObjects
 					aOutput.Add(oParam);
 					
 					// Messages from the procedure are limited to 200 characters.
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 					{
 						((OracleParameter)oParam).OracleType = OracleType.VarChar;
 						((OracleParameter)oParam).Size = 200;
@@ -65,7 +65,7 @@ namespace CYREVIA.Mercury.DataObjects
 					oParam.Value = String.Empty;
 					aOutput.Add(oParam);
 					
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.UInt32;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Int;
@@ -77,7 +77,7 @@ namespace CYREVIA.Mercury.DataObjects
 					aOutput.Add(oParam);
 					
 
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.UInt32;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Int;
@@ -87,7 +87,7 @@ namespace CYREVIA.Mercury.DataObjects
 					aOutput.Add(oParam);
 					
 
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.UInt32;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Int;
@@ -97,7 +97,7 @@ namespace CYREVIA.Mercury.DataObjects
 					aOutput.Add(oParam);
 					
 
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.DateTime;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.DateTime;
@@ -107,7 +107,7 @@ namespace CYREVIA.Mercury.DataObjects
 					aOutput.Add(oParam);
 					
 
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.Number;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Decimal;

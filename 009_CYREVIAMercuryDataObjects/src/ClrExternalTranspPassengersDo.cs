@@ -27,13 +27,13 @@ namespace CYREVIA.Mercury.DataObjects
                     // The procedure name is shortened to INS_CLREXTERNALTRANSPPASSENG and must
                     // match the database object on both platforms; the SQL Server form is
                     // schema-qualified.
-                    if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+                    if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
                         oQuery = new SqlQuery(pTransaction, "INS_CLREXTERNALTRANSPPASSENG");
                     else
                         oQuery = new SqlQuery(pTransaction, "MERCURY.INS_CLREXTERNALTRANSPPASSENG");
 					// The first four parameters must stay in this order, since indexes 1, 2 and 3
 					// are read after the call.
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
                         ((OracleParameter)oParam).OracleType = OracleType.UInt32;
                         else
                         ((SqlParameter)oParam).SqlDbType = SqlDbType.Int;oParam.ParameterName = "P_PROC_VERSION";
@@ -41,7 +41,7 @@ namespace CYREVIA.Mercury.DataObjects
 					oParam.Value = "10001";
 					aOutput.Add(oParam);
 					
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.UInt32;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Int;
@@ -51,7 +51,7 @@ namespace CYREVIA.Mercury.DataObjects
 					aOutput.Add(oParam);
 					
 					// The status message buffer is limited to 200 characters.
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 					{
 						((OracleParameter)oParam).OracleType = OracleType.VarChar;
 						((OracleParameter)oParam).Size = 200;
@@ -66,7 +66,7 @@ namespace CYREVIA.Mercury.DataObjects
 					oParam.Value = String.Empty;
 					aOutput.Add(oParam);
 					
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.UInt32;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Int;
@@ -77,7 +77,7 @@ namespace CYREVIA.Mercury.DataObjects
 					aOutput.Add(oParam);
 					
 
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.UInt32;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Int;
@@ -87,7 +87,7 @@ namespace CYREVIA.Mercury.DataObjects
 					aOutput.Add(oParam);
 					
 
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.UInt32;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Int;
@@ -97,7 +97,7 @@ namespace CYREVIA.Mercury.DataObjects
 					aOutput.Add(oParam);
 					
 
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.UInt32;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Int;
@@ -107,7 +107,7 @@ namespace CYREVIA.Mercury.DataObjects
 					aOutput.Add(oParam);
 					
 
-					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.OracleDatabase)
+					oParam = oQuery.DataBase.CreateParameter();if (pTransaction.DataBase.DataBaseType == DataBaseType.Oracle)
 						((OracleParameter)oParam).OracleType = OracleType.UInt32;
 						else
 						((SqlParameter)oParam).SqlDbType = SqlDbType.Int;

@@ -6,7 +6,6 @@ namespace CYREVIA.Mercury.DataObjects
 	using System.Xml.Serialization;
 	using System.Collections.Generic;
 	using CYREVIA.Framework.DataBase;
-	using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 	/// <summary>
 	/// Stateless data-access helpers for WADM_ADD_CONDO and WADM_SEL_CONDO. Every method reports

@@ -30,7 +30,7 @@ namespace CYREVIA.Mercury.DataObjects
             set 
             {
                 if (value.Length > 6 && value.Substring(0, 6).ToUpper() == "_CRPY=")
-                    this.gConnectionString = Framework.Encryption.Crypto.Decrypt(value.Substring(6));
+                    this.gConnectionString = CYREVIA.Mercury.Utility.Crypto.Decrypt(value.Substring(6));
                 else
                     this.gConnectionString = value;
             }
@@ -66,7 +66,7 @@ namespace CYREVIA.Mercury.DataObjects
             set 
             {
                 if (value.Length > 6 && value.Substring(0, 6).ToUpper() == "_CRPY=")
-                        this.gDataBaseName = Framework.Encryption.Crypto.Decrypt(value.Substring(6));
+                        this.gDataBaseName = CYREVIA.Mercury.Utility.Crypto.Decrypt(value.Substring(6));
                     else
                         this.gDataBaseName = value;
             }
@@ -83,7 +83,7 @@ namespace CYREVIA.Mercury.DataObjects
             set
             {
                 if (value.Length > 6 && value.Substring(0, 6).ToUpper() == "_CRPY=")
-                    this.gDataSource = Framework.Encryption.Crypto.Decrypt(value.Substring(6));
+                    this.gDataSource = CYREVIA.Mercury.Utility.Crypto.Decrypt(value.Substring(6));
                 else
                     this.gDataSource = value;
             }
@@ -102,7 +102,7 @@ namespace CYREVIA.Mercury.DataObjects
             set
             {
                 if (value.Length > 6 && value.Substring(0, 6).ToUpper() == "_CRPY=")
-                        this.gUser = Framework.Encryption.Crypto.Decrypt(value.Substring(6));
+                        this.gUser = CYREVIA.Mercury.Utility.Crypto.Decrypt(value.Substring(6));
                     else
                         this.gUser = value;
             }
@@ -120,7 +120,7 @@ namespace CYREVIA.Mercury.DataObjects
             set
             {
                 if (value.Length > 6 && value.Substring(0, 6).ToUpper() == "_CRPY=")
-                    this.gPassword = Framework.Encryption.Crypto.Decrypt(value.Substring(6));
+                    this.gPassword = CYREVIA.Mercury.Utility.Crypto.Decrypt(value.Substring(6));
                 else
                     this.gPassword = value;
             }
@@ -162,7 +162,7 @@ namespace CYREVIA.Mercury.DataObjects
         {
 
             if (pConnectionString.Length > 6 && pConnectionString.Substring(0, 6).ToUpper() == "_CRPY=")
-                this.gConnectionString = Framework.Encryption.Crypto.Decrypt(pConnectionString.Substring(6));
+                this.gConnectionString = CYREVIA.Mercury.Utility.Crypto.Decrypt(pConnectionString.Substring(6));
             else
                 this.gConnectionString = pConnectionString;
             this.DataBaseType = pDataBaseType;
@@ -179,7 +179,7 @@ namespace CYREVIA.Mercury.DataObjects
         {
 
             if (pConnectionString.Length > 6 && pConnectionString.Substring(0, 6).ToUpper() == "_CRPY=")
-                this.gConnectionString = Framework.Encryption.Crypto.Decrypt(pConnectionString.Substring(6));
+                this.gConnectionString = CYREVIA.Mercury.Utility.Crypto.Decrypt(pConnectionString.Substring(6));
             else
                 this.gConnectionString = pConnectionString;
             this.DataBaseType = pDataBaseType;
@@ -195,23 +195,31 @@ namespace CYREVIA.Mercury.DataObjects
         public ConnectionInfo(string pConnectionString, int pDataBaseType, CultureInfo pDBCulture, string pUser, string pPassword)
         {
             if (pConnectionString.Length > 6 && pConnectionString.Substring(0, 6).ToUpper() == "_CRPY=")
-                this.gConnectionString = Framework.Encryption.Crypto.Decrypt(pConnectionString.Substring(6));
+                this.gConnectionString = CYREVIA.Mercury.Utility.Crypto.Decrypt(pConnectionString.Substring(6));
             else
                 this.gConnectionString = pConnectionString;
             this.DataBaseType = pDataBaseType;
             this.DBCulture = pDBCulture;
             if (pUser.Length > 6 && pUser.Substring(0, 6).ToUpper() == "_CRPY=")
-                this.gUser = Framework.Encryption.Crypto.Decrypt(pUser.Substring(6));
+                this.gUser = CYREVIA.Mercury.Utility.Crypto.Decrypt(pUser.Substring(6));
             else
                 this.gUser = pUser;
 
             if (pPassword.Length > 6 && pPassword.Substring(0, 6).ToUpper() == "_CRPY=")
-                this.gPassword = Framework.Encryption.Crypto.Decrypt(pPassword.Substring(6));
+                this.gPassword = CYREVIA.Mercury.Utility.Crypto.Decrypt(pPassword.Substring(6));
             else
                 this.gPassword = pPassword;
 
         }
         #endregion
+
+        /// <summary>
+        /// Database of these connection settings (Instance.CreateDatabase).
+        /// </summary>
+        public CYREVIA.Framework.DataBase.DataBase CreateDatabase()
+        {
+            return Instance.CreateDatabase(this);
+        }
         
 
     }

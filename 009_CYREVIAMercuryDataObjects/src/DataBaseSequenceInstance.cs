@@ -47,7 +47,7 @@ namespace CYREVIA.Mercury.DataObjects
         /// <param name="pIDFieldValue">Nome da sequência. O valor será buscado na tabela SEQUENCES, coluna SEQ_VALUE, pelo SEQ_NAME</param>
         /// <returns>o valor disonivel</returns>
         [Obsolete("Deve ser utilizada a sobrecarga que recebe a string de conexão")]
-        private decimal GetNext(DataBase pDatabase, string pIDFieldValue)
+        internal decimal GetNext(DataBase pDatabase, string pIDFieldValue)
         {
             Transaction lTransaction = null;
             SqlQuery lSqlQuery;
@@ -111,7 +111,7 @@ namespace CYREVIA.Mercury.DataObjects
         /// </summary>
         /// <param name="pSqlQuery">Query onde os parâmetros foram adicionados.</param>
         /// <param name="Fields">Campos que serão passados para a query.</param>
-        private void FillParameters(SqlQuery pSqlQuery, List<DBItem> Fields)
+        internal void FillParameters(SqlQuery pSqlQuery, List<DBItem> Fields)
         {
             string lStrParameter = ":";
 
@@ -153,7 +153,7 @@ namespace CYREVIA.Mercury.DataObjects
                 case ItemType.Date:
                     type = DbType.DateTime;
                     break;
-                case ItemType.Image:
+                case ItemType.Blob:
                     type = DbType.Binary;
                     break;
             }

@@ -36,6 +36,13 @@ namespace CYREVIA.Mercury.DataObjects
         }
 
         /// <summary>
+        /// A field given without a type is bound as text (DataFieldType.String).
+        /// </summary>
+        public DataField(string pName) : this(pName, DataFieldType.String)
+        {
+        }
+
+        /// <summary>
         /// Crea un campo del datos de la clase DataField para ser ejecutado en una base de datos.
         /// </summary>
         /// <param name="pName">El nombre de un campo en la base de datos. </param>

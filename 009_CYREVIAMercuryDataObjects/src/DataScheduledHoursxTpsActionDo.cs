@@ -9,7 +9,7 @@ namespace CYREVIA.Mercury.DataObjects
     /// Static data object for the link between a scheduled slot and an action type. It holds a
     /// sequence number, a maximum quantity and a registered quantity.
     /// </summary>
-    public static class DataScheduledHoursxTpsActionDo
+    public static partial class DataScheduledHoursxTpsActionDo
     {
         #region private methods
         /// <summary>
@@ -89,7 +89,7 @@ namespace CYREVIA.Mercury.DataObjects
         public static OperationResult Insert(Transaction pTransaction, DataFieldCollection pValues)
         {
             if(pTransaction != null)
-                return Insert(null, pTransaction, pValues);
+                return Insert((DataBase)null, pTransaction, pValues);
             throw new Exception(ErrorCodes.Transaction_CannotBeNull);
         }
         /// <summary>

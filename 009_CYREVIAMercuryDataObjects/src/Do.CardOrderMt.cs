@@ -271,7 +271,7 @@ namespace CYREVIA.Mercury.DataObjects
                     update.Condition = string.Format(" WHERE {0} = <<{0}", CardOrderMtTd._COM_ID.Name);
                     update.Conditions.Add(CardOrderMtTd._COM_ID.Name, pValues[CardOrderMtTd._COM_ID], (ItemType)CardOrderMtTd._COM_ID.DBType);
 
-                    update.Fields.Add(CardOrderMtTd._COM_STATUS.Name, "D", (ItemType)Types.VarChar);
+                    update.Fields.Add(CardOrderMtTd._COM_STATUS.Name, "D", (ItemType)DataFieldType.Varchar);
                     result.Trace("CardOrder: Executando o Update");
                     update.Execute(pTransaction);
                     #endregion

@@ -22,7 +22,7 @@ namespace CYREVIA.Mercury.DataObjects
             {
                 // Dates and reals are matched exactly; every other type becomes an upper-cased
                 // contains match, e.g. "ab" becomes "%AB%".
-                if (field.DBType == DBFieldType.DateTime || field.DBType == DBFieldType.Real)
+                if (field.DBType == DataFieldType.DateTime || field.DBType == DataFieldType.Number)
                 {
                     // ">>" marks a parameter name for SqlQuery, which binds the value added next.
                     pObject.Query = pObject.Query + " AND " + field.Name + "=" + ">>" + field.Name;

@@ -4,8 +4,8 @@ namespace CYREVIA.Mercury.DataObjects {
     /// returned OperationResult and never rethrows.
     /// </summary>
     public class FingerPrintAccuracyDtXUserTypeDo {
-        public static Framework.DataBase.OperationResult Update(CYREVIA.Framework.DataBase.Transaction pTransaction, DataFieldCollection pValues) {
-            Framework.DataBase.OperationResult loReturn = new Framework.DataBase.OperationResult(TableDefinitions.FingerPrintAccuracyDtXUserTypeTd.TableName, "FingerPrintAccuracyDtXUserType");
+        public static OperationResult Update(CYREVIA.Framework.DataBase.Transaction pTransaction, DataFieldCollection pValues) {
+            OperationResult loReturn = new OperationResult(TableDefinitions.FingerPrintAccuracyDtXUserTypeTd.TableName, "FingerPrintAccuracyDtXUserType");
             if (loReturn.IsValid) {
                 try {
                     CYREVIA.Framework.DataBase.UpdateCommand cmd = new Framework.DataBase.UpdateCommand(TableDefinitions.FingerPrintAccuracyDtXUserTypeTd.TableName);
@@ -26,7 +26,7 @@ namespace CYREVIA.Mercury.DataObjects {
                     // must check the result rather than rely on a throw.
                     cmd.Execute(pTransaction);
                 } catch (System.Exception ex) {
-                    loReturn.OperationException = new CYREVIA.Framework.DataBase.SerializableException(ex);
+                    loReturn.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
                 }
             }
             return loReturn;
@@ -35,8 +35,8 @@ namespace CYREVIA.Mercury.DataObjects {
         /// Sets the link status to "I". A pUT_ID of zero or less deactivates every user-type row
         /// under pFPAD_ID, not just one row.
         /// </summary>
-        public static Framework.DataBase.OperationResult Inactive(CYREVIA.Framework.DataBase.Transaction pTransaction, decimal pFPAD_ID, decimal pUT_ID) {
-            Framework.DataBase.OperationResult loReturn = new Framework.DataBase.OperationResult(TableDefinitions.FingerPrintAccuracyDtXUserTypeTd.TableName, "FingerPrintAccuracyDtXUserType");
+        public static OperationResult Inactive(CYREVIA.Framework.DataBase.Transaction pTransaction, decimal pFPAD_ID, decimal pUT_ID) {
+            OperationResult loReturn = new OperationResult(TableDefinitions.FingerPrintAccuracyDtXUserTypeTd.TableName, "FingerPrintAccuracyDtXUserType");
             if (loReturn.IsValid) {
                 try {
                     CYREVIA.Framework.DataBase.UpdateCommand cmd = new Framework.DataBase.UpdateCommand(TableDefinitions.FingerPrintAccuracyDtXUserTypeTd.TableName);
@@ -53,13 +53,13 @@ namespace CYREVIA.Mercury.DataObjects {
                     loReturn.Trace("Executando o Update");
                     cmd.Execute(pTransaction);
                 } catch (System.Exception ex) {
-                    loReturn.OperationException = new CYREVIA.Framework.DataBase.SerializableException(ex);
+                    loReturn.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
                 }
             }
             return loReturn;
         }
-        public static Framework.DataBase.OperationResult Insert(DataFieldCollection pValues, CYREVIA.Framework.DataBase.Transaction pTransaction, CYREVIA.Framework.DataBase.ConnectionInfo pConnInfo) {
-            Framework.DataBase.OperationResult loReturn = new Framework.DataBase.OperationResult(TableDefinitions.FingerPrintAccuracyDtXUserTypeTd.TableName, "FingerPrintAccuracyDtXUserType");
+        public static OperationResult Insert(DataFieldCollection pValues, CYREVIA.Framework.DataBase.Transaction pTransaction, ConnectionInfo pConnInfo) {
+            OperationResult loReturn = new OperationResult(TableDefinitions.FingerPrintAccuracyDtXUserTypeTd.TableName, "FingerPrintAccuracyDtXUserType");
             if (loReturn.IsValid) {
                 try {
                     CYREVIA.Framework.DataBase.InsertCommand cmd = new Framework.DataBase.InsertCommand(TableDefinitions.FingerPrintAccuracyDtXUserTypeTd.TableName);
@@ -67,7 +67,7 @@ namespace CYREVIA.Mercury.DataObjects {
                     // The new id is the current maximum plus one, read inside the caller's
                     // transaction. For example, a maximum of 41 gives 42. Two concurrent inserts
                     // can read the same maximum.
-                    decimal maxValue = CYREVIA.Framework.DataBase.DataBaseSequence.GetMaxValueField(TableDefinitions.FingerPrintAccuracyDtXUserTypeTd.TableName, TableDefinitions.FingerPrintAccuracyDtXUserTypeTd._FPADUT_ID.Name, pTransaction);
+                    decimal maxValue = CYREVIA.Mercury.DataObjects.DataBaseSequence.GetMaxValueField(TableDefinitions.FingerPrintAccuracyDtXUserTypeTd.TableName, TableDefinitions.FingerPrintAccuracyDtXUserTypeTd._FPADUT_ID.Name, pTransaction);
                     maxValue++;
 
                     loReturn.Trace("FingerPrintAccuracyDtXUserTypeDo: Adicionando campos ao objeto de insert");
@@ -86,7 +86,7 @@ namespace CYREVIA.Mercury.DataObjects {
                     // unset.
                     loReturn.ReturnObject = maxValue;
                 } catch (System.Exception ex) {
-                    loReturn.OperationException = new CYREVIA.Framework.DataBase.SerializableException(ex);
+                    loReturn.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
                 }
             }
             return loReturn;

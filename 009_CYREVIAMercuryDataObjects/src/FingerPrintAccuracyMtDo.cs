@@ -4,8 +4,8 @@ namespace CYREVIA.Mercury.DataObjects {
     /// the detail table.
     /// </summary>
     public class FingerPrintAccuracyMtDo {
-        public static Framework.DataBase.OperationResult Update(CYREVIA.Framework.DataBase.Transaction pTransaction, DataFieldCollection pValues) {
-            Framework.DataBase.OperationResult loReturn = new Framework.DataBase.OperationResult(TableDefinitions.FingerPrintAccuracyMtTd.TableName, "FingerPrintAccuracyMt");
+        public static OperationResult Update(CYREVIA.Framework.DataBase.Transaction pTransaction, DataFieldCollection pValues) {
+            OperationResult loReturn = new OperationResult(TableDefinitions.FingerPrintAccuracyMtTd.TableName, "FingerPrintAccuracyMt");
             if (loReturn.IsValid) {
                 try {
                     CYREVIA.Framework.DataBase.UpdateCommand cmd = new Framework.DataBase.UpdateCommand(TableDefinitions.FingerPrintAccuracyMtTd.TableName);
@@ -24,20 +24,20 @@ namespace CYREVIA.Mercury.DataObjects {
                     loReturn.Trace("Executando o Update");
                     cmd.Execute(pTransaction);
                 } catch (System.Exception ex) {
-                    loReturn.OperationException = new CYREVIA.Framework.DataBase.SerializableException(ex);
+                    loReturn.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
                 }
             }
             return loReturn;
         }
-        public static Framework.DataBase.OperationResult Insert(DataFieldCollection pValues, CYREVIA.Framework.DataBase.Transaction pTransaction, CYREVIA.Framework.DataBase.ConnectionInfo pConnInfo) {
-            Framework.DataBase.OperationResult loReturn = new Framework.DataBase.OperationResult(TableDefinitions.FingerPrintAccuracyMtTd.TableName, "FingerPrintAccuracyMt");
+        public static OperationResult Insert(DataFieldCollection pValues, CYREVIA.Framework.DataBase.Transaction pTransaction, ConnectionInfo pConnInfo) {
+            OperationResult loReturn = new OperationResult(TableDefinitions.FingerPrintAccuracyMtTd.TableName, "FingerPrintAccuracyMt");
             if (loReturn.IsValid) {
                 try {
                     CYREVIA.Framework.DataBase.InsertCommand cmd = new Framework.DataBase.InsertCommand(TableDefinitions.FingerPrintAccuracyMtTd.TableName);
                     loReturn.Trace("FingerPrintAccuracyMtTd: Pegando Sequence");
                     // The next id is the maximum _FPAM_ID plus one, read within pTransaction
                     // rather than taken from a database sequence.
-                    decimal maxValue = CYREVIA.Framework.DataBase.DataBaseSequence.GetMaxValueField(TableDefinitions.FingerPrintAccuracyMtTd.TableName, TableDefinitions.FingerPrintAccuracyMtTd._FPAM_ID.Name, pTransaction);
+                    decimal maxValue = CYREVIA.Mercury.DataObjects.DataBaseSequence.GetMaxValueField(TableDefinitions.FingerPrintAccuracyMtTd.TableName, TableDefinitions.FingerPrintAccuracyMtTd._FPAM_ID.Name, pTransaction);
                     maxValue++;
 
                     loReturn.Trace("FingerPrintAccuracyMtTd: Adicionando campos ao objeto de insert");
@@ -53,7 +53,7 @@ namespace CYREVIA.Mercury.DataObjects {
                     // The new _FPAM_ID is returned to the caller in ReturnObject.
                     loReturn.ReturnObject = maxValue;
                 } catch (System.Exception ex) {
-                    loReturn.OperationException = new CYREVIA.Framework.DataBase.SerializableException(ex);
+                    loReturn.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
                 }
             }
             return loReturn;
@@ -62,8 +62,8 @@ namespace CYREVIA.Mercury.DataObjects {
         /// Counts the permission rows linking system object 899 to the setting pFPAM_ID. It opens
         /// its own database from pConnInfo and runs outside any transaction.
         /// </summary>
-        public static Framework.DataBase.OperationResult VerifyExistPermission(decimal pFPAM_ID, CYREVIA.Framework.DataBase.ConnectionInfo pConnInfo) {
-            Framework.DataBase.OperationResult loReturn = new Framework.DataBase.OperationResult();
+        public static OperationResult VerifyExistPermission(decimal pFPAM_ID, ConnectionInfo pConnInfo) {
+            OperationResult loReturn = new OperationResult();
             decimal user = 899;
             try {
                 decimal qtd = 0;
@@ -80,7 +80,7 @@ namespace CYREVIA.Mercury.DataObjects {
             } catch (System.Exception ex) {
                 // When the query fails, ReturnObject stays unset and only OperationException is
                 // filled.
-                loReturn.OperationException = new CYREVIA.Framework.DataBase.SerializableException(ex);
+                loReturn.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
             }
             return loReturn;
         }

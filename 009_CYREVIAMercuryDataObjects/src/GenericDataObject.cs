@@ -1,4 +1,5 @@
 using System;
+using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.Base;
 
 
@@ -72,7 +73,7 @@ namespace CYREVIA.Mercury.DataObjects
         {
             if (pValues[pField] != null && pValues[pField] != System.DBNull.Value)
             {
-                switch (pField.DBType)
+                switch ((ItemType)pField.DBType)
                 {
                     case ItemType.Decimal:
                         ValidateDecimal(pField.Name, pValues[pField], pOperationResult);

@@ -40,8 +40,8 @@ namespace CYREVIA.Mercury.DataObjects
                 else
                     command.Fields.Add("HL_USR_ID", DBNull.Value, ItemType.Decimal);
 
-                command.Fields.Add("HL_OPERATION", pOperation, ItemType.Char);
-                command.Fields.Add("HL_MESSAGE", pMessage, ItemType.Char);
+                command.Fields.Add("HL_OPERATION", pOperation, ItemType.String);
+                command.Fields.Add("HL_MESSAGE", pMessage, ItemType.String);
 
                 command.Execute(transaction);
 

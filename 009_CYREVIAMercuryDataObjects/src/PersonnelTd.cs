@@ -25,27 +25,27 @@ namespace CYREVIA.Mercury.DataObjects
    		/// Each column is one shared static DataField, created once when the class is first used.
    		/// Every caller therefore gets the same instance for a given column.
    		/// </summary>
-   		static DataField gPRS_ID = new DataField("PRS_ID", DataField.DataFieldType.Number);
-   		static DataField gUSR_ID = new DataField("USR_ID", DataField.DataFieldType.Number);
-   		static DataField gUT_ID = new DataField("UT_ID", DataField.DataFieldType.Number);
-   		static DataField gUSRUT_SEQNBR = new DataField("USRUT_SEQNBR", DataField.DataFieldType.Number);
-   		static DataField gTP_ID = new DataField("TP_ID", DataField.DataFieldType.Number);
-   		static DataField gPF_ID = new DataField("PF_ID", DataField.DataFieldType.Number);
-   		static DataField gPRS_HRID = new DataField("PRS_HRID", DataField.DataFieldType.Number);
-   		static DataField gPRS_COMMENTS = new DataField("PRS_COMMENTS", DataField.DataFieldType.String);
-   		static DataField gPRS_BLOODTYPE = new DataField("PRS_BLOODTYPE", DataField.DataFieldType.String);
+   		static DataField gPRS_ID = new DataField("PRS_ID", DataFieldType.Number);
+   		static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Number);
+   		static DataField gUT_ID = new DataField("UT_ID", DataFieldType.Number);
+   		static DataField gUSRUT_SEQNBR = new DataField("USRUT_SEQNBR", DataFieldType.Number);
+   		static DataField gTP_ID = new DataField("TP_ID", DataFieldType.Number);
+   		static DataField gPF_ID = new DataField("PF_ID", DataFieldType.Number);
+   		static DataField gPRS_HRID = new DataField("PRS_HRID", DataFieldType.Number);
+   		static DataField gPRS_COMMENTS = new DataField("PRS_COMMENTS", DataFieldType.String);
+   		static DataField gPRS_BLOODTYPE = new DataField("PRS_BLOODTYPE", DataFieldType.String);
    		/// <summary>
    		/// The quoted strings, not the field names, reach the database, so these date columns must
    		/// keep their names exactly as written.
    		/// </summary>
-   		static DataField gPRS_DTACTIVE = new DataField("PRS_DTACTIVE", DataField.DataFieldType.Date);
-   		static DataField gPRS_DTINATCTIVE = new DataField("PRS_DTINATCTIVE", DataField.DataFieldType.Date);
-   		static DataField gPRS_LICENSE = new DataField("PRS_LICENSE", DataField.DataFieldType.String);
-   		static DataField gPRS_CATEGORY = new DataField("PRS_CATEGORY", DataField.DataFieldType.String);
-   		static DataField gPRS_STATUS = new DataField("PRS_STATUS", DataField.DataFieldType.String);
-   		static DataField gPRS_REGDATE = new DataField("PRS_REGDATE", DataField.DataFieldType.Date);
-   		static DataField gPRS_REGUSER = new DataField("PRS_REGUSER", DataField.DataFieldType.String);
-   		static DataField gPRS_TEMPCARD = new DataField("PRS_TEMPCARD", DataField.DataFieldType.Number);
+   		static DataField gPRS_DTACTIVE = new DataField("PRS_DTACTIVE", DataFieldType.Date);
+   		static DataField gPRS_DTINATCTIVE = new DataField("PRS_DTINATCTIVE", DataFieldType.Date);
+   		static DataField gPRS_LICENSE = new DataField("PRS_LICENSE", DataFieldType.String);
+   		static DataField gPRS_CATEGORY = new DataField("PRS_CATEGORY", DataFieldType.String);
+   		static DataField gPRS_STATUS = new DataField("PRS_STATUS", DataFieldType.String);
+   		static DataField gPRS_REGDATE = new DataField("PRS_REGDATE", DataFieldType.Date);
+   		static DataField gPRS_REGUSER = new DataField("PRS_REGUSER", DataFieldType.String);
+   		static DataField gPRS_TEMPCARD = new DataField("PRS_TEMPCARD", DataFieldType.Number);
 
 		/// <summary>
 		/// This property exposes the "PRS_ID" column under its own name. Renaming the property

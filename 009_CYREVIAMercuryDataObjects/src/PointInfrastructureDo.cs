@@ -97,9 +97,9 @@ namespace CYREVIA.Mercury.DataObjects
                       // supplied. It goes to the conditions, never to the updated fields, so a
                       // row's key cannot be changed here.
                       if (PointInfrastructureTd.PKFields.Contains(df))
-                            lUpdate.Conditions.Add(df.Name, pValues[df], df.DBType);
+                            lUpdate.Conditions.Add(df.Name, pValues[df], (ItemType)df.DBType);
                       else if (PointInfrastructureTd.TableFields.Contains(df))
-                         lUpdate.Fields.Add(df.Name, pValues[df], df.DBType);
+                         lUpdate.Fields.Add(df.Name, pValues[df], (ItemType)df.DBType);
                     }
 
                     // Executa a operação

@@ -107,11 +107,11 @@ namespace CYREVIA.Mercury.DataObjects
                         // Key fields become conditions; they are never updated.
                         if (PosDeviceXPaymentModesTd.PKFields.Contains(lField))
                         {
-                            lCommand.Conditions.Add(lField.Name, pValues[lField], lField.DBType);
+                            lCommand.Conditions.Add(lField.Name, pValues[lField], (ItemType)lField.DBType);
                         }
                         else if (PosDeviceXPaymentModesTd.TableFields.Contains(lField))
                         {
-                            lCommand.Fields.Add(lField.Name, pValues[lField], lField.DBType);
+                            lCommand.Fields.Add(lField.Name, pValues[lField], (ItemType)lField.DBType);
                         }
                     }
 

@@ -84,7 +84,7 @@ namespace CYREVIA.Mercury.DataObjects
                         // Keys that do not belong to this table are skipped silently rather than
                         // reported.
                         if (PosDevicexLineDetailsSectionsTd.TableFields.Contains(lField))
-                            lCommand.Fields.Add(lField.Name, pValues[lField], lField.DBType);
+                            lCommand.Fields.Add(lField.Name, pValues[lField], (ItemType)lField.DBType);
                     }
 
                     lResult.Trace("PosdeviceXLineDetailsSectionsDo: Executando o Insert");
@@ -264,11 +264,11 @@ namespace CYREVIA.Mercury.DataObjects
                         // that was never added.
                         if (PosDevicexLineDetailsSectionsTd.PKFields.Contains(lField))
                         {
-                            lCommand.Conditions.Add(lField.Name, pValues[lField], lField.DBType);
+                            lCommand.Conditions.Add(lField.Name, pValues[lField], (ItemType)lField.DBType);
                         }
                         else if (PosDevicexLineDetailsSectionsTd.TableFields.Contains(lField))
                         {
-                            lCommand.Fields.Add(lField.Name, pValues[lField], lField.DBType);
+                            lCommand.Fields.Add(lField.Name, pValues[lField], (ItemType)lField.DBType);
                         }
                     }
 

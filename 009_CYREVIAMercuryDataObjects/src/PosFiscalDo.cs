@@ -952,7 +952,7 @@ namespace CYREVIA.Mercury.DataObjects
                 {
                     UpdateCommand cmd = new UpdateCommand(EcfLineDePartureTd.TableName);
 
-                    cmd.Fields.Add(EcfLineDePartureTd._ECFLD_STATUS.Name, pStatus, EcfLineDePartureTd._ECFLD_STATUS.DBType);
+                    cmd.Fields.Add(EcfLineDePartureTd._ECFLD_STATUS.Name, pStatus, (ItemType)EcfLineDePartureTd._ECFLD_STATUS.DBType);
 
                     // The condition is always true, so every row of the table is updated, not just
                     // a subset.
@@ -986,7 +986,7 @@ namespace CYREVIA.Mercury.DataObjects
                 {
                     UpdateCommand cmd = new UpdateCommand(EcfLineDePartureTd.TableName);
 
-                    cmd.Fields.Add(EcfLineDePartureTd._ECFLD_STATUS.Name, "I", EcfLineDePartureTd._ECFLD_STATUS.DBType);
+                    cmd.Fields.Add(EcfLineDePartureTd._ECFLD_STATUS.Name, "I", (ItemType)EcfLineDePartureTd._ECFLD_STATUS.DBType);
 
                     // This literal has to match the status values as they are stored; no parameter
                     // is used for 'X'.

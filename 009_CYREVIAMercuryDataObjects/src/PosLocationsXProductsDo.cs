@@ -80,7 +80,7 @@ namespace CYREVIA.Mercury.DataObjects
                     // column, and a foreign key makes the statement fail.
                     foreach (DataField lField in pValues.Keys)
                     {
-                        lCommand.Fields.Add(lField.Name, pValues[lField], lField.DBType);
+                        lCommand.Fields.Add(lField.Name, pValues[lField], (ItemType)lField.DBType);
                     }
 
                     lResult.Trace("PosLocationsXProductsDo: Executando o Insert");
@@ -139,7 +139,7 @@ namespace CYREVIA.Mercury.DataObjects
                         {
                             // Every field that is not a key becomes a SET column, including fields
                             // from other tables.
-                            lCommand.Fields.Add(lField.Name, pValues[lField], lField.DBType);
+                            lCommand.Fields.Add(lField.Name, pValues[lField], (ItemType)lField.DBType);
                         }
                     }
                     // Montando o Where

@@ -109,11 +109,11 @@ namespace CYREVIA.Mercury.DataObjects
                         // Key fields are conditions only and are never updated.
                         if (PosProductsTd.PKFields.Contains(lField))
                         {
-                            lCommand.Conditions.Add(lField.Name, pValues[lField], lField.DBType);
+                            lCommand.Conditions.Add(lField.Name, pValues[lField], (ItemType)lField.DBType);
                         }
                         else if (PosProductsTd.TableFields.Contains(lField))
                         {
-                            lCommand.Fields.Add(lField.Name, pValues[lField], lField.DBType);
+                            lCommand.Fields.Add(lField.Name, pValues[lField], (ItemType)lField.DBType);
                         }
                     }
 

@@ -10,22 +10,22 @@ namespace CYREVIA.Mercury.DataObjects
     {
         public static string TableName { get { return "PREREGISTRATIONLOCAL"; } }
 
-        private static DataField gPRL_ID = new DataField("PRL_ID", DataField.Types.Int32);
+        private static DataField gPRL_ID = new DataField("PRL_ID", DataFieldType.Integer);
         public static DataField _PRL_ID { get { return gPRL_ID; } }
 
-        private static DataField gPRL_DESC = new DataField("PRL_DESC", DataField.Types.String);
+        private static DataField gPRL_DESC = new DataField("PRL_DESC", DataFieldType.String);
         public static DataField _PRL_DESC { get { return gPRL_DESC; } }
 
-        private static DataField gPRL_COMMENT = new DataField("PRL_COMMENT", DataField.Types.String);
+        private static DataField gPRL_COMMENT = new DataField("PRL_COMMENT", DataFieldType.String);
         public static DataField _PRL_COMMENT { get { return gPRL_COMMENT; } }
 
-        private static DataField gPRL_STATUS = new DataField("PRL_STATUS", DataField.Types.String);
+        private static DataField gPRL_STATUS = new DataField("PRL_STATUS", DataFieldType.String);
         public static DataField _PRL_STATUS { get { return gPRL_STATUS; } }
 
-        private static DataField gPRL_REGUSER = new DataField("PRL_REGUSER", DataField.Types.String);
+        private static DataField gPRL_REGUSER = new DataField("PRL_REGUSER", DataFieldType.String);
         public static DataField _PRL_REGUSER { get { return gPRL_REGUSER; } }
 
-        private static DataField gPRL_REGDATE = new DataField("PRL_REGDATE", DataField.Types.DateTime);
+        private static DataField gPRL_REGDATE = new DataField("PRL_REGDATE", DataFieldType.DateTime);
         public static DataField _PRL_REGDATE { get { return gPRL_REGDATE; } }
 
 

@@ -212,7 +212,7 @@ namespace CYREVIA.Mercury.DataObjects
                     oCmd = new UpdateCommand(ProviderAddressTd.TableName);
 
                     // Constant item type so "I" is written as a literal status value.
-                    oCmd.Fields.Add(ProviderAddressTd._PRVADD_STATUS.Name, "I", ItemType.Constant);
+                    oCmd.Fields.Add(ProviderAddressTd._PRVADD_STATUS.Name, "I", ItemType.String);
 
                     oCmd.Condition = string.Format(" WHERE {0} = <<{0} AND {1} = <<{1}",
                         ProviderAddressTd._PRV_ID.Name,

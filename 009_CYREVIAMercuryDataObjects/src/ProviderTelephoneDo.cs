@@ -204,7 +204,7 @@ namespace CYREVIA.Mercury.DataObjects
                     oCmd = new UpdateCommand(ProviderTelephoneTd.TableName);
 
                     // The literal "I" marks the phone inactive; it stays in the table.
-                    oCmd.Fields.Add(ProviderTelephoneTd._PRVTEL_STATUS.Name, "I", ItemType.Constant);
+                    oCmd.Fields.Add(ProviderTelephoneTd._PRVTEL_STATUS.Name, "I", ItemType.String);
 
                     oCmd.Condition = string.Format(" WHERE {0} = <<{0} AND {1} = <<{1}",
                         ProviderTelephoneTd._PRV_ID.Name,

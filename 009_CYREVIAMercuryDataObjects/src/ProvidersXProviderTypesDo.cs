@@ -231,9 +231,9 @@ namespace CYREVIA.Mercury.DataObjects
                     // Both key values are sent as numeric, whatever DBType the fields declare, so
                     // PRV_ID and PRVT_CODE must convert to numbers.
                     zCommand.Conditions.Add(ProvidersXProviderTypesTd._PRV_ID.Name,
-                        pValues[ProvidersXProviderTypesTd._PRV_ID], ItemType.Numeric);
+                        pValues[ProvidersXProviderTypesTd._PRV_ID], ItemType.Decimal);
                     zCommand.Conditions.Add(ProvidersXProviderTypesTd._PRVT_CODE.Name,
-                        pValues[ProvidersXProviderTypesTd._PRVT_CODE], ItemType.Numeric);
+                        pValues[ProvidersXProviderTypesTd._PRVT_CODE], ItemType.Decimal);
 
                     lreturn.Trace("ProvidersXProviderTypes: Executando o Update");
                     zCommand.Execute(pTransaction.DataBase, false, ProvidersXProviderTypesTd._PRVPRVT_STATUS.Name);

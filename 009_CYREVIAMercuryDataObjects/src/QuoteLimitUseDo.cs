@@ -27,7 +27,7 @@ namespace CYREVIA.Mercury.DataObjects
             // stored on the result instead of being thrown.
             OperationResult result = new OperationResult();
             List<IDataParameter> DbParams = new List<IDataParameter>();
-            DataTable dt = null;
+            Data dt = null;
 
             // A new database object is created for each call, so this read never joins a caller's
             // transaction.

@@ -55,7 +55,7 @@ namespace CYREVIA.Mercury.DataObjects
                 }
                 catch (Exception ex)
                 {
-                    lResult.OperationException = new CYREVIA.SerializableException(ex);
+                    lResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
                 }
             }
             return lResult;
@@ -104,7 +104,7 @@ namespace CYREVIA.Mercury.DataObjects
                 }
                 catch (Exception ex)
                 {
-                    lResult.OperationException = new CYREVIA.SerializableException(ex);
+                    lResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
                 }
             }
 
@@ -143,7 +143,7 @@ namespace CYREVIA.Mercury.DataObjects
             }
             catch (Exception ex)
             {
-                lResult.OperationException = new CYREVIA.SerializableException(ex);
+                lResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
             }
 
             return lResult;

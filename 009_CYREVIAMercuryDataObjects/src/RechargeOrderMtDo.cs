@@ -216,7 +216,7 @@ namespace CYREVIA.Mercury.DataObjects {
 
                 // On Oracle the procedure is called unqualified; on any other database type it is
                 // called with the MERCURY schema prefix.
-                if (mDb.DataBaseType == DataBaseType.OracleDb) {
+                if (mDb.DataBaseType == DataBaseType.Oracle) {
                     mQuery = new SqlQuery(mDb, @"WADM_ORDERREACTIVATION");
                 } else {
                     mQuery = new SqlQuery(mDb, @"MERCURY.WADM_ORDERREACTIVATION");
@@ -226,7 +226,7 @@ namespace CYREVIA.Mercury.DataObjects {
                 // Each parameter gets its provider-specific type, Oracle or SqlClient, based on
                 // the database type.
                 spParam = mQuery.DataBase.CreateParameter();
-                if (mDb.DataBaseType == DataBaseType.OracleDb) {
+                if (mDb.DataBaseType == DataBaseType.Oracle) {
                     ((System.Data.OracleClient.OracleParameter)spParam).OracleType = System.Data.OracleClient.OracleType.UInt32;
                 } else {
                     ((System.Data.SqlClient.SqlParameter)spParam).SqlDbType = System.Data.SqlDbType.Int;
@@ -239,7 +239,7 @@ namespace CYREVIA.Mercury.DataObjects {
 
                 //Defined Result Error Context
                 spParam = mQuery.DataBase.CreateParameter();
-                if (mDb.DataBaseType == DataBaseType.OracleDb) {
+                if (mDb.DataBaseType == DataBaseType.Oracle) {
                     ((System.Data.OracleClient.OracleParameter)spParam).OracleType = System.Data.OracleClient.OracleType.UInt32;
                 } else {
                     ((System.Data.SqlClient.SqlParameter)spParam).SqlDbType = System.Data.SqlDbType.Int;
@@ -253,7 +253,7 @@ namespace CYREVIA.Mercury.DataObjects {
 
                 //Defined Result Error Context
                 spParam = mQuery.DataBase.CreateParameter();
-                if (mDb.DataBaseType == DataBaseType.OracleDb) {
+                if (mDb.DataBaseType == DataBaseType.Oracle) {
                     ((System.Data.OracleClient.OracleParameter)spParam).OracleType = System.Data.OracleClient.OracleType.VarChar;
                     ((System.Data.OracleClient.OracleParameter)spParam).Size = 200;
                 } else {
@@ -266,7 +266,7 @@ namespace CYREVIA.Mercury.DataObjects {
                 listParam.Add(spParam);
 
                 spParam = mQuery.DataBase.CreateParameter();
-                if (mDb.DataBaseType == DataBaseType.OracleDb) {
+                if (mDb.DataBaseType == DataBaseType.Oracle) {
                     ((System.Data.OracleClient.OracleParameter)spParam).OracleType = System.Data.OracleClient.OracleType.UInt32;
                 } else {
                     ((System.Data.SqlClient.SqlParameter)spParam).SqlDbType = System.Data.SqlDbType.Int;
@@ -279,7 +279,7 @@ namespace CYREVIA.Mercury.DataObjects {
                 listParam.Add(spParam);
 
                 spParam = mQuery.DataBase.CreateParameter();
-                if (mDb.DataBaseType == DataBaseType.OracleDb) {
+                if (mDb.DataBaseType == DataBaseType.Oracle) {
                     ((System.Data.OracleClient.OracleParameter)spParam).OracleType = System.Data.OracleClient.OracleType.UInt32;
                 } else {
                     ((System.Data.SqlClient.SqlParameter)spParam).SqlDbType = System.Data.SqlDbType.Int;
@@ -290,7 +290,7 @@ namespace CYREVIA.Mercury.DataObjects {
                 listParam.Add(spParam);
 
                 spParam = mQuery.DataBase.CreateParameter();
-                if (mDb.DataBaseType == DataBaseType.OracleDb) {
+                if (mDb.DataBaseType == DataBaseType.Oracle) {
                     ((System.Data.OracleClient.OracleParameter)spParam).OracleType = System.Data.OracleClient.OracleType.UInt32;
                 } else {
                     ((System.Data.SqlClient.SqlParameter)spParam).SqlDbType = System.Data.SqlDbType.Int;
@@ -301,7 +301,7 @@ namespace CYREVIA.Mercury.DataObjects {
                 listParam.Add(spParam);
 
                 spParam = mQuery.DataBase.CreateParameter();
-                if (mDb.DataBaseType == DataBaseType.OracleDb) {
+                if (mDb.DataBaseType == DataBaseType.Oracle) {
                     ((System.Data.OracleClient.OracleParameter)spParam).OracleType = System.Data.OracleClient.OracleType.UInt32;
                 } else {
                     ((System.Data.SqlClient.SqlParameter)spParam).SqlDbType = System.Data.SqlDbType.Int;

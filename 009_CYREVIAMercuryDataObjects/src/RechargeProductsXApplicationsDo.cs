@@ -46,7 +46,7 @@ namespace CYREVIA.Mercury.DataObjects
                 }
                 catch (Exception ex)
                 {
-                    lResult.OperationException = new CYREVIA.SerializableException(ex);
+                    lResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
                 }
             }
             return lResult;
@@ -88,7 +88,7 @@ namespace CYREVIA.Mercury.DataObjects
                 }
                 catch (Exception ex)
                 {
-                    lResult.OperationException = new CYREVIA.SerializableException(ex);
+                    lResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
                 }
             }
 

@@ -112,7 +112,7 @@ namespace CYREVIA.Mercury.DataObjects
                 }
                 catch (Exception ex)
                 {
-                    lResult.OperationException = new CYREVIA.SerializableException(ex);
+                    lResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
                 }
             }
             return lResult;
@@ -221,7 +221,7 @@ namespace CYREVIA.Mercury.DataObjects
                 }
                 catch (Exception ex)
                 {
-                    lResult.OperationException = new CYREVIA.SerializableException(ex);
+                    lResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
                 }
             }
             return lResult;
@@ -328,7 +328,7 @@ namespace CYREVIA.Mercury.DataObjects
             }
             catch (Exception ex)
             {
-                lResult.OperationException = new CYREVIA.SerializableException(ex);
+                lResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
             }
 
             return lResult;
@@ -415,7 +415,7 @@ namespace CYREVIA.Mercury.DataObjects
             }
             catch (Exception ex)
             {
-                lResult.OperationException = new CYREVIA.SerializableException(ex);
+                lResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
             }
 
             return lResult;

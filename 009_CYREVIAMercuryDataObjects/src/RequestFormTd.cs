@@ -22,14 +22,14 @@ namespace CYREVIA.Mercury.DataObjects
         /// Each descriptor is created once when the class first initializes, and every property
         /// call returns that same instance.
         /// </summary>
-        private static DataField gDRFM_ID = new DataField("DRFM_ID", DbTypeExtended.Numeric);
-        private static DataField gTP_ID = new DataField("TP_ID", DbTypeExtended.Numeric);
-        private static DataField gDRFM_DESC = new DataField("DRFM_DESC", DbTypeExtended.String);
-        private static DataField gDRFM_DATEOPEN = new DataField("DRFM_DATEOPEN", DbTypeExtended.DateTime);
-        private static DataField gDRFM_DATECLOSE = new DataField("DRFM_DATECLOSE", DbTypeExtended.DateTime);
-        private static DataField gDRFM_STATUS = new DataField("DRFM_STATUS", DbTypeExtended.String);
-        private static DataField gDRFM_BATCHNBR = new DataField("DRFM_BATCHNBR", DbTypeExtended.Numeric);
-        private static DataField gDRFM_REGDATE = new DataField("DRFM_REGDATE", DbTypeExtended.DateTime);
-        private static DataField gDRFM_REGUSER = new DataField("DRFM_REGUSER", DbTypeExtended.String);
+        private static DataField gDRFM_ID = new DataField("DRFM_ID", DataFieldType.Numeric);
+        private static DataField gTP_ID = new DataField("TP_ID", DataFieldType.Numeric);
+        private static DataField gDRFM_DESC = new DataField("DRFM_DESC", DataFieldType.String);
+        private static DataField gDRFM_DATEOPEN = new DataField("DRFM_DATEOPEN", DataFieldType.DateTime);
+        private static DataField gDRFM_DATECLOSE = new DataField("DRFM_DATECLOSE", DataFieldType.DateTime);
+        private static DataField gDRFM_STATUS = new DataField("DRFM_STATUS", DataFieldType.String);
+        private static DataField gDRFM_BATCHNBR = new DataField("DRFM_BATCHNBR", DataFieldType.Numeric);
+        private static DataField gDRFM_REGDATE = new DataField("DRFM_REGDATE", DataFieldType.DateTime);
+        private static DataField gDRFM_REGUSER = new DataField("DRFM_REGUSER", DataFieldType.String);
     }
 }

@@ -21,7 +21,7 @@ namespace CYREVIA.Mercury.DataObjects
         {
             OperationResult vOperationResult = new OperationResult();
             List<IDataParameter> vpParameters = new List<IDataParameter>();
-            DataBase.DataBase vDataBase = Instance.CreateDatabase(pConnInfo);
+            DataBase vDataBase = Instance.CreateDatabase(pConnInfo);
             try
             {
                 SqlQuery vSqlProc = new SqlQuery(vDataBase, "WADM_SEL_SCMMONITORINGDATA");
@@ -107,7 +107,7 @@ namespace CYREVIA.Mercury.DataObjects
         {
             OperationResult vOperationResult = new OperationResult();
             List<IDataParameter> vpParameters = new List<IDataParameter>();
-            DataBase.DataBase vDataBase = Instance.CreateDatabase(pConnInfo);
+            DataBase vDataBase = Instance.CreateDatabase(pConnInfo);
             try
             {
                 SqlQuery vSqlProc = new SqlQuery(vDataBase, "WADM_SEL_CREDITSERIES");
@@ -172,7 +172,7 @@ namespace CYREVIA.Mercury.DataObjects
         {
             OperationResult vOperationResult = new OperationResult();
             List<IDataParameter> vpParameters = new List<IDataParameter>();
-            DataBase.DataBase vDataBase = Instance.CreateDatabase(pConnInfo);
+            DataBase vDataBase = Instance.CreateDatabase(pConnInfo);
             try
             {
                 SqlQuery vSqlProc = new SqlQuery(vDataBase, "WADM_SEL_GENERICTHRESHOLDCONF");

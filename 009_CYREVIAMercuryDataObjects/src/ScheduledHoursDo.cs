@@ -7,7 +7,7 @@ namespace CYREVIA.Mercury.DataObjects
     /// <summary>
     /// Classe que representa os procedimentos (PROCEDURE) que rodam no banco de dados para inserir, editar e excluir os itens da tabela SCHEDULED_HOURS na base de dados.
     /// </summary>
-    public static class ScheduledHoursDo
+    public static partial class ScheduledHoursDo
     {
         #region Métodos Privados
 

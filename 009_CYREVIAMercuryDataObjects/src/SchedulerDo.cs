@@ -65,7 +65,7 @@ namespace CYREVIA.Mercury.DataObjects
                 }
                 catch (Exception ex)
                 {
-                    lResult.OperationException = new CYREVIA.SerializableException(ex);
+                    lResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
                 }
             }
             return lResult;
@@ -106,7 +106,7 @@ namespace CYREVIA.Mercury.DataObjects
                 }
                 catch (Exception ex)
                 {
-                    lResult.OperationException = new CYREVIA.SerializableException(ex);
+                    lResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
                 }
             }
             return lResult;

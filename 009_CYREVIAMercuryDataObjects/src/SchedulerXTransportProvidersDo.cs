@@ -90,9 +90,9 @@ namespace CYREVIA.Mercury.DataObjects
                         // values. The WHERE clause names both SCH_ID and TP_ID placeholders, so
                         // both must be present in pValues.
                         if (SchedulerXTransportProvidersTd.PKFields.Contains(df))
-                            lUpdate.Conditions.Add(df.Name, pValues[df], df.DBType);
+                            lUpdate.Conditions.Add(df.Name, pValues[df], (ItemType)df.DBType);
                         else if (SchedulerXTransportProvidersTd.TableFields.Contains(df))
-                            lUpdate.Fields.Add(df.Name, pValues[df], df.DBType);
+                            lUpdate.Fields.Add(df.Name, pValues[df], (ItemType)df.DBType);
                     }
 
                     // Executa a operação

@@ -92,10 +92,10 @@ namespace CYREVIA.Mercury.DataObjects
                     lUpdate.Condition = string.Format(@" WHERE {0} = <<{0} ", SchedulerXWeekdaysTd._SCH_ID.Name);
                     // pValues must hold both SCH_ID and the status value. Every weekday row of
                     // that schedule is updated together, not a single weekday.
-                    lUpdate.Conditions.Add(SchedulerXWeekdaysTd._SCH_ID.Name, pValues[SchedulerXWeekdaysTd._SCH_ID], SchedulerXWeekdaysTd._SCH_ID.DBType);
+                    lUpdate.Conditions.Add(SchedulerXWeekdaysTd._SCH_ID.Name, pValues[SchedulerXWeekdaysTd._SCH_ID], (ItemType)SchedulerXWeekdaysTd._SCH_ID.DBType);
 
                     // Adiciona os campos de atualização
-                    lUpdate.Fields.Add(SchedulerXWeekdaysTd._SCHWKD_STATUS.Name, pValues[SchedulerXWeekdaysTd._SCHWKD_STATUS], SchedulerXWeekdaysTd._SCHWKD_STATUS.DBType);
+                    lUpdate.Fields.Add(SchedulerXWeekdaysTd._SCHWKD_STATUS.Name, pValues[SchedulerXWeekdaysTd._SCHWKD_STATUS], (ItemType)SchedulerXWeekdaysTd._SCHWKD_STATUS.DBType);
 
                     // Executa a operação
                     lResult.Trace("SchedulerXWeekdaysDo: Executando o Update");

@@ -116,9 +116,9 @@ namespace CYREVIA.Mercury.DataObjects
                       // for them. Key fields are matched but never rewritten, so changing a
                       // parameter's code or datatype cannot go through this method.
                       if (ScmDeviceParametersTd.PKFields.Contains(df))
-                            lUpdate.Conditions.Add(df.Name, pValues[df], df.DBType);
+                            lUpdate.Conditions.Add(df.Name, pValues[df], (ItemType)df.DBType);
                       else if (ScmDeviceParametersTd.TableFields.Contains(df))
-                         lUpdate.Fields.Add(df.Name, pValues[df], df.DBType);
+                         lUpdate.Fields.Add(df.Name, pValues[df], (ItemType)df.DBType);
                     }
 
                     // Executa a operação

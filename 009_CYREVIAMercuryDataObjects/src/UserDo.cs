@@ -65,7 +65,7 @@ namespace CYREVIA.Mercury.DataObjects
             List<IDataParameter> lparameters = new List<IDataParameter>();
 
             // Each call opens its own database instance from the connection info.
-            DataBase.DataBase ldb = Instance.CreateDatabase(pConnInfo);
+            DataBase ldb = Instance.CreateDatabase(pConnInfo);
             try
             {
                 SqlQuery lQuery = new SqlQuery(ldb, "WADM_SEL_USERS");
@@ -314,7 +314,7 @@ namespace CYREVIA.Mercury.DataObjects
                     lUpdateCommand.Conditions.Add(UserTd._USR_ID.Name, pValues[UserTd._USR_ID], (ItemType)((int)UserTd._USR_ID.DBType));
 
                     // Seta o campo USR_STATUS com I (inativo)
-                    lUpdateCommand.Fields.Add(UserTd._USR_STATUS.Name, "I", ItemType.Varchar);
+                    lUpdateCommand.Fields.Add(UserTd._USR_STATUS.Name, "I", ItemType.String);
 
                     lreturn.Trace("UserDo: Executando o Delete");
 
@@ -338,7 +338,7 @@ namespace CYREVIA.Mercury.DataObjects
             OperationResult lreturn = new OperationResult();
             List<IDataParameter> lparameters = new List<IDataParameter>();
             string lret = String.Empty;
-            DataBase.DataBase ldb =  Instance.CreateDatabase(pConnInfo);
+            DataBase ldb =  Instance.CreateDatabase(pConnInfo);
             try
             {
                 SqlQuery lQuery = new SqlQuery(ldb, "WADM_SEL_CARDBATCHPREVIEW");
@@ -458,7 +458,7 @@ namespace CYREVIA.Mercury.DataObjects
             OperationResult lreturn = new OperationResult();
             List<IDataParameter> lparameters = new List<IDataParameter>();
             string lret = String.Empty;
-            DataBase.DataBase ldb = Instance.CreateDatabase(pConnInfo);
+            DataBase ldb = Instance.CreateDatabase(pConnInfo);
             try
             {
                 SqlQuery lQuery = new SqlQuery(ldb, "WADM_SEL_STDDELIVERYPROTOCOL");
@@ -687,7 +687,7 @@ namespace CYREVIA.Mercury.DataObjects
             psUsrIds = string.Empty;
             List<IDataParameter> lparameters = new List<IDataParameter>();
             string lret = String.Empty;
-            DataBase.DataBase ldb = Instance.CreateDatabase(pConnInfo);
+            DataBase ldb = Instance.CreateDatabase(pConnInfo);
             try
             {
                 // Runs on its own database connection, not a caller's transaction, so the batch is
@@ -995,7 +995,7 @@ namespace CYREVIA.Mercury.DataObjects
             // The total is 0 unless the procedure runs and returns a value.
             pTotalCountOut = 0;
             string lret = String.Empty;
-            DataBase.DataBase ldb = Instance.CreateDatabase(pConnInfo);
+            DataBase ldb = Instance.CreateDatabase(pConnInfo);
             try
             {
                 SqlQuery lQuery = new SqlQuery(ldb, "WADM_SEL_CARDSBATCH");
@@ -1089,7 +1089,7 @@ namespace CYREVIA.Mercury.DataObjects
             // The total is 0 unless the procedure runs and returns a value.
             pTotalCountOut = 0;
             string lret = String.Empty;
-            DataBase.DataBase ldb = Instance.CreateDatabase(pConnInfo);
+            DataBase ldb = Instance.CreateDatabase(pConnInfo);
             try
             {
                 SqlQuery lQuery = new SqlQuery(ldb, "WADM_SEL_CARDBATCHRECEIVE");

@@ -188,7 +188,7 @@ namespace CYREVIA.Mercury.DataObjects
                     if (locTransaction)
                     {
                         retorno.Trace("UserEmailsDo: Transação local, instanciando banco...");
-                        pTransaction = new Transaction(Database.Instance.CreateDatabase(pConnInfo));
+                        pTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
                     }
 
                     retorno.Trace("UserEmailsDo: Adicionando campos ao objeto de insert");
@@ -350,7 +350,7 @@ namespace CYREVIA.Mercury.DataObjects
                     if (locTransaction)
                     {
                         retorno.Trace("UserEmailsDo: Transação local, instanciando banco...");
-                        pTransaction = new Transaction(Database.Instance.CreateDatabase(pConnInfo));
+                        pTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
                     }
                     update = new UpdateCommand(TableDefinitions.UserEmailsTd.TableName);
 

@@ -93,7 +93,7 @@ namespace CYREVIA.Mercury.DataObjects
         {
             // Only ORACLE and SQL_SERVER are handled. Any other DataBaseType returns without
             // writing anything.
-            if (pConnInfo.DataBaseType == DataBaseType.ORACLE)
+            if (pConnInfo.DataBaseType == (int)DataBaseType.Oracle)
             {
                 using (var _conn = new OracleConnection(pConnInfo.ConnectionString))
                 {
@@ -147,7 +147,7 @@ namespace CYREVIA.Mercury.DataObjects
             }
             else
             {
-                if (pConnInfo.DataBaseType == DataBaseType.SQL_SERVER)
+                if (pConnInfo.DataBaseType == (int)DataBaseType.SqlServer)
                 {
                     try
                     {
@@ -193,7 +193,7 @@ namespace CYREVIA.Mercury.DataObjects
         private static void SaveData(byte[] p, int p_2, string p_3, int pUserID, decimal pFpadId, DateTime pCollectDate, ConnectionInfo pConnInfo, string pCollectType,
             decimal pValidationScore, decimal pSimylarityRate, decimal pTemplateSize, decimal pMinutiaCount, IList<DataFieldCollection> pImagesValues)
         {
-            if (pConnInfo.DataBaseType == DataBaseType.ORACLE)
+            if (pConnInfo.DataBaseType == (int)DataBaseType.Oracle)
             {
                 using (var _conn = new OracleConnection(pConnInfo.ConnectionString))
                 {
@@ -284,7 +284,7 @@ namespace CYREVIA.Mercury.DataObjects
             else
             {
                 // The SQL Server branch takes the same arguments as the Oracle one.
-                if (pConnInfo.DataBaseType == DataBaseType.SQL_SERVER)
+                if (pConnInfo.DataBaseType == (int)DataBaseType.SqlServer)
                 {
                     try
                     {

@@ -186,7 +186,7 @@ namespace CYREVIA.Mercury.DataObjects
 				{
 					// Exceptions are not rethrown. Callers must check OperationException as well
 					// as the error messages.
-					lOperationResult.OperationException = new Framework.SerializableException(lException);
+					lOperationResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(lException);
 				}
 			}
 
@@ -394,7 +394,7 @@ namespace CYREVIA.Mercury.DataObjects
 				{
 					// Exceptions are not rethrown. Callers must check OperationException as well
 					// as the error messages.
-					lOperationResult.OperationException = new Framework.SerializableException(lException);
+					lOperationResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(lException);
 				}
 			}
 			
@@ -548,7 +548,7 @@ namespace CYREVIA.Mercury.DataObjects
 			{
 				// Exceptions are not rethrown. A failure before execution leaves ReturnObject
 				// unset.
-				lOperationResult.OperationException = new Framework.SerializableException(lException);
+				lOperationResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(lException);
 			}
 			
 			return lOperationResult;
@@ -690,7 +690,7 @@ namespace CYREVIA.Mercury.DataObjects
 			{
 				// Exceptions are not rethrown. A failure before execution leaves ReturnObject
 				// unset.
-				lOperationResult.OperationException = new Framework.SerializableException(lException);
+				lOperationResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(lException);
 			}
 			
 			return lOperationResult;
@@ -813,7 +813,7 @@ namespace CYREVIA.Mercury.DataObjects
 			{
 				// Exceptions are not rethrown. A failure before execution leaves ReturnObject
 				// unset.
-				lOperationResult.OperationException = new Framework.SerializableException(lException);
+				lOperationResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(lException);
 			}
 			
 			return lOperationResult;

@@ -31,7 +31,7 @@ namespace CYREVIA.Mercury.DataObjects
                             if (item.Name == t._WC_TEXT.Name)
                                 vCommand.Fields.Add(item.Name,
                                                     pValues[item],
-                                                    ItemType.Varchar
+                                                    ItemType.String
                                                    );
                             else
                                 vCommand.Fields.Add(item.Name,

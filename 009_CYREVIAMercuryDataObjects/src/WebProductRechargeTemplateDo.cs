@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using CYREVIA.Framework;
+using DataBase = CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects

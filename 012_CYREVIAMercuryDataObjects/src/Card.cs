@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Security.Cryptography;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Encryption;
 using CYREVIA.Framework.Mail;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
@@ -88,7 +87,7 @@ namespace CYREVIA.Mercury.DataObjects
 
             try
             {
-                DataBase dbDataBase = new DataBase(pConnInfo.DataBaseType, pConnInfo.ConnectionString);
+                DataBase dbDataBase = new DataBase((DataBaseType)pConnInfo.DataBaseType, pConnInfo.ConnectionString);
                 // SP_CREATE_SECOND_CARD is run with the user, card image and user type as inputs,
                 // and P_ERROR as an output.
                 SqlQuery sqCard = new SqlQuery(dbDataBase, "SP_CREATE_SECOND_CARD");
@@ -215,7 +214,7 @@ namespace CYREVIA.Mercury.DataObjects
                     objResult.OperationException = new SerializableException(new Exception("HotListReasonNotSelected"));
                     return objResult;
                 }
-                dbDataBase = new DataBase(pConnInfo.DataBaseType, pConnInfo.ConnectionString);
+                dbDataBase = new DataBase((DataBaseType)pConnInfo.DataBaseType, pConnInfo.ConnectionString);
                 objTransaction = new Transaction(dbDataBase);
                 sqQuery = new SqlQuery(dbDataBase, CardXUserQd.qGetCardXUser);
                 sqQuery.AddParameter(CardTd._ISS_ID.Name, pFieldCard[CardTd._ISS_ID]);
@@ -418,7 +417,7 @@ namespace CYREVIA.Mercury.DataObjects
             // The number must already be in "iss.cd.serial" form. Fewer than three parts throws
             // IndexOutOfRange, because this method has no catch.
             string[] arrCardInfo = pCardNumber.Split('.', '-');
-            CYREVIA.Framework.DataBase.DataBase db = new DataBase(pConnInfo.DataBaseType, pConnInfo.ConnectionString);
+            CYREVIA.Framework.DataBase.DataBase db = new DataBase((DataBaseType)pConnInfo.DataBaseType, pConnInfo.ConnectionString);
             CYREVIA.Framework.DataBase.SelectCommand objSelectCommandCard = new CYREVIA.Framework.DataBase.SelectCommand("SELECT ISS_ID, " +
                                                                                                               "       CD_ID, " +
                                                                                                               "       CRD_SNR " +

@@ -2,7 +2,6 @@ using System;
 
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.DataObjects.TableDefinitions.Base;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries.Base;
 

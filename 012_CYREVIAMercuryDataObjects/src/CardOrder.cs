@@ -3,10 +3,7 @@ using System.Data;
 using System.Net.Mail;
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Mail;
-using CYREVIA.Mercury.DataObjects.Common;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.DataObjects.TableDefinitions.Base;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries.Base;
 

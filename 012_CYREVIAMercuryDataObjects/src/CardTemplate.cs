@@ -2,7 +2,6 @@ using System;
 using System.Data.OleDb;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 using System.Collections.Generic;
-using CYREVIA.Mercury.DataObjects.Enumerator;
 using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.DataObjects
@@ -21,7 +20,7 @@ namespace CYREVIA.Mercury.DataObjects
 			try
 			{
 				tDataBase = Instance.CreateDatabase(pConnInfo);
-				tSqlQuery = new SqlQuery(tDataBase, CardTemplateQd.qListCardTemplate);
+				tSqlQuery = new SqlQuery(tDataBase, QueryDictionaries.CardTemplateQd.qListCardTemplate);
 				// Filter parameters go in before the order by is appended, for the same reason as
 				// in the card design list.
 				tSqlQuery.AddParameter(pCardTemplateValues);

@@ -4,9 +4,7 @@ using System.Globalization;
 using System.Data;
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects.Common;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.DataObjects.TableDefinitions.Base;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries.Base;
 

@@ -1,7 +1,6 @@
 using System;
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects.Common;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries.Base;

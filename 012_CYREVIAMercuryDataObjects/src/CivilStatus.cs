@@ -1,10 +1,8 @@
 using System;
 using System.Data;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects.Common;
 using CYREVIA.Mercury.DataObjects.Base;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.DataObjects.TableDefinitions.Base;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries.Base;
 

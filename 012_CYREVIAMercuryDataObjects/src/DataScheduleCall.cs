@@ -342,7 +342,7 @@ namespace CYREVIA.Mercury.DataObjects
                 // that does not convert to Int16 throws here.
                 lvQdtMinDaysSchedule = Convert.ToInt16(Select.SystemParameter(
                                                                     pSpType,
-                                                                    ((int)SystemParameterTd.Values.QtdMinDaysSchedule).ToString(),
+                                                                    ((int)SystemParameterTd.Values.QTDMINDAYSFORSCH).ToString(),
                                                                     pConnInfo).ReturnObject);
                 lvMinDaysSchedule = DateTime.Now;
                 lvMinDaysSchedule = lvMinDaysSchedule.AddDays((double)lvQdtMinDaysSchedule);

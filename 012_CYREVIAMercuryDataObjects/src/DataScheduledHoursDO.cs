@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects.Library.Enumerators;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System;
 
@@ -330,7 +329,7 @@ namespace CYREVIA.Mercury.DataObjects
                     xUpdate = new UpdateCommand(DataScheduledHoursTd.TableName);
                     xUpdate.Fields.Add(DataScheduledHoursTd._DSH_STATUS.Name, "I", ItemType.String);
                     xUpdate.Condition = string.Format(" WHERE {0} = <<{0}", DataScheduledHoursTd._DSH_ID.Name);
-                    xUpdate.Conditions.Add(DataScheduledHoursTd._DSH_ID.Name, pValues[DataScheduledHoursTd._DSH_ID], ItemType.Integer);
+                    xUpdate.Conditions.Add(DataScheduledHoursTd._DSH_ID.Name, pValues[DataScheduledHoursTd._DSH_ID], ItemType.Decimal);
 
                     xResult.Trace("DataScheduledHours: Executando o Update");
 

@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects.Library.Enumerators;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System;
 using System.Collections.Generic;
@@ -10,24 +9,9 @@ namespace CYREVIA.Mercury.DataObjects
     /// <summary>
     /// Classe para manipulação de dados das DATA_SCHEDULED_HOURS_X_TPS_ACTION.
     /// </summary>
-    public static class DataScheduledHoursxTpsActionDo
+    public static partial class DataScheduledHoursxTpsActionDo
     { 
         #region Validações
-        /// <summary>
-        /// SEQNBR is required, so this can only run after Insert has filled it from the sequence.
-        /// </summary>
-        private static void ValidateInsert(DataFieldCollection pValues, OperationResult pResult)
-        {
-            GenericDataObject.ValidateConversion(pValues, pResult);
-            GenericDataObject.ValidateRequired(DataScheduledHoursxTpsActionTd._DSH_ID, pValues, pResult);
-            GenericDataObject.ValidateRequired(DataScheduledHoursxTpsActionTd._TPSA_ID, pValues, pResult);
-            GenericDataObject.ValidateRequired(DataScheduledHoursxTpsActionTd._DSHTPSA_SEQNBR, pValues, pResult);
-            GenericDataObject.ValidateRequired(DataScheduledHoursxTpsActionTd._DSHTPSA_QTYMAX, pValues, pResult);
-            GenericDataObject.ValidateRequired(DataScheduledHoursxTpsActionTd._DSHTPSA_QTYCAD, pValues, pResult);
-            GenericDataObject.ValidateRequired(DataScheduledHoursxTpsActionTd._DSHTPSA_STATUS, pValues, pResult);
-            GenericDataObject.ValidateRequired(DataScheduledHoursxTpsActionTd._DSHTPSA_REGDATE, pValues, pResult);
-            GenericDataObject.ValidateRequired(DataScheduledHoursxTpsActionTd._DSHTPSA_REGUSER, pValues, pResult);
-        }
 
         private static void ValidateUpdate(DataFieldCollection pValues, OperationResult pResult)
         {

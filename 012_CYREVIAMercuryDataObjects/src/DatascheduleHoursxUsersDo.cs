@@ -1,6 +1,5 @@
 using System;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.Library;
 
 namespace CYREVIA.Mercury.DataObjects
 {
@@ -247,7 +246,7 @@ namespace CYREVIA.Mercury.DataObjects
                     // gera a clausula Where
                     lComm.Condition = string.Format(" WHERE {0} = <<{0}", TableDefinitions.DatascheduleHoursxUsersTd._DSHU_ID.Name);
                     // adiciona o parâmetro
-                    lComm.Conditions.Add(TableDefinitions.DatascheduleHoursxUsersTd._DSHU_ID.Name, pValues[TableDefinitions.DatascheduleHoursxUsersTd._DSHU_ID], ItemType.Number);
+                    lComm.Conditions.Add(TableDefinitions.DatascheduleHoursxUsersTd._DSHU_ID.Name, pValues[TableDefinitions.DatascheduleHoursxUsersTd._DSHU_ID], ItemType.Decimal);
 
                     lRes.Trace("DatascheduleHoursxUsers: Executando o Update");
 

@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects.Library.Enumerators;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System;
 

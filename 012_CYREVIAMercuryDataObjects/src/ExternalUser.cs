@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Encryption;
 using CYREVIA.Framework.Mail;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CYREVIA.Framework.DataBase; 
 using CYREVIA.Mercury.DataObjects.TableDefinitions; 
 using CYREVIA.Mercury.DataObjects.QueryDictionaries; 
-using CYREVIA.Framework.Encryption; 
 using System.Linq;
 
 namespace CYREVIA.Mercury.DataObjects 

@@ -32,7 +32,7 @@ namespace CYREVIA.Mercury.DataObjects
             {
                 strLink = "UserId={0}&Password={1}&PageRequest={2}";
                 strLink = string.Format(strLink, pUser, pPassword, pPageRequest);
-                strLink = CYREVIA.Framework.Encryption.Crypto.Encrypt(strLink);
+                strLink = CYREVIA.Mercury.Utility.Crypto.Encrypt(strLink);
 
                 // Ajusta Caracteres especiais da string para serem aceitos no link
                 strLink = System.Web.HttpUtility.UrlEncode(strLink);
@@ -359,7 +359,7 @@ namespace CYREVIA.Mercury.DataObjects
                     password = pFieldExternalUser[TableDefinitions.ExternalUserTd._EUSR_PASSWORD].DBToString();
 
                     pFieldExternalUser.Remove(TableDefinitions.ExternalUserTd._EUSR_PASSWORD);
-                    pFieldExternalUser.Add(TableDefinitions.ExternalUserTd._EUSR_PASSWORD, Framework.Encryption.Crypto.Encode(password));
+                    pFieldExternalUser.Add(TableDefinitions.ExternalUserTd._EUSR_PASSWORD, CYREVIA.Mercury.Utility.Crypto.Encode(password));
 
                     returnValue.ChildOperationResults.Add(ExternalUserDo.Insert(pFieldExternalUser, pTransaction, pConnInfo));
 
@@ -570,7 +570,7 @@ namespace CYREVIA.Mercury.DataObjects
                     emailBody = emailBody.Replace("{LOGIN}", pFieldSendMail[TableDefinitions.SendMailsTd._EMAIL].ToString());
 
                 if (emailBody.Contains("{PASSWORD}"))
-                    emailBody = emailBody.Replace("{PASSWORD}", Framework.Encryption.Crypto.Decode(pFieldSendMail[TableDefinitions.SendMailsTd._PASSWORD].ToString()));
+                    emailBody = emailBody.Replace("{PASSWORD}", CYREVIA.Mercury.Utility.Crypto.Decode(pFieldSendMail[TableDefinitions.SendMailsTd._PASSWORD].ToString()));
 
                 if (emailBody.Contains("{LINK}"))
                     emailBody = emailBody.Replace("{LINK}", pFieldSendMail[TableDefinitions.SendMailsTd._LINK].ToString());

@@ -1,6 +1,5 @@
 using System;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.Library;
 
 namespace CYREVIA.Mercury.DataObjects
 {

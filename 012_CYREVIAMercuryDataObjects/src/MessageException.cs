@@ -1,5 +1,4 @@
 using System;
-using CYREVIA.Mercury.Library;
 using CYREVIA.Framework;
 using CYREVIA.Framework.DataBase;
 

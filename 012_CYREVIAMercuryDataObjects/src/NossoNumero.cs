@@ -90,7 +90,7 @@ namespace CYREVIA.Mercury.DataObjects
                     
 
                     //Validar se o numero é maior ou igual que o SP_END da tabela de nosso nr
-                    decimal endValue = Convert.ToDecimal(Select.SystemParameter(pSpType, TableDefinitions.SystemParameterTd.Values.Second.ToString(), pConnInfo).ReturnObject);
+                    decimal endValue = Convert.ToDecimal(Select.SystemParameter(pSpType, TableDefinitions.SystemParameterTd.Values.NOSSONUMERO_FINAL.ToString(), pConnInfo).ReturnObject);
                     // Once the counter reaches the end, the current range is set inactive and a
                     // new active one is inserted with NN_ID one higher, copying carteira and start
                     // and end bounds from the old row.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 
-using CYREVIA.Framework.Encryption;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Math;
 using CYREVIA.Framework.Mail;
@@ -11,7 +10,6 @@ using CYREVIA.Framework.Mail;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.WebSales;
-using CYREVIA.Mercury.DataObjects.WebSales.Library;
 
 namespace CYREVIA.Mercury.DataObjects
 {
@@ -468,9 +466,9 @@ namespace CYREVIA.Mercury.DataObjects
 
                                             lResult = Provider.IsFullTank(pConnInfo, lFilterProvider);
                                             if ((bool)lResult.ReturnObject)
-                                                lFieldRechargeOrderDt.Add(TableDefinitions.RechargeOrderDtTd._RDT_ID, (decimal)RechargeInfoDiscountType.Type.Saldo_Cheio);
+                                                lFieldRechargeOrderDt.Add(TableDefinitions.RechargeOrderDtTd._RDT_ID, (decimal)TableDefinitions.RechargeDetailTypesTd.RdtIdValues.FullTank);
                                             else
-                                                lFieldRechargeOrderDt.Add(TableDefinitions.RechargeOrderDtTd._RDT_ID, (decimal)RechargeInfoDiscountType.Type.Saldo_Vazio);
+                                                lFieldRechargeOrderDt.Add(TableDefinitions.RechargeOrderDtTd._RDT_ID, (decimal)TableDefinitions.RechargeDetailTypesTd.RdtIdValues.Common);
                                         }
                                         else
                                         {

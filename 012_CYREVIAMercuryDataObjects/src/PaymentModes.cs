@@ -2,7 +2,6 @@ using System;
 using System.Data.OleDb;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 using System.Collections.Generic;
-using CYREVIA.Mercury.DataObjects.Enumerator;
 
 namespace CYREVIA.Mercury.DataObjects
 {

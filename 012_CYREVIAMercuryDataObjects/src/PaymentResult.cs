@@ -1,6 +1,5 @@
 using System.Data.OleDb;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
-using CYREVIA.Mercury.DataObjects.Enumerator;
 
 namespace CYREVIA.Mercury.DataObjects
 {

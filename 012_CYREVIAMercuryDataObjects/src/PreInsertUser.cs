@@ -5,7 +5,6 @@ using System.Data.OracleClient;
 using System.Linq;
 using System.Text.RegularExpressions;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Encryption;
 using CYREVIA.Framework.Mail;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;

@@ -1,6 +1,5 @@
 using System;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.Library;
 using System.Linq; 
 
 namespace CYREVIA.Mercury.DataObjects

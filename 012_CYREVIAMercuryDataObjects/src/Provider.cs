@@ -157,7 +157,7 @@ namespace CYREVIA.Mercury.DataObjects
                 {
                     foreach (DataField objField in pProviderValues.Keys)
                     {
-                        if (objField.DBType == DBType.Decimal || objField.DBType == DBType.Int)
+                        if (objField.DBType == DataFieldType.DecimalValue || objField.DBType == DataFieldType.Int)
                         {
                             // The field name comes from DataField metadata, and the value is bound
                             // as the parameter ">>" followed by the name. Two keys with the same
@@ -203,7 +203,7 @@ namespace CYREVIA.Mercury.DataObjects
                 {
                     foreach (DataField objField in pProviderValues.Keys)
                     {
-                        if (objField.DBType == DBType.Decimal || objField.DBType == DBType.Int)
+                        if (objField.DBType == DataFieldType.DecimalValue || objField.DBType == DataFieldType.Int)
                         {
                             objSqlQuery.Query += " AND " + ProviderTd.TableName + "." + objField.Name + "=>>" + objField.Name;
                             objSqlQuery.AddParameter(objField.Name, pProviderValues[objField]);
@@ -244,7 +244,7 @@ namespace CYREVIA.Mercury.DataObjects
                 {
                     foreach (DataField objField in pProviderValues.Keys)
                     {
-                        if (objField.DBType == DBType.Decimal || objField.DBType == DBType.Int)
+                        if (objField.DBType == DataFieldType.DecimalValue || objField.DBType == DataFieldType.Int)
                         {
                             objSqlQuery.Query += " AND " + ProviderTd.TableName + "." + objField.Name + "=>>" + objField.Name;
                             objSqlQuery.AddParameter(objField.Name, pProviderValues[objField]);
@@ -284,7 +284,7 @@ namespace CYREVIA.Mercury.DataObjects
                 {
                     foreach (DataField objField in pProviderValues.Keys)
                     {
-                        if (objField.DBType == DBType.Decimal || objField.DBType == DBType.Int)
+                        if (objField.DBType == DataFieldType.DecimalValue || objField.DBType == DataFieldType.Int)
                         {
                             objSqlQuery.Query += " AND " + ProviderTd.TableName + "." + objField.Name + "=>>" + objField.Name;
                             objSqlQuery.AddParameter(objField.Name, pProviderValues[objField]);

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Encryption;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 using CYREVIA.Mercury.Library.Class;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
 using System.Data.SqlClient;
-using CYREVIA.Mercury.BusinessObjects;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 using CYREVIA.Framework.DataBase;
@@ -368,7 +367,7 @@ namespace CYREVIA.Mercury.DataObjects
                 pRi.RI_ID = DataBaseSequence.GetNextSequencesControl(pConnInfo, "RI_ID");
 
                 List<DBItem> lItens = new List<DBItem>();
-                lItens.Add( new DBItem("RI_ID", pRi.RI_ID, ItemType.Number));
+                lItens.Add( new DBItem("RI_ID", pRi.RI_ID, ItemType.Decimal));
                 lItens.Add(new DBItem("RISTF_STATUS", "A", ItemType.String));
 
                 // Each recharge has a single staff row, so its RISTF_ID is always 1 within the
@@ -398,10 +397,10 @@ namespace CYREVIA.Mercury.DataObjects
                     {
                         //Se nao existe, cadastra na UserXUserTypes
                         InsertCommand lInsertCommandUsersXUserTypes = new InsertCommand("USERSXUSERTYPES");
-                        lInsertCommandUsersXUserTypes.Fields.Add("USR_ID", pRi.USR_ID, ItemType.Number);
-                        lInsertCommandUsersXUserTypes.Fields.Add("UT_ID", pRi.UT_ID, ItemType.Number);
+                        lInsertCommandUsersXUserTypes.Fields.Add("USR_ID", pRi.USR_ID, ItemType.Decimal);
+                        lInsertCommandUsersXUserTypes.Fields.Add("UT_ID", pRi.UT_ID, ItemType.Decimal);
                         // A newly registered role always gets sequence number 1.
-                        lInsertCommandUsersXUserTypes.Fields.Add("USRUT_SEQNBR", 1, ItemType.Number);
+                        lInsertCommandUsersXUserTypes.Fields.Add("USRUT_SEQNBR", 1, ItemType.Decimal);
                         lInsertCommandUsersXUserTypes.Fields.Add("USRUT_STATUS", "A", ItemType.String);
                         lInsertCommandUsersXUserTypes.Fields.Add("USRUT_REGUSER", pREGUSER, ItemType.String);
                         lInsertCommandUsersXUserTypes.Fields.Add("USRUT_REGDATE", DateTime.Now, ItemType.Date);
@@ -418,8 +417,8 @@ namespace CYREVIA.Mercury.DataObjects
                     // to RECHARGEINFO matches the row this transaction sees, including one it has
                     // just inserted.
                     SelectCommand lqSelectUsersXUserTypes = new SelectCommand(gQUERYUSERSXUSERTYPES);
-                    lqSelectUsersXUserTypes.Fields.Add("USR_ID", pRi.USR_ID, ItemType.Number);
-                    lqSelectUsersXUserTypes.Fields.Add("UT_ID", pRi.UT_ID, ItemType.Number);
+                    lqSelectUsersXUserTypes.Fields.Add("USR_ID", pRi.USR_ID, ItemType.Decimal);
+                    lqSelectUsersXUserTypes.Fields.Add("UT_ID", pRi.UT_ID, ItemType.Decimal);
                     // When no row is returned, Convert.ToDecimal turns a null scalar into 0.
                     lnUSRUT_SEQNBR = Convert.ToDecimal(lqSelectUsersXUserTypes.ReturnScalar(pTransaction));
                 }
@@ -435,44 +434,44 @@ namespace CYREVIA.Mercury.DataObjects
 
                 //Cadastra na RechargeInfo
                 InsertCommand lInsertCommand = new InsertCommand("RECHARGEINFO");
-                lInsertCommand.Fields.Add("RI_ID", pRi.RI_ID, ItemType.Number);
-                lInsertCommand.Fields.Add("PRV_ID", pRi.PRV_ID, ItemType.Number);
-                lInsertCommand.Fields.Add("USR_ID", lUSR_ID, ItemType.Number);
+                lInsertCommand.Fields.Add("RI_ID", pRi.RI_ID, ItemType.Decimal);
+                lInsertCommand.Fields.Add("PRV_ID", pRi.PRV_ID, ItemType.Decimal);
+                lInsertCommand.Fields.Add("USR_ID", lUSR_ID, ItemType.Decimal);
                 // UT_ID is written even when there is no user; only USR_ID becomes null. UT_ID
                 // defaults to 5.
-                lInsertCommand.Fields.Add("UT_ID", pRi.UT_ID, ItemType.Number);
-                lInsertCommand.Fields.Add("USRUT_SEQNBR", lnUSRUT_SEQNBR, ItemType.Number);
+                lInsertCommand.Fields.Add("UT_ID", pRi.UT_ID, ItemType.Decimal);
+                lInsertCommand.Fields.Add("USRUT_SEQNBR", lnUSRUT_SEQNBR, ItemType.Decimal);
                 // RI_STATUS is stored as a one-character string: the enum value is the char code,
                 // so Active becomes "A", Inactive "I" and Excluded "D". Changing an enum value
                 // changes what is written to the column.
                 lInsertCommand.Fields.Add("RI_STATUS", (char)(int)pRi.RI_STATUS, ItemType.String);
                 lInsertCommand.Fields.Add("RI_REGDATE", DateTime.Now, ItemType.Date);
                 lInsertCommand.Fields.Add("RI_REGUSER", pREGUSER, ItemType.String);
-                lInsertCommand.Fields.Add("RI_TEMP", pRi.RI_TEMP, ItemType.Number);
-                lInsertCommand.Fields.Add("RI_CARDTYPE", pRi.RI_CARDTYPE, ItemType.Number);
-                lInsertCommand.Fields.Add("RDT_ID", pRi.RDT_ID, ItemType.Number);
+                lInsertCommand.Fields.Add("RI_TEMP", pRi.RI_TEMP, ItemType.Decimal);
+                lInsertCommand.Fields.Add("RI_CARDTYPE", pRi.RI_CARDTYPE, ItemType.Decimal);
+                lInsertCommand.Fields.Add("RDT_ID", pRi.RDT_ID, ItemType.Decimal);
                 // CD_ID and CTE_ID are added only when set, so the columns are left to the
                 // database when there is no cancelled card or certificate.
                 if (pRi.CD_ID.HasValue)
                 {
-                    lInsertCommand.Fields.Add("CD_ID", pRi.CD_ID, ItemType.Number);
+                    lInsertCommand.Fields.Add("CD_ID", pRi.CD_ID, ItemType.Decimal);
                 }
                 if (pRi.CTE_ID.HasValue)
                 {
-                    lInsertCommand.Fields.Add("CTE_ID", pRi.CTE_ID, ItemType.Number);
+                    lInsertCommand.Fields.Add("CTE_ID", pRi.CTE_ID, ItemType.Decimal);
                 }
                 lInsertCommand.Execute(pTransaction);
 
                 //Cadastra as informações de outros
                 lInsertCommand = new InsertCommand("RECHARGEINFOSTAFFS");
-                lInsertCommand.Fields.Add("RI_ID", pRi.RI_ID, ItemType.Number);
-                lInsertCommand.Fields.Add("RISTF_ID", lRISTF_ID, ItemType.Number);
+                lInsertCommand.Fields.Add("RI_ID", pRi.RI_ID, ItemType.Decimal);
+                lInsertCommand.Fields.Add("RISTF_ID", lRISTF_ID, ItemType.Decimal);
                 // Comparing the enum with 0 makes Undefined (-1) and the default value 0 skip both
                 // DT_ID and RISTF_DOCNBR, so the document number is written only when a document
                 // type is set.
                 if (pRi.documentType > 0)
                 {
-                    lInsertCommand.Fields.Add("DT_ID", (int)pRi.documentType, ItemType.Number);
+                    lInsertCommand.Fields.Add("DT_ID", (int)pRi.documentType, ItemType.Decimal);
                     lInsertCommand.Fields.Add("RISTF_DOCNBR", pRi.RISTF_DOCNBR, ItemType.String);
                 }
                 lInsertCommand.Fields.Add("RISTF_NAME", pRi.RISTF_NAME, ItemType.String);
@@ -488,8 +487,8 @@ namespace CYREVIA.Mercury.DataObjects
                 lInsertCommand.Fields.Add("RISTF_REGDATE", DateTime.Now, ItemType.Date);
                 lInsertCommand.Fields.Add("RISTF_REGUSER", pREGUSER, ItemType.String);
                 // RI_QTYPERDAY is written into the column named RISTF_QTDPERDAY.
-                lInsertCommand.Fields.Add("RISTF_QTDPERDAY", pRi.RI_QTYPERDAY, ItemType.Number);
-                lInsertCommand.Fields.Add("PRVGRP_SEQNBR", pRi.PRVGRP_SEQNBR, ItemType.Number);
+                lInsertCommand.Fields.Add("RISTF_QTDPERDAY", pRi.RI_QTYPERDAY, ItemType.Decimal);
+                lInsertCommand.Fields.Add("PRVGRP_SEQNBR", pRi.PRVGRP_SEQNBR, ItemType.Decimal);
                 lInsertCommand.Fields.Add("RISTF_ST_CODE", pRi.RISTF_ST_CODE, ItemType.String);
                 lInsertCommand.Fields.Add("RISTF_ADDRESS", pRi.RISTF_ADDRESS, ItemType.String);
                 lInsertCommand.Fields.Add("RISTF_ADDNBR", pRi.RISTF_ADDNBR, ItemType.String);
@@ -500,7 +499,7 @@ namespace CYREVIA.Mercury.DataObjects
                 // The second document is written only for a positive DT_ID2; its number is paired
                 // with it and skipped along with it.
                 if (pRi.DT_ID2 > 0) {
-                    lInsertCommand.Fields.Add("DT_ID2", pRi.DT_ID2, ItemType.Number);
+                    lInsertCommand.Fields.Add("DT_ID2", pRi.DT_ID2, ItemType.Decimal);
                     lInsertCommand.Fields.Add("RISTF_DOCNBR2", pRi.RISTF_DOCNBR2, ItemType.String);
                 }
                 // Optional contact and grouping fields are added only when they have a value, so

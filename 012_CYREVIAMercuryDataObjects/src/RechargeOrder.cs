@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Helpers;
-using CYREVIA.Framework.Log;
 using CYREVIA.Framework.Mail;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;

@@ -1,6 +1,5 @@
 using System;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.Library;
 
 
 namespace CYREVIA.Mercury.DataObjects
@@ -9,47 +8,9 @@ namespace CYREVIA.Mercury.DataObjects
     /// The schedule table itself, with no validation and no transaction ownership; every call needs
     /// an existing transaction.
     /// </summary>
-    public static class ScheduledHoursDo
+    public static partial class ScheduledHoursDo
     {
         #region Insert
-
-        // Insere em uma transação
-        public static OperationResult Insert(Transaction pTransaction, DataFieldCollection pValues)
-        {
-
-            OperationResult lRes = new OperationResult(TableDefinitions.ScheduledHoursTd.TableName,
-                TableDefinitions.ScheduledHoursTd.TableName);
-
-            try
-            {
-
-                // Cria o comando de insert
-                InsertCommand lComm = new InsertCommand(TableDefinitions.ScheduledHoursTd.TableName);
-
-                lRes.Trace("ScheduledHoursDo: Adicionando campos ao objeto de insert");
-                
-                // Every key in pValues becomes a column, so the key _SHO_ID must be in the
-                // collection if the table does not generate it.
-                foreach (DataField lField in pValues.Keys)
-                {
-                    // inclui um parâmetro para cada campo
-                    lComm.Fields.Add(lField.Name, pValues[lField], (ItemType)lField.DBType);
-                }
-
-
-                lRes.Trace("ScheduledHoursDo: Executando o Insert");
-
-                // executa o comando
-                lComm.Execute(pTransaction);
-            }
-            catch (Exception ex)
-            {
-                lRes.OperationException = new SerializableException(ex);
-            }
-
-            return lRes;
-
-        }
 
         #endregion
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
 
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.DataObjects.FunctionDefinitions;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 
 namespace CYREVIA.Mercury.DataObjects

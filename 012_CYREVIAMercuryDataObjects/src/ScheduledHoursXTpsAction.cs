@@ -2,9 +2,7 @@
 using System.Collections.Generic;
 using System.Data;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Mail;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
-using CYREVIA.Mercury.Library;
 
 
 namespace CYREVIA.Mercury.DataObjects

@@ -149,7 +149,7 @@ namespace CYREVIA.Mercury.DataObjects
                 // Reserves the next bank sequence number for this bank and payee. The NN_ID and
                 // the sequence value are both stored on the slip below, and the slip renderers
                 // read SP_NN back.
-                mOR = CYREVIA.Mercury.Library.Class.NossoNumero.GetNextNNSeqValue(pSystemParamtersType, mBankId, mCedenteId, OrderDetailTypeEnum.DepositoComum);
+                mOR = NossoNumero.ReturnNextNnSeqValue(pFieldCedente, pSystemParamtersType, pConnInfo);
                 // If no sequence number can be reserved, nothing is inserted, and the failed
                 // result from the reservation is returned.
                 if (mOR.IsValid)
@@ -1512,8 +1512,8 @@ namespace CYREVIA.Mercury.DataObjects
             {
                 UpdateCommand mCommand = new UpdateCommand("SCHEDULEDPAYMENTS");
 
-                mCommand.Fields.Add("SP_FILEGENERATED", pFileGenerate, ItemType.Value);
-                mCommand.Conditions.Add("SP_ID", pSP_ID, ItemType.Value);
+                mCommand.Fields.Add("SP_FILEGENERATED", pFileGenerate, ItemType.Decimal);
+                mCommand.Conditions.Add("SP_ID", pSP_ID, ItemType.Decimal);
                 mCommand.Condition = "WHERE SP_ID = <<SP_ID";
                 mCommand.Execute(mTransaction);
                 mTransaction.Commit();

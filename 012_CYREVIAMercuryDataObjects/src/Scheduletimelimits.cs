@@ -22,7 +22,7 @@ namespace CYREVIA.Mercury.DataObjects
             try
             {
                 //Cria o objeto DataBase e objeto SqlQuery
-                DataBase.DataBase vDataBase = Instance.CreateDatabase(pConnInfo);
+                Framework.DataBase.DataBase vDataBase = Instance.CreateDatabase(pConnInfo);
                 // Errors are returned in OperationException, so a null ReturnObject means the
                 // query failed.
                 SqlQuery sqlCommand = new SqlQuery(vDataBase, ScheduleTimeLimitsQd.qList);

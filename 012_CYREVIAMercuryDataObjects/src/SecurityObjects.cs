@@ -24,7 +24,7 @@ namespace CYREVIA.Mercury.DataObjects
             try
             {
                 // Obtem a conexão e cria a query que será manipulada
-                DataBase.DataBase vDataBase = Instance.CreateDatabase(pConnInfo);
+                Framework.DataBase.DataBase vDataBase = Instance.CreateDatabase(pConnInfo);
                 // The base query must allow appending " AND ..." conditions, since every filter is
                 // concatenated straight after it.
                 SqlQuery vQuery = new SqlQuery(vDataBase, SecurityObjectsQd.qReturnObjectWithoutFilter);
@@ -41,7 +41,7 @@ namespace CYREVIA.Mercury.DataObjects
                         // Int and decimal fields filter by equality; every other type becomes a
                         // contains match, e.g. "abc" is sent as "%abc%". An empty pValues returns
                         // all rows.
-                        if ((vField.DBType == DBType.dbTypeInt) || (vField.DBType == DBType.dbTypeDecimal))
+                        if ((vField.DBType == DataFieldType.Int) || (vField.DBType == DataFieldType.DecimalValue))
                         {// Determina a inclusão do campo de pesquisa exato
                             // Only the field name is concatenated into the SQL; values always go
                             // in as ">>" parameters.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
 using System.Data;
 using System.Data.OracleClient;
-using CYREVIA.Framework.Mail;
 
 
 namespace CYREVIA.Mercury.DataObjects

@@ -6,8 +6,8 @@ namespace CYREVIA.Mercury.DataObjects
 {
     using System;
     using System.Web;
-    using DataObjects.QueryDictionaries;
-    using DataObjects.TableDefinitions;
+    using CYREVIA.Mercury.DataObjects.QueryDictionaries;
+    using CYREVIA.Mercury.DataObjects.TableDefinitions;
     using DataObjects;
 
     /// <summary>

@@ -90,9 +90,9 @@ namespace CYREVIA.Mercury.DataObjects
             TpsScheduleHoursDays vClass = new TpsScheduleHoursDays();
             try
             {
-                DataBase.DataBase vDatabase = Instance.CreateDatabase(pConnInfo);
+                Framework.DataBase.DataBase vDatabase = Instance.CreateDatabase(pConnInfo);
                 // The transaction opened here is never committed or rolled back by this method.
-                DataBase.Transaction vTransaction = new DataBase.Transaction(vDatabase);
+                Framework.DataBase.Transaction vTransaction = new Framework.DataBase.Transaction(vDatabase);
                 vDataTable = Select.TableFrom(TpsScheduleHoursDaysQd.qValidateTpsScheduleHoursDaysExist, pValues, vTransaction);
                 if (vDataTable.Rows.Count > 0)
                 {
@@ -152,7 +152,7 @@ namespace CYREVIA.Mercury.DataObjects
         /// <returns></returns>
         public static OperationResult List(ConnectionInfo pConnInfo, DataFieldCollection pValues, int pPage, int pRowCount)
         {
-            DataBase.DataBase vDataBase;
+            Framework.DataBase.DataBase vDataBase;
             SelectCommand vSelectCommand;
             FieldList vList = new FieldList();
             string vQuery;
@@ -191,7 +191,7 @@ namespace CYREVIA.Mercury.DataObjects
         /// <returns></returns>
         public static OperationResult SaveRegister(DataFieldCollection pValues, ConnectionInfo pConnInfo)
         {
-            DataBase.DataBase vDataBase;
+            Framework.DataBase.DataBase vDataBase;
             Transaction vTransaction = null;
 
             // Cria a operação que será retornada ao método que chama a classe
@@ -305,7 +305,7 @@ namespace CYREVIA.Mercury.DataObjects
         /// <returns></returns>
         public static OperationResult Delete(DataFieldCollection pValues, ConnectionInfo pConnInfo)
         {
-            DataBase.DataBase vDataBase;
+            Framework.DataBase.DataBase vDataBase;
             Transaction vTransaction = null;
             // Cria a operação que será retornada ao método que chama a classe
             OperationResult result = null;

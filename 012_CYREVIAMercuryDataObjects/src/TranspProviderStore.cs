@@ -2,16 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.Library;
 
 
 namespace CYREVIA.Mercury.DataObjects
 {
     using System.Collections.Generic;
-    using DataObjects.QueryDictionaries;
-    using DataObjects.TableDefinitions;
+    using CYREVIA.Mercury.DataObjects.QueryDictionaries;
+    using CYREVIA.Mercury.DataObjects.TableDefinitions;
     using DataObjects;
-    using Library;
     using System;
 
     /// <summary>
@@ -25,7 +23,7 @@ namespace CYREVIA.Mercury.DataObjects
             OperationResult _OpResult = new OperationResult();
             try
             {
-                SelectCommand lSelectCommand = new SelectCommand(DataObjects.QueryDictionaries.TranspProviderStoreQd.qAllTranspProviderStore);
+                SelectCommand lSelectCommand = new SelectCommand(CYREVIA.Mercury.DataObjects.QueryDictionaries.TranspProviderStoreQd.qAllTranspProviderStore);
                 _OpResult.ReturnObject = lSelectCommand.ReturnData(Instance.CreateDatabase(pConnInfo));
                 // An empty table is reported as an error with a user-facing Portuguese message,
                 // even though ReturnObject still holds the empty table.
@@ -46,9 +44,9 @@ namespace CYREVIA.Mercury.DataObjects
             OperationResult _OpResult = new OperationResult();
             try
             {
-                string lQuery = DataObjects.QueryDictionaries.TranspProviderStoreQd.qTraspProvidersTimesByTPS;
+                string lQuery = CYREVIA.Mercury.DataObjects.QueryDictionaries.TranspProviderStoreQd.qTraspProvidersTimesByTPS;
                 var select = new SelectCommand(lQuery);
-                select.Fields.Add((DataObjects.TableDefinitions.TranspProviderStoreTd._TPS_ID).Name, pTPS_ID, (ItemType)DataObjects.TableDefinitions.TranspProviderStoreTd._TPS_ID.DBType);
+                select.Fields.Add((CYREVIA.Mercury.DataObjects.TableDefinitions.TranspProviderStoreTd._TPS_ID).Name, pTPS_ID, (ItemType)CYREVIA.Mercury.DataObjects.TableDefinitions.TranspProviderStoreTd._TPS_ID.DBType);
                 _OpResult.ReturnObject = select.ReturnData(Instance.CreateDatabase(pConnInfo));
                 if (((DataTable)_OpResult.ReturnObject).Rows.Count == 0) _OpResult.OperationException = new SerializableException(new Exception("WasNotFoundTimeToSetSchedule"));
             }
@@ -67,9 +65,9 @@ namespace CYREVIA.Mercury.DataObjects
             OperationResult _OpResult = new OperationResult();
             try
             {
-                string lQuery = DataObjects.QueryDictionaries.TranspProviderStoreQd.qTraspProvidersTimesByTPS;
+                string lQuery = CYREVIA.Mercury.DataObjects.QueryDictionaries.TranspProviderStoreQd.qTraspProvidersTimesByTPS;
                 var select = new SelectCommand(lQuery);
-                select.Fields.Add((DataObjects.TableDefinitions.TranspProviderStoreTd._TPS_ID).Name, pTPS_ID, (ItemType)DataObjects.TableDefinitions.TranspProviderStoreTd._TPS_ID.DBType);
+                select.Fields.Add((CYREVIA.Mercury.DataObjects.TableDefinitions.TranspProviderStoreTd._TPS_ID).Name, pTPS_ID, (ItemType)CYREVIA.Mercury.DataObjects.TableDefinitions.TranspProviderStoreTd._TPS_ID.DBType);
                 _OpResult.ReturnObject = select.ReturnData(Instance.CreateDatabase(pConnInfo));
                 if (((DataTable)_OpResult.ReturnObject).Rows.Count == 0) _OpResult.OperationException = new SerializableException(new Exception("WasNotFoundTimeToSetSchedule"));
             }

@@ -2,7 +2,6 @@ using System;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
-using CYREVIA.Mercury.DataObjects.DataStructures;
 using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.DataObjects

@@ -69,7 +69,7 @@ namespace CYREVIA.Mercury.DataObjects
                     //cria a condicao where concatenando a query sql definida em TransportProviderQd
                     foreach (DataField field in pValues.Keys)
                     {
-                        if (field.DBType == DataBaseFieldType.Integer || field.DBType == DataBaseFieldType.Decimal)
+                        if (field.DBType == DataFieldType.Integer || field.DBType == DataFieldType.DecimalValue)
                         {
                             // The condition is written against the full table name;
                             // ListWithProvider uses the table alias because its query joins
@@ -127,7 +127,7 @@ namespace CYREVIA.Mercury.DataObjects
                     //cria a condicao where concatenando a query sql definida em TransportProviderQd
                     foreach (DataField field in pValues.Keys)
                     {
-                        if (field.DBType == DataBaseFieldType.Integer || field.DBType == DataBaseFieldType.Decimal)
+                        if (field.DBType == DataFieldType.Integer || field.DBType == DataFieldType.DecimalValue)
                         {
                             // The alias qualifier keeps column names unambiguous against the
                             // joined table.

@@ -377,7 +377,7 @@ namespace CYREVIA.Mercury.DataObjects
                         }
                         else
                         {
-                            if (field.DBType == OracleDataType.Decimal || field.DBType == OracleDataType.Date)
+                            if (field.DBType == DataFieldType.DecimalValue || field.DBType == DataFieldType.Date)
                             {
                                 lDataQuery.Query += " AND " + "USERS." + field.Name + "=" + ">>" + field.Name;
                                 lDataQuery.AddParameter(field.Name, pUserValues[field]);

@@ -7,7 +7,6 @@ using CYREVIA.Framework.DataBase;
 
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
-using CYREVIA.Mercury.DataObjects.Add_Ins;
 
 namespace CYREVIA.Mercury.DataObjects
 {
@@ -35,7 +34,7 @@ namespace CYREVIA.Mercury.DataObjects
             DataFieldCollection fvUsrDoc = new DataFieldCollection();
             // Only active documents of the hash-to-authorize type count as keys, so a key that
             // GenerateNewKey has inactivated reports KeyNotExists.
-            fvUsrDoc.Add(UserDocumentsTd._DT_ID, Convert.ToInt16(DocumentTypesTd.DocumentType.HashToAuthorizeOperations));
+            fvUsrDoc.Add(UserDocumentsTd._DT_ID, Convert.ToInt16(DocumentTypesTd.DocumentType.KeyCript));
             fvUsrDoc.Add(UserDocumentsTd._USRDOC_NUMBER, pPermissionValues[UserDocumentsTd._USRDOC_NUMBER].ToString());
             fvUsrDoc.Add(UserDocumentsTd._USRDOC_STATUS, RegStatus.Active);
             DataTable dtUsrDoc = (DataTable)UserDocuments.ReturnUserDocuments(fvUsrDoc, pConnInfo).ReturnObject;
@@ -75,7 +74,7 @@ namespace CYREVIA.Mercury.DataObjects
             if (pResult.IsValid)
             {
                 DataFieldCollection fvUsrDoc = new DataFieldCollection();
-                fvUsrDoc.Add(UserDocumentsTd._DT_ID, Convert.ToInt16(DocumentTypesTd.DocumentType.HashToAuthorizeOperations));
+                fvUsrDoc.Add(UserDocumentsTd._DT_ID, Convert.ToInt16(DocumentTypesTd.DocumentType.KeyCript));
                 fvUsrDoc.Add(UserDocumentsTd._USRDOC_NUMBER, pPermissionValues[UserDocumentsTd._USRDOC_NUMBER].ToString());
                 fvUsrDoc.Add(UserDocumentsTd._USRDOC_STATUS, RegStatus.Active);
                 DataTable dtUsrDoc = (DataTable)UserDocuments.ReturnUserDocuments(fvUsrDoc, pConnInfo).ReturnObject;
@@ -526,7 +525,7 @@ namespace CYREVIA.Mercury.DataObjects
                     fvPermissionWhere.Add(UserRechargePermissionTd._APP_ID, pPermissionValues[UserRechargePermissionTd._APP_ID].DBToDecimal());
                     // Unlike Save, this filter includes status, so only an existing pending
                     // request blocks a new one.
-                    fvPermissionWhere.Add(UserRechargePermissionTd._USRRP_STATUS, Convert.ToString(Convert.ToChar(UserRechargePermissionTd.Status.NonActive)));
+                    fvPermissionWhere.Add(UserRechargePermissionTd._USRRP_STATUS, Convert.ToString(Convert.ToChar(UserRechargePermissionTd.Status.Waiting)));
 
                     dt = (DataTable)List(pConnInfo, fvPermissionWhere).ReturnObject;
                     if (dt.Rows.Count == 0)
@@ -549,7 +548,7 @@ namespace CYREVIA.Mercury.DataObjects
                         pPermissionValues.Add(UserRechargePermissionTd._USRRP_REGDATE, DateTime.Now);
                         // New requests start as NonActive. Save later activates the request when
                         // the grantor confirms with the key.
-                        pPermissionValues.Add(UserRechargePermissionTd._USRRP_STATUS, Convert.ToString(Convert.ToChar(UserRechargePermissionTd.Status.NonActive)));
+                        pPermissionValues.Add(UserRechargePermissionTd._USRRP_STATUS, Convert.ToString(Convert.ToChar(UserRechargePermissionTd.Status.Waiting)));
                         values.ChildOperationResults.Add(UserRechargePermissionDo.Insert(trans, pPermissionValues, pConnInfo));
                     }
                     else

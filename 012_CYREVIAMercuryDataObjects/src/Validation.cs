@@ -1,7 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects.Library.Enumerators;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 

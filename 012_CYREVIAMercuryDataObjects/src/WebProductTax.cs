@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using APBFD = CYREVIA.Framework.DataBase;
-using APM = CYREVIA.Framework.Mail;
 using APBM = CYREVIA.Framework.Math;
 
 namespace CYREVIA.Mercury.DataObjects
@@ -117,7 +116,7 @@ namespace CYREVIA.Mercury.DataObjects
 
             try
             {
-                db = APBFD.DataBase.Instance.CreateDatabase(pConnectionInfo);
+                db = Instance.CreateDatabase(pConnectionInfo);
                 // A payment method code of zero or less skips the payment-method lookup entirely.
                 if (pFielWebProductTax[TableDefinitions.WebProductTaxTd._PM_CODE].DBToDecimal() > 0)
                 {
@@ -168,7 +167,7 @@ namespace CYREVIA.Mercury.DataObjects
 
             try
             {
-                db = APBFD.DataBase.Instance.CreateDatabase(pConnInfo);
+                db = Instance.CreateDatabase(pConnInfo);
 
                 query = QueryDictionaries.WebProductTaxQd.qGetWebProductTax;
 
@@ -199,7 +198,7 @@ namespace CYREVIA.Mercury.DataObjects
 
             try
             {
-                db = APBFD.DataBase.Instance.CreateDatabase(pConnInfo);
+                db = Instance.CreateDatabase(pConnInfo);
                 tran = new APBFD.Transaction(db);
 
                 if (pValues.ContainsKey(TableDefinitions.WebProductTaxTd._WPDT_ID))
@@ -309,7 +308,7 @@ namespace CYREVIA.Mercury.DataObjects
             try
             {
                 returnValue = new OperationResult();
-                db = APBFD.DataBase.Instance.CreateDatabase(pConnInfo);
+                db = Instance.CreateDatabase(pConnInfo);
                 tran = new APBFD.Transaction(db);
 
                 // Adds the status to the caller's collection.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using APBFD = CYREVIA.Framework.DataBase;
-using APM = CYREVIA.Framework.Mail;
 using APBM = CYREVIA.Framework.Math;
 
 namespace CYREVIA.Mercury.DataObjects
@@ -28,7 +27,7 @@ namespace CYREVIA.Mercury.DataObjects
 
             try
             {
-                db = APBFD.DataBase.Instance.CreateDatabase(pConnInfo);
+                db = Instance.CreateDatabase(pConnInfo);
                 query = new APBFD.SqlQuery(db, QueryDictionaries.WebProductTaxTypeQd.qList);
 
                 returnValue.ReturnObject = query.ExecuteDataTable();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using APBFD = CYREVIA.Framework.DataBase;
-using APM = CYREVIA.Framework.Mail;
 using APBM = CYREVIA.Framework.Math;
 using System.Web;
 
@@ -65,7 +64,7 @@ namespace CYREVIA.Mercury.DataObjects
                                             pFieldColection[TableDefinitions.WebProductxWebProductConditionTd._WPD_ID].DBToDecimal(),
                                             pFieldColection[TableDefinitions.WebProductxWebProductConditionTd._WPDC_ID].DBToDecimal());
                 APBFD.SelectCommand select = new APBFD.SelectCommand(query);
-                returnValue.ReturnObject = select.ReturnData(APBFD.DataBase.Instance.CreateDatabase(pConnectionInfo));
+                returnValue.ReturnObject = select.ReturnData(Instance.CreateDatabase(pConnectionInfo));
                 if (((DataTable)(returnValue.ReturnObject)).Rows.Count == 0)
                 {
                     returnValue.OperationException = new SerializableException(new Exception("Not Condition"));
@@ -99,7 +98,7 @@ namespace CYREVIA.Mercury.DataObjects
                                             WpdcId);
                 DataTable table;
                 APBFD.SelectCommand select = new APBFD.SelectCommand(query);
-                table = select.ReturnData(APBFD.DataBase.Instance.CreateDatabase(pConnectionInfo));
+                table = select.ReturnData(Instance.CreateDatabase(pConnectionInfo));
                 if (table.Rows.Count == 0)
                     returnValue.ReturnObject = false;
                 else
@@ -126,7 +125,7 @@ namespace CYREVIA.Mercury.DataObjects
 
             try
             {
-                db = APBFD.DataBase.Instance.CreateDatabase(pConnInfo);
+                db = Instance.CreateDatabase(pConnInfo);
                 tran = new APBFD.Transaction(db);
 
                 foreach (DataFieldCollection webProductConditionValues in pWebProductConditionListValues)
@@ -196,7 +195,7 @@ namespace CYREVIA.Mercury.DataObjects
                 pk = 1;
                 // The maximum is read on a separate connection outside the transaction.
                 pk += DataBaseSequence.GetMaxValueField(TableDefinitions.WebProductxWebProductConditionTd.TableName, TableDefinitions.WebProductxWebProductConditionTd._WPDWPDC_SEQNBR.Name,
-                                                                    APBFD.DataBase.Instance.CreateDatabase(pConnInfo), listParam);
+                                                                    Instance.CreateDatabase(pConnInfo), listParam);
 
                 pValues.Add(TableDefinitions.WebProductxWebProductConditionTd._WPDWPDC_SEQNBR, pk);
                 ValidateInsert(pValues, returnValue);
@@ -250,7 +249,7 @@ namespace CYREVIA.Mercury.DataObjects
             try
             {
                 returnValue = new OperationResult();
-                db = APBFD.DataBase.Instance.CreateDatabase(pConnInfo);
+                db = Instance.CreateDatabase(pConnInfo);
                 tran = new APBFD.Transaction(db);
 
                 pValues.Add(TableDefinitions.WebProductxWebProductConditionTd._WPDWPDC_STATUS, RegStatus.Inactive);

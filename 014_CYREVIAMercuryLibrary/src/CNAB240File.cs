@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Class;
 using CYREVIA.Mercury.Library;
+using FileReader = CYREVIA.Framework.IO.MemoryFile;
 
 namespace CYREVIA.Mercury.Library
 {

@@ -2,7 +2,6 @@ using System;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
-using CYREVIA.Mercury.Library.SQLGenerator;
 using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.Library

@@ -3,7 +3,6 @@ using CYREVIA.Framework.DataBase;
 using System.Data;
 using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.DataBase;
 using System.ComponentModel;
 using CYREVIA.Mercury.Library.Attributes;
 
@@ -299,7 +298,7 @@ namespace CYREVIA.Mercury.Library
         [Hidden(false, false, true)]
         [PropertyDetails("Id", VarType.Decimal, -1)]
         [PrimaryKey]
-        [ReadOnly]
+        [Attributes.ReadOnly]
         public decimal PF_ID
         {
             get

@@ -3,7 +3,6 @@ using CYREVIA.Framework.DataBase;
 using System.Data;
 using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.DataBase;
 using System.ComponentModel;
 using CYREVIA.Mercury.Library.Attributes;
 
@@ -163,7 +162,7 @@ namespace CYREVIA.Mercury.Library
         /// </summary>
         [PropertyDetails("Id", VarType.Decimal, -1)]
         [PrimaryKey]
-        [ReadOnly]
+        [Attributes.ReadOnly]
         [Hidden(false, false, true)]
         public decimal PRST_ID
         {

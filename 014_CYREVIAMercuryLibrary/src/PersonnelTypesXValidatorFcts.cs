@@ -1,6 +1,5 @@
 using System;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.Library.SQLGenerator;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
 using System.Data;

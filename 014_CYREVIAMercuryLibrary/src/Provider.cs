@@ -5,7 +5,6 @@ using System.Data;
 using System.Reflection;
 using System.Security.Cryptography;
 using CYREVIA.Framework.Math;
-using CYREVIA.Framework.Text;
 using CYREVIA.Framework.IO;
 using CYREVIA.Mercury.DataObjects.SecurityObjects;
 using CYREVIA.Framework.DataBase;

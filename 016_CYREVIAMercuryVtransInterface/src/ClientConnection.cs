@@ -4,6 +4,7 @@ using System.Net.Sockets;
 using System.Text;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Utility;
+using BitUtility = CYREVIA.MessageBroker.CoreCommon.BitUtility;
 
 namespace CYREVIA.Mercury.VtransInterface
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataObjects;
-using CYREVIA.Mercury.DataObjects.Resources;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects

@@ -44,13 +44,13 @@ namespace CYREVIA.Mercury.DataObjects
                     query += " AND LD." + LineDetailsTd._LD_ID.Name + " = >>" + LineDetailsTd._LD_ID.Name;
                     fList.Add(LineDetailsTd._LD_ID.Name, pLineDetailsValues[LineDetailsTd._LD_ID].DBToDecimal());
                 }
-                if (pLineDetailsValues.ContainsKey(DataObjects.TableDefinitions.LineDetailsTd._LD_DESC))
+                if (pLineDetailsValues.ContainsKey(TableDefinitions.LineDetailsTd._LD_DESC))
                 {
-                    query += " AND LD." + DataObjects.TableDefinitions.LineDetailsTd._LD_DESC.Name + " LIKE >>" + DataObjects.TableDefinitions.LineDetailsTd._LD_DESC.Name;
+                    query += " AND LD." + TableDefinitions.LineDetailsTd._LD_DESC.Name + " LIKE >>" + TableDefinitions.LineDetailsTd._LD_DESC.Name;
                     // Text filters are wrapped in % for a contains match and upper-cased. For
                     // example, "cola" becomes "%COLA%", so the match is case-insensitive only if
                     // the stored values are upper case.
-                    fList.Add(DataObjects.TableDefinitions.LineDetailsTd._LD_DESC.Name, "%" + pLineDetailsValues[DataObjects.TableDefinitions.LineDetailsTd._LD_DESC].ToString().ToUpper() + "%");
+                    fList.Add(TableDefinitions.LineDetailsTd._LD_DESC.Name, "%" + pLineDetailsValues[TableDefinitions.LineDetailsTd._LD_DESC].ToString().ToUpper() + "%");
                 }
                 if (pLineDetailsValues.ContainsKey(LineDetailsTd._LD_DESCSHORT))
                 {
@@ -68,10 +68,10 @@ namespace CYREVIA.Mercury.DataObjects
                     fList.Add(LineDetailsTd._LD_PBMULTFACT.Name, pLineDetailsValues[LineDetailsTd._LD_PBMULTFACT].DBToDecimal());
 
                 }
-                if (pLineDetailsValues.ContainsKey(DataObjects.TableDefinitions.LineDetailsTd._LD_SECTIONSQTY))
+                if (pLineDetailsValues.ContainsKey(TableDefinitions.LineDetailsTd._LD_SECTIONSQTY))
                 {
-                    query += " AND LD." + DataObjects.TableDefinitions.LineDetailsTd._LD_SECTIONSQTY.Name + " = >>" + DataObjects.TableDefinitions.LineDetailsTd._LD_SECTIONSQTY.Name;
-                    fList.Add(DataObjects.TableDefinitions.LineDetailsTd._LD_SECTIONSQTY.Name, pLineDetailsValues[DataObjects.TableDefinitions.LineDetailsTd._LD_SECTIONSQTY].DBToDecimal());
+                    query += " AND LD." + TableDefinitions.LineDetailsTd._LD_SECTIONSQTY.Name + " = >>" + TableDefinitions.LineDetailsTd._LD_SECTIONSQTY.Name;
+                    fList.Add(TableDefinitions.LineDetailsTd._LD_SECTIONSQTY.Name, pLineDetailsValues[TableDefinitions.LineDetailsTd._LD_SECTIONSQTY].DBToDecimal());
                 }
                 if (pLineDetailsValues.ContainsKey(LineDetailsTd._LD_TPINTCODE))
                 {
@@ -98,7 +98,7 @@ namespace CYREVIA.Mercury.DataObjects
                 command = new SelectCommand(query);
                 command.Fields.AddRange(fList);
                 // Any failure is returned in OperationException instead of being thrown.
-                result.ReturnObject = (DataTable)command.ReturnData(database, pPage, pRowCount);
+                result.ReturnObject = command.ReturnData(database, pPage, pRowCount);
             }
             catch (Exception ex)
             {
@@ -146,7 +146,7 @@ namespace CYREVIA.Mercury.DataObjects
 
                 command = new SelectCommand(query);
                 command.Fields.AddRange(fList);
-                result.ReturnObject = (DataTable)command.ReturnData(database, pPage, pRowCount);
+                result.ReturnObject = command.ReturnData(database, pPage, pRowCount);
             }
             catch (Exception ex)
             {
@@ -225,7 +225,7 @@ namespace CYREVIA.Mercury.DataObjects
                 query = PosDevicexLineDetailsQd.qLineDetails;
                 command = new SelectCommand(query);
 
-                result.ReturnObject = (DataTable)command.ReturnData(database, pPage, pRowCount);
+                result.ReturnObject = command.ReturnData(database, pPage, pRowCount);
             }
             catch (Exception ex)
             {

@@ -74,7 +74,7 @@ namespace CYREVIA.Mercury.DataObjects
             OperationResult lReturn = new OperationResult();
             try
             {
-                lReturn = CardAccountDo.Insert(pConnInfo, null, pParameters);
+                lReturn = CardAccountDo.Insert(pConnInfo, pParameters);
             }
             catch (Exception ex)
             {

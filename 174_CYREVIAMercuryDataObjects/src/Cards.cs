@@ -5,7 +5,6 @@ using CYREVIA.Framework.Upload;
 
 using CYREVIA.Mercury.DataObjects.QueryDictionaries.WebAdminExternalInterfaces;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.DataObjects.DiagnosticWarning;
 
 namespace CYREVIA.Mercury.DataObjects
 {

@@ -1,4 +1,4 @@
-namespace CYREVIA.Mercury.DataObjects
+namespace CYREVIA.Mercury.DataObjects.TableDefinitions.Queries
 {
 	/// <summary>
 	/// Query texts for document protocol types, returned as plain SQL strings for the caller to

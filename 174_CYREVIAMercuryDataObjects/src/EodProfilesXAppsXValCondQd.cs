@@ -1,4 +1,4 @@
-namespace CYREVIA.Mercury.DataObjects
+namespace CYREVIA.Mercury.DataObjects.QueryDictionaries.WebAdminExternalInterfaces
 {
     #region QueryDictionary
 

@@ -42,7 +42,7 @@ namespace CYREVIA.Mercury.DataObjects
                 _strTrace = QueryDictionaries.WebAdminExternalInterfaces.CardTemplateXApplicationQd.qCardTemplatesXApplicationsByCardTemplatesActiveList;
                 // The same query text serves both databases. On SQL Server, NVL is swapped for
                 // ISNULL.
-                if (pInfo.DataBaseType == DatabaseType.SqlServer) { _strTrace = _strTrace.Replace("NVL", "ISNULL"); }
+                if (pInfo.DataBaseType == (int)DataBaseType.SqlServer) { _strTrace = _strTrace.Replace("NVL", "ISNULL"); }
 
                 CTXAppli = Select.TableFrom(_strTrace,null,pInfo); 
 

@@ -1,7 +1,6 @@
 using CYREVIA.Framework.DataBase;
 using System;
 using System.Collections.Generic;
-using CYREVIA.Mercury.BusinessObjects;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries.WebAdminExternalInterfaces;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 

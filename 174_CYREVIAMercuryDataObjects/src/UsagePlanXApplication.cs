@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.BusinessObjects;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries.WebAdminExternalInterfaces;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects.WebSales;

@@ -28,6 +28,15 @@ namespace CYREVIA.Framework.DataBase
 		/// <summary>
 		/// Item tipo caracter longo
 		/// </summary>
-		LongText = 5
+		LongText = 5,
+		/// <summary>
+		/// Other names the callers use for the number and character items (same values)
+		/// </summary>
+		Number = Decimal,
+		Integer = Decimal,
+		Numeric = Decimal,
+		Varchar = String,
+		Text = String,
+		Character = String
 	}
 }

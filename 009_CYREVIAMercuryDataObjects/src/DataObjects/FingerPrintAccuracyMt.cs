@@ -67,7 +67,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 foreach (DataField df in pValuesFields.Keys)
                 {
 
-                    if (df.DBType == DataBaseTypes.String)
+                    if (df.DBType == DataFieldType.String)
                     {
                         // FPAM_ID is qualified with the table alias, because a bare column name
                         // could be ambiguous in the joined query.
@@ -82,7 +82,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                             fieldList.Add(df.Name, pValuesFields[df]);
                         }
                   }
-                    else if (df.DBType == DataBaseTypes.DateTime)
+                    else if (df.DBType == DataFieldType.DateTime)
                     {
                         // Dates are compared by day: trunc on both sides ignores the time of day.
                         strSql += " AND trunc(" + df.Name + ") = " + " Trunc( >>" + df.Name + " ) ";

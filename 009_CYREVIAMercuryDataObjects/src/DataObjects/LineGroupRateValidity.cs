@@ -151,14 +151,14 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 
                 foreach (var lFilter in pFilters.Keys)
                 {
-                    if (lFilter.DBType == DbType.String)
+                    if (lFilter.DBType == DataFieldType.String)
                     {
                         // String filters match exactly, through the >> bound parameter marker used
                         // by SelectCommand.
                         lWhereClause += " AND " + lFilter.Name + " = " + ">>" + lFilter.Name;
                         lFields.Add(lFilter.Name, pFilters[lFilter]);
                     }
-                    else if (lFilter.DBType == DbType.DateTime)
+                    else if (lFilter.DBType == DataFieldType.DateTime)
                     {
                         // Date filters compare whole days: trunc drops the time on both sides, so
                         // 10/05 14:00 matches a filter of 10/05 00:00.
@@ -213,12 +213,12 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 
                 foreach (var lFilter in pFilters.Keys)
                 {
-                    if (lFilter.DBType == DbType.String)
+                    if (lFilter.DBType == DataFieldType.String)
                     {
                         lWhereClause += " AND " + lFilter.Name + " = " + ">>" + lFilter.Name;
                         lFields.Add(lFilter.Name, pFilters[lFilter]);
                     }
-                    else if (lFilter.DBType == DbType.DateTime)
+                    else if (lFilter.DBType == DataFieldType.DateTime)
                     {
                         lWhereClause += " AND trunc(" + lFilter.Name + ") = " + " Trunc( >>" + lFilter.Name + " ) ";
                         lFields.Add(lFilter.Name, pFilters[lFilter]);
@@ -267,12 +267,12 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 
                 foreach (var lFilter in pFilters.Keys)
                 {
-                    if (lFilter.DBType == DbType.String)
+                    if (lFilter.DBType == DataFieldType.String)
                     {
                         lWhereClause += " AND " + lFilter.Name + " = " + ">>" + lFilter.Name;
                         lFields.Add(lFilter.Name, pFilters[lFilter]);
                     }
-                    else if (lFilter.DBType == DbType.DateTime)
+                    else if (lFilter.DBType == DataFieldType.DateTime)
                     {
                         lWhereClause += " AND trunc(" + lFilter.Name + ") = " + " Trunc( >>" + lFilter.Name + " ) ";
                         lFields.Add(lFilter.Name, pFilters[lFilter]);

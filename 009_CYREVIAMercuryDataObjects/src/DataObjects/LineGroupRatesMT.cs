@@ -48,12 +48,12 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 
                 foreach (var lFilter in pFilters.Keys)
                 {
-                    if (lFilter.DBType == DbType.String)
+                    if (lFilter.DBType == DataFieldType.String)
                     {
                         lWhereClause += " AND " + lFilter.Name + " = " + ">>" + lFilter.Name;
                         lFields.Add(lFilter.Name, pFilters[lFilter]);
                     }
-                    else if (lFilter.DBType == DbType.DateTime)
+                    else if (lFilter.DBType == DataFieldType.DateTime)
                     {
                         lWhereClause += " AND trunc(" + lFilter.Name + ") = " + " Trunc( >>" + lFilter.Name + " ) ";
                         lFields.Add(lFilter.Name, pFilters[lFilter]);
@@ -89,12 +89,12 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 
                 foreach (var lFilter in pFilters.Keys)
                 {
-                    if (lFilter.DBType == DbType.String)
+                    if (lFilter.DBType == DataFieldType.String)
                     {
                         lWhereClause += " AND " + lFilter.Name + " = " + ">>" + lFilter.Name;
                         lFields.Add(lFilter.Name, pFilters[lFilter]);
                     }
-                    else if (lFilter.DBType == DbType.DateTime)
+                    else if (lFilter.DBType == DataFieldType.DateTime)
                     {
                         lWhereClause += " AND trunc(" + lFilter.Name + ") = " + " Trunc( >>" + lFilter.Name + " ) ";
                         lFields.Add(lFilter.Name, pFilters[lFilter]);

@@ -123,7 +123,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
             List<IDataParameter> vpParameters = new List<IDataParameter>();
             // The database object comes from the connection info, not from a transaction, so this
             // read does not take part in any caller's transaction.
-            DataBase.DataBase vDataBase = Instance.CreateDatabase(pConnInfo);
+            DataBase vDataBase = Instance.CreateDatabase(pConnInfo);
             try
             {
                 SqlQuery vSqlProc = new SqlQuery(vDataBase, "WADM_SEL_DEVICESUPPLIER");

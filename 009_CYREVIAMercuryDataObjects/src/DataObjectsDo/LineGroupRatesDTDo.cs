@@ -64,7 +64,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
 
         public static OperationResult Insert(ConnectionInfo pConnectionInfo, DataFieldCollection pValues)
         {
-            return Insert(Framework.DataBase.Instance.CreateDatabase(pConnectionInfo), pValues);
+            return Insert(Instance.CreateDatabase(pConnectionInfo), pValues);
         }
 
         public static OperationResult Insert(DB.DataBase pDataBase, DataFieldCollection pValues)

@@ -17,7 +17,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
         {
             OperationResult vOperationResult = new OperationResult();
             List<IDataParameter> vpParameters = new List<IDataParameter>();
-            DataBase.DataBase vDataBase = Instance.CreateDatabase(pConnInfo);
+            DataBase vDataBase = Instance.CreateDatabase(pConnInfo);
             try
             {
                 SqlQuery vSqlProc = new SqlQuery(vDataBase, "WADM_SEL_LINEINTEGVALUETYPE");

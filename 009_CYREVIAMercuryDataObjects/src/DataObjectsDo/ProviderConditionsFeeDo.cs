@@ -203,14 +203,14 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
             return lOpResult;
         }
 
-        public static CYREVIA.Framework.DataBase.OperationResult List(CYREVIA.Framework.DataBase.ConnectionInfo pConnInfo, CYREVIA.Framework.DataBase.DataFieldCollection pFieldValues)
+        public static OperationResult List(ConnectionInfo pConnInfo, DataFieldCollection pFieldValues)
         {
             // Zero page, zero row count and no sort select the plain unpaged execution in the full
             // overload.
             return List(pConnInfo, pFieldValues, string.Empty, 0, 0);
         }
 
-        public static CYREVIA.Framework.DataBase.OperationResult List(CYREVIA.Framework.DataBase.ConnectionInfo pConnInfo, CYREVIA.Framework.DataBase.DataFieldCollection pFieldValues, int pPage, int pRowCount)
+        public static OperationResult List(ConnectionInfo pConnInfo, DataFieldCollection pFieldValues, int pPage, int pRowCount)
         {
             return List(pConnInfo, pFieldValues, string.Empty, pPage, pRowCount);
         }
@@ -219,14 +219,14 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
         /// Runs the select procedure on its own connection built from pConnInfo; only the id,
         /// parent id and status filters are sent, and a missing filter goes as DBNull.
         /// </summary>
-        public static CYREVIA.Framework.DataBase.OperationResult List(CYREVIA.Framework.DataBase.ConnectionInfo pConnInfo, CYREVIA.Framework.DataBase.DataFieldCollection pFieldValues, string pSortExpression, int pPage, int pRowCount)
+        public static OperationResult List(ConnectionInfo pConnInfo, DataFieldCollection pFieldValues, string pSortExpression, int pPage, int pRowCount)
         {
             OperationResult lOpResult = new OperationResult();
             List<System.Data.IDataParameter> lParameters = new List<System.Data.IDataParameter>();
             int lResult = 0;
             string lResultMessage = string.Empty;
             CYREVIA.Framework.DataBase.Data lResultDataset = null;
-            CYREVIA.Framework.DataBase.DataBase oDatabase = CYREVIA.Framework.DataBase.Instance.CreateDatabase(pConnInfo);
+            CYREVIA.Framework.DataBase.DataBase oDatabase = Instance.CreateDatabase(pConnInfo);
             try
             {
                 CYREVIA.Framework.DataBase.SqlQuery oSQL = new CYREVIA.Framework.DataBase.SqlQuery(oDatabase, "WADM_SEL_PROVIDERCONDITIONSFEE");
@@ -303,7 +303,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
             {
                 // Exceptions from building the parameters or reading the outputs are wrapped here
                 // too; ReturnObject stays null if execution never finished.
-                lOpResult.OperationException = new CYREVIA.Framework.DataBase.SerializableException(ex);
+                lOpResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
             }
             return lOpResult;
         }

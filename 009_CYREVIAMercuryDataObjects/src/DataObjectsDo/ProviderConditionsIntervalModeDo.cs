@@ -101,13 +101,13 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
             return lOpResult;
         }
 
-        public static CYREVIA.Framework.DataBase.OperationResult List(CYREVIA.Framework.DataBase.ConnectionInfo pConnInfo, CYREVIA.Framework.DataBase.DataFieldCollection pFieldValues)
+        public static OperationResult List(ConnectionInfo pConnInfo, DataFieldCollection pFieldValues)
         {
             // All defaults select the plain unpaged execution.
             return List(pConnInfo, pFieldValues, string.Empty, 0, 0);
         }
 
-        public static CYREVIA.Framework.DataBase.OperationResult List(CYREVIA.Framework.DataBase.ConnectionInfo pConnInfo, CYREVIA.Framework.DataBase.DataFieldCollection pFieldValues, int pPage, int pRowCount)
+        public static OperationResult List(ConnectionInfo pConnInfo, DataFieldCollection pFieldValues, int pPage, int pRowCount)
         {
             return List(pConnInfo, pFieldValues, string.Empty, pPage, pRowCount);
         }
@@ -116,14 +116,14 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
         /// Filters only by P_PCIM_ID; when it is missing, DBNull goes to the procedure, which
         /// decides what to return.
         /// </summary>
-        public static CYREVIA.Framework.DataBase.OperationResult List(CYREVIA.Framework.DataBase.ConnectionInfo pConnInfo, CYREVIA.Framework.DataBase.DataFieldCollection pFieldValues, string pSortExpression, int pPage, int pRowCount)
+        public static OperationResult List(ConnectionInfo pConnInfo, DataFieldCollection pFieldValues, string pSortExpression, int pPage, int pRowCount)
         {
             OperationResult lOpResult = new OperationResult();
             List<System.Data.IDataParameter> lParameters = new List<System.Data.IDataParameter>();
             int lResult = 0;
             string lResultMessage = string.Empty;
             CYREVIA.Framework.DataBase.Data lResultDataset = null;
-            CYREVIA.Framework.DataBase.DataBase oDatabase = CYREVIA.Framework.DataBase.Instance.CreateDatabase(pConnInfo);
+            CYREVIA.Framework.DataBase.DataBase oDatabase = Instance.CreateDatabase(pConnInfo);
             try
             {
                 CYREVIA.Framework.DataBase.SqlQuery oSQL = new CYREVIA.Framework.DataBase.SqlQuery(oDatabase, "WADM_SEL_PROVIDERCONDINTERMODE");
@@ -178,7 +178,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
             }
             catch (Exception ex)
             {
-                lOpResult.OperationException = new CYREVIA.Framework.DataBase.SerializableException(ex);
+                lOpResult.OperationException = new CYREVIA.Mercury.DataObjects.SerializableException(ex);
             }
             return lOpResult;
         }

@@ -13,12 +13,12 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
         static DataField gPRB_ID = new DataField("PRB_ID");
         static DataField gPRB_PROTOCOLNBR = new DataField("PRB_PROTOCOLNBR");
         static DataField gPRB_LOTNBR = new DataField("PRB_LOTNBR");
-        static DataField gPRS_CODE = new DataField("PRS_CODE", FieldTypes.String);
+        static DataField gPRS_CODE = new DataField("PRS_CODE", DataFieldType.String);
         static DataField gPRS_RECORDQTY = new DataField("PRS_RECORDQTY");
-        static DataField gPRS_DESC = new DataField("PRS_DESC", FieldTypes.String);
-        static DataField gPRB_STATUS = new DataField("PRB_STATUS", FieldTypes.String);
-        static DataField gPRB_REGDATE = new DataField("PRB_REGDATE", FieldTypes.Date);
-        static DataField gPRB_REGUSER = new DataField("PRB_REGUSER", FieldTypes.String);
+        static DataField gPRS_DESC = new DataField("PRS_DESC", DataFieldType.String);
+        static DataField gPRB_STATUS = new DataField("PRB_STATUS", DataFieldType.String);
+        static DataField gPRB_REGDATE = new DataField("PRB_REGDATE", DataFieldType.Date);
+        static DataField gPRB_REGUSER = new DataField("PRB_REGUSER", DataFieldType.String);
 
 
         static List<DataField> gTableFields = new List<DataField>()

@@ -27,15 +27,15 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
         /// Static initializers run in textual order, so these fields must stay above gTableFields;
         /// moving the list higher would fill it with nulls.
         /// </summary>
-        private static DataField gPRLI_ID = new DataField("PRLI_ID", DbTypeExtended.Numeric);
-        private static DataField gPRLI_ACADEMICYEAR = new DataField("PRLI_ACADEMICYEAR", DbTypeExtended.Numeric);
-        private static DataField gPRLI_DATESTART = new DataField("PRLI_DATESTART", DbTypeExtended.DateTime);
-        private static DataField gPRLI_DATEEND = new DataField("PRLI_DATEEND", DbTypeExtended.DateTime);
-        private static DataField gPRLI_AUTHORIZEDQTY = new DataField("PRLI_AUTHORIZEDQTY", DbTypeExtended.Numeric);
-        private static DataField gPRLI_STATUS = new DataField("PRLI_STATUS", DbTypeExtended.String);
-        private static DataField gPRLI_REGDATE = new DataField("PRLI_REGDATE", DbTypeExtended.DateTime);
-        private static DataField gPRLI_REGUSER = new DataField("PRLI_REGUSER", DbTypeExtended.String);
-        private static DataField gCITXPRL_ID = new DataField("CITXPRL_ID", DbTypeExtended.String);
+        private static DataField gPRLI_ID = new DataField("PRLI_ID", DataFieldType.Numeric);
+        private static DataField gPRLI_ACADEMICYEAR = new DataField("PRLI_ACADEMICYEAR", DataFieldType.Numeric);
+        private static DataField gPRLI_DATESTART = new DataField("PRLI_DATESTART", DataFieldType.DateTime);
+        private static DataField gPRLI_DATEEND = new DataField("PRLI_DATEEND", DataFieldType.DateTime);
+        private static DataField gPRLI_AUTHORIZEDQTY = new DataField("PRLI_AUTHORIZEDQTY", DataFieldType.Numeric);
+        private static DataField gPRLI_STATUS = new DataField("PRLI_STATUS", DataFieldType.String);
+        private static DataField gPRLI_REGDATE = new DataField("PRLI_REGDATE", DataFieldType.DateTime);
+        private static DataField gPRLI_REGUSER = new DataField("PRLI_REGUSER", DataFieldType.String);
+        private static DataField gCITXPRL_ID = new DataField("CITXPRL_ID", DataFieldType.String);
         /// <summary>
         /// The list is built once and shared by every caller, so adding to or removing from it
         /// changes TableFields for the whole process.

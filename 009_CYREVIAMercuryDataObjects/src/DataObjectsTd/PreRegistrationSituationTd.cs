@@ -9,8 +9,8 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
         public static DataField _PRS_CODE { get { return gPRS_CODE; } }
         public static DataField _PRS_DESC { get { return gPRS_DESC; } }
 
-        private static DataField gPRS_CODE = new DataField("PRS_CODE", DbTypeExtended.Numeric);
-        private static DataField gPRS_DESC = new DataField("PRS_DESC", DbTypeExtended.Numeric);
+        private static DataField gPRS_CODE = new DataField("PRS_CODE", DataFieldType.Numeric);
+        private static DataField gPRS_DESC = new DataField("PRS_DESC", DataFieldType.Numeric);
 
     }
 }

@@ -25,46 +25,46 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
    		/// This class declares 24 columns but no alias, key list or ordered field list. Only the
    		/// per-column properties are available.
    		/// </summary>
-   		static DataField gPRH_ID = new DataField("PRH_ID", DataField.DataFieldType.Number);
-   		static DataField gPRSTU_ID = new DataField("PRSTU_ID", DataField.DataFieldType.Number);
-   		static DataField gPRV_ID = new DataField("PRV_ID", DataField.DataFieldType.Number);
-   		static DataField gUSR_ID = new DataField("USR_ID", DataField.DataFieldType.Number);
-   		static DataField gPRB_ID = new DataField("PRB_ID", DataField.DataFieldType.Number);
+   		static DataField gPRH_ID = new DataField("PRH_ID", DataFieldType.Number);
+   		static DataField gPRSTU_ID = new DataField("PRSTU_ID", DataFieldType.Number);
+   		static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Number);
+   		static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Number);
+   		static DataField gPRB_ID = new DataField("PRB_ID", DataFieldType.Number);
    		/// <summary>
    		/// Three columns share the PRC_ID_ prefix and differ only by suffix, so pick the property
    		/// matching the wanted category, level or period.
    		/// </summary>
-   		static DataField gPRC_ID_SCHOOLCATEGORY = new DataField("PRC_ID_SCHOOLCATEGORY", DataField.DataFieldType.Number);
-   		static DataField gPRC_ID_SCHOOLLEVEL = new DataField("PRC_ID_SCHOOLLEVEL", DataField.DataFieldType.Number);
-   		static DataField gPRC_ID_SCHOOLPERIOD = new DataField("PRC_ID_SCHOOLPERIOD", DataField.DataFieldType.Number);
-   		static DataField gPRS_CODE = new DataField("PRS_CODE", DataField.DataFieldType.String);
-   		static DataField gPRSTU_NAME = new DataField("PRSTU_NAME", DataField.DataFieldType.String);
-   		static DataField gPRSTU_NAMEMOTHER = new DataField("PRSTU_NAMEMOTHER", DataField.DataFieldType.String);
-   		static DataField gPRSTU_NAMEFATHER = new DataField("PRSTU_NAMEFATHER", DataField.DataFieldType.String);
-   		static DataField gPRSTU_BIRTHDATE = new DataField("PRSTU_BIRTHDATE", DataField.DataFieldType.Date);
-   		static DataField gPRSTU_REGISTRATIONID = new DataField("PRSTU_REGISTRATIONID", DataField.DataFieldType.String);
-   		static DataField gPRSTU_CLASS = new DataField("PRSTU_CLASS", DataField.DataFieldType.String);
-   		static DataField gPRSTU_COURSE = new DataField("PRSTU_COURSE", DataField.DataFieldType.String);
+   		static DataField gPRC_ID_SCHOOLCATEGORY = new DataField("PRC_ID_SCHOOLCATEGORY", DataFieldType.Number);
+   		static DataField gPRC_ID_SCHOOLLEVEL = new DataField("PRC_ID_SCHOOLLEVEL", DataFieldType.Number);
+   		static DataField gPRC_ID_SCHOOLPERIOD = new DataField("PRC_ID_SCHOOLPERIOD", DataFieldType.Number);
+   		static DataField gPRS_CODE = new DataField("PRS_CODE", DataFieldType.String);
+   		static DataField gPRSTU_NAME = new DataField("PRSTU_NAME", DataFieldType.String);
+   		static DataField gPRSTU_NAMEMOTHER = new DataField("PRSTU_NAMEMOTHER", DataFieldType.String);
+   		static DataField gPRSTU_NAMEFATHER = new DataField("PRSTU_NAMEFATHER", DataFieldType.String);
+   		static DataField gPRSTU_BIRTHDATE = new DataField("PRSTU_BIRTHDATE", DataFieldType.Date);
+   		static DataField gPRSTU_REGISTRATIONID = new DataField("PRSTU_REGISTRATIONID", DataFieldType.String);
+   		static DataField gPRSTU_CLASS = new DataField("PRSTU_CLASS", DataFieldType.String);
+   		static DataField gPRSTU_COURSE = new DataField("PRSTU_COURSE", DataFieldType.String);
    		/// <summary>
    		/// PRSTU_ACADEMICYEAR is read as a Number, while PRSTU_CLASS and PRSTU_COURSE are read as
    		/// text.
    		/// </summary>
-   		static DataField gPRSTU_ACADEMICYEAR = new DataField("PRSTU_ACADEMICYEAR", DataField.DataFieldType.Number);
-   		static DataField gPRSTU_REGISTRATIONDATE = new DataField("PRSTU_REGISTRATIONDATE", DataField.DataFieldType.Date);
-   		static DataField gPRSTU_STATUS = new DataField("PRSTU_STATUS", DataField.DataFieldType.String);
-   		static DataField gPRSTU_REGDATE = new DataField("PRSTU_REGDATE", DataField.DataFieldType.Date);
-   		static DataField gPRSTU_REGUSER = new DataField("PRSTU_REGUSER", DataField.DataFieldType.String);
+   		static DataField gPRSTU_ACADEMICYEAR = new DataField("PRSTU_ACADEMICYEAR", DataFieldType.Number);
+   		static DataField gPRSTU_REGISTRATIONDATE = new DataField("PRSTU_REGISTRATIONDATE", DataFieldType.Date);
+   		static DataField gPRSTU_STATUS = new DataField("PRSTU_STATUS", DataFieldType.String);
+   		static DataField gPRSTU_REGDATE = new DataField("PRSTU_REGDATE", DataFieldType.Date);
+   		static DataField gPRSTU_REGUSER = new DataField("PRSTU_REGUSER", DataFieldType.String);
    		/// <summary>
    		/// P_TOTAL_COUNT is declared as String, so its value is handled as text and must be
    		/// converted before any numeric use.
    		/// </summary>
-   		static DataField gP_TOTAL_COUNT = new DataField("P_TOTAL_COUNT", DataField.DataFieldType.String);
-   		static DataField gSIT_ID = new DataField("SIT_ID", DataField.DataFieldType.Number);
+   		static DataField gP_TOTAL_COUNT = new DataField("P_TOTAL_COUNT", DataFieldType.String);
+   		static DataField gSIT_ID = new DataField("SIT_ID", DataFieldType.Number);
    		/// <summary>
    		/// SIT_ID and HLR_ID carry no PRSTU_ prefix, so qualify them when this table is joined with
    		/// others that have the same names.
    		/// </summary>
-   		static DataField gHLR_ID = new DataField("HLR_ID", DataField.DataFieldType.Number);
+   		static DataField gHLR_ID = new DataField("HLR_ID", DataFieldType.Number);
 
 		public static DataField _PRH_ID 		{ get { return gPRH_ID; } }	
 		public static DataField _PRSTU_ID 		{ get { return gPRSTU_ID; } }	

@@ -32,25 +32,25 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
     /// <summary>
     /// FL_UPDONLYSTATUS has no PC_ prefix, unlike the other columns.
     /// </summary>
-    private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", FieldTypes.vtInteger);
+    private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Integer);
 
-    private static DataField gPC_ID = new DataField("PC_ID", FieldTypes.vtInteger);
-    private static DataField gPC_DESCRIPTION = new DataField("PC_DESCRIPTION", FieldTypes.vtString);
+    private static DataField gPC_ID = new DataField("PC_ID", DataFieldType.Integer);
+    private static DataField gPC_DESCRIPTION = new DataField("PC_DESCRIPTION", DataFieldType.String);
     /// <summary>
     /// PCIT_ID and PCPM_ID use the same names as the key columns of the interval-type and
     /// payment-mode tables.
     /// </summary>
-    private static DataField gPCIT_ID = new DataField("PCIT_ID", FieldTypes.vtInteger);
-    private static DataField gPCPM_ID = new DataField("PCPM_ID", FieldTypes.vtInteger);
-    private static DataField gPC_PRIORITY = new DataField("PC_PRIORITY", FieldTypes.vtInteger);
-    private static DataField gPC_UPDATEABLE = new DataField("PC_UPDATEABLE", FieldTypes.vtInteger);
-    private static DataField gPC_STATUS = new DataField("PC_STATUS", FieldTypes.vtString);
-    private static DataField gPC_REGDATE = new DataField("PC_REGDATE", FieldTypes.vtDateTime);
-    private static DataField gPC_REGUSER = new DataField("PC_REGUSER", FieldTypes.vtString);
+    private static DataField gPCIT_ID = new DataField("PCIT_ID", DataFieldType.Integer);
+    private static DataField gPCPM_ID = new DataField("PCPM_ID", DataFieldType.Integer);
+    private static DataField gPC_PRIORITY = new DataField("PC_PRIORITY", DataFieldType.Integer);
+    private static DataField gPC_UPDATEABLE = new DataField("PC_UPDATEABLE", DataFieldType.Integer);
+    private static DataField gPC_STATUS = new DataField("PC_STATUS", DataFieldType.String);
+    private static DataField gPC_REGDATE = new DataField("PC_REGDATE", DataFieldType.DateTime);
+    private static DataField gPC_REGUSER = new DataField("PC_REGUSER", DataFieldType.String);
     /// <summary>
     /// SF_ID is typed as a string, while the other _ID columns here are integers.
     /// </summary>
-    private static DataField gSF_ID = new DataField("SF_ID", FieldTypes.vtString);
+    private static DataField gSF_ID = new DataField("SF_ID", DataFieldType.String);
 
     /// <summary>
     /// Every declared field is listed as a key column.

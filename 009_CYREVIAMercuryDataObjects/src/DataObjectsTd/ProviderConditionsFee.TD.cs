@@ -36,25 +36,25 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
     /// <summary>
     /// FL_UPDONLYSTATUS has no PCF_ prefix. It is not part of the table's own column set.
     /// </summary>
-    private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", FieldTypes.vtInteger);
+    private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Integer);
 
-    private static DataField gPCF_ID = new DataField("PCF_ID", FieldTypes.vtInteger);
+    private static DataField gPCF_ID = new DataField("PCF_ID", DataFieldType.Integer);
     /// <summary>
     /// PC_ID carries the same name as the key column of PROVIDERCONDITIONS.
     /// </summary>
-    private static DataField gPC_ID = new DataField("PC_ID", FieldTypes.vtInteger);
-    private static DataField gPCF_DESCRIPTION = new DataField("PCF_DESCRIPTION", FieldTypes.vtString);
+    private static DataField gPC_ID = new DataField("PC_ID", DataFieldType.Integer);
+    private static DataField gPCF_DESCRIPTION = new DataField("PCF_DESCRIPTION", DataFieldType.String);
     /// <summary>
     /// The interval bounds are integers.
     /// </summary>
-    private static DataField gPCF_INTERVALINI = new DataField("PCF_INTERVALINI", FieldTypes.vtInteger);
-    private static DataField gPCF_INTERVALEND = new DataField("PCF_INTERVALEND", FieldTypes.vtInteger);
-    private static DataField gPCF_ADMINISTRATIVEFEE = new DataField("PCF_ADMINISTRATIVEFEE", FieldTypes.vtInteger);
-    private static DataField gPCF_PERCENTONREQUEST = new DataField("PCF_PERCENTONREQUEST", FieldTypes.vtInteger);
-    private static DataField gPCF_EXTCODE = new DataField("PCF_EXTCODE", FieldTypes.vtString);
-    private static DataField gPCF_STATUS = new DataField("PCF_STATUS", FieldTypes.vtString);
-    private static DataField gPCF_REGDATE = new DataField("PCF_REGDATE", FieldTypes.vtDateTime);
-    private static DataField gPCF_REGUSER = new DataField("PCF_REGUSER", FieldTypes.vtString);
+    private static DataField gPCF_INTERVALINI = new DataField("PCF_INTERVALINI", DataFieldType.Integer);
+    private static DataField gPCF_INTERVALEND = new DataField("PCF_INTERVALEND", DataFieldType.Integer);
+    private static DataField gPCF_ADMINISTRATIVEFEE = new DataField("PCF_ADMINISTRATIVEFEE", DataFieldType.Integer);
+    private static DataField gPCF_PERCENTONREQUEST = new DataField("PCF_PERCENTONREQUEST", DataFieldType.Integer);
+    private static DataField gPCF_EXTCODE = new DataField("PCF_EXTCODE", DataFieldType.String);
+    private static DataField gPCF_STATUS = new DataField("PCF_STATUS", DataFieldType.String);
+    private static DataField gPCF_REGDATE = new DataField("PCF_REGDATE", DataFieldType.DateTime);
+    private static DataField gPCF_REGUSER = new DataField("PCF_REGUSER", DataFieldType.String);
 
     /// <summary>
     /// The key list here covers every declared field, including FL_UPDONLYSTATUS.

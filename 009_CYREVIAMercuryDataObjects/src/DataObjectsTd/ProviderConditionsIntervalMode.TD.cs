@@ -21,12 +21,12 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
 
     #endregion
 
-    private static DataField gPCIM_ID = new DataField("PCIM_ID", FieldTypes.vtInteger);
+    private static DataField gPCIM_ID = new DataField("PCIM_ID", DataFieldType.Integer);
     /// <summary>
     /// PCIT_ID uses the same name as the key column of PROVIDERCONDITIONSINTERVALTYPE.
     /// </summary>
-    private static DataField gPCIT_ID = new DataField("PCIT_ID", FieldTypes.vtInteger);
-    private static DataField gPCIM_DESCRIPTION = new DataField("PCIM_DESCRIPTION", FieldTypes.vtString);
+    private static DataField gPCIT_ID = new DataField("PCIT_ID", DataFieldType.Integer);
+    private static DataField gPCIM_DESCRIPTION = new DataField("PCIM_DESCRIPTION", DataFieldType.String);
 
     /// <summary>
     /// All three declared fields are listed as key columns.

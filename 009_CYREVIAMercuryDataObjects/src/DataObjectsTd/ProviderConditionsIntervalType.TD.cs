@@ -22,10 +22,10 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
 
     #endregion
 
-    private static DataField gPCIT_ID = new DataField("PCIT_ID", FieldTypes.vtInteger);
-    private static DataField gPCIT_DESCRIPTION = new DataField("PCIT_DESCRIPTION", FieldTypes.vtString);
-    private static DataField gPCIT_LABEL = new DataField("PCIT_LABEL", FieldTypes.vtString);
-    private static DataField gPCIT_FORMAT = new DataField("PCIT_FORMAT", FieldTypes.vtString);
+    private static DataField gPCIT_ID = new DataField("PCIT_ID", DataFieldType.Integer);
+    private static DataField gPCIT_DESCRIPTION = new DataField("PCIT_DESCRIPTION", DataFieldType.String);
+    private static DataField gPCIT_LABEL = new DataField("PCIT_LABEL", DataFieldType.String);
+    private static DataField gPCIT_FORMAT = new DataField("PCIT_FORMAT", DataFieldType.String);
 
     /// <summary>
     /// All four declared fields are listed as key columns.

@@ -24,8 +24,8 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
 
     #endregion
 
-    private static DataField gPCPM_ID = new DataField("PCPM_ID", FieldTypes.vtInteger);
-    private static DataField gPCPM_DESCRIPTION = new DataField("PCPM_DESCRIPTION", FieldTypes.vtString);
+    private static DataField gPCPM_ID = new DataField("PCPM_ID", DataFieldType.Integer);
+    private static DataField gPCPM_DESCRIPTION = new DataField("PCPM_DESCRIPTION", DataFieldType.String);
 
     /// <summary>
     /// Only PCPM_ID is the key here. The similarly named class uses both of its columns as the key.

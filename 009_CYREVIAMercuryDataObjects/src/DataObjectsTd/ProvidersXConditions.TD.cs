@@ -25,16 +25,16 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
 
     #endregion
 
-    private static DataField gPRVC_ID = new DataField("PRVC_ID", FieldTypes.vtInteger);
+    private static DataField gPRVC_ID = new DataField("PRVC_ID", DataFieldType.Integer);
     /// <summary>
     /// PRV_ID, PC_ID and PCIM_ID use the same names as the keys of their respective tables.
     /// </summary>
-    private static DataField gPRV_ID = new DataField("PRV_ID", FieldTypes.vtInteger);
-    private static DataField gPC_ID = new DataField("PC_ID", FieldTypes.vtInteger);
-    private static DataField gPRVC_STATUS = new DataField("PRVC_STATUS", FieldTypes.vtString);
-    private static DataField gPRVC_REGDATE = new DataField("PRVC_REGDATE", FieldTypes.vtDateTime);
-    private static DataField gPRVC_REGUSER = new DataField("PRVC_REGUSER", FieldTypes.vtString);
-    private static DataField gPCIM_ID = new DataField("PCIM_ID", FieldTypes.vtInteger);
+    private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Integer);
+    private static DataField gPC_ID = new DataField("PC_ID", DataFieldType.Integer);
+    private static DataField gPRVC_STATUS = new DataField("PRVC_STATUS", DataFieldType.String);
+    private static DataField gPRVC_REGDATE = new DataField("PRVC_REGDATE", DataFieldType.DateTime);
+    private static DataField gPRVC_REGUSER = new DataField("PRVC_REGUSER", DataFieldType.String);
+    private static DataField gPCIM_ID = new DataField("PCIM_ID", DataFieldType.Integer);
 
     /// <summary>
     /// Every declared field is listed as a key column.

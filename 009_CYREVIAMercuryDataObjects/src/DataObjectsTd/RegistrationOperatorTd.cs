@@ -30,25 +30,25 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
         /// These must stay above gTableFields, because static fields initialize in declaration
         /// order.
         /// </summary>
-        private static DataField gPRO_ID = new DataField("PRO_ID", DbTypeExtended.Numeric);
-        private static DataField gSG_GROUPID = new DataField("SG_GROUPID", DbTypeExtended.Numeric);
-        private static DataField gPRV_ID = new DataField("PRV_ID", DbTypeExtended.Numeric);
-        private static DataField gPRO_NAME = new DataField("PRO_NAME", DbTypeExtended.String);
-        private static DataField gPRO_LOGIN = new DataField("PRO_LOGIN", DbTypeExtended.String);
-        private static DataField gPRO_PASSWORD = new DataField("PRO_PASSWORD", DbTypeExtended.String);
-        private static DataField gPRO_DOCNBR = new DataField("PRO_DOCNBR", DbTypeExtended.String);
+        private static DataField gPRO_ID = new DataField("PRO_ID", DataFieldType.Numeric);
+        private static DataField gSG_GROUPID = new DataField("SG_GROUPID", DataFieldType.Numeric);
+        private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Numeric);
+        private static DataField gPRO_NAME = new DataField("PRO_NAME", DataFieldType.String);
+        private static DataField gPRO_LOGIN = new DataField("PRO_LOGIN", DataFieldType.String);
+        private static DataField gPRO_PASSWORD = new DataField("PRO_PASSWORD", DataFieldType.String);
+        private static DataField gPRO_DOCNBR = new DataField("PRO_DOCNBR", DataFieldType.String);
         /// <summary>
         /// CIT_ID is typed as a string here, while the other id columns in this class are numeric.
         /// </summary>
-        private static DataField gCIT_ID = new DataField("CIT_ID", DbTypeExtended.String);
-        private static DataField gPRO_FUNCTION = new DataField("PRO_FUNCTION", DbTypeExtended.String);
-        private static DataField gPRO_STATUS = new DataField("PRO_STATUS", DbTypeExtended.String);
-        private static DataField gPRO_REGDATE = new DataField("PRO_REGDATE", DbTypeExtended.DateTime);
-        private static DataField gPRO_REGUSER = new DataField("PRO_REGUSER", DbTypeExtended.String);
+        private static DataField gCIT_ID = new DataField("CIT_ID", DataFieldType.String);
+        private static DataField gPRO_FUNCTION = new DataField("PRO_FUNCTION", DataFieldType.String);
+        private static DataField gPRO_STATUS = new DataField("PRO_STATUS", DataFieldType.String);
+        private static DataField gPRO_REGDATE = new DataField("PRO_REGDATE", DataFieldType.DateTime);
+        private static DataField gPRO_REGUSER = new DataField("PRO_REGUSER", DataFieldType.String);
         /// <summary>
         /// P_TOTAL_COUNT is typed as a string and is part of TableFields like the table columns.
         /// </summary>
-        private static DataField gP_TOTAL_COUNT = new DataField("P_TOTAL_COUNT", DbTypeExtended.String);
+        private static DataField gP_TOTAL_COUNT = new DataField("P_TOTAL_COUNT", DataFieldType.String);
         /// <summary>
         /// One shared list, built once; changes made through TableFields reach every caller.
         /// </summary>

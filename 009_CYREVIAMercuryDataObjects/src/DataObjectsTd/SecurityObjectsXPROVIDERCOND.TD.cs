@@ -22,13 +22,13 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
 
     #endregion
 
-    private static DataField gSOPC_ID = new DataField("SOPC_ID", FieldTypes.vtInteger);
-    private static DataField gSO_OBJECTID = new DataField("SO_OBJECTID", FieldTypes.vtInteger);
-    private static DataField gPC_ID = new DataField("PC_ID", FieldTypes.vtInteger);
+    private static DataField gSOPC_ID = new DataField("SOPC_ID", DataFieldType.Integer);
+    private static DataField gSO_OBJECTID = new DataField("SO_OBJECTID", DataFieldType.Integer);
+    private static DataField gPC_ID = new DataField("PC_ID", DataFieldType.Integer);
     /// <summary>
     /// SOPC_PERMISSION is a string column.
     /// </summary>
-    private static DataField gSOPC_PERMISSION = new DataField("SOPC_PERMISSION", FieldTypes.vtString);
+    private static DataField gSOPC_PERMISSION = new DataField("SOPC_PERMISSION", DataFieldType.String);
 
     /// <summary>
     /// All four declared fields are listed as key columns.

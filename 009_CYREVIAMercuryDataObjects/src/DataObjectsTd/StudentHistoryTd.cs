@@ -38,40 +38,40 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
         /// All these initializers must stay above gTableFields. Static fields initialize in the
         /// order they are declared, so a field declared after the list would enter it as null.
         /// </summary>
-        private static DataField gPRH_ID = new DataField("PRH_ID", DbTypeExtended.Numeric);
-        private static DataField gPRSTU_ID = new DataField("PRSTU_ID", DbTypeExtended.Numeric);
-        private static DataField gPRV_ID = new DataField("PRV_ID", DbTypeExtended.Numeric);
-        private static DataField gUSR_ID = new DataField("USR_ID", DbTypeExtended.Numeric);
-        private static DataField gPRB_ID = new DataField("PRB_ID", DbTypeExtended.Numeric);
+        private static DataField gPRH_ID = new DataField("PRH_ID", DataFieldType.Numeric);
+        private static DataField gPRSTU_ID = new DataField("PRSTU_ID", DataFieldType.Numeric);
+        private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Numeric);
+        private static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Numeric);
+        private static DataField gPRB_ID = new DataField("PRB_ID", DataFieldType.Numeric);
         /// <summary>
         /// The three PRC_ID_* fields are separate numeric columns, one each for category, level and
         /// period.
         /// </summary>
-        private static DataField gPRC_ID_SCHOOLCATEGORY = new DataField("PRC_ID_SCHOOLCATEGORY", DbTypeExtended.Numeric);
-        private static DataField gPRC_ID_SCHOOLLEVEL = new DataField("PRC_ID_SCHOOLLEVEL", DbTypeExtended.Numeric);
-        private static DataField gPRC_ID_SCHOOLPERIOD = new DataField("PRC_ID_SCHOOLPERIOD", DbTypeExtended.Numeric);
+        private static DataField gPRC_ID_SCHOOLCATEGORY = new DataField("PRC_ID_SCHOOLCATEGORY", DataFieldType.Numeric);
+        private static DataField gPRC_ID_SCHOOLLEVEL = new DataField("PRC_ID_SCHOOLLEVEL", DataFieldType.Numeric);
+        private static DataField gPRC_ID_SCHOOLPERIOD = new DataField("PRC_ID_SCHOOLPERIOD", DataFieldType.Numeric);
         /// <summary>
         /// PRS_CODE is typed as a string here, while PreRegistrationSituationTd types a column of
         /// the same name as Numeric.
         /// </summary>
-        private static DataField gPRS_CODE = new DataField("PRS_CODE", DbTypeExtended.String);
-        private static DataField gPRSTU_NAME = new DataField("PRSTU_NAME", DbTypeExtended.String);
-        private static DataField gPRSTU_NAMEMOTHER = new DataField("PRSTU_NAMEMOTHER", DbTypeExtended.String);
-        private static DataField gPRSTU_NAMEFATHER = new DataField("PRSTU_NAMEFATHER", DbTypeExtended.String);
-        private static DataField gPRSTU_BIRTHDATE = new DataField("PRSTU_BIRTHDATE", DbTypeExtended.DateTime);
-        private static DataField gPRSTU_REGISTRATIONID = new DataField("PRSTU_REGISTRATIONID", DbTypeExtended.String);
-        private static DataField gPRSTU_CLASS = new DataField("PRSTU_CLASS", DbTypeExtended.String);
-        private static DataField gPRSTU_COURSE = new DataField("PRSTU_COURSE", DbTypeExtended.String);
-        private static DataField gPRSTU_ACADEMICYEAR = new DataField("PRSTU_ACADEMICYEAR", DbTypeExtended.Numeric);
-        private static DataField gPRSTU_REGISTRATIONDATE = new DataField("PRSTU_REGISTRATIONDATE", DbTypeExtended.DateTime);
-        private static DataField gPRSTU_STATUS = new DataField("PRSTU_STATUS", DbTypeExtended.String);
-        private static DataField gPRSTU_REGDATE = new DataField("PRSTU_REGDATE", DbTypeExtended.DateTime);
-        private static DataField gPRSTU_REGUSER = new DataField("PRSTU_REGUSER", DbTypeExtended.String);
+        private static DataField gPRS_CODE = new DataField("PRS_CODE", DataFieldType.String);
+        private static DataField gPRSTU_NAME = new DataField("PRSTU_NAME", DataFieldType.String);
+        private static DataField gPRSTU_NAMEMOTHER = new DataField("PRSTU_NAMEMOTHER", DataFieldType.String);
+        private static DataField gPRSTU_NAMEFATHER = new DataField("PRSTU_NAMEFATHER", DataFieldType.String);
+        private static DataField gPRSTU_BIRTHDATE = new DataField("PRSTU_BIRTHDATE", DataFieldType.DateTime);
+        private static DataField gPRSTU_REGISTRATIONID = new DataField("PRSTU_REGISTRATIONID", DataFieldType.String);
+        private static DataField gPRSTU_CLASS = new DataField("PRSTU_CLASS", DataFieldType.String);
+        private static DataField gPRSTU_COURSE = new DataField("PRSTU_COURSE", DataFieldType.String);
+        private static DataField gPRSTU_ACADEMICYEAR = new DataField("PRSTU_ACADEMICYEAR", DataFieldType.Numeric);
+        private static DataField gPRSTU_REGISTRATIONDATE = new DataField("PRSTU_REGISTRATIONDATE", DataFieldType.DateTime);
+        private static DataField gPRSTU_STATUS = new DataField("PRSTU_STATUS", DataFieldType.String);
+        private static DataField gPRSTU_REGDATE = new DataField("PRSTU_REGDATE", DataFieldType.DateTime);
+        private static DataField gPRSTU_REGUSER = new DataField("PRSTU_REGUSER", DataFieldType.String);
         /// <summary>
         /// P_TOTAL_COUNT is exposed as a property but is not placed in gTableFields, so it is
         /// absent from TableFields.
         /// </summary>
-        private static DataField gP_TOTAL_COUNT = new DataField("P_TOTAL_COUNT", DbTypeExtended.String);
+        private static DataField gP_TOTAL_COUNT = new DataField("P_TOTAL_COUNT", DataFieldType.String);
         /// <summary>
         /// Built once and shared across the process; changes made through TableFields affect every
         /// caller. The order here is the order callers will see.

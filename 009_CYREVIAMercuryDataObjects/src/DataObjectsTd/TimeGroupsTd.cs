@@ -20,16 +20,16 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
         /// <summary>
         /// FL_UPDTYPE is described the same way as the table columns, as a Numeric DataField.
         /// </summary>
-        private static DataField gFL_UPDTYPE = new DataField("FL_UPDTYPE", DbTypeExtended.Numeric);
-        private static DataField gAPPVTG_ID = new DataField("APPVTG_ID", DbTypeExtended.Numeric);
-        private static DataField gAPPVTG_DESCRIPTION = new DataField("APPVTG_DESCRIPTION", DbTypeExtended.String);
-        private static DataField gRS_ID = new DataField("RS_ID", DbTypeExtended.Numeric);
+        private static DataField gFL_UPDTYPE = new DataField("FL_UPDTYPE", DataFieldType.Numeric);
+        private static DataField gAPPVTG_ID = new DataField("APPVTG_ID", DataFieldType.Numeric);
+        private static DataField gAPPVTG_DESCRIPTION = new DataField("APPVTG_DESCRIPTION", DataFieldType.String);
+        private static DataField gRS_ID = new DataField("RS_ID", DataFieldType.Numeric);
         /// <summary>
-        /// The start and end times use the TimeSpan type, unlike the DateTime columns in the other
-        /// classes.
+        /// The start and end times are times of day, kept in date columns like the DateTime columns
+        /// of the other classes.
         /// </summary>
-        private static DataField gAPPVTG_STARTTIME = new DataField("APPVTG_STARTTIME", DbTypeExtended.TimeSpan);
-        private static DataField gAPPVTG_ENDTIME = new DataField("APPVTG_ENDTIME", DbTypeExtended.TimeSpan);
-        private static DataField gAPPVTG_REGUSER = new DataField("APPVTG_REGUSER", DbTypeExtended.String);
+        private static DataField gAPPVTG_STARTTIME = new DataField("APPVTG_STARTTIME", DataFieldType.DateTime);
+        private static DataField gAPPVTG_ENDTIME = new DataField("APPVTG_ENDTIME", DataFieldType.DateTime);
+        private static DataField gAPPVTG_REGUSER = new DataField("APPVTG_REGUSER", DataFieldType.String);
     }
 }

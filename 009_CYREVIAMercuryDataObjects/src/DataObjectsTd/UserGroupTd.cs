@@ -21,7 +21,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
             }
         }
 
-        private static DataField gSG_GROUPID = new DataField("SG_GROUPID", DataFieldTypes.Number);
+        private static DataField gSG_GROUPID = new DataField("SG_GROUPID", DataFieldType.Number);
         public static DataField _SG_GROUPID
         {
             get
@@ -30,7 +30,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
             }
         }
 
-        private static DataField gSG_DESC = new DataField("SG_DESC", DataFieldTypes.String);
+        private static DataField gSG_DESC = new DataField("SG_DESC", DataFieldType.String);
         public static DataField _SG_DESC
         {
             get
@@ -39,7 +39,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
             }
         }
 
-        private static DataField gSG_STATUS = new DataField("SG_STATUS", DataFieldTypes.String);
+        private static DataField gSG_STATUS = new DataField("SG_STATUS", DataFieldType.String);
         public static DataField _SG_STATUS
         {
             get
@@ -48,7 +48,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
             }
         }
 
-        private static DataField gSG_REGDATE = new DataField("SG_REGDATE", DataFieldTypes.Date);
+        private static DataField gSG_REGDATE = new DataField("SG_REGDATE", DataFieldType.Date);
         public static DataField _SG_REGDATE
         {
             get
@@ -57,7 +57,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
             }
         }
 
-        private static DataField gSG_REGUSER = new DataField("SG_REGUSER", DataFieldTypes.String);
+        private static DataField gSG_REGUSER = new DataField("SG_REGUSER", DataFieldType.String);
         public static DataField _SG_REGUSER
         {
             get
@@ -70,7 +70,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
         /// SO_CLASS, SGD_PERMISSION, SO_OBJECTID and SO_PARENT are declared but left out of
         /// TableFields.
         /// </summary>
-        private static DataField gSO_CLASS = new DataField("SO_CLASS", DataFieldTypes.String);
+        private static DataField gSO_CLASS = new DataField("SO_CLASS", DataFieldType.String);
         public static DataField _SO_CLASS
         {
             get
@@ -79,7 +79,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
             }
         }
 
-        private static DataField gP_TOTAL_COUNT = new DataField("P_TOTAL_COUNT", DataFieldTypes.Number);
+        private static DataField gP_TOTAL_COUNT = new DataField("P_TOTAL_COUNT", DataFieldType.Number);
         public static DataField _P_TOTAL_COUNT
         {
             get
@@ -88,7 +88,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
             }
         }
 
-        private static DataField gSGD_PERMISSION = new DataField("SGD_PERMISSION", DataFieldTypes.String);
+        private static DataField gSGD_PERMISSION = new DataField("SGD_PERMISSION", DataFieldType.String);
         public static DataField _SGD_PERMISSION
         {
             get
@@ -97,7 +97,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
             }
         }
 
-        private static DataField gSO_OBJECTID = new DataField("SO_OBJECTID", DataFieldTypes.Number);
+        private static DataField gSO_OBJECTID = new DataField("SO_OBJECTID", DataFieldType.Number);
         public static DataField _SO_OBJECTID
         {
             get
@@ -106,7 +106,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
             }
         }
 
-        private static DataField gSO_PARENT = new DataField("SO_PARENT", DataFieldTypes.Number);
+        private static DataField gSO_PARENT = new DataField("SO_PARENT", DataFieldType.Number);
         public static DataField _SO_PARENT
         {
             get

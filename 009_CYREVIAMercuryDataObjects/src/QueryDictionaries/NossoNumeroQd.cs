@@ -5,7 +5,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
     /// <summary>
     /// Queries for the payment slip sequence (NOSSONUMERO).
     /// </summary>
-    public static class NossoNumeroQd
+    public static partial class NossoNumeroQd
     {
         public static string GetNextNN
         {
@@ -61,23 +61,6 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                                 AND CED.BK_ID       = >>BK_ID 
                                 AND CED_STATUS      = 'A' 
                                 AND NN.NN_STATUS    = 'A'";
-            }
-        }
-
-        public static string qUpdateNnSeqValue
-        {
-            get
-            {
-                // Adds 1 to the stored value in one statement, so the increment itself is atomic;
-                // a value read earlier by GetNextNN may still have been taken by another caller.
-                // Affects no row if the row is inactive or the bank does not match.
-                return @" 
-		                    UPDATE NOSSONUMERO SET 
-                                NN_SEQVALUE = NN_SEQVALUE + 1  
-                            WHERE 
-                                NN_STATUS = 'A' 
-                                AND NN_ID = >>NN_ID 
-                                AND BK_ID = >>BK_ID";
             }
         }
 

@@ -3,7 +3,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 	/// <summary>
 	/// Summary description for OrderMtQd.
 	/// </summary>
-	public static class OrderMtQd
+	public static partial class OrderMtQd
 	{
 		/// <summary>
 		/// Two result sets in one string, split at the "-- table 01" marker; the caller relies on
@@ -194,33 +194,6 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 		}
 
 		/// <summary>
-		/// Sums the credit value over all detail lines of one order regardless of detail status,
-		/// giving a single row per order. With no detail lines the inner join returns no row.
-		/// </summary>
-		public static string qReturnOrderMtToCreateScheduledPayments
-		{ 
-			get {
-				
-				
-				return 
-					@"
-                        SELECT 
-							OD.OD_ID, OD.PRV_ID, PRV.PRV_DESC, OD.USR_ID, OD.OD_DATE, OD.OD_ADMINTAX, 
-                            SUM(ODDT.ODDT_CREDITVALUE) AS ODDT_CREDITVALUE
-						FROM 
-							OrderMt OD INNER JOIN OrderDetail ODDT ON OD.OD_ID = ODDT.OD_ID
-                            INNER JOIN PROVIDERS PRV ON OD.PRV_ID = PRV.PRV_ID
-						WHERE
-							OD.OD_ID = >>OD_ID                            
-                        GROUP BY 
-                            OD.OD_ID, OD.PRV_ID, PRV.PRV_DESC, OD.USR_ID, OD.OD_DATE, OD.OD_ADMINTAX
-						"
-				;
-				
-			}
-		}
-
-		/// <summary>
 		/// A null file flag is reported as 0, so callers see a value for every schedule of the
 		/// order.
 		/// </summary>
@@ -338,31 +311,6 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                         FROM
                           ORDERMT OD INNER JOIN ORDERDETAIL ODT ON OD.OD_ID = ODT.OD_ID AND ODT.ODT_ID = 2
                           INNER JOIN CARDORDERMT COM ON ODT.ODDT_ORDER_ID = COM.COM_ID AND OD.PRV_ID = COM.PRV_ID
-                        WHERE   
-                          OD.OD_ID = >>OD_ID
-						"
-				;
-				
-			}
-		}
-
-		/// <summary>
-		/// Detail type 1 links to recharge orders. Only recharge orders with record status 'A' are
-		/// returned.
-		/// </summary>
-		public static string qReturnRechargeOrderByOrderMt
-        {
-            get
-            {
-
-
-                return
-                    @"
-                        SELECT 
-                          ROM.PRV_ID, ROM.ROM_TRANID, ROM.ROM_SEQNBR
-                        FROM
-                          ORDERMT OD INNER JOIN ORDERDETAIL ODT ON OD.OD_ID = ODT.OD_ID  AND ODT.ODT_ID = 1
-                          INNER JOIN RECHARGEORDERMT ROM ON ODT.ODDT_ORDER_ID = ROM.ROM_TRANID AND OD.PRV_ID = ROM.PRV_ID AND  ROM.ROM_RECSTAT = 'A'
                         WHERE   
                           OD.OD_ID = >>OD_ID
 						"

@@ -3,7 +3,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 	/// <summary>
 	/// Summary description for ProviderQd.
 	/// </summary>
-	public static class ProviderQd
+	public static partial class ProviderQd
 	{
 		/// <summary>
 		/// Returns a row only while the provider holds type code '20' in active status. Callers

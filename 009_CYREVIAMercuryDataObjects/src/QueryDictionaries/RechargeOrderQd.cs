@@ -5,7 +5,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
     /// (RECHARGEORDERDT). Headers and details match on provider, transaction id and sequence number
     /// unless a query says otherwise.
     /// </summary>
-    public static class RechargeOrderQd
+    public static partial class RechargeOrderQd
     {
         public static string RechargedCards
         {
@@ -166,38 +166,6 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                            AND ROD.CD_ID     = >>CD_ID                                       
                            AND ROD.CRD_SNR   = >>CRD_SNR
                            AND ROM.ROM_STATUS <> 'D'
-                ";
-            }
-        }
-
-        public static string qLastRechargeOrderByCard
-        {
-            get
-            {
-                // Returns the amount of the detail lines whose ROD_SEQNBR equals the highest
-                // sequence among the card's lines reached through CARDSXUSERS. The outer filter
-                // matches on sequence number alone, so lines of other cards with that number also
-                // return. Several rows may come back.
-                return @"
-                        SELECT
-                            ROD_1.ROD_AMOUNT 
-                        FROM 
-                            RECHARGEORDERDT ROD_1  
-                        WHERE
-                            ROD_1.ROD_SEQNBR IN (SELECT 
-                            MAX(ROD.ROD_SEQNBR) 
-                        FROM
-                            RECHARGEORDERMT ROM INNER JOIN RECHARGEORDERDT ROD ON 
-                                            ROM.ROM_TRANID = ROD.ROM_TRANID AND 
-                                            ROM.PRV_ID     = ROD.PRV_ID     AND 
-                                            ROM.ROM_SEQNBR = ROD.ROM_SEQNBR
-                            INNER JOIN CARDSXUSERS CRDUSR ON ROD.ISS_ID     = CRDUSR.ISS_ID AND
-                                                             ROD.CD_ID      = CRDUSR.CD_ID  AND 
-                                                             ROD.CRD_SNR    = CRDUSR.CRD_SNR                                     
-                        WHERE       
-                           CRDUSR.ISS_ID        = >>ISS_ID
-                           AND CRDUSR.CD_ID     = >>CD_ID                                       
-                           AND CRDUSR.CRD_SNR   = >>CRD_SNR)
                 ";
             }
         }

@@ -17,62 +17,62 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 		/// CUVP_ID is declared first here, while the CU_ID key column of CARDUSAGE does not appear
 		/// in this table at all.
 		/// </summary>
-		private static DataField gCUVP_ID = new DataField("CUVP_ID",TypeDbData.Char);
-		private static DataField gCUT_ID = new DataField("CUT_ID",TypeDbData.Char);
-		private static DataField gISS_ID = new DataField("ISS_ID",TypeDbData.Char);
-		private static DataField gCD_ID = new DataField("CD_ID",TypeDbData.Char);
-		private static DataField gCRD_SNR = new DataField("CRD_SNR",TypeDbData.Char);
-		private static DataField gLD_ID = new DataField("LD_ID",TypeDbData.Char);
-		private static DataField gLS_ID = new DataField("LS_ID",TypeDbData.Char);
-		private static DataField gBS_ID = new DataField("BS_ID",TypeDbData.Char);
-		private static DataField gAPP_ID = new DataField("APP_ID",TypeDbData.Char);
-		private static DataField gAPP_ISS_ID = new DataField("APP_ISS_ID",TypeDbData.Char);
-		private static DataField gCU_CRDINTSNR = new DataField("CU_CRDINTSNR",TypeDbData.Char);
-		private static DataField gCU_DATETIME = new DataField("CU_DATETIME",TypeDbData.DateTime);
-		private static DataField gCU_PURSEUSED = new DataField("CU_PURSEUSED",TypeDbData.Char);
-		private static DataField gCU_PURSEADATE = new DataField("CU_PURSEADATE",TypeDbData.DateTime);
-		private static DataField gCU_PURSEAVALUE = new DataField("CU_PURSEAVALUE",TypeDbData.Char);
-		private static DataField gCU_PURSEARSN = new DataField("CU_PURSEARSN",TypeDbData.Char);
-		private static DataField gCU_PURSEASERIE = new DataField("CU_PURSEASERIE",TypeDbData.Char);
-		private static DataField gCU_PURSEBDATE = new DataField("CU_PURSEBDATE",TypeDbData.DateTime);
-		private static DataField gCU_PURSEBVALUE = new DataField("CU_PURSEBVALUE",TypeDbData.Char);
-		private static DataField gCU_PURSEBRSN = new DataField("CU_PURSEBRSN",TypeDbData.Char);
-		private static DataField gCU_PURSEBSERIE = new DataField("CU_PURSEBSERIE",TypeDbData.Char);
-		private static DataField gCU_AMOUNTLOAD = new DataField("CU_AMOUNTLOAD",TypeDbData.Char);
-		private static DataField gCU_TSN = new DataField("CU_TSN",TypeDbData.Char);
+		private static DataField gCUVP_ID = new DataField("CUVP_ID",DataFieldType.String);
+		private static DataField gCUT_ID = new DataField("CUT_ID",DataFieldType.String);
+		private static DataField gISS_ID = new DataField("ISS_ID",DataFieldType.String);
+		private static DataField gCD_ID = new DataField("CD_ID",DataFieldType.String);
+		private static DataField gCRD_SNR = new DataField("CRD_SNR",DataFieldType.String);
+		private static DataField gLD_ID = new DataField("LD_ID",DataFieldType.String);
+		private static DataField gLS_ID = new DataField("LS_ID",DataFieldType.String);
+		private static DataField gBS_ID = new DataField("BS_ID",DataFieldType.String);
+		private static DataField gAPP_ID = new DataField("APP_ID",DataFieldType.String);
+		private static DataField gAPP_ISS_ID = new DataField("APP_ISS_ID",DataFieldType.String);
+		private static DataField gCU_CRDINTSNR = new DataField("CU_CRDINTSNR",DataFieldType.String);
+		private static DataField gCU_DATETIME = new DataField("CU_DATETIME",DataFieldType.DateTime);
+		private static DataField gCU_PURSEUSED = new DataField("CU_PURSEUSED",DataFieldType.String);
+		private static DataField gCU_PURSEADATE = new DataField("CU_PURSEADATE",DataFieldType.DateTime);
+		private static DataField gCU_PURSEAVALUE = new DataField("CU_PURSEAVALUE",DataFieldType.String);
+		private static DataField gCU_PURSEARSN = new DataField("CU_PURSEARSN",DataFieldType.String);
+		private static DataField gCU_PURSEASERIE = new DataField("CU_PURSEASERIE",DataFieldType.String);
+		private static DataField gCU_PURSEBDATE = new DataField("CU_PURSEBDATE",DataFieldType.DateTime);
+		private static DataField gCU_PURSEBVALUE = new DataField("CU_PURSEBVALUE",DataFieldType.String);
+		private static DataField gCU_PURSEBRSN = new DataField("CU_PURSEBRSN",DataFieldType.String);
+		private static DataField gCU_PURSEBSERIE = new DataField("CU_PURSEBSERIE",DataFieldType.String);
+		private static DataField gCU_AMOUNTLOAD = new DataField("CU_AMOUNTLOAD",DataFieldType.String);
+		private static DataField gCU_TSN = new DataField("CU_TSN",DataFieldType.String);
 		/// <summary>
 		/// CU_RSN exists only in this table. CARDUSAGE has no CU_RSN column, only the
 		/// purse-specific reason columns.
 		/// </summary>
-		private static DataField gCU_RSN = new DataField("CU_RSN",TypeDbData.Char);
-		private static DataField gCU_FAREVALUE = new DataField("CU_FAREVALUE",TypeDbData.Char);
-		private static DataField gCU_PROMVALUE = new DataField("CU_PROMVALUE",TypeDbData.Char);
-		private static DataField gCU_PARTFARESEQNBR = new DataField("CU_PARTFARESEQNBR",TypeDbData.Char);
+		private static DataField gCU_RSN = new DataField("CU_RSN",DataFieldType.String);
+		private static DataField gCU_FAREVALUE = new DataField("CU_FAREVALUE",DataFieldType.String);
+		private static DataField gCU_PROMVALUE = new DataField("CU_PROMVALUE",DataFieldType.String);
+		private static DataField gCU_PARTFARESEQNBR = new DataField("CU_PARTFARESEQNBR",DataFieldType.String);
 		/// <summary>
 		/// CU_PARTFAREVALUE is typed DateTime here but Char in CardUsageTd. Code moving values
 		/// between the two tables must convert between the types, not copy them directly.
 		/// </summary>
-		private static DataField gCU_PARTFAREVALUE = new DataField("CU_PARTFAREVALUE",TypeDbData.DateTime);
-		private static DataField gCU_REC_AMOUNT = new DataField("CU_REC_AMOUNT",TypeDbData.Char);
-		private static DataField gCU_REC_PREVRSN = new DataField("CU_REC_PREVRSN",TypeDbData.Char);
-		private static DataField gCU_TPID = new DataField("CU_TPID",TypeDbData.Char);
-		private static DataField gCU_OPCOD = new DataField("CU_OPCOD",TypeDbData.Char);
+		private static DataField gCU_PARTFAREVALUE = new DataField("CU_PARTFAREVALUE",DataFieldType.DateTime);
+		private static DataField gCU_REC_AMOUNT = new DataField("CU_REC_AMOUNT",DataFieldType.String);
+		private static DataField gCU_REC_PREVRSN = new DataField("CU_REC_PREVRSN",DataFieldType.String);
+		private static DataField gCU_TPID = new DataField("CU_TPID",DataFieldType.String);
+		private static DataField gCU_OPCOD = new DataField("CU_OPCOD",DataFieldType.String);
 		/// <summary>
 		/// CU_VEHID, DV_ID, CUVP_WARNINGSTATUS and UDS_ID are found only in this table, not in
 		/// CARDUSAGE.
 		/// </summary>
-		private static DataField gCU_VEHID = new DataField("CU_VEHID",TypeDbData.Char);
-		private static DataField gDVT_ID = new DataField("DVT_ID",TypeDbData.Char);
-		private static DataField gDV_ID = new DataField("DV_ID",TypeDbData.Char);
-		private static DataField gCU_UNIQUE_ID = new DataField("CU_UNIQUE_ID",TypeDbData.Char);
-		private static DataField gUDTM_ID = new DataField("UDTM_ID",TypeDbData.Char);
-		private static DataField gCU_CRDCHKDG = new DataField("CU_CRDCHKDG",TypeDbData.Char);
-		private static DataField gCUVP_WARNINGSTATUS = new DataField("CUVP_WARNINGSTATUS",TypeDbData.Char);
-		private static DataField gUDS_ID = new DataField("UDS_ID",TypeDbData.Char);
-		private static DataField gCU_SECIDENTRY = new DataField("CU_SECIDENTRY",TypeDbData.Char);
-		private static DataField gCU_SECIDEXIT = new DataField("CU_SECIDEXIT",TypeDbData.Char);
-		private static DataField gCU_PREVIEWEXITZONE = new DataField("CU_PREVIEWEXITZONE",TypeDbData.Char);
-		private static DataField gSWT_ID = new DataField("SWT_ID",TypeDbData.Char);
+		private static DataField gCU_VEHID = new DataField("CU_VEHID",DataFieldType.String);
+		private static DataField gDVT_ID = new DataField("DVT_ID",DataFieldType.String);
+		private static DataField gDV_ID = new DataField("DV_ID",DataFieldType.String);
+		private static DataField gCU_UNIQUE_ID = new DataField("CU_UNIQUE_ID",DataFieldType.String);
+		private static DataField gUDTM_ID = new DataField("UDTM_ID",DataFieldType.String);
+		private static DataField gCU_CRDCHKDG = new DataField("CU_CRDCHKDG",DataFieldType.String);
+		private static DataField gCUVP_WARNINGSTATUS = new DataField("CUVP_WARNINGSTATUS",DataFieldType.String);
+		private static DataField gUDS_ID = new DataField("UDS_ID",DataFieldType.String);
+		private static DataField gCU_SECIDENTRY = new DataField("CU_SECIDENTRY",DataFieldType.String);
+		private static DataField gCU_SECIDEXIT = new DataField("CU_SECIDEXIT",DataFieldType.String);
+		private static DataField gCU_PREVIEWEXITZONE = new DataField("CU_PREVIEWEXITZONE",DataFieldType.String);
+		private static DataField gSWT_ID = new DataField("SWT_ID",DataFieldType.String);
 		
 		/// <summary>
 		/// No query texts are defined for this table, unlike CardUsageTd.

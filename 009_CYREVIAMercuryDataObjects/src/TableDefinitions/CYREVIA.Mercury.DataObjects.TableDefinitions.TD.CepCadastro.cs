@@ -13,17 +13,17 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 	public static class CepCadastroTd
 	{
 		
-		private static DataField gCC_ID = new DataField("CC_ID",TypeDbData.Char);
-		private static DataField gCC_LOCALIDADE = new DataField("CC_LOCALIDADE",TypeDbData.Varchar);
-		private static DataField gCC_ENDERECO = new DataField("CC_ENDERECO",TypeDbData.Varchar);
-		private static DataField gCC_BAIRRO = new DataField("CC_BAIRRO",TypeDbData.Varchar);
-		private static DataField gCC_UF = new DataField("CC_UF",TypeDbData.Varchar);
-		private static DataField gCC_CEP = new DataField("CC_CEP",TypeDbData.Varchar);
-		private static DataField gCC_COMPLEMENTO = new DataField("CC_COMPLEMENTO",TypeDbData.Varchar);
+		private static DataField gCC_ID = new DataField("CC_ID",DataFieldType.String);
+		private static DataField gCC_LOCALIDADE = new DataField("CC_LOCALIDADE",DataFieldType.Varchar);
+		private static DataField gCC_ENDERECO = new DataField("CC_ENDERECO",DataFieldType.Varchar);
+		private static DataField gCC_BAIRRO = new DataField("CC_BAIRRO",DataFieldType.Varchar);
+		private static DataField gCC_UF = new DataField("CC_UF",DataFieldType.Varchar);
+		private static DataField gCC_CEP = new DataField("CC_CEP",DataFieldType.Varchar);
+		private static DataField gCC_COMPLEMENTO = new DataField("CC_COMPLEMENTO",DataFieldType.Varchar);
 		/// <summary>
 		/// Every column except CC_ID is Varchar, including CC_CEP.
 		/// </summary>
-		private static DataField gCC_REGUSER = new DataField("CC_REGUSER",TypeDbData.Varchar);
+		private static DataField gCC_REGUSER = new DataField("CC_REGUSER",DataFieldType.Varchar);
 		
 		/// <summary>
 		/// The list holds the same DataField instances as the properties, so it must be declared

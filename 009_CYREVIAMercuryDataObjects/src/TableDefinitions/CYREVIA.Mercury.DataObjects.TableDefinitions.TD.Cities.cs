@@ -12,17 +12,17 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 	public static class CitiesTd
 	{
 		
-		private static DataField gCIT_ID = new DataField("CIT_ID",TypeDbData.Char);
-		private static DataField gCIT_DESC = new DataField("CIT_DESC",TypeDbData.Varchar);
-		private static DataField gST_CODE = new DataField("ST_CODE",TypeDbData.Varchar);
-		private static DataField gCIT_EXTERNALCODE = new DataField("CIT_EXTERNALCODE",TypeDbData.Varchar);
-		private static DataField gCIT_PRINTDESC = new DataField("CIT_PRINTDESC",TypeDbData.Varchar);
+		private static DataField gCIT_ID = new DataField("CIT_ID",DataFieldType.String);
+		private static DataField gCIT_DESC = new DataField("CIT_DESC",DataFieldType.Varchar);
+		private static DataField gST_CODE = new DataField("ST_CODE",DataFieldType.Varchar);
+		private static DataField gCIT_EXTERNALCODE = new DataField("CIT_EXTERNALCODE",DataFieldType.Varchar);
+		private static DataField gCIT_PRINTDESC = new DataField("CIT_PRINTDESC",DataFieldType.Varchar);
 		/// <summary>
 		/// REG_ID and SUBREG_ID are Varchar here even though most *_ID columns in the other tables
 		/// are Char, so comparisons with them are on text.
 		/// </summary>
-		private static DataField gREG_ID = new DataField("REG_ID",TypeDbData.Varchar);
-		private static DataField gSUBREG_ID = new DataField("SUBREG_ID",TypeDbData.Varchar);
+		private static DataField gREG_ID = new DataField("REG_ID",DataFieldType.Varchar);
+		private static DataField gSUBREG_ID = new DataField("SUBREG_ID",DataFieldType.Varchar);
 		
 		/// <summary>
 		/// No primary key list is declared for this table, unlike CepCadastroTd.

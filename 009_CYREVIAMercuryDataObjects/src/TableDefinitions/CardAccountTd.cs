@@ -29,24 +29,24 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// Only string and date columns pass an explicit type. Every other column uses the
         /// constructor's default.
         /// </summary>
-        static DataField gCAC_TYPE = new DataField("CAC_TYPE", FieldTypes.String);
-        static DataField gCAC_TRANDATE = new DataField("CAC_TRANDATE", FieldTypes.Date);
+        static DataField gCAC_TYPE = new DataField("CAC_TYPE", DataFieldType.String);
+        static DataField gCAC_TRANDATE = new DataField("CAC_TRANDATE", DataFieldType.Date);
         static DataField gCAC_TRANVALUE = new DataField("CAC_TRANVALUE");
-        static DataField gCAC_EFECTDATE = new DataField("CAC_EFECTDATE", FieldTypes.Date);
+        static DataField gCAC_EFECTDATE = new DataField("CAC_EFECTDATE", DataFieldType.Date);
         static DataField gCAC_EFECTVALUE = new DataField("CAC_EFECTVALUE");
         static DataField gCAC_RSN = new DataField("CAC_RSN");
         static DataField gCAC_TSN = new DataField("CAC_TSN");
-        static DataField gCAC_STATUS = new DataField("CAC_STATUS", FieldTypes.String);
+        static DataField gCAC_STATUS = new DataField("CAC_STATUS", DataFieldType.String);
         static DataField gCAC_PARTFARESEQNBR = new DataField("CAC_PARTFARESEQNBR");
         /// <summary>
         /// Purse A and purse B each keep their own value, date, RSN and serie columns. Keep the two
         /// sets in step when adding or renaming a purse column.
         /// </summary>
         static DataField gCAC_PURSEAVALUE = new DataField("CAC_PURSEAVALUE");
-        static DataField gCAC_PURSEADATE = new DataField("CAC_PURSEADATE", FieldTypes.Date);
+        static DataField gCAC_PURSEADATE = new DataField("CAC_PURSEADATE", DataFieldType.Date);
         static DataField gCAC_PURSEARSN = new DataField("CAC_PURSEARSN");
         static DataField gCAC_PURSEBVALUE = new DataField("CAC_PURSEBVALUE");
-        static DataField gCAC_PURSEBDATE = new DataField("CAC_PURSEBDATE", FieldTypes.Date);
+        static DataField gCAC_PURSEBDATE = new DataField("CAC_PURSEBDATE", DataFieldType.Date);
         static DataField gCAC_PURSEBRSN = new DataField("CAC_PURSEBRSN");
         /// <summary>
         /// The five key columns are separate fields, each with its own accessor.
@@ -67,13 +67,13 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// The cryptographic record and its signature are stored as strings.
         /// </summary>
-        static DataField gCAC_CRYPT_REC = new DataField("CAC_CRYPT_REC", FieldTypes.String);
-        static DataField gCAC_CRYPT_SIGN = new DataField("CAC_CRYPT_SIGN", FieldTypes.String);
-        static DataField gCAC_CRDUPDSTAT = new DataField("CAC_CRDUPDSTAT", FieldTypes.String);
+        static DataField gCAC_CRYPT_REC = new DataField("CAC_CRYPT_REC", DataFieldType.String);
+        static DataField gCAC_CRYPT_SIGN = new DataField("CAC_CRYPT_SIGN", DataFieldType.String);
+        static DataField gCAC_CRDUPDSTAT = new DataField("CAC_CRDUPDSTAT", DataFieldType.String);
         static DataField gCSAM_TRANNBR = new DataField("CSAM_TRANNBR");
         static DataField gCAC_PURSEASERIE = new DataField("CAC_PURSEASERIE");
         static DataField gCAC_PURSEBSERIE = new DataField("CAC_PURSEBSERIE");
-        static DataField gCAC_VALIDATIONSTATUS = new DataField("CAC_VALIDATIONSTATUS", FieldTypes.String);
+        static DataField gCAC_VALIDATIONSTATUS = new DataField("CAC_VALIDATIONSTATUS", DataFieldType.String);
         #endregion
 
 

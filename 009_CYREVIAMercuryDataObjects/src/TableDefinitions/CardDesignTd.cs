@@ -10,15 +10,15 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     {
         #region Fields
         static DataField gCD_ID = new DataField("CD_ID");
-        static DataField gCD_DESC = new DataField("CD_DESC", FieldTypes.String);
+        static DataField gCD_DESC = new DataField("CD_DESC", DataFieldType.String);
         /// <summary>
         /// CD_CERTIFICATE has no explicit type, so it takes the constructor's default like the
         /// other untyped columns.
         /// </summary>
         static DataField gCD_CERTIFICATE = new DataField("CD_CERTIFICATE");
-        static DataField gCD_STATUS = new DataField("CD_STATUS", FieldTypes.String);
-        static DataField gCD_REGDATE = new DataField("CD_REGDATE", FieldTypes.Date);
-        static DataField gCD_REGUSER = new DataField("CD_REGUSER", FieldTypes.String);
+        static DataField gCD_STATUS = new DataField("CD_STATUS", DataFieldType.String);
+        static DataField gCD_REGDATE = new DataField("CD_REGDATE", DataFieldType.Date);
+        static DataField gCD_REGUSER = new DataField("CD_REGUSER", DataFieldType.String);
         #endregion
 
         #region Properties

@@ -12,7 +12,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         static DataField gCDT_ID = new DataField("CDT_ID");
         static DataField gCD_ID_ORIG = new DataField("CD_ID_ORIG");
         static DataField gCD_ID_DEST = new DataField("CD_ID_DEST");
-        static DataField gCDT_STATUS = new DataField("CDT_STATUS", FieldTypes.String);
+        static DataField gCDT_STATUS = new DataField("CDT_STATUS", DataFieldType.String);
         /// <summary>
         /// The registration date and user have no explicit type here.
         /// </summary>

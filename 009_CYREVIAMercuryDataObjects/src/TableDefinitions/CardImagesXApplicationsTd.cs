@@ -26,16 +26,16 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// The validity start and end dates bound the period in which the application applies.
         /// </summary>
-        static DataField gCIAPP_VALSTADATE = new DataField("CIAPP_VALSTADATE", FieldTypes.Date);
-        static DataField gCIAPP_VALENDDATE = new DataField("CIAPP_VALENDDATE", FieldTypes.Date);
+        static DataField gCIAPP_VALSTADATE = new DataField("CIAPP_VALSTADATE", DataFieldType.Date);
+        static DataField gCIAPP_VALENDDATE = new DataField("CIAPP_VALENDDATE", DataFieldType.Date);
         /// <summary>
         /// The per-use limit and the date quantity are numeric columns with the default type.
         /// </summary>
         static DataField gCIAPP_PERUSELIMIT = new DataField("CIAPP_PERUSELIMIT");
         static DataField gCIAPP_VALDATEQTY = new DataField("CIAPP_VALDATEQTY");
-        static DataField gCIAPP_STATUS = new DataField("CIAPP_STATUS", FieldTypes.String);
-        static DataField gCIAPP_REGDATE = new DataField("CIAPP_REGDATE", FieldTypes.Date);
-        static DataField gCIAPP_REGUSER = new DataField("CIAPP_REGUSER", FieldTypes.String);
+        static DataField gCIAPP_STATUS = new DataField("CIAPP_STATUS", DataFieldType.String);
+        static DataField gCIAPP_REGDATE = new DataField("CIAPP_REGDATE", DataFieldType.Date);
+        static DataField gCIAPP_REGUSER = new DataField("CIAPP_REGUSER", DataFieldType.String);
         static DataField gHCUSR_ID = new DataField("HCUSR_ID");
         #endregion
 

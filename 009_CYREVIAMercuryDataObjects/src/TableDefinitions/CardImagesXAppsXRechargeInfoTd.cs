@@ -19,9 +19,9 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         static DataField gAPP_ID = new DataField("APP_ID");
         static DataField gCIAPP_SEQNBR = new DataField("CIAPP_SEQNBR");
         static DataField gRI_ID = new DataField("RI_ID");
-        static DataField gCIAPPRI_STATUS = new DataField("CIAPPRI_STATUS", FieldTypes.String);
-        static DataField gCIAPPRI_REGDATE = new DataField("CIAPPRI_REGDATE", FieldTypes.Date);
-        static DataField gCIAPPRI_REGUSER = new DataField("CIAPPRI_REGUSER", FieldTypes.String);
+        static DataField gCIAPPRI_STATUS = new DataField("CIAPPRI_STATUS", DataFieldType.String);
+        static DataField gCIAPPRI_REGDATE = new DataField("CIAPPRI_REGDATE", DataFieldType.Date);
+        static DataField gCIAPPRI_REGUSER = new DataField("CIAPPRI_REGUSER", DataFieldType.String);
         #endregion
 
         #region Properties

@@ -23,9 +23,9 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         static readonly DataField gCOMGRP_ID = new DataField("COMGRP_ID");
         static readonly DataField gISS_ID = new DataField("ISS_ID");
         static readonly DataField gCRD_SNR = new DataField("CRD_SNR");
-        static readonly DataField gCOD_STATUS = new DataField("COD_STATUS", FieldTypes.String);
-        static readonly DataField gCOD_REGDATE = new DataField("COD_REGDATE", FieldTypes.Date);
-        static readonly DataField gCOD_REGUSER = new DataField("COD_REGUSER", FieldTypes.String);
+        static readonly DataField gCOD_STATUS = new DataField("COD_STATUS", DataFieldType.String);
+        static readonly DataField gCOD_REGDATE = new DataField("COD_REGDATE", DataFieldType.Date);
+        static readonly DataField gCOD_REGUSER = new DataField("COD_REGUSER", DataFieldType.String);
 
         #endregion Field
 

@@ -18,9 +18,9 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// price and also an initial recharge.
         /// </summary>
         static readonly DataField gCOMGRP_RECHARGEAMOUNT = new DataField("COMGRP_RECHARGEAMOUNT");
-        static readonly DataField gCOMGRP_REGDATE = new DataField("COMGRP_REGDATE", FieldTypes.Date);
-        static readonly DataField gCOMGRP_REGUSER = new DataField("COMGRP_REGUSER", FieldTypes.String);
-        static readonly DataField gCOMGRP_STATUS = new DataField("COMGRP_STATUS", FieldTypes.String);
+        static readonly DataField gCOMGRP_REGDATE = new DataField("COMGRP_REGDATE", DataFieldType.Date);
+        static readonly DataField gCOMGRP_REGUSER = new DataField("COMGRP_REGUSER", DataFieldType.String);
+        static readonly DataField gCOMGRP_STATUS = new DataField("COMGRP_STATUS", DataFieldType.String);
         /// <summary>
         /// PRV_ID together with PRVGRP_SEQNBR refers to a group on the PRV side. The two are used
         /// as a pair.

@@ -8,33 +8,33 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
   {
     #region Attributes
 
-    private static DataField gCOM_ID = new DataField("COM_ID", DataField.NumberType);
-    private static DataField gCOM_DATE = new DataField("COM_DATE", DataField.DateTimeType);
-    private static DataField gCOM_PAYDATE = new DataField("COM_PAYDATE", DataField.DateTimeType);
-    private static DataField gCOM_LIBDATE = new DataField("COM_LIBDATE", DataField.DateTimeType);
-    private static DataField gCOM_SEQNBR = new DataField("COM_SEQNBR", DataField.NumberType);
-    private static DataField gPRV_ID = new DataField("PRV_ID", DataField.NumberType);
-    private static DataField gPRVGRP_SEQNBR = new DataField("PRVGRP_SEQNBR", DataField.NumberType);
+    private static DataField gCOM_ID = new DataField("COM_ID", DataFieldType.Number);
+    private static DataField gCOM_DATE = new DataField("COM_DATE", DataFieldType.DateTime);
+    private static DataField gCOM_PAYDATE = new DataField("COM_PAYDATE", DataFieldType.DateTime);
+    private static DataField gCOM_LIBDATE = new DataField("COM_LIBDATE", DataFieldType.DateTime);
+    private static DataField gCOM_SEQNBR = new DataField("COM_SEQNBR", DataFieldType.Number);
+    private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Number);
+    private static DataField gPRVGRP_SEQNBR = new DataField("PRVGRP_SEQNBR", DataFieldType.Number);
     /// <summary>
     /// COM_VALUE, COM_ADMINTAX and COM_ADMINTAXRECHARGE are all NumberType, so amounts and taxes
     /// are bound as numbers, not text.
     /// </summary>
-    private static DataField gCOM_VALUE = new DataField("COM_VALUE", DataField.NumberType);
-    private static DataField gCOM_ADMINTAX = new DataField("COM_ADMINTAX", DataField.NumberType);
-    private static DataField gCOM_RECSTAT = new DataField("COM_RECSTAT", DataField.CharType);
-    private static DataField gCOM_STATUS = new DataField("COM_STATUS", DataField.CharType);
-    private static DataField gCOM_REGDATE = new DataField("COM_REGDATE", DataField.DateTimeType);
-    private static DataField gCOM_REGUSER = new DataField("COM_REGUSER", DataField.CharType);
-    private static DataField gCOM_QUANTITY = new DataField("COM_QUANTITY", DataField.NumberType);
-    private static DataField gTPS_ID = new DataField("TPS_ID", DataField.NumberType);
-    private static DataField gAT_ID = new DataField("AT_ID", DataField.NumberType);
-    private static DataField gPRVADD_SEQNBR = new DataField("PRVADD_SEQNBR", DataField.NumberType);
-    private static DataField gCOM_ADMINTAXRECHARGE = new DataField("COM_ADMINTAXRECHARGE", DataField.NumberType);
+    private static DataField gCOM_VALUE = new DataField("COM_VALUE", DataFieldType.Number);
+    private static DataField gCOM_ADMINTAX = new DataField("COM_ADMINTAX", DataFieldType.Number);
+    private static DataField gCOM_RECSTAT = new DataField("COM_RECSTAT", DataFieldType.String);
+    private static DataField gCOM_STATUS = new DataField("COM_STATUS", DataFieldType.String);
+    private static DataField gCOM_REGDATE = new DataField("COM_REGDATE", DataFieldType.DateTime);
+    private static DataField gCOM_REGUSER = new DataField("COM_REGUSER", DataFieldType.String);
+    private static DataField gCOM_QUANTITY = new DataField("COM_QUANTITY", DataFieldType.Number);
+    private static DataField gTPS_ID = new DataField("TPS_ID", DataFieldType.Number);
+    private static DataField gAT_ID = new DataField("AT_ID", DataFieldType.Number);
+    private static DataField gPRVADD_SEQNBR = new DataField("PRVADD_SEQNBR", DataFieldType.Number);
+    private static DataField gCOM_ADMINTAXRECHARGE = new DataField("COM_ADMINTAXRECHARGE", DataFieldType.Number);
     /// <summary>
     /// APP_ID and APP_ISS_ID use the same names and types as the pair in RechargeOrderDtTd.
     /// </summary>
-    private static DataField gAPP_ID = new DataField("APP_ID", DataField.NumberType);
-    private static DataField gAPP_ISS_ID = new DataField("APP_ISS_ID", DataField.NumberType);
+    private static DataField gAPP_ID = new DataField("APP_ID", DataFieldType.Number);
+    private static DataField gAPP_ISS_ID = new DataField("APP_ISS_ID", DataFieldType.Number);
     #endregion
 
     #region Propriedades

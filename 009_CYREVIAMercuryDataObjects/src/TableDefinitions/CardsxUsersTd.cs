@@ -13,41 +13,41 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     /// RechargeOrderDtTd. One card can therefore be matched across these tables on all three
     /// columns.
     /// </summary>
-    private static DataField gISS_ID = new DataField("ISS_ID", DataField.NumberType);
-    private static DataField gCD_ID = new DataField("CD_ID", DataField.NumberType);
-    private static DataField gCRD_SNR = new DataField("CRD_SNR", DataField.NumberType);
+    private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Number);
+    private static DataField gCD_ID = new DataField("CD_ID", DataFieldType.Number);
+    private static DataField gCRD_SNR = new DataField("CRD_SNR", DataFieldType.Number);
     /// <summary>
     /// CRD_CODE and CRD_IDENTIFICATION are CharType while CRD_SNR is NumberType, and values bound
     /// to them must keep those types.
     /// </summary>
-    private static DataField gCRD_CODE = new DataField("CRD_CODE", DataField.CharType);
-    private static DataField gCRD_IDENTIFICATION = new DataField("CRD_IDENTIFICATION", DataField.CharType);
-    private static DataField gUSR_ID = new DataField("USR_ID", DataField.NumberType);
-    private static DataField gCI_ID = new DataField("CI_ID", DataField.NumberType);
-    private static DataField gCRDUSR_PRNSTATUS = new DataField("CRDUSR_PRNSTATUS", DataField.CharType);
-    private static DataField gCRDUSR_JOBNBR = new DataField("CRDUSR_JOBNBR", DataField.NumberType);
-    private static DataField gCRDUSR_DATEQUEUE = new DataField("CRDUSR_DATEQUEUE", DataField.DateTimeType);
-    private static DataField gCRDUSR_DATEPRINT = new DataField("CRDUSR_DATEPRINT", DataField.DateTimeType);
-    private static DataField gCRDUSR_DATEDELIVERY = new DataField("CRDUSR_DATEDELIVERY", DataField.DateTimeType);
-    private static DataField gCRDUSR_RECEIVERNAME = new DataField("CRDUSR_RECEIVERNAME", DataField.CharType);
-    private static DataField gCRDUSR_RECEIVERIDNBR = new DataField("CRDUSR_RECEIVERIDNBR", DataField.CharType);
-    private static DataField gCRDUSR_BOXNAME = new DataField("CRDUSR_BOXNAME", DataField.CharType);
-    private static DataField gCRDUSR_STATUS = new DataField("CRDUSR_STATUS", DataField.CharType);
-    private static DataField gCRDUSR_REGDATE = new DataField("CRDUSR_REGDATE", DataField.DateTimeType);
-    private static DataField gCRDUSR_REGUSER = new DataField("CRDUSR_REGUSER", DataField.CharType);
-    private static DataField gCRDUSR_USERDELIVERY = new DataField("CRDUSR_USERDELIVERY", DataField.CharType);
+    private static DataField gCRD_CODE = new DataField("CRD_CODE", DataFieldType.String);
+    private static DataField gCRD_IDENTIFICATION = new DataField("CRD_IDENTIFICATION", DataFieldType.String);
+    private static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Number);
+    private static DataField gCI_ID = new DataField("CI_ID", DataFieldType.Number);
+    private static DataField gCRDUSR_PRNSTATUS = new DataField("CRDUSR_PRNSTATUS", DataFieldType.String);
+    private static DataField gCRDUSR_JOBNBR = new DataField("CRDUSR_JOBNBR", DataFieldType.Number);
+    private static DataField gCRDUSR_DATEQUEUE = new DataField("CRDUSR_DATEQUEUE", DataFieldType.DateTime);
+    private static DataField gCRDUSR_DATEPRINT = new DataField("CRDUSR_DATEPRINT", DataFieldType.DateTime);
+    private static DataField gCRDUSR_DATEDELIVERY = new DataField("CRDUSR_DATEDELIVERY", DataFieldType.DateTime);
+    private static DataField gCRDUSR_RECEIVERNAME = new DataField("CRDUSR_RECEIVERNAME", DataFieldType.String);
+    private static DataField gCRDUSR_RECEIVERIDNBR = new DataField("CRDUSR_RECEIVERIDNBR", DataFieldType.String);
+    private static DataField gCRDUSR_BOXNAME = new DataField("CRDUSR_BOXNAME", DataFieldType.String);
+    private static DataField gCRDUSR_STATUS = new DataField("CRDUSR_STATUS", DataFieldType.String);
+    private static DataField gCRDUSR_REGDATE = new DataField("CRDUSR_REGDATE", DataFieldType.DateTime);
+    private static DataField gCRDUSR_REGUSER = new DataField("CRDUSR_REGUSER", DataFieldType.String);
+    private static DataField gCRDUSR_USERDELIVERY = new DataField("CRDUSR_USERDELIVERY", DataFieldType.String);
     /// <summary>
     /// This is the only BlobType column in these definitions, so signature data goes in as binary,
     /// not text.
     /// </summary>
-    private static DataField gCRDUSR_DIGITALSIGN = new DataField("CRDUSR_DIGITALSIGN", DataField.BlobType);
-    private static DataField gCRDUSR_RECEIVERDATE = new DataField("CRDUSR_RECEIVERDATE", DataField.DateTimeType);
-    private static DataField gCRDUSR_DATERECORD = new DataField("CRDUSR_DATERECORD", DataField.DateTimeType);
+    private static DataField gCRDUSR_DIGITALSIGN = new DataField("CRDUSR_DIGITALSIGN", DataFieldType.Binary);
+    private static DataField gCRDUSR_RECEIVERDATE = new DataField("CRDUSR_RECEIVERDATE", DataFieldType.DateTime);
+    private static DataField gCRDUSR_DATERECORD = new DataField("CRDUSR_DATERECORD", DataFieldType.DateTime);
     /// <summary>
     /// Unlike its neighbours, this column name has no CRDUSR_ prefix. The string must match the
     /// column exactly.
     /// </summary>
-    private static DataField gNUMBERCORRELATIVE = new DataField("NUMBERCORRELATIVE", DataField.NumberType);
+    private static DataField gNUMBERCORRELATIVE = new DataField("NUMBERCORRELATIVE", DataFieldType.Number);
     #endregion
 
     #region Propriedades

@@ -19,27 +19,27 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 		}
 		
 
-		private static DataField gCS_ID = new DataField("CS_ID", DataField.UIMaskType.Integer);
+		private static DataField gCS_ID = new DataField("CS_ID", DataFieldType.Integer);
 			public static DataField _CS_ID
 		{
     	get { return gCS_ID; }
 		}
-		private static DataField gCS_DESC = new DataField("CS_DESC", DataField.UIMaskType.VarChar);
+		private static DataField gCS_DESC = new DataField("CS_DESC", DataFieldType.Varchar);
 			public static DataField _CS_DESC
 		{
     	get { return gCS_DESC; }
 		}
-		private static DataField gCS_STATUS = new DataField("CS_STATUS", DataField.UIMaskType.VarChar);
+		private static DataField gCS_STATUS = new DataField("CS_STATUS", DataFieldType.Varchar);
 			public static DataField _CS_STATUS 
 		{
     		get { return gCS_STATUS; }
 		}
-		private static DataField gCS_REGDATE = new DataField("CS_REGDATE", DataField.UIMaskType.DateTime);
+		private static DataField gCS_REGDATE = new DataField("CS_REGDATE", DataFieldType.DateTime);
 		public static DataField _CS_REGDATE 
 		{
     		get { return gCS_REGDATE; }
 		}
-		private static DataField gCS_REGUSER = new DataField("CS_REGUSER", DataField.UIMaskType.VarChar);
+		private static DataField gCS_REGUSER = new DataField("CS_REGUSER", DataFieldType.Varchar);
 		public static DataField _CS_REGUSER 
 		{
     		get { return gCS_REGUSER; }

@@ -1,5 +1,4 @@
 using CYREVIA.Mercury.DataObjects.DataObjects;
-using CYREVIA.Framework.DataBase.Objects;
 using System.Collections.Generic;
 using System;
 
@@ -16,16 +15,16 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         public static string TableAlias { get { return "CLRCAT"; } }
 
         //Fields
-        private static DataField gCLRCAT_ID = new DataField("CLRCAT_ID", DataTypeFieldCode.Integer);
-        private static DataField gCLRCAT_DESC = new DataField("CLRCAT_DESC", DataTypeFieldCode.String);
+        private static DataField gCLRCAT_ID = new DataField("CLRCAT_ID", DataFieldType.Integer);
+        private static DataField gCLRCAT_DESC = new DataField("CLRCAT_DESC", DataFieldType.String);
         /// <summary>
         /// The column is typed as String. No allowed values are defined here, so callers must agree
         /// on them.
         /// </summary>
-        private static DataField gCLRCAT_DEBITCREDIT = new DataField("CLRCAT_DEBITCREDIT", DataTypeFieldCode.String);
-        private static DataField gCLRCAT_REGDATE = new DataField("CLRCAT_REGDATE", DataTypeFieldCode.DateTime);
-        private static DataField gCLRCAT_REGUSER = new DataField("CLRCAT_REGUSER", DataTypeFieldCode.String);
-        private static DataField gCLRCAT_STATUS = new DataField("CLRCAT_STATUS", DataTypeFieldCode.String);
+        private static DataField gCLRCAT_DEBITCREDIT = new DataField("CLRCAT_DEBITCREDIT", DataFieldType.String);
+        private static DataField gCLRCAT_REGDATE = new DataField("CLRCAT_REGDATE", DataFieldType.DateTime);
+        private static DataField gCLRCAT_REGUSER = new DataField("CLRCAT_REGUSER", DataFieldType.String);
+        private static DataField gCLRCAT_STATUS = new DataField("CLRCAT_STATUS", DataFieldType.String);
 
         //Status Code
         public enum Status

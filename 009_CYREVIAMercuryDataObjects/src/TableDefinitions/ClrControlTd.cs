@@ -1,5 +1,4 @@
 using CYREVIA.Mercury.DataObjects.DataObjects;
-using CYREVIA.Framework.DataBase.Objects;
 using System.Collections.Generic;
 using System;
 
@@ -16,25 +15,25 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         public static string TableAlias { get { return "CLRC"; } }
 
         //Fields
-        private static DataField gCLRC_ID = new DataField("CLRC_ID", DataTypeFieldCode.Integer);
+        private static DataField gCLRC_ID = new DataField("CLRC_ID", DataFieldType.Integer);
         /// <summary>
         /// The period is held as a String, separately from the start and end dates.
         /// </summary>
-        private static DataField gCLRC_PERIOD = new DataField("CLRC_PERIOD", DataTypeFieldCode.String);
-        private static DataField gCLRC_STARTDATE = new DataField("CLRC_STARTDATE", DataTypeFieldCode.DateTime);
-        private static DataField gCLRC_ENDDATE = new DataField("CLRC_ENDDATE", DataTypeFieldCode.DateTime);
-        private static DataField gCLRC_REGDATE = new DataField("CLRC_REGDATE", DataTypeFieldCode.DateTime);
-        private static DataField gCLRC_REGUSER = new DataField("CLRC_REGUSER", DataTypeFieldCode.String);
-        private static DataField gCLRC_STATUS = new DataField("CLRC_STATUS", DataTypeFieldCode.String);
+        private static DataField gCLRC_PERIOD = new DataField("CLRC_PERIOD", DataFieldType.String);
+        private static DataField gCLRC_STARTDATE = new DataField("CLRC_STARTDATE", DataFieldType.DateTime);
+        private static DataField gCLRC_ENDDATE = new DataField("CLRC_ENDDATE", DataFieldType.DateTime);
+        private static DataField gCLRC_REGDATE = new DataField("CLRC_REGDATE", DataFieldType.DateTime);
+        private static DataField gCLRC_REGUSER = new DataField("CLRC_REGUSER", DataFieldType.String);
+        private static DataField gCLRC_STATUS = new DataField("CLRC_STATUS", DataFieldType.String);
 
         //Status Code
         public enum Status
         {
             /// <summary>
-            /// A period can be Open, InProcess, PartialClosed or Closed. The values are char
+            /// A period can be Open, InProcess, PartialClosed, Closed or reopened (REOPEN). The values are char
             /// literals, so each integer value is the letter's character code.
             /// </summary>
-            Open = 'O', InProcess = 'P', PartialClosed = 'X', Closed = 'Z'
+            Open = 'O', InProcess = 'P', PartialClosed = 'X', Closed = 'Z', REOPEN = 'R'
         }
 
         //Public field accessors for every respective table field. Use only for SqlWhere clauses etc..

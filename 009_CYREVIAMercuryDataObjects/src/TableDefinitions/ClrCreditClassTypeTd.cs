@@ -1,5 +1,4 @@
 using CYREVIA.Mercury.DataObjects.DataObjects;
-using CYREVIA.Framework.DataBase.Objects;
 using System;
 
 namespace CYREVIA.Mercury.DataObjects.TableDefinitions
@@ -15,8 +14,8 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         public static string TableAlias { get { return "CLRCCT"; } }
 
         //Fields
-        private static DataField gCLRCCT_ID = new DataField("CLRCCT_ID", DataTypeFieldCode.Integer);
-        private static DataField gCLRCCT_DESC = new DataField("CLRCCT_DESC", DataTypeFieldCode.String);
+        private static DataField gCLRCCT_ID = new DataField("CLRCCT_ID", DataFieldType.Integer);
+        private static DataField gCLRCCT_DESC = new DataField("CLRCCT_DESC", DataFieldType.String);
 
         //Public field accessors for every respective table field. Use only for SqlWhere clauses etc..
         public static DataField _CLRCCT_ID { get { return gCLRCCT_ID; } }

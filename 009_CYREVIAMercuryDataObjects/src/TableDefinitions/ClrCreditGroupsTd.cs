@@ -1,5 +1,4 @@
 using CYREVIA.Mercury.DataObjects.DataObjects;
-using CYREVIA.Framework.DataBase.Objects;
 using System.Collections.Generic;
 using System;
 
@@ -20,17 +19,17 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         public static string TableAlias { get { return "CLRCG"; } }
 
         //Fields
-        private static DataField gCLRCG_ID = new DataField("CLRCG_ID", DataTypeFieldCode.Integer);
-        private static DataField gBS_ID = new DataField("BS_ID", DataTypeFieldCode.Integer);
+        private static DataField gCLRCG_ID = new DataField("CLRCG_ID", DataFieldType.Integer);
+        private static DataField gBS_ID = new DataField("BS_ID", DataFieldType.Integer);
         /// <summary>
         /// CLRCCT_ID has the same name as the key in ClrCreditClassTypeTd, which links each group
         /// to a credit class type.
         /// </summary>
-        private static DataField gCLRCCT_ID = new DataField("CLRCCT_ID", DataTypeFieldCode.Integer);
-        private static DataField gCLRCG_DESC = new DataField("CLRCG_DESC", DataTypeFieldCode.String);
-        private static DataField gCLRCG_REGDATE = new DataField("CLRCG_REGDATE", DataTypeFieldCode.DateTime);
-        private static DataField gCLRCG_REGUSER = new DataField("CLRCG_REGUSER", DataTypeFieldCode.String);
-        private static DataField gCLRCG_STATUS = new DataField("CLRCG_STATUS", DataTypeFieldCode.String);
+        private static DataField gCLRCCT_ID = new DataField("CLRCCT_ID", DataFieldType.Integer);
+        private static DataField gCLRCG_DESC = new DataField("CLRCG_DESC", DataFieldType.String);
+        private static DataField gCLRCG_REGDATE = new DataField("CLRCG_REGDATE", DataFieldType.DateTime);
+        private static DataField gCLRCG_REGUSER = new DataField("CLRCG_REGUSER", DataFieldType.String);
+        private static DataField gCLRCG_STATUS = new DataField("CLRCG_STATUS", DataFieldType.String);
 
         //Status Code
         public enum Status

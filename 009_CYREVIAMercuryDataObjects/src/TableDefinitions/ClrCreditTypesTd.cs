@@ -1,5 +1,4 @@
 using CYREVIA.Mercury.DataObjects.DataObjects;
-using CYREVIA.Framework.DataBase.Objects;
 using System.Collections.Generic;
 using System;
 
@@ -16,21 +15,21 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         public static string TableAlias { get { return "CLRCT"; } }
 
         //Fields
-        private static DataField gCLRCT_ID = new DataField("CLRCT_ID", DataTypeFieldCode.Integer);
+        private static DataField gCLRCT_ID = new DataField("CLRCT_ID", DataFieldType.Integer);
         /// <summary>
         /// CLRCG_ID has the same name as the key in ClrCreditGroupsTd.
         /// </summary>
-        private static DataField gCLRCG_ID = new DataField("CLRCG_ID", DataTypeFieldCode.Integer);
-        private static DataField gISS_ID = new DataField("ISS_ID", DataTypeFieldCode.Integer);
-        private static DataField gAPP_ID = new DataField("APP_ID", DataTypeFieldCode.Integer);
-        private static DataField gCLRCT_DESC = new DataField("CLRCT_DESC", DataTypeFieldCode.String);
-        private static DataField gCLRCT_REGDATE = new DataField("CLRCT_REGDATE", DataTypeFieldCode.DateTime);
-        private static DataField gCLRCT_REGUSER = new DataField("CLRCT_REGUSER", DataTypeFieldCode.String);
+        private static DataField gCLRCG_ID = new DataField("CLRCG_ID", DataFieldType.Integer);
+        private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Integer);
+        private static DataField gAPP_ID = new DataField("APP_ID", DataFieldType.Integer);
+        private static DataField gCLRCT_DESC = new DataField("CLRCT_DESC", DataFieldType.String);
+        private static DataField gCLRCT_REGDATE = new DataField("CLRCT_REGDATE", DataFieldType.DateTime);
+        private static DataField gCLRCT_REGUSER = new DataField("CLRCT_REGUSER", DataFieldType.String);
         /// <summary>
         /// Unlike its sibling tables, this class defines no Status enum, so callers must supply the
         /// status text themselves.
         /// </summary>
-        private static DataField gCLRCT_STATUS = new DataField("CLRCT_STATUS", DataTypeFieldCode.String);
+        private static DataField gCLRCT_STATUS = new DataField("CLRCT_STATUS", DataFieldType.String);
 
         //Public field accessors for every respective table field. Use only for SqlWhere clauses etc..
         public static DataField _CLRCT_ID { get { return gCLRCT_ID; } }

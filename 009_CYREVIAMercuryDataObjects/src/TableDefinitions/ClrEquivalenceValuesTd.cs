@@ -1,5 +1,4 @@
 using CYREVIA.Mercury.DataObjects.DataObjects;
-using CYREVIA.Framework.DataBase.Objects;
 using System.Collections.Generic;
 using System;
 
@@ -16,18 +15,18 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         public static string TableAlias { get { return "CLREV"; } }
 
         //Fields
-        private static DataField gCLREV_ID = new DataField("CLREV_ID", DataTypeFieldCode.Integer);
-        private static DataField gCLRCG_ID = new DataField("CLRCG_ID", DataTypeFieldCode.Integer);
-        private static DataField gCLREV_DESC = new DataField("CLREV_DESC", DataTypeFieldCode.String);
-        private static DataField gCLREV_STARTDATE = new DataField("CLREV_STARTDATE", DataTypeFieldCode.DateTime);
+        private static DataField gCLREV_ID = new DataField("CLREV_ID", DataFieldType.Integer);
+        private static DataField gCLRCG_ID = new DataField("CLRCG_ID", DataFieldType.Integer);
+        private static DataField gCLREV_DESC = new DataField("CLREV_DESC", DataFieldType.String);
+        private static DataField gCLREV_STARTDATE = new DataField("CLREV_STARTDATE", DataFieldType.DateTime);
         /// <summary>
         /// The percentage is declared as Integer, so whole values only can be bound through this
         /// definition.
         /// </summary>
-        private static DataField gCLREV_PERCENTAGE = new DataField("CLREV_PERCENTAGE", DataTypeFieldCode.Integer);
-        private static DataField gCLREV_REGDATE = new DataField("CLREV_REGDATE", DataTypeFieldCode.DateTime);
-        private static DataField gCLREV_REGUSER = new DataField("CLREV_REGUSER", DataTypeFieldCode.String);
-        private static DataField gCLREV_STATUS = new DataField("CLREV_STATUS", DataTypeFieldCode.String);
+        private static DataField gCLREV_PERCENTAGE = new DataField("CLREV_PERCENTAGE", DataFieldType.Integer);
+        private static DataField gCLREV_REGDATE = new DataField("CLREV_REGDATE", DataFieldType.DateTime);
+        private static DataField gCLREV_REGUSER = new DataField("CLREV_REGUSER", DataFieldType.String);
+        private static DataField gCLREV_STATUS = new DataField("CLREV_STATUS", DataFieldType.String);
 
         //Status Code
         public enum Status

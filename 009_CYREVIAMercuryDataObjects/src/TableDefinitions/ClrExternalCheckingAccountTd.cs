@@ -1,5 +1,4 @@
 using CYREVIA.Mercury.DataObjects.DataObjects;
-using CYREVIA.Framework.DataBase.Objects;
 using System.Collections.Generic;
 using System;
 
@@ -16,15 +15,15 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         public static string TableAlias { get { return "CLRECA"; } }
 
         //Fields
-        private static DataField gCLRECA_ID = new DataField("CLRECA_ID", DataTypeFieldCode.String);
-        private static DataField gCLRC_ID = new DataField("CLRC_ID", DataTypeFieldCode.Integer);
-        private static DataField gTP_ID = new DataField("TP_ID", DataTypeFieldCode.Integer);
-        private static DataField gCLRCAT_ID = new DataField("CLRCAT_ID", DataTypeFieldCode.Integer);
-        private static DataField gCLRECA_DATE = new DataField("CLRECA_DATE", DataTypeFieldCode.DateTime);
+        private static DataField gCLRECA_ID = new DataField("CLRECA_ID", DataFieldType.String);
+        private static DataField gCLRC_ID = new DataField("CLRC_ID", DataFieldType.Integer);
+        private static DataField gTP_ID = new DataField("TP_ID", DataFieldType.Integer);
+        private static DataField gCLRCAT_ID = new DataField("CLRCAT_ID", DataFieldType.Integer);
+        private static DataField gCLRECA_DATE = new DataField("CLRECA_DATE", DataFieldType.DateTime);
         /// <summary>
         /// The value is declared as Integer, so amounts are bound as whole numbers.
         /// </summary>
-        private static DataField gCLRECA_VALUE = new DataField("CLRECA_VALUE", DataTypeFieldCode.Integer);
+        private static DataField gCLRECA_VALUE = new DataField("CLRECA_VALUE", DataFieldType.Integer);
 
         //Public field accessors for every respective table field. Use only for SqlWhere clauses etc..
         public static DataField _CLRECA_ID { get { return gCLRECA_ID; } }

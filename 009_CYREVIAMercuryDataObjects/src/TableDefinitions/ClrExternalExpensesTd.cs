@@ -1,5 +1,4 @@
 using CYREVIA.Mercury.DataObjects.DataObjects;
-using CYREVIA.Framework.DataBase.Objects;
 using System.Collections.Generic;
 using System;
 
@@ -15,14 +14,14 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         public static string TableAlias { get { return "CLREE"; } }
 
         //Fields
-        private static DataField gCLREE_ID = new DataField("CLREE_ID", DataTypeFieldCode.Integer);
-        private static DataField gCLRC_ID = new DataField("CLRC_ID", DataTypeFieldCode.Integer);
-        private static DataField gTP_ID = new DataField("TP_ID", DataTypeFieldCode.Integer);
-        private static DataField gCLREE_DATE = new DataField("CLREE_DATE", DataTypeFieldCode.DateTime);
+        private static DataField gCLREE_ID = new DataField("CLREE_ID", DataFieldType.Integer);
+        private static DataField gCLRC_ID = new DataField("CLRC_ID", DataFieldType.Integer);
+        private static DataField gTP_ID = new DataField("TP_ID", DataFieldType.Integer);
+        private static DataField gCLREE_DATE = new DataField("CLREE_DATE", DataFieldType.DateTime);
         /// <summary>
         /// The value is declared as Integer, so amounts are bound as whole numbers.
         /// </summary>
-        private static DataField gCLREE_VALUE = new DataField("CLREE_VALUE", DataTypeFieldCode.Integer);
+        private static DataField gCLREE_VALUE = new DataField("CLREE_VALUE", DataFieldType.Integer);
 
         //Public field accessors for every respective table field. Use only for SqlWhere clauses etc..
         public static DataField _CLREE_ID { get { return gCLREE_ID; } }

@@ -1,5 +1,4 @@
 using CYREVIA.Mercury.DataObjects.DataObjects;
-using CYREVIA.Framework.DataBase.Objects;
 using System.Collections.Generic;
 
 namespace CYREVIA.Mercury.DataObjects.TableDefinitions
@@ -15,14 +14,14 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         public static string TableAlias { get { return "CLRETPSG"; } }
 
         //Fields
-        private static DataField gCLRETPSG_ID = new DataField("CLRETPSG_ID", DataTypeFieldCode.Integer);
-        private static DataField gCLRC_ID = new DataField("CLRC_ID", DataTypeFieldCode.Integer);
-        private static DataField gTP_ID = new DataField("TP_ID", DataTypeFieldCode.Integer);
-        private static DataField gCLRCT_ID = new DataField("CLRCT_ID", DataTypeFieldCode.Integer);
+        private static DataField gCLRETPSG_ID = new DataField("CLRETPSG_ID", DataFieldType.Integer);
+        private static DataField gCLRC_ID = new DataField("CLRC_ID", DataFieldType.Integer);
+        private static DataField gTP_ID = new DataField("TP_ID", DataFieldType.Integer);
+        private static DataField gCLRCT_ID = new DataField("CLRCT_ID", DataFieldType.Integer);
         /// <summary>
         /// The quantity is declared as Integer.
         /// </summary>
-        private static DataField gCLRETPSG_PSGQTY = new DataField("CLRETPSG_PSGQTY", DataTypeFieldCode.Integer);
+        private static DataField gCLRETPSG_PSGQTY = new DataField("CLRETPSG_PSGQTY", DataFieldType.Integer);
 
         //Public field accessors for every respective table field. Use only for SqlWhere clauses etc..
         public static DataField _CLRETPSG_ID { get { return gCLRETPSG_ID; } }

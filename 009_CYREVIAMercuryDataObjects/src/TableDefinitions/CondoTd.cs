@@ -1,5 +1,4 @@
 using CYREVIA.Mercury.DataObjects.DataObjects;
-using CYREVIA.Framework.DataBase.Objects;
 using System.Collections.Generic;
 using System;
 
@@ -15,12 +14,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         public static string TableAlias { get { return "CND"; } }
 
         //Fields
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataTypeFieldCode.Integer);
-        private static DataField gCND_ID = new DataField("CND_ID", DataTypeFieldCode.Integer);
-        private static DataField gCND_DESC = new DataField("CND_DESC", DataTypeFieldCode.String);
-        private static DataField gCND_STATUS = new DataField("CND_STATUS", DataTypeFieldCode.String);
-        private static DataField gCND_REGDATE = new DataField("CND_REGDATE", DataTypeFieldCode.DateTime);
-        private static DataField gCND_REGUSER = new DataField("CND_REGUSER", DataTypeFieldCode.String);
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Integer);
+        private static DataField gCND_ID = new DataField("CND_ID", DataFieldType.Integer);
+        private static DataField gCND_DESC = new DataField("CND_DESC", DataFieldType.String);
+        private static DataField gCND_STATUS = new DataField("CND_STATUS", DataFieldType.String);
+        private static DataField gCND_REGDATE = new DataField("CND_REGDATE", DataFieldType.DateTime);
+        private static DataField gCND_REGUSER = new DataField("CND_REGUSER", DataFieldType.String);
 
         //Public field accessors for every respective table field. Use only for SqlWhere clauses etc..
         public static DataField _FL_UPDONLYSTATUS { get { return gFL_UPDONLYSTATUS; } }

@@ -1,5 +1,4 @@
 using CYREVIA.Mercury.DataObjects.DataObjects;
-using CYREVIA.Framework.DataBase.Objects;
 using System.Collections.Generic;
 using System;
 
@@ -16,31 +15,31 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         public static string TableAlias { get { return "CPRC"; } }
 
         //Fields
-        private static DataField gCPRC_ID = new DataField("CPRC_ID", DataTypeFieldCode.Integer);
-        private static DataField gCPRC_REGDATE = new DataField("CPRC_REGDATE", DataTypeFieldCode.DateTime);
+        private static DataField gCPRC_ID = new DataField("CPRC_ID", DataFieldType.Integer);
+        private static DataField gCPRC_REGDATE = new DataField("CPRC_REGDATE", DataFieldType.DateTime);
         /// <summary>
         /// Both percentages are declared as Integer, so whole values only are bound.
         /// </summary>
-        private static DataField gCPRC_PERCENTDEBIT = new DataField("CPRC_PERCENTDEBIT", DataTypeFieldCode.Integer);
-        private static DataField gCPRC_REGUSER = new DataField("CPRC_REGUSER", DataTypeFieldCode.String);
+        private static DataField gCPRC_PERCENTDEBIT = new DataField("CPRC_PERCENTDEBIT", DataFieldType.Integer);
+        private static DataField gCPRC_REGUSER = new DataField("CPRC_REGUSER", DataFieldType.String);
         /// <summary>
         /// The _RELATED columns pair with ISS_ID and APP_ID to identify the other side of the
         /// correlation.
         /// </summary>
-        private static DataField gAPP_ID_RELATED = new DataField("APP_ID_RELATED", DataTypeFieldCode.Integer);
-        private static DataField gISS_ID_RELATED = new DataField("ISS_ID_RELATED", DataTypeFieldCode.Integer);
-        private static DataField gISS_ID = new DataField("ISS_ID", DataTypeFieldCode.Integer);
-        private static DataField gCPRC_PERCENTRECORD = new DataField("CPRC_PERCENTRECORD", DataTypeFieldCode.Integer);
-        private static DataField gCPRC_STATUS = new DataField("CPRC_STATUS", DataTypeFieldCode.String);
-        private static DataField gAPP_ID = new DataField("APP_ID", DataTypeFieldCode.Integer);
+        private static DataField gAPP_ID_RELATED = new DataField("APP_ID_RELATED", DataFieldType.Integer);
+        private static DataField gISS_ID_RELATED = new DataField("ISS_ID_RELATED", DataFieldType.Integer);
+        private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Integer);
+        private static DataField gCPRC_PERCENTRECORD = new DataField("CPRC_PERCENTRECORD", DataFieldType.Integer);
+        private static DataField gCPRC_STATUS = new DataField("CPRC_STATUS", DataFieldType.String);
+        private static DataField gAPP_ID = new DataField("APP_ID", DataFieldType.Integer);
         /// <summary>
         /// The four DESCLONG fields are declared as Integer and are absent from TableFields.
         /// Inserts built from that list never include them.
         /// </summary>
-        private static DataField gISS_DESCLONG = new DataField("ISS_DESCLONG", DataTypeFieldCode.Integer);
-        private static DataField gAPP_DESCLONG = new DataField("APP_DESCLONG", DataTypeFieldCode.Integer);
-        private static DataField gISS_DESCLONG_RELATED = new DataField("ISS_DESCLONG_RELATED", DataTypeFieldCode.Integer);
-        private static DataField gAPP_DESCLONG_RELATED = new DataField("APP_DESCLONG_RELATED", DataTypeFieldCode.Integer);
+        private static DataField gISS_DESCLONG = new DataField("ISS_DESCLONG", DataFieldType.Integer);
+        private static DataField gAPP_DESCLONG = new DataField("APP_DESCLONG", DataFieldType.Integer);
+        private static DataField gISS_DESCLONG_RELATED = new DataField("ISS_DESCLONG_RELATED", DataFieldType.Integer);
+        private static DataField gAPP_DESCLONG_RELATED = new DataField("APP_DESCLONG_RELATED", DataFieldType.Integer);
 
         //Public field accessors for every respective table field. Use only for SqlWhere clauses etc..
         public static DataField _CPRC_ID { get { return gCPRC_ID; } }

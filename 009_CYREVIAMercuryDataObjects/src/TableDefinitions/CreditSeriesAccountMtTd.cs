@@ -14,17 +14,17 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 			get { return "CREDITSERIESACCOUNTMT"; }
 		}
 
-		private static DataField gCRS_ID = new DataField("CRS_ID", DataField.UIMaskType.Integer);
+		private static DataField gCRS_ID = new DataField("CRS_ID", DataFieldType.Integer);
 		public static DataField _CRS_ID
 		{
     	get { return gCRS_ID; }
 		}
-		private static DataField gCSAM_TRANNBR = new DataField("CSAM_TRANNBR", DataField.UIMaskType.Integer);
+		private static DataField gCSAM_TRANNBR = new DataField("CSAM_TRANNBR", DataFieldType.Integer);
 		public static DataField _CSAM_TRANNBR
 		{
     	get { return gCSAM_TRANNBR; }
 		}
-		private static DataField gCSAM_DATE = new DataField("CSAM_DATE", DataField.UIMaskType.DateTime);
+		private static DataField gCSAM_DATE = new DataField("CSAM_DATE", DataFieldType.DateTime);
 		public static DataField _CSAM_DATE
 		{
     	get { return gCSAM_DATE; }
@@ -32,17 +32,17 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 		/// <summary>
 		/// Status is a VarChar code. REGDATE and REGUSER record who wrote the row and when.
 		/// </summary>
-		private static DataField gCSAM_STATUS = new DataField("CSAM_STATUS", DataField.UIMaskType.VarChar);
+		private static DataField gCSAM_STATUS = new DataField("CSAM_STATUS", DataFieldType.Varchar);
 		public static DataField _CSAM_STATUS
 		{
     	get { return gCSAM_STATUS; }
 		}
-		private static DataField gCSAM_REGDATE = new DataField("CSAM_REGDATE", DataField.UIMaskType.DateTime);
+		private static DataField gCSAM_REGDATE = new DataField("CSAM_REGDATE", DataFieldType.DateTime);
 		public static DataField _CSAM_REGDATE
 		{
     	get { return gCSAM_REGDATE; }
 		}
-		private static DataField gCSAM_REGUSER = new DataField("CSAM_REGUSER", DataField.UIMaskType.VarChar);
+		private static DataField gCSAM_REGUSER = new DataField("CSAM_REGUSER", DataFieldType.Varchar);
 		public static DataField _CSAM_REGUSER
 		{
     	get { return gCSAM_REGUSER; }

@@ -23,25 +23,25 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
         /// <summary>
         /// Excluded from TableFields, so it is reachable only through _FL_UPDONLYSTATUS.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataField.DataFieldType.Int);
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Int);
 
-        private static DataField gDEA_ID = new DataField("DEA_ID", DataField.DataFieldType.Int);
+        private static DataField gDEA_ID = new DataField("DEA_ID", DataFieldType.Int);
 
-        private static DataField gDEA_ITGQTY = new DataField("DEA_ITGQTY", DataField.DataFieldType.Int);
+        private static DataField gDEA_ITGQTY = new DataField("DEA_ITGQTY", DataFieldType.Int);
 
-        private static DataField gISS_ID_DEST = new DataField("ISS_ID_DEST", DataField.DataFieldType.Int);
+        private static DataField gISS_ID_DEST = new DataField("ISS_ID_DEST", DataFieldType.Int);
 
-        private static DataField gDEA_STATUS = new DataField("DEA_STATUS", DataField.DataFieldType.String);
+        private static DataField gDEA_STATUS = new DataField("DEA_STATUS", DataFieldType.String);
 
-        private static DataField gDEA_REGDATE = new DataField("DEA_REGDATE", DataField.DataFieldType.Date);
+        private static DataField gDEA_REGDATE = new DataField("DEA_REGDATE", DataFieldType.Date);
 
-        private static DataField gDEA_REGUSER = new DataField("DEA_REGUSER", DataField.DataFieldType.String);
+        private static DataField gDEA_REGUSER = new DataField("DEA_REGUSER", DataFieldType.String);
 
-        private static DataField gAPP_ID_ORIG = new DataField("APP_ID_ORIG", DataField.DataFieldType.Int);
+        private static DataField gAPP_ID_ORIG = new DataField("APP_ID_ORIG", DataFieldType.Int);
 
-        private static DataField gAPP_ID_DEST = new DataField("APP_ID_DEST", DataField.DataFieldType.Int);
+        private static DataField gAPP_ID_DEST = new DataField("APP_ID_DEST", DataFieldType.Int);
 
-        private static DataField gISS_ID_ORIG = new DataField("ISS_ID_ORIG", DataField.DataFieldType.Int);
+        private static DataField gISS_ID_ORIG = new DataField("ISS_ID_ORIG", DataFieldType.Int);
 
         /// <summary>
         /// Must come after the field declarations. Column order here follows neither the

@@ -22,24 +22,24 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
         /// <summary>
         /// Left out of TableFields, so column loops never include it.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataField.DataFieldType.Int);
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Int);
 
-        private static DataField gDEL_ID = new DataField("DEL_ID", DataField.DataFieldType.Int);
+        private static DataField gDEL_ID = new DataField("DEL_ID", DataFieldType.Int);
 
-        private static DataField gDEL_REGDATE = new DataField("DEL_REGDATE", DataField.DataFieldType.Date);
+        private static DataField gDEL_REGDATE = new DataField("DEL_REGDATE", DataFieldType.Date);
 
-        private static DataField gDEL_STATUS = new DataField("DEL_STATUS", DataField.DataFieldType.String);
+        private static DataField gDEL_STATUS = new DataField("DEL_STATUS", DataFieldType.String);
 
-        private static DataField gDEL_REGUSER = new DataField("DEL_REGUSER", DataField.DataFieldType.String);
+        private static DataField gDEL_REGUSER = new DataField("DEL_REGUSER", DataFieldType.String);
 
-        private static DataField gISS_ID = new DataField("ISS_ID", DataField.DataFieldType.Int);
+        private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Int);
 
-        private static DataField gDEL_DESCSHORT = new DataField("DEL_DESCSHORT", DataField.DataFieldType.String);
+        private static DataField gDEL_DESCSHORT = new DataField("DEL_DESCSHORT", DataFieldType.String);
 
         /// <summary>
         /// Stored as Int, while the short description is a separate String column.
         /// </summary>
-        private static DataField gDEL_LINEID = new DataField("DEL_LINEID", DataField.DataFieldType.Int);
+        private static DataField gDEL_LINEID = new DataField("DEL_LINEID", DataFieldType.Int);
 
         /// <summary>
         /// Static initialization order means this list must stay below the fields it references.

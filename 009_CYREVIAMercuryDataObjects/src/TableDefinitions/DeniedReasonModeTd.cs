@@ -18,11 +18,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 	   	public static string TableName { get { return "DENIEDREASONMODE"; }}
 		public static string TableAlias { get { return "DRM"; }}
 
-   		private static DataField gDRM_ID = new DataField("DRM_ID", DataField.DataFieldType.Number);
-   		private static DataField gDRM_DESCRIPTION = new DataField("DRM_DESCRIPTION", DataField.DataFieldType.String);
-   		private static DataField gDRM_STATUS = new DataField("DRM_STATUS", DataField.DataFieldType.String);
-   		private static DataField gDRM_REGDATE = new DataField("DRM_REGDATE", DataField.DataFieldType.Number);
-   		private static DataField gDRM_REGUSER = new DataField("DRM_REGUSER", DataField.DataFieldType.String);
+   		private static DataField gDRM_ID = new DataField("DRM_ID", DataFieldType.Number);
+   		private static DataField gDRM_DESCRIPTION = new DataField("DRM_DESCRIPTION", DataFieldType.String);
+   		private static DataField gDRM_STATUS = new DataField("DRM_STATUS", DataFieldType.String);
+   		private static DataField gDRM_REGDATE = new DataField("DRM_REGDATE", DataFieldType.Number);
+   		private static DataField gDRM_REGUSER = new DataField("DRM_REGUSER", DataFieldType.String);
 
         /// <summary>
         /// The order here is the column order for SQL building. Inserting or reordering entries

@@ -18,18 +18,18 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 	   	public static string TableName { get { return "DENIEDREASON"; }}
 		public static string TableAlias { get { return "DR"; }}
 
-   		private static DataField gDR_ID = new DataField("DR_ID", DataField.DataFieldType.Number);
+   		private static DataField gDR_ID = new DataField("DR_ID", DataFieldType.Number);
    		/// <summary>
    		/// This column shares the name "DRM_ID" with the key of DENIEDREASONMODE. Qualify it with
    		/// DR or DRM when both tables appear in one query.
    		/// </summary>
-   		private static DataField gDRM_ID = new DataField("DRM_ID", DataField.DataFieldType.Number);
-   		private static DataField gDR_INTERNALREASONCODE = new DataField("DR_INTERNALREASONCODE", DataField.DataFieldType.Number);
-   		private static DataField gDR_EXTERNALREASONCODE = new DataField("DR_EXTERNALREASONCODE", DataField.DataFieldType.Number);
-   		private static DataField gDR_DESCRIPTION = new DataField("DR_DESCRIPTION", DataField.DataFieldType.String);
-   		private static DataField gDR_STATUS = new DataField("DR_STATUS", DataField.DataFieldType.String);
-   		private static DataField gDR_REGDATE = new DataField("DR_REGDATE", DataField.DataFieldType.Number);
-   		private static DataField gDR_REGUSER = new DataField("DR_REGUSER", DataField.DataFieldType.String);
+   		private static DataField gDRM_ID = new DataField("DRM_ID", DataFieldType.Number);
+   		private static DataField gDR_INTERNALREASONCODE = new DataField("DR_INTERNALREASONCODE", DataFieldType.Number);
+   		private static DataField gDR_EXTERNALREASONCODE = new DataField("DR_EXTERNALREASONCODE", DataFieldType.Number);
+   		private static DataField gDR_DESCRIPTION = new DataField("DR_DESCRIPTION", DataFieldType.String);
+   		private static DataField gDR_STATUS = new DataField("DR_STATUS", DataFieldType.String);
+   		private static DataField gDR_REGDATE = new DataField("DR_REGDATE", DataFieldType.Number);
+   		private static DataField gDR_REGUSER = new DataField("DR_REGUSER", DataFieldType.String);
 
         /// <summary>
         /// SQL building relies on this order, which has eight entries. Keep it in step with the

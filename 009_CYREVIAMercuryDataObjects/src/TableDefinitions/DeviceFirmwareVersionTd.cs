@@ -30,7 +30,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDFV_ID = new DataField("DFV_ID", DataFieldTypes.Number );
+        private static DataField gDFV_ID = new DataField("DFV_ID", DataFieldType.Number );
         public static DataField _DFV_ID
         {
             get
@@ -39,7 +39,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDFV_VERSION = new DataField("DFV_VERSION", DataFieldTypes.Number );
+        private static DataField gDFV_VERSION = new DataField("DFV_VERSION", DataFieldType.Number );
         public static DataField _DFV_VERSION
         {
             get
@@ -51,7 +51,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// DSU_CODE has the same name as the key column of DEVICESUPPLIER in DeviceSupplierTd.
         /// </summary>
-        private static DataField gDSU_CODE = new DataField("DSU_CODE", DataFieldTypes.Number );
+        private static DataField gDSU_CODE = new DataField("DSU_CODE", DataFieldType.Number );
         public static DataField _DSU_CODE
         {
             get
@@ -60,7 +60,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDFV_REGDATE = new DataField("DFV_REGDATE", DataFieldTypes.Date );
+        private static DataField gDFV_REGDATE = new DataField("DFV_REGDATE", DataFieldType.Date );
         public static DataField _DFV_REGDATE
         {
             get
@@ -72,7 +72,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// DFV_DATESTART and DFV_DATEEND are Date columns that are both stored.
         /// </summary>
-        private static DataField gDFV_DATESTART = new DataField("DFV_DATESTART", DataFieldTypes.Date );
+        private static DataField gDFV_DATESTART = new DataField("DFV_DATESTART", DataFieldType.Date );
         public static DataField _DFV_DATESTART
         {
             get
@@ -81,7 +81,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDFV_REGUSER = new DataField("DFV_REGUSER", DataFieldTypes.String );
+        private static DataField gDFV_REGUSER = new DataField("DFV_REGUSER", DataFieldType.String );
         public static DataField _DFV_REGUSER
         {
             get
@@ -90,7 +90,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDFV_STATUS = new DataField("DFV_STATUS", DataFieldTypes.String );
+        private static DataField gDFV_STATUS = new DataField("DFV_STATUS", DataFieldType.String );
         public static DataField _DFV_STATUS
         {
             get
@@ -99,7 +99,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDFV_DATEEND = new DataField("DFV_DATEEND", DataFieldTypes.Date );
+        private static DataField gDFV_DATEEND = new DataField("DFV_DATEEND", DataFieldType.Date );
         public static DataField _DFV_DATEEND
         {
             get
@@ -108,7 +108,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDVT_ID = new DataField("DVT_ID", DataFieldTypes.Number );
+        private static DataField gDVT_ID = new DataField("DVT_ID", DataFieldType.Number );
         public static DataField _DVT_ID
         {
             get
@@ -120,7 +120,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// FL_UPDONLYSTATUS is declared but left out of TableFields.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldTypes.Number );
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Number );
         public static DataField _FL_UPDONLYSTATUS
         {
             get

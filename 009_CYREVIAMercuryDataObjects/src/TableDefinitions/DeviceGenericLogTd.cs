@@ -21,29 +21,29 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
    		/// DGL_ID is the only key field. The other identifiers in this table are not part of
    		/// PKFields.
    		/// </summary>
-   		private static DataField gDGL_ID = new DataField("DGL_ID", DataField.DataFieldType.Number);
-   		private static DataField gUDF_ID = new DataField("UDF_ID", DataField.DataFieldType.Number);
-   		private static DataField gISS_ID = new DataField("ISS_ID", DataField.DataFieldType.Number);
-   		private static DataField gCD_ID = new DataField("CD_ID", DataField.DataFieldType.Number);
-   		private static DataField gCRD_SNR = new DataField("CRD_SNR", DataField.DataFieldType.Number);
-   		private static DataField gCRD_INTSNR = new DataField("CRD_INTSNR", DataField.DataFieldType.Number);
-   		private static DataField gAPP_ISS_ID = new DataField("APP_ISS_ID", DataField.DataFieldType.Number);
-   		private static DataField gAPP_ID = new DataField("APP_ID", DataField.DataFieldType.Number);
-   		private static DataField gDGL_TSN = new DataField("DGL_TSN", DataField.DataFieldType.Number);
-   		private static DataField gDGL_DATETIME = new DataField("DGL_DATETIME", DataField.DataFieldType.Date);
-   		private static DataField gDGL_LOGLEVEL = new DataField("DGL_LOGLEVEL", DataField.DataFieldType.Number);
-   		private static DataField gDGL_MESSAGE = new DataField("DGL_MESSAGE", DataField.DataFieldType.String);
-   		private static DataField gDGL_INTERRORTYPE = new DataField("DGL_INTERRORTYPE", DataField.DataFieldType.Number);
-   		private static DataField gDGL_INTERRORCODE = new DataField("DGL_INTERRORCODE", DataField.DataFieldType.Number);
-   		private static DataField gVEH_ID = new DataField("VEH_ID", DataField.DataFieldType.Number);
-   		private static DataField gTP_ID = new DataField("TP_ID", DataField.DataFieldType.Number);
+   		private static DataField gDGL_ID = new DataField("DGL_ID", DataFieldType.Number);
+   		private static DataField gUDF_ID = new DataField("UDF_ID", DataFieldType.Number);
+   		private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Number);
+   		private static DataField gCD_ID = new DataField("CD_ID", DataFieldType.Number);
+   		private static DataField gCRD_SNR = new DataField("CRD_SNR", DataFieldType.Number);
+   		private static DataField gCRD_INTSNR = new DataField("CRD_INTSNR", DataFieldType.Number);
+   		private static DataField gAPP_ISS_ID = new DataField("APP_ISS_ID", DataFieldType.Number);
+   		private static DataField gAPP_ID = new DataField("APP_ID", DataFieldType.Number);
+   		private static DataField gDGL_TSN = new DataField("DGL_TSN", DataFieldType.Number);
+   		private static DataField gDGL_DATETIME = new DataField("DGL_DATETIME", DataFieldType.Date);
+   		private static DataField gDGL_LOGLEVEL = new DataField("DGL_LOGLEVEL", DataFieldType.Number);
+   		private static DataField gDGL_MESSAGE = new DataField("DGL_MESSAGE", DataFieldType.String);
+   		private static DataField gDGL_INTERRORTYPE = new DataField("DGL_INTERRORTYPE", DataFieldType.Number);
+   		private static DataField gDGL_INTERRORCODE = new DataField("DGL_INTERRORCODE", DataFieldType.Number);
+   		private static DataField gVEH_ID = new DataField("VEH_ID", DataFieldType.Number);
+   		private static DataField gTP_ID = new DataField("TP_ID", DataFieldType.Number);
    		/// <summary>
    		/// STARTDATE, ENDDATE and CARD carry no table prefix. They are still in TableFields, so SQL
    		/// built from that list names them exactly as written here.
    		/// </summary>
-   		private static DataField gSTARTDATE = new DataField("STARTDATE", DataField.DataFieldType.Date);
-   		private static DataField gENDDATE = new DataField("ENDDATE", DataField.DataFieldType.Date);
-   		private static DataField gCARD = new DataField("CARD", DataField.DataFieldType.String);
+   		private static DataField gSTARTDATE = new DataField("STARTDATE", DataFieldType.Date);
+   		private static DataField gENDDATE = new DataField("ENDDATE", DataFieldType.Date);
+   		private static DataField gCARD = new DataField("CARD", DataFieldType.String);
 
         /// <summary>
         /// All 19 declared columns appear in this list, in the order SQL building uses. Adding a

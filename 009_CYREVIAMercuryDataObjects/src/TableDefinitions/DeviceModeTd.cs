@@ -33,19 +33,19 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
     #region FIELDS
 
-    private static DataField gDVM_ID = new DataField("DVM_ID", DataField.typeNUMBER);
+    private static DataField gDVM_ID = new DataField("DVM_ID", DataFieldType.Number);
     public static DataField _DVM_ID
     {
       get { return gDVM_ID; }
     }
 
-    private static DataField gDVM_DESC = new DataField("DVM_DESC", DataField.typeVARCHAR);
+    private static DataField gDVM_DESC = new DataField("DVM_DESC", DataFieldType.Varchar);
     public static DataField _DVM_DESC
     {
       get { return gDVM_DESC; }
     }
 
-    private static DataField gDVM_STATUS = new DataField("DVM_STATUS", DataField.typeVARCHAR);
+    private static DataField gDVM_STATUS = new DataField("DVM_STATUS", DataFieldType.Varchar);
     public static DataField _DVM_STATUS
     {
       get { return gDVM_STATUS; }

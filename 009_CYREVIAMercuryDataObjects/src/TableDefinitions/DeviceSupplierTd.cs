@@ -30,7 +30,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDSU_CODE = new DataField("DSU_CODE", DataFieldTypes.Number );
+        private static DataField gDSU_CODE = new DataField("DSU_CODE", DataFieldType.Number );
         public static DataField _DSU_CODE
         {
             get
@@ -39,7 +39,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDSU_STATUS = new DataField("DSU_STATUS", DataFieldTypes.String );
+        private static DataField gDSU_STATUS = new DataField("DSU_STATUS", DataFieldType.String );
         public static DataField _DSU_STATUS
         {
             get
@@ -48,7 +48,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDSU_REGDATE = new DataField("DSU_REGDATE", DataFieldTypes.Date );
+        private static DataField gDSU_REGDATE = new DataField("DSU_REGDATE", DataFieldType.Date );
         public static DataField _DSU_REGDATE
         {
             get
@@ -57,7 +57,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDSU_REGUSER = new DataField("DSU_REGUSER", DataFieldTypes.String );
+        private static DataField gDSU_REGUSER = new DataField("DSU_REGUSER", DataFieldType.String );
         public static DataField _DSU_REGUSER
         {
             get
@@ -66,7 +66,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDSU_NAME = new DataField("DSU_NAME", DataFieldTypes.String );
+        private static DataField gDSU_NAME = new DataField("DSU_NAME", DataFieldType.String );
         public static DataField _DSU_NAME
         {
             get

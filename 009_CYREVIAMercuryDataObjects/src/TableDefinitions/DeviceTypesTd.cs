@@ -25,16 +25,16 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         }
 
         // Fields
-        private static DataField gDVT_ID = new DataField("DVT_ID", DataField.DataFieldType.Numeric);
-        private static DataField gDVT_DESC = new DataField("DVT_DESC", DataField.DataFieldType.Varchar);
-        private static DataField gDVT_STATUS = new DataField("DVT_STATUS", DataField.DataFieldType.Varchar);
-        private static DataField gDVT_REGDATE = new DataField("DVT_REGDATE", DataField.DataFieldType.Date);
+        private static DataField gDVT_ID = new DataField("DVT_ID", DataFieldType.Numeric);
+        private static DataField gDVT_DESC = new DataField("DVT_DESC", DataFieldType.Varchar);
+        private static DataField gDVT_STATUS = new DataField("DVT_STATUS", DataFieldType.Varchar);
+        private static DataField gDVT_REGDATE = new DataField("DVT_REGDATE", DataFieldType.Date);
         /// <summary>
         /// The column name repeats the DVT prefix and the type is Date, unlike the Varchar REGUSER
         /// columns of the other tables; anything that binds or reads this field gets that name and
         /// type.
         /// </summary>
-        private static DataField gDVT_REGUSER = new DataField("DVT_DVT_REGUSER", DataField.DataFieldType.Date);
+        private static DataField gDVT_REGUSER = new DataField("DVT_DVT_REGUSER", DataFieldType.Date);
         /// <summary>
         /// The key is DVT_ID alone; update and delete conditions built from PKFields match on that
         /// column only.

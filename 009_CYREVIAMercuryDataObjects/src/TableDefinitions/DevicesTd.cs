@@ -21,8 +21,8 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     /// <summary>
     /// The serial is text while the id is an integer.
     /// </summary>
-    private static DataField gDV_SERIAL = new DataField("DV_SERIAL", DataField.TypeOfField.Text);
-    private static DataField gDV_ID = new DataField("DV_ID", DataField.TypeOfField.Integer);
+    private static DataField gDV_SERIAL = new DataField("DV_SERIAL", DataFieldType.Text);
+    private static DataField gDV_ID = new DataField("DV_ID", DataFieldType.Integer);
 
     public static DataField _DV_SERIAL
     {

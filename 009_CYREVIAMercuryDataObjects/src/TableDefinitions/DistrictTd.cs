@@ -18,9 +18,9 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 		}
 
 
-   		static DataField gDIS_ID = new DataField("DIS_ID", DataField.DataFieldType.Number);
-   		static DataField gDIS_DESC = new DataField("DIS_DESC", DataField.DataFieldType.Number);
-   		static DataField gCIT_ID = new DataField("CIT_ID", DataField.DataFieldType.Number);
+   		static DataField gDIS_ID = new DataField("DIS_ID", DataFieldType.Number);
+   		static DataField gDIS_DESC = new DataField("DIS_DESC", DataFieldType.Number);
+   		static DataField gCIT_ID = new DataField("CIT_ID", DataFieldType.Number);
 
 		public static DataField _DIS_ID 		{ get { return gDIS_ID; } }	
 		public static DataField _DIS_DESC 		{ get { return gDIS_DESC; } }	

@@ -30,7 +30,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDOCP_ID = new DataField("DOCP_ID", DataFieldTypes.Number );
+        private static DataField gDOCP_ID = new DataField("DOCP_ID", DataFieldType.Number );
         public static DataField _DOCP_ID
         {
             get
@@ -39,7 +39,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gCD_ID = new DataField("CD_ID", DataFieldTypes.Number );
+        private static DataField gCD_ID = new DataField("CD_ID", DataFieldType.Number );
         public static DataField _CD_ID
         {
             get
@@ -48,7 +48,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDOCP_REGDATE = new DataField("DOCP_REGDATE", DataFieldTypes.Date );
+        private static DataField gDOCP_REGDATE = new DataField("DOCP_REGDATE", DataFieldType.Date );
         public static DataField _DOCP_REGDATE
         {
             get
@@ -57,7 +57,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDOCP_REGUSER = new DataField("DOCP_REGUSER", DataFieldTypes.String );
+        private static DataField gDOCP_REGUSER = new DataField("DOCP_REGUSER", DataFieldType.String );
         public static DataField _DOCP_REGUSER
         {
             get
@@ -66,7 +66,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDOCPT_ID = new DataField("DOCPT_ID", DataFieldTypes.Number );
+        private static DataField gDOCPT_ID = new DataField("DOCPT_ID", DataFieldType.Number );
         public static DataField _DOCPT_ID
         {
             get
@@ -75,7 +75,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDOCP_STATUS = new DataField("DOCP_STATUS", DataFieldTypes.String );
+        private static DataField gDOCP_STATUS = new DataField("DOCP_STATUS", DataFieldType.String );
         public static DataField _DOCP_STATUS
         {
             get
@@ -88,7 +88,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// DOCP_RPT is a Blob column that is part of TableFields, so a query built from that list
         /// reads it.
         /// </summary>
-        private static DataField gDOCP_RPT = new DataField("DOCP_RPT", DataFieldTypes.Blob );
+        private static DataField gDOCP_RPT = new DataField("DOCP_RPT", DataFieldType.Binary );
         public static DataField _DOCP_RPT
         {
             get
@@ -100,7 +100,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// FL_UPDONLYSTATUS is declared but left out of TableFields.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldTypes.Number );
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Number );
         public static DataField _FL_UPDONLYSTATUS
         {
             get

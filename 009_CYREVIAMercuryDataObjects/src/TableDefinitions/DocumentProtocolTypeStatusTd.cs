@@ -30,7 +30,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDOCPTS_ID = new DataField("DOCPTS_ID", DataFieldTypes.Number );
+        private static DataField gDOCPTS_ID = new DataField("DOCPTS_ID", DataFieldType.Number );
         public static DataField _DOCPTS_ID
         {
             get
@@ -39,7 +39,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDOCPT_ID = new DataField("DOCPT_ID", DataFieldTypes.Number );
+        private static DataField gDOCPT_ID = new DataField("DOCPT_ID", DataFieldType.Number );
         public static DataField _DOCPT_ID
         {
             get
@@ -48,7 +48,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDOCPTS_STATUS = new DataField("DOCPTS_STATUS", DataFieldTypes.String );
+        private static DataField gDOCPTS_STATUS = new DataField("DOCPTS_STATUS", DataFieldType.String );
         public static DataField _DOCPTS_STATUS
         {
             get
@@ -60,7 +60,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// DOCPTS_STATUS and DOCPTS_CARDSTATUS are two separate String columns.
         /// </summary>
-        private static DataField gDOCPTS_CARDSTATUS = new DataField("DOCPTS_CARDSTATUS", DataFieldTypes.String );
+        private static DataField gDOCPTS_CARDSTATUS = new DataField("DOCPTS_CARDSTATUS", DataFieldType.String );
         public static DataField _DOCPTS_CARDSTATUS
         {
             get
@@ -69,7 +69,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDOCPTS_REGDATE = new DataField("DOCPTS_REGDATE", DataFieldTypes.Date );
+        private static DataField gDOCPTS_REGDATE = new DataField("DOCPTS_REGDATE", DataFieldType.Date );
         public static DataField _DOCPTS_REGDATE
         {
             get
@@ -78,7 +78,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gDOCPTS_REGUSER = new DataField("DOCPTS_REGUSER", DataFieldTypes.String );
+        private static DataField gDOCPTS_REGUSER = new DataField("DOCPTS_REGUSER", DataFieldType.String );
         public static DataField _DOCPTS_REGUSER
         {
             get
@@ -87,7 +87,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldTypes.Number );
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Number );
         public static DataField _FL_UPDONLYSTATUS
         {
             get
@@ -99,7 +99,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// NOT_DOCPTS_ID and FL_UPDONLYSTATUS are both declared but left out of TableFields.
         /// </summary>
-        private static DataField gNOT_DOCPTS_ID = new DataField("NOT_DOCPTS_ID", DataFieldTypes.Number );
+        private static DataField gNOT_DOCPTS_ID = new DataField("NOT_DOCPTS_ID", DataFieldType.Number );
         public static DataField _NOT_DOCPTS_ID
         {
             get

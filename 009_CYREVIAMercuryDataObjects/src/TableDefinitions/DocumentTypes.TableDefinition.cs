@@ -11,10 +11,10 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         }
 
         public static DataField _DT_ID { get { return gDT_ID; } }
-        private static DataField gDT_ID = new DataField("DT_ID", DataField.pkInt);
+        private static DataField gDT_ID = new DataField("DT_ID", DataFieldType.Int);
 
         public static DataField _DT_DESC { get { return gDT_DESC; } }
-        private static DataField gDT_DESC = new DataField("DT_DESC", DataField.pkInt);
+        private static DataField gDT_DESC = new DataField("DT_DESC", DataFieldType.Int);
 
         /// <summary>
         /// Numbers are DT_ID values, not a dense range. Gaps, as between 1 and 6, are intentional

@@ -19,22 +19,22 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
       get { return "ECFLD"; }
     }
 
-    private static DataField gECFLD_ID = new DataField("ECFLD_ID", DataField.TypeOfField.Integer);
-    private static DataField gLDR_ID = new DataField("LDR_ID", DataField.TypeOfField.Integer);
-    private static DataField gECFLN_ID = new DataField("ECFLN_ID", DataField.TypeOfField.Integer);
+    private static DataField gECFLD_ID = new DataField("ECFLD_ID", DataFieldType.Integer);
+    private static DataField gLDR_ID = new DataField("LDR_ID", DataFieldType.Integer);
+    private static DataField gECFLN_ID = new DataField("ECFLN_ID", DataFieldType.Integer);
     /// <summary>
     /// Stored as DateTime although it holds a departure time, so the date part carries no meaning
     /// of its own here.
     /// </summary>
-    private static DataField gECFLD_TIME = new DataField("ECFLD_TIME", DataField.TypeOfField.DateTime);
-    private static DataField gECFLD_SEQNBR = new DataField("ECFLD_SEQNBR", DataField.TypeOfField.Integer);
-    private static DataField gECFLD_STATUS = new DataField("ECFLD_STATUS", DataField.TypeOfField.Text);
-    private static DataField gECFLD_REGDATE = new DataField("ECFLD_REGDATE", DataField.TypeOfField.DateTime);
-    private static DataField gECFLD_REGUSER = new DataField("ECFLD_REGUSER", DataField.TypeOfField.Text);
+    private static DataField gECFLD_TIME = new DataField("ECFLD_TIME", DataFieldType.DateTime);
+    private static DataField gECFLD_SEQNBR = new DataField("ECFLD_SEQNBR", DataFieldType.Integer);
+    private static DataField gECFLD_STATUS = new DataField("ECFLD_STATUS", DataFieldType.Text);
+    private static DataField gECFLD_REGDATE = new DataField("ECFLD_REGDATE", DataFieldType.DateTime);
+    private static DataField gECFLD_REGUSER = new DataField("ECFLD_REGUSER", DataFieldType.Text);
     /// <summary>
     /// Integer code for an external service.
     /// </summary>
-    private static DataField gECFLD_EXTSRVCODE = new DataField("ECFLD_EXTSRVCODE", DataField.TypeOfField.Integer);
+    private static DataField gECFLD_EXTSRVCODE = new DataField("ECFLD_EXTSRVCODE", DataFieldType.Integer);
 
     public static DataField _ECFLD_ID
     {

@@ -27,23 +27,23 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
    		/// None of these 13 columns is grouped into a key list or an ordered field list. Only the
    		/// individual properties are available.
    		/// </summary>
-   		static DataField gEY_ID = new DataField("EY_ID", DataField.DataFieldType.Number);
-   		static DataField gUSR_ID = new DataField("USR_ID", DataField.DataFieldType.Number);
-   		static DataField gUT_ID = new DataField("UT_ID", DataField.DataFieldType.Number);
-   		static DataField gUSRUT_SEQNBR = new DataField("USRUT_SEQNBR", DataField.DataFieldType.Number);
-   		static DataField gEY_DATE = new DataField("EY_DATE", DataField.DataFieldType.Date);
-   		static DataField gEY_STATUS = new DataField("EY_STATUS", DataField.DataFieldType.String);
-   		static DataField gEY_REGDATE = new DataField("EY_REGDATE", DataField.DataFieldType.Date);
-   		static DataField gEY_REGUSER = new DataField("EY_REGUSER", DataField.DataFieldType.String);
+   		static DataField gEY_ID = new DataField("EY_ID", DataFieldType.Number);
+   		static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Number);
+   		static DataField gUT_ID = new DataField("UT_ID", DataFieldType.Number);
+   		static DataField gUSRUT_SEQNBR = new DataField("USRUT_SEQNBR", DataFieldType.Number);
+   		static DataField gEY_DATE = new DataField("EY_DATE", DataFieldType.Date);
+   		static DataField gEY_STATUS = new DataField("EY_STATUS", DataFieldType.String);
+   		static DataField gEY_REGDATE = new DataField("EY_REGDATE", DataFieldType.Date);
+   		static DataField gEY_REGUSER = new DataField("EY_REGUSER", DataFieldType.String);
    		/// <summary>
    		/// LA_ID and PRV_ID use the same names as columns in LOCALAGENDA and
    		/// PreRegistrationOperator. Joins with those tables need qualified names.
    		/// </summary>
-   		static DataField gLA_ID = new DataField("LA_ID", DataField.DataFieldType.Number);
-   		static DataField gEY_ACCESSPOST = new DataField("EY_ACCESSPOST", DataField.DataFieldType.String);
-   		static DataField gEY_REGISTRATIONNBR = new DataField("EY_REGISTRATIONNBR", DataField.DataFieldType.String);
-   		static DataField gEY_REGISTRATIONDATE = new DataField("EY_REGISTRATIONDATE", DataField.DataFieldType.Date);
-   		static DataField gPRV_ID = new DataField("PRV_ID", DataField.DataFieldType.Number);
+   		static DataField gLA_ID = new DataField("LA_ID", DataFieldType.Number);
+   		static DataField gEY_ACCESSPOST = new DataField("EY_ACCESSPOST", DataFieldType.String);
+   		static DataField gEY_REGISTRATIONNBR = new DataField("EY_REGISTRATIONNBR", DataFieldType.String);
+   		static DataField gEY_REGISTRATIONDATE = new DataField("EY_REGISTRATIONDATE", DataFieldType.Date);
+   		static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Number);
 
 		public static DataField _EY_ID 		{ get { return gEY_ID; } }	
 		public static DataField _USR_ID 		{ get { return gUSR_ID; } }	

@@ -17,27 +17,27 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 		/// </summary>
 		public static string TableAlias { get { return "EVI"; }}
 
-   		private static DataField gEVI_CODE = new DataField("EVI_CODE", DataField.DataFieldType.String);
-   		private static DataField gEVI_VERSION = new DataField("EVI_VERSION", DataField.DataFieldType.Number);
-   		private static DataField gEVI_REGDATE = new DataField("EVI_REGDATE", DataField.DataFieldType.Date);
-   		private static DataField gEVI_REGUSER = new DataField("EVI_REGUSER", DataField.DataFieldType.String);
-   		private static DataField gEVI_CERTIFICATE = new DataField("EVI_CERTIFICATE", DataField.DataFieldType.Number);
-   		private static DataField gEVI_STATUSVERSION = new DataField("EVI_STATUSVERSION", DataField.DataFieldType.Number);
-   		private static DataField gEVI_STARTDATE = new DataField("EVI_STARTDATE", DataField.DataFieldType.Date);
-   		private static DataField gEVI_ENDDATE = new DataField("EVI_ENDDATE", DataField.DataFieldType.Date);
+   		private static DataField gEVI_CODE = new DataField("EVI_CODE", DataFieldType.String);
+   		private static DataField gEVI_VERSION = new DataField("EVI_VERSION", DataFieldType.Number);
+   		private static DataField gEVI_REGDATE = new DataField("EVI_REGDATE", DataFieldType.Date);
+   		private static DataField gEVI_REGUSER = new DataField("EVI_REGUSER", DataFieldType.String);
+   		private static DataField gEVI_CERTIFICATE = new DataField("EVI_CERTIFICATE", DataFieldType.Number);
+   		private static DataField gEVI_STATUSVERSION = new DataField("EVI_STATUSVERSION", DataFieldType.Number);
+   		private static DataField gEVI_STARTDATE = new DataField("EVI_STARTDATE", DataFieldType.Date);
+   		private static DataField gEVI_ENDDATE = new DataField("EVI_ENDDATE", DataFieldType.Date);
    		/// <summary>
    		/// EVI_SELECTED has a property but is not in TableFields. It is reachable only by referring
    		/// to it directly.
    		/// </summary>
-   		private static DataField gEVI_SELECTED = new DataField("EVI_SELECTED", DataField.DataFieldType.String);
+   		private static DataField gEVI_SELECTED = new DataField("EVI_SELECTED", DataFieldType.String);
    		/// <summary>
    		/// The three P_FL_ fields keep the P_ prefix in their column names, but their properties
    		/// drop it. They are left out of TableFields, so SQL built from that list never includes
    		/// them.
    		/// </summary>
-   		private static DataField gFL_QTY_RECORDS = new DataField("P_FL_QTY_RECORDS", DataField.DataFieldType.Number);
-   		private static DataField gFL_ACTIVATELIST = new DataField("P_FL_ACTIVATELIST", DataField.DataFieldType.String);
-   		private static DataField gFL_REMOVELIST = new DataField("P_FL_REMOVELIST", DataField.DataFieldType.String);
+   		private static DataField gFL_QTY_RECORDS = new DataField("P_FL_QTY_RECORDS", DataFieldType.Number);
+   		private static DataField gFL_ACTIVATELIST = new DataField("P_FL_ACTIVATELIST", DataFieldType.String);
+   		private static DataField gFL_REMOVELIST = new DataField("P_FL_REMOVELIST", DataFieldType.String);
 
         /// <summary>
         /// This list has eight entries. EVI_SELECTED and the P_FL_ fields are excluded, so SQL

@@ -20,76 +20,76 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
             }
         }
 
-        private static DataField gEASR_ID = new DataField("EASR_ID", DataField.DataFieldType.Int);
+        private static DataField gEASR_ID = new DataField("EASR_ID", DataFieldType.Int);
 
         /// <summary>
         /// Typed Int despite the DATE in its name, so values are bound as integers, not dates.
         /// </summary>
-        private static DataField gEASR_APPCHECKVALDATE = new DataField("EASR_APPCHECKVALDATE", DataField.DataFieldType.Int);
+        private static DataField gEASR_APPCHECKVALDATE = new DataField("EASR_APPCHECKVALDATE", DataFieldType.Int);
 
         /// <summary>
         /// Price, future price and discount are all Int, so any fractional amount must be scaled to
         /// an integer before binding.
         /// </summary>
-        private static DataField gEASR_PRICE = new DataField("EASR_PRICE", DataField.DataFieldType.Int);
+        private static DataField gEASR_PRICE = new DataField("EASR_PRICE", DataFieldType.Int);
 
-        private static DataField gEASR_REGDATE = new DataField("EASR_REGDATE", DataField.DataFieldType.Date);
+        private static DataField gEASR_REGDATE = new DataField("EASR_REGDATE", DataFieldType.Date);
 
-        private static DataField gAPP_ID = new DataField("APP_ID", DataField.DataFieldType.Int);
+        private static DataField gAPP_ID = new DataField("APP_ID", DataFieldType.Int);
 
         /// <summary>
         /// Only the column types are declared here. Any rule that applies EASR_FUTUREPRICE from
         /// EASR_FUTUREDATE lives elsewhere.
         /// </summary>
-        private static DataField gEASR_FUTUREPRICE = new DataField("EASR_FUTUREPRICE", DataField.DataFieldType.Int);
+        private static DataField gEASR_FUTUREPRICE = new DataField("EASR_FUTUREPRICE", DataFieldType.Int);
 
-        private static DataField gEASR_VALSTARTDATE = new DataField("EASR_VALSTARTDATE", DataField.DataFieldType.Date);
+        private static DataField gEASR_VALSTARTDATE = new DataField("EASR_VALSTARTDATE", DataFieldType.Date);
 
-        private static DataField gEASR_CREDITTRANSFER = new DataField("EASR_CREDITTRANSFER", DataField.DataFieldType.Int);
+        private static DataField gEASR_CREDITTRANSFER = new DataField("EASR_CREDITTRANSFER", DataFieldType.Int);
 
-        private static DataField gISS_ID = new DataField("ISS_ID", DataField.DataFieldType.Int);
+        private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Int);
 
-        private static DataField gEASR_CREDITALLOWS = new DataField("EASR_CREDITALLOWS", DataField.DataFieldType.Int);
+        private static DataField gEASR_CREDITALLOWS = new DataField("EASR_CREDITALLOWS", DataFieldType.Int);
 
-        private static DataField gEASR_DISCOUNT = new DataField("EASR_DISCOUNT", DataField.DataFieldType.Int);
+        private static DataField gEASR_DISCOUNT = new DataField("EASR_DISCOUNT", DataFieldType.Int);
 
-        private static DataField gEASR_CREDITEXTRACTION = new DataField("EASR_CREDITEXTRACTION", DataField.DataFieldType.Int);
+        private static DataField gEASR_CREDITEXTRACTION = new DataField("EASR_CREDITEXTRACTION", DataFieldType.Int);
 
-        private static DataField gEASR_TRAVELQTY = new DataField("EASR_TRAVELQTY", DataField.DataFieldType.Int);
+        private static DataField gEASR_TRAVELQTY = new DataField("EASR_TRAVELQTY", DataFieldType.Int);
 
-        private static DataField gEASR_STARTTYPEVALIDITY = new DataField("EASR_STARTTYPEVALIDITY", DataField.DataFieldType.Int);
+        private static DataField gEASR_STARTTYPEVALIDITY = new DataField("EASR_STARTTYPEVALIDITY", DataFieldType.Int);
 
-        private static DataField gEASR_STATUS = new DataField("EASR_STATUS", DataField.DataFieldType.String);
+        private static DataField gEASR_STATUS = new DataField("EASR_STATUS", DataFieldType.String);
 
-        private static DataField gEASR_TIMEGROUP = new DataField("EASR_TIMEGROUP", DataField.DataFieldType.Int);
+        private static DataField gEASR_TIMEGROUP = new DataField("EASR_TIMEGROUP", DataFieldType.Int);
 
-        private static DataField gEASR_TRAVELPERIOD = new DataField("EASR_TRAVELPERIOD", DataField.DataFieldType.Int);
+        private static DataField gEASR_TRAVELPERIOD = new DataField("EASR_TRAVELPERIOD", DataFieldType.Int);
 
-        private static DataField gEASR_FUTUREDATE = new DataField("EASR_FUTUREDATE", DataField.DataFieldType.Date);
+        private static DataField gEASR_FUTUREDATE = new DataField("EASR_FUTUREDATE", DataFieldType.Date);
 
-        private static DataField gEASR_MAXCREDITQTY = new DataField("EASR_MAXCREDITQTY", DataField.DataFieldType.Int);
+        private static DataField gEASR_MAXCREDITQTY = new DataField("EASR_MAXCREDITQTY", DataFieldType.Int);
 
-        private static DataField gEASR_AUTORELOADQTY = new DataField("EASR_AUTORELOADQTY", DataField.DataFieldType.Int);
+        private static DataField gEASR_AUTORELOADQTY = new DataField("EASR_AUTORELOADQTY", DataFieldType.Int);
 
         /// <summary>
         /// Min and max sell and credit quantities are independent Int columns, and nothing here
         /// enforces min not greater than max.
         /// </summary>
-        private static DataField gEASR_MINSELLQTY = new DataField("EASR_MINSELLQTY", DataField.DataFieldType.Int);
+        private static DataField gEASR_MINSELLQTY = new DataField("EASR_MINSELLQTY", DataFieldType.Int);
 
-        private static DataField gEASR_AUTORELOADPERIOD = new DataField("EASR_AUTORELOADPERIOD", DataField.DataFieldType.Int);
+        private static DataField gEASR_AUTORELOADPERIOD = new DataField("EASR_AUTORELOADPERIOD", DataFieldType.Int);
 
-        private static DataField gEASR_MAXSELLQTY = new DataField("EASR_MAXSELLQTY", DataField.DataFieldType.Int);
+        private static DataField gEASR_MAXSELLQTY = new DataField("EASR_MAXSELLQTY", DataFieldType.Int);
 
-        private static DataField gEASR_SALESTARTDATE = new DataField("EASR_SALESTARTDATE", DataField.DataFieldType.Date);
+        private static DataField gEASR_SALESTARTDATE = new DataField("EASR_SALESTARTDATE", DataFieldType.Date);
 
-        private static DataField gEASR_SALEENDDATE = new DataField("EASR_SALEENDDATE", DataField.DataFieldType.Date);
+        private static DataField gEASR_SALEENDDATE = new DataField("EASR_SALEENDDATE", DataFieldType.Date);
 
-        private static DataField gEASR_REGUSER = new DataField("EASR_REGUSER", DataField.DataFieldType.String);
+        private static DataField gEASR_REGUSER = new DataField("EASR_REGUSER", DataFieldType.String);
 
-        private static DataField gEASR_MINCREDITQTY = new DataField("EASR_MINCREDITQTY", DataField.DataFieldType.Int);
+        private static DataField gEASR_MINCREDITQTY = new DataField("EASR_MINCREDITQTY", DataFieldType.Int);
 
-        private static DataField gEASR_VALENDDATE = new DataField("EASR_VALENDDATE", DataField.DataFieldType.Date);
+        private static DataField gEASR_VALENDDATE = new DataField("EASR_VALENDDATE", DataFieldType.Date);
 
         /// <summary>
         /// All 28 declared fields appear here, in a different order from the declarations. This

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CYREVIA.Mercury.DataObjects.QueryRelations;
 using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.DataObjects.TableDefinitions

@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataModel;
 using System;
 using System.Collections.Generic;
 
@@ -22,25 +21,25 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
 
     #region DataField
-    static DataField gEUSR_ID = new DataField("EUSR_ID", DataTypes.Integer);
-    static DataField gPIU_ID = new DataField("PIU_ID", DataTypes.Integer);
-    static DataField gEUSR_LOGIN = new DataField("EUSR_LOGIN", DataTypes.String);
-    static DataField gEUSR_EMAIL = new DataField("EUSR_EMAIL", DataTypes.String);
-    static DataField gEUSR_PASSWORD = new DataField("EUSR_PASSWORD", DataTypes.String);
-    static DataField gEUSR_PAGEREDIRECT = new DataField("EUSR_PAGEREDIRECT", DataTypes.String);
+    static DataField gEUSR_ID = new DataField("EUSR_ID", DataFieldType.Integer);
+    static DataField gPIU_ID = new DataField("PIU_ID", DataFieldType.Integer);
+    static DataField gEUSR_LOGIN = new DataField("EUSR_LOGIN", DataFieldType.String);
+    static DataField gEUSR_EMAIL = new DataField("EUSR_EMAIL", DataFieldType.String);
+    static DataField gEUSR_PASSWORD = new DataField("EUSR_PASSWORD", DataFieldType.String);
+    static DataField gEUSR_PAGEREDIRECT = new DataField("EUSR_PAGEREDIRECT", DataFieldType.String);
     /// <summary>
     /// EUSR_PASSWORD_NEW, EUSR_PASSWORD_CONFIRM and EUSR_PAGEREDIRECT are defined and exposed but
     /// are left out of TableFields. Code driven by that list will never read or write them.
     /// </summary>
-    static DataField gEUSR_PASSWORD_NEW = new DataField("EUSR_PASSWORD_NEW", DataTypes.String);
-    static DataField gEUSR_PASSWORD_CONFIRM = new DataField("EUSR_PASSWORD_CONFIRM", DataTypes.String);
-    static DataField gEUSR_TYPE = new DataField("EUSR_TYPE", DataTypes.Integer);
-    static DataField gEUSR_REQTYPE    = new DataField("EUSR_REQTYPE"   , DataTypes.Integer);
-    static DataField gUSR_ID = new DataField("USR_ID", DataTypes.Integer);
-    static DataField gEUSR_STATUS = new DataField("EUSR_STATUS", DataTypes.String);
-    static DataField gWPD_ID = new DataField("WPD_ID", DataTypes.Integer);
-    static DataField gEUSR_REGDATE = new DataField("EUSR_REGDATE", DataTypes.DateTime);
-    static DataField gEUSR_REGUSER = new DataField("EUSR_REGUSER", DataTypes.String);
+    static DataField gEUSR_PASSWORD_NEW = new DataField("EUSR_PASSWORD_NEW", DataFieldType.String);
+    static DataField gEUSR_PASSWORD_CONFIRM = new DataField("EUSR_PASSWORD_CONFIRM", DataFieldType.String);
+    static DataField gEUSR_TYPE = new DataField("EUSR_TYPE", DataFieldType.Integer);
+    static DataField gEUSR_REQTYPE    = new DataField("EUSR_REQTYPE"   , DataFieldType.Integer);
+    static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Integer);
+    static DataField gEUSR_STATUS = new DataField("EUSR_STATUS", DataFieldType.String);
+    static DataField gWPD_ID = new DataField("WPD_ID", DataFieldType.Integer);
+    static DataField gEUSR_REGDATE = new DataField("EUSR_REGDATE", DataFieldType.DateTime);
+    static DataField gEUSR_REGUSER = new DataField("EUSR_REGUSER", DataFieldType.String);
 
 
     #endregion

@@ -7,12 +7,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
     #region Attributes
 
-    private static DataField gEUSR_ID = new DataField("EUSR_ID", DataField.NumberType);
-    private static DataField gTP_ID = new DataField("TP_ID", DataField.NumberType);
-    private static DataField gEUSRTP_SEQNBR = new DataField("EUSRTP_SEQNBR", DataField.NumberType);
-    private static DataField gEUSRTP_STATUS = new DataField("EUSRTP_STATUS", DataField.CharType);
-    private static DataField gEUSRTP_REGDATE = new DataField("EUSRTP_REGDATE", DataField.DateTimeType);
-    private static DataField gEUSRTP_REGUSER = new DataField("EUSRTP_REGUSER", DataField.CharType);
+    private static DataField gEUSR_ID = new DataField("EUSR_ID", DataFieldType.Number);
+    private static DataField gTP_ID = new DataField("TP_ID", DataFieldType.Number);
+    private static DataField gEUSRTP_SEQNBR = new DataField("EUSRTP_SEQNBR", DataFieldType.Number);
+    private static DataField gEUSRTP_STATUS = new DataField("EUSRTP_STATUS", DataFieldType.String);
+    private static DataField gEUSRTP_REGDATE = new DataField("EUSRTP_REGDATE", DataFieldType.DateTime);
+    private static DataField gEUSRTP_REGUSER = new DataField("EUSRTP_REGUSER", DataFieldType.String);
 
     /// <summary>
     /// The key has three columns, in this order, and EUSRTP_SEQNBR alone does not identify a row.

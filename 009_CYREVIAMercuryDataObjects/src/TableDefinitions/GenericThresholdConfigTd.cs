@@ -30,7 +30,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gGTC_ID = new DataField("GTC_ID", DataFieldTypes.Number );
+        private static DataField gGTC_ID = new DataField("GTC_ID", DataFieldType.Number );
         public static DataField _GTC_ID
         {
             get
@@ -42,7 +42,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// GTC_WARNINGEMAILS and GTC_CRITICALEMAILS are String columns.
         /// </summary>
-        private static DataField gGTC_WARNINGEMAILS = new DataField("GTC_WARNINGEMAILS", DataFieldTypes.String );
+        private static DataField gGTC_WARNINGEMAILS = new DataField("GTC_WARNINGEMAILS", DataFieldType.String );
         public static DataField _GTC_WARNINGEMAILS
         {
             get
@@ -51,7 +51,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gGTC_CRITICALTHRESHOLDVALUE = new DataField("GTC_CRITICALTHRESHOLDVALUE", DataFieldTypes.Number );
+        private static DataField gGTC_CRITICALTHRESHOLDVALUE = new DataField("GTC_CRITICALTHRESHOLDVALUE", DataFieldType.Number );
         public static DataField _GTC_CRITICALTHRESHOLDVALUE
         {
             get
@@ -60,7 +60,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gGTC_REFRESHTIME = new DataField("GTC_REFRESHTIME", DataFieldTypes.Number );
+        private static DataField gGTC_REFRESHTIME = new DataField("GTC_REFRESHTIME", DataFieldType.Number );
         public static DataField _GTC_REFRESHTIME
         {
             get
@@ -69,7 +69,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gGTC_WARNINGTHRESHOLDVALUE = new DataField("GTC_WARNINGTHRESHOLDVALUE", DataFieldTypes.Number );
+        private static DataField gGTC_WARNINGTHRESHOLDVALUE = new DataField("GTC_WARNINGTHRESHOLDVALUE", DataFieldType.Number );
         public static DataField _GTC_WARNINGTHRESHOLDVALUE
         {
             get
@@ -81,7 +81,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// GTC_THRESHOLDVALUETYPE is a String column, while ValueTypes below has integer values.
         /// </summary>
-        private static DataField gGTC_THRESHOLDVALUETYPE = new DataField("GTC_THRESHOLDVALUETYPE", DataFieldTypes.String );
+        private static DataField gGTC_THRESHOLDVALUETYPE = new DataField("GTC_THRESHOLDVALUETYPE", DataFieldType.String );
         public static DataField _GTC_THRESHOLDVALUETYPE
         {
             get
@@ -90,7 +90,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gGTC_REGUSER = new DataField("GTC_REGUSER", DataFieldTypes.String );
+        private static DataField gGTC_REGUSER = new DataField("GTC_REGUSER", DataFieldType.String );
         public static DataField _GTC_REGUSER
         {
             get
@@ -99,7 +99,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gGTC_CRITICALEMAILS = new DataField("GTC_CRITICALEMAILS", DataFieldTypes.String );
+        private static DataField gGTC_CRITICALEMAILS = new DataField("GTC_CRITICALEMAILS", DataFieldType.String );
         public static DataField _GTC_CRITICALEMAILS
         {
             get
@@ -108,7 +108,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gGTC_STATUS = new DataField("GTC_STATUS", DataFieldTypes.String );
+        private static DataField gGTC_STATUS = new DataField("GTC_STATUS", DataFieldType.String );
         public static DataField _GTC_STATUS
         {
             get
@@ -121,7 +121,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// GTT_ID has the same name as the key column of GENERICTHRESHOLDTYPES in
         /// GenericThresholdTypesTd.
         /// </summary>
-        private static DataField gGTT_ID = new DataField("GTT_ID", DataFieldTypes.Number );
+        private static DataField gGTT_ID = new DataField("GTT_ID", DataFieldType.Number );
         public static DataField _GTT_ID
         {
             get
@@ -130,7 +130,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gGTC_REGDATE = new DataField("GTC_REGDATE", DataFieldTypes.Date );
+        private static DataField gGTC_REGDATE = new DataField("GTC_REGDATE", DataFieldType.Date );
         public static DataField _GTC_REGDATE
         {
             get

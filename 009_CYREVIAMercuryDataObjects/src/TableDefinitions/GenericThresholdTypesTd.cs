@@ -30,7 +30,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gGTT_ID = new DataField("GTT_ID", DataFieldTypes.Number );
+        private static DataField gGTT_ID = new DataField("GTT_ID", DataFieldType.Number );
         public static DataField _GTT_ID
         {
             get
@@ -39,7 +39,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gGTT_REGDATE = new DataField("GTT_REGDATE", DataFieldTypes.Date );
+        private static DataField gGTT_REGDATE = new DataField("GTT_REGDATE", DataFieldType.Date );
         public static DataField _GTT_REGDATE
         {
             get
@@ -48,7 +48,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gGTT_DESCRIPTION = new DataField("GTT_DESCRIPTION", DataFieldTypes.String );
+        private static DataField gGTT_DESCRIPTION = new DataField("GTT_DESCRIPTION", DataFieldType.String );
         public static DataField _GTT_DESCRIPTION
         {
             get
@@ -57,7 +57,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gGTT_STATUS = new DataField("GTT_STATUS", DataFieldTypes.String );
+        private static DataField gGTT_STATUS = new DataField("GTT_STATUS", DataFieldType.String );
         public static DataField _GTT_STATUS
         {
             get
@@ -66,7 +66,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gGTT_REGUSER = new DataField("GTT_REGUSER", DataFieldTypes.String );
+        private static DataField gGTT_REGUSER = new DataField("GTT_REGUSER", DataFieldType.String );
         public static DataField _GTT_REGUSER
         {
             get

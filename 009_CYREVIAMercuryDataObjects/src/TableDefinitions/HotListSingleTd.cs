@@ -8,25 +8,25 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
   {
     #region Attributes
 
-    private static DataField gISS_ID = new DataField("ISS_ID", DataField.NumberType);
-    private static DataField gCD_ID = new DataField("CD_ID", DataField.NumberType);
-    private static DataField gCRD_SNR = new DataField("CRD_SNR", DataField.NumberType);
+    private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Number);
+    private static DataField gCD_ID = new DataField("CD_ID", DataFieldType.Number);
+    private static DataField gCRD_SNR = new DataField("CRD_SNR", DataFieldType.Number);
     /// <summary>
     /// The card is identified by ISS_ID, CD_ID and CRD_SNR, matching CardsxUsersTd, and HLR_ID is a
     /// separate numeric column beside them.
     /// </summary>
-    private static DataField gHLR_ID = new DataField("HLR_ID", DataField.NumberType);
+    private static DataField gHLR_ID = new DataField("HLR_ID", DataFieldType.Number);
     /// <summary>
     /// HLS_DATE, HLS_DETECTDATE, HLS_DATEOUT and HLS_LASTUSE are four separate DateTimeType
     /// columns, distinct from the registration date HLS_REGDATE.
     /// </summary>
-    private static DataField gHLS_DATE = new DataField("HLS_DATE", DataField.DateTimeType);
-    private static DataField gHLS_DETECTDATE = new DataField("HLS_DETECTDATE", DataField.DateTimeType);
-    private static DataField gHLS_DATEOUT = new DataField("HLS_DATEOUT", DataField.DateTimeType);
-    private static DataField gHLS_LASTUSE = new DataField("HLS_LASTUSE", DataField.DateTimeType);
-    private static DataField gHLS_STATUS = new DataField("HLS_STATUS", DataField.CharType);
-    private static DataField gHLS_REGDATE = new DataField("HLS_REGDATE", DataField.DateTimeType);
-    private static DataField gHLS_REGUSER = new DataField("HLS_REGUSER", DataField.CharType);
+    private static DataField gHLS_DATE = new DataField("HLS_DATE", DataFieldType.DateTime);
+    private static DataField gHLS_DETECTDATE = new DataField("HLS_DETECTDATE", DataFieldType.DateTime);
+    private static DataField gHLS_DATEOUT = new DataField("HLS_DATEOUT", DataFieldType.DateTime);
+    private static DataField gHLS_LASTUSE = new DataField("HLS_LASTUSE", DataFieldType.DateTime);
+    private static DataField gHLS_STATUS = new DataField("HLS_STATUS", DataFieldType.String);
+    private static DataField gHLS_REGDATE = new DataField("HLS_REGDATE", DataFieldType.DateTime);
+    private static DataField gHLS_REGUSER = new DataField("HLS_REGUSER", DataFieldType.String);
     #endregion
 
     #region Propriedades

@@ -1,5 +1,4 @@
 using CYREVIA.Mercury.DataObjects.DataObjects;
-using CYREVIA.Framework.DataBase.Objects;
 using System.Collections.Generic;
 using System;
 
@@ -19,40 +18,40 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         public static string SequenceName { get { return "INV_ID"; } }
 
         //Fields
-        private static DataField gINV_ID = new DataField("INV_ID", DataTypeFieldCode.Integer);
-        private static DataField gOD_ID = new DataField("OD_ID", DataTypeFieldCode.Integer);
-        private static DataField gINV_ROMRECEIPTNBR = new DataField("INV_ROMRECEIPTNBR", DataTypeFieldCode.Integer);
-        private static DataField gINV_INVOICESTATUS = new DataField("INV_INVOICESTATUS", DataTypeFieldCode.Integer);
+        private static DataField gINV_ID = new DataField("INV_ID", DataFieldType.Integer);
+        private static DataField gOD_ID = new DataField("OD_ID", DataFieldType.Integer);
+        private static DataField gINV_ROMRECEIPTNBR = new DataField("INV_ROMRECEIPTNBR", DataFieldType.Integer);
+        private static DataField gINV_INVOICESTATUS = new DataField("INV_INVOICESTATUS", DataFieldType.Integer);
         /// <summary>
         /// INV_FILEPATH and INV_TXDATA are declared as Integer despite their names. Values bound
         /// through these definitions are typed as integers.
         /// </summary>
-        private static DataField gINV_FILEPATH = new DataField("INV_FILEPATH", DataTypeFieldCode.Integer);
-        private static DataField gINV_STATUS = new DataField("INV_STATUS", DataTypeFieldCode.String);
-        private static DataField gINV_REGDATE = new DataField("INV_REGDATE", DataTypeFieldCode.DateTime);
+        private static DataField gINV_FILEPATH = new DataField("INV_FILEPATH", DataFieldType.Integer);
+        private static DataField gINV_STATUS = new DataField("INV_STATUS", DataFieldType.String);
+        private static DataField gINV_REGDATE = new DataField("INV_REGDATE", DataFieldType.DateTime);
         /// <summary>
         /// INV_EMISSIONDATE has an accessor but is not in TableFields, so inserts driven by that
         /// list do not write it.
         /// </summary>
-        private static DataField gINV_EMISSIONDATE = new DataField("INV_EMISSIONDATE", DataTypeFieldCode.DateTime);
-        private static DataField gINV_REGUSER = new DataField("INV_REGUSER", DataTypeFieldCode.String);
-        private static DataField gINV_EXTERNALHANDLEID = new DataField("INV_EXTERNALHANDLEID", DataTypeFieldCode.Integer);
-        private static DataField gINV_EXTERNALRECEIPTNBR = new DataField("INV_EXTERNALRECEIPTNBR", DataTypeFieldCode.Integer);
-        private static DataField gINV_EXTERNALBATCHNBR = new DataField("INV_EXTERNALBATCHNBR", DataTypeFieldCode.Integer);
-        private static DataField gINV_TXDATA = new DataField("INV_TXDATA", DataTypeFieldCode.Integer);
+        private static DataField gINV_EMISSIONDATE = new DataField("INV_EMISSIONDATE", DataFieldType.DateTime);
+        private static DataField gINV_REGUSER = new DataField("INV_REGUSER", DataFieldType.String);
+        private static DataField gINV_EXTERNALHANDLEID = new DataField("INV_EXTERNALHANDLEID", DataFieldType.Integer);
+        private static DataField gINV_EXTERNALRECEIPTNBR = new DataField("INV_EXTERNALRECEIPTNBR", DataFieldType.Integer);
+        private static DataField gINV_EXTERNALBATCHNBR = new DataField("INV_EXTERNALBATCHNBR", DataFieldType.Integer);
+        private static DataField gINV_TXDATA = new DataField("INV_TXDATA", DataFieldType.Integer);
         /// <summary>
         /// The _MIN and _MAX date fields pair with INV_REGDATE and INV_EMISSIONDATE. They are
         /// absent from TableFields and are not insert columns.
         /// </summary>
-        private static DataField gINV_REGDATE_MIN = new DataField("INV_REGDATE_MIN", DataTypeFieldCode.DateTime);
-        private static DataField gINV_REGDATE_MAX = new DataField("INV_REGDATE_MAX", DataTypeFieldCode.DateTime);
-        private static DataField gINV_EMISSIONDATE_MIN = new DataField("INV_EMISSIONDATE_MIN", DataTypeFieldCode.DateTime);
-        private static DataField gINV_EMISSIONDATE_MAX = new DataField("INV_EMISSIONDATE_MAX", DataTypeFieldCode.DateTime);
+        private static DataField gINV_REGDATE_MIN = new DataField("INV_REGDATE_MIN", DataFieldType.DateTime);
+        private static DataField gINV_REGDATE_MAX = new DataField("INV_REGDATE_MAX", DataFieldType.DateTime);
+        private static DataField gINV_EMISSIONDATE_MIN = new DataField("INV_EMISSIONDATE_MIN", DataFieldType.DateTime);
+        private static DataField gINV_EMISSIONDATE_MAX = new DataField("INV_EMISSIONDATE_MAX", DataFieldType.DateTime);
         /// <summary>
         /// INV_ORDERID is absent from TableFields and is not written by inserts built from that
         /// list.
         /// </summary>
-        private static DataField gINV_ORDERID = new DataField("INV_ORDERID", DataTypeFieldCode.Integer);
+        private static DataField gINV_ORDERID = new DataField("INV_ORDERID", DataFieldType.Integer);
 
         //Status Code
         public enum Status

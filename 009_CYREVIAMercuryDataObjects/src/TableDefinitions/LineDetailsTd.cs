@@ -29,37 +29,37 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     #endregion ALL
 
     #region FIELDS
-    private static DataField gLD_ID = new DataField("LD_ID", DataField.typeNUMBER);
+    private static DataField gLD_ID = new DataField("LD_ID", DataFieldType.Number);
     public static DataField _LD_ID
     {
       get { return gLD_ID; }
     }
 
-    private static DataField gLD_DESC = new DataField("LD_DESC", DataField.typeVARCHAR);
+    private static DataField gLD_DESC = new DataField("LD_DESC", DataFieldType.Varchar);
     public static DataField _LD_DESC
     {
       get { return gLD_DESC; }
     }
 
-    private static DataField gLD_STATUS = new DataField("LD_STATUS", DataField.typeVARCHAR);
+    private static DataField gLD_STATUS = new DataField("LD_STATUS", DataFieldType.Varchar);
     public static DataField _LD_STATUS
     {
       get { return gLD_STATUS; }
     }
 
-    private static DataField gLM_ID = new DataField("LM_ID", DataField.typeNUMBER);
+    private static DataField gLM_ID = new DataField("LM_ID", DataFieldType.Number);
     public static DataField _LM_ID
     {
       get { return gLM_ID; }
     }
 
-    private static DataField gLDT_CODE = new DataField("LDT_CODE", DataField.typeNUMBER);
+    private static DataField gLDT_CODE = new DataField("LDT_CODE", DataFieldType.Number);
     public static DataField _LDT_CODE
     {
       get { return gLDT_CODE; }
     }
 
-    private static DataField gLD_DESCSHORT = new DataField("LD_DESCSHORT", DataField.typeVARCHAR);
+    private static DataField gLD_DESCSHORT = new DataField("LD_DESCSHORT", DataFieldType.Varchar);
     public static DataField _LD_DESCSHORT
     {
       get { return gLD_DESCSHORT; }
@@ -69,55 +69,55 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     /// LD_PBMULTFACT, LD_TPINTCODE, LD_SECTIONSQTY and the two distances are plain number columns.
     /// Their units and ranges are not set here.
     /// </summary>
-    private static DataField gLD_PBMULTFACT = new DataField("LD_PBMULTFACT", DataField.typeNUMBER);
+    private static DataField gLD_PBMULTFACT = new DataField("LD_PBMULTFACT", DataFieldType.Number);
     public static DataField _LD_PBMULTFACT
     {
       get { return gLD_PBMULTFACT; }
     }
 
-    private static DataField gLD_EXTCODE = new DataField("LD_EXTCODE", DataField.typeVARCHAR);
+    private static DataField gLD_EXTCODE = new DataField("LD_EXTCODE", DataFieldType.Varchar);
     public static DataField _LD_EXTCODE
     {
       get { return gLD_EXTCODE; }
     }
 
-    private static DataField gLD_TPINTCODE = new DataField("LD_TPINTCODE", DataField.typeNUMBER);
+    private static DataField gLD_TPINTCODE = new DataField("LD_TPINTCODE", DataFieldType.Number);
     public static DataField _LD_TPINTCODE
     {
       get { return gLD_TPINTCODE; }
     }
 
-    private static DataField gLD_SECTIONSQTY = new DataField("LD_SECTIONSQTY", DataField.typeNUMBER);
+    private static DataField gLD_SECTIONSQTY = new DataField("LD_SECTIONSQTY", DataFieldType.Number);
     public static DataField _LD_SECTIONSQTY
     {
       get { return gLD_SECTIONSQTY; }
     }
 
-    private static DataField gLD_DISTANCEOUTWARD = new DataField("LD_DISTANCEOUTWARD", DataField.typeNUMBER);
+    private static DataField gLD_DISTANCEOUTWARD = new DataField("LD_DISTANCEOUTWARD", DataFieldType.Number);
     public static DataField _LD_DISTANCEOUTWARD
     {
       get { return gLD_DISTANCEOUTWARD; }
     }
 
-    private static DataField gLD_DISTANCEBACKWARD = new DataField("LD_DISTANCEBACKWARD", DataField.typeNUMBER);
+    private static DataField gLD_DISTANCEBACKWARD = new DataField("LD_DISTANCEBACKWARD", DataFieldType.Number);
     public static DataField _LD_DISTANCEBACKWARD
     {
       get { return gLD_DISTANCEBACKWARD; }
     }
 
-    private static DataField gLDRNG_ID = new DataField("LDRNG_ID", DataField.typeNUMBER);
+    private static DataField gLDRNG_ID = new DataField("LDRNG_ID", DataFieldType.Number);
     public static DataField _LDRNG_ID
     {
       get { return gLDRNG_ID; }
     }
 
-    private static DataField gLD_REGDATE = new DataField("LD_REGDATE", DataField.typeDATE);
+    private static DataField gLD_REGDATE = new DataField("LD_REGDATE", DataFieldType.Date);
     public static DataField _LD_REGDATE
     {
       get { return gLD_REGDATE; }
     }
 
-    private static DataField gLD_REGUSER = new DataField("LD_REGUSER", DataField.typeVARCHAR);
+    private static DataField gLD_REGUSER = new DataField("LD_REGUSER", DataFieldType.Varchar);
     public static DataField _LD_REGUSER
     {
       get { return gLD_REGUSER; }
@@ -126,7 +126,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     /// <summary>
     /// FL_UPDONLYSTATUS is a number column like FL_AVAILABLE in SamTd.
     /// </summary>
-    private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataField.typeNUMBER);
+    private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Number);
     public static DataField _FL_UPDONLYSTATUS
     {
       get { return gFL_UPDONLYSTATUS; }

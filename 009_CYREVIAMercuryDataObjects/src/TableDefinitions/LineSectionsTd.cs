@@ -36,37 +36,37 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     #endregion ALL
 
     #region FIELDS
-    private static DataField gLD_ID = new DataField("LD_ID", DataField.typeNUMBER);
+    private static DataField gLD_ID = new DataField("LD_ID", DataFieldType.Number);
     public static DataField _LD_ID
     {
       get { return gLD_ID; }
     }
 
-    private static DataField gLS_ID = new DataField("LS_ID", DataField.typeNUMBER);
+    private static DataField gLS_ID = new DataField("LS_ID", DataFieldType.Number);
     public static DataField _LS_ID
     {
       get { return gLS_ID; }
     }
 
-    private static DataField gLS_DESC = new DataField("LS_DESC", DataField.typeVARCHAR);
+    private static DataField gLS_DESC = new DataField("LS_DESC", DataFieldType.Varchar);
     public static DataField _LS_DESC
     {
       get { return gLS_DESC; }
     }
 
-    private static DataField gLS_STATUS = new DataField("LS_STATUS", DataField.typeVARCHAR);
+    private static DataField gLS_STATUS = new DataField("LS_STATUS", DataFieldType.Varchar);
     public static DataField _LS_STATUS
     {
       get { return gLS_STATUS; }
     }
 
-    private static DataField gLS_REGDATE = new DataField("LS_REGDATE", DataField.typeDATE);
+    private static DataField gLS_REGDATE = new DataField("LS_REGDATE", DataFieldType.Date);
     public static DataField _LS_REGDATE
     {
       get { return gLS_REGDATE; }
     }
 
-    private static DataField gLS_REGUSER = new DataField("LS_REGUSER", DataField.typeVARCHAR);
+    private static DataField gLS_REGUSER = new DataField("LS_REGUSER", DataFieldType.Varchar);
     public static DataField _LS_REGUSER
     {
       get { return gLS_REGUSER; }

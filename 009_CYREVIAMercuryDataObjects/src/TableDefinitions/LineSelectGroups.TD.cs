@@ -26,12 +26,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
    	/// LSG_ID:  - 
    	/// LSG_DESC:  - 
    	/// </summary>
-    private static DataField gLSG_ID = new DataField("LSG_ID", FieldTypes.vtInteger);
+    private static DataField gLSG_ID = new DataField("LSG_ID", DataFieldType.Integer);
     /// <summary>
     /// Static initializers run in textual order, so every column field must be declared above the
     /// lists that reference it. Otherwise the list would capture null.
     /// </summary>
-    private static DataField gLSG_DESC = new DataField("LSG_DESC", FieldTypes.vtString);
+    private static DataField gLSG_DESC = new DataField("LSG_DESC", DataFieldType.String);
 
     /// <summary>
     /// Todos os Campos da tabela LINESELECTGROUPS

@@ -46,22 +46,22 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
    	/// LT_REGDATE:  - 
    	/// LT_REGUSER:  - 
    	/// </summary>
-    private static DataField gLT_CODE = new DataField("LT_CODE", FieldTypes.vtString);
+    private static DataField gLT_CODE = new DataField("LT_CODE", DataFieldType.String);
     /// <summary>
     /// LT_CODE is a string, so the single-column key for LineTypes is a string, not an integer.
     /// </summary>
-    private static DataField gLT_DESC = new DataField("LT_DESC", FieldTypes.vtString);
+    private static DataField gLT_DESC = new DataField("LT_DESC", DataFieldType.String);
     /// <summary>
     /// LT_VALCODE is the only integer column in this table.
     /// </summary>
-    private static DataField gLT_VALCODE = new DataField("LT_VALCODE", FieldTypes.vtInteger);
-    private static DataField gLT_STATUS = new DataField("LT_STATUS", FieldTypes.vtString);
+    private static DataField gLT_VALCODE = new DataField("LT_VALCODE", DataFieldType.Integer);
+    private static DataField gLT_STATUS = new DataField("LT_STATUS", DataFieldType.String);
     /// <summary>
     /// LT_REGDATE is typed as a string here, unlike the REGDATE columns of other tables, so values
     /// are handled as text.
     /// </summary>
-    private static DataField gLT_REGDATE = new DataField("LT_REGDATE", FieldTypes.vtString);
-    private static DataField gLT_REGUSER = new DataField("LT_REGUSER", FieldTypes.vtString);
+    private static DataField gLT_REGDATE = new DataField("LT_REGDATE", DataFieldType.String);
+    private static DataField gLT_REGUSER = new DataField("LT_REGUSER", DataFieldType.String);
 
     /// <summary>
     /// Todos os Campos da tabela LineTypes

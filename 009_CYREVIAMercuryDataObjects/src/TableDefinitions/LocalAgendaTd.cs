@@ -21,8 +21,8 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
    		/// LA_ID has the same name as the column in ELDERLIES, so qualify it whenever both tables
    		/// are joined.
    		/// </summary>
-   		static DataField gLA_ID = new DataField("LA_ID", DataField.DataFieldType.Number);
-   		static DataField gLA_DESC = new DataField("LA_DESC", DataField.DataFieldType.String);
+   		static DataField gLA_ID = new DataField("LA_ID", DataFieldType.Number);
+   		static DataField gLA_DESC = new DataField("LA_DESC", DataFieldType.String);
 
 		public static DataField _LA_ID 		{ get { return gLA_ID; } }	
 		public static DataField _LA_DESC 		{ get { return gLA_DESC; } }	

@@ -23,31 +23,31 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// LOC_CODE is a STRING and the only key column. Keys are therefore compared as text, not
         /// numbers.
         /// </summary>
-        static DataField gLOC_CODE = new DataField("LOC_CODE", DataField.STRING);
+        static DataField gLOC_CODE = new DataField("LOC_CODE", DataFieldType.String);
         public static DataField _LOC_CODE
         {
             get { return gLOC_CODE; }
         }
-        static DataField gLOC_DESC = new DataField("LOC_DESC", DataField.STRING);
+        static DataField gLOC_DESC = new DataField("LOC_DESC", DataFieldType.String);
         public static DataField _LOC_DESC
         {
             get { return gLOC_DESC; }
         }
-        static DataField gLOC_STATUS = new DataField("LOC_STATUS", DataField.STRING);
+        static DataField gLOC_STATUS = new DataField("LOC_STATUS", DataFieldType.String);
         public static DataField _LOC_STATUS
         {
             get { return gLOC_STATUS; }
         }
         /// <summary>
-        /// LOC_REGDATE is declared with DataField.STRING, so it is bound as text, unlike the
+        /// LOC_REGDATE is declared with DataFieldType.String, so it is bound as text, unlike the
         /// DATE-typed REGDATE columns of the other tables.
         /// </summary>
-        static DataField gLOC_REGDATE = new DataField("LOC_REGDATE", DataField.STRING);
+        static DataField gLOC_REGDATE = new DataField("LOC_REGDATE", DataFieldType.String);
         public static DataField _LOC_REGDATE
         {
             get { return gLOC_REGDATE; }
         }
-        static DataField gLOC_REGUSER = new DataField("LOC_REGUSER", DataField.STRING);
+        static DataField gLOC_REGUSER = new DataField("LOC_REGUSER", DataFieldType.String);
         public static DataField _LOC_REGUSER
         {
             get { return gLOC_REGUSER; }

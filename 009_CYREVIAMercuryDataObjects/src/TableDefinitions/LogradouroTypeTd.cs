@@ -17,17 +17,17 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 		}
 		
 
-		private static DataField gLTR_CODE = new DataField("LTR_CODE", DataField.UIMaskType.VarChar);
+		private static DataField gLTR_CODE = new DataField("LTR_CODE", DataFieldType.Varchar);
 			public static DataField _LTR_CODE
 		{
     	get { return gLTR_CODE; }
 		}
-		private static DataField gLTR_ID = new DataField("LTR_ID", DataField.UIMaskType.Integer);
+		private static DataField gLTR_ID = new DataField("LTR_ID", DataFieldType.Integer);
 			public static DataField _LTR_ID
 		{
     	get { return gLTR_ID; }
 		}
-		private static DataField gLTR_DESCRIPTION = new DataField("LTR_DESCRIPTION", DataField.UIMaskType.VarChar);
+		private static DataField gLTR_DESCRIPTION = new DataField("LTR_DESCRIPTION", DataFieldType.Varchar);
 			public static DataField _LTR_DESCRIPTION 
 		{
     		get { return gLTR_DESCRIPTION; }

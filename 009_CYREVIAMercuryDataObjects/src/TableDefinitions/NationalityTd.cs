@@ -18,9 +18,9 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
    		/// All three columns are declared as Number, the description and status included. The
    		/// declared type, not the column name, decides how the values are handled.
    		/// </summary>
-   		static DataField gNAT_ID = new DataField("NAT_ID", DataField.DataFieldType.Number);
-   		static DataField gNAT_DESC = new DataField("NAT_DESC", DataField.DataFieldType.Number);
-   		static DataField gNAT_STATUS = new DataField("NAT_STATUS", DataField.DataFieldType.Number);
+   		static DataField gNAT_ID = new DataField("NAT_ID", DataFieldType.Number);
+   		static DataField gNAT_DESC = new DataField("NAT_DESC", DataFieldType.Number);
+   		static DataField gNAT_STATUS = new DataField("NAT_STATUS", DataFieldType.Number);
 
 		public static DataField _NAT_ID 		{ get { return gNAT_ID; } }	
 		public static DataField _NAT_DESC 		{ get { return gNAT_DESC; } }	

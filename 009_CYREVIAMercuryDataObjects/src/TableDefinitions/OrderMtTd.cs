@@ -7,28 +7,28 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
 	/// code that compares fields by reference sees the same object each time.
 	/// </summary>
 	public static class OrderMtTd {
-		private static DataField gOD_ID = new DataField("OD_ID", DataType.NumField);
-		private static DataField gPRV_ID = new DataField("PRV_ID", DataType.NumField);
-		private static DataField gUSR_ID = new DataField("USR_ID", DataType.NumField);
-		private static DataField gOD_DATE = new DataField("OD_DATE", DataType.DateField);
-		private static DataField gOD_VALUE = new DataField("OD_VALUE", DataType.NumField);
-		private static DataField gOD_LIBDATE = new DataField("OD_LIBDATE", DataType.DateField);
-		private static DataField gOD_PAYDATE = new DataField("OD_PAYDATE", DataType.DateField);
-		private static DataField gOD_ADMINTAX = new DataField("OD_ADMINTAX", DataType.NumField);
-		private static DataField gPM_CODE = new DataField("PM_CODE", DataType.NumField);
+		private static DataField gOD_ID = new DataField("OD_ID", DataFieldType.Number);
+		private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Number);
+		private static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Number);
+		private static DataField gOD_DATE = new DataField("OD_DATE", DataFieldType.Date);
+		private static DataField gOD_VALUE = new DataField("OD_VALUE", DataFieldType.Number);
+		private static DataField gOD_LIBDATE = new DataField("OD_LIBDATE", DataFieldType.Date);
+		private static DataField gOD_PAYDATE = new DataField("OD_PAYDATE", DataFieldType.Date);
+		private static DataField gOD_ADMINTAX = new DataField("OD_ADMINTAX", DataFieldType.Number);
+		private static DataField gPM_CODE = new DataField("PM_CODE", DataFieldType.Number);
 		/// <summary>
 		/// OD_STATUS is a character column, unlike the numeric PM_CODE above it, so it takes string
 		/// values.
 		/// </summary>
-		private static DataField gOD_STATUS = new DataField("OD_STATUS", DataType.CharField);
-		private static DataField gOD_REGDATE = new DataField("OD_REGDATE", DataType.DateField);
-		private static DataField gOD_REGUSER = new DataField("OD_REGUSER", DataType.CharField);
+		private static DataField gOD_STATUS = new DataField("OD_STATUS", DataFieldType.String);
+		private static DataField gOD_REGDATE = new DataField("OD_REGDATE", DataFieldType.Date);
+		private static DataField gOD_REGUSER = new DataField("OD_REGUSER", DataFieldType.String);
 		/// <summary>
 		/// The payment-gateway order id is stored as a number; a gateway reference that is not
 		/// numeric would not fit this column type.
 		/// </summary>
-		private static DataField gOD_PAYGATEORDERID = new DataField("OD_PAYGATEORDERID", DataType.NumField);
-		private static DataField gSF_ID_ORIG = new DataField("SF_ID_ORIG", DataType.NumField);
+		private static DataField gOD_PAYGATEORDERID = new DataField("OD_PAYGATEORDERID", DataFieldType.Number);
+		private static DataField gSF_ID_ORIG = new DataField("SF_ID_ORIG", DataFieldType.Number);
 
 		/// <summary>
 		/// OD_ID alone is the key, so an update or delete built from PKFields matches at most one

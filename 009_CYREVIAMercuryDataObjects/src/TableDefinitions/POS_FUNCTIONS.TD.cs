@@ -69,26 +69,26 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
    	/// POSF_CRYPTOFLAG: 0:Livre, 1:Arrecadação, 2:Cade, 5:Repo-Aforro - - POSF_CRYPTOFLAG
    	/// POSF_OPERFCTID: Ligacao do id da funcao com operacao da funcon sem banco - - POSF_OPERFCTID
    	/// </summary>
-    private static DataField gPOSF_ID = new DataField("POSF_ID", FieldTypes.vtInteger);
+    private static DataField gPOSF_ID = new DataField("POSF_ID", DataFieldType.Integer);
     /// <summary>
     /// The order of these fields matches the order in gTableFields below.
     /// </summary>
-    private static DataField gPOSF_REGDATE = new DataField("POSF_REGDATE", FieldTypes.vtDateTime);
-    private static DataField gPOSF_DESCRIPTION = new DataField("POSF_DESCRIPTION", FieldTypes.vtString);
-    private static DataField gPOSF_MSGID = new DataField("POSF_MSGID", FieldTypes.vtInteger);
-    private static DataField gPOSF_REGUSER = new DataField("POSF_REGUSER", FieldTypes.vtString);
-    private static DataField gPOSF_STATUS = new DataField("POSF_STATUS", FieldTypes.vtString);
-    private static DataField gPOSF_COMMENT = new DataField("POSF_COMMENT", FieldTypes.vtString);
-    private static DataField gPOSF_EXECTYPE = new DataField("POSF_EXECTYPE", FieldTypes.vtString);
+    private static DataField gPOSF_REGDATE = new DataField("POSF_REGDATE", DataFieldType.DateTime);
+    private static DataField gPOSF_DESCRIPTION = new DataField("POSF_DESCRIPTION", DataFieldType.String);
+    private static DataField gPOSF_MSGID = new DataField("POSF_MSGID", DataFieldType.Integer);
+    private static DataField gPOSF_REGUSER = new DataField("POSF_REGUSER", DataFieldType.String);
+    private static DataField gPOSF_STATUS = new DataField("POSF_STATUS", DataFieldType.String);
+    private static DataField gPOSF_COMMENT = new DataField("POSF_COMMENT", DataFieldType.String);
+    private static DataField gPOSF_EXECTYPE = new DataField("POSF_EXECTYPE", DataFieldType.String);
     /// <summary>
     /// Per the property summary, the allowed values are 0, 1, 2 and 5. Nothing in this class
     /// enforces them.
     /// </summary>
-    private static DataField gPOSF_CRYPTOFLAG = new DataField("POSF_CRYPTOFLAG", FieldTypes.vtInteger);
+    private static DataField gPOSF_CRYPTOFLAG = new DataField("POSF_CRYPTOFLAG", DataFieldType.Integer);
     /// <summary>
     /// POSF_OPERFCTID is an integer column.
     /// </summary>
-    private static DataField gPOSF_OPERFCTID = new DataField("POSF_OPERFCTID", FieldTypes.vtInteger);
+    private static DataField gPOSF_OPERFCTID = new DataField("POSF_OPERFCTID", DataFieldType.Integer);
 
     /// <summary>
     /// Todos os Campos da tabela POS_FUNCTIONS

@@ -45,7 +45,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     /// <summary>
     /// This field is not included in gTableFields, so TableFields never returns it.
     /// </summary>
-    private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", FieldTypes.vtInteger);
+    private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Integer);
     /// <summary>
    	/// POG_ID:  - - POG_ID
    	/// POG_REGUSER:  - - POG_REGUSER
@@ -53,14 +53,14 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
    	/// POG_STATUS:  - - POG_STATUS
    	/// POG_DESC:  - - POG_DESC
    	/// </summary>
-    private static DataField gPOG_ID = new DataField("POG_ID", FieldTypes.vtInteger);
+    private static DataField gPOG_ID = new DataField("POG_ID", DataFieldType.Integer);
     /// <summary>
     /// The declaration order here is the order of the columns in TableFields.
     /// </summary>
-    private static DataField gPOG_REGUSER = new DataField("POG_REGUSER", FieldTypes.vtString);
-    private static DataField gPOG_REGDATE = new DataField("POG_REGDATE", FieldTypes.vtDateTime);
-    private static DataField gPOG_STATUS = new DataField("POG_STATUS", FieldTypes.vtString);
-    private static DataField gPOG_DESC = new DataField("POG_DESC", FieldTypes.vtString);
+    private static DataField gPOG_REGUSER = new DataField("POG_REGUSER", DataFieldType.String);
+    private static DataField gPOG_REGDATE = new DataField("POG_REGDATE", DataFieldType.DateTime);
+    private static DataField gPOG_STATUS = new DataField("POG_STATUS", DataFieldType.String);
+    private static DataField gPOG_DESC = new DataField("POG_DESC", DataFieldType.String);
 
     /// <summary>
     /// Todos os Campos da tabela POS_OPERATORGROUPS

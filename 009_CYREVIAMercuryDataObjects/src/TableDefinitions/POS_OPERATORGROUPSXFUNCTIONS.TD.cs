@@ -34,12 +34,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
    	/// POSF_ID:  - - POSF_ID
    	/// POG_ID:  - - POG_ID
    	/// </summary>
-    private static DataField gPOGF_ID = new DataField("POGF_ID", FieldTypes.vtInteger);
+    private static DataField gPOGF_ID = new DataField("POGF_ID", DataFieldType.Integer);
     /// <summary>
     /// POSF_ID and POG_ID use the same names as the keys of POS_FUNCTIONS and POS_OPERATORGROUPS.
     /// </summary>
-    private static DataField gPOSF_ID = new DataField("POSF_ID", FieldTypes.vtInteger);
-    private static DataField gPOG_ID = new DataField("POG_ID", FieldTypes.vtInteger);
+    private static DataField gPOSF_ID = new DataField("POSF_ID", DataFieldType.Integer);
+    private static DataField gPOG_ID = new DataField("POG_ID", DataFieldType.Integer);
 
     /// <summary>
     /// Todos os Campos da tabela POS_OPERATORGROUPSXFUNCTIONS

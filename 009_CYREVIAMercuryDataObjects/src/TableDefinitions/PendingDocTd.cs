@@ -17,11 +17,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 		/// </summary>
 		public static string TableAlias { get { return "PD"; }}
 
-   		private static DataField gPEND_ID = new DataField("PEND_ID", DataField.DataFieldType.Number);
-   		private static DataField gPEND_STATUS = new DataField("PEND_STATUS", DataField.DataFieldType.String);
-   		private static DataField gPEND_REGDATE = new DataField("PEND_REGDATE", DataField.DataFieldType.Date);
-   		private static DataField gPEND_REGUSER = new DataField("PEND_REGUSER", DataField.DataFieldType.String);
-   		private static DataField gPEND_DESCRIPTION = new DataField("PEND_DESCRIPTION", DataField.DataFieldType.String);
+   		private static DataField gPEND_ID = new DataField("PEND_ID", DataFieldType.Number);
+   		private static DataField gPEND_STATUS = new DataField("PEND_STATUS", DataFieldType.String);
+   		private static DataField gPEND_REGDATE = new DataField("PEND_REGDATE", DataFieldType.Date);
+   		private static DataField gPEND_REGUSER = new DataField("PEND_REGUSER", DataFieldType.String);
+   		private static DataField gPEND_DESCRIPTION = new DataField("PEND_DESCRIPTION", DataFieldType.String);
 
         /// <summary>
         /// These five entries give the column order for SQL building. A change in position changes

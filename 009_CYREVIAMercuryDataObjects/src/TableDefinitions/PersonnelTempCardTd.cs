@@ -9,38 +9,38 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
   {
     #region Attributes
 
-    private static DataField gPTC_ID = new DataField("PTC_ID", DataField.NumberType);
+    private static DataField gPTC_ID = new DataField("PTC_ID", DataFieldType.Number);
     /// <summary>
     /// TP_ID has the same name and type as in ExternalUsersxTransportProvidersTd.
     /// </summary>
-    private static DataField gTP_ID = new DataField("TP_ID", DataField.NumberType);
+    private static DataField gTP_ID = new DataField("TP_ID", DataFieldType.Number);
     /// <summary>
     /// These columns use the PTC_ prefix and the spelling CRDSNR, not CRD_SNR. Joins to
     /// CardsxUsersTd must map each name explicitly.
     /// </summary>
-    private static DataField gPTC_ISS_ID_ORIG = new DataField("PTC_ISS_ID_ORIG", DataField.NumberType);
-    private static DataField gPTC_CD_ID_ORIG = new DataField("PTC_CD_ID_ORIG", DataField.NumberType);
-    private static DataField gPTC_CRDSNR_ORIG = new DataField("PTC_CRDSNR_ORIG", DataField.NumberType);
-    private static DataField gPTC_CI_ID_ORIG = new DataField("PTC_CI_ID_ORIG", DataField.NumberType);
-    private static DataField gPTC_PRS_ID_ORIG = new DataField("PTC_PRS_ID_ORIG", DataField.NumberType);
-    private static DataField gPTC_PRS_HRID_ORIG = new DataField("PTC_PRS_HRID_ORIG", DataField.NumberType);
-    private static DataField gPTC_CRDINTSNR_ORIG = new DataField("PTC_CRDINTSNR_ORIG", DataField.NumberType);
-    private static DataField gPTC_ISS_ID_TEMP = new DataField("PTC_ISS_ID_TEMP", DataField.NumberType);
-    private static DataField gPTC_CD_ID_TEMP = new DataField("PTC_CD_ID_TEMP", DataField.NumberType);
-    private static DataField gPTC_CRDSNR_TEMP = new DataField("PTC_CRDSNR_TEMP", DataField.NumberType);
-    private static DataField gPTC_CI_ID_TEMP = new DataField("PTC_CI_ID_TEMP", DataField.NumberType);
-    private static DataField gPTC_PRS_ID_TEMP = new DataField("PTC_PRS_ID_TEMP", DataField.NumberType);
-    private static DataField gPTC_PRS_HRID_TEMP = new DataField("PTC_PRS_HRID_TEMP", DataField.NumberType);
-    private static DataField gPTC_CRDINTSNR_TEMP = new DataField("PTC_CRDINTSNR_TEMP", DataField.NumberType);
+    private static DataField gPTC_ISS_ID_ORIG = new DataField("PTC_ISS_ID_ORIG", DataFieldType.Number);
+    private static DataField gPTC_CD_ID_ORIG = new DataField("PTC_CD_ID_ORIG", DataFieldType.Number);
+    private static DataField gPTC_CRDSNR_ORIG = new DataField("PTC_CRDSNR_ORIG", DataFieldType.Number);
+    private static DataField gPTC_CI_ID_ORIG = new DataField("PTC_CI_ID_ORIG", DataFieldType.Number);
+    private static DataField gPTC_PRS_ID_ORIG = new DataField("PTC_PRS_ID_ORIG", DataFieldType.Number);
+    private static DataField gPTC_PRS_HRID_ORIG = new DataField("PTC_PRS_HRID_ORIG", DataFieldType.Number);
+    private static DataField gPTC_CRDINTSNR_ORIG = new DataField("PTC_CRDINTSNR_ORIG", DataFieldType.Number);
+    private static DataField gPTC_ISS_ID_TEMP = new DataField("PTC_ISS_ID_TEMP", DataFieldType.Number);
+    private static DataField gPTC_CD_ID_TEMP = new DataField("PTC_CD_ID_TEMP", DataFieldType.Number);
+    private static DataField gPTC_CRDSNR_TEMP = new DataField("PTC_CRDSNR_TEMP", DataFieldType.Number);
+    private static DataField gPTC_CI_ID_TEMP = new DataField("PTC_CI_ID_TEMP", DataFieldType.Number);
+    private static DataField gPTC_PRS_ID_TEMP = new DataField("PTC_PRS_ID_TEMP", DataFieldType.Number);
+    private static DataField gPTC_PRS_HRID_TEMP = new DataField("PTC_PRS_HRID_TEMP", DataFieldType.Number);
+    private static DataField gPTC_CRDINTSNR_TEMP = new DataField("PTC_CRDINTSNR_TEMP", DataFieldType.Number);
     /// <summary>
     /// Start and end are separate DateTimeType columns. Nothing in this definition requires
     /// PTC_ENDDATE to follow PTC_STARTDATE.
     /// </summary>
-    private static DataField gPTC_STARTDATE = new DataField("PTC_STARTDATE", DataField.DateTimeType);
-    private static DataField gPTC_ENDDATE = new DataField("PTC_ENDDATE", DataField.DateTimeType);
-    private static DataField gPTC_STATUS = new DataField("PTC_STATUS", DataField.CharType);
-    private static DataField gPTC_REGDATE = new DataField("PTC_REGDATE", DataField.DateTimeType);
-    private static DataField gPTC_REGUSER = new DataField("PTC_REGUSER", DataField.CharType);
+    private static DataField gPTC_STARTDATE = new DataField("PTC_STARTDATE", DataFieldType.DateTime);
+    private static DataField gPTC_ENDDATE = new DataField("PTC_ENDDATE", DataFieldType.DateTime);
+    private static DataField gPTC_STATUS = new DataField("PTC_STATUS", DataFieldType.String);
+    private static DataField gPTC_REGDATE = new DataField("PTC_REGDATE", DataFieldType.DateTime);
+    private static DataField gPTC_REGUSER = new DataField("PTC_REGUSER", DataFieldType.String);
 
     #endregion
 

@@ -49,18 +49,18 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
    	/// PRS_ID: PRS_ID -  - PRS_ID
    	/// POG_ID: POG_ID -  - POG_ID
    	/// </summary>
-    private static DataField gPUL_CODE = new DataField("PUL_CODE", FieldTypes.vtInteger);
+    private static DataField gPUL_CODE = new DataField("PUL_CODE", DataFieldType.Integer);
     /// <summary>
     /// PRS_PIN is a string, so PIN values are handled as text.
     /// </summary>
-    private static DataField gPRS_PIN = new DataField("PRS_PIN", FieldTypes.vtString);
-    private static DataField gPRSPUL_REGUSER = new DataField("PRSPUL_REGUSER", FieldTypes.vtString);
-    private static DataField gPRSPUL_REGDATE = new DataField("PRSPUL_REGDATE", FieldTypes.vtDateTime);
-    private static DataField gPRS_ID = new DataField("PRS_ID", FieldTypes.vtInteger);
+    private static DataField gPRS_PIN = new DataField("PRS_PIN", DataFieldType.String);
+    private static DataField gPRSPUL_REGUSER = new DataField("PRSPUL_REGUSER", DataFieldType.String);
+    private static DataField gPRSPUL_REGDATE = new DataField("PRSPUL_REGDATE", DataFieldType.DateTime);
+    private static DataField gPRS_ID = new DataField("PRS_ID", DataFieldType.Integer);
     /// <summary>
     /// POG_ID uses the same name as the key of POS_OPERATORGROUPS.
     /// </summary>
-    private static DataField gPOG_ID = new DataField("POG_ID", FieldTypes.vtInteger);
+    private static DataField gPOG_ID = new DataField("POG_ID", DataFieldType.Integer);
 
     /// <summary>
     /// Todos os Campos da tabela PERSONNELXPOS_USERLEVELS

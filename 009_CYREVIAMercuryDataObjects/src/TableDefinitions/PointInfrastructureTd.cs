@@ -37,36 +37,36 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
         #region Mapeamento dos campos da tabela POINTINFRASTRUCTURE
 
-        static DataField gPTI_ID = new DataField("PTI_ID", DataField.NUMBER);
+        static DataField gPTI_ID = new DataField("PTI_ID", DataFieldType.Number);
         public static DataField _PTI_ID { get { return gPTI_ID; } }
 
-        static DataField gPTI_DESC = new DataField("PTI_DESC", DataField.STRING);
+        static DataField gPTI_DESC = new DataField("PTI_DESC", DataFieldType.String);
         public static DataField _PTI_DESC { get { return gPTI_DESC; } }
 
         /// <summary>
         /// DVM_ID and VPT_ID carry no PTI_ prefix, so they keep the names they have in their own
         /// tables.
         /// </summary>
-        static DataField gDVM_ID = new DataField("DVM_ID", DataField.NUMBER);
+        static DataField gDVM_ID = new DataField("DVM_ID", DataFieldType.Number);
         public static DataField _DVM_ID { get { return gDVM_ID; } }
 
-        static DataField gVPT_ID = new DataField("VPT_ID", DataField.NUMBER);
+        static DataField gVPT_ID = new DataField("VPT_ID", DataFieldType.Number);
         public static DataField _VPT_ID { get { return gVPT_ID; } }
 
         /// <summary>
         /// PTI_SEQUENCE is an ordinary NUMBER column. It is unrelated to SequenceName, which names
         /// the key generator.
         /// </summary>
-        static DataField gPTI_SEQUENCE = new DataField("PTI_SEQUENCE", DataField.NUMBER);
+        static DataField gPTI_SEQUENCE = new DataField("PTI_SEQUENCE", DataFieldType.Number);
         public static DataField _PTI_SEQUENCE { get { return gPTI_SEQUENCE; } }
 
-        static DataField gPTI_STATUS = new DataField("PTI_STATUS", DataField.STRING);
+        static DataField gPTI_STATUS = new DataField("PTI_STATUS", DataFieldType.String);
         public static DataField _PTI_STATUS { get { return gPTI_STATUS; } }
 
-        static DataField gPTI_REGDATE = new DataField("PTI_REGDATE", DataField.DATE);
+        static DataField gPTI_REGDATE = new DataField("PTI_REGDATE", DataFieldType.Date);
         public static DataField _PTI_REGDATE { get { return gPTI_REGDATE; } }
 
-        static DataField gPTI_REGUSER = new DataField("PTI_REGUSER", DataField.STRING);
+        static DataField gPTI_REGUSER = new DataField("PTI_REGUSER", DataFieldType.String);
         public static DataField _PTI_REGUSER { get { return gPTI_REGUSER; } }
 
         /// <summary>

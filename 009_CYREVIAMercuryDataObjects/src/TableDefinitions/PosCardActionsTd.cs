@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataModel;
 using System;
 using System.Collections.Generic;
 
@@ -21,11 +20,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
 
     #region DataField
-		static DataField gPCA_CODE        = new DataField("PCA_CODE"       , DataTypes.Integer);
-		static DataField gPCA_DESC        = new DataField("PCA_DESC"       , DataTypes.String);
-		static DataField gPCA_STATUS      = new DataField("PCA_STATUS"     , DataTypes.String);
-		static DataField gPCA_REGDATE     = new DataField("PCA_REGDATE"    , DataTypes.DateTime);
-		static DataField gPCA_REGUSER     = new DataField("PCA_REGUSER"    , DataTypes.String);
+		static DataField gPCA_CODE        = new DataField("PCA_CODE"       , DataFieldType.Integer);
+		static DataField gPCA_DESC        = new DataField("PCA_DESC"       , DataFieldType.String);
+		static DataField gPCA_STATUS      = new DataField("PCA_STATUS"     , DataFieldType.String);
+		static DataField gPCA_REGDATE     = new DataField("PCA_REGDATE"    , DataFieldType.DateTime);
+		static DataField gPCA_REGUSER     = new DataField("PCA_REGUSER"    , DataFieldType.String);
 
 		#endregion
 

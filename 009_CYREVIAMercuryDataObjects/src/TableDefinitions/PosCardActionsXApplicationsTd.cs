@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataModel;
 using System;
 using System.Collections.Generic;
 
@@ -21,12 +20,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
 
     #region DataField
-		static DataField gISS_ID            = new DataField("ISS_ID"           , DataTypes.Integer);
+		static DataField gISS_ID            = new DataField("ISS_ID"           , DataFieldType.Integer);
 		/// <summary>
 		/// APP_ID is a String, while the other two key columns are Integers.
 		/// </summary>
-		static DataField gAPP_ID            = new DataField("APP_ID"           , DataTypes.String);
-		static DataField gPCA_CODE          = new DataField("PCA_CODE"         , DataTypes.Integer);
+		static DataField gAPP_ID            = new DataField("APP_ID"           , DataFieldType.String);
+		static DataField gPCA_CODE          = new DataField("PCA_CODE"         , DataFieldType.Integer);
 		
 
 		#endregion

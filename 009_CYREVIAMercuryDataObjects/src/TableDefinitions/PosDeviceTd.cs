@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataModel;
 using System;
 using System.Collections.Generic;
 
@@ -17,31 +16,31 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
 
     #region DataField
-    static DataField gPD_CODE = new DataField("PD_CODE", DataTypes.Integer);
-    static DataField gPL_CODE = new DataField("PL_CODE", DataTypes.Integer);
-    static DataField gPK_CODE = new DataField("PK_CODE", DataTypes.Integer);
-    static DataField gPD_DESC = new DataField("PD_DESC", DataTypes.String);
-    static DataField gPD_STATUS = new DataField("PD_STATUS", DataTypes.String);
-    static DataField gPD_REGDATE = new DataField("PD_REGDATE", DataTypes.DateTime);
-    static DataField gPD_REGUSER = new DataField("PD_REGUSER", DataTypes.String);
+    static DataField gPD_CODE = new DataField("PD_CODE", DataFieldType.Integer);
+    static DataField gPL_CODE = new DataField("PL_CODE", DataFieldType.Integer);
+    static DataField gPK_CODE = new DataField("PK_CODE", DataFieldType.Integer);
+    static DataField gPD_DESC = new DataField("PD_DESC", DataFieldType.String);
+    static DataField gPD_STATUS = new DataField("PD_STATUS", DataFieldType.String);
+    static DataField gPD_REGDATE = new DataField("PD_REGDATE", DataFieldType.DateTime);
+    static DataField gPD_REGUSER = new DataField("PD_REGUSER", DataFieldType.String);
     /// <summary>
     /// PD_PWD is an ordinary String column and is included in TableFields, so it is read and
     /// written wherever that list is used.
     /// </summary>
-    static DataField gPD_PWD = new DataField("PD_PWD", DataTypes.String);
-    static DataField gSD_ID = new DataField("SD_ID", DataTypes.Integer);
-    static DataField gISS_ID = new DataField("ISS_ID", DataTypes.Integer);
-    static DataField gSTP_ID = new DataField("STP_ID", DataTypes.Integer);
+    static DataField gPD_PWD = new DataField("PD_PWD", DataFieldType.String);
+    static DataField gSD_ID = new DataField("SD_ID", DataFieldType.Integer);
+    static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Integer);
+    static DataField gSTP_ID = new DataField("STP_ID", DataFieldType.Integer);
     /// <summary>
     /// SAM_SNR is an Integer but PD_SAMINTNBR is a String. Values must match the type declared for
     /// each.
     /// </summary>
-    static DataField gSAM_SNR = new DataField("SAM_SNR", DataTypes.Integer);
-    static DataField gPD_INTSNR = new DataField("PD_INTSNR", DataTypes.Integer);
-    static DataField gPD_LASTPSID = new DataField("PD_LASTPSID", DataTypes.Integer);
-    static DataField gPD_SRNBR = new DataField("PD_SRNBR", DataTypes.Integer);
-    static DataField gPDT_ID = new DataField("PDT_ID", DataTypes.Integer);
-    static DataField gPD_SAMINTNBR = new DataField("PD_SAMINTNBR", DataTypes.String);
+    static DataField gSAM_SNR = new DataField("SAM_SNR", DataFieldType.Integer);
+    static DataField gPD_INTSNR = new DataField("PD_INTSNR", DataFieldType.Integer);
+    static DataField gPD_LASTPSID = new DataField("PD_LASTPSID", DataFieldType.Integer);
+    static DataField gPD_SRNBR = new DataField("PD_SRNBR", DataFieldType.Integer);
+    static DataField gPDT_ID = new DataField("PDT_ID", DataFieldType.Integer);
+    static DataField gPD_SAMINTNBR = new DataField("PD_SAMINTNBR", DataFieldType.String);
 		#endregion
 
 

@@ -21,19 +21,19 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
        #region FIELDS
 
-        private static DataField gPDT_ID = new DataField("PDT_ID", DataField.typeNUMBER);
+        private static DataField gPDT_ID = new DataField("PDT_ID", DataFieldType.Number);
         public static DataField _PDT_ID { get { return gPDT_ID; } }
 
-        private static DataField gPDT_DESC = new DataField("PDT_DESC", DataField.typeVARCHAR);
+        private static DataField gPDT_DESC = new DataField("PDT_DESC", DataFieldType.Varchar);
         public static DataField _PDT_DESC { get { return gPDT_DESC; } }
 
-        private static DataField gPDT_STATUS = new DataField("PDT_STATUS", DataField.typeVARCHAR);
+        private static DataField gPDT_STATUS = new DataField("PDT_STATUS", DataFieldType.Varchar);
         public static DataField _PDT_STATUS { get { return gPDT_STATUS; } }
 
-        private static DataField gPDT_REGDATE = new DataField("PDT_REGDATE", DataField.typeDATE);
+        private static DataField gPDT_REGDATE = new DataField("PDT_REGDATE", DataFieldType.Date);
         public static DataField _PDT_REGDATE { get { return gPDT_REGDATE; } }
 
-        private static DataField gPDT_REGUSER = new DataField("PDT_REGUSER", DataField.typeVARCHAR);
+        private static DataField gPDT_REGUSER = new DataField("PDT_REGUSER", DataFieldType.Varchar);
         public static DataField _PDT_REGUSER { get { return gPDT_REGUSER; } }
 
        #endregion

@@ -35,32 +35,32 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
         #region FIELDS
 
-        private static DataField gPD_CODE = new DataField("PD_CODE", DataField.typeNUMBER);
+        private static DataField gPD_CODE = new DataField("PD_CODE", DataFieldType.Number);
         public static DataField _PD_CODE { get { return gPD_CODE; } }
 
-        private static DataField gPPM_CODE = new DataField("PPM_CODE", DataField.typeNUMBER);
+        private static DataField gPPM_CODE = new DataField("PPM_CODE", DataFieldType.Number);
         public static DataField _PPM_CODE { get { return gPPM_CODE; } }
 
         /// <summary>
         /// PDPM_AMNTMIN and PDPM_AMNTMAX are plain numbers. Nothing here checks that the minimum is
         /// no greater than the maximum.
         /// </summary>
-        private static DataField gPDPM_AMNTMIN = new DataField("PDPM_AMNTMIN", DataField.typeNUMBER);
+        private static DataField gPDPM_AMNTMIN = new DataField("PDPM_AMNTMIN", DataFieldType.Number);
         public static DataField _PDPM_AMNTMIN { get { return gPDPM_AMNTMIN; } }
 
-        private static DataField gPDPM_AMNTMAX = new DataField("PDPM_AMNTMAX", DataField.typeNUMBER);
+        private static DataField gPDPM_AMNTMAX = new DataField("PDPM_AMNTMAX", DataFieldType.Number);
         public static DataField _PDPM_AMNTMAX { get { return gPDPM_AMNTMAX; } }
 
         /// <summary>
         /// Declared as a number, not text.
         /// </summary>
-        private static DataField gPDPM_CERTIFICATE = new DataField("PDPM_CERTIFICATE", DataField.typeNUMBER);
+        private static DataField gPDPM_CERTIFICATE = new DataField("PDPM_CERTIFICATE", DataFieldType.Number);
         public static DataField _PDPM_CERTIFICATE { get { return gPDPM_CERTIFICATE; } }
 
-        private static DataField gPDPM_REGDATE = new DataField("PDPM_REGDATE", DataField.typeDATE);
+        private static DataField gPDPM_REGDATE = new DataField("PDPM_REGDATE", DataFieldType.Date);
         public static DataField _PDPM_REGDATE { get { return gPDPM_REGDATE; } }
 
-        private static DataField gPDPM_REGUSER = new DataField("PDPM_REGUSER", DataField.typeVARCHAR);
+        private static DataField gPDPM_REGUSER = new DataField("PDPM_REGUSER", DataFieldType.Varchar);
         public static DataField _PDPM_REGUSER { get { return gPDPM_REGUSER; } }
 
         #endregion

@@ -21,25 +21,25 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
         #region FIELDS
 
-        private static DataField gPDLDS_ID = new DataField("PDLDS_ID", DataField.typeNUMBER);
+        private static DataField gPDLDS_ID = new DataField("PDLDS_ID", DataFieldType.Number);
         public static DataField _PDLDS_ID { get { return gPDLDS_ID; } }
 
-        private static DataField gPDLD_ID = new DataField("PDLD_ID", DataField.typeNUMBER);
+        private static DataField gPDLD_ID = new DataField("PDLD_ID", DataFieldType.Number);
         public static DataField _PDLD_ID { get { return gPDLD_ID; } }
 
-        private static DataField gPDLDS_SECTIONNBR = new DataField("PDLDS_SECTIONNBR", DataField.typeNUMBER);
+        private static DataField gPDLDS_SECTIONNBR = new DataField("PDLDS_SECTIONNBR", DataFieldType.Number);
         public static DataField _PDLDS_SECTIONNBR { get { return gPDLDS_SECTIONNBR; } }
 
-        private static DataField gLDR_ID = new DataField("LDR_ID", DataField.typeNUMBER);
+        private static DataField gLDR_ID = new DataField("LDR_ID", DataFieldType.Number);
         public static DataField _LDR_ID { get { return gLDR_ID; } }
 
-        private static DataField gPDLDS_STATUS = new DataField("PDLDS_STATUS", DataField.typeVARCHAR);
+        private static DataField gPDLDS_STATUS = new DataField("PDLDS_STATUS", DataFieldType.Varchar);
         public static DataField _PDLDS_STATUS { get { return gPDLDS_STATUS; } }
 
-        private static DataField gPDLDS_REGDATE = new DataField("PDLDS_REGDATE", DataField.typeDATE);
+        private static DataField gPDLDS_REGDATE = new DataField("PDLDS_REGDATE", DataFieldType.Date);
         public static DataField _PDLDS_REGDATE { get { return gPDLDS_REGDATE; } }
 
-        private static DataField gPDLDS_REGUSER = new DataField("PDLDS_REGUSER", DataField.typeVARCHAR);
+        private static DataField gPDLDS_REGUSER = new DataField("PDLDS_REGUSER", DataFieldType.Varchar);
         public static DataField _PDLDS_REGUSER { get { return gPDLDS_REGUSER; } }
         #endregion
 

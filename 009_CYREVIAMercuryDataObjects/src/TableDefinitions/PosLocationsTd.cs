@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataModel;
 using System;
 using System.Collections.Generic;
 
@@ -17,17 +16,17 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
 
     #region DataField
-		static DataField gPL_CODE        = new DataField("PL_CODE"       , DataTypes.Integer);
+		static DataField gPL_CODE        = new DataField("PL_CODE"       , DataFieldType.Integer);
 		/// <summary>
 		/// LOC_CODE is a String foreign key, while the PL_CODE key is an Integer.
 		/// </summary>
-		static DataField gLOC_CODE       = new DataField("LOC_CODE"      , DataTypes.String);
-		static DataField gPL_SHORTDESC   = new DataField("PL_SHORTDESC"  , DataTypes.String);
-		static DataField gPL_LONGDESC    = new DataField("PL_LONGDESC"   , DataTypes.String);
-		static DataField gPL_TYPE        = new DataField("PL_TYPE"       , DataTypes.String);
-		static DataField gPL_STATUS      = new DataField("PL_STATUS"     , DataTypes.String);
-		static DataField gPL_REGDATE     = new DataField("PL_REGDATE"    , DataTypes.DateTime);
-		static DataField gPL_REGUSER     = new DataField("PL_REGUSER"    , DataTypes.String);
+		static DataField gLOC_CODE       = new DataField("LOC_CODE"      , DataFieldType.String);
+		static DataField gPL_SHORTDESC   = new DataField("PL_SHORTDESC"  , DataFieldType.String);
+		static DataField gPL_LONGDESC    = new DataField("PL_LONGDESC"   , DataFieldType.String);
+		static DataField gPL_TYPE        = new DataField("PL_TYPE"       , DataFieldType.String);
+		static DataField gPL_STATUS      = new DataField("PL_STATUS"     , DataFieldType.String);
+		static DataField gPL_REGDATE     = new DataField("PL_REGDATE"    , DataFieldType.DateTime);
+		static DataField gPL_REGUSER     = new DataField("PL_REGUSER"    , DataFieldType.String);
 		
 
 		#endregion

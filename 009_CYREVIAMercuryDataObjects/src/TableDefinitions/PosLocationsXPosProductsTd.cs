@@ -22,10 +22,10 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
         #region FIELDS
 
-        private static DataField gPL_CODE = new DataField("PL_CODE", DataField.typeNUMBER);
+        private static DataField gPL_CODE = new DataField("PL_CODE", DataFieldType.Number);
         public static DataField _PL_CODE { get { return gPL_CODE; } }
 
-        private static DataField gPP_CODE = new DataField("PP_CODE", DataField.typeNUMBER);
+        private static DataField gPP_CODE = new DataField("PP_CODE", DataFieldType.Number);
         public static DataField _PP_CODE { get { return gPP_CODE; } }
 
         #endregion

@@ -21,22 +21,22 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
        #region FIELDS
 
-        private static DataField gPPG_CODE = new DataField("PPG_CODE", DataField.typeNUMBER);
+        private static DataField gPPG_CODE = new DataField("PPG_CODE", DataFieldType.Number);
         public static DataField _PPG_CODE { get { return gPPG_CODE; } }
 
-        private static DataField gPPG_SHORTDESC = new DataField("PPG_SHORTDESC", DataField.typeVARCHAR);
+        private static DataField gPPG_SHORTDESC = new DataField("PPG_SHORTDESC", DataFieldType.Varchar);
         public static DataField _PPG_SHORTDESC { get { return gPPG_SHORTDESC; } }
 
-        private static DataField gPPG_LONGDESC = new DataField("PPG_LONGDESC", DataField.typeVARCHAR);
+        private static DataField gPPG_LONGDESC = new DataField("PPG_LONGDESC", DataFieldType.Varchar);
         public static DataField _PPG_LONGDESC { get { return gPPG_LONGDESC; } }
 
-        private static DataField gPPG_STATUS = new DataField("PPG_STATUS", DataField.typeVARCHAR);
+        private static DataField gPPG_STATUS = new DataField("PPG_STATUS", DataFieldType.Varchar);
         public static DataField _PPG_STATUS { get { return gPPG_STATUS; } }
 
-        private static DataField gPPG_REGDATE = new DataField("PPG_REGDATE", DataField.typeDATE);
+        private static DataField gPPG_REGDATE = new DataField("PPG_REGDATE", DataFieldType.Date);
         public static DataField _PPG_REGDATE { get { return gPPG_REGDATE; } }
 
-        private static DataField gPPG_REGUSER = new DataField("PPG_REGUSER", DataField.typeVARCHAR);
+        private static DataField gPPG_REGUSER = new DataField("PPG_REGUSER", DataFieldType.Varchar);
         public static DataField _PPG_REGUSER { get { return gPPG_REGUSER; } }
 
        #endregion

@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataModel;
 using System;
 using System.Collections.Generic;
 
@@ -21,11 +20,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
 
     #region DataField
-		static DataField gPR_CODE       = new DataField("PR_CODE"      , DataTypes.Integer);
-		static DataField gPR_DESC       = new DataField("PR_DESC"      , DataTypes.String);
-		static DataField gPR_STATUS     = new DataField("PR_STATUS"    , DataTypes.String);
-		static DataField gPR_REGDATE    = new DataField("PR_REGDATE"   , DataTypes.DateTime);
-		static DataField gPR_REGUSER    = new DataField("PR_REGUSER"   , DataTypes.String);
+		static DataField gPR_CODE       = new DataField("PR_CODE"      , DataFieldType.Integer);
+		static DataField gPR_DESC       = new DataField("PR_DESC"      , DataFieldType.String);
+		static DataField gPR_STATUS     = new DataField("PR_STATUS"    , DataFieldType.String);
+		static DataField gPR_REGDATE    = new DataField("PR_REGDATE"   , DataFieldType.DateTime);
+		static DataField gPR_REGUSER    = new DataField("PR_REGUSER"   , DataFieldType.String);
 		
 
 		#endregion

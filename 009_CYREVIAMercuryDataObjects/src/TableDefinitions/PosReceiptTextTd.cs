@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataModel;
 using System;
 using System.Collections.Generic;
 
@@ -21,24 +20,24 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
 
     #region DataField
-    static DataField gPR_CODE = new DataField("PR_CODE", DataTypes.Integer);
-    static DataField gPRT_LINENBR = new DataField("PRT_LINENBR", DataTypes.Integer);
+    static DataField gPR_CODE = new DataField("PR_CODE", DataFieldType.Integer);
+    static DataField gPRT_LINENBR = new DataField("PRT_LINENBR", DataFieldType.Integer);
     /// <summary>
     /// NEWPRT_LINENBR is defined here and placed in TableFields, but it is not part of the key.
     /// </summary>
-    static DataField gNEWPRT_LINENBR = new DataField("NEWPRT_LINENBR", DataTypes.Integer);
-    static DataField gPRT_TEXT = new DataField("PRT_TEXT", DataTypes.String);
-    static DataField gPRT_HEADERFLAG = new DataField("PRT_HEADERFLAG", DataTypes.String);
-    static DataField gPRT_FOOTERFLAG = new DataField("PRT_FOOTERFLAG", DataTypes.String);
-    static DataField gPRT_SIZE = new DataField("PRT_SIZE", DataTypes.String);
-    static DataField gPRT_FONT = new DataField("PRT_FONT", DataTypes.String);
-    static DataField gPRT_BOLD = new DataField("PRT_BOLD", DataTypes.String);
-    static DataField gPRT_ITALIC = new DataField("PRT_ITALIC", DataTypes.String);
-    static DataField gPRT_UNDERLINE = new DataField("PRT_UNDERLINE", DataTypes.String);
-    static DataField gPRT_STRIKETHROUGH = new DataField("PRT_STRIKETHROUGH", DataTypes.String);
-    static DataField gPRT_STATUS = new DataField("PRT_STATUS", DataTypes.String);
-    static DataField gPRT_REGDATE = new DataField("PRT_REGDATE", DataTypes.DateTime);
-    static DataField gPRT_REGUSER = new DataField("PRT_REGUSER", DataTypes.String);
+    static DataField gNEWPRT_LINENBR = new DataField("NEWPRT_LINENBR", DataFieldType.Integer);
+    static DataField gPRT_TEXT = new DataField("PRT_TEXT", DataFieldType.String);
+    static DataField gPRT_HEADERFLAG = new DataField("PRT_HEADERFLAG", DataFieldType.String);
+    static DataField gPRT_FOOTERFLAG = new DataField("PRT_FOOTERFLAG", DataFieldType.String);
+    static DataField gPRT_SIZE = new DataField("PRT_SIZE", DataFieldType.String);
+    static DataField gPRT_FONT = new DataField("PRT_FONT", DataFieldType.String);
+    static DataField gPRT_BOLD = new DataField("PRT_BOLD", DataFieldType.String);
+    static DataField gPRT_ITALIC = new DataField("PRT_ITALIC", DataFieldType.String);
+    static DataField gPRT_UNDERLINE = new DataField("PRT_UNDERLINE", DataFieldType.String);
+    static DataField gPRT_STRIKETHROUGH = new DataField("PRT_STRIKETHROUGH", DataFieldType.String);
+    static DataField gPRT_STATUS = new DataField("PRT_STATUS", DataFieldType.String);
+    static DataField gPRT_REGDATE = new DataField("PRT_REGDATE", DataFieldType.DateTime);
+    static DataField gPRT_REGUSER = new DataField("PRT_REGUSER", DataFieldType.String);
 
 
     #endregion

@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataModel;
 using System;
 using System.Collections.Generic;
 
@@ -20,12 +19,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     public static string SequenceName { get { return "PRT_CODE"; } }
 
     #region DataField
-    static DataField gPRT_CODE        = new DataField("PRT_CODE"       , DataTypes.Integer);
-		static DataField gPRT_SHORTDESC   = new DataField("PRT_SHORTDESC"  , DataTypes.String);
-		static DataField gPRT_LONGDESC    = new DataField("PRT_LONGDESC"   , DataTypes.String);
-		static DataField gPRT_STATUS      = new DataField("PRT_STATUS"     , DataTypes.String);
-		static DataField gPRT_REGDATE     = new DataField("PRT_REGDATE"    , DataTypes.DateTime);
-		static DataField gPRT_REGUSER     = new DataField("PRT_REGUSER"    , DataTypes.String);
+    static DataField gPRT_CODE        = new DataField("PRT_CODE"       , DataFieldType.Integer);
+		static DataField gPRT_SHORTDESC   = new DataField("PRT_SHORTDESC"  , DataFieldType.String);
+		static DataField gPRT_LONGDESC    = new DataField("PRT_LONGDESC"   , DataFieldType.String);
+		static DataField gPRT_STATUS      = new DataField("PRT_STATUS"     , DataFieldType.String);
+		static DataField gPRT_REGDATE     = new DataField("PRT_REGDATE"    , DataFieldType.DateTime);
+		static DataField gPRT_REGUSER     = new DataField("PRT_REGUSER"    , DataFieldType.String);
 
 		#endregion
 

@@ -20,22 +20,22 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
         #region FIELDS
 
-        private static DataField gPDLD_ID = new DataField("PDLD_ID", DataField.typeNUMBER);
+        private static DataField gPDLD_ID = new DataField("PDLD_ID", DataFieldType.Number);
         public static DataField _PDLD_ID { get { return gPDLD_ID; } }
 
-        private static DataField gPD_CODE = new DataField("PD_CODE", DataField.typeNUMBER);
+        private static DataField gPD_CODE = new DataField("PD_CODE", DataFieldType.Number);
         public static DataField _PD_CODE { get { return gPD_CODE; } }
 
-        private static DataField gLD_ID = new DataField("LD_ID", DataField.typeNUMBER);
+        private static DataField gLD_ID = new DataField("LD_ID", DataFieldType.Number);
         public static DataField _LD_ID { get { return gLD_ID; } }
 
-        private static DataField gPDLD_STATUS = new DataField("PDLD_STATUS", DataField.typeVARCHAR);
+        private static DataField gPDLD_STATUS = new DataField("PDLD_STATUS", DataFieldType.Varchar);
         public static DataField _PDLD_STATUS { get { return gPDLD_STATUS; } }
 
-        private static DataField gPDLD_REGDATE = new DataField("PDLD_REGDATE", DataField.typeDATE);
+        private static DataField gPDLD_REGDATE = new DataField("PDLD_REGDATE", DataFieldType.Date);
         public static DataField _PDLD_REGDATE { get { return gPDLD_REGDATE; } }
 
-        private static DataField gPDLD_REGUSER = new DataField("PDLD_REGUSER", DataField.typeVARCHAR);
+        private static DataField gPDLD_REGUSER = new DataField("PDLD_REGUSER", DataFieldType.Varchar);
         public static DataField _PDLD_REGUSER { get { return gPDLD_REGUSER; } }
 
         #endregion

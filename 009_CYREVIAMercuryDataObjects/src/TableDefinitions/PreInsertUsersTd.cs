@@ -170,97 +170,97 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 		{
 			get { return "PreInsertUsers"; }
 		}
-		private static DataField gPIU_ID = new DataField("PIU_ID", DataField.UIMaskType.Integer);
+		private static DataField gPIU_ID = new DataField("PIU_ID", DataFieldType.Integer);
 			public static DataField _PIU_ID
 		{
     	get { return gPIU_ID; }
 		}
-		private static DataField gUT_ID = new DataField("UT_ID", DataField.UIMaskType.Integer);
+		private static DataField gUT_ID = new DataField("UT_ID", DataFieldType.Integer);
 			public static DataField _UT_ID
 		{
     	get { return gUT_ID; }
 		}
-		private static DataField gST_CODE = new DataField("ST_CODE", DataField.UIMaskType.VarChar);
+		private static DataField gST_CODE = new DataField("ST_CODE", DataFieldType.Varchar);
 			public static DataField _ST_CODE
 		{
     	get { return gST_CODE; }
 		}
-		private static DataField gPIU_NAME = new DataField("PIU_NAME", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_NAME = new DataField("PIU_NAME", DataFieldType.Varchar);
 			public static DataField _PIU_NAME
 		{
     	get { return gPIU_NAME; }
 		}
-		private static DataField gEDUSR_NAME = new DataField("EDUSR_NAME", DataField.UIMaskType.VarChar);
+		private static DataField gEDUSR_NAME = new DataField("EDUSR_NAME", DataFieldType.Varchar);
 			public static DataField _EDUSR_NAME
 		{
     	get { return gEDUSR_NAME; }
 		}
-		private static DataField gPIU_DOCUMENT = new DataField("PIU_DOCUMENT", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_DOCUMENT = new DataField("PIU_DOCUMENT", DataFieldType.Varchar);
 			public static DataField _PIU_DOCUMENT
 		{
     	get { return gPIU_DOCUMENT; }
 		}
-		private static DataField gPIU_DOCUMENT2 = new DataField("PIU_DOCUMENT2", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_DOCUMENT2 = new DataField("PIU_DOCUMENT2", DataFieldType.Varchar);
 			public static DataField _PIU_DOCUMENT2
 		{
     	get { return gPIU_DOCUMENT2; }
 		}
-		private static DataField gPIU_BIRTHDATE = new DataField("PIU_BIRTHDATE", DataField.UIMaskType.DateTime);
+		private static DataField gPIU_BIRTHDATE = new DataField("PIU_BIRTHDATE", DataFieldType.DateTime);
 			public static DataField _PIU_BIRTHDATE
 		{
     	get { return gPIU_BIRTHDATE; }
 		}
-		private static DataField gPIU_NAMEMOTHER = new DataField("PIU_NAMEMOTHER", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_NAMEMOTHER = new DataField("PIU_NAMEMOTHER", DataFieldType.Varchar);
 			public static DataField _PIU_NAMEMOTHER
 		{
     	get { return gPIU_NAMEMOTHER; }
 		}
-		private static DataField gPIU_NAMEFATHER = new DataField("PIU_NAMEFATHER", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_NAMEFATHER = new DataField("PIU_NAMEFATHER", DataFieldType.Varchar);
 			public static DataField _PIU_NAMEFATHER
 		{
     	get { return gPIU_NAMEFATHER; }
 		}
-		private static DataField gPIU_EMAIL = new DataField("PIU_EMAIL", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_EMAIL = new DataField("PIU_EMAIL", DataFieldType.Varchar);
 			public static DataField _PIU_EMAIL
 		{
     	get { return gPIU_EMAIL; }
 		}
-		private static DataField gPIU_AREA_CODE = new DataField("PIU_AREA_CODE", DataField.UIMaskType.Integer);
+		private static DataField gPIU_AREA_CODE = new DataField("PIU_AREA_CODE", DataFieldType.Integer);
 			public static DataField _PIU_AREA_CODE
 		{
     	get { return gPIU_AREA_CODE; }
 		}
-		private static DataField gPIU_PHONE_NUMBER = new DataField("PIU_PHONE_NUMBER", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_PHONE_NUMBER = new DataField("PIU_PHONE_NUMBER", DataFieldType.Varchar);
 			public static DataField _PIU_PHONE_NUMBER
 		{
     	get { return gPIU_PHONE_NUMBER; }
 		}
-		private static DataField gPIU_ADDRESS = new DataField("PIU_ADDRESS", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_ADDRESS = new DataField("PIU_ADDRESS", DataFieldType.Varchar);
 			public static DataField _PIU_ADDRESS
 		{
     	get { return gPIU_ADDRESS; }
 		}
-		private static DataField gPIU_ADDNBR = new DataField("PIU_ADDNBR", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_ADDNBR = new DataField("PIU_ADDNBR", DataFieldType.Varchar);
 			public static DataField _PIU_ADDNBR
 		{
     	get { return gPIU_ADDNBR; }
 		}
-		private static DataField gPIU_ADDCOMP = new DataField("PIU_ADDCOMP", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_ADDCOMP = new DataField("PIU_ADDCOMP", DataFieldType.Varchar);
 			public static DataField _PIU_ADDCOMP
 		{
     	get { return gPIU_ADDCOMP; }
 		}
-		private static DataField gPIU_DISTRICT = new DataField("PIU_DISTRICT", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_DISTRICT = new DataField("PIU_DISTRICT", DataFieldType.Varchar);
 			public static DataField _PIU_DISTRICT
 		{
     	get { return gPIU_DISTRICT; }
 		}
-		private static DataField gPIU_CITY = new DataField("PIU_CITY", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_CITY = new DataField("PIU_CITY", DataFieldType.Varchar);
 			public static DataField _PIU_CITY
 		{
     	get { return gPIU_CITY; }
 		}
-		private static DataField gPIU_ZIP = new DataField("PIU_ZIP", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_ZIP = new DataField("PIU_ZIP", DataFieldType.Varchar);
 			public static DataField _PIU_ZIP
 		{
     	get { return gPIU_ZIP; }
@@ -269,58 +269,58 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 		/// The eight KEY columns are VarChar and are listed as a block in
 		/// ReturnTableFieldCollection. Adding a ninth key means adding it there as well.
 		/// </summary>
-		private static DataField gPIU_KEY1 = new DataField("PIU_KEY1", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_KEY1 = new DataField("PIU_KEY1", DataFieldType.Varchar);
 			public static DataField _PIU_KEY1
 		{
     	get { return gPIU_KEY1; }
 		}
-		private static DataField gPIU_KEY2 = new DataField("PIU_KEY2", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_KEY2 = new DataField("PIU_KEY2", DataFieldType.Varchar);
 			public static DataField _PIU_KEY2
 		{
     	get { return gPIU_KEY2; }
 		}
-		private static DataField gPIU_KEY3 = new DataField("PIU_KEY3", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_KEY3 = new DataField("PIU_KEY3", DataFieldType.Varchar);
 			public static DataField _PIU_KEY3
 		{
     	get { return gPIU_KEY3; }
 		}
-		private static DataField gPIU_KEY4 = new DataField("PIU_KEY4", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_KEY4 = new DataField("PIU_KEY4", DataFieldType.Varchar);
 			public static DataField _PIU_KEY4
 		{
     	get { return gPIU_KEY4; }
 		}
-		private static DataField gPIU_KEY5 = new DataField("PIU_KEY5", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_KEY5 = new DataField("PIU_KEY5", DataFieldType.Varchar);
 			public static DataField _PIU_KEY5
 		{
     	get { return gPIU_KEY5; }
 		}
-		private static DataField gPIU_KEY6 = new DataField("PIU_KEY6", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_KEY6 = new DataField("PIU_KEY6", DataFieldType.Varchar);
 			public static DataField _PIU_KEY6
 		{
     	get { return gPIU_KEY6; }
 		}
-		private static DataField gPIU_KEY7 = new DataField("PIU_KEY7", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_KEY7 = new DataField("PIU_KEY7", DataFieldType.Varchar);
 			public static DataField _PIU_KEY7
 		{
     	get { return gPIU_KEY7; }
 		}
-		private static DataField gPIU_KEY8 = new DataField("PIU_KEY8", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_KEY8 = new DataField("PIU_KEY8", DataFieldType.Varchar);
 			public static DataField _PIU_KEY8
 		{
     	get { return gPIU_KEY8; }
 		}
 
-		private static DataField gPIU_COMMENT = new DataField("PIU_COMMENT", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_COMMENT = new DataField("PIU_COMMENT", DataFieldType.Varchar);
 			public static DataField _PIU_COMMENT
 		{
     	get { return gPIU_COMMENT; }
 		}	
-		private static DataField gCS_ID = new DataField("CS_ID", DataField.UIMaskType.Integer);
+		private static DataField gCS_ID = new DataField("CS_ID", DataFieldType.Integer);
 			public static DataField _CS_ID
 		{
     	get { return gCS_ID; }
 		}
-		private static DataField gPIU_GENDER = new DataField("PIU_GENDER", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_GENDER = new DataField("PIU_GENDER", DataFieldType.Varchar);
 			public static DataField _PIU_GENDER
 		{
     	get { return gPIU_GENDER; }
@@ -329,32 +329,32 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 		/// PIU_CADDATE is separate from PIU_REGDATE: both are DateTime columns, and both appear in
 		/// ReturnTableFieldCollection.
 		/// </summary>
-		private static DataField gPIU_CADDATE = new DataField("PIU_CADDATE", DataField.UIMaskType.DateTime);
+		private static DataField gPIU_CADDATE = new DataField("PIU_CADDATE", DataFieldType.DateTime);
 		public static DataField _PIU_CADDATE
 		{
     		get { return gPIU_CADDATE; }
 		}
-		private static DataField gLOG_ID = new DataField("LOG_ID", DataField.UIMaskType.Integer);
+		private static DataField gLOG_ID = new DataField("LOG_ID", DataFieldType.Integer);
 			public static DataField _LOG_ID
 		{
     	get { return gLOG_ID; }
 		}
-		private static DataField gCIT_ID = new DataField("CIT_ID", DataField.UIMaskType.Integer);
+		private static DataField gCIT_ID = new DataField("CIT_ID", DataFieldType.Integer);
 			public static DataField _CIT_ID
 		{
     	get { return gCIT_ID; }
 		}
-		private static DataField gPIU_STATUS = new DataField("PIU_STATUS", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_STATUS = new DataField("PIU_STATUS", DataFieldType.Varchar);
 			public static DataField _PIU_STATUS 
 		{
     		get { return gPIU_STATUS; }
 		}
-		private static DataField gPIU_REGDATE = new DataField("PIU_REGDATE", DataField.UIMaskType.DateTime);
+		private static DataField gPIU_REGDATE = new DataField("PIU_REGDATE", DataFieldType.DateTime);
 		public static DataField _PIU_REGDATE 
 		{
     		get { return gPIU_REGDATE; }
 		}
-		private static DataField gPIU_REGUSER = new DataField("PIU_REGUSER", DataField.UIMaskType.VarChar);
+		private static DataField gPIU_REGUSER = new DataField("PIU_REGUSER", DataFieldType.Varchar);
 		public static DataField _PIU_REGUSER 
 		{
     		get { return gPIU_REGUSER; }
@@ -363,7 +363,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 		/// <summary>
 		/// CARD is declared on this class but does not appear in ReturnTableFieldCollection.
 		/// </summary>
-		private static DataField gCARD = new DataField("CARD", DataField.UIMaskType.VarChar);
+		private static DataField gCARD = new DataField("CARD", DataFieldType.Varchar);
 		public static DataField _CARD
 		{
 			get{return gCARD;}

@@ -24,34 +24,34 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
         /// FL_UPDONLYSTATUS is declared here but left out of TableFields, so code that walks
         /// TableFields never reads or writes it. It is reachable only through _FL_UPDONLYSTATUS.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataField.DataFieldType.Int);
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Int);
 
-        private static DataField gPRDT_ID = new DataField("PRDT_ID", DataField.DataFieldType.Int);
+        private static DataField gPRDT_ID = new DataField("PRDT_ID", DataFieldType.Int);
 
-        private static DataField gPRMT_ID = new DataField("PRMT_ID", DataField.DataFieldType.Int);
+        private static DataField gPRMT_ID = new DataField("PRMT_ID", DataFieldType.Int);
 
-        private static DataField gPRDT_REGDATE = new DataField("PRDT_REGDATE", DataField.DataFieldType.Date);
+        private static DataField gPRDT_REGDATE = new DataField("PRDT_REGDATE", DataFieldType.Date);
 
-        private static DataField gSTDT_ID_DISPATCH = new DataField("STDT_ID_DISPATCH", DataField.DataFieldType.Int);
+        private static DataField gSTDT_ID_DISPATCH = new DataField("STDT_ID_DISPATCH", DataFieldType.Int);
 
-        private static DataField gSTDT_ID_RECEIPT = new DataField("STDT_ID_RECEIPT", DataField.DataFieldType.Int);
+        private static DataField gSTDT_ID_RECEIPT = new DataField("STDT_ID_RECEIPT", DataFieldType.Int);
 
-        private static DataField gPRDT_QTY = new DataField("PRDT_QTY", DataField.DataFieldType.Int);
+        private static DataField gPRDT_QTY = new DataField("PRDT_QTY", DataFieldType.Int);
 
-        private static DataField gPRDT_REGUSER = new DataField("PRDT_REGUSER", DataField.DataFieldType.String);
+        private static DataField gPRDT_REGUSER = new DataField("PRDT_REGUSER", DataFieldType.String);
 
-        private static DataField gPRD_ID = new DataField("PRD_ID", DataField.DataFieldType.Int);
+        private static DataField gPRD_ID = new DataField("PRD_ID", DataFieldType.Int);
 
-        private static DataField gPRDT_STATUS = new DataField("PRDT_STATUS", DataField.DataFieldType.String);
+        private static DataField gPRDT_STATUS = new DataField("PRDT_STATUS", DataFieldType.String);
 
         /// <summary>
         /// PRMT_IDS is also left out of TableFields and is reached only through _PRMT_IDS.
         /// </summary>
-        private static DataField gPRMT_IDS = new DataField("PRMT_IDS", DataField.DataFieldType.Int);
+        private static DataField gPRMT_IDS = new DataField("PRMT_IDS", DataFieldType.Int);
 
-        private static DataField gSL_ID_ORIG = new DataField("SL_ID_ORIG", DataField.DataFieldType.Int);
+        private static DataField gSL_ID_ORIG = new DataField("SL_ID_ORIG", DataFieldType.Int);
 
-        private static DataField gSL_ID_DEST = new DataField("SL_ID_DEST", DataField.DataFieldType.Int);
+        private static DataField gSL_ID_DEST = new DataField("SL_ID_DEST", DataFieldType.Int);
 
         /// <summary>
         /// Static fields initialize in textual order, so this list must stay below every field it

@@ -24,27 +24,27 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
         /// Declared but not in TableFields, so generic column loops skip it. Callers reach it only
         /// through _FL_UPDONLYSTATUS.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataField.DataFieldType.Int);
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Int);
 
-        private static DataField gPRMT_ID = new DataField("PRMT_ID", DataField.DataFieldType.Int);
+        private static DataField gPRMT_ID = new DataField("PRMT_ID", DataFieldType.Int);
 
-        private static DataField gSTMT_ID_DISPATCH = new DataField("STMT_ID_DISPATCH", DataField.DataFieldType.Int);
+        private static DataField gSTMT_ID_DISPATCH = new DataField("STMT_ID_DISPATCH", DataFieldType.Int);
 
-        private static DataField gSTMT_ID_RECEIPT = new DataField("STMT_ID_RECEIPT", DataField.DataFieldType.Int);
+        private static DataField gSTMT_ID_RECEIPT = new DataField("STMT_ID_RECEIPT", DataFieldType.Int);
 
-        private static DataField gCC_ID_ORIG = new DataField("CC_ID_ORIG", DataField.DataFieldType.Int);
+        private static DataField gCC_ID_ORIG = new DataField("CC_ID_ORIG", DataFieldType.Int);
 
-        private static DataField gCC_ID_DEST = new DataField("CC_ID_DEST", DataField.DataFieldType.Int);
+        private static DataField gCC_ID_DEST = new DataField("CC_ID_DEST", DataFieldType.Int);
 
-        private static DataField gPRMT_DESC = new DataField("PRMT_DESC", DataField.DataFieldType.String);
+        private static DataField gPRMT_DESC = new DataField("PRMT_DESC", DataFieldType.String);
 
-        private static DataField gPRMT_OBS = new DataField("PRMT_OBS", DataField.DataFieldType.String);
+        private static DataField gPRMT_OBS = new DataField("PRMT_OBS", DataFieldType.String);
 
-        private static DataField gPRMT_STATUS = new DataField("PRMT_STATUS", DataField.DataFieldType.String);
+        private static DataField gPRMT_STATUS = new DataField("PRMT_STATUS", DataFieldType.String);
 
-        private static DataField gPRMT_REGDATE = new DataField("PRMT_REGDATE", DataField.DataFieldType.Date);
+        private static DataField gPRMT_REGDATE = new DataField("PRMT_REGDATE", DataFieldType.Date);
 
-        private static DataField gPRMT_REGUSER = new DataField("PRMT_REGUSER", DataField.DataFieldType.String);
+        private static DataField gPRMT_REGUSER = new DataField("PRMT_REGUSER", DataFieldType.String);
 
         /// <summary>
         /// Must stay after the field declarations above. Static initializers run top to bottom, and

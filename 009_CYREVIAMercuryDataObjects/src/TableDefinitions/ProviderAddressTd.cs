@@ -21,7 +21,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// Column names are literal database identifiers. The enDataType must match the column's
         /// real type, or the values will not convert.
         /// </summary>
-        private static DataField gPRV_ID = new DataField("PRV_ID", enDataType.Numeric);
+        private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Numeric);
         public static DataField _PRV_ID
         {
             get
@@ -29,7 +29,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_ID;
             }
         }
-        private static DataField gAT_ID = new DataField("AT_ID", enDataType.Numeric);
+        private static DataField gAT_ID = new DataField("AT_ID", DataFieldType.Numeric);
         public static DataField _AT_ID
         {
             get
@@ -37,7 +37,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gAT_ID;
             }
         }
-        private static DataField gLTR_CODE = new DataField("LTR_CODE", enDataType.String);
+        private static DataField gLTR_CODE = new DataField("LTR_CODE", DataFieldType.String);
         public static DataField _LTR_CODE
         {
             get
@@ -49,7 +49,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// Sequence number that, together with PRV_ID, identifies one address row. It is the second
         /// key field, so one provider can have several addresses.
         /// </summary>
-        private static DataField gPRVADD_SEQNBR = new DataField("PRVADD_SEQNBR", enDataType.Numeric);
+        private static DataField gPRVADD_SEQNBR = new DataField("PRVADD_SEQNBR", DataFieldType.Numeric);
         public static DataField _PRVADD_SEQNBR
         {
             get
@@ -57,7 +57,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVADD_SEQNBR;
             }
         }
-        private static DataField gST_CODE = new DataField("ST_CODE", enDataType.String);
+        private static DataField gST_CODE = new DataField("ST_CODE", DataFieldType.String);
         public static DataField _ST_CODE
         {
             get
@@ -65,7 +65,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gST_CODE;
             }
         }
-        private static DataField gPRVADD_ADDRESS = new DataField("PRVADD_ADDRESS", enDataType.String);
+        private static DataField gPRVADD_ADDRESS = new DataField("PRVADD_ADDRESS", DataFieldType.String);
         public static DataField _PRVADD_ADDRESS
         {
             get
@@ -77,7 +77,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// The address number is typed String, not Numeric. Values that are not purely digits can
         /// be stored here.
         /// </summary>
-        private static DataField gPRVADD_ADDNBR = new DataField("PRVADD_ADDNBR", enDataType.String);
+        private static DataField gPRVADD_ADDNBR = new DataField("PRVADD_ADDNBR", DataFieldType.String);
         public static DataField _PRVADD_ADDNBR
         {
             get
@@ -85,7 +85,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVADD_ADDNBR;
             }
         }
-        private static DataField gPRVADD_ADDCOMP = new DataField("PRVADD_ADDCOMP", enDataType.String);
+        private static DataField gPRVADD_ADDCOMP = new DataField("PRVADD_ADDCOMP", DataFieldType.String);
         public static DataField _PRVADD_ADDCOMP
         {
             get
@@ -93,7 +93,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVADD_ADDCOMP;
             }
         }
-        private static DataField gPRVADD_DISTRICT = new DataField("PRVADD_DISTRICT", enDataType.String);
+        private static DataField gPRVADD_DISTRICT = new DataField("PRVADD_DISTRICT", DataFieldType.String);
         public static DataField _PRVADD_DISTRICT
         {
             get
@@ -101,7 +101,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVADD_DISTRICT;
             }
         }
-        private static DataField gPRVADD_CITY = new DataField("PRVADD_CITY", enDataType.String);
+        private static DataField gPRVADD_CITY = new DataField("PRVADD_CITY", DataFieldType.String);
         public static DataField _PRVADD_CITY
         {
             get
@@ -112,7 +112,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// The ZIP is kept as a String, so leading zeros are preserved.
         /// </summary>
-        private static DataField gPRVADD_ZIP = new DataField("PRVADD_ZIP", enDataType.String);
+        private static DataField gPRVADD_ZIP = new DataField("PRVADD_ZIP", DataFieldType.String);
         public static DataField _PRVADD_ZIP
         {
             get
@@ -120,7 +120,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVADD_ZIP;
             }
         }
-        private static DataField gPRVADD_STATUS = new DataField("PRVADD_STATUS", enDataType.String);
+        private static DataField gPRVADD_STATUS = new DataField("PRVADD_STATUS", DataFieldType.String);
         public static DataField _PRVADD_STATUS
         {
             get
@@ -128,7 +128,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVADD_STATUS;
             }
         }
-        private static DataField gPRVADD_REGDATE = new DataField("PRVADD_REGDATE", enDataType.DateTime);
+        private static DataField gPRVADD_REGDATE = new DataField("PRVADD_REGDATE", DataFieldType.DateTime);
         public static DataField _PRVADD_REGDATE
         {
             get
@@ -136,7 +136,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVADD_REGDATE;
             }
         }
-        private static DataField gPRVADD_REGUSER = new DataField("PRVADD_REGUSER", enDataType.String);
+        private static DataField gPRVADD_REGUSER = new DataField("PRVADD_REGUSER", DataFieldType.String);
         public static DataField _PRVADD_REGUSER
         {
             get
@@ -144,7 +144,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVADD_REGUSER;
             }
         }
-        private static DataField gCIT_ID = new DataField("CIT_ID", enDataType.Numeric);
+        private static DataField gCIT_ID = new DataField("CIT_ID", DataFieldType.Numeric);
         public static DataField _CIT_ID
         {
             get
@@ -152,7 +152,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gCIT_ID;
             }
         }
-        private static DataField gLTR_ID = new DataField("LTR_ID", enDataType.Numeric);
+        private static DataField gLTR_ID = new DataField("LTR_ID", DataFieldType.Numeric);
         public static DataField _LTR_ID
         {
             get

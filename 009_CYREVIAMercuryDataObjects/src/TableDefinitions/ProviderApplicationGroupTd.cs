@@ -21,11 +21,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// These initializers must stay above gTableFields, because static fields initialize in
         /// declaration order.
         /// </summary>
-        private static DataField gPAG_ID = new DataField("PAG_ID", DbTypeExtended.Numeric);
-        private static DataField gPAG_DESC = new DataField("PAG_DESC", DbTypeExtended.String);
-        private static DataField gPAG_STATUS = new DataField("PAG_STATUS", DbTypeExtended.String);
-        private static DataField gPAG_REGDATE = new DataField("PAG_REGDATE", DbTypeExtended.DateTime);
-        private static DataField gPAG_REGUSER = new DataField("PAG_REGUSER", DbTypeExtended.String);
+        private static DataField gPAG_ID = new DataField("PAG_ID", DataFieldType.Numeric);
+        private static DataField gPAG_DESC = new DataField("PAG_DESC", DataFieldType.String);
+        private static DataField gPAG_STATUS = new DataField("PAG_STATUS", DataFieldType.String);
+        private static DataField gPAG_REGDATE = new DataField("PAG_REGDATE", DataFieldType.DateTime);
+        private static DataField gPAG_REGUSER = new DataField("PAG_REGUSER", DataFieldType.String);
         /// <summary>
         /// One shared mutable list; changes made through TableFields are seen by every caller.
         /// </summary>

@@ -30,14 +30,14 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// These must be declared before gTableFields; static initializers run in textual order,
         /// and a field declared later would still be null when the list is built.
         /// </summary>
-        private static DataField gPAGAPP_ID = new DataField("PAGAPP_ID", DbTypeExtended.Numeric);
-        private static DataField gPAG_ID = new DataField("PAG_ID", DbTypeExtended.Numeric);
-        private static DataField gISS_ID = new DataField("ISS_ID", DbTypeExtended.Numeric);
-        private static DataField gAPP_ID = new DataField("APP_ID", DbTypeExtended.Numeric);
-        private static DataField gPAGAPP_PRIORITYORDER = new DataField("PAGAPP_PRIORITYORDER", DbTypeExtended.String);
-        private static DataField gPAGAPP_STATUS = new DataField("PAGAPP_STATUS", DbTypeExtended.String);
-        private static DataField gPAGAPP_REGDATE = new DataField("PAGAPP_REGDATE", DbTypeExtended.String);
-        private static DataField gPAGAPP_REGUSER = new DataField("PAGAPP_REGUSER", DbTypeExtended.String);
+        private static DataField gPAGAPP_ID = new DataField("PAGAPP_ID", DataFieldType.Numeric);
+        private static DataField gPAG_ID = new DataField("PAG_ID", DataFieldType.Numeric);
+        private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Numeric);
+        private static DataField gAPP_ID = new DataField("APP_ID", DataFieldType.Numeric);
+        private static DataField gPAGAPP_PRIORITYORDER = new DataField("PAGAPP_PRIORITYORDER", DataFieldType.String);
+        private static DataField gPAGAPP_STATUS = new DataField("PAGAPP_STATUS", DataFieldType.String);
+        private static DataField gPAGAPP_REGDATE = new DataField("PAGAPP_REGDATE", DataFieldType.String);
+        private static DataField gPAGAPP_REGUSER = new DataField("PAGAPP_REGUSER", DataFieldType.String);
         /// <summary>
         /// Built once and shared; any change made through TableFields affects every caller.
         /// </summary>

@@ -13,7 +13,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return "ProviderDocuments";
             }
         }
-        private static DataField gPRV_ID = new DataField("PRV_ID", enDataType.Numeric);
+        private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Numeric);
         public static DataField _PRV_ID
         {
             get
@@ -21,7 +21,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_ID;
             }
         }
-        private static DataField gDT_ID = new DataField("DT_ID", enDataType.Numeric);
+        private static DataField gDT_ID = new DataField("DT_ID", DataFieldType.Numeric);
         public static DataField _DT_ID
         {
             get
@@ -32,7 +32,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Sequence number that separates the documents of one provider.
         /// </summary>
-        private static DataField gPRVDOC_SEQNBR = new DataField("PRVDOC_SEQNBR", enDataType.Numeric);
+        private static DataField gPRVDOC_SEQNBR = new DataField("PRVDOC_SEQNBR", DataFieldType.Numeric);
         public static DataField _PRVDOC_SEQNBR
         {
             get
@@ -43,7 +43,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// The document number is a String, so punctuation and leading zeros are kept as entered.
         /// </summary>
-        private static DataField gPRVDOC_NUMBER = new DataField("PRVDOC_NUMBER", enDataType.String);
+        private static DataField gPRVDOC_NUMBER = new DataField("PRVDOC_NUMBER", DataFieldType.String);
         public static DataField _PRVDOC_NUMBER
         {
             get
@@ -51,7 +51,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVDOC_NUMBER;
             }
         }
-        private static DataField gPRVDOC_STATUS = new DataField("PRVDOC_STATUS", enDataType.String);
+        private static DataField gPRVDOC_STATUS = new DataField("PRVDOC_STATUS", DataFieldType.String);
         public static DataField _PRVDOC_STATUS
         {
             get
@@ -59,7 +59,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVDOC_STATUS;
             }
         }
-        private static DataField gPRVDOC_REGDATE = new DataField("PRVDOC_REGDATE", enDataType.DateTime);
+        private static DataField gPRVDOC_REGDATE = new DataField("PRVDOC_REGDATE", DataFieldType.DateTime);
         public static DataField _PRVDOC_REGDATE
         {
             get
@@ -67,7 +67,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVDOC_REGDATE;
             }
         }
-        private static DataField gPRVDOC_REGUSER = new DataField("PRVDOC_REGUSER", enDataType.String);
+        private static DataField gPRVDOC_REGUSER = new DataField("PRVDOC_REGUSER", DataFieldType.String);
         public static DataField _PRVDOC_REGUSER
         {
             get

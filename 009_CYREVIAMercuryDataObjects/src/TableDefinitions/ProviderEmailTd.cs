@@ -16,7 +16,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return "ProviderEmails";
             }
         }
-        private static DataField gPRV_ID = new DataField("PRV_ID", enDataType.Numeric);
+        private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Numeric);
         public static DataField _PRV_ID
         {
             get
@@ -24,7 +24,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_ID;
             }
         }
-        private static DataField gEMT_ID = new DataField("EMT_ID", enDataType.Numeric);
+        private static DataField gEMT_ID = new DataField("EMT_ID", DataFieldType.Numeric);
         public static DataField _EMT_ID
         {
             get
@@ -35,7 +35,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Second key field alongside PRV_ID. Values only need to be unique within one provider.
         /// </summary>
-        private static DataField gPRVEM_SEQNBR = new DataField("PRVEM_SEQNBR", enDataType.Numeric);
+        private static DataField gPRVEM_SEQNBR = new DataField("PRVEM_SEQNBR", DataFieldType.Numeric);
         public static DataField _PRVEM_SEQNBR
         {
             get
@@ -43,7 +43,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVEM_SEQNBR;
             }
         }
-        private static DataField gPRVEM_ACCOUNT = new DataField("PRVEM_ACCOUNT", enDataType.String);
+        private static DataField gPRVEM_ACCOUNT = new DataField("PRVEM_ACCOUNT", DataFieldType.String);
         public static DataField _PRVEM_ACCOUNT
         {
             get
@@ -51,7 +51,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVEM_ACCOUNT;
             }
         }
-        private static DataField gPRVEM_STATUS = new DataField("PRVEM_STATUS", enDataType.String);
+        private static DataField gPRVEM_STATUS = new DataField("PRVEM_STATUS", DataFieldType.String);
         public static DataField _PRVEM_STATUS
         {
             get
@@ -59,7 +59,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVEM_STATUS;
             }
         }
-        private static DataField gPRVEM_REGDATE = new DataField("PRVEM_REGDATE", enDataType.DateTime);
+        private static DataField gPRVEM_REGDATE = new DataField("PRVEM_REGDATE", DataFieldType.DateTime);
         public static DataField _PRVEM_REGDATE
         {
             get
@@ -67,7 +67,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVEM_REGDATE;
             }
         }
-        private static DataField gPRVEM_REGUSER = new DataField("PRVEM_REGUSER", enDataType.String);
+        private static DataField gPRVEM_REGUSER = new DataField("PRVEM_REGUSER", DataFieldType.String);
         public static DataField _PRVEM_REGUSER
         {
             get

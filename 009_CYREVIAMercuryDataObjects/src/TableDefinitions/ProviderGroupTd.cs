@@ -13,7 +13,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return "ProviderGroups";
             }
         }
-        private static DataField gPRV_ID = new DataField("PRV_ID", enDataType.Numeric);
+        private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Numeric);
         public static DataField _PRV_ID
         {
             get
@@ -24,7 +24,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Sequence number of a group row within one provider.
         /// </summary>
-        private static DataField gPRVGRP_SEQNBR = new DataField("PRVGRP_SEQNBR", enDataType.Numeric);
+        private static DataField gPRVGRP_SEQNBR = new DataField("PRVGRP_SEQNBR", DataFieldType.Numeric);
         public static DataField _PRVGRP_SEQNBR
         {
             get
@@ -32,7 +32,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVGRP_SEQNBR;
             }
         }
-        private static DataField gPRVGRP_DESC = new DataField("PRVGRP_DESC", enDataType.String);
+        private static DataField gPRVGRP_DESC = new DataField("PRVGRP_DESC", DataFieldType.String);
         public static DataField _PRVGRP_DESC
         {
             get
@@ -40,7 +40,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVGRP_DESC;
             }
         }
-        private static DataField gPRVGRP_STATUS = new DataField("PRVGRP_STATUS", enDataType.String);
+        private static DataField gPRVGRP_STATUS = new DataField("PRVGRP_STATUS", DataFieldType.String);
         public static DataField _PRVGRP_STATUS
         {
             get
@@ -48,7 +48,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVGRP_STATUS;
             }
         }
-        private static DataField gPRVGRP_REGDATE = new DataField("PRVGRP_REGDATE", enDataType.DateTime);
+        private static DataField gPRVGRP_REGDATE = new DataField("PRVGRP_REGDATE", DataFieldType.DateTime);
         public static DataField _PRVGRP_REGDATE
         {
             get
@@ -56,7 +56,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVGRP_REGDATE;
             }
         }
-        private static DataField gPRVGRP_REGUSER = new DataField("PRVGRP_REGUSER", enDataType.String);
+        private static DataField gPRVGRP_REGUSER = new DataField("PRVGRP_REGUSER", DataFieldType.String);
         public static DataField _PRVGRP_REGUSER
         {
             get
@@ -68,7 +68,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// This type column is declared after the audit columns. The order of declaration has no
         /// effect on the table itself.
         /// </summary>
-        private static DataField gPRVGRPTP_ID = new DataField("PRVGRPTP_ID", enDataType.Numeric);
+        private static DataField gPRVGRPTP_ID = new DataField("PRVGRPTP_ID", DataFieldType.Numeric);
         public static DataField _PRVGRPTP_ID
         {
             get

@@ -15,7 +15,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return "ProvidersInfo";
             }
         }
-        private static DataField gPRV_ID = new DataField("PRV_ID", enDataType.Numeric);
+        private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Numeric);
         public static DataField _PRV_ID
         {
             get
@@ -23,7 +23,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_ID;
             }
         }
-        private static DataField gPRVINF_SEQNBR = new DataField("PRVINF_SEQNBR", enDataType.Numeric);
+        private static DataField gPRVINF_SEQNBR = new DataField("PRVINF_SEQNBR", DataFieldType.Numeric);
         public static DataField _PRVINF_SEQNBR
         {
             get
@@ -34,7 +34,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Column that holds the access password value, typed String.
         /// </summary>
-        private static DataField gPRVINF_PSW = new DataField("PRVINF_PSW", enDataType.String);
+        private static DataField gPRVINF_PSW = new DataField("PRVINF_PSW", DataFieldType.String);
         public static DataField _PRVINF_PSW
         {
             get
@@ -45,7 +45,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Flag or value tied to updating the password. It is typed String, not Boolean.
         /// </summary>
-        private static DataField gPRVINF_UPDATEPSW = new DataField("PRVINF_UPDATEPSW", enDataType.String);
+        private static DataField gPRVINF_UPDATEPSW = new DataField("PRVINF_UPDATEPSW", DataFieldType.String);
         public static DataField _PRVINF_UPDATEPSW
         {
             get
@@ -53,7 +53,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVINF_UPDATEPSW;
             }
         }
-        private static DataField gPRVINF_STATUS = new DataField("PRVINF_STATUS", enDataType.String);
+        private static DataField gPRVINF_STATUS = new DataField("PRVINF_STATUS", DataFieldType.String);
         public static DataField _PRVINF_STATUS
         {
             get
@@ -61,7 +61,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVINF_STATUS;
             }
         }
-        private static DataField gPRVINF_REGDATE = new DataField("PRVINF_REGDATE", enDataType.DateTime);
+        private static DataField gPRVINF_REGDATE = new DataField("PRVINF_REGDATE", DataFieldType.DateTime);
         public static DataField _PRVINF_REGDATE
         {
             get
@@ -69,7 +69,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRVINF_REGDATE;
             }
         }
-        private static DataField gPRVINF_REGUSER = new DataField("PRVINF_REGUSER", enDataType.String);
+        private static DataField gPRVINF_REGUSER = new DataField("PRVINF_REGUSER", DataFieldType.String);
         public static DataField _PRVINF_REGUSER
         {
             get

@@ -21,17 +21,17 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
    		/// Eleven columns are declared. SG_GROUPID and PRV_ID carry no PRO_ prefix, and PRV_ID
    		/// shares its name with a column in ELDERLIES and PreRegistrationStudent.
    		/// </summary>
-   		private static DataField gPRO_ID = new DataField("PRO_ID", DataField.DataFieldType.Number);
-   		private static DataField gSG_GROUPID = new DataField("SG_GROUPID", DataField.DataFieldType.Number);
-   		private static DataField gPRV_ID = new DataField("PRV_ID", DataField.DataFieldType.Number);
-   		private static DataField gPRO_NAME = new DataField("PRO_NAME", DataField.DataFieldType.String);
-   		private static DataField gPRO_LOGIN = new DataField("PRO_LOGIN", DataField.DataFieldType.String);
-   		private static DataField gPRO_PASSWORD = new DataField("PRO_PASSWORD", DataField.DataFieldType.String);
-   		private static DataField gPRO_DOCNBR = new DataField("PRO_DOCNBR", DataField.DataFieldType.String);
-   		private static DataField gPRO_TYPE = new DataField("PRO_TYPE", DataField.DataFieldType.String);
-   		private static DataField gPRO_REGUSER = new DataField("PRO_REGUSER", DataField.DataFieldType.String);
-   		private static DataField gPRO_STATUS = new DataField("PRO_STATUS", DataField.DataFieldType.String);
-   		private static DataField gPRO_REGDATE = new DataField("PRO_REGDATE", DataField.DataFieldType.Date);
+   		private static DataField gPRO_ID = new DataField("PRO_ID", DataFieldType.Number);
+   		private static DataField gSG_GROUPID = new DataField("SG_GROUPID", DataFieldType.Number);
+   		private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Number);
+   		private static DataField gPRO_NAME = new DataField("PRO_NAME", DataFieldType.String);
+   		private static DataField gPRO_LOGIN = new DataField("PRO_LOGIN", DataFieldType.String);
+   		private static DataField gPRO_PASSWORD = new DataField("PRO_PASSWORD", DataFieldType.String);
+   		private static DataField gPRO_DOCNBR = new DataField("PRO_DOCNBR", DataFieldType.String);
+   		private static DataField gPRO_TYPE = new DataField("PRO_TYPE", DataFieldType.String);
+   		private static DataField gPRO_REGUSER = new DataField("PRO_REGUSER", DataFieldType.String);
+   		private static DataField gPRO_STATUS = new DataField("PRO_STATUS", DataFieldType.String);
+   		private static DataField gPRO_REGDATE = new DataField("PRO_REGDATE", DataFieldType.Date);
 
         /// <summary>
         /// A key list exists, but there is no TableFields. This table therefore has no ordered

@@ -15,7 +15,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return "Providers";
             }
         }
-        private static DataField gPRV_ID = new DataField("PRV_ID", enDataType.Numeric);
+        private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Numeric);
         public static DataField _PRV_ID
         {
             get
@@ -23,7 +23,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_ID;
             }
         }
-        private static DataField gPRV_SHORTDESC = new DataField("PRV_SHORTDESC", enDataType.String);
+        private static DataField gPRV_SHORTDESC = new DataField("PRV_SHORTDESC", DataFieldType.String);
         public static DataField _PRV_SHORTDESC
         {
             get
@@ -35,7 +35,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// The state registration is stored as a String, so formatting characters and leading zeros
         /// are kept.
         /// </summary>
-        private static DataField gPRV_INSCRESTADUAL = new DataField("PRV_INSCRESTADUAL", enDataType.String);
+        private static DataField gPRV_INSCRESTADUAL = new DataField("PRV_INSCRESTADUAL", DataFieldType.String);
         public static DataField _PRV_INSCRESTADUAL
         {
             get
@@ -47,7 +47,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// Numeric reference to another table, held as a plain DataField. No relation is enforced
         /// here.
         /// </summary>
-        private static DataField gTPS_ID = new DataField("TPS_ID", enDataType.Numeric);
+        private static DataField gTPS_ID = new DataField("TPS_ID", DataFieldType.Numeric);
         public static DataField _TPS_ID
         {
             get
@@ -55,7 +55,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gTPS_ID;
             }
         }
-        private static DataField gPRV_INSCRMUNICIPAL = new DataField("PRV_INSCRMUNICIPAL", enDataType.String);
+        private static DataField gPRV_INSCRMUNICIPAL = new DataField("PRV_INSCRMUNICIPAL", DataFieldType.String);
         public static DataField _PRV_INSCRMUNICIPAL
         {
             get
@@ -63,7 +63,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_INSCRMUNICIPAL;
             }
         }
-        private static DataField gPRV_DESC = new DataField("PRV_DESC", enDataType.String);
+        private static DataField gPRV_DESC = new DataField("PRV_DESC", DataFieldType.String);
         public static DataField _PRV_DESC
         {
             get
@@ -71,7 +71,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_DESC;
             }
         }
-        private static DataField gPRV_LONGDESC = new DataField("PRV_LONGDESC", enDataType.String);
+        private static DataField gPRV_LONGDESC = new DataField("PRV_LONGDESC", DataFieldType.String);
         public static DataField _PRV_LONGDESC
         {
             get
@@ -79,7 +79,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_LONGDESC;
             }
         }
-        private static DataField gPRV_CONTACT = new DataField("PRV_CONTACT", enDataType.String);
+        private static DataField gPRV_CONTACT = new DataField("PRV_CONTACT", DataFieldType.String);
         public static DataField _PRV_CONTACT
         {
             get
@@ -87,7 +87,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_CONTACT;
             }
         }
-        private static DataField gPRV_STATUS = new DataField("PRV_STATUS", enDataType.String);
+        private static DataField gPRV_STATUS = new DataField("PRV_STATUS", DataFieldType.String);
         public static DataField _PRV_STATUS
         {
             get
@@ -95,7 +95,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_STATUS;
             }
         }
-        private static DataField gPRV_REGDATE = new DataField("PRV_REGDATE", enDataType.DateTime);
+        private static DataField gPRV_REGDATE = new DataField("PRV_REGDATE", DataFieldType.DateTime);
         public static DataField _PRV_REGDATE
         {
             get
@@ -103,7 +103,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_REGDATE;
             }
         }
-        private static DataField gPRV_REGUSER = new DataField("PRV_REGUSER", enDataType.String);
+        private static DataField gPRV_REGUSER = new DataField("PRV_REGUSER", DataFieldType.String);
         public static DataField _PRV_REGUSER
         {
             get
@@ -115,7 +115,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// The fee columns are Numeric. The plain and _CORP variants are separate columns, and each
         /// must be read on its own.
         /// </summary>
-        private static DataField gPRV_ADMINTAX = new DataField("PRV_ADMINTAX", enDataType.Numeric);
+        private static DataField gPRV_ADMINTAX = new DataField("PRV_ADMINTAX", DataFieldType.Numeric);
         public static DataField _PRV_ADMINTAX
         {
             get
@@ -127,7 +127,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// Minimum counterpart of PRV_ADMINTAX, held in a separate column. Nothing in this class
         /// ties the two values together.
         /// </summary>
-        private static DataField gPRV_MINADMINTAX = new DataField("PRV_MINADMINTAX", enDataType.Numeric);
+        private static DataField gPRV_MINADMINTAX = new DataField("PRV_MINADMINTAX", DataFieldType.Numeric);
         public static DataField _PRV_MINADMINTAX
         {
             get
@@ -140,7 +140,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// min/max pair is two independent columns, so any ordering between them must be checked by
         /// callers.
         /// </summary>
-        private static DataField gPRV_MAXIMUMCARD_CORP = new DataField("PRV_MAXIMUMCARD_CORP", enDataType.Numeric);
+        private static DataField gPRV_MAXIMUMCARD_CORP = new DataField("PRV_MAXIMUMCARD_CORP", DataFieldType.Numeric);
         public static DataField _PRV_MAXIMUMCARD_CORP
         {
             get
@@ -148,7 +148,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_MAXIMUMCARD_CORP;
             }
         }
-        private static DataField gPRV_CARDVALUE_CORP = new DataField("PRV_CARDVALUE_CORP", enDataType.Numeric);
+        private static DataField gPRV_CARDVALUE_CORP = new DataField("PRV_CARDVALUE_CORP", DataFieldType.Numeric);
         public static DataField _PRV_CARDVALUE_CORP
         {
             get
@@ -156,7 +156,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_CARDVALUE_CORP;
             }
         }
-        private static DataField gPRV_ADMINTAXCARD_CORP = new DataField("PRV_ADMINTAXCARD_CORP", enDataType.Numeric);
+        private static DataField gPRV_ADMINTAXCARD_CORP = new DataField("PRV_ADMINTAXCARD_CORP", DataFieldType.Numeric);
         public static DataField _PRV_ADMINTAXCARD_CORP
         {
             get
@@ -164,7 +164,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_ADMINTAXCARD_CORP;
             }
         }
-        private static DataField gPRV_MINADMINTAXCARD_CORP = new DataField("PRV_MINADMINTAXCARD_CORP", enDataType.Numeric);
+        private static DataField gPRV_MINADMINTAXCARD_CORP = new DataField("PRV_MINADMINTAXCARD_CORP", DataFieldType.Numeric);
         public static DataField _PRV_MINADMINTAXCARD_CORP
         {
             get
@@ -172,7 +172,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_MINADMINTAXCARD_CORP;
             }
         }
-        private static DataField gPRV_ADMINTAX_CORP = new DataField("PRV_ADMINTAX_CORP", enDataType.Numeric);
+        private static DataField gPRV_ADMINTAX_CORP = new DataField("PRV_ADMINTAX_CORP", DataFieldType.Numeric);
         public static DataField _PRV_ADMINTAX_CORP
         {
             get
@@ -180,7 +180,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_ADMINTAX_CORP;
             }
         }
-        private static DataField gPRV_MINADMINTAX_CORP = new DataField("PRV_MINADMINTAX_CORP", enDataType.Numeric);
+        private static DataField gPRV_MINADMINTAX_CORP = new DataField("PRV_MINADMINTAX_CORP", DataFieldType.Numeric);
         public static DataField _PRV_MINADMINTAX_CORP
         {
             get
@@ -192,7 +192,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// The minimum for the first recharge is a separate column from the minimum for later
         /// recharges.
         /// </summary>
-        private static DataField gPRV_MINFIRSTRECHARGE_CORP = new DataField("PRV_MINFIRSTRECHARGE_CORP", enDataType.Numeric);
+        private static DataField gPRV_MINFIRSTRECHARGE_CORP = new DataField("PRV_MINFIRSTRECHARGE_CORP", DataFieldType.Numeric);
         public static DataField _PRV_MINFIRSTRECHARGE_CORP
         {
             get
@@ -200,7 +200,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_MINFIRSTRECHARGE_CORP;
             }
         }
-        private static DataField gPRV_MINRECHARGE_CORP = new DataField("PRV_MINRECHARGE_CORP", enDataType.Numeric);
+        private static DataField gPRV_MINRECHARGE_CORP = new DataField("PRV_MINRECHARGE_CORP", DataFieldType.Numeric);
         public static DataField _PRV_MINRECHARGE_CORP
         {
             get
@@ -208,7 +208,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_MINRECHARGE_CORP;
             }
         }
-        private static DataField gPRV_MAXRECHARGE_CORP = new DataField("PRV_MAXRECHARGE_CORP", enDataType.Numeric);
+        private static DataField gPRV_MAXRECHARGE_CORP = new DataField("PRV_MAXRECHARGE_CORP", DataFieldType.Numeric);
         public static DataField _PRV_MAXRECHARGE_CORP
         {
             get
@@ -216,7 +216,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_MAXRECHARGE_CORP;
             }
         }
-        private static DataField gPRV_MINCARDORDER_CORP = new DataField("PRV_MINCARDORDER_CORP", enDataType.Numeric);
+        private static DataField gPRV_MINCARDORDER_CORP = new DataField("PRV_MINCARDORDER_CORP", DataFieldType.Numeric);
         public static DataField _PRV_MINCARDORDER_CORP
         {
             get
@@ -224,7 +224,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_MINCARDORDER_CORP;
             }
         }
-        private static DataField gPRV_MAXCARDORDER_CORP = new DataField("PRV_MAXCARDORDER_CORP", enDataType.Numeric);
+        private static DataField gPRV_MAXCARDORDER_CORP = new DataField("PRV_MAXCARDORDER_CORP", DataFieldType.Numeric);
         public static DataField _PRV_MAXCARDORDER_CORP
         {
             get
@@ -235,7 +235,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// The card type is Numeric. Its meaning is decided by the code that reads it.
         /// </summary>
-        private static DataField gPRV_CARDTYPE = new DataField("PRV_CARDTYPE", enDataType.Numeric);
+        private static DataField gPRV_CARDTYPE = new DataField("PRV_CARDTYPE", DataFieldType.Numeric);
         public static DataField _PRV_CARDTYPE
         {
             get
@@ -243,7 +243,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPRV_CARDTYPE;
             }
         }
-        private static DataField gPRV_CONTACT_CORP = new DataField("PRV_CONTACT_CORP", enDataType.String);
+        private static DataField gPRV_CONTACT_CORP = new DataField("PRV_CONTACT_CORP", DataFieldType.String);
         public static DataField _PRV_CONTACT_CORP
         {
             get
@@ -254,7 +254,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Numeric references to other tables, declared after the business columns.
         /// </summary>
-        private static DataField gBK_ID = new DataField("BK_ID", enDataType.Numeric);
+        private static DataField gBK_ID = new DataField("BK_ID", DataFieldType.Numeric);
         public static DataField _BK_ID
         {
             get
@@ -262,7 +262,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gBK_ID;
             }
         }
-        private static DataField gCED_ID = new DataField("CED_ID", enDataType.Numeric);
+        private static DataField gCED_ID = new DataField("CED_ID", DataFieldType.Numeric);
         public static DataField _CED_ID
         {
             get

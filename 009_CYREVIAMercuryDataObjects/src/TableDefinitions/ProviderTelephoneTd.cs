@@ -6,18 +6,18 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
   {
     #region Attributes
 
-    private static DataField gPRV_ID = new DataField("PRV_ID", DataField.NumberType);
-    private static DataField gTT_ID = new DataField("TT_ID", DataField.NumberType);
-    private static DataField gPRVTEL_SEQNBR = new DataField("PRVTEL_SEQNBR", DataField.NumberType);
+    private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Number);
+    private static DataField gTT_ID = new DataField("TT_ID", DataFieldType.Number);
+    private static DataField gPRVTEL_SEQNBR = new DataField("PRVTEL_SEQNBR", DataFieldType.Number);
     /// <summary>
     /// The area code is NumberType, while the number and complement are CharType text.
     /// </summary>
-    private static DataField gPRVTEL_AREACODE = new DataField("PRVTEL_AREACODE", DataField.NumberType);
-    private static DataField gPRVTEL_NUMBER = new DataField("PRVTEL_NUMBER", DataField.CharType);
-    private static DataField gPRVTEL_COMPLEMENT = new DataField("PRVTEL_COMPLEMENT", DataField.CharType);
-    private static DataField gPRVTEL_STATUS = new DataField("PRVTEL_STATUS", DataField.CharType);
-    private static DataField gPRVTEL_REGDATE = new DataField("PRVTEL_REGDATE", DataField.DateTimeType);
-    private static DataField gPRVTEL_REGUSER = new DataField("PRVTEL_REGUSER", DataField.CharType);
+    private static DataField gPRVTEL_AREACODE = new DataField("PRVTEL_AREACODE", DataFieldType.Number);
+    private static DataField gPRVTEL_NUMBER = new DataField("PRVTEL_NUMBER", DataFieldType.String);
+    private static DataField gPRVTEL_COMPLEMENT = new DataField("PRVTEL_COMPLEMENT", DataFieldType.String);
+    private static DataField gPRVTEL_STATUS = new DataField("PRVTEL_STATUS", DataFieldType.String);
+    private static DataField gPRVTEL_REGDATE = new DataField("PRVTEL_REGDATE", DataFieldType.DateTime);
+    private static DataField gPRVTEL_REGUSER = new DataField("PRVTEL_REGUSER", DataFieldType.String);
 
     /// <summary>
     /// The key is PRV_ID plus PRVTEL_SEQNBR. TT_ID is not part of it, so a sequence number must be

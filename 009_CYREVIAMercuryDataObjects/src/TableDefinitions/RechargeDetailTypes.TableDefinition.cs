@@ -15,7 +15,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 		}	
 
         public static DataField _RDT_ID { get { return gRDT_ID; } }
-        private static DataField gRDT_ID = new DataField("RDT_ID", DataField.pkInt);
+        private static DataField gRDT_ID = new DataField("RDT_ID", DataFieldType.Int);
 
         /// <summary>
         /// These numbers are matched against RDT_ID rows, so a renumbering here must go together
@@ -29,7 +29,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         }
                     
         public static DataField _RDT_DESC { get { return gRDT_DESC; } }
-        private static DataField gRDT_DESC = new DataField("RDT_DESC", DataField.pkString);        
+        private static DataField gRDT_DESC = new DataField("RDT_DESC", DataFieldType.String);        
                 
         private static readonly List<DataField> _PKFields = new List<DataField>
             {

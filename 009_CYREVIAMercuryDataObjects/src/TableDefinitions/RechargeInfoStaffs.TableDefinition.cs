@@ -14,105 +14,105 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         }
 
         public static DataField _RI_ID { get { return gRI_ID; } }
-        private static DataField gRI_ID = new DataField("RI_ID", DataField.pkInt);
+        private static DataField gRI_ID = new DataField("RI_ID", DataFieldType.Int);
 
         public static DataField _RISTF_ID { get { return gRISTF_ID; } }
-        private static DataField gRISTF_ID = new DataField("RISTF_ID", DataField.pkInt);
+        private static DataField gRISTF_ID = new DataField("RISTF_ID", DataFieldType.Int);
 
         public static DataField _PRV_ID { get { return gPRV_ID; } }
-        private static DataField gPRV_ID = new DataField("PRV_ID", DataField.pkInt);
+        private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Int);
 
         public static DataField _PRVGRP_SEQNBR { get { return gPRVGRP_SEQNBR; } }
-        private static DataField gPRVGRP_SEQNBR = new DataField("PRVGRP_SEQNBR", DataField.pkInt);
+        private static DataField gPRVGRP_SEQNBR = new DataField("PRVGRP_SEQNBR", DataFieldType.Int);
 
         /// <summary>
         /// DT_ID and DT_ID2 carry the document types of RISTF_DOCNBR and RISTF_DOCNBR2, as listed
         /// in DocumentTypesTd.
         /// </summary>
         public static DataField _DT_ID { get { return gDT_ID; } }
-        private static DataField gDT_ID = new DataField("DT_ID", DataField.pkInt);
+        private static DataField gDT_ID = new DataField("DT_ID", DataFieldType.Int);
 
         public static DataField _RISTF_NAME { get { return gRISTF_NAME; } }
-        private static DataField gRISTF_NAME = new DataField("RISTF_NAME", DataField.pkString);
+        private static DataField gRISTF_NAME = new DataField("RISTF_NAME", DataFieldType.String);
 
         public static DataField _RISTF_BIRTHDATE { get { return gRISTF_BIRTHDATE; } }
-        private static DataField gRISTF_BIRTHDATE = new DataField("RISTF_BIRTHDATE", DataField.pkDate);
+        private static DataField gRISTF_BIRTHDATE = new DataField("RISTF_BIRTHDATE", DataFieldType.Date);
 
         public static DataField _RISTF_NAMEMOTHER { get { return gRISTF_NAMEMOTHER; } }
-        private static DataField gRISTF_NAMEMOTHER = new DataField("RISTF_NAMEMOTHER", DataField.pkString);
+        private static DataField gRISTF_NAMEMOTHER = new DataField("RISTF_NAMEMOTHER", DataFieldType.String);
 
         public static DataField _RISTF_DOCNBR { get { return gRISTF_DOCNBR; } }
-        private static DataField gRISTF_DOCNBR = new DataField("RISTF_DOCNBR", DataField.pkString);
+        private static DataField gRISTF_DOCNBR = new DataField("RISTF_DOCNBR", DataFieldType.String);
 
         public static DataField _RISTF_HRID { get { return gRISTF_HRID; } }
-        private static DataField gRISTF_HRID = new DataField("RISTF_HRID", DataField.pkString);
+        private static DataField gRISTF_HRID = new DataField("RISTF_HRID", DataFieldType.String);
 
         /// <summary>
         /// Integer quantity kept per staff entry. Any daily limit check belongs to the code that
         /// reads it.
         /// </summary>
         public static DataField _RISTF_QTDPERDAY { get { return gRISTF_QTDPERDAY; } }
-        private static DataField gRISTF_QTDPERDAY = new DataField("RISTF_QTDPERDAY", DataField.pkInt);
+        private static DataField gRISTF_QTDPERDAY = new DataField("RISTF_QTDPERDAY", DataFieldType.Int);
 
         public static DataField _RISTF_STATUS { get { return gRISTF_STATUS; } }
-        private static DataField gRISTF_STATUS = new DataField("RISTF_STATUS", DataField.pkString);
+        private static DataField gRISTF_STATUS = new DataField("RISTF_STATUS", DataFieldType.String);
 
         public static DataField _RISTF_REGDATE { get { return gRISTF_REGDATE; } }
-        private static DataField gRISTF_REGDATE = new DataField("RISTF_REGDATE", DataField.pkDate);
+        private static DataField gRISTF_REGDATE = new DataField("RISTF_REGDATE", DataFieldType.Date);
 
         public static DataField _RISTF_REGUSER { get { return gRISTF_REGUSER; } }
-        private static DataField gRISTF_REGUSER = new DataField("RISTF_REGUSER", DataField.pkString);
+        private static DataField gRISTF_REGUSER = new DataField("RISTF_REGUSER", DataFieldType.String);
 
         public static DataField _RISTF_ST_CODE { get { return gRISTF_ST_CODE; } }
-        private static DataField gRISTF_ST_CODE = new DataField("RISTF_ST_CODE", DataField.pkString);
+        private static DataField gRISTF_ST_CODE = new DataField("RISTF_ST_CODE", DataFieldType.String);
 
         public static DataField _RISTF_ADDRESS { get { return gRISTF_ADDRESS; } }
-        private static DataField gRISTF_ADDRESS = new DataField("RISTF_ADDRESS", DataField.pkString);
+        private static DataField gRISTF_ADDRESS = new DataField("RISTF_ADDRESS", DataFieldType.String);
 
         public static DataField _RISTF_ADDNBR { get { return gRISTF_ADDNBR; } }
-        private static DataField gRISTF_ADDNBR = new DataField("RISTF_ADDNBR", DataField.pkString);
+        private static DataField gRISTF_ADDNBR = new DataField("RISTF_ADDNBR", DataFieldType.String);
 
         public static DataField _RISTF_ADDCOMP { get { return gRISTF_ADDCOMP; } }
-        private static DataField gRISTF_ADDCOMP = new DataField("RISTF_ADDCOMP", DataField.pkString);
+        private static DataField gRISTF_ADDCOMP = new DataField("RISTF_ADDCOMP", DataFieldType.String);
 
         public static DataField _RISTF_DISTRICT { get { return gRISTF_DISTRICT; } }
-        private static DataField gRISTF_DISTRICT = new DataField("RISTF_DISTRICT", DataField.pkString);
+        private static DataField gRISTF_DISTRICT = new DataField("RISTF_DISTRICT", DataFieldType.String);
 
         public static DataField _RISTF_CITY { get { return gRISTF_CITY; } }
-        private static DataField gRISTF_CITY = new DataField("RISTF_CITY", DataField.pkString);
+        private static DataField gRISTF_CITY = new DataField("RISTF_CITY", DataFieldType.String);
 
         /// <summary>
         /// The postal code is held as a string, so leading zeros survive.
         /// </summary>
         public static DataField _RISTF_ZIP { get { return gRISTF_ZIP; } }
-        private static DataField gRISTF_ZIP = new DataField("RISTF_ZIP", DataField.pkString);
+        private static DataField gRISTF_ZIP = new DataField("RISTF_ZIP", DataFieldType.String);
 
         public static DataField _RISTF_DOCNBR2 { get { return gRISTF_DOCNBR2; } }
-        private static DataField gRISTF_DOCNBR2 = new DataField("RISTF_DOCNBR2", DataField.pkString);
+        private static DataField gRISTF_DOCNBR2 = new DataField("RISTF_DOCNBR2", DataFieldType.String);
 
         public static DataField _DT_ID2 { get { return gDT_ID2; } }
-        private static DataField gDT_ID2 = new DataField("DT_ID2", DataField.pkInt);
+        private static DataField gDT_ID2 = new DataField("DT_ID2", DataFieldType.Int);
 
         public static DataField _RISTF_EMAIL { get { return gRISTF_EMAIL; } }
-        private static DataField gRISTF_EMAIL = new DataField("RISTF_EMAIL", DataField.pkString);
+        private static DataField gRISTF_EMAIL = new DataField("RISTF_EMAIL", DataFieldType.String);
 
         public static DataField _RISTF_TEL_AREACODE { get { return gRISTF_TEL_AREACODE; } }
-        private static DataField gRISTF_TEL_AREACODE = new DataField("RISTF_TEL_AREACODE", DataField.pkString);
+        private static DataField gRISTF_TEL_AREACODE = new DataField("RISTF_TEL_AREACODE", DataFieldType.String);
 
         public static DataField _RISTF_TEL_NUMBER { get { return gRISTF_TEL_NUMBER; } }
-        private static DataField gRISTF_TEL_NUMBER = new DataField("RISTF_TEL_NUMBER", DataField.pkString);
+        private static DataField gRISTF_TEL_NUMBER = new DataField("RISTF_TEL_NUMBER", DataFieldType.String);
 
         public static DataField _RISTF_GENDER { get { return gRISTF_GENDER; } }
-        private static DataField gRISTF_GENDER = new DataField("RISTF_GENDER", DataField.pkString);
+        private static DataField gRISTF_GENDER = new DataField("RISTF_GENDER", DataFieldType.String);
 
         public static DataField _FG_ID { get { return gFG_ID; } }
-        private static DataField gFG_ID = new DataField("FG_ID", DataField.pkInt);
+        private static DataField gFG_ID = new DataField("FG_ID", DataFieldType.Int);
 
         public static DataField _SC_ID { get { return gSC_ID; } }
-        private static DataField gSC_ID = new DataField("SC_ID", DataField.pkInt);
+        private static DataField gSC_ID = new DataField("SC_ID", DataFieldType.Int);
 
         public static DataField _RISTF_STATUSGENERATIONCARD { get { return gRISTF_STATUSGENERATIONCARD; } }
-        private static DataField gRISTF_STATUSGENERATIONCARD = new DataField("RISTF_STATUSGENERATIONCARD", DataField.pkString);
+        private static DataField gRISTF_STATUSGENERATIONCARD = new DataField("RISTF_STATUSGENERATIONCARD", DataFieldType.String);
 
         /// <summary>
         /// The key pairs RI_ID with RISTF_ID, so RISTF_ID needs to be unique only within one RI_ID.

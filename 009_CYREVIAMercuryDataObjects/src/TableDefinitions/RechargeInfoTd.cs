@@ -7,24 +7,24 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
 	/// RI_ID.
 	/// </summary>
 	public static class RechargeInfoTd {
-		private static DataField gRI_ID = new DataField("RI_ID", DataType.NumField);
-		private static DataField gPRV_ID = new DataField("PRV_ID", DataType.NumField);
-		private static DataField gUSR_ID = new DataField("USR_ID", DataType.NumField);
-		private static DataField gUT_ID = new DataField("UT_ID", DataType.NumField);
-		private static DataField gUSRUT_SEQNBR = new DataField("USRUT_SEQNBR", DataType.NumField);
-		private static DataField gRI_QTYPERDAY = new DataField("RI_QTYPERDAY", DataType.NumField);
+		private static DataField gRI_ID = new DataField("RI_ID", DataFieldType.Number);
+		private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Number);
+		private static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Number);
+		private static DataField gUT_ID = new DataField("UT_ID", DataFieldType.Number);
+		private static DataField gUSRUT_SEQNBR = new DataField("USRUT_SEQNBR", DataFieldType.Number);
+		private static DataField gRI_QTYPERDAY = new DataField("RI_QTYPERDAY", DataFieldType.Number);
 		/// <summary>
 		/// RI_STATUS is character-typed while RI_CARDTYPE below is numeric, so the two take
 		/// differently typed values.
 		/// </summary>
-		private static DataField gRI_STATUS = new DataField("RI_STATUS", DataType.CharField);
-		private static DataField gRI_REGDATE = new DataField("RI_REGDATE", DataType.DateField);
-		private static DataField gRI_REGUSER = new DataField("RI_REGUSER", DataType.CharField);
-		private static DataField gRI_TEMP = new DataField("RI_TEMP", DataType.NumField);
-		private static DataField gRI_CARDTYPE = new DataField("RI_CARDTYPE", DataType.NumField);
-		private static DataField gRDT_ID = new DataField("RDT_ID", DataType.NumField);
-		private static DataField gCD_ID = new DataField("CD_ID", DataType.NumField);
-		private static DataField gCTE_ID = new DataField("CTE_ID", DataType.NumField);
+		private static DataField gRI_STATUS = new DataField("RI_STATUS", DataFieldType.String);
+		private static DataField gRI_REGDATE = new DataField("RI_REGDATE", DataFieldType.Date);
+		private static DataField gRI_REGUSER = new DataField("RI_REGUSER", DataFieldType.String);
+		private static DataField gRI_TEMP = new DataField("RI_TEMP", DataFieldType.Number);
+		private static DataField gRI_CARDTYPE = new DataField("RI_CARDTYPE", DataFieldType.Number);
+		private static DataField gRDT_ID = new DataField("RDT_ID", DataFieldType.Number);
+		private static DataField gCD_ID = new DataField("CD_ID", DataFieldType.Number);
+		private static DataField gCTE_ID = new DataField("CTE_ID", DataFieldType.Number);
 
 		/// <summary>
 		/// RI_ID is the sole key; USR_ID, UT_ID and USRUT_SEQNBR are plain columns here and do not

@@ -11,16 +11,16 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     {
         #region Private Variables
 
-        private static DataField gRIUPAPP_ID = new DataField("RIUPAPP_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gRI_ID = new DataField("RI_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gUPAPP_ID = new DataField("UPAPP_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gUPCMT_ID_LASTCLOSUREPROCESS = new DataField("UPCMT_ID_LASTCLOSUREPROCESS", DataField.FIELD_TYPE.ID);
-        private static DataField gRIUPAPP_LASTCLOSUREPROCESS = new DataField("RIUPAPP_LASTCLOSUREPROCESS", DataField.FIELD_TYPE.DATE);
-        private static DataField gRIUPAPP_NEXTCLOSUREPROCESS = new DataField("RIUPAPP_NEXTCLOSUREPROCESS", DataField.FIELD_TYPE.DATE);
-        private static DataField gUPBMT_ID = new DataField("UPBMT_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gRIUPAPP_REGDATE = new DataField("RIUPAPP_REGDATE", DataField.FIELD_TYPE.DATE);
-        private static DataField gRIUPAPP_REGUSER = new DataField("RIUPAPP_REGUSER", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gRIUPAPP_STATUS = new DataField("RIUPAPP_STATUS", DataField.FIELD_TYPE.VARCHAR);
+        private static DataField gRIUPAPP_ID = new DataField("RIUPAPP_ID", DataFieldType.Number);
+        private static DataField gRI_ID = new DataField("RI_ID", DataFieldType.Number);
+        private static DataField gUPAPP_ID = new DataField("UPAPP_ID", DataFieldType.Number);
+        private static DataField gUPCMT_ID_LASTCLOSUREPROCESS = new DataField("UPCMT_ID_LASTCLOSUREPROCESS", DataFieldType.Number);
+        private static DataField gRIUPAPP_LASTCLOSUREPROCESS = new DataField("RIUPAPP_LASTCLOSUREPROCESS", DataFieldType.Date);
+        private static DataField gRIUPAPP_NEXTCLOSUREPROCESS = new DataField("RIUPAPP_NEXTCLOSUREPROCESS", DataFieldType.Date);
+        private static DataField gUPBMT_ID = new DataField("UPBMT_ID", DataFieldType.Number);
+        private static DataField gRIUPAPP_REGDATE = new DataField("RIUPAPP_REGDATE", DataFieldType.Date);
+        private static DataField gRIUPAPP_REGUSER = new DataField("RIUPAPP_REGUSER", DataFieldType.Varchar);
+        private static DataField gRIUPAPP_STATUS = new DataField("RIUPAPP_STATUS", DataFieldType.Varchar);
 
         /// <summary>
         /// Static initializers run in textual order, so this list must stay below the fields it

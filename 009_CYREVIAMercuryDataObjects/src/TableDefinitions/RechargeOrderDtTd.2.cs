@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 {
-  public static class RechargeOrderDtTd
+  public static partial class RechargeOrderDtTd
   {
     /// <summary>
     /// Members carry explicit numbers, and 9 is not assigned. Casting 9 to RodStatus gives an
@@ -24,35 +24,35 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
       Reactivated = 11,
     }  
     #region Attributes
-    private static DataField gPRV_ID = new DataField("PRV_ID", DataField.NumberType);
-    private static DataField gROM_TRANID = new DataField("ROM_TRANID", DataField.NumberType);
-    private static DataField gROM_SEQNBR = new DataField("ROM_SEQNBR", DataField.NumberType);
-    private static DataField gROD_SEQNBR = new DataField("ROD_SEQNBR", DataField.NumberType);
-    private static DataField gISS_ID = new DataField("ISS_ID", DataField.NumberType);
-    private static DataField gCD_ID = new DataField("CD_ID", DataField.NumberType);
-    private static DataField gCRD_SNR = new DataField("CRD_SNR", DataField.NumberType);
-    private static DataField gAPP_ISS_ID = new DataField("APP_ISS_ID", DataField.NumberType);
-    private static DataField gAPP_ID = new DataField("APP_ID", DataField.NumberType);
-    private static DataField gROD_AMOUNT = new DataField("ROD_AMOUNT", DataField.NumberType);
-    private static DataField gROD_CREDITS = new DataField("ROD_CREDITS", DataField.NumberType);
+    private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Number);
+    private static DataField gROM_TRANID = new DataField("ROM_TRANID", DataFieldType.Number);
+    private static DataField gROM_SEQNBR = new DataField("ROM_SEQNBR", DataFieldType.Number);
+    private static DataField gROD_SEQNBR = new DataField("ROD_SEQNBR", DataFieldType.Number);
+    private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Number);
+    private static DataField gCD_ID = new DataField("CD_ID", DataFieldType.Number);
+    private static DataField gCRD_SNR = new DataField("CRD_SNR", DataFieldType.Number);
+    private static DataField gAPP_ISS_ID = new DataField("APP_ISS_ID", DataFieldType.Number);
+    private static DataField gAPP_ID = new DataField("APP_ID", DataFieldType.Number);
+    private static DataField gROD_AMOUNT = new DataField("ROD_AMOUNT", DataFieldType.Number);
+    private static DataField gROD_CREDITS = new DataField("ROD_CREDITS", DataFieldType.Number);
     /// <summary>
     /// ROD_STATUS is NumberType, the same kind of value as the RodStatus numbers above.
     /// </summary>
-    private static DataField gROD_STATUS = new DataField("ROD_STATUS", DataField.NumberType);
-    private static DataField gROD_UPLOADED = new DataField("ROD_UPLOADED", DataField.NumberType);
-    private static DataField gROD_RECTYPE = new DataField("ROD_RECTYPE", DataField.CharType);
+    private static DataField gROD_STATUS = new DataField("ROD_STATUS", DataFieldType.Number);
+    private static DataField gROD_UPLOADED = new DataField("ROD_UPLOADED", DataFieldType.Number);
+    private static DataField gROD_RECTYPE = new DataField("ROD_RECTYPE", DataFieldType.String);
     /// <summary>
     /// The four ROD_LNK columns mirror this table's own key columns (PRV_ID, ROM_TRANID,
     /// ROM_SEQNBR, ROD_SEQNBR), so together they can hold the full key of another detail row.
     /// </summary>
-    private static DataField gROD_LNKPRVID = new DataField("ROD_LNKPRVID", DataField.NumberType);
-    private static DataField gROD_LNKROMTRANID = new DataField("ROD_LNKROMTRANID", DataField.NumberType);
-    private static DataField gROD_LNKROMSEQNBR = new DataField("ROD_LNKROMSEQNBR", DataField.NumberType);
-    private static DataField gROD_LNKRODSEQNBR = new DataField("ROD_LNKRODSEQNBR", DataField.NumberType);
-    private static DataField gROD_TRIPQTTY = new DataField("ROD_TRIPQTTY", DataField.NumberType);
-    private static DataField gROD_TRIPVALUE = new DataField("ROD_TRIPVALUE", DataField.NumberType);
-    private static DataField gRI_ID = new DataField("RI_ID", DataField.NumberType);
-    private static DataField gRDT_ID = new DataField("RDT_ID", DataField.NumberType);
+    private static DataField gROD_LNKPRVID = new DataField("ROD_LNKPRVID", DataFieldType.Number);
+    private static DataField gROD_LNKROMTRANID = new DataField("ROD_LNKROMTRANID", DataFieldType.Number);
+    private static DataField gROD_LNKROMSEQNBR = new DataField("ROD_LNKROMSEQNBR", DataFieldType.Number);
+    private static DataField gROD_LNKRODSEQNBR = new DataField("ROD_LNKRODSEQNBR", DataFieldType.Number);
+    private static DataField gROD_TRIPQTTY = new DataField("ROD_TRIPQTTY", DataFieldType.Number);
+    private static DataField gROD_TRIPVALUE = new DataField("ROD_TRIPVALUE", DataFieldType.Number);
+    private static DataField gRI_ID = new DataField("RI_ID", DataFieldType.Number);
+    private static DataField gRDT_ID = new DataField("RDT_ID", DataFieldType.Number);
 
     /// <summary>
     /// Key order is ROM_TRANID, PRV_ID, ROM_SEQNBR, ROD_SEQNBR, which differs from the declaration

@@ -6,7 +6,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     /// Column map for the RechargeOrdermt table. One order row is identified by the transaction,
     /// the provider and a sequence number.
     /// </summary>
-    public static class RechargeOrderMtTd
+    public static partial class RechargeOrderMtTd
     {
         public static string TableName
         {
@@ -17,7 +17,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return "RechargeOrdermt";
             }
         }
-        private static DataField gPRV_ID = new DataField("PRV_ID", enDataType.Numeric);
+        private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Numeric);
         public static DataField _PRV_ID
         {
             get
@@ -28,7 +28,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// First of the three key fields.
         /// </summary>
-        private static DataField gROM_TRANID = new DataField("ROM_TRANID", enDataType.Numeric);
+        private static DataField gROM_TRANID = new DataField("ROM_TRANID", DataFieldType.Numeric);
         public static DataField _ROM_TRANID
         {
             get
@@ -36,7 +36,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gROM_TRANID;
             }
         }
-        private static DataField gROM_SEQNBR = new DataField("ROM_SEQNBR", enDataType.Numeric);
+        private static DataField gROM_SEQNBR = new DataField("ROM_SEQNBR", DataFieldType.Numeric);
         public static DataField _ROM_SEQNBR
         {
             get
@@ -47,7 +47,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Numeric link to another transaction number. It is not part of this table's key.
         /// </summary>
-        private static DataField gPTM_TRANNBR = new DataField("PTM_TRANNBR", enDataType.Numeric);
+        private static DataField gPTM_TRANNBR = new DataField("PTM_TRANNBR", DataFieldType.Numeric);
         public static DataField _PTM_TRANNBR
         {
             get
@@ -55,7 +55,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPTM_TRANNBR;
             }
         }
-        private static DataField gPD_CODE = new DataField("PD_CODE", enDataType.Numeric);
+        private static DataField gPD_CODE = new DataField("PD_CODE", DataFieldType.Numeric);
         public static DataField _PD_CODE
         {
             get
@@ -63,7 +63,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gPD_CODE;
             }
         }
-        private static DataField gROM_DATE = new DataField("ROM_DATE", enDataType.DateTime);
+        private static DataField gROM_DATE = new DataField("ROM_DATE", DataFieldType.DateTime);
         public static DataField _ROM_DATE
         {
             get
@@ -71,7 +71,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gROM_DATE;
             }
         }
-        private static DataField gROM_RECEIPTNBR = new DataField("ROM_RECEIPTNBR", enDataType.Numeric);
+        private static DataField gROM_RECEIPTNBR = new DataField("ROM_RECEIPTNBR", DataFieldType.Numeric);
         public static DataField _ROM_RECEIPTNBR
         {
             get
@@ -83,7 +83,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// Order id and date as received from the remote side. They are stored next to the local
         /// ROM_DATE, not in place of it.
         /// </summary>
-        private static DataField gROM_REMOTEORDERID = new DataField("ROM_REMOTEORDERID", enDataType.Numeric);
+        private static DataField gROM_REMOTEORDERID = new DataField("ROM_REMOTEORDERID", DataFieldType.Numeric);
         public static DataField _ROM_REMOTEORDERID
         {
             get
@@ -91,7 +91,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gROM_REMOTEORDERID;
             }
         }
-        private static DataField gROM_REMOTEORDERDATE = new DataField("ROM_REMOTEORDERDATE", enDataType.DateTime);
+        private static DataField gROM_REMOTEORDERDATE = new DataField("ROM_REMOTEORDERDATE", DataFieldType.DateTime);
         public static DataField _ROM_REMOTEORDERDATE
         {
             get
@@ -99,7 +99,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gROM_REMOTEORDERDATE;
             }
         }
-        private static DataField gROM_MEMODATE = new DataField("ROM_MEMODATE", enDataType.DateTime);
+        private static DataField gROM_MEMODATE = new DataField("ROM_MEMODATE", DataFieldType.DateTime);
         public static DataField _ROM_MEMODATE
         {
             get
@@ -107,7 +107,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gROM_MEMODATE;
             }
         }
-        private static DataField gROM_EXPDATE = new DataField("ROM_EXPDATE", enDataType.DateTime);
+        private static DataField gROM_EXPDATE = new DataField("ROM_EXPDATE", DataFieldType.DateTime);
         public static DataField _ROM_EXPDATE
         {
             get
@@ -119,7 +119,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// ROM_RECSTAT and ROM_STATUS are two different String columns. One must not be used in
         /// place of the other.
         /// </summary>
-        private static DataField gROM_RECSTAT = new DataField("ROM_RECSTAT", enDataType.String);
+        private static DataField gROM_RECSTAT = new DataField("ROM_RECSTAT", DataFieldType.String);
         public static DataField _ROM_RECSTAT
         {
             get
@@ -127,7 +127,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gROM_RECSTAT;
             }
         }
-        private static DataField gROM_FEEDBACK = new DataField("ROM_FEEDBACK", enDataType.Numeric);
+        private static DataField gROM_FEEDBACK = new DataField("ROM_FEEDBACK", DataFieldType.Numeric);
         public static DataField _ROM_FEEDBACK
         {
             get
@@ -135,7 +135,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gROM_FEEDBACK;
             }
         }
-        private static DataField gROM_STATUS = new DataField("ROM_STATUS", enDataType.String);
+        private static DataField gROM_STATUS = new DataField("ROM_STATUS", DataFieldType.String);
         public static DataField _ROM_STATUS
         {
             get
@@ -143,7 +143,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gROM_STATUS;
             }
         }
-        private static DataField gROM_REGDATE = new DataField("ROM_REGDATE", enDataType.DateTime);
+        private static DataField gROM_REGDATE = new DataField("ROM_REGDATE", DataFieldType.DateTime);
         public static DataField _ROM_REGDATE
         {
             get
@@ -151,7 +151,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gROM_REGDATE;
             }
         }
-        private static DataField gROM_REGUSER = new DataField("ROM_REGUSER", enDataType.String);
+        private static DataField gROM_REGUSER = new DataField("ROM_REGUSER", DataFieldType.String);
         public static DataField _ROM_REGUSER
         {
             get
@@ -159,7 +159,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gROM_REGUSER;
             }
         }
-        private static DataField gROM_TYPE = new DataField("ROM_TYPE", enDataType.String);
+        private static DataField gROM_TYPE = new DataField("ROM_TYPE", DataFieldType.String);
         public static DataField _ROM_TYPE
         {
             get
@@ -171,7 +171,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// A second provider id, separate from the key PRV_ID. It is Numeric and may differ from
         /// the row's owning provider.
         /// </summary>
-        private static DataField gPRV_ID_SRV = new DataField("PRV_ID_SRV", enDataType.Numeric);
+        private static DataField gPRV_ID_SRV = new DataField("PRV_ID_SRV", DataFieldType.Numeric);
         public static DataField _PRV_ID_SRV
         {
             get
@@ -183,7 +183,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// The fee charged on this order is stored on the row itself. Later changes to the
         /// provider's fee columns do not alter it.
         /// </summary>
-        private static DataField gROM_ADMINTAX = new DataField("ROM_ADMINTAX", enDataType.Numeric);
+        private static DataField gROM_ADMINTAX = new DataField("ROM_ADMINTAX", DataFieldType.Numeric);
         public static DataField _ROM_ADMINTAX
         {
             get
@@ -191,7 +191,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gROM_ADMINTAX;
             }
         }
-        private static DataField gCOM_ID = new DataField("COM_ID", enDataType.Numeric);
+        private static DataField gCOM_ID = new DataField("COM_ID", DataFieldType.Numeric);
         public static DataField _COM_ID
         {
             get
@@ -203,7 +203,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// COM_ID and COM_SEQNBR appear as a pair. Both are needed to reach a single referenced
         /// row.
         /// </summary>
-        private static DataField gCOM_SEQNBR = new DataField("COM_SEQNBR", enDataType.Numeric);
+        private static DataField gCOM_SEQNBR = new DataField("COM_SEQNBR", DataFieldType.Numeric);
         public static DataField _COM_SEQNBR
         {
             get
@@ -211,7 +211,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gCOM_SEQNBR;
             }
         }
-        private static DataField gROPT_ID = new DataField("ROPT_ID", enDataType.Numeric);
+        private static DataField gROPT_ID = new DataField("ROPT_ID", DataFieldType.Numeric);
         public static DataField _ROPT_ID
         {
             get
@@ -219,7 +219,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gROPT_ID;
             }
         }
-        private static DataField gRVG_ID = new DataField("RVG_ID", enDataType.Numeric);
+        private static DataField gRVG_ID = new DataField("RVG_ID", DataFieldType.Numeric);
         public static DataField _RVG_ID
         {
             get
@@ -231,7 +231,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// The _INITIAL and _FINAL fields are declared as DateTime columns of this table. Code that
         /// uses them as a date range must keep initial before final itself.
         /// </summary>
-        private static DataField gROM_REMOTEORDERDATE_INITIAL = new DataField("ROM_REMOTEORDERDATE_INITIAL", enDataType.DateTime);
+        private static DataField gROM_REMOTEORDERDATE_INITIAL = new DataField("ROM_REMOTEORDERDATE_INITIAL", DataFieldType.DateTime);
         public static DataField _ROM_REMOTEORDERDATE_INITIAL
         {
             get
@@ -239,7 +239,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                 return gROM_REMOTEORDERDATE_INITIAL;
             }
         }
-        private static DataField gROM_REMOTEORDERDATE_FINAL = new DataField("ROM_REMOTEORDERDATE_FINAL", enDataType.DateTime);
+        private static DataField gROM_REMOTEORDERDATE_FINAL = new DataField("ROM_REMOTEORDERDATE_FINAL", DataFieldType.DateTime);
         public static DataField _ROM_REMOTEORDERDATE_FINAL
         {
             get
@@ -264,7 +264,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Declared after PKFields. This causes no problem as long as it stays out of the key list.
         /// </summary>
-        private static DataField gSF_ID_ORIG = new DataField("SF_ID_ORIG", enDataType.Numeric);
+        private static DataField gSF_ID_ORIG = new DataField("SF_ID_ORIG", DataFieldType.Numeric);
         public static DataField _SF_ID_ORIG
         {
             get

@@ -1,5 +1,4 @@
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Framework.Security;
 using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
 

@@ -7,17 +7,17 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
 	/// get key columns for this table from here and must name their own match columns.
 	/// </summary>
 	public static class RechargeProviderAccountDtTd {
-		private static DataField gPRV_ID = new DataField("PRV_ID", DataType.NumField);
-		private static DataField gRPAD_TRANID = new DataField("RPAD_TRANID", DataType.NumField);
+		private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Number);
+		private static DataField gRPAD_TRANID = new DataField("RPAD_TRANID", DataFieldType.Number);
 		/// <summary>
 		/// RPAD_DC is a character column, distinct from the numeric RPAD_AMOUNT.
 		/// </summary>
-		private static DataField gRPAD_DC = new DataField("RPAD_DC", DataType.CharField);
-		private static DataField gRPAD_AMOUNT = new DataField("RPAD_AMOUNT", DataType.NumField);
-		private static DataField gRPAD_DATE = new DataField("RPAD_DATE", DataType.DateField);
-		private static DataField gRPAD_ROMTRANID = new DataField("RPAD_ROMTRANID", DataType.NumField);
-		private static DataField gRPAD_REGDATE = new DataField("RPAD_REGDATE", DataType.DateField);
-		private static DataField gRPAD_REGUSER = new DataField("RPAD_REGUSER", DataType.CharField);
+		private static DataField gRPAD_DC = new DataField("RPAD_DC", DataFieldType.String);
+		private static DataField gRPAD_AMOUNT = new DataField("RPAD_AMOUNT", DataFieldType.Number);
+		private static DataField gRPAD_DATE = new DataField("RPAD_DATE", DataFieldType.Date);
+		private static DataField gRPAD_ROMTRANID = new DataField("RPAD_ROMTRANID", DataFieldType.Number);
+		private static DataField gRPAD_REGDATE = new DataField("RPAD_REGDATE", DataFieldType.Date);
+		private static DataField gRPAD_REGUSER = new DataField("RPAD_REGUSER", DataFieldType.String);
 
 
 		public static string TableName {

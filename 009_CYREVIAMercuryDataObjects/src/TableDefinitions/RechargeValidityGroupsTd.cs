@@ -12,12 +12,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     {
         #region Private Variables
 
-        private static DataField gRVG_ID = new DataField("RVG_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gRVG_DAYSTORECHARGE = new DataField("RVG_DAYSTORECHARGE", DataField.FIELD_TYPE.ID);
-        private static DataField gRVG_DESC = new DataField("RVG_DESC", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gRVG_REGDATE = new DataField("RVG_REGDATE", DataField.FIELD_TYPE.DATE);
-        private static DataField gRVG_REGUSER = new DataField("RVG_REGUSER", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gRVG_STATUS = new DataField("RVG_STATUS", DataField.FIELD_TYPE.VARCHAR);
+        private static DataField gRVG_ID = new DataField("RVG_ID", DataFieldType.Number);
+        private static DataField gRVG_DAYSTORECHARGE = new DataField("RVG_DAYSTORECHARGE", DataFieldType.Number);
+        private static DataField gRVG_DESC = new DataField("RVG_DESC", DataFieldType.Varchar);
+        private static DataField gRVG_REGDATE = new DataField("RVG_REGDATE", DataFieldType.Date);
+        private static DataField gRVG_REGUSER = new DataField("RVG_REGUSER", DataFieldType.Varchar);
+        private static DataField gRVG_STATUS = new DataField("RVG_STATUS", DataFieldType.Varchar);
         /// <summary>
         /// Must stay after the six fields it lists, because static initializers run in declaration
         /// order.

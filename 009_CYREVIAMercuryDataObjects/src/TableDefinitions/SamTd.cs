@@ -26,47 +26,47 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
       }
     }
 
-    private static DataField gISS_ID = new DataField("ISS_ID", DataField.typeNUMBER);
+    private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Number);
     public static DataField _ISS_ID { get { return gISS_ID; } }
 
-    private static DataField gSTP_ID = new DataField("STP_ID", DataField.typeNUMBER);
+    private static DataField gSTP_ID = new DataField("STP_ID", DataFieldType.Number);
     public static DataField _STP_ID { get { return gSTP_ID; } }
 
-    private static DataField gSAM_SNR = new DataField("SAM_SNR", DataField.typeNUMBER);
+    private static DataField gSAM_SNR = new DataField("SAM_SNR", DataFieldType.Number);
     public static DataField _SAM_SNR { get { return gSAM_SNR; } }
 
-    private static DataField gSAM_INTSNR = new DataField("SAM_INTSNR", DataField.typeVARCHAR);
+    private static DataField gSAM_INTSNR = new DataField("SAM_INTSNR", DataFieldType.Varchar);
     public static DataField _SAM_INTSNR { get { return gSAM_INTSNR; } }
 
-    private static DataField gSAM_INTSNR_ORIG = new DataField("SAM_INTSNR_ORIG", DataField.typeNUMBER);
+    private static DataField gSAM_INTSNR_ORIG = new DataField("SAM_INTSNR_ORIG", DataFieldType.Number);
     public static DataField _SAM_INTSNR_ORIG { get { return gSAM_INTSNR_ORIG; } }
 
-    private static DataField gSAM_EMISSIONDATE = new DataField("SAM_EMISSIONDATE", DataField.typeDATE);
+    private static DataField gSAM_EMISSIONDATE = new DataField("SAM_EMISSIONDATE", DataFieldType.Date);
     public static DataField _SAM_EMISSIONDATE { get { return gSAM_EMISSIONDATE; } }
 
-    private static DataField gSAM_STATUS = new DataField("SAM_STATUS", DataField.typeVARCHAR);
+    private static DataField gSAM_STATUS = new DataField("SAM_STATUS", DataFieldType.Varchar);
     public static DataField _SAM_STATUS { get { return gSAM_STATUS; } }
 
-    private static DataField gSAM_REGDATE = new DataField("SAM_REGDATE", DataField.typeDATE);
+    private static DataField gSAM_REGDATE = new DataField("SAM_REGDATE", DataFieldType.Date);
     public static DataField _SAM_REGDATE { get { return gSAM_REGDATE; } }
 
-    private static DataField gSAM_REGUSER = new DataField("SAM_REGUSER", DataField.typeVARCHAR);
+    private static DataField gSAM_REGUSER = new DataField("SAM_REGUSER", DataFieldType.Varchar);
     public static DataField _SAM_REGUSER { get { return gSAM_REGUSER; } }
 
-    private static DataField gSAG_ID = new DataField("SAG_ID", DataField.typeNUMBER);
+    private static DataField gSAG_ID = new DataField("SAG_ID", DataFieldType.Number);
     public static DataField _SAG_ID { get { return gSAG_ID; } }
 
-    private static DataField gSAM_OSVERSION = new DataField("SAM_OSVERSION", DataField.typeNUMBER);
+    private static DataField gSAM_OSVERSION = new DataField("SAM_OSVERSION", DataFieldType.Number);
     public static DataField _SAM_OSVERSION { get { return gSAM_OSVERSION; } }
 
-    private static DataField gSAM_OSRELEASE = new DataField("SAM_OSRELEASE", DataField.typeNUMBER);
+    private static DataField gSAM_OSRELEASE = new DataField("SAM_OSRELEASE", DataFieldType.Number);
     public static DataField _SAM_OSRELEASE { get { return gSAM_OSRELEASE; } }
 
     /// <summary>
     /// FL_AVAILABLE is declared with a getter but is left out of TableFields, so code that walks
     /// TableFields never sees this column.
     /// </summary>
-    private static DataField gFL_AVAILABLE = new DataField("FL_AVAILABLE", DataField.typeNUMBER);
+    private static DataField gFL_AVAILABLE = new DataField("FL_AVAILABLE", DataFieldType.Number);
     public static DataField _FL_AVAILABLE { get { return gFL_AVAILABLE; } }
     #endregion ALL
 

@@ -23,21 +23,21 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// These must stay above gTableFields, since static fields initialize in declaration order.
         /// </summary>
-        private static DataField gSVP_ID = new DataField("SVP_ID", DbTypeExtended.Numeric);
-        private static DataField gSVP_STARTDATE = new DataField("SVP_STARTDATE", DbTypeExtended.DateTime);
+        private static DataField gSVP_ID = new DataField("SVP_ID", DataFieldType.Numeric);
+        private static DataField gSVP_STARTDATE = new DataField("SVP_STARTDATE", DataFieldType.DateTime);
         /// <summary>
         /// SVP_QTYDAYSVALIDITY and SVP_QTYDAYSWARNING are both Numeric day counts.
         /// </summary>
-        private static DataField gSVP_QTYDAYSVALIDITY = new DataField("SVP_QTYDAYSVALIDITY", DbTypeExtended.Numeric);
-        private static DataField gSVP_QTYDAYSWARNING = new DataField("SVP_QTYDAYSWARNING", DbTypeExtended.Numeric);
-        private static DataField gSVP_STATUS = new DataField("SVP_STATUS", DbTypeExtended.String);
-        private static DataField gSVP_REGDATE = new DataField("SVP_REGDATE", DbTypeExtended.DateTime);
-        private static DataField gSVP_REGUSER = new DataField("SVP_REGUSER", DbTypeExtended.String);
+        private static DataField gSVP_QTYDAYSVALIDITY = new DataField("SVP_QTYDAYSVALIDITY", DataFieldType.Numeric);
+        private static DataField gSVP_QTYDAYSWARNING = new DataField("SVP_QTYDAYSWARNING", DataFieldType.Numeric);
+        private static DataField gSVP_STATUS = new DataField("SVP_STATUS", DataFieldType.String);
+        private static DataField gSVP_REGDATE = new DataField("SVP_REGDATE", DataFieldType.DateTime);
+        private static DataField gSVP_REGUSER = new DataField("SVP_REGUSER", DataFieldType.String);
         /// <summary>
         /// FL_UPDONLYSTATUS has a property but is not added to gTableFields, so TableFields does
         /// not include it.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DbTypeExtended.Numeric);
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Numeric);
         /// <summary>
         /// One shared mutable list, built once; changes made through TableFields reach every
         /// caller.

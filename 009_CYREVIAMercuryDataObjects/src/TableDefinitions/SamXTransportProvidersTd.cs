@@ -34,7 +34,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// Each DataField is a single static instance; the TableFields and PKFields lists hold
         /// these same objects, so any change to one is seen through every list that refers to it.
         /// </summary>
-        private static DataField gTP_ID = new DataField("TP_ID", DataFieldTypes.Number );
+        private static DataField gTP_ID = new DataField("TP_ID", DataFieldType.Number );
         public static DataField _TP_ID
         {
             get
@@ -43,7 +43,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gISS_ID = new DataField("ISS_ID", DataFieldTypes.Number );
+        private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Number );
         public static DataField _ISS_ID
         {
             get
@@ -52,7 +52,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gSTP_ID = new DataField("STP_ID", DataFieldTypes.Number );
+        private static DataField gSTP_ID = new DataField("STP_ID", DataFieldType.Number );
         public static DataField _STP_ID
         {
             get
@@ -61,7 +61,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gSAM_SNR = new DataField("SAM_SNR", DataFieldTypes.Number );
+        private static DataField gSAM_SNR = new DataField("SAM_SNR", DataFieldType.Number );
         public static DataField _SAM_SNR
         {
             get
@@ -70,7 +70,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gSAMTP_SEQNBR = new DataField("SAMTP_SEQNBR", DataFieldTypes.Number );
+        private static DataField gSAMTP_SEQNBR = new DataField("SAMTP_SEQNBR", DataFieldType.Number );
         public static DataField _SAMTP_SEQNBR
         {
             get
@@ -79,7 +79,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gSAMTP_STATUS = new DataField("SAMTP_STATUS", DataFieldTypes.String );
+        private static DataField gSAMTP_STATUS = new DataField("SAMTP_STATUS", DataFieldType.String );
         public static DataField _SAMTP_STATUS
         {
             get
@@ -88,7 +88,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gSAMTP_REGDATE = new DataField("SAMTP_REGDATE", DataFieldTypes.Date );
+        private static DataField gSAMTP_REGDATE = new DataField("SAMTP_REGDATE", DataFieldType.Date );
         public static DataField _SAMTP_REGDATE
         {
             get
@@ -97,7 +97,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gSAMTP_REGUSER = new DataField("SAMTP_REGUSER", DataFieldTypes.String );
+        private static DataField gSAMTP_REGUSER = new DataField("SAMTP_REGUSER", DataFieldType.String );
         public static DataField _SAMTP_REGUSER
         {
             get
@@ -106,7 +106,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gSAMTP_UPDDATE = new DataField("SAMTP_UPDDATE", DataFieldTypes.Date );
+        private static DataField gSAMTP_UPDDATE = new DataField("SAMTP_UPDDATE", DataFieldType.Date );
         public static DataField _SAMTP_UPDDATE
         {
             get
@@ -115,7 +115,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gSAMTP_UPDUSER = new DataField("SAMTP_UPDUSER", DataFieldTypes.String );
+        private static DataField gSAMTP_UPDUSER = new DataField("SAMTP_UPDUSER", DataFieldType.String );
         public static DataField _SAMTP_UPDUSER
         {
             get
@@ -128,7 +128,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// FL_AVAILABLE and the other FL_ fields after it are declared here but left out of
         /// TableFields, so code that builds its column list from TableFields never sees them.
         /// </summary>
-        private static DataField gFL_AVAILABLE = new DataField("FL_AVAILABLE", DataFieldTypes.Number );
+        private static DataField gFL_AVAILABLE = new DataField("FL_AVAILABLE", DataFieldType.Number );
         public static DataField _FL_AVAILABLE
         {
             get
@@ -137,7 +137,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gFL_ACTIVE = new DataField("FL_ACTIVE", DataFieldTypes.Number );
+        private static DataField gFL_ACTIVE = new DataField("FL_ACTIVE", DataFieldType.Number );
         public static DataField _FL_ACTIVE
         {
             get
@@ -150,7 +150,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// FL_SAM_SNRSTART and FL_SAM_SNREND are a pair of Number fields, both outside TableFields
         /// and the primary key.
         /// </summary>
-        private static DataField gFL_SAM_SNRSTART = new DataField("FL_SAM_SNRSTART", DataFieldTypes.Number );
+        private static DataField gFL_SAM_SNRSTART = new DataField("FL_SAM_SNRSTART", DataFieldType.Number );
         public static DataField _FL_SAM_SNRSTART
         {
             get
@@ -159,7 +159,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gFL_SAM_SNREND = new DataField("FL_SAM_SNREND", DataFieldTypes.Number );
+        private static DataField gFL_SAM_SNREND = new DataField("FL_SAM_SNREND", DataFieldType.Number );
         public static DataField _FL_SAM_SNREND
         {
             get
@@ -168,7 +168,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gFL_SAM_INTSNR = new DataField("FL_SAM_INTSNR", DataFieldTypes.Number );
+        private static DataField gFL_SAM_INTSNR = new DataField("FL_SAM_INTSNR", DataFieldType.Number );
         public static DataField _FL_SAM_INTSNR
         {
             get
@@ -177,7 +177,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gFL_LINKLIST = new DataField("FL_LINKLIST", DataFieldTypes.Number );
+        private static DataField gFL_LINKLIST = new DataField("FL_LINKLIST", DataFieldType.Number );
         public static DataField _FL_LINKLIST
         {
             get
@@ -186,7 +186,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gFL_REMOVELIST = new DataField("FL_REMOVELIST", DataFieldTypes.Number );
+        private static DataField gFL_REMOVELIST = new DataField("FL_REMOVELIST", DataFieldType.Number );
         public static DataField _FL_REMOVELIST
         {
             get
@@ -195,7 +195,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gFL_MOVELIST = new DataField("FL_MOVELIST", DataFieldTypes.Number );
+        private static DataField gFL_MOVELIST = new DataField("FL_MOVELIST", DataFieldType.Number );
         public static DataField _FL_MOVELIST
         {
             get

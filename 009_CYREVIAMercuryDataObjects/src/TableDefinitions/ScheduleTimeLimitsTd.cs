@@ -15,11 +15,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// These fields must come before _PKFields below, because static initializers run from top
         /// to bottom.
         /// </summary>
-        private static DataField gSTL_ID = new DataField("STL_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gSTL_DESC = new DataField("STL_DESC", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gSTL_STATUS = new DataField("STL_STATUS", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gSTL_REGDATE = new DataField("STL_REGDATE", DataField.FIELD_TYPE.DATE);
-        private static DataField gSTL_REGUSER = new DataField("STL_REGUSER", DataField.FIELD_TYPE.VARCHAR);
+        private static DataField gSTL_ID = new DataField("STL_ID", DataFieldType.Number);
+        private static DataField gSTL_DESC = new DataField("STL_DESC", DataFieldType.Varchar);
+        private static DataField gSTL_STATUS = new DataField("STL_STATUS", DataFieldType.Varchar);
+        private static DataField gSTL_REGDATE = new DataField("STL_REGDATE", DataFieldType.Date);
+        private static DataField gSTL_REGUSER = new DataField("STL_REGUSER", DataFieldType.Varchar);
 
         /// <summary>
         /// Single-column key on STL_ID. TpsxScheduleTimeLimitsTd refers to rows here through its

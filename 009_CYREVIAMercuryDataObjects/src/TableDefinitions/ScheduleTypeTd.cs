@@ -40,8 +40,8 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
       get { return "SCHT_ID"; }
     }
 
-    private static DataField gSCHT_ID = new DataField("SCHT_ID", DataField.TypeOfField.Integer);
-    private static DataField gSCHT_DESC = new DataField("SCHT_DESC", DataField.TypeOfField.Text);
+    private static DataField gSCHT_ID = new DataField("SCHT_ID", DataFieldType.Integer);
+    private static DataField gSCHT_DESC = new DataField("SCHT_DESC", DataFieldType.Text);
 
     public static DataField _SCHT_ID
     {

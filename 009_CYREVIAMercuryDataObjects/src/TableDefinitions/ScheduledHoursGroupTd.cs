@@ -12,11 +12,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     {
         #region Private Variables
 
-        private static DataField gSHOG_ID = new DataField("SHOG_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gSHOG_DESC = new DataField("SHOG_DESC", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gSHOG_STATUS = new DataField("SHOG_STATUS", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gSHOG_REGDATE = new DataField("SHOG_REGDATE", DataField.FIELD_TYPE.DATE);
-        private static DataField gSHOG_REGUSER = new DataField("SHOG_REGUSER", DataField.FIELD_TYPE.VARCHAR);
+        private static DataField gSHOG_ID = new DataField("SHOG_ID", DataFieldType.Number);
+        private static DataField gSHOG_DESC = new DataField("SHOG_DESC", DataFieldType.Varchar);
+        private static DataField gSHOG_STATUS = new DataField("SHOG_STATUS", DataFieldType.Varchar);
+        private static DataField gSHOG_REGDATE = new DataField("SHOG_REGDATE", DataFieldType.Date);
+        private static DataField gSHOG_REGUSER = new DataField("SHOG_REGUSER", DataFieldType.Varchar);
 
         /// <summary>
         /// Declared after gSHOG_ID so the static initializer finds an already built field. Moved

@@ -11,13 +11,13 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     {
         #region Private Variables
 
-        private static DataField gSHO_ID = new DataField("SHO_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gSHO_HOUR = new DataField("SHO_HOUR", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gSHOG_ID = new DataField("SHOG_ID", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gSHO_QTYMAX = new DataField("SHO_QTYMAX", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gSHO_STATUS = new DataField("SHO_STATUS", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gSHO_REGDATE = new DataField("SHO_REGDATE", DataField.FIELD_TYPE.DATE);
-        private static DataField gSHO_REGUSER = new DataField("SHO_REGUSER", DataField.FIELD_TYPE.VARCHAR);
+        private static DataField gSHO_ID = new DataField("SHO_ID", DataFieldType.Number);
+        private static DataField gSHO_HOUR = new DataField("SHO_HOUR", DataFieldType.Varchar);
+        private static DataField gSHOG_ID = new DataField("SHOG_ID", DataFieldType.Varchar);
+        private static DataField gSHO_QTYMAX = new DataField("SHO_QTYMAX", DataFieldType.Varchar);
+        private static DataField gSHO_STATUS = new DataField("SHO_STATUS", DataFieldType.Varchar);
+        private static DataField gSHO_REGDATE = new DataField("SHO_REGDATE", DataFieldType.Date);
+        private static DataField gSHO_REGUSER = new DataField("SHO_REGUSER", DataFieldType.Varchar);
 
         /// <summary>
         /// Built from gSHO_ID, which must be initialized first because static initializers follow

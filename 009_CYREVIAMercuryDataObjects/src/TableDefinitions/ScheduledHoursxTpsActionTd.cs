@@ -10,13 +10,13 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     {
         #region Private Variables
 
-        private static DataField gSHO_ID = new DataField("SHO_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gTPSA_ID = new DataField("TPSA_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gTPSASHO_SEQNBR = new DataField("TPSASHO_SEQNBR", DataField.FIELD_TYPE.ID);
-        private static DataField gTPSSHO_QTYMAX = new DataField("TPSSHO_QTYMAX", DataField.FIELD_TYPE.ID);
-        private static DataField gTPSSHO_STATUS = new DataField("TPSSHO_STATUS", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gTPSSHO_REGDATE = new DataField("TPSSHO_REGDATE", DataField.FIELD_TYPE.DATE);
-        private static DataField gTPSSHO_REGUSER = new DataField("TPSSHO_REGUSER", DataField.FIELD_TYPE.VARCHAR);
+        private static DataField gSHO_ID = new DataField("SHO_ID", DataFieldType.Number);
+        private static DataField gTPSA_ID = new DataField("TPSA_ID", DataFieldType.Number);
+        private static DataField gTPSASHO_SEQNBR = new DataField("TPSASHO_SEQNBR", DataFieldType.Number);
+        private static DataField gTPSSHO_QTYMAX = new DataField("TPSSHO_QTYMAX", DataFieldType.Number);
+        private static DataField gTPSSHO_STATUS = new DataField("TPSSHO_STATUS", DataFieldType.Varchar);
+        private static DataField gTPSSHO_REGDATE = new DataField("TPSSHO_REGDATE", DataFieldType.Date);
+        private static DataField gTPSSHO_REGUSER = new DataField("TPSSHO_REGUSER", DataFieldType.Varchar);
 
         /// <summary>
         /// Composite key of three columns. One hour and one action can share several rows, told

@@ -25,20 +25,20 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Each descriptor is created once and shared by all callers through its property.
         /// </summary>
-        private static DataField gPRV_ID = new DataField("PRV_ID", DbTypeExtended.Numeric);
-        private static DataField gSPFM_ID = new DataField("SPFM_ID", DbTypeExtended.Numeric);
-        private static DataField gSP_NN = new DataField("SP_NN", DbTypeExtended.Numeric);
+        private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Numeric);
+        private static DataField gSPFM_ID = new DataField("SPFM_ID", DataFieldType.Numeric);
+        private static DataField gSP_NN = new DataField("SP_NN", DataFieldType.Numeric);
         /// <summary>
         /// The _START and _END fields are two separate DateTime descriptors; both are declared
         /// here.
         /// </summary>
-        private static DataField gSP_DTVCTO_START = new DataField("SP_DTVCTO_START", DbTypeExtended.DateTime);
-        private static DataField gSP_DTVCTO_END = new DataField("SP_DTVCTO_END", DbTypeExtended.DateTime);
-        private static DataField gORDER_ID = new DataField("ORDER_ID", DbTypeExtended.Numeric);
-        private static DataField gPAYMENT_TYPE = new DataField("PAYMENT_TYPE", DbTypeExtended.Numeric);
-        private static DataField gORDER_STATUS = new DataField("ORDER_STATUS", DbTypeExtended.Numeric);
-        private static DataField gSCHEDULEDPAYMENT_STATUS = new DataField("SCHEDULEDPAYMENT_STATUS", DbTypeExtended.Numeric);
-        private static DataField gSF_ID = new DataField("SF_ID", DbTypeExtended.Numeric);
-        private static DataField gSP_FILEGENERATED = new DataField("SP_FILEGENERATED", DbTypeExtended.Numeric);
+        private static DataField gSP_DTVCTO_START = new DataField("SP_DTVCTO_START", DataFieldType.DateTime);
+        private static DataField gSP_DTVCTO_END = new DataField("SP_DTVCTO_END", DataFieldType.DateTime);
+        private static DataField gORDER_ID = new DataField("ORDER_ID", DataFieldType.Numeric);
+        private static DataField gPAYMENT_TYPE = new DataField("PAYMENT_TYPE", DataFieldType.Numeric);
+        private static DataField gORDER_STATUS = new DataField("ORDER_STATUS", DataFieldType.Numeric);
+        private static DataField gSCHEDULEDPAYMENT_STATUS = new DataField("SCHEDULEDPAYMENT_STATUS", DataFieldType.Numeric);
+        private static DataField gSF_ID = new DataField("SF_ID", DataFieldType.Numeric);
+        private static DataField gSP_FILEGENERATED = new DataField("SP_FILEGENERATED", DataFieldType.Numeric);
     }
 }

@@ -11,69 +11,69 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
 		/// No PKFields list is declared for this table, so generic key-based updates have no key
 		/// set to read here; callers choose the match columns, SP_ID or otherwise.
 		/// </summary>
-		private static DataField gSP_ID = new DataField("SP_ID", DataType.NumField);
-		private static DataField gBK_ID = new DataField("BK_ID", DataType.NumField);
-		private static DataField gCED_ID = new DataField("CED_ID", DataType.NumField);
-		private static DataField gNN_ID = new DataField("NN_ID", DataType.NumField);
-		private static DataField gPRV_ID = new DataField("PRV_ID", DataType.NumField);
-		private static DataField gSP_VALUE = new DataField("SP_VALUE", DataType.NumField);
-		private static DataField gSP_DTVCTO = new DataField("SP_DTVCTO", DataType.DateField);
-		private static DataField gSP_DTPROCESS = new DataField("SP_DTPROCESS", DataType.DateField);
+		private static DataField gSP_ID = new DataField("SP_ID", DataFieldType.Number);
+		private static DataField gBK_ID = new DataField("BK_ID", DataFieldType.Number);
+		private static DataField gCED_ID = new DataField("CED_ID", DataFieldType.Number);
+		private static DataField gNN_ID = new DataField("NN_ID", DataFieldType.Number);
+		private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Number);
+		private static DataField gSP_VALUE = new DataField("SP_VALUE", DataFieldType.Number);
+		private static DataField gSP_DTVCTO = new DataField("SP_DTVCTO", DataFieldType.Date);
+		private static DataField gSP_DTPROCESS = new DataField("SP_DTPROCESS", DataFieldType.Date);
 		/// <summary>
 		/// SP_STATUS is character-typed, but SP_ORDERSTATUS further down is numeric; the two status
 		/// columns take different value types.
 		/// </summary>
-		private static DataField gSP_STATUS = new DataField("SP_STATUS", DataType.CharField);
-		private static DataField gSP_REGDATE = new DataField("SP_REGDATE", DataType.DateField);
-		private static DataField gSP_REGUSER = new DataField("SP_REGUSER", DataType.CharField);
-		private static DataField gSP_TAXAADMINISTRATIVA = new DataField("SP_TAXAADMINISTRATIVA", DataType.NumField);
-		private static DataField gSP_VALORBOLETO = new DataField("SP_VALORBOLETO", DataType.NumField);
-		private static DataField gSP_ROMTRANID = new DataField("SP_ROMTRANID", DataType.NumField);
-		private static DataField gSP_DTCREDIT = new DataField("SP_DTCREDIT", DataType.DateField);
-		private static DataField gSP_DTPAYMENT = new DataField("SP_DTPAYMENT", DataType.DateField);
-		private static DataField gSP_TYPE = new DataField("SP_TYPE", DataType.NumField);
-		private static DataField gSP_NN = new DataField("SP_NN", DataType.NumField);
+		private static DataField gSP_STATUS = new DataField("SP_STATUS", DataFieldType.String);
+		private static DataField gSP_REGDATE = new DataField("SP_REGDATE", DataFieldType.Date);
+		private static DataField gSP_REGUSER = new DataField("SP_REGUSER", DataFieldType.String);
+		private static DataField gSP_TAXAADMINISTRATIVA = new DataField("SP_TAXAADMINISTRATIVA", DataFieldType.Number);
+		private static DataField gSP_VALORBOLETO = new DataField("SP_VALORBOLETO", DataFieldType.Number);
+		private static DataField gSP_ROMTRANID = new DataField("SP_ROMTRANID", DataFieldType.Number);
+		private static DataField gSP_DTCREDIT = new DataField("SP_DTCREDIT", DataFieldType.Date);
+		private static DataField gSP_DTPAYMENT = new DataField("SP_DTPAYMENT", DataFieldType.Date);
+		private static DataField gSP_TYPE = new DataField("SP_TYPE", DataFieldType.Number);
+		private static DataField gSP_NN = new DataField("SP_NN", DataFieldType.Number);
 		/// <summary>
 		/// OD_ID has the same column name as the key of OrderMt, which lets the two tables be
 		/// joined on it.
 		/// </summary>
-		private static DataField gOD_ID = new DataField("OD_ID", DataType.NumField);
-		private static DataField gSP_ACTION = new DataField("SP_ACTION", DataType.NumField);
-		private static DataField gSP_INTERESTTYPE = new DataField("SP_INTERESTTYPE", DataType.NumField);
-		private static DataField gSP_PENALTYTYPE = new DataField("SP_PENALTYTYPE", DataType.NumField);
-		private static DataField gSP_INTERESTAMNT = new DataField("SP_INTERESTAMNT", DataType.NumField);
-		private static DataField gSP_PENALTYAMNT = new DataField("SP_PENALTYAMNT", DataType.NumField);
-		private static DataField gSP_PAIDVALUE = new DataField("SP_PAIDVALUE", DataType.NumField);
+		private static DataField gOD_ID = new DataField("OD_ID", DataFieldType.Number);
+		private static DataField gSP_ACTION = new DataField("SP_ACTION", DataFieldType.Number);
+		private static DataField gSP_INTERESTTYPE = new DataField("SP_INTERESTTYPE", DataFieldType.Number);
+		private static DataField gSP_PENALTYTYPE = new DataField("SP_PENALTYTYPE", DataFieldType.Number);
+		private static DataField gSP_INTERESTAMNT = new DataField("SP_INTERESTAMNT", DataFieldType.Number);
+		private static DataField gSP_PENALTYAMNT = new DataField("SP_PENALTYAMNT", DataFieldType.Number);
+		private static DataField gSP_PAIDVALUE = new DataField("SP_PAIDVALUE", DataFieldType.Number);
 		/// <summary>
 		/// Numeric, unlike SP_STATUS above.
 		/// </summary>
-		private static DataField gSP_ORDERSTATUS = new DataField("SP_ORDERSTATUS", DataType.NumField);
-		private static DataField gSPT_ID = new DataField("SPT_ID", DataType.NumField);
-		private static DataField gSP_SERVICEFEE = new DataField("SP_SERVICEFEE", DataType.NumField);
-		private static DataField gSP_DISCOUNTAMNT = new DataField("SP_DISCOUNTAMNT", DataType.NumField);
-		private static DataField gSP_FILEGENERATED = new DataField("SP_FILEGENERATED", DataType.NumField);
-		private static DataField gSP_DELIVERYTAX = new DataField("SP_DELIVERYTAX", DataType.NumField);
+		private static DataField gSP_ORDERSTATUS = new DataField("SP_ORDERSTATUS", DataFieldType.Number);
+		private static DataField gSPT_ID = new DataField("SPT_ID", DataFieldType.Number);
+		private static DataField gSP_SERVICEFEE = new DataField("SP_SERVICEFEE", DataFieldType.Number);
+		private static DataField gSP_DISCOUNTAMNT = new DataField("SP_DISCOUNTAMNT", DataFieldType.Number);
+		private static DataField gSP_FILEGENERATED = new DataField("SP_FILEGENERATED", DataFieldType.Number);
+		private static DataField gSP_DELIVERYTAX = new DataField("SP_DELIVERYTAX", DataFieldType.Number);
 		/// <summary>
 		/// The paid total, paid interest and paid penalty are kept as separate columns; nothing
 		/// here computes one from the others.
 		/// </summary>
-		private static DataField gSP_PAIDTOTALVALUE = new DataField("SP_PAIDTOTALVALUE", DataType.NumField);
-		private static DataField gSP_PAIDINTERESTVALUE = new DataField("SP_PAIDINTERESTVALUE", DataType.NumField);
-		private static DataField gSP_PAIDPENALTYVALUE = new DataField("SP_PAIDPENALTYVALUE", DataType.NumField);
+		private static DataField gSP_PAIDTOTALVALUE = new DataField("SP_PAIDTOTALVALUE", DataFieldType.Number);
+		private static DataField gSP_PAIDINTERESTVALUE = new DataField("SP_PAIDINTERESTVALUE", DataFieldType.Number);
+		private static DataField gSP_PAIDPENALTYVALUE = new DataField("SP_PAIDPENALTYVALUE", DataFieldType.Number);
 		/// <summary>
 		/// FL_UPDONLYSTATUS has a different prefix from the other SP_ columns but is still listed
 		/// as a column of this table.
 		/// </summary>
-		private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataType.NumField);
-		private static DataField gSP_OVERDUEPENALTYAMNT = new DataField("SP_OVERDUEPENALTYAMNT", DataType.NumField);
+		private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Number);
+		private static DataField gSP_OVERDUEPENALTYAMNT = new DataField("SP_OVERDUEPENALTYAMNT", DataFieldType.Number);
 		/// <summary>
 		/// Four fixed part-value columns; adding a fifth part means adding another column and
 		/// property here.
 		/// </summary>
-		private static DataField gSP_PART1VALUE = new DataField("SP_PART1VALUE", DataType.NumField);
-		private static DataField gSP_PART2VALUE = new DataField("SP_PART2VALUE", DataType.NumField);
-		private static DataField gSP_PART3VALUE = new DataField("SP_PART3VALUE", DataType.NumField);
-		private static DataField gSP_PART4VALUE = new DataField("SP_PART4VALUE", DataType.NumField);
+		private static DataField gSP_PART1VALUE = new DataField("SP_PART1VALUE", DataFieldType.Number);
+		private static DataField gSP_PART2VALUE = new DataField("SP_PART2VALUE", DataFieldType.Number);
+		private static DataField gSP_PART3VALUE = new DataField("SP_PART3VALUE", DataFieldType.Number);
+		private static DataField gSP_PART4VALUE = new DataField("SP_PART4VALUE", DataFieldType.Number);
 
 
 		/// <summary>

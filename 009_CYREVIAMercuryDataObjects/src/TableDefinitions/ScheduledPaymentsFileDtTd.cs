@@ -22,12 +22,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// Each descriptor is created once and returned by its property on every access; there is
         /// no field list or key list.
         /// </summary>
-        private static DataField gSPFD_ID = new DataField("SPFD_ID", DbTypeExtended.Numeric);
-        private static DataField gSPFM_ID = new DataField("SPFM_ID", DbTypeExtended.Numeric);
-        private static DataField gSP_ID = new DataField("SP_ID", DbTypeExtended.Numeric);
-        private static DataField gSPFD_COMMAND = new DataField("SPFD_COMMAND", DbTypeExtended.Numeric);
-        private static DataField gSPFD_STATUS = new DataField("SPFD_STATUS", DbTypeExtended.String);
-        private static DataField gSPFD_REGDATE = new DataField("SPFD_REGDATE", DbTypeExtended.DateTime);
-        private static DataField gSPFD_REGUSER = new DataField("SPFD_REGUSER", DbTypeExtended.String);
+        private static DataField gSPFD_ID = new DataField("SPFD_ID", DataFieldType.Numeric);
+        private static DataField gSPFM_ID = new DataField("SPFM_ID", DataFieldType.Numeric);
+        private static DataField gSP_ID = new DataField("SP_ID", DataFieldType.Numeric);
+        private static DataField gSPFD_COMMAND = new DataField("SPFD_COMMAND", DataFieldType.Numeric);
+        private static DataField gSPFD_STATUS = new DataField("SPFD_STATUS", DataFieldType.String);
+        private static DataField gSPFD_REGDATE = new DataField("SPFD_REGDATE", DataFieldType.DateTime);
+        private static DataField gSPFD_REGUSER = new DataField("SPFD_REGUSER", DataFieldType.String);
     }
 }

@@ -28,25 +28,25 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Each descriptor is a single shared instance, created when the class first initializes.
         /// </summary>
-        private static DataField gSPFM_ID = new DataField("SPFM_ID", DbTypeExtended.Numeric);
-        private static DataField gSPFM_FILENAME = new DataField("SPFM_FILENAME", DbTypeExtended.String);
-        private static DataField gSPFM_CREATIONDATE = new DataField("SPFM_CREATIONDATE", DbTypeExtended.DateTime);
-        private static DataField gSPFM_RECORDQTY = new DataField("SPFM_RECORDQTY", DbTypeExtended.Numeric);
+        private static DataField gSPFM_ID = new DataField("SPFM_ID", DataFieldType.Numeric);
+        private static DataField gSPFM_FILENAME = new DataField("SPFM_FILENAME", DataFieldType.String);
+        private static DataField gSPFM_CREATIONDATE = new DataField("SPFM_CREATIONDATE", DataFieldType.DateTime);
+        private static DataField gSPFM_RECORDQTY = new DataField("SPFM_RECORDQTY", DataFieldType.Numeric);
         /// <summary>
         /// SPFM_RECORDQTY and SPFM_TOTALAMOUNT are both typed Numeric.
         /// </summary>
-        private static DataField gSPFM_TOTALAMOUNT = new DataField("SPFM_TOTALAMOUNT", DbTypeExtended.Numeric);
-        private static DataField gSPFM_FILELAYOUT = new DataField("SPFM_FILELAYOUT", DbTypeExtended.String);
-        private static DataField gSPFM_FOLDERNAME = new DataField("SPFM_FOLDERNAME", DbTypeExtended.String);
-        private static DataField gSPFM_STATUS = new DataField("SPFM_STATUS", DbTypeExtended.String);
-        private static DataField gSPFM_REGDATE = new DataField("SPFM_REGDATE", DbTypeExtended.DateTime);
-        private static DataField gSPFM_REGUSER = new DataField("SPFM_REGUSER", DbTypeExtended.String);
-        private static DataField gBK_ID = new DataField("BK_ID", DbTypeExtended.Numeric);
-        private static DataField gCED_ID = new DataField("CED_ID", DbTypeExtended.Numeric);
+        private static DataField gSPFM_TOTALAMOUNT = new DataField("SPFM_TOTALAMOUNT", DataFieldType.Numeric);
+        private static DataField gSPFM_FILELAYOUT = new DataField("SPFM_FILELAYOUT", DataFieldType.String);
+        private static DataField gSPFM_FOLDERNAME = new DataField("SPFM_FOLDERNAME", DataFieldType.String);
+        private static DataField gSPFM_STATUS = new DataField("SPFM_STATUS", DataFieldType.String);
+        private static DataField gSPFM_REGDATE = new DataField("SPFM_REGDATE", DataFieldType.DateTime);
+        private static DataField gSPFM_REGUSER = new DataField("SPFM_REGUSER", DataFieldType.String);
+        private static DataField gBK_ID = new DataField("BK_ID", DataFieldType.Numeric);
+        private static DataField gCED_ID = new DataField("CED_ID", DataFieldType.Numeric);
         /// <summary>
         /// FL_UPDONLYSTATUS is described the same way as the table columns, as a Numeric DataField.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DbTypeExtended.Numeric);
-        private static DataField gSPFM_SEQ = new DataField("SPFM_SEQ", DbTypeExtended.Numeric);
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Numeric);
+        private static DataField gSPFM_SEQ = new DataField("SPFM_SEQ", DataFieldType.Numeric);
     }
 }

@@ -44,23 +44,23 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
       get { return "SEQ_SCH_ID"; }
     }
 
-    private static DataField gSCH_ID = new DataField("SCH_ID", DataField.TypeOfField.Integer);
-    private static DataField gSCHT_ID = new DataField("SCHT_ID", DataField.TypeOfField.Integer);
-    private static DataField gSCH_DESC = new DataField("SCH_DESC", DataField.TypeOfField.Text);
-    private static DataField gSCHPRC_ID = new DataField("SCHPRC_ID", DataField.TypeOfField.Integer);
+    private static DataField gSCH_ID = new DataField("SCH_ID", DataFieldType.Integer);
+    private static DataField gSCHT_ID = new DataField("SCHT_ID", DataFieldType.Integer);
+    private static DataField gSCH_DESC = new DataField("SCH_DESC", DataFieldType.Text);
+    private static DataField gSCHPRC_ID = new DataField("SCHPRC_ID", DataFieldType.Integer);
     /// <summary>
     /// Text column, unlike the integer-backed SyncStatus enum; do not mix the two.
     /// </summary>
-    private static DataField gSCH_STATUS = new DataField("SCH_STATUS", DataField.TypeOfField.Text);
-    private static DataField gSCH_SCHEDULETIME = new DataField("SCH_SCHEDULETIME", DataField.TypeOfField.DateTime);
-    private static DataField gSCH_SCHEDULEDAYS = new DataField("SCH_SCHEDULEDAYS", DataField.TypeOfField.Text);
-    private static DataField gSCH_COMMENT = new DataField("SCH_COMMENT", DataField.TypeOfField.Text);
-    private static DataField gSCH_COMMAND = new DataField("SCH_COMMAND", DataField.TypeOfField.Text);
-    private static DataField gSCH_SYNCSTATUS = new DataField("SCH_SYNCSTATUS", DataField.TypeOfField.Text);
-    private static DataField gSCH_SYNCDATE = new DataField("SCH_SYNCDATE", DataField.TypeOfField.DateTime);
-    private static DataField gSCH_REGDATE = new DataField("SCH_REGDATE", DataField.TypeOfField.DateTime);
-    private static DataField gSCH_REGUSER = new DataField("SCH_REGUSER", DataField.TypeOfField.Text);
-    private static DataField gSCH_PARAMETERSLIST = new DataField("SCH_PARAMETERSLIST", DataField.TypeOfField.Text);
+    private static DataField gSCH_STATUS = new DataField("SCH_STATUS", DataFieldType.Text);
+    private static DataField gSCH_SCHEDULETIME = new DataField("SCH_SCHEDULETIME", DataFieldType.DateTime);
+    private static DataField gSCH_SCHEDULEDAYS = new DataField("SCH_SCHEDULEDAYS", DataFieldType.Text);
+    private static DataField gSCH_COMMENT = new DataField("SCH_COMMENT", DataFieldType.Text);
+    private static DataField gSCH_COMMAND = new DataField("SCH_COMMAND", DataFieldType.Text);
+    private static DataField gSCH_SYNCSTATUS = new DataField("SCH_SYNCSTATUS", DataFieldType.Text);
+    private static DataField gSCH_SYNCDATE = new DataField("SCH_SYNCDATE", DataFieldType.DateTime);
+    private static DataField gSCH_REGDATE = new DataField("SCH_REGDATE", DataFieldType.DateTime);
+    private static DataField gSCH_REGUSER = new DataField("SCH_REGUSER", DataFieldType.Text);
+    private static DataField gSCH_PARAMETERSLIST = new DataField("SCH_PARAMETERSLIST", DataFieldType.Text);
 
     public static DataField _SCH_ID
     {

@@ -20,11 +20,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
       get { return "SCHTP"; }
     }
 
-    private static DataField gSCH_ID = new DataField("SCH_ID", DataField.TypeOfField.Integer);
-    private static DataField gTP_ID = new DataField("TP_ID", DataField.TypeOfField.Integer);
-    private static DataField gSCHTP_STATUS = new DataField("SCHTP_STATUS", DataField.TypeOfField.Text);
-    private static DataField gSCHTP_REGDATE = new DataField("SCHTP_REGDATE", DataField.TypeOfField.DateTime);
-    private static DataField gSCHTP_REGUSER = new DataField("SCHTP_REGUSER", DataField.TypeOfField.Text);
+    private static DataField gSCH_ID = new DataField("SCH_ID", DataFieldType.Integer);
+    private static DataField gTP_ID = new DataField("TP_ID", DataFieldType.Integer);
+    private static DataField gSCHTP_STATUS = new DataField("SCHTP_STATUS", DataFieldType.Text);
+    private static DataField gSCHTP_REGDATE = new DataField("SCHTP_REGDATE", DataFieldType.DateTime);
+    private static DataField gSCHTP_REGUSER = new DataField("SCHTP_REGUSER", DataFieldType.Text);
 
     public static DataField _SCH_ID
     {

@@ -25,15 +25,15 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
       get { return "SEQ_SCHWKD_ID"; }
     }
 
-    private static DataField gSCHWKD_ID = new DataField("SCHWKD_ID", DataField.TypeOfField.Integer);
+    private static DataField gSCHWKD_ID = new DataField("SCHWKD_ID", DataFieldType.Integer);
     /// <summary>
     /// Same column name as the SCHEDULER key, so joins on SCH_ID match directly.
     /// </summary>
-    private static DataField gSCH_ID = new DataField("SCH_ID", DataField.TypeOfField.Integer);
-    private static DataField gWKD_ID = new DataField("WKD_ID", DataField.TypeOfField.Integer);
-    private static DataField gSCHWKD_STATUS = new DataField("SCHWKD_STATUS", DataField.TypeOfField.Text);
-    private static DataField gSCHWKD_REGDATE = new DataField("SCHWKD_REGDATE", DataField.TypeOfField.DateTime);
-    private static DataField gSCHWKD_REGUSER = new DataField("SCHWKD_REGUSER", DataField.TypeOfField.Text);
+    private static DataField gSCH_ID = new DataField("SCH_ID", DataFieldType.Integer);
+    private static DataField gWKD_ID = new DataField("WKD_ID", DataFieldType.Integer);
+    private static DataField gSCHWKD_STATUS = new DataField("SCHWKD_STATUS", DataFieldType.Text);
+    private static DataField gSCHWKD_REGDATE = new DataField("SCHWKD_REGDATE", DataFieldType.DateTime);
+    private static DataField gSCHWKD_REGUSER = new DataField("SCHWKD_REGUSER", DataFieldType.Text);
 
     public static DataField _SCHWKD_ID
     {

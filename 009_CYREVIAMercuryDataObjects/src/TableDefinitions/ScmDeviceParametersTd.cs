@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataModel;
 using System;
 using System.Collections.Generic;
 
@@ -21,13 +20,13 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
 
     #region DataField
-		static DataField gSD_ID         = new DataField("SD_ID"        , DataTypes.Integer);
-		static DataField gSDP_CODE      = new DataField("SDP_CODE"     , DataTypes.String);
-		static DataField gSDP_STATUS    = new DataField("SDP_STATUS"   , DataTypes.String);
-		static DataField gSDP_DATATYPE  = new DataField("SDP_DATATYPE" , DataTypes.String);
-		static DataField gSDP_VALUE     = new DataField("SDP_VALUE"    , DataTypes.String);
-		static DataField gSDP_REGDATE   = new DataField("SDP_REGDATE"  , DataTypes.DateTime);
-		static DataField gSDP_REGUSER   = new DataField("SDP_REGUSER"  , DataTypes.String);
+		static DataField gSD_ID         = new DataField("SD_ID"        , DataFieldType.Integer);
+		static DataField gSDP_CODE      = new DataField("SDP_CODE"     , DataFieldType.String);
+		static DataField gSDP_STATUS    = new DataField("SDP_STATUS"   , DataFieldType.String);
+		static DataField gSDP_DATATYPE  = new DataField("SDP_DATATYPE" , DataFieldType.String);
+		static DataField gSDP_VALUE     = new DataField("SDP_VALUE"    , DataFieldType.String);
+		static DataField gSDP_REGDATE   = new DataField("SDP_REGDATE"  , DataFieldType.DateTime);
+		static DataField gSDP_REGUSER   = new DataField("SDP_REGUSER"  , DataFieldType.String);
 		
 
 		#endregion

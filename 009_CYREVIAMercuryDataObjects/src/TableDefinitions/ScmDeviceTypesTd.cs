@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataModel;
 using System;
 using System.Collections.Generic;
 
@@ -14,11 +13,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
 
     #region DataField
-		static DataField gSDT_ID        = new DataField("SDT_ID"       , DataTypes.Integer);
-		static DataField gSDT_DESC      = new DataField("SDT_DESC"     , DataTypes.String);
-		static DataField gSDT_STATUS    = new DataField("SDT_STATUS"   , DataTypes.String);
-		static DataField gSDT_REGDATE   = new DataField("SDT_REGDATE"  , DataTypes.DateTime);
-		static DataField gSDT_REGUSER   = new DataField("SDT_REGUSER"  , DataTypes.String);
+		static DataField gSDT_ID        = new DataField("SDT_ID"       , DataFieldType.Integer);
+		static DataField gSDT_DESC      = new DataField("SDT_DESC"     , DataFieldType.String);
+		static DataField gSDT_STATUS    = new DataField("SDT_STATUS"   , DataFieldType.String);
+		static DataField gSDT_REGDATE   = new DataField("SDT_REGDATE"  , DataFieldType.DateTime);
+		static DataField gSDT_REGUSER   = new DataField("SDT_REGUSER"  , DataFieldType.String);
 		
 
 		#endregion

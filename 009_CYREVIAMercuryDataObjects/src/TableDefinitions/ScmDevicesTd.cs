@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataModel;
 using System;
 using System.Collections.Generic;
 
@@ -21,23 +20,23 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
 
     #region DataField
-		static DataField gSD_ID              = new DataField("SD_ID"             , DataTypes.Integer);
-		static DataField gSDT_ID             = new DataField("SDT_ID"            , DataTypes.Integer);
-		static DataField gSD_DESC            = new DataField("SD_DESC"           , DataTypes.String);
+		static DataField gSD_ID              = new DataField("SD_ID"             , DataFieldType.Integer);
+		static DataField gSDT_ID             = new DataField("SDT_ID"            , DataFieldType.Integer);
+		static DataField gSD_DESC            = new DataField("SD_DESC"           , DataFieldType.String);
 		/// <summary>
 		/// SD_LASTSLID is stored as an Integer. This file shows nothing about what it counts.
 		/// </summary>
-		static DataField gSD_LASTSLID        = new DataField("SD_LASTSLID"       , DataTypes.Integer);
-		static DataField gSD_STATUS          = new DataField("SD_STATUS"         , DataTypes.String);
-		static DataField gSD_REGDATE         = new DataField("SD_REGDATE"        , DataTypes.DateTime);
-		static DataField gSD_REGUSER         = new DataField("SD_REGUSER"        , DataTypes.String);
-		static DataField gSD_OPERATIONTYPE   = new DataField("SD_OPERATIONTYPE"  , DataTypes.Integer);
+		static DataField gSD_LASTSLID        = new DataField("SD_LASTSLID"       , DataFieldType.Integer);
+		static DataField gSD_STATUS          = new DataField("SD_STATUS"         , DataFieldType.String);
+		static DataField gSD_REGDATE         = new DataField("SD_REGDATE"        , DataFieldType.DateTime);
+		static DataField gSD_REGUSER         = new DataField("SD_REGUSER"        , DataFieldType.String);
+		static DataField gSD_OPERATIONTYPE   = new DataField("SD_OPERATIONTYPE"  , DataFieldType.Integer);
 		/// <summary>
 		/// The start and end times are separate DateTime columns. Nothing here checks that the
 		/// start comes before the end.
 		/// </summary>
-		static DataField gSD_STARTTIME       = new DataField("SD_STARTTIME"      , DataTypes.DateTime);
-		static DataField gSD_ENDTIME         = new DataField("SD_ENDTIME"        , DataTypes.DateTime);
+		static DataField gSD_STARTTIME       = new DataField("SD_STARTTIME"      , DataFieldType.DateTime);
+		static DataField gSD_ENDTIME         = new DataField("SD_ENDTIME"        , DataFieldType.DateTime);
 		
 
 		#endregion

@@ -9,16 +9,16 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     public static class SecurityObjectsXWebProductsTd
     {
         //Fields
-        private static DataField gSOWPD_ID = new DataField("SOWPD_ID", DataField.FIELD_TYPE.ID);
+        private static DataField gSOWPD_ID = new DataField("SOWPD_ID", DataFieldType.Number);
         /// <summary>
         /// SO_OBJECTID and WPD_ID pair a security object with a web product. Each pairing row has
         /// its own SOWPD_ID.
         /// </summary>
-        private static DataField gSO_OBJECTID = new DataField("SO_OBJECTID", DataField.FIELD_TYPE.ID);
-        private static DataField gWPD_ID = new DataField("WPD_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gSOWPD_STATUS = new DataField("SOWPD_STATUS", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gSOWPD_REGDATE = new DataField("SOWPD_REGDATE", DataField.FIELD_TYPE.DATE);
-        private static DataField gSOWPD_REGUSER = new DataField("SOWPD_REGUSER", DataField.FIELD_TYPE.VARCHAR);
+        private static DataField gSO_OBJECTID = new DataField("SO_OBJECTID", DataFieldType.Number);
+        private static DataField gWPD_ID = new DataField("WPD_ID", DataFieldType.Number);
+        private static DataField gSOWPD_STATUS = new DataField("SOWPD_STATUS", DataFieldType.Varchar);
+        private static DataField gSOWPD_REGDATE = new DataField("SOWPD_REGDATE", DataFieldType.Date);
+        private static DataField gSOWPD_REGUSER = new DataField("SOWPD_REGUSER", DataFieldType.Varchar);
         /// <summary>
         /// Both lists sit after all six fields so the static initializers see built objects. Moved
         /// above the fields, either list would be filled with nulls.

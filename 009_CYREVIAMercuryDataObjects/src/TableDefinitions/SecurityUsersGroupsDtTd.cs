@@ -15,11 +15,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
       get { return "SECURITYUSERSGROUPSDT"; }
     }
 
-    private static DataField gSO_OBJECTID = new DataField("SO_OBJECTID", DataField.TypeOfField.Integer);
-    private static DataField gSGD_PERMISSION = new DataField("SGD_PERMISSION", DataField.TypeOfField.Text);
-    private static DataField gSGD_STATUS = new DataField("SGD_STATUS", DataField.TypeOfField.Text);
-    private static DataField gSGD_REGDATE = new DataField("SGD_REGDATE", DataField.TypeOfField.DateTime);
-    private static DataField gSGD_REGUSER = new DataField("SGD_REGUSER", DataField.TypeOfField.Text);
+    private static DataField gSO_OBJECTID = new DataField("SO_OBJECTID", DataFieldType.Integer);
+    private static DataField gSGD_PERMISSION = new DataField("SGD_PERMISSION", DataFieldType.Text);
+    private static DataField gSGD_STATUS = new DataField("SGD_STATUS", DataFieldType.Text);
+    private static DataField gSGD_REGDATE = new DataField("SGD_REGDATE", DataFieldType.DateTime);
+    private static DataField gSGD_REGUSER = new DataField("SGD_REGUSER", DataFieldType.Text);
 
     public static DataField _SO_OBJECTID
     {

@@ -8,11 +8,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     /// </summary>
     public static class SessionBuyListItemTd
     {
-        private static DataField gISS_ID = new DataField("ISS_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gCD_ID = new DataField("CD_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gCRD_SNR = new DataField("CRD_SNR", DataField.FIELD_TYPE.ID);
-        private static DataField gODT_ID = new DataField("ODT_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gODDT_ORDEVALUE = new DataField("ODDT_ORDEVALUE", DataField.FIELD_TYPE.ID);
+        private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Number);
+        private static DataField gCD_ID = new DataField("CD_ID", DataFieldType.Number);
+        private static DataField gCRD_SNR = new DataField("CRD_SNR", DataFieldType.Number);
+        private static DataField gODT_ID = new DataField("ODT_ID", DataFieldType.Number);
+        private static DataField gODDT_ORDEVALUE = new DataField("ODDT_ORDEVALUE", DataFieldType.Number);
      
         public static string TableName { get { return "SessionBuyListItem"; } }
         

@@ -10,16 +10,16 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     public static class SkinTd
     {
         //Fields
-        private static DataField gSKN_ID = new DataField("SKN_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gSKN_DESC = new DataField("SKN_DESC", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gSKN_CSS_PATH = new DataField("SKN_CSS_PATH", DataField.FIELD_TYPE.VARCHAR);
+        private static DataField gSKN_ID = new DataField("SKN_ID", DataFieldType.Number);
+        private static DataField gSKN_DESC = new DataField("SKN_DESC", DataFieldType.Varchar);
+        private static DataField gSKN_CSS_PATH = new DataField("SKN_CSS_PATH", DataFieldType.Varchar);
         /// <summary>
         /// The only column in these definitions typed IMAGE. The rest are ID, VARCHAR or DATE.
         /// </summary>
-        private static DataField gSKN_DEMONSTRATIONIMAGE = new DataField("SKN_DEMONSTRATIONIMAGE", DataField.FIELD_TYPE.IMAGE);
-        private static DataField gSKN_STATUS = new DataField("SKN_STATUS", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gSKN_REGDATE = new DataField("SKN_REGDATE", DataField.FIELD_TYPE.DATE);
-        private static DataField gSKN_REGUSER = new DataField("SKN_REGUSER", DataField.FIELD_TYPE.VARCHAR);
+        private static DataField gSKN_DEMONSTRATIONIMAGE = new DataField("SKN_DEMONSTRATIONIMAGE", DataFieldType.Binary);
+        private static DataField gSKN_STATUS = new DataField("SKN_STATUS", DataFieldType.Varchar);
+        private static DataField gSKN_REGDATE = new DataField("SKN_REGDATE", DataFieldType.Date);
+        private static DataField gSKN_REGUSER = new DataField("SKN_REGUSER", DataFieldType.Varchar);
         /// <summary>
         /// The key is SKN_ID, and this list must stay below the field it names.
         /// </summary>

@@ -12,14 +12,14 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         #region Private Members
 
         //Campos da tabela.
-        private static DataField gSF_ID = new DataField("SF_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gSFT_ID = new DataField("SFT_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gSF_COD = new DataField("SF_COD", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gSF_DESC = new DataField("SF_DESC", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gSF_PATH = new DataField("SF_PATH", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gSF_STATUS = new DataField("SF_STATUS", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gSF_REGDATE = new DataField("SF_REGDATE", DataField.FIELD_TYPE.DATE);
-        private static DataField gSF_REGUSER = new DataField("SF_REGUSER", DataField.FIELD_TYPE.VARCHAR);
+        private static DataField gSF_ID = new DataField("SF_ID", DataFieldType.Number);
+        private static DataField gSFT_ID = new DataField("SFT_ID", DataFieldType.Number);
+        private static DataField gSF_COD = new DataField("SF_COD", DataFieldType.Varchar);
+        private static DataField gSF_DESC = new DataField("SF_DESC", DataFieldType.Varchar);
+        private static DataField gSF_PATH = new DataField("SF_PATH", DataFieldType.Varchar);
+        private static DataField gSF_STATUS = new DataField("SF_STATUS", DataFieldType.Varchar);
+        private static DataField gSF_REGDATE = new DataField("SF_REGDATE", DataFieldType.Date);
+        private static DataField gSF_REGUSER = new DataField("SF_REGUSER", DataFieldType.Varchar);
 
         #endregion
 

@@ -7,8 +7,8 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
   {
     #region Attributes
 
-    private static DataField gST_CODE    = new DataField("ST_CODE", DataField.CharType);
-    private static DataField gST_DESC    = new DataField("ST_DESC", DataField.NumberType);
+    private static DataField gST_CODE    = new DataField("ST_CODE", DataFieldType.String);
+    private static DataField gST_DESC    = new DataField("ST_DESC", DataFieldType.Number);
 
     #endregion
 

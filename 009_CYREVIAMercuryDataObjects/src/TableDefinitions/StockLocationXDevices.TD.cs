@@ -54,7 +54,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     /// <summary>
     /// This field is not included in gTableFields, so TableFields never returns it.
     /// </summary>
-    private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", FieldTypes.vtInteger);
+    private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Integer);
     /// <summary>
    	/// SLDV_ID: AutoInc - - SLDV_ID
    	/// SLDV_STATUS: Ativo - - SLDV_STATUS
@@ -64,19 +64,19 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
    	/// DV_ID:  - - DV_ID
    	/// SLDV_REGUSER:  - - SLDV_REGUSER
    	/// </summary>
-    private static DataField gSLDV_ID = new DataField("SLDV_ID", FieldTypes.vtInteger);
+    private static DataField gSLDV_ID = new DataField("SLDV_ID", DataFieldType.Integer);
     /// <summary>
     /// SLDV_STATUS is stored as a string.
     /// </summary>
-    private static DataField gSLDV_STATUS = new DataField("SLDV_STATUS", FieldTypes.vtString);
-    private static DataField gSLDV_REGDATE = new DataField("SLDV_REGDATE", FieldTypes.vtDateTime);
-    private static DataField gDVT_ID = new DataField("DVT_ID", FieldTypes.vtInteger);
+    private static DataField gSLDV_STATUS = new DataField("SLDV_STATUS", DataFieldType.String);
+    private static DataField gSLDV_REGDATE = new DataField("SLDV_REGDATE", DataFieldType.DateTime);
+    private static DataField gDVT_ID = new DataField("DVT_ID", DataFieldType.Integer);
     /// <summary>
     /// SL_ID and DV_ID use the same names as the key columns of their tables.
     /// </summary>
-    private static DataField gSL_ID = new DataField("SL_ID", FieldTypes.vtInteger);
-    private static DataField gDV_ID = new DataField("DV_ID", FieldTypes.vtInteger);
-    private static DataField gSLDV_REGUSER = new DataField("SLDV_REGUSER", FieldTypes.vtString);
+    private static DataField gSL_ID = new DataField("SL_ID", DataFieldType.Integer);
+    private static DataField gDV_ID = new DataField("DV_ID", DataFieldType.Integer);
+    private static DataField gSLDV_REGUSER = new DataField("SLDV_REGUSER", DataFieldType.String);
 
     /// <summary>
     /// Todos os Campos da tabela STOCKLOCATIONXDEVICES

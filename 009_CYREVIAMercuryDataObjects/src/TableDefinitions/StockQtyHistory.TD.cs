@@ -65,26 +65,26 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
        	/// SQH_OUTTOTALQTY: SQH_OUTTOTALQTY -  - SQH_OUTTOTALQTY
        	/// PRD_ID: PRD_ID -  - PRD_ID
        	/// </summary>
-        private static DataField gSQH_AVAILQTY = new DataField("SQH_AVAILQTY", FieldTypes.vtInteger);
+        private static DataField gSQH_AVAILQTY = new DataField("SQH_AVAILQTY", DataFieldType.Integer);
         /// <summary>
         /// SL_ID and PRD_ID together with the dates identify a row only by convention, since
         /// PKFields is empty.
         /// </summary>
-        private static DataField gSL_ID = new DataField("SL_ID", FieldTypes.vtInteger);
-        private static DataField gSQH_RESERVQTY = new DataField("SQH_RESERVQTY", FieldTypes.vtInteger);
-        private static DataField gSQH_INTOTALQTY = new DataField("SQH_INTOTALQTY", FieldTypes.vtInteger);
+        private static DataField gSL_ID = new DataField("SL_ID", DataFieldType.Integer);
+        private static DataField gSQH_RESERVQTY = new DataField("SQH_RESERVQTY", DataFieldType.Integer);
+        private static DataField gSQH_INTOTALQTY = new DataField("SQH_INTOTALQTY", DataFieldType.Integer);
         /// <summary>
         /// SQH_DATE_START and SQH_DATE_END are exposed as properties but are not listed in
         /// gTableFields.
         /// </summary>
-        private static DataField gSQH_DATE_START = new DataField("SQH_DATE_START", FieldTypes.vtDateTime);
-        private static DataField gSQH_DATE_END = new DataField("SQH_DATE_END", FieldTypes.vtDateTime);
-        private static DataField gSQH_DATE = new DataField("SQH_DATE", FieldTypes.vtDateTime);
+        private static DataField gSQH_DATE_START = new DataField("SQH_DATE_START", DataFieldType.DateTime);
+        private static DataField gSQH_DATE_END = new DataField("SQH_DATE_END", DataFieldType.DateTime);
+        private static DataField gSQH_DATE = new DataField("SQH_DATE", DataFieldType.DateTime);
         /// <summary>
         /// All the quantity columns are integers.
         /// </summary>
-        private static DataField gSQH_OUTTOTALQTY = new DataField("SQH_OUTTOTALQTY", FieldTypes.vtInteger);
-        private static DataField gPRD_ID = new DataField("PRD_ID", FieldTypes.vtInteger);
+        private static DataField gSQH_OUTTOTALQTY = new DataField("SQH_OUTTOTALQTY", DataFieldType.Integer);
+        private static DataField gPRD_ID = new DataField("PRD_ID", DataFieldType.Integer);
 
         /// <summary>
         /// Todos os Campos da tabela STOCKQTYHISTORY

@@ -23,19 +23,19 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
         /// <summary>
         /// Not part of TableFields, so it is used only where _FL_UPDONLYSTATUS is named explicitly.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataField.DataFieldType.Int);
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Int);
 
-        private static DataField gSTDTXSTU_ID = new DataField("STDTXSTU_ID", DataField.DataFieldType.Int);
+        private static DataField gSTDTXSTU_ID = new DataField("STDTXSTU_ID", DataFieldType.Int);
 
-        private static DataField gSTDTXSTU_STATUS = new DataField("STDTXSTU_STATUS", DataField.DataFieldType.String);
+        private static DataField gSTDTXSTU_STATUS = new DataField("STDTXSTU_STATUS", DataFieldType.String);
 
-        private static DataField gSTDTXSTU_REGDATE = new DataField("STDTXSTU_REGDATE", DataField.DataFieldType.Date);
+        private static DataField gSTDTXSTU_REGDATE = new DataField("STDTXSTU_REGDATE", DataFieldType.Date);
 
-        private static DataField gSTU_ID = new DataField("STU_ID", DataField.DataFieldType.Int);
+        private static DataField gSTU_ID = new DataField("STU_ID", DataFieldType.Int);
 
-        private static DataField gSTDT_ID = new DataField("STDT_ID", DataField.DataFieldType.Int);
+        private static DataField gSTDT_ID = new DataField("STDT_ID", DataFieldType.Int);
 
-        private static DataField gSTDTXSTU_REGUSER = new DataField("STDTXSTU_REGUSER", DataField.DataFieldType.String);
+        private static DataField gSTDTXSTU_REGUSER = new DataField("STDTXSTU_REGUSER", DataFieldType.String);
 
         /// <summary>
         /// Must follow every field declaration, because static initialization runs in textual order

@@ -24,24 +24,24 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     /// Integer flag defined as a field but absent from TableFields, so it is never written or read
     /// as a column through that list.
     /// </summary>
-    private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataField.TypeOfField.Integer);
-    private static DataField gSTDT_ID = new DataField("STDT_ID", DataField.TypeOfField.Integer);
-    private static DataField gSL_ID_ORIG = new DataField("SL_ID_ORIG", DataField.TypeOfField.Integer);
-    private static DataField gSTDT_REGDATE = new DataField("STDT_REGDATE", DataField.TypeOfField.DateTime);
-    private static DataField gSL_ID_DEST = new DataField("SL_ID_DEST", DataField.TypeOfField.Integer);
-    private static DataField gSTMT_ID = new DataField("STMT_ID", DataField.TypeOfField.Integer);
+    private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Integer);
+    private static DataField gSTDT_ID = new DataField("STDT_ID", DataFieldType.Integer);
+    private static DataField gSL_ID_ORIG = new DataField("SL_ID_ORIG", DataFieldType.Integer);
+    private static DataField gSTDT_REGDATE = new DataField("STDT_REGDATE", DataFieldType.DateTime);
+    private static DataField gSL_ID_DEST = new DataField("SL_ID_DEST", DataFieldType.Integer);
+    private static DataField gSTMT_ID = new DataField("STMT_ID", DataFieldType.Integer);
     /// <summary>
     /// Integer quantity; fractional amounts cannot be stored.
     /// </summary>
-    private static DataField gSTDT_QTY = new DataField("STDT_QTY", DataField.TypeOfField.Integer);
-    private static DataField gSTDT_REGUSER = new DataField("STDT_REGUSER", DataField.TypeOfField.Text);
-    private static DataField gPRD_ID = new DataField("PRD_ID", DataField.TypeOfField.Integer);
-    private static DataField gSTDT_STATUS = new DataField("STDT_STATUS", DataField.TypeOfField.Text);
+    private static DataField gSTDT_QTY = new DataField("STDT_QTY", DataFieldType.Integer);
+    private static DataField gSTDT_REGUSER = new DataField("STDT_REGUSER", DataFieldType.Text);
+    private static DataField gPRD_ID = new DataField("PRD_ID", DataFieldType.Integer);
+    private static DataField gSTDT_STATUS = new DataField("STDT_STATUS", DataFieldType.Text);
     /// <summary>
     /// Also omitted from TableFields, like FL_UPDONLYSTATUS; it is only available through its own
     /// property.
     /// </summary>
-    private static DataField gSTMT_IDS = new DataField("STMT_IDS", DataField.TypeOfField.Integer);
+    private static DataField gSTMT_IDS = new DataField("STMT_IDS", DataFieldType.Integer);
 
     public static DataField _FL_UPDONLYSTATUS
     {

@@ -22,19 +22,19 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     /// <summary>
     /// Not in TableFields, so it never becomes a column of generated statements.
     /// </summary>
-    private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataField.TypeOfField.Integer);
-    private static DataField gSTMT_ID = new DataField("STMT_ID", DataField.TypeOfField.Integer);
-    private static DataField gSTMT_STATUS = new DataField("STMT_STATUS", DataField.TypeOfField.Text);
-    private static DataField gSTMT_DESC = new DataField("STMT_DESC", DataField.TypeOfField.Text);
-    private static DataField gSTT_ID = new DataField("STT_ID", DataField.TypeOfField.Integer);
-    private static DataField gSTMT_REGUSER = new DataField("STMT_REGUSER", DataField.TypeOfField.Text);
+    private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Integer);
+    private static DataField gSTMT_ID = new DataField("STMT_ID", DataFieldType.Integer);
+    private static DataField gSTMT_STATUS = new DataField("STMT_STATUS", DataFieldType.Text);
+    private static DataField gSTMT_DESC = new DataField("STMT_DESC", DataFieldType.Text);
+    private static DataField gSTT_ID = new DataField("STT_ID", DataFieldType.Integer);
+    private static DataField gSTMT_REGUSER = new DataField("STMT_REGUSER", DataFieldType.Text);
     /// <summary>
     /// Origin and destination are separate integer columns; the same value in both is not rejected
     /// here.
     /// </summary>
-    private static DataField gCC_ID_ORIG = new DataField("CC_ID_ORIG", DataField.TypeOfField.Integer);
-    private static DataField gSTMT_REGDATE = new DataField("STMT_REGDATE", DataField.TypeOfField.DateTime);
-    private static DataField gCC_ID_DEST = new DataField("CC_ID_DEST", DataField.TypeOfField.Integer);
+    private static DataField gCC_ID_ORIG = new DataField("CC_ID_ORIG", DataFieldType.Integer);
+    private static DataField gSTMT_REGDATE = new DataField("STMT_REGDATE", DataFieldType.DateTime);
+    private static DataField gCC_ID_DEST = new DataField("CC_ID_DEST", DataFieldType.Integer);
 
     public static DataField _FL_UPDONLYSTATUS
     {

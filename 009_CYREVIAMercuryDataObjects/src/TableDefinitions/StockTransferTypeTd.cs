@@ -21,10 +21,10 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     /// <summary>
     /// Excluded from TableFields like the other transfer tables.
     /// </summary>
-    private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataField.TypeOfField.Integer);
-    private static DataField gSTT_ID = new DataField("STT_ID", DataField.TypeOfField.Integer);
-    private static DataField gSTT_DESC = new DataField("STT_DESC", DataField.TypeOfField.Text);
-    private static DataField gSTT_TYPE = new DataField("STT_TYPE", DataField.TypeOfField.Text);
+    private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Integer);
+    private static DataField gSTT_ID = new DataField("STT_ID", DataFieldType.Integer);
+    private static DataField gSTT_DESC = new DataField("STT_DESC", DataFieldType.Text);
+    private static DataField gSTT_TYPE = new DataField("STT_TYPE", DataFieldType.Text);
 
     public static DataField _FL_UPDONLYSTATUS
     {

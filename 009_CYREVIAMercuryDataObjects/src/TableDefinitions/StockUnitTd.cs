@@ -19,17 +19,17 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
             }
         }
 
-        private static DataField gSTU_ID = new DataField("STU_ID", DataField.DataFieldType.Int);
+        private static DataField gSTU_ID = new DataField("STU_ID", DataFieldType.Int);
 
-        private static DataField gSTUS_REGDATE = new DataField("STUS_REGDATE", DataField.DataFieldType.Date);
+        private static DataField gSTUS_REGDATE = new DataField("STUS_REGDATE", DataFieldType.Date);
 
-        private static DataField gSTU_STORAGECODE = new DataField("STU_STORAGECODE", DataField.DataFieldType.String);
+        private static DataField gSTU_STORAGECODE = new DataField("STU_STORAGECODE", DataFieldType.String);
 
-        private static DataField gSTUS_REGUSER = new DataField("STUS_REGUSER", DataField.DataFieldType.String);
+        private static DataField gSTUS_REGUSER = new DataField("STUS_REGUSER", DataFieldType.String);
 
-        private static DataField gSTUS_ID = new DataField("STUS_ID", DataField.DataFieldType.Int);
+        private static DataField gSTUS_ID = new DataField("STUS_ID", DataFieldType.Int);
 
-        private static DataField gSTK_ID = new DataField("STK_ID", DataField.DataFieldType.Int);
+        private static DataField gSTK_ID = new DataField("STK_ID", DataFieldType.Int);
 
         /// <summary>
         /// Order follows the declarations above, and those must precede this initializer or the

@@ -15,25 +15,25 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         }
 
         public static DataField _SYO_ID { get { return gSYO_ID; } }
-        private static DataField gSYO_ID = new DataField("SYO_ID", DataField.pkInt);
+        private static DataField gSYO_ID = new DataField("SYO_ID", DataFieldType.Int);
 
         public static DataField _SYO_DESC { get { return gSYO_DESC; } }
-        private static DataField gSYO_DESC = new DataField("SYO_DESC", DataField.pkString);
+        private static DataField gSYO_DESC = new DataField("SYO_DESC", DataFieldType.String);
 
         public static DataField _SYO_REGDATE { get { return gSYO_REGDATE; } }
-        private static DataField gSYO_REGDATE = new DataField("SYO_REGDATE", DataField.pkDate);
+        private static DataField gSYO_REGDATE = new DataField("SYO_REGDATE", DataFieldType.Date);
 
         public static DataField _SYO_REGUSER { get { return gSYO_REGUSER; } }
-        private static DataField gSYO_REGUSER = new DataField("SYO_REGUSER", DataField.pkString);
+        private static DataField gSYO_REGUSER = new DataField("SYO_REGUSER", DataFieldType.String);
 
         public static DataField _SYO_STATUS { get { return gSYO_STATUS; } }
-        private static DataField gSYO_STATUS = new DataField("SYO_STATUS", DataField.pkString);
+        private static DataField gSYO_STATUS = new DataField("SYO_STATUS", DataFieldType.String);
 
         /// <summary>
         /// The logo is stored as a path string, not as image data.
         /// </summary>
         public static DataField _SYO_LOGOPATH { get { return gSYO_LOGOPATH; } }
-        private static DataField gSYO_LOGOPATH = new DataField("SYO_LOGOPATH", DataField.pkString);
+        private static DataField gSYO_LOGOPATH = new DataField("SYO_LOGOPATH", DataFieldType.String);
 
         /// <summary>
         /// Single-column key on SYO_ID.

@@ -5,7 +5,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
   public static class SystemParameterTd
   {
     /// <summary>
-    /// Members have no explicit numbers, so they take 0 to 10 in declaration order. Inserting or
+    /// Members have no explicit numbers, so they take 0 to 14 in declaration order. Inserting or
     /// reordering one shifts the numbers of all those after it. ToString() returns each name
     /// exactly as written.
     /// </summary>
@@ -21,28 +21,32 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
       QTDCALCVCTO,         
       QTDMINDAYSFORSCH,    
       EXTRACTLIMITDAYS,    
-      DAYSBEFAPPVALENDDT
+      DAYSBEFAPPVALENDDT,
+      Enabled,
+      OrderValidDays,
+      bolVencPrimVenc,
+      numVencPrimVenc
     }
 
     #region Attributes
 
-    private static DataField gSP_TYPE = new DataField("SP_TYPE", DataField.CharType);
-    private static DataField gSP_CODE = new DataField("SP_CODE", DataField.CharType);
-    private static DataField gSP_DATATYPE = new DataField("SP_DATATYPE", DataField.CharType);
+    private static DataField gSP_TYPE = new DataField("SP_TYPE", DataFieldType.String);
+    private static DataField gSP_CODE = new DataField("SP_CODE", DataFieldType.String);
+    private static DataField gSP_DATATYPE = new DataField("SP_DATATYPE", DataFieldType.String);
     /// <summary>
     /// SP_VALUE is CharType, so every parameter value is held as text, and SP_DATATYPE is a
     /// separate text column beside it.
     /// </summary>
-    private static DataField gSP_VALUE = new DataField("SP_VALUE", DataField.CharType);
-    private static DataField gSP_STATUS = new DataField("SP_STATUS", DataField.CharType);
-    private static DataField gSP_REGDATE = new DataField("SP_REGDATE", DataField.DateTimeType);
-    private static DataField gSP_REGUSER = new DataField("SP_REGUSER", DataField.CharType);
-    private static DataField gSP_CERTIFICATE = new DataField("SP_CERTIFICATE", DataField.NumberType);
+    private static DataField gSP_VALUE = new DataField("SP_VALUE", DataFieldType.String);
+    private static DataField gSP_STATUS = new DataField("SP_STATUS", DataFieldType.String);
+    private static DataField gSP_REGDATE = new DataField("SP_REGDATE", DataFieldType.DateTime);
+    private static DataField gSP_REGUSER = new DataField("SP_REGUSER", DataFieldType.String);
+    private static DataField gSP_CERTIFICATE = new DataField("SP_CERTIFICATE", DataFieldType.Number);
     /// <summary>
     /// The property is named _SP_VALUE_LIKE, but the column string passed is SP_LIKE_VALUE. Only
     /// the string reaches the database.
     /// </summary>
-    private static DataField gSP_VALUE_LIKE = new DataField("SP_LIKE_VALUE", DataField.CharType);
+    private static DataField gSP_VALUE_LIKE = new DataField("SP_LIKE_VALUE", DataFieldType.String);
 
     /// <summary>
     /// The key is SP_TYPE plus SP_CODE, so the same code may appear under different types. PKFields

@@ -7,28 +7,28 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
 	/// tables here use mixed case.
 	/// </summary>
 	public static class SystemUserTd {
-		private static DataField gSU_ID = new DataField("SU_ID", DataType.NumField);
-		private static DataField gPRV_ID = new DataField("PRV_ID", DataType.NumField);
+		private static DataField gSU_ID = new DataField("SU_ID", DataFieldType.Number);
+		private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Number);
 		/// <summary>
 		/// PRV_DESC is listed as a column of this table, so queries built from this class treat it
 		/// as stored data.
 		/// </summary>
-		private static DataField gPRV_DESC = new DataField("PRV_DESC", DataType.CharField);
-		private static DataField gUSR_ID = new DataField("USR_ID", DataType.NumField);
-		private static DataField gUT_ID = new DataField("UT_ID", DataType.NumField);
-		private static DataField gUSRUT_SEQNBR = new DataField("USRUT_SEQNBR", DataType.NumField);
-		private static DataField gLNG_ID = new DataField("LNG_ID", DataType.NumField);
-		private static DataField gSU_HRID = new DataField("SU_HRID", DataType.NumField);
-		private static DataField gSU_LOGINNAME = new DataField("SU_LOGINNAME", DataType.CharField);
+		private static DataField gPRV_DESC = new DataField("PRV_DESC", DataFieldType.String);
+		private static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Number);
+		private static DataField gUT_ID = new DataField("UT_ID", DataFieldType.Number);
+		private static DataField gUSRUT_SEQNBR = new DataField("USRUT_SEQNBR", DataFieldType.Number);
+		private static DataField gLNG_ID = new DataField("LNG_ID", DataFieldType.Number);
+		private static DataField gSU_HRID = new DataField("SU_HRID", DataFieldType.Number);
+		private static DataField gSU_LOGINNAME = new DataField("SU_LOGINNAME", DataFieldType.String);
 		/// <summary>
 		/// SU_PASSWORD is an ordinary character column; this map applies no masking or hashing to
 		/// it.
 		/// </summary>
-		private static DataField gSU_PASSWORD = new DataField("SU_PASSWORD", DataType.CharField);
-		private static DataField gSU_STATUS = new DataField("SU_STATUS", DataType.CharField);
-		private static DataField gSU_REGDATE = new DataField("SU_REGDATE", DataType.DateField);
-		private static DataField gSU_REGUSER = new DataField("SU_REGUSER", DataType.CharField);
-		private static DataField gSU_UPDATEPSW = new DataField("SU_UPDATEPSW", DataType.CharField);
+		private static DataField gSU_PASSWORD = new DataField("SU_PASSWORD", DataFieldType.String);
+		private static DataField gSU_STATUS = new DataField("SU_STATUS", DataFieldType.String);
+		private static DataField gSU_REGDATE = new DataField("SU_REGDATE", DataFieldType.Date);
+		private static DataField gSU_REGUSER = new DataField("SU_REGUSER", DataFieldType.String);
+		private static DataField gSU_UPDATEPSW = new DataField("SU_UPDATEPSW", DataFieldType.String);
 
 		/// <summary>
 		/// SU_ID is the single key column.

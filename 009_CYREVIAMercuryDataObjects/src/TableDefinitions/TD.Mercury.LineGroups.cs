@@ -15,45 +15,45 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// lists that hold it, or those lists would receive null entries.
         /// </summary>
         private static DataField gLG_ID =
-            new DataField("LG_ID",DataField.FieldTypeKey.KEY_INT);
+            new DataField("LG_ID",DataFieldType.Int);
 
         /// <summary>
         /// LG_ID_START, LG_ID_END and NOT_LG_ID are kept out of TableFields, so any code that walks
         /// TableFields to build column lists never emits them.
         /// </summary>
         private static DataField gLG_ID_START =
-            new DataField("LG_ID_START", DataField.FieldTypeKey.KEY_INT);
+            new DataField("LG_ID_START", DataFieldType.Int);
 
         private static DataField gLG_ID_END =
-            new DataField("LG_ID_END", DataField.FieldTypeKey.KEY_INT);
+            new DataField("LG_ID_END", DataFieldType.Int);
 
         private static DataField gNOT_LG_ID =
-            new DataField("NOT_LG_ID", DataField.FieldTypeKey.KEY_INT);
+            new DataField("NOT_LG_ID", DataFieldType.Int);
 
         private static DataField gLG_DESC =
-			new DataField("LG_DESC", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LG_DESC", DataFieldType.String);
         
 		private static DataField gLG_STATUS =
-			new DataField("LG_STATUS", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LG_STATUS", DataFieldType.String);
         
 		private static DataField gLG_REGDATE =
-			new DataField("LG_REGDATE", DataField.FieldTypeKey.KEY_DATE);
+			new DataField("LG_REGDATE", DataFieldType.Date);
         
 		private static DataField gLG_REGUSER =
-			new DataField("LG_REGUSER", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LG_REGUSER", DataFieldType.String);
         
 		/// <summary>
 		/// FL_UPDONLYSTATUS is exposed through a property but left out of TableFields, so it is
 		/// never emitted as a column of LINEGROUPS.
 		/// </summary>
 		private static DataField gFL_UPDONLYSTATUS =
-			new DataField("FL_UPDONLYSTATUS", DataField.FieldTypeKey.KEY_INT);
+			new DataField("FL_UPDONLYSTATUS", DataFieldType.Int);
 
         /// <summary>
         /// LG_ID_DESC is typed KEY_STRING and is not part of TableFields.
         /// </summary>
         private static DataField gLG_ID_DESC =
-            new DataField("LG_ID_DESC", DataField.FieldTypeKey.KEY_STRING);
+            new DataField("LG_ID_DESC", DataFieldType.String);
 
         /// <summary>
         /// This list fixes which columns and in what order are read from or written to LINEGROUPS;

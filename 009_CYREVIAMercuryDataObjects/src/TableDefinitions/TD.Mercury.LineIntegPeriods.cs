@@ -15,38 +15,38 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// initializers run in textual order.
         /// </summary>
         private static DataField gLIP_ID =
-            new DataField("LIP_ID",DataField.FieldTypeKey.KEY_INT);
+            new DataField("LIP_ID",DataFieldType.Int);
 
         private static DataField gLIP_DESC =
-			new DataField("LIP_DESC", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LIP_DESC", DataFieldType.String);
         
 		/// <summary>
 		/// LIP_STARTTIME and LIP_ENDTIME are typed KEY_DATE, while LIP_INTEGTIME is typed KEY_INT.
 		/// </summary>
 		private static DataField gLIP_STARTTIME =
-			new DataField("LIP_STARTTIME", DataField.FieldTypeKey.KEY_DATE);
+			new DataField("LIP_STARTTIME", DataFieldType.Date);
         
 		private static DataField gLIP_ENDTIME =
-			new DataField("LIP_ENDTIME", DataField.FieldTypeKey.KEY_DATE);
+			new DataField("LIP_ENDTIME", DataFieldType.Date);
         
 		private static DataField gLIP_INTEGTIME =
-			new DataField("LIP_INTEGTIME", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LIP_INTEGTIME", DataFieldType.Int);
         
 		private static DataField gLIP_STATUS =
-			new DataField("LIP_STATUS", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LIP_STATUS", DataFieldType.String);
         
 		private static DataField gLIP_REGDATE =
-			new DataField("LIP_REGDATE", DataField.FieldTypeKey.KEY_DATE);
+			new DataField("LIP_REGDATE", DataFieldType.Date);
         
 		private static DataField gLIP_REGUSER =
-			new DataField("LIP_REGUSER", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LIP_REGUSER", DataFieldType.String);
         
 		/// <summary>
 		/// FL_UPDONLYSTATUS is not part of TableFields, so it never becomes a LINEINTEGPERIODS
 		/// column in queries built from that list.
 		/// </summary>
 		private static DataField gFL_UPDONLYSTATUS =
-			new DataField("FL_UPDONLYSTATUS", DataField.FieldTypeKey.KEY_INT);
+			new DataField("FL_UPDONLYSTATUS", DataFieldType.Int);
 
         /// <summary>
         /// Column set and order for LINEINTEGPERIODS; it includes the time window (start, end) and

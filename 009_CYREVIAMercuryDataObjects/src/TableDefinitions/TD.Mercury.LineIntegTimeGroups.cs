@@ -14,26 +14,26 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// order.
         /// </summary>
         private static DataField gLITG_ID =
-            new DataField("LITG_ID",DataField.FieldTypeKey.KEY_INT);
+            new DataField("LITG_ID",DataFieldType.Int);
 
         private static DataField gLITG_DESC =
-			new DataField("LITG_DESC", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LITG_DESC", DataFieldType.String);
         
 		private static DataField gLITG_STATUS =
-			new DataField("LITG_STATUS", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LITG_STATUS", DataFieldType.String);
         
 		private static DataField gLITG_REGDATE =
-			new DataField("LITG_REGDATE", DataField.FieldTypeKey.KEY_DATE);
+			new DataField("LITG_REGDATE", DataFieldType.Date);
         
 		private static DataField gLITG_REGUSER =
-			new DataField("LITG_REGUSER", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LITG_REGUSER", DataFieldType.String);
         
 		/// <summary>
 		/// FL_UPDONLYSTATUS is excluded from TableFields, so it never becomes a column of
 		/// LINEINTEGTIMEGROUPS.
 		/// </summary>
 		private static DataField gFL_UPDONLYSTATUS =
-			new DataField("FL_UPDONLYSTATUS", DataField.FieldTypeKey.KEY_INT);
+			new DataField("FL_UPDONLYSTATUS", DataFieldType.Int);
 
         /// <summary>
         /// Column set and order for LINEINTEGTIMEGROUPS.

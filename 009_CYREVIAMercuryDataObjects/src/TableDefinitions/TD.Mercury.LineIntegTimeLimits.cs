@@ -14,26 +14,26 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// and a later field would appear as null in the list.
         /// </summary>
         private static DataField gLIT_ID =
-            new DataField("LIT_ID",DataField.FieldTypeKey.KEY_INT);
+            new DataField("LIT_ID",DataFieldType.Int);
 
         private static DataField gLIT_DESC =
-			new DataField("LIT_DESC", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LIT_DESC", DataFieldType.String);
         
 		private static DataField gLIT_STATUS =
-			new DataField("LIT_STATUS", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LIT_STATUS", DataFieldType.String);
         
 		private static DataField gLIT_REGDATE =
-			new DataField("LIT_REGDATE", DataField.FieldTypeKey.KEY_DATE);
+			new DataField("LIT_REGDATE", DataFieldType.Date);
         
 		private static DataField gLIT_REGUSER =
-			new DataField("LIT_REGUSER", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LIT_REGUSER", DataFieldType.String);
         
 		/// <summary>
 		/// FL_UPDONLYSTATUS is left out of TableFields and is never emitted as a column of
 		/// LINEINTEGTIMELIMITS.
 		/// </summary>
 		private static DataField gFL_UPDONLYSTATUS =
-			new DataField("FL_UPDONLYSTATUS", DataField.FieldTypeKey.KEY_INT);
+			new DataField("FL_UPDONLYSTATUS", DataFieldType.Int);
 
         /// <summary>
         /// This list defines the columns used for LINEINTEGTIMELIMITS in generated queries, in this

@@ -14,44 +14,44 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// initializers run in textual order.
         /// </summary>
         private static DataField gLI_ID =
-            new DataField("LI_ID",DataField.FieldTypeKey.KEY_INT);
+            new DataField("LI_ID",DataFieldType.Int);
 
         private static DataField gLID_DATE =
-            new DataField("LID_DATE",DataField.FieldTypeKey.KEY_DATE);
+            new DataField("LID_DATE",DataFieldType.Date);
 
         private static DataField gLID_INTEGVALUE =
-            new DataField("LID_INTEGVALUE",DataField.FieldTypeKey.KEY_INT);
+            new DataField("LID_INTEGVALUE",DataFieldType.Int);
 
         private static DataField gLID_STATUS =
-			new DataField("LID_STATUS", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LID_STATUS", DataFieldType.String);
         
 		private static DataField gLID_REGDATE =
-			new DataField("LID_REGDATE", DataField.FieldTypeKey.KEY_DATE);
+			new DataField("LID_REGDATE", DataFieldType.Date);
         
 		private static DataField gLID_REGUSER =
-			new DataField("LID_REGUSER", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LID_REGUSER", DataFieldType.String);
             
 		/// <summary>
 		/// LITG_ID and LIP_ID hold ids from LineIntegTimeGroupsTd and LineIntegPeriodsTd.
 		/// </summary>
 		private static DataField gLITG_ID =
-			new DataField("LITG_ID", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LITG_ID", DataFieldType.Int);
         
 		private static DataField gLID_ORIG_SECTION =
-			new DataField("LID_ORIG_SECTION", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LID_ORIG_SECTION", DataFieldType.Int);
         
 		private static DataField gLID_DEST_SECTION =
-			new DataField("LID_DEST_SECTION", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LID_DEST_SECTION", DataFieldType.Int);
         
 		private static DataField gLIP_ID =
-			new DataField("LIP_ID", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LIP_ID", DataFieldType.Int);
         
 		/// <summary>
 		/// FL_UPDONLYSTATUS is left out of TableFields and is never emitted as a LINEINTEGRATIONDT
 		/// column.
 		/// </summary>
 		private static DataField gFL_UPDONLYSTATUS =
-			new DataField("FL_UPDONLYSTATUS", DataField.FieldTypeKey.KEY_INT);
+			new DataField("FL_UPDONLYSTATUS", DataFieldType.Int);
 
         /// <summary>
         /// Column set and order for LINEINTEGRATIONDT.

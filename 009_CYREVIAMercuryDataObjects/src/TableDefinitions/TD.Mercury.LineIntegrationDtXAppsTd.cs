@@ -14,48 +14,48 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// _PKFields.
         /// </summary>
         private static DataField gLIDAPP_ID =
-            new DataField("LIDAPP_ID",DataField.FieldTypeKey.KEY_INT);
+            new DataField("LIDAPP_ID",DataFieldType.Int);
 
         /// <summary>
         /// LI_ID and LITG_ID reuse the column names of LineIntegrationTd and LineIntegTimeGroupsTd,
         /// so joins on them must qualify each column with its table alias.
         /// </summary>
         private static DataField gLI_ID =
-            new DataField("LI_ID",DataField.FieldTypeKey.KEY_INT);
+            new DataField("LI_ID",DataFieldType.Int);
 
         /// <summary>
         /// LID_DATE is typed KEY_DATE, so comparisons on it are built as date values.
         /// </summary>
         private static DataField gLID_DATE =
-            new DataField("LID_DATE", DataField.FieldTypeKey.KEY_DATE);
+            new DataField("LID_DATE", DataFieldType.Date);
 
         private static DataField gAPP_ISS_ID =
-            new DataField("APP_ISS_ID",DataField.FieldTypeKey.KEY_INT);
+            new DataField("APP_ISS_ID",DataFieldType.Int);
 
         private static DataField gAPP_ID =
-            new DataField("APP_ID",DataField.FieldTypeKey.KEY_INT);
+            new DataField("APP_ID",DataFieldType.Int);
 
         private static DataField gLIDAPP_INTEGVALUE =
-            new DataField("LIDAPP_INTEGVALUE",DataField.FieldTypeKey.KEY_INT);
+            new DataField("LIDAPP_INTEGVALUE",DataFieldType.Int);
 
         private static DataField gLITG_ID =
-            new DataField("LITG_ID",DataField.FieldTypeKey.KEY_INT);
+            new DataField("LITG_ID",DataFieldType.Int);
 
         private static DataField gLIDAPP_STATUS =
-			new DataField("LIDAPP_STATUS", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LIDAPP_STATUS", DataFieldType.String);
         
 		private static DataField gLIDAPP_REGDATE =
-			new DataField("LIDAPP_REGDATE", DataField.FieldTypeKey.KEY_DATE);
+			new DataField("LIDAPP_REGDATE", DataFieldType.Date);
         
 		private static DataField gLIDAPP_REGUSER =
-			new DataField("LIDAPP_REGUSER", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LIDAPP_REGUSER", DataFieldType.String);
         
         /// <summary>
         /// FL_UPDONLYSTATUS is excluded from TableFields and is never emitted as a column of
         /// LINEINTEGRATIONDTXAPPS.
         /// </summary>
         private static DataField gFL_UPDONLYSTATUS =
-            new DataField("FL_UPDONLYSTATUS", DataField.FieldTypeKey.KEY_INT);
+            new DataField("FL_UPDONLYSTATUS", DataFieldType.Int);
 
         /// <summary>
         /// Column set and order for LINEINTEGRATIONDTXAPPS, holding a value per LI_ID, date and

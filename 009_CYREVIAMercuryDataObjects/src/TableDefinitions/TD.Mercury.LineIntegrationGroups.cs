@@ -14,32 +14,32 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// run in textual order.
         /// </summary>
         private static DataField gLIG_ID =
-            new DataField("LIG_ID",DataField.FieldTypeKey.KEY_INT);
+            new DataField("LIG_ID",DataFieldType.Int);
 
         private static DataField gLIG_DESC =
-			new DataField("LIG_DESC", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LIG_DESC", DataFieldType.String);
         
 		private static DataField gLIG_STATUS =
-			new DataField("LIG_STATUS", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LIG_STATUS", DataFieldType.String);
         
 		private static DataField gLIG_REGDATE =
-			new DataField("LIG_REGDATE", DataField.FieldTypeKey.KEY_DATE);
+			new DataField("LIG_REGDATE", DataFieldType.Date);
         
 		private static DataField gLIG_REGUSER =
-			new DataField("LIG_REGUSER", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LIG_REGUSER", DataFieldType.String);
         
 		/// <summary>
 		/// FL_UPDONLYSTATUS is not part of TableFields and is never emitted as a
 		/// LINEINTEGRATIONGROUPS column.
 		/// </summary>
 		private static DataField gFL_UPDONLYSTATUS =
-			new DataField("FL_UPDONLYSTATUS", DataField.FieldTypeKey.KEY_INT);
+			new DataField("FL_UPDONLYSTATUS", DataFieldType.Int);
 
         /// <summary>
         /// LIG_ID_DESC is typed KEY_INT and is not part of TableFields.
         /// </summary>
         private static DataField gLIG_ID_DESC =
-            new DataField("LIG_ID_DESC", DataField.FieldTypeKey.KEY_INT);
+            new DataField("LIG_ID_DESC", DataFieldType.Int);
 
         /// <summary>
         /// Column set and order for LINEINTEGRATIONGROUPS.

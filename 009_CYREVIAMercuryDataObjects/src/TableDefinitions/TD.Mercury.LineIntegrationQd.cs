@@ -14,149 +14,149 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// order.
         /// </summary>
         private static DataField gLI_ID =
-            new DataField("LI_ID",DataField.FieldTypeKey.KEY_INT);
+            new DataField("LI_ID",DataFieldType.Int);
 
         /// <summary>
         /// The origin and destination TYPE columns are typed KEY_NONE, while the other origin and
         /// destination id and direction columns are typed KEY_INT.
         /// </summary>
         private static DataField gLI_ORIG_TYPE =
-			new DataField("LI_ORIG_TYPE", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LI_ORIG_TYPE", DataFieldType.String);
         
 		private static DataField gLI_ORIG_LIID =
-			new DataField("LI_ORIG_LIID", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LI_ORIG_LIID", DataFieldType.Int);
         
 		private static DataField gLI_ORIG_LMID =
-			new DataField("LI_ORIG_LMID", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LI_ORIG_LMID", DataFieldType.Int);
         
 		private static DataField gLI_ORIG_LGID =
-			new DataField("LI_ORIG_LGID", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LI_ORIG_LGID", DataFieldType.Int);
         
 		private static DataField gLI_ORIG_LIG_ID =
-			new DataField("LI_ORIG_LIG_ID", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LI_ORIG_LIG_ID", DataFieldType.Int);
         
 		private static DataField gLI_ORIG_DIR =
-			new DataField("LI_ORIG_DIR", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LI_ORIG_DIR", DataFieldType.Int);
         
 		private static DataField gLI_DEST_TYPE =
-			new DataField("LI_DEST_TYPE", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LI_DEST_TYPE", DataFieldType.String);
         
 		private static DataField gLI_DEST_LIID =
-			new DataField("LI_DEST_LIID", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LI_DEST_LIID", DataFieldType.Int);
         
 		private static DataField gLI_DEST_LMID =
-			new DataField("LI_DEST_LMID", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LI_DEST_LMID", DataFieldType.Int);
         
 		private static DataField gLI_DEST_LGID =
-			new DataField("LI_DEST_LGID", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LI_DEST_LGID", DataFieldType.Int);
         
 		private static DataField gLI_DEST_DIR =
-			new DataField("LI_DEST_DIR", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LI_DEST_DIR", DataFieldType.Int);
         
 		private static DataField gLI_INTEG_VALUE =
-			new DataField("LI_INTEG_VALUE", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LI_INTEG_VALUE", DataFieldType.Int);
         
 		private static DataField gLI_INTEG_TIME =
-			new DataField("LI_INTEG_TIME", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LI_INTEG_TIME", DataFieldType.Int);
         
 		private static DataField gLI_INTEG_TYPE =
-			new DataField("LI_INTEG_TYPE", DataField.FieldTypeKey.KEY_INT);
+			new DataField("LI_INTEG_TYPE", DataFieldType.Int);
         
 		private static DataField gLI_STATUS =
-			new DataField("LI_STATUS", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LI_STATUS", DataFieldType.String);
         
 		private static DataField gLI_REGDATE =
-			new DataField("LI_REGDATE", DataField.FieldTypeKey.KEY_DATE);
+			new DataField("LI_REGDATE", DataFieldType.Date);
         
 		private static DataField gLI_REGUSER =
-			new DataField("LI_REGUSER", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("LI_REGUSER", DataFieldType.String);
 
         /// <summary>
         /// LI_ORIG_SECTION and LI_DEST_SECTION are in TableFields, but LI_ORIG_SECTIONEXIT and
         /// LI_DEST_SECTIONEXIT are not, so only the first two are emitted as table columns.
         /// </summary>
         private static DataField gLI_ORIG_SECTION =
-            new DataField("LI_ORIG_SECTION", DataField.FieldTypeKey.KEY_INT);
+            new DataField("LI_ORIG_SECTION", DataFieldType.Int);
 
         private static DataField gLI_ORIG_SECTIONEXIT =
-            new DataField("LI_ORIG_SECTIONEXIT", DataField.FieldTypeKey.KEY_INT);
+            new DataField("LI_ORIG_SECTIONEXIT", DataFieldType.Int);
 
         private static DataField gLI_DEST_SECTION =
-            new DataField("LI_DEST_SECTION", DataField.FieldTypeKey.KEY_INT);
+            new DataField("LI_DEST_SECTION", DataFieldType.Int);
 
         private static DataField gLI_DEST_SECTIONEXIT =
-            new DataField("LI_DEST_SECTIONEXIT", DataField.FieldTypeKey.KEY_INT);
+            new DataField("LI_DEST_SECTIONEXIT", DataFieldType.Int);
 
         /// <summary>
         /// FL_UPDONLYSTATUS is not in TableFields and is never emitted as a LINEINTEGRATION column.
         /// </summary>
         private static DataField gFL_UPDONLYSTATUS =
-			new DataField("FL_UPDONLYSTATUS", DataField.FieldTypeKey.KEY_INT);
+			new DataField("FL_UPDONLYSTATUS", DataFieldType.Int);
 
         /// <summary>
         /// The ORIG_*, DEST_* and INTEG_CODE fields are absent from TableFields, so they are never
         /// emitted as LINEINTEGRATION columns.
         /// </summary>
         private static DataField gORIG_ID =
-            new DataField("ORIG_ID", DataField.FieldTypeKey.KEY_INT);
+            new DataField("ORIG_ID", DataFieldType.Int);
 
         private static DataField gORIG_DESC =
-            new DataField("ORIG_DESC", DataField.FieldTypeKey.KEY_STRING);
+            new DataField("ORIG_DESC", DataFieldType.String);
 
         private static DataField gORIG_START_ID =
-            new DataField("ORIG_START_ID", DataField.FieldTypeKey.KEY_INT);
+            new DataField("ORIG_START_ID", DataFieldType.Int);
 
         private static DataField gORIG_END_ID =
-            new DataField("ORIG_END_ID", DataField.FieldTypeKey.KEY_INT);
+            new DataField("ORIG_END_ID", DataFieldType.Int);
 
         private static DataField gORIG_TP_ID =
-            new DataField("ORIG_TP_ID", DataField.FieldTypeKey.KEY_INT);
+            new DataField("ORIG_TP_ID", DataFieldType.Int);
 
         private static DataField gDEST_ID =
-            new DataField("DEST_ID", DataField.FieldTypeKey.KEY_INT);
+            new DataField("DEST_ID", DataFieldType.Int);
 
         private static DataField gDEST_DESC =
-            new DataField("DEST_DESC", DataField.FieldTypeKey.KEY_STRING);
+            new DataField("DEST_DESC", DataFieldType.String);
 
         private static DataField gDEST_START_ID =
-            new DataField("DEST_START_ID", DataField.FieldTypeKey.KEY_INT);
+            new DataField("DEST_START_ID", DataFieldType.Int);
 
         private static DataField gDEST_END_ID =
-            new DataField("DEST_END_ID", DataField.FieldTypeKey.KEY_INT);
+            new DataField("DEST_END_ID", DataFieldType.Int);
 
         private static DataField gDEST_TP_ID =
-            new DataField("DEST_TP_ID", DataField.FieldTypeKey.KEY_INT);
+            new DataField("DEST_TP_ID", DataFieldType.Int);
 
         private static DataField gINTEG_CODE =
-            new DataField("INTEG_CODE", DataField.FieldTypeKey.KEY_STRING);
+            new DataField("INTEG_CODE", DataFieldType.String);
 
         #region Integracion Grupo
 
         // Valor del grupo, operaion
         private static DataField gVALUE_GROUPOPERATION =
-                    new DataField("VALUE_GROUPOPERATION", DataField.FieldTypeKey.KEY_INT);
+                    new DataField("VALUE_GROUPOPERATION", DataFieldType.Int);
 
         /// <summary>
         /// The group-operation fields in this region are likewise absent from TableFields.
         /// </summary>
         private static DataField gTYPE_VALUE_GROUPOPERATION =
-                    new DataField("TYPE_VALUE_GROUPOPERATION", DataField.FieldTypeKey.KEY_INT);
+                    new DataField("TYPE_VALUE_GROUPOPERATION", DataFieldType.Int);
 
         private static DataField gMODE_GROUPOPERATION =
-                            new DataField("MODE_GROUPOPERATION", DataField.FieldTypeKey.KEY_INT);
+                            new DataField("MODE_GROUPOPERATION", DataFieldType.Int);
 
         private static DataField gISS_ID_GROUPOPERATION =
-                            new DataField("ISS_ID_GROUPOPERATION", DataField.FieldTypeKey.KEY_INT);
+                            new DataField("ISS_ID_GROUPOPERATION", DataFieldType.Int);
         
         private static DataField gAPP_ID_GROUPOPERATION =
-                            new DataField("APP_ID_GROUPOPERATION", DataField.FieldTypeKey.KEY_INT);
+                            new DataField("APP_ID_GROUPOPERATION", DataFieldType.Int);
 
         /// <summary>
         /// DATE_GROUPOPERATION is typed KEY_DATE, while the other group-operation fields are typed
         /// KEY_INT.
         /// </summary>
         private static DataField gDATE_GROUPOPERATION =
-            new DataField("DATE_GROUPOPERATION", DataField.FieldTypeKey.KEY_DATE);
+            new DataField("DATE_GROUPOPERATION", DataFieldType.Date);
 
         #endregion
 
@@ -166,30 +166,30 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// START_VALUE, END_VALUE, ISS_ID, APP_ID and LID_DATE are not in TableFields.
         /// </summary>
         private static DataField gSTART_VALUE =
-                                    new DataField("START_VALUE", DataField.FieldTypeKey.KEY_INT);
+                                    new DataField("START_VALUE", DataFieldType.Int);
 
         private static DataField gEND_VALUE =
-                                    new DataField("END_VALUE", DataField.FieldTypeKey.KEY_INT);
+                                    new DataField("END_VALUE", DataFieldType.Int);
 
         private static DataField gISS_ID =
-                                    new DataField("ISS_ID", DataField.FieldTypeKey.KEY_INT);
+                                    new DataField("ISS_ID", DataFieldType.Int);
 
         private static DataField gAPP_ID =
-                                    new DataField("APP_ID", DataField.FieldTypeKey.KEY_INT);
+                                    new DataField("APP_ID", DataFieldType.Int);
 
         /// <summary>
         /// LID_DATE shares its column name with LineIntegrationDtTd and LineIntegrationDtXAppsTd,
         /// so joins must qualify it with a table alias.
         /// </summary>
         private static DataField gLID_DATE =
-                                    new DataField("LID_DATE", DataField.FieldTypeKey.KEY_DATE);
+                                    new DataField("LID_DATE", DataFieldType.Date);
 
         /// <summary>
         /// LIVT_ID is the only field from this region listed in TableFields, so it is treated as a
         /// column of LINEINTEGRATION.
         /// </summary>
         private static DataField gLIVT_ID =
-                                    new DataField("LIVT_ID", DataField.FieldTypeKey.KEY_INT);
+                                    new DataField("LIVT_ID", DataFieldType.Int);
         #endregion
 
 

@@ -13,8 +13,8 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// Both fields must stay above gTableFields and _PKFields, because static initializers run
         /// in textual order.
         /// </summary>
-        private static DataField gLR_ID = new DataField("LR_ID", DataField.FieldTypeKey.KEY_INT);
-        private static DataField gLR_DESC = new DataField("LR_DESC", DataField.FieldTypeKey.KEY_STRING);
+        private static DataField gLR_ID = new DataField("LR_ID", DataFieldType.Int);
+        private static DataField gLR_DESC = new DataField("LR_DESC", DataFieldType.String);
 
         /// <summary>
         /// LINERANGE has exactly two columns, the key LR_ID and the description LR_DESC.

@@ -15,25 +15,25 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// initializers run in textual order.
         /// </summary>
         private static DataField gOIPT_ID =
-            new DataField("OIPT_ID",DataField.FieldTypeKey.KEY_INT);
+            new DataField("OIPT_ID",DataFieldType.Int);
 
         private static DataField gOIPT_DESC =
-			new DataField("OIPT_DESC", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("OIPT_DESC", DataFieldType.String);
         
 		private static DataField gOIPT_REGUSER =
-			new DataField("OIPT_REGUSER", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("OIPT_REGUSER", DataFieldType.String);
         
 		private static DataField gOIPT_STATUS =
-			new DataField("OIPT_STATUS", DataField.FieldTypeKey.KEY_NONE);
+			new DataField("OIPT_STATUS", DataFieldType.String);
         
 		/// <summary>
 		/// SF_ID is typed KEY_INT and is part of TableFields.
 		/// </summary>
 		private static DataField gSF_ID =
-			new DataField("SF_ID", DataField.FieldTypeKey.KEY_INT);
+			new DataField("SF_ID", DataFieldType.Int);
         
 		private static DataField gOIPT_REGDATE =
-			new DataField("OIPT_REGDATE", DataField.FieldTypeKey.KEY_DATE);
+			new DataField("OIPT_REGDATE", DataFieldType.Date);
 
         /// <summary>
         /// Column order for ORDERINPROGRESSTYPE; unlike the line tables, REGUSER comes before

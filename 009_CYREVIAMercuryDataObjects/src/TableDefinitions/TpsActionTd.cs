@@ -11,8 +11,8 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     {
         #region Campos
 
-        private static DataField gTPSA_ID = new DataField("TPSA_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gTPSA_DESC = new DataField("TPSA_DESC", DataField.FIELD_TYPE.VARCHAR);
+        private static DataField gTPSA_ID = new DataField("TPSA_ID", DataFieldType.Number);
+        private static DataField gTPSA_DESC = new DataField("TPSA_DESC", DataFieldType.Varchar);
 
         /// <summary>
         /// Key on TPSA_ID, the column ScheduledHoursxTpsActionTd also uses in its composite key.

@@ -12,19 +12,19 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     {
         #region Private Variables
 
-        private static DataField gTSHD_ID = new DataField("TSHD_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gTPS_ID = new DataField("TPS_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gSHOG_ID = new DataField("SHOG_ID", DataField.FIELD_TYPE.ID);
+        private static DataField gTSHD_ID = new DataField("TSHD_ID", DataFieldType.Number);
+        private static DataField gTPS_ID = new DataField("TPS_ID", DataFieldType.Number);
+        private static DataField gSHOG_ID = new DataField("SHOG_ID", DataFieldType.Number);
         /// <summary>
         /// Three DATE columns follow: a date, a minimum and a maximum. This definition does not
         /// enforce their order.
         /// </summary>
-        private static DataField gTSHD_DATE = new DataField("TSHD_DATE", DataField.FIELD_TYPE.DATE);
-        private static DataField gTSHD_DATE_MIN = new DataField("TSHD_DATE_MIN", DataField.FIELD_TYPE.DATE);
-        private static DataField gTSHD_DATE_MAX = new DataField("TSHD_DATE_MAX", DataField.FIELD_TYPE.DATE);
-        private static DataField gTSHD_STATUS = new DataField("TSHD_STATUS", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gTSHD_REGDATE = new DataField("TSHD_REGDATE", DataField.FIELD_TYPE.DATE);
-        private static DataField gTSHD_REGUSER = new DataField("TSHD_REGUSER", DataField.FIELD_TYPE.VARCHAR);
+        private static DataField gTSHD_DATE = new DataField("TSHD_DATE", DataFieldType.Date);
+        private static DataField gTSHD_DATE_MIN = new DataField("TSHD_DATE_MIN", DataFieldType.Date);
+        private static DataField gTSHD_DATE_MAX = new DataField("TSHD_DATE_MAX", DataFieldType.Date);
+        private static DataField gTSHD_STATUS = new DataField("TSHD_STATUS", DataFieldType.Varchar);
+        private static DataField gTSHD_REGDATE = new DataField("TSHD_REGDATE", DataFieldType.Date);
+        private static DataField gTSHD_REGUSER = new DataField("TSHD_REGUSER", DataFieldType.Varchar);
 
         /// <summary>
         /// The key is TSHD_ID alone, so this definition allows the same TPS_ID, SHOG_ID and date on

@@ -12,13 +12,13 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     {
         #region Private Variables
 
-        private static DataField gTPSSTL_ID = new DataField("TPSSTL_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gTPS_ID = new DataField("TPS_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gSTL_ID = new DataField("STL_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gSHOG_ID = new DataField("SHOG_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gTPSSTL_STATUS = new DataField("TPSSTL_STATUS", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gTPSSTL_REGDATE = new DataField("TPSSTL_REGDATE", DataField.FIELD_TYPE.DATE);
-        private static DataField gTPSSTL_REGUSER = new DataField("TPSSTL_REGUSER", DataField.FIELD_TYPE.VARCHAR);
+        private static DataField gTPSSTL_ID = new DataField("TPSSTL_ID", DataFieldType.Number);
+        private static DataField gTPS_ID = new DataField("TPS_ID", DataFieldType.Number);
+        private static DataField gSTL_ID = new DataField("STL_ID", DataFieldType.Number);
+        private static DataField gSHOG_ID = new DataField("SHOG_ID", DataFieldType.Number);
+        private static DataField gTPSSTL_STATUS = new DataField("TPSSTL_STATUS", DataFieldType.Varchar);
+        private static DataField gTPSSTL_REGDATE = new DataField("TPSSTL_REGDATE", DataFieldType.Date);
+        private static DataField gTPSSTL_REGUSER = new DataField("TPSSTL_REGUSER", DataFieldType.Varchar);
 
         /// <summary>
         /// Only TPSSTL_ID is in the key, so this definition does not make the combination of

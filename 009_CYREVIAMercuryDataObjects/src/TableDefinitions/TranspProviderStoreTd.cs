@@ -7,13 +7,13 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
 	/// TP_ID.
 	/// </summary>
 	public static class TranspProviderStoreTd {
-		private static DataField gTP_ID = new DataField("TP_ID", DataType.NumField);
-		private static DataField gTPS_DESC = new DataField("TPS_DESC", DataType.CharField);
-		private static DataField gTPS_ID = new DataField("TPS_ID", DataType.NumField);
-		private static DataField gTPS_ADDRESS = new DataField("TPS_ADDRESS", DataType.CharField);
-		private static DataField gTPS_REGDATE = new DataField("TPS_REGDATE", DataType.DateField);
-		private static DataField gTPS_STATUS = new DataField("TPS_STATUS", DataType.CharField);
-		private static DataField gTPS_REGUSER = new DataField("TPS_REGUSER", DataType.CharField);
+		private static DataField gTP_ID = new DataField("TP_ID", DataFieldType.Number);
+		private static DataField gTPS_DESC = new DataField("TPS_DESC", DataFieldType.String);
+		private static DataField gTPS_ID = new DataField("TPS_ID", DataFieldType.Number);
+		private static DataField gTPS_ADDRESS = new DataField("TPS_ADDRESS", DataFieldType.String);
+		private static DataField gTPS_REGDATE = new DataField("TPS_REGDATE", DataFieldType.Date);
+		private static DataField gTPS_STATUS = new DataField("TPS_STATUS", DataFieldType.String);
+		private static DataField gTPS_REGUSER = new DataField("TPS_REGUSER", DataFieldType.String);
 
 		/// <summary>
 		/// Only TPS_ID is keyed; TP_ID is a plain column, so the same TP_ID may occur on several

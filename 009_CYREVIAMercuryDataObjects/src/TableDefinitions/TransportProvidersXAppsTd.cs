@@ -19,16 +19,16 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
       get { return "TPAPP"; }
     }
 
-    private static DataField gISS_ID = new DataField("ISS_ID", DataField.TypeOfField.Integer);
-    private static DataField gAPP_ID = new DataField("APP_ID", DataField.TypeOfField.Integer);
-    private static DataField gTP_ID = new DataField("TP_ID", DataField.TypeOfField.Integer);
-    private static DataField gTPAPP_STATUS = new DataField("TPAPP_STATUS", DataField.TypeOfField.Text);
-    private static DataField gTPAPP_REGDATE = new DataField("TPAPP_REGDATE", DataField.TypeOfField.DateTime);
-    private static DataField gTPAPP_REGUSER = new DataField("TPAPP_REGUSER", DataField.TypeOfField.Text);
+    private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Integer);
+    private static DataField gAPP_ID = new DataField("APP_ID", DataFieldType.Integer);
+    private static DataField gTP_ID = new DataField("TP_ID", DataFieldType.Integer);
+    private static DataField gTPAPP_STATUS = new DataField("TPAPP_STATUS", DataFieldType.Text);
+    private static DataField gTPAPP_REGDATE = new DataField("TPAPP_REGDATE", DataFieldType.DateTime);
+    private static DataField gTPAPP_REGUSER = new DataField("TPAPP_REGUSER", DataFieldType.Text);
     /// <summary>
     /// Integer grace period; its unit is not stated here.
     /// </summary>
-    private static DataField gTPAPP_FAREGRACEPERIOD = new DataField("TPAPP_FAREGRACEPERIOD", DataField.TypeOfField.Integer);
+    private static DataField gTPAPP_FAREGRACEPERIOD = new DataField("TPAPP_FAREGRACEPERIOD", DataFieldType.Integer);
 
     public static DataField _ISS_ID
     {

@@ -1,5 +1,4 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataModel;
 using System;
 using System.Collections.Generic;
 
@@ -17,16 +16,16 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
 
     #region DataField
-		static DataField gTPSD_ID       = new DataField("TPSD_ID"      , DataTypes.Integer);
-		static DataField gTP_ID         = new DataField("TP_ID"        , DataTypes.Integer);
-		static DataField gSD_ID         = new DataField("SD_ID"        , DataTypes.Integer);
+		static DataField gTPSD_ID       = new DataField("TPSD_ID"      , DataFieldType.Integer);
+		static DataField gTP_ID         = new DataField("TP_ID"        , DataFieldType.Integer);
+		static DataField gSD_ID         = new DataField("SD_ID"        , DataFieldType.Integer);
 		/// <summary>
 		/// SD_DESC is listed as a column here, alongside the one in Scm_Devices.
 		/// </summary>
-		static DataField gSD_DESC       = new DataField("SD_DESC"      , DataTypes.String);
-		static DataField gTPSD_STATUS   = new DataField("TPSD_STATUS"  , DataTypes.String);
-		static DataField gTPSD_REGDATE  = new DataField("TPSD_REGDATE" , DataTypes.DateTime);
-		static DataField gTPSD_REGUSER  = new DataField("TPSD_REGUSER" , DataTypes.String);
+		static DataField gSD_DESC       = new DataField("SD_DESC"      , DataFieldType.String);
+		static DataField gTPSD_STATUS   = new DataField("TPSD_STATUS"  , DataFieldType.String);
+		static DataField gTPSD_REGDATE  = new DataField("TPSD_REGDATE" , DataFieldType.DateTime);
+		static DataField gTPSD_REGUSER  = new DataField("TPSD_REGUSER" , DataFieldType.String);
 		
 
 		#endregion

@@ -11,19 +11,19 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     {
         #region Private Variables
 
-        private static DataField gUPFRE_ID = new DataField("UPFRE_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gAPP_ID = new DataField("APP_ID", DataField.FIELD_TYPE.ID);
-        private static DataField gISS_ID = new DataField("ISS_ID", DataField.FIELD_TYPE.ID);
+        private static DataField gUPFRE_ID = new DataField("UPFRE_ID", DataFieldType.Number);
+        private static DataField gAPP_ID = new DataField("APP_ID", DataFieldType.Number);
+        private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Number);
         /// <summary>
         /// UPFRE_STARTPERIOD and UPFRE_ENDPERIOD bound the period of a fare row. They are declared
         /// end first, but each list fixes its own order.
         /// </summary>
-        private static DataField gUPFRE_ENDPERIOD = new DataField("UPFRE_ENDPERIOD", DataField.FIELD_TYPE.DATE);
-        private static DataField gUPFRE_STARTPERIOD = new DataField("UPFRE_STARTPERIOD", DataField.FIELD_TYPE.DATE);
-        private static DataField gUPFRE_FAREVALUE = new DataField("UPFRE_FAREVALUE", DataField.FIELD_TYPE.ID);
-        private static DataField gUPFRE_REGDATE = new DataField("UPFRE_REGDATE", DataField.FIELD_TYPE.DATE);
-        private static DataField gUPFRE_REGUSER = new DataField("UPFRE_REGUSER", DataField.FIELD_TYPE.VARCHAR);
-        private static DataField gUPFRE_STATUS = new DataField("UPFRE_STATUS", DataField.FIELD_TYPE.VARCHAR);
+        private static DataField gUPFRE_ENDPERIOD = new DataField("UPFRE_ENDPERIOD", DataFieldType.Date);
+        private static DataField gUPFRE_STARTPERIOD = new DataField("UPFRE_STARTPERIOD", DataFieldType.Date);
+        private static DataField gUPFRE_FAREVALUE = new DataField("UPFRE_FAREVALUE", DataFieldType.Number);
+        private static DataField gUPFRE_REGDATE = new DataField("UPFRE_REGDATE", DataFieldType.Date);
+        private static DataField gUPFRE_REGUSER = new DataField("UPFRE_REGUSER", DataFieldType.Varchar);
+        private static DataField gUPFRE_STATUS = new DataField("UPFRE_STATUS", DataFieldType.Varchar);
 
         /// <summary>
         /// Columns are listed alphabetically by name, not in declaration order. The list must stay

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects.DataModel;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects.TableDefinitions
@@ -38,36 +37,36 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         #endregion
 
         #region Table Fields
-        private static DataField gUPBC_ID = new DataField("UPBC_ID", (byte) DataTypes.IntegerType);
-        private static DataField gUSR_ID = new DataField("USR_ID", (byte) DataTypes.IntegerType);
-        private static DataField gAT_ID = new DataField("AT_ID", (byte) DataTypes.IntegerType);
-        private static DataField gUSRADD_SEQNBR = new DataField("USRADD_SEQNBR", (byte) DataTypes.IntegerType);
-        private static DataField gUPBC_TOTALVALUE = new DataField("UPBC_TOTALVALUE", (byte) DataTypes.IntegerType);
-        private static DataField gUPBC_DISCOUNTVALUE = new DataField("UPBC_DISCOUNTVALUE", (byte) DataTypes.IntegerType);
-        private static DataField gUPBC_SUMMARYVALUE = new DataField("UPBC_SUMMARYVALUE", (byte) DataTypes.IntegerType);
-        private static DataField gUPBC_ADDITIONALRATEVALUE = new DataField("UPBC_ADDITIONALRATEVALUE", (byte) DataTypes.IntegerType);
-        private static DataField gUPBC_GENERATIONDATE = new DataField("UPBC_GENERATIONDATE", (byte) DataTypes.DateTimeType);
-        private static DataField gUPBC_PAYLIMITDATE = new DataField("UPBC_PAYLIMITDATE", (byte) DataTypes.DateTimeType);
+        private static DataField gUPBC_ID = new DataField("UPBC_ID", (byte) DataFieldType.Integer);
+        private static DataField gUSR_ID = new DataField("USR_ID", (byte) DataFieldType.Integer);
+        private static DataField gAT_ID = new DataField("AT_ID", (byte) DataFieldType.Integer);
+        private static DataField gUSRADD_SEQNBR = new DataField("USRADD_SEQNBR", (byte) DataFieldType.Integer);
+        private static DataField gUPBC_TOTALVALUE = new DataField("UPBC_TOTALVALUE", (byte) DataFieldType.Integer);
+        private static DataField gUPBC_DISCOUNTVALUE = new DataField("UPBC_DISCOUNTVALUE", (byte) DataFieldType.Integer);
+        private static DataField gUPBC_SUMMARYVALUE = new DataField("UPBC_SUMMARYVALUE", (byte) DataFieldType.Integer);
+        private static DataField gUPBC_ADDITIONALRATEVALUE = new DataField("UPBC_ADDITIONALRATEVALUE", (byte) DataFieldType.Integer);
+        private static DataField gUPBC_GENERATIONDATE = new DataField("UPBC_GENERATIONDATE", (byte) DataFieldType.DateTime);
+        private static DataField gUPBC_PAYLIMITDATE = new DataField("UPBC_PAYLIMITDATE", (byte) DataFieldType.DateTime);
         /// <summary>
         /// The _MIN and _MAX date fields are declared but left out of TableFields below, so
         /// anything built from that list never reads or writes them.
         /// </summary>
-        private static DataField gUPBC_PAYLIMITDATE_MIN = new DataField("UPBC_PAYLIMITDATE_MIN", (byte) DataTypes.DateTimeType);
-        private static DataField gUPBC_PAYLIMITDATE_MAX = new DataField("UPBC_PAYLIMITDATE_MAX", (byte) DataTypes.DateTimeType);
+        private static DataField gUPBC_PAYLIMITDATE_MIN = new DataField("UPBC_PAYLIMITDATE_MIN", (byte) DataFieldType.DateTime);
+        private static DataField gUPBC_PAYLIMITDATE_MAX = new DataField("UPBC_PAYLIMITDATE_MAX", (byte) DataFieldType.DateTime);
         /// <summary>
         /// Like the pay-limit bounds above, these generation-date bounds are not in TableFields.
         /// </summary>
-        private static DataField gUPBC_GENERATIONDATE_MIN = new DataField("UPBC_GENERATIONDATE_MIN", (byte)DataTypes.DateTimeType);
-        private static DataField gUPBC_GENERATIONDATE_MAX = new DataField("UPBC_GENERATIONDATE_MAX", (byte)DataTypes.DateTimeType);
-        private static DataField gUPBC_REGDATE = new DataField("UPBC_REGDATE", (byte) DataTypes.DateTimeType);
-        private static DataField gUPBC_REGUSER = new DataField("UPBC_REGUSER", (byte) DataTypes.CharType);
-        private static DataField gUPBC_STATUS = new DataField("UPBC_STATUS", (byte) DataTypes.CharType);
-        private static DataField gUPBCB_ID = new DataField("UPBCB_ID", (byte) DataTypes.IntegerType);
-        private static DataField gUPCMT_ID = new DataField("UPCMT_ID", (byte) DataTypes.IntegerType);
+        private static DataField gUPBC_GENERATIONDATE_MIN = new DataField("UPBC_GENERATIONDATE_MIN", (byte)DataFieldType.DateTime);
+        private static DataField gUPBC_GENERATIONDATE_MAX = new DataField("UPBC_GENERATIONDATE_MAX", (byte)DataFieldType.DateTime);
+        private static DataField gUPBC_REGDATE = new DataField("UPBC_REGDATE", (byte) DataFieldType.DateTime);
+        private static DataField gUPBC_REGUSER = new DataField("UPBC_REGUSER", (byte) DataFieldType.String);
+        private static DataField gUPBC_STATUS = new DataField("UPBC_STATUS", (byte) DataFieldType.String);
+        private static DataField gUPBCB_ID = new DataField("UPBCB_ID", (byte) DataFieldType.Integer);
+        private static DataField gUPCMT_ID = new DataField("UPCMT_ID", (byte) DataFieldType.Integer);
         /// <summary>
         /// Declared last among the fields, but TableFields places it right after UPBC_PAYLIMITDATE.
         /// </summary>
-        private static DataField gUPBC_BILLETHTML = new DataField("UPBC_BILLETHTML", (byte) DataTypes.CharType);
+        private static DataField gUPBC_BILLETHTML = new DataField("UPBC_BILLETHTML", (byte) DataFieldType.String);
 
         public static DataField _UPBC_ID
         {

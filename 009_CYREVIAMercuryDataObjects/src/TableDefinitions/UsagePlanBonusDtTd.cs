@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects.DataModel;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects.TableDefinitions
@@ -39,21 +38,21 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// The ID fields at the end (UPBMT_ID, UPBRT_ID, UPBRVT_ID) share their names with the key
         /// columns of UsagePlanBonusMT, UsagePlanBonusReferenceType and UsagePlanBonusRefValueType.
         /// </summary>
-        private static DataField gUPBDT_ID = new DataField("UPBDT_ID", (byte) DataTypes.IntegerType);
-        private static DataField gUPBDT_DESC = new DataField("UPBDT_DESC", (byte) DataTypes.CharType);
+        private static DataField gUPBDT_ID = new DataField("UPBDT_ID", (byte) DataFieldType.Integer);
+        private static DataField gUPBDT_DESC = new DataField("UPBDT_DESC", (byte) DataFieldType.String);
         /// <summary>
         /// MAXVALUE and MINVALUE are typed as integers. Nothing in this class checks that the
         /// minimum is not above the maximum.
         /// </summary>
-        private static DataField gUPBDT_MAXVALUE = new DataField("UPBDT_MAXVALUE", (byte) DataTypes.IntegerType);
-        private static DataField gUPBDT_MINVALUE = new DataField("UPBDT_MINVALUE", (byte) DataTypes.IntegerType);
-        private static DataField gUPBDT_REGDATE = new DataField("UPBDT_REGDATE", (byte) DataTypes.DateTimeType);
-        private static DataField gUPBDT_REGUSER = new DataField("UPBDT_REGUSER", (byte) DataTypes.CharType);
-        private static DataField gUPBDT_RETURNVALUE = new DataField("UPBDT_RETURNVALUE", (byte) DataTypes.IntegerType);
-        private static DataField gUPBDT_STATUS = new DataField("UPBDT_STATUS", (byte) DataTypes.CharType);
-        private static DataField gUPBMT_ID = new DataField("UPBMT_ID", (byte) DataTypes.IntegerType);
-        private static DataField gUPBRT_ID = new DataField("UPBRT_ID", (byte) DataTypes.IntegerType);
-        private static DataField gUPBRVT_ID = new DataField("UPBRVT_ID", (byte) DataTypes.IntegerType);
+        private static DataField gUPBDT_MAXVALUE = new DataField("UPBDT_MAXVALUE", (byte) DataFieldType.Integer);
+        private static DataField gUPBDT_MINVALUE = new DataField("UPBDT_MINVALUE", (byte) DataFieldType.Integer);
+        private static DataField gUPBDT_REGDATE = new DataField("UPBDT_REGDATE", (byte) DataFieldType.DateTime);
+        private static DataField gUPBDT_REGUSER = new DataField("UPBDT_REGUSER", (byte) DataFieldType.String);
+        private static DataField gUPBDT_RETURNVALUE = new DataField("UPBDT_RETURNVALUE", (byte) DataFieldType.Integer);
+        private static DataField gUPBDT_STATUS = new DataField("UPBDT_STATUS", (byte) DataFieldType.String);
+        private static DataField gUPBMT_ID = new DataField("UPBMT_ID", (byte) DataFieldType.Integer);
+        private static DataField gUPBRT_ID = new DataField("UPBRT_ID", (byte) DataFieldType.Integer);
+        private static DataField gUPBRVT_ID = new DataField("UPBRVT_ID", (byte) DataFieldType.Integer);
 
         public static DataField _UPBDT_ID
         {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects.DataModel;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects.TableDefinitions
@@ -36,22 +35,22 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         #endregion
 
         #region Table Fields
-        private static DataField gUPBMT_ID = new DataField("UPBMT_ID", (byte) DataTypes.IntegerType);
-        private static DataField gUPBMT_DESC = new DataField("UPBMT_DESC", (byte) DataTypes.CharType);
-        private static DataField gUPBMT_REGDATE = new DataField("UPBMT_REGDATE", (byte) DataTypes.DateTimeType);
-        private static DataField gUPBMT_REGUSER = new DataField("UPBMT_REGUSER", (byte) DataTypes.CharType);
-        private static DataField gUPBMT_STATUS = new DataField("UPBMT_STATUS", (byte) DataTypes.CharType);
+        private static DataField gUPBMT_ID = new DataField("UPBMT_ID", (byte) DataFieldType.Integer);
+        private static DataField gUPBMT_DESC = new DataField("UPBMT_DESC", (byte) DataFieldType.String);
+        private static DataField gUPBMT_REGDATE = new DataField("UPBMT_REGDATE", (byte) DataFieldType.DateTime);
+        private static DataField gUPBMT_REGUSER = new DataField("UPBMT_REGUSER", (byte) DataFieldType.String);
+        private static DataField gUPBMT_STATUS = new DataField("UPBMT_STATUS", (byte) DataFieldType.String);
         /// <summary>
         /// Holds a whole number of validity days, next to the explicit VALIDITYSTART and
         /// VALIDITYEND dates.
         /// </summary>
-        private static DataField gUPBMT_VALIDITYQTYDAY = new DataField("UPBMT_VALIDITYQTYDAY", (byte) DataTypes.IntegerType);
-        private static DataField gUPBMT_VALIDITYSTART = new DataField("UPBMT_VALIDITYSTART", (byte) DataTypes.DateTimeType);
-        private static DataField gUPBMT_VALIDITYEND = new DataField("UPBMT_VALIDITYEND", (byte) DataTypes.DateTimeType);
+        private static DataField gUPBMT_VALIDITYQTYDAY = new DataField("UPBMT_VALIDITYQTYDAY", (byte) DataFieldType.Integer);
+        private static DataField gUPBMT_VALIDITYSTART = new DataField("UPBMT_VALIDITYSTART", (byte) DataFieldType.DateTime);
+        private static DataField gUPBMT_VALIDITYEND = new DataField("UPBMT_VALIDITYEND", (byte) DataFieldType.DateTime);
         /// <summary>
         /// Same column name as UsagePlanTd's primary key.
         /// </summary>
-        private static DataField gUP_ID = new DataField("UP_ID", (byte) DataTypes.IntegerType);
+        private static DataField gUP_ID = new DataField("UP_ID", (byte) DataFieldType.Integer);
 
         public static DataField _UPBMT_ID
         {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects.DataModel;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects.TableDefinitions
@@ -33,11 +32,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         #endregion
 
         #region Table Fields
-        private static DataField gUPCROM_ID = new DataField("UPCROM_ID", (byte) DataTypes.IntegerType);
-        private static DataField gUPCMT_ID = new DataField("UPCMT_ID", (byte) DataTypes.IntegerType);
-        private static DataField gROM_TRANID = new DataField("ROM_TRANID", (byte) DataTypes.IntegerType);
-        private static DataField gPRV_ID = new DataField("PRV_ID", (byte) DataTypes.IntegerType);
-        private static DataField gROM_SEQNBR = new DataField("ROM_SEQNBR", (byte) DataTypes.IntegerType);
+        private static DataField gUPCROM_ID = new DataField("UPCROM_ID", (byte) DataFieldType.Integer);
+        private static DataField gUPCMT_ID = new DataField("UPCMT_ID", (byte) DataFieldType.Integer);
+        private static DataField gROM_TRANID = new DataField("ROM_TRANID", (byte) DataFieldType.Integer);
+        private static DataField gPRV_ID = new DataField("PRV_ID", (byte) DataFieldType.Integer);
+        private static DataField gROM_SEQNBR = new DataField("ROM_SEQNBR", (byte) DataFieldType.Integer);
 
         public static DataField _UPCROM_ID
         {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects.DataModel;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects.TableDefinitions
@@ -30,11 +29,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         #endregion
 
         #region Table Fields
-        private static DataField gUPBRT_ID = new DataField("UPBRT_ID", (byte) DataTypes.IntegerType);
-        private static DataField gUPBRT_DESC = new DataField("UPBRT_DESC", (byte) DataTypes.CharType);
-        private static DataField gUPBRT_REGDATE = new DataField("UPBRT_REGDATE", (byte) DataTypes.DateTimeType);
-        private static DataField gUPBRT_REGUSER = new DataField("UPBRT_REGUSER", (byte) DataTypes.CharType);
-        private static DataField gUPBRT_STATUS = new DataField("UPBRT_STATUS", (byte) DataTypes.CharType);
+        private static DataField gUPBRT_ID = new DataField("UPBRT_ID", (byte) DataFieldType.Integer);
+        private static DataField gUPBRT_DESC = new DataField("UPBRT_DESC", (byte) DataFieldType.String);
+        private static DataField gUPBRT_REGDATE = new DataField("UPBRT_REGDATE", (byte) DataFieldType.DateTime);
+        private static DataField gUPBRT_REGUSER = new DataField("UPBRT_REGUSER", (byte) DataFieldType.String);
+        private static DataField gUPBRT_STATUS = new DataField("UPBRT_STATUS", (byte) DataFieldType.String);
 
         public static DataField _UPBRT_ID
         {

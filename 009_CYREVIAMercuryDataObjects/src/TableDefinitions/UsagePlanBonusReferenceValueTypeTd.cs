@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects.DataModel;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects.TableDefinitions
@@ -31,11 +30,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         #endregion
 
         #region Table Fields
-        private static DataField gUPBRVT_ID = new DataField("UPBRVT_ID", (byte) DataTypes.IntegerType);
-        private static DataField gUPBRVT_DESC = new DataField("UPBRVT_DESC", (byte) DataTypes.CharType);
-        private static DataField gUPBRVT_REGDATE = new DataField("UPBRVT_REGDATE", (byte) DataTypes.DateTimeType);
-        private static DataField gUPBRVT_REGUSER = new DataField("UPBRVT_REGUSER", (byte) DataTypes.CharType);
-        private static DataField gUPBRVT_STATUS = new DataField("UPBRVT_STATUS", (byte) DataTypes.CharType);
+        private static DataField gUPBRVT_ID = new DataField("UPBRVT_ID", (byte) DataFieldType.Integer);
+        private static DataField gUPBRVT_DESC = new DataField("UPBRVT_DESC", (byte) DataFieldType.String);
+        private static DataField gUPBRVT_REGDATE = new DataField("UPBRVT_REGDATE", (byte) DataFieldType.DateTime);
+        private static DataField gUPBRVT_REGUSER = new DataField("UPBRVT_REGUSER", (byte) DataFieldType.String);
+        private static DataField gUPBRVT_STATUS = new DataField("UPBRVT_STATUS", (byte) DataFieldType.String);
 
         public static DataField _UPBRVT_ID
         {

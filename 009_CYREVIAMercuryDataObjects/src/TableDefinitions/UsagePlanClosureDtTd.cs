@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects.DataModel;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects.TableDefinitions
@@ -36,42 +35,42 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         #endregion
 
         #region Table Fields
-        private static DataField gUPCDT_ID = new DataField("UPCDT_ID", (byte) DataTypes.IntegerType);
-        private static DataField gUPCMT_ID = new DataField("UPCMT_ID", (byte) DataTypes.IntegerType);
-        private static DataField gUSR_ID = new DataField("USR_ID", (byte) DataTypes.IntegerType);
-        private static DataField gUPCDT_USRNAME = new DataField("UPCDT_USRNAME", (byte) DataTypes.CharType);
+        private static DataField gUPCDT_ID = new DataField("UPCDT_ID", (byte) DataFieldType.Integer);
+        private static DataField gUPCMT_ID = new DataField("UPCMT_ID", (byte) DataFieldType.Integer);
+        private static DataField gUSR_ID = new DataField("USR_ID", (byte) DataFieldType.Integer);
+        private static DataField gUPCDT_USRNAME = new DataField("UPCDT_USRNAME", (byte) DataFieldType.String);
         /// <summary>
         /// USREMAIL is declared but left out of TableFields, so anything built from that list never
         /// reads or writes it.
         /// </summary>
-        private static DataField gUPCDT_USREMAIL = new DataField("UPCDT_USREMAIL", (byte)DataTypes.CharType);
-        private static DataField gISS_ID = new DataField("ISS_ID", (byte)DataTypes.IntegerType);
-        private static DataField gCD_ID = new DataField("CD_ID", (byte)DataTypes.IntegerType);
-        private static DataField gCRD_SNR = new DataField("CRD_SNR", (byte)DataTypes.IntegerType);
+        private static DataField gUPCDT_USREMAIL = new DataField("UPCDT_USREMAIL", (byte)DataFieldType.String);
+        private static DataField gISS_ID = new DataField("ISS_ID", (byte)DataFieldType.Integer);
+        private static DataField gCD_ID = new DataField("CD_ID", (byte)DataFieldType.Integer);
+        private static DataField gCRD_SNR = new DataField("CRD_SNR", (byte)DataFieldType.Integer);
         /// <summary>
         /// The card number is declared with DateTimeType. Any conversion driven by this type treats
         /// the value as a date.
         /// </summary>
-        private static DataField gUPCDT_CARDNUMBER = new DataField("UPCDT_CARDNUMBER", (byte) DataTypes.DateTimeType);
-        private static DataField gUPCDT_USAGEDATE = new DataField("UPCDT_USAGEDATE", (byte) DataTypes.DateTimeType);
+        private static DataField gUPCDT_CARDNUMBER = new DataField("UPCDT_CARDNUMBER", (byte) DataFieldType.DateTime);
+        private static DataField gUPCDT_USAGEDATE = new DataField("UPCDT_USAGEDATE", (byte) DataFieldType.DateTime);
         /// <summary>
         /// The INI and FIM bounds are not in TableFields either.
         /// </summary>
-        private static DataField gUPCDT_USAGEDATE_INI = new DataField("UPCDT_USAGEDATE_INI", (byte)DataTypes.DateTimeType);
-        private static DataField gUPCDT_USAGEDATE_FIM = new DataField("UPCDT_USAGEDATE_FIM", (byte)DataTypes.DateTimeType);
-        private static DataField gUPCDT_LINEDESC = new DataField("UPCDT_LINEDESC", (byte) DataTypes.CharType);
-        private static DataField gUPCDT_LDDESC = new DataField("UPCDT_LDDESC", (byte)DataTypes.CharType);
-        private static DataField gUPCDT_BONUSDESC = new DataField("UPCDT_BONUSDESC", (byte)DataTypes.CharType);
-        private static DataField gUPCDT_FAREVALUE = new DataField("UPCDT_FAREVALUE", (byte) DataTypes.IntegerType);
+        private static DataField gUPCDT_USAGEDATE_INI = new DataField("UPCDT_USAGEDATE_INI", (byte)DataFieldType.DateTime);
+        private static DataField gUPCDT_USAGEDATE_FIM = new DataField("UPCDT_USAGEDATE_FIM", (byte)DataFieldType.DateTime);
+        private static DataField gUPCDT_LINEDESC = new DataField("UPCDT_LINEDESC", (byte) DataFieldType.String);
+        private static DataField gUPCDT_LDDESC = new DataField("UPCDT_LDDESC", (byte)DataFieldType.String);
+        private static DataField gUPCDT_BONUSDESC = new DataField("UPCDT_BONUSDESC", (byte)DataFieldType.String);
+        private static DataField gUPCDT_FAREVALUE = new DataField("UPCDT_FAREVALUE", (byte) DataFieldType.Integer);
         /// <summary>
         /// FAREVALUE and FAREVALUEWITHBONUS are both integers. Nothing in this class ties the
         /// bonus-adjusted value to the base fare.
         /// </summary>
-        private static DataField gUPCDT_FAREVALUEWITHBONUS = new DataField("UPCDT_FAREVALUEWITHBONUS", (byte) DataTypes.IntegerType);
-        private static DataField gUPCDT_TOTALAPPBONUSDESC = new DataField("UPCDT_TOTALAPPBONUSDESC", (byte) DataTypes.CharType);
-        private static DataField gUPCDT_REGDATE = new DataField("UPCDT_REGDATE", (byte) DataTypes.DateTimeType);
-        private static DataField gUPCDT_REGUSER = new DataField("UPCDT_REGUSER", (byte) DataTypes.CharType);
-        private static DataField gUPCDT_STATUS = new DataField("UPCDT_STATUS", (byte) DataTypes.CharType);
+        private static DataField gUPCDT_FAREVALUEWITHBONUS = new DataField("UPCDT_FAREVALUEWITHBONUS", (byte) DataFieldType.Integer);
+        private static DataField gUPCDT_TOTALAPPBONUSDESC = new DataField("UPCDT_TOTALAPPBONUSDESC", (byte) DataFieldType.String);
+        private static DataField gUPCDT_REGDATE = new DataField("UPCDT_REGDATE", (byte) DataFieldType.DateTime);
+        private static DataField gUPCDT_REGUSER = new DataField("UPCDT_REGUSER", (byte) DataFieldType.String);
+        private static DataField gUPCDT_STATUS = new DataField("UPCDT_STATUS", (byte) DataFieldType.String);
 
         public static DataField _UPCDT_ID
         {

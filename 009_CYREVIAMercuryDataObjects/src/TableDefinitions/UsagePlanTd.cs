@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects.DataModel;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects.TableDefinitions
@@ -30,11 +29,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         #endregion
 
         #region Table Fields
-        private static DataField gUP_ID = new DataField("UP_ID", (byte) DataTypes.IntegerType);
-        private static DataField gUP_DESC = new DataField("UP_DESC", (byte) DataTypes.CharType);
-        private static DataField gUP_REGDATE = new DataField("UP_REGDATE", (byte) DataTypes.DateTimeType);
-        private static DataField gUP_REGUSER = new DataField("UP_REGUSER", (byte) DataTypes.CharType);
-        private static DataField gUP_STATUS = new DataField("UP_STATUS", (byte) DataTypes.CharType);
+        private static DataField gUP_ID = new DataField("UP_ID", (byte) DataFieldType.Integer);
+        private static DataField gUP_DESC = new DataField("UP_DESC", (byte) DataFieldType.String);
+        private static DataField gUP_REGDATE = new DataField("UP_REGDATE", (byte) DataFieldType.DateTime);
+        private static DataField gUP_REGUSER = new DataField("UP_REGUSER", (byte) DataFieldType.String);
+        private static DataField gUP_STATUS = new DataField("UP_STATUS", (byte) DataFieldType.String);
 
         public static DataField _UP_ID
         {

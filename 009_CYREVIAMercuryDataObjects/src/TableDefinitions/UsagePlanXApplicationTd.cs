@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects.DataModel;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.DataObjects.TableDefinitions
@@ -40,13 +39,13 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// The key is the surrogate UPAPP_ID only. Nothing here makes the ISS_ID/APP_ID/UP_ID
         /// combination unique.
         /// </summary>
-        private static DataField gUPAPP_ID = new DataField("UPAPP_ID", (byte) DataTypes.IntegerType);
-        private static DataField gISS_ID = new DataField("ISS_ID", (byte) DataTypes.IntegerType);
-        private static DataField gAPP_ID = new DataField("APP_ID", (byte) DataTypes.IntegerType);
-        private static DataField gUP_ID = new DataField("UP_ID", (byte) DataTypes.IntegerType);
-        private static DataField gUPAPP_REGDATE = new DataField("UPAPP_REGDATE", (byte) DataTypes.DateTimeType);
-        private static DataField gUPAPP_REGUSER = new DataField("UPAPP_REGUSER", (byte) DataTypes.CharType);
-        private static DataField gUPAPP_STATUS = new DataField("UPAPP_STATUS", (byte) DataTypes.CharType);
+        private static DataField gUPAPP_ID = new DataField("UPAPP_ID", (byte) DataFieldType.Integer);
+        private static DataField gISS_ID = new DataField("ISS_ID", (byte) DataFieldType.Integer);
+        private static DataField gAPP_ID = new DataField("APP_ID", (byte) DataFieldType.Integer);
+        private static DataField gUP_ID = new DataField("UP_ID", (byte) DataFieldType.Integer);
+        private static DataField gUPAPP_REGDATE = new DataField("UPAPP_REGDATE", (byte) DataFieldType.DateTime);
+        private static DataField gUPAPP_REGUSER = new DataField("UPAPP_REGUSER", (byte) DataFieldType.String);
+        private static DataField gUPAPP_STATUS = new DataField("UPAPP_STATUS", (byte) DataFieldType.String);
 
         public static DataField _UPAPP_ID
         {

@@ -7,24 +7,24 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
 	/// through USRA_ID.
 	/// </summary>
 	public static class UserAccountDtTd {
-		private static DataField gUSRAD_ID = new DataField("USRAD_ID", DataType.NumField);
-		private static DataField gUSRA_ID = new DataField("USRA_ID", DataType.NumField);
+		private static DataField gUSRAD_ID = new DataField("USRAD_ID", DataFieldType.Number);
+		private static DataField gUSRA_ID = new DataField("USRA_ID", DataFieldType.Number);
 		/// <summary>
 		/// USRAD_TYPE is a character column, while USRAD_ORDERTYPE is numeric.
 		/// </summary>
-		private static DataField gUSRAD_TYPE = new DataField("USRAD_TYPE", DataType.CharField);
-		private static DataField gPRV_ID = new DataField("PRV_ID", DataType.NumField);
-		private static DataField gUSRAD_ORDERTYPE = new DataField("USRAD_ORDERTYPE", DataType.NumField);
+		private static DataField gUSRAD_TYPE = new DataField("USRAD_TYPE", DataFieldType.String);
+		private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Number);
+		private static DataField gUSRAD_ORDERTYPE = new DataField("USRAD_ORDERTYPE", DataFieldType.Number);
 		/// <summary>
 		/// USRAD_ORDERID together with USRAD_ORDERTYPE holds the order reference; the id alone does
 		/// not say which kind of order it is.
 		/// </summary>
-		private static DataField gUSRAD_ORDERID = new DataField("USRAD_ORDERID", DataType.NumField);
-		private static DataField gUSRAD_TRANVALUE = new DataField("USRAD_TRANVALUE", DataType.NumField);
-		private static DataField gUSRAD_TRANDATE = new DataField("USRAD_TRANDATE", DataType.DateField);
-		private static DataField gUSRAD_STATUS = new DataField("USRAD_STATUS", DataType.CharField);
-		private static DataField gUSRAD_REGDATE = new DataField("USRAD_REGDATE", DataType.DateField);
-		private static DataField gUSRAD_REGUSER = new DataField("USRAD_REGUSER", DataType.CharField);
+		private static DataField gUSRAD_ORDERID = new DataField("USRAD_ORDERID", DataFieldType.Number);
+		private static DataField gUSRAD_TRANVALUE = new DataField("USRAD_TRANVALUE", DataFieldType.Number);
+		private static DataField gUSRAD_TRANDATE = new DataField("USRAD_TRANDATE", DataFieldType.Date);
+		private static DataField gUSRAD_STATUS = new DataField("USRAD_STATUS", DataFieldType.String);
+		private static DataField gUSRAD_REGDATE = new DataField("USRAD_REGDATE", DataFieldType.Date);
+		private static DataField gUSRAD_REGUSER = new DataField("USRAD_REGUSER", DataFieldType.String);
 
 		/// <summary>
 		/// USRAD_ID alone identifies a detail row; USRA_ID is not part of the key.

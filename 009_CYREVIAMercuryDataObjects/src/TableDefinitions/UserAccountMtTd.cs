@@ -7,19 +7,19 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
 	/// USERACCOUNTDT.
 	/// </summary>
 	public static class UserAccountMtTd {
-		private static DataField gUSRA_ID = new DataField("USRA_ID", DataType.NumField);
-		private static DataField gUSR_ID = new DataField("USR_ID", DataType.NumField);
+		private static DataField gUSRA_ID = new DataField("USRA_ID", DataFieldType.Number);
+		private static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Number);
 		/// <summary>
 		/// Debit, credit, amount and negative are separate stored numbers; nothing here keeps them
 		/// consistent with each other.
 		/// </summary>
-		private static DataField gUSRA_DEBIT = new DataField("USRA_DEBIT", DataType.NumField);
-		private static DataField gUSRA_CREDIT = new DataField("USRA_CREDIT", DataType.NumField);
-		private static DataField gUSRA_AMOUNT = new DataField("USRA_AMOUNT", DataType.NumField);
-		private static DataField gUSRA_NEGATIVE = new DataField("USRA_NEGATIVE", DataType.NumField);
-		private static DataField gUSRA_STATUS = new DataField("USRA_STATUS", DataType.CharField);
-		private static DataField gUSRA_REGDATE = new DataField("USRA_REGDATE", DataType.DateField);
-		private static DataField gUSRA_REGUSER = new DataField("USRA_REGUSER", DataType.CharField);
+		private static DataField gUSRA_DEBIT = new DataField("USRA_DEBIT", DataFieldType.Number);
+		private static DataField gUSRA_CREDIT = new DataField("USRA_CREDIT", DataFieldType.Number);
+		private static DataField gUSRA_AMOUNT = new DataField("USRA_AMOUNT", DataFieldType.Number);
+		private static DataField gUSRA_NEGATIVE = new DataField("USRA_NEGATIVE", DataFieldType.Number);
+		private static DataField gUSRA_STATUS = new DataField("USRA_STATUS", DataFieldType.String);
+		private static DataField gUSRA_REGDATE = new DataField("USRA_REGDATE", DataFieldType.Date);
+		private static DataField gUSRA_REGUSER = new DataField("USRA_REGUSER", DataFieldType.String);
 
 		/// <summary>
 		/// USRA_ID is the key; USR_ID is a plain column.

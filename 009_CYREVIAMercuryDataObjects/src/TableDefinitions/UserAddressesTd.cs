@@ -7,24 +7,24 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
 	/// explicit full field list.
 	/// </summary>
 	public static class UserAddressesTd {
-		private static DataField gUSR_ID = new DataField("USR_ID", DataType.NumField);
-		private static DataField gAT_ID = new DataField("AT_ID", DataType.NumField);
-		private static DataField gUSRADD_SEQNBR = new DataField("USRADD_SEQNBR", DataType.NumField);
+		private static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Number);
+		private static DataField gAT_ID = new DataField("AT_ID", DataFieldType.Number);
+		private static DataField gUSRADD_SEQNBR = new DataField("USRADD_SEQNBR", DataFieldType.Number);
 		/// <summary>
 		/// LTR_CODE and ST_CODE are character codes, while CIT_ID is a numeric id.
 		/// </summary>
-		private static DataField gLTR_CODE = new DataField("LTR_CODE", DataType.CharField);
-		private static DataField gST_CODE = new DataField("ST_CODE", DataType.CharField);
-		private static DataField gUSRADD_ADDRESS = new DataField("USRADD_ADDRESS", DataType.CharField);
-		private static DataField gUSRADD_ADDNBR = new DataField("USRADD_ADDNBR", DataType.CharField);
-		private static DataField gUSRADD_ADDCOMP = new DataField("USRADD_ADDCOMP", DataType.CharField);
-		private static DataField gUSRADD_DISTRICT = new DataField("USRADD_DISTRICT", DataType.CharField);
-		private static DataField gUSRADD_CITY = new DataField("USRADD_CITY", DataType.CharField);
-		private static DataField gUSRADD_ZIP = new DataField("USRADD_ZIP", DataType.CharField);
-		private static DataField gUSRADD_STATUS = new DataField("USRADD_STATUS", DataType.CharField);
-		private static DataField gUSRADD_REGDATE = new DataField("USRADD_REGDATE", DataType.DateField);
-		private static DataField gUSRADD_REGUSER = new DataField("USRADD_REGUSER", DataType.CharField);
-		private static DataField gCIT_ID = new DataField("CIT_ID", DataType.NumField);
+		private static DataField gLTR_CODE = new DataField("LTR_CODE", DataFieldType.String);
+		private static DataField gST_CODE = new DataField("ST_CODE", DataFieldType.String);
+		private static DataField gUSRADD_ADDRESS = new DataField("USRADD_ADDRESS", DataFieldType.String);
+		private static DataField gUSRADD_ADDNBR = new DataField("USRADD_ADDNBR", DataFieldType.String);
+		private static DataField gUSRADD_ADDCOMP = new DataField("USRADD_ADDCOMP", DataFieldType.String);
+		private static DataField gUSRADD_DISTRICT = new DataField("USRADD_DISTRICT", DataFieldType.String);
+		private static DataField gUSRADD_CITY = new DataField("USRADD_CITY", DataFieldType.String);
+		private static DataField gUSRADD_ZIP = new DataField("USRADD_ZIP", DataFieldType.String);
+		private static DataField gUSRADD_STATUS = new DataField("USRADD_STATUS", DataFieldType.String);
+		private static DataField gUSRADD_REGDATE = new DataField("USRADD_REGDATE", DataFieldType.Date);
+		private static DataField gUSRADD_REGUSER = new DataField("USRADD_REGUSER", DataFieldType.String);
+		private static DataField gCIT_ID = new DataField("CIT_ID", DataFieldType.Number);
 
 		/// <summary>
 		/// This list must name every column declared above; a column added without being listed

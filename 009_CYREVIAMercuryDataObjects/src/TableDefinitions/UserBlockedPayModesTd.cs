@@ -14,31 +14,31 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
             }
         }
 
-        private static DataField gUSRBPM_ID = new DataField("USRBPM_ID", DataField.DataFieldType.Int);
+        private static DataField gUSRBPM_ID = new DataField("USRBPM_ID", DataFieldType.Int);
 
-        private static DataField gUSR_ID = new DataField("USR_ID", DataField.DataFieldType.Int);
+        private static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Int);
 
-        private static DataField gPM_CODE = new DataField("PM_CODE", DataField.DataFieldType.Int);
+        private static DataField gPM_CODE = new DataField("PM_CODE", DataFieldType.Int);
 
-        private static DataField gUSRBPM_INCLUDEDDATE = new DataField("USRBPM_INCLUDEDDATE", DataField.DataFieldType.Date);
+        private static DataField gUSRBPM_INCLUDEDDATE = new DataField("USRBPM_INCLUDEDDATE", DataFieldType.Date);
 
-        private static DataField gUSRBPM_INCLUDEDOPERATOR = new DataField("USRBPM_INCLUDEDOPERATOR", DataField.DataFieldType.String);
+        private static DataField gUSRBPM_INCLUDEDOPERATOR = new DataField("USRBPM_INCLUDEDOPERATOR", DataFieldType.String);
 
-        private static DataField gUSRBPM_EXCLUDEDDATE = new DataField("USRBPM_EXCLUDEDDATE", DataField.DataFieldType.Date);
+        private static DataField gUSRBPM_EXCLUDEDDATE = new DataField("USRBPM_EXCLUDEDDATE", DataFieldType.Date);
 
-        private static DataField gUSRBPM_EXCLUDEDOPERATOR = new DataField("USRBPM_EXCLUDEDOPERATOR", DataField.DataFieldType.String);
+        private static DataField gUSRBPM_EXCLUDEDOPERATOR = new DataField("USRBPM_EXCLUDEDOPERATOR", DataFieldType.String);
 
-        private static DataField gUSRBPM_STATUS = new DataField("USRBPM_STATUS", DataField.DataFieldType.String);
+        private static DataField gUSRBPM_STATUS = new DataField("USRBPM_STATUS", DataFieldType.String);
 
-        private static DataField gUSRBPM_REGDATE = new DataField("USRBPM_REGDATE", DataField.DataFieldType.Date);
+        private static DataField gUSRBPM_REGDATE = new DataField("USRBPM_REGDATE", DataFieldType.Date);
 
-        private static DataField gUSRBPM_REGUSER = new DataField("USRBPM_REGUSER", DataField.DataFieldType.String);
+        private static DataField gUSRBPM_REGUSER = new DataField("USRBPM_REGUSER", DataFieldType.String);
 
         /// <summary>
         /// Declared last but left out of TableFields, so only explicit use of _FL_UPDONLYSTATUS
         /// touches it.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataField.DataFieldType.Int);
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Int);
 
         /// <summary>
         /// The trailing comma is legal in a C# collection initializer and adds no entry. The list

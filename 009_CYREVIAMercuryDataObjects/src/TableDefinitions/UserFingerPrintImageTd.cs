@@ -19,26 +19,26 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
             }
         }
 
-        private static DataField gUFPI_ID = new DataField("UFPI_ID", DataField.DataFieldType.Int);
+        private static DataField gUFPI_ID = new DataField("UFPI_ID", DataFieldType.Int);
 
         /// <summary>
         /// Binary column, so values bound to it go as byte arrays rather than strings.
         /// </summary>
-        private static DataField gUFPI_IMG = new DataField("UFPI_IMG", DataField.DataFieldType.Binary);
+        private static DataField gUFPI_IMG = new DataField("UFPI_IMG", DataFieldType.Binary);
 
-        private static DataField gUSR_ID = new DataField("USR_ID", DataField.DataFieldType.Int);
+        private static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Int);
 
-        private static DataField gUFPI_REGUSER = new DataField("UFPI_REGUSER", DataField.DataFieldType.String);
+        private static DataField gUFPI_REGUSER = new DataField("UFPI_REGUSER", DataFieldType.String);
 
-        private static DataField gUSRFP_SEQNBR = new DataField("USRFP_SEQNBR", DataField.DataFieldType.Int);
+        private static DataField gUSRFP_SEQNBR = new DataField("USRFP_SEQNBR", DataFieldType.Int);
 
-        private static DataField gUFPI_STATUS = new DataField("UFPI_STATUS", DataField.DataFieldType.String);
+        private static DataField gUFPI_STATUS = new DataField("UFPI_STATUS", DataFieldType.String);
 
-        private static DataField gUFPI_REGDATE = new DataField("UFPI_REGDATE", DataField.DataFieldType.Date);
+        private static DataField gUFPI_REGDATE = new DataField("UFPI_REGDATE", DataFieldType.Date);
 
-        private static DataField gUFPI_NFIQ = new DataField("UFPI_NFIQ", DataField.DataFieldType.Int);
+        private static DataField gUFPI_NFIQ = new DataField("UFPI_NFIQ", DataFieldType.Int);
 
-        private static DataField gUFPI_COLLECTTYPE = new DataField("UFPI_COLLECTTYPE", DataField.DataFieldType.String);
+        private static DataField gUFPI_COLLECTTYPE = new DataField("UFPI_COLLECTTYPE", DataFieldType.String);
 
         /// <summary>
         /// Includes the binary image column, so any select built from the full list pulls every

@@ -31,49 +31,49 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         }
 
         public static DataField _USR_ID { get { return gUSR_ID; } }
-        private static DataField gUSR_ID = new DataField("USR_ID", DataField.pkInt);
+        private static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Int);
 
         public static DataField _USRFP_SEQNBR { get { return gUSRFP_SEQNBR; } }
-        private static DataField gUSRFP_SEQNBR = new DataField("USRFP_SEQNBR", DataField.pkInt);
+        private static DataField gUSRFP_SEQNBR = new DataField("USRFP_SEQNBR", DataFieldType.Int);
 
         public static DataField _USRFP_COLLECTDATE { get { return gUSRFP_COLLECTDATE; } }
-        private static DataField gUSRFP_COLLECTDATE = new DataField("USRFP_COLLECTDATE", DataField.pkDate);
+        private static DataField gUSRFP_COLLECTDATE = new DataField("USRFP_COLLECTDATE", DataFieldType.Date);
 
         public static DataField _USRFP_FINGERPRINT { get { return gUSRFP_FINGERPRINT; } }
-        private static DataField gUSRFP_FINGERPRINT = new DataField("USRFP_FINGERPRINT", DataField.pkBlob);
+        private static DataField gUSRFP_FINGERPRINT = new DataField("USRFP_FINGERPRINT", DataFieldType.Binary);
 
         public static DataField _USRFP_STATUS { get { return gUSRFP_STATUS; } }
-        private static DataField gUSRFP_STATUS = new DataField("USRFP_STATUS", DataField.pkString);
+        private static DataField gUSRFP_STATUS = new DataField("USRFP_STATUS", DataFieldType.String);
 
         public static DataField _USRFP_REGDATE { get { return gUSRFP_REGDATE; } }
-        private static DataField gUSRFP_REGDATE = new DataField("USRFP_REGDATE", DataField.pkDate);
+        private static DataField gUSRFP_REGDATE = new DataField("USRFP_REGDATE", DataFieldType.Date);
 
         public static DataField _USRFP_REGUSER { get { return gUSRFP_REGUSER; } }
-        private static DataField gUSRFP_REGUSER = new DataField("USRFP_REGUSER", DataField.pkString);
+        private static DataField gUSRFP_REGUSER = new DataField("USRFP_REGUSER", DataFieldType.String);
 
         public static DataField _USRFP_HAND { get { return gUSRFP_HAND; } }
-        private static DataField gUSRFP_HAND = new DataField("USRFP_HAND", DataField.pkString);
+        private static DataField gUSRFP_HAND = new DataField("USRFP_HAND", DataFieldType.String);
 
         public static DataField _USRF_ID { get { return gUSRF_ID; } }
-        private static DataField gUSRF_ID = new DataField("USRF_ID", DataField.pkInt);
+        private static DataField gUSRF_ID = new DataField("USRF_ID", DataFieldType.Int);
 
         public static DataField _FPAD_ID { get { return gFPAD_ID; } }
-        public static DataField gFPAD_ID = new DataField("FPAD_ID", DataField.pkInt);
+        public static DataField gFPAD_ID = new DataField("FPAD_ID", DataFieldType.Int);
 
         public static DataField _USRFP_TEMPLATESIZE { get { return gUSRFP_TEMPLATESIZE; } }
-        private static DataField gUSRFP_TEMPLATESIZE = new DataField("USRFP_TEMPLATESIZE", DataField.pkInt);
+        private static DataField gUSRFP_TEMPLATESIZE = new DataField("USRFP_TEMPLATESIZE", DataFieldType.Int);
 
         public static DataField _USRFP_FINGERPRINTTYPE { get { return gUSRFP_FINGERPRINTTYPE; } }
-        private static DataField gUSRFP_FINGERPRINTTYPE = new DataField("USRFP_FINGERPRINTTYPE", DataField.pkString);
+        private static DataField gUSRFP_FINGERPRINTTYPE = new DataField("USRFP_FINGERPRINTTYPE", DataFieldType.String);
 
         public static DataField _USRFP_SIMILARITYRATE { get { return gUSRFP_SIMILARITYRATE; } }
-        private static DataField gUSRFP_SIMILARITYRATE = new DataField("USRFP_SIMILARITYRATE", DataField.pkInt);
+        private static DataField gUSRFP_SIMILARITYRATE = new DataField("USRFP_SIMILARITYRATE", DataFieldType.Int);
 
         public static DataField _USRFP_VALIDATIONSCORE { get { return gUSRFP_VALIDATIONSCORE; } }
-        private static DataField gUSRFP_VALIDATIONSCORE = new DataField("USRFP_VALIDATIONSCORE", DataField.pkInt);
+        private static DataField gUSRFP_VALIDATIONSCORE = new DataField("USRFP_VALIDATIONSCORE", DataFieldType.Int);
 
         public static DataField _USRFP_MINUTIACOUNT { get { return gUSRFP_MINUTIACOUNT; } }
-        private static DataField gUSRFP_MINUTIACOUNT = new DataField("USRFP_MINUTIACOUNT", DataField.pkInt);
+        private static DataField gUSRFP_MINUTIACOUNT = new DataField("USRFP_MINUTIACOUNT", DataFieldType.Int);
 
         /// <summary>
         /// Values are char literals, so each member's integer value is the character code. Cast a

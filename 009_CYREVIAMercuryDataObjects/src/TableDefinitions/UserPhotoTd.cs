@@ -29,7 +29,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gUSRPH_REGUSER = new DataField("USRPH_REGUSER", DataFieldTypes.String );
+        private static DataField gUSRPH_REGUSER = new DataField("USRPH_REGUSER", DataFieldType.String );
         public static DataField _USRPH_REGUSER
         {
             get
@@ -38,7 +38,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gUSRPH_SEQNBR = new DataField("USRPH_SEQNBR", DataFieldTypes.Number );
+        private static DataField gUSRPH_SEQNBR = new DataField("USRPH_SEQNBR", DataFieldType.Number );
         public static DataField _USRPH_SEQNBR
         {
             get
@@ -47,7 +47,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gUSRPHT_CODE = new DataField("USRPHT_CODE", DataFieldTypes.Number );
+        private static DataField gUSRPHT_CODE = new DataField("USRPHT_CODE", DataFieldType.Number );
         public static DataField _USRPHT_CODE
         {
             get
@@ -56,7 +56,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gUSRPH_REGDATE = new DataField("USRPH_REGDATE", DataFieldTypes.Date );
+        private static DataField gUSRPH_REGDATE = new DataField("USRPH_REGDATE", DataFieldType.Date );
         public static DataField _USRPH_REGDATE
         {
             get
@@ -65,7 +65,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gUSRPH_STATUS = new DataField("USRPH_STATUS", DataFieldTypes.String );
+        private static DataField gUSRPH_STATUS = new DataField("USRPH_STATUS", DataFieldType.String );
         public static DataField _USRPH_STATUS
         {
             get
@@ -77,7 +77,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// The photo column is of type Blob, the only one of that type in this class.
         /// </summary>
-        private static DataField gUSRPH_PHOTO = new DataField("USRPH_PHOTO", DataFieldTypes.Blob );
+        private static DataField gUSRPH_PHOTO = new DataField("USRPH_PHOTO", DataFieldType.Binary );
         public static DataField _USRPH_PHOTO
         {
             get
@@ -89,7 +89,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// BIE_ID carries no USRPH_ prefix, unlike the other columns of this table.
         /// </summary>
-        private static DataField gBIE_ID = new DataField("BIE_ID", DataFieldTypes.Number );
+        private static DataField gBIE_ID = new DataField("BIE_ID", DataFieldType.Number );
         public static DataField _BIE_ID
         {
             get

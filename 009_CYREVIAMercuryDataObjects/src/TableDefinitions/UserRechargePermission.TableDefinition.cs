@@ -14,34 +14,34 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         }   
 
         public static DataField _USR_ID { get { return gUSR_ID; } }
-        private static DataField gUSR_ID = new DataField("USR_ID", DataField.pkInt);
+        private static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Int);
 
         public static DataField _USRRP_SEQNBR { get { return gUSRRP_SEQNBR; } }
-        private static DataField gUSRRP_SEQNBR = new DataField("USRRP_SEQNBR", DataField.pkInt);
+        private static DataField gUSRRP_SEQNBR = new DataField("USRRP_SEQNBR", DataFieldType.Int);
 
         public static DataField _USR_ID_DEST { get { return gUSR_ID_DEST; } }
-        private static DataField gUSR_ID_DEST = new DataField("USR_ID_DEST", DataField.pkInt);
+        private static DataField gUSR_ID_DEST = new DataField("USR_ID_DEST", DataFieldType.Int);
 
         public static DataField _ISS_ID { get { return gISS_ID; } }
-        private static DataField gISS_ID = new DataField("ISS_ID", DataField.pkInt);
+        private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Int);
 
         public static DataField _APP_ID { get { return gAPP_ID; } }
-        private static DataField gAPP_ID = new DataField("APP_ID", DataField.pkInt);
+        private static DataField gAPP_ID = new DataField("APP_ID", DataFieldType.Int);
 
         public static DataField _USRRP_STARTDATE { get { return gUSRRP_STARTDATE; } }
-        private static DataField gUSRRP_STARTDATE = new DataField("USRRP_STARTDATE", DataField.pkDate);
+        private static DataField gUSRRP_STARTDATE = new DataField("USRRP_STARTDATE", DataFieldType.Date);
 
         public static DataField _USRRP_ENDDATE { get { return gUSRRP_ENDDATE; } }
-        private static DataField gUSRRP_ENDDATE = new DataField("USRRP_ENDDATE", DataField.pkDate);
+        private static DataField gUSRRP_ENDDATE = new DataField("USRRP_ENDDATE", DataFieldType.Date);
 
         public static DataField _USRRP_STATUS { get { return gUSRRP_STATUS; } }
-        private static DataField gUSRRP_STATUS = new DataField("USRRP_STATUS", DataField.pkString);
+        private static DataField gUSRRP_STATUS = new DataField("USRRP_STATUS", DataFieldType.String);
 
         public static DataField _USRRP_REGDATE { get { return gUSRRP_REGDATE; } }
-        private static DataField gUSRRP_REGDATE = new DataField("USRRP_REGDATE", DataField.pkDate);
+        private static DataField gUSRRP_REGDATE = new DataField("USRRP_REGDATE", DataFieldType.Date);
 
         public static DataField _USRRP_REGUSER { get { return gUSRRP_REGUSER; } }
-        private static DataField gUSRRP_REGUSER = new DataField("USRRP_REGUSER", DataField.pkString);
+        private static DataField gUSRRP_REGUSER = new DataField("USRRP_REGUSER", DataFieldType.String);
 
         /// <summary>
         /// Char-valued like the other status enums. Cast to char for the stored letter, for example

@@ -19,7 +19,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gURH_ID = new DataField("URH_ID", DataFieldTypes.Number );
+        private static DataField gURH_ID = new DataField("URH_ID", DataFieldType.Number );
         public static DataField _URH_ID
         {
             get
@@ -28,7 +28,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gUSR_ID = new DataField("USR_ID", DataFieldTypes.Number );
+        private static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Number );
         public static DataField _USR_ID
         {
             get
@@ -40,7 +40,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// URH_REGISTRATIONDATE and URH_REGDATE are two separate Date columns.
         /// </summary>
-        private static DataField gURH_REGISTRATIONDATE = new DataField("URH_REGISTRATIONDATE", DataFieldTypes.Date );
+        private static DataField gURH_REGISTRATIONDATE = new DataField("URH_REGISTRATIONDATE", DataFieldType.Date );
         public static DataField _URH_REGISTRATIONDATE
         {
             get
@@ -49,7 +49,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gURH_STATUS = new DataField("URH_STATUS", DataFieldTypes.String );
+        private static DataField gURH_STATUS = new DataField("URH_STATUS", DataFieldType.String );
         public static DataField _URH_STATUS
         {
             get
@@ -58,7 +58,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gURH_REGDATE = new DataField("URH_REGDATE", DataFieldTypes.Date );
+        private static DataField gURH_REGDATE = new DataField("URH_REGDATE", DataFieldType.Date );
         public static DataField _URH_REGDATE
         {
             get
@@ -67,7 +67,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gURH_REGUSER = new DataField("URH_REGUSER", DataFieldTypes.String );
+        private static DataField gURH_REGUSER = new DataField("URH_REGUSER", DataFieldType.String );
         public static DataField _URH_REGUSER
         {
             get

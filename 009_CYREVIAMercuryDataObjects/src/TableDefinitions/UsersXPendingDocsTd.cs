@@ -30,7 +30,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gUSRPD_ID = new DataField("USRPD_ID", DataFieldTypes.Number );
+        private static DataField gUSRPD_ID = new DataField("USRPD_ID", DataFieldType.Number );
         public static DataField _USRPD_ID
         {
             get
@@ -39,7 +39,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gUSRPD_STATUS = new DataField("USRPD_STATUS", DataFieldTypes.String );
+        private static DataField gUSRPD_STATUS = new DataField("USRPD_STATUS", DataFieldType.String );
         public static DataField _USRPD_STATUS
         {
             get
@@ -48,7 +48,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gUSRPD_REGDATE = new DataField("USRPD_REGDATE", DataFieldTypes.Date );
+        private static DataField gUSRPD_REGDATE = new DataField("USRPD_REGDATE", DataFieldType.Date );
         public static DataField _USRPD_REGDATE
         {
             get
@@ -57,7 +57,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gUSRPD_REGUSER = new DataField("USRPD_REGUSER", DataFieldTypes.String );
+        private static DataField gUSRPD_REGUSER = new DataField("USRPD_REGUSER", DataFieldType.String );
         public static DataField _USRPD_REGUSER
         {
             get

@@ -6,7 +6,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     /// </summary>
     public static class VWOperatorsTd
     {
-        private static DataField gUSR_ID = new DataField("USR_ID", enDataType.Numeric);
+        private static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Numeric);
         public static DataField _USR_ID
         {
             get
@@ -15,7 +15,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gPRS_ID = new DataField("PRS_ID", enDataType.Numeric);
+        private static DataField gPRS_ID = new DataField("PRS_ID", DataFieldType.Numeric);
         public static DataField _PRS_ID
         {
             get
@@ -28,7 +28,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// The property is named _USER_NAME, but the column is "USR_NAME". Queries use the string,
         /// not the property name.
         /// </summary>
-        private static DataField gUSER_NAME = new DataField("USR_NAME", enDataType.String);
+        private static DataField gUSER_NAME = new DataField("USR_NAME", DataFieldType.String);
         public static DataField _USER_NAME
         {
             get
@@ -37,7 +37,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gPRS_HRID = new DataField("PRS_HRID", enDataType.Numeric);
+        private static DataField gPRS_HRID = new DataField("PRS_HRID", DataFieldType.Numeric);
         public static DataField _PRS_HRID
         {
             get
@@ -46,7 +46,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gISS_ID = new DataField("ISS_ID", enDataType.Numeric);
+        private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Numeric);
         public static DataField _ISS_ID
         {
             get
@@ -55,7 +55,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gCD_ID = new DataField("CD_ID", enDataType.Numeric);
+        private static DataField gCD_ID = new DataField("CD_ID", DataFieldType.Numeric);
         public static DataField _CD_ID
         {
             get
@@ -67,7 +67,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Serial, check digit and related ids of the operator's current card.
         /// </summary>
-        private static DataField gCRD_SNR = new DataField("CRD_SNR", enDataType.Numeric);
+        private static DataField gCRD_SNR = new DataField("CRD_SNR", DataFieldType.Numeric);
         public static DataField _CRD_SNR
         {
             get
@@ -76,7 +76,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gCI_ID = new DataField("CI_ID", enDataType.Numeric);
+        private static DataField gCI_ID = new DataField("CI_ID", DataFieldType.Numeric);
         public static DataField _CI_ID
         {
             get
@@ -88,7 +88,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// The check digit is Numeric, so it can only hold digits.
         /// </summary>
-        private static DataField gCRD_CHKDG = new DataField("CRD_CHKDG", enDataType.Numeric);
+        private static DataField gCRD_CHKDG = new DataField("CRD_CHKDG", DataFieldType.Numeric);
         public static DataField _CRD_CHKDG
         {
             get
@@ -97,7 +97,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gTP_ID = new DataField("TP_ID", enDataType.Numeric);
+        private static DataField gTP_ID = new DataField("TP_ID", DataFieldType.Numeric);
         public static DataField _TP_ID
         {
             get
@@ -110,7 +110,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// The _ORIG set holds the ids of the original card. It mirrors the current card columns
         /// field for field.
         /// </summary>
-        private static DataField gPTC_PRS_HRID_ORIG = new DataField("PTC_PRS_HRID_ORIG", enDataType.Numeric);
+        private static DataField gPTC_PRS_HRID_ORIG = new DataField("PTC_PRS_HRID_ORIG", DataFieldType.Numeric);
         public static DataField _PTC_PRS_HRID_ORIG
         {
             get
@@ -119,7 +119,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gPTC_CI_ID_ORIG = new DataField("PTC_CI_ID_ORIG", enDataType.Numeric);
+        private static DataField gPTC_CI_ID_ORIG = new DataField("PTC_CI_ID_ORIG", DataFieldType.Numeric);
         public static DataField _PTC_CI_ID_ORIG
         {
             get
@@ -128,7 +128,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gPTC_ISS_ID_ORIG = new DataField("PTC_ISS_ID_ORIG", enDataType.Numeric);
+        private static DataField gPTC_ISS_ID_ORIG = new DataField("PTC_ISS_ID_ORIG", DataFieldType.Numeric);
         public static DataField _PTC_ISS_ID_ORIG
         {
             get
@@ -137,7 +137,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gPTC_CD_ID_ORIG = new DataField("PTC_CD_ID_ORIG", enDataType.Numeric);
+        private static DataField gPTC_CD_ID_ORIG = new DataField("PTC_CD_ID_ORIG", DataFieldType.Numeric);
         public static DataField _PTC_CD_ID_ORIG
         {
             get
@@ -146,7 +146,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gPTC_CRDSNR_ORIG = new DataField("PTC_CRDSNR_ORIG", enDataType.Numeric);
+        private static DataField gPTC_CRDSNR_ORIG = new DataField("PTC_CRDSNR_ORIG", DataFieldType.Numeric);
         public static DataField _PTC_CRDSNR_ORIG
         {
             get
@@ -159,7 +159,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// The _TEMP set holds the same ids for a temporary card. It is kept separate from both the
         /// current and the original cards.
         /// </summary>
-        private static DataField gPTC_PRS_HRID_TEMP = new DataField("PTC_PRS_HRID_TEMP", enDataType.Numeric);
+        private static DataField gPTC_PRS_HRID_TEMP = new DataField("PTC_PRS_HRID_TEMP", DataFieldType.Numeric);
         public static DataField _PTC_PRS_HRID_TEMP
         {
             get
@@ -168,7 +168,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gPTC_CI_ID_TEMP = new DataField("PTC_CI_ID_TEMP", enDataType.Numeric);
+        private static DataField gPTC_CI_ID_TEMP = new DataField("PTC_CI_ID_TEMP", DataFieldType.Numeric);
         public static DataField _PTC_CI_ID_TEMP
         {
             get
@@ -177,7 +177,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gPTC_ISS_ID_TEMP = new DataField("PTC_ISS_ID_TEMP", enDataType.Numeric);
+        private static DataField gPTC_ISS_ID_TEMP = new DataField("PTC_ISS_ID_TEMP", DataFieldType.Numeric);
         public static DataField _PTC_ISS_ID_TEMP
         {
             get
@@ -186,7 +186,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gPTC_CD_ID_TEMP = new DataField("PTC_CD_ID_TEMP", enDataType.Numeric);
+        private static DataField gPTC_CD_ID_TEMP = new DataField("PTC_CD_ID_TEMP", DataFieldType.Numeric);
         public static DataField _PTC_CD_ID_TEMP
         {
             get
@@ -195,7 +195,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gPTC_CRDSNR_TEMP = new DataField("PTC_CRDSNR_TEMP", enDataType.Numeric);
+        private static DataField gPTC_CRDSNR_TEMP = new DataField("PTC_CRDSNR_TEMP", DataFieldType.Numeric);
         public static DataField _PTC_CRDSNR_TEMP
         {
             get
@@ -208,7 +208,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// The start and end dates bound the period of the card record. Any check that end comes
         /// after start happens outside this class.
         /// </summary>
-        private static DataField gPTC_STARTDATE = new DataField("PTC_STARTDATE", enDataType.DateTime);
+        private static DataField gPTC_STARTDATE = new DataField("PTC_STARTDATE", DataFieldType.DateTime);
         public static DataField _PTC_STARTDATE
         {
             get
@@ -217,7 +217,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gPTC_ENDDATE = new DataField("PTC_ENDDATE", enDataType.DateTime);
+        private static DataField gPTC_ENDDATE = new DataField("PTC_ENDDATE", DataFieldType.DateTime);
         public static DataField _PTC_ENDDATE
         {
             get

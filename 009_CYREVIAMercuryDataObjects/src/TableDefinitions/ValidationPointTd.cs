@@ -33,7 +33,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
     #region FIELDS
 
-    private static DataField gVPT_ID = new DataField("VPT_ID", DataField.typeNUMBER);
+    private static DataField gVPT_ID = new DataField("VPT_ID", DataFieldType.Number);
     public static DataField _VPT_ID
     {
       get { return gVPT_ID; }
@@ -43,37 +43,37 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     /// LD_ID together with LS_ID matches the two-column key of LineSectionsTd. No foreign-key list
     /// is declared here, though.
     /// </summary>
-    private static DataField gLD_ID = new DataField("LD_ID", DataField.typeNUMBER);
+    private static DataField gLD_ID = new DataField("LD_ID", DataFieldType.Number);
     public static DataField _LD_ID
     {
       get { return gLD_ID; }
     }
 
-    private static DataField gLS_ID = new DataField("LS_ID", DataField.typeNUMBER);
+    private static DataField gLS_ID = new DataField("LS_ID", DataFieldType.Number);
     public static DataField _LS_ID
     {
       get { return gLS_ID; }
     }
 
-    private static DataField gVPT_DESC = new DataField("VPT_DESC", DataField.typeVARCHAR);
+    private static DataField gVPT_DESC = new DataField("VPT_DESC", DataFieldType.Varchar);
     public static DataField _VPT_DESC
     {
       get { return gVPT_DESC; }
     }
 
-    private static DataField gVPT_STATUS = new DataField("VPT_STATUS", DataField.typeVARCHAR);
+    private static DataField gVPT_STATUS = new DataField("VPT_STATUS", DataFieldType.Varchar);
     public static DataField _VPT_STATUS
     {
       get { return gVPT_STATUS; }
     }
 
-    private static DataField gVPT_REGDATE = new DataField("VPT_REGDATE", DataField.typeDATE);
+    private static DataField gVPT_REGDATE = new DataField("VPT_REGDATE", DataFieldType.Date);
     public static DataField _VPT_REGDATE
     {
       get { return gVPT_REGDATE; }
     }
 
-    private static DataField gVPT_REGUSER = new DataField("VPT_REGUSER", DataField.typeVARCHAR);
+    private static DataField gVPT_REGUSER = new DataField("VPT_REGUSER", DataFieldType.Varchar);
     public static DataField _VPT_REGUSER
     {
       get { return gVPT_REGUSER; }

@@ -18,23 +18,23 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             get { return "VLSD"; }
         }
 
-        private static DataField gVLSD_ID = new DataField("VLSD_ID", DataField.DataFieldType.Numeric);
-        private static DataField gVLSD_COUNTER = new DataField("VLSD_COUNTER", DataField.DataFieldType.Numeric);
+        private static DataField gVLSD_ID = new DataField("VLSD_ID", DataFieldType.Numeric);
+        private static DataField gVLSD_COUNTER = new DataField("VLSD_COUNTER", DataFieldType.Numeric);
         /// <summary>
         /// VDE_ID and VLS_ID have no VLSD prefix and share names with columns of other tables;
         /// qualify them with the VLSD alias in joins.
         /// </summary>
-        private static DataField gVDE_ID = new DataField("VDE_ID", DataField.DataFieldType.Numeric);
-        private static DataField gVLS_ID = new DataField("VLS_ID", DataField.DataFieldType.Numeric);
+        private static DataField gVDE_ID = new DataField("VDE_ID", DataFieldType.Numeric);
+        private static DataField gVLS_ID = new DataField("VLS_ID", DataFieldType.Numeric);
         /// <summary>
         /// TIMEON, TIMEOFF and COUNTER are plain numerics here; their units and limits are not
         /// defined in this class.
         /// </summary>
-        private static DataField gVLSD_TIMEON = new DataField("VLSD_TIMEON", DataField.DataFieldType.Numeric);
-        private static DataField gVLSD_REGUSER = new DataField("VLSD_REGUSER", DataField.DataFieldType.Varchar);
-        private static DataField gVLSD_TIMEOFF = new DataField("VLSD_TIMEOFF", DataField.DataFieldType.Numeric);
-        private static DataField gVLSD_REGDATE = new DataField("VLSD_REGDATE", DataField.DataFieldType.Date);
-        private static DataField gVLSD_STATUS = new DataField("VLSD_STATUS", DataField.DataFieldType.Varchar);
+        private static DataField gVLSD_TIMEON = new DataField("VLSD_TIMEON", DataFieldType.Numeric);
+        private static DataField gVLSD_REGUSER = new DataField("VLSD_REGUSER", DataFieldType.Varchar);
+        private static DataField gVLSD_TIMEOFF = new DataField("VLSD_TIMEOFF", DataFieldType.Numeric);
+        private static DataField gVLSD_REGDATE = new DataField("VLSD_REGDATE", DataFieldType.Date);
+        private static DataField gVLSD_STATUS = new DataField("VLSD_STATUS", DataFieldType.Varchar);
 
         /// <summary>
         /// Column order for generated statements; the key comes first, and the other columns,

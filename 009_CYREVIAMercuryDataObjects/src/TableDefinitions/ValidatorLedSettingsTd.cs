@@ -18,11 +18,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             get { return "VLS"; }
         }
 
-        private static DataField gVLS_ID = new DataField("VLS_ID", DataField.DataFieldType.Numeric);
-        private static DataField gVLS_DESC = new DataField("VLS_DESC", DataField.DataFieldType.Varchar);
-        private static DataField gVLS_REGDATE = new DataField("VLS_REGDATE", DataField.DataFieldType.Date);
-        private static DataField gVLS_STATUS = new DataField("VLS_STATUS", DataField.DataFieldType.Varchar);
-        private static DataField gVLS_REGUSER = new DataField("VLS_REGUSER", DataField.DataFieldType.Varchar);
+        private static DataField gVLS_ID = new DataField("VLS_ID", DataFieldType.Numeric);
+        private static DataField gVLS_DESC = new DataField("VLS_DESC", DataFieldType.Varchar);
+        private static DataField gVLS_REGDATE = new DataField("VLS_REGDATE", DataFieldType.Date);
+        private static DataField gVLS_STATUS = new DataField("VLS_STATUS", DataFieldType.Varchar);
+        private static DataField gVLS_REGUSER = new DataField("VLS_REGUSER", DataFieldType.Varchar);
 
         /// <summary>
         /// Column order for generated statements; the key comes first.

@@ -22,29 +22,29 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// Apart from MSG_ID, every Numeric column below is a plain number at this level; any value
         /// ranges or flag meanings they have are not set in these definitions.
         /// </summary>
-        private static DataField gMSG_ID = new DataField("MSG_ID", DataField.DataFieldType.Numeric);
-        private static DataField gMSG_LONGBEEP = new DataField("MSG_LONGBEEP", DataField.DataFieldType.Numeric);
-        private static DataField gMSG_REGDATE = new DataField("MSG_REGDATE", DataField.DataFieldType.Date);
-        private static DataField gMSG_YELLOW = new DataField("MSG_YELLOW", DataField.DataFieldType.Numeric);
-        private static DataField gMSG_DATABIND = new DataField("MSG_DATABIND", DataField.DataFieldType.Numeric);
-        private static DataField gMSG_DESC = new DataField("MSG_DESC", DataField.DataFieldType.Varchar);
-        private static DataField gMSG_BLINKYELLOW = new DataField("MSG_BLINKYELLOW", DataField.DataFieldType.Numeric);
-        private static DataField gMSG_BLINKGREEN = new DataField("MSG_BLINKGREEN", DataField.DataFieldType.Numeric);
+        private static DataField gMSG_ID = new DataField("MSG_ID", DataFieldType.Numeric);
+        private static DataField gMSG_LONGBEEP = new DataField("MSG_LONGBEEP", DataFieldType.Numeric);
+        private static DataField gMSG_REGDATE = new DataField("MSG_REGDATE", DataFieldType.Date);
+        private static DataField gMSG_YELLOW = new DataField("MSG_YELLOW", DataFieldType.Numeric);
+        private static DataField gMSG_DATABIND = new DataField("MSG_DATABIND", DataFieldType.Numeric);
+        private static DataField gMSG_DESC = new DataField("MSG_DESC", DataFieldType.Varchar);
+        private static DataField gMSG_BLINKYELLOW = new DataField("MSG_BLINKYELLOW", DataFieldType.Numeric);
+        private static DataField gMSG_BLINKGREEN = new DataField("MSG_BLINKGREEN", DataFieldType.Numeric);
         /// <summary>
         /// MSG_ORLEDS and MSG_SETLEDS sit beside the individual colour and blink columns; their
         /// relation to those columns is not expressed here.
         /// </summary>
-        private static DataField gMSG_ORLEDS = new DataField("MSG_ORLEDS", DataField.DataFieldType.Numeric);
-        private static DataField gMSG_REGUSER = new DataField("MSG_REGUSER", DataField.DataFieldType.Varchar);
-        private static DataField gMSG_KIND = new DataField("MSG_KIND", DataField.DataFieldType.Numeric);
-        private static DataField gMSG_BLINKRED = new DataField("MSG_BLINKRED", DataField.DataFieldType.Numeric);
-        private static DataField gMSG_GREEN = new DataField("MSG_GREEN", DataField.DataFieldType.Numeric);
-        private static DataField gMSG_SETLEDS = new DataField("MSG_SETLEDS", DataField.DataFieldType.Numeric);
-        private static DataField gMSG_COLOR = new DataField("MSG_COLOR", DataField.DataFieldType.Numeric);
-        private static DataField gMSG_COMMENT = new DataField("MSG_COMMENT", DataField.DataFieldType.Varchar);
-        private static DataField gMSG_SHORTBEEP = new DataField("MSG_SHORTBEEP", DataField.DataFieldType.Numeric);
-        private static DataField gMSG_RED = new DataField("MSG_RED", DataField.DataFieldType.Numeric);
-        private static DataField gMSG_STATUS = new DataField("MSG_STATUS", DataField.DataFieldType.Varchar);
+        private static DataField gMSG_ORLEDS = new DataField("MSG_ORLEDS", DataFieldType.Numeric);
+        private static DataField gMSG_REGUSER = new DataField("MSG_REGUSER", DataFieldType.Varchar);
+        private static DataField gMSG_KIND = new DataField("MSG_KIND", DataFieldType.Numeric);
+        private static DataField gMSG_BLINKRED = new DataField("MSG_BLINKRED", DataFieldType.Numeric);
+        private static DataField gMSG_GREEN = new DataField("MSG_GREEN", DataFieldType.Numeric);
+        private static DataField gMSG_SETLEDS = new DataField("MSG_SETLEDS", DataFieldType.Numeric);
+        private static DataField gMSG_COLOR = new DataField("MSG_COLOR", DataFieldType.Numeric);
+        private static DataField gMSG_COMMENT = new DataField("MSG_COMMENT", DataFieldType.Varchar);
+        private static DataField gMSG_SHORTBEEP = new DataField("MSG_SHORTBEEP", DataFieldType.Numeric);
+        private static DataField gMSG_RED = new DataField("MSG_RED", DataFieldType.Numeric);
+        private static DataField gMSG_STATUS = new DataField("MSG_STATUS", DataFieldType.Varchar);
 
         /// <summary>
         /// All nineteen columns, in declaration order; the list has to match the columns declared

@@ -21,12 +21,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// ISS_ID, APP_ID and VS_ID have no table prefix and may also appear in other tables;
         /// qualify them with VSAPP in joins.
         /// </summary>
-        private static DataField gISS_ID = new DataField("ISS_ID", DataField.DataFieldType.Numeric);
-        private static DataField gAPP_ID = new DataField("APP_ID", DataField.DataFieldType.Numeric);
-        private static DataField gVS_ID = new DataField("VS_ID", DataField.DataFieldType.Numeric);
-        private static DataField gVSAPP_STATUS = new DataField("VSAPP_STATUS", DataField.DataFieldType.Varchar);
-        private static DataField gVSAPP_REGDATE = new DataField("VSAPP_REGDATE", DataField.DataFieldType.Date);
-        private static DataField gVSAPP_REGUSER = new DataField("VSAPP_REGUSER", DataField.DataFieldType.Varchar);
+        private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Numeric);
+        private static DataField gAPP_ID = new DataField("APP_ID", DataFieldType.Numeric);
+        private static DataField gVS_ID = new DataField("VS_ID", DataFieldType.Numeric);
+        private static DataField gVSAPP_STATUS = new DataField("VSAPP_STATUS", DataFieldType.Varchar);
+        private static DataField gVSAPP_REGDATE = new DataField("VSAPP_REGDATE", DataFieldType.Date);
+        private static DataField gVSAPP_REGUSER = new DataField("VSAPP_REGUSER", DataFieldType.Varchar);
 
         public static DataField _ISS_ID
         {

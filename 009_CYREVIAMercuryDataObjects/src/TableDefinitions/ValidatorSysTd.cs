@@ -22,23 +22,23 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// column lists from TableFields never includes it. The same holds in every table here that
         /// declares it.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataField.DataFieldType.Numeric);
-        private static DataField gVST_ID = new DataField("VST_ID", DataField.DataFieldType.Numeric);
-        private static DataField gVST_REGDATE = new DataField("VST_REGDATE", DataField.DataFieldType.Date);
-        private static DataField gVST_SECTOR = new DataField("VST_SECTOR", DataField.DataFieldType.Numeric);
-        private static DataField gVST_MOREINF = new DataField("VST_MOREINF", DataField.DataFieldType.Varchar);
-        private static DataField gVST_SLOT = new DataField("VST_SLOT", DataField.DataFieldType.Numeric);
-        private static DataField gVST_STATUS = new DataField("VST_STATUS", DataField.DataFieldType.Varchar);
-        private static DataField gVST_REGUSER = new DataField("VST_REGUSER", DataField.DataFieldType.Varchar);
-        private static DataField gVST_SECTYPE = new DataField("VST_SECTYPE", DataField.DataFieldType.Numeric);
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Numeric);
+        private static DataField gVST_ID = new DataField("VST_ID", DataFieldType.Numeric);
+        private static DataField gVST_REGDATE = new DataField("VST_REGDATE", DataFieldType.Date);
+        private static DataField gVST_SECTOR = new DataField("VST_SECTOR", DataFieldType.Numeric);
+        private static DataField gVST_MOREINF = new DataField("VST_MOREINF", DataFieldType.Varchar);
+        private static DataField gVST_SLOT = new DataField("VST_SLOT", DataFieldType.Numeric);
+        private static DataField gVST_STATUS = new DataField("VST_STATUS", DataFieldType.Varchar);
+        private static DataField gVST_REGUSER = new DataField("VST_REGUSER", DataFieldType.Varchar);
+        private static DataField gVST_SECTYPE = new DataField("VST_SECTYPE", DataFieldType.Numeric);
         /// <summary>
         /// ISS_ID and KT_CODE carry no VST prefix; they share names with columns of other tables,
         /// so a query that joins them should qualify them with the alias VST.
         /// </summary>
-        private static DataField gISS_ID = new DataField("ISS_ID", DataField.DataFieldType.Numeric);
-        private static DataField gKT_CODE = new DataField("KT_CODE", DataField.DataFieldType.Varchar);
-        private static DataField gVST_PRIORITY = new DataField("VST_PRIORITY", DataField.DataFieldType.Numeric);
-        private static DataField gVST_DESC = new DataField("VST_DESC", DataField.DataFieldType.Varchar);
+        private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Numeric);
+        private static DataField gKT_CODE = new DataField("KT_CODE", DataFieldType.Varchar);
+        private static DataField gVST_PRIORITY = new DataField("VST_PRIORITY", DataFieldType.Numeric);
+        private static DataField gVST_DESC = new DataField("VST_DESC", DataFieldType.Varchar);
 
         /// <summary>
         /// Order here sets generated column order; the key comes first, then the columns in no

@@ -22,19 +22,19 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Left out of TableFields below, so generated column lists never include it.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataField.DataFieldType.Numeric);
-        private static DataField gVSDM_ID = new DataField("VSDM_ID", DataField.DataFieldType.Numeric);
-        private static DataField gAPP_ID_ORIG = new DataField("APP_ID_ORIG", DataField.DataFieldType.Numeric);
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Numeric);
+        private static DataField gVSDM_ID = new DataField("VSDM_ID", DataFieldType.Numeric);
+        private static DataField gAPP_ID_ORIG = new DataField("APP_ID_ORIG", DataFieldType.Numeric);
         /// <summary>
         /// The VDM codes are Numeric although named CODE, unlike KT_CODE in VALIDATORSYS, which is
         /// Varchar.
         /// </summary>
-        private static DataField gVDM_CODE_ORIG = new DataField("VDM_CODE_ORIG", DataField.DataFieldType.Numeric);
-        private static DataField gVSDM_REGUSER = new DataField("VSDM_REGUSER", DataField.DataFieldType.Varchar);
-        private static DataField gVDM_CODE_DEST = new DataField("VDM_CODE_DEST", DataField.DataFieldType.Numeric);
-        private static DataField gVSDM_STATUS = new DataField("VSDM_STATUS", DataField.DataFieldType.Varchar);
-        private static DataField gVSDM_REGDATE = new DataField("VSDM_REGDATE", DataField.DataFieldType.Date);
-        private static DataField gISS_ID_ORIG = new DataField("ISS_ID_ORIG", DataField.DataFieldType.Numeric);
+        private static DataField gVDM_CODE_ORIG = new DataField("VDM_CODE_ORIG", DataFieldType.Numeric);
+        private static DataField gVSDM_REGUSER = new DataField("VSDM_REGUSER", DataFieldType.Varchar);
+        private static DataField gVDM_CODE_DEST = new DataField("VDM_CODE_DEST", DataFieldType.Numeric);
+        private static DataField gVSDM_STATUS = new DataField("VSDM_STATUS", DataFieldType.Varchar);
+        private static DataField gVSDM_REGDATE = new DataField("VSDM_REGDATE", DataFieldType.Date);
+        private static DataField gISS_ID_ORIG = new DataField("ISS_ID_ORIG", DataFieldType.Numeric);
 
         /// <summary>
         /// Sets generated column order, with the key first.

@@ -21,21 +21,21 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Left out of TableFields, so it never appears in generated column lists.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataField.DataFieldType.Numeric);
-        private static DataField gVSLS_ID = new DataField("VSLS_ID", DataField.DataFieldType.Numeric);
-        private static DataField gVSLS_STATUS = new DataField("VSLS_STATUS", DataField.DataFieldType.Varchar);
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Numeric);
+        private static DataField gVSLS_ID = new DataField("VSLS_ID", DataFieldType.Numeric);
+        private static DataField gVSLS_STATUS = new DataField("VSLS_STATUS", DataFieldType.Varchar);
         /// <summary>
         /// ORIG and DEST columns for LS, LD and VST are declared in mixed order; pair them by name
         /// and suffix, never by position.
         /// </summary>
-        private static DataField gLS_ID_ORIG = new DataField("LS_ID_ORIG", DataField.DataFieldType.Numeric);
-        private static DataField gVSLS_REGUSER = new DataField("VSLS_REGUSER", DataField.DataFieldType.Varchar);
-        private static DataField gLD_ID_DEST = new DataField("LD_ID_DEST", DataField.DataFieldType.Numeric);
-        private static DataField gLS_ID_DEST = new DataField("LS_ID_DEST", DataField.DataFieldType.Numeric);
-        private static DataField gLD_ID_ORIG = new DataField("LD_ID_ORIG", DataField.DataFieldType.Numeric);
-        private static DataField gVSLS_REGDATE = new DataField("VSLS_REGDATE", DataField.DataFieldType.Date);
-        private static DataField gVST_ID_ORIG = new DataField("VST_ID_ORIG", DataField.DataFieldType.Numeric);
-        private static DataField gVST_ID_DEST = new DataField("VST_ID_DEST", DataField.DataFieldType.Numeric);
+        private static DataField gLS_ID_ORIG = new DataField("LS_ID_ORIG", DataFieldType.Numeric);
+        private static DataField gVSLS_REGUSER = new DataField("VSLS_REGUSER", DataFieldType.Varchar);
+        private static DataField gLD_ID_DEST = new DataField("LD_ID_DEST", DataFieldType.Numeric);
+        private static DataField gLS_ID_DEST = new DataField("LS_ID_DEST", DataFieldType.Numeric);
+        private static DataField gLD_ID_ORIG = new DataField("LD_ID_ORIG", DataFieldType.Numeric);
+        private static DataField gVSLS_REGDATE = new DataField("VSLS_REGDATE", DataFieldType.Date);
+        private static DataField gVST_ID_ORIG = new DataField("VST_ID_ORIG", DataFieldType.Numeric);
+        private static DataField gVST_ID_DEST = new DataField("VST_ID_DEST", DataFieldType.Numeric);
 
         /// <summary>
         /// This order is the generated column order; changing it changes statement and binding

@@ -21,18 +21,18 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Left out of TableFields, so generated column lists never include it.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataField.DataFieldType.Numeric);
-        private static DataField gVSMSG_ID = new DataField("VSMSG_ID", DataField.DataFieldType.Numeric);
-        private static DataField gVSMSG_STATUS = new DataField("VSMSG_STATUS", DataField.DataFieldType.Varchar);
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Numeric);
+        private static DataField gVSMSG_ID = new DataField("VSMSG_ID", DataFieldType.Numeric);
+        private static DataField gVSMSG_STATUS = new DataField("VSMSG_STATUS", DataFieldType.Varchar);
         /// <summary>
         /// Only MSG has both ORIG and DEST columns; APP and ISS appear as origin only.
         /// </summary>
-        private static DataField gMSG_ID_ORIG = new DataField("MSG_ID_ORIG", DataField.DataFieldType.Numeric);
-        private static DataField gVSMSG_REGUSER = new DataField("VSMSG_REGUSER", DataField.DataFieldType.Varchar);
-        private static DataField gAPP_ID_ORIG = new DataField("APP_ID_ORIG", DataField.DataFieldType.Numeric);
-        private static DataField gVSMSG_REGDATE = new DataField("VSMSG_REGDATE", DataField.DataFieldType.Date);
-        private static DataField gMSG_ID_DEST = new DataField("MSG_ID_DEST", DataField.DataFieldType.Numeric);
-        private static DataField gISS_ID_ORIG = new DataField("ISS_ID_ORIG", DataField.DataFieldType.Numeric);
+        private static DataField gMSG_ID_ORIG = new DataField("MSG_ID_ORIG", DataFieldType.Numeric);
+        private static DataField gVSMSG_REGUSER = new DataField("VSMSG_REGUSER", DataFieldType.Varchar);
+        private static DataField gAPP_ID_ORIG = new DataField("APP_ID_ORIG", DataFieldType.Numeric);
+        private static DataField gVSMSG_REGDATE = new DataField("VSMSG_REGDATE", DataFieldType.Date);
+        private static DataField gMSG_ID_DEST = new DataField("MSG_ID_DEST", DataFieldType.Numeric);
+        private static DataField gISS_ID_ORIG = new DataField("ISS_ID_ORIG", DataFieldType.Numeric);
 
         /// <summary>
         /// Sets generated column order, with the key first.

@@ -21,19 +21,19 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Left out of TableFields below, so it is never included in generated column lists.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataField.DataFieldType.Numeric);
-        private static DataField gVSTTP_ID = new DataField("VSTTP_ID", DataField.DataFieldType.Numeric);
-        private static DataField gVSTTP_REGDATE = new DataField("VSTTP_REGDATE", DataField.DataFieldType.Date);
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Numeric);
+        private static DataField gVSTTP_ID = new DataField("VSTTP_ID", DataFieldType.Numeric);
+        private static DataField gVSTTP_REGDATE = new DataField("VSTTP_REGDATE", DataFieldType.Date);
         /// <summary>
         /// The ORIG and DEST columns come in pairs for VST_ID and TP_ID; the list order below
         /// splits each pair, so do not infer pairing from position.
         /// </summary>
-        private static DataField gVST_ID_DEST = new DataField("VST_ID_DEST", DataField.DataFieldType.Numeric);
-        private static DataField gVSTTP_STATUS = new DataField("VSTTP_STATUS", DataField.DataFieldType.Varchar);
-        private static DataField gTP_ID_ORIG = new DataField("TP_ID_ORIG", DataField.DataFieldType.Numeric);
-        private static DataField gVSTTP_REGUSER = new DataField("VSTTP_REGUSER", DataField.DataFieldType.Varchar);
-        private static DataField gVST_ID_ORIG = new DataField("VST_ID_ORIG", DataField.DataFieldType.Numeric);
-        private static DataField gTP_ID_DEST = new DataField("TP_ID_DEST", DataField.DataFieldType.Numeric);
+        private static DataField gVST_ID_DEST = new DataField("VST_ID_DEST", DataFieldType.Numeric);
+        private static DataField gVSTTP_STATUS = new DataField("VSTTP_STATUS", DataFieldType.Varchar);
+        private static DataField gTP_ID_ORIG = new DataField("TP_ID_ORIG", DataFieldType.Numeric);
+        private static DataField gVSTTP_REGUSER = new DataField("VSTTP_REGUSER", DataFieldType.Varchar);
+        private static DataField gVST_ID_ORIG = new DataField("VST_ID_ORIG", DataFieldType.Numeric);
+        private static DataField gTP_ID_DEST = new DataField("TP_ID_DEST", DataFieldType.Numeric);
 
         /// <summary>
         /// List order sets generated column order, with the key first.

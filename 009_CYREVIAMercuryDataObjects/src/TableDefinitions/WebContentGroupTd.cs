@@ -10,11 +10,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     {
         #region "Instance variables"
 
-        private static DataField gWCG_ID = new DataField("WCG_ID", DataField.DataFieldType.Numeric);
-        private static DataField gWCG_DESC = new DataField("WCG_DESC", DataField.DataFieldType.Varchar);
-        private static DataField gWCG_STATUS = new DataField("WCG_STATUS", DataField.DataFieldType.Varchar);
-        private static DataField gWCG_REGDATE = new DataField("WCG_REGDATE", DataField.DataFieldType.Date);
-        private static DataField gWCG_REGUSER = new DataField("WCG_REGUSER", DataField.DataFieldType.Varchar);
+        private static DataField gWCG_ID = new DataField("WCG_ID", DataFieldType.Numeric);
+        private static DataField gWCG_DESC = new DataField("WCG_DESC", DataFieldType.Varchar);
+        private static DataField gWCG_STATUS = new DataField("WCG_STATUS", DataFieldType.Varchar);
+        private static DataField gWCG_REGDATE = new DataField("WCG_REGDATE", DataFieldType.Date);
+        private static DataField gWCG_REGUSER = new DataField("WCG_REGUSER", DataFieldType.Varchar);
         /// <summary>
         /// Declared before _PKFields; both read the field statics above, which static initializers
         /// have already set in declaration order.

@@ -10,8 +10,8 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     {
         #region "Instance variables"
 
-        private static DataField gWCT_ID = new DataField("WCT_ID", DataField.DataFieldType.Numeric);
-        private static DataField gWCT_DESC = new DataField("WCT_DESC", DataField.DataFieldType.Varchar);
+        private static DataField gWCT_ID = new DataField("WCT_ID", DataFieldType.Numeric);
+        private static DataField gWCT_DESC = new DataField("WCT_DESC", DataFieldType.Varchar);
         /// <summary>
         /// The field statics must stay declared above this list; static initializers run in text
         /// order, so moving them below would leave null entries.

@@ -8,11 +8,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     /// </summary>
     public static class WebProductCadFieldTd
     {
-        private static DataField gWPD_ID = new DataField("WPD_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDCF_SEQNBR = new DataField("WPDCF_SEQNBR", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDCF_FIELDNAME = new DataField("WPDCF_FIELDNAME", DataField.DataFieldType.StringValue);
-        private static DataField gWPDCF_NOTNULL = new DataField("WPDCF_NOTNULL", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDCF_ALLOWUPDATE = new DataField("WPDCF_ALLOWUPDATE", DataField.DataFieldType.DecimalValue);
+        private static DataField gWPD_ID = new DataField("WPD_ID", DataFieldType.DecimalValue);
+        private static DataField gWPDCF_SEQNBR = new DataField("WPDCF_SEQNBR", DataFieldType.DecimalValue);
+        private static DataField gWPDCF_FIELDNAME = new DataField("WPDCF_FIELDNAME", DataFieldType.StringValue);
+        private static DataField gWPDCF_NOTNULL = new DataField("WPDCF_NOTNULL", DataFieldType.DecimalValue);
+        private static DataField gWPDCF_ALLOWUPDATE = new DataField("WPDCF_ALLOWUPDATE", DataFieldType.DecimalValue);
 
 
         public static string TableName

@@ -9,12 +9,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     public static class WebProductConditionTd
     {
 
-        private static DataField gWPDC_ID = new DataField("WPDC_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDC_DESC = new DataField("WPDC_DESC", DataField.DataFieldType.StringValue);
-        private static DataField gWPDC_COMMENT = new DataField("WPDC_COMMENT", DataField.DataFieldType.StringValue);
-        private static DataField gWPDC_STATUS = new DataField("WPDC_STATUS", DataField.DataFieldType.StringValue);
-        private static DataField gWPDC_REGDATE = new DataField("WPDC_REGDATE", DataField.DataFieldType.DateTimeValue);
-        private static DataField gWPDC_REGUSER = new DataField("WPDC_REGUSER", DataField.DataFieldType.StringValue);
+        private static DataField gWPDC_ID = new DataField("WPDC_ID", DataFieldType.DecimalValue);
+        private static DataField gWPDC_DESC = new DataField("WPDC_DESC", DataFieldType.StringValue);
+        private static DataField gWPDC_COMMENT = new DataField("WPDC_COMMENT", DataFieldType.StringValue);
+        private static DataField gWPDC_STATUS = new DataField("WPDC_STATUS", DataFieldType.StringValue);
+        private static DataField gWPDC_REGDATE = new DataField("WPDC_REGDATE", DataFieldType.DateTimeValue);
+        private static DataField gWPDC_REGUSER = new DataField("WPDC_REGUSER", DataFieldType.StringValue);
         
 
 

@@ -9,14 +9,14 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     public static class WebProductRechargeTemplateTd
     {
        
-        private static DataField gWPD_ID = new DataField("WPD_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDRT_SEQNBR = new DataField("WPDRT_SEQNBR", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDRT_DESC = new DataField("WPDRT_DESC", DataField.DataFieldType.StringValue);
-        private static DataField gWPDRT_VALUE = new DataField("WPDRT_VALUE", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDRT_PRIORITY = new DataField("WPDRT_PRIORITY", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDRT_STATUS = new DataField("WPDRT_STATUS", DataField.DataFieldType.StringValue);
-        private static DataField gWPDRT_REGDATE = new DataField("WPDRT_REGDATE", DataField.DataFieldType.DateTimeValue);
-        private static DataField gWPDRT_REGUSER = new DataField("WPDRT_REGUSER", DataField.DataFieldType.StringValue);
+        private static DataField gWPD_ID = new DataField("WPD_ID", DataFieldType.DecimalValue);
+        private static DataField gWPDRT_SEQNBR = new DataField("WPDRT_SEQNBR", DataFieldType.DecimalValue);
+        private static DataField gWPDRT_DESC = new DataField("WPDRT_DESC", DataFieldType.StringValue);
+        private static DataField gWPDRT_VALUE = new DataField("WPDRT_VALUE", DataFieldType.DecimalValue);
+        private static DataField gWPDRT_PRIORITY = new DataField("WPDRT_PRIORITY", DataFieldType.DecimalValue);
+        private static DataField gWPDRT_STATUS = new DataField("WPDRT_STATUS", DataFieldType.StringValue);
+        private static DataField gWPDRT_REGDATE = new DataField("WPDRT_REGDATE", DataFieldType.DateTimeValue);
+        private static DataField gWPDRT_REGUSER = new DataField("WPDRT_REGUSER", DataFieldType.StringValue);
 
         /// <summary>
         /// Both lists read the static fields above. Moving them ahead of those declarations would

@@ -9,16 +9,16 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     public static class WebProductTaxTd
     {
 
-        private static DataField gWPDT_ID = new DataField("WPDT_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPD_ID = new DataField("WPD_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDTT_ID = new DataField("WPDTT_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDT_MINVALUE = new DataField("WPDT_MINVALUE", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDT_MAXVALUE = new DataField("WPDT_MAXVALUE", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDT_ADMINTAX = new DataField("WPDT_ADMINTAX", DataField.DataFieldType.DecimalValue);
-        private static DataField gPM_CODE = new DataField("PM_CODE", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDT_STATUS = new DataField("WPDT_STATUS", DataField.DataFieldType.StringValue);
-        private static DataField gWPDT_REGDATE = new DataField("WPDT_REGDATE", DataField.DataFieldType.DateTimeValue);
-        private static DataField gWPDT_REGUSER = new DataField("WPDT_REGUSER", DataField.DataFieldType.StringValue);
+        private static DataField gWPDT_ID = new DataField("WPDT_ID", DataFieldType.DecimalValue);
+        private static DataField gWPD_ID = new DataField("WPD_ID", DataFieldType.DecimalValue);
+        private static DataField gWPDTT_ID = new DataField("WPDTT_ID", DataFieldType.DecimalValue);
+        private static DataField gWPDT_MINVALUE = new DataField("WPDT_MINVALUE", DataFieldType.DecimalValue);
+        private static DataField gWPDT_MAXVALUE = new DataField("WPDT_MAXVALUE", DataFieldType.DecimalValue);
+        private static DataField gWPDT_ADMINTAX = new DataField("WPDT_ADMINTAX", DataFieldType.DecimalValue);
+        private static DataField gPM_CODE = new DataField("PM_CODE", DataFieldType.DecimalValue);
+        private static DataField gWPDT_STATUS = new DataField("WPDT_STATUS", DataFieldType.StringValue);
+        private static DataField gWPDT_REGDATE = new DataField("WPDT_REGDATE", DataFieldType.DateTimeValue);
+        private static DataField gWPDT_REGUSER = new DataField("WPDT_REGUSER", DataFieldType.StringValue);
         
 
 

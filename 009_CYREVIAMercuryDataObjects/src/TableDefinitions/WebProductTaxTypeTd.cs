@@ -9,8 +9,8 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     public static class WebProductTaxTypeTd
     {
 
-        private static DataField gWPDTT_ID = new DataField("WPDTT_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDTT_DESC = new DataField("WPDTT_DESC", DataField.DataFieldType.StringValue);
+        private static DataField gWPDTT_ID = new DataField("WPDTT_ID", DataFieldType.DecimalValue);
+        private static DataField gWPDTT_DESC = new DataField("WPDTT_DESC", DataFieldType.StringValue);
         
 
 

@@ -9,25 +9,25 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     public static class WebProductTd
     {
 
-        private static DataField gWPD_ID = new DataField("WPD_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPD_DESC = new DataField("WPD_DESC", DataField.DataFieldType.StringValue);
-        private static DataField gWPD_SHORTDESC = new DataField("WPD_SHORTDESC", DataField.DataFieldType.StringValue);
-        private static DataField gISS_ID = new DataField("ISS_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gAPP_ID = new DataField("APP_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gCD_ID = new DataField("CD_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gCTE_ID = new DataField("CTE_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gUT_ID = new DataField("UT_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gPRV_ID = new DataField("PRV_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gSKN_ID = new DataField("SKN_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPD_MINSELLVALUE = new DataField("WPD_MINSELLVALUE", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPD_MINFIRSTSELLVALUE = new DataField("WPD_MINFIRSTSELLVALUE", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPD_MAXVALUE = new DataField("WPD_MAXVALUE", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPD_CARDVALUE = new DataField("WPD_CARDVALUE", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPD_SECONDCARDVALUE = new DataField("WPD_SECONDCARDVALUE", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPD_LOGINURL = new DataField("WPD_LOGINURL", DataField.DataFieldType.StringValue);
-        private static DataField gWPD_STATUS = new DataField("WPD_STATUS", DataField.DataFieldType.StringValue);
-        private static DataField gWPD_REGDATE = new DataField("WPD_REGDATE", DataField.DataFieldType.DateTimeValue);
-        private static DataField gWPD_REGUSER = new DataField("WPD_REGUSER", DataField.DataFieldType.StringValue);
+        private static DataField gWPD_ID = new DataField("WPD_ID", DataFieldType.DecimalValue);
+        private static DataField gWPD_DESC = new DataField("WPD_DESC", DataFieldType.StringValue);
+        private static DataField gWPD_SHORTDESC = new DataField("WPD_SHORTDESC", DataFieldType.StringValue);
+        private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.DecimalValue);
+        private static DataField gAPP_ID = new DataField("APP_ID", DataFieldType.DecimalValue);
+        private static DataField gCD_ID = new DataField("CD_ID", DataFieldType.DecimalValue);
+        private static DataField gCTE_ID = new DataField("CTE_ID", DataFieldType.DecimalValue);
+        private static DataField gUT_ID = new DataField("UT_ID", DataFieldType.DecimalValue);
+        private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.DecimalValue);
+        private static DataField gSKN_ID = new DataField("SKN_ID", DataFieldType.DecimalValue);
+        private static DataField gWPD_MINSELLVALUE = new DataField("WPD_MINSELLVALUE", DataFieldType.DecimalValue);
+        private static DataField gWPD_MINFIRSTSELLVALUE = new DataField("WPD_MINFIRSTSELLVALUE", DataFieldType.DecimalValue);
+        private static DataField gWPD_MAXVALUE = new DataField("WPD_MAXVALUE", DataFieldType.DecimalValue);
+        private static DataField gWPD_CARDVALUE = new DataField("WPD_CARDVALUE", DataFieldType.DecimalValue);
+        private static DataField gWPD_SECONDCARDVALUE = new DataField("WPD_SECONDCARDVALUE", DataFieldType.DecimalValue);
+        private static DataField gWPD_LOGINURL = new DataField("WPD_LOGINURL", DataFieldType.StringValue);
+        private static DataField gWPD_STATUS = new DataField("WPD_STATUS", DataFieldType.StringValue);
+        private static DataField gWPD_REGDATE = new DataField("WPD_REGDATE", DataFieldType.DateTimeValue);
+        private static DataField gWPD_REGUSER = new DataField("WPD_REGUSER", DataFieldType.StringValue);
         /// <summary>
         /// Lists every column in declaration order. It must follow the nineteen field declarations,
         /// because static initializers run top to bottom and a field read before its initializer is

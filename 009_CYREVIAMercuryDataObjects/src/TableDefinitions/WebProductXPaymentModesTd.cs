@@ -30,7 +30,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gWPDPM_ID = new DataField("WPDPM_ID", DataFieldTypes.Number );
+        private static DataField gWPDPM_ID = new DataField("WPDPM_ID", DataFieldType.Number );
         public static DataField _WPDPM_ID
         {
             get
@@ -39,7 +39,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gWPDPM_REGUSER = new DataField("WPDPM_REGUSER", DataFieldTypes.String );
+        private static DataField gWPDPM_REGUSER = new DataField("WPDPM_REGUSER", DataFieldType.String );
         public static DataField _WPDPM_REGUSER
         {
             get
@@ -52,7 +52,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// WPDPM_MAXTIMESLIMITTYPE is a Number column, as are the other limit type and value
         /// columns.
         /// </summary>
-        private static DataField gWPDPM_MAXTIMESLIMITTYPE = new DataField("WPDPM_MAXTIMESLIMITTYPE", DataFieldTypes.Number );
+        private static DataField gWPDPM_MAXTIMESLIMITTYPE = new DataField("WPDPM_MAXTIMESLIMITTYPE", DataFieldType.Number );
         public static DataField _WPDPM_MAXTIMESLIMITTYPE
         {
             get
@@ -61,7 +61,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gWPDPM_REGDATE = new DataField("WPDPM_REGDATE", DataFieldTypes.Date );
+        private static DataField gWPDPM_REGDATE = new DataField("WPDPM_REGDATE", DataFieldType.Date );
         public static DataField _WPDPM_REGDATE
         {
             get
@@ -70,7 +70,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gWPDPM_MAXTIMES = new DataField("WPDPM_MAXTIMES", DataFieldTypes.Number );
+        private static DataField gWPDPM_MAXTIMES = new DataField("WPDPM_MAXTIMES", DataFieldType.Number );
         public static DataField _WPDPM_MAXTIMES
         {
             get
@@ -79,7 +79,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gWPD_ID = new DataField("WPD_ID", DataFieldTypes.Number );
+        private static DataField gWPD_ID = new DataField("WPD_ID", DataFieldType.Number );
         public static DataField _WPD_ID
         {
             get
@@ -88,7 +88,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gWPDPM_VALUELIMITTYPE = new DataField("WPDPM_VALUELIMITTYPE", DataFieldTypes.Number );
+        private static DataField gWPDPM_VALUELIMITTYPE = new DataField("WPDPM_VALUELIMITTYPE", DataFieldType.Number );
         public static DataField _WPDPM_VALUELIMITTYPE
         {
             get
@@ -97,7 +97,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gWPDPM_ORDERMAXVALUE = new DataField("WPDPM_ORDERMAXVALUE", DataFieldTypes.Number );
+        private static DataField gWPDPM_ORDERMAXVALUE = new DataField("WPDPM_ORDERMAXVALUE", DataFieldType.Number );
         public static DataField _WPDPM_ORDERMAXVALUE
         {
             get
@@ -106,7 +106,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gPM_CODE = new DataField("PM_CODE", DataFieldTypes.Number );
+        private static DataField gPM_CODE = new DataField("PM_CODE", DataFieldType.Number );
         public static DataField _PM_CODE
         {
             get
@@ -115,7 +115,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gWPDPM_STATUS = new DataField("WPDPM_STATUS", DataFieldTypes.String );
+        private static DataField gWPDPM_STATUS = new DataField("WPDPM_STATUS", DataFieldType.String );
         public static DataField _WPDPM_STATUS
         {
             get
@@ -127,7 +127,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// WPDPM_MINVALUE, WPDPM_MAXVALUE and WPDPM_ORDERMAXVALUE are separate Number columns.
         /// </summary>
-        private static DataField gWPDPM_MINVALUE = new DataField("WPDPM_MINVALUE", DataFieldTypes.Number );
+        private static DataField gWPDPM_MINVALUE = new DataField("WPDPM_MINVALUE", DataFieldType.Number );
         public static DataField _WPDPM_MINVALUE
         {
             get
@@ -136,7 +136,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             }
         }
 
-        private static DataField gWPDPM_MAXVALUE = new DataField("WPDPM_MAXVALUE", DataFieldTypes.Number );
+        private static DataField gWPDPM_MAXVALUE = new DataField("WPDPM_MAXVALUE", DataFieldType.Number );
         public static DataField _WPDPM_MAXVALUE
         {
             get
@@ -148,7 +148,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// FL_UPDONLYSTATUS is the only declared field left out of TableFields below.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldTypes.Number );
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Number );
         public static DataField _FL_UPDONLYSTATUS
         {
             get

@@ -9,12 +9,21 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     /// </summary>
     public static class WebProductxWebProductConditionTd
     {
-        private static DataField gWPD_ID = new DataField("WPD_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDC_ID = new DataField("WPDC_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDWPDC_SEQNBR = new DataField("WPDWPDC_SEQNBR", DataField.DataFieldType.DecimalValue);
-        private static DataField gWPDWPDC_STATUS = new DataField("WPDWPDC_STATUS", DataField.DataFieldType.StringValue);
-        private static DataField gWPDWPDC_REGDATE = new DataField("WPDWPDC_REGDATE", DataField.DataFieldType.DateTimeValue);
-        private static DataField gWPDWPDC_REGUSER = new DataField("WPDWPDC_REGUSER", DataField.DataFieldType.StringValue);
+        /// <summary>
+        /// Web product conditions (WPDC_ID) the code checks for; the WEBPRODUCTCONDITION rows
+        /// carry these ids.
+        /// </summary>
+        public enum _WPB
+        {
+            DeliverableMessageAfterScheduleCall = 1
+        }
+
+        private static DataField gWPD_ID = new DataField("WPD_ID", DataFieldType.DecimalValue);
+        private static DataField gWPDC_ID = new DataField("WPDC_ID", DataFieldType.DecimalValue);
+        private static DataField gWPDWPDC_SEQNBR = new DataField("WPDWPDC_SEQNBR", DataFieldType.DecimalValue);
+        private static DataField gWPDWPDC_STATUS = new DataField("WPDWPDC_STATUS", DataFieldType.StringValue);
+        private static DataField gWPDWPDC_REGDATE = new DataField("WPDWPDC_REGDATE", DataFieldType.DateTimeValue);
+        private static DataField gWPDWPDC_REGUSER = new DataField("WPDWPDC_REGUSER", DataFieldType.StringValue);
 
         /// <summary>
         /// Both lists must stay below the field declarations. Static initializers run in textual

@@ -9,12 +9,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     public static class WeekDaysTd
     {
 
-        private static DataField gWKD_ID              = new DataField("WKD_ID", DataField.DataFieldType.DecimalValue);
-        private static DataField gWKD_NAME            = new DataField("WKD_NAME", DataField.DataFieldType.StringValue);
-        private static DataField gWKD_ABBREVIATION    = new DataField("WKD_ABBREVIATION", DataField.DataFieldType.StringValue);
-        private static DataField gWKD_STATUS          = new DataField("WKD_STATUS", DataField.DataFieldType.StringValue);
-        private static DataField gWKD_REGDATE         = new DataField("WKD_REGDATE", DataField.DataFieldType.DateTimeValue);
-        private static DataField gWKD_REGUSER         = new DataField("WKD_REGUSER", DataField.DataFieldType.StringValue);
+        private static DataField gWKD_ID              = new DataField("WKD_ID", DataFieldType.DecimalValue);
+        private static DataField gWKD_NAME            = new DataField("WKD_NAME", DataFieldType.StringValue);
+        private static DataField gWKD_ABBREVIATION    = new DataField("WKD_ABBREVIATION", DataFieldType.StringValue);
+        private static DataField gWKD_STATUS          = new DataField("WKD_STATUS", DataFieldType.StringValue);
+        private static DataField gWKD_REGDATE         = new DataField("WKD_REGDATE", DataFieldType.DateTimeValue);
+        private static DataField gWKD_REGUSER         = new DataField("WKD_REGUSER", DataFieldType.StringValue);
 
         private static List<DataField> gTableFields =
             new List<DataField>()

@@ -17,34 +17,34 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions2
 			get{return "ECTE_ID";}
 		}
 
-		private static DataField gECTE_ID = new DataField("ECTE_ID", DataField.TypeOfField.Integer);
-		private static DataField gCTE_ID = new DataField("CTE_ID", DataField.TypeOfField.Integer);
-		private static DataField gISS_ID = new DataField("ISS_ID", DataField.TypeOfField.Integer);
-		private static DataField gAPP_ID = new DataField("APP_ID", DataField.TypeOfField.Integer);
+		private static DataField gECTE_ID = new DataField("ECTE_ID", DataFieldType.Integer);
+		private static DataField gCTE_ID = new DataField("CTE_ID", DataFieldType.Integer);
+		private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Integer);
+		private static DataField gAPP_ID = new DataField("APP_ID", DataFieldType.Integer);
 		/// <summary>
 		/// ECTE_VERSION and ECTE_APPVERSION are separate integers; keep them distinct.
 		/// </summary>
-		private static DataField gECTE_VERSION = new DataField("ECTE_VERSION", DataField.TypeOfField.Integer);
-		private static DataField gECTE_CTRINDEX = new DataField("ECTE_CTRINDEX", DataField.TypeOfField.Integer);
-		private static DataField gECTE_APPVERSION = new DataField("ECTE_APPVERSION", DataField.TypeOfField.Integer);
-		private static DataField gTG_ID = new DataField("TG_ID", DataField.TypeOfField.Integer);
-		private static DataField gVP_ID = new DataField("VP_ID", DataField.TypeOfField.Integer);
-		private static DataField gLG_ID = new DataField("LG_ID", DataField.TypeOfField.Integer);
-		private static DataField gLM_ID = new DataField("LM_ID", DataField.TypeOfField.Integer);
-		private static DataField gPUT_ID = new DataField("PUT_ID", DataField.TypeOfField.Integer);
-		private static DataField gECTE_PERUSELIMIT = new DataField("ECTE_PERUSELIMIT", DataField.TypeOfField.Integer);
-		private static DataField gDS_ID = new DataField("DS_ID", DataField.TypeOfField.Integer);
-		private static DataField gVT_ID = new DataField("VT_ID", DataField.TypeOfField.Integer);
-		private static DataField gECTE_VALDATEQTY = new DataField("ECTE_VALDATEQTY", DataField.TypeOfField.Integer);
+		private static DataField gECTE_VERSION = new DataField("ECTE_VERSION", DataFieldType.Integer);
+		private static DataField gECTE_CTRINDEX = new DataField("ECTE_CTRINDEX", DataFieldType.Integer);
+		private static DataField gECTE_APPVERSION = new DataField("ECTE_APPVERSION", DataFieldType.Integer);
+		private static DataField gTG_ID = new DataField("TG_ID", DataFieldType.Integer);
+		private static DataField gVP_ID = new DataField("VP_ID", DataFieldType.Integer);
+		private static DataField gLG_ID = new DataField("LG_ID", DataFieldType.Integer);
+		private static DataField gLM_ID = new DataField("LM_ID", DataFieldType.Integer);
+		private static DataField gPUT_ID = new DataField("PUT_ID", DataFieldType.Integer);
+		private static DataField gECTE_PERUSELIMIT = new DataField("ECTE_PERUSELIMIT", DataFieldType.Integer);
+		private static DataField gDS_ID = new DataField("DS_ID", DataFieldType.Integer);
+		private static DataField gVT_ID = new DataField("VT_ID", DataFieldType.Integer);
+		private static DataField gECTE_VALDATEQTY = new DataField("ECTE_VALDATEQTY", DataFieldType.Integer);
 		/// <summary>
 		/// CTA_ and CTYAPPSEC_ columns sit beside ECTE_ ones, so this definition covers columns
 		/// carrying other tables' prefixes.
 		/// </summary>
-		private static DataField gCTA_PERUSELIMIT = new DataField("CTA_PERUSELIMIT", DataField.TypeOfField.Integer);
-		private static DataField gCTA_VALDATEQTY = new DataField("CTA_VALDATEQTY", DataField.TypeOfField.Integer);
-		private static DataField gCTA_RESTRICT = new DataField("CTA_RESTRICT", DataField.TypeOfField.Integer);
-		private static DataField gCTYAPPSEC_SECBU = new DataField("CTYAPPSEC_SECBU", DataField.TypeOfField.Integer);
-		private static DataField gCTYAPPSEC_SECTOR = new DataField("CTYAPPSEC_SECTOR", DataField.TypeOfField.Integer);
+		private static DataField gCTA_PERUSELIMIT = new DataField("CTA_PERUSELIMIT", DataFieldType.Integer);
+		private static DataField gCTA_VALDATEQTY = new DataField("CTA_VALDATEQTY", DataFieldType.Integer);
+		private static DataField gCTA_RESTRICT = new DataField("CTA_RESTRICT", DataFieldType.Integer);
+		private static DataField gCTYAPPSEC_SECBU = new DataField("CTYAPPSEC_SECBU", DataFieldType.Integer);
+		private static DataField gCTYAPPSEC_SECTOR = new DataField("CTYAPPSEC_SECTOR", DataFieldType.Integer);
 
 		public static DataField _ECTE_ID
 		{

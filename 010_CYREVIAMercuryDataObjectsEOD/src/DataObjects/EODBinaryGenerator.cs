@@ -169,9 +169,9 @@ namespace CYREVIA.Mercury.DataObjects.EOD.DataObjects
 				// FormatException, which the catch turns into a false result.
 				if (pSchedulerId != string.Empty) this.SchedulerId = Convert.ToInt32(pSchedulerId);
 
-				LogEvent.Log(EventLog.EventLogLevel.First, "Iniciando método ControlGenerator.");
+				LogEvent.Log(EventLog.EventLogLevel.MethodStartEndAudit, "Iniciando método ControlGenerator.");
 
-				LogEvent.Log(EventLog.EventLogLevel.Second, "Executa ReturnProvider para obter um DataSet com todas empresas.");
+				LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Executa ReturnProvider para obter um DataSet com todas empresas.");
 				lResultPackage = EODBinGeneratorDo.ReturnProviders(this.ConnInfo, Convert.ToInt32(pSchedulerId));
 
 				// This check comes after providers are loaded, so a missing package still costs
@@ -194,15 +194,15 @@ namespace CYREVIA.Mercury.DataObjects.EOD.DataObjects
 					if (lResultPackage.IsValid)
 					{
 
-						LogEvent.Log(EventLog.EventLogLevel.Second, lResultPackage.ReturnObjectDataTable.Rows.Count + " empresas encontradas.");
+						LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, lResultPackage.ReturnObjectDataTable.Rows.Count + " empresas encontradas.");
 
-						LogEvent.Log(EventLog.EventLogLevel.Second, "Executa procedure EOD_GETEODPACKAGE para buscar o EviCode do pacote " + lEpkIid + ".");
+						LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Executa procedure EOD_GETEODPACKAGE para buscar o EviCode do pacote " + lEpkIid + ".");
 						lEviCode = (string)EODBinGeneratorDo.GetEODPackage(this.ConnInfo, lEpkIid).ReturnObject;
 
 						if (!string.IsNullOrEmpty(lEviCode) && lEviCode != "-1")
 						{
 
-							LogEvent.Log(EventLog.EventLogLevel.Second, "Executa procedure EOD_GETLASTVERSIONINFO para retornar a última versão do EviCode " + lEviCode + " encontrado.");
+							LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Executa procedure EOD_GETLASTVERSIONINFO para retornar a última versão do EviCode " + lEviCode + " encontrado.");
 							// An explicit version other than "-1" overrides the database's last
 							// version for every package in the list.
 							if (pEviVersion != string.Empty && pEviVersion != "-1")
@@ -210,7 +210,7 @@ namespace CYREVIA.Mercury.DataObjects.EOD.DataObjects
 							else
 								lEviVersion = Convert.ToInt32(EODBinGeneratorDo.ReturnLastVersion(this.ConnInfo, lEviCode).ReturnObject);
 
-							LogEvent.Log(EventLog.EventLogLevel.Second, "Ultima versão encontrada para o EviCode " + lEviCode + " = " + lEviVersion + ".");
+							LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Ultima versão encontrada para o EviCode " + lEviCode + " = " + lEviVersion + ".");
 
 						}
 
@@ -268,7 +268,7 @@ namespace CYREVIA.Mercury.DataObjects.EOD.DataObjects
 							LogEvent.Log(EventLog.EventLogLevel.Error, lResultExsStart.GetFullErrorMessages());
 					}
 				}
-				LogEvent.Log(EventLog.EventLogLevel.First, "Fim método ControlGenerator.");
+				LogEvent.Log(EventLog.EventLogLevel.MethodStartEndAudit, "Fim método ControlGenerator.");
 				return lResultPackage.IsValid;
 			}
 			catch (Exception pErr)
@@ -323,15 +323,15 @@ namespace CYREVIA.Mercury.DataObjects.EOD.DataObjects
 
 			try
 			{
-				LogEvent.Log(EventLog.EventLogLevel.First, "Iniciando método BuildBinStream.");
+				LogEvent.Log(EventLog.EventLogLevel.MethodStartEndAudit, "Iniciando método BuildBinStream.");
 
 				if (pIdCompany > 0)
-					LogEvent.Log(EventLog.EventLogLevel.Second, "Buscando dados dos arquivos para empresa ." + pIdCompany);
+					LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Buscando dados dos arquivos para empresa ." + pIdCompany);
 				else
-					LogEvent.Log(EventLog.EventLogLevel.Second, "Buscando dados dos arquivos gerais.");
+					LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Buscando dados dos arquivos gerais.");
 
 				//carrega as configurações de cada arquivo
-				LogEvent.Log(EventLog.EventLogLevel.Second, "Executa procedure EOD_LAYOUT para retornar o layout completo de campos do arquivo EFM_ID = " + pIdFile);
+				LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Executa procedure EOD_LAYOUT para retornar o layout completo de campos do arquivo EFM_ID = " + pIdFile);
 				lResult = EODBinGeneratorDo.ReturnLayout(pIdFile, this.ConnInfo);
 
 				if (lResult.IsValid)
@@ -342,7 +342,7 @@ namespace CYREVIA.Mercury.DataObjects.EOD.DataObjects
 					DataRow[] lLayoutFile = lLayout.Select("", "EFD_FIELDORDER ASC, EFL_LEVELORDER ASC");
 
 					//Apos carregar o layout busca os dados dos arquivos para gravar o binario
-					LogEvent.Log(EventLog.EventLogLevel.Second, "Executa procedure EOD_DATAFILES para retornar os dados do arquivo.");
+					LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Executa procedure EOD_DATAFILES para retornar os dados do arquivo.");
 
 					lResult = EODBinGeneratorDo.ReturnDataFiles(pIdFile, pIdCompany, pEviCode, pEviVersion, this.ConnInfo);
 
@@ -521,9 +521,9 @@ namespace CYREVIA.Mercury.DataObjects.EOD.DataObjects
 				}
 
 				if (gControlHeader)
-					LogEvent.Log(EventLog.EventLogLevel.Second, "Registro de cabeçalho, porém variável global já setada.");
+					LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Registro de cabeçalho, porém variável global já setada.");
 				else
-					LogEvent.Log(EventLog.EventLogLevel.Second, "Registro de cabeçalho. Seta variável global.");
+					LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Registro de cabeçalho. Seta variável global.");
 
 				gControlHeader = true;
 			}
@@ -532,14 +532,14 @@ namespace CYREVIA.Mercury.DataObjects.EOD.DataObjects
 			else if (pLevel == 1 && pOrder == 99 && !pFieldName.Contains("#LOCATE"))
 			{
 				gFillerFile = pFieldName;
-				LogEvent.Log(EventLog.EventLogLevel.Second, "Filler de arquivo identificado.");
+				LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Filler de arquivo identificado.");
 			}
 
 			//Tratamento dos fillers de registros
 			else if (pLevel != 1 && pOrder == 99 && !pFieldName.Contains("#LOCATE"))
 			{
 				gFillerReg = pFieldName;
-				LogEvent.Log(EventLog.EventLogLevel.Second, "Filler de registro identificado.");
+				LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Filler de registro identificado.");
 			}
 
 			//Tratamento do campo de quantidade
@@ -554,11 +554,11 @@ namespace CYREVIA.Mercury.DataObjects.EOD.DataObjects
 					gOffSetQtde = -1;
 					pReturnValue = gQtdeCont.ToString();
 					pFieldWriteFlag = true;
-					LogEvent.Log(EventLog.EventLogLevel.Second, "Seta variável de controle de quantidade.");
+					LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Seta variável de controle de quantidade.");
 				}
 				else
 				{
-					LogEvent.Log(EventLog.EventLogLevel.Second, "Quantidade já foi gerada.");
+					LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Quantidade já foi gerada.");
 				}
 			}
 
@@ -567,7 +567,7 @@ namespace CYREVIA.Mercury.DataObjects.EOD.DataObjects
 			{
 				pReturnValue = lValueData;
 				pFieldWriteFlag = true;
-				LogEvent.Log(EventLog.EventLogLevel.Second, "Chave atual , " + gKey + " igual chave anterior " + pKey + ".");
+				LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Chave atual , " + gKey + " igual chave anterior " + pKey + ".");
 			}
 			else if (pFieldName != gKey)
 			{
@@ -579,7 +579,7 @@ namespace CYREVIA.Mercury.DataObjects.EOD.DataObjects
 				pReturnValue = lValueData;
 				pFieldWriteFlag = true;
 				gQtdeCont++;
-				LogEvent.Log(EventLog.EventLogLevel.Second, "Atualiza contador de quantidade. Qtde = " + gQtdeCont);
+				LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Atualiza contador de quantidade. Qtde = " + gQtdeCont);
 			}
 			else if (lValueData != pData[gKey].ToString())
 			{
@@ -648,14 +648,14 @@ namespace CYREVIA.Mercury.DataObjects.EOD.DataObjects
 			OperationResult lResult = new OperationResult();
 			try
 			{
-				LogEvent.Log(EventLog.EventLogLevel.First, "Iniciando método ControlThreads.");
+				LogEvent.Log(EventLog.EventLogLevel.MethodStartEndAudit, "Iniciando método ControlThreads.");
 
-				LogEvent.Log(EventLog.EventLogLevel.Second, "Lê arquivo de configuração EOD.config.");
+				LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Lê arquivo de configuração EOD.config.");
 
 				if (lResult.IsValid)
 				{
 
-					LogEvent.Log(EventLog.EventLogLevel.Second, "Cria thread para processar aquivos gerais.");
+					LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Cria thread para processar aquivos gerais.");
 					this.gEODThreads = new List<EODBinaryGeneratorThread>();
 					// The general file is built before the company files, and old binaries for
 					// this version are deleted between creating and starting it.
@@ -671,7 +671,7 @@ namespace CYREVIA.Mercury.DataObjects.EOD.DataObjects
 						lResult.OperationException = new SerializableException(new Exception("Erro na geração de binário!"));
 
 
-					LogEvent.Log(EventLog.EventLogLevel.Second, "Cria thread para processar aquivos por empresa.");
+					LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Cria thread para processar aquivos por empresa.");
 					foreach (DataRow row in pDtCompanies.Rows)
 					{
 						// The company id is taken from the first column of each provider row.

@@ -17,7 +17,7 @@ namespace CYREVIA.Mercury.DataObjects
 			try
 			{
 				SelectCommand lSelectCommand = new SelectCommand(QueryDictionaries.CardImageQd.qNextCiIdByUsrId);
-				lSelectCommand.Fields.Add(TableDefinitions.CardImageTd._USR_ID.Name, pUsrId, ItemType.Parameter);
+				lSelectCommand.Fields.Add(TableDefinitions.CardImageTd._USR_ID.Name, pUsrId, ItemType.Decimal);
 				System.Data.DataTable lDtCreadImage = lSelectCommand.ReturnData(pTransaction);
 				// A table with zero rows is not covered by the null check, so Rows[0] throws and
 				// the caller gets the exception instead of 1.

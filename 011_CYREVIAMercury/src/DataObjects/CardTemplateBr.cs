@@ -21,7 +21,7 @@ namespace CYREVIA.Mercury.DataObjects
             try
             {
                 SelectCommand lSelectCommand = new SelectCommand(CardTemplateQd.qCardTemplatesByCteId);
-                lSelectCommand.Fields.Add(CardTemplateTd._CTE_ID.Name, pCteId, ItemType.Parameter);
+                lSelectCommand.Fields.Add(CardTemplateTd._CTE_ID.Name, pCteId, ItemType.Decimal);
                 System.Data.DataTable lDtCardTemplates = lSelectCommand.ReturnData(pTransaction);
                 // With zero rows, Rows[0] throws and the catch reports that exception in place of
                 // the fixed message.

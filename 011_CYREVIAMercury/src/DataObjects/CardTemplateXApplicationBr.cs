@@ -20,7 +20,7 @@ namespace CYREVIA.Mercury.DataObjects
             try
             {
                 SelectCommand lSelectCommand = new SelectCommand(CardTemplateXApplicationQd.qCardTemplatesXApplicationsByCteId);
-                lSelectCommand.Fields.Add(TableDefinitions.CardTemplateXApplicationTd._CTE_ID.Name, pCteId, ItemType.Parameter);
+                lSelectCommand.Fields.Add(TableDefinitions.CardTemplateXApplicationTd._CTE_ID.Name, pCteId, ItemType.Decimal);
                 oResult.ReturnObject = lSelectCommand.ReturnData(pTransaction);
             }
             catch (System.Exception err)

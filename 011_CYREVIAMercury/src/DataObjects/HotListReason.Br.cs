@@ -23,7 +23,7 @@ namespace CYREVIA.Mercury.DataObjects
             string mszQuery = string.Empty;
             try
             {
-                mDataBase = DataObjects.Instance.CreateDatabase(pConnectionInfo);
+                mDataBase = Instance.CreateDatabase(pConnectionInfo);
                 mszQuery = QueryDictionaries.HotListReasonQd.qHotListReasonByExtcode;
                 mSqlQuery = new SqlQuery(mDataBase, mszQuery);
                 // The parameter name comes from the table definition, so the query must use the

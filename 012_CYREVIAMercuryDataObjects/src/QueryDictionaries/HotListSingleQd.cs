@@ -3,7 +3,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
     /// <summary>
     /// Lookups in the single-card block list by full card key.
     /// </summary>
-    public class HotListSingleQd
+    public partial class HotListSingleQd
     {
         /// <summary>
         /// Returns a count, 0 when the card is not listed, instead of rows.

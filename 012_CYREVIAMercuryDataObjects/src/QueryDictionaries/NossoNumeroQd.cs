@@ -5,31 +5,9 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
     /// <summary>
     /// Holds the queries that read and advance NOSSONUMERO rows for a CEDENTE and bank.
     /// </summary>
-    public static class NossoNumeroQd
+    public static partial class NossoNumeroQd
     {
         #region SELECT
-
-        /// <summary>
-        /// CEDENTE and NOSSONUMERO are joined on both carteira and bank, so a row with the same
-        /// carteira under another bank never matches. Both sides must be active ('A'). Only NN.* is
-        /// returned, and the CEDENTE columns serve only as filters.
-        /// </summary>
-        public static String qReturnCedenteByActiveNossoNumero
-        {
-            get
-            {
-                return @" 
-		                    SELECT 
-                                NN.*                                 
-                            FROM 
-                                CEDENTE CED JOIN NOSSONUMERO NN ON CED.CED_CARTEIRA = NN.CED_CARTEIRA AND CED.BK_ID = NN.BK_ID 
-                            WHERE                                   
-                                CED.BK_ID           = >>BK_ID
-                                AND CED.CED_ID      = >>CED_ID                                                
-                                AND CED_STATUS      = 'A' 
-                                AND NN.NN_STATUS    = 'A'";
-            }
-        }
 
         /// <summary>
         /// Raises NN_SEQVALUE by exactly 1 on every active row the subquery selects. The subquery
@@ -65,26 +43,9 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
     /// In the joins on ORDERDETAIL, ODT_ID 1 leads to the recharge tables and ODT_ID 2 to the card
     /// tables.
     /// </summary>
-    public static class OrderMtQd
+    public static partial class OrderMtQd
     {
         #region SELECT
-
-        public static String qReturnOrderMt
-        {
-            get
-            {
-                // Returns every column. The WHERE 1 = 1 exists so callers can append AND
-                // conditions.
-                return @"
-                        SELECT 
-							*	                            
-						FROM 
-							OrderMt
-						WHERE
-							1 = 1
-						";
-            }
-        }
 
         /// <summary>
         /// The INNER JOIN on PAYMENTMODES drops any order whose PM_CODE has no match, including
@@ -129,55 +90,6 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                         GROUP BY 
                             OD.OD_ID, OD.PRV_ID, OD.USR_ID, USR.USR_NAME, OD.OD_DATE, OD.OD_ADMINTAX
 						";
-            }
-        }
-
-        /// <summary>
-        /// The recharge master is matched on both transaction and PRV_ID, and the recharge detail
-        /// on transaction, PRV_ID and sequence. Dropping any of these keys would pull in detail
-        /// rows from other providers or sequences and inflate the sum. Only active ('A') order
-        /// details count. SUM returns NULL, not 0, when nothing matches.
-        /// </summary>
-        public static String qReturnRechargeOrderTotal
-        {
-            get
-            {
-                return @"
-                        SELECT
-                          SUM(ROD.ROD_AMOUNT)
-                        FROM
-                          ORDERMT OD INNER JOIN ORDERDETAIL ODDT ON OD.OD_ID = ODDT.OD_ID
-                          INNER JOIN ORDERDETAILTYPE ODT ON ODDT.ODT_ID = ODT.ODT_ID
-                          INNER JOIN RECHARGEORDERMT ROM ON ODDT.ODDT_ORDER_ID = ROM.ROM_TRANID AND OD.PRV_ID = ROM.PRV_ID
-                          INNER JOIN RECHARGEORDERDT ROD ON ROM.ROM_TRANID = ROD.ROM_TRANID 
-                                     AND ROM.PRV_ID = ROD.PRV_ID AND ROM.ROM_SEQNBR = ROD.ROM_SEQNBR 
-                        WHERE 
-                          OD.OD_ID = >>OD_ID                          
-                          AND ODDT.ODDT_STATUS = 'A'
-                          AND ODT.ODT_ID = " + Convert.ToDecimal(OrderDetailType.Type.PedidoRecarga);
-            }
-        }
-
-        /// <summary>
-        /// Card counterpart of qReturnRechargeOrderTotal. COD_VALUE is summed over all card detail
-        /// rows of active details, and the result is NULL when none match.
-        /// </summary>
-        public static String qReturnCardOrderTotal
-        {
-            get
-            {
-                return @"
-                        SELECT
-                          SUM(COD.COD_VALUE)
-                        FROM
-                          ORDERMT OD INNER JOIN ORDERDETAIL ODDT ON OD.OD_ID = ODDT.OD_ID
-                          INNER JOIN ORDERDETAILTYPE ODT ON ODDT.ODT_ID = ODT.ODT_ID
-                          INNER JOIN CARDORDERMT COM ON ODDT.ODDT_ORDER_ID = COM.COM_ID
-                          INNER JOIN CARDORDERDT COD ON COM.COM_ID = COD.COM_ID
-                        WHERE 
-                          OD.OD_ID = >>OD_ID                          
-                          AND ODDT.ODDT_STATUS = 'A'
-                          AND ODT.ODT_ID = " + Convert.ToDecimal(OrderDetailType.Type.PedidoCartao);
             }
         }
 
@@ -319,43 +231,6 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
             }
         }
 
-        /// <summary>
-        /// The recharge and card parts are combined with UNION ALL, so an order that has both kinds
-        /// yields rows from each, and duplicates are kept. ORDER_NUMBER takes ROM_RECEIPTNBR in one
-        /// branch and COM_ID in the other, so the two columns must stay type-compatible. There is
-        /// no ORDER BY, so row order is not fixed.
-        /// </summary>
-        public static String qReturnOrderDetailtByOrderId
-        {
-            get
-            {
-                return @"
-                        SELECT 
-                          ODDT.ODT_DESC, 
-                          ROM.ROM_RECEIPTNBR AS ORDER_NUMBER
-                        FROM
-                          ORDERMT OD INNER JOIN ORDERDETAIL ODT ON OD.OD_ID = ODT.OD_ID
-                          INNER JOIN ORDERDETAILTYPE ODDT ON ODT.ODT_ID = ODDT.ODT_ID AND ODDT.ODT_ID = 1
-                          INNER JOIN RECHARGEORDERMT ROM ON ODT.ODDT_ORDER_ID = ROM.ROM_TRANID AND OD.PRV_ID = ROM.PRV_ID
-                        WHERE 
-                          OD.OD_ID = >>OD_ID
-                          
-                        UNION ALL
-
-                        SELECT 
-                          ODDT.ODT_DESC, 
-                          COM.COM_ID AS ORDER_NUMBER
-                        FROM
-                          ORDERMT OD INNER JOIN ORDERDETAIL ODT ON OD.OD_ID = ODT.OD_ID
-                          INNER JOIN ORDERDETAILTYPE ODDT ON ODT.ODT_ID = ODDT.ODT_ID AND ODDT.ODT_ID = 2
-                          INNER JOIN CARDORDERMT COM ON ODT.ODDT_ORDER_ID = COM.COM_ID AND OD.PRV_ID = COM.PRV_ID
-
-                        WHERE 
-                          OD.OD_ID = >>OD_ID
-						";
-            }
-        }
-
         public static String qReturnRechargeOrderByOrderMt
         {
             get
@@ -411,22 +286,6 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                           INNER JOIN CARDORDERMT COM ON ODT.ODDT_ORDER_ID = COM.COM_ID AND OD.PRV_ID = COM.PRV_ID 
                        WHERE   
                           OD.OD_ID = >>OD_ID  
-						";
-            }
-        }
-
-        public static String qReturnCardOrderByOrderMt
-        {
-            get
-            {
-                return @"
-                        SELECT 
-                          COM.COM_ID
-                        FROM
-                          ORDERMT OD INNER JOIN ORDERDETAIL ODT ON OD.OD_ID = ODT.OD_ID AND ODT.ODT_ID = 2
-                          INNER JOIN CARDORDERMT COM ON ODT.ODDT_ORDER_ID = COM.COM_ID AND OD.PRV_ID = COM.PRV_ID
-                        WHERE   
-                          OD.OD_ID = >>OD_ID
 						";
             }
         }

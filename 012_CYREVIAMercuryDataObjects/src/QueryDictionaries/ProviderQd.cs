@@ -1,195 +1,7 @@
 namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 {
-    public static class ProviderQd
+    public static partial class ProviderQd
     {
-        public static string qProviderFullTank
-        {
-            get
-            {
-                // Active link to provider type '20' only; a provider with no such active row
-                // yields an empty result, so callers can treat "no rows" as "not enabled".
-                return @"
-                        SELECT * FROM PROVIDERSXPROVIDERTYPES 
-                        WHERE 
-                            PRV_ID = >>PRV_ID 
-                            AND PRVT_CODE = '20'
-                            AND PRVPRVT_STATUS = 'A'
-						";
-            }
-
-        }
-
-        /// <summary>
-        /// The "-- table NN" markers give the zero-based result-set index each following SELECT
-        /// fills.
-        /// </summary>
-        public static string qLoadProviderData
-        {
-            get
-            {
-                // One command text returning five result sets in order: provider, active
-                // documents, e-mails, phones, addresses. Consumers index tables by position, so
-                // reordering or inserting a SELECT shifts every later table.
-                return @"
-						SELECT 
-							  PRV_ID
-							, PRV_LONGDESC
-                            , PRV_SHORTDESC
-							, PRV_CONTACT
-                            , PRV_INSCRESTADUAL
-                            , PRV_INSCRMUNICIPAL
-						FROM 
-							Providers 
-						WHERE 
-							PRV_ID = >>PRV_ID
-
-						-- table 01
-
-						SELECT 
-							  PRV_ID
-							, PRVDOC_SEQNBR
-							, PRVDOC_NUMBER
-						FROM 
-							ProviderDocuments
-						WHERE 
-								PRV_ID = >>PRV_ID
-							AND PRVDOC_STATUS = 'A'
-
-						-- table 02
-
-						SELECT 
-							  PRV_ID
-							, PRVEM_SEQNBR
-							, PRVEM_ACCOUNT
-						FROM 
-							ProviderEmails
-						WHERE 
-								PRV_ID = >>PRV_ID
-							AND PRVEM_STATUS = 'A'
-
-						-- table 03
-
-						SELECT 
-							  PRV_ID
-							, PRVTEL_SEQNBR
-							, PRVTEL_AREACODE
-							, PRVTEL_NUMBER
-							, PRVTEL_COMPLEMENT
-						FROM 
-							ProviderTelephones
-						WHERE 
-								PRV_ID = >>PRV_ID
-							AND PRVTEL_STATUS = 'A'
-
-						-- table 04
-
-						SELECT 
-							  PRV_ID
-							, AT_ID
-							, PRVADD_SEQNBR
-							, ST_CODE
-							, PRVADD_ADDRESS
-							, PRVADD_ADDNBR
-							, PRVADD_ADDCOMP
-							, PRVADD_DISTRICT
-							, PRVADD_CITY
-							, PRVADD_ZIP
-						FROM 
-							ProviderAddresses
-						WHERE 
-								PRV_ID = >>PRV_ID
-							AND PRVADD_STATUS = 'A'
-						ORDER BY
-								PRVADD_SEQNBR
-
-						";
-            }
-
-        }
-
-        public static string qLoadProviderAddressesAndPhones
-        {
-            get
-            {
-                // Two result sets: addresses ordered by sequence number as table 0, then active
-                // phones as table 1.
-                return @"
-
-						SELECT 
-							  PRV_ID
-							, AT_ID
-							, PRVADD_SEQNBR
-							, ST_CODE
-							, PRVADD_ADDRESS
-							, PRVADD_ADDNBR
-							, PRVADD_ADDCOMP
-							, PRVADD_DISTRICT
-							, PRVADD_CITY
-							, PRVADD_ZIP
-						FROM 
-							ProviderAddresses
-						WHERE 
-								PRV_ID = >>PRV_ID
-							AND PRVADD_STATUS = 'A'
-						ORDER BY
-								PRVADD_SEQNBR
-
-						-- table 01
-
-						SELECT 
-							  PRV_ID
-							, PRVTEL_SEQNBR
-							, PRVTEL_AREACODE
-							, PRVTEL_NUMBER
-							, PRVTEL_COMPLEMENT
-						FROM 
-							ProviderTelephones
-						WHERE 
-								PRV_ID = >>PRV_ID
-							AND PRVTEL_STATUS = 'A'
-
-						";
-            }
-
-        }
-
-        /// <summary>
-        /// No status filter, so inactive providers are listed too.
-        /// </summary>
-        public static string qProvidersList
-        {
-            get
-            {
-                return @"
-						SELECT 
-							PRV_ID,
-							PRV_SHORTDESC,
-							PRV_CODE,
-							PRV_CARDUSED,
-							PRV_CONTACT
-						FROM 
-							Providers";
-            }
-
-        }
-
-        public static string qMaxProviderAddressesSequenceNumber
-        {
-            get
-            {
-                // Filled with string.Format, not the >>NAME placeholder; the values are pasted
-                // into the SQL text. MAX returns one row with NULL when the provider has no
-                // address of that type, so callers must handle a null before adding one.
-                return @"
-						SELECT 
-							max(prvadd_seqnbr) AS prvadd_seqnbr
-                        FROM 
-                            ProviderAddresses 
-                        WHERE 
-                            prv_id = {0} AND 
-                            at_id = {1}";
-            }
-        }
 
         /// <summary>
         /// Active providers of every type, with no type join.
@@ -279,6 +91,30 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                         AND PRVT.PRVT_CODE = 5
                             
                             ";
+            }
+        }
+
+        /// <summary>
+        /// Provider of the remote printing batch; a card given by ISS_ID, CD_ID and CRD_SNR is
+        /// found through REMOTEPRINTERCARDSXBATCH. Callers append "AND ..." filters.
+        /// </summary>
+        public static string qProviderInfoByBatch
+        {
+            get
+            {
+                return @"
+                        SELECT DISTINCT
+                            RPCB.RPCB_ID,
+                            PRV.PRV_ID,
+                            PRV.PRV_DESC
+                        FROM
+                            REMOTEPRINTERCARDS_BATCH RPCB
+                        INNER JOIN PROVIDERS PRV
+                          ON PRV.PRV_ID = RPCB.PRV_ID
+                        INNER JOIN REMOTEPRINTERCARDSXBATCH RPCXB
+                          ON RPCXB.RPCB_ID = RPCB.RPCB_ID
+                        WHERE
+                            1 = 1";
             }
         }
     }

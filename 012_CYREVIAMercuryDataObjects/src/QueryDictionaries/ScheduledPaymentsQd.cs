@@ -1,6 +1,4 @@
 #region Libs Referenciadas
-using CYREVIA.Mercury.DataObjects.Ancillary;
-using CYREVIA.Mercury.Library;
 using System;
 
 #endregion Libs Referenciadas

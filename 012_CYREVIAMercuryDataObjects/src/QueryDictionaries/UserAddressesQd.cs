@@ -3,7 +3,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
     /// <summary>
     /// Classe que define as queries do Banco de dados para tabela UserAddresses
     /// </summary>
-    public static class UserAddressesQd
+    public static partial class UserAddressesQd
     {
         /// <summary>
         /// Ends in WHERE 1 = 1 so callers can append AND filters; it selects every column.

@@ -3,7 +3,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
     /// <summary>
     /// Classe que define as queries do Banco de dados para tabela UserDocuments
     /// </summary>
-    public static class UserDocumentsQd
+    public static partial class UserDocumentsQd
     {
         /// <summary>
         /// Ends in WHERE 1 = 1 so callers can append AND filters; without them it returns all

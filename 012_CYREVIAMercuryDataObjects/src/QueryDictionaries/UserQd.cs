@@ -1,6 +1,6 @@
 namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 {
-    public static class UserQd
+    public static partial class UserQd
     {
         #region User
 

@@ -70,7 +70,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
     /// <summary>
     /// Holds the queries that list hot-list reasons, always limited to active ('A') rows.
     /// </summary>
-    public static class HotListReasonQd
+    public static partial class HotListReasonQd
     {
         #region SELECT
 

@@ -17,7 +17,7 @@ namespace CYREVIA.Mercury.DataObjects.WebSales
 
             try
             {
-                SqlQuery sqlQry = new SqlQuery(Instance.CreateDatabase(pConnInfo), QueryDictionaries.RechargeOrderDtQd.qListById);
+                SqlQuery sqlQry = new SqlQuery(Instance.CreateDatabase(pConnInfo), CYREVIA.Mercury.DataObjects.QueryDictionaries.RechargeOrderDtQd.qListById);
                 sqlQry.AddParameter(pOrderValues);
 
                 operationResult.ReturnObject = sqlQry.ExecuteDataTable();

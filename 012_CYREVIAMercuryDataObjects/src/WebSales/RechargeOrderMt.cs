@@ -154,7 +154,7 @@ namespace CYREVIA.Mercury.DataObjects.WebSales
                     maintainSuppRechargeOrderDt.Fields.Add(new DBItem("ROD_SEQNBR", vRodSeqNbr));
                     maintainSuppRechargeOrderDt.Fields.Add(new DBItem("ROD_AMOUNT", selRODReturnRow[RechargeOrderDtTd._ROD_AMOUNT.Name].DBToDecimal()));
                     maintainSuppRechargeOrderDt.Fields.Add(new DBItem("ROD_CREDITS", selRODReturnRow[RechargeOrderDtTd._ROD_CREDITS.Name].DBToDecimal()));
-                    maintainSuppRechargeOrderDt.Fields.Add(new DBItem("ROD_STATUS", vStatus.ToString(), ItemType.Char));
+                    maintainSuppRechargeOrderDt.Fields.Add(new DBItem("ROD_STATUS", vStatus.ToString(), ItemType.String));
                     maintainSuppRechargeOrderDt.Fields.Add(new DBItem("ROD_RECTYPE", "N"));
                     maintainSuppRechargeOrderDt.Fields.Add(new DBItem("APP_ISS_ID", selRODReturnRow[RechargeOrderDtTd._APP_ISS_ID.Name].DBToDecimal()));
                     maintainSuppRechargeOrderDt.Fields.Add(new DBItem("APP_ID", selRODReturnRow[RechargeOrderDtTd._APP_ID.Name].DBToDecimal()));

@@ -14,6 +14,14 @@ namespace CYREVIA.Mercury.Library.Attributes
             this._Subclasses = pSubclasses;
         }
 
+        /// <summary>
+        /// For the named form: [ClassDetails(Description = ..., RelationTables = ...)].
+        /// </summary>
+        public ClassDetails()
+        {
+            this._Subclasses = new string[] { "" };
+        }
+
         public ClassDetails(string pDescription)
         {
             this._Description = pDescription;
@@ -25,6 +33,25 @@ namespace CYREVIA.Mercury.Library.Attributes
             get
             {
                 return _Description;
+            }
+            set
+            {
+                _Description = value;
+            }
+        }
+
+        /// <summary>
+        /// The related classes, the same list as SubClasses.
+        /// </summary>
+        public string[] RelationTables
+        {
+            get
+            {
+                return _Subclasses;
+            }
+            set
+            {
+                _Subclasses = value;
             }
         }
 

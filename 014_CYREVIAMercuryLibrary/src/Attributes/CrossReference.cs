@@ -10,6 +10,13 @@ namespace CYREVIA.Mercury.Library.Attributes
         private string _GetList = string.Empty;
         private string _Description = string.Empty;
 
+        /// <summary>
+        /// For the named form: [CrossReference(Description = ..., Addition = ..., List = ..., GetBoundList = ...)].
+        /// </summary>
+        public CrossReference()
+        {
+        }
+
         public CrossReference(string pDescription, string pSetList, string pGetList, string pGetBoundList)
         {
             this._Description = pDescription;
@@ -37,6 +44,38 @@ namespace CYREVIA.Mercury.Library.Attributes
             {
                 return _GetBoundList;
             }
+            set
+            {
+                _GetBoundList = value;
+            }
+        }
+
+        /// <summary>
+        /// Same as SetList: the method that adds the bound items.
+        /// </summary>
+        public string Addition {
+            get
+            {
+                return _SetList;
+            }
+            set
+            {
+                _SetList = value;
+            }
+        }
+
+        /// <summary>
+        /// Same as GetList: the method that lists the items.
+        /// </summary>
+        public string List {
+            get
+            {
+                return _GetList;
+            }
+            set
+            {
+                _GetList = value;
+            }
         }
 
         public string Description
@@ -44,6 +83,10 @@ namespace CYREVIA.Mercury.Library.Attributes
             get
             {
                 return _Description;
+            }
+            set
+            {
+                _Description = value;
             }
         }
     }

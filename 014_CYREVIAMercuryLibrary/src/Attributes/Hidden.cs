@@ -9,6 +9,22 @@ namespace CYREVIA.Mercury.Library.Attributes
         private bool _IsHiddenUpdate = false;
         private bool _IsHiddenInsert = false;
 
+        /// <summary>
+        /// Hidden everywhere: filter, update and insert.
+        /// </summary>
+        public Hidden()
+            : this(true, true, true)
+        {
+        }
+
+        /// <summary>
+        /// pIsHiddenForms hides the field on both the update and the insert form.
+        /// </summary>
+        public Hidden(bool pIsHiddenFilter, bool pIsHiddenForms)
+            : this(pIsHiddenFilter, pIsHiddenForms, pIsHiddenForms)
+        {
+        }
+
         public Hidden(bool pIsHiddenFilter, bool pIsHiddenUpdate, bool pIsHiddenInsert)
         {
             _IsHiddenFilter = pIsHiddenFilter;

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Globalization;
 
 namespace CYREVIA.Mercury.Library.Attributes
 {
@@ -326,6 +325,24 @@ namespace CYREVIA.Mercury.Library.Attributes
 
         }
         
+        /// <summary>
+        /// Label and type only; the length stays 0 (not set).
+        /// </summary>
+        public PropertyDetails(String pDescription, VarType pType)
+        {
+            _Description = pDescription;
+            _Type = pType;
+        }
+
+        /// <summary>
+        /// Combo box whose collection is given as a type; it is kept as the type's full name, as
+        /// the string form of this constructor takes it.
+        /// </summary>
+        public PropertyDetails(String pDescription, VarType pType, int pLength, InterfaceType pIType, Type pCollection, String pComboField, String pComboValue)
+            : this(pDescription, pType, pLength, pIType, pCollection.FullName, pComboField, pComboValue)
+        {
+        }
+
         public PropertyDetails(String pDescription, VarType pType, int pLength)
         {
             ///<summary>
@@ -351,6 +368,46 @@ namespace CYREVIA.Mercury.Library.Attributes
 
         }
         
+
+        #endregion
+
+        #region Named arguments
+
+        /// <summary>
+        /// Named form of the combo collection: the full type name, as pCollection.
+        /// </summary>
+        public String UseCollection
+        {
+            get { return _Collection; }
+            set { _Collection = value; }
+        }
+
+        /// <summary>
+        /// Named form of the combo's display field, as pComboField.
+        /// </summary>
+        public String DisplayMember
+        {
+            get { return _ComboField; }
+            set { _ComboField = value; }
+        }
+
+        /// <summary>
+        /// Named form of the combo's value field, as pComboValue.
+        /// </summary>
+        public String ValueMember
+        {
+            get { return _ComboValue; }
+            set { _ComboValue = value; }
+        }
+
+        /// <summary>
+        /// Named form of the interface type, as pIType.
+        /// </summary>
+        public InterfaceType Interface
+        {
+            get { return _IType; }
+            set { _IType = value; }
+        }
 
         #endregion
 

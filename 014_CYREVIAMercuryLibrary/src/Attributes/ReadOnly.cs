@@ -14,6 +14,14 @@ namespace CYREVIA.Mercury.Library.Attributes
             _IsReadOnlyInsert = true;
         }
 
+        /// <summary>
+        /// Read-only (or not) on both the update and the insert form.
+        /// </summary>
+        public ReadOnly(bool pIsReadOnly)
+            : this(pIsReadOnly, pIsReadOnly)
+        {
+        }
+
         public ReadOnly(bool pIsReadOnlyUpdate, bool pIsReadOnlyInsert)
         {
             _IsReadOnlyUpdate = pIsReadOnlyUpdate;

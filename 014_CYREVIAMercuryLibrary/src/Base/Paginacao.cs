@@ -10,7 +10,7 @@ using CYREVIA.Mercury.Library.Interface;
 
 namespace CYREVIA.Mercury.Library.Base
 {
-    public class Paginacao : WebPage
+    public class Paginacao : Page
     {
 
         # region "Declaração de propriedades"

@@ -9,7 +9,7 @@ using System.IO;
 
 namespace CYREVIA.Mercury.Library.Base
 {
-    public class Report : WebPage
+    public class Report : Page
     {
         private int gCount = 0;
        

@@ -16,8 +16,6 @@ using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Globalization;
-using CYREVIA.Mercury.Library.Globalization;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
@@ -31,14 +29,14 @@ namespace CYREVIA.Mercury.Library.Class
                                               "CardTypesxApplications", 
                                               "CardTypesXAppsSectors" ,
                                               "AppsXDeviceTypesXValidatorActions"})]
-    [CrossReference("Ações do Validador", "ADDValidatorAction", "GetValidatorAction", "GetBoundValidatorAction")]
-    [CrossReference("Condições do Validador", "ADDValidatorConditions", "GetValidatorConditions", "GetBoundValidatorConditions")]
-    [CrossReference("Estados do Validador", "ADDValidatorStates", "GetValidatorStates", "GetBoundValidatorStates")]
-    [CrossReference("Desenho do Cartão", "ADDCardDesign", "GetCardDesign", "GetBoundCardDesign")]
-    [CrossReference("Empresas", "ADDTransportProvider", "GetTransportProvider", "GetBoundTransportProvider")]
-    [CrossReference("Tipos Usuários", "ADDUserTypes", "GetUserTypes", "GetBoundUserTypes")]
-    [CrossReference("Exceções de Linhas", "ADDLinemt", "GetLinemt", "GetBoundLinemt")]
-    [CrossReference("Modo de Operação", "ADDDeviceOperationMode", "GetDeviceOperationMode", "GetBoundDeviceOperationMode")]
+    [Attributes.CrossReference("Ações do Validador", "ADDValidatorAction", "GetValidatorAction", "GetBoundValidatorAction")]
+    [Attributes.CrossReference("Condições do Validador", "ADDValidatorConditions", "GetValidatorConditions", "GetBoundValidatorConditions")]
+    [Attributes.CrossReference("Estados do Validador", "ADDValidatorStates", "GetValidatorStates", "GetBoundValidatorStates")]
+    [Attributes.CrossReference("Desenho do Cartão", "ADDCardDesign", "GetCardDesign", "GetBoundCardDesign")]
+    [Attributes.CrossReference("Empresas", "ADDTransportProvider", "GetTransportProvider", "GetBoundTransportProvider")]
+    [Attributes.CrossReference("Tipos Usuários", "ADDUserTypes", "GetUserTypes", "GetBoundUserTypes")]
+    [Attributes.CrossReference("Exceções de Linhas", "ADDLinemt", "GetLinemt", "GetBoundLinemt")]
+    [Attributes.CrossReference("Modo de Operação", "ADDDeviceOperationMode", "GetDeviceOperationMode", "GetBoundDeviceOperationMode")]
     [ParameterSql]
     public sealed class Application : Base.Object
     {

@@ -360,7 +360,7 @@ namespace CYREVIA.Mercury.Library.Class
 
 		
         [System.ComponentModel.DefaultValue("PARENT")]
-        [PropertyDetails("Id", VarType.Decimal, 0, InterfaceType.ComboBox, typeof(CardTemplateCollection), "CTE_DESC", "CTE_ID")]
+        [PropertyDetails("Id", VarType.Decimal, 0, InterfaceType.ComboBox, "CYREVIA.Mercury.Library.Collections.CardTemplateCollection", "CTE_DESC", "CTE_ID")]
         [PrimaryKey]
         [Hidden(false,true,true)]
         public decimal CTE_ID 
@@ -370,7 +370,7 @@ namespace CYREVIA.Mercury.Library.Class
         }
 
         [Required()]
-        [PropertyDetails("Aplicação", VarType.Decimal, 30, InterfaceType.ComboBox, typeof(ApplicationXIssCollection), "APP_NAMES", "APP_ID_ORIG")]
+        [PropertyDetails("Aplicação", VarType.Decimal, 30, InterfaceType.ComboBox, "CYREVIA.Mercury.Library.Collections.ApplicationXIssCollection", "APP_NAMES", "APP_ID_ORIG")]
         [Hidden(false,false,false)]
         [PrimaryKey]
         public decimal APP_ID 
@@ -381,7 +381,7 @@ namespace CYREVIA.Mercury.Library.Class
 
         [Required()]
         [HiddenDataGrid(true)]
-        [PropertyDetails("Emissor", VarType.Decimal, 0, InterfaceType.ComboBox, typeof(IssuerCollection), "ISS_DESCSHORT", "ISS_ID")]
+        [PropertyDetails("Emissor", VarType.Decimal, 0, InterfaceType.ComboBox, "CYREVIA.Mercury.Library.Collections.IssuerCollection", "ISS_DESCSHORT", "ISS_ID")]
         [PrimaryKey]
         [ReadOnly()]
         [Hidden(false,false,true)]
@@ -411,28 +411,28 @@ namespace CYREVIA.Mercury.Library.Class
             }
         }
 
-        [PropertyDetails("Tipo Período", VarType.Decimal, 0, InterfaceType.ComboBox, typeof(PeriodUseTypesCollection), "PUT_DESC", "PUT_ID", true, "")]
+        [PropertyDetails("Tipo Período", VarType.Decimal, 0, InterfaceType.ComboBox, "CYREVIA.Mercury.Library.Collections.PeriodUseTypesCollection", "PUT_DESC", "PUT_ID", true, "")]
         public decimal PUT_ID 
         {
             get { return _PUT_ID; }
             set { _PUT_ID = value; }
         }
 
-        [PropertyDetails("Grupo Tempo", VarType.Decimal, 0, InterfaceType.ComboBox, typeof(TimeGroupsCollection), "TG_DESC", "TG_ID", true, "")]
+        [PropertyDetails("Grupo Tempo", VarType.Decimal, 0, InterfaceType.ComboBox, "CYREVIA.Mercury.Library.Collections.TimeGroupsCollection", "TG_DESC", "TG_ID", true, "")]
         public decimal TG_ID 
         {
             get { return _TG_ID; }
             set { _TG_ID = value; }
         }
 
-        [PropertyDetails("Validade", VarType.Decimal, 0, InterfaceType.ComboBox, typeof(ValidationPeriodsCollection), "VP_DESC", "VP_ID", true, "")]
+        [PropertyDetails("Validade", VarType.Decimal, 0, InterfaceType.ComboBox, "CYREVIA.Mercury.Library.Collections.ValidationPeriodsCollection", "VP_DESC", "VP_ID", true, "")]
         public decimal VP_ID 
         {
             get { return _VP_ID; }
             set { _VP_ID = value; }
         }
 
-        [PropertyDetails("Grupos Linhas", VarType.Decimal, 0, InterfaceType.ComboBox, typeof(LineGroupsCollection), "LG_DESC", "LG_ID", true, "")]
+        [PropertyDetails("Grupos Linhas", VarType.Decimal, 0, InterfaceType.ComboBox, "CYREVIA.Mercury.Library.Collections.LineGroupsCollection", "LG_DESC", "LG_ID", true, "")]
         public decimal LG_ID 
         {
             get { return _LG_ID; }
@@ -440,14 +440,14 @@ namespace CYREVIA.Mercury.Library.Class
         }
            
         [HiddenDataGrid(true)]
-        [PropertyDetails("Linhas", VarType.Decimal, 0, InterfaceType.ComboBox, typeof(LinemtCollection), "LM_DESC", "LM_ID", true, "")]
+        [PropertyDetails("Linhas", VarType.Decimal, 0, InterfaceType.ComboBox, "CYREVIA.Mercury.Library.Collections.LinemtCollection", "LM_DESC", "LM_ID", true, "")]
         public decimal LM_ID 
         {
             get { return _LM_ID; }
             set { _LM_ID = value; }
         }
 
-        [PropertyDetails("Tipos de Validades", VarType.Decimal, 0, InterfaceType.ComboBox, typeof(ValidityTypesCollection), "VT_DESC", "VT_ID", true, "")]
+        [PropertyDetails("Tipos de Validades", VarType.Decimal, 0, InterfaceType.ComboBox, "CYREVIA.Mercury.Library.Collections.ValidityTypesCollection", "VT_DESC", "VT_ID", true, "")]
         [HiddenDataGrid(true)]
         public decimal VT_ID 
         {
@@ -457,7 +457,7 @@ namespace CYREVIA.Mercury.Library.Class
 
         [Required]
         [HiddenDataGrid(true)]
-        [PropertyDetails("Tipo de Data", VarType.Decimal, 0, InterfaceType.ComboBox, typeof(DateStatusCollection), "DS_DESC", "DS_ID", true, "")]
+        [PropertyDetails("Tipo de Data", VarType.Decimal, 0, InterfaceType.ComboBox, "CYREVIA.Mercury.Library.Collections.DateStatusCollection", "DS_DESC", "DS_ID", true, "")]
         public decimal DS_ID
         {
             get { return _DS_ID; }
@@ -491,7 +491,7 @@ namespace CYREVIA.Mercury.Library.Class
 
         [HiddenDataGrid(true)]
         [Hidden(false, false, true)]
-        [PropertyDetails("Status", VarType.String, 1, InterfaceType.ComboBox, typeof(BaseStatusCollection), "DESC", "CODE")]
+        [PropertyDetails("Status", VarType.String, 1, InterfaceType.ComboBox, "CYREVIA.Mercury.Library.Collections.BaseStatusCollection", "DESC", "CODE")]
         public string DeleteStatus 
         {
             get { return _DeleteStatus; }

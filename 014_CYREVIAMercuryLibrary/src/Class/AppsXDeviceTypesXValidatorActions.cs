@@ -3,7 +3,6 @@ using CYREVIA.Framework.Exceptions;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.DataBase;
-using CYREVIA.Mercury.Library.Exceptions;
 using System;
 using System.ComponentModel;
 using System.Data;

@@ -5,6 +5,7 @@ using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
 using System.Data;
 using CYREVIA.Framework.Exceptions;
+using Object = System.Object;
 
 
 namespace CYREVIA.Mercury.Library.Class

@@ -4,13 +4,9 @@ using System.Collections.Generic;
 using CYREVIA.Framework;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.DataObjects.Functions;
-using CYREVIA.Mercury.Library.Resource.ListMember;
-using CYREVIA.Mercury.Library.Globalization;
 
 namespace CYREVIA.Mercury.Library.Class
 {
@@ -281,7 +277,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// The bam_id.
         /// </value>
         [Hidden(false, false, true)]
-        [ReadOnly]
+        [Attributes.ReadOnly]
         [PrimaryKey]
         [PropertyDetails("Id", CYREVIA.Mercury.Library.Attributes.VarType.Decimal, -1)]
         public decimal BAM_ID

@@ -3,13 +3,9 @@ using System.ComponentModel;
 using CYREVIA.Framework;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.DataObjects.Functions;
-using CYREVIA.Mercury.Library.Resource.ListMember;
-using CYREVIA.Mercury.Library.Globalization;
 
 namespace CYREVIA.Mercury.Library.Class
 {
@@ -183,7 +179,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// <value>
         /// The bam_id.
         /// </value>
-        [ReadOnly]
+        [Attributes.ReadOnly]
           [Hidden(false, false, true)]
           [PrimaryKey]
           [PropertyDetails("Id", CYREVIA.Mercury.Library.Attributes.VarType.Decimal, -1)]

@@ -1,14 +1,9 @@
 using System;
 using CYREVIA.Framework;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.DataObjects.Functions;
 using CYREVIA.Framework.Exceptions;
-using CYREVIA.Mercury.Library.Globalization;
-using CYREVIA.Mercury.DataObjects.Filters;
-using CYREVIA.Mercury.Library.Resource.ListMember;
 using Users = CYREVIA.Mercury.DataObjects.User;
 using Classes = CYREVIA.Mercury.Library.Class;
 

@@ -1,13 +1,8 @@
 using System;
-using CYREVIA.Framework.Text;
 using CYREVIA.Framework;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.DataObjects.Functions;
 using CYREVIA.Framework.Exceptions;
-using CYREVIA.Mercury.Library.Globalization;
-using CYREVIA.Mercury.DataObjects.Filters;
-using CYREVIA.Mercury.Library.Resource.ListMember;
 using Users = CYREVIA.Mercury.DataObjects.User;
 
 namespace CYREVIA.Mercury.Library.Class

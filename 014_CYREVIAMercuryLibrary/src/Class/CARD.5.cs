@@ -8,7 +8,6 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.Library.DataBase;
-using CYREVIA.Mercury.Library.Exceptions;
 
 using CYREVIA.Mercury.Globalization;
 using CYREVIA.Framework.IO;

@@ -1,14 +1,9 @@
 using System;
 using System.Data;
 using System.Data.Common;
-using CYREVIA.Mercury.Library.CardData;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.Library.Generic;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Exceptions;
-using CYREVIA.Mercury.Library.Html;
-using CYREVIA.Mercury.DataObjects.Fare;
 
 namespace CYREVIA.Mercury.Library.Class
 {

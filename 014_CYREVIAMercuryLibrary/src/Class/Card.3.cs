@@ -9,7 +9,6 @@ using CYREVIA.Framework.Math;
 using CYREVIA.Framework.DataBase;
 using System.Security.Cryptography;
 using System.Collections.Generic;
-using CYREVIA.TranGate.UserManagement;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -4,7 +4,6 @@ using System.Data;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Framework.Math;
-using CYREVIA.Framework.Text;
 
 // ReSharper disable InconsistentNaming
 

@@ -3,7 +3,6 @@ using System.Data;
 using CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.DataBase;
-using CYREVIA.Mercury.Library.Value;
 using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.Library.Class
@@ -13,44 +12,9 @@ namespace CYREVIA.Mercury.Library.Class
     /// result, marks stock cards and lists a user's cards per user category. Being [Serializable],
     /// any field added to it must be serializable as well.
     /// </summary>
-    [Serializable()]
-    public class Card : CYREVIA.Mercury.Library.Base.Object
+    public partial class Card : CYREVIA.Mercury.Library.Base.Object
     {
-        public Decimal USR_ID { get; set; }
-        /// <summary>
-        /// Cartão referente ao usuario que realizou a transferencia
-        /// </summary>
-        public Decimal CRD_SNR { get; }
 
-        /// <summary>
-        /// &gt;&gt;VP_ID is filled from the Fields entry with the key "VP_ID". Reordering the
-        /// columns does not matter, since they are read by name.
-        /// </summary>
-        const string QUERYVALIDATIONPERIODS = @"SELECT VP_YEARQTY, 
-                                                               VP_MONTHQTY, 
-                                                               VP_DAYQTY, 
-                                                               VP_WEEKQTY 
-                                                          FROM VALIDATIONPERIODS 
-                                                         WHERE VP_ID = >>VP_ID";
-
-        /// <summary>
-        /// The row count for a file code tells a file still waiting for its return (0) from one
-        /// that has been recorded.
-        /// </summary>
-        const string QUERYTRANSFERRECORDER = @"SELECT COUNT(1) 
-                                                         FROM TRANSFERRECORDER 
-                                                        WHERE TR_CODE = >>FILENAME";
-
-        /// <summary>
-        /// Uses the same FILENAME key as the count query. The first three columns are returned in
-        /// this order in the success string.
-        /// </summary>
-        const string QUERYTRANSFERRECORDERDATA = @"SELECT TR_ISSID,
-                                                                  TR_CDID, 
-                                                                  TR_CRDSNR, 
-                                                                  TR_ERROR 
-                                                             FROM TRANSFERRECORDER 
-                                                            WHERE TR_CODE = >>FILENAME";
 
         /// <summary>
         /// Atualizar CardStock

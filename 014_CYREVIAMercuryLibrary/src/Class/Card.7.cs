@@ -13,8 +13,7 @@ namespace CYREVIA.Mercury.Library.Class
     /// <summary>
     /// Implemementa os métodos da entidade Cartão.
     /// </summary>
-    [Serializable()]
-    public class Card : Base.Object
+    public partial class Card : Base.Object
     {
         #region Querys
         private const string QUERY_Cards_Handicapped =
@@ -30,30 +29,6 @@ namespace CYREVIA.Mercury.Library.Class
               AND CUA.HCUSR_ID = >>HCUSR_ID";
         #endregion
         public decimal RI_ID;
-        /// <summary>
-        /// Impelmenta o acesso ao atributo usuáirio
-        /// </summary>
-        public decimal USR_ID
-        {
-            get;
-            set;
-        }
-
-        /// <summary>
-        /// Implementa o acesso ao campo número de série do cartão.
-        /// </summary>
-        public decimal CRD_SNR
-        {
-            get
-            {
-                // Parses Cod on every read, so a non-numeric Cod throws here.
-                return decimal.Parse(Cod
-                );
-            }
-
-        }
-
-        public RechargeInfo RechargeInfo { get; set; }
 
         /// <summary>
         /// Retorna a lista de cartões de acordo com a informação de usuário

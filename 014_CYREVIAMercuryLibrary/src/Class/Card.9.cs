@@ -4,16 +4,13 @@ using System.Resources;
 
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
 using CYREVIA.Framework.IO;
 
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.DataObjects.Reports;
 using CYREVIA.Mercury.Globalization;
 
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
-using CYREVIA.Mercury.Library.Collection;
 using CYREVIA.Framework.Math;
 
 namespace CYREVIA.Mercury.Library.Class

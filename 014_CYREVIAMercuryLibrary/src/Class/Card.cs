@@ -450,16 +450,6 @@ namespace CYREVIA.Mercury.Library.Class
                                                           AND CRD_SNR = >>CRD_SNR
                                                           AND (CRDUSRAPP_STATUS = 'A' OR CRDUSRAPP_STATUS = 'T')";
 
-        private const string QUERY_Cards_Handicapped =  @"SELECT C.ISS_ID,
-                                                                 C.CD_ID,
-                                                                 C.CRD_SNR
-                                                            FROM CARDS C
-                                                           INNER JOIN CARDSXUSERSXAPPLICATIONS CUA
-                                                              ON CUA.ISS_ID   = C.ISS_ID
-                                                             AND CUA.CD_ID    = C.CD_ID
-                                                             AND CUA.CRD_SNR  = C.CRD_SNR
-                                                           WHERE CUA.USR_ID   = >>USR_ID
-                                                             AND CUA.HCUSR_ID = >>HCUSR_ID";
 
         /// <summary>
         /// Lists the card's applications whose CRDUSRAPP_VALENDDATE is earlier than the database
@@ -629,7 +619,6 @@ namespace CYREVIA.Mercury.Library.Class
         /// <param name="pIssuerID"></param>
         /// <param name="pCardDesignID"></param>
         /// <param name="pSerial"></param>
-        public decimal RI_ID;
         /// <summary>
         /// Loads the card by issuer, design and serial without a transaction.
         /// </summary>

@@ -16,7 +16,7 @@ namespace CYREVIA.Mercury.Library.Class
     [
     ClassDetails("Desenho de Cartão"),
     Serializable,
-    CrossReference("Desenho do Cartão com Aplicação", "AddApplication", "GetApplication", "GetBoundApplication")
+    Attributes.CrossReference("Desenho do Cartão com Aplicação", "AddApplication", "GetApplication", "GetBoundApplication")
     ]
     public sealed class CardDesign : Base.Object
     {

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Utilities;
 using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.Library.Attributes;
@@ -14,8 +13,8 @@ namespace CYREVIA.Mercury.Library.Class
 	/// </summary>
 	[Serializable()]
 	[ClassDetails("Preços de Cartões", new string[]{"CardLevelPricesValidity"})]
-	[CrossReference("Lista Negra", "AddHotListReasonXCardLevelPrices", "GetHotListReasonXCardLevelPrices", "GetBoundHotListReasonXCardLevelPrices")]
-	[CrossReference("Desenhos no Cartão", "AddCardLevelPricesxCardDesign", "GetCardLevelPricesxCardDesign", "GetBoundCardLevelPricesxCardDesign")]
+	[Attributes.CrossReference("Lista Negra", "AddHotListReasonXCardLevelPrices", "GetHotListReasonXCardLevelPrices", "GetBoundHotListReasonXCardLevelPrices")]
+	[Attributes.CrossReference("Desenhos no Cartão", "AddCardLevelPricesxCardDesign", "GetCardLevelPricesxCardDesign", "GetBoundCardLevelPricesxCardDesign")]
 	public sealed class CardLevelPrices : CYREVIA.Mercury.Library.Base.Object
 	{
 		#region Consts

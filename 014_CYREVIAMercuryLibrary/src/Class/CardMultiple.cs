@@ -1,7 +1,6 @@
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library;
-using CYREVIA.Mercury.Library.Utils;
 using System;
 using System.Data;
 using CYREVIA.Mercury.DataObjects.DataObjectsDo;

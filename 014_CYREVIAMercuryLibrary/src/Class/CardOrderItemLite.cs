@@ -2,9 +2,6 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Logic;
-using CYREVIA.Mercury.Library.Structs;
-using CYREVIA.Mercury.Library.Utils;
 using System;
 
 namespace CYREVIA.Mercury.Library.Class

@@ -3,7 +3,6 @@ using System.Data;
 using CYREVIA.Framework.DataBase;
 using System.Data.OracleClient;
 using CYREVIA.TranGate;
-using CYREVIA.Mercury.Library.Accesscontrol;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -33,7 +33,7 @@ namespace CYREVIA.Mercury.Library.Class{
 		#region Propriedades
         // Primary key. It is read-only in the form because Add assigns it and Update uses it only
         // to find the row.
-        [PropertyDetails("Id", VarType.Decimal, -1), Hidden(false, false, true), ReadOnly(), PrimaryKey()]
+        [PropertyDetails("Id", VarType.Decimal, -1), Hidden(false, false, true), Attributes.ReadOnly(), PrimaryKey()]
         public decimal CTE_ID
         {
             set { _CTE_ID = value; }

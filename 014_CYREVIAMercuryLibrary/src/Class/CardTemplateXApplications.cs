@@ -2,11 +2,8 @@ using System;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Framework.DataBase;
 using System.Data;
-using CYREVIA.Mercury.Library.Exceptions;
 using CYREVIA.Mercury.Library.Collections;
-using CYREVIA.Mercury.Library.DataObjects;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Enumerator;
 
 namespace CYREVIA.Mercury.Library.Class {
     [Serializable]

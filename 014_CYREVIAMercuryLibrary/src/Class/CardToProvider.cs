@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Framework.Utility.Window;
 using CYREVIA.Mercury.Globalization;
 using System.Diagnostics;
 

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
 using System.Collections.Generic;
 
 namespace CYREVIA.Mercury.Library.Class

@@ -1,18 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CYREVIA.Framework.Encryption;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.DataBase;
 using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
-using CYREVIA.Mercury.Library.Utility.Password;
 using System.Web;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Utility;
 using CYREVIA.Mercury.Globalization;
-using CYREVIA.Mercury.Utility.Helpers;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -6,13 +6,8 @@ using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.Library.Class
 {
-	public class CardTransfer
+	public partial class CardTransfer
 	{
-		private const string QUERYCIAPP_SEQNBR = "SELECT CIAPP_SEQNBR FROM CARDIMAGESXAPPLICATIONS WHERE USR_ID = >>USR_ID AND CI_ID = >>CI_ID AND APP_ID = >>APP_ID";
-
-		private decimal gCT_ID;
-		public List<PurseCard> PurseCards { get; set; }
-		public Card OriginCard { get; set; }
 
 		public void ReleaseTransferCreditToProviderAccount(decimal pCtId, decimal pPrvId, string pRegUser)
 		{

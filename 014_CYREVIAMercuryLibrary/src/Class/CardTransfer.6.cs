@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.Library.DataObjects;
 using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Mercury.Utility;
 

@@ -12,10 +12,8 @@ using CYREVIA.Mercury.Globalization;
 using CYREVIA.Mercury.Utility;
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Encryption;
 using CYREVIA.Framework.IO;
 using CYREVIA.Framework.Math;
-using CYREVIA.Framework.Text;
 
 using CYREVIA.TranGate; // Components
 using System.Data.OracleClient;

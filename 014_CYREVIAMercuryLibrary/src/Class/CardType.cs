@@ -35,7 +35,7 @@ namespace CYREVIA.Mercury.Library.Class
         #region Propriedades
         [PropertyDetails("Id", VarType.Decimal, -1)]
         [Hidden(false, true, true)]
-        [ReadOnly()]
+        [Attributes.ReadOnly()]
         [Required()]
         [PrimaryKey()]
         public decimal CTY_ID

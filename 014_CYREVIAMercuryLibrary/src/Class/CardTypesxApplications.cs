@@ -164,7 +164,7 @@ namespace CYREVIA.Mercury.Library.Class
         [PrimaryKey]
         [Hidden(true, true, true)]
         [PropertyDetails("Aplicação", VarType.Decimal, 0, InterfaceType.ComboBox, "CYREVIA.Mercury.Library.Collections.ApplicationCollection", "APP_DESCSHORT", "APP_ID", true, "Selecionar")]
-        [ReadOnly()]
+        [Attributes.ReadOnly()]
         [DefaultValue("PARENT")]
         [Required(true)]
         public decimal APP_ID
@@ -178,7 +178,7 @@ namespace CYREVIA.Mercury.Library.Class
         [Required(true)]
         [PropertyDetails("Emissor", VarType.Decimal, 0, InterfaceType.ComboBox, "CYREVIA.Mercury.Library.Collections.IssuerCollection", "ISS_DESCSHORT", "ISS_ID", true, "Selecionar")]
         [DefaultValue("PARENT")]
-        [ReadOnly()]
+        [Attributes.ReadOnly()]
         public decimal ISS_ID
         {
             get { return _ISS_ID; }

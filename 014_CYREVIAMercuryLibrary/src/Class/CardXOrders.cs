@@ -1,8 +1,6 @@
 using System;
 using CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Mercury.Library.DataObjects.ServiceRefera;
-using CYREVIA.Mercury.Library.Interfaces;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Web.UI.WebControls;
-using CYREVIA.Mercury.Library.Database;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Attributes;
@@ -10,7 +9,6 @@ using CYREVIA.Mercury.Globalization;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.DataObjects;
 using System.Runtime;
-using CYREVIA.Mercury.Library.ObjectManipulated;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -6,7 +6,6 @@ using DATA = CYREVIA.Mercury.Library.DataBase;
 
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Collections;
 using BASECOLLECTIONS = CYREVIA.Mercury.Library.Collections;
 using System;
 using System.ComponentModel;
@@ -43,7 +42,7 @@ namespace CYREVIA.Mercury.Library.Class
 		private decimal _CATX_ID;
 		[PropertyDetails("Id", VarType.Decimal, -1)]
 		[PrimaryKey()]
-		[ReadOnly()]
+		[Attributes.ReadOnly()]
 		[Hidden(false, false, true)]
 		public decimal CATX_ID { get { return _CATX_ID; } set { _CATX_ID = value; } }
 		private decimal _CATX_VALUE;

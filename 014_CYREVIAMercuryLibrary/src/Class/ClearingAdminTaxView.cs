@@ -10,9 +10,6 @@ using BASECOLLECTIONS = CYREVIA.Mercury.Library.Collections;
 using System;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.Library.Entity;
-using CYREVIA.Mercury.Library.CustomException;
-using CYREVIA.Mercury.Library.Class.Generic;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -4,7 +4,6 @@ using System;
 using System.Data;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library;
-using CYREVIA.Framework.DataBase.Common;
 
 #endregion
 

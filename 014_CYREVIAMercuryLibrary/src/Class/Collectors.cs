@@ -6,7 +6,6 @@ using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.Library.Globalization;
 using CYREVIA.Mercury.Library.Collections;
 
 namespace CYREVIA.Mercury.Library.Class
@@ -14,7 +13,7 @@ namespace CYREVIA.Mercury.Library.Class
 	/// <summary>
 	/// Classe de Negócio para a manipulação de Recebedorias Controles 
 	/// </summary>
-	[Serializable,CrossReference("Empresa","AddTransportProvider","GetTransportProvider","GetBoundTransportProvider")]
+	[Serializable,Attributes.CrossReference("Empresa","AddTransportProvider","GetTransportProvider","GetBoundTransportProvider")]
 	[ClassDetails("Recebedorias")]
 	public sealed class Collectors:CYREVIA.Mercury.Library.Base.Object
 	{

@@ -11,7 +11,7 @@ namespace CYREVIA.Mercury.Library.Class {
     /// <summary>
     /// Classe de mapeamento da tabela de Consórcios -( Consortium)
     /// </summary>
-    [Serializable, ClassDetails("Consórcios"), CrossReference("Empresas", "AddTransportProvider", "GetTransportProvider", "GetBoundTransportProvider")]
+    [Serializable, ClassDetails("Consórcios"), Attributes.CrossReference("Empresas", "AddTransportProvider", "GetTransportProvider", "GetBoundTransportProvider")]
     public sealed class Consortium : Library.Base.Object {
         #region "Constants & Private Members"
 

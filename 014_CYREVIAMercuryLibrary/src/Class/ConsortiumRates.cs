@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Enums;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Framework.DataBase;
 

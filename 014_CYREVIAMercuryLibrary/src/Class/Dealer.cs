@@ -4,7 +4,6 @@ using CYREVIA.Framework.Exceptions;
 using CYREVIA.Framework.DataBase;
 using System;
 using System.Data;
-using CYREVIA.Framework.DataBase.Common;
 using CYREVIA.Mercury.Library.DataBase;
 
 #endregion

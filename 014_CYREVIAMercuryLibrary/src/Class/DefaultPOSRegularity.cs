@@ -5,7 +5,6 @@ using CYREVIA.Framework.Exceptions;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Collections;
-using CYREVIA.Framework.Text;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -7,7 +7,6 @@ using CYREVIA.Framework.DataBase;
 
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Globalization;
 
 namespace CYREVIA.Mercury.Library.Class
 {
@@ -135,7 +134,7 @@ namespace CYREVIA.Mercury.Library.Class
 
         #region [ Properties DeliveryParams ]
         [Hidden(false, false, true)]
-        [ReadOnly]
+        [Attributes.ReadOnly]
         [PropertyDetails("Id", VarType.Decimal, -1)]
         [PrimaryKey]
         public decimal DLT_ID

@@ -9,7 +9,6 @@ using CYREVIA.Mercury.Library.DataBase;
 
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Globalization;
 using System.Data;
 using CYREVIA.Framework.Exceptions;
 
@@ -133,7 +132,7 @@ namespace CYREVIA.Mercury.Library.Class
 
         #region [ Properties DeliveryTypes ]
         [PrimaryKey]
-        [ReadOnly]
+        [Attributes.ReadOnly]
         [Hidden(false, false, true)]
         [PropertyDetails("Id", VarType.Decimal, -1)]
         public decimal DLT_ID

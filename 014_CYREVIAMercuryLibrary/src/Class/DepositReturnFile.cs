@@ -4,7 +4,6 @@ using System.IO;
 using System.ComponentModel;
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
 
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.DataBase;
@@ -226,7 +225,7 @@ namespace CYREVIA.Mercury.Library.Class
             STATUS = Convert.ToString((char)EnumFileStatus.Waiting);
 
             Transaction Transaction = new Transaction(DataBase.Instance.CreateDatabase());
-            _cnab240 = new CNAB240File(FILENAME, CYREVIA.Mercury.Library.Class.CNAB240File.GetTemplateName());
+            _cnab240 = new CNAB240File(FILENAME, CYREVIA.Mercury.Library.CNAB240File.GetTemplateName());
             BANKDATE = _cnab240.Header.DataBanco;
             RECORDS = (decimal)_cnab240.Trailer.QuantidadeDepositos;
             try

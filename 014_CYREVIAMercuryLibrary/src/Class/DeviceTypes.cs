@@ -6,7 +6,6 @@ using CYREVIA.Framework.DataBase;
 using DataBase = CYREVIA.Mercury.Library.DataBase;
 using Interfaces = CYREVIA.Mercury.Library.Attributes.InterfaceType;
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Mercury.Library.Class.Extensions;
 using CYREVIA.Framework.Exceptions;
 
 namespace CYREVIA.Mercury.Library.Class

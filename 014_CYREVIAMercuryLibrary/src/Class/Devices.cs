@@ -5,7 +5,6 @@ using DataBase = CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Framework.DataBase;
 using Interfaces = CYREVIA.Mercury.Library.Attributes.InterfaceType;
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Mercury.Library.Class.Extensions;
 using CYREVIA.Framework.Exceptions;
 
 namespace CYREVIA.Mercury.Library.Class

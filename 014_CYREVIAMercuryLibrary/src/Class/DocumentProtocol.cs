@@ -6,10 +6,8 @@ using CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.Library.Class;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.Library.Utility;
 using CYREVIA.Mercury.Utility;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
 
 namespace CYREVIA.Mercury.Library.Class {
     /// <summary>

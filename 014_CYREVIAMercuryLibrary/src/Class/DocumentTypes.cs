@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Globalization;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;

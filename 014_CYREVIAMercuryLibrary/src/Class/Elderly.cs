@@ -4,10 +4,7 @@ using System.Linq;
 using System.Data;
 using System.Data.OleDb;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.Library.Utility;
-using CYREVIA.Mercury.Library.Exception;
 using CYREVIA.Mercury.Library.Interface;
-using CYREVIA.Mercury.Library.Enumerator;
 using CYREVIA.Mercury.Library.Base;
 
 

@@ -2,6 +2,7 @@ using System;
 using System.Web;
 using System.Web.SessionState;
 using CYREVIA.Mercury.Library.Base;
+using Object = System.Object;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -2,7 +2,6 @@ using System;
 
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.Library.Enum;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
 

@@ -3,12 +3,10 @@ using System.Data;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.IO;
 using CYREVIA.Framework.Math;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Collections;
-using CYREVIA.Mercury.Library.Utility;
 using DefaultValue = System.ComponentModel.DefaultValueAttribute;
 
 namespace CYREVIA.Mercury.Library.Class{

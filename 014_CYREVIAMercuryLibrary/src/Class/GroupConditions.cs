@@ -2,19 +2,17 @@ using System;
 using System.Data;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.IO;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Collections;
-using CYREVIA.Mercury.Library.Utility;
 using CYREVIA.Mercury.Library.Interface;
 using DefaultValue = System.ComponentModel.DefaultValueAttribute;
 
 
 namespace CYREVIA.Mercury.Library.Class{
     [Serializable()]
-    [CrossReference("Condições de Itinerários", "ADDItineraryCondition", "GetItineraryCondition", "GetBoundItineraryCondition")]
+    [Attributes.CrossReference("Condições de Itinerários", "ADDItineraryCondition", "GetItineraryCondition", "GetBoundItineraryCondition")]
    
     [ClassDetails("Descrição para Grupos de Condições de Itinerários")]
     public sealed class GroupConditions:Base.Object

@@ -116,7 +116,7 @@ namespace CYREVIA.Mercury.Library.Class
 
         #region Propriedades
 
-        [PropertyDetails("Id", VarType.Integer), PrimaryKey(), ReadOnly(), Hidden(false, false, true), HiddenDataGrid(true)]
+        [PropertyDetails("Id", VarType.Integer), PrimaryKey(), Attributes.ReadOnly(), Hidden(false, false, true), HiddenDataGrid(true)]
         public decimal HT_ID
         {
             get

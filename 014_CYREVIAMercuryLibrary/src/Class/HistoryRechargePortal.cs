@@ -2,7 +2,6 @@ using System;
 
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Mercury.Library.DataObjects;
 using CYREVIA.Mercury.Library.Collections;
 
 namespace CYREVIA.Mercury.Library.Class

@@ -120,7 +120,7 @@ namespace CYREVIA.Mercury.Library.Class
 		#endregion
 
 		#region Properties
-        [PropertyDetails ("Id", VarType.Integer), Required(), PrimaryKey(), ReadOnly(), ReadOnly(), Hidden(false, false, true)]
+        [PropertyDetails ("Id", VarType.Integer), Required(), PrimaryKey(), Attributes.ReadOnly(), Attributes.ReadOnly(), Hidden(false, false, true)]
 		public decimal HOL_ID
 		{
 			get	{ return _HOL_ID; }

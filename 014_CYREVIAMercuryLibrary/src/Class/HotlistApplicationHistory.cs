@@ -1,7 +1,6 @@
 namespace CYREVIA.Mercury.Library.Class
 {
 	using CYREVIA.Framework.DataBase;
-	using CYREVIA.Framework.Text;
 	using CYREVIA.Mercury.Library;
 	using CYREVIA.Mercury.Library.Attributes;
 	using CYREVIA.Mercury.Library.Base;

@@ -1,12 +1,9 @@
 using System;
 using System.Data;
-using CYREVIA.Framework.Collections;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Mercury.Library.Custom;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Framework;
-using CYREVIA.Framework.Text;
 using CYREVIA.Framework.IO;
 
 namespace CYREVIA.Mercury.Library.Class

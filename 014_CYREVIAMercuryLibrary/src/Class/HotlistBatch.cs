@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using CYREVIA.Framework.DataBase; 
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Library.Attributes;
 
 namespace CYREVIA.Mercury.Library.Class

@@ -4,10 +4,8 @@ using System.Data;
 using CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
-using CYREVIA.Mercury.Library.Exception;
 using CYREVIA.Framework.DataBase;
 
-using CYREVIA.Mercury.Library.Utility;
 using CYREVIA.Mercury.DataObjects;
 
 namespace CYREVIA.Mercury.Library.Class

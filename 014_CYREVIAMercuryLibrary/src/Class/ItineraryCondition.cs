@@ -1,7 +1,6 @@
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Globalizations;
 using System;
 using System.ComponentModel;
 using System.Data;

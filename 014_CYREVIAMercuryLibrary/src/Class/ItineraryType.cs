@@ -144,7 +144,7 @@ namespace CYREVIA.Mercury.Library.Class
 		/// the user.
 		/// </summary>
 		[PrimaryKey]
-		[ReadOnly]
+		[Attributes.ReadOnly]
 		[Hidden(false, false, true)]
 		[PropertyDetails("Id", VarType.Decimal, -1)]
 		public decimal ITIT_ID

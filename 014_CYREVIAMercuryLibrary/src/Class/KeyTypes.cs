@@ -4,9 +4,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Collections;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Globalization;
-using CYREVIA.Mercury.Library.Exceptions;
 using DefaultValue = System.ComponentModel.DefaultValueAttribute;
 
 namespace CYREVIA.Mercury.Library.Class

@@ -12,7 +12,7 @@ namespace CYREVIA.Mercury.Library.Class
     [Serializable(), 
     ClassDetails("Descrição para Detalhes da Linha",
     new string[] { "Lineprices", "LineDiscounts", "LineZonePrices", "LineDetailsXControlPoint", "GpsBarriersXLineDetails", "PassengersPerLinePct", "LinepricesToll" }),
-    CrossReference("Condições",
+    Attributes.CrossReference("Condições",
     "AddLineConditions", 
     "GetLineConditions", 
     "GetBoundLineConditions")]

@@ -2,7 +2,6 @@ using System;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Mercury.Library.Utility;
 using CYREVIA.Mercury.Library.Collections;
 using System.ComponentModel;
 using System.Data;
@@ -249,7 +248,7 @@ namespace CYREVIA.Mercury.Library.Class
 		/// <summary>
 		/// Filled from the parent record through the "PARENT" default, and hidden in the form.
 		/// </summary>
-		[ReadOnly]
+		[Attributes.ReadOnly]
 		[PrimaryKey]
 		[DefaultValue("PARENT")]
 		[Hidden(true, false, true)]
@@ -271,7 +270,7 @@ namespace CYREVIA.Mercury.Library.Class
 			set { _LD_DESCSHORT = value;}
 		}
 
-		[ReadOnly]
+		[Attributes.ReadOnly]
 		[PrimaryKey]
 		[Hidden(true, false, true)]
 		[PropertyDetails("ID", VarType.Decimal, -1)]

@@ -3,8 +3,6 @@ using System.Data;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Mercury.Library.DataObjects;
-using CYREVIA.Mercury.Library.Exceptions;
 using CYREVIA.Mercury.Library.Collections;
 
 namespace CYREVIA.Mercury.Library.Class

@@ -3,7 +3,6 @@ using System.Data;
 using System.ComponentModel;
 using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Collections;
 

@@ -13,7 +13,7 @@ namespace CYREVIA.Mercury.Library.Class
     #region LineIntegPeriods
     [Serializable()]
     [ClassDetails("Integ. Períodos")]
-    [CrossReference("Limite de Tempo", "ADDTimeLimits", "GetTimeLimits", "GetBoundTimeLimits")]
+    [Attributes.CrossReference("Limite de Tempo", "ADDTimeLimits", "GetTimeLimits", "GetBoundTimeLimits")]
     public sealed class LineIntegPeriods : Base.Object
     {
 

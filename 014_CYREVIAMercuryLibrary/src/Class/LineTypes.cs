@@ -3,7 +3,6 @@ using System;
 using System.Data;
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.Library.DataObjects;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
 using System.ComponentModel;

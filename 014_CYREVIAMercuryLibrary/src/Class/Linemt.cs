@@ -11,7 +11,7 @@ namespace CYREVIA.Mercury.Library.Class
 {
     [Serializable]
     [ClassDetails("Linhas", new [] { "LineDetailsLM" })]
-    [CrossReference("Empresas", "AddTransportProvider", "GetTransportProviders", "GetBoundTransportProviders")]
+    [Attributes.CrossReference("Empresas", "AddTransportProvider", "GetTransportProviders", "GetBoundTransportProviders")]
 
     public sealed class Linemt : Base.Object
     {

@@ -14,8 +14,8 @@ namespace CYREVIA.Mercury.Library.Class
 	[Serializable]
 	[ClassDetails(@"Modulos")]
 
-	[CrossReference("Softwares", "AddSoftwares", "GetSoftwares", "GetBoundSoftwares")]
-	[CrossReference("Formulários", "AddForms", "GetForms", "GetBoundForms")]
+	[Attributes.CrossReference("Softwares", "AddSoftwares", "GetSoftwares", "GetBoundSoftwares")]
+	[Attributes.CrossReference("Formulários", "AddForms", "GetForms", "GetBoundForms")]
 	public sealed class Modules : CYREVIA.Mercury.Library.Base.Object
 	{
 				/// <summary>

@@ -5,7 +5,6 @@ using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Framework.DataBase;
 using System;
 using System.Data;
-using CYREVIA.Mercury.Library.Collections.Xml;
 
 namespace CYREVIA.Mercury.Library.Class
 {
@@ -14,7 +13,7 @@ namespace CYREVIA.Mercury.Library.Class
 	/// </summary>
 	[Serializable()]
     [ClassDetails(Description = "Objetos", RelationTables = new string[] { "ObjectsXLanguages" })]
-	[CrossReference(Description = "Formulários", Addition = "AddForms", List = "GetForms", GetBoundList = "GetBoundForms")]
+	[Attributes.CrossReference(Description = "Formulários", Addition = "AddForms", List = "GetForms", GetBoundList = "GetBoundForms")]
 	public sealed class Objects : CYREVIA.Mercury.Library.Base.Object
 	{
         // Loads one OBJECTS row by key; the ">>" prefix marks the parameter the select command

@@ -5,7 +5,6 @@ using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Framework.DataBase;
 using System.Data;
 using CYREVIA.Mercury.Library.Collections;
-using CYREVIA.Mercury.Library.Dictionaries;
 
 namespace CYREVIA.Mercury.Library.Class
 {

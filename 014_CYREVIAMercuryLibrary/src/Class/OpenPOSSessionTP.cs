@@ -1,9 +1,7 @@
 using System;
 using System.Data;
 using CYREVIA.Framework;
-using CYREVIA.Framework.Collections;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Library.Attributes;
 
 namespace CYREVIA.Mercury.Library.Class

@@ -15,8 +15,8 @@ namespace CYREVIA.Mercury.Library.Class
     /// compiler will not catch it.
     /// </summary>
     [ClassDetails("Área de Operação")]
-    [CrossReference("Grupo de Linhas", "AddLineGroups", "GetLineGroups", "GetBoundLineGroups")]
-    [CrossReference("Consórcio", "AddConsortium", "GetConsortium", "GetBoundConsortium")]
+    [Attributes.CrossReference("Grupo de Linhas", "AddLineGroups", "GetLineGroups", "GetBoundLineGroups")]
+    [Attributes.CrossReference("Consórcio", "AddConsortium", "GetConsortium", "GetBoundConsortium")]
     public sealed class OperationArea : Base.Object
     {
         #region Queries
@@ -87,7 +87,7 @@ namespace CYREVIA.Mercury.Library.Class
         [Hidden(false,false,true)]
         [Required]
         [PrimaryKey]
-        [ReadOnly(true,true)]
+        [Attributes.ReadOnly(true,true)]
         public decimal OA_ID
         {
             get { return _OA_ID; } 

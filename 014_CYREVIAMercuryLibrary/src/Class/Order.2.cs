@@ -1,7 +1,6 @@
 namespace CYREVIA.Mercury.Library.Class
 {
     using CYREVIA.Framework.DataBase;
-    using CYREVIA.Framework.Encryption;
     using CYREVIA.Framework.IO;
     using CYREVIA.Framework.Math;
     using CYREVIA.Mercury.DataObjects;

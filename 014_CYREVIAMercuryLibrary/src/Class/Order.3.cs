@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.OracleClient;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Collections;

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.DataBase;
-using CYREVIA.Mercury.Library.Dt;
-using CYREVIA.Mercury.Library.Mt;
-using CYREVIA.Mercury.Library.TableDefinitions;
 using CYREVIA.Mercury.DataObjects;
 using TableDef = CYREVIA.Mercury.Library.TableDefinitions;
 

@@ -3,11 +3,9 @@ using System.Data;
 using System.Globalization;
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
 using CYREVIA.Framework.Math;
 
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.DataObjects.Filters;
 using CYREVIA.Mercury.Library.Collections;
 
 

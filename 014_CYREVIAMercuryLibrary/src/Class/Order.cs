@@ -6,10 +6,8 @@ namespace CYREVIA.Mercury.Library.Class
     using System.Windows.Forms;
 
     using CYREVIA.Framework.DataBase;
-    using CYREVIA.Framework.Encryption;
     using CYREVIA.Framework.IO;
     using CYREVIA.Framework.Math;
-    using CYREVIA.Framework.Text;
 
     using CYREVIA.Mercury.DataObjects;
     using CYREVIA.Mercury.Library.Base;

@@ -6,7 +6,6 @@ namespace CYREVIA.Mercury.Library.Class
 	using CYREVIA.Mercury.Library.Collections;
 	using CYREVIA.Mercury.Library.Attributes;
 	using CYREVIA.Mercury.Library.Interface;
-	using CYREVIA.Mercury.Library.Structure;	
     
 	/// <summary>
 	/// Class OrderItem

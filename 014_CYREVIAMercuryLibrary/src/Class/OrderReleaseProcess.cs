@@ -7,8 +7,6 @@ using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Framework.Text;
-using CYREVIA.Mercury.Library.Web;
 using CYREVIA.Mercury.Library.Class.Services;
 
 namespace CYREVIA.Mercury.Library.Class

@@ -6,8 +6,6 @@ using CYREVIA.Framework.DataBase;
 
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Class.Util;
-using CYREVIA.Mercury.Library.Report;
 
 namespace CYREVIA.Mercury.Library.Class
 {

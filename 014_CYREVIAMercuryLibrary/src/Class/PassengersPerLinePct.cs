@@ -139,7 +139,7 @@ namespace CYREVIA.Mercury.Library.Class
 		DateTime _PPLP_REGDATE;
 		string _PPLP_REGUSER;
 
-		[ReadOnly()]
+		[Attributes.ReadOnly()]
 		[PrimaryKey()]
 		[Hidden(false,true,true)]
 		[HiddenDataGrid(true)]
@@ -162,7 +162,7 @@ namespace CYREVIA.Mercury.Library.Class
 		/// </summary>
 		[Hidden(true,true,true)]
 		[DefaultValue("PARENT")]
-		[ReadOnly()]
+		[Attributes.ReadOnly()]
 		[PrimaryKey()]
 		[HiddenDataGrid(true)]
 		[PropertyDetails("Linha", VarType.Decimal, -1)]

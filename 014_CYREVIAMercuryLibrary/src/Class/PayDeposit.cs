@@ -5,7 +5,6 @@ using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.Library.DataBase;
-using CYREVIA.Mercury.Library.Enumerators;
 
 namespace CYREVIA.Mercury.Library.Class
 {

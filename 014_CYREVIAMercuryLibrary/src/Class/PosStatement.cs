@@ -3,7 +3,6 @@ using CYREVIA.Mercury.Library.Base;
 using System.Data;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
-using CYREVIA.Framework.Text;
 
 namespace CYREVIA.Mercury.Library.Class
 {

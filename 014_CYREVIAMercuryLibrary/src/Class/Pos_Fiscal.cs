@@ -10,7 +10,8 @@ using System.IO;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.Base;
-using Ionic.Utils.Zip;
+using Ionic.Zip;
+using FileReader = CYREVIA.Framework.IO.MemoryFile;
 
 namespace CYREVIA.Mercury.Library.Class
 {

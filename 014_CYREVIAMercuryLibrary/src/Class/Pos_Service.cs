@@ -147,7 +147,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         [PrimaryKey]
         [PropertyDetails("Id", VarType.Decimal, -1)]
-        [ReadOnly(true)]
+        [Attributes.ReadOnly(true)]
         [Hidden(false, false, true)]
         public decimal PS_ID
         {

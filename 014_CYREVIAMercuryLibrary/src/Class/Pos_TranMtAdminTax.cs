@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Collections;
 using System.Windows.Forms;

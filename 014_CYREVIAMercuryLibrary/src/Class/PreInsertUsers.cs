@@ -3,14 +3,12 @@ using System.Data;
 using System.Data.OracleClient;
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
 
 using CYREVIA.Mercury.Globalization;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.UserExceptions;
 using CYREVIA.Mercury.Library.Class;
 
 namespace CYREVIA.Mercury.Library.Class

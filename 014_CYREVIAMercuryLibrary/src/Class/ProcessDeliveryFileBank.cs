@@ -1,11 +1,9 @@
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Encryption;
 using CYREVIA.Framework.Math;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.Library.Classes.Web;
 using BoletoNet;
 using CobreBemX;
-using Ionic.Utils.Zip;
+using Ionic.Zip;
 using Renci.SshNet;
 using Renci.SshNet.Common;
 using Renci.SshNet.Sftp;
@@ -20,6 +18,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using ConnectionInfo = CYREVIA.Mercury.DataObjects.ConnectionInfo;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -14,9 +14,7 @@ using CYREVIA.Framework.Math;
 
 
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Class.Util;
 using CYREVIA.Mercury.Library.Class.Services;
-using CYREVIA.Mercury.Library.Util.Net;
 using CYREVIA.Mercury.Library.DataBase;
 
 

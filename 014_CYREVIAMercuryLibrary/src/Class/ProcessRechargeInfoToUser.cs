@@ -11,8 +11,6 @@ using CYREVIA.Mercury.Library.Interface;
 
 using System.Configuration;
 using System.Web.UI;
-using CYREVIA.Mercury.Library.Class.IO;
-using CYREVIA.Mercury.Library.Class.Data;
 using CYREVIA.Framework.IO;
 using CYREVIA.Mercury.Globalization;
 using System.Data.OracleClient;

@@ -1,6 +1,5 @@
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Class.Caching;
 using CYREVIA.Mercury.Library.Class.Services;
 using CYREVIA.Mercury.Library.DataBase;
 using System;

@@ -1,7 +1,6 @@
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Class.Services;
 using CYREVIA.Mercury.Library.DataBase;
-using CYREVIA.Mercury.Library.Exceptions;
 using Renci.SshNet;
 using Renci.SshNet.Sftp;
 using System;

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using CYREVIA.Framework.Text;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Globalization;
 

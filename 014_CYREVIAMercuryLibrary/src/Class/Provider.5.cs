@@ -7,7 +7,6 @@ using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Extensions;
-using CYREVIA.Mercury.Library.Globalization;
 using CYREVIA.Mercury.Utility;
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -5,18 +5,12 @@ using System.Data;
 using System.Data.Common;
 using System.Collections.Generic;
 using System.Globalization;
-using CYREVIA.Framework.Encryption;
 using CYREVIA.Framework.IO;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.Class;
-using CYREVIA.Mercury.Library.Class.Security;
 using CYREVIA.Mercury.Library.Collections;
-using CYREVIA.Mercury.Library.DataEncryption;
-using CYREVIA.Mercury.Library.DataProxy;
 using CYREVIA.Mercury.Utility;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Class.Operation;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Class.General;
 

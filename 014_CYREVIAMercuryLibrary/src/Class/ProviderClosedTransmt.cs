@@ -2,20 +2,15 @@ using System;
 using System.Data;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Interface.Controls.Components;
 
 using CYREVIA.Mercury.Library.DataBase;
 using lib = CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Mercury.Library.Class.Controls;
 using CYREVIA.Mercury.Library.Collections;
 using libdb = CYREVIA.Mercury.Library.DataBase;
 using libbase = CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Globalization;
 
 using CYREVIA.Mercury.Library.Class;
-using CYREVIA.Framework.General.Tools;
-using CYREVIA.Framework.Interface;
 
 
 namespace CYREVIA.Mercury.Library.Class

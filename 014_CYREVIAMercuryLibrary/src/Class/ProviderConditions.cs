@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Enum;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Enum;
 using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.Library.Class

@@ -3,7 +3,6 @@ using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Framework.DataBase;
 using System.Data;
-using CYREVIA.Mercury.Library.Globalization;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -5,8 +5,6 @@ using System.Data;
 using System.IO;
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
-using CYREVIA.Mercury.DataObject.Comm;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.Library.Resources;

@@ -7,7 +7,6 @@ using CYREVIA.Framework.DataBase;
 using System.Data;
 using System.ComponentModel;
 using CYREVIA.Framework.Math;
-using CYREVIA.Framework.Text.Xml;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Data.OracleClient;
 
-using CYREVIA.Framework.Text;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;

@@ -2,10 +2,8 @@ using System;
 using CYREVIA.Mercury.Library.Attributes;
 using System.Data.OracleClient;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.DataBase;
-using CYREVIA.Mercury.Library.Utility;
 
 namespace CYREVIA.Mercury.Library.Class
 {

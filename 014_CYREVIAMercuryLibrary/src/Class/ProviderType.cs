@@ -6,7 +6,6 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Framework.Base;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -1,5 +1,4 @@
 using System;
-using CYREVIA.Mercury.Library.Utility;
 using System.Data.OracleClient;
 using CYREVIA.Framework.DataBase;
 using System.Data;
@@ -257,7 +256,7 @@ namespace CYREVIA.Mercury.Library.Class
         #endregion
 
         #region Properties
-        [PropertyDetails("Id", VarType.Decimal, -1), Hidden(false, true, false), PrimaryKey, ReadOnly]
+        [PropertyDetails("Id", VarType.Decimal, -1), Hidden(false, true, false), PrimaryKey, Attributes.ReadOnly]
         public decimal PR_ID
         {
             get

@@ -669,7 +669,7 @@ namespace CYREVIA.Mercury.Library.Class
             return Convert.ToDateTime(select.ReturnScalar(DataBase.Instance.CreateDatabase()));
         }
 
-        [ReadOnly]
+        [Attributes.ReadOnly]
         [PrimaryKey]
         [Hidden(false, false, true)]
         [PropertyDetails("Id", VarType.Decimal, -1)]

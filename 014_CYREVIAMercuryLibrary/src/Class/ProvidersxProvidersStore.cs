@@ -7,7 +7,6 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Globalization;
 
 namespace CYREVIA.Mercury.Library.Class
 {
@@ -161,7 +160,7 @@ namespace CYREVIA.Mercury.Library.Class
 
 		#region [ Properties ProvidersxProvidersStore ]
         [PrimaryKey]
-        [ReadOnly]
+        [Attributes.ReadOnly]
         [PropertyDetails("Id", VarType.Decimal, -1)]
         [Hidden(false, false, true)]
 		public decimal PRV_ID

@@ -1,7 +1,6 @@
 using System;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Framework.Utility.Window;
 using CYREVIA.Mercury.Globalization;
 
 namespace CYREVIA.Mercury.Library.Class

@@ -3,7 +3,6 @@ using System.Data;
 using System.ComponentModel;
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Base;
 using CYREVIA.Mercury.Library.Attributes;
 
 namespace CYREVIA.Mercury.Library.Class

@@ -1,3 +1,4 @@
+using FileReader = CYREVIA.Framework.IO.MemoryFile;
 namespace CYREVIA.Mercury.Library.Class
 {
     #region Imports Directives
@@ -10,17 +11,11 @@ namespace CYREVIA.Mercury.Library.Class
     using CYREVIA.Framework.Math;
     using CYREVIA.Framework.DataBase;
     using CYREVIA.Framework.IO;
-    using CYREVIA.Framework.Text;
-    using CYREVIA.Framework.Encryption;
 
     using CYREVIA.Mercury.Library.Base;
     using CYREVIA.Mercury.Globalization;
-    using CYREVIA.Mercury.Library.Communication;
-    using CYREVIA.Mercury.Library.Utility;
     using CYREVIA.Mercury.Library.DataBase;
-    using CYREVIA.Mercury.Library.DataBase.Builder;
     using CYREVIA.Framework.IO.Parser;
-    using CYREVIA.Framework.DataBase.Interfaces;
     using System.Linq;
 
     using Interop.CobreBemX;

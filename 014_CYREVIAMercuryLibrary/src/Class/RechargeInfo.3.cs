@@ -5,11 +5,11 @@ using System.Configuration;
 
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.IO.Parser;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Resources;
 using CYREVIA.Mercury.Utility;
 using System.Linq;
+using FileReader = CYREVIA.Framework.IO.MemoryFile;
 
 namespace CYREVIA.Mercury.Library.Class
 {

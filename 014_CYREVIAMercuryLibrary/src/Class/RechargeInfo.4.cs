@@ -1,23 +1,20 @@
 using System;
 using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataBase.Interface;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
-using CYREVIA.Mercury.Library.Util;
 using System.Data;
 using System.Data.SqlClient;
 using CYREVIA.Mercury.DataObjects.Constants;
-using CYREVIA.Framework.Text;
 using System.IO;
 using System.Configuration;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Globalization;
-using CYREVIA.TranGate.CYREVIANetworkBuilder;
 using System.Globalization;
 using CYREVIA.Framework.IO.Parser;
 using CYREVIA.Framework.Math;
 using System.Data.OracleClient;
+using FileReader = CYREVIA.Framework.IO.MemoryFile;
 
 namespace CYREVIA.Mercury.Library.Class
 {

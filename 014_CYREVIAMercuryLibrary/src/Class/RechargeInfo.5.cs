@@ -6,7 +6,6 @@ using System.Configuration;
 using System.Security.Cryptography;
 using System.Linq;
 
-using CYREVIA.Framework.Text;
 using System.Data.OracleClient;
 
 using CYREVIA.Framework.DataBase;
@@ -14,7 +13,7 @@ using CYREVIA.Framework.IO;
 using CYREVIA.Framework.IO.Parser;
 using System.Collections.Generic;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.DataObjects.DataObject;
+using FileReader = CYREVIA.Framework.IO.MemoryFile;
 
 #endregion
 

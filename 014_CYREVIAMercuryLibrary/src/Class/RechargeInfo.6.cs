@@ -9,13 +9,13 @@ using System.IO;
 using System.Windows.Forms;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Math;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Utility;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Object = CYREVIA.Mercury.Library.Base.Object;
+using FileReader = CYREVIA.Framework.IO.MemoryFile;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -4,11 +4,9 @@ using System;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
-using CYREVIA.Mercury.Utility.Enterprise;
 using CYREVIA.Framework.Math;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.Library.Utility.CollectiveBUS;
 
 #endregion
 

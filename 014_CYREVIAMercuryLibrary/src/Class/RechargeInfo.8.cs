@@ -16,7 +16,6 @@ using Boleto.Net.Exceptions;
 using Boleto.Net.Exceptions.Parameters;
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.Library.Globalization;
 using CYREVIA.Mercury.Utility;
 
 namespace CYREVIA.Mercury.Library.Class

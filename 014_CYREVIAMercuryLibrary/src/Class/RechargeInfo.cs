@@ -6,9 +6,7 @@ using DAL = CYREVIA.Mercury.DataAccessLayer;
 using DTO = CYREVIA.Mercury.DataObjects;
 using SYS = CYREVIA.Mercury.UtilityLayer;
 using CYREVIA.Mercury.Utility;
-using CYREVIA.Mercury.DataAccessLayer;
 
-using CYREVIA.Mercury.Improvements;
 using CYREVIA.Mercury.Library.DataBase;
 
 namespace CYREVIA.Mercury.Library.Class

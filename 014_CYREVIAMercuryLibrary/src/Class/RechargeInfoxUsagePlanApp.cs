@@ -3,7 +3,6 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.Library;
-using CYREVIA.Mercury.Library.Util;
 
 namespace CYREVIA.Mercury.Library.Class
 {

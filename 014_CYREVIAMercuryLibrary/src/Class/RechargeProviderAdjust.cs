@@ -5,7 +5,6 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
 
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Mercury.Library.Exceptions;
 
 
 namespace CYREVIA.Mercury.Library.Class
@@ -165,7 +164,7 @@ namespace CYREVIA.Mercury.Library.Class
 	 * 
 	 */
 
-		[PropertyDetails("Id", VarType.Decimal, -1), ReadOnly, PrimaryKey(), Hidden(false, false, true)]
+		[PropertyDetails("Id", VarType.Decimal, -1), Attributes.ReadOnly, PrimaryKey(), Hidden(false, false, true)]
 		public decimal RPAJ_ID
 		{
 			get { return _RPAJ_ID; }

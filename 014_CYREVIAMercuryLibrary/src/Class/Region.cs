@@ -4,7 +4,6 @@ using CYREVIA.Framework.Exceptions;
 
 using System.ComponentModel;
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Mercury.Library.Exceptions;
 
 namespace CYREVIA.Mercury.Library.Class
 {
@@ -143,7 +142,7 @@ namespace CYREVIA.Mercury.Library.Class
          * Propriedade region.reg_id
          */
 
-        [PropertyDetails("Id", VarType.Decimal, -1), ReadOnly, PrimaryKey(), Hidden(false, false, true)]
+        [PropertyDetails("Id", VarType.Decimal, -1), Attributes.ReadOnly, PrimaryKey(), Hidden(false, false, true)]
         public decimal REG_ID
         {
             get { return _REG_ID; }

@@ -2,7 +2,6 @@ namespace CYREVIA.Mercury.Library.Class
 {
     using System;
     using CYREVIA.Framework.DataBase;
-    using CYREVIA.Framework.Text;
     using CYREVIA.Mercury.Library.Attributes;
 
     /// <summary>

@@ -3,7 +3,6 @@ namespace CYREVIA.Mercury.Library.Class
     using System;
     using System.Data;
     using CYREVIA.Framework.DataBase;
-    using CYREVIA.Framework.Text;
     using CYREVIA.Mercury.Library.Attributes;
 
     /// <summary>

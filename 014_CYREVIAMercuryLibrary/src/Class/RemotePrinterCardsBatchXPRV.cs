@@ -3,10 +3,8 @@ using System;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.DataBase;
-using CYREVIA.Mercury.Library.Validator;
 using CYREVIA.Mercury.Globalization;
 
-using CYREVIA.Framework.Text;
 using CYREVIA.Framework.Math;
 using CYREVIA.Framework.DataBase;
 

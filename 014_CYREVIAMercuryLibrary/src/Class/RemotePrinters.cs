@@ -6,7 +6,6 @@ namespace CYREVIA.Mercury.Library.Class
     using CYREVIA.Mercury.Library.Base;
     using CYREVIA.Mercury.Library.Collections;
     using System.ComponentModel;
-    using CYREVIA.Framework.Text;
 
     /// <summary>
     /// Class for Mercury.RemotePrinters.

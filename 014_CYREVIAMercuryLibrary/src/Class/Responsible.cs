@@ -4,7 +4,6 @@ using CYREVIA.Mercury.Library.Base;
 
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
 
 namespace CYREVIA.Mercury.Library.Class
 {

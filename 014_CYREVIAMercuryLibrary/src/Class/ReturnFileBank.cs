@@ -11,9 +11,9 @@ using System.IO;
 
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Math;
-using CYREVIA.Mercury.Library.Exceptions;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
+using FileReader = CYREVIA.Framework.IO.MemoryFile;
 
 
 namespace CYREVIA.Mercury.Library.Class

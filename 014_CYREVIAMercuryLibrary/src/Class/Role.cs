@@ -1,7 +1,6 @@
 using System;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Events;
 using CYREVIA.Mercury.Library.Interface;
 
 namespace CYREVIA.Mercury.Library.Class

@@ -3,7 +3,6 @@ using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Interface;
-using CYREVIA.Mercury.Library.Events;
 
 
 namespace CYREVIA.Mercury.Library.Class

@@ -2,7 +2,6 @@ using System;
 
 using CYREVIA.Framework.DataBase;
 
-using CYREVIA.Mercury.Library.Exceptions;
 using CYREVIA.Mercury.Library.Attributes;
 
 namespace CYREVIA.Mercury.Library.Class {

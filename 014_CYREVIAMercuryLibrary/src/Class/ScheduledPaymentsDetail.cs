@@ -7,7 +7,6 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Globalization;
 
 namespace CYREVIA.Mercury.Library.Class
 {
@@ -130,7 +129,7 @@ namespace CYREVIA.Mercury.Library.Class
 		#endregion
 
 		#region [ Properties ScheduledPaymentsDetail ]
-        [ReadOnly]
+        [Attributes.ReadOnly]
 		[PrimaryKey]
         [PropertyDetails("Id", VarType.Decimal, -1)]
         [Hidden(false, false, true)]

@@ -5,11 +5,8 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Mercury.Library.Globalization;
-using CYREVIA.Mercury.Library.Class.Security;
 using System.ComponentModel;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Globalization;
 
 
 namespace CYREVIA.Mercury.Library.Class

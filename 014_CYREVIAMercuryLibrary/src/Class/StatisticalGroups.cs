@@ -14,7 +14,6 @@ using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.DataBase;
-using CYREVIA.Mercury.Library.Exceptions;
 using CYREVIA.Mercury.Library.Collections;
 
 using System.Data.OracleClient;
@@ -30,8 +29,8 @@ namespace CYREVIA.Mercury.Library.Class
     /// </summary>
     ///
     [Serializable]
-    [CrossReference("Empresa", "AddProvider", "GetProvider", "GetBoundProvider")]
-    [CrossReference("Condições", "AddConditions", "GetConditions", "GetBoundConditions")]
+    [Attributes.CrossReference("Empresa", "AddProvider", "GetProvider", "GetBoundProvider")]
+    [Attributes.CrossReference("Condições", "AddConditions", "GetConditions", "GetBoundConditions")]
     [ClassDetails("Grupos Estatísticos")]
     public sealed class StatisticalGroups : Base.Object
     {

@@ -14,7 +14,6 @@ using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.DataBase;
-using CYREVIA.Mercury.Library.Exceptions;
 using CYREVIA.Mercury.Library.Collections;
 
 #endregion

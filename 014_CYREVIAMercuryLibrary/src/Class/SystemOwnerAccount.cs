@@ -287,7 +287,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         [PrimaryKey()]
         [PropertyDetails("Id", VarType.Decimal, -1)]
-        [ReadOnly()]
+        [Attributes.ReadOnly()]
         [Hidden(false,true,true)]
         public decimal SYOA_ID
         {

@@ -4,7 +4,6 @@ using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Collections;
-using CYREVIA.Framework.Text;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
 

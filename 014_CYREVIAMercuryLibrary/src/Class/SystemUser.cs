@@ -4,9 +4,7 @@ using System.Data;
 using CYREVIA.Mercury.Library.Base; 
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.Library.Interface;
-using CYREVIA.Mercury.Library.Utils;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Encryption; 
 
 namespace CYREVIA.Mercury.Library.Class
 {

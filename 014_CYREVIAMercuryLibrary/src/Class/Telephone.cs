@@ -1,7 +1,6 @@
 #region USINGs
 
 using System;
-using CYREVIA.Mercury.DataObjects.Enum;
 
 #endregion
 

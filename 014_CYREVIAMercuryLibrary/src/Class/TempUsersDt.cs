@@ -1,14 +1,9 @@
 using System;
 using System.Data;
-using CYREVIA.Mercury.Library.DataObjects;
-using CYREVIA.Mercury.Library.Globalization;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Exceptions;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Framework.Text;
-using CYREVIA.Mercury.Library.Utility;
 
 namespace CYREVIA.Mercury.Library.Class
 {

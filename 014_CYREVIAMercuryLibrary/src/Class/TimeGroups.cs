@@ -19,7 +19,7 @@ namespace CYREVIA.Mercury.Library.Class
     [
 		Serializable(),
 		ClassDetails("Grupos de Tempo"),
-		CrossReference("Limite de Tempo", "AddTimeLimits", "GetTimeLimits", "GetBoundTimeLimits")
+		Attributes.CrossReference("Limite de Tempo", "AddTimeLimits", "GetTimeLimits", "GetBoundTimeLimits")
 	]
     public sealed class TimeGroups : global::CYREVIA.Mercury.Library.Base.Object
     {

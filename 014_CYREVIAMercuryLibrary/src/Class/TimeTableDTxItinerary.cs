@@ -4,12 +4,10 @@ using System.Data;
 
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
 
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Mercury.Library.Utility;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Resources;
 

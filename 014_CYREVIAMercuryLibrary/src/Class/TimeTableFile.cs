@@ -216,7 +216,7 @@ namespace CYREVIA.Mercury.Library.Class
         
         [PrimaryKey()]
         [PropertyDetails("Id", VarType.Decimal, -1)]
-        [ReadOnly()]
+        [Attributes.ReadOnly()]
         [Hidden(false, false, true)]
         public decimal TTF_ID
         {

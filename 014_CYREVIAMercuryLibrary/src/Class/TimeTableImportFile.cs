@@ -1,12 +1,13 @@
 using System;
 using System.Security.Cryptography;
-using CYREVIA.Framework.Text;
 using System.Data;
 using System.IO;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Framework.DataBase;
+using Object = System.Object;
+using FileReader = CYREVIA.Framework.IO.MemoryFile;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -4,7 +4,6 @@ using System.IO;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.DataBase;
-using CYREVIA.Mercury.Library.Globalization;
 using CYREVIA.Mercury.Library.Interface;
 
 namespace CYREVIA.Mercury.Library.Class

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
-using CYREVIA.Framework.Text;
 
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;

@@ -1,6 +1,5 @@
 using System;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Text;
 using CYREVIA.Framework.IO;
 using System.Data;
 using System.Data.OleDb;

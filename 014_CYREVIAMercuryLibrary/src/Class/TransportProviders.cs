@@ -13,7 +13,6 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Framework.Exceptions;
-using CYREVIA.Framework.Text;
 
 namespace CYREVIA.Mercury.Library.Class
 {

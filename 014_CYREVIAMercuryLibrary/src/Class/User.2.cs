@@ -4,10 +4,8 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Framework.Math;
-using CYREVIA.Mercury.Library.Class.TransferUserBalance;
 using System.Collections.Generic;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Framework.Encryption;
 
 namespace CYREVIA.Mercury.Library.Class
 {

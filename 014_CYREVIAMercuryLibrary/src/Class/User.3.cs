@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Framework.Math;
-using CYREVIA.Framework.Text;
-using CYREVIA.Mercury.Library.Help;
 using CYREVIA.Mercury.Globalization;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System.Data;
-using CYREVIA.Mercury.Library.Exceptions;
-using CYREVIA.Mercury.Globalization.Exceptions;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Mercury.Utility;
 

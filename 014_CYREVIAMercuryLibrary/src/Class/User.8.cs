@@ -2,12 +2,8 @@ using System;
 using System.Data;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.Utility.Util;
-using CYREVIA.Mercury.DataObjects.ExceptionList;
-using CYREVIA.Mercury.DataObjects.LogPool;
 using System.Security.Cryptography;
 using System.Collections.Generic;
-using CYREVIA.Mercury.Globalization.Class.App;
 
 namespace CYREVIA.Mercury.Library.Class
 {

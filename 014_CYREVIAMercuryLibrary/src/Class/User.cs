@@ -2,33 +2,9 @@
 
 using System;
 using System.Collections.Generic;
-using CYREVIA.Framework.DataBase.Interface;
-using CYREVIA.Framework.Text.Utilities;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.Library.Administrations;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Cards;
 using CYREVIA.Mercury.Library.Collections;
-using CYREVIA.Mercury.Library.Classification;
-using CYREVIA.Mercury.Library.Exception;
-using CYREVIA.Mercury.Library.FrameworkMigration;
-using CYREVIA.Mercury.Library.FrameworkMigration.Base;
-using CYREVIA.Mercury.Library.ModelLogTransaction;
-using CYREVIA.Mercury.Library.Parameters;
-using CYREVIA.Mercury.Library.Registration;
-using CYREVIA.Mercury.Library.Security.Application;
-using CYREVIA.Mercury.Library.Security.Cards;
-using CYREVIA.Mercury.Library.Security.Operation;
-using CYREVIA.Mercury.Library.Security.Roles;
-using CYREVIA.Mercury.Library.Security.Users;
-using CYREVIA.Mercury.Library.Stock.INR;
-using CYREVIA.Mercury.Library.Transport.TransportationProvider.TransportationProviderConfiguration;
-using CYREVIA.Mercury.Library.Transport.TransportationProvider.TransportationProviderStore;
-using CYREVIA.Mercury.Library.Transport.TransportationProvider.TransportationProviderTransport;
-using CYREVIA.Mercury.Library.Transport.TransportationProvider.TransportationProviderUsers;
-using CYREVIA.Mercury.Library.Utilities;
-using CYREVIA.Mercury.OldFrameworkLibrary;
-using CYREVIA.Mercury.Utility.Utilities;
 #endregion
 
 namespace CYREVIA.Mercury.Library.Class

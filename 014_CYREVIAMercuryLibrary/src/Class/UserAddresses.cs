@@ -1,6 +1,5 @@
 using System;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Collections.GenericCollection;
 using System.Data;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;

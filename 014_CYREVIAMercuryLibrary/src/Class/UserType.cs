@@ -5,6 +5,7 @@ using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Framework.DataBase;
 using System.Data;
+using Object = System.Object;
 
 namespace CYREVIA.Mercury.Library.Class
 {
@@ -104,7 +105,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// <summary>
         /// Propiedade UT_ID.
         /// </summary>
-        [PropertyDetails("Id", VarType.Decimal, -1), Required,Hidden(false,false,true),PrimaryKey, ReadOnly]
+        [PropertyDetails("Id", VarType.Decimal, -1), Required,Hidden(false,false,true),PrimaryKey, Attributes.ReadOnly]
         public decimal UT_ID
         {
             get

@@ -1,12 +1,9 @@
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.IO;
 using CYREVIA.Framework.Math;
-using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Exceptions;
-using CYREVIA.Mercury.Library.Library;
 using CYREVIA.Mercury.Library.Class;
 using System;
 using System.Configuration;

@@ -47,7 +47,7 @@ namespace CYREVIA.Mercury.Library.Class
 
         #endregion
         #region PROPERTYS
-        [Hidden(true,true,true),DefaultValue("PARENT"), PropertyDetails("Id", VarType.Decimal, -1), PrimaryKey, ReadOnly]
+        [Hidden(true,true,true),DefaultValue("PARENT"), PropertyDetails("Id", VarType.Decimal, -1), PrimaryKey, Attributes.ReadOnly]
         public decimal UT_ID
         {
             get

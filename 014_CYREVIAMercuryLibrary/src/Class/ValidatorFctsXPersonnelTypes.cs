@@ -6,7 +6,6 @@ using CYREVIA.Framework.Exceptions;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Mercury.Library.Exceptions;
 
 namespace CYREVIA.Mercury.Library.Class
 {
@@ -16,7 +15,7 @@ namespace CYREVIA.Mercury.Library.Class
       */
     [Serializable]
     [ClassDetails("Funções do Validador com Operador")]
-    [CrossReference("Funções do Validador", "ADDValidatorFunctions", "GetValidatorFunctions", "GetBoundValidatorFunctions")]
+    [Attributes.CrossReference("Funções do Validador", "ADDValidatorFunctions", "GetValidatorFunctions", "GetBoundValidatorFunctions")]
     public sealed class ValidatorFctsXPersonnelTypes : Base.Object
     {
         #region Queries

@@ -6,8 +6,6 @@ using System.Data.OleDb;
 using CYREVIA.Framework.DataBase;
 
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Mercury.Library.Reports;
-using CYREVIA.Mercury.Library.Business;
 
 namespace CYREVIA.Mercury.Library.Class
 {

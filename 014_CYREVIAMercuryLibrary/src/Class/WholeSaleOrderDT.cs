@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using CYREVIA.Mercury.Library.Attributes;
-using CYREVIA.Mercury.Library.Util;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
 

@@ -7,7 +7,6 @@ using CYREVIA.Mercury.Library.Class;
 using CYREVIA.Mercury.Globalization;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Utility;
 
 
 namespace CYREVIA.Mercury.Library.Class

@@ -1,12 +1,10 @@
 using System;
 using System.Collections;
 using System.Data.Common;
-using CYREVIA.Mercury.Library.DataObjects;
 using CYREVIA.Mercury.Library.Class;
 using System.Data.OracleClient;
 using System.Data.SqlClient;
 using CYREVIA.Mercury.Library;
-using CYREVIA.Mercury.Library.Text;
 
 namespace CYREVIA.Mercury.Library.Collections
 {

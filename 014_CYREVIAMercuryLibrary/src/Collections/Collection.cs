@@ -112,7 +112,7 @@ namespace CYREVIA.Mercury.Library.Collections
         public ReloadPeriodDTCollection() : base() { }
         public ReloadPeriodDTCollection(int Page, int NumberofRegs, String Filter)
             : base(typeof(CYREVIA.Mercury.Library.Class.ReloadPeriodDT), NumberofRegs, Page,
-                new object[] { (CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase().DataBaseType == DataBaseType.ORACLE) ? "SELECT " + 
+                new object[] { (CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase().DataBaseType == DataBaseType.Oracle) ? "SELECT " + 
 							"RPM_YEAR,RPM_PERIOD,ISS_ID,"+
 							"Cast(lpad(CAST(ISS_ID AS VARCHAR2(20)),3,'000') || lpad(CAST(APP_ID AS VARCHAR2(20)),5,'00000')as decimal) AS APP_ID,"+
 							"RPD_MAXRELOADS,RPD_MAXAMOUNT,RPD_STATUS,"+
@@ -131,7 +131,7 @@ namespace CYREVIA.Mercury.Library.Collections
         }
         public ReloadPeriodDTCollection(Boolean All)
             : base(typeof(CYREVIA.Mercury.Library.Class.ReloadPeriodDT),
-                new object[] { (CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase().DataBaseType == DataBaseType.ORACLE) ? "SELECT " + 
+                new object[] { (CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase().DataBaseType == DataBaseType.Oracle) ? "SELECT " + 
 							"RPM_YEAR,RPM_PERIOD,ISS_ID,"+
 							"Cast(lpad(CAST(ISS_ID AS VARCHAR2(20)),3,'000') || lpad(CAST(APP_ID AS VARCHAR2(20)),5,'00000')as decimal) AS APP_ID,"+
 							"RPD_MAXRELOADS,RPD_MAXAMOUNT,RPD_STATUS,"+

@@ -35,7 +35,7 @@ namespace CYREVIA.Mercury.Library.Collections
             throw new Exception("The method or operation is not implemented.");
         }
 
-        void ICollection.Ordenacao(string Coluna, ICollection.Direction ordenacao)
+        void ICollection.Ordenacao(string Coluna, Direction ordenacao)
         {
             throw new Exception("The method or operation is not implemented.");
         }

@@ -4,8 +4,6 @@ using CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.Library.Class;
 using CYREVIA.Mercury.DataObjects;
 using System.Data.OleDb;
-using CYREVIA.Mercury.Library.Collections.Specialized;
-using CYREVIA.Mercury.Library.Interface.Collection;
 
 namespace CYREVIA.Mercury.Library.Collections
 {

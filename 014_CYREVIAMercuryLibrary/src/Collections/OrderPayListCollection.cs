@@ -1,7 +1,6 @@
 using System.Collections;
 
 using CYREVIA.Mercury.Library.Class;
-using CYREVIA.Mercury.Library.DataObjects;
 
 
 namespace CYREVIA.Mercury.Library.Collections

@@ -41,7 +41,7 @@ namespace CYREVIA.Mercury.Library.Collections
         }
 
 
-        void ICollection.Ordenacao(string Coluna, ICollection.Direction ordenacao)
+        void ICollection.Ordenacao(string Coluna, Direction ordenacao)
         {
             throw new Exception("The method or operation is not implemented.");
         }

@@ -2,7 +2,6 @@ using System;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Framework.Text;
 
 namespace CYREVIA.Mercury.Library.Collections
 {

@@ -12,7 +12,7 @@ namespace CYREVIA.Mercury.Library.Collections
         public PersonnelFunctionsCollection() : base() { }
 		
         public PersonnelFunctionsCollection(int Page, int NumberofRegs, string Filter) 
-            :base(typeof(Class.PersonnelFunctions), NumberofRegs, Page, "SELECT PF_ID,PRST_ID,PF_DESC,PF_STATUS,PF_REGDATE,PF_REGUSER FROM PERSONNELFUNCTIONS " + Filter)
+            :base(typeof(PersonnelFunctions), NumberofRegs, Page, "SELECT PF_ID,PRST_ID,PF_DESC,PF_STATUS,PF_REGDATE,PF_REGUSER FROM PERSONNELFUNCTIONS " + Filter)
         { }
         
     }

@@ -12,10 +12,10 @@ namespace CYREVIA.Mercury.Library.Collections
         public PersonnelTypesCollection() : base() { }
 		
         public PersonnelTypesCollection(int Page, int NumberofRegs, string Filter) 
-            :base(typeof(Class.PersonnelTypes), NumberofRegs, Page, "SELECT PRST_ID,PRST_DESC,PRST_STATUS,PRST_REGDATE,PRST_REGUSER FROM PERSONNELTYPES " + Filter)
+            :base(typeof(PersonnelTypes), NumberofRegs, Page, "SELECT PRST_ID,PRST_DESC,PRST_STATUS,PRST_REGDATE,PRST_REGUSER FROM PERSONNELTYPES " + Filter)
         { }
         
-        public PersonnelTypesCollection(bool All) : base(typeof(Class.PersonnelTypes), 1000 , 1, "SELECT PRST_ID,PRST_DESC,PRST_STATUS,PRST_REGDATE,PRST_REGUSER FROM PERSONNELTYPES  " + (All ? " " : "WHERE PRST_STATUS = 'A'") + " ORDER BY PRST_DESC ")
+        public PersonnelTypesCollection(bool All) : base(typeof(PersonnelTypes), 1000 , 1, "SELECT PRST_ID,PRST_DESC,PRST_STATUS,PRST_REGDATE,PRST_REGUSER FROM PERSONNELTYPES  " + (All ? " " : "WHERE PRST_STATUS = 'A'") + " ORDER BY PRST_DESC ")
         { }
         
     }

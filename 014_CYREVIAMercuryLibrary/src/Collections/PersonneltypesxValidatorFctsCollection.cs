@@ -12,10 +12,10 @@ namespace CYREVIA.Mercury.Library.Collections
         public PersonneltypesxValidatorFctsCollection() : base() { }
 		
         public PersonneltypesxValidatorFctsCollection(int Page, int NumberofRegs, string Filter) 
-            :base(typeof(Class.PersonnelTypesxValidatorFcts), NumberofRegs, Page, "select TP_ID,PRST_ID,prst.VEHT_ID from PERSONNELTYPESXVALIDATORFCTS prst join vehicletypes vht on prst.veht_id = vht.veht_id where vht.veht_status ='A' " + Filter + " group by TP_ID,PRST_ID,prst.VEHT_ID")
+            :base(typeof(PersonnelTypesxValidatorFcts), NumberofRegs, Page, "select TP_ID,PRST_ID,prst.VEHT_ID from PERSONNELTYPESXVALIDATORFCTS prst join vehicletypes vht on prst.veht_id = vht.veht_id where vht.veht_status ='A' " + Filter + " group by TP_ID,PRST_ID,prst.VEHT_ID")
         { }
         
-        public PersonneltypesxValidatorFctsCollection(bool All) : base(typeof(Class.PersonnelTypesxValidatorFcts), "SELECT TP_ID,PRST_ID,VF_ID,VS_ID,prst.VEHT_ID,ACT_CODE,PTVF_SORTORDER FROM PERSONNELTYPESXVALIDATORFCTS prst join vehicletypes vht on prst.veht_id = vht.veht_id where vht.veht_status ='A'" + (All ? " " : ""))
+        public PersonneltypesxValidatorFctsCollection(bool All) : base(typeof(PersonnelTypesxValidatorFcts), "SELECT TP_ID,PRST_ID,VF_ID,VS_ID,prst.VEHT_ID,ACT_CODE,PTVF_SORTORDER FROM PERSONNELTYPESXVALIDATORFCTS prst join vehicletypes vht on prst.veht_id = vht.veht_id where vht.veht_status ='A'" + (All ? " " : ""))
         { }
         
     }

@@ -1,12 +1,10 @@
 using System;
 
-using CYREVIA.Framework.Text;
 
 using CYREVIA.Mercury.Library.Class;
-using CYREVIA.Mercury.Library.DataObjects;
 using CYREVIA.Mercury.Library.Interface;
 
-using Direction = CYREVIA.Mercury.Library.Interface.ICollection.Direction;
+using Direction = CYREVIA.Mercury.Library.Collections.Direction;
 
 namespace CYREVIA.Mercury.Library.Collections
 {

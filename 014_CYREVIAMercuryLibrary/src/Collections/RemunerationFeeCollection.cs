@@ -10,7 +10,6 @@ namespace CYREVIA.Mercury.Library.Collections
 	using System.Web;
 	using System.Web.Security;
 
-    using CYREVIA.Mercury.Library.DataObjects;
     using CYREVIA.Mercury.Library.Class;
 	
 
@@ -37,7 +36,7 @@ namespace CYREVIA.Mercury.Library.Collections
             throw new Exception("The method or operation is not implemented.");
         }
 
-        void ICollection.Ordenacao(string Coluna, ICollection.Direction ordenacao)
+        void ICollection.Ordenacao(string Coluna, Direction ordenacao)
         {
             throw new Exception("The method or operation is not implemented.");
         }

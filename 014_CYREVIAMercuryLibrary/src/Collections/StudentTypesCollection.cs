@@ -22,7 +22,7 @@ namespace CYREVIA.Mercury.Library.Collections
             : base(typeof(StudentTypes),
                         NumberofRegs,
                         Page,
-                        DataBase.Instance.CreateDatabase().DataBaseType == Framework.DataBase.DataBaseType.ORACLE
+                        DataBase.Instance.CreateDatabase().DataBaseType == Framework.DataBase.DataBaseType.Oracle
                         ? @"SELECT STUTP_ID, STUTP_DESC, STUTP_STATUS, STUTP_REGDATE, STUTP_REGUSER,ISS_ID,Cast(lpad(CAST(ISS_ID AS VARCHAR2(20)),3,'000') || lpad(CAST(APP_ID AS VARCHAR2(20)),5,'00000')as decimal) as APP_ID FROM STUDENTTYPES "
                         + Filter
                         : @"SELECT STUTP_ID, STUTP_DESC, STUTP_STATUS, STUTP_REGDATE, STUTP_REGUSER,ISS_ID,Cast(Replicate('0',3-LEN(ISS_ID)) + CAST(ISS_ID AS VARCHAR(20)) + Replicate('0',5-LEN(APP_ID)) + CAST(APP_ID AS VARCHAR(20)) as decimal) AS APP_ID FROM STUDENTTYPES "
@@ -38,7 +38,7 @@ namespace CYREVIA.Mercury.Library.Collections
             : base(typeof(StudentTypes),
                         1000,
                         1,
-                        DataBase.Instance.CreateDatabase().DataBaseType == Framework.DataBase.DataBaseType.ORACLE
+                        DataBase.Instance.CreateDatabase().DataBaseType == Framework.DataBase.DataBaseType.Oracle
                         ? @"SELECT STUTP_ID, STUTP_DESC, STUTP_STATUS, STUTP_REGDATE, STUTP_REGUSER,ISS_ID,Cast(lpad(CAST(ISS_ID AS VARCHAR2(20)),3,'000') || lpad(CAST(APP_ID AS VARCHAR2(20)),5,'00000')as decimal) as APP_ID FROM STUDENTTYPES "
                         + (All ? " " : "WHERE STUTP_STATUS = 'A'") + " ORDER BY STUTP_DESC "
                         : @"SELECT STUTP_ID, STUTP_DESC, STUTP_STATUS, STUTP_REGDATE, STUTP_REGUSER,ISS_ID,Cast(Replicate('0',3-LEN(ISS_ID)) + CAST(ISS_ID AS VARCHAR(20)) + Replicate('0',5-LEN(APP_ID)) + CAST(APP_ID AS VARCHAR(20)) as decimal) AS APP_ID FROM STUDENTTYPES "

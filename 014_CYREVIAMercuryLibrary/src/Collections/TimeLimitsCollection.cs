@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.Library.Class;
-using CYREVIA.Mercury.Library.Globalization;
 using ObjectBase = CYREVIA.Mercury.Library.Base.Object;
 using CYREVIA.Framework.DataBase;
 

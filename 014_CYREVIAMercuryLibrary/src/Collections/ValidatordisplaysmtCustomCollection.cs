@@ -1,9 +1,8 @@
 using System;
 
 using CYREVIA.Mercury.Library.Class;
-using CYREVIA.Mercury.Library.DataObjects;
 
-using Direction = CYREVIA.Mercury.Library.Interface.ICollection.Direction;
+using Direction = CYREVIA.Mercury.Library.Collections.Direction;
 
 namespace CYREVIA.Mercury.Library.Collections
 {

@@ -9,7 +9,6 @@ using CYREVIA.Mercury.DataObjects.QueryDictionaries.WebAdminExternalInterfaces;
 
 /*tabelas*/
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.DataObjects.DiagnosticWarning;
 
 namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
 {

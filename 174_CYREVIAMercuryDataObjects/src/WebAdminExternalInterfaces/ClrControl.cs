@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using CYREVIA.Framework.DataBase;
+using DataBase = CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries.WebAdminExternalInterfaces;
 
@@ -111,17 +112,17 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                     switch((ClrControlTd.Status)Convert.ToChar(pValues[ClrControlTd._CLRC_STATUS].ToString()))
                     {
 
-                        case ClrControlTd.Status.OPEN:
+                        case ClrControlTd.Status.Open:
                             result = ClrControlDo.ClrOpenProcess(pValues, tr);
                             stringResult = "OpenProcessSucessfuly";
                             break;
 
-                        case ClrControlTd.Status.CLOSE:
+                        case ClrControlTd.Status.Closed:
                             result = ClrControlDo.ClrFinalCloseProcess(pValues, tr);
                             stringResult = "CloseProcessSucessfuly";
                             break;
 
-                        case ClrControlTd.Status.PARTIAL:
+                        case ClrControlTd.Status.PartialClosed:
                             result = ClrControlDo.ClrPartialCloseProcess(pValues, tr);
                             stringResult = "PartialCloseProcessSucessfuly";
                             break;

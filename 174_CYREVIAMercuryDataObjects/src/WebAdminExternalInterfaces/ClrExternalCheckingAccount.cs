@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using CYREVIA.Framework.DataBase;
+using DataBase = CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries.WebAdminExternalInterfaces;
 

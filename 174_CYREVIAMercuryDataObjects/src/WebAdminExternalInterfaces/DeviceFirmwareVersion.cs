@@ -1,12 +1,8 @@
 using System;
 using System.Data;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.DataObjects.Extensions;
 using CYREVIA.Mercury.DataObjects.DataObjectsDo;
-using CYREVIA.Mercury.DataObjects.DataStructures;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.DataObjects.Utility;
-using CYREVIA.Mercury.DataObjects.SearchHelp;
 using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
@@ -43,7 +39,7 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
 			if (pResult.IsValid)
 			{
 				// Verifica o valor destes campos
-				decimal vFirmVersion = Extensions.Extensions.DBToDecimal(pValues[TableDefinitions.DeviceFirmwareVersionTd._DFV_VERSION]);
+				decimal vFirmVersion = Extensions.DBToDecimal(pValues[TableDefinitions.DeviceFirmwareVersionTd._DFV_VERSION]);
                 // The version must be a number greater than 0, so 0 and negative values are
                 // rejected.
                 if (vFirmVersion <= 0) pResult.InvalidField(TableDefinitions.DeviceFirmwareVersionTd._DFV_VERSION.Name, "Invalid", 0);

@@ -178,14 +178,14 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
 
                 foreach (DataField bZ_Field in pFilters.Keys)
                 {
-                    if (bZ_Field.DBType == DataBaseType.Numeric)
+                    if (bZ_Field.DBType == DataFieldType.Numeric)
                     {
                         // The name after ">>" must match the parameter name added to bZ_Fields on
                         // the next line.
                         bZ_Query = bZ_Query + " AND " + bZ_Field.Name + " = " + ">>" + bZ_Field.Name;
                         bZ_Fields.Add(bZ_Field.Name, pFilters[bZ_Field]);
                     }
-                    else if (bZ_Field.DBType == DataBaseType.Date)
+                    else if (bZ_Field.DBType == DataFieldType.Date)
                     {
                         // Both sides are truncated, so a date filter matches any time on that day.
                         bZ_Query = bZ_Query + " AND trunc(" + bZ_Field.Name + ") = " + " Trunc( >>" + bZ_Field.Name + " ) ";
@@ -243,12 +243,12 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
 
                 foreach (DataField bZ_Field in pFilters.Keys)
                 {
-                    if (bZ_Field.DBType == DataBaseType.Numeric)
+                    if (bZ_Field.DBType == DataFieldType.Numeric)
                     {
                         bZ_Query = bZ_Query + " AND " + bZ_Field.Name + " = " + ">>" + bZ_Field.Name;
                         bZ_Fields.Add(bZ_Field.Name, pFilters[bZ_Field]);
                     }
-                    else if (bZ_Field.DBType == DataBaseType.Date)
+                    else if (bZ_Field.DBType == DataFieldType.Date)
                     {
                         bZ_Query = bZ_Query + " AND trunc(" + bZ_Field.Name + ") = " + " Trunc( >>" + bZ_Field.Name + " ) ";
                         bZ_Fields.Add(bZ_Field.Name, pFilters[bZ_Field]);
@@ -306,8 +306,8 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
             try
             {
 
-                //Definir o STRING para DB2
-                if (pConnInfo.DataBaseType == DataBaseType.DB2.DBToUInt16())
+                //Definir o STRING para Oracle
+                if (pConnInfo.DataBaseType == DataBaseType.Oracle.DBToUInt16())
                 {
                     bZ_Query = string.Format(QueryDictionaries.WebAdminExternalInterfaces.EodProfilesQd.qApplications, "||");
                 }

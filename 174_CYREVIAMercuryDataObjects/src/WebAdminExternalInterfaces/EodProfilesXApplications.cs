@@ -55,12 +55,12 @@ public static class EodProfilesXApplications
                 // collection lists every row.
                 foreach (var df in pFilters.Keys)
                 {
-                    if (df.DBType == DataFieldTypes.DbNumber)
+                    if (df.DBType == DataFieldType.Number)
                     {
                         lSQL += " AND " + df.Name + " = " + ">>" + df.Name;
                         lFl.Add(df.Name, pFilters[df]);
                     }
-                    else if (df.DBType == DataFieldTypes.DbDate)
+                    else if (df.DBType == DataFieldType.Date)
                     {
                         // Both sides are truncated, so a date filter matches any time on the same
                         // day.

@@ -32,12 +32,12 @@ public static class EodProfilesXAppsXValCond
                 // upper-cased substrings.
                 foreach (var df in pFilters.Keys)
                 {
-                    if (df.DBType == DataFieldTypes.DbNumber)
+                    if (df.DBType == DataFieldType.Number)
                     {
                         lSQL += " AND " + df.Name + " = " + ">>" + df.Name;
                         lFl.Add(df.Name, pFilters[df]);
                     }
-                    else if (df.DBType == DataFieldTypes.DbDate)
+                    else if (df.DBType == DataFieldType.Date)
                     {
                         lSQL += " AND trunc(" + df.Name + ") = " + " Trunc( >>" + df.Name + " ) ";
                         lFl.Add(df.Name, pFilters[df]);

@@ -1,5 +1,6 @@
 using System;
 using CYREVIA.Framework.DataBase;
+using DataBase = CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System.Collections.Generic;
 using CYREVIA.Mercury.DataObjects.GarvaRo;

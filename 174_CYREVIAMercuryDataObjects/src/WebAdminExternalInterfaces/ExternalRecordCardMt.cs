@@ -18,7 +18,7 @@ using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 /// <summary>
 /// Helper for values read from the database.
 /// </summary>
-public static class Extensions
+internal static class Extensions
 {
     /// <summary>
     /// Faz a conversão de um conteúdo de um DataField para String... 

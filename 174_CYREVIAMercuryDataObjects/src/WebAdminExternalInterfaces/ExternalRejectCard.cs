@@ -30,14 +30,14 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                 csvQuery = ExternalRejectCardQd.qExternalRejectCardForTratament + " where 1 = 1 ";
                 foreach (DataField current in pERJC_Values.Keys)
                 {
-                    if (current.DBType == DataField.DataType.Numeric)
+                    if (current.DBType == DataFieldType.Numeric)
                     {
                         // Numeric fields are compared exactly through a ">>"-prefixed parameter
                         // named after the column; the value itself is bound, not concatenated.
                         csvQuery = csvQuery + " AND " + current.Name + " = " + ">>" + current.Name;
                         selectFields.Add(current.Name, pERJC_Values[current]);
                     }
-                    else if (current.DBType == DataField.DataType.DateTime)
+                    else if (current.DBType == DataFieldType.DateTime)
                     {
                         // Dates are compared by day: both sides are truncated, so 15:30 and 08:00
                         // on the same day match.

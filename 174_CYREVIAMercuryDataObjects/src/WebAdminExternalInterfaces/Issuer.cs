@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Text.RegularExpressions;
 using CYREVIA.Framework.DataBase;
+using DataBase = CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System.Collections.Generic;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries.WebAdminExternalInterfaces;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataBase.Queries;
 using System.Data.Common;
 
 using CYREVIA.Mercury.DataObjects.TableDefinitions;

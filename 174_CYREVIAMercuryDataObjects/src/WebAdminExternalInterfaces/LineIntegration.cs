@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using NetPro.DataObjects;
 using CYREVIA.Mercury.DataObjects;
 using System.Data;
 using CYREVIA.Framework.DataBase;

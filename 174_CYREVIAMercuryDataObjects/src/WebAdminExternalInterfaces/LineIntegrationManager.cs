@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataBase.Queries;
 using System.Data.Common;
 using System.Web;
 

@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.DataObjects.Extensions;
 using CYREVIA.Mercury.DataObjects.DataObjectsDo;
-using CYREVIA.Mercury.DataObjects.DataStructures;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.DataObjects.Utility;
-using CYREVIA.Mercury.DataObjects.SearchHelp;
 using CYREVIA.Framework.DataBase;
 using System.Collections.Generic;
-using CYREVIA.Mercury.DataObjects.ViewObjects;
 using CYREVIA.Mercury.DataObjects.DataObjectsDo;
 
 namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces

@@ -1,8 +1,6 @@
 using System;
 using CYREVIA.Mercury.DataObjects.DataObjectsDo;
-using CYREVIA.Mercury.DataObjects.Extensions;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.DataObjects.Utility;
 
 namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
 {

@@ -1,12 +1,8 @@
 using System;
 using System.Data;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.DataObjects.Extensions;
 using CYREVIA.Mercury.DataObjects.DataObjectsDo;
-using CYREVIA.Mercury.DataObjects.DataStructures;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.DataObjects.Utility;
-using CYREVIA.Mercury.DataObjects.SearchHelp;
 using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
@@ -42,8 +38,8 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
 			if (pResult.IsValid)
 			{
 				// Verifica o valor destes campos
-				decimal vQtyDaysValidity = Extensions.Extensions.DBToDecimal(pValues[TableDefinitions.SamValidityParameterTd._SVP_QTYDAYSVALIDITY]);
-				decimal vQtyDaysWarning = Extensions.Extensions.DBToDecimal(pValues[TableDefinitions.SamValidityParameterTd._SVP_QTYDAYSWARNING]);
+				decimal vQtyDaysValidity = Extensions.DBToDecimal(pValues[TableDefinitions.SamValidityParameterTd._SVP_QTYDAYSVALIDITY]);
+				decimal vQtyDaysWarning = Extensions.DBToDecimal(pValues[TableDefinitions.SamValidityParameterTd._SVP_QTYDAYSWARNING]);
 				// Both day counts must be positive.
 				if (vQtyDaysValidity <= 0) pResult.InvalidField(TableDefinitions.SamValidityParameterTd._SVP_QTYDAYSVALIDITY.Name, "Invalid", 0);
 				if (vQtyDaysWarning <= 0) pResult.InvalidField(TableDefinitions.SamValidityParameterTd._SVP_QTYDAYSWARNING.Name, "Invalid", 0);

@@ -1,11 +1,7 @@
 using System;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.DataObjects.Extensions;
 using CYREVIA.Mercury.DataObjects.DataObjectsDo;
-using CYREVIA.Mercury.DataObjects.DataStructures;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.DataObjects.Utility;
-using CYREVIA.Mercury.DataObjects.SearchHelp;
 using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces

@@ -2,10 +2,7 @@ using System;
 using System.Data;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.DataObjectsDo;
-using CYREVIA.Mercury.DataObjects.DataStructures;
-using CYREVIA.Mercury.DataObjects.Extensions;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.DataObjects.Utility;
 
 namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
 {

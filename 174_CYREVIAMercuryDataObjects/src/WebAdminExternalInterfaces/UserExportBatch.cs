@@ -1,5 +1,6 @@
 using System;
 using CYREVIA.Framework.DataBase;
+using DataBase = CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System.Collections.Generic;
 using CYREVIA.Mercury.DataObjects.GarvaRo;
@@ -35,12 +36,12 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
 
                 foreach (DataField property in pUREB_Values.Keys)
                 {
-                    if (property.DBType == DBTypeEnum.Integer)
+                    if (property.DBType == DataFieldType.Integer)
                     {
                         query += " AND UEB." + property.Name + " = " + " >>" + property.Name;
                         fieldList.Add(property.Name, pUREB_Values[property]);
                     }
-                    else if (property.DBType == DBTypeEnum.DateTime)
+                    else if (property.DBType == DataFieldType.DateTime)
                     {
                         query += " AND trunc(UEB." + property.Name + ") = " + " Trunc( >>" + property.Name + " ) ";
                         fieldList.Add(property.Name, pUREB_Values[property]);

@@ -112,7 +112,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects.Finger
                     // Only the first line is read and decrypted, so the whole encrypted document
                     // must sit on one line of the file.
                     _data = sr.ReadLine();
-                    _data = CYREVIA.Framework.Encryption.Crypto.Decrypt(_data);
+                    _data = CYREVIA.Mercury.Utility.Crypto.Decrypt(_data);
 
                     Doc.LoadXml(_data);
 

@@ -85,7 +85,7 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
                     pValues.Add(ExternalRecordCardMtTd._ERCM_ID, seqData);
                     foreach (DataField field in pValues.Keys)
                     {
-                        insCmd.Fields.Add(field.Name, pValues[field], field.DBType);
+                        insCmd.Fields.Add(field.Name, pValues[field], (ItemType)field.DBType);
                     }
                     result.Trace("ExternalRecordCardMtDo: Executando o Insert");
                     insCmd.Execute(pTransaction);

@@ -73,27 +73,27 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
 
         private static ObjectMeldaNex _Semester = new ObjectMeldaNex("9", "Semestre(s)");
 
-        private static DataField gRegisterType = new DataField("RegisterType", DataSourceType.STRING);
+        private static DataField gRegisterType = new DataField("RegisterType", DataFieldType.String);
 
-        private static DataField gERCM_ID = new DataField("ERCM_ID", DataSourceType.NUMBER);
+        private static DataField gERCM_ID = new DataField("ERCM_ID", DataFieldType.Number);
 
-        private static DataField gSIGNATURE = new DataField("SIGNATURE", DataSourceType.STRING);
+        private static DataField gSIGNATURE = new DataField("SIGNATURE", DataFieldType.String);
 
-        private static DataField gREC_STATUS = new DataField("REC_STATUS", DataSourceType.STRING);
+        private static DataField gREC_STATUS = new DataField("REC_STATUS", DataFieldType.String);
 
-        private static DataField gREC_DATE = new DataField("REC_DATE", DataSourceType.NUMBER);
+        private static DataField gREC_DATE = new DataField("REC_DATE", DataFieldType.Number);
 
-        private static DataField gERJT_ID = new DataField("ERJT_ID", DataSourceType.STRING);
+        private static DataField gERJT_ID = new DataField("ERJT_ID", DataFieldType.String);
 
-        private static DataField gUSR_DOCNUMBER_CPF = new DataField("USR_DOCNUMBER_CPF", DataSourceType.NUMBER);
+        private static DataField gUSR_DOCNUMBER_CPF = new DataField("USR_DOCNUMBER_CPF", DataFieldType.Number);
 
-        private static DataField gUSR_DOCNUMBER_RG = new DataField("USR_DOCNUMBER_RG", DataSourceType.STRING);
+        private static DataField gUSR_DOCNUMBER_RG = new DataField("USR_DOCNUMBER_RG", DataFieldType.String);
 
-        private static DataField gSOLICITATION_DATE = new DataField("SOLICITATION_DATE", DataSourceType.DATE);
+        private static DataField gSOLICITATION_DATE = new DataField("SOLICITATION_DATE", DataFieldType.Date);
 
-        private static DataField gACTION = new DataField("ACTION", DataSourceType.STRING);
+        private static DataField gACTION = new DataField("ACTION", DataFieldType.String);
 
-        private static DataField gHLR_EXTCODE = new DataField("HLR_EXTCODE", DataSourceType.NUMBER);
+        private static DataField gHLR_EXTCODE = new DataField("HLR_EXTCODE", DataFieldType.Number);
         #endregion
 
         #region Propriedades

@@ -6,7 +6,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
     /// Mantém centralizado todas as queries da tabela HOTLISTREASON
     /// 
     /// </summary>
-    public static class HotListReasonQd
+    public static partial class HotListReasonQd
     {
         #region qHotListReasonByExtcode
         /// <summary>

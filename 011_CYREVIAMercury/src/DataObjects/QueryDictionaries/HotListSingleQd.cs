@@ -5,18 +5,8 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
     /// <summary>
     /// Query Dictionary - HotListSingle
     /// </summary>	
-    public class HotListSingleQd
+    public partial class HotListSingleQd
     {
-        #region Verifica se um determinado cartao esta na lista de bloqueados      
-        public static string qCheckCardIsInHotList
-        {
-            get
-            {
-                return @"SELECT Count(ISS_ID) FROM HotListSingle WHERE ISS_ID = >>ISS_ID AND CD_ID = >>CD_ID AND CRD_SNR = >>CRD_SNR";
-            }
-        }
-        #endregion
-
         #region Retorna os dados da HotListSingle de um determinado cartao      
         public static string qHotListSingleByCard
         {

@@ -1,7 +1,7 @@
 namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 {
     #region 13/03/2017 - Jira 4127
-    public static class UserAddressesQd
+    public static partial class UserAddressesQd
     {
         /// <summary>
         /// Status is a bound parameter, so the caller decides which address status counts.

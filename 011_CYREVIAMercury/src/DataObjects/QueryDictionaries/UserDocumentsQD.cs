@@ -1,6 +1,6 @@
 namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 {
-    public static class UserDocumentsQd
+    public static partial class UserDocumentsQd
     {
         #region 11/08/2016 - JIRA 2301
         /// <summary>

@@ -4,7 +4,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
     /// Static SQL texts for selecting cardholders. Tokens written as &gt;&gt;NAME are placeholders
     /// that a caller must replace before execution; the texts hold no bind parameters of their own.
     /// </summary>
-    public static class UserQd
+    public static partial class UserQd
     {
         #region PUBLIC PROPERTIES
         public static string qUserbyUserId

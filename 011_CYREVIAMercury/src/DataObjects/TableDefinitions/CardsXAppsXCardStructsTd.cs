@@ -196,29 +196,29 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// written into SQL. Renaming a column or changing its type here alters every query that is
         /// built from these definitions.
         /// </summary>
-        private static DataField gISS_ID = new DataField("ISS_ID", DataField.DataFieldType.Numeric);
-        private static DataField gCD_ID = new DataField("CD_ID", DataField.DataFieldType.Numeric);
-        private static DataField gCRD_SNR = new DataField("CRD_SNR", DataField.DataFieldType.Numeric);
-        private static DataField gUSR_ID = new DataField("USR_ID", DataField.DataFieldType.Numeric);
-        private static DataField gCI_ID = new DataField("CI_ID", DataField.DataFieldType.Numeric);
-        private static DataField gAPP_ISS_ID = new DataField("APP_ISS_ID", DataField.DataFieldType.Numeric);
-        private static DataField gAPP_ID = new DataField("APP_ID", DataField.DataFieldType.Numeric);
-        private static DataField gCIAPP_SEQNBR = new DataField("CIAPP_SEQNBR", DataField.DataFieldType.Numeric);
+        private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Numeric);
+        private static DataField gCD_ID = new DataField("CD_ID", DataFieldType.Numeric);
+        private static DataField gCRD_SNR = new DataField("CRD_SNR", DataFieldType.Numeric);
+        private static DataField gUSR_ID = new DataField("USR_ID", DataFieldType.Numeric);
+        private static DataField gCI_ID = new DataField("CI_ID", DataFieldType.Numeric);
+        private static DataField gAPP_ISS_ID = new DataField("APP_ISS_ID", DataFieldType.Numeric);
+        private static DataField gAPP_ID = new DataField("APP_ID", DataFieldType.Numeric);
+        private static DataField gCIAPP_SEQNBR = new DataField("CIAPP_SEQNBR", DataFieldType.Numeric);
         /// <summary>
         /// The sector number and the BU sector number are separate numeric columns, and both are
         /// typed Numeric, so any value written to them must be numeric.
         /// </summary>
-        private static DataField gCRDAPPCS_SCTNBR = new DataField("CRDAPPCS_SCTNBR", DataField.DataFieldType.Numeric);
-        private static DataField gCRDAPPCS_BU_SCTNBR = new DataField("CRDAPPCS_BU_SCTNBR", DataField.DataFieldType.Numeric);
-        private static DataField gCRDAPPCS_SAMID = new DataField("CRDAPPCS_SAMID", DataField.DataFieldType.Numeric);
-        private static DataField gCRDAPPCS_SAMCOUNTER = new DataField("CRDAPPCS_SAMCOUNTER", DataField.DataFieldType.Numeric);
+        private static DataField gCRDAPPCS_SCTNBR = new DataField("CRDAPPCS_SCTNBR", DataFieldType.Numeric);
+        private static DataField gCRDAPPCS_BU_SCTNBR = new DataField("CRDAPPCS_BU_SCTNBR", DataFieldType.Numeric);
+        private static DataField gCRDAPPCS_SAMID = new DataField("CRDAPPCS_SAMID", DataFieldType.Numeric);
+        private static DataField gCRDAPPCS_SAMCOUNTER = new DataField("CRDAPPCS_SAMCOUNTER", DataFieldType.Numeric);
         /// <summary>
         /// The status is typed Alphanumeric, which matches the single-letter codes such as 'A' that
         /// other tables use for status.
         /// </summary>
-        private static DataField gCRDAPPCS_STATUS = new DataField("CRDAPPCS_STATUS", DataField.DataFieldType.Alphanumeric);
-        private static DataField gCRDAPPCS_REGDATE = new DataField("CRDAPPCS_REGDATE", DataField.DataFieldType.Date);
-        private static DataField gCRDAPPCS_REGUSER = new DataField("CRDAPPCS_REGUSER", DataField.DataFieldType.Alphanumeric);
+        private static DataField gCRDAPPCS_STATUS = new DataField("CRDAPPCS_STATUS", DataFieldType.Alphanumeric);
+        private static DataField gCRDAPPCS_REGDATE = new DataField("CRDAPPCS_REGDATE", DataFieldType.Date);
+        private static DataField gCRDAPPCS_REGUSER = new DataField("CRDAPPCS_REGUSER", DataFieldType.Alphanumeric);
         #endregion PRIVATE PROPERTIES
     }
 }

@@ -86,10 +86,10 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// The log type is typed Alphanumeric and the date is typed Date, and both are written into
         /// SQL according to those types.
         /// </summary>
-        private static DataField gECRDL_ID = new DataField("ECRDL_ID", DataField.DataFieldType.Numeric);
-        private static DataField gECRDL_TYPE = new DataField("ECRDL_TYPE", DataField.DataFieldType.Alphanumeric);
-        private static DataField gECRDL_DESC = new DataField("ECRDL_DESC", DataField.DataFieldType.Alphanumeric);
-        private static DataField gECRDL_DATE = new DataField("ECRDL_DATE", DataField.DataFieldType.Date);
+        private static DataField gECRDL_ID = new DataField("ECRDL_ID", DataFieldType.Numeric);
+        private static DataField gECRDL_TYPE = new DataField("ECRDL_TYPE", DataFieldType.Alphanumeric);
+        private static DataField gECRDL_DESC = new DataField("ECRDL_DESC", DataFieldType.Alphanumeric);
+        private static DataField gECRDL_DATE = new DataField("ECRDL_DATE", DataFieldType.Date);
         #endregion PRIVATE PROPERTIES
     }
 }

@@ -119,12 +119,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         #region PRIVATE PROPERTIES
         
  
-        private static DataField gEFE_ID = new DataField("EFE_ID", DataField.DataFieldType.Numeric);
-        private static DataField gEFE_FILENAME = new DataField("EFE_FILENAME", DataField.DataFieldType.Alphanumeric);
-        private static DataField gEFE_REGQTY = new DataField("EFE_REGQTY", DataField.DataFieldType.Numeric);
-        private static DataField gEFE_HASH = new DataField("EFE_HASH", DataField.DataFieldType.Alphanumeric);
-        private static DataField gEFT_ID = new DataField("EFT_ID", DataField.DataFieldType.Numeric);
-        private static DataField gEFE_FILESEQUENCES = new DataField("EFE_FILESEQUENCES", DataField.DataFieldType.Numeric);
+        private static DataField gEFE_ID = new DataField("EFE_ID", DataFieldType.Numeric);
+        private static DataField gEFE_FILENAME = new DataField("EFE_FILENAME", DataFieldType.Alphanumeric);
+        private static DataField gEFE_REGQTY = new DataField("EFE_REGQTY", DataFieldType.Numeric);
+        private static DataField gEFE_HASH = new DataField("EFE_HASH", DataFieldType.Alphanumeric);
+        private static DataField gEFT_ID = new DataField("EFT_ID", DataFieldType.Numeric);
+        private static DataField gEFE_FILESEQUENCES = new DataField("EFE_FILESEQUENCES", DataFieldType.Numeric);
 
         /// <summary>
         /// A single-column key. The trailing commas in these initializers are legal C# and add no

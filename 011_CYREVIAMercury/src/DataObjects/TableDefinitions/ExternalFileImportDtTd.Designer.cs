@@ -11,13 +11,13 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         #region DataFieldObjects
         private static CYREVIA.Mercury.DataObjects.DataField gEFID_ID = new CYREVIA.Mercury.DataObjects.DataField("EFID_ID");		// table PK
         private static CYREVIA.Mercury.DataObjects.DataField gEFI_ID = new CYREVIA.Mercury.DataObjects.DataField("EFI_ID");
-        private static CYREVIA.Mercury.DataObjects.DataField gEFID_LINE = new CYREVIA.Mercury.DataObjects.DataField("EFID_LINE", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
-        private static CYREVIA.Mercury.DataObjects.DataField gEFID_ERROR = new CYREVIA.Mercury.DataObjects.DataField("EFID_ERROR", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
-        private static CYREVIA.Mercury.DataObjects.DataField gEFID_STATUS = new CYREVIA.Mercury.DataObjects.DataField("EFID_STATUS", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
-        private static CYREVIA.Mercury.DataObjects.DataField gEFID_REGDATE = new CYREVIA.Mercury.DataObjects.DataField("EFID_REGDATE", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Date);
-        private static CYREVIA.Mercury.DataObjects.DataField gEFID_REGDATEINI = new CYREVIA.Mercury.DataObjects.DataField("EFID_REGDATEINI", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Date);
-        private static CYREVIA.Mercury.DataObjects.DataField gEFID_REGDATEEND = new CYREVIA.Mercury.DataObjects.DataField("EFID_REGDATEEND", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Date);
-        private static CYREVIA.Mercury.DataObjects.DataField gEFID_REGUSER = new CYREVIA.Mercury.DataObjects.DataField("EFID_REGUSER", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gEFID_LINE = new CYREVIA.Mercury.DataObjects.DataField("EFID_LINE", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gEFID_ERROR = new CYREVIA.Mercury.DataObjects.DataField("EFID_ERROR", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gEFID_STATUS = new CYREVIA.Mercury.DataObjects.DataField("EFID_STATUS", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gEFID_REGDATE = new CYREVIA.Mercury.DataObjects.DataField("EFID_REGDATE", CYREVIA.Mercury.DataObjects.DataFieldType.Date);
+        private static CYREVIA.Mercury.DataObjects.DataField gEFID_REGDATEINI = new CYREVIA.Mercury.DataObjects.DataField("EFID_REGDATEINI", CYREVIA.Mercury.DataObjects.DataFieldType.Date);
+        private static CYREVIA.Mercury.DataObjects.DataField gEFID_REGDATEEND = new CYREVIA.Mercury.DataObjects.DataField("EFID_REGDATEEND", CYREVIA.Mercury.DataObjects.DataFieldType.Date);
+        private static CYREVIA.Mercury.DataObjects.DataField gEFID_REGUSER = new CYREVIA.Mercury.DataObjects.DataField("EFID_REGUSER", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
         private static readonly List<DataField> _PKFields = new List<CYREVIA.Mercury.DataObjects.DataField>()
         {
             gEFID_ID																// table PK

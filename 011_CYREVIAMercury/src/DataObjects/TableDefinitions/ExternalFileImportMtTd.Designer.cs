@@ -10,21 +10,21 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         #endregion
         #region DataFieldObjects
         private static CYREVIA.Mercury.DataObjects.DataField gEFI_ID = new CYREVIA.Mercury.DataObjects.DataField("EFI_ID");		// table PK
-        private static CYREVIA.Mercury.DataObjects.DataField gEFI_FILENAME = new CYREVIA.Mercury.DataObjects.DataField("EFI_FILENAME", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gEFI_FILENAME = new CYREVIA.Mercury.DataObjects.DataField("EFI_FILENAME", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
         private static CYREVIA.Mercury.DataObjects.DataField gEFI_REGQTY = new CYREVIA.Mercury.DataObjects.DataField("EFI_REGQTY");
-        private static CYREVIA.Mercury.DataObjects.DataField gEFI_HASH = new CYREVIA.Mercury.DataObjects.DataField("EFI_HASH", CYREVIA.Mercury.DataObjects.DataField.TipoDato.NameValue);
+        private static CYREVIA.Mercury.DataObjects.DataField gEFI_HASH = new CYREVIA.Mercury.DataObjects.DataField("EFI_HASH", CYREVIA.Mercury.DataObjects.DataFieldType.String);
         private static CYREVIA.Mercury.DataObjects.DataField gEFI_FILESIZE = new CYREVIA.Mercury.DataObjects.DataField("EFI_FILESIZE");
-        private static CYREVIA.Mercury.DataObjects.DataField gEFI_TYPE = new CYREVIA.Mercury.DataObjects.DataField("EFI_TYPE", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
-        private static CYREVIA.Mercury.DataObjects.DataField gEFI_EXTCODE = new CYREVIA.Mercury.DataObjects.DataField("EFI_EXTCODE", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
-        private static CYREVIA.Mercury.DataObjects.DataField gEFI_STATUS = new CYREVIA.Mercury.DataObjects.DataField("EFI_STATUS", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
-        private static CYREVIA.Mercury.DataObjects.DataField gEFI_REGDATE = new CYREVIA.Mercury.DataObjects.DataField("EFI_REGDATE", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Date);
-        private static CYREVIA.Mercury.DataObjects.DataField gEFI_REGUSER = new CYREVIA.Mercury.DataObjects.DataField("EFI_REGUSER", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gEFI_TYPE = new CYREVIA.Mercury.DataObjects.DataField("EFI_TYPE", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gEFI_EXTCODE = new CYREVIA.Mercury.DataObjects.DataField("EFI_EXTCODE", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gEFI_STATUS = new CYREVIA.Mercury.DataObjects.DataField("EFI_STATUS", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gEFI_REGDATE = new CYREVIA.Mercury.DataObjects.DataField("EFI_REGDATE", CYREVIA.Mercury.DataObjects.DataFieldType.Date);
+        private static CYREVIA.Mercury.DataObjects.DataField gEFI_REGUSER = new CYREVIA.Mercury.DataObjects.DataField("EFI_REGUSER", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
         private static CYREVIA.Mercury.DataObjects.DataField gEFI_VERSION = new CYREVIA.Mercury.DataObjects.DataField("EFI_VERSION");
-        private static CYREVIA.Mercury.DataObjects.DataField gQTD_STATUS_A = new CYREVIA.Mercury.DataObjects.DataField("QTD_STATUS_A", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
-        private static CYREVIA.Mercury.DataObjects.DataField gQTD_STATUS_W = new CYREVIA.Mercury.DataObjects.DataField("QTD_STATUS_W", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
-        private static CYREVIA.Mercury.DataObjects.DataField gQTD_STATUS_E = new CYREVIA.Mercury.DataObjects.DataField("QTD_STATUS_E", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
-        private static CYREVIA.Mercury.DataObjects.DataField gQTD_STATUS_R = new CYREVIA.Mercury.DataObjects.DataField("QTD_STATUS_R", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
-        private static CYREVIA.Mercury.DataObjects.DataField gQTD_TOTAL = new CYREVIA.Mercury.DataObjects.DataField("QTD_TOTAL", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gQTD_STATUS_A = new CYREVIA.Mercury.DataObjects.DataField("QTD_STATUS_A", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gQTD_STATUS_W = new CYREVIA.Mercury.DataObjects.DataField("QTD_STATUS_W", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gQTD_STATUS_E = new CYREVIA.Mercury.DataObjects.DataField("QTD_STATUS_E", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gQTD_STATUS_R = new CYREVIA.Mercury.DataObjects.DataField("QTD_STATUS_R", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gQTD_TOTAL = new CYREVIA.Mercury.DataObjects.DataField("QTD_TOTAL", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
         private static readonly List<DataField> _PKFields = new List<CYREVIA.Mercury.DataObjects.DataField>()
         {
             gEFI_ID																	// table PK

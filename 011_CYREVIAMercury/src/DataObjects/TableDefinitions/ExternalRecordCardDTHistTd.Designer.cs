@@ -11,9 +11,9 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         #region DataFieldObjects
         private static CYREVIA.Mercury.DataObjects.DataField gERCDH_ID = new CYREVIA.Mercury.DataObjects.DataField("ERCDH_ID");		// table PK
         private static CYREVIA.Mercury.DataObjects.DataField gERCD_ID = new CYREVIA.Mercury.DataObjects.DataField("ERCD_ID");
-        private static CYREVIA.Mercury.DataObjects.DataField gERCDH_STATUS = new CYREVIA.Mercury.DataObjects.DataField("ERCDH_STATUS", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
-        private static CYREVIA.Mercury.DataObjects.DataField gERCDH_REGDATE = new CYREVIA.Mercury.DataObjects.DataField("ERCDH_REGDATE", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Date);
-        private static CYREVIA.Mercury.DataObjects.DataField gERCDH_REGUSER = new CYREVIA.Mercury.DataObjects.DataField("ERCDH_REGUSER", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gERCDH_STATUS = new CYREVIA.Mercury.DataObjects.DataField("ERCDH_STATUS", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gERCDH_REGDATE = new CYREVIA.Mercury.DataObjects.DataField("ERCDH_REGDATE", CYREVIA.Mercury.DataObjects.DataFieldType.Date);
+        private static CYREVIA.Mercury.DataObjects.DataField gERCDH_REGUSER = new CYREVIA.Mercury.DataObjects.DataField("ERCDH_REGUSER", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
 
         private static readonly List<DataField> _PKFields = new List<CYREVIA.Mercury.DataObjects.DataField>()
         {

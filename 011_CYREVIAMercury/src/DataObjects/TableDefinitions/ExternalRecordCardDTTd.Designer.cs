@@ -16,11 +16,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         private static CYREVIA.Mercury.DataObjects.DataField gCRD_SNR = new CYREVIA.Mercury.DataObjects.DataField("CRD_SNR");
         private static CYREVIA.Mercury.DataObjects.DataField gERCD_CTE_ID = new CYREVIA.Mercury.DataObjects.DataField("ERCD_CTE_ID");
         private static CYREVIA.Mercury.DataObjects.DataField gERCD_TEMPLATEVERSION = new CYREVIA.Mercury.DataObjects.DataField("ERCD_TEMPLATEVERSION");
-        private static CYREVIA.Mercury.DataObjects.DataField gERCD_USR_BIRTHDATE = new CYREVIA.Mercury.DataObjects.DataField("ERCD_USR_BIRTHDATE", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Date);
-        private static CYREVIA.Mercury.DataObjects.DataField gERCD_ERROR = new CYREVIA.Mercury.DataObjects.DataField("ERCD_ERROR", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
-        private static CYREVIA.Mercury.DataObjects.DataField gERCD_STATUS = new CYREVIA.Mercury.DataObjects.DataField("ERCD_STATUS", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
-        private static CYREVIA.Mercury.DataObjects.DataField gERCD_REGDATE = new CYREVIA.Mercury.DataObjects.DataField("ERCD_REGDATE", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Date);
-        private static CYREVIA.Mercury.DataObjects.DataField gERCD_REGUSER = new CYREVIA.Mercury.DataObjects.DataField("ERCD_REGUSER", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gERCD_USR_BIRTHDATE = new CYREVIA.Mercury.DataObjects.DataField("ERCD_USR_BIRTHDATE", CYREVIA.Mercury.DataObjects.DataFieldType.Date);
+        private static CYREVIA.Mercury.DataObjects.DataField gERCD_ERROR = new CYREVIA.Mercury.DataObjects.DataField("ERCD_ERROR", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gERCD_STATUS = new CYREVIA.Mercury.DataObjects.DataField("ERCD_STATUS", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gERCD_REGDATE = new CYREVIA.Mercury.DataObjects.DataField("ERCD_REGDATE", CYREVIA.Mercury.DataObjects.DataFieldType.Date);
+        private static CYREVIA.Mercury.DataObjects.DataField gERCD_REGUSER = new CYREVIA.Mercury.DataObjects.DataField("ERCD_REGUSER", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
 
         private static readonly List<DataField> _PKFields = new List<CYREVIA.Mercury.DataObjects.DataField>()
         {

@@ -9,10 +9,10 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         #endregion
         #region DataFieldObjects
         private static CYREVIA.Mercury.DataObjects.DataField gERCM_ID = new CYREVIA.Mercury.DataObjects.DataField("ERCM_ID");		// table PK
-        private static CYREVIA.Mercury.DataObjects.DataField gERCM_DATE = new CYREVIA.Mercury.DataObjects.DataField("ERCM_DATE", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Date);
-        private static CYREVIA.Mercury.DataObjects.DataField gERCM_STATUS = new CYREVIA.Mercury.DataObjects.DataField("ERCM_STATUS", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
-        private static CYREVIA.Mercury.DataObjects.DataField gERCM_REGDATE = new CYREVIA.Mercury.DataObjects.DataField("ERCM_REGDATE", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Date);
-        private static CYREVIA.Mercury.DataObjects.DataField gERCM_REGUSER = new CYREVIA.Mercury.DataObjects.DataField("ERCM_REGUSER", CYREVIA.Mercury.DataObjects.DataField.TipoDato.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gERCM_DATE = new CYREVIA.Mercury.DataObjects.DataField("ERCM_DATE", CYREVIA.Mercury.DataObjects.DataFieldType.Date);
+        private static CYREVIA.Mercury.DataObjects.DataField gERCM_STATUS = new CYREVIA.Mercury.DataObjects.DataField("ERCM_STATUS", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
+        private static CYREVIA.Mercury.DataObjects.DataField gERCM_REGDATE = new CYREVIA.Mercury.DataObjects.DataField("ERCM_REGDATE", CYREVIA.Mercury.DataObjects.DataFieldType.Date);
+        private static CYREVIA.Mercury.DataObjects.DataField gERCM_REGUSER = new CYREVIA.Mercury.DataObjects.DataField("ERCM_REGUSER", CYREVIA.Mercury.DataObjects.DataFieldType.Text);
         private static CYREVIA.Mercury.DataObjects.DataField gERCM_FILENAME = new CYREVIA.Mercury.DataObjects.DataField("ERCM_FILENAME");
         private static CYREVIA.Mercury.DataObjects.DataField gERCM_REGQTY = new CYREVIA.Mercury.DataObjects.DataField("ERCM_REGQTY");
         #endregion

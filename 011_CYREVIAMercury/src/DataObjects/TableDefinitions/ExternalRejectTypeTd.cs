@@ -12,7 +12,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         #region ExternalReject fields
 
         private static readonly DataField gERJT_ID = new DataField("ERJT_ID");
-        private static readonly DataField gERJT_DESC = new DataField("ERJT_DESC",DataField.TypeEnum.String);
+        private static readonly DataField gERJT_DESC = new DataField("ERJT_DESC",DataFieldType.String);
 
         #endregion
 

@@ -13,7 +13,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         #region UserExport fields
 
         private static readonly DataField gUSREB_ID = new DataField("USREB_ID");
-        private static readonly DataField gUSREB_DATE = new DataField("USREB_DATE", DataField.TypeEnum.DateTime);
+        private static readonly DataField gUSREB_DATE = new DataField("USREB_DATE", DataFieldType.DateTime);
         private static readonly DataField gUSREB_REGQTY = new DataField("USREB_REGQTY"); 
         private static readonly DataField gUSREB_FILENAME = new DataField("USREB_FILENAME");
 

@@ -11,11 +11,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
         private static readonly DataField gUSREH_ID = new DataField("USREH_ID");
         private static readonly DataField gUSRE_ID = new DataField("USRE_ID");
-        private static readonly DataField gUSREH_COMMENT = new DataField("USREH_COMMENT", DataField.TypeEnum.String);
+        private static readonly DataField gUSREH_COMMENT = new DataField("USREH_COMMENT", DataFieldType.String);
         private static readonly DataField gUSRES_ID = new DataField("USRES_ID");
-        private static readonly DataField gUSREH_STATUS = new DataField("USREH_STATUS", DataField.TypeEnum.String);
-        private static readonly DataField gUSREH_REGDATE = new DataField("USREH_REGDATE", DataField.TypeEnum.DateTime);
-        private static readonly DataField gUSRHE_REGUSER = new DataField("USREH_REGUSER", DataField.TypeEnum.String);
+        private static readonly DataField gUSREH_STATUS = new DataField("USREH_STATUS", DataFieldType.String);
+        private static readonly DataField gUSREH_REGDATE = new DataField("USREH_REGDATE", DataFieldType.DateTime);
+        private static readonly DataField gUSRHE_REGUSER = new DataField("USREH_REGUSER", DataFieldType.String);
 
         #endregion
 

@@ -16,22 +16,22 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         private static readonly DataField gUSRE_ID = new DataField("USRE_ID");
         private static readonly DataField gUSR_ID = new DataField("USR_ID");
         private static readonly DataField gUSREB_ID = new DataField("USREB_ID");
-        private static readonly DataField gUSRE_EXPORTDATE = new DataField("USRE_EXPORTDATE", DataField.TypeEnum.DateTime);
-        private static readonly DataField gUSRE_RETURNDATE = new DataField("USRE_RETURNDATE", DataField.TypeEnum.DateTime);
+        private static readonly DataField gUSRE_EXPORTDATE = new DataField("USRE_EXPORTDATE", DataFieldType.DateTime);
+        private static readonly DataField gUSRE_RETURNDATE = new DataField("USRE_RETURNDATE", DataFieldType.DateTime);
 
         private static readonly DataField gUSRES_ID = new DataField("USRES_ID");
 
         //Novas Colunas para o processo de Job de export.
-        private static readonly DataField gUSRE_NAME = new DataField("USRE_NAME", DataField.TypeEnum.String);
-        private static readonly DataField gUSRE_BIRTHDATE = new DataField("USRE_BIRTHDATE", DataField.TypeEnum.DateTime);
-        private static readonly DataField gUSRE_NAMEMOTHER = new DataField("USRE_NAMEMOTHER", DataField.TypeEnum.String);
-        private static readonly DataField gUSRE_DOCNUMBER_CPF = new DataField("USRE_DOCNUMBER_CPF", DataField.TypeEnum.String);
-        private static readonly DataField gUSRE_DOCNUMBER_RG = new DataField("USRE_DOCNUMBER_RG", DataField.TypeEnum.String);
+        private static readonly DataField gUSRE_NAME = new DataField("USRE_NAME", DataFieldType.String);
+        private static readonly DataField gUSRE_BIRTHDATE = new DataField("USRE_BIRTHDATE", DataFieldType.DateTime);
+        private static readonly DataField gUSRE_NAMEMOTHER = new DataField("USRE_NAMEMOTHER", DataFieldType.String);
+        private static readonly DataField gUSRE_DOCNUMBER_CPF = new DataField("USRE_DOCNUMBER_CPF", DataFieldType.String);
+        private static readonly DataField gUSRE_DOCNUMBER_RG = new DataField("USRE_DOCNUMBER_RG", DataFieldType.String);
 
-        private static readonly DataField gUSRE_RECSTATUS = new DataField("USRE_RECSTATUS", DataField.TypeEnum.String);
+        private static readonly DataField gUSRE_RECSTATUS = new DataField("USRE_RECSTATUS", DataFieldType.String);
 
-        private static readonly DataField gUSRE_REGDATE = new DataField("USRE_REGDATE", DataField.TypeEnum.DateTime);
-        private static readonly DataField gUSRE_REGUSER = new DataField("USRE_REGUSER", DataField.TypeEnum.String);
+        private static readonly DataField gUSRE_REGDATE = new DataField("USRE_REGDATE", DataFieldType.DateTime);
+        private static readonly DataField gUSRE_REGUSER = new DataField("USRE_REGUSER", DataFieldType.String);
 
         #endregion
 

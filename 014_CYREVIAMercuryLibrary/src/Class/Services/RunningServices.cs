@@ -2,11 +2,8 @@ using System;
 using System.Data;
 using System.Data.OracleClient;
 
-using CYREVIA.Framework.Checker;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Error;
 using CYREVIA.Framework.IO;
-using CYREVIA.Framework.Util;
 
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.DataBase;

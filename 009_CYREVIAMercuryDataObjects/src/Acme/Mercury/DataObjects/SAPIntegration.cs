@@ -2,11 +2,11 @@ using System;
 using System.Data;
 using System.Data.OracleClient;
 using System.Collections.Generic;
-using Acme.Framework.DataBase;
-using Acme.Mercury.DataObjects.DataObjectsQd;
-using Acme.Mercury.DataObjects.TableDefinitions;
+using CYREVIA.Framework.DataBase;
+using CYREVIA.Mercury.DataObjects.DataObjectsQd;
+using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
-namespace Acme.Mercury.DataObjects
+namespace CYREVIA.Mercury.DataObjects
 {
 	[Serializable]
 	public static class SAPIntegration
@@ -52,12 +52,12 @@ namespace Acme.Mercury.DataObjects
 
 				foreach (DataField lDataField in pFilters.Keys)
 				{
-					if (lDataField.DBType == DataField.WandDataType.WDTString)
+					if (lDataField.DBType == DataFieldType.String)
 					{
 						lQuery += " AND " + lDataField.Name + " = " + ">>" + lDataField.Name;
 						lFieldList.Add(lDataField.Name, pFilters[lDataField]);
 					}
-					else if (lDataField.DBType == DataField.WandDataType.WDTDateTime)
+					else if (lDataField.DBType == DataFieldType.DateTime)
 					{
 						lQuery += " AND " + "TRUNC(" + lDataField.Name + ") = " + " TRUNC( >>" + lDataField.Name + " ) ";
 						// Unlike the paged overload, this binds the raw filter value rather than
@@ -105,12 +105,12 @@ namespace Acme.Mercury.DataObjects
 
 				foreach (DataField lDataField in pFilters.Keys)
 				{
-					if (lDataField.DBType == DataField.WandDataType.WDTString)
+					if (lDataField.DBType == DataFieldType.String)
 					{
 						lQuery += " AND " + lDataField.Name + " = " + ">>" + lDataField.Name;
 						lFieldList.Add(lDataField.Name, pFilters[lDataField]);
 					}
-					else if (lDataField.DBType == DataField.WandDataType.WDTDateTime)
+					else if (lDataField.DBType == DataFieldType.DateTime)
 					{
 						lQuery += " AND " + "trunc(" + lDataField.Name + ") = " + " Trunc( >>" + lDataField.Name + " ) ";
 						lFieldList.Add(lDataField.Name, pFilters[lDataField].DBToDateTime());
@@ -152,7 +152,7 @@ namespace Acme.Mercury.DataObjects
 
 				foreach (DataField lDataField in pFilters.Keys)
 				{
-					if (lDataField.DBType == DataField.WandDataType.WDTString)
+					if (lDataField.DBType == DataFieldType.String)
 					{
 						// SIMT_ID is qualified with the detail table alias so that the column
 						// reference in the base query is unambiguous. Every other column name is
@@ -167,7 +167,7 @@ namespace Acme.Mercury.DataObjects
 						}
 						lFieldList.Add(lDataField.Name, pFilters[lDataField]);
 					}
-					else if (lDataField.DBType == DataField.WandDataType.WDTDateTime)
+					else if (lDataField.DBType == DataFieldType.DateTime)
 					{
 						lQuery += " AND " + "trunc(" + lDataField.Name + ") = " + " Trunc( >>" + lDataField.Name + " ) ";
 						lFieldList.Add(lDataField.Name, pFilters[lDataField].DBToDateTime());
@@ -258,9 +258,9 @@ namespace Acme.Mercury.DataObjects
 					// Date filters here compare full values without TRUNC.
 					if (lAddPar)
 					{
-						if (lDataField.DBType == DataField.WandDataType.WDTString)
+						if (lDataField.DBType == DataFieldType.String)
 							lFieldList.Add(lDataField.Name, pFilters[lDataField]);
-						else if (lDataField.DBType == DataField.WandDataType.WDTDateTime)
+						else if (lDataField.DBType == DataFieldType.DateTime)
 							lFieldList.Add(lDataField.Name, pFilters[lDataField].DBToDateTime());
 						else
 							lFieldList.Add(lDataField.Name, pFilters[lDataField]);
@@ -339,9 +339,9 @@ namespace Acme.Mercury.DataObjects
 
 					if (lAddPar)
 					{
-						if (lDataField.DBType == DataField.WandDataType.WDTString)
+						if (lDataField.DBType == DataFieldType.String)
 							lFieldList.Add(lDataField.Name, pFilters[lDataField]);
-						else if (lDataField.DBType == DataField.WandDataType.WDTDateTime)
+						else if (lDataField.DBType == DataFieldType.DateTime)
 							lFieldList.Add(lDataField.Name, pFilters[lDataField].DBToDateTime());
 						else
 							lFieldList.Add(lDataField.Name, pFilters[lDataField]);
@@ -384,12 +384,12 @@ namespace Acme.Mercury.DataObjects
 
 				foreach (DataField lDataField in pFilters.Keys)
 				{
-					if (lDataField.DBType == DataField.WandDataType.WDTString)
+					if (lDataField.DBType == DataFieldType.String)
 					{
 						lQuery += " AND " + lDataField.Name + " = " + ">>" + lDataField.Name;
 						lFieldList.Add(lDataField.Name, pFilters[lDataField]);
 					}
-					else if (lDataField.DBType == DataField.WandDataType.WDTDateTime)
+					else if (lDataField.DBType == DataFieldType.DateTime)
 					{
 						lQuery += " AND " + "trunc(" + lDataField.Name + ") = " + " Trunc( >>" + lDataField.Name + " ) ";
 						lFieldList.Add(lDataField.Name, pFilters[lDataField].DBToDateTime());
@@ -431,12 +431,12 @@ namespace Acme.Mercury.DataObjects
 
 				foreach (DataField lDataField in pFilters.Keys)
 				{
-					if (lDataField.DBType == DataField.WandDataType.WDTString)
+					if (lDataField.DBType == DataFieldType.String)
 					{
 						lQuery += " AND " + lDataField.Name + " = " + ">>" + lDataField.Name;
 						lFieldList.Add(lDataField.Name, pFilters[lDataField]);
 					}
-					else if (lDataField.DBType == DataField.WandDataType.WDTDateTime)
+					else if (lDataField.DBType == DataFieldType.DateTime)
 					{
 						lQuery += " AND " + "trunc(" + lDataField.Name + ") = " + " Trunc( >>" + lDataField.Name + " ) ";
 						lFieldList.Add(lDataField.Name, pFilters[lDataField].DBToDateTime());

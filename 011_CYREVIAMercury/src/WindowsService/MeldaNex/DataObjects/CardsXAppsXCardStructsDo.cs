@@ -2,6 +2,7 @@ using System;
 
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 
 namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects

@@ -109,7 +109,7 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                     pValues.Add(ExternalRecordCardDtTd._ERCD_ID, seqData);
                     foreach (DataField field in pValues.Keys)
                     {
-                        insCmd.Fields.Add(field.Name, pValues[field], field.DBType);
+                        insCmd.Fields.Add(field.Name, pValues[field], (ItemType)field.DBType);
                     }
                     result.Trace("ExternalRecordCardDtDo: Executando o Insert");
                     insCmd.Execute(pTransaction);
@@ -203,7 +203,7 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                         // pValues.
                         if (field != ExternalRecordCardDtTd._ISS_ID && field != ExternalRecordCardDtTd._CD_ID && field != ExternalRecordCardDtTd._CRD_SNR)
                         {
-                            updCmd.Fields.Add(field.Name, pValues[field], field.DBType);
+                            updCmd.Fields.Add(field.Name, pValues[field], (ItemType)field.DBType);
                         }
                     }
 
@@ -217,13 +217,13 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                         {
                             cond += string.Format(" AND {0} = >>{1} ", field.Name, field.Name + "_2");
 
-                            updCmd.Conditions.Add(field.Name + "_2", pCondit[field], field.DBType);
+                            updCmd.Conditions.Add(field.Name + "_2", pCondit[field], (ItemType)field.DBType);
                         }
                         else
                         {
                             cond += string.Format(" AND {0} = >>{0} ", field.Name);
 
-                            updCmd.Conditions.Add(field.Name, pCondit[field], field.DBType);
+                            updCmd.Conditions.Add(field.Name, pCondit[field], (ItemType)field.DBType);
                         }
                     }
 

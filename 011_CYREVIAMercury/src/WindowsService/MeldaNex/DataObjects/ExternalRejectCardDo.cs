@@ -85,7 +85,7 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                     pValues.Add(ExternalRejectCardTd._ERJC_ID, seqData);
                     foreach (DataField field in pValues.Keys)
                     {
-                        insCmd.Fields.Add(field.Name, pValues[field], field.DBType);
+                        insCmd.Fields.Add(field.Name, pValues[field], (ItemType)field.DBType);
                     }
                     result.Trace("ExternalRejectCardDo: Executando o Insert");
                     insCmd.Execute(pTransaction);
@@ -145,7 +145,7 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                     {
                         if (!ExternalRejectCardTd.PKFields.Contains(field))
                         {
-                            updCmd.Fields.Add(field.Name, pValues[field], field.DBType);
+                            updCmd.Fields.Add(field.Name, pValues[field], (ItemType)field.DBType);
                         }
                     }
                     // The WHERE always filters on the reject id, so pCondit must hold a parameter

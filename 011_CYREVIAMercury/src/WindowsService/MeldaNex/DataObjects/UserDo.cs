@@ -44,11 +44,11 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                         // must hold the user id.
                         if (UserTd.PKFields.Contains(field))
                         {
-                            updCmd.Conditions.Add(field.Name, pValues[field], field.DBType);
+                            updCmd.Conditions.Add(field.Name, pValues[field], (ItemType)field.DBType);
                         }
                         else
                         {
-                            updCmd.Fields.Add(field.Name, pValues[field], field.DBType);
+                            updCmd.Fields.Add(field.Name, pValues[field], (ItemType)field.DBType);
                         }
                     }
 

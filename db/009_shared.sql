@@ -1,0 +1,32 @@
+-- Tables of the DataObjects layer's shared classes (part 009): DataBaseSequence and Select.
+
+-- SequenceTd: named counters advanced by DataBaseSequence.GetNext (SEQ_END/SEQ_STATUS as the
+-- Library's Sequence reads them).
+CREATE TABLE SEQUENCES (
+  SEQ_NAME   VARCHAR2(100) NOT NULL,
+  SEQ_VALUE  NUMBER(18)    DEFAULT 0 NOT NULL,
+  SEQ_END    NUMBER(18),
+  SEQ_STATUS CHAR(1)       DEFAULT 'A' NOT NULL,
+  CONSTRAINT PK_SEQUENCES PRIMARY KEY (SEQ_NAME)
+);
+
+-- SequenceControlTd: named counters of DataBaseSequence.GetNextSequencesControl.
+CREATE TABLE SEQUENCESCONTROL (
+  CONTROLNAME  VARCHAR2(100) NOT NULL,
+  CONTROLVALUE NUMBER(18)    DEFAULT 0 NOT NULL,
+  CONSTRAINT PK_SEQUENCESCONTROL PRIMARY KEY (CONTROLNAME)
+);
+
+-- SystemParameterTd: settings read by Select.SystemParameter (SP_TYPE + SP_CODE).
+CREATE TABLE SYSTEMPARAMETERS (
+  SP_TYPE        VARCHAR2(50)   NOT NULL,
+  SP_CODE        VARCHAR2(50)   NOT NULL,
+  SP_DATATYPE    VARCHAR2(20),
+  SP_VALUE       VARCHAR2(2000),
+  SP_STATUS      CHAR(1)        DEFAULT 'A' NOT NULL,
+  SP_REGDATE     DATE           DEFAULT SYSDATE,
+  SP_REGUSER     VARCHAR2(50),
+  SP_CERTIFICATE NUMBER(18),
+  SP_LIKE_VALUE  VARCHAR2(2000),
+  CONSTRAINT PK_SYSTEMPARAMETERS PRIMARY KEY (SP_TYPE, SP_CODE)
+);

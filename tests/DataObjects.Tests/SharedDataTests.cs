@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using CYREVIA.Framework.DataBase;
+using CYREVIA.Mercury.DataObjects;
+using CYREVIA.Mercury.DataObjects.TableDefinitions;
+using Xunit;
+
+namespace CYREVIA.Mercury.DataObjects.Tests
+{
+    /// <summary>DataBaseSequence and Select against the MariaDB of db/start.</summary>
+    public class SharedDataTests
+    {
+        private static readonly ConnectionInfo gConn = new ConnectionInfo(
+            "Data Source=127.0.0.1;Port=13306;Database=mercury;User ID=mercury;Password=mercury", (int)DataBaseType.Oracle, CultureInfo.InvariantCulture);
+
+        private static string NewName()
+        {
+            return "T" + Guid.NewGuid().ToString("N").Substring(0, 12).ToUpper();
+        }
+
+        private static void Run(string pSql, params object[] pValues)
+        {
+            SqlQuery query = new SqlQuery(gConn.CreateDatabase(), pSql);
+            for (int i = 0; i < pValues.Length; i++)
+                query.AddParameter("P" + i, pValues[i]);
+            query.ExecuteNonQuery();
+        }
+
+        [Fact]
+        public void SequencesHandOutNextValues()
+        {
+            string name = NewName();
+            Run("INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE) VALUES (>>P0, 41)", name);
+            Assert.Equal(42m, DataBaseSequence.GetNext(gConn, name));
+            Assert.Equal(43m, DataBaseSequence.GetNext(gConn.CreateDatabase(), name));
+
+            Run("INSERT INTO SEQUENCESCONTROL (CONTROLNAME, CONTROLVALUE) VALUES (>>P0, 7)", name);
+            Assert.Equal(8m, DataBaseSequence.GetNextSequencesControl(gConn, name));
+
+            decimal first = DataBaseSequence.GetNextValue(gConn, "SMA_ID");
+            Assert.Equal(first + 1, DataBaseSequence.GetNextValue(gConn, "SMA_ID"));
+        }
+
+        [Fact]
+        public void MissingCountersFailOrStartAfterTheHighestValue()
+        {
+            Assert.ThrowsAny<Exception>(() => DataBaseSequence.GetNext(gConn, NewName()));
+            Assert.ThrowsAny<Exception>(() => DataBaseSequence.GetNextSequencesControl(gConn, NewName()));
+
+            // SEQUENCES rows of one status stand for the rows of a parent: the highest value counts
+            // only within them, and a prefixed counter starts after it.
+            string status = "Q";
+            string a = NewName(), b = NewName();
+            Run("INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE, SEQ_STATUS) VALUES (>>P0, 5, >>P1)", a, status);
+            Run("INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE, SEQ_STATUS) VALUES (>>P0, 9, >>P1)", b, status);
+            List<DBItem> rows = new List<DBItem> { new DBItem(SequenceTd._SEQ_NAME.Name, a, ItemType.String) };
+            Assert.Equal(5m, DataBaseSequence.GetMaxValueField(SequenceTd.TableName, SequenceTd._SEQ_VALUE.Name, gConn.CreateDatabase(), rows));
+            Assert.Equal(6m, DataBaseSequence.GetNext(SequenceTd.TableName, SequenceTd._SEQ_VALUE.Name, gConn, rows));
+            Assert.Equal(0m, DataBaseSequence.GetMaxValueField(SequenceTd.TableName, SequenceTd._SEQ_VALUE.Name, gConn.CreateDatabase(),
+                new List<DBItem> { new DBItem(SequenceTd._SEQ_NAME.Name, NewName(), ItemType.String) }));
+
+            string prefix = NewName();
+            List<DBItem> parent = new List<DBItem> { new DBItem("SEQ_STATUS", status, ItemType.String) };
+            Assert.Equal(10m, DataBaseSequence.GetNext(SequenceTd.TableName, SequenceTd._SEQ_VALUE.Name, gConn, parent, prefix));
+            Assert.Equal(11m, DataBaseSequence.GetNext(SequenceTd.TableName, SequenceTd._SEQ_VALUE.Name, gConn, parent, prefix));
+        }
+
+        [Fact]
+        public void SystemParameterReadsTheValueOrReportsItMissing()
+        {
+            string type = NewName(), code = NewName();
+            Run("INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_VALUE, SP_STATUS) VALUES (>>P0, >>P1, >>P2, 'I')", type, code, "ab12");
+
+            OperationResult found = Select.SystemParameter(type, code, gConn);
+            Assert.True(found.IsValid);
+            Assert.Equal("ab12", found.ReturnObject);
+
+            OperationResult onlyActive = Select.SystemParameter(type, code, true, gConn);
+            Assert.False(onlyActive.IsValid);
+            Assert.Null(onlyActive.ReturnObject);
+
+            DataFieldCollection filter = new DataFieldCollection();
+            filter.Add(SystemParameterTd._SP_TYPE, type);
+            DataTable rows = Select.TableFrom("SELECT SP_CODE FROM SYSTEMPARAMETERS WHERE SP_TYPE = >>SP_TYPE", filter, gConn);
+            Assert.Equal(code, rows.Rows[0][0]);
+        }
+    }
+}
