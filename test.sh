@@ -5,6 +5,7 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 if [ -x db/start ]; then db/start; fi
 dotnet build Mercury.sln
-dotnet test Mercury.sln --no-build -m:1 2>&1 | tee /tmp/mercury-test.log
+# One test class at a time: Mono 6.8 now and then dies (SIGSEGV) running xunit classes in parallel.
+dotnet test Mercury.sln --no-build -m:1 -- xUnit.ParallelizeTestCollections=false 2>&1 | tee /tmp/mercury-test.log
 awk '/^(Passed|Failed)!/ { for (i = 1; i <= NF; i++) { if ($i == "Failed:") f += $(i+1); if ($i == "Passed:") p += $(i+1) } }
      END { printf "%d passed, %d failed\n", p, f }' /tmp/mercury-test.log

@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Security.Cryptography;
 using CYREVIA.Framework.Math;
 using CYREVIA.Framework.IO;
-using CYREVIA.Mercury.DataObjects.SecurityObjects;
+using static CYREVIA.Mercury.DataObjects.SecurityObjects;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Utility;

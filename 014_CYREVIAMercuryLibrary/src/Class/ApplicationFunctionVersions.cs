@@ -6,6 +6,7 @@ namespace CYREVIA.Mercury.Library.Class
 	using	CYREVIA.Mercury.Library.Collections;
 	using	CYREVIA.Mercury.Library.Attributes;
 	using	CYREVIA.Mercury.Library.Base;
+	using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 	/// <summary>
 	/// Classe de Versão da Função da Aplicação

@@ -4,6 +4,7 @@ using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -9,7 +9,6 @@ using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Collections;
 using DB = CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Framework.Exceptions;
-using GB = CYREVIA.Mercury.Library.Globalization;
 
 namespace CYREVIA.Mercury.Library.Class
 {

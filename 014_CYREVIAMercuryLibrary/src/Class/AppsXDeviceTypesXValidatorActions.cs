@@ -7,6 +7,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Data.SqlClient;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 
 

@@ -6,6 +6,9 @@ using CYREVIA.Mercury.Library.Base;
 using System.Data;
 using CYREVIA.Framework.Exceptions;
 using Object = System.Object;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using QueryDictionaries = CYREVIA.Mercury.DataObjects.QueryDictionaries;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 
 namespace CYREVIA.Mercury.Library.Class

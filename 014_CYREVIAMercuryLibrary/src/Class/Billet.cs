@@ -14,6 +14,7 @@ using CYREVIA.Mercury.Globalization;
 using System.IO;
 using CYREVIA.Mercury.Utility;
 using System.Collections.Generic;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -2,6 +2,7 @@ namespace CYREVIA.Mercury.Library.Class
 {
     using System;
     using CYREVIA.Mercury.DataObjects;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
     /// <summary>
     /// Helpers that resolve scheduled payments and the bank/payee pairs used when printing payment

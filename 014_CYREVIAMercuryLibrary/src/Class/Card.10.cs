@@ -9,6 +9,7 @@ namespace CYREVIA.Mercury.Library.Class
 	using CYREVIA.Mercury.DataObjects;
 
 	using Library.Base;
+	using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 	public partial class Card : Base.Object
 	{

@@ -4,6 +4,7 @@ using System.Data.Common;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Base;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {
@@ -198,7 +199,7 @@ namespace CYREVIA.Mercury.Library.Class
         public static string Add(InsertCardType pTypeCard, decimal pUSR_ID, string pREGUSER, decimal pID, decimal pPRV_ID, decimal pCD_ID, decimal pCTY_ID, decimal pCTE_ID, string pSYSTEM, string pTABLENAME, DateTime pREGDATE)
         {
             // A null transaction is forwarded when the caller has none.
-            return Add(pTypeCard, pUSR_ID, pREGUSER, pID, pPRV_ID, pCD_ID, pCTY_ID, pCTE_ID, pSYSTEM, pTABLENAME, null, pREGDATE);
+            return Add(pTypeCard, pUSR_ID, pREGUSER, pID, pPRV_ID, pCD_ID, pCTY_ID, pCTE_ID, pSYSTEM, pTABLENAME, (Transaction)null, pREGDATE);
         }
 
         public static string Add(int pTPS_ID, int pHLR_ID, InsertCardType typeCard, decimal USR_ID, string REGUSER, decimal CD_ID, decimal CTY_ID, CardApplication[] cardApplications, Transaction pTransaction = null)

@@ -12,6 +12,7 @@ using CYREVIA.Mercury.Globalization;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Framework.Math;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {
@@ -61,7 +62,7 @@ namespace CYREVIA.Mercury.Library.Class
                     //Update all users card applications changed
                     foreach (CardApplication x in CardApplications) {
                         //Update the users attendant id
-                        if (this.Application.IsAttendant(x.APP_ID, x.ISS_ID)) { 
+                        if (Application.IsAttendant(x.APP_ID, x.ISS_ID)) { 
                             x.HCUSR_ID = pHCUSR_ID;
                             x.UPDATED = true;
                         }

@@ -10,6 +10,7 @@ using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Framework.DataBase;
 
 using CYREVIA.Framework.Exceptions;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -8,6 +8,8 @@ namespace CYREVIA.Mercury.Library.Class
     using Utility;
     using CYREVIA.Mercury.DataObjects;
     using CYREVIA.Mercury.Library.Base;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+    using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
     /// <summary>
     /// Permission record allowing cards to move from design CD_ID_ORIG to design CD_ID_DEST. The g*

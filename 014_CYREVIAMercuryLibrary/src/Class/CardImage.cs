@@ -2,6 +2,7 @@ using System;
 using System.Data.OleDb;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Framework.DataBase;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

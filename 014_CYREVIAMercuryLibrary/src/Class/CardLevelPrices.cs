@@ -5,6 +5,7 @@ using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Framework.DataBase;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -5,6 +5,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Interface;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

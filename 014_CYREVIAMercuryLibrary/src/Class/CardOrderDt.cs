@@ -8,6 +8,7 @@ using System.Data;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.DataObjectsDo;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -3,6 +3,7 @@ using System;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using System.Data;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.Library.Class
 {

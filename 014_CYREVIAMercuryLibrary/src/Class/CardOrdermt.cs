@@ -13,6 +13,7 @@ using System.Data.Common;
 using System.ComponentModel;
 using System.Collections.Generic;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

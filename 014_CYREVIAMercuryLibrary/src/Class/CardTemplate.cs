@@ -9,6 +9,7 @@ using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Interface;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 
 namespace CYREVIA.Mercury.Library.Class{

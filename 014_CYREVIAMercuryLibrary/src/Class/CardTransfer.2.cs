@@ -2,6 +2,7 @@ using System;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Framework.DataBase;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.Library.Class
 {

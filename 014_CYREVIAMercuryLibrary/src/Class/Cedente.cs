@@ -9,6 +9,9 @@ using CYREVIA.Mercury.Globalization;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.DataObjects;
 using System.Runtime;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using QueryDictionaries = CYREVIA.Mercury.DataObjects.QueryDictionaries;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

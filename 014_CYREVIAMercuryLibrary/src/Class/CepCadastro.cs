@@ -6,6 +6,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Mercury.Library.DataBase;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 
 namespace CYREVIA.Mercury.Library.Class

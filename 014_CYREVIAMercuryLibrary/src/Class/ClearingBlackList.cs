@@ -11,6 +11,7 @@ using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.Attributes;
 using Object=CYREVIA.Mercury.Library.Base.Object;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

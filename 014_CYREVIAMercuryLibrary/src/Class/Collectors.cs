@@ -7,6 +7,7 @@ using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Collections;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

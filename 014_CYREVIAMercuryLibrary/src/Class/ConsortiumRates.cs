@@ -3,6 +3,7 @@ using System.Data;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Framework.DataBase;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {    

@@ -1,10 +1,10 @@
 using System;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Encryption;
 using System.Web.Security;
 using System.Web;
 using System.Net;
 using CYREVIA.Mercury.Library.Base;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {
@@ -333,61 +333,61 @@ namespace CYREVIA.Mercury.Library.Class
 
                         sc = new SelectCommand(QUERYPJ);
                         sc.Fields.Add("PRVDOC_NUMBER", login.ToUpper());
-                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         break;
                     case LogonType.PF:
 
                         sc = new SelectCommand(QUERYPF);
                         sc.Fields.Add("PRVDOC_NUMBER", login.ToUpper());
-                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         break;
                     case LogonType.TRANSPORT:
                         sc = new SelectCommand(QUERYTRANSPORT);
                         sc.Fields.Add("PRVDOC_NUMBER", login.ToUpper());
-                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         break;
                     case LogonType.ADM:
                         sc = new SelectCommand(QUERYADM);
                         sc.Fields.Add("SU_LOGINNAME", login.ToUpper());
-                        sc.Fields.Add("SU_PASSWORD", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("SU_PASSWORD", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         break;
                     case LogonType.ELDERS:
                         sc = new SelectCommand(QUERYELDERS);
                         sc.Fields.Add("SU_LOGINNAME", login.ToUpper());
-                        sc.Fields.Add("SU_PASSWORD", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("SU_PASSWORD", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         break;
                     case LogonType.ELDERSBPLOADER:
                         sc = new SelectCommand(QUERYELDERSBPLOADER);
                         sc.Fields.Add("SU_LOGINNAME", login.ToUpper());
-                        sc.Fields.Add("SU_PASSWORD", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("SU_PASSWORD", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         sc.Fields.Add("SUG_ID", Settings.ReturnSPValue("USERGROUPS", "WEBUCASYSTEM"));
                         break;
                     case LogonType.UCA:
                         sc = new SelectCommand(QUERYUCA);
                         sc.Fields.Add("SU_LOGINNAME", login.ToUpper());
-                        sc.Fields.Add("SU_PASSWORD", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("SU_PASSWORD", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         break;
                     case LogonType.OPERATORAP:
                         sc = new SelectCommand(QUERYOPERATORAP);
                         sc.Fields.Add("SU_LOGINNAME", login.ToUpper());
-                        sc.Fields.Add("SU_PASSWORD", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("SU_PASSWORD", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         break;
                     case LogonType.COORDENATORAP:
                         sc = new SelectCommand(QUERYCOORDENATORAP);
                         sc.Fields.Add("SU_LOGINNAME", login.ToUpper());
-                        sc.Fields.Add("SU_PASSWORD", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("SU_PASSWORD", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         break;
                     case LogonType.DEALERCNPJ:
 
                         sc = new SelectCommand(QUERYDEALERCNPJ);
                         sc.Fields.Add("PRVDOC_NUMBER", login.ToUpper());
-                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         break;
                     case LogonType.DEALERCPF:
 
                         sc = new SelectCommand(QUERYDEALERCPF);
                         sc.Fields.Add("PRVDOC_NUMBER", login.ToUpper());
-                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         break;
 
                     case LogonType.PROVIDEREXCEPTIONSPJ:
@@ -397,7 +397,7 @@ namespace CYREVIA.Mercury.Library.Class
                         login3 = Convert.ToDecimal(login.ToUpper().Split('-')[1]);
 
                         sc.Fields.Add("PRVDOC_NUMBER", login2.ToUpper());
-                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         sc.Fields.Add("PRV_ID", login3, ItemType.Text);
                         break;
                     case LogonType.PROVIDEREXCEPTIONSPF:
@@ -407,7 +407,7 @@ namespace CYREVIA.Mercury.Library.Class
                         provider3 = Convert.ToDecimal(login.ToUpper().Split('-')[1]);
 
                         sc.Fields.Add("PRVDOC_NUMBER", provider2.ToUpper());
-                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         sc.Fields.Add("PRV_ID", provider3, ItemType.Text);
                         break;
                 }
@@ -441,13 +441,13 @@ namespace CYREVIA.Mercury.Library.Class
                     case LogonType.PJ:
                         sc = new SelectCommand(QUERYPJ_BY_DT_ID);
                         sc.Fields.Add("PRVDOC_NUMBER", login.ToUpper());
-                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         sc.Fields.Add("DT_ID", pDocumentTypes, ItemType.Text);
                         break;
                     case LogonType.PF:
                         sc = new SelectCommand(QUERYPF_BY_DT_ID);
                         sc.Fields.Add("PRVDOC_NUMBER", login.ToUpper());
-                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         sc.Fields.Add("DT_ID", pDocumentTypes, ItemType.Text);
                         break;
                 }
@@ -487,7 +487,7 @@ namespace CYREVIA.Mercury.Library.Class
                     case LogonType.ADM:
                         sc = new SelectCommand(QUERYADM2);
                         sc.Fields.Add("SU_LOGINNAME", login.ToUpper());
-                        sc.Fields.Add("SU_PASSWORD", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("SU_PASSWORD", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         break;
                     case LogonType.ELDERS:
                         throw new NotImplementedException("Não Implementado; utilize o login decimal");
@@ -527,7 +527,7 @@ namespace CYREVIA.Mercury.Library.Class
 
                         sc = new SelectCommand(string.Format(QUERYPRECADSTUDENTS, configID));
                         sc.Fields.Add("PRV_ID", login.ToUpper());
-                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+                        sc.Fields.Add("PRVINF_PSW", CYREVIA.Mercury.Utility.Crypto.Encode(password));
                         break;
                 }
 
@@ -564,7 +564,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             SelectCommand sc = new SelectCommand(QUERYLOGINWITHPROVIDER);
             sc.Fields.Add("PRV_ID", providerid, ItemType.Text);
-            sc.Fields.Add("PRVINF_PSW", CYREVIA.Framework.Encryption.Crypto.Encode(password));
+            sc.Fields.Add("PRVINF_PSW", CYREVIA.Mercury.Utility.Crypto.Encode(password));
             object objeto = sc.ReturnScalar(DataBase.Instance.CreateDatabase());
 
             if (objeto != null)

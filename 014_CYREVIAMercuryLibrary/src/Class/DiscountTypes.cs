@@ -3,6 +3,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

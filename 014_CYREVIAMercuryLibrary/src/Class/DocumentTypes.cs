@@ -9,6 +9,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 #endregion
 

@@ -8,6 +8,7 @@ using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.Library.Interface;
 using DefaultValue = System.ComponentModel.DefaultValueAttribute;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 
 namespace CYREVIA.Mercury.Library.Class{

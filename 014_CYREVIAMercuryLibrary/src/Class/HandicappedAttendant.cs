@@ -7,6 +7,7 @@ using CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.Library.Class;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -7,6 +7,7 @@ using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Framework.DataBase;
 
 using CYREVIA.Mercury.DataObjects;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 
 

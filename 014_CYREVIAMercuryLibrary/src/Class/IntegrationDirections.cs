@@ -3,6 +3,7 @@ using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -8,6 +8,9 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Class;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.Class.General;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using QueryDictionaries = CYREVIA.Mercury.DataObjects.QueryDictionaries;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -7,6 +7,7 @@ namespace CYREVIA.Mercury.Library.Class
     using System.Data;
     using CYREVIA.Framework.DataBase;
     using System.Web.UI.WebControls;
+    using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
     [Serializable]
     [ClassDetails("Emissor")]

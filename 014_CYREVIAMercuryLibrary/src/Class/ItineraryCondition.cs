@@ -4,6 +4,7 @@ using CYREVIA.Mercury.Library.Base;
 using System;
 using System.ComponentModel;
 using System.Data;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -5,6 +5,7 @@ using CYREVIA.Framework.DataBase;
 using System;
 using System.ComponentModel;
 using System.Data;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 
 namespace CYREVIA.Mercury.Library.Class

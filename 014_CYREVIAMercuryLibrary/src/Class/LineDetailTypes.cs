@@ -5,6 +5,7 @@ namespace CYREVIA.Mercury.Library.Class
 	using CYREVIA.Framework.DataBase;
 	using CYREVIA.Mercury.Library.Attributes;
 	using CYREVIA.Mercury.Library.Base;
+	using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 	[Serializable(), ClassDetails("Tipos de Detalhes de Linhas")]
 	public sealed class LineDetailTypes : CYREVIA.Mercury.Library.Base.Object

@@ -8,6 +8,7 @@ namespace CYREVIA.Mercury.Library.Class
     using CYREVIA.Framework.DataBase;
     using CYREVIA.Mercury.Library.Attributes;
     using CYREVIA.Mercury.Library.Base;
+    using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
     [Serializable(), 
     ClassDetails("Descrição para Detalhes da Linha",

@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Data;
 using CYREVIA.Mercury.Library.Interface;
 using System.Collections.Generic;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -62,5 +62,22 @@ namespace CYREVIA.Mercury.Library.Class
             }
             return lList.ToArray();
         }
+
+        /// <summary>
+        /// The line group of one id, as set on a card template application (LG_ID).
+        /// </summary>
+        public static CYREVIA.Mercury.Library.Interface.IObject[] List(decimal pLG_ID)
+        {
+            CYREVIA.Framework.DataBase.SelectCommand lSqlComm = new CYREVIA.Framework.DataBase.SelectCommand(
+                "SELECT LINEGROUPS.LG_ID, LINEGROUPS.LG_DESC FROM LINEGROUPS WHERE LINEGROUPS.LG_ID = >>LG_ID");
+            lSqlComm.Fields.Add("LG_ID", pLG_ID);
+
+            List<CYREVIA.Mercury.Library.Interface.IObject> lList = new List<CYREVIA.Mercury.Library.Interface.IObject>();
+            foreach (DataRow lRow in lSqlComm.ReturnData(Library.DataBase.Instance.CreateDatabase()).Rows)
+            {
+                lList.Add(new LineGroups(Convert.ToDecimal(lRow["LG_ID"]), Convert.ToString(lRow["LG_DESC"])));
+            }
+            return lList.ToArray();
+        }
     }
 }

@@ -7,6 +7,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Attributes;
 using System.Data;
 using CYREVIA.Mercury.Library.Collections;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -7,6 +7,7 @@ using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
 using System.ComponentModel;
 using CYREVIA.Mercury.Library.Collections;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 #endregion
 
 namespace CYREVIA.Mercury.Library.Class

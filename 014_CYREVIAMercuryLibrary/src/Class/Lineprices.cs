@@ -10,6 +10,7 @@ namespace CYREVIA.Mercury.Library.Class
     using System.ComponentModel;
     using System.Data;
     using System.Data.OracleClient;
+    using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
     /// <summary>
     /// Entity for one row of LINEPRICES: a line's fares for up to thirty sections, each with an

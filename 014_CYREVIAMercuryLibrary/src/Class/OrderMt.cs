@@ -9,6 +9,7 @@ using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 using System.Data;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System.Data.OleDb;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 
 

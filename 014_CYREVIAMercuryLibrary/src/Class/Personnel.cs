@@ -13,6 +13,7 @@ using CYREVIA.Mercury.Utility;
 
 using CYREVIA.Mercury.DataObjects;
 using CollectionsDO = System.Collections;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -3,6 +3,7 @@ using CYREVIA.Mercury.Library.Base;
 using System.Data;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -12,6 +12,7 @@ using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.Base;
 using Ionic.Zip;
 using FileReader = CYREVIA.Framework.IO.MemoryFile;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

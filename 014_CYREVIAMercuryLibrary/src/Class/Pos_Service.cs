@@ -7,6 +7,7 @@ namespace CYREVIA.Mercury.Library.Class
     using CYREVIA.Mercury.Library.Base;
     using CYREVIA.Mercury.Library.DataBase;
     using System.Data;
+    using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
     /// <summary>
     /// Classe Pos_Service.

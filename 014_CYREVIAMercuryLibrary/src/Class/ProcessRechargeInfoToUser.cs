@@ -15,6 +15,7 @@ using CYREVIA.Framework.IO;
 using CYREVIA.Mercury.Globalization;
 using System.Data.OracleClient;
 using CYREVIA.Mercury.DataObjects;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 namespace CYREVIA.Mercury.Library.Class
 {
     /// <summary>

@@ -6,7 +6,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.Library.Base;
-using CYREVIA.Mercury.Library.Extensions;
+using static CYREVIA.Mercury.Library.Extensions;
 using CYREVIA.Mercury.Utility;
 namespace CYREVIA.Mercury.Library.Class
 {

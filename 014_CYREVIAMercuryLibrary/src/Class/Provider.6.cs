@@ -13,6 +13,7 @@ using CYREVIA.Mercury.Utility;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Class.General;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 #endregion
 

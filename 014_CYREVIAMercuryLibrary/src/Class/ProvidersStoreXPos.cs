@@ -13,6 +13,7 @@ namespace CYREVIA.Mercury.Library.Class
     using System.Data;
     using System.Globalization;
     using System.Web.UI.WebControls;
+    using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
     /// <summary>
     /// Descrição para Providersstorexpos 
@@ -729,7 +730,7 @@ namespace CYREVIA.Mercury.Library.Class
         }
 
         [DefaultValue("REGDATE")]
-        [Hidden(hList: false, hDetails: true, hEdit: true)]
+        [Hidden(false, true, true)]
         [PropertyDetails("Data Registro", VarType.DateTime, -1, InterfaceType.Date)]
         public DateTime PRVSPD_REGDATE
         {
@@ -758,7 +759,7 @@ namespace CYREVIA.Mercury.Library.Class
         }
 
         [DefaultValue("REGUSER")]
-        [Hidden(hList: false, hDetails: true, hEdit: true)]
+        [Hidden(false, true, true)]
         [PropertyDetails("Usuário", VarType.String, 25)]
         public string PRVSPD_REGUSER
         {

@@ -20,6 +20,7 @@ namespace CYREVIA.Mercury.Library.Class
 
     using Interop.CobreBemX;
     using BoletoNet;
+    using TokenSequence = CYREVIA.Mercury.Library.Base.TokenSequence;
     #endregion
 
     /// <summary>

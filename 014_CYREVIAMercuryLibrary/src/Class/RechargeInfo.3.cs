@@ -10,6 +10,7 @@ using CYREVIA.Mercury.Library.Resources;
 using CYREVIA.Mercury.Utility;
 using System.Linq;
 using FileReader = CYREVIA.Framework.IO.MemoryFile;
+using TokenSequence = CYREVIA.Mercury.Library.Base.TokenSequence;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -5,7 +5,7 @@ using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
 using System.Data;
 using System.Data.SqlClient;
-using CYREVIA.Mercury.DataObjects.Constants;
+using static CYREVIA.Mercury.DataObjects.Constants;
 using System.IO;
 using System.Configuration;
 using CYREVIA.Mercury.DataObjects;

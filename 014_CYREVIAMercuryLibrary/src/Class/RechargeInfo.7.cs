@@ -7,6 +7,7 @@ using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Framework.Math;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Mercury.DataObjects;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 #endregion
 

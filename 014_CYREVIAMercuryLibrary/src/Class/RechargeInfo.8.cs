@@ -20,7 +20,6 @@ using CYREVIA.Mercury.Utility;
 
 namespace CYREVIA.Mercury.Library.Class
 {
-    [Serializable]
     public sealed partial class RechargeInfo : CYREVIA.Mercury.Library.Base.Object
     {
         /// <summary>

@@ -15,6 +15,7 @@ using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Framework.Math;
 using System.Collections.Generic;
 using CYREVIA.Mercury.Library.Base;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -1,10 +1,7 @@
 using CYREVIA.Mercury.Globalization;
 using System;
 
-using BLL = CYREVIA.Mercury.BusinessLogicLayer;
-using DAL = CYREVIA.Mercury.DataAccessLayer;
 using DTO = CYREVIA.Mercury.DataObjects;
-using SYS = CYREVIA.Mercury.UtilityLayer;
 using CYREVIA.Mercury.Utility;
 
 using CYREVIA.Mercury.Library.DataBase;

@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 #endregion
 

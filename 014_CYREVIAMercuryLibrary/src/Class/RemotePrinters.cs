@@ -6,6 +6,7 @@ namespace CYREVIA.Mercury.Library.Class
     using CYREVIA.Mercury.Library.Base;
     using CYREVIA.Mercury.Library.Collections;
     using System.ComponentModel;
+    using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
     /// <summary>
     /// Class for Mercury.RemotePrinters.

@@ -14,6 +14,7 @@ using CYREVIA.Framework.Math;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
 using FileReader = CYREVIA.Framework.IO.MemoryFile;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 
 namespace CYREVIA.Mercury.Library.Class

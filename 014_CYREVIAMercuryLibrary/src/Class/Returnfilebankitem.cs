@@ -5,6 +5,7 @@ using CYREVIA.Mercury.DataObjects.DataObjects;
 using CYREVIA.Mercury.Globalization;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

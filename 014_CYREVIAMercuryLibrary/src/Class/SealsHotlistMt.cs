@@ -5,6 +5,7 @@ using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.Library.DataBase;
 
 using CYREVIA.Mercury.Library.Base;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 
 namespace CYREVIA.Mercury.Library.Class

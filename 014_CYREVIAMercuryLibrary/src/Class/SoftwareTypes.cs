@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Attributes;
-using Utils = CYREVIA.Framework.Text.StringUtils;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.Attributes;
-using Utils = CYREVIA.Framework.Text.StringUtils;
 
 
 namespace CYREVIA.Mercury.Library.Class

@@ -17,6 +17,7 @@ using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.Library.Collections;
 
 using System.Data.OracleClient;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 #endregion
 

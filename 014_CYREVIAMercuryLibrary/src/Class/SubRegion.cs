@@ -15,6 +15,7 @@ using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.Library.Collections;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 #endregion
 

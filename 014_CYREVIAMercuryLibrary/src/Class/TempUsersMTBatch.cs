@@ -3,6 +3,7 @@ using System.Data;
 
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Base;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -7,6 +7,7 @@ using CYREVIA.Mercury.Library.Collections;
 using System.ComponentModel;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

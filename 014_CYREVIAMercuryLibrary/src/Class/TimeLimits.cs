@@ -5,6 +5,7 @@ using CYREVIA.Mercury.Library.Attributes;
 using System.ComponentModel;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 namespace CYREVIA.Mercury.Library.Class
 {
     [global::System.Serializable]

@@ -3,6 +3,7 @@ using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Framework.DataBase;
 using System.Web.Configuration;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 namespace CYREVIA.Mercury.Library.Class
 {
     /// <summary>  

@@ -9,6 +9,7 @@ using CYREVIA.Mercury.Library.Collections;
 using System.Web;
 
 using CYREVIA.Mercury.Library.Base;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 #endregion
 

@@ -7,6 +7,7 @@ using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.Library.Interface;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

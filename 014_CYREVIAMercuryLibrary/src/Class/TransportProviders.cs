@@ -13,6 +13,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Framework.Exceptions;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -19,9 +19,6 @@ namespace CYREVIA.Mercury.Library.Class
         private Base.ReturnData.List_Data_Parameters gProperties_List_Parameters = new Base.ReturnData.List_Data_Parameters();
 
         #region Constructors
-        public User()
-        {
-        }
 
         /// <summary>
         /// Loads by id on a new database connection. Any USR_STATUS other than "I", including

@@ -8,6 +8,7 @@ using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System.Data;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Mercury.Utility;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -10,6 +10,7 @@ using CYREVIA.Framework.DataBase;
 
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.Library.Base;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

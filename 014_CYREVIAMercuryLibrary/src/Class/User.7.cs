@@ -8,6 +8,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.DataObjects;
 using System.Collections.Generic;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -11,27 +11,10 @@ namespace CYREVIA.Mercury.Library.Class
     /// Serializable so instances can be stored or passed across boundaries. Any field type added
     /// must also be serializable.
     /// </summary>
-    [Serializable]
-    public class User: Base.Object
+    public partial class User: Base.Object
     {
         #region Fields - User
 
-        public decimal USR_ID { get; set; }
-        public string USR_NAME { get; set; }
-        public string USR_GENDER { get; set; }
-        public DateTime USR_BIRTHDATE { get; set; }
-        public string USR_NAMEMOTHER { get; set; }
-        public string USR_NAMEFATHER { get; set; }
-        public string USR_RESPONSIBLE { get; set; }
-        public decimal USR_PERSONALGAIN { get; set; }
-        public decimal USR_FAMILYGAIN { get; set; }
-        public UserStatusType USR_STATUS { get; set; }
-        public string USR_REGUSER { get; set; }
-        public decimal CS_ID { get; set; }
-        public decimal NAT_ID { get; set; }
-        public decimal? FG_ID { get; set; }
-        public decimal? SC_ID { get; set; }
-        public string USR_USERCAD { get; set; }
 
         #endregion
 

@@ -6,6 +6,7 @@ using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Framework.DataBase;
 using System.Data;
 using Object = System.Object;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

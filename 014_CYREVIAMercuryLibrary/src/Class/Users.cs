@@ -10,6 +10,7 @@ using System.Configuration;
 using System.Data;
 using System.Text;
 using System.Text.RegularExpressions;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -6,6 +6,7 @@ using CYREVIA.Mercury.Library.Interface;
 using System.ComponentModel;
 using CYREVIA.Framework.DataBase;
 using System.Data;
+using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -4,6 +4,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.DataBase;
+using DefaultValue = System.ComponentModel.DefaultValueAttribute;
 namespace CYREVIA.Mercury.Library.Class
 
 {

@@ -495,7 +495,7 @@ from
             CYREVIA.Framework.DataBase.DataBase DB = DataBase.Instance.CreateDatabase();
             // Picks the query text once per call from the database type. Every card then runs with
             // that same text.
-            string strQuery = (DB.DataBaseType == DataBaseType.ORACLE) ? QUERYLASTUSAGEREGISTRYFORMUSERORACLE : QUERYLASTUSAGEREGISTRYFORMUSERSQL;
+            string strQuery = (DB.DataBaseType == DataBaseType.Oracle) ? QUERYLASTUSAGEREGISTRYFORMUSERORACLE : QUERYLASTUSAGEREGISTRYFORMUSERSQL;
 
             // Limits the lookup to card links whose status is 'A'.
             string strCmd = "SELECT * FROM CARDSXUSERS WHERE USR_ID = >>USR_ID and crdusr_status = 'A'";

@@ -1,0 +1,21 @@
+// Stand-in for Boleto.Net (see BoletoNet.csproj): the payee (cedente).
+using System.Collections.Generic;
+
+namespace BoletoNet
+{
+    public partial class Cedente
+    {
+        public Cedente(ContaBancaria contaBancaria)
+        {
+            ContaBancaria = contaBancaria;
+            Instrucoes = new List<Instrucao>();
+        }
+
+        public ContaBancaria ContaBancaria { get; set; }
+        public string Nome { get; set; }
+        public string CPFCNPJ { get; set; }
+        public string Carteira { get; set; }
+        public string Codigo { get; set; }
+        public IList<Instrucao> Instrucoes { get; set; }
+    }
+}
