@@ -82,6 +82,7 @@ namespace CYREVIA.Framework.Tests
             Assert.Equal("123.456.789-09", new CWECPF { Text = "12345678909" }.FormattedText);
             Assert.Equal("", new CWECPF { Text = "1234" }.FormattedText);
             Assert.Equal("12.345.678/0001-95", new CWECNPJ { Text = "12345678000195" }.FormattedText);
+            Assert.Equal("01310-100", new CWECEP { Text = "01310100" }.FormattedText);
             Assert.Equal("(0XX11)3456-7890", new CWETelefone { Text = "1134567890" }.FormattedText);
             Assert.Equal("(0XX11)345-6789", new CWETelefone { Text = "113456789" }.FormattedText);
         }
