@@ -80,8 +80,10 @@ namespace CYREVIA.Mercury.DataObjects
                             peso = 2;
                     }
 
-                    // There is no collapse step here, so remainders 0 and 1 return 11 and 10.
+                    // Remainder 1 returns 10 (callers write it as "P"); remainder 0 gives the digit 0.
                     digito = 11 - (soma % 11);
+                    if (digito == 11)
+                        digito = 0;
                 }
 
                 return digito;

@@ -2,7 +2,8 @@
 // MySqlConnector command: ":name" binds become "@NAME" (outside quotes and comments); a stored
 // procedure becomes "CALL name(...)" with its arguments in the procedure's own order, OUT values
 // travelling in user variables and copied back into the parameters; a cursor parameter is left
-// out, since a MariaDB procedure hands its result set back directly; ALTER SESSION does nothing.
+// out, since a MariaDB procedure hands its result set back directly; ALTER SESSION does nothing;
+// TO_CHAR(number, 'FM00..0'), which MariaDB lacks, becomes LPAD(number, n, '0').
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Text;
@@ -13,6 +14,7 @@ namespace System.Data.OracleClient
 {
     public sealed class OracleCommand : DbCommand
     {
+        private static readonly Regex gToCharZeros = new Regex(@"\bTO_CHAR\(\s*([\w.]+)\s*,\s*'FM(0+)'\s*\)", RegexOptions.IgnoreCase);
         private static readonly Regex gAlterSession = new Regex(@"^\s*ALTER\s+SESSION\b", RegexOptions.IgnoreCase);
 
         private readonly OracleParameterCollection gParameters = new OracleParameterCollection();
@@ -130,7 +132,7 @@ namespace System.Data.OracleClient
         /// <summary>Rewrites ":name" to "@NAME" outside quotes and comments, binding each name used.</summary>
         private string Binds(MySqlCommand pCommand)
         {
-            string lText = CommandText ?? string.Empty;
+            string lText = gToCharZeros.Replace(CommandText ?? string.Empty, m => "LPAD(" + m.Groups[1].Value + ", " + m.Groups[2].Value.Length + ", '0')");
             StringBuilder lResult = new StringBuilder(lText.Length);
             int i = 0;
             while (i < lText.Length)
