@@ -9,6 +9,7 @@ using System.Data;
 using System.Security.Cryptography;
 using System.Text;
 using System.Web;
+using CYREVIA.Mercury.Utility;
 
 namespace CYREVIA.Mercury.DataObjects
 {

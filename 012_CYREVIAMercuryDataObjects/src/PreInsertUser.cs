@@ -8,6 +8,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Mail;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
+using CYREVIA.Mercury.Utility;
 
 namespace CYREVIA.Mercury.DataObjects
 {

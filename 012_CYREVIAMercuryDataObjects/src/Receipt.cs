@@ -4,6 +4,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 using CYREVIA.Mercury.Library.Class;
+using CYREVIA.Mercury.Utility;
 
 namespace CYREVIA.Mercury.DataObjects
 {

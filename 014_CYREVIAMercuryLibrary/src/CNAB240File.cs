@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Class;
 using CYREVIA.Mercury.Library;
-using FileReader = CYREVIA.Framework.IO.MemoryFile;
 
 namespace CYREVIA.Mercury.Library
 {

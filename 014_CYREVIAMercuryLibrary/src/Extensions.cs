@@ -3,6 +3,7 @@ using System.Text;
 using System.Data.OracleClient;
 
 using CYREVIA.Mercury.DataObjects;
+using CYREVIA.Mercury.Library.Class;
 
 namespace CYREVIA.Mercury.Library {
     public static class Extensions {

@@ -3,6 +3,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
 using System.Data;
+using CYREVIA.Mercury.Library.Class;
 
 namespace CYREVIA.Mercury.Library
 {

@@ -14,7 +14,7 @@ using CYREVIA.Mercury.Utility;
 using SelectCommand = CYREVIA.Framework.DataBase.SelectCommand;
 using UpdateCommand = CYREVIA.Framework.DataBase.UpdateCommand;
 using InsertCommand = CYREVIA.Framework.DataBase.InsertCommand;
-using DeleteCommand = CYREVIA.Framework.DataBase.DeleteCommand;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 #endregion
 
@@ -36,6 +36,39 @@ namespace CYREVIA.Mercury.Library
         [Serializable]
         public partial class Provider : CYREVIA.Mercury.Library.Base.Object
         {
+            #region Queries
+
+            /// <summary>
+            /// Active provider with its active login row (PROVIDERSINFO) and its CPF, CNPJ and CEI
+            /// documents (DT_ID_1, DT_ID_2, DT_ID_3), each joined under its own alias so Build can
+            /// append " AND PROVIDERDOCUMENTS_xxx.PRVDOC_NUMBER = ..." after the WHERE.
+            /// </summary>
+            private const string QUERYCONSTRUCTOR_CPF_CNPJ = @"SELECT PROVIDERS.*, PROVIDERSINFO.PRVINF_PSW, PROVIDERSINFO.PRVINF_UPDATEPSW, PROVIDERSINFO.PRVINF_PRVSRVID
+                  FROM PROVIDERS
+                  LEFT JOIN PROVIDERSINFO ON PROVIDERSINFO.PRV_ID = PROVIDERS.PRV_ID AND PROVIDERSINFO.PRVINF_STATUS = >>PRVINF_STATUS
+                  LEFT JOIN PROVIDERDOCUMENTS PROVIDERDOCUMENTS_CPF ON PROVIDERDOCUMENTS_CPF.PRV_ID = PROVIDERS.PRV_ID AND PROVIDERDOCUMENTS_CPF.DT_ID = >>DT_ID_1 AND PROVIDERDOCUMENTS_CPF.PRVDOC_STATUS = >>PRVDOC_STATUS
+                  LEFT JOIN PROVIDERDOCUMENTS PROVIDERDOCUMENTS_CNPJ ON PROVIDERDOCUMENTS_CNPJ.PRV_ID = PROVIDERS.PRV_ID AND PROVIDERDOCUMENTS_CNPJ.DT_ID = >>DT_ID_2 AND PROVIDERDOCUMENTS_CNPJ.PRVDOC_STATUS = >>PRVDOC_STATUS
+                  LEFT JOIN PROVIDERDOCUMENTS PROVIDERDOCUMENTS_CEI ON PROVIDERDOCUMENTS_CEI.PRV_ID = PROVIDERS.PRV_ID AND PROVIDERDOCUMENTS_CEI.DT_ID = >>DT_ID_3 AND PROVIDERDOCUMENTS_CEI.PRVDOC_STATUS = >>PRVDOC_STATUS
+                 WHERE PROVIDERS.PRV_STATUS = >>PRV_STATUS";
+
+            /// <summary>
+            /// One provider by PRV_ID, with its active login row (PROVIDERSINFO).
+            /// </summary>
+            private const string QUERYCONSTRUCTOR_ID = @"SELECT PROVIDERS.*, PROVIDERSINFO.PRVINF_PSW, PROVIDERSINFO.PRVINF_UPDATEPSW, PROVIDERSINFO.PRVINF_PRVSRVID
+                  FROM PROVIDERS
+                  LEFT JOIN PROVIDERSINFO ON PROVIDERSINFO.PRV_ID = PROVIDERS.PRV_ID AND PROVIDERSINFO.PRVINF_STATUS = >>PRVINF_STATUS
+                 WHERE PROVIDERS.PRV_ID = >>PRV_ID";
+
+            /// <summary>
+            /// The recharge validity group the provider points to (PROVIDERS.RVG_ID).
+            /// </summary>
+            private const string SELECT_RECHARGEVALIDITYGROUP = @"SELECT RECHARGEVALIDITYGROUPS.RVG_ID, RECHARGEVALIDITYGROUPS.RVG_DESC, RECHARGEVALIDITYGROUPS.RVG_DAYSTORECHARGE
+                  FROM RECHARGEVALIDITYGROUPS
+                  JOIN PROVIDERS ON PROVIDERS.RVG_ID = RECHARGEVALIDITYGROUPS.RVG_ID
+                 WHERE PROVIDERS.PRV_ID = >>PRV_ID";
+
+            #endregion
+
             #region Public Methods
 
             /// <summary>

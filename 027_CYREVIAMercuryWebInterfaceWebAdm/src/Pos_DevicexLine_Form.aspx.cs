@@ -75,7 +75,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (Session["_TerminalValue"] == null)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("MessageNoTerminalSelected").ToString(), BaseMaster.AlertTypes.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("MessageNoTerminalSelected").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
 
@@ -136,7 +136,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 catch (Exception ex)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.AlertTypes.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             /// <summary>
@@ -166,7 +166,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 catch (Exception ex)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.AlertTypes.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
                 }
             }
 
@@ -241,7 +241,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 catch (Exception ex)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.AlertTypes.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             /// <summary>
@@ -443,11 +443,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                         // The screen and session state are cleared only after a successful commit.
                         clear();
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("MessageSaveSucessfully").ToString(), BaseMaster.AlertTypes.Success);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("MessageSaveSucessfully").ToString(), BaseMaster.JavaScriptAlertType.Success);
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("MessageNoLineSelected").ToString(), BaseMaster.AlertTypes.Error);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("MessageNoLineSelected").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 catch (Exception ex)
@@ -457,7 +457,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         lTransaction.Rollback();
                     }
 
-                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.AlertTypes.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             /// <summary>

@@ -54,7 +54,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
             }
             catch (Exception ex) {
 
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.enumMessageType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 
             }
         }
@@ -284,7 +284,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     operationResult = ValidatorSysXDisplaysMT.Save(LocalInstance.ConnectionInfo, sens);
                     if (operationResult.IsValid) {
 
-                        ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), BaseMaster.enumMessageType.Information);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
 
                         // Reloads the grid from the database so the hidden field shows the stored
                         // mappings.
@@ -293,20 +293,20 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     }
                     else {
 
-                        ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.enumMessageType.Error);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 
                     }
 
                 }
                 else {
 
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.enumMessageType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 
                 }
 
             }
             catch (Exception ex) {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.enumMessageType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
 
             // FormatForm clears and rebuilds hidVsDm, so the value posted by the user is saved
@@ -644,14 +644,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
 
                 if (!operationRes.IsValid) {
 
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationRes.GetErrorMessages(), BaseMaster.enumMessageType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(operationRes.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 
                 }
 
             }
             catch (Exception ex) {
                 
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.enumMessageType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 
             }
         }

@@ -75,7 +75,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.AlertType.Error);
+                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -156,7 +156,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(wResult.GetErrorMessages(), BaseMaster.AlertType.Error);
+                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(wResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -215,7 +215,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(wResult.GetErrorMessages(), BaseMaster.AlertType.Error);
+                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(wResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion

@@ -159,7 +159,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exc)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, BaseMaster.AlertTypes.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -263,12 +263,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.AlertTypes.Success);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
                 }                
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.AlertTypes.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -315,7 +315,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // added. After an update it returns to the list.
                 if (!lUpdate)
                 {
-                     ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("InsertSucessfuly").ToString(), BaseMaster.AlertTypes.Success);
+                     ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("InsertSucessfuly").ToString(), BaseMaster.JavaScriptAlertType.Success);
                     // The new receipt key comes from the first child result of the insert.
                     // hidRowEditId must be set before PrepareToUpdate, because the tabs read the
                     // key from it.
@@ -331,7 +331,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.AlertTypes.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -391,7 +391,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.AlertTypes.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -610,7 +610,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     lReturn = CYREVIA.Mercury.DataObjects.PosDeviceXReceipt.Update(LocalInstance.ConnectionInfo, lData, TableList);
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NoDeviceValues").ToString(), BaseMaster.AlertTypes.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NoDeviceValues").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
             }
@@ -620,13 +620,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     lReturn = CYREVIA.Mercury.DataObjects.PosDeviceXReceipt.Insert(LocalInstance.ConnectionInfo, TableList);
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NoDeviceValues").ToString(), BaseMaster.AlertTypes.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NoDeviceValues").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
             }
             if (lReturn.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetOperationMessages(), BaseMaster.AlertTypes.Success);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 // The hidden key is copied to the field, so the reload that follows works on the
                 // same receipt.
                 gRowEditId = hidRowEditId.Value.DBToDecimal();
@@ -634,7 +634,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
              }
             else
             {                
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.AlertTypes.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -785,7 +785,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.AlertTypes.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -812,7 +812,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exc)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, BaseMaster.AlertTypes.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -837,7 +837,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exc)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, BaseMaster.AlertTypes.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -941,12 +941,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.AlertTypes.Success);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.AlertTypes.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -1063,13 +1063,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     if (lReturn.IsValid)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetOperationMessages(), BaseMaster.AlertTypes.Success);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                         Interface_LoadPos_ReceiptTextList();
                         PrepareToUpdate();
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.AlertTypes.Error);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
@@ -1087,17 +1087,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         lReturn = CYREVIA.Mercury.DataObjects.PosReceiptText.Insert(LocalInstance.ConnectionInfo, lDataFields);
                         if (lReturn.IsValid)
                         {
-                            ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetOperationMessages(), BaseMaster.AlertTypes.Success);
+                            ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                             PrepareToUpdate();
                         }
                         else
                         {
-                            ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.AlertTypes.Error);
+                            ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                         }
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("RegistryAlreadyExist").ToString(), BaseMaster.AlertTypes.Error);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("RegistryAlreadyExist").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
             }
@@ -1107,7 +1107,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // text.
                 foreach (string err in lErrorFields)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("Required") + err, BaseMaster.AlertTypes.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("Required") + err, BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Utility;
 
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.LocalInstance.IOM;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {

@@ -88,14 +88,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // "-1" is the placeholder item added by LoadComboType, meaning no process was chosen.
             if (ddlType.SelectedValue == "-1")
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("InvalidType").ToString(), BaseMaster.CriticalErrorType.Warning);
+                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("InvalidType").ToString(), BaseMaster.JavaScriptAlertType.Warning);
                 isValid = false;
             }
 
             // At least one transport provider must be in the selected list.
             if (lstSelected.Items.Count == 0)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("InvalidItens").ToString(), BaseMaster.CriticalErrorType.Warning);
+                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("InvalidItens").ToString(), BaseMaster.JavaScriptAlertType.Warning);
                 isValid = false;
             }
 
@@ -103,7 +103,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // selected process.
             if ((divValDate.Visible) && (this.txtValDate.Text.ToString() == String.Empty))
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("Required_ValDate").ToString(), BaseMaster.CriticalErrorType.Warning);
+                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("Required_ValDate").ToString(), BaseMaster.JavaScriptAlertType.Warning);
                 isValid = false;
             }
 
@@ -178,7 +178,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                 }
                                 else
                                 {
-                                    ((BaseMaster)MasterPage).JavaScriptAlert(OR.GetErrorMessages(), BaseMaster.CriticalErrorType.Warning);
+                                    ((BaseMaster)MasterPage).JavaScriptAlert(OR.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
                                     break;
                                 }
                             }
@@ -302,9 +302,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                             transaction.Commit();
 
                             if (hidRowEditId.Value == "0")
-                                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("InsertSucessfuly").ToString(), BaseMaster.CriticalErrorType.Success);
+                                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("InsertSucessfuly").ToString(), BaseMaster.JavaScriptAlertType.Success);
                             else
-                                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("UpdateSucessfuly").ToString(), BaseMaster.CriticalErrorType.Success);
+                                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("UpdateSucessfuly").ToString(), BaseMaster.JavaScriptAlertType.Success);
 
                             // After a successful save the form returns to insert mode, with
                             // hidRowEditId set to "0". A second Start therefore creates a new
@@ -313,11 +313,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                     }
                     else
-                        ((BaseMaster)MasterPage).JavaScriptAlert(OR.GetErrorMessages(), BaseMaster.CriticalErrorType.Warning);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(OR.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
                 }
                 catch (Exception ex)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.CriticalErrorType.Warning);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Warning);
                 }
             }
         }
@@ -354,7 +354,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.CriticalErrorType.Warning);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Warning);
             }
         }
 

@@ -109,7 +109,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     return;
                 }
 
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(operation.GetErrorMessages(), BaseMaster.MessageType.Error);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(operation.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -152,7 +152,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 PrepareToUpdate();
                 return;
             }
-            ((BaseMaster)base.MasterPage).JavaScriptAlert(operation.GetErrorMessages(), BaseMaster.MessageType.Error);
+            ((BaseMaster)base.MasterPage).JavaScriptAlert(operation.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
         }
 
         /// <summary>
@@ -209,7 +209,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.grdProviderAppGroup.DataBind();
             }
             else
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(operation.GetErrorMessages(), BaseMaster.MessageType.Error);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(operation.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
         }
 
         private void LoadComboApplication()
@@ -232,7 +232,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.ddlAPP_DESCSHORT.DataBind();
             }
             else
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(operation.GetErrorMessages(), BaseMaster.MessageType.Error);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(operation.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
         }
 
         private void LoadComboStatus()
@@ -312,7 +312,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             catch (Exception)
             {
                 txtPAGAPP_PRIORITYORDER.Text = string.Empty;
-                ((BaseMaster)base.MasterPage).JavaScriptAlert((base.GetLocalResourceObject("Required_PAGAPP_PRIORITYORDER_VALIDATE")).ToString(), BaseMaster.MessageType.Error);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert((base.GetLocalResourceObject("Required_PAGAPP_PRIORITYORDER_VALIDATE")).ToString(), BaseMaster.JavaScriptAlertType.Error);
                 retValidation = false;
             }
 
@@ -429,7 +429,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         PopulateGrid();
                     }
                     else
-                        ((BaseMaster)base.MasterPage).JavaScriptAlert(operation.GetErrorMessages(), BaseMaster.MessageType.Error);
+                        ((BaseMaster)base.MasterPage).JavaScriptAlert(operation.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 
 
                     break;

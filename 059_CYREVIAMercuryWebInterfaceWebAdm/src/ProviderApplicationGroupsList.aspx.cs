@@ -171,13 +171,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     Wuc_Paginacao1.Visible = (data.dataTable.Rows.Count > 0);
                 }
                 else
-                    ((BaseMaster)base.MasterPage).JavaScriptAlert(operation.GetErrorMessages(), BaseMaster.MessageType.Error);
+                    ((BaseMaster)base.MasterPage).JavaScriptAlert(operation.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 
 
             }
             catch (Exception ex)
             {
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessageType.Error);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
 
         }

@@ -64,7 +64,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			}
 			catch (Exception ex)
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessageType.Error);
+				((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 			}
 		}
 
@@ -134,10 +134,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					txtPeriod.Focus();
 				}
 				else
-					((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.MessageType.Information);
+					((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Information);
 			}
 			else
-				((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.MessageType.Error);
+				((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 		}
 
 		private void Interface_SaveRegister()
@@ -177,7 +177,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
 			if (oResult.IsValid)
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.MessageType.Information);
+				((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
 
 				if (EditMode)
 				{
@@ -188,7 +188,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					PrepareToInsert();
 			}
 			else
-				((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.MessageType.Error);
+				((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 		}
 		#endregion
 

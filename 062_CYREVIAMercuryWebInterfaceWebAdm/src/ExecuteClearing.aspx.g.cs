@@ -80,7 +80,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			}
 			catch (Exception ex)
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessageType.Error);
+				((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 			}
 		}
 
@@ -91,7 +91,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			// Verifica se o período foi selecionado
 			if (ddlPeriod.SelectedValue == "-1")
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("NO_PERIOD_SELECTED").ToString(), BaseMaster.MessageType.Error);
+				((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("NO_PERIOD_SELECTED").ToString(), BaseMaster.JavaScriptAlertType.Error);
 				return;
 			}
 
@@ -105,11 +105,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
 			if (oResult.IsValid)
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.MessageType.Information);
+				((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
 				FormatPage();
 			}
 			else
-				((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.MessageType.Error);
+				((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 		}
 		#endregion
 

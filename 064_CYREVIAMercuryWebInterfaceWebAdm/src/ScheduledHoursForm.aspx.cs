@@ -79,7 +79,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.ToastType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -153,12 +153,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     // A missing record is reported with a Success toast, and the form stays with
                     // update labels and empty fields.
-                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.ToastType.Success);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
                 }
             }
             else
             {
-                MasterPage.JavaScriptAlert(_OpRes.GetErrorMessages(), BaseMaster.ToastType.Error);
+                MasterPage.JavaScriptAlert(_OpRes.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -183,7 +183,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                MasterPage.JavaScriptAlert(GetLocalResourceObject("InvalidScheduledGroup").ToString(), BaseMaster.ToastType.Error);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("InvalidScheduledGroup").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 return;
             }
 
@@ -201,14 +201,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (_opRes.IsValid)
             {
-                MasterPage.JavaScriptAlert(_opRes.GetOperationMessages(), BaseMaster.ToastType.Success);
+                MasterPage.JavaScriptAlert(_opRes.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 // The redirect ends the response, so the success toast queued just before it is
                 // probably never shown.
                 Response.Redirect("../Scheduled/ScheduledHoursList.aspx");
             }
             else
             {
-                MasterPage.JavaScriptAlert(_opRes.GetErrorMessages(), BaseMaster.ToastType.Error);
+                MasterPage.JavaScriptAlert(_opRes.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -68,7 +68,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                MasterPage.JavaScriptAlert(_opResult.GetErrorMessages(), BaseMaster.ToastType.Error);
+                MasterPage.JavaScriptAlert(_opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -92,7 +92,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.ToastType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -138,7 +138,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (_opResult.IsValid)
                 {
-                    MasterPage.JavaScriptAlert(_opResult.GetOperationMessages(), BaseMaster.ToastType.Success);
+                    MasterPage.JavaScriptAlert(_opResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                     // The fields are cleared before the grid reloads, so after a successful edit
                     // the form returns to insert mode with no id left behind.
                     Interface_ClearFields();
@@ -149,12 +149,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(_opResult.GetErrorMessages(), BaseMaster.ToastType.Error);
+                    MasterPage.JavaScriptAlert(_opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.ToastType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -246,11 +246,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     Interface_ClearFields();
                     this.Interface_LoadScheduledHoursGroup();
-                    MasterPage.JavaScriptAlert(_opResult.GetOperationMessages(), BaseMaster.ToastType.Success);
+                    MasterPage.JavaScriptAlert(_opResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(_opResult.GetErrorMessages(), BaseMaster.ToastType.Error);
+                    MasterPage.JavaScriptAlert(_opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }

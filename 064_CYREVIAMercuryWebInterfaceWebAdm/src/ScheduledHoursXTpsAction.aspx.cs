@@ -64,7 +64,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.ToastType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -96,7 +96,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.ToastType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -129,12 +129,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.ToastType.Success);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
                 }
             }
             else
             {
-                MasterPage.JavaScriptAlert(_OpRes.GetErrorMessages(), BaseMaster.ToastType.Error);
+                MasterPage.JavaScriptAlert(_OpRes.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -164,7 +164,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                this.MasterPage.JavaScriptAlert(err.Message, BaseMaster.ToastType.Error);
+                this.MasterPage.JavaScriptAlert(err.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -270,18 +270,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        MasterPage.JavaScriptAlert(_opResult.GetErrorMessages(), BaseMaster.ToastType.Error);
+                        MasterPage.JavaScriptAlert(_opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(GetLocalResourceObject("MaxQuantityExceeded").ToString(), BaseMaster.ToastType.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("MaxQuantityExceeded").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
             }
             catch (Exception err)
             {
-                this.MasterPage.JavaScriptAlert(err.Message, BaseMaster.ToastType.Error);
+                this.MasterPage.JavaScriptAlert(err.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

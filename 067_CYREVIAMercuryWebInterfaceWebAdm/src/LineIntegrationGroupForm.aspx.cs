@@ -60,7 +60,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessagesClass.Warning);
+                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Warning);
             }
         }
 
@@ -107,7 +107,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessagesClass.Warning);
+                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Warning);
             }
         }
 
@@ -135,12 +135,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(base.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.MessagesClass.Warning);
+                            ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(base.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Warning);
                         }
                     }
                     else
                     {
-                        ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(objOpRes.GetErrorMessages(), BaseMaster.MessagesClass.Warning);
+                        ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(objOpRes.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
                     }
                 }
 
@@ -151,7 +151,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessagesClass.Warning);
+                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Warning);
             }
         }
 
@@ -213,7 +213,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (objOpRes.IsValid)
                 {
                     //Exibe mensagem de operação realizada
-                    ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(objOpRes.GetOperationMessages(), BaseMaster.MessagesClass.Success);
+                    ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(objOpRes.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
 
                     //Verifica a opção que deve ser realizada após a gravação
                     if (flagisUpdatingMode)
@@ -248,18 +248,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     if (ErrroList.Contains(GetLocalResourceObject("LINEINTEGRATION_HAS_GROUP").ToString()))
                     {
                         string msg = string.Format(GetLocalResourceObject("LINEINTEGRATION_HAS_GROUP").ToString(), objOpRes.ChildOperationResults[1].ReturnObject);
-                        ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(msg, BaseMaster.MessagesClass.Warning);
+                        ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(msg, BaseMaster.JavaScriptAlertType.Warning);
                     }
                     else
                     {
-                        ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(objOpRes.GetErrorMessages(), BaseMaster.MessagesClass.Warning);
+                        ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(objOpRes.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
                     }
                 }
 
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessagesClass.Warning);
+                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Warning);
             }
         }
 
@@ -274,7 +274,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessagesClass.Warning);
+                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Warning);
             }
         }
 
@@ -297,12 +297,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(objOpRes.GetErrorMessages(), BaseMaster.MessagesClass.Warning);
+                    ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(objOpRes.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
                 }
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessagesClass.Warning);
+                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Warning);
             }
 
         }
@@ -343,13 +343,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(objOpRes.GetErrorMessages(), BaseMaster.MessagesClass.Warning);
+                    ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(objOpRes.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
                 }
 
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessagesClass.Warning);
+                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Warning);
             }
         }
 

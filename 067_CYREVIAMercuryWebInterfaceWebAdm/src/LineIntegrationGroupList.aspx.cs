@@ -56,7 +56,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessagesClass.Warning);
+                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Warning);
             }
         }
 
@@ -105,13 +105,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(objOpRes.GetErrorMessages(), BaseMaster.MessagesClass.Warning);
+                    ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(objOpRes.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
                 }
 
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessagesClass.Warning);
+                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Warning);
             }
         }
 
@@ -135,7 +135,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessagesClass.Warning);
+                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Warning);
             }
         }
 
@@ -179,7 +179,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessagesClass.Warning);
+                ((MasterPages.BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Warning);
             }
 
         }

@@ -112,7 +112,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), (byte)BaseMaster.MsgType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -155,7 +155,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception error)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(error.Message, (byte)BaseMaster.MsgType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(error.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
             }
 
         }

@@ -72,7 +72,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster) MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), (byte) BaseMaster.MsgType.Error);
+                ((BaseMaster) MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), (byte) BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -165,7 +165,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception error)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(error.Message, (byte)BaseMaster.MsgType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(error.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -303,11 +303,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // Reloads the same page after a successful delete; if that page is now empty,
                     // the pager is hidden.
                     Interface_LoadLineSectionsList();
-                    ((BaseMaster)MasterPage).JavaScriptAlert(opResult.GetOperationMessages(), (byte)BaseMaster.MsgType.Information);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(opResult.GetOperationMessages(), (byte)BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), (byte)BaseMaster.MsgType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

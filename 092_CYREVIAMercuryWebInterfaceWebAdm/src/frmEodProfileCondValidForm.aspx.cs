@@ -72,7 +72,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JSMessageType.Warning);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Warning);
             }
         }
 
@@ -137,7 +137,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)                                        
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, BaseMaster.JSMessageType.Warning);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, BaseMaster.JavaScriptAlertType.Warning);
             }
         }
 
@@ -185,7 +185,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, BaseMaster.JSMessageType.Warning);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, BaseMaster.JavaScriptAlertType.Warning);
             }
         }
 
@@ -227,14 +227,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                         ((BaseMaster)this.MasterPage).JavaScriptAlert(String.Format(GetLocalResourceObject("INVALID_APP_ISS").ToString(),
-                            hidApplicationId.Value, hidIssuerId.Value), BaseMaster.JSMessageType.Error);
+                            hidApplicationId.Value, hidIssuerId.Value), BaseMaster.JavaScriptAlertType.Error);
                 }
                 else
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(result), BaseMaster.JSMessageType.Error);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(result), BaseMaster.JavaScriptAlertType.Error);
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, BaseMaster.JSMessageType.Warning);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, BaseMaster.JavaScriptAlertType.Warning);
             }
         }
 

@@ -118,19 +118,19 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // chosen.
             if (ddlType.SelectedValue == "-1" )
             {
-                this.MasterPage.JavaScriptAlert(GetLocalResourceObject("InvalidType").ToString(), BaseMaster.MessageType.Error);
+                this.MasterPage.JavaScriptAlert(GetLocalResourceObject("InvalidType").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 errors = false;
             }
             if (lstSelected.Items.Count <= 0 )
             {
-                this.MasterPage.JavaScriptAlert(GetLocalResourceObject("InvalidItens").ToString(), BaseMaster.MessageType.Error);
+                this.MasterPage.JavaScriptAlert(GetLocalResourceObject("InvalidItens").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 errors = false;
             }
             // The value date is required only while its block is shown, which depends on the
             // WHENUSEVALDATE system parameter for the chosen type.
             if (divValDate.Visible == true && txtValDate.Text.ToString() == String.Empty)
             {
-                this.MasterPage.JavaScriptAlert( GetLocalResourceObject("Required_ValDate").ToString() , BaseMaster.MessageType.Error);
+                this.MasterPage.JavaScriptAlert( GetLocalResourceObject("Required_ValDate").ToString() , BaseMaster.JavaScriptAlertType.Error);
                 errors = false;
             }
             return errors;
@@ -207,7 +207,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                 }
                                 else
                                 {
-                                    this.MasterPage.JavaScriptAlert(opr.GetErrorMessages(), BaseMaster.MessageType.Error);
+                                    this.MasterPage.JavaScriptAlert(opr.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                                     // On a failed insert the loop stops and opr stays invalid, so
                                     // the commit below is skipped.
                                     break;
@@ -311,9 +311,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         {
                             tran.Commit();
                             if (hidRowEditId.Value == "0")
-                                this.MasterPage.JavaScriptAlert(GetLocalResourceObject("InsertSucessfuly").ToString(), BaseMaster.MessageType.Success);
+                                this.MasterPage.JavaScriptAlert(GetLocalResourceObject("InsertSucessfuly").ToString(), BaseMaster.JavaScriptAlertType.Success);
                             else
-                                this.MasterPage.JavaScriptAlert(GetLocalResourceObject("UpdateSucessfuly").ToString(), BaseMaster.MessageType.Success);
+                                this.MasterPage.JavaScriptAlert(GetLocalResourceObject("UpdateSucessfuly").ToString(), BaseMaster.JavaScriptAlertType.Success);
                             // After a successful save the form is reset to insert mode, even if a
                             // record was being edited.
                             PrepareToInsert();
@@ -321,14 +321,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        this.MasterPage.JavaScriptAlert(opr.GetErrorMessages(), BaseMaster.MessageType.Error);
+                        this.MasterPage.JavaScriptAlert(opr.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 catch (Exception ex)
                 {
                     // Any exception is only reported. The transaction is not committed in that
                     // path.
-                    this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.MessageType.Error);
+                    this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }
@@ -358,7 +358,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.MessageType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         /// <summary>

@@ -111,7 +111,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessageType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -515,12 +515,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.MessageType.Error);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(valid.GetErrorMessages(), BaseMaster.MessageType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(valid.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -656,12 +656,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.MessageType.Error);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessageType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

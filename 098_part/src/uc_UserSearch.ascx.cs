@@ -182,7 +182,7 @@ public partial class uc_UserSearch : System.Web.UI.UserControl
                                                           "CYREVIA.Mercury.DataObjects", 
                                                           "User",
                                                           "GetUserString", 
-                                                          Www.LocalInstance.ConnectionInfo, 
+                                                          CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.LocalInstance.ConnectionInfo, 
                                                           Convert.ToDecimal(txtCode.Text)
                                                        );
 

@@ -106,12 +106,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.MessageType.Error);
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                this.MasterPage.JavaScriptAlert(GetLocalResourceObject("TransportProviderStoreNotFound").ToString(), BaseMaster.MessageType.Error);
+                this.MasterPage.JavaScriptAlert(GetLocalResourceObject("TransportProviderStoreNotFound").ToString(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -144,7 +144,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.MessageType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -208,23 +208,23 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     opResult = TpsXScheduleTimeLimits.SaveRegister(filters, LocalInstance.ConnectionInfo);
                     if (opResult.IsValid)
                     {
-                        this.MasterPage.JavaScriptAlert(opResult.GetOperationMessages(), BaseMaster.MessageType.Success);
+                        this.MasterPage.JavaScriptAlert(opResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                         Interface_ClearFields();
                         Interface_LoadTpsXScheduleTimeLimits();
                     }
                     else
                     {
-                        this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), BaseMaster.MessageType.Error);
+                        this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
                 {
-                    this.MasterPage.JavaScriptAlert(GetLocalResourceObject("TransportProviderStoreNotFound").ToString(), BaseMaster.MessageType.Error);
+                    this.MasterPage.JavaScriptAlert(GetLocalResourceObject("TransportProviderStoreNotFound").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.MessageType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -325,11 +325,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // being edited.
                     Interface_ClearFields();
                     Interface_LoadTpsXScheduleTimeLimits();
-                    this.MasterPage.JavaScriptAlert(opResult.GetOperationMessages(), BaseMaster.MessageType.Success);
+                    this.MasterPage.JavaScriptAlert(opResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), BaseMaster.MessageType.Error);
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

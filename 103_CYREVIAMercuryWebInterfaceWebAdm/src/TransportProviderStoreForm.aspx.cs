@@ -65,7 +65,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 // Any failure while building the page is shown as an error alert instead of an
                 // error page.
-                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.MessageType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -162,12 +162,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     // A missing record is alerted with the success message type, and the form
                     // stays empty with the update caption.
-                    this.MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.MessageType.Success);
+                    this.MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
                 }
             }
             else
             {
-                this.MasterPage.JavaScriptAlert(l_result.GetErrorMessages(), BaseMaster.MessageType.Error);
+                this.MasterPage.JavaScriptAlert(l_result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -204,13 +204,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 // Response.Redirect ends the response, so this alert is queued but does not show
                 // on the list page.
-                this.MasterPage.JavaScriptAlert(l_result.GetOperationMessages(), BaseMaster.MessageType.Success);
+                this.MasterPage.JavaScriptAlert(l_result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
 
                 Response.Redirect(MasterPage.BaseURL + @"/Seltefen/TransportProvider/TransportProviderStoreList.aspx");
             }
             else
             {
-                this.MasterPage.JavaScriptAlert(l_result.GetErrorMessages(), BaseMaster.MessageType.Error);
+                this.MasterPage.JavaScriptAlert(l_result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
 
         }

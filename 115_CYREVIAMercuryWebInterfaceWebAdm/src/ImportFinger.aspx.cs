@@ -71,19 +71,19 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     if (operationResult.IsValid)
                         MasterPage.JavaScriptAlert(GetLocalResourceObject("RecordSucesfuly").ToString(), BaseMaster.JS_Alert_Types.Successful);
                     else
-                        MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JS_Alert_Types.Error);
+                        MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
                 else
                 {
                     // An empty posted file name means no file was chosen; nothing is uploaded or
                     // processed in that case.
-                    MasterPage.JavaScriptAlert(GetLocalResourceObject("NoFileSelected").ToString(), BaseMaster.JS_Alert_Types.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("NoFileSelected").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
                 //Mensaje de error
-                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JS_Alert_Types.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -107,7 +107,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             catch (Exception ex)
             {
                 //Mensaje de error
-                MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JS_Alert_Types.Error);
+                MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

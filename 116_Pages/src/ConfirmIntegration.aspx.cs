@@ -82,7 +82,7 @@ public class ConfirmIntegration : BaseSeltefenPage
         }
         catch (Exception ex)
         {
-            this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.AlertType.Error);
+            this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
 
@@ -110,7 +110,7 @@ public class ConfirmIntegration : BaseSeltefenPage
         }
         catch (Exception ex)
         {
-            this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.AlertType.Error);
+            this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
 

@@ -424,7 +424,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     if (oResult.IsValid)
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.MessageType.Information);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
 
                         if (bIsEdition)
                         {

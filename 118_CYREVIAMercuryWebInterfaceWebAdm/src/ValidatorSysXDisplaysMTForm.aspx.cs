@@ -336,7 +336,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     ReturnValue = ValidatorSysXDisplaysMT.Save(LocalInstance.ConnectionInfo, ListUpdate);
                     if (ReturnValue.IsValid == true)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetOperationMessages(ReturnValue), (byte)BaseMaster.AlertMessage.Success);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetOperationMessages(ReturnValue), (byte)BaseMaster.JavaScriptAlertType.Success);
                         // On success the grid and hidden field are reloaded from the database.
                         FormatForm();
                     }

@@ -63,7 +63,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, Www.MasterPages.BaseMaster.DialogMessageTypes.Error);
+                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -166,7 +166,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lOperationResult), Www.MasterPages.BaseMaster.DialogMessageTypes.Error);
+                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lOperationResult), Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -228,7 +228,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lOperationResult), Www.MasterPages.BaseMaster.DialogMessageTypes.Error);
+                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lOperationResult), Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -287,7 +287,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lOperationResult), Www.MasterPages.BaseMaster.DialogMessageTypes.Error);
+                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lOperationResult), Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
             
         }
@@ -486,7 +486,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("NoDeviceValues").ToString(), Www.MasterPages.BaseMaster.DialogMessageTypes.Error);
+                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("NoDeviceValues").ToString(), Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     
                     return;
                 } 
@@ -501,7 +501,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("NoDeviceValues").ToString(), Www.MasterPages.BaseMaster.DialogMessageTypes.Error);
+                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("NoDeviceValues").ToString(), Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
 
                     return;
                 }
@@ -519,7 +519,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lOperationResult), Www.MasterPages.BaseMaster.DialogMessageTypes.Error);
+                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lOperationResult), Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -690,7 +690,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lOperationResult), Www.MasterPages.BaseMaster.DialogMessageTypes.Error);
+                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lOperationResult), Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -709,7 +709,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception lEx)
             {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(lEx.Message, Www.MasterPages.BaseMaster.DialogMessageTypes.Error);
+                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(lEx.Message, Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -732,7 +732,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception lEx)
             {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(lEx.Message, Www.MasterPages.BaseMaster.DialogMessageTypes.Error);
+                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(lEx.Message, Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -822,7 +822,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lOperationResult), Www.MasterPages.BaseMaster.DialogMessageTypes.Error);
+                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lOperationResult), Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -931,7 +931,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lOperationResult), Www.MasterPages.BaseMaster.DialogMessageTypes.Error);
+                        ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lOperationResult), Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
@@ -959,12 +959,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lOperationResult), Www.MasterPages.BaseMaster.DialogMessageTypes.Error);
+                            ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lOperationResult), Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
                         }
                     }
                     else
                     {
-                        ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("RegistryAlreadyExist").ToString(), Www.MasterPages.BaseMaster.DialogMessageTypes.Error);
+                        ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("RegistryAlreadyExist").ToString(), Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
             }
@@ -974,7 +974,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // the field name.
                 foreach (string lMissingField in lstMissingFieldsFrendlyName)
                 {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("Required") + lMissingField, Www.MasterPages.BaseMaster.DialogMessageTypes.Error);
+                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("Required") + lMissingField, Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -55,7 +55,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             catch (Exception ex)
             {
                 // Any load failure is shown as an alert instead of an error page.
-                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -304,7 +304,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
         private void Interface_SaveRegister()
@@ -425,7 +425,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -597,16 +597,16 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
 
                     }
-                    else MasterPage.JavaScriptAlert(GetLocalResourceObject("AlreadyExists").ToString(), BaseMaster.JavaScriptMessageTypes.Error);
+                    else MasterPage.JavaScriptAlert(GetLocalResourceObject("AlreadyExists").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                    MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                MasterPage.JavaScriptAlert(GetLocalResourceObject("NoSelectReceipt").ToString(), BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("NoSelectReceipt").ToString(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
         private void DeviceXReceipt_PrepareToInsert()
@@ -684,7 +684,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
         
@@ -719,7 +719,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
 
 
@@ -823,15 +823,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                        MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     }
                         
                 }
-                else MasterPage.JavaScriptAlert(GetLocalResourceObject("AlreadyExists").ToString(), BaseMaster.JavaScriptMessageTypes.Error);
+                else MasterPage.JavaScriptAlert(GetLocalResourceObject("AlreadyExists").ToString(), BaseMaster.JavaScriptAlertType.Error);
             }
             else
             {
-                MasterPage.JavaScriptAlert(GetLocalResourceObject("NoSelectPaymentMode").ToString(), BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("NoSelectPaymentMode").ToString(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
         protected void DeviceXPaymentModes_grdPos_DeviceXPaymentModes_RowCommand(object sender, GridViewCommandEventArgs e)
@@ -873,7 +873,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                    MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }
@@ -907,7 +907,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         private void DeviceXPaymentModes_Interface_LoadPos_DeviceXPaymentModesList()
@@ -944,7 +944,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
 
 
@@ -1017,7 +1017,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                    MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }
@@ -1048,7 +1048,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         private void DeviceXConditions_Interface_LoadPos_DeviceXDeviceConditionsList()
@@ -1074,7 +1074,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
 
 
@@ -1127,11 +1127,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                    MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }
-            else MasterPage.JavaScriptAlert(GetLocalResourceObject("AlreadyExists").ToString(), BaseMaster.JavaScriptMessageTypes.Error);
+            else MasterPage.JavaScriptAlert(GetLocalResourceObject("AlreadyExists").ToString(), BaseMaster.JavaScriptAlertType.Error);
         }
         protected void DeviceXConditions_btnFilter_Click(object sender, EventArgs e)
         {
@@ -1181,7 +1181,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                    MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }
@@ -1209,7 +1209,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         private void DeviceXTranspProvider_Interface_LoadPos_TransportProviderList()
@@ -1244,7 +1244,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
 
 
@@ -1301,15 +1301,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                        MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     }
 
                 }
-                else MasterPage.JavaScriptAlert(GetLocalResourceObject("AlreadyExists").ToString(), BaseMaster.JavaScriptMessageTypes.Error);
+                else MasterPage.JavaScriptAlert(GetLocalResourceObject("AlreadyExists").ToString(), BaseMaster.JavaScriptAlertType.Error);
             }
             else
             {
-                MasterPage.JavaScriptAlert(GetLocalResourceObject("NoSelectTransportProvider").ToString(), BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("NoSelectTransportProvider").ToString(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
         protected void DeviceXTranspProvider_btnFilter_Click(object sender, EventArgs e)
@@ -1367,7 +1367,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         private void DeviceXParameters_Forms_Interface_LoadPos_DeviceParametersList()
@@ -1393,7 +1393,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
 
 
@@ -1430,7 +1430,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         private void DeviceXParameters_Ins_Interface_SaveRegister()
@@ -1481,7 +1481,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
 
             
@@ -1568,7 +1568,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptMessageTypes.Error);
+                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
         protected void DeviceXParameters_Ins_btnInsert_Click(object sender, EventArgs e)
@@ -1666,7 +1666,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                this.MasterPage.JavaScriptAlert(this.GetLocalResourceObject("ErrorInsertLineXDevice").ToString(), BaseMaster.JavaScriptMessageTypes.Error);
+                this.MasterPage.JavaScriptAlert(this.GetLocalResourceObject("ErrorInsertLineXDevice").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 this.DevXLinePopulate_grdLine(1);
             }
             // The line combo is refreshed after every insert attempt.
@@ -1706,7 +1706,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptMessageTypes.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
                 return false;
             }
 
@@ -1765,7 +1765,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptMessageTypes.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
 
 
@@ -1798,7 +1798,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptMessageTypes.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
                 return false;
             }
 
@@ -1863,7 +1863,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptMessageTypes.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
 
 

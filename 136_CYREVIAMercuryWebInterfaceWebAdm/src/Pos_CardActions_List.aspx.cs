@@ -115,7 +115,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 Wuc_Paginacao1.Paging(ldtPos_CardActions.paging);
             }
             else
-                (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), BaseMaster.DialogMessageType.Error);
+                (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), BaseMaster.JavaScriptAlertType.Error);
         }
 
         private void Interface_LoadPage()
@@ -137,7 +137,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception lException)
             {
-                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, BaseMaster.DialogMessageType.Error);
+                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -216,10 +216,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // from the page the user was on.
                     Interface_LoadPos_CardActionsList();
 
-                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetOperationMessages(lrOpResult), BaseMaster.DialogMessageType.Success);
+                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetOperationMessages(lrOpResult), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
-                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), BaseMaster.DialogMessageType.Error);
+                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -46,7 +46,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (Session["_TerminalValue"] == null)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("MessageNoTerminalSelected").ToString(), BaseMaster.Type.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("MessageNoTerminalSelected").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 return;
             }
 
@@ -95,7 +95,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.Type.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -121,7 +121,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.Type.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -204,7 +204,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.Type.Error);
+                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -425,7 +425,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("MessageNoLineSelected").ToString(), BaseMaster.Type.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("MessageNoLineSelected").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
@@ -435,7 +435,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (transactionOK)
                     t.Rollback();
 
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.Type.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -88,7 +88,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception lException)
             {
-                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, BaseMaster.DialogMessageType.Error);
+                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -177,10 +177,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     pnlProducts.Visible = true;
                 }
                 else
-                    (((BaseMaster)MasterPage)).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.DialogMessageType.Success);
+                    (((BaseMaster)MasterPage)).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
             }
             else
-                (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), BaseMaster.DialogMessageType.Error);
+                (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), BaseMaster.JavaScriptAlertType.Error);
         }
 
         private void Interface_SaveRegister()
@@ -227,7 +227,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 if (!lbEdit)
                 {
-                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetOperationMessages(lrOpResult), BaseMaster.DialogMessageType.Success);
+                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetOperationMessages(lrOpResult), BaseMaster.JavaScriptAlertType.Success);
 
                     // The new id is taken from the first child result of the insert. The form then
                     // moves to edit mode on the same page instead of redirecting, so products can
@@ -243,7 +243,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), BaseMaster.DialogMessageType.Error);
+                (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -332,7 +332,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception lException)
             {
-                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, BaseMaster.DialogMessageType.Error);
+                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -353,7 +353,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception lException)
             {
-                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, BaseMaster.DialogMessageType.Error);
+                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -93,7 +93,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 Wuc_Paginacao1.Paging(ldtPos_ProductsConditions.paging);
             }
             else
-                (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), BaseMaster.DialogMessageType.Error);
+                (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), BaseMaster.JavaScriptAlertType.Error);
         }
 
         private void Interface_LoadPage()
@@ -114,7 +114,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception lException)
             {
-                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, BaseMaster.DialogMessageType.Error);
+                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -186,10 +186,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // After a delete the grid goes back to page 1 with the current filter.
                     Interface_LoadPos_ProductsConditionsList();
 
-                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetOperationMessages(lrOpResult), BaseMaster.DialogMessageType.Success);
+                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetOperationMessages(lrOpResult), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
-                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), BaseMaster.DialogMessageType.Error);
+                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -49,7 +49,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.AlertType.Error);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -135,12 +135,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.AlertType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.AlertType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -177,7 +177,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (objOperationResult.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(objOperationResult.GetOperationMessages(), BaseMaster.AlertType.Success);
+                ((BaseMaster)MasterPage).JavaScriptAlert(objOperationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 string strPage;
 
                 // The flag is set only when an id was sent. So after an edit the page returns to
@@ -194,7 +194,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.AlertType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -66,7 +66,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.AlertType.Error);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -86,7 +86,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.AlertType.Error);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -113,7 +113,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.AlertType.Error);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -182,11 +182,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // Reloads the page the user was on, so the toggled row stays in view unless
                     // the status filter now hides it.
                     Interface_LoadPosOperatorGroupList(Wuc_Paginacao1.atualpage);
-                    ((BaseMaster)base.MasterPage).JavaScriptAlert(objOperationResult.GetOperationMessages(), BaseMaster.AlertType.Success);
+                    ((BaseMaster)base.MasterPage).JavaScriptAlert(objOperationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    ((BaseMaster)base.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.AlertType.Error);
+                    ((BaseMaster)base.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -37,7 +37,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.AlertType.Error);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         
@@ -80,11 +80,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // Only the last result is checked, so a failure in either lookup reaches this
                 // alert.
                 if (!objOperationResult.IsValid)
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.AlertType.Error);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
             catch (Exception ex)
             {
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.AlertType.Error);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -109,12 +109,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)base.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.AlertType.Error);
+                    ((BaseMaster)base.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.AlertType.Error);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -154,7 +154,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.AlertType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -37,7 +37,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             if (String.IsNullOrEmpty(txtUSR_NAME.Text) || String.IsNullOrEmpty(txtPRS_HRID.Text) || String.IsNullOrEmpty(txtQty.Text) || fUpload.FileBytes.Length == 0)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("ERROR_REQUIRED_FIELDS"), BaseMaster.AlertType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("ERROR_REQUIRED_FIELDS"), BaseMaster.JavaScriptAlertType.Error);
                 return;
             }
             else
@@ -62,7 +62,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (UT_ID == 0)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("UserTypeNotConfigured"), BaseMaster.AlertType.Error);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("UserTypeNotConfigured"), BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
 
@@ -76,7 +76,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     OperationResult opr1 = UserDo.Insert(GetUserDataField(PRS_HRID), oTransaction, LocalInstance.ConnectionInfo);
                     if (!opr1.IsValid)
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("ERROR_GENERATING_TEMP_USER"), BaseMaster.AlertType.Error);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("ERROR_GENERATING_TEMP_USER"), BaseMaster.JavaScriptAlertType.Error);
                         oTransaction.Rollback();
                         return;
                     }
@@ -86,7 +86,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     opr1 = PreRegistrationStudent.SaveUserPhoto(LocalInstance.ConnectionInfo, this.GetUserPhotosDataField(USR_ID));
                     if (!opr1.IsValid)
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("ERROR_GENERATING_TEMP_USER"), BaseMaster.AlertType.Error);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("ERROR_GENERATING_TEMP_USER"), BaseMaster.JavaScriptAlertType.Error);
                         oTransaction.Rollback();
                         return;
                     }
@@ -97,7 +97,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     catch (Exception ex)
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("ERROR_GENERATING_TEMP_USER"), BaseMaster.AlertType.Error);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("ERROR_GENERATING_TEMP_USER"), BaseMaster.JavaScriptAlertType.Error);
                         oTransaction.Rollback();
                         return;
                     }
@@ -105,19 +105,19 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     opr1 = Personnel.AddPersonnel(oTransaction, GetPersonnelDataField(USR_ID, PRS_HRID, UT_ID));
                     if (!opr1.IsValid)
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("ERROR_GENERATING_TEMP_USER"), BaseMaster.AlertType.Error);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("ERROR_GENERATING_TEMP_USER"), BaseMaster.JavaScriptAlertType.Error);
                         oTransaction.Rollback();
                         return;
                     }
                 }
                 oTransaction.Commit();
 
-                ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("SUCCESS_GENERATING_TEMP_USER"), BaseMaster.AlertType.Success);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("SUCCESS_GENERATING_TEMP_USER"), BaseMaster.JavaScriptAlertType.Success);
 
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.AlertType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         private DataFieldCollection GetUserDataField(int pPRS_HRID)
@@ -207,7 +207,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.AlertType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
 
 

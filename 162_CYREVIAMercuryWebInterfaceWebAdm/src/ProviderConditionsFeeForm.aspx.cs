@@ -215,7 +215,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (result.IsValid)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(result.GetOperationMessages(), BaseMaster.MessageType.Success);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
 
                     if (blIsUpdateMode)
                         Response.Redirect(((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/ProviderConditionsFee/ProviderConditionsFeeList.aspx");

@@ -25,7 +25,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             ddlCondition.DataValueField = TableDefinitions.PosDeviceXDeviceConditionsTd._DC_ID.Name;
             ddlCondition.DataTextField = "DC_DESC";
             ddlCondition.Items.Add(new ListItem(GetLocalResourceObject("SelectItemDropDownList").ToString(), "-1"));
-            ddlCondition.DataSource = (DataTable)PosDeviceXDeviceConditions.ConditionList(WSWebInterface.LocalInstance.ConnectionInfo).ReturnObject;
+            ddlCondition.DataSource = (DataTable)PosDeviceXDeviceConditions.ConditionList(LocalInstance.ConnectionInfo).ReturnObject;
             ddlCondition.DataBind();
         }
         #endregion
@@ -47,7 +47,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             wDataFieldCollection.Add(TableDefinitions.PosDeviceXDeviceConditionsTd._PD_CODE, vPD_CODE);
 
-            wOperationResult = PosDeviceXDeviceConditions.List(WSWebInterface.LocalInstance.ConnectionInfo, wDataFieldCollection, pPage, Convert.ToInt32(WSWebInterface.LocalInstance.ValidatedSettings.PageSize));
+            wOperationResult = PosDeviceXDeviceConditions.List(LocalInstance.ConnectionInfo, wDataFieldCollection, pPage, Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize));
 
             if (wOperationResult.IsValid)
             {
@@ -116,7 +116,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             wDataFieldCollection.Add(TableDefinitions.PosDeviceXDeviceConditionsTd._PD_CODE, vPD_CODE);
             wDataFieldCollection.Add(TableDefinitions.PosDeviceXDeviceConditionsTd._DC_ID, vDC_ID);
 
-            wOperationResult = PosDeviceXDeviceConditions.Insert(WSWebInterface.LocalInstance.ConnectionInfo, wDataFieldCollection);
+            wOperationResult = PosDeviceXDeviceConditions.Insert(LocalInstance.ConnectionInfo, wDataFieldCollection);
 
             // After a successful insert the grid is not reloaded, so the new link only appears
             // after another refresh, filter or page change.
@@ -151,7 +151,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         wDataFieldCollection.Add(TableDefinitions.PosDeviceXDeviceConditionsTd._PD_CODE, vPD_CODE);
                         wDataFieldCollection.Add(TableDefinitions.PosDeviceXDeviceConditionsTd._DC_ID, vDC_ID);
 
-                        wOperationResult = PosDeviceXDeviceConditions.Delete(WSWebInterface.LocalInstance.ConnectionInfo, wDataFieldCollection);
+                        wOperationResult = PosDeviceXDeviceConditions.Delete(LocalInstance.ConnectionInfo, wDataFieldCollection);
                     }
                     else
                     {

@@ -136,7 +136,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (txtDescription.Text.Length > 0)
                 wDataFieldCollection.Add(TableDefinitions.PosDeviceTd._PD_DESC, txtDescription.Text);
 
-            wOperationResult = PosDevice.List(WSWebInterface.LocalInstance.ConnectionInfo, wDataFieldCollection, pPage, int.Parse(ConfigurationManager.AppSettings["PageSize"].ToString()));
+            wOperationResult = PosDevice.List(LocalInstance.ConnectionInfo, wDataFieldCollection, pPage, int.Parse(ConfigurationManager.AppSettings["PageSize"].ToString()));
 
             // ReturnObject is cast without checking IsValid, so a failed list call surfaces as an
             // exception here rather than as an alert.

@@ -113,7 +113,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // only an info alert is shown.
             wDataFieldCollection.Add(TableDefinitions.PosReceiptTypesTd._PRT_CODE, gRowEditId);
 
-            wOperationResult = PosReceiptTypes.List(WSWebInterface.LocalInstance.ConnectionInfo, wDataFieldCollection);
+            wOperationResult = PosReceiptTypes.List(LocalInstance.ConnectionInfo, wDataFieldCollection);
 
             if (wOperationResult.IsValid)
             {
@@ -167,13 +167,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 //UPDATE
                 wDataFieldCollection.Add(TableDefinitions.PosReceiptTypesTd._PRT_CODE, DataObjects.Extensions.DBToDecimal(hidRowEditId.Value));
-                wOperationResult = PosReceiptTypes.Update(WSWebInterface.LocalInstance.ConnectionInfo, wDataFieldCollection);
+                wOperationResult = PosReceiptTypes.Update(LocalInstance.ConnectionInfo, wDataFieldCollection);
                 wEditRegister = true;
             }
             else
             {
                 //INSERT
-                wOperationResult = PosReceiptTypes.Insert(WSWebInterface.LocalInstance.ConnectionInfo, wDataFieldCollection);
+                wOperationResult = PosReceiptTypes.Insert(LocalInstance.ConnectionInfo, wDataFieldCollection);
             }
 
             if (wOperationResult.IsValid)

@@ -38,7 +38,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             wDataFieldCollection.Add(TableDefinitions.ScmDeviceParametersTd._SD_ID, Convert.ToDecimal(Session["SD_ID"]));
 
             //Call Service
-            wOperationResult = ScmDeviceParameters.List(WSWebInterface.LocalInstance.ConnectionInfo, wDataFieldCollection, pPage, Convert.ToInt32(WSWebInterface.LocalInstance.ValidatedSettings.PageSize));
+            wOperationResult = ScmDeviceParameters.List(LocalInstance.ConnectionInfo, wDataFieldCollection, pPage, Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize));
 
             // On failure the grid keeps its previous rows and the pager is not updated; only an
             // alert is shown.

@@ -190,7 +190,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             lOpResult = UseRestrictionGroups.SaveRegister(LocalInstance.ConnectionInfo, lDataFields);
             if (lOpResult.IsValid)
             {
-                ((BaseMaster)(this.MasterPage)).JavaScriptAlert(lOpResult.GetOperationMessages(), BaseMaster.MessageType.Information);
+                ((BaseMaster)(this.MasterPage)).JavaScriptAlert(lOpResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
 
                 // Only an update leaves the page. After an insert the user stays on the page to
                 // add restrictions to the new group.
@@ -238,7 +238,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             lOpResult = UseRestGroupsXPerUseTypes.SaveRegister(LocalInstance.ConnectionInfo, lDataFields);
             if (lOpResult.IsValid)
             {
-                ((BaseMaster)(this.MasterPage)).JavaScriptAlert(lOpResult.GetOperationMessages(), BaseMaster.MessageType.Information);
+                ((BaseMaster)(this.MasterPage)).JavaScriptAlert(lOpResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 Interface_LoadRestrictions();
                 // Reset to the placeholder so the next restriction starts empty.
                 ddlPeriodUseType.SelectedIndex = 0;
@@ -335,7 +335,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (lOpResult.IsValid)
                 {
                     Interface_LoadRestrictions();
-                    ((BaseMaster)(this.MasterPage)).JavaScriptAlert(lOpResult.GetOperationMessages(), BaseMaster.MessageType.Information);
+                    ((BaseMaster)(this.MasterPage)).JavaScriptAlert(lOpResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {

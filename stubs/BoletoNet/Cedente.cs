@@ -5,6 +5,11 @@ namespace BoletoNet
 {
     public partial class Cedente
     {
+        public Cedente()
+            : this(null)
+        {
+        }
+
         public Cedente(ContaBancaria contaBancaria)
         {
             ContaBancaria = contaBancaria;
@@ -17,5 +22,9 @@ namespace BoletoNet
         public string Carteira { get; set; }
         public string Codigo { get; set; }
         public IList<Instrucao> Instrucoes { get; set; }
+        /// <summary>Agreement number with the bank (identifies the payee in remittance files).</summary>
+        public long Convenio { get; set; }
+        /// <summary>Transmission code some banks require in the remittance header.</summary>
+        public string CodigoTransmissao { get; set; }
     }
 }

@@ -11,6 +11,13 @@ namespace BoletoNet
             Instrucoes = new List<Instrucao>();
         }
 
+        public Sacado(string cpfcnpj, string nome)
+            : this()
+        {
+            CPFCNPJ = cpfcnpj;
+            Nome = nome;
+        }
+
         public string Nome { get; set; }
         public string CPFCNPJ { get; set; }
         public Endereco Endereco { get; set; }

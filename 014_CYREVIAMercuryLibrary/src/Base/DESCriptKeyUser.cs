@@ -42,7 +42,7 @@ namespace CYREVIA.Mercury.Library.Base
             public byte UsrDoc_SeqNbr;
         }
 
-        public static byte[] StructureToByteArray(Object obj)
+        public static byte[] StructureToByteArray(object obj)
         {
             int len = Marshal.SizeOf(obj);
             byte[] arrView = new byte[len];

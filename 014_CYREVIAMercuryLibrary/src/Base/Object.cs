@@ -18,6 +18,37 @@ namespace CYREVIA.Mercury.Library.Base
         private DataRow _Row;
 
         /// <summary>
+        /// Backing field of REGDATE, also written directly by the classes that load it.
+        /// </summary>
+        protected DateTime _REGDATE = DateTime.MinValue;
+
+        /// <summary>
+        /// User who registered the record (the *_REGUSER column).
+        /// </summary>
+        protected string _Creator;
+
+        /// <summary>
+        /// Status of the record (the *_STATUS column, one code letter).
+        /// </summary>
+        protected StatusType _Status;
+
+        /// <summary>
+        /// Registration date of the record. DateTime.MinValue means not set: the operations then
+        /// take the current time.
+        /// </summary>
+        public DateTime REGDATE
+        {
+            get { return _REGDATE; }
+            set { _REGDATE = value; }
+        }
+
+        public StatusType Status
+        {
+            get { return _Status; }
+            set { _Status = value; }
+        }
+
+        /// <summary>
         /// The record of this object. When none was loaded or built yet, an empty row is made whose
         /// columns are the class's properties, in declaration order.
         /// </summary>
@@ -158,9 +189,17 @@ namespace CYREVIA.Mercury.Library.Base
                 string lText = pValue as string;
                 if (lText != null)
                 {
-                    // Status enums hold the code letter as their value ('A', 'I', ...).
+                    // Status enums hold the code letter as their value ('A', 'I', ...); other
+                    // enums are stored as their number or their name.
                     if (lText.Length == 1)
-                        return Enum.ToObject(lType, (int)lText[0]);
+                    {
+                        object lCode = Enum.ToObject(lType, (int)lText[0]);
+                        if (Enum.IsDefined(lType, lCode))
+                            return lCode;
+                    }
+                    long lNumber;
+                    if (long.TryParse(lText, NumberStyles.Integer, CultureInfo.InvariantCulture, out lNumber))
+                        return Enum.ToObject(lType, lNumber);
                     return Enum.Parse(lType, lText, true);
                 }
                 return Enum.ToObject(lType, Convert.ToInt64(pValue, CultureInfo.InvariantCulture));

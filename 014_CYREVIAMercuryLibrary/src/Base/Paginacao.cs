@@ -10,7 +10,7 @@ using CYREVIA.Mercury.Library.Interface;
 
 namespace CYREVIA.Mercury.Library.Base
 {
-    public class Paginacao : Page
+    public class Paginacao : WebPage
     {
 
         # region "Declaração de propriedades"

@@ -9,7 +9,7 @@ using System.IO;
 
 namespace CYREVIA.Mercury.Library.Base
 {
-    public class Report : Page
+    public class Report : WebPage
     {
         private int gCount = 0;
        

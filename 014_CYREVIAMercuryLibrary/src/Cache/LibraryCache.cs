@@ -89,7 +89,7 @@ namespace CYREVIA.Mercury.Library.Cache {
             // Removal happens outside the lock, so only the scan is guarded.
             foreach (Object oKey in keys) Items.Remove(oKey);
 
-            if (keys.Count != 0) Output.Debug.WriteLine(string.Format("LibraryCache reciclado. {0} Itens destruidos.", keys.Count));
+            if (keys.Count != 0) Debug.WriteLine(string.Format("LibraryCache reciclado. {0} Itens destruidos.", keys.Count));
 
             // Forces a full collection on every timer tick, even when nothing expired.
             GC.Collect();

@@ -62,7 +62,7 @@ namespace CYREVIA.Mercury.Library.Class
 
             // The fields are filled only from what ReturnDataRow gives back, so a key with no
             // matching row leaves nothing loaded from the table.
-            DataRow lRow = lSelectCommand_ConstructorPK.ReturnDataRow(DataBase.DataBase.Instance.CreateDatabase());
+            DataRow lRow = lSelectCommand_ConstructorPK.ReturnDataRow(DataBase.Instance.CreateDatabase());
             ReflectRow(lRow);
         }
 
@@ -129,7 +129,7 @@ namespace CYREVIA.Mercury.Library.Class
             lSelectCommand_ConstructorPK.Fields.Add("APP_ID", APP_ID, ItemType.Decimal);
             lSelectCommand_ConstructorPK.Fields.Add("DVT_ID", DVT_ID, ItemType.Decimal);
 
-            DataRow lRow = lSelectCommand_ConstructorPK.ReturnDataRow(DataBase.DataBase.Instance.CreateDatabase());
+            DataRow lRow = lSelectCommand_ConstructorPK.ReturnDataRow(DataBase.Instance.CreateDatabase());
             // The insert runs only when no row exists for this issuer, application and device
             // type, so each combination can hold a single action.
             if (lRow == null)
@@ -146,7 +146,7 @@ namespace CYREVIA.Mercury.Library.Class
                     iCommand.Fields.Add("ADV_STATUS", ADV_STATUS, ItemType.String);
                     iCommand.Fields.Add("ADV_REGDATE", ADV_REGDATE, ItemType.Date);
                     iCommand.Fields.Add("ADV_REGUSER", ADV_REGUSER, ItemType.String);
-                    iCommand.Execute(DataBase.DataBase.Instance.CreateDatabase());
+                    iCommand.Execute(DataBase.Instance.CreateDatabase());
                 }
                 catch (Exception loEx)
                 {
@@ -183,7 +183,7 @@ namespace CYREVIA.Mercury.Library.Class
                 uCommand.Conditions.Add("ISS_ID", ISS_ID, CYREVIA.Framework.DataBase.ItemType.Decimal);
                 uCommand.Conditions.Add("APP_ID", APP_ID, CYREVIA.Framework.DataBase.ItemType.Decimal);
                 uCommand.Conditions.Add("DVT_ID", DVT_ID, CYREVIA.Framework.DataBase.ItemType.Decimal);
-                uCommand.Execute(DataBase.DataBase.Instance.CreateDatabase());
+                uCommand.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception loEx)
             {

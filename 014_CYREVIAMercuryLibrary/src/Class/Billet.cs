@@ -1442,14 +1442,14 @@ namespace CYREVIA.Mercury.Library.Class
                 {
                     using (var writer = PdfWriter.GetInstance(doc, fs))
                     {
-                        writer.AddViewerPreference(PdfName.PRINTSCALING, PdfName.APPDEFAULT);
+                        writer.AddViewerPreference(PdfName.Printscaling, PdfName.Appdefault);
                         doc.Open();
 
                         using (var sr = new StringReader(pHtml))
                         {
                             var styles = new StyleSheet();
 
-                            var objects = HTMLWorker.ParseToList(sr, styles);
+                            var objects = HtmlWorker.ParseToList(sr, styles);
 
                             // Only tables and divs are written to the PDF. A paragraph element
                             // starts a new page, so it can be used as a page break in the HTML.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Xml;
 using CYREVIA.Mercury.Library.Base;
-using FileReader = CYREVIA.Framework.IO.MemoryFile;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Xml;
 using CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.Library.Base;
-using FileReader = CYREVIA.Framework.IO.MemoryFile;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -10,6 +10,7 @@ namespace CYREVIA.Mercury.Library.Class
 
 	using Library.Base;
 	using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+	using Module11 = CYREVIA.Mercury.DataObjects.Module11;
 
 	public partial class Card : Base.Object
 	{

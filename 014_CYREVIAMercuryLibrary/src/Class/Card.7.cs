@@ -5,6 +5,7 @@ using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Framework.DataBase;
+using Instance = CYREVIA.Mercury.Library.DataBase.Instance;
 
 
 namespace CYREVIA.Mercury.Library.Class

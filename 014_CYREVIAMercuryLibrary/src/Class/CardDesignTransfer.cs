@@ -120,7 +120,7 @@ namespace CYREVIA.Mercury.Library.Class
             // constructor throws.
             SelectCommand sel = new SelectCommand(QUERYGETCARDDESIGNTRANSFERBYID);
             sel.Fields.Add("CDT_ID", pId, ItemType.Integer);
-            System.Data.DataRow dr = sel.ReturnDataRow(DataBase.Instance.CreateDatabase());
+            System.Data.DataRow dr = sel.ReturnDataRow(Library.DataBase.Instance.CreateDatabase());
             CDT_ID = Convert.ToDecimal(dr["CDT_ID"]);
             // Null origin, destination, status and user become 0 or an empty string. CDT_ID and
             // CDT_REGDATE must be non-null.
@@ -138,7 +138,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             SelectCommand sel = new SelectCommand(QUERYGETCARDDESIGNTRANSFERBYID);
             sel.Fields.Add("CDT_ID", pId, ItemType.Integer);
-            return sel.ReturnDataRow(DataBase.Instance.CreateDatabase());
+            return sel.ReturnDataRow(Library.DataBase.Instance.CreateDatabase());
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             // Validation reads run on separate connections. Only the update or insert and the id
             // generation use this transaction.
-            Transaction tr = new Transaction(DataBase.Instance.CreateDatabase());
+            Transaction tr = new Transaction(Library.DataBase.Instance.CreateDatabase());
             CardDesign carddesign = new CardDesign();
             List<string> SPReturnCode = new List<string>();
             System.Data.DataRow dr = null;
@@ -189,7 +189,7 @@ namespace CYREVIA.Mercury.Library.Class
                         SelectCommand sel = new SelectCommand(QUERYGETCOUNTBYORIGINANDDESTINATION);
                         sel.Fields.Add("CD_ID_ORIG", pCardDesignTransfer.CD_ID_ORIG, ItemType.Integer);
                         sel.Fields.Add("CD_ID_DEST", pCardDesignTransfer.CD_ID_DEST, ItemType.Integer);
-                        dr = sel.ReturnDataRow(DataBase.Instance.CreateDatabase());
+                        dr = sel.ReturnDataRow(Library.DataBase.Instance.CreateDatabase());
                         if (dr != null)
                             SPReturnCode.Add(pCardDesignTransfer.gPermissionAlreadyExists);
                     }
@@ -217,7 +217,7 @@ namespace CYREVIA.Mercury.Library.Class
                     SelectCommand sel = new SelectCommand(QUERYGETCOUNTBYORIGINANDDESTINATION);
                     sel.Fields.Add("CD_ID_ORIG", pCardDesignTransfer.CD_ID_ORIG, ItemType.Integer);
                     sel.Fields.Add("CD_ID_DEST", pCardDesignTransfer.CD_ID_DEST, ItemType.Integer);
-                    dr = sel.ReturnDataRow(DataBase.Instance.CreateDatabase());
+                    dr = sel.ReturnDataRow(Library.DataBase.Instance.CreateDatabase());
                     if (dr != null)
                         SPReturnCode.Add(pCardDesignTransfer.gPermissionAlreadyExists);
 
@@ -226,7 +226,7 @@ namespace CYREVIA.Mercury.Library.Class
 
                     // The next id is taken through the transaction, so it is only reserved
                     // together with the insert that uses it.
-                    decimal aux = DataBase.Max.NextValue(@"CARDDESIGNTRANSFER", @"CDT_ID", tr);
+                    decimal aux = Library.DataBase.Max.NextValue(@"CARDDESIGNTRANSFER", @"CDT_ID", tr);
 
                     InsertCommand ins = new InsertCommand(@"CARDDESIGNTRANSFER");
                     ins.Fields.Add(@"CDT_ID", aux);
@@ -268,7 +268,7 @@ namespace CYREVIA.Mercury.Library.Class
             var opRes = new OperationResult();
             try
             {
-                db = DataBase.Instance.CreateDatabase();
+                db = Library.DataBase.Instance.CreateDatabase();
                 aux = QUERYGETCARDDESIGNTRANSFER;
 
                 if (pCardDesignTransfer.ContainsKey(TableDefinitions.CardDesignTransferTd._CD_ID_ORIG))

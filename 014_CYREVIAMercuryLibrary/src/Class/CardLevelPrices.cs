@@ -6,6 +6,7 @@ using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Framework.DataBase;
 using ItemType = CYREVIA.Framework.DataBase.ItemType;
+using Object = CYREVIA.Mercury.Library.Base.Object;
 
 namespace CYREVIA.Mercury.Library.Class
 {

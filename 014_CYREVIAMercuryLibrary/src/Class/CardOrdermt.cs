@@ -8,7 +8,6 @@ using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.Utility;
-using Boleto.Net;
 using System.Data.Common;
 using System.ComponentModel;
 using System.Collections.Generic;

@@ -4,6 +4,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Globalization;
 using System.Diagnostics;
+using EventLog = System.Diagnostics.EventLog;
 
 namespace CYREVIA.Mercury.Library.Class
 {

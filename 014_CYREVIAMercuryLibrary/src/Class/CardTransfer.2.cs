@@ -3,6 +3,7 @@ using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Framework.DataBase;
 using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using Instance = CYREVIA.Mercury.Library.DataBase.Instance;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -163,7 +163,7 @@ namespace CYREVIA.Mercury.Library.Class
                                             // The refund detail that consumed the credit is marked
                                             // Cancelled. That way the credit is not counted both
                                             // on it and on the new order.
-                                            updtSource.Fields.Add("ROD_STATUS", (int)OrderStatusType.Cancelled);
+                                            updtSource.Fields.Add("ROD_STATUS", (int)OrderItemStatusType.Cancel);
                                             updtSource.Condition = "WHERE PRV_ID=<<PRV_ID AND ROM_TRANID=<<ROM_TRANID AND ROD_SEQNBR=<<ROD_SEQNBR";
 
                                             updtSource.Conditions.Add("PRV_ID", objPurseCardCreditReturn.PRV_ID);
@@ -735,7 +735,7 @@ namespace CYREVIA.Mercury.Library.Class
 
                                 ///Atualiza o pedido de estorno que consome o credito
                                 updtSource = new UpdateCommand(DataBaseSchema.RechargeOrderDetailTable);
-                                updtSource.Fields.Add("ROD_STATUS", (int)OrderStatusType.Cancelled);
+                                updtSource.Fields.Add("ROD_STATUS", (int)OrderItemStatusType.Cancel);
                                 updtSource.Condition = "WHERE PRV_ID=<<PRV_ID AND ROM_TRANID=<<ROM_TRANID AND ROD_SEQNBR=<<ROD_SEQNBR";
 
                                 updtSource.Conditions.Add("PRV_ID", objPurseCardCreditReturn.PRV_ID);

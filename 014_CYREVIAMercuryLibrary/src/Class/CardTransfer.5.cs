@@ -74,7 +74,7 @@ namespace CYREVIA.Mercury.Library.Class
 						// There is always exactly one detail row per reversal, so CSAD_SEQNBR is
 						// fixed at 1. The account row below relies on the same value.
 						vInsertCommand1.Fields.Add("CSAD_SEQNBR", 1);
-						vInsertCommand1.Fields.Add("SAMTTP_ID", (int)CreditseriesAccountDetailTransactionType.Estorno);//transação de estorno
+						vInsertCommand1.Fields.Add("SAMTTP_ID", (int)CreditSeriesAccountTransactionType.Estorno);//transação de estorno
 						vInsertCommand1.Fields.Add("APP_ISS_ID", vPurseCard.ISS_ID_ORIG);
 						vInsertCommand1.Fields.Add("APP_ID", vPurseCard.APP_ID_ORIG);
 						vInsertCommand1.Fields.Add("CSAD_AMOUNT", vPurseCard.VALUE);

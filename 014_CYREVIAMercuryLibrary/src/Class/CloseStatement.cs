@@ -57,7 +57,7 @@ namespace CYREVIA.Mercury.Library.Class
             Query.Fields.Add("PRVS_ID", prvs_id, ItemType.Numeric);
             // Only a single row is reflected into this object even though the query can return
             // several grouped lines; this Row is a local hiding the inherited one.
-            DataRow Row = Query.ReturnDataRow(DataBase.DataBase.Instance.CreateDatabase());
+            DataRow Row = Query.ReturnDataRow(DataBase.Instance.CreateDatabase());
             ReflectRow(Row);
         }
                 

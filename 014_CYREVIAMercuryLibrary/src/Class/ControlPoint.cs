@@ -97,7 +97,7 @@ namespace CYREVIA.Mercury.Library.Class
                 Query.Fields.Add("CP_ID", cp_id);
                 // This Row is a local that hides the inherited Row, so the object's own row is not
                 // replaced here, unlike in ControlPointTypes.
-                DataRow Row = Query.ReturnDataRow(DataBase.DataBase.Instance.CreateDatabase());                
+                DataRow Row = Query.ReturnDataRow(DataBase.Instance.CreateDatabase());                
                 ReflectRow(Row);
            
         }
@@ -162,7 +162,7 @@ namespace CYREVIA.Mercury.Library.Class
                 Insert.Fields.Add("CP_STATUS", this.CP_STATUS);
                 Insert.Fields.Add("CP_REGDATE", this.CP_REGDATE);
                 Insert.Fields.Add("CP_REGUSER", this.CP_REGUSER);
-                Insert.Execute(DataBase.DataBase.Instance.CreateDatabase());
+                Insert.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception ex)
             {
@@ -191,7 +191,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // cannot change CP_ID.
                 Update.Condition = "WHERE CP_ID = <<CP_ID";
                 Update.Conditions.Add("CP_ID", this.CP_ID);
-                Update.Execute(DataBase.DataBase.Instance.CreateDatabase());
+                Update.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception ex)
             {

@@ -50,7 +50,7 @@ namespace CYREVIA.Mercury.Library.Class
             Query.Fields.Add("CPT_ID", cpt_id);
             // Unlike ControlPoint, the fetched row is stored in the inherited Row, so later
             // BuildRow calls work on the loaded row.
-            this.Row = Query.ReturnDataRow(DataBase.DataBase.Instance.CreateDatabase());
+            this.Row = Query.ReturnDataRow(DataBase.Instance.CreateDatabase());
             ReflectRow(this.Row);           
         
         }
@@ -95,7 +95,7 @@ namespace CYREVIA.Mercury.Library.Class
                 Insert.Fields.Add("CPT_ID", this.CPT_ID);
                 Insert.Fields.Add("CPT_DESC", this.CPT_DESC);
                 Insert.Fields.Add("CPT_CODE", this.CPT_CODE);
-                Insert.Execute(DataBase.DataBase.Instance.CreateDatabase());
+                Insert.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception ex)
             {
@@ -116,7 +116,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // The key only appears in the condition, so Update never changes CPT_ID.
                 Update.Condition = " WHERE CPT_ID = <<CPT_ID";
                 Update.Conditions.Add("CPT_ID", this.CPT_ID);
-                Update.Execute(DataBase.DataBase.Instance.CreateDatabase());
+                Update.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception ex)
             {

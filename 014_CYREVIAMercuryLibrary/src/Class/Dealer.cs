@@ -36,7 +36,7 @@ namespace CYREVIA.Mercury.Library.Class
                 SelectCommand select = new SelectCommand(SELECT_PROVIDERS);
                 select.Fields.Add("PRV_ID", PRV_ID);
 
-                DataRow row = select.ReturnDataRow(DataBase.DataBase.Instance.CreateDatabase());
+                DataRow row = select.ReturnDataRow(DataBase.Instance.CreateDatabase());
 
                 // Each column is divided by 100, so a stored 250 becomes 2.5; a database null
                 // becomes 0.
@@ -111,7 +111,7 @@ namespace CYREVIA.Mercury.Library.Class
                 command.Fields.Add("prv_poslimitsalesperday", this.PRV_POSLIMITSALESPERDAY * 100, ItemType.Numeric);
                 command.Condition = " WHERE PRV_ID = <<PRV_ID";
                 command.Conditions.Add("PRV_ID", PRV_ID);
-                command.Execute(CYREVIA.Mercury.Library.DataBase.DataBase.Instance.CreateDatabase());
+                command.Execute(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
             }
             catch (Exception ex)
             {

@@ -2,6 +2,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using System;
 using CYREVIA.Mercury.Library.DataBase;
+using Instance = CYREVIA.Mercury.Library.DataBase.Instance;
 
 namespace CYREVIA.Mercury.Library.Class
 {

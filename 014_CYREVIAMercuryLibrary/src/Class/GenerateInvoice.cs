@@ -13,6 +13,7 @@ using CYREVIA.Mercury.Utility;
 using CYREVIA.Framework.IO;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.TranGate.NFE.InvoiceEmission;
+using OracleDBConfig = CYREVIA.Mercury.Library.DataBase;
 
 namespace CYREVIA.Mercury.Library.Class
 {
@@ -184,11 +185,9 @@ namespace CYREVIA.Mercury.Library.Class
                             // INV_TXDATA arrives here as an empty string and is still sent.
                             if (lTxData != null)
                             {
-                                // The ref arguments keep their values from the previous row, so a
-                                // send that does not assign them passes the earlier invoice's
-                                // reject code, protocol, batch, receipt and handle on to
-                                // UpdateInvoice.
-                                lStatus = lInvoiceEmission.SendInvoice(lTxData, Convert.ToDecimal(lDataTable.Rows[i]["INV_ID"]), ref lRejectCode, ref lProtocolNbr, ref lExternalBatchNbr, ref lExternalReceiptNbr, ref lHandle);
+                                // SendInvoice sets every out value for each row ("0" and empty
+                                // values when it has nothing else to report).
+                                lStatus = lInvoiceEmission.SendInvoice(lTxData, Convert.ToDecimal(lDataTable.Rows[i]["INV_ID"]), out lRejectCode, out lProtocolNbr, out lExternalBatchNbr, out lExternalReceiptNbr, out lHandle);
 
                                 // The XML is requested even when SendInvoice returned false, using
                                 // whatever protocol number is currently held.

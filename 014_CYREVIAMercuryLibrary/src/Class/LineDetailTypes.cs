@@ -77,7 +77,7 @@ namespace CYREVIA.Mercury.Library.Class
 		{
 			try
 			{
-				BaseCommand lInsertCommand = new InsertCommand("LINEDETAILTYPES");
+				InsertCommand lInsertCommand = new InsertCommand("LINEDETAILTYPES");
 				lInsertCommand.Fields.Add("LDT_CODE", this.LDT_CODE, ItemType.Number);
 				lInsertCommand.Fields.Add("LDT_DESC", this.LDT_DESC, ItemType.String);
 				lInsertCommand.Fields.Add("LDT_BINVALUE", this.LDT_BINVALUE, ItemType.Number);
@@ -96,7 +96,7 @@ namespace CYREVIA.Mercury.Library.Class
 		{
 			try
 			{
-				BaseCommand lUpdateCommand = new UpdateCommand("LINEDETAILTYPES");
+				UpdateCommand lUpdateCommand = new UpdateCommand("LINEDETAILTYPES");
 				lUpdateCommand.Fields.Add("LDT_DESC", this.LDT_DESC, ItemType.String);
 				lUpdateCommand.Fields.Add("LDT_BINVALUE", this.LDT_BINVALUE, ItemType.Number);
 				lUpdateCommand.Fields.Add("LDT_STATUS", this.LDT_STATUS, ItemType.String);

@@ -187,7 +187,7 @@ namespace CYREVIA.Mercury.Library.Class
                 {
                     LD_ID = Convert.ToDecimal(result) + 1;
                 }
-                BaseCommand lInsertCommand = new InsertCommand("LINEDETAILS");
+                InsertCommand lInsertCommand = new InsertCommand("LINEDETAILS");
                 lInsertCommand.Fields.Add("LD_ID", this.LD_ID, ItemType.Number);
                 lInsertCommand.Fields.Add("LM_ID", this.LM_ID, ItemType.Number);
                 lInsertCommand.Fields.Add("LDT_CODE", this.LDT_CODE, ItemType.Number);
@@ -212,7 +212,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             try
             {
-                BaseCommand lUpdateCommand = new UpdateCommand("LINEDETAILS");
+                UpdateCommand lUpdateCommand = new UpdateCommand("LINEDETAILS");
                 lUpdateCommand.Fields.Add("LM_ID", this.LM_ID, ItemType.Number);
                 lUpdateCommand.Fields.Add("LDT_CODE", this.LDT_CODE, ItemType.Number);
                 lUpdateCommand.Fields.Add("LD_DESC", this.LD_DESC, ItemType.String);

@@ -11,6 +11,7 @@ namespace CYREVIA.Mercury.Library.Class
     using System.Data;
     using System.Data.OracleClient;
     using ItemType = CYREVIA.Framework.DataBase.ItemType;
+    using DataBase = CYREVIA.Mercury.Library.DataBase;
 
     /// <summary>
     /// Entity for one row of LINEPRICES: a line's fares for up to thirty sections, each with an

@@ -17,6 +17,7 @@ namespace CYREVIA.Mercury.Library.Class
 		DateTime start;
 		IPAddress ip;
 		decimal _id;
+		CYREVIA.Mercury.Library.Base.Object _Owner;
 
 		/// <summary>
 		/// The provider must not be null, because its PRV_ID is read here and stored as the id of
@@ -28,6 +29,7 @@ namespace CYREVIA.Mercury.Library.Class
 			this.end = end;
 			this.ip = ip;
 			this.id = provider.PRV_ID;
+			this._Owner = provider;
 
 		}
 		/// <summary>

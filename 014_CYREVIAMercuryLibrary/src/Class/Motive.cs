@@ -57,7 +57,7 @@ namespace CYREVIA.Mercury.Library.Class
             SelectCommand lSelectCommand = new SelectCommand(QUERYCONSTRUCTOR);
             lSelectCommand.Fields.Add("RE_ID", pRe_id, ItemType.Decimal);
 
-            System.Data.DataRow lRow = lSelectCommand.ReturnDataRow(DataBase.DataBase.Instance.CreateDatabase());
+            System.Data.DataRow lRow = lSelectCommand.ReturnDataRow(DataBase.Instance.CreateDatabase());
             ReflectRow(lRow);
         }
 
@@ -82,7 +82,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // uses ">>".
                 uCommand.Condition = " WHERE RE_ID = <<RE_ID";
                 uCommand.Conditions.Add("RE_ID", RE_ID, ItemType.Decimal);
-                uCommand.Execute(DataBase.DataBase.Instance.CreateDatabase());
+                uCommand.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception loEx)
             {
@@ -108,7 +108,7 @@ namespace CYREVIA.Mercury.Library.Class
                 iCommand.Fields.Add("RE_STATUS", RE_STATUS, ItemType.String);
                 iCommand.Fields.Add("RE_REGDATE", RE_REGDATE, ItemType.Date);
                 iCommand.Fields.Add("RE_REGUSER", RE_REGUSER, ItemType.String);
-                iCommand.Execute(DataBase.DataBase.Instance.CreateDatabase());
+                iCommand.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception loEx)
             {

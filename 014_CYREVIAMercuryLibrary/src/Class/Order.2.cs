@@ -1,3 +1,4 @@
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 namespace CYREVIA.Mercury.Library.Class
 {
     using CYREVIA.Framework.DataBase;
@@ -8,11 +9,12 @@ namespace CYREVIA.Mercury.Library.Class
     using CYREVIA.Mercury.Library.Base;
     using CYREVIA.Mercury.Library.Collections;
     using CYREVIA.TranGate;
-    using Boleto.Net;
     using System;
     using System.Collections.Generic;
     using System.Data;
     using System.Text;
+    using DataBase = CYREVIA.Mercury.Library.DataBase;
+    using Object = System.Object;
 
     public sealed partial class Order : CYREVIA.Mercury.Library.Base.Object
     {

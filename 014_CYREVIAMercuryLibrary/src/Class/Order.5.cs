@@ -4,7 +4,8 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.DataObjects;
-using TableDef = CYREVIA.Mercury.Library.TableDefinitions;
+using CYREVIA.Mercury.Library.DataBase.TableDefinitions;
+using TableDef = CYREVIA.Mercury.Library.DataBase.TableDefinitions;
 using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class

@@ -7,6 +7,7 @@ using CYREVIA.Framework.Math;
 
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.Collections;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 
 

@@ -1,3 +1,4 @@
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 namespace CYREVIA.Mercury.Library.Class
 {
     using Base;
@@ -8,6 +9,7 @@ namespace CYREVIA.Mercury.Library.Class
     using System.Data;
 	using System.Data.OracleClient;
     using System.Text.RegularExpressions;
+    using DataBase = CYREVIA.Mercury.Library.DataBase;
 
     public sealed partial class Order : Base.Object
     {

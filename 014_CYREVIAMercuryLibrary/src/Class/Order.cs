@@ -13,6 +13,7 @@ namespace CYREVIA.Mercury.Library.Class
     using CYREVIA.Mercury.Library.Base;
     using CYREVIA.Mercury.Utility;
     using CYREVIA.Mercury.Library;
+    using DataBase = CYREVIA.Mercury.Library.DataBase;
 
     public sealed partial class Order : CYREVIA.Mercury.Library.Base.Object
     {
@@ -43,6 +44,125 @@ namespace CYREVIA.Mercury.Library.Class
         private Billet _Billet = null;
         private Invoice _Invoice = null;
 
+        // Order fields read and written by the partial files of Order (constructors, properties,
+        // billets and release).
+        private decimal _ProviderID = 0;
+        private decimal _ProviderIssID = 0;
+        private decimal _TransacionID = 0;
+        private decimal _SequenceID = 0;
+        private decimal _NumberOrder = 0;
+        private decimal _ROM_RECEIPTNBR = 0;
+        private decimal _ROM_ADMINTAX = 0;
+        private decimal _PRV_ID_SRV = 0;
+        private decimal _CreditTransferID = 0;
+        private decimal _Balance = 0;
+        private decimal _ServiceFee = 0;
+        private decimal _COM_ID = 0;
+        private decimal _COM_SEQNBR = 0;
+        private decimal _PM_CODE = 0;
+        private string _PM_DESC = string.Empty;
+        private decimal? _ROPT_ID = null;
+        private decimal? _PRVGRP_SEQNBR = null;
+        private decimal? _USR_ID = null;
+        private decimal _APP_ID = 0;
+        private decimal _APP_ISS_ID = 0;
+        private int _PRL_ID = 0;
+        private int _RVG_ID = 0;
+        private int _RVG_DAYSTORECHARGE = 0;
+        private string _RVG_DESC = string.Empty;
+        private OrderStatusType status;
+        private DateTime _OrderDate = DateTime.MinValue;
+        private DateTime _MemoDate = DateTime.MinValue;
+        private DateTime _ReleaseDate = DateTime.MinValue;
+        private DateTime _ExpirationDate = DateTime.MinValue;
+        private DateTime _DateValidity = DateTime.MinValue;
+        private DateTime _ROM_PAYMENTDATE = DateTime.MinValue;
+        private Provider _Provider = null;
+        private Provider _ProviderIssuer = null;
+        private User _User = null;
+        private Collections.OrderItemCollection _Items = null;
+
+        #region Queries
+
+        // Columns the constructors read from one recharge order: the order itself, its validity
+        // group, its balance (items not canceled, ROD_STATUS 7), the first item's application,
+        // the billet fees of its active scheduled payments and the portal user of its order.
+        private const string gQUERYORDERSELECT = @"SELECT ROM.PRV_ID, ROM.ROM_TRANID, ROM.ROM_SEQNBR, ROM.ROM_REMOTEORDERDATE, ROM.ROM_MEMODATE,
+                   ROM.ROM_EXPDATE, ROM.ROM_RELEASEDATE, ROM.ROM_STATUS, ROM.ROM_REGDATE, ROM.PRV_ID_SRV, ROM.ROM_ADMINTAX,
+                   ROM.ROM_RECEIPTNBR, ROM.COM_ID, ROM.PRL_ID, ROM.PRVGRP_SEQNBR, ROM.ROM_PAYMENTDATE, ROM.RVG_ID,
+                   RVG.RVG_DESC, RVG.RVG_DAYSTORECHARGE,
+                   (SELECT SUM(ROD.ROD_AMOUNT) FROM RECHARGEORDERDT ROD
+                     WHERE ROD.PRV_ID = ROM.PRV_ID AND ROD.ROM_TRANID = ROM.ROM_TRANID AND ROD.ROM_SEQNBR = ROM.ROM_SEQNBR
+                       AND ROD.ROD_STATUS NOT IN('7')) BALANCE,
+                   (SELECT MIN(ROD.APP_ID) FROM RECHARGEORDERDT ROD
+                     WHERE ROD.PRV_ID = ROM.PRV_ID AND ROD.ROM_TRANID = ROM.ROM_TRANID AND ROD.ROM_SEQNBR = ROM.ROM_SEQNBR) APP_ID,
+                   (SELECT MIN(ROD.APP_ISS_ID) FROM RECHARGEORDERDT ROD
+                     WHERE ROD.PRV_ID = ROM.PRV_ID AND ROD.ROM_TRANID = ROM.ROM_TRANID AND ROD.ROM_SEQNBR = ROM.ROM_SEQNBR) APP_ISS_ID,
+                   (SELECT SUM(SP.SP_SERVICEFEE) FROM SCHEDULEDPAYMENTS SP
+                     WHERE SP.PRV_ID = ROM.PRV_ID AND SP.SP_ROMTRANID = ROM.ROM_TRANID AND SP.SP_STATUS = 'A') SP_SERVICEFEE,
+                   (SELECT SUM(SP.SP_VALORBOLETO) FROM SCHEDULEDPAYMENTS SP
+                     WHERE SP.PRV_ID = ROM.PRV_ID AND SP.SP_ROMTRANID = ROM.ROM_TRANID AND SP.SP_STATUS = 'A') SP_VALORBOLETO,
+                   (SELECT MAX(OD.USR_ID) FROM ORDERDETAIL ODDT INNER JOIN ORDERMT OD ON OD.OD_ID = ODDT.OD_ID
+                     WHERE ODDT.ODDT_ORDER_ID = ROM.ROM_TRANID AND ODDT.ODT_ID = 1 AND OD.PRV_ID = ROM.PRV_ID) USR_ID
+              FROM RECHARGEORDERMT ROM
+              LEFT JOIN RECHARGEVALIDITYGROUPS RVG ON RVG.RVG_ID = ROM.RVG_ID ";
+        private const string gQUERYCONSTRUCTOR = gQUERYORDERSELECT + "WHERE ROM.PRV_ID = >>PRV_ID AND ROM.ROM_TRANID = >>ROM_TRANID AND ROM.ROM_SEQNBR = >>ROM_SEQNBR";
+        private const string gQUERYCONSTRUCTORECEIPIT = gQUERYORDERSELECT + "WHERE ROM.ROM_RECEIPTNBR = >>ROM_RECEIPTNBR";
+        private const string gQUERYCONSTRUCTORORDER = gQUERYORDERSELECT + "WHERE ROM.ROM_RECEIPTNBR = >>ROM_RECEIPTNBR";
+        private const string gQUERYCONSTRUCTORRECHARGEORDERMT = gQUERYORDERSELECT + "WHERE ROM.ROM_TRANID = >>ROM_TRANID AND ROM.PRV_ID = >>PRV_ID";
+        private const string gQUERYCONSTRUCTORORDERMTRECEIPIT = gQUERYORDERSELECT + @"INNER JOIN ORDERDETAIL ODDT ON ODDT.ODDT_ORDER_ID = ROM.ROM_TRANID AND ODDT.ODT_ID = 1
+              INNER JOIN ORDERMT OD ON OD.OD_ID = ODDT.OD_ID AND OD.PRV_ID = ROM.PRV_ID
+             WHERE OD.OD_ID = >>OD_ID";
+        private const string gQUERYCONSTRUCTORECEIPTSTATUS = "SELECT ROM_REGDATE FROM RECHARGEORDERMT WHERE ROM_RECEIPTNBR = >>ROM_RECEIPTNBR AND ROM_STATUS = >>ROM_STATUS";
+        private const string gQUERYRETURN_PAYMENTTYPE_DESC = "SELECT ROPT_DESC FROM RECHARGEORDERPAYMENTTYPE WHERE ROPT_ID = >>ROPT_ID";
+        private const string gQUERYRETURN_ERRORRETURNCODE = "SELECT SPRC_ID, SPRC_EXTERNALCODE, SPRC_DESCRIPTION FROM SCHEDULEDPAYMENTSRETURNCODES WHERE SPRC_EXTERNALCODE = >>SPRC_EXTERNALCODE AND (BK_ID = >>BK_ID OR BK_ID IS NULL)";
+        private const string gQUERYRETURNOVERDUEVALUE = "SELECT SUM(NVL(SP_OVERDUEPENALTYAMNT,0)) AS SP_OVERDUEPENALTYAMNT FROM SCHEDULEDPAYMENTS WHERE PRV_ID = >>PRV_ID AND SP_ROMTRANID = >>ROM_TRANID AND SP_STATUS = 'A'";
+        private const string gQUERYRVG_DAYSTORECHARGE = "SELECT RVG_DAYSTORECHARGE FROM RECHARGEVALIDITYGROUPS WHERE RVG_ID = >>RVG_ID";
+        private const string gQueryGetItems = @"SELECT PRV_ID, ROM_TRANID, ROM_SEQNBR, ROD_SEQNBR, ISS_ID, CD_ID, CRD_SNR, APP_ISS_ID, APP_ID, ROD_AMOUNT,
+                   ROD_CREDITS, ROD_STATUS, RI_ID, RDT_ID, ROD_REGDATE
+              FROM RECHARGEORDERDT
+             WHERE PRV_ID = >>PRV_ID AND ROM_TRANID = >>ROM_TRANID AND ROM_SEQNBR = >>ROM_SEQNBR
+             ORDER BY ROD_SEQNBR";
+        private const string gQueryGetProviderCondition = @"SELECT PXC.PC_ID, PC.PCPM_ID, PC.PCIT_ID, PXC.PCIM_ID
+              FROM PROVIDERSXCONDITIONS PXC
+             INNER JOIN PROVIDERCONDITIONS PC ON PC.PC_ID = PXC.PC_ID
+             WHERE PXC.PRV_ID = >>PRV_ID AND PXC.PRVC_STATUS = 'A'
+             ORDER BY PC.PC_PRIORITY";
+        private const string gQUERYGETCIAP = "SELECT CIAPP_SEQNBR FROM CARDIMAGESXAPPLICATIONS WHERE USR_ID = >>USR_ID AND CI_ID = >>CI_ID AND APP_ID = >>APP_ID";
+        private const string gQUERYGETCAC = @"SELECT NVL(MAX(CRDUSRAPP_CACSEQNBR), 0) FROM CARDSXUSERSXAPPLICATIONS
+             WHERE USR_ID = >>USR_ID AND CI_ID = >>CI_ID AND APP_ISS_ID = >>APP_ISS_ID AND APP_ID = >>APP_ID
+               AND CIAPP_SEQNBR = >>CIAPP_SEQNBR AND ISS_ID = >>ISS_ID AND CD_ID = >>CD_ID AND CRD_SNR = >>CRD_SNR";
+        private const string gQUERYUPDATENN = "UPDATE NOSSONUMERO SET NN_SEQVALUE = NN_SEQVALUE+1  WHERE NN_STATUS='A' AND NN_ID = >>NN_ID AND BK_ID = >>BK_ID";
+        private const string gQUERYGETNND = "SELECT NN_SEQVALUE FROM NOSSONUMERO WHERE BK_ID = >>BK_ID AND NN_STATUS= 'A'";
+        private const string gQUERYGETNN = "SELECT * FROM NOSSONUMERO WHERE NN_STATUS='A' AND NN_ID =>>NN_ID AND BK_ID = >>BK_ID";
+        private const string gQUERYCHECKMAXNN = "SELECT MAX(SP_NN) FROM SCHEDULEDPAYMENTS WHERE BK_ID = >>BK_ID AND CED_ID = >>CED_ID";
+        private const string gQUERYRETURNBALANCE = "SELECT SUM(ROD_AMOUNT) AS ROD_AMOUNT FROM RECHARGEORDERDT WHERE PRV_ID = >>PRV_ID AND ROM_TRANID = >>ROM_TRANID AND ROM_SEQNBR = >>ROM_SEQNBR AND ROD_STATUS NOT IN('7')";
+        private const string gQUERYRETURNBALANCE_WITHCANCELEDITEMS = "SELECT SUM(ROD_AMOUNT) AS ROD_AMOUNT FROM RECHARGEORDERDT WHERE PRV_ID = >>PRV_ID AND ROM_TRANID = >>ROM_TRANID AND ROM_SEQNBR = >>ROM_SEQNBR";
+        private const string gQUERYRETURNSERVICEFEE = "SELECT SUM(SP_SERVICEFEE) FROM SCHEDULEDPAYMENTS WHERE PRV_ID = >>PRV_ID AND SP_ROMTRANID = >>ROM_TRANID AND SP_STATUS = 'A'";
+        private const string gOrderByComId = "SELECT ROM_TRANID, ROM_SEQNBR FROM RECHARGEORDERMT WHERE COM_ID = >>COM_ID AND PRV_ID = >>PRV_ID ORDER BY ROM_TRANID DESC";
+        private const string gGetOrderItensWithoutCard = @"SELECT RI.USR_ID, RISTF.RISTF_NAME
+              FROM RECHARGEORDERDT ROD
+             INNER JOIN RECHARGEINFO RI ON RI.RI_ID = ROD.RI_ID
+              LEFT JOIN RECHARGEINFOSTAFFS RISTF ON RISTF.RI_ID = ROD.RI_ID
+             WHERE ROD.PRV_ID = >>PRV_ID AND ROD.ROM_TRANID = >>ROM_TRANID AND ROD.ROM_SEQNBR = >>ROM_SEQNBR
+               AND ROD.ROD_STATUS NOT IN('7') AND ROD.CRD_SNR IS NULL";
+        // Callers append their " AND ..." conditions (ROM, RPPD) and the ORDER BY.
+        private const string gQUERYORDERFORRELEASELIST = @"SELECT ROM.PRV_ID, PRV.PRV_DESC, ROM.ROM_TRANID, ROM.ROM_SEQNBR, ROM.ROM_RECEIPTNBR,
+                   ROM.ROM_REMOTEORDERDATE, ROM.ROM_MEMODATE, ROM.ROM_STATUS, ROM.ROM_ADMINTAX, RPPD.PM_CODE,
+                   (SELECT SUM(ROD.ROD_AMOUNT) FROM RECHARGEORDERDT ROD
+                     WHERE ROD.PRV_ID = ROM.PRV_ID AND ROD.ROM_TRANID = ROM.ROM_TRANID AND ROD.ROM_SEQNBR = ROM.ROM_SEQNBR
+                       AND ROD.ROD_STATUS NOT IN('7')) BALANCE
+              FROM RECHARGEORDERMT ROM
+             INNER JOIN PROVIDERS PRV ON PRV.PRV_ID = ROM.PRV_ID
+             INNER JOIN RECHARGEPROVIDERPAYMENTDETAILS RPPD ON RPPD.PRV_ID = ROM.PRV_ID AND RPPD.RPAD_TRANID = ROM.ROM_TRANID
+             WHERE ROM.ROM_RECSTAT = 'A'";
+        private const string gQUERYORDERDETPAYLIST = @"SELECT ROM.PRV_ID, ROM.ROM_TRANID, ROM.ROM_SEQNBR, ROM.ROM_RECEIPTNBR, RPPD.PM_CODE, RPPD.PD_CODE, RPPD.RPPD_DATA
+              FROM RECHARGEORDERMT ROM
+             INNER JOIN RECHARGEPROVIDERPAYMENTDETAILS RPPD ON RPPD.PRV_ID = ROM.PRV_ID AND RPPD.RPAD_TRANID = ROM.ROM_TRANID
+             WHERE ROM.ROM_RECSTAT = 'A'";
+
+        #endregion
+
         public Order()
         {
         }
@@ -57,7 +177,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             // Identifies the row by the full key: provider, transaction and sequence. The same
             // transaction id under another provider or sequence is a different order.
-            SelectCommand queryConstructor = new SelectCommand(base.gQUERYCONSTRUCTOR);
+            SelectCommand queryConstructor = new SelectCommand(gQUERYCONSTRUCTOR);
             queryConstructor.Fields.Add("PRV_ID", pProviderID);
             queryConstructor.Fields.Add("ROM_TRANID", pTransactionID);
             queryConstructor.Fields.Add("ROM_SEQNBR", pSequenceID);
@@ -130,7 +250,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         public Order(Transaction transaction, decimal pProviderID, decimal pTransactionID, decimal pSequenceID,decimal pPRVISS_ID)
         {
-            SelectCommand queryConstructor = new SelectCommand(base.gQUERYCONSTRUCTOR);
+            SelectCommand queryConstructor = new SelectCommand(gQUERYCONSTRUCTOR);
             queryConstructor.Fields.Add("PRV_ID", pProviderID);
             queryConstructor.Fields.Add("ROM_TRANID", pTransactionID);
             queryConstructor.Fields.Add("ROM_SEQNBR", pSequenceID);
@@ -189,7 +309,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         public Order(decimal pROM_RECEIPTNBR)
         {
-            SelectCommand queryConstructor = new SelectCommand(base.gQUERYCONSTRUCTORECEIPIT);
+            SelectCommand queryConstructor = new SelectCommand(gQUERYCONSTRUCTORECEIPIT);
             queryConstructor.Fields.Add("ROM_RECEIPTNBR", pROM_RECEIPTNBR);
 
             Row = queryConstructor.ReturnDataRow(DataBase.Instance.CreateDatabase());
@@ -255,7 +375,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         public Order(decimal pROM_RECEIPTNBR,decimal pPRVISS_ID)
         {
-            SelectCommand queryConstructor = new SelectCommand(base.gQUERYCONSTRUCTORORDER);
+            SelectCommand queryConstructor = new SelectCommand(gQUERYCONSTRUCTORORDER);
             queryConstructor.Fields.Add("ROM_RECEIPTNBR", pROM_RECEIPTNBR);
 
             Row = queryConstructor.ReturnDataRow(DataBase.Instance.CreateDatabase());
@@ -314,7 +434,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         public Order(decimal pROM_RECEIPTNBR, Transaction pTransaction)
         {
-            SelectCommand queryConstructor = new SelectCommand(base.gQUERYCONSTRUCTORECEIPIT);
+            SelectCommand queryConstructor = new SelectCommand(gQUERYCONSTRUCTORECEIPIT);
             queryConstructor.Fields.Add("ROM_RECEIPTNBR", pROM_RECEIPTNBR);
 
             Row = queryConstructor.ReturnDataRow(pTransaction);
@@ -350,7 +470,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         public Order(decimal pOd_Id,Transaction pTransaction,int pPRVISS_ID)
         {
-            SelectCommand queryConstructor = new SelectCommand(base.gQUERYCONSTRUCTORORDERMTRECEIPIT);
+            SelectCommand queryConstructor = new SelectCommand(gQUERYCONSTRUCTORORDERMTRECEIPIT);
             queryConstructor.Fields.Add("OD_ID", pOd_Id);
 
             Row = queryConstructor.ReturnDataRow(pTransaction);
@@ -389,7 +509,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         public Order(decimal pRomTranId,decimal pPrvId, Transaction pTransaction, int pPRVISS_ID)
         {
-            SelectCommand queryConstructor = new SelectCommand(base.gQUERYCONSTRUCTORRECHARGEORDERMT);
+            SelectCommand queryConstructor = new SelectCommand(gQUERYCONSTRUCTORRECHARGEORDERMT);
             queryConstructor.Fields.Add("ROM_TRANID", pRomTranId);
             queryConstructor.Fields.Add("PRV_ID", pPrvId);
 

@@ -10,6 +10,7 @@ using System.Data;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System.Data.OleDb;
 using ItemType = CYREVIA.Framework.DataBase.ItemType;
+using Object = System.Object;
 
 
 

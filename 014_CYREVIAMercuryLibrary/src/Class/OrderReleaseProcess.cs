@@ -3,6 +3,7 @@ using System.Collections;
 using System.Data;
 using System.Configuration;
 using CYREVIA.Framework.DataBase;
+using CYREVIA.Mercury.Library.Web;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.DataBase;

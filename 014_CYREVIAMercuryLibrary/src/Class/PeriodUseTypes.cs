@@ -7,6 +7,7 @@ namespace CYREVIA.Mercury.Library.Class
 	using CYREVIA.Mercury.Library.Collections;
 	using CYREVIA.Mercury.Library.Attributes;
 	using CYREVIA.Mercury.Library.Interface;
+	using DataBase = CYREVIA.Mercury.Library.DataBase;
 
 	#region --> PeriodUseTypes Class <-- 
 	/// <summary>

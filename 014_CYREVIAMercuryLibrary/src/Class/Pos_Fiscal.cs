@@ -11,8 +11,9 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.Base;
 using Ionic.Zip;
-using FileReader = CYREVIA.Framework.IO.MemoryFile;
 using ItemType = CYREVIA.Framework.DataBase.ItemType;
+using EventLog = System.Diagnostics.EventLog;
+using Object = System.Object;
 
 namespace CYREVIA.Mercury.Library.Class
 {

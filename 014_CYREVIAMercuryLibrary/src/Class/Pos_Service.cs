@@ -8,6 +8,7 @@ namespace CYREVIA.Mercury.Library.Class
     using CYREVIA.Mercury.Library.DataBase;
     using System.Data;
     using ItemType = CYREVIA.Framework.DataBase.ItemType;
+    using DataBase = CYREVIA.Mercury.Library.DataBase;
 
     /// <summary>
     /// Classe Pos_Service.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Framework.DataBase;
+using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Collections;
 using System.Windows.Forms;
@@ -213,7 +214,7 @@ namespace CYREVIA.Mercury.Library.Class
                 insertTranMt.Fields.Add("PTM_DISCAMNT", this.PTM_DISCAMNT, ItemType.Decimal);
                 // PTM_TIMESTAMP is written only on SQL Server. On other database types the column
                 // is left to the database.
-                if (transaction.DataBase.DataBaseType == DataBaseType.MSSqlServer)
+                if (transaction.DataBase.DataBaseType == DataBaseType.SqlServer)
                 { 
                   insertTranMt.Fields.Add("PTM_TIMESTAMP", this.PTM_TIMESTAMP, ItemType.DateTime);
                 }

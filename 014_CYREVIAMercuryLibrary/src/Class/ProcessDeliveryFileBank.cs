@@ -19,6 +19,9 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using ConnectionInfo = CYREVIA.Mercury.DataObjects.ConnectionInfo;
+using EventLog = System.Diagnostics.EventLog;
+using Module11 = CYREVIA.Mercury.DataObjects.Module11;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -16,6 +16,7 @@ using CYREVIA.Mercury.Globalization;
 using System.Data.OracleClient;
 using CYREVIA.Mercury.DataObjects;
 using ItemType = CYREVIA.Framework.DataBase.ItemType;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 namespace CYREVIA.Mercury.Library.Class
 {
     /// <summary>

@@ -603,7 +603,7 @@ namespace CYREVIA.Mercury.Library.Class
 
             // The ten newest runs are chosen by database type, because Oracle has no TOP clause.
             // The Oracle filter ROWNUM < 10 returns at most nine rows.
-            if (db.DataBaseType == DataBaseType.ORACLE)
+            if (db.DataBaseType == DataBaseType.Oracle)
             {
                 SelectCommand cmmSelect = new SelectCommand(QUERYRUNNINGSERVICESTOP10ORACLE);
                 return cmmSelect.ReturnData(db);

@@ -8,6 +8,7 @@ using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.Library.Base;
 using static CYREVIA.Mercury.Library.Extensions;
 using CYREVIA.Mercury.Utility;
+using Object = System.Object;
 namespace CYREVIA.Mercury.Library.Class
 {
 	public partial class Provider : Base.Object

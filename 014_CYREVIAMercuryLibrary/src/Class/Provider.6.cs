@@ -14,6 +14,8 @@ using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Class.General;
 using ItemType = CYREVIA.Framework.DataBase.ItemType;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using QueryDictionaries = CYREVIA.Mercury.DataObjects.QueryDictionaries;
 
 #endregion
 

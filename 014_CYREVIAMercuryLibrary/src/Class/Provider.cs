@@ -1052,6 +1052,29 @@ namespace CYREVIA.Mercury.Library.Class
         CYREVIA.Mercury.Library.Collections.OrderCollection _Orders = null;
 
         private Int32 _PRVUP_PAYLIMITDAY = 0;
+        // Provider fields behind the properties and loaders of the partial files of Provider.
+        private decimal _PRV_ID = 0;
+        private string _PRV_CODE = string.Empty;
+        private string _PRV_DESC = string.Empty;
+        private string _PRV_SHORTDESC = string.Empty;
+        private string _PRV_LONGDESC = string.Empty;
+        private string _PRV_CONTACT = string.Empty;
+        private string _PRV_CONTACTDEPARTMENT = string.Empty;
+        private string _PRV_HOMEPAGE = string.Empty;
+        private string _PRV_RAMOATIV = string.Empty;
+        private string _PRV_REGUSER = string.Empty;
+        private decimal _PRV_QTYCREDITS = 0;
+        private decimal _PRV_RECEIVENEWS = 0;
+        private string _PRVINF_PSW = string.Empty;
+        private string _PRVINF_UPDATEPSW = string.Empty;
+        private decimal? _CED_ID = null;
+        private decimal? _OWN_ID = null;
+        private string _RVG_ID = string.Empty;
+        private string _RVG_DESC = string.Empty;
+        private string _RVG_DAYSTORECHARGE = string.Empty;
+        private DateTime _PRVUP_NEXTBILLPROCESS = DateTime.MinValue;
+        private ProviderEmails[] _PRVEM_EMAILS_CORP = null;
+        private ProviderTelephones[] _PRVTEL_TELEPHONES_CORP = null;
 
         private ReturnData.List_Data_Parameters gProperties_List_Parameters = new ReturnData.List_Data_Parameters();
 

@@ -6,6 +6,7 @@ using CYREVIA.Framework.DataBase;
 using System.Data;
 using System.ComponentModel;
 using CYREVIA.Framework.Math;
+using Module11 = CYREVIA.Mercury.DataObjects.Module11;
 
 namespace CYREVIA.Mercury.Library.Class
 {

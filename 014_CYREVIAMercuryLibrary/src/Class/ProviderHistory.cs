@@ -1,6 +1,7 @@
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Base;
 using System;
+using Object = System.Object;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -6,7 +6,6 @@ using System.Xml;
 
 using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Base;
-using FileReader = CYREVIA.Framework.IO.MemoryFile;
 
 namespace CYREVIA.Mercury.Library.Class
 {

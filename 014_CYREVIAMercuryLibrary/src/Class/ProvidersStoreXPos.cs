@@ -14,6 +14,7 @@ namespace CYREVIA.Mercury.Library.Class
     using System.Globalization;
     using System.Web.UI.WebControls;
     using ItemType = CYREVIA.Framework.DataBase.ItemType;
+    using DataBase = CYREVIA.Mercury.Library.DataBase;
 
     /// <summary>
     /// Descrição para Providersstorexpos 

@@ -67,7 +67,7 @@ namespace CYREVIA.Mercury.Library.Class
 
             // Picks the query dialect from the database type, so a new database type falls to the
             // TOP form.
-            if (DataBase.Instance.CreateDatabase().DataBaseType == DataBaseType.ORACLE)
+            if (DataBase.Instance.CreateDatabase().DataBaseType == DataBaseType.Oracle)
                 lSelect = new SelectCommand(QUERYPROVIDERFROMSTOREORACLE);
             else
                 lSelect = new SelectCommand(QUERYPROVIDERFROMSTORE);

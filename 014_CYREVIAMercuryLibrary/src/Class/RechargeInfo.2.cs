@@ -1,4 +1,3 @@
-using FileReader = CYREVIA.Framework.IO.MemoryFile;
 namespace CYREVIA.Mercury.Library.Class
 {
     #region Imports Directives
@@ -10,6 +9,7 @@ namespace CYREVIA.Mercury.Library.Class
 
     using CYREVIA.Framework.Math;
     using CYREVIA.Framework.DataBase;
+    using CYREVIA.Framework.Text;
     using CYREVIA.Framework.IO;
 
     using CYREVIA.Mercury.Library.Base;
@@ -18,9 +18,9 @@ namespace CYREVIA.Mercury.Library.Class
     using CYREVIA.Framework.IO.Parser;
     using System.Linq;
 
-    using Interop.CobreBemX;
-    using BoletoNet;
     using TokenSequence = CYREVIA.Mercury.Library.Base.TokenSequence;
+    using DataBase = CYREVIA.Mercury.Library.DataBase;
+    using Token = CYREVIA.Mercury.Library.Base.Token;
     #endregion
 
     /// <summary>

@@ -4,13 +4,15 @@ using System.IO;
 using System.Configuration;
 
 using CYREVIA.Framework.DataBase;
+using CYREVIA.Framework.Text;
 using CYREVIA.Framework.IO.Parser;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Resources;
 using CYREVIA.Mercury.Utility;
 using System.Linq;
-using FileReader = CYREVIA.Framework.IO.MemoryFile;
 using TokenSequence = CYREVIA.Mercury.Library.Base.TokenSequence;
+using Token = CYREVIA.Mercury.Library.Base.Token;
+using Messages = CYREVIA.Mercury.Library.Resources.Messages;
 
 namespace CYREVIA.Mercury.Library.Class
 {

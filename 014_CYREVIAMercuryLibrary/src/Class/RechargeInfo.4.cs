@@ -14,7 +14,8 @@ using System.Globalization;
 using CYREVIA.Framework.IO.Parser;
 using CYREVIA.Framework.Math;
 using System.Data.OracleClient;
-using FileReader = CYREVIA.Framework.IO.MemoryFile;
+using Token = CYREVIA.Mercury.Library.Base.Token;
+using TokenSequence = CYREVIA.Mercury.Library.Base.TokenSequence;
 
 namespace CYREVIA.Mercury.Library.Class
 {

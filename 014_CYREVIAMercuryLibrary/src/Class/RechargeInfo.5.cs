@@ -9,11 +9,13 @@ using System.Linq;
 using System.Data.OracleClient;
 
 using CYREVIA.Framework.DataBase;
+using CYREVIA.Framework.Text;
 using CYREVIA.Framework.IO;
 using CYREVIA.Framework.IO.Parser;
 using System.Collections.Generic;
 using CYREVIA.Mercury.Library.Base;
-using FileReader = CYREVIA.Framework.IO.MemoryFile;
+using Token = CYREVIA.Mercury.Library.Base.Token;
+using TokenSequence = CYREVIA.Mercury.Library.Base.TokenSequence;
 
 #endregion
 

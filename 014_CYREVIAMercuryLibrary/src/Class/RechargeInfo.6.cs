@@ -8,6 +8,7 @@ using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using CYREVIA.Framework.DataBase;
+using CYREVIA.Framework.Text;
 using CYREVIA.Framework.Math;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.Base;
@@ -15,7 +16,6 @@ using CYREVIA.Mercury.Utility;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Object = CYREVIA.Mercury.Library.Base.Object;
-using FileReader = CYREVIA.Framework.IO.MemoryFile;
 
 namespace CYREVIA.Mercury.Library.Class
 {

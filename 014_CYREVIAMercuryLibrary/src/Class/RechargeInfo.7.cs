@@ -8,6 +8,7 @@ using CYREVIA.Framework.Math;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Mercury.DataObjects;
 using ItemType = CYREVIA.Framework.DataBase.ItemType;
+using Module11 = CYREVIA.Mercury.DataObjects.Module11;
 
 #endregion
 

@@ -8,12 +8,6 @@ using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Mercury.Library.Class;
 
-using CYREVIA.TranGate.Service;
-using CYREVIA.TranGate.Service.BoletoRegistring;
-using CYREVIA.TranGate.Service.Messages.Enums;
-using Boleto.Net;
-using Boleto.Net.Exceptions;
-using Boleto.Net.Exceptions.Parameters;
 
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Utility;

@@ -16,6 +16,7 @@ using CYREVIA.Framework.Math;
 using System.Collections.Generic;
 using CYREVIA.Mercury.Library.Base;
 using ItemType = CYREVIA.Framework.DataBase.ItemType;
+using Module11 = CYREVIA.Mercury.DataObjects.Module11;
 
 namespace CYREVIA.Mercury.Library.Class
 {

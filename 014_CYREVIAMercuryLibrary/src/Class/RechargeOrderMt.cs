@@ -6,6 +6,8 @@ using System.Data;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Utility;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using QueryDictionaries = CYREVIA.Mercury.DataObjects.QueryDictionaries;
 
 #endregion
 

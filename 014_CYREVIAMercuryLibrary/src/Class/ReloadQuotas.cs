@@ -3,6 +3,7 @@ namespace CYREVIA.Mercury.Library.Class
     using System;
     using CYREVIA.Framework.DataBase;
     using CYREVIA.Mercury.Library.Attributes;
+    using DataBase = CYREVIA.Mercury.Library.DataBase;
 
     /// <summary>
     /// Descrição para Cotas de Carregamento

@@ -4,6 +4,7 @@ namespace CYREVIA.Mercury.Library.Class
     using System.Data;
     using CYREVIA.Framework.DataBase;
     using CYREVIA.Mercury.Library.Attributes;
+    using DataBase = CYREVIA.Mercury.Library.DataBase;
 
     /// <summary>
     /// Descrição para Remoteprintercards 

@@ -13,7 +13,6 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Math;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
-using FileReader = CYREVIA.Framework.IO.MemoryFile;
 using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 

@@ -7,6 +7,7 @@ namespace CYREVIA.Mercury.Library.Class
     using System.Collections.Generic;
     using System.Data;
     using System.Data.OracleClient;
+    using DataBase = CYREVIA.Mercury.Library.DataBase;
 
     public sealed class ScheduledPaymentsOverdue : CYREVIA.Mercury.Library.Base.Object
     {

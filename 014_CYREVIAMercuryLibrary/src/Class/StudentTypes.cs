@@ -83,7 +83,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         public StudentTypes(decimal pSTUTP_ID)
         {
-            Framework.DataBase.SelectCommand oCommand = DataBase.Instance.CreateDatabase().DataBaseType == CYREVIA.Framework.DataBase.DataBaseType.ORACLE ? new Framework.DataBase.SelectCommand(ORACLE_QUERYCONSTRUCTOR) : new  Framework.DataBase.SelectCommand(SQL_QUERYCONSTRUCTOR);
+            Framework.DataBase.SelectCommand oCommand = DataBase.Instance.CreateDatabase().DataBaseType == CYREVIA.Framework.DataBase.DataBaseType.Oracle ? new Framework.DataBase.SelectCommand(ORACLE_QUERYCONSTRUCTOR) : new  Framework.DataBase.SelectCommand(SQL_QUERYCONSTRUCTOR);
            
             oCommand.Fields.Add("STUTP_ID", pSTUTP_ID);
 

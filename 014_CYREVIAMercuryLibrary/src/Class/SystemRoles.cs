@@ -6,6 +6,7 @@ using CYREVIA.Mercury.Library.Attributes;
 using CYREVIA.Mercury.Library.Collections;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Exceptions;
+using InterfaceDataBase = CYREVIA.Framework.DataBase.DataBase;
 
 namespace CYREVIA.Mercury.Library.Class
 {

@@ -6,6 +6,8 @@ using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Mercury.Library.Interface;
 using CYREVIA.Framework.DataBase;
 using ItemType = CYREVIA.Framework.DataBase.ItemType;
+using CYREVIA.Mercury.Utility;
+using InterfaceDataBase = CYREVIA.Framework.DataBase.DataBase;
 
 namespace CYREVIA.Mercury.Library.Class
 {

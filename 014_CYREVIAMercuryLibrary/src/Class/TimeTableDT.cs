@@ -48,7 +48,7 @@ public sealed class TimeTableDT : Base.Object {
 	public TimeTableDT( decimal ttbdt_id ) {
         DB.SelectCommand oDataCommand = new DB.SelectCommand( QUERYCONSTRUCTOR_TTBDT_ID );
         oDataCommand.Fields.Add( "TTBDT_ID", ttbdt_id, DB.ItemType.Number );
-        DataRow rTable = oDataCommand.ReturnDataRow( DataBase.DataBase.Instance.CreateDatabase() );
+        DataRow rTable = oDataCommand.ReturnDataRow( DataBase.Instance.CreateDatabase() );
 		ReflectRow( rTable );
 	}
 
@@ -65,7 +65,7 @@ public sealed class TimeTableDT : Base.Object {
         oDataCommand.Fields.Add("TTBDT_ID", ttbdt_id, DB.ItemType.Number);
         oDataCommand.Fields.Add("TP_ID", tp_id, DB.ItemType.Number);
         oDataCommand.Fields.Add("TTBDP_ID", ttbdp_id, DB.ItemType.Number);
-        DataRow rTable = oDataCommand.ReturnDataRow(DataBase.DataBase.Instance.CreateDatabase());
+        DataRow rTable = oDataCommand.ReturnDataRow(DataBase.Instance.CreateDatabase());
         ReflectRow(rTable);
     }
 
@@ -77,7 +77,7 @@ public sealed class TimeTableDT : Base.Object {
         DB.SelectCommand oDataCommand = new DB.SelectCommand(GetQueryForDate(date));
         oDataCommand.Fields.Add("TTBDT_ID", ttbdt_id, DB.ItemType.Number);
         oDataCommand.Fields.Add("TP_ID", tp_id, DB.ItemType.Number);
-        DataRow rTable = oDataCommand.ReturnDataRow(DataBase.DataBase.Instance.CreateDatabase());
+        DataRow rTable = oDataCommand.ReturnDataRow(DataBase.Instance.CreateDatabase());
         ReflectRow(rTable);
     }
 
@@ -134,7 +134,7 @@ public sealed class TimeTableDT : Base.Object {
 	/// </summary>
 	public void Add( DB.Transaction pTransaction ) {
 		bool isControlTransaction = ( pTransaction != null );
-		if( !isControlTransaction ) pTransaction = new DB.Transaction( DataBase.DataBase.Instance.CreateDatabase() );
+		if( !isControlTransaction ) pTransaction = new DB.Transaction( DataBase.Instance.CreateDatabase() );
 
 		try {
 			// The id is always taken from Max inside the insert's transaction, so any TTBDT_ID set
@@ -186,7 +186,7 @@ public sealed class TimeTableDT : Base.Object {
 	/// </summary>
 	public void Update( DB.Transaction pTransaction ) {
 		bool isControlTransaction = ( pTransaction != null );
-		if( !isControlTransaction ) pTransaction = new DB.Transaction( DataBase.DataBase.Instance.CreateDatabase() );
+		if( !isControlTransaction ) pTransaction = new DB.Transaction( DataBase.Instance.CreateDatabase() );
 
 		try {  
             object idVehicleType = null;
@@ -235,7 +235,7 @@ public sealed class TimeTableDT : Base.Object {
     {
         bool isControlTransaction = (pTransaction != null);
         if (!isControlTransaction)
-            pTransaction = new DB.Transaction(DataBase.DataBase.Instance.CreateDatabase());
+            pTransaction = new DB.Transaction(DataBase.Instance.CreateDatabase());
 
         try
         {
@@ -396,7 +396,7 @@ public sealed class TimeTableDT : Base.Object {
     {
         bool isControlTransaction = (pTransaction != null);
         if (!isControlTransaction)
-            pTransaction = new DB.Transaction(DataBase.DataBase.Instance.CreateDatabase());
+            pTransaction = new DB.Transaction(DataBase.Instance.CreateDatabase());
 
         try
         {

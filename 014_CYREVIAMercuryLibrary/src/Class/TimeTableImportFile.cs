@@ -7,7 +7,6 @@ using System.Runtime.Serialization;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Framework.DataBase;
 using Object = System.Object;
-using FileReader = CYREVIA.Framework.IO.MemoryFile;
 using ItemType = CYREVIA.Framework.DataBase.ItemType;
 
 namespace CYREVIA.Mercury.Library.Class

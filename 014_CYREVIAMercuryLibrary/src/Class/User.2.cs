@@ -6,6 +6,7 @@ using CYREVIA.Mercury.Library.DataBase;
 using CYREVIA.Framework.Math;
 using System.Collections.Generic;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.Library.Class
 {
@@ -327,7 +328,7 @@ namespace CYREVIA.Mercury.Library.Class
             get
             {
                 if (gProperties_List_Parameters.Count == 0) gProperties_List_Parameters.Add("USR_ID", this.USR_ID);
-                return ReturnDataTable(@"SELECT USRD.DT_ID, USRDOC_NUMBER, DT_DESC,USRDOC_INSTITUTION,
+                return Base.ReturnData.ReturnDataTable(@"SELECT USRD.DT_ID, USRDOC_NUMBER, DT_DESC,USRDOC_INSTITUTION,
                                                                 USRDOC_EMISSIONDATE,USRDOC_LIVRO, USRDOC_FOLHA, USRDOC_CIRC,
                                                                 USRDOC_TERMO, USRDOC_CITY, ST_CODE,USRDOC_SUBDISTRICT, 
                                                                 USRDOC_COMPLEMENT,DT_DUPALLOWED
@@ -343,7 +344,7 @@ namespace CYREVIA.Mercury.Library.Class
             get
             {
                 if (gProperties_List_Parameters.Count == 0) gProperties_List_Parameters.Add("USR_ID", this.USR_ID);
-                return ReturnDataTable(@"SELECT DT_ID, 
+                return Base.ReturnData.ReturnDataTable(@"SELECT DT_ID, 
                                                       USRDOC_NUMBER,
                                                       USRDOC_SEQNBR,
                                                       ST_CODE, 
@@ -371,7 +372,7 @@ namespace CYREVIA.Mercury.Library.Class
             get
             {
                 if (gProperties_List_Parameters.Count == 0) gProperties_List_Parameters.Add("USR_ID", this.USR_ID);
-                return ReturnDataTable(@"SELECT USEREMAILS.EMT_ID, EMT_DESC,USREM_ACCOUNT,USREM_SEQNBR,USREM_STATUS   
+                return Base.ReturnData.ReturnDataTable(@"SELECT USEREMAILS.EMT_ID, EMT_DESC,USREM_ACCOUNT,USREM_SEQNBR,USREM_STATUS   
                                                   FROM USEREMAILS
                                                         JOIN EMAILTYPES ON USEREMAILS.EMT_ID = EMAILTYPES.EMT_ID 
                                                   WHERE USR_ID = >>USR_ID
@@ -384,7 +385,7 @@ namespace CYREVIA.Mercury.Library.Class
             get
             {
                 if (gProperties_List_Parameters.Count == 0) gProperties_List_Parameters.Add("USR_ID", this.USR_ID);
-                return ReturnDataTable(@"SELECT USERTELEPHONES.TT_ID, TT_DESC, USRTEL_AREACODE, USRTEL_NUMBER, USRTEL_COMPLEMENT,USRTEL_SEQNBR 
+                return Base.ReturnData.ReturnDataTable(@"SELECT USERTELEPHONES.TT_ID, TT_DESC, USRTEL_AREACODE, USRTEL_NUMBER, USRTEL_COMPLEMENT,USRTEL_SEQNBR 
                                                      FROM USERTELEPHONES
                                                             JOIN TELEPHONETYPES ON USERTELEPHONES.TT_ID = TELEPHONETYPES.TT_ID
                                                      WHERE USR_ID = >>USR_ID
@@ -400,7 +401,7 @@ namespace CYREVIA.Mercury.Library.Class
             get
             {
                 if (gProperties_List_Parameters.Count == 0) gProperties_List_Parameters.Add("USR_ID", this.USR_ID);
-                return ReturnDataTable(@"SELECT US.USRADD_ADDRESS, US.USRADD_ZIP, US.USRADD_ADDNBR,
+                return Base.ReturnData.ReturnDataTable(@"SELECT US.USRADD_ADDRESS, US.USRADD_ZIP, US.USRADD_ADDNBR,
                                                                                     US.USRADD_ADDCOMP, US.USRADD_DISTRICT, US.USRADD_CITY,
                                                                                     US.ST_CODE, US.AT_ID, AT.AT_SHORTDESC, US.LTR_CODE, US.USRADD_SEQNBR, 
                                                                                     US.USRADD_REGUSER, US.USRADD_REGDATE, US.CIT_ID, C.CIT_EXTERNALCODE
@@ -421,7 +422,7 @@ namespace CYREVIA.Mercury.Library.Class
             get
             {
                 if (gProperties_List_Parameters.Count == 0) gProperties_List_Parameters.Add("USR_ID", this.USR_ID);
-                return ReturnDataTable(CONST_Get_Attendances, gProperties_List_Parameters);
+                return Base.ReturnData.ReturnDataTable(CONST_Get_Attendances, gProperties_List_Parameters);
             }
         }
 
@@ -430,7 +431,7 @@ namespace CYREVIA.Mercury.Library.Class
             get
             {
                 if (gProperties_List_Parameters.Count == 0) gProperties_List_Parameters.Add("USR_ID", this.USR_ID);
-                return ReturnDataTable(CONST_Get_History, gProperties_List_Parameters);
+                return Base.ReturnData.ReturnDataTable(CONST_Get_History, gProperties_List_Parameters);
             }
         }
 
@@ -439,7 +440,7 @@ namespace CYREVIA.Mercury.Library.Class
             get
             {
                 if (gProperties_List_Parameters.Count == 0) gProperties_List_Parameters.Add("USR_ID", this.USR_ID);
-                return ReturnDataTable(CONST_QUERY_USERCARDINFO, gProperties_List_Parameters);
+                return Base.ReturnData.ReturnDataTable(CONST_QUERY_USERCARDINFO, gProperties_List_Parameters);
             }
         }
 
@@ -453,7 +454,7 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 if (gProperties_List_Parameters.Count == 0) gProperties_List_Parameters.Add("USR_ID", this.USR_ID);
 
-                return ReturnDataTable(@"SELECT AU.AU_ID,
+                return Base.ReturnData.ReturnDataTable(@"SELECT AU.AU_ID,
                                                            AU.AP_ID,
                                                            AU.USR_ID,
                                                            AU.AU_FREIGHTENABLED,

@@ -34,7 +34,7 @@ namespace CYREVIA.Mercury.Library.Class
 
             List<DBItem> itemsFK = new List<DBItem>(); 
 
-            itemsFK.Add(new DBItem(UsersTd._USR_ID.Name, USR_ID));
+            itemsFK.Add(new DBItem(UserTd._USR_ID.Name, USR_ID));
 
             // Holds the number of the last row in pDocuments with DT_ID 1. It stays empty when
             // there is no such row.
@@ -53,13 +53,13 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 decimal ldc_Seq;
 
-                UpdateCommand update = new UpdateCommand(UsersTd.TableName);
+                UpdateCommand update = new UpdateCommand(UserTd.TableName);
                            
-                    update.Fields.Add(UsersTd._USR_NAME.Name, USR_NAME);
-                    update.Fields.Add(UsersTd._USR_NAMEMOTHER.Name, USR_NAMEMOTHER);
-                    update.Fields.Add(UsersTd._USR_BIRTHDATE.Name, USR_BIRTHDATE, ItemType.Date);
-                    update.Condition = "WHERE " + UsersTd._USR_ID.Name + " = " + BaseCommand.FormatConditionParam(UsersTd._USR_ID.Name);
-                    update.Conditions.Add(UsersTd._USR_ID.Name, USR_ID, ItemType.Number);
+                    update.Fields.Add(UserTd._USR_NAME.Name, USR_NAME);
+                    update.Fields.Add(UserTd._USR_NAMEMOTHER.Name, USR_NAMEMOTHER);
+                    update.Fields.Add(UserTd._USR_BIRTHDATE.Name, USR_BIRTHDATE, ItemType.Date);
+                    update.Condition = "WHERE " + UserTd._USR_ID.Name + " = " + BaseCommand.FormatConditionParam(UserTd._USR_ID.Name);
+                    update.Conditions.Add(UserTd._USR_ID.Name, USR_ID, ItemType.Number);
                     update.Execute(transaction);
 
                     // Every document of the user is set to inactive before the inserts, so only
@@ -68,8 +68,8 @@ namespace CYREVIA.Mercury.Library.Class
                     update2.Fields.Add(UserDocumentsTd._USRDOC_STATUS.Name, "I");  
                     update2.Fields.Add(UserDocumentsTd._USRDOC_REGUSER.Name, USR_REGUSER.ToUpper());
                     update2.Fields.Add(UserDocumentsTd._USRDOC_REGDATE.Name, pUserDate);
-                    update2.Condition = "WHERE " + UsersTd._USR_ID.Name + " = " + BaseCommand.FormatConditionParam(UsersTd._USR_ID.Name);
-                    update2.Conditions.Add(UsersTd._USR_ID.Name, USR_ID, ItemType.Number);
+                    update2.Condition = "WHERE " + UserTd._USR_ID.Name + " = " + BaseCommand.FormatConditionParam(UserTd._USR_ID.Name);
+                    update2.Conditions.Add(UserTd._USR_ID.Name, USR_ID, ItemType.Number);
                     update2.Execute(transaction);
 
                 // An empty pDocuments leaves the user with no active documents, and both document
@@ -185,45 +185,45 @@ namespace CYREVIA.Mercury.Library.Class
 
             Base.Logger.LogInfoAdmin("MONTANDO O INSERT");
 
-            InsertCommand insert = new InsertCommand(UsersTd.TableName);
+            InsertCommand insert = new InsertCommand(UserTd.TableName);
 
-            insert.Fields.Add(UsersTd._USR_ID.Name, USR_ID, ItemType.Number);
-            insert.Fields.Add(UsersTd._USR_NAME.Name, USR_NAME, ItemType.Text);
+            insert.Fields.Add(UserTd._USR_ID.Name, USR_ID, ItemType.Number);
+            insert.Fields.Add(UserTd._USR_NAME.Name, USR_NAME, ItemType.Text);
 
             // MinValue means no birth date, so the column is left out of the insert.
             if (_USR_BIRTHDATE != DateTime.MinValue)
-              insert.Fields.Add(UsersTd._USR_BIRTHDATE.Name, _USR_BIRTHDATE, ItemType.Date);
+              insert.Fields.Add(UserTd._USR_BIRTHDATE.Name, _USR_BIRTHDATE, ItemType.Date);
 
-            insert.Fields.Add(UsersTd._USR_NAMEMOTHER.Name, USR_NAMEMOTHER, ItemType.Text);
-            insert.Fields.Add(UsersTd._USR_STATUS.Name, "A", ItemType.Text);               //Set para ATIVO onde novo usuário = POSSÍVEL
-            insert.Fields.Add(UsersTd._USR_REGDATE.Name, pUserDate, ItemType.Date);
-            insert.Fields.Add(UsersTd._USR_REGUSER.Name, USR_REGUSER, ItemType.Text);
-            insert.Fields.Add(UsersTd._USR_GENDER.Name, USR_GENDER, ItemType.Text);
-            insert.Fields.Add(UsersTd._USR_COMMENT.Name, USR_COMMENT, ItemType.Text);
-            insert.Fields.Add(UsersTd._USR_PERSONALGAIN.Name, USR_PERSONALGAIN, ItemType.Number);
-            insert.Fields.Add(UsersTd._USR_FAMILYGAIN.Name, USR_FAMILYGAIN, ItemType.Number);
-            insert.Fields.Add(UsersTd._USR_NAMEFATHER.Name, USR_NAMEFATHER, ItemType.Text);
-            insert.Fields.Add(UsersTd._USR_RESPONSIBLE.Name, USR_RESPONSIBLE, ItemType.Text);
-            insert.Fields.Add(UsersTd._USR_USERDATE.Name, pUserDate, ItemType.Date);
-            insert.Fields.Add(UsersTd._USR_USERCAD.Name, USR_REGUSER, ItemType.Text);
+            insert.Fields.Add(UserTd._USR_NAMEMOTHER.Name, USR_NAMEMOTHER, ItemType.Text);
+            insert.Fields.Add(UserTd._USR_STATUS.Name, "A", ItemType.Text);               //Set para ATIVO onde novo usuário = POSSÍVEL
+            insert.Fields.Add(UserTd._USR_REGDATE.Name, pUserDate, ItemType.Date);
+            insert.Fields.Add(UserTd._USR_REGUSER.Name, USR_REGUSER, ItemType.Text);
+            insert.Fields.Add(UserTd._USR_GENDER.Name, USR_GENDER, ItemType.Text);
+            insert.Fields.Add(UserTd._USR_COMMENT.Name, USR_COMMENT, ItemType.Text);
+            insert.Fields.Add(UserTd._USR_PERSONALGAIN.Name, USR_PERSONALGAIN, ItemType.Number);
+            insert.Fields.Add(UserTd._USR_FAMILYGAIN.Name, USR_FAMILYGAIN, ItemType.Number);
+            insert.Fields.Add(UserTd._USR_NAMEFATHER.Name, USR_NAMEFATHER, ItemType.Text);
+            insert.Fields.Add(UserTd._USR_RESPONSIBLE.Name, USR_RESPONSIBLE, ItemType.Text);
+            insert.Fields.Add(UserTd._USR_USERDATE.Name, pUserDate, ItemType.Date);
+            insert.Fields.Add(UserTd._USR_USERCAD.Name, USR_REGUSER, ItemType.Text);
 
             // Zero means not set for NAT_ID, CS_ID and OWN_ID, and unset FG_ID and SC_ID are left
             // out as well, so none of them is written as 0.
             if (NAT_ID != 0)
-            {insert.Fields.Add(UsersTd._NAT_ID.Name, NAT_ID, ItemType.Number);
+            {insert.Fields.Add(UserTd._NAT_ID.Name, NAT_ID, ItemType.Number);
             }
             if (CS_ID != 0)
             {
-                insert.Fields.Add(UsersTd._CS_ID.Name, CS_ID, ItemType.Number);
+                insert.Fields.Add(UserTd._CS_ID.Name, CS_ID, ItemType.Number);
             }
             if (OWN_ID != 0)
             {
-                insert.Fields.Add(UsersTd._OWN_ID.Name, OWN_ID, ItemType.Number);
+                insert.Fields.Add(UserTd._OWN_ID.Name, OWN_ID, ItemType.Number);
             }
             if (FG_ID.HasValue)
-                insert.Fields.Add(UsersTd._FG_ID.Name, FG_ID.Value);
+                insert.Fields.Add(UserTd._FG_ID.Name, FG_ID.Value);
             if (SC_ID.HasValue)
-                insert.Fields.Add(UsersTd._SC_ID.Name, SC_ID.Value);
+                insert.Fields.Add(UserTd._SC_ID.Name, SC_ID.Value);
 
             insert.Execute(pTransaction);
             
@@ -272,7 +272,7 @@ namespace CYREVIA.Mercury.Library.Class
           {
             List<DBItem> itemsFK = new List<DBItem>(); 
 
-            itemsFK.Add(new DBItem(UsersTd._USR_ID.Name, USR_ID));
+            itemsFK.Add(new DBItem(UserTd._USR_ID.Name, USR_ID));
 
             List<DBItem> filters = new List<DBItem>();
             filters.Add(new DBItem(UserAddressesTd._USRADD_STATUS.Name, "I"));
@@ -399,7 +399,7 @@ namespace CYREVIA.Mercury.Library.Class
           {
             List<DBItem> itemsFK = new List<DBItem>(); 
 
-            itemsFK.Add(new DBItem(UsersTd._USR_ID.Name, USR_ID));
+            itemsFK.Add(new DBItem(UserTd._USR_ID.Name, USR_ID));
 
             List<DBItem> filters = new List<DBItem>();
             filters.Add(new DBItem(UserDocumentsTd._USRDOC_STATUS.Name, "I"));
@@ -482,7 +482,7 @@ namespace CYREVIA.Mercury.Library.Class
           {
             List<DBItem> itemsFK = new List<DBItem>(); 
 
-            itemsFK.Add(new DBItem(UsersTd._USR_ID.Name, USR_ID));
+            itemsFK.Add(new DBItem(UserTd._USR_ID.Name, USR_ID));
 
             List<DBItem> filters = new List<DBItem>();
             filters.Add(new DBItem(UserDocumentsTd._USRDOC_STATUS.Name, "I"));

@@ -188,10 +188,10 @@ namespace CYREVIA.Mercury.Library.Class
 
             try
             {                
-                UpdateCommand UsersUC = new UpdateCommand(UsersTd.TableName);
-                UsersUC.Fields.Add(UsersTd._USR_STATUS.Name, "H", ItemType.String);
+                UpdateCommand UsersUC = new UpdateCommand(UserTd.TableName);
+                UsersUC.Fields.Add(UserTd._USR_STATUS.Name, "H", ItemType.String);
                 UsersUC.Condition = "WHERE USR_ID = <<USR_ID";
-                UsersUC.Conditions.Add(UsersTd._USR_ID.Name, USR_ID);                
+                UsersUC.Conditions.Add(UserTd._USR_ID.Name, USR_ID);                
 
                 UsersUC.Execute(transaction);
 
@@ -224,7 +224,7 @@ namespace CYREVIA.Mercury.Library.Class
             {                
                 UpdateCommand UserAddressesTd = new UpdateCommand("USERADDRESSES");
                 UserAddressesTd.Condition = " WHERE USR_ID = <<USR_ID ";
-                UserAddressesTd.Conditions.Add(UsersTd._USR_ID.Name, USR_ID);
+                UserAddressesTd.Conditions.Add(UserTd._USR_ID.Name, USR_ID);
                 string st_code = string.Empty;
                 string usradd_city = string.Empty;
                 string cit_id = string.Empty;
@@ -376,7 +376,7 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 UpdateCommand UserEmailsTd = new UpdateCommand("USEREMAILS");
                 UserEmailsTd.Condition = " WHERE USR_ID = <<USR_ID ";
-                UserEmailsTd.Conditions.Add(UsersTd._USR_ID.Name, USR_ID);
+                UserEmailsTd.Conditions.Add(UserTd._USR_ID.Name, USR_ID);
                 foreach (KeyValuePair<DataField, object> item in pEmailValues)
                 {
                     // All values other than the sequence are sent as strings.
@@ -422,7 +422,7 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 UpdateCommand UserTelephonesTd = new UpdateCommand("USERTELEPHONES");
                 UserTelephonesTd.Condition = " WHERE USR_ID = <<USR_ID ";
-                UserTelephonesTd.Conditions.Add(UsersTd._USR_ID.Name, USR_ID);
+                UserTelephonesTd.Conditions.Add(UserTd._USR_ID.Name, USR_ID);
                 foreach (KeyValuePair<DataField, object> item in pTelephonesValues)
                 {
                     if (!string.Equals(item.Key.Name, "USRTEL_SEQNBR"))
@@ -468,7 +468,7 @@ namespace CYREVIA.Mercury.Library.Class
                 UpdateCommand UserDocumentsTd = new UpdateCommand("USERDOCUMENTS");
                 UserDocumentsTd.Condition = " WHERE USR_ID = <<USR_ID ";
                 UserDocumentsTd.Condition += " AND USRDOC_STATUS = 'A' ";
-                UserDocumentsTd.Conditions.Add(UsersTd._USR_ID.Name, USR_ID);
+                UserDocumentsTd.Conditions.Add(UserTd._USR_ID.Name, USR_ID);
                 foreach (KeyValuePair<DataField, object> item in pDocumentsValues)
                 {
                     if (!string.Equals(item.Key.Name, "DT_ID"))
@@ -568,36 +568,36 @@ namespace CYREVIA.Mercury.Library.Class
             try
             {
                 
-                UpdateCommand UsersUC = new UpdateCommand(UsersTd.TableName);
-                UsersUC.Fields.Add(UsersTd._USR_NAME.Name, USR_NAME);
-                UsersUC.Fields.Add(UsersTd._USR_GENDER.Name, USR_GENDER);
-                UsersUC.Fields.Add(UsersTd._USR_NAMEMOTHER.Name, USR_NAMEMOTHER);
-                UsersUC.Fields.Add(UsersTd._USR_NAMEFATHER.Name, USR_NAMEFATHER);                
-                UsersUC.Fields.Add(UsersTd._USR_RESPONSIBLE.Name, USR_RESPONSIBLE);
-                UsersUC.Fields.Add(UsersTd._USR_COMMENT.Name, USR_COMMENT);
-                UsersUC.Fields.Add(UsersTd._USR_REGUSER.Name, USR_REGUSER);
-                UsersUC.Fields.Add(UsersTd._USR_REGDATE.Name, lv_regdate, ItemType.DateTime);
-                UsersUC.Fields.Add(UsersTd._USR_BIRTHDATE.Name, USR_BIRTHDATE, ItemType.DateTime);
+                UpdateCommand UsersUC = new UpdateCommand(UserTd.TableName);
+                UsersUC.Fields.Add(UserTd._USR_NAME.Name, USR_NAME);
+                UsersUC.Fields.Add(UserTd._USR_GENDER.Name, USR_GENDER);
+                UsersUC.Fields.Add(UserTd._USR_NAMEMOTHER.Name, USR_NAMEMOTHER);
+                UsersUC.Fields.Add(UserTd._USR_NAMEFATHER.Name, USR_NAMEFATHER);                
+                UsersUC.Fields.Add(UserTd._USR_RESPONSIBLE.Name, USR_RESPONSIBLE);
+                UsersUC.Fields.Add(UserTd._USR_COMMENT.Name, USR_COMMENT);
+                UsersUC.Fields.Add(UserTd._USR_REGUSER.Name, USR_REGUSER);
+                UsersUC.Fields.Add(UserTd._USR_REGDATE.Name, lv_regdate, ItemType.DateTime);
+                UsersUC.Fields.Add(UserTd._USR_BIRTHDATE.Name, USR_BIRTHDATE, ItemType.DateTime);
                 // Any status other than Active, including a hot-listed user, is written back as
                 // "I".
                 if (USR_STATUS == UserStatusType.Active)
-                { UsersUC.Fields.Add(UsersTd._USR_STATUS.Name, "A", ItemType.String); }
+                { UsersUC.Fields.Add(UserTd._USR_STATUS.Name, "A", ItemType.String); }
                 else
-                { UsersUC.Fields.Add(UsersTd._USR_STATUS.Name, "I", ItemType.String); }
+                { UsersUC.Fields.Add(UserTd._USR_STATUS.Name, "I", ItemType.String); }
                 // A zero id or income is treated as not set and left out, so the stored value is
                 // kept rather than overwritten with 0.
-                if (NAT_ID != 0) UsersUC.Fields.Add(UsersTd._NAT_ID.Name, NAT_ID);
-                if (CS_ID != 0) UsersUC.Fields.Add(UsersTd._CS_ID.Name, CS_ID);
-                if (OWN_ID != 0) UsersUC.Fields.Add(UsersTd._OWN_ID.Name, OWN_ID);
-                if (USR_PERSONALGAIN != 0) UsersUC.Fields.Add(UsersTd._USR_PERSONALGAIN.Name, USR_PERSONALGAIN);
-                if (USR_FAMILYGAIN != 0) UsersUC.Fields.Add(UsersTd._USR_FAMILYGAIN.Name, USR_FAMILYGAIN);
+                if (NAT_ID != 0) UsersUC.Fields.Add(UserTd._NAT_ID.Name, NAT_ID);
+                if (CS_ID != 0) UsersUC.Fields.Add(UserTd._CS_ID.Name, CS_ID);
+                if (OWN_ID != 0) UsersUC.Fields.Add(UserTd._OWN_ID.Name, OWN_ID);
+                if (USR_PERSONALGAIN != 0) UsersUC.Fields.Add(UserTd._USR_PERSONALGAIN.Name, USR_PERSONALGAIN);
+                if (USR_FAMILYGAIN != 0) UsersUC.Fields.Add(UserTd._USR_FAMILYGAIN.Name, USR_FAMILYGAIN);
                 // The nullable ids are written only when they have a value, so null never clears
                 // them.
-                if (FG_ID.HasValue) UsersUC.Fields.Add(UsersTd._FG_ID.Name, FG_ID.Value);
-                if (SC_ID.HasValue) UsersUC.Fields.Add(UsersTd._SC_ID.Name, SC_ID.Value);
+                if (FG_ID.HasValue) UsersUC.Fields.Add(UserTd._FG_ID.Name, FG_ID.Value);
+                if (SC_ID.HasValue) UsersUC.Fields.Add(UserTd._SC_ID.Name, SC_ID.Value);
 
                 UsersUC.Condition = "WHERE USR_ID = <<USR_ID";
-                UsersUC.Conditions.Add(UsersTd._USR_ID.Name, USR_ID);
+                UsersUC.Conditions.Add(UserTd._USR_ID.Name, USR_ID);
 
                 UsersUC.Execute(transaction);
 
@@ -612,7 +612,7 @@ namespace CYREVIA.Mercury.Library.Class
                     UserDocumentsTd.Fields.Add("USRDOC_REGUSER", USR_REGUSER.ToUpper());
                     UserDocumentsTd.Fields.Add("USRDOC_REGDATE", lv_regdate);
                     UserDocumentsTd.Condition = "WHERE USR_ID = <<USR_ID";
-                    UserDocumentsTd.Conditions.Add(UsersTd._USR_ID.Name, USR_ID);
+                    UserDocumentsTd.Conditions.Add(UserTd._USR_ID.Name, USR_ID);
                     UserDocumentsTd.Execute(transaction);
 
                     UpdateCommand UserAddressesTd = new UpdateCommand("USERADDRESSES");
@@ -620,7 +620,7 @@ namespace CYREVIA.Mercury.Library.Class
                     UserAddressesTd.Fields.Add("USRADD_REGUSER", USR_REGUSER.ToUpper());
                     UserAddressesTd.Fields.Add("USRADD_REGDATE", lv_regdate, ItemType.DateTime);
                     UserAddressesTd.Condition = "WHERE USR_ID = <<USR_ID";
-                    UserAddressesTd.Conditions.Add(UsersTd._USR_ID.Name, USR_ID);
+                    UserAddressesTd.Conditions.Add(UserTd._USR_ID.Name, USR_ID);
                     UserAddressesTd.Execute(transaction);
 
                     UpdateCommand UserEmailsTd = new UpdateCommand("USEREMAILS");
@@ -628,7 +628,7 @@ namespace CYREVIA.Mercury.Library.Class
                     UserEmailsTd.Fields.Add("USREM_REGUSER", USR_REGUSER.ToUpper());
                     UserEmailsTd.Fields.Add("USREM_REGDATE", lv_regdate, ItemType.DateTime);
                     UserEmailsTd.Condition = "WHERE USR_ID = <<USR_ID";
-                    UserEmailsTd.Conditions.Add(UsersTd._USR_ID.Name, USR_ID);
+                    UserEmailsTd.Conditions.Add(UserTd._USR_ID.Name, USR_ID);
                     UserEmailsTd.Execute(transaction);
 
                     UpdateCommand UserTelephonesTd = new UpdateCommand("USERTELEPHONES");
@@ -636,7 +636,7 @@ namespace CYREVIA.Mercury.Library.Class
                     UserTelephonesTd.Fields.Add("USRTEL_REGUSER", USR_REGUSER.ToUpper());
                     UserTelephonesTd.Fields.Add("USRTEL_REGDATE", lv_regdate, ItemType.DateTime);
                     UserTelephonesTd.Condition = "WHERE USR_ID = <<USR_ID";
-                    UserTelephonesTd.Conditions.Add(UsersTd._USR_ID.Name, USR_ID);
+                    UserTelephonesTd.Conditions.Add(UserTd._USR_ID.Name, USR_ID);
                     UserTelephonesTd.Execute(transaction);
                 }
 

@@ -5,6 +5,7 @@ using System.Web.Security;
 using System.Text;
 using System.Data.OracleClient;
 using CYREVIA.Framework.DataBase;
+using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.DataObjects;
 using System.Collections.Generic;

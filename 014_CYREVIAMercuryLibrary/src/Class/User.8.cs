@@ -22,12 +22,6 @@ namespace CYREVIA.Mercury.Library.Class
 
         #region Querys
 
-        /// <summary>
-        /// The &gt;&gt;USR_ID token is the placeholder filled by the command field named "USR_ID".
-        /// Renaming either side breaks the binding. Some selected columns, such as USR_COMMENT,
-        /// USR_REGDATE and OWN_ID, are not copied into the object.
-        /// </summary>
-        private const string QUERYUSERS = "SELECT USR_ID, NAT_ID, CS_ID, USR_NAME, USR_GENDER, USR_BIRTHDATE, USR_NAMEMOTHER, USR_COMMENT, USR_STATUS, USR_REGDATE, USR_REGUSER, USR_PERSONALGAIN, USR_FAMILYGAIN,USR_NAMEFATHER, USR_RESPONSIBLE, FG_ID, SC_ID,USR_USERDATE,USR_USERCAD, OWN_ID FROM USERS WHERE USR_ID= >>USR_ID";
         #endregion
 
         #region Enums
@@ -160,7 +154,6 @@ namespace CYREVIA.Mercury.Library.Class
                 USR_NAMEMOTHER = resultUserInfo["USR_NAMEMOTHER"] != DBNull.Value ? resultUserInfo["USR_NAMEMOTHER"].ToString() : string.Empty,
                 USR_NAMEFATHER = resultUserInfo["USR_NAMEFATHER"] != DBNull.Value ? resultUserInfo["USR_NAMEFATHER"].ToString() : string.Empty,
                 USR_STATUS = (UserStatusType)Convert.ToChar(resultUserInfo["USR_STATUS"].ToString()),
-                USR_GENDER = resultUserInfo["USR_GENDER"] != DBNull.Value ? resultUserInfo["USR_GENDER"].ToString() : string.Empty,
                 USR_REGUSER = resultUserInfo["USR_REGUSER"] != DBNull.Value ? resultUserInfo["USR_REGUSER"].ToString() : string.Empty,
                 USR_RESPONSIBLE = resultUserInfo["USR_RESPONSIBLE"] != DBNull.Value ? resultUserInfo["USR_RESPONSIBLE"].ToString() : string.Empty,
                 USR_PERSONALGAIN = resultUserInfo["USR_PERSONALGAIN"] != DBNull.Value ? Convert.ToDecimal(resultUserInfo["USR_PERSONALGAIN"]) : 0,
@@ -175,11 +168,6 @@ namespace CYREVIA.Mercury.Library.Class
 
 
         //Verifica se existe permissão O no Security
-        public const string CONST_HASOWNERSPERMISSION = @"SELECT COUNT(1) 
-                                                            FROM SECURITYUSERSDT 
-                                                           WHERE SU_ID = >>SU_ID
-                                                             AND SO_OBJECTID = 55021
-                                                             AND SUD_PERMISSION >= '1000'";
         /// <summary>
         /// Returns true when at least one matching permission row exists for the security user.
         /// Several matching rows still give true.

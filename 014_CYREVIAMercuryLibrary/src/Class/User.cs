@@ -423,6 +423,11 @@ namespace CYREVIA.Mercury.Library.Class
                                                    ORDER BY STL.STL_DATE DESC";
 
         /// <summary>
+        /// Loads the full record by id. This is the only loader here that reads USR_USERDATE,
+        /// USR_USERCAD and OWN_ID.
+        /// </summary>
+        private const string QUERYUSERS = @"SELECT USR_ID, NAT_ID, CS_ID, USR_NAME, USR_GENDER, USR_BIRTHDATE, USR_NAMEMOTHER, USR_COMMENT, USR_STATUS, USR_REGDATE, USR_REGUSER, USR_PERSONALGAIN, USR_FAMILYGAIN,USR_NAMEFATHER, USR_RESPONSIBLE, FG_ID, SC_ID,USR_USERDATE,USR_USERCAD, OWN_ID FROM USERS WHERE USR_ID= >>USR_ID";
+        /// <summary>
         /// Loads the person by active document type and number, with no status filter on USERS. It
         /// returns one row per match.
         /// </summary>
@@ -934,6 +939,15 @@ namespace CYREVIA.Mercury.Library.Class
                                                                    CXU.CD_ID,
                                                                    CXU.CI_ID DESC";
 
+        /// <summary>
+        /// SUD_PERMISSION is compared as text, so '1000' orders by characters. For example, '999'
+        /// is greater than '1000'.
+        /// </summary>
+        public const string CONST_HASOWNERSPERMISSION = @"SELECT COUNT(1) 
+                                                            FROM SECURITYUSERSDT 
+                                                           WHERE SU_ID = >>SU_ID
+                                                             AND SO_OBJECTID = 55021
+                                                             AND SUD_PERMISSION >= '1000'";
         #endregion
 
         #region Variables Declaration

@@ -6,6 +6,7 @@ namespace CYREVIA.Mercury.Library.Class
 
     using CYREVIA.Framework.DataBase;
     using CYREVIA.Mercury.DataObjects;
+    using DataBase = CYREVIA.Mercury.Library.DataBase;
 
     /// <summary>
     /// Classe que implementa as operações de UserNearZipLog
@@ -246,7 +247,7 @@ namespace CYREVIA.Mercury.Library.Class
             Transaction lTransaction = null;
             try
             {
-                Database lDatabase = DataBase.Instance.CreateDatabase();
+                CYREVIA.Framework.DataBase.DataBase lDatabase = DataBase.Instance.CreateDatabase();
                 lTransaction = new Transaction(lDatabase);
                 // The commit only happens after the insert succeeds. Any failure rolls back and is
                 // wrapped in a new exception, with the original kept as the inner exception.

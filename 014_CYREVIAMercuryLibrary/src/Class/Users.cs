@@ -109,7 +109,7 @@ namespace CYREVIA.Mercury.Library.Class
                     AppIDsParameter.ParameterName = "APP_IDS";
                     // The application ids come from a stored settings value and restrict the match
                     // to those applications.
-                    AppIDsParameter.Value = Library.Settings.ReturnSPValue("VTAPP_ID", "VTWEB");
+                    AppIDsParameter.Value = Settings.ReturnSPValue("VTAPP_ID", "VTWEB");
 
                     query.Parameters.Add(USERSUSR_NAMEParameter);
                     query.Parameters.Add(USERSUSR_NAMEMOTHERParameter);
@@ -280,7 +280,7 @@ namespace CYREVIA.Mercury.Library.Class
                     {
                         AppIDsParameter.DbType = DbType.String;
                         AppIDsParameter.ParameterName = "APP_IDS";
-                        AppIDsParameter.Value = Library.Settings.ReturnSPValue("VTAPP_ID", "VTWEB");
+                        AppIDsParameter.Value = Settings.ReturnSPValue("VTAPP_ID", "VTWEB");
                     }
 
                     query.Parameters.Add(USERSUSR_NAMEParameter);
@@ -405,7 +405,7 @@ namespace CYREVIA.Mercury.Library.Class
 
                 AppIDsParameter.DbType = DbType.String;
                 AppIDsParameter.ParameterName = "APP_IDS";
-                AppIDsParameter.Value = Library.Settings.ReturnSPValue("VTAPP_ID", "VTWEB");
+                AppIDsParameter.Value = Settings.ReturnSPValue("VTAPP_ID", "VTWEB");
 
                 query.Parameters.Add(pTYPEParameter);
                 query.Parameters.Add(USERDOCUMENTSUSRDOC_NUMBERParameter);
@@ -451,7 +451,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // commas and whitespace, so "3, 7" stays a list while any other character is
                 // dropped. A null pCD_ID removes the placeholder entirely, because string.Replace
                 // with a null replacement deletes the match.
-                SqlQuery query = new SqlQuery(DataBase.Instance.CreateDatabase(), QUERYSELECTHAVEVTCARDCDIDS.Replace(">>CD_ID", cdIds).Replace(">>APP_IDS", Library.Settings.ReturnSPValue("VTAPP_ID", "VTWEB")));
+                SqlQuery query = new SqlQuery(DataBase.Instance.CreateDatabase(), QUERYSELECTHAVEVTCARDCDIDS.Replace(">>CD_ID", cdIds).Replace(">>APP_IDS", Settings.ReturnSPValue("VTAPP_ID", "VTWEB")));
                 IDataParameter pTYPEParameter = query.DataBase.CreateParameter();
                 IDataParameter USERDOCUMENTSUSRDOC_NUMBERParameter = query.DataBase.CreateParameter();
 

@@ -39,7 +39,7 @@ namespace CYREVIA.Mercury.Library.Class
             // ReturnDataRow returns.
             CYREVIA.Framework.DataBase.SelectCommand lSelectCommand = new CYREVIA.Framework.DataBase.SelectCommand(QUERYVALIDATORACATIONS);
             lSelectCommand.Fields.Add("VA_ID", pVA_ID, CYREVIA.Framework.DataBase.ItemType.Decimal);
-            System.Data.DataRow lRow = lSelectCommand.ReturnDataRow(DataBase.DataBase.Instance.CreateDatabase());
+            System.Data.DataRow lRow = lSelectCommand.ReturnDataRow(DataBase.Instance.CreateDatabase());
 
             this.ReflectRow(lRow);
         }
@@ -91,7 +91,7 @@ namespace CYREVIA.Mercury.Library.Class
                 iCommand.Fields.Add("VA_STATUS", this.VA_STATUS, CYREVIA.Framework.DataBase.ItemType.String);
                 iCommand.Fields.Add("VA_REGDATE", this.VA_REGDATE, CYREVIA.Framework.DataBase.ItemType.Date);
                 iCommand.Fields.Add("VA_REGUSER", this.VA_REGUSER, CYREVIA.Framework.DataBase.ItemType.String);
-                iCommand.Execute(DataBase.DataBase.Instance.CreateDatabase());
+                iCommand.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception ex)
             {
@@ -113,7 +113,7 @@ namespace CYREVIA.Mercury.Library.Class
                 uCommand.Fields.Add("VA_REGUSER", this.VA_REGUSER, CYREVIA.Framework.DataBase.ItemType.String);
                 uCommand.Condition = "WHERE VA_ID = >>VA_ID";
                 uCommand.Conditions.Add("VA_ID", VA_ID, CYREVIA.Framework.DataBase.ItemType.Decimal);
-                uCommand.Execute(DataBase.DataBase.Instance.CreateDatabase());
+                uCommand.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception ex)
             {

@@ -151,7 +151,7 @@ namespace CYREVIA.Mercury.Library.Class
         [HiddenDataGrid(true)]
         [Hidden(true, true, true)]
         [ReadOnly]
-        [DefaultValue("PARENT")]
+        [System.ComponentModel.DefaultValue("PARENT")]
         public decimal VDM_CODE
         {
             get { return _VDM_CODE; }
@@ -222,7 +222,7 @@ namespace CYREVIA.Mercury.Library.Class
         [PropertyDetails("Data Registro", VarType.DateTime, 0, CYREVIA.Mercury.Library.Attributes.InterfaceType.Date)]
         [Hidden(true, true, true)]
         [Required]
-        [DefaultValue("REGDATE")]
+        [System.ComponentModel.DefaultValue("REGDATE")]
         public DateTime VDD_REGDATE
         {
             get { return _VDD_REGDATE; }
@@ -235,7 +235,7 @@ namespace CYREVIA.Mercury.Library.Class
         [PropertyDetails("Usuário Registro", VarType.String, 20)]
         [Hidden(true, true, true)]
         [Required]
-        [DefaultValue("REGUSER")]
+        [System.ComponentModel.DefaultValue("REGUSER")]
         public string VDD_REGUSER
         {
             get { return _VDD_REGUSER; }

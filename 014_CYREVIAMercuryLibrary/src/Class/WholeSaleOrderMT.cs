@@ -111,7 +111,7 @@ namespace CYREVIA.Mercury.Library.Class
 		{
 			SelectCommand sl = new SelectCommand(QUERYWHOLESALEORDERMT);
 			sl.Fields.Add("WOM_ID", wom_id);
-			DataRow di = sl.ReturnDataRow(DataBase.DataBase.Instance.CreateDatabase());
+			DataRow di = sl.ReturnDataRow(DataBase.Instance.CreateDatabase());
 			this.ReflectRow(di);
 		}
 		#endregion
@@ -162,7 +162,7 @@ namespace CYREVIA.Mercury.Library.Class
 				updtcmd.Condition = "WHERE WOM_ID = <<WOM_ID";
 				updtcmd.Conditions.Add("WOM_ID", this.WOM_ID, CYREVIA.Framework.DataBase.ItemType.Number);
 				if (pTransaction == null)
-					updtcmd.Execute(CYREVIA.Mercury.Library.DataBase.DataBase.Instance.CreateDatabase());
+					updtcmd.Execute(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
 				else
 					updtcmd.Execute(pTransaction);
 			}
@@ -185,7 +185,7 @@ namespace CYREVIA.Mercury.Library.Class
 				updtcmd.Condition = "WHERE WOM_ID = <<WOM_ID";
 				updtcmd.Conditions.Add("WOM_ID", this.WOM_ID, CYREVIA.Framework.DataBase.ItemType.Number);
 				if (pTransaction == null)
-					updtcmd.Execute(CYREVIA.Mercury.Library.DataBase.DataBase.Instance.CreateDatabase());
+					updtcmd.Execute(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
 				else
 					updtcmd.Execute(pTransaction);
 			}
@@ -205,7 +205,7 @@ namespace CYREVIA.Mercury.Library.Class
 			decimal VT_ISSID = Convert.ToDecimal(Settings.ReturnSPValue("VTISS_ID"));
 			// The settings above are read before the transaction is opened, so a missing or
 			// non-numeric setting throws to the caller instead of returning -1.
-			Transaction trans = new Transaction(DataBase.DataBase.Instance.CreateDatabase());
+			Transaction trans = new Transaction(DataBase.Instance.CreateDatabase());
 			try
 			{
 				Order nOrder = new Order(0, System.DateTime.Now, System.DateTime.Now, DateTime.MinValue, "N");
@@ -300,7 +300,7 @@ namespace CYREVIA.Mercury.Library.Class
 				insrtcmd.Fields.Add("WOM_REGDATE", WOM_REGDATE, CYREVIA.Framework.DataBase.ItemType.DateTime);
 				insrtcmd.Fields.Add("WOM_REGSTATUS", WOM_REGSTATUS, CYREVIA.Framework.DataBase.ItemType.String);
 				insrtcmd.Fields.Add("WOM_REGUSER", WOM_REGUSER, CYREVIA.Framework.DataBase.ItemType.String);
-				insrtcmd.Execute(DataBase.DataBase.Instance.CreateDatabase());
+				insrtcmd.Execute(DataBase.Instance.CreateDatabase());
 			}
 			catch (Exception eAdd)
 			{ throw new Exception("Erro ao atualizar", eAdd); }
@@ -319,7 +319,7 @@ namespace CYREVIA.Mercury.Library.Class
 				updtcmd.Fields.Add("WOM_REGUSER", WOM_REGUSER, CYREVIA.Framework.DataBase.ItemType.String);
 				updtcmd.Condition = "WHERE WOM_ID = <<WOM_ID";
 				updtcmd.Conditions.Add("WOM_ID", WOM_ID, CYREVIA.Framework.DataBase.ItemType.Number);
-				updtcmd.Execute(DataBase.DataBase.Instance.CreateDatabase());
+				updtcmd.Execute(DataBase.Instance.CreateDatabase());
 			}
 			catch (Exception eInsert)
 			{ throw new Exception("Erro ao inserir", eInsert); }
@@ -330,7 +330,7 @@ namespace CYREVIA.Mercury.Library.Class
 			SelectCommand sl = new SelectCommand(DRQUERYWHOLESALEORDERMT);
 			sl.Fields.Add("WOM_ID", WOM_ID);
 			
-			DataRow di = sl.ReturnDataRow(DataBase.DataBase.Instance.CreateDatabase());
+			DataRow di = sl.ReturnDataRow(DataBase.Instance.CreateDatabase());
 
 			return di;
 		}
@@ -399,7 +399,7 @@ namespace CYREVIA.Mercury.Library.Class
 		{
 			get
 			{
-				SqlQuery qry = new SqlQuery(DataBase.DataBase.Instance.CreateDatabase(), QUERYSELECTROM_RECEIPTNBR);
+				SqlQuery qry = new SqlQuery(DataBase.Instance.CreateDatabase(), QUERYSELECTROM_RECEIPTNBR);
 				
 				IDataParameter parROM_TRANID = qry.DataBase.CreateParameter();
 				IDataParameter parPRV_ID = qry.DataBase.CreateParameter();

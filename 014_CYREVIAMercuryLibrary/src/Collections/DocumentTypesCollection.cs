@@ -4,6 +4,7 @@ using CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.Library.Class;
 using CYREVIA.Mercury.DataObjects;
 using System.Data.OleDb;
+using DocumentTypes = CYREVIA.Mercury.Library.Class.DocumentTypes;
 
 namespace CYREVIA.Mercury.Library.Collections
 {

@@ -3,6 +3,7 @@ namespace CYREVIA.Mercury.Library.Class.CallCenter
     using DataBase;
     using Framework.DataBase;
     using System.Data;
+    using DataBase = CYREVIA.Mercury.Library.DataBase;
 
     /// <summary>
     /// Classe da tabela RechargeOrderDt

@@ -3,6 +3,7 @@ namespace CYREVIA.Mercury.Library.Class.CallCenter
     using DataBase;
     using Framework.DataBase;
     using System.Data;
+    using DataBase = CYREVIA.Mercury.Library.DataBase;
 
     /// <summary>
     /// Lists the active routes a student user is linked to, with the current price record of each

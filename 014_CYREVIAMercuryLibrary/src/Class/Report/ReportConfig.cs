@@ -13,7 +13,7 @@ namespace CYREVIA.Mercury.Library.Class.Report
         public static DataTable ReturnAllTables()
         {
             string sql = string.Empty;
-            if (DataBase.Instance.CreateDatabase().DataBaseType == DataBaseType.ORACLE)
+            if (DataBase.Instance.CreateDatabase().DataBaseType == DataBaseType.Oracle)
             {
                 sql = @"select table_name from all_tables
                         where temporary = 'N' and OWNER not in ('SYSTEM', 'MDSYS')  
@@ -26,7 +26,7 @@ namespace CYREVIA.Mercury.Library.Class.Report
         public static DataTable ReturnAllColumns(string tablename)
         {
             string sql = string.Empty;
-            if (DataBase.Instance.CreateDatabase().DataBaseType == DataBaseType.ORACLE)
+            if (DataBase.Instance.CreateDatabase().DataBaseType == DataBaseType.Oracle)
             {
                 sql = "select TABLE_NAME, COLUMN_NAME  from all_tab_columns where table_name = >>TABLE_NAME order by column_name";
             }

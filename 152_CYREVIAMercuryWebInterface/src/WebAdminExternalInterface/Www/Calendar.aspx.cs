@@ -86,8 +86,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www
 		}
 		protected void cboYear_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			// Keeps the shown month and day but moves to the chosen year.
-			CalendarPicker.VisibleDate = new DateTime(YearSelected, CalendarPicker.VisibleDate.Month, CalendarPicker.VisibleDate.Day);
+			// Keeps the shown month and day but moves to the chosen year; 29 February becomes the 28th in a common year.
+			CalendarPicker.VisibleDate = new DateTime(YearSelected, CalendarPicker.VisibleDate.Month, Math.Min(CalendarPicker.VisibleDate.Day, DateTime.DaysInMonth(YearSelected, CalendarPicker.VisibleDate.Month)));
 			CalendarPicker.DataBind();
 			cboYear.SelectedValue = YearSelected.ToString();
 		}

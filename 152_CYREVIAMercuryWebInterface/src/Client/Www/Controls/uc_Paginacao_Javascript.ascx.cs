@@ -4,7 +4,6 @@ using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using CYREVIA.Framework.DataBase.Data;
 
 namespace CYREVIA.Mercury.WebInterface.Client.Www.Controls
 {

@@ -3,7 +3,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using CYREVIA.Framework.DataBase.Data;
+using static CYREVIA.Framework.DataBase.Data;
 using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls

@@ -333,7 +333,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www
                 // The integration code is always sent, so the list is limited to the grid's own
                 // origin/destination kind.
                 objFields.Add(LineIntegrationTd._INTEG_CODE, pJSONContent.RequestGroup);
-                objOperationResult = LineIntegration.List(base.LocalInstance.ConnectionInfo, objFields);
+                objOperationResult = LineIntegration.List(LocalInstance.ConnectionInfo, objFields);
 
                 if (objOperationResult.IsValid)
                 {
@@ -476,7 +476,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www
 
                     // The setting read here is not used by the grid, and the read falls back to
                     // "0" when it fails.
-                    objOperationResult2 = Select.SystemParameter("VTWEB", "ENABLE_SECTION_INTEG", base.LocalInstance.ConnectionInfo);
+                    objOperationResult2 = Select.SystemParameter("VTWEB", "ENABLE_SECTION_INTEG", LocalInstance.ConnectionInfo);
                     if (objOperationResult2.IsValid)
                         DecimalSeparator = ((object)objOperationResult2.ReturnObject).ToString();
                     else
@@ -793,11 +793,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www
                             Input.Attributes.Add("class", "ListOrigin_ColDate");
                             Input.Attributes.Add("ClientId", "txt" + pJSONContent.RequestGroup + "_ListOrigin_ColDate_" + SeqCount);
                             Input.ID = "txt" + pJSONContent.RequestGroup + "_ListOrigin_ColDate_" + SeqCount;
-                            Input.Attributes.Add("Title", Extensions.DBToDateTime(dr["LID_DATE"]).ToString(base.LocalInstance.ValidatedSettings.DateOutPut));
-                            Input.Value = Extensions.DBToDateTime(dr["LID_DATE"]).ToString(base.LocalInstance.ValidatedSettings.DateOutPut);
+                            Input.Attributes.Add("Title", Extensions.DBToDateTime(dr["LID_DATE"]).ToString(LocalInstance.ValidatedSettings.DateOutPut));
+                            Input.Value = Extensions.DBToDateTime(dr["LID_DATE"]).ToString(LocalInstance.ValidatedSettings.DateOutPut);
                             Main.Controls.Add(Input);
                             table.Cells.Add(Main);
-                            IIntegrationItem.LID_DATE = Extensions.DBToDateTime(dr["LID_DATE"]).ToString(base.LocalInstance.ValidatedSettings.DateOutPut);
+                            IIntegrationItem.LID_DATE = Extensions.DBToDateTime(dr["LID_DATE"]).ToString(LocalInstance.ValidatedSettings.DateOutPut);
 
                             Main = new HtmlTableCell();
                             Main.Align = "left";
@@ -1047,11 +1047,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www
                             Input.Attributes.Add("class", "ListOrigin_ColDate");
                             Input.Attributes.Add("ClientId", "txt" + pJSONContent.RequestGroup + "_ListOrigin_ColDate_" + SeqCount);
                             Input.ID = "txt" + pJSONContent.RequestGroup + "_ListOrigin_ColDate_" + SeqCount;
-                            Input.Attributes.Add("Title", Extensions.DBToDateTime(dr["LID_DATE"]).ToString(base.LocalInstance.ValidatedSettings.DateOutPut));
-                            Input.Value = Extensions.DBToDateTime(dr["LID_DATE"]).ToString(base.LocalInstance.ValidatedSettings.DateOutPut);
+                            Input.Attributes.Add("Title", Extensions.DBToDateTime(dr["LID_DATE"]).ToString(LocalInstance.ValidatedSettings.DateOutPut));
+                            Input.Value = Extensions.DBToDateTime(dr["LID_DATE"]).ToString(LocalInstance.ValidatedSettings.DateOutPut);
                             Main.Controls.Add(Input);
                             table.Cells.Add(Main);
-                            IIntegrationItem.LID_DATE = Extensions.DBToDateTime(dr["LID_DATE"]).ToString(base.LocalInstance.ValidatedSettings.DateOutPut);
+                            IIntegrationItem.LID_DATE = Extensions.DBToDateTime(dr["LID_DATE"]).ToString(LocalInstance.ValidatedSettings.DateOutPut);
 
                             Main = new HtmlTableCell();
                             Main.Align = "left";
@@ -1273,7 +1273,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www
                 if (IIntegrationListFilter.DateGroupOperation != "-1" && !string.IsNullOrEmpty(IIntegrationListFilter.DateGroupOperation))
                     objFields.Add(LineIntegrationTd._DATE_GROUPOPERATION, IIntegrationListFilter.DateGroupOperation);
                 objFields.Add(LineIntegrationTd._INTEG_CODE, pJSONContent.RequestGroup);
-                objOperationResult = LineIntegration.ListOperationGroup(base.LocalInstance.ConnectionInfo, objFields);
+                objOperationResult = LineIntegration.ListOperationGroup(LocalInstance.ConnectionInfo, objFields);
 
                 if (objOperationResult.IsValid)
                 {
@@ -1356,7 +1356,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www
                                 else IIntegrationItem.LITG_DESC = DataSourceDDLTimeGroups["-1"];
                             }
                             IIntegrationItem.LI_INTEG_TIME = dr[LineIntegrationTd._LI_INTEG_TIME.Name].ToString();
-                            IIntegrationItem.LID_DATE = Extensions.DBToDateTime(dr["LID_DATE"]).ToString(base.LocalInstance.ValidatedSettings.DateOutPut);
+                            IIntegrationItem.LID_DATE = Extensions.DBToDateTime(dr["LID_DATE"]).ToString(LocalInstance.ValidatedSettings.DateOutPut);
 
 
                             // A missing issuer is normalized to "-1", and the application is then
@@ -1503,7 +1503,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www
                 {
                     objFields.Add(LineIntegrationTd._INTEG_CODE, "GLXGL");
                 }
-                objOperationResult = LineIntegration.List(base.LocalInstance.ConnectionInfo, objFields);
+                objOperationResult = LineIntegration.List(LocalInstance.ConnectionInfo, objFields);
 
                 if (objOperationResult.IsValid)
                 {
@@ -1587,7 +1587,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www
                         if (!string.IsNullOrEmpty(IIntegrationListFilter.StartIDDest)) objFields.Add(LineMtTd._LM_ID_START, IIntegrationListFilter.StartIDDest);
                         if (!string.IsNullOrEmpty(IIntegrationListFilter.EndIDDest)) objFields.Add(LineMtTd._LM_ID_END, IIntegrationListFilter.EndIDDest);
                         if (IIntegrationListFilter.TransportProviderIDDest != "-1") objFields.Add(TransportProvidersTd._TP_ID, IIntegrationListFilter.TransportProviderIDDest);
-                        objOperationResult = LineMT.List(base.LocalInstance.ConnectionInfo, objFields);
+                        objOperationResult = LineMT.List(LocalInstance.ConnectionInfo, objFields);
                         IdColumn = LineMtTd._LM_ID.Name;
                         DescriptionColumn = LineMtTd._LM_DESCSHORT.Name;
                         ExtraDescriptionColumn = LineMtTd._LM_DESC.Name;
@@ -1602,7 +1602,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www
                         if (!string.IsNullOrEmpty(IIntegrationListFilter.StartIDDest)) objFields.Add(LineGroupsTd._LG_ID_START, IIntegrationListFilter.StartIDDest);
                         if (!string.IsNullOrEmpty(IIntegrationListFilter.EndIDDest)) objFields.Add(LineGroupsTd._LG_ID_END, IIntegrationListFilter.EndIDDest);
                         if (IIntegrationListFilter.TransportProviderIDDest != "-1") objFields.Add(TransportProvidersTd._TP_ID, IIntegrationListFilter.TransportProviderIDDest);
-                        objOperationResult = LineGroups.List(base.LocalInstance.ConnectionInfo, objFields);
+                        objOperationResult = LineGroups.List(LocalInstance.ConnectionInfo, objFields);
                         IdColumn = LineGroupsTd._LG_ID.Name;
                         DescriptionColumn = LineGroupsTd._LG_DESC.Name;
                         ExtraDescriptionColumn = string.Empty;

@@ -7,7 +7,8 @@ using System.Security.Principal;
 using System.Web;
 
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Framework.Encryption;
+using CYREVIA.Mercury.Utility;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Authorization
 {

@@ -183,12 +183,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.enumMessageType.Error);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.enumMessageType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -419,7 +419,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.enumMessageType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -623,7 +623,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (lTransType == "CHIPMORTO" && lblockedHotListId == 0)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Por favor selecione um Motivo de Chip Morto", BaseMaster.enumMessageType.Error);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Por favor selecione um Motivo de Chip Morto", BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
 
@@ -632,7 +632,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     if (lUserType != Int32.Parse(((object)Select.SystemParameter("WEBSTUDENT", "UTPERSONNELDETTACARD", LocalInstance.ConnectionInfo).ReturnObject).ToString()))
                     {
                         string lUtDesc = ddlUserType.Items.FindByValue(((object)Select.SystemParameter("WEBSTUDENT", "UTPERSONNELDETTACARD", LocalInstance.ConnectionInfo).ReturnObject).ToString()).Text;
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert("Para geração de cartão provisório selecion o tipo de usuário " + lUtDesc, BaseMaster.enumMessageType.Error);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert("Para geração de cartão provisório selecion o tipo de usuário " + lUtDesc, BaseMaster.JavaScriptAlertType.Error);
                         return;
                     }
                 }
@@ -679,18 +679,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert("Não há cartões a ser gerado com o filtro utilizado", BaseMaster.enumMessageType.Error);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert("Não há cartões a ser gerado com o filtro utilizado", BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.enumMessageType.Error);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch(Exception ex)
             {
                 if(ex.Message.Contains("no data found"))
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Não há cartões a ser gerado com o filtro utilizado", BaseMaster.enumMessageType.Error);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Não há cartões a ser gerado com o filtro utilizado", BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -719,7 +719,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.enumMessageType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

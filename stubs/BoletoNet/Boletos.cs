@@ -1,0 +1,27 @@
+// Stand-in for Boleto.Net (see BoletoNet.csproj): the slips of one remittance file.
+using System.Collections.Generic;
+
+namespace BoletoNet
+{
+    public partial class Boletos : List<Boleto>
+    {
+        public IBanco Banco { get; set; }
+    }
+
+    public partial class Boleto
+    {
+        public EspecieDocumento EspecieDocumento { get; set; }
+        /// <summary>"A" accepted by the payer, anything else not.</summary>
+        public string Aceite { get; set; }
+        public Remessa Remessa { get; set; }
+        /// <summary>Partner payees (credit split) and the amount of the slip each one gets.</summary>
+        public string CedId1 { get; set; }
+        public decimal ValorCedId1 { get; set; }
+        public string CedId2 { get; set; }
+        public decimal ValorCedId2 { get; set; }
+        public string CedId3 { get; set; }
+        public decimal ValorCedId3 { get; set; }
+        public string CedId4 { get; set; }
+        public decimal ValorCedId4 { get; set; }
+    }
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+
+namespace WebAdmin.Tests
+{
+    /// <summary>The site at 127.0.0.1 ($MERCURY_WEB_PORT, 8088): started with start.sh --no-build
+    /// when nothing answers there, and stopped again afterwards.</summary>
+    public sealed class SiteFixture : IDisposable
+    {
+        public readonly string Url;
+        private readonly string gRoot;
+        private readonly bool gStarted;
+
+        public SiteFixture()
+        {
+            Url = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("MERCURY_WEB_PORT") ?? "8088") + "/";
+            gRoot = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(gRoot, "start.sh")))
+                gRoot = Path.GetDirectoryName(gRoot.TrimEnd('/'));
+            if (!Answers())
+            {
+                StartSh("--no-build");
+                gStarted = true;
+            }
+        }
+
+        private bool Answers()
+        {
+            try
+            {
+                using (HttpResponseMessage lResponse = NewClient().GetAsync(Url + "LoginRedirect.aspx").Result)
+                    return (int)lResponse.StatusCode < 500;
+            }
+            catch (AggregateException) { return false; }
+        }
+
+        private void StartSh(string pArgument)
+        {
+            ProcessStartInfo lInfo = new ProcessStartInfo("bash", "start.sh " + pArgument)
+            { WorkingDirectory = gRoot, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            using (Process lProcess = Process.Start(lInfo))
+            {
+                string lOutput = lProcess.StandardOutput.ReadToEnd() + lProcess.StandardError.ReadToEnd();
+                lProcess.WaitForExit();
+                if (lProcess.ExitCode != 0)
+                    throw new InvalidOperationException("start.sh " + pArgument + " failed:\n" + lOutput);
+            }
+        }
+
+        /// <summary>A browser of its own: its own session cookie, redirects not followed.</summary>
+        public HttpClient NewClient()
+        {
+            return new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() });
+        }
+
+        public void Dispose()
+        {
+            if (gStarted)
+                StartSh("stop");
+        }
+    }
+}
