@@ -10,7 +10,7 @@ namespace CYREVIA.Mercury.DataObjects
     /// </summary>
     public static class Reflection
     {
-        public static OperationResult InvokeStringMethod(string assemblyName, string namespaceName, string typeName, string methodName, object[] pParams)
+        public static OperationResult InvokeStringMethod(string assemblyName, string namespaceName, string typeName, string methodName, params object[] pParams)
         {
             OperationResult lReturn = new OperationResult();
             try

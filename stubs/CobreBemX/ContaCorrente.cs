@@ -2,7 +2,8 @@
 // It keeps what the callers fill in, numbers each new slip from ProximoNossoNumero within
 // InicioNossoNumero..FimNossoNumero, and renders a slip as an HTML page from those values. No bank
 // layout is known here (the real component takes it from the licence file), so the HTML carries
-// the slip data and no bar code. The licence check stays: a licence path that does not exist reads
+// the slip data and no bar code. GravaArquivoRemessa writes the slips as a CNAB 240 or 400
+// remittance file (ArquivoRemessa.cs). The licence check stays: a licence path that does not exist reads
 // back as null, and without a licence no slip is rendered.
 using System;
 using System.Collections.Generic;
@@ -23,6 +24,7 @@ namespace CobreBemX
         private string _ArquivoLicenca;
         private readonly PadroesBoletoClass _PadroesBoleto = new PadroesBoletoClass();
         private readonly DocumentosCobrancaClass _DocumentosCobranca;
+        private readonly ArquivoRemessaClass _ArquivoRemessa = new ArquivoRemessaClass();
 
         public ContaCorrente()
         {
@@ -48,6 +50,16 @@ namespace CobreBemX
 
         public IPadroesBoleto PadroesBoleto { get { return _PadroesBoleto; } }
         public IDocumentosCobranca DocumentosCobranca { get { return _DocumentosCobranca; } }
+        public bool NaoUsarFatorVencimento { get; set; }
+        public IArquivoRemessa ArquivoRemessa { get { return _ArquivoRemessa; } }
+
+        /// <summary>Writes Diretorio/Arquivo with every slip added so far, in the layout named by ArquivoRemessa.Layout. Needs the licence.</summary>
+        public void GravaArquivoRemessa()
+        {
+            if (_ArquivoLicenca == null)
+                throw new InvalidOperationException("CobreBemX: arquivo de licença não encontrado.");
+            _ArquivoRemessa.Grava(this);
+        }
 
         /// <summary>
         /// Gives the next "nosso número": ProximoNossoNumero plus one, zero padded to the width of
@@ -188,6 +200,7 @@ namespace CobreBemX
         public double PercentualMultaAtraso { get; set; }
         public double ValorMultaAtraso { get; set; }
         public int NumeroParcelaCarnet { get; set; }
+        public string AcaoCobrancaRemessa { get; set; }
         public IPadroesBoleto PadroesBoleto { get { return _PadroesBoleto; } }
     }
 

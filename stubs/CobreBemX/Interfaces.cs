@@ -20,6 +20,12 @@ namespace CobreBemX
         string OutroDadoConfiguracao2 { get; set; }
         IPadroesBoleto PadroesBoleto { get; }
         IDocumentosCobranca DocumentosCobranca { get; }
+        /// <summary>Leaves the due-date factor out of the bar code (kept only: no bar code is drawn here).</summary>
+        bool NaoUsarFatorVencimento { get; set; }
+        /// <summary>Where and how GravaArquivoRemessa writes the remittance file.</summary>
+        IArquivoRemessa ArquivoRemessa { get; }
+        /// <summary>Writes the remittance file of all slips in DocumentosCobranca (see ArquivoRemessa.cs).</summary>
+        void GravaArquivoRemessa();
         /// <summary>HTML of the slip at the given index of DocumentosCobranca (COM indexed property GeraHTMLBoleto).</summary>
         string get_GeraHTMLBoleto(int Index);
     }
@@ -55,7 +61,22 @@ namespace CobreBemX
         double PercentualMultaAtraso { get; set; }
         double ValorMultaAtraso { get; set; }
         int NumeroParcelaCarnet { get; set; }
+        /// <summary>Occurrence code of the slip in the remittance file ("01" entry, "02" write-off); "01" when empty.</summary>
+        string AcaoCobrancaRemessa { get; set; }
         IPadroesBoleto PadroesBoleto { get; }
+    }
+
+    /// <summary>Remittance file settings of an account.</summary>
+    public interface IArquivoRemessa
+    {
+        /// <summary>Folder of the file.</summary>
+        string Diretorio { get; set; }
+        /// <summary>Layout name: one with "240" in it gives CNAB 240, any other (CNAB400, INTERCHANGE) CNAB 400.</summary>
+        string Layout { get; set; }
+        /// <summary>File name inside Diretorio.</summary>
+        string Arquivo { get; set; }
+        /// <summary>File sequence number (NSA) written in the headers.</summary>
+        int Sequencia { get; set; }
     }
 
     /// <summary>Texts and images of a slip (account-wide, or for one slip).</summary>

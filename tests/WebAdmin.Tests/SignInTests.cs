@@ -22,10 +22,10 @@ namespace WebAdmin.Tests
             return pBrowser.GetAsync(pUrl).Result;
         }
 
+        // Refused: 401, as the site is set up (no WebSiteWebAdmin to send the browser to).
         private static void AssertRefused(HttpResponseMessage pResponse)
         {
-            Assert.NotEqual(HttpStatusCode.OK, pResponse.StatusCode);
-            Assert.True((int)pResponse.StatusCode < 500, "server error: " + pResponse.Content.ReadAsStringAsync().Result);
+            Assert.Equal(HttpStatusCode.Unauthorized, pResponse.StatusCode);
         }
 
         [Fact]

@@ -17,11 +17,12 @@ namespace WebAdmin.Tests
         public SiteFixture()
         {
             Url = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("MERCURY_WEB_PORT") ?? "8088") + "/";
-            gRoot = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(gRoot, "start.sh")))
-                gRoot = Path.GetDirectoryName(gRoot.TrimEnd('/'));
             if (!Answers())
             {
+                // the repository: the folder above the test's bin/ that holds start.sh
+                gRoot = AppDomain.CurrentDomain.BaseDirectory;
+                while (!File.Exists(Path.Combine(gRoot, "start.sh")))
+                    gRoot = Path.GetDirectoryName(gRoot.TrimEnd('/'));
                 StartSh("--no-build");
                 gStarted = true;
             }

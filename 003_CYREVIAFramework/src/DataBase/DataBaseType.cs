@@ -12,6 +12,13 @@ namespace CYREVIA.Framework.DataBase
 		/// <summary>
 		/// Indica que se trata de um bando de dados SqlServer.
 		/// </summary>
-		SqlServer = 1
+		SqlServer = 1,
+		/// <summary>
+		/// Outros bancos com que a Library (014) compara; a configuração atual não os produz.
+		/// </summary>
+		MySQL = 2,
+		FireBird = 3,
+		PostgreSQL = 4,
+		OleDb = 5
 	}
 }

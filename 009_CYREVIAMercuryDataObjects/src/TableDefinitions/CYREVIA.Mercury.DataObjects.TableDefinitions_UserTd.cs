@@ -13,6 +13,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     private static DataField gUSR_ID = new DataField( "USR_ID", Convert.ToByte( 0 ) );
     private static DataField gNAT_ID = new DataField( "NAT_ID", Convert.ToByte( 0 ) );
     private static DataField gCS_ID = new DataField( "CS_ID", Convert.ToByte( 0 ) );
+    private static DataField gOWN_ID = new DataField( "OWN_ID", Convert.ToByte( 0 ) );
     private static DataField gUSR_NAME = new DataField( "USR_NAME", Convert.ToByte( 1 ) );
     private static DataField gUSR_GENDER = new DataField( "USR_GENDER", Convert.ToByte( 1 ) );
     private static DataField gUSR_BIRTHDATE = new DataField( "USR_BIRTHDATE", Convert.ToByte( 2 ) );
@@ -100,6 +101,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     public static DataField _CS_ID {
       get {
         return gCS_ID;
+      }
+    }
+    public static DataField _OWN_ID {
+      get {
+        return gOWN_ID;
       }
     }
     public static DataField _USR_NAME {

@@ -93,7 +93,9 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// </summary>
         public enum RejectCode
         {
-            NoError = '0'
+            NoError = '0',
+            // The application failed before the invoice service answered (014 GenerateInvoice).
+            PreException = 'E'
         }
 
         //Public field accessors for every respective table field. Use only for SqlWhere clauses etc..

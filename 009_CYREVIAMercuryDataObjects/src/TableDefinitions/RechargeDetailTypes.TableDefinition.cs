@@ -26,6 +26,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             Default = 0,
             Common = 1,
             FullTank = 2,
+            // Used by the Library and 012 but numbered nowhere in the sources: the next free ids.
+            ADM = 3,
+            VTPOS = 4,
+            Debit = 5,
+            PurchaseCardCredit = 6,
         }
                     
         public static DataField _RDT_DESC { get { return gRDT_DESC; } }

@@ -150,6 +150,10 @@ namespace CYREVIA.Mercury.Library.Class
         PayRelease = 'Q',
         [Description("Inconsistente")]
         Inconsistent = 'I',
+        /// <summary>
+        /// No status set (the field's default); Order stores such an order as 'N'.
+        /// </summary>
+        Null = 0,
     }
     #endregion
     #region CardOrderStatus 

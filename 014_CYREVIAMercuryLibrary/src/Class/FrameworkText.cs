@@ -19,7 +19,7 @@ namespace CYREVIA.Framework.Text
         {
             string a = (pValue1 ?? string.Empty).Trim().ToUpperInvariant();
             string b = (pValue2 ?? string.Empty).Trim().ToUpperInvariant();
-            int longer = Math.Max(a.Length, b.Length);
+            int longer = System.Math.Max(a.Length, b.Length);
             if (longer == 0)
                 return 100;
 
@@ -33,7 +33,7 @@ namespace CYREVIA.Framework.Text
                 for (int j = 1; j <= b.Length; j++)
                 {
                     int cost = a[i - 1] == b[j - 1] ? 0 : 1;
-                    current[j] = Math.Min(Math.Min(current[j - 1] + 1, previous[j] + 1), previous[j - 1] + cost);
+                    current[j] = System.Math.Min(System.Math.Min(current[j - 1] + 1, previous[j] + 1), previous[j - 1] + cost);
                 }
                 int[] swap = previous; previous = current; current = swap;
             }
@@ -94,6 +94,17 @@ namespace CYREVIA.Framework.Text
                     return d;
             }
             return c;
+        }
+    }
+
+    /// <summary>
+    /// The cleaning of Field as extension methods on a text.
+    /// </summary>
+    public static class FieldExtensions
+    {
+        public static string CleanStringSpecialCharacters(this string pValue)
+        {
+            return Field.CleanStringSpecialCharacters(pValue);
         }
     }
 

@@ -389,7 +389,7 @@ namespace CYREVIA.Mercury.Library.Class
                 collectionDetail.Add(TableDefinitions.RechargeOrderDtTd._ROD_AMOUNT, pRodAmount);
                 // Credits are the amount times 100, so an amount of 12.50 gives 1250 credits.
                 collectionDetail.Add(TableDefinitions.RechargeOrderDtTd._ROD_CREDITS, pRodAmount * 100);
-                collectionDetail.Add(TableDefinitions.RechargeOrderDtTd._ROD_STATUS, Convert.ToChar(TableDefinitions.RechargeOrderDtTd.RodStatus.A));
+                collectionDetail.Add(TableDefinitions.RechargeOrderDtTd._ROD_STATUS, Convert.ToChar(TableDefinitions.RechargeOrderDtTd.RodStatus.NewOrder));
                 collectionDetail.Add(TableDefinitions.RechargeOrderDtTd._ROD_RECTYPE, "N");
                 collectionDetail.Add(TableDefinitions.RechargeOrderDtTd._RDT_ID, pRdtId);
                 collectionDetail.Add(TableDefinitions.RechargeOrderDtTd._APP_ID, pAppId);

@@ -81,6 +81,7 @@ namespace CYREVIA.Mercury.Library.Class
         private Provider _ProviderIssuer = null;
         private User _User = null;
         private Collections.OrderItemCollection _Items = null;
+        private ScheduledPaymentsXRechTaxesDt gScheduledPaymentsXRechTaxesDt = null;
 
         #region Queries
 

@@ -398,7 +398,7 @@ namespace CYREVIA.Mercury.Library.Class
                 {
                     if (pRowSp != null)
                     {
-                        if (!String.IsNullOrEmpty(pRowSp["SP_ACTION"].ToString()) && Convert.ToInt16(pRowSp["SP_ACTION"].ToString()) == (int)ScheduledPayments.Action.ReleasaOrder)
+                        if (!String.IsNullOrEmpty(pRowSp["SP_ACTION"].ToString()) && Convert.ToInt16(pRowSp["SP_ACTION"].ToString()) == (int)ScheduledPayments.ScheduledPaymentsAction.Release)
                         {
                             vTextLog = string.Format("Atualizando status do pedido {0} para Pago e Liberado.", qRowOderMt["OD_ID"].ToString());
 

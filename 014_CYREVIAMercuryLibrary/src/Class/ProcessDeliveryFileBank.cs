@@ -22,6 +22,7 @@ using ConnectionInfo = CYREVIA.Mercury.DataObjects.ConnectionInfo;
 using EventLog = System.Diagnostics.EventLog;
 using Module11 = CYREVIA.Mercury.DataObjects.Module11;
 using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using DataObjectsDo = CYREVIA.Mercury.DataObjects.DataObjectsDo;
 
 namespace CYREVIA.Mercury.Library.Class
 {
@@ -1929,7 +1930,7 @@ namespace CYREVIA.Mercury.Library.Class
             var nAGENCY = pPayeeData["CED_AGENCY"].ToString().Split('-');
             string CEDCODCEDENTE = pPayeeData["CED_CODCEDENTE"].ToString().Replace("-", string.Empty).Replace(".", string.Empty);
 
-            Cedente cedente = new Cedente();
+            BoletoNet.Cedente cedente = new BoletoNet.Cedente();
             cedente.CPFCNPJ = pPayeeData["CED_DOCNUMBER"].ToString();
             cedente.Nome = pPayeeData["CED_DESC"].ToString();
             // The code has '-' and '.' removed and must parse as a 64-bit number, since it also
@@ -1975,7 +1976,7 @@ namespace CYREVIA.Mercury.Library.Class
             Boletos boletos = new Boletos();
             foreach (DataRow row in pPendencies)
             {
-                Boleto boleto = new Boleto();
+                BoletoNet.Boleto boleto = new BoletoNet.Boleto();
                 boleto.EspecieDocumento = new EspecieDocumento(GetInt(pPayeeData, "BK_ID"), "1");
                 boleto.Banco = BancoFactory.InstanciaBanco(GetInt(pPayeeData, "BK_ID"));
                 boleto.DataVencimento = Convert.ToDateTime(row["SP_DTVCTO"]);
@@ -2278,7 +2279,7 @@ namespace CYREVIA.Mercury.Library.Class
                             {
                                 sftp.UploadFile(uploadfilestream, lFilePathNameSFTP, (x) => { Console.WriteLine(x); });
                                 //Atualiza SCHEDULEDPAYMENTSFILE
-                                Framework.DataBase.DataBase dataBaseSPF = new Framework.DataBase.DataBase(CYREVIA.Mercury.Library.DataBase.Instance.GetConnectionInfo().DataBaseType == DataBaseType.PostgreSQL ? Framework.DataBase.DataBaseType.PostgreSQL : Framework.DataBase.DataBaseType.OleDb, CYREVIA.Mercury.Library.DataBase.Instance.GetConnectionInfo().ConnectionString);
+                                Framework.DataBase.DataBase dataBaseSPF = new Framework.DataBase.DataBase((DataBaseType)CYREVIA.Mercury.Library.DataBase.Instance.GetConnectionInfo().DataBaseType == DataBaseType.PostgreSQL ? Framework.DataBase.DataBaseType.PostgreSQL : Framework.DataBase.DataBaseType.OleDb, CYREVIA.Mercury.Library.DataBase.Instance.GetConnectionInfo().ConnectionString);
 
                                 DataFieldCollection paramSPF = new DataFieldCollection();
                                 paramSPF.Add(TableDefinitions.ScheduledPaymentsFileMtTd._SPFM_ID, gSPFM_ID);

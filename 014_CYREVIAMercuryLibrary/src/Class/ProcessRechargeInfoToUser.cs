@@ -2558,7 +2558,7 @@ where providersxprovidertypes.prv_id = RECHARGEINFO.prv_id and prvt_code = 42 ) 
         {
             // Oracle uses ROWNUM and returns the latest 20 runs. Other databases use TOP and
             // return the latest 10.
-            if(DataBase.Instance.CreateDatabase().DataBaseType == DataBaseType.Ora)
+            if(DataBase.Instance.CreateDatabase().DataBaseType == DataBaseType.Oracle)
             {
                 SelectCommand lCmdTable = new SelectCommand(QUERYDATAPROCESS);
                 return lCmdTable.ReturnData(DataBase.Instance.CreateDatabase());

@@ -41,13 +41,13 @@ namespace CYREVIA.Mercury.Library.Class
         {
             // Runs a full Application.List query on each read and takes the first row; with no
             // application for this PRV_ID and PRVT_CODE the indexer throws.
-            get { return ((Library.Application)(Library.Application.List(this.PRV_ID,this.PRVT_CODE)[0])).APP_ID; }
+            get { return ((Class.Application)(Class.Application.List(this.PRV_ID,this.PRVT_CODE)[0])).APP_ID; }
         }
 
         public decimal ISS_ID
         {
             // Same lookup as APP_ID, run again on every read, so reading both costs two queries.
-            get { return ((Library.Application)(Library.Application.List(this.PRV_ID, this.PRVT_CODE)[0])).ISS_ID; }
+            get { return ((Class.Application)(Class.Application.List(this.PRV_ID, this.PRVT_CODE)[0])).ISS_ID; }
         }
 
         public decimal PRV_CHARGECARD

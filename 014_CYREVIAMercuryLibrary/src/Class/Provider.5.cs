@@ -535,7 +535,7 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 string strPassword = Convert.ToString(objSelect.ReturnScalar(DataBase.Instance.CreateDatabase()));
 
-                return CYREVIA.Framework.Encryption.Crypto.Decode(strPassword);
+                return CYREVIA.Mercury.Utility.Crypto.Decode(strPassword);
             }
             catch
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
+using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.Library.Base;
 using CYREVIA.Mercury.Library.Interface;
 using System.Data;

@@ -318,6 +318,13 @@ namespace CYREVIA.Mercury.Library.Class
             Debit(pTransaction, pAMOUNT, pREGUSER, pPM_CODE, pPD_CODE, pRPPD_DATA, (decimal?)pRPAD_ROMTRANID, null, pUpdateOrderStatus);
         }
 
+        /// <summary>
+        /// As the overload above, with the order-status flag before the order id (bank return file).
+        /// </summary>
+        public void Debit(Transaction pTransaction, decimal pAMOUNT, string pREGUSER, decimal pPM_CODE, decimal pPD_CODE, string pRPPD_DATA, decimal? pRPAD_ROMTRANID, bool pUpdateOrderStatus, decimal? pRPAD_ODID)
+        {
+            Debit(pTransaction, pAMOUNT, pREGUSER, pPM_CODE, pPD_CODE, pRPPD_DATA, pRPAD_ROMTRANID, pRPAD_ODID, pUpdateOrderStatus);
+        }
         public void Debit(Transaction pTransaction, decimal pAMOUNT, string pREGUSER, decimal pPM_CODE, decimal pPD_CODE, string pRPPD_DATA, decimal? pRPAD_ROMTRANID, decimal? pRPAD_ODID, bool pUpdateOrderStatus)
         {
             Debit(pTransaction, pAMOUNT, pREGUSER, pPM_CODE, pPD_CODE, pRPPD_DATA, pRPAD_ROMTRANID, pRPAD_ODID, pUpdateOrderStatus, DateTime.Now);

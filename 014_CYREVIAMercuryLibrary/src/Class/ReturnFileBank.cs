@@ -790,7 +790,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 RechargeProviderAccountMt lAccount = new RechargeProviderAccountMt(LPRVID, LTransaction);
                                 // The credit is ValorPago × 100; for example, 150.75 is posted as
                                 // 15075.
-                                lAccount.Credit(LTransaction, Convert.ToDecimal(lFile.ValorPago) * 100, "FILE_BANK", 4, 2, "RETORNO BANCÁRIO-REF PED.CARTÃO " + LCOM_ID, 0, null, null, null, null);
+                                lAccount.Credit(LTransaction, Convert.ToDecimal(lFile.ValorPago) * 100, "FILE_BANK", 4, 2, "RETORNO BANCÁRIO-REF PED.CARTÃO " + LCOM_ID, 0);
                                 lAccount.Debit(LTransaction, Convert.ToDecimal(lFile.ValorPago) * 100, "FILE_BANK", 4, 2, lFile.NossoNumero.ToString(), LCOM_ID, false, null);
 
 

@@ -254,7 +254,7 @@ public sealed class TimeTableDT : Base.Object {
             {
                 for (int i = 0; i < uPersonnel.Count(); i++)
                 {
-                    uPersonnel[i].Update(pTransaction);
+                    ((TimeTableDTxPersonnel)uPersonnel[i]).Update(pTransaction);
                 }
             }
 
@@ -264,8 +264,8 @@ public sealed class TimeTableDT : Base.Object {
                 {
                     // Each new staff row is inserted and then updated within the same transaction,
                     // so the update sees the row the insert just created.
-                    iPersonnel[i].Add(pTransaction);
-                    iPersonnel[i].Update(pTransaction);
+                    ((TimeTableDTxPersonnel)iPersonnel[i]).Add(pTransaction);
+                    ((TimeTableDTxPersonnel)iPersonnel[i]).Update(pTransaction);
                 }
             }
 
@@ -273,7 +273,7 @@ public sealed class TimeTableDT : Base.Object {
             {
                 for (int i = 0; i < itineraries.CountList(); i++)
                 {
-                    itineraries[i].Update(pTransaction);
+                    ((TimeTableDTxItinerary)itineraries[i]).Update(pTransaction);
                 }
             }
 

@@ -58,7 +58,7 @@ namespace CYREVIA.Mercury.Library.Class
                     update.Fields.Add(UserTd._USR_NAME.Name, USR_NAME);
                     update.Fields.Add(UserTd._USR_NAMEMOTHER.Name, USR_NAMEMOTHER);
                     update.Fields.Add(UserTd._USR_BIRTHDATE.Name, USR_BIRTHDATE, ItemType.Date);
-                    update.Condition = "WHERE " + UserTd._USR_ID.Name + " = " + BaseCommand.FormatConditionParam(UserTd._USR_ID.Name);
+                    update.Condition = "WHERE " + UserTd._USR_ID.Name + " = " + QueryParameter.ParmSymbol + UserTd._USR_ID.Name;
                     update.Conditions.Add(UserTd._USR_ID.Name, USR_ID, ItemType.Number);
                     update.Execute(transaction);
 
@@ -68,7 +68,7 @@ namespace CYREVIA.Mercury.Library.Class
                     update2.Fields.Add(UserDocumentsTd._USRDOC_STATUS.Name, "I");  
                     update2.Fields.Add(UserDocumentsTd._USRDOC_REGUSER.Name, USR_REGUSER.ToUpper());
                     update2.Fields.Add(UserDocumentsTd._USRDOC_REGDATE.Name, pUserDate);
-                    update2.Condition = "WHERE " + UserTd._USR_ID.Name + " = " + BaseCommand.FormatConditionParam(UserTd._USR_ID.Name);
+                    update2.Condition = "WHERE " + UserTd._USR_ID.Name + " = " + QueryParameter.ParmSymbol + UserTd._USR_ID.Name;
                     update2.Conditions.Add(UserTd._USR_ID.Name, USR_ID, ItemType.Number);
                     update2.Execute(transaction);
 
@@ -148,7 +148,7 @@ namespace CYREVIA.Mercury.Library.Class
         // ================== Add / Update / Delete COMMANDS ==================================================================
         public void Add()
         {
-            Add(null);
+            Add((Transaction)null);
         }
 
         /// <summary>
@@ -178,9 +178,9 @@ namespace CYREVIA.Mercury.Library.Class
 
             // USR_ID is assigned before the insert, so the object holds the new id even when the
             // insert fails.
-            USR_ID = DataBase.SequenceControl.NextValue(SequenceControlTd._USR_ID.Name);
+            USR_ID = DataBase.SequenceControl.NextValue("USR_ID");
 
-            Base.Logger.LogInfoAdmin("SEQUENCECONTROL USR_ID: " + DataBase.SequenceControl.NextValue(SequenceControlTd._USR_ID.Name));
+            Base.Logger.LogInfoAdmin("SEQUENCECONTROL USR_ID: " + DataBase.SequenceControl.NextValue("USR_ID"));
             Base.Logger.LogInfoAdmin("SEQUENCE USR_ID TABELA USERS: " + USR_ID);
 
             Base.Logger.LogInfoAdmin("MONTANDO O INSERT");

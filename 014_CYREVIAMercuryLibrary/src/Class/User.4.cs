@@ -253,7 +253,7 @@ namespace CYREVIA.Mercury.Library.Class
                     {
                         // DateTime fields keep their date type. Every other value is sent as a
                         // string.
-                        if (item.Key.DBType != ItemType.DateTime)
+                        if ((ItemType)item.Key.DBType != ItemType.DateTime)
                         {
                             UserAddressesTd.Fields.Add(item.Key.Name, item.Value, ItemType.String);
                         }

@@ -4,6 +4,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using System.Security.Cryptography;
 using System.Collections.Generic;
+using DataObjectsDo = CYREVIA.Mercury.DataObjects.DataObjectsDo;
 
 namespace CYREVIA.Mercury.Library.Class
 {
