@@ -158,7 +158,7 @@ namespace CYREVIA.Mercury.Library
                 coInsert.Fields.Add("PRST_ID", PRST_ID, CYREVIA.Framework.DataBase.ItemType.Decimal);
                 coInsert.Fields.Add("PF_DESC", PF_DESC);
                 coInsert.Fields.Add("PF_STATUS", PF_STATUS);
-                coInsert.Fields.Add("PF_REGDATE", PF_REGDATE, CYREVIA.Framework.DataBase.ItemType.DateTime);
+                coInsert.Fields.Add("PF_REGDATE", PF_REGDATE, CYREVIA.Framework.DataBase.ItemType.Date);
                 coInsert.Fields.Add("PF_REGUSER", PF_REGUSER);
                 // Runs on its own database connection, outside any caller transaction.
                 coInsert.Execute(DataBase.Instance.CreateDatabase());
@@ -180,7 +180,7 @@ namespace CYREVIA.Mercury.Library
                 coUpdate.Fields.Add("PRST_ID", PRST_ID, CYREVIA.Framework.DataBase.ItemType.Decimal);
                 coUpdate.Fields.Add("PF_DESC", PF_DESC);
                 coUpdate.Fields.Add("PF_STATUS", PF_STATUS);
-                coUpdate.Fields.Add("PF_REGDATE", PF_REGDATE, CYREVIA.Framework.DataBase.ItemType.DateTime);
+                coUpdate.Fields.Add("PF_REGDATE", PF_REGDATE, CYREVIA.Framework.DataBase.ItemType.Date);
                 coUpdate.Fields.Add("PF_REGUSER", PF_REGUSER);
                 coUpdate.Condition = "WHERE PF_ID = <<PF_ID";
                 coUpdate.Conditions.Add("PF_ID", PF_ID, CYREVIA.Framework.DataBase.ItemType.Decimal);
@@ -204,10 +204,10 @@ namespace CYREVIA.Mercury.Library
                 coInsert.Fields.Add("PRS_ID", pPRS_ID, CYREVIA.Framework.DataBase.ItemType.Decimal);
                 coInsert.Fields.Add("PF_ID", pPF_ID, CYREVIA.Framework.DataBase.ItemType.Decimal);
                 coInsert.Fields.Add("PRSPF_SEQNBR", pPRSPF_SEQNBR, CYREVIA.Framework.DataBase.ItemType.Decimal);
-                coInsert.Fields.Add("PRSPF_DTSTART", pPRSPF_DTSTART, CYREVIA.Framework.DataBase.ItemType.DateTime);
+                coInsert.Fields.Add("PRSPF_DTSTART", pPRSPF_DTSTART, CYREVIA.Framework.DataBase.ItemType.Date);
                 coInsert.Fields.Add("PRSPF_STATUS", pPRSPF_STATUS, CYREVIA.Framework.DataBase.ItemType.String);
                 coInsert.Fields.Add("PRSPF_REGUSER", pPRSPF_REGUSER, CYREVIA.Framework.DataBase.ItemType.String);
-                coInsert.Fields.Add("PRSPF_REGDATE", DateTime.Now, CYREVIA.Framework.DataBase.ItemType.DateTime);
+                coInsert.Fields.Add("PRSPF_REGDATE", DateTime.Now, CYREVIA.Framework.DataBase.ItemType.Date);
                 coInsert.Execute(pTransaction);
             }
             catch (Exception exception)

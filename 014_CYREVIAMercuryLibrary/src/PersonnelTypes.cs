@@ -108,7 +108,7 @@ namespace CYREVIA.Mercury.Library
                 coInsert.Fields.Add("PRST_ID", PRST_ID, CYREVIA.Framework.DataBase.ItemType.Decimal);
                 coInsert.Fields.Add("PRST_DESC", PRST_DESC);
                 coInsert.Fields.Add("PRST_STATUS", PRST_STATUS);
-                coInsert.Fields.Add("PRST_REGDATE", PRST_REGDATE, CYREVIA.Framework.DataBase.ItemType.DateTime);
+                coInsert.Fields.Add("PRST_REGDATE", PRST_REGDATE, CYREVIA.Framework.DataBase.ItemType.Date);
                 coInsert.Fields.Add("PRST_REGUSER", PRST_REGUSER);
                 coInsert.Execute(DataBase.Instance.CreateDatabase());
             }
@@ -126,7 +126,7 @@ namespace CYREVIA.Mercury.Library
                 UpdateCommand coUpdate = new UpdateCommand("PERSONNELTYPES");
                 coUpdate.Fields.Add("PRST_DESC", PRST_DESC);
                 coUpdate.Fields.Add("PRST_STATUS", PRST_STATUS);
-                coUpdate.Fields.Add("PRST_REGDATE", PRST_REGDATE, CYREVIA.Framework.DataBase.ItemType.DateTime);
+                coUpdate.Fields.Add("PRST_REGDATE", PRST_REGDATE, CYREVIA.Framework.DataBase.ItemType.Date);
                 coUpdate.Fields.Add("PRST_REGUSER", PRST_REGUSER);
                 coUpdate.Condition = "WHERE PRST_ID = <<PRST_ID";
                 coUpdate.Conditions.Add("PRST_ID", PRST_ID, CYREVIA.Framework.DataBase.ItemType.Decimal);

@@ -27,7 +27,7 @@ namespace CYREVIA.Mercury.Library.Class
         public Account( Provider pProvider )
         {
             SelectCommand lSC = new SelectCommand( QUERYACCOUNT );
-            lSC.Fields.Add("PRV_ID",	pProvider.PRV_ID	, ItemType.Double                   );
+            lSC.Fields.Add("PRV_ID",	pProvider.PRV_ID	, ItemType.Decimal                   );
             
  
             // The provider id is bound to the >>PRV_ID marker in QUERYACCOUNT, so the parameter

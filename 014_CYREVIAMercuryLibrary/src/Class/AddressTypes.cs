@@ -140,7 +140,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             // Loads one address type by its key; Rows[0] throws when no row has that AT_ID.
             SelectCommand lSC = new SelectCommand( QUERYADDRESSTYPES );
-            lSC.Fields.Add("AT_ID",pAT_ID, ItemType.Double);
+            lSC.Fields.Add("AT_ID",pAT_ID, ItemType.Decimal);
 
             DataRow dr;
             dr = lSC.ReturnData( DataBase.Instance.CreateDatabase() ).Rows[0];
@@ -172,7 +172,7 @@ namespace CYREVIA.Mercury.Library.Class
                     // insert; two Add calls that run at the same moment can get the same value.
                     AT_ID = CYREVIA.Mercury.Library.DataBase.Max.NextValue("ADDRESSTYPES", "AT_ID");
                     InsertCommand lIC = new InsertCommand("ADDRESSTYPES");
-                    lIC.Fields.Add("AT_ID", this.AT_ID, ItemType.Double);
+                    lIC.Fields.Add("AT_ID", this.AT_ID, ItemType.Decimal);
                     lIC.Fields.Add("AT_SHORTDESC", this.AT_SHORTDESC, ItemType.String);
                     lIC.Fields.Add("AT_LONGDESC", this.AT_LONGDESC, ItemType.String);
                     lIC.Execute(DataBase.Instance.CreateDatabase());

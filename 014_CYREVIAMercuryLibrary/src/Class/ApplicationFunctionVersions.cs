@@ -103,11 +103,11 @@ namespace CYREVIA.Mercury.Library.Class
 				InsertCommand insert = new InsertCommand("APPLICATIONFUNCTIONVERSIONS");
 				insert.Fields.Add("AF_ID", this.AF_ID);
 				insert.Fields.Add("AFV_VERSIONNBR", this.AFV_VERSIONNBR);
-				insert.Fields.Add("AFV_VALIDITY", this.AFV_VALIDITY, ItemType.Time);
+				insert.Fields.Add("AFV_VALIDITY", this.AFV_VALIDITY, ItemType.Date);
 				insert.Fields.Add("AFV_SAMMIRROR", this.AFV_SAMMIRROR);
-				insert.Fields.Add("AFV_STATUS", "A", ItemType.Literal);
-				insert.Fields.Add("AFV_REGDATE", this.AFV_REGDATE, ItemType.Time);
-				insert.Fields.Add("AFV_REGUSER", this.AFV_REGUSER, ItemType.Literal);
+				insert.Fields.Add("AFV_STATUS", "A", ItemType.String);
+				insert.Fields.Add("AFV_REGDATE", this.AFV_REGDATE, ItemType.Date);
+				insert.Fields.Add("AFV_REGUSER", this.AFV_REGUSER, ItemType.String);
 				
 				insert.Execute(Library.DataBase.Instance.CreateDatabase());
 			}
@@ -126,11 +126,11 @@ namespace CYREVIA.Mercury.Library.Class
 			try
 			{
 				UpdateCommand update = new UpdateCommand("APPLICATIONFUNCTIONVERSIONS");
-				update.Fields.Add("AFV_VALIDITY", this.AFV_VALIDITY, ItemType.Time);
+				update.Fields.Add("AFV_VALIDITY", this.AFV_VALIDITY, ItemType.Date);
 				update.Fields.Add("AFV_SAMMIRROR", this.AFV_SAMMIRROR);
-				update.Fields.Add("AFV_STATUS", this.AFV_STATUS, ItemType.Literal);
-				update.Fields.Add("AFV_REGDATE", this.AFV_REGDATE, ItemType.Time);
-				update.Fields.Add("AFV_REGUSER", this.AFV_REGUSER, ItemType.Literal);
+				update.Fields.Add("AFV_STATUS", this.AFV_STATUS, ItemType.String);
+				update.Fields.Add("AFV_REGDATE", this.AFV_REGDATE, ItemType.Date);
+				update.Fields.Add("AFV_REGUSER", this.AFV_REGUSER, ItemType.String);
 
 				update.Condition = "WHERE AF_ID = <<AF_ID AND AFV_VERSIONNBR =<<AFV_VERSIONNBR";
 				update.Conditions.Add("AF_ID", this.AF_ID);

@@ -68,7 +68,7 @@ namespace CYREVIA.Mercury.Library.Class
 				lInsert.Fields.Add("AF_ID", AF_ID,ItemType.Number);
 				lInsert.Fields.Add("AF_DESC", AF_DESC,ItemType.String);
 				lInsert.Fields.Add("AF_STATUS", AF_STATUS,ItemType.String);
-				lInsert.Fields.Add("AF_REGDATE", AF_REGDATE,ItemType.Data);
+				lInsert.Fields.Add("AF_REGDATE", AF_REGDATE,ItemType.Date);
 				lInsert.Fields.Add("AF_REGUSER", AF_REGUSER,ItemType.String);
 				
 				// Runs on its own connection with no transaction and no rollback; failures surface
@@ -88,7 +88,7 @@ namespace CYREVIA.Mercury.Library.Class
 				UpdateCommand lUpdate = new UpdateCommand("APPLICATIONFUNCTIONS");
 				lUpdate.Fields.Add("AF_DESC", AF_DESC,ItemType.String);
 				lUpdate.Fields.Add("AF_STATUS", AF_STATUS,ItemType.String);
-				lUpdate.Fields.Add("AF_REGDATE", AF_REGDATE,ItemType.Data);
+				lUpdate.Fields.Add("AF_REGDATE", AF_REGDATE,ItemType.Date);
 				lUpdate.Fields.Add("AF_REGUSER", AF_REGUSER,ItemType.String);
 				// The "<<" marker names the condition parameter added on the next line; both names
 				// must match.

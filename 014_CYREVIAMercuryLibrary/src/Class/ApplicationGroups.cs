@@ -79,7 +79,7 @@ namespace CYREVIA.Mercury.Library.Class
 				InsertCommand lInsert = new InsertCommand("APPLICATIONGROUPS");
 				lInsert.Fields.Add("APPGRP_ID", APPGRP_ID,ItemType.Number);
 				lInsert.Fields.Add("APPGRP_DESC", APPGRP_DESC,ItemType.String);
-				lInsert.Fields.Add("APPGRP_REGDATE", APPGRP_REGDATE,ItemType.Data);
+				lInsert.Fields.Add("APPGRP_REGDATE", APPGRP_REGDATE,ItemType.Date);
 				lInsert.Fields.Add("APPGRP_REGUSER", APPGRP_REGUSER,ItemType.String);
 				lInsert.Fields.Add("APPGRP_STATUS", APPGRP_STATUS,ItemType.String);
 				
@@ -121,7 +121,7 @@ namespace CYREVIA.Mercury.Library.Class
 				}
 				UpdateCommand lUpdate = new UpdateCommand("APPLICATIONGROUPS");
 				lUpdate.Fields.Add("APPGRP_DESC", APPGRP_DESC,ItemType.String);
-				lUpdate.Fields.Add("APPGRP_REGDATE", APPGRP_REGDATE,ItemType.Data);
+				lUpdate.Fields.Add("APPGRP_REGDATE", APPGRP_REGDATE,ItemType.Date);
 				lUpdate.Fields.Add("APPGRP_REGUSER", APPGRP_REGUSER,ItemType.String);
 				lUpdate.Fields.Add("APPGRP_STATUS", APPGRP_STATUS,ItemType.String);
 				// The "<<" marker must match the condition name added on the next line.

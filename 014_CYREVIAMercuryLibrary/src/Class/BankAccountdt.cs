@@ -53,8 +53,8 @@ namespace CYREVIA.Mercury.Library.Class
             // stays constant across calls.
             SelectCommand select = new SelectCommand(QUERYBANKACCOUNTDT);
 
-            select.Fields.Add("BAM_ID", pBam_id, ItemType.VarNumber);
-            select.Fields.Add("BAD_TRANID", pBad_tranid, ItemType.VarNumber);
+            select.Fields.Add("BAM_ID", pBam_id, ItemType.Decimal);
+            select.Fields.Add("BAD_TRANID", pBad_tranid, ItemType.Decimal);
 
             // A new database object is created per call from the shared DataBase instance. No
             // connection is held by this record between operations.
@@ -188,7 +188,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // The next-value lookup is scoped to this account, so transaction ids count up per
                 // BAM_ID. For example, if account 7 already has ids 1, 2 and 3, the new entry gets
                 // 4, whatever other accounts hold.
-                dbitems.Add(new DBItem("BAM_ID", BAM_ID, ItemType.VarNumber));
+                dbitems.Add(new DBItem("BAM_ID", BAM_ID, ItemType.Decimal));
 
                 // This overwrites any BAD_TRANID set before Add. The id is read and then inserted
                 // in two separate steps, so two concurrent Adds for one account can compute the
@@ -199,12 +199,12 @@ namespace CYREVIA.Mercury.Library.Class
                 InsertCommand insert = new InsertCommand("BANKACCOUNTDT");
                 // BAM_ID and BAD_TRANID together form the row's key, so the insert depends on the
                 // value just computed above.
-                insert.Fields.Add("BAM_ID", BAM_ID, ItemType.VarNumber);
-                insert.Fields.Add("BAD_TRANID", BAD_TRANID, ItemType.VarNumber);
+                insert.Fields.Add("BAM_ID", BAM_ID, ItemType.Decimal);
+                insert.Fields.Add("BAD_TRANID", BAD_TRANID, ItemType.Decimal);
                 insert.Fields.Add("BAD_DATE", BAD_DATE, ItemType.Date);
-                insert.Fields.Add("BAD_OPERATIONTYPE", BAD_OPERATIONTYPE, ItemType.VarNumber);
+                insert.Fields.Add("BAD_OPERATIONTYPE", BAD_OPERATIONTYPE, ItemType.Decimal);
                 insert.Fields.Add("BAD_KEY1", BAD_KEY1, ItemType.Varchar);
-                insert.Fields.Add("BAD_VALUE", BAD_VALUE, ItemType.VarNumber);
+                insert.Fields.Add("BAD_VALUE", BAD_VALUE, ItemType.Decimal);
                 insert.Fields.Add("BAD_KEY2", BAD_KEY2, ItemType.Varchar);
                 insert.Fields.Add("BAD_KEY3", BAD_KEY3, ItemType.Varchar);
                 insert.Fields.Add("BAD_KEY4", BAD_KEY4, ItemType.Varchar);
@@ -239,11 +239,11 @@ namespace CYREVIA.Mercury.Library.Class
                 // Every non-key column is rewritten from the current property values, so any
                 // property not loaded or set first is written back as its default.
                 UpdateCommand edit = new UpdateCommand("BANKACCOUNTDT");
-                edit.Fields.Add("BAD_TRANID", BAD_TRANID, ItemType.VarNumber);
+                edit.Fields.Add("BAD_TRANID", BAD_TRANID, ItemType.Decimal);
                 edit.Fields.Add("BAD_DATE", BAD_DATE, ItemType.Date);
-                edit.Fields.Add("BAD_OPERATIONTYPE ", BAD_OPERATIONTYPE, ItemType.VarNumber);
+                edit.Fields.Add("BAD_OPERATIONTYPE ", BAD_OPERATIONTYPE, ItemType.Decimal);
                 edit.Fields.Add("BAD_KEY1", BAD_KEY1, ItemType.Varchar);
-                edit.Fields.Add("BAD_VALUE", BAD_VALUE, ItemType.VarNumber);
+                edit.Fields.Add("BAD_VALUE", BAD_VALUE, ItemType.Decimal);
                 edit.Fields.Add("BAD_KEY2", BAD_KEY2, ItemType.Varchar);
                 edit.Fields.Add("BAD_KEY3", BAD_KEY3, ItemType.Varchar);
                 edit.Fields.Add("BAD_KEY4", BAD_KEY4, ItemType.Varchar);
@@ -256,7 +256,7 @@ namespace CYREVIA.Mercury.Library.Class
                 edit.Condition = "BAM_ID = <<BAM_ID";
                 // The condition value is bound from BAM_ID under the same name as the "<<BAM_ID"
                 // marker in the Condition text.
-                edit.Conditions.Add("BAM_ID", BAM_ID, ItemType.VarNumber);
+                edit.Conditions.Add("BAM_ID", BAM_ID, ItemType.Decimal);
 
                 // Runs on a new database object. Errors are wrapped the same way as in Add.
                 edit.Execute(DataBase.Instance.CreateDatabase());

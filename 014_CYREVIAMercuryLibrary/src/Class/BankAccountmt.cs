@@ -44,7 +44,7 @@ namespace CYREVIA.Mercury.Library.Class
             // The parameter name must match the ">>BAM_ID" marker in the query.
             SelectCommand select = new SelectCommand(QUERYBANKACCOUNTMT);
 
-            select.Fields.Add("BAM_ID", pBam_id, ItemType.VarNumber);
+            select.Fields.Add("BAM_ID", pBam_id, ItemType.Decimal);
 
             var drOuput = select.ReturnDataRow(DataBase.Instance.CreateDatabase());
 
@@ -115,15 +115,15 @@ namespace CYREVIA.Mercury.Library.Class
 			
 				// Writes the seven table columns only. TP_DESC is never inserted.
 				InsertCommand insert = new InsertCommand("BANKACCOUNTMT");
-				insert.Fields.Add("BAM_ID", BAM_ID, ItemType.VarNumber);
-				insert.Fields.Add("BAM_BALANCE", BAM_BALANCE, ItemType.VarNumber);
+				insert.Fields.Add("BAM_ID", BAM_ID, ItemType.Decimal);
+				insert.Fields.Add("BAM_BALANCE", BAM_BALANCE, ItemType.Decimal);
 				// The date is written as given, so a DateTime left at its default is stored as
 				// that value.
 				insert.Fields.Add("BAM_BALANCEUPDATED", BAM_BALANCEUPDATED,ItemType.Date);
 				insert.Fields.Add("BAM_REGUSER", BAM_REGUSER, ItemType.Varchar);
 				insert.Fields.Add("BAM_ACTIVE", BAM_ACTIVE, ItemType.Varchar);
-				insert.Fields.Add("BAM_CREDIT", BAM_CREDIT, ItemType.VarNumber);
-				insert.Fields.Add("BAM_DEBIT", BAM_DEBIT, ItemType.VarNumber);
+				insert.Fields.Add("BAM_CREDIT", BAM_CREDIT, ItemType.Decimal);
+				insert.Fields.Add("BAM_DEBIT", BAM_DEBIT, ItemType.Decimal);
 				
 
                 insert.Execute(DataBase.Instance.CreateDatabase());
@@ -147,17 +147,17 @@ namespace CYREVIA.Mercury.Library.Class
                 // Rewrites every non-key column from the current properties. BAM_ID appears only
                 // in the condition and is never changed.
                 UpdateCommand edit = new UpdateCommand("BANKACCOUNTMT");
-				edit.Fields.Add("BAM_BALANCE", BAM_BALANCE, ItemType.VarNumber);
+				edit.Fields.Add("BAM_BALANCE", BAM_BALANCE, ItemType.Decimal);
 				edit.Fields.Add("BAM_BALANCEUPDATED", BAM_BALANCEUPDATED,ItemType.Date);
 				edit.Fields.Add("BAM_REGUSER", BAM_REGUSER, ItemType.Varchar);
 				edit.Fields.Add("BAM_ACTIVE", BAM_ACTIVE, ItemType.Varchar);
-				edit.Fields.Add("BAM_CREDIT", BAM_CREDIT, ItemType.VarNumber);
-				edit.Fields.Add("BAM_DEBIT", BAM_DEBIT, ItemType.VarNumber);
+				edit.Fields.Add("BAM_CREDIT", BAM_CREDIT, ItemType.Decimal);
+				edit.Fields.Add("BAM_DEBIT", BAM_DEBIT, ItemType.Decimal);
 				
 
 				edit.Condition = "WHERE BAM_ID = <<BAM_ID";
                 // Binds the value for the "<<BAM_ID" marker used in the condition text.
-                edit.Conditions.Add("BAM_ID", BAM_ID, ItemType.VarNumber);
+                edit.Conditions.Add("BAM_ID", BAM_ID, ItemType.Decimal);
 
                 edit.Execute(DataBase.Instance.CreateDatabase());
 

@@ -1259,7 +1259,7 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 SP_DTVCTO = pVencto;
                 var updateBillet = new UpdateCommand("SCHEDULEDPAYMENTS");
-                updateBillet.Fields.Add("SP_DTVCTO", SP_DTVCTO, ItemType.DateTime);
+                updateBillet.Fields.Add("SP_DTVCTO", SP_DTVCTO, ItemType.Date);
                 // A new due date resets a file status of 1 or 2 back to 0, so the slip is included
                 // again the next time files are produced. Other status values are left unchanged.
                 if (SP_FILEGENERATED == 1 || SP_FILEGENERATED == 2)

@@ -74,7 +74,7 @@ namespace CYREVIA.Mercury.Library.Class
                             status = StatusType.InHotlist;
                             
                             cmd = new UpdateCommand("CARDS");
-                            cmd.Fields.Add("CRD_STATUS", (char)status, ItemType.Char);
+                            cmd.Fields.Add("CRD_STATUS", (char)status, ItemType.String);
                             cmd.Condition = " WHERE ISS_ID=<<ISS_ID AND CD_ID=<<CD_ID AND CRD_SNR=<<CRD_SNR ";
                             cmd.Conditions.Add("ISS_ID", issuer.ISS_ID);
                             cmd.Conditions.Add("CD_ID", design.CD_ID);
@@ -82,7 +82,7 @@ namespace CYREVIA.Mercury.Library.Class
                             cmd.Execute(trans);
 
                             cmd = new UpdateCommand("CARDSXUSERS");
-                            cmd.Fields.Add("CRDUSR_STATUS", (char)status, ItemType.Char);
+                            cmd.Fields.Add("CRDUSR_STATUS", (char)status, ItemType.String);
                             cmd.Condition = " WHERE ISS_ID=<<ISS_ID AND CD_ID=<<CD_ID AND CRD_SNR=<<CRD_SNR ";
                             cmd.Conditions.Add("ISS_ID", issuer.ISS_ID);
                             cmd.Conditions.Add("CD_ID", design.CD_ID);
@@ -92,8 +92,8 @@ namespace CYREVIA.Mercury.Library.Class
                             // The hotlist row is marked 'D' and stamped with the local clock of
                             // this process, not a database time.
                             cmd = new UpdateCommand("HOTLISTSINGLE");
-                            cmd.Fields.Add("HLS_STATUS", 'D', ItemType.Char);
-                            cmd.Fields.Add("HLS_DATE", DateTime.Now, ItemType.DateTime);
+                            cmd.Fields.Add("HLS_STATUS", 'D', ItemType.String);
+                            cmd.Fields.Add("HLS_DATE", DateTime.Now, ItemType.Date);
                             cmd.Condition = " WHERE ISS_ID=<<ISS_ID AND CD_ID=<<CD_ID AND CRD_SNR=<<CRD_SNR";
                             cmd.Conditions.Add("ISS_ID", issuer.ISS_ID);
                             cmd.Conditions.Add("CD_ID", design.CD_ID);

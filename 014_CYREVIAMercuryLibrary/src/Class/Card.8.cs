@@ -46,10 +46,10 @@ namespace CYREVIA.Mercury.Library.Class
                 /////////////////////////////////////////////////////////////////////////////
 
                 cSelect = new Database.SelectCommand(QUERYCIIDBYCARDSXUSERS);
-                cSelect.Fields.Add("USR_ID"   , USR_ID          , Database.ItemType.Identity);
-                cSelect.Fields.Add("ISS_ID"   , issuer.ISS_ID   , Database.ItemType.Identity);
-                cSelect.Fields.Add("CD_ID"    , design.CD_ID    , Database.ItemType.Identity);
-                cSelect.Fields.Add("CRD_SNR"  , CRD_SNR         , Database.ItemType.Identity);
+                cSelect.Fields.Add("USR_ID"   , USR_ID          , Database.ItemType.Decimal);
+                cSelect.Fields.Add("ISS_ID"   , issuer.ISS_ID   , Database.ItemType.Decimal);
+                cSelect.Fields.Add("CD_ID"    , design.CD_ID    , Database.ItemType.Decimal);
+                cSelect.Fields.Add("CRD_SNR"  , CRD_SNR         , Database.ItemType.Decimal);
 
                 dCIId  = Convert.ToDecimal(cSelect.ReturnScalar(tTransaction));
 
@@ -62,9 +62,9 @@ namespace CYREVIA.Mercury.Library.Class
                 decimal idIssuer = Convert.ToDecimal(Settings.ReturnSPValue("ISS_ID", "GENERAL"));
 
                 List<Database.DBItem> listParameters = new List<Database.DBItem>();
-                listParameters.Add(new Database.DBItem("USR_ID", USR_ID, Database.ItemType.Identity));
-                listParameters.Add(new Database.DBItem("CI_ID", dCIId, Database.ItemType.Identity));
-                listParameters.Add(new Database.DBItem("ISS_ID", idIssuer, Database.ItemType.Identity));
+                listParameters.Add(new Database.DBItem("USR_ID", USR_ID, Database.ItemType.Decimal));
+                listParameters.Add(new Database.DBItem("CI_ID", dCIId, Database.ItemType.Decimal));
+                listParameters.Add(new Database.DBItem("ISS_ID", idIssuer, Database.ItemType.Decimal));
 
                 iSeqnbr = Convert.ToInt32(DataBase.Max.NextValue("CARDIMAGESXAPPLICATIONS", "CIAPP_SEQNBR",
                 tTransaction, listParameters));
@@ -74,14 +74,14 @@ namespace CYREVIA.Mercury.Library.Class
                 {
                     // Resgaste do issuer da aplicação.
                     cSelect = new Database.SelectCommand(QUERYISSIDAPPLICATIONS);
-					cSelect.Fields.Add("APP_ID", ca.APP_ID, Database.ItemType.Identity); 
+					cSelect.Fields.Add("APP_ID", ca.APP_ID, Database.ItemType.Decimal); 
                     idIssuer = ca.ISS_ID;
                     
                     cSelect = new Database.SelectCommand(QUERYCARDIMAGESXAPPLICATIONS);
-					cSelect.Fields.Add("USR_ID", USR_ID , Database.ItemType.Identity); 
-                    cSelect.Fields.Add("CI_ID" , dCIId  , Database.ItemType.Identity); 
-                    cSelect.Fields.Add("ISS_ID", idIssuer , Database.ItemType.Identity); 
-                    cSelect.Fields.Add("APP_ID", ca.APP_ID , Database.ItemType.Identity);
+					cSelect.Fields.Add("USR_ID", USR_ID , Database.ItemType.Decimal); 
+                    cSelect.Fields.Add("CI_ID" , dCIId  , Database.ItemType.Decimal); 
+                    cSelect.Fields.Add("ISS_ID", idIssuer , Database.ItemType.Decimal); 
+                    cSelect.Fields.Add("APP_ID", ca.APP_ID , Database.ItemType.Decimal);
 
                     dVar = Convert.ToDecimal(cSelect.ReturnScalar(tTransaction));
 					
@@ -100,8 +100,8 @@ namespace CYREVIA.Mercury.Library.Class
                             if (ca.CTE_ID != 0) sCardApp += " AND CTE_ID = >>CTE_ID"; 
 
                             cSelect  = new Database.SelectCommand(QUERYCARDTEMPLATEXAPPS);
-                            if (ca.CTE_ID != 0) cSelect.Fields.Add("CTE_ID", ca.CTE_ID, Database.ItemType.Identity);
-							cSelect.Fields.Add("APP_ID", ca.APP_ID, Database.ItemType.Identity); 
+                            if (ca.CTE_ID != 0) cSelect.Fields.Add("CTE_ID", ca.CTE_ID, Database.ItemType.Decimal);
+							cSelect.Fields.Add("APP_ID", ca.APP_ID, Database.ItemType.Decimal); 
 
                             DataRow drApplication = cSelect.ReturnDataRow(tTransaction);
 
@@ -132,16 +132,16 @@ namespace CYREVIA.Mercury.Library.Class
                             // Cadastro na CARDIMAGESXAPPLICATIONS (tabela principal)
                             cInsert = null;
                             cInsert = new Database.InsertCommand("CARDIMAGESXAPPLICATIONS");
-                            cInsert.Fields.Add("USR_ID"       , USR_ID      , Database.ItemType.Identity);
-                            cInsert.Fields.Add("CI_ID"        , dCIId       , Database.ItemType.Identity);
-                            cInsert.Fields.Add("ISS_ID"       , dIssId      , Database.ItemType.Identity);
-                            cInsert.Fields.Add("APP_ID"       , dAppId      , Database.ItemType.Identity);
-                            cInsert.Fields.Add("CIAPP_SEQNBR" , iSeqnbr     , Database.ItemType.Identity);
+                            cInsert.Fields.Add("USR_ID"       , USR_ID      , Database.ItemType.Decimal);
+                            cInsert.Fields.Add("CI_ID"        , dCIId       , Database.ItemType.Decimal);
+                            cInsert.Fields.Add("ISS_ID"       , dIssId      , Database.ItemType.Decimal);
+                            cInsert.Fields.Add("APP_ID"       , dAppId      , Database.ItemType.Decimal);
+                            cInsert.Fields.Add("CIAPP_SEQNBR" , iSeqnbr     , Database.ItemType.Decimal);
 
-                            if (TagID != System.DBNull.Value && Convert.ToDecimal(TagID) != 0)  cInsert.Fields.Add("TG_ID", TagID, Database.ItemType.Identity);
-                            if (ProfileID != System.DBNull.Value && Convert.ToDecimal(ProfileID) != -1) cInsert.Fields.Add("PUT_ID", ProfileID, Database.ItemType.Identity);
-                            if (TypeID != System.DBNull.Value && Convert.ToDecimal(TypeID) != 0) cInsert.Fields.Add("VT_ID", TypeID, Database.ItemType.Identity);
-                            if (DaysLimit != System.DBNull.Value && Convert.ToDecimal(DaysLimit) != -1) cInsert.Fields.Add("DS_ID", DaysLimit, Database.ItemType.Identity);
+                            if (TagID != System.DBNull.Value && Convert.ToDecimal(TagID) != 0)  cInsert.Fields.Add("TG_ID", TagID, Database.ItemType.Decimal);
+                            if (ProfileID != System.DBNull.Value && Convert.ToDecimal(ProfileID) != -1) cInsert.Fields.Add("PUT_ID", ProfileID, Database.ItemType.Decimal);
+                            if (TypeID != System.DBNull.Value && Convert.ToDecimal(TypeID) != 0) cInsert.Fields.Add("VT_ID", TypeID, Database.ItemType.Decimal);
+                            if (DaysLimit != System.DBNull.Value && Convert.ToDecimal(DaysLimit) != -1) cInsert.Fields.Add("DS_ID", DaysLimit, Database.ItemType.Decimal);
 
                             if (ca.dtBegin == DateTime.MinValue && ca.dtEnd == DateTime.MinValue)
                             {
@@ -166,8 +166,8 @@ namespace CYREVIA.Mercury.Library.Class
                                         }
                             }
                             
-                            if (PerUseLimt != System.DBNull.Value) cInsert.Fields.Add("CIAPP_PERUSELIMIT", PerUseLimt, Database.ItemType.Identity);
-                            if (ValDateQty != System.DBNull.Value) cInsert.Fields.Add("CIAPP_VALDATEQTY", ValDateQty, Database.ItemType.Identity);
+                            if (PerUseLimt != System.DBNull.Value) cInsert.Fields.Add("CIAPP_PERUSELIMIT", PerUseLimt, Database.ItemType.Decimal);
+                            if (ValDateQty != System.DBNull.Value) cInsert.Fields.Add("CIAPP_VALDATEQTY", ValDateQty, Database.ItemType.Decimal);
 
                             cInsert.Fields.Add("CIAPP_STATUS"     , "A"                , Database.ItemType.Text);
                             cInsert.Fields.Add("CIAPP_REGDATE"    , REGDATE            , Database.ItemType.Date);
@@ -179,22 +179,22 @@ namespace CYREVIA.Mercury.Library.Class
 
                             cInsert = new Database.InsertCommand("CARDSXUSERSXAPPLICATIONS");
 
-                            cInsert.Fields.Add("ISS_ID"           , issuer.ISS_ID , Database.ItemType.Identity);
-                            cInsert.Fields.Add("CD_ID"            , design.CD_ID  , Database.ItemType.Identity);
-                            cInsert.Fields.Add("CRD_SNR"          , CRD_SNR       , Database.ItemType.Identity);
-                            cInsert.Fields.Add("USR_ID"           , USR_ID        , Database.ItemType.Identity);
-                            cInsert.Fields.Add("CI_ID"            , dCIId         , Database.ItemType.Identity);
-                            cInsert.Fields.Add("APP_ISS_ID"       , dIssId        , Database.ItemType.Identity);
-                            cInsert.Fields.Add("APP_ID"           , dAppId        , Database.ItemType.Identity);
-                            cInsert.Fields.Add("CIAPP_SEQNBR"     , iSeqnbr       , Database.ItemType.Identity);
+                            cInsert.Fields.Add("ISS_ID"           , issuer.ISS_ID , Database.ItemType.Decimal);
+                            cInsert.Fields.Add("CD_ID"            , design.CD_ID  , Database.ItemType.Decimal);
+                            cInsert.Fields.Add("CRD_SNR"          , CRD_SNR       , Database.ItemType.Decimal);
+                            cInsert.Fields.Add("USR_ID"           , USR_ID        , Database.ItemType.Decimal);
+                            cInsert.Fields.Add("CI_ID"            , dCIId         , Database.ItemType.Decimal);
+                            cInsert.Fields.Add("APP_ISS_ID"       , dIssId        , Database.ItemType.Decimal);
+                            cInsert.Fields.Add("APP_ID"           , dAppId        , Database.ItemType.Decimal);
+                            cInsert.Fields.Add("CIAPP_SEQNBR"     , iSeqnbr       , Database.ItemType.Decimal);
 
-                            if (TagID != System.DBNull.Value)          cInsert.Fields.Add("TG_ID", TagID, Database.ItemType.Identity);
-                            if (ProfileID != System.DBNull.Value)      cInsert.Fields.Add("PUT_ID", ProfileID, Database.ItemType.Identity);
-                            if (TypeID != System.DBNull.Value)         cInsert.Fields.Add("VT_ID", TypeID, Database.ItemType.Identity);
-                            if (DaysLimit != System.DBNull.Value)      cInsert.Fields.Add("DS_ID", DaysLimit, Database.ItemType.Identity);
+                            if (TagID != System.DBNull.Value)          cInsert.Fields.Add("TG_ID", TagID, Database.ItemType.Decimal);
+                            if (ProfileID != System.DBNull.Value)      cInsert.Fields.Add("PUT_ID", ProfileID, Database.ItemType.Decimal);
+                            if (TypeID != System.DBNull.Value)         cInsert.Fields.Add("VT_ID", TypeID, Database.ItemType.Decimal);
+                            if (DaysLimit != System.DBNull.Value)      cInsert.Fields.Add("DS_ID", DaysLimit, Database.ItemType.Decimal);
 
-                            if (PerUseLimt != System.DBNull.Value ) cInsert.Fields.Add("CRDUSRAPP_PERUSELIMIT", PerUseLimt, Database.ItemType.Identity);
-                            if (ValDateQty != System.DBNull.Value ) cInsert.Fields.Add("CRDUSRAPP_VALDATEQTY", ValDateQty, Database.ItemType.Identity);
+                            if (PerUseLimt != System.DBNull.Value ) cInsert.Fields.Add("CRDUSRAPP_PERUSELIMIT", PerUseLimt, Database.ItemType.Decimal);
+                            if (ValDateQty != System.DBNull.Value ) cInsert.Fields.Add("CRDUSRAPP_VALDATEQTY", ValDateQty, Database.ItemType.Decimal);
                             
                             if (versionProduct != -1)
                             {
@@ -239,18 +239,18 @@ namespace CYREVIA.Mercury.Library.Class
                             cUpdate = new Database.UpdateCommand("CARDIMAGESXAPPLICATIONS");
                             if (ca.TG_ID != application.TG_ID)
                             {
-                                if (ca.TG_ID == 0)            cUpdate.Fields.Add("TG_ID"             , null      , Database.ItemType.Identity);
-                                else                          cUpdate.Fields.Add("TG_ID"             , ca.TG_ID  , Database.ItemType.Identity);
+                                if (ca.TG_ID == 0)            cUpdate.Fields.Add("TG_ID"             , null      , Database.ItemType.Decimal);
+                                else                          cUpdate.Fields.Add("TG_ID"             , ca.TG_ID  , Database.ItemType.Decimal);
                             }
                             if (ca.PUT_ID != application.PUT_ID)
                             {
-                                if (ca.PUT_ID == -1)          cUpdate.Fields.Add("PUT_ID"            , null          , Database.ItemType.Identity);
-                                else                          cUpdate.Fields.Add("PUT_ID"            , ca.PUT_ID     , Database.ItemType.Identity);
+                                if (ca.PUT_ID == -1)          cUpdate.Fields.Add("PUT_ID"            , null          , Database.ItemType.Decimal);
+                                else                          cUpdate.Fields.Add("PUT_ID"            , ca.PUT_ID     , Database.ItemType.Decimal);
                             }
                             if (ca.VT_ID != application.VT_ID)
                             {
-                                if (ca.VT_ID == 0)            cUpdate.Fields.Add("VT_ID"             , null          , Database.ItemType.Identity);
-                                else                          cUpdate.Fields.Add("VT_ID"             , ca.VT_ID      , Database.ItemType.Identity);
+                                if (ca.VT_ID == 0)            cUpdate.Fields.Add("VT_ID"             , null          , Database.ItemType.Decimal);
+                                else                          cUpdate.Fields.Add("VT_ID"             , ca.VT_ID      , Database.ItemType.Decimal);
                             }
                             if (ca.dtBegin.ToShortDateString() != application.dtBegin.ToShortDateString())
                                                               cUpdate.Fields.Add("CIAPP_VALSTADATE"  , ca.dtBegin    , Database.ItemType.Date);
@@ -259,18 +259,18 @@ namespace CYREVIA.Mercury.Library.Class
 
                             if (ca.PERUSELIMIT != application.PERUSELIMIT)
                             {
-                                if (ca.PERUSELIMIT == -1)     cUpdate.Fields.Add("CIAPP_PERUSELIMIT" , null  , Database.ItemType.Identity);
-                                else                          cUpdate.Fields.Add("CIAPP_PERUSELIMIT" , ca.PERUSELIMIT   , Database.ItemType.Identity);
+                                if (ca.PERUSELIMIT == -1)     cUpdate.Fields.Add("CIAPP_PERUSELIMIT" , null  , Database.ItemType.Decimal);
+                                else                          cUpdate.Fields.Add("CIAPP_PERUSELIMIT" , ca.PERUSELIMIT   , Database.ItemType.Decimal);
                             }
 
                             if (ca.VALDATEQTY != application.VALDATEQTY)
                             {
-                                if (ca.VALDATEQTY == -1)      cUpdate.Fields.Add("CIAPP_VALDATEQTY" , null  , Database.ItemType.Identity);
-                                else                          cUpdate.Fields.Add("CIAPP_VALDATEQTY" , ca.VALDATEQTY  , Database.ItemType.Identity);
+                                if (ca.VALDATEQTY == -1)      cUpdate.Fields.Add("CIAPP_VALDATEQTY" , null  , Database.ItemType.Decimal);
+                                else                          cUpdate.Fields.Add("CIAPP_VALDATEQTY" , ca.VALDATEQTY  , Database.ItemType.Decimal);
                             }
 
                             if ((ca.DS_ID == -1 ? 0 : ca.DS_ID) != application.DS_ID)
-                                                              cUpdate.Fields.Add("DS_ID", ca.DS_ID, Database.ItemType.Identity);
+                                                              cUpdate.Fields.Add("DS_ID", ca.DS_ID, Database.ItemType.Decimal);
 
                             bHaveUpdate = cUpdate.Fields.Count > 0;
 
@@ -297,10 +297,10 @@ namespace CYREVIA.Mercury.Library.Class
 
                             cUpdate.Condition = "WHERE ISS_ID = <<ISS_ID AND USR_ID = <<USR_ID AND CI_ID = <<CI_ID AND APP_ID = <<APP_ID";
 
-                            cUpdate.Conditions.Add("ISS_ID" , issuer.ISS_ID , Database.ItemType.Identity);
-                            cUpdate.Conditions.Add("USR_ID" , USR_ID        , Database.ItemType.Identity);
-                            cUpdate.Conditions.Add("CI_ID"  , dCIId         , Database.ItemType.Identity);
-                            cUpdate.Conditions.Add("APP_ID" , ca.APP_ID     , Database.ItemType.Identity);
+                            cUpdate.Conditions.Add("ISS_ID" , issuer.ISS_ID , Database.ItemType.Decimal);
+                            cUpdate.Conditions.Add("USR_ID" , USR_ID        , Database.ItemType.Decimal);
+                            cUpdate.Conditions.Add("CI_ID"  , dCIId         , Database.ItemType.Decimal);
+                            cUpdate.Conditions.Add("APP_ID" , ca.APP_ID     , Database.ItemType.Decimal);
 
                             cUpdate.Execute(tTransaction);
 
@@ -310,11 +310,11 @@ namespace CYREVIA.Mercury.Library.Class
                             cUpdate = new Database.UpdateCommand("CARDSXUSERSXAPPLICATIONS");
                             cUpdate.Condition = "WHERE ISS_ID = <<ISS_ID AND USR_ID = <<USR_ID AND CD_ID = <<CD_ID AND CRD_SNR = <<CRD_SNR AND APP_ID = <<APP_ID";
 
-                            cUpdate.Conditions.Add("ISS_ID" , issuer.ISS_ID , Database.ItemType.Identity);
-                            cUpdate.Conditions.Add("USR_ID" , USR_ID        , Database.ItemType.Identity);
-                            cUpdate.Conditions.Add("CD_ID"  , design.CD_ID  , Database.ItemType.Identity);
-                            cUpdate.Conditions.Add("CRD_SNR", CRD_SNR       , Database.ItemType.Identity);
-                            cUpdate.Conditions.Add("APP_ID" , ca.APP_ID     , Database.ItemType.Identity);
+                            cUpdate.Conditions.Add("ISS_ID" , issuer.ISS_ID , Database.ItemType.Decimal);
+                            cUpdate.Conditions.Add("USR_ID" , USR_ID        , Database.ItemType.Decimal);
+                            cUpdate.Conditions.Add("CD_ID"  , design.CD_ID  , Database.ItemType.Decimal);
+                            cUpdate.Conditions.Add("CRD_SNR", CRD_SNR       , Database.ItemType.Decimal);
+                            cUpdate.Conditions.Add("APP_ID" , ca.APP_ID     , Database.ItemType.Decimal);
 
                     string sQueryStatus = 
                         @"SELECT CRDUSRAPP.CRDUSRAPP_STATUS 
@@ -342,12 +342,12 @@ namespace CYREVIA.Mercury.Library.Class
                                 StatusType statusReturned = (StatusType)Convert.ToChar(oSqlStatus.ExecuteScalar().ToString());
                     if (statusReturned == StatusType.Waiting || statusReturned == StatusType.DisabledPT)
                             {
-                                if (ca.TG_ID != 0) cUpdate.Fields.Add("TG_ID", ca.TG_ID, Database.ItemType.Identity);
-                                else cUpdate.Fields.Add("TG_ID", null, Database.ItemType.Identity);
-                                if (ca.PUT_ID != -1) cUpdate.Fields.Add("PUT_ID", ca.PUT_ID, Database.ItemType.Identity);
-                                else cUpdate.Fields.Add("PUT_ID", null, Database.ItemType.Identity);
-                                if (ca.VT_ID != 0) cUpdate.Fields.Add("VT_ID", ca.VT_ID, Database.ItemType.Identity);
-                                else cUpdate.Fields.Add("VT_ID", null, Database.ItemType.Identity);
+                                if (ca.TG_ID != 0) cUpdate.Fields.Add("TG_ID", ca.TG_ID, Database.ItemType.Decimal);
+                                else cUpdate.Fields.Add("TG_ID", null, Database.ItemType.Decimal);
+                                if (ca.PUT_ID != -1) cUpdate.Fields.Add("PUT_ID", ca.PUT_ID, Database.ItemType.Decimal);
+                                else cUpdate.Fields.Add("PUT_ID", null, Database.ItemType.Decimal);
+                                if (ca.VT_ID != 0) cUpdate.Fields.Add("VT_ID", ca.VT_ID, Database.ItemType.Decimal);
+                                else cUpdate.Fields.Add("VT_ID", null, Database.ItemType.Decimal);
 
                                 if (ca.dtBegin != DateTime.MinValue)cUpdate.Fields.Add("CRDUSRAPP_VALSTADATE", ca.dtBegin, Database.ItemType.Date);
                                 else                                cUpdate.Fields.Add("CRDUSRAPP_VALSTADATE", null , Database.ItemType.Date);
@@ -356,14 +356,14 @@ namespace CYREVIA.Mercury.Library.Class
                                 else                                cUpdate.Fields.Add("CRDUSRAPP_VALENDDATE", null, Database.ItemType.Date);
                                 
 
-                                if (ca.PERUSELIMIT != -1) cUpdate.Fields.Add("CRDUSRAPP_PERUSELIMIT", ca.PERUSELIMIT, Database.ItemType.Identity);
-                                else cUpdate.Fields.Add("CRDUSRAPP_PERUSELIMIT", null, Database.ItemType.Identity);
+                                if (ca.PERUSELIMIT != -1) cUpdate.Fields.Add("CRDUSRAPP_PERUSELIMIT", ca.PERUSELIMIT, Database.ItemType.Decimal);
+                                else cUpdate.Fields.Add("CRDUSRAPP_PERUSELIMIT", null, Database.ItemType.Decimal);
                                 
-                                if (ca.VALDATEQTY != -1 ) cUpdate.Fields.Add("CRDUSRAPP_VALDATEQTY", ca.VALDATEQTY , Database.ItemType.Identity);
-                                else cUpdate.Fields.Add("CRDUSRAPP_VALDATEQTY", null, Database.ItemType.Identity);
+                                if (ca.VALDATEQTY != -1 ) cUpdate.Fields.Add("CRDUSRAPP_VALDATEQTY", ca.VALDATEQTY , Database.ItemType.Decimal);
+                                else cUpdate.Fields.Add("CRDUSRAPP_VALDATEQTY", null, Database.ItemType.Decimal);
                                 
                                 if (ca.Status != StatusType.InHotlist && ca.Status != StatusType.Enabled)  cUpdate.Fields.Add("CRDUSRAPP_STATUS"   , ((char)ca.Status).ToString() , Database.ItemType.Text);
-                                if (ca.DS_ID != -1)  cUpdate.Fields.Add("DS_ID", ca.DS_ID, Database.ItemType.Identity);
+                                if (ca.DS_ID != -1)  cUpdate.Fields.Add("DS_ID", ca.DS_ID, Database.ItemType.Decimal);
 
                                 cUpdate.Execute(tTransaction);
                             }
@@ -381,9 +381,9 @@ namespace CYREVIA.Mercury.Library.Class
                                     cUpdate.Fields.Add("CRD_UPDATESTATUS", "U", Database.ItemType.Text);
                                     cUpdate.Condition = " WHERE ISS_ID = <<ISS_ID AND CD_ID = <<CD_ID AND CRD_SNR = <<CRD_SNR";
 
-                                    cUpdate.Conditions.Add("ISS_ID", issuer.ISS_ID, Database.ItemType.Identity);
-                                    cUpdate.Conditions.Add("CD_ID", design.CD_ID, Database.ItemType.Identity);
-                                    cUpdate.Conditions.Add("CRD_SNR", CRD_SNR, Database.ItemType.Identity);
+                                    cUpdate.Conditions.Add("ISS_ID", issuer.ISS_ID, Database.ItemType.Decimal);
+                                    cUpdate.Conditions.Add("CD_ID", design.CD_ID, Database.ItemType.Decimal);
+                                    cUpdate.Conditions.Add("CRD_SNR", CRD_SNR, Database.ItemType.Decimal);
                                     cUpdate.Execute(tTransaction);
                                 } else 
                                     if (bCardUpdate)
@@ -399,7 +399,7 @@ namespace CYREVIA.Mercury.Library.Class
                             {
                                 // Calcula data de reativacao
                                 Database.SelectCommand cHotlistR = new Database.SelectCommand(gQueryHotlistReason);
-                                cHotlistR.Fields.Add("HLR_ID", ca.HLR_ID, Database.ItemType.Identity);
+                                cHotlistR.Fields.Add("HLR_ID", ca.HLR_ID, Database.ItemType.Decimal);
 
                                 DataRow rHotlist = cHotlistR.ReturnDataRow(tTransaction);
                                 DateTime? reactivationDate = null;
@@ -415,14 +415,14 @@ namespace CYREVIA.Mercury.Library.Class
                                 }
 
                                 Database.SelectCommand cHotlistX = new Database.SelectCommand(gQueryCountHotlist);
-                                cHotlistX.Fields.Add("ISS_ID"    , Issuer.ISS_ID, Database.ItemType.Identity);
-                                cHotlistX.Fields.Add("CD_ID"     , design.CD_ID, Database.ItemType.Identity);
-                                cHotlistX.Fields.Add("CRD_SNR"   , CRD_SNR, Database.ItemType.Identity);
-                                cHotlistX.Fields.Add("USR_ID"    , this.USR_ID, Database.ItemType.Identity);
-                                cHotlistX.Fields.Add("CI_ID"     , dCIId, Database.ItemType.Identity);
-                                cHotlistX.Fields.Add("APP_ISS_ID", idIssuer, Database.ItemType.Identity);
-                                cHotlistX.Fields.Add("APP_ID"    , ca.APP_ID, Database.ItemType.Identity);
-                                cHotlistX.Fields.Add("CIAPP_SEQNBR", ca.CIAPP_SEQNBR, Database.ItemType.Identity);
+                                cHotlistX.Fields.Add("ISS_ID"    , Issuer.ISS_ID, Database.ItemType.Decimal);
+                                cHotlistX.Fields.Add("CD_ID"     , design.CD_ID, Database.ItemType.Decimal);
+                                cHotlistX.Fields.Add("CRD_SNR"   , CRD_SNR, Database.ItemType.Decimal);
+                                cHotlistX.Fields.Add("USR_ID"    , this.USR_ID, Database.ItemType.Decimal);
+                                cHotlistX.Fields.Add("CI_ID"     , dCIId, Database.ItemType.Decimal);
+                                cHotlistX.Fields.Add("APP_ISS_ID", idIssuer, Database.ItemType.Decimal);
+                                cHotlistX.Fields.Add("APP_ID"    , ca.APP_ID, Database.ItemType.Decimal);
+                                cHotlistX.Fields.Add("CIAPP_SEQNBR", ca.CIAPP_SEQNBR, Database.ItemType.Decimal);
 
                                 int CountHotlistHistory = Convert.ToInt32(cHotlistX.ReturnScalar(tTransaction));
 
@@ -432,15 +432,15 @@ namespace CYREVIA.Mercury.Library.Class
                                     //   Inclundo na Hotlist    
                                     //==========================
                                     cInsert = new Database.InsertCommand("HOTLISTAPPLICATIONS");
-                                    cInsert.Fields.Add("ISS_ID"            , this.Issuer.ISS_ID    , Database.ItemType.Identity); 
-                                    cInsert.Fields.Add("CD_ID"             , design.CD_ID          , Database.ItemType.Identity);
-                                    cInsert.Fields.Add("CRD_SNR"           , CRD_SNR               , Database.ItemType.Identity);
-                                    cInsert.Fields.Add("USR_ID"            , this.USR_ID           , Database.ItemType.Identity);
-                                    cInsert.Fields.Add("CI_ID"             , dCIId                 , Database.ItemType.Identity);
-                                    cInsert.Fields.Add("APP_ISS_ID"        , ca.ISS_ID             , Database.ItemType.Identity);
-                                    cInsert.Fields.Add("APP_ID"            , ca.APP_ID             , Database.ItemType.Identity);
-                                    cInsert.Fields.Add("CIAPP_SEQNBR"      , ca.CIAPP_SEQNBR       , Database.ItemType.Identity);
-                                    cInsert.Fields.Add("HLR_ID"            , ca.HLR_ID             , Database.ItemType.Identity);
+                                    cInsert.Fields.Add("ISS_ID"            , this.Issuer.ISS_ID    , Database.ItemType.Decimal); 
+                                    cInsert.Fields.Add("CD_ID"             , design.CD_ID          , Database.ItemType.Decimal);
+                                    cInsert.Fields.Add("CRD_SNR"           , CRD_SNR               , Database.ItemType.Decimal);
+                                    cInsert.Fields.Add("USR_ID"            , this.USR_ID           , Database.ItemType.Decimal);
+                                    cInsert.Fields.Add("CI_ID"             , dCIId                 , Database.ItemType.Decimal);
+                                    cInsert.Fields.Add("APP_ISS_ID"        , ca.ISS_ID             , Database.ItemType.Decimal);
+                                    cInsert.Fields.Add("APP_ID"            , ca.APP_ID             , Database.ItemType.Decimal);
+                                    cInsert.Fields.Add("CIAPP_SEQNBR"      , ca.CIAPP_SEQNBR       , Database.ItemType.Decimal);
+                                    cInsert.Fields.Add("HLR_ID"            , ca.HLR_ID             , Database.ItemType.Decimal);
                                     cInsert.Fields.Add("HLA_DATE"          , DateTime.Now          , Database.ItemType.Date);
                                     cInsert.Fields.Add("HLA_STATUS"        , "A"                   , Database.ItemType.Text);
                                     cInsert.Fields.Add("HLA_REGDATE"       , DateTime.Now          , Database.ItemType.Date);
@@ -455,7 +455,7 @@ namespace CYREVIA.Mercury.Library.Class
                                     //=============================
                                     cUpdate = new Database.UpdateCommand("HOTLISTAPPLICATIONS");  
                                     cUpdate.Fields.Add("HLA_STATUS", "A", Database.ItemType.Text);  
-                                    cUpdate.Fields.Add("HLR_ID", ca.HLR_ID, Database.ItemType.Identity);   
+                                    cUpdate.Fields.Add("HLR_ID", ca.HLR_ID, Database.ItemType.Decimal);   
                                     cUpdate.Fields.Add("HLA_REACTIVATIONDATE", reactivationDate, Database.ItemType.Date);  
                                     cUpdate.Fields.Add("HLA_REGDATE", DateTime.Now, Database.ItemType.Date); 
                                     cUpdate.Fields.Add("HLA_REGUSER", this.REGUSER, Database.ItemType.Text); 
@@ -469,14 +469,14 @@ namespace CYREVIA.Mercury.Library.Class
                                                          AND APP_ISS_ID = <<APP_ISS_ID 
                                                          AND APP_ID = <<APP_ID 
                                                          AND CIAPP_SEQNBR = <<CIAPP_SEQNBR";
-                                    cUpdate.Conditions.Add("ISS_ID", this.Issuer.ISS_ID  , Database.ItemType.Identity); 
-                                    cUpdate.Conditions.Add("CD_ID", design.CD_ID         , Database.ItemType.Identity); 
-                                    cUpdate.Conditions.Add("CRD_SNR", CRD_SNR            , Database.ItemType.Identity); 
-                                    cUpdate.Conditions.Add("USR_ID", this.USR_ID         , Database.ItemType.Identity); 
-                                    cUpdate.Conditions.Add("CI_ID", dCIId                , Database.ItemType.Identity); 
-                                    cUpdate.Conditions.Add("APP_ISS_ID", idIssuer      , Database.ItemType.Identity); 
-                                    cUpdate.Conditions.Add("APP_ID", ca.APP_ID           , Database.ItemType.Identity); 
-                                    cUpdate.Conditions.Add("CIAPP_SEQNBR", ca.CIAPP_SEQNBR, Database.ItemType.Identity);
+                                    cUpdate.Conditions.Add("ISS_ID", this.Issuer.ISS_ID  , Database.ItemType.Decimal); 
+                                    cUpdate.Conditions.Add("CD_ID", design.CD_ID         , Database.ItemType.Decimal); 
+                                    cUpdate.Conditions.Add("CRD_SNR", CRD_SNR            , Database.ItemType.Decimal); 
+                                    cUpdate.Conditions.Add("USR_ID", this.USR_ID         , Database.ItemType.Decimal); 
+                                    cUpdate.Conditions.Add("CI_ID", dCIId                , Database.ItemType.Decimal); 
+                                    cUpdate.Conditions.Add("APP_ISS_ID", idIssuer      , Database.ItemType.Decimal); 
+                                    cUpdate.Conditions.Add("APP_ID", ca.APP_ID           , Database.ItemType.Decimal); 
+                                    cUpdate.Conditions.Add("CIAPP_SEQNBR", ca.CIAPP_SEQNBR, Database.ItemType.Decimal);
                                     cUpdate.Execute(tTransaction);
                                 }
                             }
@@ -513,14 +513,14 @@ namespace CYREVIA.Mercury.Library.Class
                                                          AND APP_ISS_ID = <<APP_ISS_ID 
                                                          AND APP_ID = <<APP_ID 
                                                          AND CIAPP_SEQNBR = <<CIAPP_SEQNBR"; 
-                                cUpdate.Conditions.Add("ISS_ID", this.Issuer.ISS_ID, Database.ItemType.Identity); 
-                                cUpdate.Conditions.Add("CD_ID", design.CD_ID, Database.ItemType.Identity); 
-                                cUpdate.Conditions.Add("CRD_SNR", CRD_SNR, Database.ItemType.Identity); 
-                                cUpdate.Conditions.Add("USR_ID", this.USR_ID, Database.ItemType.Identity); 
-                                cUpdate.Conditions.Add("CI_ID", dCIId, Database.ItemType.Identity); 
-                                cUpdate.Conditions.Add("APP_ISS_ID", idIssuer , Database.ItemType.Identity); 
-                                cUpdate.Conditions.Add("APP_ID", ca.APP_ID, Database.ItemType.Identity); 
-                                cUpdate.Conditions.Add("CIAPP_SEQNBR", ca.CIAPP_SEQNBR, Database.ItemType.Identity);
+                                cUpdate.Conditions.Add("ISS_ID", this.Issuer.ISS_ID, Database.ItemType.Decimal); 
+                                cUpdate.Conditions.Add("CD_ID", design.CD_ID, Database.ItemType.Decimal); 
+                                cUpdate.Conditions.Add("CRD_SNR", CRD_SNR, Database.ItemType.Decimal); 
+                                cUpdate.Conditions.Add("USR_ID", this.USR_ID, Database.ItemType.Decimal); 
+                                cUpdate.Conditions.Add("CI_ID", dCIId, Database.ItemType.Decimal); 
+                                cUpdate.Conditions.Add("APP_ISS_ID", idIssuer , Database.ItemType.Decimal); 
+                                cUpdate.Conditions.Add("APP_ID", ca.APP_ID, Database.ItemType.Decimal); 
+                                cUpdate.Conditions.Add("CIAPP_SEQNBR", ca.CIAPP_SEQNBR, Database.ItemType.Decimal);
                                 cUpdate.Execute(tTransaction);
                             }
                         }
@@ -630,13 +630,13 @@ namespace CYREVIA.Mercury.Library.Class
                                 {
                                     cInsertAppLine = new Database.InsertCommand("CARDIMAGESXAPPSXLINEMT");
 
-                                    cInsertAppLine.Fields.Add("USR_ID", USR_ID, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("CI_ID", dCIId, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("ISS_ID", idIssuer, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("APP_ID", ca.APP_ID, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("CIAPP_SEQNBR", iSeqnbr, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("LM_ID",        lm.LM_ID, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("CIAPPLM_SEQNBR", linePhysicalSeq, Database.ItemType.Identity);
+                                    cInsertAppLine.Fields.Add("USR_ID", USR_ID, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("CI_ID", dCIId, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("ISS_ID", idIssuer, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("APP_ID", ca.APP_ID, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("CIAPP_SEQNBR", iSeqnbr, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("LM_ID",        lm.LM_ID, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("CIAPPLM_SEQNBR", linePhysicalSeq, Database.ItemType.Decimal);
                                     cInsertAppLine.Fields.Add("CIAPPLM_STATUS", "A", Database.ItemType.Text);
                                     cInsertAppLine.Fields.Add("CIAPPLM_REGDATE", REGDATE, Database.ItemType.Date);
                                     cInsertAppLine.Fields.Add("CIAPPLM_REGUSER", REGUSER, Database.ItemType.Text);
@@ -766,16 +766,16 @@ namespace CYREVIA.Mercury.Library.Class
                                     bHaveUpdate = true;
                                     cInsertAppLine = new Database.InsertCommand("CARDSXAPPSXLINEMT");
 
-                                    cInsertAppLine.Fields.Add("ISS_ID", issuer.ISS_ID, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("CD_ID", design.CD_ID, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("CRD_SNR", CRD_SNR, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("USR_ID", USR_ID, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("CI_ID", dCIId, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("APP_ISS_ID", idIssuer, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("APP_ID", ca.APP_ID, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("CIAPP_SEQNBR", iSeqnbr, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("LM_ID", lm.LM_ID, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("CRDAPPLM_SEQNBR", linePhysicalSeq, Database.ItemType.Identity);
+                                    cInsertAppLine.Fields.Add("ISS_ID", issuer.ISS_ID, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("CD_ID", design.CD_ID, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("CRD_SNR", CRD_SNR, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("USR_ID", USR_ID, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("CI_ID", dCIId, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("APP_ISS_ID", idIssuer, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("APP_ID", ca.APP_ID, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("CIAPP_SEQNBR", iSeqnbr, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("LM_ID", lm.LM_ID, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("CRDAPPLM_SEQNBR", linePhysicalSeq, Database.ItemType.Decimal);
                                     cInsertAppLine.Fields.Add("CRDAPPLM_STATUS", "T", Database.ItemType.Text);
                                     cInsertAppLine.Fields.Add("CRDAPPLM_REGDATE", REGDATE, Database.ItemType.Date);
                                     cInsertAppLine.Fields.Add("CRDAPPLM_REGUSER", REGUSER, Database.ItemType.Text);
@@ -917,13 +917,13 @@ namespace CYREVIA.Mercury.Library.Class
                                     bHaveUpdate = true;
                                     cInsertAppLine = new Database.InsertCommand("CARDIMAGESXAPPSXLINEGROUPS");
 
-                                    cInsertAppLine.Fields.Add("USR_ID", USR_ID, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("CI_ID", dCIId, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("ISS_ID", idIssuer, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("APP_ID", ca.APP_ID, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("CIAPP_SEQNBR", iSeqnbr, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("LG_ID", lg.LG_ID, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("CIAPPLG_SEQNBR", linePhysicalSeq, Database.ItemType.Identity);
+                                    cInsertAppLine.Fields.Add("USR_ID", USR_ID, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("CI_ID", dCIId, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("ISS_ID", idIssuer, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("APP_ID", ca.APP_ID, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("CIAPP_SEQNBR", iSeqnbr, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("LG_ID", lg.LG_ID, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("CIAPPLG_SEQNBR", linePhysicalSeq, Database.ItemType.Decimal);
                                     cInsertAppLine.Fields.Add("CIAPPLG_STATUS", "A", Database.ItemType.Text);
                                     cInsertAppLine.Fields.Add("CIAPPLG_REGDATE", REGDATE, Database.ItemType.Date);
                                     cInsertAppLine.Fields.Add("CIAPPLG_REGUSER", REGUSER, Database.ItemType.Text);
@@ -1047,16 +1047,16 @@ namespace CYREVIA.Mercury.Library.Class
 
                                     cInsertAppLine = new Database.InsertCommand("CARDSXAPPSXLINEGROUPS");
 
-                                    cInsertAppLine.Fields.Add("ISS_ID", issuer.ISS_ID, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("CD_ID", design.CD_ID, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("CRD_SNR", CRD_SNR, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("USR_ID", USR_ID, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("CI_ID", dCIId, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("APP_ISS_ID", idIssuer, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("APP_ID", ca.APP_ID, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("CIAPP_SEQNBR", iSeqnbr, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("LG_ID", lg.LG_ID, Database.ItemType.Identity);
-                                    cInsertAppLine.Fields.Add("CRDAPPLG_SEQNBR", linePhysicalSeq, Database.ItemType.Identity);
+                                    cInsertAppLine.Fields.Add("ISS_ID", issuer.ISS_ID, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("CD_ID", design.CD_ID, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("CRD_SNR", CRD_SNR, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("USR_ID", USR_ID, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("CI_ID", dCIId, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("APP_ISS_ID", idIssuer, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("APP_ID", ca.APP_ID, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("CIAPP_SEQNBR", iSeqnbr, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("LG_ID", lg.LG_ID, Database.ItemType.Decimal);
+                                    cInsertAppLine.Fields.Add("CRDAPPLG_SEQNBR", linePhysicalSeq, Database.ItemType.Decimal);
                                     cInsertAppLine.Fields.Add("CRDAPPLG_STATUS", "T", Database.ItemType.Text);
                                     cInsertAppLine.Fields.Add("CRDAPPLG_REGDATE", REGDATE, Database.ItemType.Date);
                                     cInsertAppLine.Fields.Add("CRDAPPLG_REGUSER", REGUSER, Database.ItemType.Text);
@@ -1099,11 +1099,11 @@ namespace CYREVIA.Mercury.Library.Class
 
                             cUpdate.Condition = "WHERE ISS_ID = <<ISS_ID AND USR_ID = <<USR_ID AND CD_ID = <<CD_ID AND CRD_SNR = <<CRD_SNR AND APP_ID = <<APP_ID";
 
-                            cUpdate.Conditions.Add("ISS_ID", issuer.ISS_ID, Database.ItemType.Identity);
-                            cUpdate.Conditions.Add("USR_ID", USR_ID, Database.ItemType.Identity);
-                            cUpdate.Conditions.Add("CD_ID", design.CD_ID, Database.ItemType.Identity);
-                            cUpdate.Conditions.Add("CRD_SNR", CRD_SNR, Database.ItemType.Identity);
-                            cUpdate.Conditions.Add("APP_ID", ca.APP_ID, Database.ItemType.Identity);
+                            cUpdate.Conditions.Add("ISS_ID", issuer.ISS_ID, Database.ItemType.Decimal);
+                            cUpdate.Conditions.Add("USR_ID", USR_ID, Database.ItemType.Decimal);
+                            cUpdate.Conditions.Add("CD_ID", design.CD_ID, Database.ItemType.Decimal);
+                            cUpdate.Conditions.Add("CRD_SNR", CRD_SNR, Database.ItemType.Decimal);
+                            cUpdate.Conditions.Add("APP_ID", ca.APP_ID, Database.ItemType.Decimal);
                             cUpdate.Fields.Add("CRDUSRAPP_UPDATESTATUS", "U", Database.ItemType.Text);
                             cUpdate.Execute(tTransaction);
 
@@ -1111,9 +1111,9 @@ namespace CYREVIA.Mercury.Library.Class
                             cUpdate.Fields.Add("CRD_UPDATESTATUS", "U", Database.ItemType.Text);
                             cUpdate.Condition = " WHERE ISS_ID = <<ISS_ID AND CD_ID = <<CD_ID AND CRD_SNR = <<CRD_SNR";
 
-                            cUpdate.Conditions.Add("ISS_ID", issuer.ISS_ID, Database.ItemType.Identity);
-                            cUpdate.Conditions.Add("CD_ID", design.CD_ID, Database.ItemType.Identity);
-                            cUpdate.Conditions.Add("CRD_SNR", CRD_SNR, Database.ItemType.Identity);
+                            cUpdate.Conditions.Add("ISS_ID", issuer.ISS_ID, Database.ItemType.Decimal);
+                            cUpdate.Conditions.Add("CD_ID", design.CD_ID, Database.ItemType.Decimal);
+                            cUpdate.Conditions.Add("CRD_SNR", CRD_SNR, Database.ItemType.Decimal);
                             cUpdate.Execute(tTransaction);
                         }
                     }

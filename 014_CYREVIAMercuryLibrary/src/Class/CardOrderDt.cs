@@ -233,10 +233,10 @@ namespace CYREVIA.Mercury.Library.Class
                 InsertCommand _InsertCommand = new InsertCommand("CARDORDERDT");
                 _InsertCommand.Fields.Add("COM_ID", COM_ID, ItemType.Numeric);
                 _InsertCommand.Fields.Add("COM_SEQNBR", COM_SEQNBR, ItemType.Numeric);
-                _InsertCommand.Fields.Add("COD_STATUS", COD_STATUS, ItemType.Alphanumeric);
+                _InsertCommand.Fields.Add("COD_STATUS", COD_STATUS, ItemType.String);
                 _InsertCommand.Fields.Add("RI_ID", RI_ID, ItemType.Numeric);
-                _InsertCommand.Fields.Add("COD_REGDATE", COD_REGDATE, ItemType.DateTimeWithoutMilisecond);
-                _InsertCommand.Fields.Add("COD_REGUSER", COD_REGUSER, ItemType.Alphanumeric);
+                _InsertCommand.Fields.Add("COD_REGDATE", COD_REGDATE, ItemType.Date);
+                _InsertCommand.Fields.Add("COD_REGUSER", COD_REGUSER, ItemType.String);
                 _InsertCommand.Fields.Add("COD_VALUE", COD_VALUE, ItemType.Numeric);
                 _InsertCommand.Execute(DataBase.Instance.CreateDatabase());
             }
@@ -256,10 +256,10 @@ namespace CYREVIA.Mercury.Library.Class
                 // The command is built but never executed, and COM_SEQNBR is added twice.
                 UpdateCommand _UpdateCommand = new UpdateCommand("CARDORDERDT");
                 _UpdateCommand.Fields.Add("COM_SEQNBR", COM_SEQNBR, ItemType.Numeric);
-                _UpdateCommand.Fields.Add("COD_STATUS", COD_STATUS, ItemType.Alphanumeric);
+                _UpdateCommand.Fields.Add("COD_STATUS", COD_STATUS, ItemType.String);
                 _UpdateCommand.Fields.Add("RI_ID", RI_ID, ItemType.Numeric);
-                _UpdateCommand.Fields.Add("COD_REGDATE", COD_REGDATE, ItemType.DateTimeWithoutMilisecond);
-                _UpdateCommand.Fields.Add("COD_REGUSER", COD_REGUSER, ItemType.Alphanumeric);
+                _UpdateCommand.Fields.Add("COD_REGDATE", COD_REGDATE, ItemType.Date);
+                _UpdateCommand.Fields.Add("COD_REGUSER", COD_REGUSER, ItemType.String);
                 _UpdateCommand.Fields.Add("COD_VALUE", COD_VALUE, ItemType.Numeric);
                 _UpdateCommand.Fields.Add("COM_SEQNBR", COM_SEQNBR, ItemType.Numeric);
             }

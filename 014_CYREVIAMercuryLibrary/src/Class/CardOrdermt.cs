@@ -1065,8 +1065,8 @@ namespace CYREVIA.Mercury.Library.Class
 
                 // A non-empty name matches anywhere in USR_NAME, upper-cased. The stored names
                 // must therefore be upper case to match.
-                if (!String.IsNullOrEmpty(pUsrName)) select.Fields.Add(UserTd._USR_NAME.Name, "%" + pUsrName.ToUpper() + "%", ItemType.StringChar);
-                else select.Fields.Add(UserTd._USR_NAME.Name, DBNull.Value, ItemType.StringChar);
+                if (!String.IsNullOrEmpty(pUsrName)) select.Fields.Add(UserTd._USR_NAME.Name, "%" + pUsrName.ToUpper() + "%", ItemType.String);
+                else select.Fields.Add(UserTd._USR_NAME.Name, DBNull.Value, ItemType.String);
 
                 results = select.ReturnData
                                 (
@@ -1237,7 +1237,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // inserted with COM_SEQNBR + 1 and status 'Q'. Its lines are re-inserted from the
                 // previous sequence number. All of it runs in one transaction, so a failure rolls
                 // back every step.
-                uc.Fields.Add("COM_RECSTAT", "I", ItemType.StringChar);
+                uc.Fields.Add("COM_RECSTAT", "I", ItemType.String);
                 uc.Condition = @"WHERE COM_ID = <<COM_ID";
                 uc.Conditions.Add("COM_ID", COM_ID);
                 uc.Execute(tran);

@@ -492,10 +492,10 @@ namespace CYREVIA.Mercury.Library.Class
                                 UPDCOMCRDAPPSR = new UpdateCommand("CARDSXAPPSXSCHEDULERESTR");
                                 // Clears the pending-change mark and sets the card row back to
                                 // "T".
-                                UPDCOMCRDAPPSR.Fields.Add("CRDAPPSR_UPDATESTATUS", (object)null, ItemType.Literal);
-                                UPDCOMCRDAPPSR.Fields.Add("CRDAPPSR_STATUS", "T", ItemType.Literal);
-                                UPDCOMCRDAPPSR.Fields.Add("CRDAPPSR_REGDATE", DateTime.Now, ItemType.DateSql);
-                                UPDCOMCRDAPPSR.Fields.Add("CRDAPPSR_REGUSER", pREGUSER, ItemType.Literal);
+                                UPDCOMCRDAPPSR.Fields.Add("CRDAPPSR_UPDATESTATUS", (object)null, ItemType.String);
+                                UPDCOMCRDAPPSR.Fields.Add("CRDAPPSR_STATUS", "T", ItemType.String);
+                                UPDCOMCRDAPPSR.Fields.Add("CRDAPPSR_REGDATE", DateTime.Now, ItemType.Date);
+                                UPDCOMCRDAPPSR.Fields.Add("CRDAPPSR_REGUSER", pREGUSER, ItemType.String);
                                 UPDCOMCRDAPPSR.Condition = @"WHERE USR_ID = <<USR_ID AND 
 															     CI_ID = <<CI_ID AND 
 															     ISS_ID  = <<ISS_ID  AND 
@@ -513,7 +513,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 UPDCOMCRDAPPSR.Execute(EXTransaction);
 
                                 UPDCOMCIAPPSR = new UpdateCommand("CARDIMAGESXAPPSXSCHEDULERESTR");
-                                UPDCOMCIAPPSR.Fields.Add("CIAPPSR_STATUS", 'A', ItemType.Literal);
+                                UPDCOMCIAPPSR.Fields.Add("CIAPPSR_STATUS", 'A', ItemType.String);
                                 UPDCOMCIAPPSR.Fields.Add("CIAPPSR_REGDATE", DateTime.Now);
                                 UPDCOMCIAPPSR.Fields.Add("CIAPPSR_REGUSER", pREGUSER);
                                 UPDCOMCIAPPSR.Condition = @"WHERE USR_ID = <<USR_ID AND 
@@ -605,14 +605,14 @@ namespace CYREVIA.Mercury.Library.Class
                                 if (pScheduleRestrictionVersion >= 2)
                                 {
                                     UPDCOMCRDAPPSR = new UpdateCommand("CARDSXAPPSXSCHEDRESTRINFO");
-                                    UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_USELIMIT", Row["CIAPPSRI_USELIMIT"], ItemType.Parameter);
-                                    UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_LGID1", Row["CIAPPSRI_LGID1"], ItemType.Parameter);
-                                    UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_LGID2", Row["CIAPPSRI_LGID2"], ItemType.Parameter);
+                                    UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_USELIMIT", Row["CIAPPSRI_USELIMIT"], ItemType.Decimal);
+                                    UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_LGID1", Row["CIAPPSRI_LGID1"], ItemType.Decimal);
+                                    UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_LGID2", Row["CIAPPSRI_LGID2"], ItemType.Decimal);
                                     // This marks "U" for every card status except "T", which is
                                     // wider than the insert branch above, where only "A" gets the
                                     // mark.
-                                    UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_UPDATESTATUS", CRD_STATUS == "T" ? (string)null : "U", ItemType.Literal);
-                                    UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_STATUS", "T", ItemType.Literal);
+                                    UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_UPDATESTATUS", CRD_STATUS == "T" ? (string)null : "U", ItemType.String);
+                                    UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_STATUS", "T", ItemType.String);
                                     UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_REGDATE", DateTime.Now);
                                     UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_REGUSER", pREGUSER);
                                     UPDCOMCRDAPPSR.Condition = @"WHERE USR_ID = <<USR_ID AND 
@@ -630,10 +630,10 @@ namespace CYREVIA.Mercury.Library.Class
                                     UPDCOMCRDAPPSR.Execute(EXTransaction);
 
                                     UPDCOMCIAPPSR = new UpdateCommand("CARDIMAGESXAPPSXSCHEDRESTRINFO");
-                                    UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_USELIMIT", Row["CIAPPSRI_USELIMIT"], ItemType.Parameter);
-                                    UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_LGID1", Row["CIAPPSRI_LGID1"], ItemType.Parameter);
-                                    UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_LGID2", Row["CIAPPSRI_LGID2"], ItemType.Parameter);
-                                    UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_STATUS", 'A', ItemType.Literal);
+                                    UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_USELIMIT", Row["CIAPPSRI_USELIMIT"], ItemType.Decimal);
+                                    UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_LGID1", Row["CIAPPSRI_LGID1"], ItemType.Decimal);
+                                    UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_LGID2", Row["CIAPPSRI_LGID2"], ItemType.Decimal);
+                                    UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_STATUS", 'A', ItemType.String);
                                     UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_REGDATE", DateTime.Now);
                                     UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_REGUSER", pREGUSER);
                                     UPDCOMCIAPPSR.Condition = @"WHERE USR_ID = <<USR_ID AND 
@@ -691,7 +691,7 @@ namespace CYREVIA.Mercury.Library.Class
                             UPDCOMCRDAPPSR = new UpdateCommand("CARDSXAPPSXSCHEDULERESTR");
                             UPDCOMCRDAPPSR.Fields.Add("CRDAPPSR_UPDATESTATUS", "C");
                             UPDCOMCRDAPPSR.Fields.Add("CRDAPPSR_REGDATE", DateTime.Now);
-                            UPDCOMCRDAPPSR.Fields.Add("CRDAPPSR_REGUSER", pREGUSER, ItemType.Literal);
+                            UPDCOMCRDAPPSR.Fields.Add("CRDAPPSR_REGUSER", pREGUSER, ItemType.String);
                             // Only card rows still at "A" or "T" are flagged with "C". Rows in any
                             // other status are left untouched.
                             UPDCOMCRDAPPSR.Condition = @"WHERE ISS_ID = <<ISS_ID AND 
@@ -791,10 +791,10 @@ namespace CYREVIA.Mercury.Library.Class
                             {
                                 #region UPDCOMCRDAPPSR
                                 UPDCOMCRDAPPSR = new UpdateCommand("CARDSXAPPSXSCHEDRESTRINFO");
-                                UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_USELIMIT", Row["CIAPPSRI_USELIMIT"], ItemType.Parameter);
-                                UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_LGID1", Row["CIAPPSRI_LGID1"], ItemType.Parameter);
-                                UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_LGID2", Row["CIAPPSRI_LGID2"], ItemType.Parameter);
-                                UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_UPDATESTATUS", CRD_STATUS == "T" ? (string)null : "U", ItemType.Literal);
+                                UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_USELIMIT", Row["CIAPPSRI_USELIMIT"], ItemType.Decimal);
+                                UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_LGID1", Row["CIAPPSRI_LGID1"], ItemType.Decimal);
+                                UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_LGID2", Row["CIAPPSRI_LGID2"], ItemType.Decimal);
+                                UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_UPDATESTATUS", CRD_STATUS == "T" ? (string)null : "U", ItemType.String);
                                 UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_REGDATE", DateTime.Now);
                                 UPDCOMCRDAPPSR.Fields.Add("CRDAPPSRI_REGUSER", pREGUSER);
                                 UPDCOMCRDAPPSR.Condition = @"WHERE USR_ID = <<USR_ID AND 
@@ -816,10 +816,10 @@ namespace CYREVIA.Mercury.Library.Class
 
                             #region UPDCOMCIAPPSR
                             UPDCOMCIAPPSR = new UpdateCommand("CARDIMAGESXAPPSXSCHEDRESTRINFO");
-                            UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_USELIMIT", Row["CIAPPSRI_USELIMIT"], ItemType.Parameter);
-                            UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_LGID1", Row["CIAPPSRI_LGID1"], ItemType.Parameter);
-                            UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_LGID2", Row["CIAPPSRI_LGID2"], ItemType.Parameter);
-                            UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_STATUS", 'A', ItemType.Literal);
+                            UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_USELIMIT", Row["CIAPPSRI_USELIMIT"], ItemType.Decimal);
+                            UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_LGID1", Row["CIAPPSRI_LGID1"], ItemType.Decimal);
+                            UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_LGID2", Row["CIAPPSRI_LGID2"], ItemType.Decimal);
+                            UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_STATUS", 'A', ItemType.String);
                             UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_REGDATE", DateTime.Now);
                             UPDCOMCIAPPSR.Fields.Add("CIAPPSRI_REGUSER", pREGUSER);
                             UPDCOMCIAPPSR.Condition = @"WHERE USR_ID = <<USR_ID AND 

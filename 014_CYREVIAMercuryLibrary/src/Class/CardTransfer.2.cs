@@ -76,7 +76,7 @@ namespace CYREVIA.Mercury.Library.Class
                     lInsertCommand.Fields.Add("CT_ID", gCT_ID);
                     // Rows start in code "W" with status 0 and value 0; the credit amount is not
                     // set here.
-                    lInsertCommand.Fields.Add("CTS_CODE", "W", ItemType.STR);
+                    lInsertCommand.Fields.Add("CTS_CODE", "W", ItemType.String);
                     lInsertCommand.Fields.Add("CTT_ID", pTransferType);
                     lInsertCommand.Fields.Add("USR_ID_ORIG", OriginCard.USR_ID);
                     lInsertCommand.Fields.Add("CI_ID_ORIG", OriginCard.Image.CI_ID);
@@ -88,11 +88,11 @@ namespace CYREVIA.Mercury.Library.Class
                     lInsertCommand.Fields.Add("APP_ISS_ID_DST", drApp[TableDefinitions.ApplicationTd._ISS_ID.Name].ToString());
                     lInsertCommand.Fields.Add("APP_ID_DST", drApp[TableDefinitions.ApplicationTd._APP_ID.Name].ToString());
                     lInsertCommand.Fields.Add("CIAPP_SEQNBR_DST", lCIAPP_SEQNBR_DST);
-                    lInsertCommand.Fields.Add("CT_TRANSFERSTATUS", 0, ItemType.STR);
-                    lInsertCommand.Fields.Add("CT_TRANSFERDATE", DateTime.Now, ItemType.DTME);
+                    lInsertCommand.Fields.Add("CT_TRANSFERSTATUS", 0, ItemType.String);
+                    lInsertCommand.Fields.Add("CT_TRANSFERDATE", DateTime.Now, ItemType.Date);
                     lInsertCommand.Fields.Add("CT_TRANSFERVALUE", 0);
-                    lInsertCommand.Fields.Add("CT_REGDATE", DateTime.Now, ItemType.DTME);
-                    lInsertCommand.Fields.Add("CT_REGUSER", pREGUSER, ItemType.STR);
+                    lInsertCommand.Fields.Add("CT_REGDATE", DateTime.Now, ItemType.Date);
+                    lInsertCommand.Fields.Add("CT_REGUSER", pREGUSER, ItemType.String);
 
                     lInsertCommand.Execute(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
                 }
@@ -210,7 +210,7 @@ namespace CYREVIA.Mercury.Library.Class
                         objLG.Log("INSERINDO CREDITTRANSFER para a aplicação: " + drApp[TableDefinitions.ApplicationTd._APP_ID.Name].ToString(), lGuid);
                         lInsertCommand = new InsertCommand("CREDITTRANSFER");
                         lInsertCommand.Fields.Add("CT_ID", gCT_ID);
-                        lInsertCommand.Fields.Add("CTS_CODE", "W", ItemType.STR);
+                        lInsertCommand.Fields.Add("CTS_CODE", "W", ItemType.String);
                         lInsertCommand.Fields.Add("CTT_ID", pTransferType);
                         lInsertCommand.Fields.Add("USR_ID_ORIG", OriginCard.USR_ID);
                         lInsertCommand.Fields.Add("CI_ID_ORIG", OriginCard.Image.CI_ID);
@@ -222,11 +222,11 @@ namespace CYREVIA.Mercury.Library.Class
                         lInsertCommand.Fields.Add("APP_ISS_ID_DST", lISS_ID);
                         lInsertCommand.Fields.Add("APP_ID_DST", lAPP_ID);
                         lInsertCommand.Fields.Add("CIAPP_SEQNBR_DST", lCIAPP_SEQNBR_DST);
-                        lInsertCommand.Fields.Add("CT_TRANSFERSTATUS", 0, ItemType.STR);
-                        lInsertCommand.Fields.Add("CT_TRANSFERDATE", DateTime.Now, ItemType.DTME);
+                        lInsertCommand.Fields.Add("CT_TRANSFERSTATUS", 0, ItemType.String);
+                        lInsertCommand.Fields.Add("CT_TRANSFERDATE", DateTime.Now, ItemType.Date);
                         lInsertCommand.Fields.Add("CT_TRANSFERVALUE", 0);
-                        lInsertCommand.Fields.Add("CT_REGDATE", DateTime.Now, ItemType.DTME);
-                        lInsertCommand.Fields.Add("CT_REGUSER", pREGUSER, ItemType.STR);
+                        lInsertCommand.Fields.Add("CT_REGDATE", DateTime.Now, ItemType.Date);
+                        lInsertCommand.Fields.Add("CT_REGUSER", pREGUSER, ItemType.String);
 
                         // PRV_ID is written only for positive values, so the default -1 leaves the
                         // column out of the insert.
@@ -294,15 +294,15 @@ namespace CYREVIA.Mercury.Library.Class
                 // Dates go through ToString and back, so they depend on the current culture
                 // reading its own format. HLA_DATE and HLA_REGDATE must not be null, because an
                 // empty string does not convert.
-                lInsertCommand.Fields.Add("HLA_DATE", Convert.ToDateTime(dr["HLA_DATE"].ToString()), ItemType.DTME);
-                lInsertCommand.Fields.Add("HLA_STATUS", dr["HLA_STATUS"].ToString(), ItemType.STR);
-                lInsertCommand.Fields.Add("HLA_REGDATE", Convert.ToDateTime(dr["HLA_REGDATE"].ToString()), ItemType.DTME);
-                lInsertCommand.Fields.Add("HLA_REGUSER", pREGUSER, ItemType.STR);
+                lInsertCommand.Fields.Add("HLA_DATE", Convert.ToDateTime(dr["HLA_DATE"].ToString()), ItemType.Date);
+                lInsertCommand.Fields.Add("HLA_STATUS", dr["HLA_STATUS"].ToString(), ItemType.String);
+                lInsertCommand.Fields.Add("HLA_REGDATE", Convert.ToDateTime(dr["HLA_REGDATE"].ToString()), ItemType.Date);
+                lInsertCommand.Fields.Add("HLA_REGUSER", pREGUSER, ItemType.String);
                 // A null reactivation date turns into an empty string and is left out of the
                 // insert.
                 if (!String.IsNullOrEmpty(dr["HLA_REACTIVATIONDATE"].ToString()))
                 {
-                    lInsertCommand.Fields.Add("HLA_REACTIVATIONDATE", Convert.ToDateTime(dr["HLA_REACTIVATIONDATE"].ToString()), ItemType.DTME);
+                    lInsertCommand.Fields.Add("HLA_REACTIVATIONDATE", Convert.ToDateTime(dr["HLA_REACTIVATIONDATE"].ToString()), ItemType.Date);
                 }
                 if (pTransaction == null)
                     lInsertCommand.Execute(Instance.CreateDatabase());

@@ -243,40 +243,40 @@ namespace CYREVIA.Mercury.Library.Class
                                 csaAmountTransaction = Max.NextValue("CREDITSERIES", "CRS_CSAMTRANNBR", pTransaction, dbItens);
 
                                 UpdateCommand objUpdateCreditSeries = new UpdateCommand(DataBaseSchema.CreditSeriesTable);
-                                objUpdateCreditSeries.Fields.Add("CRS_CSAMTRANNBR", csaAmountTransaction, ItemType.Int32);
+                                objUpdateCreditSeries.Fields.Add("CRS_CSAMTRANNBR", csaAmountTransaction, ItemType.Decimal);
                                 objUpdateCreditSeries.Condition = " where crs_id = <<CRS_ID";
-                                objUpdateCreditSeries.Conditions.Add("CRS_ID", item.CRS_ID, ItemType.Int32);
+                                objUpdateCreditSeries.Conditions.Add("CRS_ID", item.CRS_ID, ItemType.Decimal);
                                 objUpdateCreditSeries.Execute(pTransaction);
 
                                 ///Insere a conta pai com as movimentações                                    
                                 InsertCommand objICreditSeries = new InsertCommand(DataBaseSchema.CreditSeriesAccountMasterTable);
-                                objICreditSeries.Fields.Add("CRS_ID", item.CRS_ID, ItemType.Int32);
-                                objICreditSeries.Fields.Add("CSAM_TRANNBR", csaAmountTransaction, ItemType.Int32);
+                                objICreditSeries.Fields.Add("CRS_ID", item.CRS_ID, ItemType.Decimal);
+                                objICreditSeries.Fields.Add("CSAM_TRANNBR", csaAmountTransaction, ItemType.Decimal);
                                 objICreditSeries.Fields.Add("CSAM_DATE", DateTime.Now, ItemType.Date);
-                                objICreditSeries.Fields.Add("CSAM_STATUS", "A", ItemType.AnsiString);
+                                objICreditSeries.Fields.Add("CSAM_STATUS", "A", ItemType.String);
                                 objICreditSeries.Fields.Add("CSAM_REGDATE", DateTime.Now, ItemType.Date);
-                                objICreditSeries.Fields.Add("CSAM_REGUSER", pREGUSER, ItemType.AnsiString);
+                                objICreditSeries.Fields.Add("CSAM_REGUSER", pREGUSER, ItemType.String);
                                 objICreditSeries.Execute(pTransaction);
                                 ///insere a conta detalhe
                                 InsertCommand objICreditSeriesAccountDetail = new InsertCommand(DataBaseSchema.CreditSeriesAccountDetailTable);
-                                objICreditSeriesAccountDetail.Fields.Add("CRS_ID", item.CRS_ID, ItemType.Int32);
-                                objICreditSeriesAccountDetail.Fields.Add("CSAM_TRANNBR", csaAmountTransaction, ItemType.Int32);
+                                objICreditSeriesAccountDetail.Fields.Add("CRS_ID", item.CRS_ID, ItemType.Decimal);
+                                objICreditSeriesAccountDetail.Fields.Add("CSAM_TRANNBR", csaAmountTransaction, ItemType.Decimal);
                                 // Each movement has exactly one detail line, so CSAD_SEQNBR is
                                 // fixed at 1. The card-account insert below repeats that 1 when
                                 // flagDistributionSeries is set.
-                                objICreditSeriesAccountDetail.Fields.Add("CSAD_SEQNBR", 1, ItemType.Int32);
-                                objICreditSeriesAccountDetail.Fields.Add("SAMTTP_ID", (int)CreditSeriesAccountTransactionType.TransferCard, ItemType.Int32);
-                                objICreditSeriesAccountDetail.Fields.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Int32);
-                                objICreditSeriesAccountDetail.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Int32);
+                                objICreditSeriesAccountDetail.Fields.Add("CSAD_SEQNBR", 1, ItemType.Decimal);
+                                objICreditSeriesAccountDetail.Fields.Add("SAMTTP_ID", (int)CreditSeriesAccountTransactionType.TransferCard, ItemType.Decimal);
+                                objICreditSeriesAccountDetail.Fields.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Decimal);
+                                objICreditSeriesAccountDetail.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Decimal);
                                 // The amount is stored in the same raw units as item.VALUE,
                                 // without the division by 100 used for order items.
-                                objICreditSeriesAccountDetail.Fields.Add("CSAD_AMOUNT", item.VALUE, ItemType.Int32);
-                                objICreditSeriesAccountDetail.Fields.Add("CSAD_CARDTYPE", (int)CreditSeriesAccountCardType.Full, ItemType.Int32);
-                                objICreditSeriesAccountDetail.Fields.Add("CSAD_CARDKEY1", OriginCard.Issuer.ISS_ID, ItemType.Int32);
-                                objICreditSeriesAccountDetail.Fields.Add("CSAD_CARDKEY2", OriginCard.Design.CD_ID, ItemType.Int32);
-                                objICreditSeriesAccountDetail.Fields.Add("CSAD_CARDKEY3", OriginCard.CRD_SNR, ItemType.Int32);
-                                objICreditSeriesAccountDetail.Fields.Add("CSAD_CRYPT_REC", "000000000000000000000000", ItemType.Int32);
-                                objICreditSeriesAccountDetail.Fields.Add("CSAD_CRYPT_SIGN", "000000000000", ItemType.Int32);
+                                objICreditSeriesAccountDetail.Fields.Add("CSAD_AMOUNT", item.VALUE, ItemType.Decimal);
+                                objICreditSeriesAccountDetail.Fields.Add("CSAD_CARDTYPE", (int)CreditSeriesAccountCardType.Full, ItemType.Decimal);
+                                objICreditSeriesAccountDetail.Fields.Add("CSAD_CARDKEY1", OriginCard.Issuer.ISS_ID, ItemType.Decimal);
+                                objICreditSeriesAccountDetail.Fields.Add("CSAD_CARDKEY2", OriginCard.Design.CD_ID, ItemType.Decimal);
+                                objICreditSeriesAccountDetail.Fields.Add("CSAD_CARDKEY3", OriginCard.CRD_SNR, ItemType.Decimal);
+                                objICreditSeriesAccountDetail.Fields.Add("CSAD_CRYPT_REC", "000000000000000000000000", ItemType.Decimal);
+                                objICreditSeriesAccountDetail.Fields.Add("CSAD_CRYPT_SIGN", "000000000000", ItemType.Decimal);
                                 objICreditSeriesAccountDetail.Execute(pTransaction);
 
                                 // This tells the card-account insert below to tag its row with
@@ -305,23 +305,23 @@ namespace CYREVIA.Mercury.Library.Class
                                     "\t\t\t\t\t\t\t\t\t\t    CRD_SNR = >>CRD_SNR";
 
                                 SelectCommand objNextApp = new SelectCommand(QUERYCIAPP_SEQNBR);
-                                objNextApp.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Int32);
-                                objNextApp.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Int32);
-                                objNextApp.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Int32);
+                                objNextApp.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Decimal);
+                                objNextApp.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Decimal);
+                                objNextApp.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Decimal);
                                 // This is the application sequence number of the origin card for
                                 // the item's origin application. The counter lookup and update
                                 // below are keyed on it.
                                 decimal ciapSequence = Convert.ToDecimal(objNextApp.ReturnScalar(pTransaction));
 
                                 SelectCommand objSCard = new SelectCommand(query);
-                                objSCard.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Int32);
-                                objSCard.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Int32);
-                                objSCard.Fields.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Int32);
-                                objSCard.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Int32);
-                                objSCard.Fields.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Int32);
-                                objSCard.Fields.Add("ISS_ID", OriginCard.Issuer.ISS_ID, ItemType.Int32);
-                                objSCard.Fields.Add("CD_ID", OriginCard.Design.CD_ID, ItemType.Int32);
-                                objSCard.Fields.Add("CRD_SNR", OriginCard.CRD_SNR, ItemType.Int32);
+                                objSCard.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Decimal);
+                                objSCard.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Decimal);
+                                objSCard.Fields.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Decimal);
+                                objSCard.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Decimal);
+                                objSCard.Fields.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Decimal);
+                                objSCard.Fields.Add("ISS_ID", OriginCard.Issuer.ISS_ID, ItemType.Decimal);
+                                objSCard.Fields.Add("CD_ID", OriginCard.Design.CD_ID, ItemType.Decimal);
+                                objSCard.Fields.Add("CRD_SNR", OriginCard.CRD_SNR, ItemType.Decimal);
 
                                 object returnCard = objSCard.ReturnScalar(pTransaction);
                                 // When there is no counter row or the counter is NULL, it is
@@ -338,7 +338,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 cardSequence += 1;
 
                                 UpdateCommand objUCard = new UpdateCommand(DataBaseSchema.CardSxUsersXApplicationsTable);
-                                objUCard.Fields.Add("CRDUSRAPP_CACSEQNBR", cardSequence, ItemType.Int32);
+                                objUCard.Fields.Add("CRDUSRAPP_CACSEQNBR", cardSequence, ItemType.Decimal);
                                 objUCard.Condition = " WHERE " +
                                             "\t\t\t\t\t\t\t\t\t\t\t    USR_ID = <<USR_ID\t\t\t\tAND " +
                                             "\t\t\t\t\t\t\t\t\t\t\t    CI_ID = <<CI_ID\t\t\t\t\tAND " +
@@ -348,14 +348,14 @@ namespace CYREVIA.Mercury.Library.Class
                                             "\t\t\t\t\t\t\t\t\t\t\t    ISS_ID = <<ISS_ID\t\t\t\tAND " +
                                             "\t\t\t\t\t\t\t\t\t\t\t    CD_ID = <<CD_ID\t\t\t\t\tAND " +
                                             "\t\t\t\t\t\t\t\t\t\t\t    CRD_SNR = <<CRD_SNR";
-                                objUCard.Conditions.Add("USR_ID", OriginCard.USR_ID, ItemType.Int32);
-                                objUCard.Conditions.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Int32);
-                                objUCard.Conditions.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Int32);
-                                objUCard.Conditions.Add("APP_ID", item.APP_ID_ORIG, ItemType.Int32);
-                                objUCard.Conditions.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Int32);
-                                objUCard.Conditions.Add("ISS_ID", OriginCard.Issuer.ISS_ID, ItemType.Int32);
-                                objUCard.Conditions.Add("CD_ID", OriginCard.Design.CD_ID, ItemType.Int32);
-                                objUCard.Conditions.Add("CRD_SNR", OriginCard.CRD_SNR, ItemType.Int32);
+                                objUCard.Conditions.Add("USR_ID", OriginCard.USR_ID, ItemType.Decimal);
+                                objUCard.Conditions.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Decimal);
+                                objUCard.Conditions.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Decimal);
+                                objUCard.Conditions.Add("APP_ID", item.APP_ID_ORIG, ItemType.Decimal);
+                                objUCard.Conditions.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Decimal);
+                                objUCard.Conditions.Add("ISS_ID", OriginCard.Issuer.ISS_ID, ItemType.Decimal);
+                                objUCard.Conditions.Add("CD_ID", OriginCard.Design.CD_ID, ItemType.Decimal);
+                                objUCard.Conditions.Add("CRD_SNR", OriginCard.CRD_SNR, ItemType.Decimal);
 
                                 objUCard.Execute(pTransaction);
 
@@ -364,9 +364,9 @@ namespace CYREVIA.Mercury.Library.Class
                                 #region Account and Statement
 
                                 SelectCommand objSNextStat = new SelectCommand(QUERYCIAPP_SEQNBR);
-                                objSNextStat.Fields.Add("USR_ID", DestinationCard.USR_ID, ItemType.Int32);
-                                objSNextStat.Fields.Add("CI_ID", DestinationCard.Image.CI_ID, ItemType.Int32);
-                                objSNextStat.Fields.Add("APP_ID", item.APP_ID_DEST, ItemType.Int32);
+                                objSNextStat.Fields.Add("USR_ID", DestinationCard.USR_ID, ItemType.Decimal);
+                                objSNextStat.Fields.Add("CI_ID", DestinationCard.Image.CI_ID, ItemType.Decimal);
+                                objSNextStat.Fields.Add("APP_ID", item.APP_ID_DEST, ItemType.Decimal);
                                 // The value is switched to the destination card's application
                                 // sequence number before the destination counter is read and the
                                 // destination row is inserted.
@@ -387,14 +387,14 @@ namespace CYREVIA.Mercury.Library.Class
                                     "\t\t\t\t\t\t\t\t    CRD_SNR = >>CRD_SNR";
 
                                 objSCard = new SelectCommand(query);
-                                objSCard.Fields.Add("USR_ID", DestinationCard.USR_ID, ItemType.Int32);
-                                objSCard.Fields.Add("CI_ID", DestinationCard.Image.CI_ID, ItemType.Int32);
-                                objSCard.Fields.Add("APP_ISS_ID", item.ISS_ID_DEST, ItemType.Int32);
-                                objSCard.Fields.Add("APP_ID", item.APP_ID_DEST, ItemType.Int32);
-                                objSCard.Fields.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Int32);
-                                objSCard.Fields.Add("ISS_ID", DestinationCard.Issuer.ISS_ID, ItemType.Int32);
-                                objSCard.Fields.Add("CD_ID", DestinationCard.Design.CD_ID, ItemType.Int32);
-                                objSCard.Fields.Add("CRD_SNR", DestinationCard.CRD_SNR, ItemType.Int32);
+                                objSCard.Fields.Add("USR_ID", DestinationCard.USR_ID, ItemType.Decimal);
+                                objSCard.Fields.Add("CI_ID", DestinationCard.Image.CI_ID, ItemType.Decimal);
+                                objSCard.Fields.Add("APP_ISS_ID", item.ISS_ID_DEST, ItemType.Decimal);
+                                objSCard.Fields.Add("APP_ID", item.APP_ID_DEST, ItemType.Decimal);
+                                objSCard.Fields.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Decimal);
+                                objSCard.Fields.Add("ISS_ID", DestinationCard.Issuer.ISS_ID, ItemType.Decimal);
+                                objSCard.Fields.Add("CD_ID", DestinationCard.Design.CD_ID, ItemType.Decimal);
+                                objSCard.Fields.Add("CRD_SNR", DestinationCard.CRD_SNR, ItemType.Decimal);
 
                                 returnCard = objSCard.ReturnScalar(pTransaction);
                                 if ((returnCard == DBNull.Value) || (returnCard == null))
@@ -406,30 +406,30 @@ namespace CYREVIA.Mercury.Library.Class
                                 cardSequence += 1;
 
                                 InsertCommand objICard = new InsertCommand(DataBaseSchema.CardAccountTable);
-                                objICard.Fields.Add("ISS_ID", DestinationCard.Issuer.ISS_ID, ItemType.Int32);
-                                objICard.Fields.Add("CD_ID", DestinationCard.Design.CD_ID, ItemType.Int32);
-                                objICard.Fields.Add("CRD_SNR", DestinationCard.CRD_SNR, ItemType.Int32);
-                                objICard.Fields.Add("USR_ID", DestinationCard.USR_ID, ItemType.Int32);
-                                objICard.Fields.Add("CI_ID", DestinationCard.Image.CI_ID, ItemType.Int32);
-                                objICard.Fields.Add("APP_ISS_ID", item.ISS_ID_DEST, ItemType.Int32);
-                                objICard.Fields.Add("APP_ID", item.APP_ID_DEST, ItemType.Int32);
-                                objICard.Fields.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Int32);
+                                objICard.Fields.Add("ISS_ID", DestinationCard.Issuer.ISS_ID, ItemType.Decimal);
+                                objICard.Fields.Add("CD_ID", DestinationCard.Design.CD_ID, ItemType.Decimal);
+                                objICard.Fields.Add("CRD_SNR", DestinationCard.CRD_SNR, ItemType.Decimal);
+                                objICard.Fields.Add("USR_ID", DestinationCard.USR_ID, ItemType.Decimal);
+                                objICard.Fields.Add("CI_ID", DestinationCard.Image.CI_ID, ItemType.Decimal);
+                                objICard.Fields.Add("APP_ISS_ID", item.ISS_ID_DEST, ItemType.Decimal);
+                                objICard.Fields.Add("APP_ID", item.APP_ID_DEST, ItemType.Decimal);
+                                objICard.Fields.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Decimal);
 
-                                objICard.Fields.Add("CAC_SEQNBR", cardSequence, ItemType.Int32);
-                                objICard.Fields.Add("ATT_ID", (int)AccountAttribute.PropertyRechargePurse, ItemType.Int32);
-                                objICard.Fields.Add("CAC_TYPE", "D", ItemType.AnsiString);
+                                objICard.Fields.Add("CAC_SEQNBR", cardSequence, ItemType.Decimal);
+                                objICard.Fields.Add("ATT_ID", (int)AccountAttribute.PropertyRechargePurse, ItemType.Decimal);
+                                objICard.Fields.Add("CAC_TYPE", "D", ItemType.String);
                                 // VALUE is negative on this path, so multiplying by -1 stores a
                                 // positive amount. For example, -500 is stored as 500.
-                                objICard.Fields.Add("CAC_TRANVALUE", item.VALUE * -1, ItemType.Int32);
+                                objICard.Fields.Add("CAC_TRANVALUE", item.VALUE * -1, ItemType.Decimal);
                                 objICard.Fields.Add("CAC_TRANDATE", DateTime.Now, ItemType.Date);
-                                objICard.Fields.Add("CAC_STATUS", "O", ItemType.AnsiString);
-                                objICard.Fields.Add("CAC_PARTFARESEQNBR", 0, ItemType.Int32);
+                                objICard.Fields.Add("CAC_STATUS", "O", ItemType.String);
+                                objICard.Fields.Add("CAC_PARTFARESEQNBR", 0, ItemType.Decimal);
 
                                 objICard.Execute(pTransaction);
 
 
                                 objUCard = new UpdateCommand(DataBaseSchema.CardSxUsersXApplicationsTable);
-                                objUCard.Fields.Add("CRDUSRAPP_CACSEQNBR", cardSequence, ItemType.Int32);
+                                objUCard.Fields.Add("CRDUSRAPP_CACSEQNBR", cardSequence, ItemType.Decimal);
                                 objUCard.Condition = " WHERE " +
                                                 "\t\t\t\t\t\t\t\t\t\t\t    USR_ID = <<USR_ID\t\t\t\tAND " +
                                                 "\t\t\t\t\t\t\t\t\t\t\t    CI_ID = <<CI_ID\t\t\t\t\tAND " +
@@ -439,14 +439,14 @@ namespace CYREVIA.Mercury.Library.Class
                                                 "\t\t\t\t\t\t\t\t\t\t\t    ISS_ID = <<ISS_ID\t\t\t\tAND " +
                                                 "\t\t\t\t\t\t\t\t\t\t\t    CD_ID = <<CD_ID\t\t\t\t\tAND " +
                                                 "\t\t\t\t\t\t\t\t\t\t\t    CRD_SNR = <<CRD_SNR ";
-                                objUCard.Conditions.Add("USR_ID", DestinationCard.USR_ID, ItemType.Int32);
-                                objUCard.Conditions.Add("CI_ID", DestinationCard.Image.CI_ID, ItemType.Int32);
-                                objUCard.Conditions.Add("APP_ISS_ID", item.ISS_ID_DEST, ItemType.Int32);
-                                objUCard.Conditions.Add("APP_ID", item.APP_ID_DEST, ItemType.Int32);
-                                objUCard.Conditions.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Int32);
-                                objUCard.Conditions.Add("ISS_ID", DestinationCard.Issuer.ISS_ID, ItemType.Int32);
-                                objUCard.Conditions.Add("CD_ID", DestinationCard.Design.CD_ID, ItemType.Int32);
-                                objUCard.Conditions.Add("CRD_SNR", DestinationCard.CRD_SNR, ItemType.Int32);
+                                objUCard.Conditions.Add("USR_ID", DestinationCard.USR_ID, ItemType.Decimal);
+                                objUCard.Conditions.Add("CI_ID", DestinationCard.Image.CI_ID, ItemType.Decimal);
+                                objUCard.Conditions.Add("APP_ISS_ID", item.ISS_ID_DEST, ItemType.Decimal);
+                                objUCard.Conditions.Add("APP_ID", item.APP_ID_DEST, ItemType.Decimal);
+                                objUCard.Conditions.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Decimal);
+                                objUCard.Conditions.Add("ISS_ID", DestinationCard.Issuer.ISS_ID, ItemType.Decimal);
+                                objUCard.Conditions.Add("CD_ID", DestinationCard.Design.CD_ID, ItemType.Decimal);
+                                objUCard.Conditions.Add("CRD_SNR", DestinationCard.CRD_SNR, ItemType.Decimal);
 
                                 objUCard.Execute(pTransaction);
 
@@ -454,14 +454,14 @@ namespace CYREVIA.Mercury.Library.Class
                                 // credit row gets the next sequence number after the one written
                                 // earlier in this branch.
                                 objSCard = new SelectCommand(query);
-                                objSCard.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Int32);
-                                objSCard.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Int32);
-                                objSCard.Fields.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Int32);
-                                objSCard.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Int32);
-                                objSCard.Fields.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Int32);
-                                objSCard.Fields.Add("ISS_ID", OriginCard.Issuer.ISS_ID, ItemType.Int32);
-                                objSCard.Fields.Add("CD_ID", OriginCard.Design.CD_ID, ItemType.Int32);
-                                objSCard.Fields.Add("CRD_SNR", OriginCard.CRD_SNR, ItemType.Int32);
+                                objSCard.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Decimal);
+                                objSCard.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Decimal);
+                                objSCard.Fields.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Decimal);
+                                objSCard.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Decimal);
+                                objSCard.Fields.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Decimal);
+                                objSCard.Fields.Add("ISS_ID", OriginCard.Issuer.ISS_ID, ItemType.Decimal);
+                                objSCard.Fields.Add("CD_ID", OriginCard.Design.CD_ID, ItemType.Decimal);
+                                objSCard.Fields.Add("CRD_SNR", OriginCard.CRD_SNR, ItemType.Decimal);
 
                                 returnCard = objSCard.ReturnScalar(pTransaction);
                                 if ((returnCard == DBNull.Value) || (returnCard == null))
@@ -474,7 +474,7 @@ namespace CYREVIA.Mercury.Library.Class
 
 
                                 objUCard = new UpdateCommand(DataBaseSchema.CardSxUsersXApplicationsTable);
-                                objUCard.Fields.Add("CRDUSRAPP_CACSEQNBR", cardSequence, ItemType.Int32);
+                                objUCard.Fields.Add("CRDUSRAPP_CACSEQNBR", cardSequence, ItemType.Decimal);
                                 objUCard.Condition = " WHERE " +
                                                 "\t\t\t\t\t\t\t\t\t\t\t    USR_ID = <<USR_ID\t\t\t\tAND " +
                                                 "\t\t\t\t\t\t\t\t\t\t\t    CI_ID = <<CI_ID\t\t\t\t\tAND " +
@@ -484,36 +484,36 @@ namespace CYREVIA.Mercury.Library.Class
                                                 "\t\t\t\t\t\t\t\t\t\t\t    ISS_ID = <<ISS_ID\t\t\t\tAND " +
                                                 "\t\t\t\t\t\t\t\t\t\t\t    CD_ID = <<CD_ID\t\t\t\t\tAND " +
                                                 "\t\t\t\t\t\t\t\t\t\t\t    CRD_SNR = <<CRD_SNR ";
-                                objUCard.Conditions.Add("USR_ID", OriginCard.USR_ID, ItemType.Int32);
-                                objUCard.Conditions.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Int32);
-                                objUCard.Conditions.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Int32);
-                                objUCard.Conditions.Add("APP_ID", item.APP_ID_ORIG, ItemType.Int32);
-                                objUCard.Conditions.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Int32);
-                                objUCard.Conditions.Add("ISS_ID", OriginCard.Issuer.ISS_ID, ItemType.Int32);
-                                objUCard.Conditions.Add("CD_ID", OriginCard.Design.CD_ID, ItemType.Int32);
-                                objUCard.Conditions.Add("CRD_SNR", OriginCard.CRD_SNR, ItemType.Int32);
+                                objUCard.Conditions.Add("USR_ID", OriginCard.USR_ID, ItemType.Decimal);
+                                objUCard.Conditions.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Decimal);
+                                objUCard.Conditions.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Decimal);
+                                objUCard.Conditions.Add("APP_ID", item.APP_ID_ORIG, ItemType.Decimal);
+                                objUCard.Conditions.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Decimal);
+                                objUCard.Conditions.Add("ISS_ID", OriginCard.Issuer.ISS_ID, ItemType.Decimal);
+                                objUCard.Conditions.Add("CD_ID", OriginCard.Design.CD_ID, ItemType.Decimal);
+                                objUCard.Conditions.Add("CRD_SNR", OriginCard.CRD_SNR, ItemType.Decimal);
 
                                 objUCard.Execute(pTransaction);
 
 
                                 objICard = new InsertCommand(DataBaseSchema.CardAccountTable);
-                                objICard.Fields.Add("ISS_ID", OriginCard.Issuer.ISS_ID, ItemType.Int32);
-                                objICard.Fields.Add("CD_ID", OriginCard.Design.CD_ID, ItemType.Int32);
-                                objICard.Fields.Add("CRD_SNR", OriginCard.CRD_SNR, ItemType.Int32);
-                                objICard.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Int32);
-                                objICard.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Int32);
-                                objICard.Fields.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Int32);
-                                objICard.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Int32);
-                                objICard.Fields.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Int32);
-                                objICard.Fields.Add("CAC_SEQNBR", cardSequence, ItemType.Int32);
-                                objICard.Fields.Add("ATT_ID", (int)AccountAttribute.RechargePurse, ItemType.Int32);
-                                objICard.Fields.Add("CAC_TYPE", "C", ItemType.AnsiString);
+                                objICard.Fields.Add("ISS_ID", OriginCard.Issuer.ISS_ID, ItemType.Decimal);
+                                objICard.Fields.Add("CD_ID", OriginCard.Design.CD_ID, ItemType.Decimal);
+                                objICard.Fields.Add("CRD_SNR", OriginCard.CRD_SNR, ItemType.Decimal);
+                                objICard.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Decimal);
+                                objICard.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Decimal);
+                                objICard.Fields.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Decimal);
+                                objICard.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Decimal);
+                                objICard.Fields.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Decimal);
+                                objICard.Fields.Add("CAC_SEQNBR", cardSequence, ItemType.Decimal);
+                                objICard.Fields.Add("ATT_ID", (int)AccountAttribute.RechargePurse, ItemType.Decimal);
+                                objICard.Fields.Add("CAC_TYPE", "C", ItemType.String);
                                 // As with the destination row, the negative VALUE is made
                                 // positive, and CAC_TYPE "C" shows the direction of the movement.
-                                objICard.Fields.Add("CAC_TRANVALUE", item.VALUE * -1, ItemType.Int32);
+                                objICard.Fields.Add("CAC_TRANVALUE", item.VALUE * -1, ItemType.Decimal);
                                 objICard.Fields.Add("CAC_TRANDATE", DateTime.Now, ItemType.Date);
-                                objICard.Fields.Add("CAC_STATUS", "C", ItemType.AnsiString);
-                                objICard.Fields.Add("CAC_PARTFARESEQNBR", 0, ItemType.Int32);
+                                objICard.Fields.Add("CAC_STATUS", "C", ItemType.String);
+                                objICard.Fields.Add("CAC_PARTFARESEQNBR", 0, ItemType.Decimal);
 
 
                                 objICard.Execute(pTransaction);
@@ -541,20 +541,20 @@ namespace CYREVIA.Mercury.Library.Class
                                     "\t\t\t\t\t\t\t\t\t\t    CRD_SNR = >>CRD_SNR";
 
                                 SelectCommand objNextApp = new SelectCommand(QUERYCIAPP_SEQNBR);
-                                objNextApp.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Int32);
-                                objNextApp.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Int32);
-                                objNextApp.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Int32);
+                                objNextApp.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Decimal);
+                                objNextApp.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Decimal);
+                                objNextApp.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Decimal);
                                 decimal ciapSequence = Convert.ToDecimal(objNextApp.ReturnScalar(pTransaction));
 
                                 SelectCommand objSCard = new SelectCommand(query);
-                                objSCard.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Int32);
-                                objSCard.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Int32);
-                                objSCard.Fields.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Int32);
-                                objSCard.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Int32);
-                                objSCard.Fields.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Int32);
-                                objSCard.Fields.Add("ISS_ID", OriginCard.Issuer.ISS_ID, ItemType.Int32);
-                                objSCard.Fields.Add("CD_ID", OriginCard.Design.CD_ID, ItemType.Int32);
-                                objSCard.Fields.Add("CRD_SNR", OriginCard.CRD_SNR, ItemType.Int32);
+                                objSCard.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Decimal);
+                                objSCard.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Decimal);
+                                objSCard.Fields.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Decimal);
+                                objSCard.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Decimal);
+                                objSCard.Fields.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Decimal);
+                                objSCard.Fields.Add("ISS_ID", OriginCard.Issuer.ISS_ID, ItemType.Decimal);
+                                objSCard.Fields.Add("CD_ID", OriginCard.Design.CD_ID, ItemType.Decimal);
+                                objSCard.Fields.Add("CRD_SNR", OriginCard.CRD_SNR, ItemType.Decimal);
 
                                 object returnCard = objSCard.ReturnScalar(pTransaction);
                                 if ((returnCard == DBNull.Value) || (returnCard == null))
@@ -569,7 +569,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 // The origin counter is always advanced, even when VALUE is zero
                                 // and no account row is inserted below.
                                 UpdateCommand objUCard = new UpdateCommand(DataBaseSchema.CardSxUsersXApplicationsTable);
-                                objUCard.Fields.Add("CRDUSRAPP_CACSEQNBR", cardSequence, ItemType.Int32);
+                                objUCard.Fields.Add("CRDUSRAPP_CACSEQNBR", cardSequence, ItemType.Decimal);
                                 objUCard.Condition = " WHERE " +
                                             "\t\t\t\t\t\t\t\t\t\t\t    USR_ID = <<USR_ID\t\t\t\tAND " +
                                             "\t\t\t\t\t\t\t\t\t\t\t    CI_ID = <<CI_ID\t\t\t\t\tAND " +
@@ -579,14 +579,14 @@ namespace CYREVIA.Mercury.Library.Class
                                             "\t\t\t\t\t\t\t\t\t\t\t    ISS_ID = <<ISS_ID\t\t\t\tAND " +
                                             "\t\t\t\t\t\t\t\t\t\t\t    CD_ID = <<CD_ID\t\t\t\t\tAND " +
                                             "\t\t\t\t\t\t\t\t\t\t\t    CRD_SNR = <<CRD_SNR";
-                                objUCard.Conditions.Add("USR_ID", OriginCard.USR_ID, ItemType.Int32);
-                                objUCard.Conditions.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Int32);
-                                objUCard.Conditions.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Int32);
-                                objUCard.Conditions.Add("APP_ID", item.APP_ID_ORIG, ItemType.Int32);
-                                objUCard.Conditions.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Int32);
-                                objUCard.Conditions.Add("ISS_ID", OriginCard.Issuer.ISS_ID, ItemType.Int32);
-                                objUCard.Conditions.Add("CD_ID", OriginCard.Design.CD_ID, ItemType.Int32);
-                                objUCard.Conditions.Add("CRD_SNR", OriginCard.CRD_SNR, ItemType.Int32);
+                                objUCard.Conditions.Add("USR_ID", OriginCard.USR_ID, ItemType.Decimal);
+                                objUCard.Conditions.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Decimal);
+                                objUCard.Conditions.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Decimal);
+                                objUCard.Conditions.Add("APP_ID", item.APP_ID_ORIG, ItemType.Decimal);
+                                objUCard.Conditions.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Decimal);
+                                objUCard.Conditions.Add("ISS_ID", OriginCard.Issuer.ISS_ID, ItemType.Decimal);
+                                objUCard.Conditions.Add("CD_ID", OriginCard.Design.CD_ID, ItemType.Decimal);
+                                objUCard.Conditions.Add("CRD_SNR", OriginCard.CRD_SNR, ItemType.Decimal);
 
                                 objUCard.Execute(pTransaction);
 
@@ -595,22 +595,22 @@ namespace CYREVIA.Mercury.Library.Class
                                 if (item.VALUE != 0)
                                 {
                                     InsertCommand objICard = new InsertCommand(DataBaseSchema.CardAccountTable);
-                                    objICard.Fields.Add("ISS_ID", OriginCard.Issuer.ISS_ID, ItemType.Int32);
-                                    objICard.Fields.Add("CD_ID", OriginCard.Design.CD_ID, ItemType.Int32);
-                                    objICard.Fields.Add("CRD_SNR", OriginCard.CRD_SNR, ItemType.Int32);
-                                    objICard.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Int32);
-                                    objICard.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Int32);
-                                    objICard.Fields.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Int32);
-                                    objICard.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Int32);
-                                    objICard.Fields.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Int32);
-                                    objICard.Fields.Add("CAC_SEQNBR", cardSequence, ItemType.Int32);
-                                    objICard.Fields.Add("ATT_ID", (int)AccountAttribute.RechargePurse, ItemType.Int32);
+                                    objICard.Fields.Add("ISS_ID", OriginCard.Issuer.ISS_ID, ItemType.Decimal);
+                                    objICard.Fields.Add("CD_ID", OriginCard.Design.CD_ID, ItemType.Decimal);
+                                    objICard.Fields.Add("CRD_SNR", OriginCard.CRD_SNR, ItemType.Decimal);
+                                    objICard.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Decimal);
+                                    objICard.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Decimal);
+                                    objICard.Fields.Add("APP_ISS_ID", item.ISS_ID_ORIG, ItemType.Decimal);
+                                    objICard.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Decimal);
+                                    objICard.Fields.Add("CIAPP_SEQNBR", ciapSequence, ItemType.Decimal);
+                                    objICard.Fields.Add("CAC_SEQNBR", cardSequence, ItemType.Decimal);
+                                    objICard.Fields.Add("ATT_ID", (int)AccountAttribute.RechargePurse, ItemType.Decimal);
 
                                     if (flagDistributionSeries)
                                     {
-                                        objICard.Fields.Add("CRS_ID", item.CRS_ID, ItemType.Int32);
-                                        objICard.Fields.Add("CSAM_TRANNBR", csaAmountTransaction, ItemType.Int32);
-                                        objICard.Fields.Add("CSAD_SEQNBR", 1, ItemType.Int32);
+                                        objICard.Fields.Add("CRS_ID", item.CRS_ID, ItemType.Decimal);
+                                        objICard.Fields.Add("CSAM_TRANNBR", csaAmountTransaction, ItemType.Decimal);
+                                        objICard.Fields.Add("CSAD_SEQNBR", 1, ItemType.Decimal);
                                     }
 
                                     // A positive value is written as type "D" with the amount as
@@ -619,23 +619,23 @@ namespace CYREVIA.Mercury.Library.Class
                                     // negative.
                                     if (item.VALUE > 0)
                                     {
-                                        objICard.Fields.Add("CAC_TYPE", "D", ItemType.AnsiString);
-                                        objICard.Fields.Add("CAC_TRANVALUE", item.VALUE, ItemType.Int32);
+                                        objICard.Fields.Add("CAC_TYPE", "D", ItemType.String);
+                                        objICard.Fields.Add("CAC_TRANVALUE", item.VALUE, ItemType.Decimal);
                                     }
                                     else
                                     {
-                                        objICard.Fields.Add("CAC_TYPE", "C", ItemType.AnsiString);
-                                        objICard.Fields.Add("CAC_TRANVALUE", item.VALUE * -1, ItemType.Int32);
+                                        objICard.Fields.Add("CAC_TYPE", "C", ItemType.String);
+                                        objICard.Fields.Add("CAC_TRANVALUE", item.VALUE * -1, ItemType.Decimal);
                                     }
 
                                     objICard.Fields.Add("CAC_TRANDATE", DateTime.Now, ItemType.Date);
-                                    objICard.Fields.Add("CAC_STATUS", "C", ItemType.AnsiString);
-                                    objICard.Fields.Add("CAC_PARTFARESEQNBR", 0, ItemType.Int32);
+                                    objICard.Fields.Add("CAC_STATUS", "C", ItemType.String);
+                                    objICard.Fields.Add("CAC_PARTFARESEQNBR", 0, ItemType.Decimal);
 
                                     // CAC_KEY5 is filled only when gCT_ID is non-zero. When it is
                                     // zero, the column is left out of the insert.
                                     if (gCT_ID != 0)
-                                        objICard.Fields.Add("CAC_KEY5", gCT_ID, ItemType.Int32);
+                                        objICard.Fields.Add("CAC_KEY5", gCT_ID, ItemType.Decimal);
 
                                     objICard.Execute(pTransaction);
                                 }
@@ -651,18 +651,18 @@ namespace CYREVIA.Mercury.Library.Class
                             // refund detail cancelled.
                             objPurseCardCreditReturn = item;
                             SelectCommand objSCardSrc = new SelectCommand(QUERY_ORIGINALCIAPSEQNBR);
-                            objSCardSrc.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Int32);
-                            objSCardSrc.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Int32);
-                            objSCardSrc.Fields.Add("ISS_ID", item.ISS_ID_ORIG, ItemType.Int32);
-                            objSCardSrc.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Int32);
+                            objSCardSrc.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Decimal);
+                            objSCardSrc.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Decimal);
+                            objSCardSrc.Fields.Add("ISS_ID", item.ISS_ID_ORIG, ItemType.Decimal);
+                            objSCardSrc.Fields.Add("APP_ID", item.APP_ID_ORIG, ItemType.Decimal);
                             decimal ciapSequenceSrc = Convert.ToDecimal(objSCardSrc.ReturnScalar(pTransaction));
 
                             //Destino
                             SelectCommand objSCardDst = new SelectCommand(QUERY_ORIGINALCIAPSEQNBR);
-                            objSCardDst.Fields.Add("USR_ID", DestinationCard.USR_ID, ItemType.Int32);
-                            objSCardDst.Fields.Add("CI_ID", DestinationCard.Image.CI_ID, ItemType.Int32);
-                            objSCardDst.Fields.Add("ISS_ID", item.ISS_ID_DEST, ItemType.Int32);
-                            objSCardDst.Fields.Add("APP_ID", item.APP_ID_DEST, ItemType.Int32);
+                            objSCardDst.Fields.Add("USR_ID", DestinationCard.USR_ID, ItemType.Decimal);
+                            objSCardDst.Fields.Add("CI_ID", DestinationCard.Image.CI_ID, ItemType.Decimal);
+                            objSCardDst.Fields.Add("ISS_ID", item.ISS_ID_DEST, ItemType.Decimal);
+                            objSCardDst.Fields.Add("APP_ID", item.APP_ID_DEST, ItemType.Decimal);
                             decimal ciapSequenceDst = Convert.ToDecimal(objSCardSrc.ReturnScalar(pTransaction));
 
                             UpdateCommand updCommand = new UpdateCommand(DataBaseSchema.CreditTransferTable);
@@ -670,9 +670,9 @@ namespace CYREVIA.Mercury.Library.Class
                             // "S", with the effect date and user recorded. The match is on user,
                             // image and issuer of each card, so every item handled repeats this
                             // update.
-                            updCommand.Fields.Add(DataBaseSchema.CreditTransferTable.Fields.CTS_Code, "S", ItemType.AnsiString);
+                            updCommand.Fields.Add(DataBaseSchema.CreditTransferTable.Fields.CTS_Code, "S", ItemType.String);
                             updCommand.Fields.Add(DataBaseSchema.CreditTransferTable.Fields.CT_EffectDate, DateTime.Now, ItemType.Date);                            
-                            updCommand.Fields.Add(DataBaseSchema.CreditTransferTable.Fields.CT_RegUser, pREGUSER, ItemType.AnsiString);                            
+                            updCommand.Fields.Add(DataBaseSchema.CreditTransferTable.Fields.CT_RegUser, pREGUSER, ItemType.String);                            
                             updCommand.Condition = "WHERE " +
                                             "\t\t\t\t\t\t\t\t\t\t\t\t\t    USR_ID_ORIG = <<USR_ID\t\t\tAND " +
                                             "\t\t\t\t\t\t\t\t\t\t\t\t\t    CI_ID_ORIG = <<CI_ID\t\t\tAND " +
@@ -680,12 +680,12 @@ namespace CYREVIA.Mercury.Library.Class
                                             "\t\t\t\t\t\t\t\t\t\t\t\t\t    USR_ID_DST = <<USR_ID2\t\t\tAND " +
                                             "\t\t\t\t\t\t\t\t\t\t\t\t\t    CI_ID_DST = <<CI_ID2\t\t\tAND " +
                                             "\t\t\t\t\t\t\t\t\t\t\t\t\t    APP_ISS_ID_DST = <<ISS_ID2";
-                            updCommand.Conditions.Add("USR_ID", this.OriginCard.USR_ID, ItemType.Int32);
-                            updCommand.Conditions.Add("CI_ID", this.OriginCard.Image.CI_ID, ItemType.Int32);
-                            updCommand.Conditions.Add("ISS_ID", item.ISS_ID_ORIG, ItemType.Int32);
-                            updCommand.Conditions.Add("USR_ID2", this.DestinationCard.USR_ID, ItemType.Int32);
-                            updCommand.Conditions.Add("CI_ID2", this.DestinationCard.Image.CI_ID, ItemType.Int32);
-                            updCommand.Conditions.Add("ISS_ID2", item.ISS_ID_DEST, ItemType.Int32);
+                            updCommand.Conditions.Add("USR_ID", this.OriginCard.USR_ID, ItemType.Decimal);
+                            updCommand.Conditions.Add("CI_ID", this.OriginCard.Image.CI_ID, ItemType.Decimal);
+                            updCommand.Conditions.Add("ISS_ID", item.ISS_ID_ORIG, ItemType.Decimal);
+                            updCommand.Conditions.Add("USR_ID2", this.DestinationCard.USR_ID, ItemType.Decimal);
+                            updCommand.Conditions.Add("CI_ID2", this.DestinationCard.Image.CI_ID, ItemType.Decimal);
+                            updCommand.Conditions.Add("ISS_ID2", item.ISS_ID_DEST, ItemType.Decimal);
                             updCommand.Execute(pTransaction);
                         }
                     }

@@ -118,7 +118,7 @@ namespace CYREVIA.Mercury.Library.Class
 				Command.Fields.Add("CRD_SNR", this.CRD_SNR, ItemType.Number);
 				Command.Fields.Add("CRD_INTSNR", this.CRD_INTSNR, ItemType.Number);
 				Command.Fields.Add("CRDSTK_STATUS", this.CRDSTK_STATUS, ItemType.String);
-				Command.Fields.Add("CRDSTK_REGDATE", this.CRDSTK_REGDATE, ItemType.DateTime);
+				Command.Fields.Add("CRDSTK_REGDATE", this.CRDSTK_REGDATE, ItemType.Date);
 				Command.Fields.Add("CRDSTK_REGUSER", this.CRDSTK_REGUSER, ItemType.String);
 				Command.Execute(DataBase.Instance.CreateDatabase ());
 			}
@@ -428,8 +428,8 @@ namespace CYREVIA.Mercury.Library.Class
                 Command.Fields.Add("RI_ID", this.RI_ID, ItemType.Number);
                 // CRI_DT_END is never written on insert, so a new row starts open;
                 // UpdateLastRegistry is what closes it later.
-                Command.Fields.Add("CRI_DT_BEGIN", this.CRI_DT_BEGIN, ItemType.DateTime);
-                Command.Fields.Add("CRI_REGDATE", this.CRI_REGDATE, ItemType.DateTime);
+                Command.Fields.Add("CRI_DT_BEGIN", this.CRI_DT_BEGIN, ItemType.Date);
+                Command.Fields.Add("CRI_REGDATE", this.CRI_REGDATE, ItemType.Date);
                 Command.Fields.Add("CRI_REGUSER", this.CRI_REGUSER, ItemType.Number);
                 Command.Execute(DataBase.Instance.CreateDatabase());
             }
@@ -450,7 +450,7 @@ namespace CYREVIA.Mercury.Library.Class
             UpdateCommand Command = new UpdateCommand("CARDSXRECHARGEINFO");
             // The end time comes from the application server clock at the moment of the call, not
             // from the database.
-            Command.Fields.Add("cri_dt_end", DateTime.Now, ItemType.DateTime);
+            Command.Fields.Add("cri_dt_end", DateTime.Now, ItemType.Date);
             // The CRI_DT_END IS NULL filter limits the update to open rows of this card, so closed
             // history keeps its end dates; if no row is open nothing changes, and if several are
             // open they all get the same end time.

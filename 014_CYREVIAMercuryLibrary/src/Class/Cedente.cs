@@ -861,7 +861,7 @@ namespace CYREVIA.Mercury.Library.Class
                 SelectCommand lSelCmd = new SelectCommand(lStrQuery);
                 lSelCmd.Fields.Add("BK_ID", pBankID);
                 // CED_ID is bound here as Ansi, while BK_ID carries no item type.
-                if (pCedID != 0) lSelCmd.Fields.Add("CED_ID", pCedID, ItemType.Ansi);
+                if (pCedID != 0) lSelCmd.Fields.Add("CED_ID", pCedID, ItemType.String);
                 // The loaded row is kept in the inherited Row property as well as copied into the
                 // fields below.
                 Row = lSelCmd.ReturnDataRow(DataBase.Instance.CreateDatabase());
@@ -959,37 +959,37 @@ namespace CYREVIA.Mercury.Library.Class
                 // not generated here.
                 lCommand.Fields.Add("BK_ID", BK_ID);
 				lCommand.Fields.Add("CED_ID", CED_ID);
-				lCommand.Fields.Add("CED_DESC", CED_DESC, ItemType.Ansi);
-				lCommand.Fields.Add("CED_DESCSHORT", CED_DESCSHORT , ItemType.Ansi);
-                lCommand.Fields.Add("CED_AGENCY", CED_AGENCY, ItemType.Ansi);
-                lCommand.Fields.Add("CED_CODCEDENTE", CED_CODCEDENTE, ItemType.Ansi);
-                lCommand.Fields.Add("CED_ESPECIE", CED_ESPECIE, ItemType.Ansi);
-                lCommand.Fields.Add("CED_OBS01", CED_OBS01, ItemType.Ansi);
-                lCommand.Fields.Add("CED_OBS02", CED_OBS02, ItemType.Ansi);
-                lCommand.Fields.Add("CED_OBS03", CED_OBS03, ItemType.Ansi);
-                lCommand.Fields.Add("CED_OBS04", CED_OBS04, ItemType.Ansi);
-                lCommand.Fields.Add("CED_OBS05", CED_OBS05, ItemType.Ansi);
-                lCommand.Fields.Add("CED_LOCALPGTO", CED_LOCALPGTO, ItemType.Ansi);
+				lCommand.Fields.Add("CED_DESC", CED_DESC, ItemType.String);
+				lCommand.Fields.Add("CED_DESCSHORT", CED_DESCSHORT , ItemType.String);
+                lCommand.Fields.Add("CED_AGENCY", CED_AGENCY, ItemType.String);
+                lCommand.Fields.Add("CED_CODCEDENTE", CED_CODCEDENTE, ItemType.String);
+                lCommand.Fields.Add("CED_ESPECIE", CED_ESPECIE, ItemType.String);
+                lCommand.Fields.Add("CED_OBS01", CED_OBS01, ItemType.String);
+                lCommand.Fields.Add("CED_OBS02", CED_OBS02, ItemType.String);
+                lCommand.Fields.Add("CED_OBS03", CED_OBS03, ItemType.String);
+                lCommand.Fields.Add("CED_OBS04", CED_OBS04, ItemType.String);
+                lCommand.Fields.Add("CED_OBS05", CED_OBS05, ItemType.String);
+                lCommand.Fields.Add("CED_LOCALPGTO", CED_LOCALPGTO, ItemType.String);
 				// CED_ACEITE is a char, and it is passed to the command as Ansi text.
-				lCommand.Fields.Add("CED_ACEITE", CED_ACEITE , ItemType.Ansi);
-                lCommand.Fields.Add("CED_USOBANCO", CED_USOBANCO, ItemType.Ansi);
-                lCommand.Fields.Add("CED_CARTEIRA", CED_CARTEIRA, ItemType.Ansi);
+				lCommand.Fields.Add("CED_ACEITE", CED_ACEITE , ItemType.String);
+                lCommand.Fields.Add("CED_USOBANCO", CED_USOBANCO, ItemType.String);
+                lCommand.Fields.Add("CED_CARTEIRA", CED_CARTEIRA, ItemType.String);
 				lCommand.Fields.Add("CED_QTDE", CED_QTDE);
-                lCommand.Fields.Add("CED_INSTRUCT1", CED_INSTRUCT1, ItemType.Ansi);
-                lCommand.Fields.Add("CED_INSTRUCT2", CED_INSTRUCT2, ItemType.Ansi);
-                lCommand.Fields.Add("CED_STATUS", CED_STATUS, ItemType.Ansi);
+                lCommand.Fields.Add("CED_INSTRUCT1", CED_INSTRUCT1, ItemType.String);
+                lCommand.Fields.Add("CED_INSTRUCT2", CED_INSTRUCT2, ItemType.String);
+                lCommand.Fields.Add("CED_STATUS", CED_STATUS, ItemType.String);
 				// CED_REGDATE is sent as NotNull. A DateTime that was never set, as after the
 				// empty constructor, still goes out as DateTime.MinValue.
-				lCommand.Fields.Add("CED_REGDATE", CED_REGDATE, ItemType.NotNull);
-                lCommand.Fields.Add("CED_REGUSER", CED_REGUSER, ItemType.Ansi);               
-                lCommand.Fields.Add("CED_LOGOURL", CED_LOGOURL, ItemType.Ansi);
+				lCommand.Fields.Add("CED_REGDATE", CED_REGDATE, ItemType.Date);
+                lCommand.Fields.Add("CED_REGUSER", CED_REGUSER, ItemType.String);               
+                lCommand.Fields.Add("CED_LOGOURL", CED_LOGOURL, ItemType.String);
                 lCommand.Fields.Add("CED_PENALTYTYPE", CED_PENALTYTYPE );
                 lCommand.Fields.Add("CED_PENALTYVALUE", CED_PENALTYVALUE );
                 lCommand.Fields.Add("CED_INTERESTTYPE", CED_INTERESTTYPE );
                 lCommand.Fields.Add("CED_INTERESTVALUE", CED_INTERESTVALUE );
                 lCommand.Fields.Add("CED_HASPARTICULARCONTRACT", CED_HASPARTICULARCONTRACT );
 
-                lCommand.Fields.Add("CED_ADDRESS", CED_ADDRESS, ItemType.Ansi);
+                lCommand.Fields.Add("CED_ADDRESS", CED_ADDRESS, ItemType.String);
 
                 // These partner column names end with a space, unlike the other field names in
                 // this command.
@@ -1023,34 +1023,34 @@ namespace CYREVIA.Mercury.Library.Class
 			try
 			{
                 UpdateCommand lCommand = new UpdateCommand("CEDENTE");
-				lCommand.Fields.Add("CED_DESC", CED_DESC, ItemType.Ansi);
-				lCommand.Fields.Add("CED_DESCSHORT", CED_DESCSHORT , ItemType.Ansi);
-                lCommand.Fields.Add("CED_AGENCY", CED_AGENCY, ItemType.Ansi);
-                lCommand.Fields.Add("CED_CODCEDENTE", CED_CODCEDENTE, ItemType.Ansi);
-                lCommand.Fields.Add("CED_ESPECIE", CED_ESPECIE, ItemType.Ansi);
-                lCommand.Fields.Add("CED_OBS01", CED_OBS01, ItemType.Ansi);
-                lCommand.Fields.Add("CED_OBS02", CED_OBS02, ItemType.Ansi);
-                lCommand.Fields.Add("CED_OBS03", CED_OBS03, ItemType.Ansi);
-                lCommand.Fields.Add("CED_OBS04", CED_OBS04, ItemType.Ansi);
-                lCommand.Fields.Add("CED_OBS05", CED_OBS05, ItemType.Ansi);
-                lCommand.Fields.Add("CED_LOCALPGTO", CED_LOCALPGTO, ItemType.Ansi);
-				lCommand.Fields.Add("CED_ACEITE", CED_ACEITE , ItemType.Ansi);
-                lCommand.Fields.Add("CED_USOBANCO", CED_USOBANCO, ItemType.Ansi);
-                lCommand.Fields.Add("CED_CARTEIRA", CED_CARTEIRA, ItemType.Ansi);
+				lCommand.Fields.Add("CED_DESC", CED_DESC, ItemType.String);
+				lCommand.Fields.Add("CED_DESCSHORT", CED_DESCSHORT , ItemType.String);
+                lCommand.Fields.Add("CED_AGENCY", CED_AGENCY, ItemType.String);
+                lCommand.Fields.Add("CED_CODCEDENTE", CED_CODCEDENTE, ItemType.String);
+                lCommand.Fields.Add("CED_ESPECIE", CED_ESPECIE, ItemType.String);
+                lCommand.Fields.Add("CED_OBS01", CED_OBS01, ItemType.String);
+                lCommand.Fields.Add("CED_OBS02", CED_OBS02, ItemType.String);
+                lCommand.Fields.Add("CED_OBS03", CED_OBS03, ItemType.String);
+                lCommand.Fields.Add("CED_OBS04", CED_OBS04, ItemType.String);
+                lCommand.Fields.Add("CED_OBS05", CED_OBS05, ItemType.String);
+                lCommand.Fields.Add("CED_LOCALPGTO", CED_LOCALPGTO, ItemType.String);
+				lCommand.Fields.Add("CED_ACEITE", CED_ACEITE , ItemType.String);
+                lCommand.Fields.Add("CED_USOBANCO", CED_USOBANCO, ItemType.String);
+                lCommand.Fields.Add("CED_CARTEIRA", CED_CARTEIRA, ItemType.String);
 				lCommand.Fields.Add("CED_QTDE", CED_QTDE);
-                lCommand.Fields.Add("CED_INSTRUCT1", CED_INSTRUCT1, ItemType.Ansi);
-                lCommand.Fields.Add("CED_INSTRUCT2", CED_INSTRUCT2, ItemType.Ansi);
-                lCommand.Fields.Add("CED_STATUS", CED_STATUS, ItemType.Ansi);
-				lCommand.Fields.Add("CED_REGDATE", CED_REGDATE, ItemType.NotNull);
-                lCommand.Fields.Add("CED_REGUSER", CED_REGUSER, ItemType.Ansi);
-                lCommand.Fields.Add("CED_LOGOURL", CED_LOGOURL, ItemType.Ansi);
+                lCommand.Fields.Add("CED_INSTRUCT1", CED_INSTRUCT1, ItemType.String);
+                lCommand.Fields.Add("CED_INSTRUCT2", CED_INSTRUCT2, ItemType.String);
+                lCommand.Fields.Add("CED_STATUS", CED_STATUS, ItemType.String);
+				lCommand.Fields.Add("CED_REGDATE", CED_REGDATE, ItemType.Date);
+                lCommand.Fields.Add("CED_REGUSER", CED_REGUSER, ItemType.String);
+                lCommand.Fields.Add("CED_LOGOURL", CED_LOGOURL, ItemType.String);
                 lCommand.Fields.Add("CED_PENALTYTYPE", CED_PENALTYTYPE);
                 lCommand.Fields.Add("CED_PENALTYVALUE", CED_PENALTYVALUE);
                 lCommand.Fields.Add("CED_INTERESTTYPE", CED_INTERESTTYPE);
                 lCommand.Fields.Add("CED_INTERESTVALUE", CED_INTERESTVALUE);
                 lCommand.Fields.Add("CED_HASPARTICULARCONTRACT", CED_HASPARTICULARCONTRACT);
 
-                lCommand.Fields.Add("CED_ADDRESS", CED_ADDRESS, ItemType.Ansi);
+                lCommand.Fields.Add("CED_ADDRESS", CED_ADDRESS, ItemType.String);
 
                 lCommand.Fields.Add("CED_VALORBOLETO", CED_VALORBOLETO);
 

@@ -103,8 +103,8 @@ namespace CYREVIA.Mercury.Library.Class
 				this.CIT_ID = Library.DataBase.Max.NextValue("CITIES", "CIT_ID");
 				InsertCommand insert = new InsertCommand("CITIES");
 				insert.Fields.Add("CIT_ID", this.CIT_ID);
-				insert.Fields.Add("CIT_DESC", this.CIT_DESC, ItemType.Literal);
-				insert.Fields.Add("ST_CODE", this.ST_CODE, ItemType.Literal);
+				insert.Fields.Add("CIT_DESC", this.CIT_DESC, ItemType.String);
+				insert.Fields.Add("ST_CODE", this.ST_CODE, ItemType.String);
 				if(this.REG_ID != -1) insert.Fields.Add("REG_ID", this.REG_ID);
 				if(this.SUBREG_ID != -1) insert.Fields.Add("SUBREG_ID", this.SUBREG_ID);
 				
@@ -125,8 +125,8 @@ namespace CYREVIA.Mercury.Library.Class
 			try
 			{
 				UpdateCommand update = new UpdateCommand("CITIES");
-				update.Fields.Add("CIT_DESC", this.CIT_DESC, ItemType.Literal);
-				update.Fields.Add("ST_CODE", this.ST_CODE, ItemType.Literal);
+				update.Fields.Add("CIT_DESC", this.CIT_DESC, ItemType.String);
+				update.Fields.Add("ST_CODE", this.ST_CODE, ItemType.String);
 				if(this.REG_ID != -1) update.Fields.Add("REG_ID", this.REG_ID);
 				if(this.SUBREG_ID != -1) update.Fields.Add("SUBREG_ID", this.SUBREG_ID);
 

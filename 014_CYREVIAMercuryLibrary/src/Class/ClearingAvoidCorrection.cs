@@ -162,8 +162,8 @@ namespace CYREVIA.Mercury.Library.Class
 
                 lUpdate = new UpdateCommand("CLEARINGAVOIDCORRECTION");
                 lUpdate.Fields.Add("TP_ID_CORRECTED", p_TP_ID_CORRECTED, ItemType.Number);
-                lUpdate.Fields.Add("CLRAC_DATEOUT", DateTime.Now, ItemType.DateTime);
-                lUpdate.Fields.Add("CLRAC_REGDATE", DateTime.Now, ItemType.DateTime);
+                lUpdate.Fields.Add("CLRAC_DATEOUT", DateTime.Now, ItemType.Date);
+                lUpdate.Fields.Add("CLRAC_REGDATE", DateTime.Now, ItemType.Date);
                 lUpdate.Fields.Add("CLRAC_REGUSER", pRegUser, ItemType.String);
                 lUpdate.Conditions.Add("PB_ID", pPB_ID, ItemType.Number);
                 lUpdate.Conditions.Add("DLF_ID", pDLF_ID, ItemType.Number);
@@ -207,7 +207,7 @@ namespace CYREVIA.Mercury.Library.Class
                         lInsert.Fields.Add("VEH_DESC", Convert.ToDecimal(lDataTable.Rows[0]["VEH_ID"]), ItemType.String);
                         lInsert.Fields.Add("VEH_PLATE", Convert.ToDecimal(lDataTable.Rows[0]["VEH_ID"]), ItemType.String);
                         lInsert.Fields.Add("VEH_STATUS", "A", ItemType.String);
-                        lInsert.Fields.Add("VEH_REGDATE", DateTime.Now, ItemType.DateTime);
+                        lInsert.Fields.Add("VEH_REGDATE", DateTime.Now, ItemType.Date);
                         lInsert.Fields.Add("VEH_REGUSER", pRegUser, ItemType.String);
                         lInsert.Execute(lTransaction);
                     }

@@ -83,9 +83,9 @@ namespace CYREVIA.Mercury.Library.Class {
 				COU_ID = Library.DataBase.Max.NextValue("COURSES", "COU_ID");
 				InsertCommand _Insert = new InsertCommand("COURSES");
 				_Insert.Fields.Add("COU_ID", COU_ID, ItemType.Numeric);
-				_Insert.Fields.Add("COU_DESC", COU_DESC,ItemType.Literal);
-				_Insert.Fields.Add("COU_STATUS", COU_STATUS, ItemType.Literal );
-				_Insert.Fields.Add("COU_REGDATE", COU_REGDATE, ItemType.DateTime);
+				_Insert.Fields.Add("COU_DESC", COU_DESC,ItemType.String);
+				_Insert.Fields.Add("COU_STATUS", COU_STATUS, ItemType.String );
+				_Insert.Fields.Add("COU_REGDATE", COU_REGDATE, ItemType.Date);
 				// No ItemType is given here, unlike the other fields.
 				_Insert.Fields.Add("COU_REGUSER", COU_REGUSER);
 				_Insert.Execute(DataBase.Instance.CreateDatabase());
@@ -102,9 +102,9 @@ namespace CYREVIA.Mercury.Library.Class {
 		public void Update() {
 			try {
 				UpdateCommand _Update = new UpdateCommand("COURSES");
-				_Update.Fields.Add("COU_DESC", COU_DESC, ItemType.Literal);
-				_Update.Fields.Add("COU_STATUS", COU_STATUS, ItemType.Literal);
-				_Update.Fields.Add("COU_REGDATE", COU_REGDATE, ItemType.DateTime);
+				_Update.Fields.Add("COU_DESC", COU_DESC, ItemType.String);
+				_Update.Fields.Add("COU_STATUS", COU_STATUS, ItemType.String);
+				_Update.Fields.Add("COU_REGDATE", COU_REGDATE, ItemType.Date);
 				_Update.Fields.Add("COU_REGUSER", COU_REGUSER);
 				// The <<COU_ID marker is filled from the Conditions entry below. The ID is only a
 				// condition and is never among the updated fields, so the key itself cannot

@@ -271,10 +271,10 @@ namespace CYREVIA.Mercury.Library.Class
             DateTime DATE2 = Convert.ToDateTime(DATA).AddHours(23).AddMinutes(59).AddSeconds(59);
 
             SelectCommand qQTCAD = new SelectCommand("SELECT DSH_QTCAD FROM DATASCHEDULEDHOURS WHERE SHO_ID = >>SHO_ID AND DSH_DATE between >>DSH_DATE1 and >>DSH_DATE2 AND UT_ID=>>UT_ID");
-            qQTCAD.Fields.Add("SHO_ID", ISHO_ID, ItemType.STANDARD);
-            qQTCAD.Fields.Add("DSH_DATE1", DATE1, ItemType.DATE);
-            qQTCAD.Fields.Add("DSH_DATE2", DATE2, ItemType.DATE);
-            qQTCAD.Fields.Add("UT_ID", UT_ID, ItemType.STANDARD);
+            qQTCAD.Fields.Add("SHO_ID", ISHO_ID, ItemType.Decimal);
+            qQTCAD.Fields.Add("DSH_DATE1", DATE1, ItemType.Date);
+            qQTCAD.Fields.Add("DSH_DATE2", DATE2, ItemType.Date);
+            qQTCAD.Fields.Add("UT_ID", UT_ID, ItemType.Decimal);
             object QTCAD = qQTCAD.ReturnScalar(DataBase.Instance.CreateDatabase()); 
 
             // A null count from the database becomes 0 here, so the new value is 1.
@@ -363,17 +363,17 @@ namespace CYREVIA.Mercury.Library.Class
             decimal QTCAD = 0;
 
             SelectCommand qSelect = new SelectCommand(QUERYSCHEDULEDHOURSDATA);
-            qSelect.Fields.Add("SHO_HOUR", SHO_HOUR, ItemType.STRING);
+            qSelect.Fields.Add("SHO_HOUR", SHO_HOUR, ItemType.String);
             object ISHO_ID = qSelect.ReturnScalar(DataBase.Instance.CreateDatabase());
 
             DateTime DATE1 = DATA;
             DateTime DATE2 = DATA.AddHours(23).AddMinutes(59).AddSeconds(59);
 
             qSelect = new SelectCommand(QUERYDATASCHEDULEDHOURS2);
-            qSelect.Fields.Add("SHO_ID", ISHO_ID, ItemType.STANDARD);
+            qSelect.Fields.Add("SHO_ID", ISHO_ID, ItemType.Decimal);
             qSelect.Fields.Add("DATA1", DATE1);
             qSelect.Fields.Add("DATA2", DATE2);
-            qSelect.Fields.Add("UT_ID", UT_ID, ItemType.STANDARD);
+            qSelect.Fields.Add("UT_ID", UT_ID, ItemType.Decimal);
             DataRow row = qSelect.ReturnDataRow(DataBase.Instance.CreateDatabase());
             QTMAX = Convert.ToDecimal(row["DSH_QTMAX"].ToString());
             QTCAD = Convert.ToDecimal(row["DSH_QTCAD"].ToString());

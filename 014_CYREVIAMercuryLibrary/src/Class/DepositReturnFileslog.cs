@@ -34,7 +34,7 @@ namespace CYREVIA.Mercury.Library.Class
 
             			// Only the key is bound, so at most one log row is expected and ReflectRow
             			// fills the properties from it.
-            			lSelectCommand.Fields.Add("DRFL_ID", pDrfl_id, ItemType.PrimaryKey );
+            			lSelectCommand.Fields.Add("DRFL_ID", pDrfl_id, ItemType.Decimal );
 			
             System.Data.DataRow lDataRow = lSelectCommand.ReturnDataRow(DataBase.Instance.CreateDatabase());
             this.ReflectRow( lDataRow );

@@ -35,7 +35,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             SelectCommand lSelectCommand = new SelectCommand(QUERYDEVICESTYPES);
             
-			lSelectCommand.Fields.Add("DVT_ID", pDvt_id, ItemType.PrimaryKey);
+			lSelectCommand.Fields.Add("DVT_ID", pDvt_id, ItemType.Decimal);
 			
             // Only the key is bound, so at most one device type row is expected.
             System.Data.DataRow lDataRow = lSelectCommand.ReturnDataRow(DataBase.Instance.CreateDatabase());
@@ -88,11 +88,11 @@ namespace CYREVIA.Mercury.Library.Class
         		// unused value, or the insert uses whatever the property holds, 0 when it was
         		// never set.
         		InsertCommand lInsertCommand = new InsertCommand("DEVICETYPES");
-				lInsertCommand.Fields.Add("DVT_ID", this.DVT_ID, ItemType.PrimaryKey);
+				lInsertCommand.Fields.Add("DVT_ID", this.DVT_ID, ItemType.Decimal);
 				lInsertCommand.Fields.Add("DVT_DESC", this.DVT_DESC);
 				lInsertCommand.Fields.Add("DVT_STATUS", this.DVT_STATUS);
-				// Passed as ItemType.StringDate, the same as in Update.
-				lInsertCommand.Fields.Add("DVT_REGDATE", this.DVT_REGDATE, ItemType.StringDate);
+				// Passed as ItemType.Date, the same as in Update.
+				lInsertCommand.Fields.Add("DVT_REGDATE", this.DVT_REGDATE, ItemType.Date);
 				lInsertCommand.Fields.Add("DVT_REGUSER", this.DVT_REGUSER);
 			
                 lInsertCommand.Execute(DataBase.Instance.CreateDatabase());
@@ -114,13 +114,13 @@ namespace CYREVIA.Mercury.Library.Class
                 UpdateCommand lUpdateCommand = new UpdateCommand("DEVICETYPES");
                 lUpdateCommand.Fields.Add("DVT_DESC", this.DVT_DESC);
                 lUpdateCommand.Fields.Add("DVT_STATUS", this.DVT_STATUS);
-                lUpdateCommand.Fields.Add("DVT_REGDATE", this.DVT_REGDATE, ItemType.StringDate);
+                lUpdateCommand.Fields.Add("DVT_REGDATE", this.DVT_REGDATE, ItemType.Date);
                 lUpdateCommand.Fields.Add("DVT_REGUSER", this.DVT_REGUSER);
 
                 // The placeholder must match the name added to Conditions. If no row has this id,
                 // nothing is updated and no error is raised here.
                 lUpdateCommand.Condition = "WHERE DVT_ID = <<DVT_ID ";
-                lUpdateCommand.Conditions.Add("DVT_ID", DVT_ID, ItemType.PrimaryKey);
+                lUpdateCommand.Conditions.Add("DVT_ID", DVT_ID, ItemType.Decimal);
                 lUpdateCommand.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (System.Exception ex)

@@ -33,8 +33,8 @@ namespace CYREVIA.Mercury.Library.Class
         public Devices(decimal pDvt_id, decimal pDv_id)
         {
             SelectCommand lSelectCommand = new SelectCommand(QUERYDEVICES);
-            lSelectCommand.Fields.Add("DVT_ID", pDvt_id, ItemType.PrimaryKey);
-            lSelectCommand.Fields.Add("DV_ID", pDv_id, ItemType.PrimaryKey);
+            lSelectCommand.Fields.Add("DVT_ID", pDvt_id, ItemType.Decimal);
+            lSelectCommand.Fields.Add("DV_ID", pDv_id, ItemType.Decimal);
             // Both key parts are bound, so at most one row is expected for a given type and id.
             DataRow lDataRow = lSelectCommand.ReturnDataRow(DataBase.Instance.CreateDatabase());
             this.ReflectRow(lDataRow);
@@ -89,13 +89,13 @@ namespace CYREVIA.Mercury.Library.Class
 				// DVT_ID must be set by the caller beforehand.
 				this.DV_ID = CYREVIA.Mercury.Library.DataBase.Max.NextValue("DEVICES", "DV_ID");
                 InsertCommand lInsertCommand = new InsertCommand("DEVICES");
-                lInsertCommand.Fields.Add("DVT_ID", this.DVT_ID, ItemType.PrimaryKey);
-                lInsertCommand.Fields.Add("DV_ID", this.DV_ID, ItemType.PrimaryKey);
+                lInsertCommand.Fields.Add("DVT_ID", this.DVT_ID, ItemType.Decimal);
+                lInsertCommand.Fields.Add("DV_ID", this.DV_ID, ItemType.Decimal);
                 lInsertCommand.Fields.Add("DV_SERIAL", this.DV_SERIAL);
                 lInsertCommand.Fields.Add("DV_STATUS", this.DV_STATUS);
-                // The date goes in as ItemType.StringDate here and in Update, so inserted and
+                // The date goes in as ItemType.Date here and in Update, so inserted and
                 // updated rows are written the same way.
-                lInsertCommand.Fields.Add("DV_REGDATE", this.DV_REGDATE, ItemType.StringDate);
+                lInsertCommand.Fields.Add("DV_REGDATE", this.DV_REGDATE, ItemType.Date);
                 lInsertCommand.Fields.Add("DV_REGUSER", this.DV_REGUSER);
 
                 lInsertCommand.Execute(DataBase.Instance.CreateDatabase());
@@ -120,14 +120,14 @@ namespace CYREVIA.Mercury.Library.Class
                 UpdateCommand lUpdateCommand = new UpdateCommand("DEVICES");
                 lUpdateCommand.Fields.Add("DV_SERIAL", this.DV_SERIAL);
                 lUpdateCommand.Fields.Add("DV_STATUS", this.DV_STATUS);
-                lUpdateCommand.Fields.Add("DV_REGDATE", this.DV_REGDATE, ItemType.StringDate);
+                lUpdateCommand.Fields.Add("DV_REGDATE", this.DV_REGDATE, ItemType.Date);
                 lUpdateCommand.Fields.Add("DV_REGUSER", this.DV_REGUSER);
 
                 // The <<DVT_ID and <<DV_ID placeholders must match the names added to Conditions
                 // below. If no row matches the pair, nothing is updated.
                 lUpdateCommand.Condition = "WHERE DVT_ID = <<DVT_ID and DV_ID = <<DV_ID";
-                lUpdateCommand.Conditions.Add("DVT_ID", DVT_ID, ItemType.PrimaryKey);
-                lUpdateCommand.Conditions.Add("DV_ID", DV_ID, ItemType.PrimaryKey);
+                lUpdateCommand.Conditions.Add("DVT_ID", DVT_ID, ItemType.Decimal);
+                lUpdateCommand.Conditions.Add("DV_ID", DV_ID, ItemType.Decimal);
                 lUpdateCommand.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (System.Exception ex)

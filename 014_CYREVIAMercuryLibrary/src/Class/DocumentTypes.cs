@@ -69,7 +69,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             var selectCommand = new SelectCommand(gConstructorQuery);
 
-            selectCommand.Fields.Add("DT_ID", pDT_ID, ItemType.Normal);
+            selectCommand.Fields.Add("DT_ID", pDT_ID, ItemType.Decimal);
 
             var row = selectCommand.ReturnDataRow(DataBase.Instance.CreateDatabase());
 

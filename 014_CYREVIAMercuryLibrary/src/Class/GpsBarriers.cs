@@ -335,7 +335,7 @@ namespace CYREVIA.Mercury.Library.Class
                 mCommand.Fields.Add("GB_LENGTH",this.GB_LENGTH, ItemType.Number);
                 mCommand.Fields.Add("GB_ANGLE",this.GB_ANGLE, ItemType.Number);
                 mCommand.Fields.Add("GB_STATUS",this.GB_STATUS, ItemType.String);
-                mCommand.Fields.Add("GB_REGDATE",this.GB_REGDATE, ItemType.DateTime);
+                mCommand.Fields.Add("GB_REGDATE",this.GB_REGDATE, ItemType.Date);
                 mCommand.Fields.Add("GB_REGUSER",this.GB_REGUSER, ItemType.String);
 
                 mCommand.Fields.Add("GB_TOPLEFTLATITUDE", this.GB_TOPLEFTLATITUDE, ItemType.Number);
@@ -411,7 +411,7 @@ namespace CYREVIA.Mercury.Library.Class
                 mCommand.Fields.Add("GB_LENGTH",this.GB_LENGTH, ItemType.Number);
                 mCommand.Fields.Add("GB_ANGLE",this.GB_ANGLE, ItemType.Number);
                 mCommand.Fields.Add("GB_STATUS",this.GB_STATUS, ItemType.String);
-                mCommand.Fields.Add("GB_REGDATE",this.GB_REGDATE, ItemType.DateTime);
+                mCommand.Fields.Add("GB_REGDATE",this.GB_REGDATE, ItemType.Date);
                 mCommand.Fields.Add("GB_REGUSER",this.GB_REGUSER, ItemType.String);
 
                 mCommand.Fields.Add("GB_TOPLEFTLATITUDE", this.GB_TOPLEFTLATITUDE, ItemType.Number);

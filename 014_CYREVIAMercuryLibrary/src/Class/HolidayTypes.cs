@@ -77,7 +77,7 @@ namespace CYREVIA.Mercury.Library.Class
 				objInsert.Fields.Add("HT_ID",this.HT_ID,ItemType.Integer);
 				objInsert.Fields.Add("HT_STATUS",this.HT_STATUS,ItemType.String);
 				objInsert.Fields.Add("HT_DESC",this.HT_DESC,ItemType.String);
-				objInsert.Fields.Add("HT_REGDATE",this.HT_REGDATE,ItemType.DateTime);
+				objInsert.Fields.Add("HT_REGDATE",this.HT_REGDATE,ItemType.Date);
 				objInsert.Fields.Add("HT_REGUSER",this.HT_REGUSER,ItemType.String);
 				objInsert.Execute(DataBase.Instance.CreateDatabase());
 
@@ -98,7 +98,7 @@ namespace CYREVIA.Mercury.Library.Class
 				UpdateCommand objUpdate = new UpdateCommand("HOLIDAYTYPES");
 				objUpdate.Fields.Add("HT_STATUS",this.HT_STATUS,ItemType.String);
 				objUpdate.Fields.Add("HT_DESC",this.HT_DESC,ItemType.String);
-				objUpdate.Fields.Add("HT_REGDATE",this.HT_REGDATE,ItemType.DateTime);
+				objUpdate.Fields.Add("HT_REGDATE",this.HT_REGDATE,ItemType.Date);
 				objUpdate.Fields.Add("HT_REGUSER",this.HT_REGUSER,ItemType.String);
 				// The condition uses the <<HT_ID placeholder and binds it through Conditions,
 				// while the load query uses >>HT_ID through Fields; the prefix must match how each

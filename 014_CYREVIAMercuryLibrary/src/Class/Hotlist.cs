@@ -252,9 +252,9 @@ namespace CYREVIA.Mercury.Library.Class
                             #region CARDS status = 'I'
                             update = new UpdateCommand("CARDS");
 
-                            update.Fields.Add("CRD_STATUS", "I", ItemType.Char);
+                            update.Fields.Add("CRD_STATUS", "I", ItemType.String);
                             update.Fields.Add("CRD_REGDATE", System.DateTime.Now, ItemType.Date);
-                            update.Fields.Add("CRD_REGUSER", pREGUSER, ItemType.Char);
+                            update.Fields.Add("CRD_REGUSER", pREGUSER, ItemType.String);
 
                             update.Condition = "WHERE ISS_ID = <<ISS_ID AND CD_ID = <<CD_ID AND CRD_SNR = <<CRD_SNR";
                             update.Conditions.Add("ISS_ID", pCard.Issuer.ISS_ID, ItemType.Numeric);
@@ -267,9 +267,9 @@ namespace CYREVIA.Mercury.Library.Class
                             #region CARDIMAGES status = 'I'
                             update = new UpdateCommand("CARDIMAGES");
 
-                            update.Fields.Add("CI_STATUS", "I", ItemType.Char);
+                            update.Fields.Add("CI_STATUS", "I", ItemType.String);
                             update.Fields.Add("CI_REGDATE", System.DateTime.Now, ItemType.Date);
-                            update.Fields.Add("CI_REGUSER", pREGUSER, ItemType.Char);
+                            update.Fields.Add("CI_REGUSER", pREGUSER, ItemType.String);
 
                             update.Condition = "WHERE USR_ID = <<USR_ID AND CI_ID = <<CI_ID";
                             update.Conditions.Add("USR_ID", pCard.USR_ID, ItemType.Numeric);
@@ -281,9 +281,9 @@ namespace CYREVIA.Mercury.Library.Class
                             #region CARDSXUSERS status = 'I'
                             update = new UpdateCommand("CARDSXUSERS");
 
-                            update.Fields.Add("CRDUSR_STATUS", "I", ItemType.Char);
+                            update.Fields.Add("CRDUSR_STATUS", "I", ItemType.String);
                             update.Fields.Add("CRDUSR_REGDATE", System.DateTime.Now, ItemType.Date);
-                            update.Fields.Add("CRDUSR_REGUSER", pREGUSER, ItemType.Char);
+                            update.Fields.Add("CRDUSR_REGUSER", pREGUSER, ItemType.String);
 
                             update.Condition = "WHERE ISS_ID = <<ISS_ID AND CD_ID = <<CD_ID AND CRD_SNR = <<CRD_SNR";
                             update.Conditions.Add("ISS_ID", pCard.Issuer.ISS_ID, ItemType.Numeric);
@@ -331,9 +331,9 @@ namespace CYREVIA.Mercury.Library.Class
                             // This writes the character value of the enum. Status must be set to
                             // InHotlist first (see above), or the wrong code is stored in CARDS
                             // and CARDSXUSERS.
-                            update.Fields.Add("CRD_STATUS", (char)pCard.Status, ItemType.Char);
+                            update.Fields.Add("CRD_STATUS", (char)pCard.Status, ItemType.String);
                             update.Fields.Add("CRD_REGDATE", System.DateTime.Now, ItemType.Date);
-                            update.Fields.Add("CRD_REGUSER", pREGUSER, ItemType.Char);
+                            update.Fields.Add("CRD_REGUSER", pREGUSER, ItemType.String);
 
                             update.Condition = "WHERE ISS_ID = <<ISS_ID AND CD_ID = <<CD_ID AND CRD_SNR = <<CRD_SNR";
                             update.Conditions.Add("ISS_ID", pCard.Issuer.ISS_ID, ItemType.Numeric);
@@ -346,9 +346,9 @@ namespace CYREVIA.Mercury.Library.Class
                             #region CARDSXUSERS status = 'H'
                             update = new UpdateCommand("CARDSXUSERS");
 
-                            update.Fields.Add("CRDUSR_STATUS", (char)pCard.Status, ItemType.Char);
+                            update.Fields.Add("CRDUSR_STATUS", (char)pCard.Status, ItemType.String);
                             update.Fields.Add("CRDUSR_REGDATE", System.DateTime.Now, ItemType.Date);
-                            update.Fields.Add("CRDUSR_REGUSER", pREGUSER, ItemType.Char);
+                            update.Fields.Add("CRDUSR_REGUSER", pREGUSER, ItemType.String);
 
                             update.Condition = "WHERE ISS_ID = <<ISS_ID AND CD_ID = <<CD_ID AND CRD_SNR = <<CRD_SNR";
                             update.Conditions.Add("ISS_ID", pCard.Issuer.ISS_ID, ItemType.Numeric);
@@ -373,9 +373,9 @@ namespace CYREVIA.Mercury.Library.Class
                             #region CARDIMAGES CI_STATUS = 'H'
                             update = new UpdateCommand("CARDIMAGES");
 
-                            update.Fields.Add("CI_STATUS", "H", ItemType.Char);
+                            update.Fields.Add("CI_STATUS", "H", ItemType.String);
                             update.Fields.Add("CI_REGDATE", System.DateTime.Now, ItemType.Date);
-                            update.Fields.Add("CI_REGUSER", pREGUSER, ItemType.Char);
+                            update.Fields.Add("CI_REGUSER", pREGUSER, ItemType.String);
 
                             update.Condition = "WHERE USR_ID = <<USR_ID AND CI_ID = <<CI_ID";
                             update.Conditions.Add("USR_ID", pCard.USR_ID, ItemType.Numeric);
@@ -395,9 +395,9 @@ namespace CYREVIA.Mercury.Library.Class
                                 insert.Fields.Add("CRD_SNR", pCard.CRD_SNR, ItemType.Numeric);
                                 insert.Fields.Add("HLR_ID", pReason.HLR_ID, ItemType.Numeric);
                                 insert.Fields.Add("HLS_DATE", System.DateTime.Now, ItemType.Date);
-                                insert.Fields.Add("HLS_STATUS", "A", ItemType.Char);
+                                insert.Fields.Add("HLS_STATUS", "A", ItemType.String);
                                 insert.Fields.Add("HLS_REGDATE", System.DateTime.Now, ItemType.Date);
-                                insert.Fields.Add("HLS_REGUSER", pREGUSER, ItemType.Char);
+                                insert.Fields.Add("HLS_REGUSER", pREGUSER, ItemType.String);
 
                                 insert.Execute(pTransaction);
                             }
@@ -409,10 +409,10 @@ namespace CYREVIA.Mercury.Library.Class
                                 // over to the new block.
                                 update = new UpdateCommand("HOTLISTSINGLE");
                                 update.Fields.Add("HLR_ID", pReason.HLR_ID, ItemType.Numeric);
-                                update.Fields.Add("HLS_STATUS", 'A', ItemType.Char);
+                                update.Fields.Add("HLS_STATUS", 'A', ItemType.String);
                                 update.Fields.Add("HLS_DETECTDATE", DBNull.Value, ItemType.Date);
                                 update.Fields.Add("HLS_DATE", System.DateTime.Now, ItemType.Date);
-                                update.Fields.Add("HLS_REGUSER", pREGUSER, ItemType.Char);
+                                update.Fields.Add("HLS_REGUSER", pREGUSER, ItemType.String);
                                 update.Fields.Add("HLS_REGDATE", System.DateTime.Now, ItemType.Date);
                                 update.Condition = " WHERE ISS_ID = <<ISS_ID AND CD_ID = <<CD_ID AND CRD_SNR = <<CRD_SNR";
 
@@ -476,9 +476,9 @@ namespace CYREVIA.Mercury.Library.Class
                             #region CARDS status = 'I'
                             update = new UpdateCommand("CARDS");
 
-                            update.Fields.Add("CRD_STATUS", "I", ItemType.Char);
+                            update.Fields.Add("CRD_STATUS", "I", ItemType.String);
                             update.Fields.Add("CRD_REGDATE", System.DateTime.Now, ItemType.Date);
-                            update.Fields.Add("CRD_REGUSER", pREGUSER, ItemType.Char);
+                            update.Fields.Add("CRD_REGUSER", pREGUSER, ItemType.String);
 
                             update.Condition = "WHERE ISS_ID = <<ISS_ID AND CD_ID = <<CD_ID AND CRD_SNR = <<CRD_SNR";
                             update.Conditions.Add("ISS_ID", pCard.Issuer.ISS_ID, ItemType.Numeric);
@@ -491,9 +491,9 @@ namespace CYREVIA.Mercury.Library.Class
                             #region CARDIMAGES status = 'I'
                             update = new UpdateCommand("CARDIMAGES");
 
-                            update.Fields.Add("CI_STATUS", "I", ItemType.Char);
+                            update.Fields.Add("CI_STATUS", "I", ItemType.String);
                             update.Fields.Add("CI_REGDATE", System.DateTime.Now, ItemType.Date);
-                            update.Fields.Add("CI_REGUSER", pREGUSER, ItemType.Char);
+                            update.Fields.Add("CI_REGUSER", pREGUSER, ItemType.String);
 
                             update.Condition = "WHERE USR_ID = <<USR_ID AND CI_ID = <<CI_ID";
                             update.Conditions.Add("USR_ID", pCard.USR_ID, ItemType.Numeric);
@@ -505,9 +505,9 @@ namespace CYREVIA.Mercury.Library.Class
                             #region CARDSXUSERS status = 'I'
                             update = new UpdateCommand("CARDSXUSERS");
 
-                            update.Fields.Add("CRDUSR_STATUS", "I", ItemType.Char);
+                            update.Fields.Add("CRDUSR_STATUS", "I", ItemType.String);
                             update.Fields.Add("CRDUSR_REGDATE", System.DateTime.Now, ItemType.Date);
-                            update.Fields.Add("CRDUSR_REGUSER", pREGUSER, ItemType.Char);
+                            update.Fields.Add("CRDUSR_REGUSER", pREGUSER, ItemType.String);
 
                             update.Condition = "WHERE ISS_ID = <<ISS_ID AND CD_ID = <<CD_ID AND CRD_SNR = <<CRD_SNR";
                             update.Conditions.Add("ISS_ID", pCard.Issuer.ISS_ID, ItemType.Numeric);
@@ -546,9 +546,9 @@ namespace CYREVIA.Mercury.Library.Class
                             #region CARDS status = 'H'
                             update = new UpdateCommand("CARDS");
 
-                            update.Fields.Add("CRD_STATUS", (char)pCard.Status, ItemType.Char);
+                            update.Fields.Add("CRD_STATUS", (char)pCard.Status, ItemType.String);
                             update.Fields.Add("CRD_REGDATE", System.DateTime.Now, ItemType.Date);
-                            update.Fields.Add("CRD_REGUSER", pREGUSER, ItemType.Char);
+                            update.Fields.Add("CRD_REGUSER", pREGUSER, ItemType.String);
 
                             update.Condition = "WHERE ISS_ID = <<ISS_ID AND CD_ID = <<CD_ID AND CRD_SNR = <<CRD_SNR";
                             update.Conditions.Add("ISS_ID", pCard.Issuer.ISS_ID, ItemType.Numeric);
@@ -561,9 +561,9 @@ namespace CYREVIA.Mercury.Library.Class
                             #region CARDSXUSERS status = 'H'
                             update = new UpdateCommand("CARDSXUSERS");
 
-                            update.Fields.Add("CRDUSR_STATUS", (char)pCard.Status, ItemType.Char);
+                            update.Fields.Add("CRDUSR_STATUS", (char)pCard.Status, ItemType.String);
                             update.Fields.Add("CRDUSR_REGDATE", System.DateTime.Now, ItemType.Date);
-                            update.Fields.Add("CRDUSR_REGUSER", pREGUSER, ItemType.Char);
+                            update.Fields.Add("CRDUSR_REGUSER", pREGUSER, ItemType.String);
 
                             update.Condition = "WHERE ISS_ID = <<ISS_ID AND CD_ID = <<CD_ID AND CRD_SNR = <<CRD_SNR";
                             update.Conditions.Add("ISS_ID", pCard.Issuer.ISS_ID, ItemType.Numeric);
@@ -603,9 +603,9 @@ namespace CYREVIA.Mercury.Library.Class
                             #region CARDIMAGES CI_STATUS = 'H'
                             update = new UpdateCommand("CARDIMAGES");
 
-                            update.Fields.Add("CI_STATUS", "H", ItemType.Char);
+                            update.Fields.Add("CI_STATUS", "H", ItemType.String);
                             update.Fields.Add("CI_REGDATE", System.DateTime.Now, ItemType.Date);
-                            update.Fields.Add("CI_REGUSER", pREGUSER, ItemType.Char);
+                            update.Fields.Add("CI_REGUSER", pREGUSER, ItemType.String);
 
                             update.Condition = "WHERE USR_ID = <<USR_ID AND CI_ID = <<CI_ID";
                             update.Conditions.Add("USR_ID", pCard.USR_ID, ItemType.Numeric);
@@ -624,9 +624,9 @@ namespace CYREVIA.Mercury.Library.Class
                                 insert.Fields.Add("CRD_SNR", pCard.CRD_SNR, ItemType.Numeric);
                                 insert.Fields.Add("HLR_ID", pReason.HLR_ID, ItemType.Numeric);
                                 insert.Fields.Add("HLS_DATE", System.DateTime.Now, ItemType.Date);
-                                insert.Fields.Add("HLS_STATUS", "A", ItemType.Char);
+                                insert.Fields.Add("HLS_STATUS", "A", ItemType.String);
                                 insert.Fields.Add("HLS_REGDATE", System.DateTime.Now, ItemType.Date);
-                                insert.Fields.Add("HLS_REGUSER", pREGUSER, ItemType.Char);
+                                insert.Fields.Add("HLS_REGUSER", pREGUSER, ItemType.String);
                                 // The reactivation date is today plus the reason's day count. For
                                 // example, 30 days on the 1st gives the 31st at the same time of
                                 // day. A count of 0 or less stores null, meaning no automatic
@@ -640,10 +640,10 @@ namespace CYREVIA.Mercury.Library.Class
                             {
                                 update = new UpdateCommand("HOTLISTSINGLE");
                                 update.Fields.Add("HLR_ID", pReason.HLR_ID, ItemType.Numeric);
-                                update.Fields.Add("HLS_STATUS", 'A', ItemType.Char);
+                                update.Fields.Add("HLS_STATUS", 'A', ItemType.String);
                                 update.Fields.Add("HLS_DATE", System.DateTime.Now, ItemType.Date);
                                 update.Fields.Add("HLS_DETECTDATE", DBNull.Value, ItemType.Date);
-                                update.Fields.Add("HLS_REGUSER", pREGUSER, ItemType.Char);
+                                update.Fields.Add("HLS_REGUSER", pREGUSER, ItemType.String);
                                 update.Fields.Add("HLS_REGDATE", System.DateTime.Now, ItemType.Date);
                                 // This is recomputed on reuse, so a re-block restarts the
                                 // reactivation period from now rather than keeping the old date.
@@ -742,7 +742,7 @@ namespace CYREVIA.Mercury.Library.Class
                         // path. The same holds for the CARDSXUSERS and CARDIMAGES updates below.
                         update = new UpdateCommand("CARDS");
 
-                        update.Fields.Add("CRD_STATUS", "A", ItemType.Char);
+                        update.Fields.Add("CRD_STATUS", "A", ItemType.String);
 
                         update.Condition = "WHERE ISS_ID = <<ISS_ID AND CD_ID = <<CD_ID AND CRD_SNR = <<CRD_SNR";
                         update.Conditions.Add("ISS_ID", pCard.Issuer.ISS_ID, ItemType.Numeric);
@@ -755,7 +755,7 @@ namespace CYREVIA.Mercury.Library.Class
                         #region CARDSXUSERS CRDUSR_STATUS = 'A'
                         update = new UpdateCommand("CARDSXUSERS");
 
-                        update.Fields.Add("CRDUSR_STATUS", "A", ItemType.Char);
+                        update.Fields.Add("CRDUSR_STATUS", "A", ItemType.String);
 
                         update.Condition = "WHERE ISS_ID = <<ISS_ID AND CD_ID = <<CD_ID AND CRD_SNR = <<CRD_SNR";
                         update.Conditions.Add("ISS_ID", pCard.Issuer.ISS_ID, ItemType.Numeric);
@@ -768,7 +768,7 @@ namespace CYREVIA.Mercury.Library.Class
                         #region CARDIMAGES CI_STATUS = 'A'
                         update = new UpdateCommand("CARDIMAGES");
 
-                        update.Fields.Add("CI_STATUS", "A", ItemType.Char);
+                        update.Fields.Add("CI_STATUS", "A", ItemType.String);
 
                         update.Condition = "WHERE USR_ID = <<USR_ID AND CI_ID = <<CI_ID";
                         update.Conditions.Add("USR_ID", pCard.USR_ID, ItemType.Numeric);
@@ -788,7 +788,7 @@ namespace CYREVIA.Mercury.Library.Class
                         update.Fields.Add("HLS_DATE", System.DateTime.Now, ItemType.Date);
                         // An empty or null login leaves the previous HLS_REGUSER in place.
                         // Unblock(pCard) always takes this path.
-                        if(!String.IsNullOrEmpty(pREGUSER)) update.Fields.Add("HLS_REGUSER", pREGUSER, ItemType.Char);
+                        if(!String.IsNullOrEmpty(pREGUSER)) update.Fields.Add("HLS_REGUSER", pREGUSER, ItemType.String);
                         update.Fields.Add("HLS_REGDATE", System.DateTime.Now, ItemType.Date);
 
                         update.Condition = "WHERE ISS_ID = <<ISS_ID AND CD_ID = <<CD_ID AND CRD_SNR = <<CRD_SNR";

@@ -54,7 +54,7 @@ namespace CYREVIA.Mercury.Library.Class
 			// The select list in query has no HLAH_ID column, so this key is not filled from the
 			// row read here.
 			CYREVIA.Framework.DataBase.SelectCommand selectCommand = new CYREVIA.Framework.DataBase.SelectCommand(query + " WHERE HLAH_ID = >>HLAH_ID ");
-			selectCommand.Fields.Add("HLAH_ID", pHLAH_ID, CYREVIA.Framework.DataBase.ItemType.Both);
+			selectCommand.Fields.Add("HLAH_ID", pHLAH_ID, CYREVIA.Framework.DataBase.ItemType.Decimal);
 			DataRow dr = selectCommand.ReturnDataRow(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
 			this.ReflectRow(dr);
 		}

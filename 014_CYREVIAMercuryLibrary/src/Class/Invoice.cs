@@ -839,7 +839,7 @@ namespace CYREVIA.Mercury.Library.Class
                 lInvoice.Fields.Add("INV_REGDATE", DateTime.Now);
                 lInvoice.Fields.Add("INV_REGUSER", "VTWEB");
                 lInvoice.Fields.Add("INV_RPSNUMBER", pRpsId);
-                lInvoice.Fields.Add("INV_TXDATA", pTx2Data, ItemType.NText);
+                lInvoice.Fields.Add("INV_TXDATA", pTx2Data, ItemType.LongText);
 
                 // The insert joins the caller's transaction, and committing it is the caller's
                 // responsibility.
@@ -876,7 +876,7 @@ namespace CYREVIA.Mercury.Library.Class
                         lUpdateCommand.Fields.Add("INV_EXTERNALMESSAGERECEIPT", pResult);
                     }
 
-                    lUpdateCommand.Fields.Add("INV_XMLRECEIPT", pXml, ItemType.NText);
+                    lUpdateCommand.Fields.Add("INV_XMLRECEIPT", pXml, ItemType.LongText);
                     // The receipt XML and emission date are stored only on this accepted path.
                     lUpdateCommand.Fields.Add("INV_EMISSIONDATE", pDate);
                 }

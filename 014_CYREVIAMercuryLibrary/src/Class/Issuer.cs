@@ -224,15 +224,15 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 InsertCommand ssc = new InsertCommand("ISSUERS");
                 ssc.Fields.Add("ISS_ID", ISS_ID, ItemType.Number);
-                ssc.Fields.Add("ISS_DESCSHORT", ISS_DESCSHORT, ItemType.Quoted__Text);
-                ssc.Fields.Add("ISS_DESCLONG", ISS_DESCLONG, ItemType.Quoted__Text);
-                ssc.Fields.Add("ISS_KEY_STR", ISS_KEY_STR, ItemType.Quoted__Text);
+                ssc.Fields.Add("ISS_DESCSHORT", ISS_DESCSHORT, ItemType.String);
+                ssc.Fields.Add("ISS_DESCLONG", ISS_DESCLONG, ItemType.String);
+                ssc.Fields.Add("ISS_KEY_STR", ISS_KEY_STR, ItemType.String);
                 ssc.Fields.Add("ISS_KEY_ID", ISS_KEY_ID, ItemType.Number);
                 ssc.Fields.Add("ISS_CERTIFICATE", ISS_CERTIFICATE, ItemType.Number);
-                ssc.Fields.Add("ISS_STATUS", ISS_STATUS, ItemType.Quoted__Text);
-                ssc.Fields.Add("ISS_REGDATE", ISS_REGDATE, ItemType.Date__Today_ifEmpty);
-                ssc.Fields.Add("ISS_REGUSER", ISS_REGUSER, ItemType.Quoted__Text);
-                ssc.Fields.Add("ISS_SAMDF", ISS_SAMDF, ItemType.Quoted__Text);
+                ssc.Fields.Add("ISS_STATUS", ISS_STATUS, ItemType.String);
+                ssc.Fields.Add("ISS_REGDATE", ISS_REGDATE, ItemType.Date);
+                ssc.Fields.Add("ISS_REGUSER", ISS_REGUSER, ItemType.String);
+                ssc.Fields.Add("ISS_SAMDF", ISS_SAMDF, ItemType.String);
                 // The original error is kept as the inner exception; callers see only this generic
                 // message at the top level.
                 ssc.Execute(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
@@ -253,15 +253,15 @@ namespace CYREVIA.Mercury.Library.Class
             try
             {
                 UpdateCommand ssc = new UpdateCommand("ISSUERS");
-                ssc.Fields.Add("ISS_DESCSHORT", ISS_DESCSHORT, ItemType.Quoted__Text);
-                ssc.Fields.Add("ISS_DESCLONG", ISS_DESCLONG, ItemType.Quoted__Text);
-                ssc.Fields.Add("ISS_KEY_STR", ISS_KEY_STR, ItemType.Quoted__Text);
+                ssc.Fields.Add("ISS_DESCSHORT", ISS_DESCSHORT, ItemType.String);
+                ssc.Fields.Add("ISS_DESCLONG", ISS_DESCLONG, ItemType.String);
+                ssc.Fields.Add("ISS_KEY_STR", ISS_KEY_STR, ItemType.String);
                 ssc.Fields.Add("ISS_KEY_ID", ISS_KEY_ID, ItemType.Number);
                 ssc.Fields.Add("ISS_CERTIFICATE", ISS_CERTIFICATE, ItemType.Number);
-                ssc.Fields.Add("ISS_STATUS", ISS_STATUS, ItemType.Quoted__Text);
-                ssc.Fields.Add("ISS_REGDATE", ISS_REGDATE, ItemType.Date__Today_ifEmpty);
-                ssc.Fields.Add("ISS_REGUSER", ISS_REGUSER, ItemType.Quoted__Text);
-                ssc.Fields.Add("ISS_SAMDF", ISS_SAMDF, ItemType.Quoted__Text);
+                ssc.Fields.Add("ISS_STATUS", ISS_STATUS, ItemType.String);
+                ssc.Fields.Add("ISS_REGDATE", ISS_REGDATE, ItemType.Date);
+                ssc.Fields.Add("ISS_REGUSER", ISS_REGUSER, ItemType.String);
+                ssc.Fields.Add("ISS_SAMDF", ISS_SAMDF, ItemType.String);
                 // The placeholder name here must match the name used in Conditions.Add on the next
                 // line.
                 ssc.Condition = " WHERE ISS_ID = <<ISS_ID";

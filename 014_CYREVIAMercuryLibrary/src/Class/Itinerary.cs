@@ -227,7 +227,7 @@ namespace CYREVIA.Mercury.Library.Class
                 oCommand.Fields.Add("ITI_SHORTDESC", this.ITI_SHORTDESC);
                 oCommand.Fields.Add("ITI_QTDKM", Null(this.ITI_QTDKM), ItemType.Numeric);
                 oCommand.Fields.Add("ITI_STATUS", this.ITI_STATUS);
-                oCommand.Fields.Add("ITI_REGDATE", DateTime.Now, ItemType.DateTime);
+                oCommand.Fields.Add("ITI_REGDATE", DateTime.Now, ItemType.Date);
                 oCommand.Fields.Add("ITI_REGUSER", this.ITI_REGUSER);
                 oCommand.Fields.Add("ITIT_ID", Null(this.ITIT_ID), ItemType.Numeric);
 
@@ -263,7 +263,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // once saved.
                 oCommand.Fields.Add("ITI_QTDKM", Null(this.ITI_QTDKM), ItemType.Numeric);
                 oCommand.Fields.Add("ITI_STATUS", 'A');
-                oCommand.Fields.Add("ITI_REGDATE", DateTime.Now, ItemType.DateTime);
+                oCommand.Fields.Add("ITI_REGDATE", DateTime.Now, ItemType.Date);
                 oCommand.Fields.Add("ITI_REGUSER", this.ITI_REGUSER);
                 // A type id of 0 is stored as NULL, matching the way Build leaves ITIT_ID at 0
                 // when the source was null.
@@ -307,7 +307,7 @@ namespace CYREVIA.Mercury.Library.Class
                 oCommand.Fields.Add("ITI_SHORTDESC", this.ITI_SHORTDESC);
                 oCommand.Fields.Add("ITI_QTDKM", Null(this.ITI_QTDKM), ItemType.Numeric);
                 oCommand.Fields.Add("ITIT_ID", Null(this.ITIT_ID), ItemType.Numeric);
-                oCommand.Fields.Add("ITI_REGDATE", DateTime.Now, ItemType.DateTime);
+                oCommand.Fields.Add("ITI_REGDATE", DateTime.Now, ItemType.Date);
                 oCommand.Condition = "WHERE ITI_ID = <<ITI_ID";
                 oCommand.Conditions.Add("ITI_ID", this.ITI_ID, ItemType.Numeric);
 
@@ -337,7 +337,7 @@ namespace CYREVIA.Mercury.Library.Class
                 oCommand.Fields.Add("ITI_QTDKM", Null(this.ITI_QTDKM), ItemType.Numeric);
                 // Zero becomes NULL, the same rule Add uses, so an update can clear the type.
                 oCommand.Fields.Add("ITIT_ID", this.ITIT_ID == 0 ? null : (object)this.ITIT_ID, ItemType.Numeric);
-                oCommand.Fields.Add("ITI_REGDATE", DateTime.Now, ItemType.DateTime);
+                oCommand.Fields.Add("ITI_REGDATE", DateTime.Now, ItemType.Date);
                 oCommand.Condition = "WHERE ITI_ID = <<ITI_ID";
                 oCommand.Conditions.Add("ITI_ID", this.ITI_ID, ItemType.Numeric);
 

@@ -63,7 +63,7 @@ namespace CYREVIA.Mercury.Library.Class
 			// Loads one itinerary type by key and copies the returned row into this object's
 			// properties.
 			SelectCommand selUser = new SelectCommand(QUERYCONSTRUCTOR);
-			selUser.Fields.Add("ITIT_ID", itit_id, ItemType.VarNumChar);
+			selUser.Fields.Add("ITIT_ID", itit_id, ItemType.Decimal);
 
 			DataRow row = selUser.ReturnDataRow(DataBase.Instance.CreateDatabase());
 			this.ReflectRow(row);
@@ -90,11 +90,11 @@ namespace CYREVIA.Mercury.Library.Class
 				ITIT_ID = DataBase.Max.NextValue("ITINERARYTYPES", "ITIT_ID");
 
 				InsertCommand addTableComand = new InsertCommand("ITINERARYTYPES");
-                addTableComand.Fields.Add("ITIT_ID", ITIT_ID, ItemType.VarNumChar);
-                addTableComand.Fields.Add("ITIT_DESC", ITIT_DESC, ItemType.VarChar);
-                addTableComand.Fields.Add("ITIT_STATUS", ITIT_STATUS, ItemType.VarChar);
-                addTableComand.Fields.Add("ITIT_REGDATE", ITIT_REGDATE, ItemType.DateTime);
-                addTableComand.Fields.Add("ITIT_REGUSER", ITIT_REGUSER, ItemType.VarChar);
+                addTableComand.Fields.Add("ITIT_ID", ITIT_ID, ItemType.Decimal);
+                addTableComand.Fields.Add("ITIT_DESC", ITIT_DESC, ItemType.String);
+                addTableComand.Fields.Add("ITIT_STATUS", ITIT_STATUS, ItemType.String);
+                addTableComand.Fields.Add("ITIT_REGDATE", ITIT_REGDATE, ItemType.Date);
+                addTableComand.Fields.Add("ITIT_REGUSER", ITIT_REGUSER, ItemType.String);
 
 				addTableComand.Execute(DataBase.Instance.CreateDatabase());
 		}
@@ -107,13 +107,13 @@ namespace CYREVIA.Mercury.Library.Class
 		    // ITIT_ID is not in the SET list: the key is used only to find the row, and Update
 		    // never changes it.
 		    UpdateCommand cmd = new UpdateCommand("ITINERARYTYPES");
-		    cmd.Fields.Add("ITIT_DESC", ITIT_DESC, ItemType.VarChar);
-		    cmd.Fields.Add("ITIT_STATUS", ITIT_STATUS, ItemType.VarChar);
-		    cmd.Fields.Add("ITIT_REGDATE", ITIT_REGDATE, ItemType.DateTime);
-		    cmd.Fields.Add("ITIT_REGUSER", ITIT_REGUSER, ItemType.VarChar);
+		    cmd.Fields.Add("ITIT_DESC", ITIT_DESC, ItemType.String);
+		    cmd.Fields.Add("ITIT_STATUS", ITIT_STATUS, ItemType.String);
+		    cmd.Fields.Add("ITIT_REGDATE", ITIT_REGDATE, ItemType.Date);
+		    cmd.Fields.Add("ITIT_REGUSER", ITIT_REGUSER, ItemType.String);
 		    
 		    cmd.Condition = "WHERE ITIT_ID = <<ITIT_ID";
-		    cmd.Conditions.Add("ITIT_ID", ITIT_ID, ItemType.VarNumChar);
+		    cmd.Conditions.Add("ITIT_ID", ITIT_ID, ItemType.Decimal);
 
 		    cmd.Execute(DataBase.Instance.CreateDatabase());
 		}

@@ -65,7 +65,7 @@ namespace CYREVIA.Mercury.Library.Class
 		{
 			// Loads by LD_ID alone, whatever LM_ID the row holds.
 			SelectCommand selUser = new SelectCommand(QUERYCONSTRUCTOR_LD_ID);
-			selUser.Fields.Add("LD_ID", pLd_id, ItemType.VarNumChar);
+			selUser.Fields.Add("LD_ID", pLd_id, ItemType.Decimal);
 
 			DataRow row = selUser.ReturnDataRow(DataBase.Instance.CreateDatabase());
 			this.ReflectRow(row);
@@ -78,8 +78,8 @@ namespace CYREVIA.Mercury.Library.Class
 		public LineDetailsLM(decimal pLm_id, decimal pLd_id)
 		{
 			SelectCommand selUser = new SelectCommand(QUERYCONSTRUCTOR_LM_ID_LD_ID);
-			selUser.Fields.Add("LM_ID", pLm_id, ItemType.VarNumChar);
-			selUser.Fields.Add("LD_ID", pLd_id, ItemType.VarNumChar);
+			selUser.Fields.Add("LM_ID", pLm_id, ItemType.Decimal);
+			selUser.Fields.Add("LD_ID", pLd_id, ItemType.Decimal);
 
 			DataRow row = selUser.ReturnDataRow(DataBase.Instance.CreateDatabase());
 			this.ReflectRow(row);
@@ -92,7 +92,7 @@ namespace CYREVIA.Mercury.Library.Class
 		{
 			// The short code is bound as text, unlike the numeric keys.
 			SelectCommand selUser = new SelectCommand(QUERYCONSTRUCTOR_LD_DESCSHORT);
-			selUser.Fields.Add("LD_DESCSHORT", pLd_descshort, ItemType.VarChar);
+			selUser.Fields.Add("LD_DESCSHORT", pLd_descshort, ItemType.String);
 
 			DataRow row = selUser.ReturnDataRow(DataBase.Instance.CreateDatabase());
 			this.ReflectRow(row);
@@ -174,18 +174,18 @@ namespace CYREVIA.Mercury.Library.Class
 
                 // The maximum is read and the insert is run on two separate database instances.
                 InsertCommand INSERT = new InsertCommand("LINEDETAILS");
-                INSERT.Fields.Add("LD_ID", LD_ID, ItemType.VarNumChar);
-                INSERT.Fields.Add("LM_ID", LM_ID, ItemType.VarNumChar);
-                INSERT.Fields.Add("LDT_CODE", LDT_CODE, ItemType.VarNumChar);
-                INSERT.Fields.Add("LD_DESC", LD_DESC, ItemType.VarChar);
-                INSERT.Fields.Add("LD_DESCSHORT", LD_DESCSHORT, ItemType.VarChar);
-                INSERT.Fields.Add("LD_TPINTCODE", LD_TPINTCODE, ItemType.VarNumChar);
-                INSERT.Fields.Add("LD_SECTIONSQTY", LD_SECTIONSQTY, ItemType.VarNumChar);
-                INSERT.Fields.Add("LD_STATUS", LD_STATUS, ItemType.VarChar);
-                INSERT.Fields.Add("LD_REGDATE", LD_REGDATE, ItemType.DateTime);
-                INSERT.Fields.Add("LD_REGUSER", LD_REGUSER, ItemType.VarChar);
-                INSERT.Fields.Add("LD_PBMULTFACT", LD_PBMULTFACT, ItemType.VarNumChar);
-                INSERT.Fields.Add("LD_EXTCODE", LD_EXTCODE, ItemType.VarChar);
+                INSERT.Fields.Add("LD_ID", LD_ID, ItemType.Decimal);
+                INSERT.Fields.Add("LM_ID", LM_ID, ItemType.Decimal);
+                INSERT.Fields.Add("LDT_CODE", LDT_CODE, ItemType.Decimal);
+                INSERT.Fields.Add("LD_DESC", LD_DESC, ItemType.String);
+                INSERT.Fields.Add("LD_DESCSHORT", LD_DESCSHORT, ItemType.String);
+                INSERT.Fields.Add("LD_TPINTCODE", LD_TPINTCODE, ItemType.Decimal);
+                INSERT.Fields.Add("LD_SECTIONSQTY", LD_SECTIONSQTY, ItemType.Decimal);
+                INSERT.Fields.Add("LD_STATUS", LD_STATUS, ItemType.String);
+                INSERT.Fields.Add("LD_REGDATE", LD_REGDATE, ItemType.Date);
+                INSERT.Fields.Add("LD_REGUSER", LD_REGUSER, ItemType.String);
+                INSERT.Fields.Add("LD_PBMULTFACT", LD_PBMULTFACT, ItemType.Decimal);
+                INSERT.Fields.Add("LD_EXTCODE", LD_EXTCODE, ItemType.String);
 
                 INSERT.Execute(DataBase.Instance.CreateDatabase());
 			}
@@ -206,20 +206,20 @@ namespace CYREVIA.Mercury.Library.Class
                 // LM_ID is in the SET list here, so an update can move a line detail to another
                 // LM_ID; the row is still found by LD_ID alone.
                 UpdateCommand UPDATE = new UpdateCommand("LINEDETAILS");
-                UPDATE.Fields.Add("LM_ID", LM_ID, ItemType.VarNumChar);
-                UPDATE.Fields.Add("LDT_CODE", LDT_CODE, ItemType.VarNumChar);
-                UPDATE.Fields.Add("LD_DESC", LD_DESC, ItemType.VarChar);
-                UPDATE.Fields.Add("LD_DESCSHORT", LD_DESCSHORT, ItemType.VarChar);
-                UPDATE.Fields.Add("LD_TPINTCODE", LD_TPINTCODE, ItemType.VarNumChar);
-                UPDATE.Fields.Add("LD_SECTIONSQTY", LD_SECTIONSQTY, ItemType.VarNumChar);
-                UPDATE.Fields.Add("LD_STATUS", LD_STATUS, ItemType.VarChar);
-                UPDATE.Fields.Add("LD_REGDATE", LD_REGDATE, ItemType.DateTime);
-                UPDATE.Fields.Add("LD_REGUSER", LD_REGUSER, ItemType.VarChar);
-                UPDATE.Fields.Add("LD_PBMULTFACT", LD_PBMULTFACT, ItemType.VarNumChar);
-                UPDATE.Fields.Add("LD_EXTCODE", LD_EXTCODE, ItemType.VarChar);
+                UPDATE.Fields.Add("LM_ID", LM_ID, ItemType.Decimal);
+                UPDATE.Fields.Add("LDT_CODE", LDT_CODE, ItemType.Decimal);
+                UPDATE.Fields.Add("LD_DESC", LD_DESC, ItemType.String);
+                UPDATE.Fields.Add("LD_DESCSHORT", LD_DESCSHORT, ItemType.String);
+                UPDATE.Fields.Add("LD_TPINTCODE", LD_TPINTCODE, ItemType.Decimal);
+                UPDATE.Fields.Add("LD_SECTIONSQTY", LD_SECTIONSQTY, ItemType.Decimal);
+                UPDATE.Fields.Add("LD_STATUS", LD_STATUS, ItemType.String);
+                UPDATE.Fields.Add("LD_REGDATE", LD_REGDATE, ItemType.Date);
+                UPDATE.Fields.Add("LD_REGUSER", LD_REGUSER, ItemType.String);
+                UPDATE.Fields.Add("LD_PBMULTFACT", LD_PBMULTFACT, ItemType.Decimal);
+                UPDATE.Fields.Add("LD_EXTCODE", LD_EXTCODE, ItemType.String);
 
                 UPDATE.Condition = "WHERE LD_ID = <<LD_ID";
-                UPDATE.Conditions.Add("LD_ID", LD_ID, ItemType.VarNumChar);
+                UPDATE.Conditions.Add("LD_ID", LD_ID, ItemType.Decimal);
 
                 UPDATE.Execute(DataBase.Instance.CreateDatabase());
              }

@@ -133,7 +133,7 @@ namespace CYREVIA.Mercury.Library.Class
                 vInsertCommand.Fields.Add("LDCP_SEQNBR", LDCP_SEQNBR);
                 vInsertCommand.Fields.Add("LDR_ID", LDR_ID);
                 vInsertCommand.Fields.Add("LDCP_STATUS", LDCP_STATUS, ItemType.Text);
-                vInsertCommand.Fields.Add("LDCP_REGDATE", LDCP_REGDATE, ItemType.DateTime);
+                vInsertCommand.Fields.Add("LDCP_REGDATE", LDCP_REGDATE, ItemType.Date);
                 vInsertCommand.Fields.Add("LDCP_REGUSER", LDCP_REGUSER, ItemType.Text);
                 vInsertCommand.Fields.Add("LDCP_SEQUENCE", LDCP_SEQUENCE, ItemType.Number);
                 vInsertCommand.Execute(DataBase.Instance.CreateDatabase());
@@ -188,7 +188,7 @@ namespace CYREVIA.Mercury.Library.Class
 
                 vUpdateCommand = new UpdateCommand("LINEDETAILSXCONTROLPOINT");
                 vUpdateCommand.Fields.Add("LDCP_STATUS", LDCP_STATUS, ItemType.Text);
-                vUpdateCommand.Fields.Add("LDCP_REGDATE", LDCP_REGDATE, ItemType.DateTime);
+                vUpdateCommand.Fields.Add("LDCP_REGDATE", LDCP_REGDATE, ItemType.Date);
                 vUpdateCommand.Fields.Add("LDCP_REGUSER", LDCP_REGUSER, ItemType.Text);
                 vUpdateCommand.Fields.Add("LDCP_SEQUENCE", LDCP_SEQUENCE, ItemType.Number);
                 vUpdateCommand.Fields.Add("LDR_ID", LDR_ID);

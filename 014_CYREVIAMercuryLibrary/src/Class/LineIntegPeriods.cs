@@ -81,10 +81,10 @@ namespace CYREVIA.Mercury.Library.Class
 
                 InsertCommand aCommand = new InsertCommand("LINEINTEGPERIODS");
                 aCommand.Fields.Add("LIP_ID", LIP_ID, ItemType.Number);
-                aCommand.Fields.Add("LIP_DESC", LIP_DESC, ItemType.UpperString);
-                aCommand.Fields.Add("LIP_STATUS", LIP_STATUS, ItemType.UpperString);
+                aCommand.Fields.Add("LIP_DESC", LIP_DESC, ItemType.String);
+                aCommand.Fields.Add("LIP_STATUS", LIP_STATUS, ItemType.String);
                 aCommand.Fields.Add("LIP_REGDATE", LIP_REGDATE, ItemType.Date);
-                aCommand.Fields.Add("LIP_REGUSER", LIP_REGUSER, ItemType.UpperString);
+                aCommand.Fields.Add("LIP_REGUSER", LIP_REGUSER, ItemType.String);
                 aCommand.Fields.Add("LIP_STARTTIME", LIP_STARTTIME, ItemType.Date);
                 aCommand.Fields.Add("LIP_ENDTIME", LIP_ENDTIME, ItemType.Date);
                 // The two values are compared as full DateTime values, date part included. For
@@ -115,10 +115,10 @@ namespace CYREVIA.Mercury.Library.Class
                 // the key never changes here.
                 UpdateCommand aCommand = new UpdateCommand("LINEINTEGPERIODS");
 
-                aCommand.Fields.Add("LIP_DESC", LIP_DESC, ItemType.UpperString);
-                aCommand.Fields.Add("LIP_STATUS", LIP_STATUS, ItemType.UpperString);
+                aCommand.Fields.Add("LIP_DESC", LIP_DESC, ItemType.String);
+                aCommand.Fields.Add("LIP_STATUS", LIP_STATUS, ItemType.String);
                 aCommand.Fields.Add("LIP_REGDATE", LIP_REGDATE, ItemType.Date);
-                aCommand.Fields.Add("LIP_REGUSER", LIP_REGUSER, ItemType.UpperString);
+                aCommand.Fields.Add("LIP_REGUSER", LIP_REGUSER, ItemType.String);
                 aCommand.Fields.Add("LIP_STARTTIME", LIP_STARTTIME, ItemType.Date);
                 aCommand.Fields.Add("LIP_ENDTIME", LIP_ENDTIME, ItemType.Date);
                 aCommand.Fields.Add("LIP_INTEGTIME", LIP_INTEGTIME, ItemType.Number);
@@ -440,9 +440,9 @@ namespace CYREVIA.Mercury.Library.Class
                 aCommand.Fields.Add("APP_ISS_ID", APP_ISS_ID, ItemType.Number);
                 aCommand.Fields.Add("APP_ID", APP_ID, ItemType.Number);
                 aCommand.Fields.Add("LIDAPP_INTEGVALUE", LIDAPP_INTEGVALUE, ItemType.Number);
-                aCommand.Fields.Add("LIDAPP_STATUS", LIDAPP_STATUS, ItemType.UpperString);
+                aCommand.Fields.Add("LIDAPP_STATUS", LIDAPP_STATUS, ItemType.String);
                 aCommand.Fields.Add("LIDAPP_REGDATE", LIDAPP_REGDATE, ItemType.Date);
-                aCommand.Fields.Add("LIDAPP_REGUSER", LIDAPP_REGUSER, ItemType.UpperString);
+                aCommand.Fields.Add("LIDAPP_REGUSER", LIDAPP_REGUSER, ItemType.String);
                 // A LITG_ID of 0 or less means no time group. The column is left out of the insert
                 // instead of storing 0.
                 if (LITG_ID > 0)
@@ -464,9 +464,9 @@ namespace CYREVIA.Mercury.Library.Class
                 aCommand.Fields.Add("APP_ISS_ID", APP_ISS_ID, ItemType.Number);
                 aCommand.Fields.Add("APP_ID", APP_ID, ItemType.Number);
                 aCommand.Fields.Add("LIDAPP_INTEGVALUE", LIDAPP_INTEGVALUE, ItemType.Number);
-                aCommand.Fields.Add("LIDAPP_STATUS", LIDAPP_STATUS, ItemType.UpperString);
+                aCommand.Fields.Add("LIDAPP_STATUS", LIDAPP_STATUS, ItemType.String);
                 aCommand.Fields.Add("LIDAPP_REGDATE", LIDAPP_REGDATE, ItemType.Date);
-                aCommand.Fields.Add("LIDAPP_REGUSER", LIDAPP_REGUSER, ItemType.UpperString);
+                aCommand.Fields.Add("LIDAPP_REGUSER", LIDAPP_REGUSER, ItemType.String);
                 // On update the group is written as null explicitly when LITG_ID is 0 or less, so
                 // clearing the group is saved. Leaving the column out would keep the old value.
                 if (LITG_ID > 0)
@@ -492,9 +492,9 @@ namespace CYREVIA.Mercury.Library.Class
             try
             {
                 UpdateCommand aCommand = new UpdateCommand("LINEINTEGRATIONDTXAPPS");
-                aCommand.Fields.Add("LIDAPP_STATUS", "I", ItemType.UpperString);
+                aCommand.Fields.Add("LIDAPP_STATUS", "I", ItemType.String);
                 aCommand.Fields.Add("LIDAPP_REGDATE", DateTime.Now, ItemType.Date);
-                aCommand.Fields.Add("LIDAPP_REGUSER", LIDAPP_REGUSER, ItemType.UpperString);
+                aCommand.Fields.Add("LIDAPP_REGUSER", LIDAPP_REGUSER, ItemType.String);
                 aCommand.Condition = "WHERE LIDAPP_ID = <<LIDAPP_ID";
                 aCommand.Conditions.Add("LIDAPP_ID", LIDAPP_ID.ToString() == "" ? null : LIDAPP_ID as object, ItemType.Number);
                 aCommand.Execute(DataBase.Instance.CreateDatabase());
@@ -513,9 +513,9 @@ namespace CYREVIA.Mercury.Library.Class
             try
             {
                 UpdateCommand aCommand = new UpdateCommand("LINEINTEGRATIONDTXAPPS");
-                aCommand.Fields.Add("LIDAPP_STATUS", "I", ItemType.UpperString);
+                aCommand.Fields.Add("LIDAPP_STATUS", "I", ItemType.String);
                 aCommand.Fields.Add("LIDAPP_REGDATE", DateTime.Now, ItemType.Date);
-                aCommand.Fields.Add("LIDAPP_REGUSER", LIDAPP_REGUSER, ItemType.UpperString);
+                aCommand.Fields.Add("LIDAPP_REGUSER", LIDAPP_REGUSER, ItemType.String);
                 aCommand.Condition = "WHERE LIDAPP_ID = <<LIDAPP_ID";
                 aCommand.Conditions.Add("LIDAPP_ID", pLidApp_Id, ItemType.Number);
                 aCommand.Execute(DataBase.Instance.CreateDatabase());

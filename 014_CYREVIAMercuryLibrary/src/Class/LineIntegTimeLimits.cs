@@ -76,11 +76,11 @@ namespace CYREVIA.Mercury.Library.Class
                 LIT_ID = CYREVIA.Mercury.Library.DataBase.Max.NextValue("LINEINTEGTIMELIMITS", "LIT_ID");
                 InsertCommand lInsert = new InsertCommand("LINEINTEGTIMELIMITS");
                 lInsert.Fields.Add("LIT_ID", LIT_ID, ItemType.Numeric);
-                lInsert.Fields.Add("LIT_DESC", LIT_DESC, ItemType.CharFixed);
+                lInsert.Fields.Add("LIT_DESC", LIT_DESC, ItemType.String);
                 lInsert.Fields.Add("LIT_BINID", LIT_BINID, ItemType.Numeric);
-                lInsert.Fields.Add("LIT_STATUS", LIT_STATUS, ItemType.CharFixed);
+                lInsert.Fields.Add("LIT_STATUS", LIT_STATUS, ItemType.String);
                 lInsert.Fields.Add("LIT_REGDATE", LIT_REGDATE, ItemType.Date);
-                lInsert.Fields.Add("LIT_REGUSER", LIT_REGUSER, ItemType.CharFixed);
+                lInsert.Fields.Add("LIT_REGUSER", LIT_REGUSER, ItemType.String);
                 lInsert.Execute(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
             }
             catch (Exception lException)
@@ -97,11 +97,11 @@ namespace CYREVIA.Mercury.Library.Class
             try
             {
                 UpdateCommand lUpdate = new UpdateCommand("LINEINTEGTIMELIMITS");
-                lUpdate.Fields.Add("LIT_DESC", LIT_DESC, ItemType.CharFixed);
+                lUpdate.Fields.Add("LIT_DESC", LIT_DESC, ItemType.String);
                 lUpdate.Fields.Add("LIT_BINID", LIT_BINID, ItemType.Numeric);
-                lUpdate.Fields.Add("LIT_STATUS", LIT_STATUS, ItemType.CharFixed);
+                lUpdate.Fields.Add("LIT_STATUS", LIT_STATUS, ItemType.String);
                 lUpdate.Fields.Add("LIT_REGDATE", LIT_REGDATE, ItemType.Date);
-                lUpdate.Fields.Add("LIT_REGUSER", LIT_REGUSER, ItemType.CharFixed);
+                lUpdate.Fields.Add("LIT_REGUSER", LIT_REGUSER, ItemType.String);
                 lUpdate.Condition = " WHERE LIT_ID = <<LIT_ID";
                 lUpdate.Conditions.Add("LIT_ID", LIT_ID, ItemType.Numeric);
                 lUpdate.Execute(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());

@@ -444,7 +444,7 @@ namespace CYREVIA.Mercury.Library.Class
 
                     Insert.Fields.Add("LI_INTEG_TYPE", this.LI_INTEG_TYPE);
                     Insert.Fields.Add("LI_STATUS", this.LI_STATUS, ItemType.Text);
-                    Insert.Fields.Add("LI_REGDATE", this.LI_REGDATE, ItemType.DateTime);
+                    Insert.Fields.Add("LI_REGDATE", this.LI_REGDATE, ItemType.Date);
                     Insert.Fields.Add("LI_REGUSER", this.LI_REGUSER, ItemType.Text);
 
                     Insert.Fields.Add("LI_ORIG_SECTION", this.LI_ORIG_SECTION);
@@ -490,7 +490,7 @@ namespace CYREVIA.Mercury.Library.Class
                 Update.Fields.Add("LI_INTEG_TIME", this.LI_INTEG_TIME);
                 Update.Fields.Add("LI_INTEG_TYPE", this.LI_INTEG_TYPE);
                 Update.Fields.Add("LI_STATUS", this.LI_STATUS, ItemType.Text);
-                Update.Fields.Add("LI_REGDATE", this.LI_REGDATE, ItemType.DateTime);
+                Update.Fields.Add("LI_REGDATE", this.LI_REGDATE, ItemType.Date);
                 Update.Fields.Add("LI_REGUSER", this.LI_REGUSER, ItemType.Text);
                 Update.Fields.Add("LI_ORIG_SECTION", this.LI_ORIG_SECTION);
                 Update.Fields.Add("LI_DEST_SECTION", this.LI_DEST_SECTION);
@@ -518,7 +518,7 @@ namespace CYREVIA.Mercury.Library.Class
                 UpdateCommand Update = new UpdateCommand("LINEINTEGRATION");
 
                 Update.Fields.Add("LI_STATUS", this.LI_STATUS, ItemType.Text);
-                Update.Fields.Add("LI_REGDATE", this.LI_REGDATE, ItemType.DateTime);
+                Update.Fields.Add("LI_REGDATE", this.LI_REGDATE, ItemType.Date);
                 Update.Fields.Add("LI_REGUSER", this.LI_REGUSER, ItemType.Text);
 
                 Update.Condition = "WHERE LI_ID = <<LI_ID";
@@ -594,7 +594,7 @@ namespace CYREVIA.Mercury.Library.Class
                 Insert.Fields.Add("ITG_SOURCE", pITG_SOURCE);
                 Insert.Fields.Add("ITG_DEST", pITG_DEST);
                 Insert.Fields.Add("ITG_REGUSER", pREGUSER, ItemType.Text);
-                Insert.Fields.Add("ITG_REGDATE", DateTime.Now, ItemType.DateTime);
+                Insert.Fields.Add("ITG_REGDATE", DateTime.Now, ItemType.Date);
                 Insert.Fields.Add("ITG_STATUS", "A", ItemType.Text);
 
                 Insert.Execute(DataBase.Instance.CreateDatabase());
@@ -605,7 +605,7 @@ namespace CYREVIA.Mercury.Library.Class
                 Update.Fields.Add("ITG_SOURCE", pITG_SOURCE);
                 Update.Fields.Add("ITG_DEST", pITG_DEST);
                 Update.Fields.Add("ITG_REGUSER", pREGUSER, ItemType.Text);
-                Update.Fields.Add("ITG_REGDATE", DateTime.Now, ItemType.DateTime);
+                Update.Fields.Add("ITG_REGDATE", DateTime.Now, ItemType.Date);
 
                 Update.Condition = "WHERE LI_ID = <<LI_ID";
                 Update.Conditions.Add("LI_ID", pLI_ID);

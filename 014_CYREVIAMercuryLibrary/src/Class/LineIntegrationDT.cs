@@ -207,9 +207,9 @@ namespace CYREVIA.Mercury.Library.Class
                 InsertCommand lInsert = new InsertCommand("LINEINTEGRATIONDT");
                 lInsert.Fields.Add("LID_DATE", this.LID_DATE, ItemType.Date);
                 lInsert.Fields.Add("LID_INTEGVALUE", this.LID_INTEGVALUE, ItemType.Numeric);
-                lInsert.Fields.Add("LID_STATUS", this.LID_STATUS, ItemType.CharFixed);
+                lInsert.Fields.Add("LID_STATUS", this.LID_STATUS, ItemType.String);
                 lInsert.Fields.Add("LID_REGDATE", this.LID_REGDATE, ItemType.Date);
-                lInsert.Fields.Add("LID_REGUSER", this.LID_REGUSER, ItemType.CharFixed);
+                lInsert.Fields.Add("LID_REGUSER", this.LID_REGUSER, ItemType.String);
                 lInsert.Fields.Add("LIP_ID", this.LIP_ID, ItemType.Numeric);
                 // Zero or negative ids are left out, so the database default or null fills the
                 // column; LITG_ID at zero means no time group.
@@ -246,9 +246,9 @@ namespace CYREVIA.Mercury.Library.Class
 
                 UpdateCommand lUpdate = new UpdateCommand("LINEINTEGRATIONDT");
                 lUpdate.Fields.Add("LID_INTEGVALUE", this.LID_INTEGVALUE, ItemType.Numeric);
-                lUpdate.Fields.Add("LID_STATUS", this.LID_STATUS, ItemType.CharFixed);
+                lUpdate.Fields.Add("LID_STATUS", this.LID_STATUS, ItemType.String);
                 lUpdate.Fields.Add("LID_REGDATE", this.LID_REGDATE, ItemType.Date);
-                lUpdate.Fields.Add("LID_REGUSER", this.LID_REGUSER, ItemType.CharFixed);
+                lUpdate.Fields.Add("LID_REGUSER", this.LID_REGUSER, ItemType.String);
                 // When LITG_ID is zero the column is not touched, so saving with zero cannot clear
                 // an existing time group.
                 if (this.LITG_ID > 0) lUpdate.Fields.Add("LITG_ID", this.LITG_ID, ItemType.Numeric);
@@ -283,20 +283,20 @@ namespace CYREVIA.Mercury.Library.Class
             {
 
                 UpdateCommand lUpdate = new UpdateCommand("LINEINTEGRATIONDT");
-                lUpdate.Fields.Add("LID_STATUS", "I", ItemType.CharFixed);
+                lUpdate.Fields.Add("LID_STATUS", "I", ItemType.String);
                 // The audit date is set from the local clock at delete time, not from LID_REGDATE;
                 // the audit user still comes from LID_REGUSER.
                 lUpdate.Fields.Add("LID_REGDATE", DateTime.Now, ItemType.Date);
-                lUpdate.Fields.Add("LID_REGUSER", this.LID_REGUSER, ItemType.CharFixed);
+                lUpdate.Fields.Add("LID_REGUSER", this.LID_REGUSER, ItemType.String);
                 lUpdate.Condition = "WHERE LI_ID = <<LI_ID";
                 lUpdate.Conditions.Add("LI_ID", (this.LI_ID.ToString() == "") ? (decimal?)null : this.LI_ID, ItemType.Numeric);
                 lUpdate.Execute(DataBase.Instance.CreateDatabase());
 
                 //EXCUI AS APPLICATIONS DA LINEINTEGRATIONDT
                 lUpdate = new UpdateCommand("LINEINTEGRATIONDTXAPPS");   
-                lUpdate.Fields.Add("LIDAPP_STATUS", "I", ItemType.CharFixed);
+                lUpdate.Fields.Add("LIDAPP_STATUS", "I", ItemType.String);
                 lUpdate.Fields.Add("LIDAPP_REGDATE", DateTime.Now, ItemType.Date);
-                lUpdate.Fields.Add("LIDAPP_REGUSER", this.LID_REGUSER, ItemType.CharFixed);
+                lUpdate.Fields.Add("LIDAPP_REGUSER", this.LID_REGUSER, ItemType.String);
                 lUpdate.Condition = "WHERE LI_ID = <<LI_ID";
                 lUpdate.Conditions.Add("LI_ID", (this.LI_ID.ToString() == "") ? (decimal?)null : this.LI_ID, ItemType.Numeric);
                 lUpdate.Execute(DataBase.Instance.CreateDatabase());
@@ -318,9 +318,9 @@ namespace CYREVIA.Mercury.Library.Class
             {
 
                 UpdateCommand lUpdate = new UpdateCommand("LINEINTEGRATIONDT");
-                lUpdate.Fields.Add("LID_STATUS", "I", ItemType.CharFixed);
+                lUpdate.Fields.Add("LID_STATUS", "I", ItemType.String);
                 lUpdate.Fields.Add("LID_REGDATE", DateTime.Now, ItemType.Date);
-                lUpdate.Fields.Add("LID_REGUSER", this.LID_REGUSER, ItemType.CharFixed);
+                lUpdate.Fields.Add("LID_REGUSER", this.LID_REGUSER, ItemType.String);
                 lUpdate.Condition = "WHERE LI_ID = <<LI_ID AND LID_DATE = <<LID_DATE";
                 lUpdate.Conditions.Add("LI_ID", pLI_ID, ItemType.Numeric);
                 lUpdate.Conditions.Add("LID_DATE", pLID_DATE, ItemType.Date);
@@ -328,9 +328,9 @@ namespace CYREVIA.Mercury.Library.Class
 
                 //EXCUI AS APPLICATIONS DA LINEINTEGRATIONDT
                 lUpdate = new UpdateCommand("LINEINTEGRATIONDTXAPPS");
-                lUpdate.Fields.Add("LIDAPP_STATUS", "I", ItemType.CharFixed);
+                lUpdate.Fields.Add("LIDAPP_STATUS", "I", ItemType.String);
                 lUpdate.Fields.Add("LIDAPP_REGDATE", DateTime.Now, ItemType.Date);
-                lUpdate.Fields.Add("LIDAPP_REGUSER", this.LID_REGUSER, ItemType.CharFixed);
+                lUpdate.Fields.Add("LIDAPP_REGUSER", this.LID_REGUSER, ItemType.String);
                 lUpdate.Condition = "WHERE LI_ID = <<LI_ID";
                 lUpdate.Conditions.Add("LI_ID", (this.LI_ID.ToString() == "") ? (decimal?)null : this.LI_ID, ItemType.Numeric);
                 lUpdate.Execute(DataBase.Instance.CreateDatabase());

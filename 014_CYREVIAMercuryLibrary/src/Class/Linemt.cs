@@ -103,7 +103,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             SelectCommand cmdSql = new SelectCommand(QUERYCONSTRUCTOR_LM_ID);
 
-            cmdSql.Fields.Add("LM_ID", pLm_id, ItemType.Int);
+            cmdSql.Fields.Add("LM_ID", pLm_id, ItemType.Decimal);
 
             // ReturnDataRow returns a single row; when more than one line has the same
             // LM_DESCSHORT, the shown code does not decide which one is loaded.
@@ -304,7 +304,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // Same -1 to null mapping as in Add, so inserts and updates store the same value.
                 cmdSql.Fields.Add("LG_ID_INTEG", (LG_ID_INTEG != -1) ? LG_ID_INTEG : null); //Integração - 24/11/2016
                 cmdSql.Condition = "WHERE LM_ID = <<LM_ID";
-                cmdSql.Conditions.Add("LM_ID", LM_ID, ItemType.Int);
+                cmdSql.Conditions.Add("LM_ID", LM_ID, ItemType.Decimal);
                 cmdSql.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception excpt)
@@ -361,31 +361,31 @@ namespace CYREVIA.Mercury.Library.Class
                                 if (!item.DELETE)
                                 {
                                     UpdateCommand cmdSql = new UpdateCommand("TRANSPORTPROVIDERSXLINEMT");
-                                    cmdSql.Fields.Add("TP_ID", item.ID, ItemType.Int);
+                                    cmdSql.Fields.Add("TP_ID", item.ID, ItemType.Decimal);
                                     cmdSql.Fields.Add("TPLM_REGDATE", item.REGDATE, ItemType.Date);
                                     cmdSql.Fields.Add("TPLM_REGUSER", item.REGUSER);
                                     cmdSql.Fields.Add("TPLM_STATUS", "A");
-                                    cmdSql.Fields.Add("TPLM_BUSQTY", 0, ItemType.Int);
+                                    cmdSql.Fields.Add("TPLM_BUSQTY", 0, ItemType.Decimal);
                                     // The condition here carries no "WHERE" keyword, while Update
                                     // writes "WHERE LM_ID = <<LM_ID"; the two forms are passed to
                                     // UpdateCommand as shown.
                                     cmdSql.Condition = "LM_ID = >>LM_ID";
-                                    cmdSql.Conditions.Add("LM_ID", item.MASTERID, ItemType.Int);
+                                    cmdSql.Conditions.Add("LM_ID", item.MASTERID, ItemType.Decimal);
                                     cmdSql.Execute(trans);
                                 }
                             }
                             else
                             {
                                 InsertCommand cmdSql = new InsertCommand("TRANSPORTPROVIDERSXLINEMT");
-                                cmdSql.Fields.Add("TP_ID", item.ID, ItemType.Int);
-                                cmdSql.Fields.Add("LM_ID", item.MASTERID, ItemType.Int);
+                                cmdSql.Fields.Add("TP_ID", item.ID, ItemType.Decimal);
+                                cmdSql.Fields.Add("LM_ID", item.MASTERID, ItemType.Decimal);
                                 cmdSql.Fields.Add("TPLM_REGDATE", item.REGDATE, ItemType.Date);
                                 cmdSql.Fields.Add("TPLM_REGUSER", item.REGUSER);
                                 cmdSql.Fields.Add("TPLM_STATUS", "A");
                                 // indice is never incremented in this branch, so TPLM_SEQNBR is
                                 // always 1 here.
-                                cmdSql.Fields.Add("TPLM_SEQNBR", (indice + 1), ItemType.Int);
-                                cmdSql.Fields.Add("TPLM_BUSQTY", 0, ItemType.Int);
+                                cmdSql.Fields.Add("TPLM_SEQNBR", (indice + 1), ItemType.Decimal);
+                                cmdSql.Fields.Add("TPLM_BUSQTY", 0, ItemType.Decimal);
                                 cmdSql.Execute(trans);
                             }
 
@@ -421,13 +421,13 @@ namespace CYREVIA.Mercury.Library.Class
                             }
 
                             InsertCommand cmdSql = new InsertCommand("TRANSPORTPROVIDERSXLINEMT");
-                            cmdSql.Fields.Add("TP_ID", TP_ID, ItemType.Int);
-                            cmdSql.Fields.Add("LM_ID", LM_ID, ItemType.Int);
+                            cmdSql.Fields.Add("TP_ID", TP_ID, ItemType.Decimal);
+                            cmdSql.Fields.Add("LM_ID", LM_ID, ItemType.Decimal);
                             cmdSql.Fields.Add("TPLM_REGDATE", TPLM_REGDATE, ItemType.Date);
                             cmdSql.Fields.Add("TPLM_REGUSER", TPLM_REGUSER);
                             cmdSql.Fields.Add("TPLM_STATUS", "A");
-                            cmdSql.Fields.Add("TPLM_SEQNBR", (indice + 1), ItemType.Int);
-                            cmdSql.Fields.Add("TPLM_BUSQTY", 0, ItemType.Int);
+                            cmdSql.Fields.Add("TPLM_SEQNBR", (indice + 1), ItemType.Decimal);
+                            cmdSql.Fields.Add("TPLM_BUSQTY", 0, ItemType.Decimal);
                             cmdSql.Execute(trans);
 
                             indice++;

@@ -109,8 +109,8 @@ namespace CYREVIA.Mercury.Library.Class
 					InsertCommand ic = new InsertCommand("PROVIDERSHISTORY");
 					ic.Fields.Add("PRV_ID", this.id, ItemType.Number);
 					ic.Fields.Add("PRVHIS_ID", Sequence.NextValue("PRVHIS_ID"));
-					ic.Fields.Add("PRVHIS_INITIALTIME", this.start, ItemType.DateTime);
-					ic.Fields.Add("PRVHIS_FINALTIME", this.end, ItemType.DateTime);
+					ic.Fields.Add("PRVHIS_INITIALTIME", this.start, ItemType.Date);
+					ic.Fields.Add("PRVHIS_FINALTIME", this.end, ItemType.Date);
 					ic.Fields.Add("PRVHIS_IP", this.ip);
 					ic.Execute(Instance.CreateDatabase());
 				}

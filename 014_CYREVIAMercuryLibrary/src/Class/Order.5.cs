@@ -376,8 +376,8 @@ namespace CYREVIA.Mercury.Library.Class
             try
             {
                 UpdateCommand lupdateCommand = new UpdateCommand(TableDef.ScheduledPaymentsTd._ThisTableName);
-                lupdateCommand.Fields.Add(TableDef.ScheduledPaymentsTd._SP_FILEGENERATED, pFileGenerate, ItemType.Other);
-                lupdateCommand.Conditions.Add(TableDef.ScheduledPaymentsTd._SP_ID, pSP_ID, ItemType.Other);
+                lupdateCommand.Fields.Add(TableDef.ScheduledPaymentsTd._SP_FILEGENERATED, pFileGenerate, ItemType.String);
+                lupdateCommand.Conditions.Add(TableDef.ScheduledPaymentsTd._SP_ID, pSP_ID, ItemType.String);
                 lupdateCommand.Condition = @"WHERE SP_ID = <<SP_ID";
                 lupdateCommand.Execute(ltransaction);
                 ltransaction.Commit();

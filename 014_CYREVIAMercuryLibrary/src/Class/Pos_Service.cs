@@ -101,7 +101,7 @@ namespace CYREVIA.Mercury.Library.Class
                 InsertCommand cmd = new InsertCommand("POS_SERVICE");
                 cmd.Fields.Add("PS_ID", PS_ID, ItemType.Number);
                 cmd.Fields.Add("PRS_ID", PRS_ID, ItemType.Number);
-                cmd.Fields.Add("PS_REGDATE", PS_REGDATE, ItemType.date);
+                cmd.Fields.Add("PS_REGDATE", PS_REGDATE, ItemType.Date);
                 // PS_REGUSER is added without an ItemType, unlike the numeric and date fields; the
                 // property caption allows 20 characters.
                 cmd.Fields.Add("PS_REGUSER", PS_REGUSER);
@@ -126,7 +126,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // list.
                 UpdateCommand cmd = new UpdateCommand("POS_SERVICE");
                 cmd.Fields.Add("PRS_ID", PRS_ID, ItemType.Number);
-                cmd.Fields.Add("PS_REGDATE", PS_REGDATE, ItemType.date);
+                cmd.Fields.Add("PS_REGDATE", PS_REGDATE, ItemType.Date);
                 cmd.Fields.Add("PS_REGUSER", PS_REGUSER);
                 // Condition is emptied before PS_ID is added, so the update targets only the row
                 // whose PS_ID equals this object's key; PS_ID is never among the SET fields, so an

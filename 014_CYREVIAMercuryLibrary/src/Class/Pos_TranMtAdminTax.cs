@@ -135,8 +135,8 @@ namespace CYREVIA.Mercury.Library.Class
             {
                SelectCommand cmd = new SelectCommand(QUERYNUMBEROFSERVICES);
 
-               cmd.Fields.Add("PS_REGDATE_INI", DateFormat.ToBeginDateTime(DateTime.Now), ItemType.DateTime);
-               cmd.Fields.Add("PS_REGDATE_FIM", DateFormat.ToEndDateTime(DateTime.Now), ItemType.DateTime);
+               cmd.Fields.Add("PS_REGDATE_INI", DateFormat.ToBeginDateTime(DateTime.Now), ItemType.Date);
+               cmd.Fields.Add("PS_REGDATE_FIM", DateFormat.ToEndDateTime(DateTime.Now), ItemType.Date);
                decimal numberOfuses = new Decimal(0);
                numberOfuses = Convert.ToDecimal(cmd.ReturnScalar(transaction));
 
@@ -172,7 +172,7 @@ namespace CYREVIA.Mercury.Library.Class
                     commandPOSService = new InsertCommand("POS_SERVICE");
                     commandPOSService.Fields.Add("PS_ID", pS_ID, ItemType.Decimal);
                     commandPOSService.Fields.Add("PRS_ID", this.PRS_ID, ItemType.Decimal);
-                    commandPOSService.Fields.Add("PS_REGDATE", DateTime.Now, ItemType.DateTime);
+                    commandPOSService.Fields.Add("PS_REGDATE", DateTime.Now, ItemType.Date);
                     commandPOSService.Fields.Add("PS_REGUSER", REGUSER, ItemType.String);
                     commandPOSService.Execute(transaction);
 
@@ -207,7 +207,7 @@ namespace CYREVIA.Mercury.Library.Class
                 insertTranMt.Fields.Add("PD_CODE", this.PD_CODE, ItemType.Decimal);
                 insertTranMt.Fields.Add("PRS_ID", this.PRS_ID, ItemType.Decimal);
                 insertTranMt.Fields.Add("PTM_RCPTNBR", this.PTM_RCPTNBR, ItemType.Decimal);
-                insertTranMt.Fields.Add("PTM_DATE", this.PTM_DATE, ItemType.DateTime);
+                insertTranMt.Fields.Add("PTM_DATE", this.PTM_DATE, ItemType.Date);
                 insertTranMt.Fields.Add("PTM_KIND", this.PTM_KIND, ItemType.String);
                 insertTranMt.Fields.Add("PTM_DISCFLAG", this.PTM_DISCFLAG, ItemType.Decimal);
                 insertTranMt.Fields.Add("PTM_DISCPCT", this.PTM_DISCPCT, ItemType.Decimal);
@@ -216,13 +216,13 @@ namespace CYREVIA.Mercury.Library.Class
                 // is left to the database.
                 if (transaction.DataBase.DataBaseType == DataBaseType.SqlServer)
                 { 
-                  insertTranMt.Fields.Add("PTM_TIMESTAMP", this.PTM_TIMESTAMP, ItemType.DateTime);
+                  insertTranMt.Fields.Add("PTM_TIMESTAMP", this.PTM_TIMESTAMP, ItemType.Date);
                 }
                 insertTranMt.Fields.Add("PTM_CERTIFICATE", this.PTM_CERTIFICATE, ItemType.Decimal);
                 // New transactions always start in status 'C', which is the status the next
                 // service opening selects and closes.
                 insertTranMt.Fields.Add("PTM_STATUS", "C", ItemType.String);
-                insertTranMt.Fields.Add("PTM_REGDATE", DateTime.Now, ItemType.DateTime);
+                insertTranMt.Fields.Add("PTM_REGDATE", DateTime.Now, ItemType.Date);
                 insertTranMt.Fields.Add("PTM_REGUSER", REGUSER, ItemType.String);
                 insertTranMt.Execute(transaction);
 
@@ -261,7 +261,7 @@ namespace CYREVIA.Mercury.Library.Class
                     insertTranDt.Fields.Add("PTD_AMOUNT", ADMIN_TAX, ItemType.Decimal);
                     insertTranDt.Fields.Add("PTD_CERTIFICATE", 0, ItemType.Decimal);
                     insertTranDt.Fields.Add("PTD_STATUS", "A", ItemType.String);
-                    insertTranDt.Fields.Add("PTD_REGDATE", DateTime.Now, ItemType.DateTime);
+                    insertTranDt.Fields.Add("PTD_REGDATE", DateTime.Now, ItemType.Date);
                     insertTranDt.Fields.Add("PTD_REGUSER", REGUSER, ItemType.String);
                     insertTranDt.Execute(transaction);
                 }
@@ -290,7 +290,7 @@ namespace CYREVIA.Mercury.Library.Class
                 insertTranDt.Fields.Add("PTD_AMOUNT", order.Balance, ItemType.Decimal);
                 insertTranDt.Fields.Add("PTD_CERTIFICATE", 0, ItemType.Decimal);
                 insertTranDt.Fields.Add("PTD_STATUS", "A", ItemType.String);
-                insertTranDt.Fields.Add("PTD_REGDATE", DateTime.Now, ItemType.DateTime);
+                insertTranDt.Fields.Add("PTD_REGDATE", DateTime.Now, ItemType.Date);
                 insertTranDt.Fields.Add("PTD_REGUSER", REGUSER, ItemType.String);
                 insertTranDt.Execute(transaction);
 

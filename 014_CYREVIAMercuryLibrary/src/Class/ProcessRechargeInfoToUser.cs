@@ -2517,10 +2517,10 @@ where providersxprovidertypes.prv_id = RECHARGEINFO.prv_id and prvt_code = 42 ) 
                     
             // Copies one message row into RUNNINGSERVICESEXEC. The column names of lDr must match
             // the fields below.
-            lCmdTable.Fields.Add("RSRE_DESC", lDr["RSRE_DESC"].ToString(), ItemType.stringType);
+            lCmdTable.Fields.Add("RSRE_DESC", lDr["RSRE_DESC"].ToString(), ItemType.String);
             lCmdTable.Fields.Add("RSR_ID", lDr["RSR_ID"]);
-            lCmdTable.Fields.Add("RSRE_REGDATE", lDr["RSRE_REGDATE"], ItemType.dateTimeType);
-            lCmdTable.Fields.Add("RSRE_REGUSER", lDr["RSRE_REGUSER"], ItemType.stringType);
+            lCmdTable.Fields.Add("RSRE_REGDATE", lDr["RSRE_REGDATE"], ItemType.Date);
+            lCmdTable.Fields.Add("RSRE_REGUSER", lDr["RSRE_REGUSER"], ItemType.String);
             lCmdTable.Fields.Add("RSRE_SEQ", lDr["RSRE_SEQ"]);
                    
             lCmdTable.Execute(DataBase.Instance.CreateDatabase());

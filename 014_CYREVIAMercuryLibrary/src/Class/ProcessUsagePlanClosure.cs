@@ -376,9 +376,9 @@ namespace CYREVIA.Mercury.Library.Class
             lCmd.Fields.Add("RSR_ID", lLOGROW, ItemType.Number);
             lCmd.Fields.Add("RSRT_ID", 5, ItemType.Number);
             lCmd.Fields.Add("RSR_START", DateTime.Now, ItemType.Date);
-            lCmd.Fields.Add("RSR_STATUS", "O", ItemType.VarChar);
+            lCmd.Fields.Add("RSR_STATUS", "O", ItemType.String);
             lCmd.Fields.Add("RSR_REGDATE", DateTime.Now, ItemType.Date);
-            lCmd.Fields.Add("RSR_REGUSER", gRegUserProcess, ItemType.VarChar);
+            lCmd.Fields.Add("RSR_REGUSER", gRegUserProcess, ItemType.String);
 
 
             lCmd.Execute(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
@@ -395,7 +395,7 @@ namespace CYREVIA.Mercury.Library.Class
             gRunningServicesExec.Insert(LOG_ID);
 
             UpdateCommand lCmd = new UpdateCommand(@"RUNNINGSERVICES");
-            lCmd.Fields.Add("RSR_STATUS", "C", ItemType.VarChar);
+            lCmd.Fields.Add("RSR_STATUS", "C", ItemType.String);
             lCmd.Fields.Add("RSR_END", DateTime.Now, ItemType.Date);
 
             lCmd.Condition = @"  WHERE RSR_ID = <<LOG_ID";
@@ -415,7 +415,7 @@ namespace CYREVIA.Mercury.Library.Class
             gRunningServicesExec.Insert(LOG_ID);
 
             UpdateCommand lCmd = new UpdateCommand(@"RUNNINGSERVICES");
-            lCmd.Fields.Add("RSR_STATUS", "E", ItemType.VarChar);
+            lCmd.Fields.Add("RSR_STATUS", "E", ItemType.String);
 
             lCmd.Condition = @"  WHERE RSR_ID = <<LOG_ID";
 
@@ -432,7 +432,7 @@ namespace CYREVIA.Mercury.Library.Class
             gRunningServicesExec.Insert(LOG_ID);
 
             UpdateCommand lCmd = new UpdateCommand(@"RUNNINGSERVICES");
-            lCmd.Fields.Add("RSR_STATUS", pSTATUS, ItemType.VarChar);
+            lCmd.Fields.Add("RSR_STATUS", pSTATUS, ItemType.String);
 
             lCmd.Condition = @"  WHERE RSR_ID = <<LOG_ID";
 
@@ -457,7 +457,7 @@ namespace CYREVIA.Mercury.Library.Class
                 }
 
                 UpdateCommand lCmd = new UpdateCommand(@"RUNNINGSERVICES");
-                lCmd.Fields.Add("RSR_PROCESS" + pField, pDescription, ItemType.VarChar);
+                lCmd.Fields.Add("RSR_PROCESS" + pField, pDescription, ItemType.String);
 
                 lCmd.Condition = @"  WHERE RSR_ID = <<LOG_ID";
 
@@ -482,10 +482,10 @@ namespace CYREVIA.Mercury.Library.Class
         {
             InsertCommand lCmd = new InsertCommand("RUNNINGSERVICESEXEC");
 
-            lCmd.Fields.Add("RSRE_DESC", lDr["RSRE_DESC"].ToString(), ItemType.VarChar);
+            lCmd.Fields.Add("RSRE_DESC", lDr["RSRE_DESC"].ToString(), ItemType.String);
             lCmd.Fields.Add("RSR_ID", lDr["RSR_ID"], ItemType.Number);
             lCmd.Fields.Add("RSRE_REGDATE", lDr["RSRE_REGDATE"], ItemType.Date);
-            lCmd.Fields.Add("RSRE_REGUSER", lDr["RSRE_REGUSER"], ItemType.VarChar);
+            lCmd.Fields.Add("RSRE_REGUSER", lDr["RSRE_REGUSER"], ItemType.String);
             lCmd.Fields.Add("RSRE_SEQ", lDr["RSRE_SEQ"], ItemType.Number);
 
 

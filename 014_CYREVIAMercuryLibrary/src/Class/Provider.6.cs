@@ -668,7 +668,7 @@ namespace CYREVIA.Mercury.Library.Class
                 List<DBItem> whereItems = new List<DBItem>();
                 UpdateCommand command = new UpdateCommand("PREREGISTRATIONOPERATOR");
                 // PureSql writes "I" into the statement as raw SQL, not as a bound value.
-                command.Fields.Add("PRO_STATUS", "I", ItemType.PureSql);
+                command.Fields.Add("PRO_STATUS", "I", ItemType.String);
                 // Every operator row for this provider is marked inactive, not just one.
                 command.Condition = "WHERE PRV_ID= <<PRV_ID";
                 command.Conditions.Add("PRV_ID", PRV_ID);

@@ -113,8 +113,8 @@ namespace CYREVIA.Mercury.Library.Class
                 cmd.Fields.Add("PCTM_ENDVIG", PCTM_ENDVIG, ItemType.Date);
                 cmd.Fields.Add("SP_ID", SP_ID, ItemType.Integer);
                 cmd.Fields.Add("PCTM_REGDATE", PCTM_REGDATE, ItemType.Date);
-                cmd.Fields.Add("PCTM_REGUSER", PCTM_REGUSER, ItemType.Char);
-                cmd.Fields.Add("PCTM_STATUS", PCTM_STATUS, ItemType.Char);
+                cmd.Fields.Add("PCTM_REGUSER", PCTM_REGUSER, ItemType.String);
+                cmd.Fields.Add("PCTM_STATUS", PCTM_STATUS, ItemType.String);
                 cmd.Fields.Add("PRV_ID", PRV_ID, ItemType.Integer);
                 // Any failure while building or running the insert is rethrown as
                 // CYREVIAException, with the original error kept as the inner exception.
@@ -138,8 +138,8 @@ namespace CYREVIA.Mercury.Library.Class
                 cmd.Fields.Add("PCTM_ENDVIG", PCTM_ENDVIG, ItemType.Date);
                 cmd.Fields.Add("SP_ID", SP_ID, ItemType.Integer);
                 cmd.Fields.Add("PCTM_REGDATE", PCTM_REGDATE, ItemType.Date);
-                cmd.Fields.Add("PCTM_REGUSER", PCTM_REGUSER, ItemType.Char);
-                cmd.Fields.Add("PCTM_STATUS", PCTM_STATUS, ItemType.Char);
+                cmd.Fields.Add("PCTM_REGUSER", PCTM_REGUSER, ItemType.String);
+                cmd.Fields.Add("PCTM_STATUS", PCTM_STATUS, ItemType.String);
                 cmd.Conditions.Add("PCTM_ID", PCTM_ID, ItemType.Integer);
 				// The condition text refers to the value added under Conditions by the same name,
 				// PCTM_ID.

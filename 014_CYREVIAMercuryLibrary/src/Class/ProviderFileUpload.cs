@@ -351,7 +351,7 @@ namespace CYREVIA.Mercury.Library.Class
             vInsertCommand.Fields.Add("PUP_TP", PUP_TP);
             vInsertCommand.Fields.Add("PRV_ID", PRV_ID);
             // The content goes in as an Image (binary) field, not as text.
-            vInsertCommand.Fields.Add("PUP_CONTENT", PUP_CONTENT, ItemType.Image);
+            vInsertCommand.Fields.Add("PUP_CONTENT", PUP_CONTENT, ItemType.Blob);
             // A PAG_ID of 0 means "none", so the column is left out of the insert instead of being
             // written as 0.
             if(PAG_ID != 0)
@@ -389,7 +389,7 @@ namespace CYREVIA.Mercury.Library.Class
                 vInsertCommand.Fields.Add("PUP_TP", PUP_TP);
                 vInsertCommand.Fields.Add("PRV_ID", PRV_ID);
                 // As in Add(): the content is written as an Image field.
-                vInsertCommand.Fields.Add("PUP_CONTENT", PUP_CONTENT, ItemType.Image);
+                vInsertCommand.Fields.Add("PUP_CONTENT", PUP_CONTENT, ItemType.Blob);
                 // As in Add(): a PAG_ID of 0 is not written.
                 if (PAG_ID != 0)
                     vInsertCommand.Fields.Add("PAG_ID", PAG_ID);
@@ -414,7 +414,7 @@ namespace CYREVIA.Mercury.Library.Class
                             
                             vInsertCommand = new InsertCommand("PROVIDERUPLOADLINE");
                             vInsertCommand.Fields.Add("PUP_ID", PUP_ID);
-                            vInsertCommand.Fields.Add("PUPL_CPF", vseparado[0], ItemType.Char);
+                            vInsertCommand.Fields.Add("PUPL_CPF", vseparado[0], ItemType.String);
                             vInsertCommand.Fields.Add("PUPL_DAYS", vseparado[1]);
                             vInsertCommand.Fields.Add("PUPL_DAILYVALUE", vseparado[2]);
                             vInsertCommand.Fields.Add("PUPL_USERNAME", vseparado[3]);

@@ -106,9 +106,9 @@ namespace CYREVIA.Mercury.Library.Class
                 cmd.Fields.Add("PPR_TYPE", PPR_TYPE, ItemType.Integer);
                 cmd.Fields.Add("PPR_INIDATE", PPR_INIDATE, ItemType.Date);
                 cmd.Fields.Add("PPR_QUANTITY", PPR_QUANTITY, ItemType.Integer);
-                cmd.Fields.Add("PPR_STATUS", PPR_STATUS, ItemType.Char);
+                cmd.Fields.Add("PPR_STATUS", PPR_STATUS, ItemType.String);
                 cmd.Fields.Add("PPR_REGDATE", PPR_REGDATE, ItemType.Date);
-                cmd.Fields.Add("PPR_REGUSER", PPR_REGUSER, ItemType.Char);
+                cmd.Fields.Add("PPR_REGUSER", PPR_REGUSER, ItemType.String);
                 cmd.Execute(lib.DataBase.Instance.CreateDatabase());
 
             }
@@ -129,9 +129,9 @@ namespace CYREVIA.Mercury.Library.Class
                 cmd.Fields.Add("PPR_TYPE", PPR_TYPE, ItemType.Integer);
                 cmd.Fields.Add("PPR_INIDATE", PPR_INIDATE, ItemType.Date);
                 cmd.Fields.Add("PPR_QUANTITY", PPR_QUANTITY, ItemType.Integer);
-                cmd.Fields.Add("PPR_STATUS", PPR_STATUS, ItemType.Char);
+                cmd.Fields.Add("PPR_STATUS", PPR_STATUS, ItemType.String);
                 cmd.Fields.Add("PPR_REGDATE", PPR_REGDATE, ItemType.Date);
-                cmd.Fields.Add("PPR_REGUSER", PPR_REGUSER, ItemType.Char);
+                cmd.Fields.Add("PPR_REGUSER", PPR_REGUSER, ItemType.String);
                 cmd.Conditions.Add("PRV_ID", PRV_ID, ItemType.Integer);
 				cmd.Condition = "WHERE PRV_ID = <<PRV_ID";
                 cmd.Execute(lib.DataBase.Instance.CreateDatabase());

@@ -59,7 +59,7 @@ namespace CYREVIA.Mercury.Library.Class
 
             #region // FIELDS
             SelectCommand xSelectComm = new SelectCommand(QUERY);
-            xSelectComm.Fields.Add("PRV_ID", pPRV_ID, ItemType.Column);
+            xSelectComm.Fields.Add("PRV_ID", pPRV_ID, ItemType.Decimal);
 
             // Unlike the other constructors, null columns are not guarded here: a null area code
             // makes decimal.Parse throw on the empty string.

@@ -93,10 +93,10 @@ namespace CYREVIA.Mercury.Library.Class
 
                 InsertCommand cmd = new InsertCommand("PROVIDERSSTORE");
                 cmd.Fields.Add("PRVS_ID", PRVS_ID, ItemType.Integer);
-                cmd.Fields.Add("PRVS_DESC", PRVS_DESC, ItemType.Char);
-                cmd.Fields.Add("PRVS_STATUS", PRVS_STATUS, ItemType.Char);
+                cmd.Fields.Add("PRVS_DESC", PRVS_DESC, ItemType.String);
+                cmd.Fields.Add("PRVS_STATUS", PRVS_STATUS, ItemType.String);
                 cmd.Fields.Add("PRVS_REGDATE", PRVS_REGDATE, ItemType.Date);
-                cmd.Fields.Add("PRVS_REGUSER", PRVS_REGUSER, ItemType.Char);
+                cmd.Fields.Add("PRVS_REGUSER", PRVS_REGUSER, ItemType.String);
                 cmd.Execute(lib.DataBase.Instance.CreateDatabase());
             }
             catch (Exception exp)
@@ -111,10 +111,10 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 // PRVS_ID is used only in the condition and is never changed by an update.
                 UpdateCommand cmd = new UpdateCommand("PROVIDERSSTORE");
-                cmd.Fields.Add("PRVS_DESC", PRVS_DESC, ItemType.Char);
-                cmd.Fields.Add("PRVS_STATUS", PRVS_STATUS, ItemType.Char);
+                cmd.Fields.Add("PRVS_DESC", PRVS_DESC, ItemType.String);
+                cmd.Fields.Add("PRVS_STATUS", PRVS_STATUS, ItemType.String);
                 cmd.Fields.Add("PRVS_REGDATE", PRVS_REGDATE, ItemType.Date);
-                cmd.Fields.Add("PRVS_REGUSER", PRVS_REGUSER, ItemType.Char);
+                cmd.Fields.Add("PRVS_REGUSER", PRVS_REGUSER, ItemType.String);
                 cmd.Conditions.Add("PRVS_ID", PRVS_ID, ItemType.Integer);
                 cmd.Condition = "WHERE PRVS_ID = <<PRVS_ID";
                 cmd.Execute(lib.DataBase.Instance.CreateDatabase());

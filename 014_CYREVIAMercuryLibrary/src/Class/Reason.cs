@@ -59,7 +59,7 @@ namespace CYREVIA.Mercury.Library.Class
 
             SelectCommand xSelectComm = new SelectCommand(QUERYCONSTRUCTOR);
 
-            xSelectComm.Fields.Add("RE_ID", pRe_id, ItemType.Column);
+            xSelectComm.Fields.Add("RE_ID", pRe_id, ItemType.Decimal);
 
             DataRow dr = xSelectComm.ReturnDataRow(DataBase.Instance.CreateDatabase());
 
@@ -96,9 +96,9 @@ namespace CYREVIA.Mercury.Library.Class
 
                 xUpdateComm.Condition = " WHERE RE_ID = <<RE_ID AND UT_ID = <<UT_ID AND RT_ID=<<RT_ID";
 
-                xUpdateComm.Conditions.Add("RE_ID", this.RE_ID, ItemType.Column);
-                xUpdateComm.Conditions.Add("UT_ID", this.UT_ID, ItemType.Column);
-                xUpdateComm.Conditions.Add("RT_ID", this.RT_ID, ItemType.Column);
+                xUpdateComm.Conditions.Add("RE_ID", this.RE_ID, ItemType.Decimal);
+                xUpdateComm.Conditions.Add("UT_ID", this.UT_ID, ItemType.Decimal);
+                xUpdateComm.Conditions.Add("RT_ID", this.RT_ID, ItemType.Decimal);
 
                 // Runs without a transaction, so the write is not grouped with other changes.
                 xUpdateComm.Execute(DataBase.Instance.CreateDatabase());
@@ -123,9 +123,9 @@ namespace CYREVIA.Mercury.Library.Class
 
                 InsertCommand xInsertComm = new InsertCommand("REASONS");
 
-                xInsertComm.Fields.Add("RE_ID", this.RE_ID, ItemType.Column);
-                xInsertComm.Fields.Add("UT_ID", this.UT_ID, ItemType.Column);
-                xInsertComm.Fields.Add("RT_ID", this.RT_ID, ItemType.Column);
+                xInsertComm.Fields.Add("RE_ID", this.RE_ID, ItemType.Decimal);
+                xInsertComm.Fields.Add("UT_ID", this.UT_ID, ItemType.Decimal);
+                xInsertComm.Fields.Add("RT_ID", this.RT_ID, ItemType.Decimal);
                 xInsertComm.Fields.Add("RE_DESC", this.RE_DESC, ItemType.String);
                 xInsertComm.Fields.Add("RE_STATUS", this.RE_STATUS, ItemType.String);
                 xInsertComm.Fields.Add("RE_REGDATE", this.RE_REGDATE, ItemType.Date);

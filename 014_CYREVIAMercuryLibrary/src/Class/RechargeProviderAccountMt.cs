@@ -153,7 +153,7 @@ namespace CYREVIA.Mercury.Library.Class
                 InsertCommand lCommand = new InsertCommand("RECHARGEPROVIDERACCOUNTMT");
 
                 lCommand.Fields.Add("PRV_ID", pPRV_ID, ItemType.Number);
-                lCommand.Fields.Add("RPAM_REGDATE", DateTime.Now, ItemType.DateTime);
+                lCommand.Fields.Add("RPAM_REGDATE", DateTime.Now, ItemType.Date);
                 lCommand.Fields.Add("RPAM_REGUSER", "PRV", ItemType.Varchar);
                 lCommand.Fields.Add("RPAM_DEBIT", 0, ItemType.Number);
                 lCommand.Fields.Add("RPAM_CREDIT", 0, ItemType.Number);
@@ -201,8 +201,8 @@ namespace CYREVIA.Mercury.Library.Class
                 lCommand.Fields.Add("RPAD_TRANID", this._RPAM_NXTTRANID, ItemType.Number);
                 lCommand.Fields.Add("RPAD_DC", "D", ItemType.Varchar);
                 lCommand.Fields.Add("RPAD_AMOUNT", pAMOUNT, ItemType.Number);
-                lCommand.Fields.Add("RPAD_DATE", DateTime.Now, ItemType.DateTime);
-                lCommand.Fields.Add("RPAD_REGDATE", DateTime.Now, ItemType.DateTime);
+                lCommand.Fields.Add("RPAD_DATE", DateTime.Now, ItemType.Date);
+                lCommand.Fields.Add("RPAD_REGDATE", DateTime.Now, ItemType.Date);
                 lCommand.Fields.Add("RPAD_REGUSER", pREGUSER, ItemType.Varchar);
                 lCommand.Fields.Add("RPAD_ROMTRANID", pRPAD_ROMTRANID, ItemType.Number);
                 lCommand.Execute(pTransaction);
@@ -353,8 +353,8 @@ namespace CYREVIA.Mercury.Library.Class
             lCommand.Fields.Add("RPAD_TRANID", this._RPAM_NXTTRANID, ItemType.Number);
             lCommand.Fields.Add("RPAD_DC", "D", ItemType.Varchar);
             lCommand.Fields.Add("RPAD_AMOUNT", pAMOUNT, ItemType.Number);
-            lCommand.Fields.Add("RPAD_DATE", pRPAD_DATE, ItemType.DateTime);
-            lCommand.Fields.Add("RPAD_REGDATE", DateTime.Now, ItemType.DateTime);
+            lCommand.Fields.Add("RPAD_DATE", pRPAD_DATE, ItemType.Date);
+            lCommand.Fields.Add("RPAD_REGDATE", DateTime.Now, ItemType.Date);
             lCommand.Fields.Add("RPAD_REGUSER", pREGUSER, ItemType.Varchar);
             // Columns are added only when a value is given, so an absent id leaves that column out
             // of the insert.
@@ -447,8 +447,8 @@ namespace CYREVIA.Mercury.Library.Class
                 lCommand.Fields.Add("RPAD_TRANID", this._RPAM_NXTTRANID, ItemType.Number);
                 lCommand.Fields.Add("RPAD_DC", "D", ItemType.Varchar);
                 lCommand.Fields.Add("RPAD_AMOUNT", pAMOUNT, ItemType.Number);
-                lCommand.Fields.Add("RPAD_DATE", DateTime.Now, ItemType.DateTime);
-                lCommand.Fields.Add("RPAD_REGDATE", DateTime.Now, ItemType.DateTime);
+                lCommand.Fields.Add("RPAD_DATE", DateTime.Now, ItemType.Date);
+                lCommand.Fields.Add("RPAD_REGDATE", DateTime.Now, ItemType.Date);
                 lCommand.Fields.Add("RPAD_REGUSER", pREGUSER, ItemType.Varchar);
 
                 lCommand.Execute(lTransaction);
@@ -515,8 +515,8 @@ namespace CYREVIA.Mercury.Library.Class
             lCommand.Fields.Add("RPAD_TRANID", this._RPAM_NXTTRANID, ItemType.Number);
             lCommand.Fields.Add("RPAD_DC", "D", ItemType.Varchar);
             lCommand.Fields.Add("RPAD_AMOUNT", pAMOUNT, ItemType.Number);
-            lCommand.Fields.Add("RPAD_DATE", DateTime.Now, ItemType.DateTime);
-            lCommand.Fields.Add("RPAD_REGDATE", DateTime.Now, ItemType.DateTime);
+            lCommand.Fields.Add("RPAD_DATE", DateTime.Now, ItemType.Date);
+            lCommand.Fields.Add("RPAD_REGDATE", DateTime.Now, ItemType.Date);
             lCommand.Fields.Add("RPAD_REGUSER", pREGUSER, ItemType.Varchar);
 
             lCommand.Execute(pTransaction);
@@ -583,8 +583,8 @@ namespace CYREVIA.Mercury.Library.Class
                 lCommand.Fields.Add("RPAD_TRANID", this._RPAM_NXTTRANID, ItemType.Number);
                 lCommand.Fields.Add("RPAD_DC", "C", ItemType.Varchar);
                 lCommand.Fields.Add("RPAD_AMOUNT", pAMOUNT, ItemType.Number);
-                lCommand.Fields.Add("RPAD_DATE", DateTime.Now, ItemType.DateTime);
-                lCommand.Fields.Add("RPAD_REGDATE", DateTime.Now, ItemType.DateTime);
+                lCommand.Fields.Add("RPAD_DATE", DateTime.Now, ItemType.Date);
+                lCommand.Fields.Add("RPAD_REGDATE", DateTime.Now, ItemType.Date);
                 lCommand.Fields.Add("RPAD_REGUSER", pREGUSER, ItemType.Varchar);
 
                 lCommand.Execute(lTransaction);
@@ -670,8 +670,8 @@ namespace CYREVIA.Mercury.Library.Class
             lCommand.Fields.Add("RPAD_TRANID", this._RPAM_NXTTRANID, ItemType.Number);
             lCommand.Fields.Add("RPAD_DC", "C", ItemType.Varchar);
             lCommand.Fields.Add("RPAD_AMOUNT", pAMOUNT, ItemType.Number);
-            lCommand.Fields.Add("RPAD_DATE", pRPAD_DATE, ItemType.DateTime);
-            lCommand.Fields.Add("RPAD_REGDATE", DateTime.Now, ItemType.DateTime);
+            lCommand.Fields.Add("RPAD_DATE", pRPAD_DATE, ItemType.Date);
+            lCommand.Fields.Add("RPAD_REGDATE", DateTime.Now, ItemType.Date);
             lCommand.Fields.Add("RPAD_REGUSER", pREGUSER, ItemType.Varchar);
 
             lCommand.Execute(pTransaction);
@@ -762,8 +762,8 @@ namespace CYREVIA.Mercury.Library.Class
                 lCommand.Fields.Add("PRV_ID", this._PRV_ID, ItemType.Number);
                 lCommand.Fields.Add("RPAD_TRANID", this._RPAM_NXTTRANID, ItemType.Number);
                 lCommand.Fields.Add("RPAD_DC", "C", ItemType.Varchar);
-                lCommand.Fields.Add("RPAD_DATE", pRPAD_DATE, ItemType.DateTime);
-                lCommand.Fields.Add("RPAD_REGDATE", DateTime.Now, ItemType.DateTime);
+                lCommand.Fields.Add("RPAD_DATE", pRPAD_DATE, ItemType.Date);
+                lCommand.Fields.Add("RPAD_REGDATE", DateTime.Now, ItemType.Date);
                 lCommand.Fields.Add("RPAD_REGUSER", pREGUSER, ItemType.Varchar);
                 // Service tax is subtracted only when a recharge id is given, and after the
                 // division by 100. For example, an input of 10000 with a tax value of 5.00 stores

@@ -46,7 +46,7 @@ namespace CYREVIA.Mercury.Library.Class
 			// Loads the single row whose RPAJ_ID equals pRpaj_id and copies its columns into the
 			// properties through ReflectRow.
 			SelectCommand selectCommand = new SelectCommand(QUERYPROVIDERADJUST);
-			selectCommand.Fields.Add("RPAJ_ID", pRpaj_id, ItemType.numeric);
+			selectCommand.Fields.Add("RPAJ_ID", pRpaj_id, ItemType.Decimal);
 			ReflectRow(selectCommand.ReturnDataRow(DataBase.Instance.CreateDatabase()));
 		}
 
@@ -103,18 +103,18 @@ namespace CYREVIA.Mercury.Library.Class
 				// No id is generated here, so RPAJ_ID must already hold the value to insert.
 				InsertCommand insert = new InsertCommand("RECHARGEPROVIDERADJUST");
 
-				insert.Fields.Add("RPAJ_ID", RPAJ_ID, ItemType.numeric);
-				insert.Fields.Add("PRV_ID", PRV_ID, ItemType.numeric);
-				insert.Fields.Add("ROM_TRANID", ROM_TRANID, ItemType.numeric);
-				insert.Fields.Add("ROM_SEQNBR", ROM_SEQNBR, ItemType.numeric);
-				insert.Fields.Add("PAJT_ID", PAJT_ID, ItemType.numeric);
+				insert.Fields.Add("RPAJ_ID", RPAJ_ID, ItemType.Decimal);
+				insert.Fields.Add("PRV_ID", PRV_ID, ItemType.Decimal);
+				insert.Fields.Add("ROM_TRANID", ROM_TRANID, ItemType.Decimal);
+				insert.Fields.Add("ROM_SEQNBR", ROM_SEQNBR, ItemType.Decimal);
+				insert.Fields.Add("PAJT_ID", PAJT_ID, ItemType.Decimal);
 				// A property still at -1 is written as -1, not as NULL.
-				insert.Fields.Add("RPAD_TRANID", RPAD_TRANID, ItemType.numeric);
-				insert.Fields.Add("RPAJ_DC", RPAJ_DC, ItemType.character);
-				insert.Fields.Add("RPAJ_AMOUNT", RPAJ_AMOUNT, ItemType.numeric);
-				insert.Fields.Add("RPAJ_STATUS", RPAJ_STATUS, ItemType.character);
-				insert.Fields.Add("RPAJ_REGDATE", RPAJ_REGDATE, ItemType.date);
-				insert.Fields.Add("RPAJ_REGUSER", RPAJ_REGUSER, ItemType.character);
+				insert.Fields.Add("RPAD_TRANID", RPAD_TRANID, ItemType.Decimal);
+				insert.Fields.Add("RPAJ_DC", RPAJ_DC, ItemType.String);
+				insert.Fields.Add("RPAJ_AMOUNT", RPAJ_AMOUNT, ItemType.Decimal);
+				insert.Fields.Add("RPAJ_STATUS", RPAJ_STATUS, ItemType.String);
+				insert.Fields.Add("RPAJ_REGDATE", RPAJ_REGDATE, ItemType.Date);
+				insert.Fields.Add("RPAJ_REGUSER", RPAJ_REGUSER, ItemType.String);
 
 				insert.Execute(DataBase.Instance.CreateDatabase());
 			}
@@ -134,19 +134,19 @@ namespace CYREVIA.Mercury.Library.Class
 			{
 				UpdateCommand update = new UpdateCommand("RECHARGEPROVIDERADJUST");
 
-				update.Fields.Add("PRV_ID", PRV_ID, ItemType.numeric);
-				update.Fields.Add("ROM_TRANID", ROM_TRANID, ItemType.numeric);
-				update.Fields.Add("ROM_SEQNBR", ROM_SEQNBR, ItemType.numeric);
-				update.Fields.Add("PAJT_ID", PAJT_ID, ItemType.numeric);
-				update.Fields.Add("RPAD_TRANID", RPAD_TRANID, ItemType.numeric);
-				update.Fields.Add("RPAJ_DC", RPAJ_DC, ItemType.character);
-				update.Fields.Add("RPAJ_AMOUNT", RPAJ_AMOUNT, ItemType.numeric);
-				update.Fields.Add("RPAJ_STATUS", RPAJ_STATUS, ItemType.character);
-				update.Fields.Add("RPAJ_REGDATE", RPAJ_REGDATE, ItemType.date);
-				update.Fields.Add("RPAJ_REGUSER", RPAJ_REGUSER, ItemType.character);
+				update.Fields.Add("PRV_ID", PRV_ID, ItemType.Decimal);
+				update.Fields.Add("ROM_TRANID", ROM_TRANID, ItemType.Decimal);
+				update.Fields.Add("ROM_SEQNBR", ROM_SEQNBR, ItemType.Decimal);
+				update.Fields.Add("PAJT_ID", PAJT_ID, ItemType.Decimal);
+				update.Fields.Add("RPAD_TRANID", RPAD_TRANID, ItemType.Decimal);
+				update.Fields.Add("RPAJ_DC", RPAJ_DC, ItemType.String);
+				update.Fields.Add("RPAJ_AMOUNT", RPAJ_AMOUNT, ItemType.Decimal);
+				update.Fields.Add("RPAJ_STATUS", RPAJ_STATUS, ItemType.String);
+				update.Fields.Add("RPAJ_REGDATE", RPAJ_REGDATE, ItemType.Date);
+				update.Fields.Add("RPAJ_REGUSER", RPAJ_REGUSER, ItemType.String);
 				// The key appears only in the condition, so Update never changes RPAJ_ID.
 				update.Condition = " WHERE RPAJ_ID = <<RPAJ_ID";
-				update.Conditions.Add("RPAJ_ID", RPAJ_ID, ItemType.numeric);
+				update.Conditions.Add("RPAJ_ID", RPAJ_ID, ItemType.Decimal);
 
 				update.Execute(DataBase.Instance.CreateDatabase());
 			}

@@ -102,9 +102,9 @@ namespace CYREVIA.Mercury.Library.Class
         public static void PayDetailofOrder(decimal pPRV_ID, decimal pROM_TRANID, decimal pROM_SEQNBR, string pREGUSER) 
         {
             SelectCommand sc = new SelectCommand(QUETY_SUM);
-            sc.Fields.Add("PRV_ID", pPRV_ID, ItemType.numeric);
-            sc.Fields.Add("ROM_TRANID", pROM_TRANID, ItemType.numeric);
-            sc.Fields.Add("ROM_SEQNBR", pROM_SEQNBR, ItemType.numeric);
+            sc.Fields.Add("PRV_ID", pPRV_ID, ItemType.Decimal);
+            sc.Fields.Add("ROM_TRANID", pROM_TRANID, ItemType.Decimal);
+            sc.Fields.Add("ROM_SEQNBR", pROM_SEQNBR, ItemType.Decimal);
 
             decimal value = Convert.ToDecimal(sc.ReturnScalar(DataBase.Instance.CreateDatabase()));
 
@@ -115,11 +115,11 @@ namespace CYREVIA.Mercury.Library.Class
 
             UpdateCommand up = new UpdateCommand("rechargeprovideradjust");
             // After this, the amounts move from NOTPAY to PAY in CONST_GetInfo.
-            up.Fields.Add("RPAJ_STATUS", "C", ItemType.character);
-            up.Fields.Add("RPAD_TRANID", tranId, ItemType.numeric);
+            up.Fields.Add("RPAJ_STATUS", "C", ItemType.String);
+            up.Fields.Add("RPAD_TRANID", tranId, ItemType.Decimal);
             up.Condition = " where PRV_ID = <<PRV_ID and ROM_TRANID= <<ROM_TRANID";
-            up.Conditions.Add("PRV_ID", pPRV_ID, ItemType.numeric);
-            up.Conditions.Add("ROM_TRANID", pROM_TRANID, ItemType.numeric);
+            up.Conditions.Add("PRV_ID", pPRV_ID, ItemType.Decimal);
+            up.Conditions.Add("ROM_TRANID", pROM_TRANID, ItemType.Decimal);
 
             up.Execute(DataBase.Instance.CreateDatabase());
         }

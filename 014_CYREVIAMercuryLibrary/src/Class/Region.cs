@@ -40,7 +40,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             SelectCommand selectCommand = new SelectCommand(QUERYREGION);
 
-            selectCommand.Fields.Add("REG_ID", pReg_id, ItemType.numeric);
+            selectCommand.Fields.Add("REG_ID", pReg_id, ItemType.Decimal);
             // Row is assigned before ReflectRow, so the object keeps the loaded DataRow as well as
             // the property values.
             Row = selectCommand.ReturnDataRow(DataBase.Instance.CreateDatabase());
@@ -96,11 +96,11 @@ namespace CYREVIA.Mercury.Library.Class
 
                 InsertCommand insert = new InsertCommand("REGION");
 
-                insert.Fields.Add("REG_ID", REG_ID, ItemType.numeric);
-                insert.Fields.Add("REG_DESC", REG_DESC, ItemType.character);
-                insert.Fields.Add("REG_STATUS", REG_STATUS, ItemType.character);
-                insert.Fields.Add("REG_REGDATE", REG_REGDATE, ItemType.date);
-                insert.Fields.Add("REG_REGUSER", REG_REGUSER, ItemType.character);
+                insert.Fields.Add("REG_ID", REG_ID, ItemType.Decimal);
+                insert.Fields.Add("REG_DESC", REG_DESC, ItemType.String);
+                insert.Fields.Add("REG_STATUS", REG_STATUS, ItemType.String);
+                insert.Fields.Add("REG_REGDATE", REG_REGDATE, ItemType.Date);
+                insert.Fields.Add("REG_REGUSER", REG_REGUSER, ItemType.String);
 
                 insert.Execute(DataBase.Instance.CreateDatabase());
             }
@@ -120,13 +120,13 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 UpdateCommand update = new UpdateCommand("REGION");
 
-                update.Fields.Add("REG_DESC", REG_DESC, ItemType.character);
-                update.Fields.Add("REG_STATUS", REG_STATUS, ItemType.character);
-                update.Fields.Add("REG_REGDATE", REG_REGDATE, ItemType.date);
-                update.Fields.Add("REG_REGUSER", REG_REGUSER, ItemType.character);
+                update.Fields.Add("REG_DESC", REG_DESC, ItemType.String);
+                update.Fields.Add("REG_STATUS", REG_STATUS, ItemType.String);
+                update.Fields.Add("REG_REGDATE", REG_REGDATE, ItemType.Date);
+                update.Fields.Add("REG_REGUSER", REG_REGUSER, ItemType.String);
                 // The key appears only in the condition, so Update never changes REG_ID.
                 update.Condition = " WHERE REG_ID = <<REG_ID";
-                update.Conditions.Add("REG_ID", REG_ID, ItemType.numeric);
+                update.Conditions.Add("REG_ID", REG_ID, ItemType.Decimal);
 
                 update.Execute(DataBase.Instance.CreateDatabase());
             }

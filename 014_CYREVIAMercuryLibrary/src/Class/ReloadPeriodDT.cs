@@ -207,7 +207,7 @@ namespace CYREVIA.Mercury.Library.Class
 				// The raw hundredths value is stored, not the property value.
 				insertCommand.Fields.Add("RPD_MAXAMOUNT", _RPD_MAXAMOUNT, Framework.DataBase.ItemType.Integer);
 				insertCommand.Fields.Add("RPD_STATUS", RPD_STATUS, Framework.DataBase.ItemType.String);
-				insertCommand.Fields.Add("RPD_REGDATE", RPD_REGDATE, Framework.DataBase.ItemType.DateTime);
+				insertCommand.Fields.Add("RPD_REGDATE", RPD_REGDATE, Framework.DataBase.ItemType.Date);
 				insertCommand.Fields.Add("RPD_REGUSER", RPD_REGUSER, Framework.DataBase.ItemType.String);
 				insertCommand.Fields.Add("RTP_ID", RTP_ID, Framework.DataBase.ItemType.Integer);
 				insertCommand.Fields.Add("RMD_ID", RMD_ID, Framework.DataBase.ItemType.Integer);
@@ -238,7 +238,7 @@ namespace CYREVIA.Mercury.Library.Class
 				// As in Add, the backing field is written without scaling.
 				updateCommand.Fields.Add("RPD_MAXAMOUNT", _RPD_MAXAMOUNT, Framework.DataBase.ItemType.Integer);
 				updateCommand.Fields.Add("RPD_STATUS", RPD_STATUS, Framework.DataBase.ItemType.String);
-				updateCommand.Fields.Add("RPD_REGDATE", RPD_REGDATE, Framework.DataBase.ItemType.DateTime);
+				updateCommand.Fields.Add("RPD_REGDATE", RPD_REGDATE, Framework.DataBase.ItemType.Date);
 				updateCommand.Fields.Add("RPD_REGUSER", RPD_REGUSER, Framework.DataBase.ItemType.String);
 				updateCommand.Fields.Add("RTP_ID", RTP_ID, Framework.DataBase.ItemType.Integer);
                 updateCommand.Fields.Add("RMD_ID", RMD_ID, Framework.DataBase.ItemType.Integer);

@@ -147,10 +147,10 @@ namespace CYREVIA.Mercury.Library.Class
 				InsertCommand insertCommand = new InsertCommand("RELOADPERIODMT");
 				insertCommand.Fields.Add("RPM_YEAR", RPM_YEAR, Framework.DataBase.ItemType.Integer);
 				insertCommand.Fields.Add("RPM_PERIOD", RPM_PERIOD, Framework.DataBase.ItemType.Integer);
-				insertCommand.Fields.Add("RPM_START", RPM_START, Framework.DataBase.ItemType.DateTime);
-				insertCommand.Fields.Add("RPM_END", RPM_END, Framework.DataBase.ItemType.DateTime);
+				insertCommand.Fields.Add("RPM_START", RPM_START, Framework.DataBase.ItemType.Date);
+				insertCommand.Fields.Add("RPM_END", RPM_END, Framework.DataBase.ItemType.Date);
 				insertCommand.Fields.Add("RPM_STATUS", RPM_STATUS, Framework.DataBase.ItemType.String);
-				insertCommand.Fields.Add("RPM_REGDATE", RPM_REGDATE, Framework.DataBase.ItemType.DateTime);
+				insertCommand.Fields.Add("RPM_REGDATE", RPM_REGDATE, Framework.DataBase.ItemType.Date);
 				insertCommand.Fields.Add("RPM_REGUSER", RPM_REGUSER, Framework.DataBase.ItemType.String);
 				// RPM_PERIOD keeps the generated number after the insert, so the instance can then
 				// be used to insert its ReloadPeriodDT rows.
@@ -168,10 +168,10 @@ namespace CYREVIA.Mercury.Library.Class
 		public void Update() {
 			try {
 				UpdateCommand updateCommand = new UpdateCommand("RELOADPERIODMT");
-				updateCommand.Fields.Add("RPM_START", RPM_START, Framework.DataBase.ItemType.DateTime);
-				updateCommand.Fields.Add("RPM_END", RPM_END, Framework.DataBase.ItemType.DateTime);
+				updateCommand.Fields.Add("RPM_START", RPM_START, Framework.DataBase.ItemType.Date);
+				updateCommand.Fields.Add("RPM_END", RPM_END, Framework.DataBase.ItemType.Date);
 				updateCommand.Fields.Add("RPM_STATUS", RPM_STATUS, Framework.DataBase.ItemType.String);
-				updateCommand.Fields.Add("RPM_REGDATE", RPM_REGDATE, Framework.DataBase.ItemType.DateTime);
+				updateCommand.Fields.Add("RPM_REGDATE", RPM_REGDATE, Framework.DataBase.ItemType.Date);
 				updateCommand.Fields.Add("RPM_REGUSER", RPM_REGUSER, Framework.DataBase.ItemType.String);
 
 				// Year and period are only used to find the row and are never changed. To move a

@@ -166,7 +166,7 @@ namespace CYREVIA.Mercury.Library.Class
                 insert.Fields.Add("RP_DESCSHORT", RP_DESCSHORT, ItemType.String);
                 insert.Fields.Add("RP_DESCLONG", RP_DESCLONG, ItemType.String);
                 insert.Fields.Add("RP_STATUS", RP_STATUS, ItemType.String);
-                insert.Fields.Add("RP_REGDATE", RP_REGDATE, ItemType.DateTime);
+                insert.Fields.Add("RP_REGDATE", RP_REGDATE, ItemType.Date);
                 insert.Fields.Add("RP_REGUSER", RP_REGUSER, ItemType.String);
                 insert.Execute(pTransaction);
 
@@ -211,7 +211,7 @@ namespace CYREVIA.Mercury.Library.Class
                 update.Fields.Add("RP_DESCSHORT", RP_DESCSHORT, ItemType.String);
                 update.Fields.Add("RP_DESCLONG", RP_DESCLONG, ItemType.String);
                 update.Fields.Add("RP_STATUS", RP_STATUS, ItemType.String);
-                update.Fields.Add("RP_REGDATE", RP_REGDATE, ItemType.DateTime);
+                update.Fields.Add("RP_REGDATE", RP_REGDATE, ItemType.Date);
                 update.Fields.Add("RP_REGUSER", RP_REGUSER, ItemType.String);
                 update.Condition = " WHERE RP_ID = >>RP_ID";
                 update.Conditions.Add("RP_ID", RP_ID, ItemType.Number);

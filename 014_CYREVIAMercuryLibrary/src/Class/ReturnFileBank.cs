@@ -432,11 +432,11 @@ namespace CYREVIA.Mercury.Library.Class
 
                     LInsertCommand.Fields.Add("RFM_FILENAME", FileNameStamp(FILENAME).ToUpper(), ItemType.String);
                     LInsertCommand.Fields.Add("RFM_SEQNBR", SEQNBR, ItemType.Number);
-                    LInsertCommand.Fields.Add("RFM_UPLOADDATE", UPLOADDATE, ItemType.DateTime);
+                    LInsertCommand.Fields.Add("RFM_UPLOADDATE", UPLOADDATE, ItemType.Date);
                     // Stored as 'W' here whatever STATUSFILE holds.
                     LInsertCommand.Fields.Add("RFM_STATUSFILE", 'W', ItemType.String);
                     LInsertCommand.Fields.Add("RFM_STATUS", STATUS, ItemType.String);
-                    LInsertCommand.Fields.Add("RFM_REGDATE", REGDATE, ItemType.DateTime);
+                    LInsertCommand.Fields.Add("RFM_REGDATE", REGDATE, ItemType.Date);
                     LInsertCommand.Fields.Add("RFM_REGUSER", REGUSER, ItemType.String);
                     LInsertCommand.Fields.Add("BK_ID", BK_ID);
 
@@ -548,10 +548,10 @@ namespace CYREVIA.Mercury.Library.Class
 
                     LInsertCommand.Fields.Add("RFM_FILENAME", FileNameStamp(FILENAME).ToUpper(), ItemType.String);
                     LInsertCommand.Fields.Add("RFM_SEQNBR", SEQNBR, ItemType.Number);
-                    LInsertCommand.Fields.Add("RFM_UPLOADDATE", UPLOADDATE, ItemType.DateTime);
+                    LInsertCommand.Fields.Add("RFM_UPLOADDATE", UPLOADDATE, ItemType.Date);
                     LInsertCommand.Fields.Add("RFM_STATUSFILE", 'W', ItemType.String);
                     LInsertCommand.Fields.Add("RFM_STATUS", STATUS, ItemType.String);
-                    LInsertCommand.Fields.Add("RFM_REGDATE", REGDATE, ItemType.DateTime);
+                    LInsertCommand.Fields.Add("RFM_REGDATE", REGDATE, ItemType.Date);
                     LInsertCommand.Fields.Add("RFM_REGUSER", REGUSER, ItemType.String);
                     LInsertCommand.Fields.Add("BK_ID", BK_ID);
 
@@ -844,8 +844,8 @@ namespace CYREVIA.Mercury.Library.Class
                                 UpdateCommand LUpdateCommandSP = new UpdateCommand("SCHEDULEDPAYMENTS");
                                 // The payment and credit dates are written on every scheduled
                                 // payment with this "nosso número" and bank.
-                                LUpdateCommandSP.Fields.Add("SP_DTPAYMENT", Convert.ToDateTime(lFile.DataPagamento), ItemType.DateTime);
-                                LUpdateCommandSP.Fields.Add("SP_DTCREDIT", Convert.ToDateTime(lFile.DataCredito), ItemType.DateTime);
+                                LUpdateCommandSP.Fields.Add("SP_DTPAYMENT", Convert.ToDateTime(lFile.DataPagamento), ItemType.Date);
+                                LUpdateCommandSP.Fields.Add("SP_DTCREDIT", Convert.ToDateTime(lFile.DataCredito), ItemType.Date);
                                 LUpdateCommandSP.Condition = " WHERE SP_NN = <<SP_NN and BK_ID = <<BK_ID";
                                 LUpdateCommandSP.Conditions.Add("SP_NN", lFile.NossoNumero, ItemType.String);
                                 LUpdateCommandSP.Conditions.Add("BK_ID", BK_ID, ItemType.Number);
@@ -929,8 +929,8 @@ namespace CYREVIA.Mercury.Library.Class
 
                                     //Atualização da data do credito ou pagamento
                                     UpdateCommand LUpdateCommandSP = new UpdateCommand("SCHEDULEDPAYMENTS");
-                                    LUpdateCommandSP.Fields.Add("SP_DTPAYMENT", Convert.ToDateTime(lFile.DataPagamento), ItemType.DateTime);
-                                    LUpdateCommandSP.Fields.Add("SP_DTCREDIT", Convert.ToDateTime(lFile.DataCredito), ItemType.DateTime);
+                                    LUpdateCommandSP.Fields.Add("SP_DTPAYMENT", Convert.ToDateTime(lFile.DataPagamento), ItemType.Date);
+                                    LUpdateCommandSP.Fields.Add("SP_DTCREDIT", Convert.ToDateTime(lFile.DataCredito), ItemType.Date);
                                     LUpdateCommandSP.Condition = " WHERE SP_NN = <<SP_NN and BK_ID = <<BK_ID";
                                     LUpdateCommandSP.Conditions.Add("SP_NN", lFile.NossoNumero, ItemType.String);
                                     LUpdateCommandSP.Conditions.Add("BK_ID", BK_ID, ItemType.Number);
@@ -992,7 +992,7 @@ namespace CYREVIA.Mercury.Library.Class
                     // each line.
                     UpdateCommand LUpdateCommandRFM = new UpdateCommand("RETURNFILESMT");
                     LUpdateCommandRFM.Fields.Add("RFM_STATUSFILE", "A", ItemType.String);
-                    LUpdateCommandRFM.Fields.Add("RFM_PROCESSDATE", DateTime.Now, ItemType.DateTime);
+                    LUpdateCommandRFM.Fields.Add("RFM_PROCESSDATE", DateTime.Now, ItemType.Date);
                     LUpdateCommandRFM.Condition = "WHERE RFM_FILENAME = <<RFM_FILENAME AND RFM_SEQNBR = <<RFM_SEQNBR";
                     LUpdateCommandRFM.Conditions.Add("RFM_FILENAME", FILENAME, ItemType.String);
                     LUpdateCommandRFM.Conditions.Add("RFM_SEQNBR", SEQNBR, ItemType.Number);

@@ -204,7 +204,7 @@ namespace CYREVIA.Mercury.Library.Class
                 vInsert.Fields.Add("SEL_INIT_NUMBER", SEL_INIT_NUMBER);
                 vInsert.Fields.Add("SEL_FINAL_NUMBER", SEL_FINAL_NUMBER);
                 vInsert.Fields.Add("SEL_STATUS", SEL_STATUS, Framework.DataBase.ItemType.String);
-                vInsert.Fields.Add("SEL_REGDATE", SEL_REGDATE, Framework.DataBase.ItemType.DateTime);
+                vInsert.Fields.Add("SEL_REGDATE", SEL_REGDATE, Framework.DataBase.ItemType.Date);
                 vInsert.Fields.Add("SEL_REGUSER", SEL_REGUSER, Framework.DataBase.ItemType.String);
 
 
@@ -230,7 +230,7 @@ namespace CYREVIA.Mercury.Library.Class
 
                 vUpdate.Fields.Add("SEL_INIT_NUMBER", SEL_INIT_NUMBER);
                 vUpdate.Fields.Add("SEL_FINAL_NUMBER", SEL_FINAL_NUMBER);
-                vUpdate.Fields.Add("SEL_REGDATE", SEL_REGDATE, Framework.DataBase.ItemType.DateTime);
+                vUpdate.Fields.Add("SEL_REGDATE", SEL_REGDATE, Framework.DataBase.ItemType.Date);
                 vUpdate.Fields.Add("SEL_REGUSER", SEL_REGUSER, Framework.DataBase.ItemType.String);
                 vUpdate.Condition = " WHERE SEL_ID = <<SEL_ID";
                 vUpdate.Conditions.Add("SEL_ID", SEL_ID);
@@ -259,10 +259,10 @@ namespace CYREVIA.Mercury.Library.Class
                 vUpdate.Fields.Add("PRV_ID", PRV_ID);
                 vUpdate.Fields.Add("SEL_STATUS", SEL_STATUS, Framework.DataBase.ItemType.String);
                 vUpdate.Fields.Add("SEL_DELIVEREDBY", SEL_DELIVEREDBY, Framework.DataBase.ItemType.String);
-                vUpdate.Fields.Add("SEL_DTDELIVERY", SEL_DTDELIVERY, Framework.DataBase.ItemType.DateTime);
+                vUpdate.Fields.Add("SEL_DTDELIVERY", SEL_DTDELIVERY, Framework.DataBase.ItemType.Date);
                 vUpdate.Fields.Add("SEL_RECEIVEDBY", SEL_RECEIVEDBY, Framework.DataBase.ItemType.String);
-                vUpdate.Fields.Add("SEL_DTRECEIVE", SEL_DTRECEIVE, Framework.DataBase.ItemType.DateTime);
-                vUpdate.Fields.Add("SEL_REGDATE", SEL_REGDATE, Framework.DataBase.ItemType.DateTime);
+                vUpdate.Fields.Add("SEL_DTRECEIVE", SEL_DTRECEIVE, Framework.DataBase.ItemType.Date);
+                vUpdate.Fields.Add("SEL_REGDATE", SEL_REGDATE, Framework.DataBase.ItemType.Date);
                 vUpdate.Fields.Add("SEL_REGUSER", SEL_REGUSER, Framework.DataBase.ItemType.String);
                 vUpdate.Condition = " WHERE SEL_ID = <<SEL_ID";
                 vUpdate.Conditions.Add("SEL_ID", SEL_ID);

@@ -123,11 +123,11 @@ namespace CYREVIA.Mercury.Library.Class
                 vInsert.Fields.Add("SHLMT_ID", SHLMT_ID);
                 vInsert.Fields.Add("SEL_ID", SEL_ID);
                 vInsert.Fields.Add("SEL_NUMBER", SEL_NUMBER);
-                vInsert.Fields.Add("SHLDT_DATETIME", SHLDT_DATETIME, ItemType.DateTime);
+                vInsert.Fields.Add("SHLDT_DATETIME", SHLDT_DATETIME, ItemType.Date);
                 // An unset detect date is stored as DateTime.MinValue.
-                vInsert.Fields.Add("SHLDT_DETECTDATE", SHLDT_DETECTDATE, ItemType.DateTime);
+                vInsert.Fields.Add("SHLDT_DETECTDATE", SHLDT_DETECTDATE, ItemType.Date);
                 vInsert.Fields.Add("SHLDT_STATUS", SHLDT_STATUS, ItemType.String);
-                vInsert.Fields.Add("SHLDT_REGDATE", SHLDT_REGDATE, ItemType.DateTime);
+                vInsert.Fields.Add("SHLDT_REGDATE", SHLDT_REGDATE, ItemType.Date);
                 vInsert.Fields.Add("SHLDT_REGUSER", SHLDT_REGUSER);
 
                 // Runs on the transaction, so nothing is visible outside it until the commit.
@@ -168,10 +168,10 @@ namespace CYREVIA.Mercury.Library.Class
 
                 vUpdate.Fields.Add("SEL_ID", SEL_ID);
                 vUpdate.Fields.Add("SEL_NUMBER", SEL_NUMBER);
-                vUpdate.Fields.Add("SHLDT_DATETIME", SHLDT_DATETIME, ItemType.DateTime);
-                vUpdate.Fields.Add("SHLDT_DETECTDATE", SHLDT_DETECTDATE, ItemType.DateTime);
+                vUpdate.Fields.Add("SHLDT_DATETIME", SHLDT_DATETIME, ItemType.Date);
+                vUpdate.Fields.Add("SHLDT_DETECTDATE", SHLDT_DETECTDATE, ItemType.Date);
                 vUpdate.Fields.Add("SHLDT_STATUS", SHLDT_STATUS, ItemType.String);
-                vUpdate.Fields.Add("SHLDT_REGDATE", SHLDT_REGDATE, ItemType.DateTime);
+                vUpdate.Fields.Add("SHLDT_REGDATE", SHLDT_REGDATE, ItemType.Date);
                 vUpdate.Fields.Add("SHLDT_REGUSER", SHLDT_REGUSER);
                 // Updates every detail row that shares this SHLMT_ID, not only one row.
                 vUpdate.Condition = " WHERE SHLMT_ID = <<SHLMT_ID";

@@ -1110,7 +1110,7 @@ namespace CYREVIA.Mercury.Library.Class
 				//Executa método de inclusão
 				InsertCommand vCommand = new InsertCommand("STUDENTSXSESSIONS");
 				vCommand.Fields.Add("STU_ID", this.STU_ID, ItemType.Number);
-				vCommand.Fields.Add("SS_ID", pSS_ID, ItemType.Char);
+				vCommand.Fields.Add("SS_ID", pSS_ID, ItemType.String);
 				vCommand.Fields.Add("STUSS_SEQNBR", vSequence, ItemType.Number);
 				vCommand.Fields.Add("STUSS_STATUS", "A");
 				vCommand.Fields.Add("STUSS_REGDATE", DateTime.Now, ItemType.Date);
@@ -1157,9 +1157,9 @@ namespace CYREVIA.Mercury.Library.Class
 				vCommand.Fields.Add("STU_ID", this.STU_ID, ItemType.Number);
 				vCommand.Fields.Add("LM_ID", pLM_ID, ItemType.Number);
 				vCommand.Fields.Add("STULM_SEQNBR", vSequence, ItemType.Number);
-				vCommand.Fields.Add("STULM_STATUS", "A", ItemType.Char);	
+				vCommand.Fields.Add("STULM_STATUS", "A", ItemType.String);	
 				vCommand.Fields.Add("STULM_REGDATE", DateTime.Now, ItemType.Date);
-				vCommand.Fields.Add("STULM_REGUSER", this.STU_REGUSER, ItemType.Char);
+				vCommand.Fields.Add("STULM_REGUSER", this.STU_REGUSER, ItemType.String);
 				// This lookup takes three steps. It finds the latest STUINF_SEQNBR on this
 				// student's earlier rows for pLM_ID, then loads that STUDENTSINFO row, then finds
 				// the highest STUINF_SEQNBR with the same document number, batch and payment code.
@@ -1282,10 +1282,10 @@ namespace CYREVIA.Mercury.Library.Class
                 vCommand.Fields.Add("IMPFIL_ID", studentInfo.IMPFIL_ID == 0 ? null : (object)studentInfo.IMPFIL_ID, ItemType.Number);
                 vCommand.Fields.Add("STUINF_DOCNBR", studentInfo.STUINF_DOCNBR, ItemType.Number);
                 vCommand.Fields.Add("STUINF_BATCHNBR", studentInfo.STUINF_BATCHNBR, ItemType.Number);
-                vCommand.Fields.Add("STUINF_PAYMENTCODE", studentInfo.STUINF_PAYMENTCODE, ItemType.Char);
-                vCommand.Fields.Add("STUINF_STATUS", "A", ItemType.Char);
+                vCommand.Fields.Add("STUINF_PAYMENTCODE", studentInfo.STUINF_PAYMENTCODE, ItemType.String);
+                vCommand.Fields.Add("STUINF_STATUS", "A", ItemType.String);
                 vCommand.Fields.Add("STUINF_REGDATE", DateTime.Now, ItemType.Date);
-                vCommand.Fields.Add("STUINF_REGUSER", this.STU_REGUSER, ItemType.Char);
+                vCommand.Fields.Add("STUINF_REGUSER", this.STU_REGUSER, ItemType.String);
 
                 vCommand.Execute(vTransaction);
 

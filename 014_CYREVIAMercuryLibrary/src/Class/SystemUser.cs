@@ -258,7 +258,7 @@ namespace CYREVIA.Mercury.Library.Class
                 _CommandInsert.Fields.Add("SU_LOGINNAME", SU_LOGINNAME.ToUpper());
                 _CommandInsert.Fields.Add("SU_PASSWORD", _SU_PASSWORD);
                 _CommandInsert.Fields.Add("SU_STATUS", "A");
-                _CommandInsert.Fields.Add("SU_REGDATE", DateTime.Now, ItemType.DateTime);
+                _CommandInsert.Fields.Add("SU_REGDATE", DateTime.Now, ItemType.Date);
                 _CommandInsert.Fields.Add("SU_REGUSER", pREGUSER);
                 #endregion 
                 _CommandInsert.Execute(_transac);
@@ -285,7 +285,7 @@ namespace CYREVIA.Mercury.Library.Class
                 _CommandUpdate.Fields.Add("LNG_ID", LNG_ID);
                 _CommandUpdate.Fields.Add("SU_HRID", SU_HRID);
                 _CommandUpdate.Fields.Add("SU_LOGINNAME", SU_LOGINNAME.ToUpper());
-                _CommandUpdate.Fields.Add("SU_PASSWORD", (_SU_PASSWORD == string.Empty ? "SU_PASSWORD" : _SU_PASSWORD), ItemType.DBField);
+                _CommandUpdate.Fields.Add("SU_PASSWORD", (_SU_PASSWORD == string.Empty ? "SU_PASSWORD" : _SU_PASSWORD), ItemType.String);
                 _CommandUpdate.Fields.Add("SU_REGUSER", pREGUSER);
                 _CommandUpdate.Condition = "WHERE SU_ID = <<SU_ID";
                 _CommandUpdate.Conditions.Add("SU_ID", SU_ID);
@@ -327,7 +327,7 @@ namespace CYREVIA.Mercury.Library.Class
                 _CommandInsert.Fields.Add("SUG_ID", pSUG_ID);
                 _CommandInsert.Fields.Add("SUSUG_SEQNBR", _seq);
                 _CommandInsert.Fields.Add("SUSUG_STATUS", "A");
-                _CommandInsert.Fields.Add("SUSUG_REGDATE", DateTime.Now, ItemType.DateTime);
+                _CommandInsert.Fields.Add("SUSUG_REGDATE", DateTime.Now, ItemType.Date);
                 _CommandInsert.Fields.Add("SUSUG_REGUSER", SU_REGUSER.ToUpper());
                 #endregion 
                 _CommandInsert.Execute(_transac);
@@ -345,9 +345,9 @@ namespace CYREVIA.Mercury.Library.Class
             #region Executa o Update
                 UpdateCommand _CommandDelete = new UpdateCommand("SYSTEMUSERS");
                 #region Preenche o Update
-				_CommandDelete.Fields.Add("SU_STATUS", "I", ItemType.DBField);
-				_CommandDelete.Fields.Add("SU_REGDATE", DateTime.Now, ItemType.DateTime);
-				_CommandDelete.Fields.Add("SU_REGUSER", pREGUSER, ItemType.DBField);
+				_CommandDelete.Fields.Add("SU_STATUS", "I", ItemType.String);
+				_CommandDelete.Fields.Add("SU_REGDATE", DateTime.Now, ItemType.Date);
+				_CommandDelete.Fields.Add("SU_REGUSER", pREGUSER, ItemType.String);
                 _CommandDelete.Condition = "WHERE SU_ID = <<SU_ID";
                 _CommandDelete.Conditions.Add("SU_ID", SU_ID);
                 #endregion
@@ -399,10 +399,10 @@ namespace CYREVIA.Mercury.Library.Class
                 decimal _return = Convert.ToDecimal(_Command.ReturnScalar(Instance.CreateDatabase()));
                 DataTable dt = _Command.ReturnData(Instance.CreateDatabase());
                 InsertCommand _insert = new InsertCommand("SECURITYUSERSDT");
-                _insert.Fields.Add("SUD_PERMISSION", "1111", ItemType.DBField);
-                _insert.Fields.Add("SUD_REGDATE", DateTime.Now, ItemType.DateTime);
-                _insert.Fields.Add("SUD_REGUSER", pREGUSER, ItemType.DBField);
-                _insert.Fields.Add("SUD_STATUS", "A", ItemType.DBField);
+                _insert.Fields.Add("SUD_PERMISSION", "1111", ItemType.String);
+                _insert.Fields.Add("SUD_REGDATE", DateTime.Now, ItemType.Date);
+                _insert.Fields.Add("SUD_REGUSER", pREGUSER, ItemType.String);
+                _insert.Fields.Add("SUD_STATUS", "A", ItemType.String);
                 _insert.Fields.Add("SU_ID", _return);
                 _insert.Fields.Add("SO_OBJECTID", 55021);
                 _insert.Execute(_transaction);

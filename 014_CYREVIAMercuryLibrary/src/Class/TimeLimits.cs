@@ -276,8 +276,8 @@ public void Add()
         CYREVIA.Framework.DataBase.InsertCommand oCommand = new InsertCommand("TIMELIMITS");
         oCommand.Fields.Add("TL_ID", TL_ID,ItemType.Number);
         oCommand.Fields.Add("TL_DESC", TL_DESC);
-        oCommand.Fields.Add("TL_STATIME", TL_STATIME,ItemType.Time);
-        oCommand.Fields.Add("TL_ENDTIME", TL_ENDTIME,ItemType.Time);
+        oCommand.Fields.Add("TL_STATIME", TL_STATIME,ItemType.Date);
+        oCommand.Fields.Add("TL_ENDTIME", TL_ENDTIME,ItemType.Date);
         oCommand.Fields.Add("TL_MONDAY", TL_MONDAY,ItemType.Number);
         oCommand.Fields.Add("TL_TUESDAY", TL_TUESDAY,ItemType.Number);
         oCommand.Fields.Add("TL_WEDNESDAY", TL_WEDNESDAY,ItemType.Number);
@@ -289,7 +289,7 @@ public void Add()
         oCommand.Fields.Add("TL_OFFHOLIDAY", TL_OFFHOLIDAY, ItemType.Number);
         oCommand.Fields.Add("TL_OPTIONALHOLIDAY", TL_OPTIONALHOLIDAY,ItemType.Number);
         oCommand.Fields.Add("TL_STATUS", TL_STATUS);
-        oCommand.Fields.Add("TL_REGDATE", TL_REGDATE,ItemType.Time);
+        oCommand.Fields.Add("TL_REGDATE", TL_REGDATE,ItemType.Date);
         oCommand.Fields.Add("TL_REGUSER", TL_REGUSER);
         oCommand.Execute(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
     }
@@ -322,8 +322,8 @@ public void Add()
                 }
                 CYREVIA.Framework.DataBase.UpdateCommand oCommand = new UpdateCommand("TIMELIMITS");
                 oCommand.Fields.Add("TL_DESC", TL_DESC);
-                oCommand.Fields.Add("TL_STATIME", TL_STATIME,ItemType.Time);
-                oCommand.Fields.Add("TL_ENDTIME", TL_ENDTIME,ItemType.Time);
+                oCommand.Fields.Add("TL_STATIME", TL_STATIME,ItemType.Date);
+                oCommand.Fields.Add("TL_ENDTIME", TL_ENDTIME,ItemType.Date);
                 oCommand.Fields.Add("TL_MONDAY", TL_MONDAY,ItemType.Number);
                 oCommand.Fields.Add("TL_TUESDAY", TL_TUESDAY,ItemType.Number);
                 oCommand.Fields.Add("TL_WEDNESDAY", TL_WEDNESDAY,ItemType.Number);
@@ -335,7 +335,7 @@ public void Add()
                 oCommand.Fields.Add("TL_OFFHOLIDAY", TL_OFFHOLIDAY,ItemType.Number);
                 oCommand.Fields.Add("TL_OPTIONALHOLIDAY",TL_OPTIONALHOLIDAY ,ItemType.Number);
                 oCommand.Fields.Add("TL_STATUS", TL_STATUS);
-                oCommand.Fields.Add("TL_REGDATE", TL_REGDATE,ItemType.Time);
+                oCommand.Fields.Add("TL_REGDATE", TL_REGDATE,ItemType.Date);
                 oCommand.Fields.Add("TL_REGUSER", TL_REGUSER);
                 oCommand.Condition ="WHERE TL_ID = <<TL_ID";
                 oCommand.Conditions.Add("TL_ID", TL_ID, ItemType.Number);

@@ -148,11 +148,11 @@ namespace CYREVIA.Mercury.Library.Class
 					this.TTBDTITI_PROGTIME = new DateTime(1900, 1, 1, this.TTBDTITI_PROGTIME.Hour, this.TTBDTITI_PROGTIME.Minute,
 						this.TTBDTITI_PROGTIME.Second);
 				}
-				lQuery.Fields.Add("TTBDTITI_PROGTIME", this.TTBDTITI_PROGTIME, ItemType.DateTime);
+				lQuery.Fields.Add("TTBDTITI_PROGTIME", this.TTBDTITI_PROGTIME, ItemType.Date);
 				// New rows always start with no effective period and no validation action,
 				// whatever the properties hold.
-				lQuery.Fields.Add("TTBDTITI_EFFECTSTART", null, ItemType.DateTime);
-				lQuery.Fields.Add("TTBDTITI_EFFECTEND", null, ItemType.DateTime);
+				lQuery.Fields.Add("TTBDTITI_EFFECTSTART", null, ItemType.Date);
+				lQuery.Fields.Add("TTBDTITI_EFFECTEND", null, ItemType.Date);
 				lQuery.Fields.Add("TTBDTITI_VALSEQUENCE", this.TTBDTITI_VALSEQUENCE, ItemType.Decimal);
 				lQuery.Fields.Add("TTBDTITI_VALACTION", null, ItemType.Decimal);
 				// Every inserted row is given status "A" regardless of TTBDTITI_STATUS.
@@ -167,7 +167,7 @@ namespace CYREVIA.Mercury.Library.Class
 					this.TTBDTITI_PROGENDTIME = new DateTime(1900, 1, 1, this.TTBDTITI_PROGENDTIME.Hour, this.TTBDTITI_PROGENDTIME.Minute,
 						this.TTBDTITI_PROGENDTIME.Second);
 				}
-				lQuery.Fields.Add("TTBDTITI_PROGENDTIME", this.TTBDTITI_PROGENDTIME, ItemType.DateTime);
+				lQuery.Fields.Add("TTBDTITI_PROGENDTIME", this.TTBDTITI_PROGENDTIME, ItemType.Date);
 				// Unlike the other optional keys, the cash id is written as it is, so a 0 is
 				// stored rather than NULL.
 				lQuery.Fields.Add("GC_ID", this.GC_ID, ItemType.Decimal);
@@ -208,8 +208,8 @@ namespace CYREVIA.Mercury.Library.Class
 				// A 0 is written as NULL here, but unlike Add, -1 is sent as a value.
 				lQuery.Fields.Add("ITIRS_ID", ITIRS_ID == 0 ? null : (object)ITIRS_ID, ItemType.Decimal);
 				// Unset dates are sent as DateTime.MinValue, not NULL.
-				lQuery.Fields.Add("TTBDTITI_EFFECTSTART", this.TTBDTITI_EFFECTSTART, ItemType.DateTime);
-				lQuery.Fields.Add("TTBDTITI_EFFECTEND", this.TTBDTITI_EFFECTEND, ItemType.DateTime);
+				lQuery.Fields.Add("TTBDTITI_EFFECTSTART", this.TTBDTITI_EFFECTSTART, ItemType.Date);
+				lQuery.Fields.Add("TTBDTITI_EFFECTEND", this.TTBDTITI_EFFECTEND, ItemType.Date);
 				// Each update clears the validation action and the day type.
 				lQuery.Fields.Add("TTBDTITI_VALACTION", null, ItemType.Decimal);
 				lQuery.Fields.Add("DVT_ID", null, ItemType.Decimal);

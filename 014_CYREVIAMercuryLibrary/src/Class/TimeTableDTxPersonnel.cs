@@ -74,7 +74,7 @@ namespace CYREVIA.Mercury.Library.Class
             // The query filters only on TTBDT_ID, so when several staff rows share that id the row
             // loaded depends on what ReturnDataRow picks from the result.
             SelectCommand lCommand = new SelectCommand(QUERYCONSTRUCTOR);
-            lCommand.Fields.Add("TTBDT_ID", pTtbdt_id, ItemType.Int);
+            lCommand.Fields.Add("TTBDT_ID", pTtbdt_id, ItemType.Decimal);
             DataRow lRow = lCommand.ReturnDataRow(DataBase.Instance.CreateDatabase());
 
             // Fields are filled from the row through ReflectRow; any column missing from the query
@@ -143,7 +143,7 @@ namespace CYREVIA.Mercury.Library.Class
         public void Add(Transaction pTransaction)
         {
             List<DBItem> lParams = new List<DBItem>();
-            lParams.Add(new DBItem("TTBDT_ID",TTBDT_ID,ItemType.Int));
+            lParams.Add(new DBItem("TTBDT_ID",TTBDT_ID,ItemType.Decimal));
             // When no transaction is passed the method owns one, commits it itself and the caller
             // never sees it.
             bool localTransaction = pTransaction == null;
@@ -157,16 +157,16 @@ namespace CYREVIA.Mercury.Library.Class
                 this._TTBDTPRS_SEQNBR = DataBase.Max.NextValue("TIMETABLEDTXPERSONNEL", "TTBDTPRS_SEQNBR", pTransaction, lParams);
 
                 var lCommand = new InsertCommand("TIMETABLEDTXPERSONNEL");
-                    lCommand.Fields.Add("TTBDT_ID", this.TTBDT_ID, ItemType.Int);
-                    lCommand.Fields.Add("PRS_ID", this.PRS_ID, ItemType.Int);
-                    lCommand.Fields.Add("TTBDTPRS_SEQNBR", this.TTBDTPRS_SEQNBR, ItemType.Int);
+                    lCommand.Fields.Add("TTBDT_ID", this.TTBDT_ID, ItemType.Decimal);
+                    lCommand.Fields.Add("PRS_ID", this.PRS_ID, ItemType.Decimal);
+                    lCommand.Fields.Add("TTBDTPRS_SEQNBR", this.TTBDTPRS_SEQNBR, ItemType.Decimal);
                     // MinValue stands for an absent date here, so the column is left out and takes
                     // whatever the database gives it.
                     if(this.TTBDTPRS_EFFECTSTART != DateTime.MinValue)
                          lCommand.Fields.Add("TTBDTPRS_EFFECTSTART", this.TTBDTPRS_EFFECTSTART, ItemType.Date);
                     if(this.TTBDTPRS_EFFECTEND != DateTime.MinValue)
                          lCommand.Fields.Add("TTBDTPRS_EFFECTEND", this.TTBDTPRS_EFFECTEND, ItemType.Date);
-                    lCommand.Fields.Add("TTBDTPRS_STATUS", this.TTBDTPRS_STATUS, ItemType.Char);
+                    lCommand.Fields.Add("TTBDTPRS_STATUS", this.TTBDTPRS_STATUS, ItemType.String);
                 lCommand.Execute(pTransaction);
                 // A caller's transaction is not committed here; the caller decides when the whole
                 // unit is saved.
@@ -199,8 +199,8 @@ namespace CYREVIA.Mercury.Library.Class
                 // Only the dates change; rows are matched by TTBDT_ID and PRS_ID, so every
                 // sequence of that pair is updated together.
                 LCommand.Condition = "WHERE TTBDT_ID = <<TTBDT_ID AND PRS_ID = <<PRS_ID";
-                LCommand.Conditions.Add("TTBDT_ID", TTBDT_ID, ItemType.Int);
-                LCommand.Conditions.Add("PRS_ID", PRS_ID, ItemType.Int);
+                LCommand.Conditions.Add("TTBDT_ID", TTBDT_ID, ItemType.Decimal);
+                LCommand.Conditions.Add("PRS_ID", PRS_ID, ItemType.Decimal);
                 LCommand.Execute(transaction);
 
                 if (localTransaction)

@@ -107,7 +107,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             // Loads one file record by its id.
             SelectCommand lCommand = new SelectCommand(QUERYCONSTRUCTOR);
-            lCommand.Fields.Add("TTF_ID", pTtf_id, ItemType.Int);
+            lCommand.Fields.Add("TTF_ID", pTtf_id, ItemType.Decimal);
             DataRow lRow = lCommand.ReturnDataRow(DataBase.Instance.CreateDatabase());
 
             // Columns missing from the query keep their type defaults after ReflectRow.
@@ -186,17 +186,17 @@ namespace CYREVIA.Mercury.Library.Class
                 this._TTF_ID = DataBase.Max.NextValue("TIMETABLEFILE", "TTF_ID");
 
                 var lCommand = new InsertCommand("TIMETABLEFILE");
-                lCommand.Fields.Add("TTF_ID", this.TTF_ID, ItemType.Int);
-                lCommand.Fields.Add("TTF_NAME", this.TTF_NAME, ItemType.Char);
-                lCommand.Fields.Add("TTF_SIZE", this.TTF_SIZE, ItemType.Int);
-                lCommand.Fields.Add("TTF_HASH", this.TTF_HASH, ItemType.Char);
-                lCommand.Fields.Add("TTF_TYPE", this.TTF_TYPE, ItemType.Int);
-                lCommand.Fields.Add("TTF_VERSION", this.TTF_VERSION, ItemType.Int);
+                lCommand.Fields.Add("TTF_ID", this.TTF_ID, ItemType.Decimal);
+                lCommand.Fields.Add("TTF_NAME", this.TTF_NAME, ItemType.String);
+                lCommand.Fields.Add("TTF_SIZE", this.TTF_SIZE, ItemType.Decimal);
+                lCommand.Fields.Add("TTF_HASH", this.TTF_HASH, ItemType.String);
+                lCommand.Fields.Add("TTF_TYPE", this.TTF_TYPE, ItemType.Decimal);
+                lCommand.Fields.Add("TTF_VERSION", this.TTF_VERSION, ItemType.Decimal);
                 // The insert always stamps the server clock time, so TTF_REGDATE on the object is
                 // not what is stored and is not refreshed after Add.
                 lCommand.Fields.Add("TTF_REGDATE", DateTime.Now, ItemType.Date);
-                lCommand.Fields.Add("TTF_REGUSER", this.TTF_REGUSER, ItemType.Char);
-                lCommand.Fields.Add("TTF_STATUS", this.TTF_STATUS, ItemType.Char);
+                lCommand.Fields.Add("TTF_REGUSER", this.TTF_REGUSER, ItemType.String);
+                lCommand.Fields.Add("TTF_STATUS", this.TTF_STATUS, ItemType.String);
                 // Runs on its own connection with no transaction; a file and its lines are not
                 // saved atomically.
                 lCommand.Execute(DataBase.Instance.CreateDatabase());

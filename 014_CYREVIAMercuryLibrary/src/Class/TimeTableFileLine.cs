@@ -80,7 +80,7 @@ namespace CYREVIA.Mercury.Library.Class
         public TimeTableFileLine(decimal pTtf_id)
         {
             SelectCommand lCommand = new SelectCommand(QUERYCONSTRUCTOR);
-            lCommand.Fields.Add("TTF_ID", pTtf_id, ItemType.Int);
+            lCommand.Fields.Add("TTF_ID", pTtf_id, ItemType.Decimal);
             DataRow lRow = lCommand.ReturnDataRow(DataBase.Instance.CreateDatabase());
 
             // Fields not returned by the query stay at their type defaults.
@@ -142,15 +142,15 @@ namespace CYREVIA.Mercury.Library.Class
                     pTransaction = new Transaction(DataBase.Instance.CreateDatabase());
 
                 InsertCommand lCommand = new InsertCommand("TIMETABLEFILELINE");
-                lCommand.Fields.Add("TTF_ID", this.TTF_ID, ItemType.Int);
-                lCommand.Fields.Add("TTFL_LINENUMBER", this.TTFL_LINENUMBER, ItemType.Int);
+                lCommand.Fields.Add("TTF_ID", this.TTF_ID, ItemType.Decimal);
+                lCommand.Fields.Add("TTFL_LINENUMBER", this.TTFL_LINENUMBER, ItemType.Decimal);
                 // Matches the 120-character limit on TTFL_DESC; a 150-character text stores its
                 // first 120. A null description throws here and is wrapped below.
                 if (this.TTFL_DESC.Length > 120)
-                    lCommand.Fields.Add("TTFL_DESC", this.TTFL_DESC.Substring(0, 120), ItemType.Char);
+                    lCommand.Fields.Add("TTFL_DESC", this.TTFL_DESC.Substring(0, 120), ItemType.String);
                 else
-                    lCommand.Fields.Add("TTFL_DESC", this.TTFL_DESC, ItemType.Char);
-                lCommand.Fields.Add("TTFL_STATUS", this.TTFL_STATUS, ItemType.Char);
+                    lCommand.Fields.Add("TTFL_DESC", this.TTFL_DESC, ItemType.String);
+                lCommand.Fields.Add("TTFL_STATUS", this.TTFL_STATUS, ItemType.String);
                 lCommand.Execute(pTransaction);
 
                 // A caller's transaction is left open for the caller to commit with the file's

@@ -139,12 +139,12 @@ namespace CYREVIA.Mercury.Library.Class
 						if (Convert.ToDecimal(cQuery.ExecuteScalar()) == 0)
 						{
 						    InsertCommand cVehicleInsertCmd = new InsertCommand("VEHICLES");
-						    cVehicleInsertCmd.Fields.Add("VEH_ID", Vehicle, ItemType.NumberKey);
-						    cVehicleInsertCmd.Fields.Add("TP_ID", TransporProviderID, ItemType.NumberKey);
+						    cVehicleInsertCmd.Fields.Add("VEH_ID", Vehicle, ItemType.Decimal);
+						    cVehicleInsertCmd.Fields.Add("TP_ID", TransporProviderID, ItemType.Decimal);
 						    cVehicleInsertCmd.Fields.Add("VEH_DESC", Vehicle.ToString(), ItemType.Text);
 						    cVehicleInsertCmd.Fields.Add("VEH_PLATE", Vehicle.ToString(), ItemType.Text);
 						    cVehicleInsertCmd.Fields.Add("VEH_STATUS", "A", ItemType.Text);
-						    cVehicleInsertCmd.Fields.Add("VEH_REGDATE", DateTime.Now, ItemType.Time);
+						    cVehicleInsertCmd.Fields.Add("VEH_REGDATE", DateTime.Now, ItemType.Date);
 						    cVehicleInsertCmd.Fields.Add("VEH_REGUSER", "ADM", ItemType.Text);
 						    cVehicleInsertCmd.Execute(DataBase.Instance.CreateDatabase());
 						}

@@ -148,7 +148,7 @@ namespace CYREVIA.Mercury.Library.Class
                 lCommand.Fields.Add("TTBMT_STATUS", TTBMT_STATUS, ItemType.Varchar);
                 // The database gets the current time, but the TTBMT_REGDATE property keeps its old
                 // value.
-                lCommand.Fields.Add("TTBMT_REGDATE", DateTime.Now, ItemType.DateTime);
+                lCommand.Fields.Add("TTBMT_REGDATE", DateTime.Now, ItemType.Date);
                 lCommand.Fields.Add("TTBMT_REGUSER", TTBMT_REGUSER, ItemType.Varchar);
 
                 lCommand.Condition = "WHERE TTBMT_ID = <<TTBMT_ID";
@@ -306,7 +306,7 @@ namespace CYREVIA.Mercury.Library.Class
                 lCommand.Fields.Add("TTBMT_EXTNBR", TTBMT_EXTNBR, ItemType.Number);
                 lCommand.Fields.Add("TTBMT_DESC", TTBMT_DESC, ItemType.Varchar);
                 lCommand.Fields.Add("TTBMT_STATUS", TTBMT_STATUS, ItemType.Varchar);
-                lCommand.Fields.Add("TTBMT_REGDATE", TTBMT_REGDATE, ItemType.DateTime);
+                lCommand.Fields.Add("TTBMT_REGDATE", TTBMT_REGDATE, ItemType.Date);
                 lCommand.Fields.Add("TTBMT_REGUSER", TTBMT_REGUSER, ItemType.Varchar);
                 lCommand.Execute(pTransaction);
 
@@ -509,7 +509,7 @@ namespace CYREVIA.Mercury.Library.Class
                 lCommand.Fields.Add("TTBMT_EXTNBR", TTBMT_EXTNBR, ItemType.Number);
                 lCommand.Fields.Add("TTBMT_DESC", TTBMT_DESC, ItemType.Varchar);
                 lCommand.Fields.Add("TTBMT_STATUS", TTBMT_STATUS, ItemType.Varchar);
-                lCommand.Fields.Add("TTBMT_REGDATE", TTBMT_REGDATE, ItemType.DateTime);
+                lCommand.Fields.Add("TTBMT_REGDATE", TTBMT_REGDATE, ItemType.Date);
                 lCommand.Fields.Add("TTBMT_REGUSER", TTBMT_REGUSER, ItemType.Varchar);
                 lCommand.Execute(pTransaction);
                 if (!lbTransactionControl) pTransaction.Commit();
@@ -537,7 +537,7 @@ namespace CYREVIA.Mercury.Library.Class
                 lCommand.Fields.Add("TTBMT_EXTNBR", TTBMT_EXTNBR, ItemType.Number);
                 lCommand.Fields.Add("TTBMT_DESC", TTBMT_DESC, ItemType.Varchar);
                 lCommand.Fields.Add("TTBMT_STATUS", TTBMT_STATUS, ItemType.Varchar);
-                lCommand.Fields.Add("TTBMT_REGDATE", TTBMT_REGDATE, ItemType.DateTime);
+                lCommand.Fields.Add("TTBMT_REGDATE", TTBMT_REGDATE, ItemType.Date);
                 lCommand.Fields.Add("TTBMT_REGUSER", TTBMT_REGUSER, ItemType.Varchar);
 
                 lCommand.Condition = "WHERE TTBMT_ID = >>TTBMT_ID AND TP_ID = >>TP_ID";

@@ -58,7 +58,7 @@ namespace CYREVIA.Mercury.Library.Class
         public TranspProviderStore(decimal tps_id)
         {
             SelectCommand queryObject = new SelectCommand(QUERYTRANSPPROVIDERSTORE);
-            queryObject.Fields.Add("TPS_ID", tps_id, ItemType.checkStringType);
+            queryObject.Fields.Add("TPS_ID", tps_id, ItemType.Decimal);
             DataRow rRow = queryObject.ReturnDataRow(DataBase.Instance.CreateDatabase());
             ReflectRow(rRow);
         }
@@ -120,9 +120,9 @@ namespace CYREVIA.Mercury.Library.Class
 
                 InsertCommand queryObject = new InsertCommand("TRANSPPROVIDERSTORE");
                 // TP_ID links the store to its transport company and is required.
-                queryObject.Fields.Add("TP_ID", TP_ID, ItemType.checkStringType);
+                queryObject.Fields.Add("TP_ID", TP_ID, ItemType.Decimal);
                 queryObject.Fields.Add("TPS_DESC", TPS_DESC);
-                queryObject.Fields.Add("TPS_ID", TPS_ID, ItemType.checkStringType);
+                queryObject.Fields.Add("TPS_ID", TPS_ID, ItemType.Decimal);
                 queryObject.Fields.Add("TPS_ADDRESS", TPS_ADDRESS);
                 queryObject.Fields.Add("TPS_REGDATE", TPS_REGDATE, ItemType.Date);
                 queryObject.Fields.Add("TPS_STATUS", TPS_STATUS);
@@ -144,7 +144,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // Every column except TPS_ID is rewritten, including registration date and user.
                 // Fields left unset on this instance will overwrite the stored values.
                 UpdateCommand queryObject = new UpdateCommand("TRANSPPROVIDERSTORE");
-                queryObject.Fields.Add("TP_ID", TP_ID, ItemType.checkStringType);
+                queryObject.Fields.Add("TP_ID", TP_ID, ItemType.Decimal);
                 queryObject.Fields.Add("TPS_DESC", TPS_DESC);
                 queryObject.Fields.Add("TPS_ADDRESS", TPS_ADDRESS);
                 queryObject.Fields.Add("TPS_REGDATE", TPS_REGDATE, ItemType.Date);
@@ -152,7 +152,7 @@ namespace CYREVIA.Mercury.Library.Class
                 queryObject.Fields.Add("TPS_REGUSER", TPS_REGUSER);
                 // TPS_ID is used only to find the row, so Update never changes the key.
                 queryObject.Condition = "WHERE TPS_ID = <<TPS_ID";
-                queryObject.Conditions.Add("TPS_ID", TPS_ID, ItemType.checkStringType);
+                queryObject.Conditions.Add("TPS_ID", TPS_ID, ItemType.Decimal);
                 queryObject.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception error)
@@ -264,7 +264,7 @@ namespace CYREVIA.Mercury.Library.Class
             try
             {
                 SelectCommand queryObject = new SelectCommand(SELECTQUERYTRANSPPROVIDERSTORE);
-                queryObject.Fields.Add("TPS_ID", pTPS_ID, ItemType.checkStringType);
+                queryObject.Fields.Add("TPS_ID", pTPS_ID, ItemType.Decimal);
                 // This returns the text of the scalar result. Any failure in the query or
                 // conversion surfaces as the wrapped exception below.
                 return queryObject.ReturnScalar(DataBase.Instance.CreateDatabase()).ToString();

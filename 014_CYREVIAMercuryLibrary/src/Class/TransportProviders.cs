@@ -190,7 +190,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             SelectCommand select = new SelectCommand(QUERYSELECTTRANSPORTPROVIDERS);
 
-            select.Fields.Add("TP_ID", pTp_id, ItemType.Long);
+            select.Fields.Add("TP_ID", pTp_id, ItemType.Decimal);
             DataRow data = select.ReturnDataRow(DataBase.Instance.CreateDatabase());
             // If no row matches, the object stays with default values and no error is raised.
             if (data != null)
@@ -207,7 +207,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             SelectCommand select = new SelectCommand(QUERYSELECTTRANSPORTPROVIDERS1);
 
-            select.Fields.Add("BAM_ID", pBam_id, ItemType.Long);
+            select.Fields.Add("BAM_ID", pBam_id, ItemType.Decimal);
             DataRow data = select.ReturnDataRow(DataBase.Instance.CreateDatabase());
             // Unlike the TP_ID constructor, this does not check for a missing row; no bank account
             // link passes null to ReflectRow.
@@ -613,17 +613,17 @@ namespace CYREVIA.Mercury.Library.Class
 
                 //InsertCommand
                 InsertCommand insert = new InsertCommand("TRANSPORTPROVIDERS");
-                insert.Fields.Add("TP_ID", TP_ID, ItemType.Long);
+                insert.Fields.Add("TP_ID", TP_ID, ItemType.Decimal);
                 insert.Fields.Add("TP_DESC", TP_DESC);
-                insert.Fields.Add("TP_PERMIS", TP_PERMIS, ItemType.Long);
+                insert.Fields.Add("TP_PERMIS", TP_PERMIS, ItemType.Decimal);
                 insert.Fields.Add("TP_ADDRESS", TP_ADDRESS);
                 insert.Fields.Add("TP_NAMEONCARD", TP_NAMEONCARD);
                 insert.Fields.Add("TP_CNPJ", TP_CNPJ);
                 insert.Fields.Add("TP_EXTCODE", TP_EXTCODE);
                 insert.Fields.Add("TP_STATUS", TP_STATUS);
-                insert.Fields.Add("TP_REGDATE", TP_REGDATE, ItemType.DateTime);
+                insert.Fields.Add("TP_REGDATE", TP_REGDATE, ItemType.Date);
                 insert.Fields.Add("TP_REGUSER", TP_REGUSER);
-                insert.Fields.Add("PRV_ID", PRV_ID, ItemType.Long);
+                insert.Fields.Add("PRV_ID", PRV_ID, ItemType.Decimal);
 
                 insert.Execute(DataBase.Instance.CreateDatabase());
             }
@@ -668,18 +668,18 @@ namespace CYREVIA.Mercury.Library.Class
                 UpdateCommand update = new UpdateCommand("TRANSPORTPROVIDERS");
 
                 update.Fields.Add("TP_DESC", TP_DESC);
-                update.Fields.Add("TP_PERMIS", TP_PERMIS, ItemType.Long);
+                update.Fields.Add("TP_PERMIS", TP_PERMIS, ItemType.Decimal);
                 update.Fields.Add("TP_ADDRESS", TP_ADDRESS);
                 update.Fields.Add("TP_NAMEONCARD", TP_NAMEONCARD);
                 update.Fields.Add("TP_CNPJ", TP_CNPJ);
                 update.Fields.Add("TP_EXTCODE", TP_EXTCODE);
                 update.Fields.Add("TP_STATUS", TP_STATUS);
-                update.Fields.Add("TP_REGDATE", TP_REGDATE, ItemType.DateTime);
+                update.Fields.Add("TP_REGDATE", TP_REGDATE, ItemType.Date);
                 update.Fields.Add("TP_REGUSER", TP_REGUSER);
-                update.Fields.Add("PRV_ID", (s_PRV_ID == "null" ? System.DBNull.Value : (object)Convert.ToInt32(s_PRV_ID)), ItemType.Long);
+                update.Fields.Add("PRV_ID", (s_PRV_ID == "null" ? System.DBNull.Value : (object)Convert.ToInt32(s_PRV_ID)), ItemType.Decimal);
 
                 update.Condition = "WHERE TP_ID = <<TP_ID";
-                update.Conditions.Add("TP_ID", TP_ID, ItemType.Long);
+                update.Conditions.Add("TP_ID", TP_ID, ItemType.Decimal);
 
                 update.Execute(DataBase.Instance.CreateDatabase());
             }
@@ -743,10 +743,10 @@ namespace CYREVIA.Mercury.Library.Class
 
                         //Insert
                         InsertCommand insert = new InsertCommand("TRANSPORTPROVIDERSXAPPS");
-                        insert.Fields.Add("TP_ID", iMasterId, ItemType.Long);
-                        insert.Fields.Add("ISS_ID", iIss_id, ItemType.Long);
-                        insert.Fields.Add("APP_ID", iApp_id, ItemType.Long);
-                        insert.Fields.Add("TPAPP_REGDATE", regdate, ItemType.DateTime);
+                        insert.Fields.Add("TP_ID", iMasterId, ItemType.Decimal);
+                        insert.Fields.Add("ISS_ID", iIss_id, ItemType.Decimal);
+                        insert.Fields.Add("APP_ID", iApp_id, ItemType.Decimal);
+                        insert.Fields.Add("TPAPP_REGDATE", regdate, ItemType.Date);
                         insert.Fields.Add("TPAPP_REGUSER", user);
                         insert.Fields.Add("TPAPP_STATUS", "A");
 
@@ -852,15 +852,15 @@ namespace CYREVIA.Mercury.Library.Class
 
                         //Insert
                         InsertCommand insert = new InsertCommand("TRANSPORTPROVIDERSXLINEMT");
-                        insert.Fields.Add("TP_ID", MASTERID, ItemType.Long);
-                        insert.Fields.Add("LM_ID", LM_ID, ItemType.Long);
-                        insert.Fields.Add("TPLM_REGDATE", regdate, ItemType.DateTime);
+                        insert.Fields.Add("TP_ID", MASTERID, ItemType.Decimal);
+                        insert.Fields.Add("LM_ID", LM_ID, ItemType.Decimal);
+                        insert.Fields.Add("TPLM_REGDATE", regdate, ItemType.Date);
                         insert.Fields.Add("TPLM_REGUSER", user);
                         insert.Fields.Add("TPLM_STATUS", "A");
                         // Sequence numbers follow the order of kept items in the collection,
                         // starting at 1.
-                        insert.Fields.Add("TPLM_SEQNBR", (j + 1), ItemType.Long);
-                        insert.Fields.Add("TPLM_BUSQTY", 0, ItemType.Long);
+                        insert.Fields.Add("TPLM_SEQNBR", (j + 1), ItemType.Decimal);
+                        insert.Fields.Add("TPLM_BUSQTY", 0, ItemType.Decimal);
 
                         insert.Execute(transaction);
                         j++;
@@ -923,10 +923,10 @@ namespace CYREVIA.Mercury.Library.Class
 
                         //Insert
                         InsertCommand insert = new InsertCommand("ACCEPTEDFUNCTIONAL");
-                        insert.Fields.Add("TP_ID", MASTERID, ItemType.Long);
-                        insert.Fields.Add("ACF_TPID", ACF_TPID, ItemType.Long);
-                        insert.Fields.Add("ISS_ID", Settings.ReturnSPValue("ISS_ID", "GENERAL"), ItemType.Long);
-                        insert.Fields.Add("ACF_ISSID", Settings.ReturnSPValue("ISS_ID", "GENERAL"), ItemType.Long);
+                        insert.Fields.Add("TP_ID", MASTERID, ItemType.Decimal);
+                        insert.Fields.Add("ACF_TPID", ACF_TPID, ItemType.Decimal);
+                        insert.Fields.Add("ISS_ID", Settings.ReturnSPValue("ISS_ID", "GENERAL"), ItemType.Decimal);
+                        insert.Fields.Add("ACF_ISSID", Settings.ReturnSPValue("ISS_ID", "GENERAL"), ItemType.Decimal);
 
                         insert.Execute(transaction);
                         j++;
@@ -955,7 +955,7 @@ namespace CYREVIA.Mercury.Library.Class
             CYREVIA.Framework.DataBase.DataBase db = DataBase.Instance.CreateDatabase();
             SelectCommand select = new SelectCommand(gQueryGetExternalTranspProvider);
 
-            select.Fields.Add("ETP_TPID", pETP_TPID, ItemType.Long);
+            select.Fields.Add("ETP_TPID", pETP_TPID, ItemType.Decimal);
 
             return select.ReturnData(db);
         }
@@ -1001,10 +1001,10 @@ namespace CYREVIA.Mercury.Library.Class
 
                         //Insert
                         InsertCommand insert = new InsertCommand("ACCEPTEDFUNCTIONAL");
-                        insert.Fields.Add("TP_ID", MASTERID, ItemType.Long);
-                        insert.Fields.Add("ACF_TPID", ACF_TPID, ItemType.Long);
-                        insert.Fields.Add("ISS_ID", Settings.ReturnSPValue("ISS_ID", "GENERAL"), ItemType.Long);
-                        insert.Fields.Add("ACF_ISSID", dtETP.Rows[0]["ETP_ISSID"].ToString(), ItemType.Long);
+                        insert.Fields.Add("TP_ID", MASTERID, ItemType.Decimal);
+                        insert.Fields.Add("ACF_TPID", ACF_TPID, ItemType.Decimal);
+                        insert.Fields.Add("ISS_ID", Settings.ReturnSPValue("ISS_ID", "GENERAL"), ItemType.Decimal);
+                        insert.Fields.Add("ACF_ISSID", dtETP.Rows[0]["ETP_ISSID"].ToString(), ItemType.Decimal);
 
                         insert.Execute(transaction);
                         j++;
@@ -1106,8 +1106,8 @@ namespace CYREVIA.Mercury.Library.Class
 
                         //Insert
                         InsertCommand insert = new InsertCommand("ACCEPTEDTRANSPORTPROVIDERS");
-                        insert.Fields.Add("TP_ID", MASTERID, ItemType.Long);
-                        insert.Fields.Add("ACTP_TPID", ACTP_TPID, ItemType.Long);
+                        insert.Fields.Add("TP_ID", MASTERID, ItemType.Decimal);
+                        insert.Fields.Add("ACTP_TPID", ACTP_TPID, ItemType.Decimal);
                         insert.Fields.Add("ACTP_STATUS", "A");
 
                         insert.Execute(transaction);
@@ -1181,20 +1181,20 @@ namespace CYREVIA.Mercury.Library.Class
 
                     InsertCommand insert = new InsertCommand("BANKACCOUNTMT");
 
-                    insert.Fields.Add("BAM_ID", bam_id, ItemType.Long);
-                    insert.Fields.Add("BAM_BALANCE", 0, ItemType.Long);
-                    insert.Fields.Add("BAM_BALANCEUPDATED", "CURRENT_DATE", ItemType.Function);
+                    insert.Fields.Add("BAM_ID", bam_id, ItemType.Decimal);
+                    insert.Fields.Add("BAM_BALANCE", 0, ItemType.Decimal);
+                    insert.Fields.Add("BAM_BALANCEUPDATED", "CURRENT_DATE", ItemType.Date);
                     insert.Fields.Add("BAM_REGUSER", "CLEARING AUTO");
                     insert.Fields.Add("BAM_ACTIVE", "A");
-                    insert.Fields.Add("BAM_CREDIT", 0, ItemType.Long);
-                    insert.Fields.Add("BAM_DEBIT", 0, ItemType.Long);
+                    insert.Fields.Add("BAM_CREDIT", 0, ItemType.Decimal);
+                    insert.Fields.Add("BAM_DEBIT", 0, ItemType.Decimal);
 
                     insert.Execute(transaction);
 
                     InsertCommand insert2 = new InsertCommand("TRANSPORTPROVIDERXBANKACCOUNTS");
 
-                    insert2.Fields.Add("TP_ID", TP_ID, ItemType.Long);
-                    insert2.Fields.Add("BAM_ID", bam_id, ItemType.Long);
+                    insert2.Fields.Add("TP_ID", TP_ID, ItemType.Decimal);
+                    insert2.Fields.Add("BAM_ID", bam_id, ItemType.Decimal);
 
                     insert2.Execute(transaction);
                 }
@@ -1239,13 +1239,13 @@ namespace CYREVIA.Mercury.Library.Class
 
                 InsertCommand insert = new InsertCommand("BANKACCOUNTDT");
 
-                insert.Fields.Add("BAM_ID", bam_id, ItemType.Long);
-                insert.Fields.Add("BAD_TRANID", bad_tranid, ItemType.Long);
-                insert.Fields.Add("BAD_DATE", pDate, ItemType.DateTime);
+                insert.Fields.Add("BAM_ID", bam_id, ItemType.Decimal);
+                insert.Fields.Add("BAD_TRANID", bad_tranid, ItemType.Decimal);
+                insert.Fields.Add("BAD_DATE", pDate, ItemType.Date);
                 // Operation type 2 marks this detail row as a debit.
-                insert.Fields.Add("BAD_OPERATIONTYPE", 2, ItemType.Long);
+                insert.Fields.Add("BAD_OPERATIONTYPE", 2, ItemType.Decimal);
                 insert.Fields.Add("BAD_KEY1", pKey);
-                insert.Fields.Add("BAD_VALUE", pValue, ItemType.Long);
+                insert.Fields.Add("BAD_VALUE", pValue, ItemType.Decimal);
 
                 insert.Execute(transaction);
 
@@ -1369,9 +1369,9 @@ namespace CYREVIA.Mercury.Library.Class
 
                         //Insert
                         InsertCommand insert = new InsertCommand("TRANSPORTPROVIDERSXINFOPARAM");
-                        insert.Fields.Add("TP_ID", MASTERID, ItemType.Long);
-                        insert.Fields.Add("IP_ID", IP_ID, ItemType.Long);
-                        insert.Fields.Add("TPXIP_REGDATE", regdate, ItemType.DateTime);
+                        insert.Fields.Add("TP_ID", MASTERID, ItemType.Decimal);
+                        insert.Fields.Add("IP_ID", IP_ID, ItemType.Decimal);
+                        insert.Fields.Add("TPXIP_REGDATE", regdate, ItemType.Date);
                         insert.Fields.Add("TPXIP_REGUSER", user);
                         insert.Fields.Add("TPXIP_STATUS", "A");
 

@@ -44,7 +44,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             // Fills this instance from the row matching the key, through ReflectRow.
             SelectCommand queryObject = new SelectCommand(QUERYSELECTTRANSPORTTYPES);
-            queryObject.Fields.Add("TT_ID", pTt_id, ItemType.checkStringType);
+            queryObject.Fields.Add("TT_ID", pTt_id, ItemType.Decimal);
             DataRow rRow = queryObject.ReturnDataRow(DataBase.Instance.CreateDatabase());
             ReflectRow(rRow);
         }
@@ -105,7 +105,7 @@ namespace CYREVIA.Mercury.Library.Class
                 TT_ID = DataBase.Max.NextValue("TRANSPORTTYPES", "TT_ID");
 
                 InsertCommand queryObject = new InsertCommand("TRANSPORTTYPES");
-                queryObject.Fields.Add("TT_ID", TT_ID, ItemType.checkStringType);
+                queryObject.Fields.Add("TT_ID", TT_ID, ItemType.Decimal);
                 queryObject.Fields.Add("TT_DESC", TT_DESC);
                 queryObject.Execute(DataBase.Instance.CreateDatabase());
             }
@@ -128,7 +128,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // The <<TT_ID marker in the condition is filled from the Conditions entry of the
                 // same name, not from Fields.
                 queryObject.Condition = "WHERE TT_ID = <<TT_ID";
-                queryObject.Conditions.Add("TT_ID", TT_ID, ItemType.checkStringType);
+                queryObject.Conditions.Add("TT_ID", TT_ID, ItemType.Decimal);
                 queryObject.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception eError)

@@ -102,12 +102,12 @@ namespace CYREVIA.Mercury.Library.Class
         {
             try {
                 InsertCommand insertCommand = new InsertCommand("USERSXUSERTYPES");
-                insertCommand.Fields.Add("USR_ID", obj.USR_ID, ItemType.NUMBER);
-                insertCommand.Fields.Add("UT_ID", obj.UT_ID, ItemType.NUMBER);
-                insertCommand.Fields.Add("USRUT_SEQNBR", obj.USRUT_SEQNBR, ItemType.NUMBER);
-                insertCommand.Fields.Add("USRUT_STATUS", obj.USRUT_STATUS, ItemType.NVARCHAR);
-                insertCommand.Fields.Add("USRUT_REGDATE", obj.USRUT_REGDATE, ItemType.DATE);
-                insertCommand.Fields.Add("USRUT_REGUSER", obj.USRUT_REGUSER, ItemType.NVARCHAR);
+                insertCommand.Fields.Add("USR_ID", obj.USR_ID, ItemType.Decimal);
+                insertCommand.Fields.Add("UT_ID", obj.UT_ID, ItemType.Decimal);
+                insertCommand.Fields.Add("USRUT_SEQNBR", obj.USRUT_SEQNBR, ItemType.Decimal);
+                insertCommand.Fields.Add("USRUT_STATUS", obj.USRUT_STATUS, ItemType.String);
+                insertCommand.Fields.Add("USRUT_REGDATE", obj.USRUT_REGDATE, ItemType.Date);
+                insertCommand.Fields.Add("USRUT_REGUSER", obj.USRUT_REGUSER, ItemType.String);
 
                 insertCommand.Execute(pTransaction);
             }
@@ -131,8 +131,8 @@ namespace CYREVIA.Mercury.Library.Class
             decimal seqNbr = 0;
            
             SelectCommand cmdSeqNbr = new SelectCommand(CONST_UserXUserTypes);
-            cmdSeqNbr.Fields.Add("USR_ID", pUSR_ID, ItemType.NUMBER);
-            cmdSeqNbr.Fields.Add("UT_ID", Convert.ToDecimal(userType), ItemType.NUMBER);
+            cmdSeqNbr.Fields.Add("USR_ID", pUSR_ID, ItemType.Decimal);
+            cmdSeqNbr.Fields.Add("UT_ID", Convert.ToDecimal(userType), ItemType.Decimal);
             seqNbr = Convert.ToDecimal(cmdSeqNbr.ReturnScalar(pTransaction));
 
             if (seqNbr == 0)
@@ -151,7 +151,7 @@ namespace CYREVIA.Mercury.Library.Class
                 else
                 {
                     SelectCommand cmdMaxUSRUT = new SelectCommand(CONST_UserXUserTypes_SEQNBR);
-                    cmdMaxUSRUT.Fields.Add("USR_ID", pUSR_ID, ItemType.NUMBER);
+                    cmdMaxUSRUT.Fields.Add("USR_ID", pUSR_ID, ItemType.Decimal);
                     seqNbr = Convert.ToDecimal(cmdMaxUSRUT.ReturnScalar(pTransaction));
                     user.USR_ID = pUSR_ID;
                     user.UT_ID = Convert.ToDecimal(userType);
@@ -194,14 +194,14 @@ namespace CYREVIA.Mercury.Library.Class
             decimal userType = pRI.UT_ID != 0 ? pRI.UT_ID : Convert.ToDecimal(Settings.ReturnSPValue("USERTYPE", "VTWEB"));
 
             SelectCommand cmdSeqNbr = new SelectCommand(CONST_UserXUserTypes);
-            cmdSeqNbr.Fields.Add("USR_ID", pRI.USR_ID, ItemType.NUMBER);
-            cmdSeqNbr.Fields.Add("UT_ID", userType, ItemType.NUMBER);
+            cmdSeqNbr.Fields.Add("USR_ID", pRI.USR_ID, ItemType.Decimal);
+            cmdSeqNbr.Fields.Add("UT_ID", userType, ItemType.Decimal);
             seqNbr = Convert.ToDecimal(cmdSeqNbr.ReturnScalar(pTransaction));
 
             if (seqNbr == 0)
             {
                 SelectCommand cmdMaxUSRUT = new SelectCommand(CONST_UserXUserTypes_SEQNBR);
-                cmdMaxUSRUT.Fields.Add("USR_ID", pRI.USR_ID, ItemType.NUMBER);
+                cmdMaxUSRUT.Fields.Add("USR_ID", pRI.USR_ID, ItemType.Decimal);
                 seqNbr = Convert.ToDecimal(cmdMaxUSRUT.ReturnScalar(pTransaction));
                 user.USR_ID = pRI.USR_ID;
                 user.UT_ID = userType;

@@ -756,7 +756,7 @@ namespace CYREVIA.Mercury.Library.Class
                         cmdRECHARGEINFO.Fields.Add("RI_QTYPERDAY", drRecord["RIRI_QTYPERDAY"], ItemType.Numeric);
 
                     cmdRECHARGEINFO.Fields.Add("RI_STATUS", "A", ItemType.String);
-                    cmdRECHARGEINFO.Fields.Add("RI_REGDATE", DateTime.Now, ItemType.DateTime);
+                    cmdRECHARGEINFO.Fields.Add("RI_REGDATE", DateTime.Now, ItemType.Date);
                     // New rows are attributed to the kept user's USR_REGUSER, not to the retired
                     // user.
                     cmdRECHARGEINFO.Fields.Add("RI_REGUSER", pUserFicaraAtivo.USR_REGUSER, ItemType.String);
@@ -786,7 +786,7 @@ namespace CYREVIA.Mercury.Library.Class
                     // Name, birth date, mother's name and both document numbers come from the kept
                     // user. Address, contact and group fields are copied from the old staff row.
                     cmdRECHARGEINFOSTAFFS.Fields.Add("RISTF_NAME", pUserFicaraAtivo.USR_NAME, ItemType.String);
-                    cmdRECHARGEINFOSTAFFS.Fields.Add("RISTF_BIRTHDATE", pUserFicaraAtivo.USR_BIRTHDATE, ItemType.DateTime);
+                    cmdRECHARGEINFOSTAFFS.Fields.Add("RISTF_BIRTHDATE", pUserFicaraAtivo.USR_BIRTHDATE, ItemType.Date);
                     cmdRECHARGEINFOSTAFFS.Fields.Add("RISTF_NAMEMOTHER", pUserFicaraAtivo.USR_NAMEMOTHER, ItemType.String);
                     cmdRECHARGEINFOSTAFFS.Fields.Add("RISTF_DOCNBR", sCpfReceptor, ItemType.String);
 
@@ -795,7 +795,7 @@ namespace CYREVIA.Mercury.Library.Class
 
                     cmdRECHARGEINFOSTAFFS.Fields.Add("RISTF_STATUS", "A", ItemType.String);
                     cmdRECHARGEINFOSTAFFS.Fields.Add("RISTF_REGUSER", pUserFicaraAtivo.USR_REGUSER);
-                    cmdRECHARGEINFOSTAFFS.Fields.Add("RISTF_REGDATE", DateTime.Now, ItemType.DateTime);
+                    cmdRECHARGEINFOSTAFFS.Fields.Add("RISTF_REGDATE", DateTime.Now, ItemType.Date);
 
                     if (drRecord["RISFRISTF_QTDPERDAY"] != null)
                         cmdRECHARGEINFOSTAFFS.Fields.Add("RISTF_QTDPERDAY", drRecord["RISFRISTF_QTDPERDAY"], ItemType.Numeric);

@@ -75,7 +75,7 @@ namespace CYREVIA.Mercury.Library.Class
                 UserEmailsIC.Fields.Add("USREM_ACCOUNT", pUSREM_ACCOUNT);
                 // New e-mails always start as active ("A").
                 UserEmailsIC.Fields.Add("USREM_STATUS", "A");
-                UserEmailsIC.Fields.Add("USREM_REGDATE", lv_regdate, ItemType.DateTime);
+                UserEmailsIC.Fields.Add("USREM_REGDATE", lv_regdate, ItemType.Date);
                 // The registering user is stored in upper case. A null USR_REGUSER throws here and
                 // the insert is rolled back.
                 UserEmailsIC.Fields.Add("USREM_REGUSER", USR_REGUSER.ToUpper(), ItemType.String);
@@ -150,7 +150,7 @@ namespace CYREVIA.Mercury.Library.Class
                 UserTelephonesIC.Fields.Add("USRTEL_STATUS", "A", ItemType.String);
                 // The phone's registration date is always the current time, whatever REGDATE
                 // holds.
-                UserTelephonesIC.Fields.Add("USRTEL_REGDATE", DateTime.Now, ItemType.DateTime);
+                UserTelephonesIC.Fields.Add("USRTEL_REGDATE", DateTime.Now, ItemType.Date);
                 // Unlike the e-mail insert, the registering user is stored here as given, not
                 // upper-cased.
                 UserTelephonesIC.Fields.Add("USRTEL_REGUSER", USR_REGUSER, ItemType.String);
@@ -253,13 +253,13 @@ namespace CYREVIA.Mercury.Library.Class
                     {
                         // DateTime fields keep their date type. Every other value is sent as a
                         // string.
-                        if ((ItemType)item.Key.DBType != ItemType.DateTime)
+                        if ((ItemType)item.Key.DBType != ItemType.Date)
                         {
                             UserAddressesTd.Fields.Add(item.Key.Name, item.Value, ItemType.String);
                         }
                         else
                         {
-                            UserAddressesTd.Fields.Add(item.Key.Name, item.Value, ItemType.DateTime);
+                            UserAddressesTd.Fields.Add(item.Key.Name, item.Value, ItemType.Date);
                         }
                     }
                     else
@@ -478,7 +478,7 @@ namespace CYREVIA.Mercury.Library.Class
                         if(!string.Equals(item.Key.Name, "USRDOC_EMISSIONDATE"))
                             UserDocumentsTd.Fields.Add(item.Key.Name, item.Value, ItemType.String);
                         else
-                            UserDocumentsTd.Fields.Add(item.Key.Name, item.Value, ItemType.DateTime);
+                            UserDocumentsTd.Fields.Add(item.Key.Name, item.Value, ItemType.Date);
                     }
                     else
                     {
@@ -576,8 +576,8 @@ namespace CYREVIA.Mercury.Library.Class
                 UsersUC.Fields.Add(UserTd._USR_RESPONSIBLE.Name, USR_RESPONSIBLE);
                 UsersUC.Fields.Add(UserTd._USR_COMMENT.Name, USR_COMMENT);
                 UsersUC.Fields.Add(UserTd._USR_REGUSER.Name, USR_REGUSER);
-                UsersUC.Fields.Add(UserTd._USR_REGDATE.Name, lv_regdate, ItemType.DateTime);
-                UsersUC.Fields.Add(UserTd._USR_BIRTHDATE.Name, USR_BIRTHDATE, ItemType.DateTime);
+                UsersUC.Fields.Add(UserTd._USR_REGDATE.Name, lv_regdate, ItemType.Date);
+                UsersUC.Fields.Add(UserTd._USR_BIRTHDATE.Name, USR_BIRTHDATE, ItemType.Date);
                 // Any status other than Active, including a hot-listed user, is written back as
                 // "I".
                 if (USR_STATUS == UserStatusType.Active)
@@ -618,7 +618,7 @@ namespace CYREVIA.Mercury.Library.Class
                     UpdateCommand UserAddressesTd = new UpdateCommand("USERADDRESSES");
                     UserAddressesTd.Fields.Add("USRADD_STATUS", "I");
                     UserAddressesTd.Fields.Add("USRADD_REGUSER", USR_REGUSER.ToUpper());
-                    UserAddressesTd.Fields.Add("USRADD_REGDATE", lv_regdate, ItemType.DateTime);
+                    UserAddressesTd.Fields.Add("USRADD_REGDATE", lv_regdate, ItemType.Date);
                     UserAddressesTd.Condition = "WHERE USR_ID = <<USR_ID";
                     UserAddressesTd.Conditions.Add(UserTd._USR_ID.Name, USR_ID);
                     UserAddressesTd.Execute(transaction);
@@ -626,7 +626,7 @@ namespace CYREVIA.Mercury.Library.Class
                     UpdateCommand UserEmailsTd = new UpdateCommand("USEREMAILS");
                     UserEmailsTd.Fields.Add("USREM_STATUS", "I");
                     UserEmailsTd.Fields.Add("USREM_REGUSER", USR_REGUSER.ToUpper());
-                    UserEmailsTd.Fields.Add("USREM_REGDATE", lv_regdate, ItemType.DateTime);
+                    UserEmailsTd.Fields.Add("USREM_REGDATE", lv_regdate, ItemType.Date);
                     UserEmailsTd.Condition = "WHERE USR_ID = <<USR_ID";
                     UserEmailsTd.Conditions.Add(UserTd._USR_ID.Name, USR_ID);
                     UserEmailsTd.Execute(transaction);
@@ -634,7 +634,7 @@ namespace CYREVIA.Mercury.Library.Class
                     UpdateCommand UserTelephonesTd = new UpdateCommand("USERTELEPHONES");
                     UserTelephonesTd.Fields.Add("USRTEL_STATUS", "I");
                     UserTelephonesTd.Fields.Add("USRTEL_REGUSER", USR_REGUSER.ToUpper());
-                    UserTelephonesTd.Fields.Add("USRTEL_REGDATE", lv_regdate, ItemType.DateTime);
+                    UserTelephonesTd.Fields.Add("USRTEL_REGDATE", lv_regdate, ItemType.Date);
                     UserTelephonesTd.Condition = "WHERE USR_ID = <<USR_ID";
                     UserTelephonesTd.Conditions.Add(UserTd._USR_ID.Name, USR_ID);
                     UserTelephonesTd.Execute(transaction);

@@ -429,13 +429,13 @@ namespace CYREVIA.Mercury.Library.Class
             v_Command.Fields.Add("RISTF_ID", v_NextValue, ItemType.Decimal);
             v_Command.Fields.Add("DT_ID", dtRécharge.Rows[0]["DT_ID"], ItemType.Decimal);
             v_Command.Fields.Add("RISTF_NAME", dtRécharge.Rows[0]["RISTF_NAME"], ItemType.String);
-            v_Command.Fields.Add("RISTF_BIRTHDATE", dtRécharge.Rows[0]["RISTF_BIRTHDATE"], ItemType.DateTime);
+            v_Command.Fields.Add("RISTF_BIRTHDATE", dtRécharge.Rows[0]["RISTF_BIRTHDATE"], ItemType.Date);
             v_Command.Fields.Add("RISTF_NAMEMOTHER", dtRécharge.Rows[0]["RISTF_NAMEMOTHER"], ItemType.String);
             v_Command.Fields.Add("RISTF_DOCNBR", dtRécharge.Rows[0]["RISTF_DOCNBR"], ItemType.String);
             v_Command.Fields.Add("RISTF_HRID", dtRécharge.Rows[0]["RISTF_HRID"], ItemType.String);
             v_Command.Fields.Add("RISTF_STATUS", "A", ItemType.String);
             v_Command.Fields.Add("RISTF_REGUSER", USR_REGUSER.ToUpper(), ItemType.String);
-            v_Command.Fields.Add("RISTF_REGDATE", DateTime.Now, ItemType.DateTime);
+            v_Command.Fields.Add("RISTF_REGDATE", DateTime.Now, ItemType.Date);
             v_Command.Fields.Add("RISTF_QTDPERDAY", dtRécharge.Rows[0]["RISTF_QTDPERDAY"], ItemType.Decimal);
             v_Command.Fields.Add("PRVGRP_SEQNBR", dtRécharge.Rows[0]["PRVGRP_SEQNBR"], ItemType.Decimal);
             v_Command.Fields.Add("RISTF_ST_CODE", arrRISTF[6], ItemType.String);

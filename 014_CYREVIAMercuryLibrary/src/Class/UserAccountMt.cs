@@ -89,7 +89,7 @@ namespace CYREVIA.Mercury.Library.Class
                     fieldUserAccountMT.Add("USRA_DEBIT", 0, ItemType.Decimal);
                     fieldUserAccountMT.Add("USRA_AMOUNT", pAMOUNT, ItemType.Decimal);
                     fieldUserAccountMT.Add("USRA_STATUS", Convert.ToChar(UserAccountMt.UserAccountMtStatus.Active), ItemType.String);
-                    fieldUserAccountMT.Add("USRA_REGDATE", currentDateTime, ItemType.DateTime);
+                    fieldUserAccountMT.Add("USRA_REGDATE", currentDateTime, ItemType.Date);
                     fieldUserAccountMT.Add("USRA_REGUSER", pRegUser, ItemType.String);
 
                     UserAccountMT_ID = this.Insert(pTransaction, fieldUserAccountMT);
@@ -109,7 +109,7 @@ namespace CYREVIA.Mercury.Library.Class
 
                     fieldUserAccountMT.Add("USRA_CREDIT", amountDebit, ItemType.Decimal);
                     fieldUserAccountMT.Add("USRA_AMOUNT", amount, ItemType.Decimal);
-                    fieldUserAccountMT.Add("USRA_REGDATE", currentDateTime, ItemType.DateTime);
+                    fieldUserAccountMT.Add("USRA_REGDATE", currentDateTime, ItemType.Date);
                     fieldUserAccountMT.Add("USRA_REGUSER", pRegUser, ItemType.String);
 
                     // Status is not changed on update, so an inactive account is still credited.
@@ -133,9 +133,9 @@ namespace CYREVIA.Mercury.Library.Class
                     fieldUserAccountDt.Add("USRAD_ORDERID", pOrderId, ItemType.Decimal);
 
                 fieldUserAccountDt.Add("USRAD_TRANVALUE", pAMOUNT, ItemType.Decimal);
-                fieldUserAccountDt.Add("USRAD_TRANDATE", currentDateTime, ItemType.DateTime);
+                fieldUserAccountDt.Add("USRAD_TRANDATE", currentDateTime, ItemType.Date);
                 fieldUserAccountDt.Add("USRAD_STATUS", Convert.ToChar(UserAccountMt.UserAccountMtStatus.Active), ItemType.String);
-                fieldUserAccountDt.Add("USRAD_REGDATE", currentDateTime, ItemType.DateTime);
+                fieldUserAccountDt.Add("USRAD_REGDATE", currentDateTime, ItemType.Date);
                 fieldUserAccountDt.Add("USRAD_REGUSER", pRegUser, ItemType.String);
 
                 userSccountDt.Insert(pTransaction, fieldUserAccountDt);
@@ -180,7 +180,7 @@ namespace CYREVIA.Mercury.Library.Class
                     // -pAMOUNT.
                     fieldUserAccountMT.Add("USRA_AMOUNT", -pAMOUNT, ItemType.Decimal);
                     fieldUserAccountMT.Add("USRA_STATUS", Convert.ToChar(UserAccountMt.UserAccountMtStatus.Active), ItemType.String);
-                    fieldUserAccountMT.Add("USRA_REGDATE", currentDateTime, ItemType.DateTime);
+                    fieldUserAccountMT.Add("USRA_REGDATE", currentDateTime, ItemType.Date);
                     fieldUserAccountMT.Add("USRA_REGUSER", pRegUser, ItemType.String);
 
                     UserAccountMT_ID = this.Insert(pTransaction, fieldUserAccountMT);
@@ -200,7 +200,7 @@ namespace CYREVIA.Mercury.Library.Class
 
                     fieldUserAccountMT.Add("USRA_DEBIT", amountDebit, ItemType.Decimal);
                     fieldUserAccountMT.Add("USRA_AMOUNT", amount, ItemType.Decimal);
-                    fieldUserAccountMT.Add("USRA_REGDATE", currentDateTime, ItemType.DateTime);
+                    fieldUserAccountMT.Add("USRA_REGDATE", currentDateTime, ItemType.Date);
                     fieldUserAccountMT.Add("USRA_REGUSER", pRegUser, ItemType.String);
 
                     this.Update(pTransaction, Convert.ToDecimal(dr["USRA_ID"]), fieldUserAccountMT);
@@ -221,9 +221,9 @@ namespace CYREVIA.Mercury.Library.Class
                     fieldUserAccountDt.Add("USRAD_ORDERID", pOrderId, ItemType.Decimal);
 
                 fieldUserAccountDt.Add("USRAD_TRANVALUE", pAMOUNT, ItemType.Decimal);
-                fieldUserAccountDt.Add("USRAD_TRANDATE", currentDateTime, ItemType.DateTime);
+                fieldUserAccountDt.Add("USRAD_TRANDATE", currentDateTime, ItemType.Date);
                 fieldUserAccountDt.Add("USRAD_STATUS", Convert.ToChar(UserAccountMt.UserAccountMtStatus.Active), ItemType.String);
-                fieldUserAccountDt.Add("USRAD_REGDATE", currentDateTime, ItemType.DateTime);
+                fieldUserAccountDt.Add("USRAD_REGDATE", currentDateTime, ItemType.Date);
                 fieldUserAccountDt.Add("USRAD_REGUSER", pRegUser, ItemType.String);
 
                 userSccountDt.Insert(pTransaction, fieldUserAccountDt);

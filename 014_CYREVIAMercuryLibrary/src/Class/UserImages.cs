@@ -138,9 +138,9 @@ namespace CYREVIA.Mercury.Library.Class
                 lInsertCommand.Fields.Add("USR_ID", pUSR_ID, ItemType.Decimal);
                 lInsertCommand.Fields.Add("USRIMG_SEQNBR", lUSRIMG_SEQNBR, ItemType.Decimal);
                 lInsertCommand.Fields.Add("USRIMG_DESC", pUSRIMG_DESC, ItemType.String);
-                lInsertCommand.Fields.Add("USRIMG_IMAGE", pUSRIMG_IMAGE, ItemType.Image);
+                lInsertCommand.Fields.Add("USRIMG_IMAGE", pUSRIMG_IMAGE, ItemType.Blob);
                 lInsertCommand.Fields.Add("USRIMG_STATUS", "A", ItemType.String);
-                lInsertCommand.Fields.Add("USRIMG_REGDATE", DateTime.Now, ItemType.DateTime);
+                lInsertCommand.Fields.Add("USRIMG_REGDATE", DateTime.Now, ItemType.Date);
                 lInsertCommand.Fields.Add("USRIMG_REGUSER", pUSRIMG_REGUSER, ItemType.String);
 
                 lInsertCommand.Execute(pTransaction);

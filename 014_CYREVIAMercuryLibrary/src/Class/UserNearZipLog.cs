@@ -208,19 +208,19 @@ namespace CYREVIA.Mercury.Library.Class
                 // Ids of zero or below are left out of the insert, so those columns take the
                 // table's default or NULL. The same rule applies to every id field below.
                 if (this.USR_ID > 0)
-                    lInsertCommand.Fields.Add("USR_ID", this.USR_ID, ItemType.Other);
+                    lInsertCommand.Fields.Add("USR_ID", this.USR_ID, ItemType.String);
                 if (this.AT_ID > 0)
-                    lInsertCommand.Fields.Add("AT_ID", this.AT_ID, ItemType.Other);
+                    lInsertCommand.Fields.Add("AT_ID", this.AT_ID, ItemType.String);
                 if (this.USRADD_SEQNBR > 0)
-                    lInsertCommand.Fields.Add("USRADD_SEQNBR", this.USRADD_SEQNBR, ItemType.Other);
+                    lInsertCommand.Fields.Add("USRADD_SEQNBR", this.USRADD_SEQNBR, ItemType.String);
                 if (this.CC_ID_OLD > 0)
-                    lInsertCommand.Fields.Add("CC_ID_OLD", this.CC_ID_OLD, ItemType.Other);
+                    lInsertCommand.Fields.Add("CC_ID_OLD", this.CC_ID_OLD, ItemType.String);
                 if (this.CC_ID_NEW > 0)
-                    lInsertCommand.Fields.Add("CC_ID_NEW", this.CC_ID_NEW, ItemType.Other);
+                    lInsertCommand.Fields.Add("CC_ID_NEW", this.CC_ID_NEW, ItemType.String);
                 if (this.PRV_ID_OLD > 0)
-                    lInsertCommand.Fields.Add("PRV_ID_OLD", this.PRV_ID_OLD, ItemType.Other);
+                    lInsertCommand.Fields.Add("PRV_ID_OLD", this.PRV_ID_OLD, ItemType.String);
                 if (this.PRV_ID_NEW > 0)
-                    lInsertCommand.Fields.Add("PRV_ID_NEW", this.PRV_ID_NEW, ItemType.Other);
+                    lInsertCommand.Fields.Add("PRV_ID_NEW", this.PRV_ID_NEW, ItemType.String);
                 // The string fields and the date are always sent, even when null. The action
                 // should hold a single AuthorizationAction code such as "L" or "C".
                 lInsertCommand.Fields.Add("UNZL_REQUESTUSER", this.UNZL_REQUESTUSER, ItemType.String);

@@ -125,9 +125,9 @@ namespace CYREVIA.Mercury.Library.Class
                 // Every existing photo of the user is marked 'I' before the insert, which keeps at
                 // most one 'A' row per user once the insert succeeds.
                 UpdateCommand upd = new UpdateCommand("USERPHOTOS");
-                upd.Fields.Add("USRPH_STATUS", "I", ItemType.TypeString);
+                upd.Fields.Add("USRPH_STATUS", "I", ItemType.String);
                 upd.Condition = "WHERE USR_ID = <<USR_ID";
-                upd.Conditions.Add("USR_ID", pUSR_ID, ItemType.TypeString);
+                upd.Conditions.Add("USR_ID", pUSR_ID, ItemType.String);
                 // This update and the insert below each run on a fresh database from
                 // CreateDatabase, so a failed insert leaves the old photos already inactive.
                 upd.Execute(DataBase.Instance.CreateDatabase());
@@ -140,13 +140,13 @@ namespace CYREVIA.Mercury.Library.Class
                 decimal sequencial = DataBase.Max.NextValue("USERPHOTOS", "USRPH_SEQNBR", param);
 
                 InsertCommand insert = new InsertCommand("USERPHOTOS");
-                insert.Fields.Add("USR_ID", pUSR_ID, ItemType.TypeDouble);
-                insert.Fields.Add("USRPH_SEQNBR", sequencial, ItemType.TypeDouble);
-                insert.Fields.Add("USRPH_STATUS", "A", ItemType.TypeString);
-                insert.Fields.Add("USRPH_REGDATE", DateTime.Now, ItemType.TypeDate);
+                insert.Fields.Add("USR_ID", pUSR_ID, ItemType.Decimal);
+                insert.Fields.Add("USRPH_SEQNBR", sequencial, ItemType.Decimal);
+                insert.Fields.Add("USRPH_STATUS", "A", ItemType.String);
+                insert.Fields.Add("USRPH_REGDATE", DateTime.Now, ItemType.Date);
                 // A null registering user is recorded as BPLOADER.
-                insert.Fields.Add("USRPH_REGUSER", pRegUser ?? "BPLOADER", ItemType.TypeString);
-                insert.Fields.Add("USRPH_PHOTO", imageBuffer, ItemType.TypeBlob);
+                insert.Fields.Add("USRPH_REGUSER", pRegUser ?? "BPLOADER", ItemType.String);
+                insert.Fields.Add("USRPH_PHOTO", imageBuffer, ItemType.Blob);
                 insert.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception ex)
@@ -166,9 +166,9 @@ namespace CYREVIA.Mercury.Library.Class
             try
             {
                 UpdateCommand upd = new UpdateCommand("USERPHOTOS");
-                upd.Fields.Add("USRPH_STATUS", "I", ItemType.TypeString);
+                upd.Fields.Add("USRPH_STATUS", "I", ItemType.String);
                 upd.Condition = "WHERE USR_ID = <<USR_ID";
-                upd.Conditions.Add("USR_ID", pUSR_ID, ItemType.TypeString);
+                upd.Conditions.Add("USR_ID", pUSR_ID, ItemType.String);
                 upd.Execute(pTransaction);
 
                 List<DBItem> param = new List<DBItem>();
@@ -178,12 +178,12 @@ namespace CYREVIA.Mercury.Library.Class
                 decimal sequencial = DataBase.Max.NextValue("USERPHOTOS", "USRPH_SEQNBR", param);
 
                 InsertCommand insert = new InsertCommand("USERPHOTOS");
-                insert.Fields.Add("USR_ID", pUSR_ID, ItemType.TypeDouble);
-                insert.Fields.Add("USRPH_SEQNBR", sequencial, ItemType.TypeDouble);
-                insert.Fields.Add("USRPH_STATUS", "A", ItemType.TypeString);
-                insert.Fields.Add("USRPH_REGDATE", DateTime.Now, ItemType.TypeDate);
-                insert.Fields.Add("USRPH_REGUSER", pRegUser ?? "BPLOADER", ItemType.TypeString);
-                insert.Fields.Add("USRPH_PHOTO", imageBuffer, ItemType.TypeBlob);
+                insert.Fields.Add("USR_ID", pUSR_ID, ItemType.Decimal);
+                insert.Fields.Add("USRPH_SEQNBR", sequencial, ItemType.Decimal);
+                insert.Fields.Add("USRPH_STATUS", "A", ItemType.String);
+                insert.Fields.Add("USRPH_REGDATE", DateTime.Now, ItemType.Date);
+                insert.Fields.Add("USRPH_REGUSER", pRegUser ?? "BPLOADER", ItemType.String);
+                insert.Fields.Add("USRPH_PHOTO", imageBuffer, ItemType.Blob);
                 insert.Execute(pTransaction);
             }
             catch (Exception e)
@@ -208,9 +208,9 @@ namespace CYREVIA.Mercury.Library.Class
                 // The update and the insert run on new databases, not on pTransaction;
                 // pTransaction is used only for the rollback on failure.
                 UpdateCommand upd = new UpdateCommand("USERPHOTOS");
-                upd.Fields.Add("USRPH_STATUS", "I", ItemType.TypeString);
+                upd.Fields.Add("USRPH_STATUS", "I", ItemType.String);
                 upd.Condition = " WHERE USR_ID = <<USR_ID";
-                upd.Conditions.Add("USR_ID", pUSR_ID, ItemType.TypeDouble);
+                upd.Conditions.Add("USR_ID", pUSR_ID, ItemType.Decimal);
                 upd.Execute(DataBase.Instance.CreateDatabase());
 
                 List<DBItem> param = new List<DBItem>();
@@ -221,7 +221,7 @@ namespace CYREVIA.Mercury.Library.Class
                 InsertCommand insert = new InsertCommand("USERPHOTOS");
                 insert.Fields.Add("USR_ID", pUSR_ID);
                 insert.Fields.Add("USRPH_SEQNBR", sequencial);
-                insert.Fields.Add("USRPH_PHOTO", imageBuffer, ItemType.TypeBlob);
+                insert.Fields.Add("USRPH_PHOTO", imageBuffer, ItemType.Blob);
                 insert.Fields.Add("USRPH_STATUS", "A");
                 insert.Fields.Add("USRPH_REGDATE", DateTime.Now);
                 // This overload always records BPLOADER as the registering user.
@@ -245,11 +245,11 @@ namespace CYREVIA.Mercury.Library.Class
                 // Retires every photo of the user and stamps who did it and when; no row is
                 // deleted, and no photo stays active.
                 UpdateCommand upd = new UpdateCommand("USERPHOTOS");
-                upd.Fields.Add("USRPH_STATUS", "I", ItemType.TypeString);
-                upd.Fields.Add("USRPH_REGUSER", pRegUser, ItemType.TypeString);
-                upd.Fields.Add("USRPH_REGDATE", DateTime.Now, ItemType.TypeDate);
+                upd.Fields.Add("USRPH_STATUS", "I", ItemType.String);
+                upd.Fields.Add("USRPH_REGUSER", pRegUser, ItemType.String);
+                upd.Fields.Add("USRPH_REGDATE", DateTime.Now, ItemType.Date);
                 upd.Condition = "WHERE USR_ID = <<USR_ID";
-                upd.Conditions.Add("USR_ID", pUSR_ID, ItemType.TypeString);
+                upd.Conditions.Add("USR_ID", pUSR_ID, ItemType.String);
                 upd.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception ex)

@@ -97,10 +97,10 @@ namespace CYREVIA.Mercury.Library.Class
                 oInsertCommand.Fields.Add("VDD_FONT", VDD_FONT);
                 // Text, status and user are sent as Unicode strings, and the registration date as
                 // a date value.
-                oInsertCommand.Fields.Add("VDD_TEXT", VDD_TEXT, ItemType.UString);
-                oInsertCommand.Fields.Add("VDD_STATUS",VDD_STATUS,ItemType.UString);
+                oInsertCommand.Fields.Add("VDD_TEXT", VDD_TEXT, ItemType.String);
+                oInsertCommand.Fields.Add("VDD_STATUS",VDD_STATUS,ItemType.String);
                 oInsertCommand.Fields.Add("VDD_REGDATE",VDD_REGDATE,ItemType.Date);
-                oInsertCommand.Fields.Add("VDD_REGUSER", VDD_REGUSER, ItemType.UString);
+                oInsertCommand.Fields.Add("VDD_REGUSER", VDD_REGUSER, ItemType.String);
                 oInsertCommand.Execute(Library.DataBase.Instance.CreateDatabase());
             }
             catch (Exception ex)
@@ -122,10 +122,10 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 UpdateCommand oUpdateCommand = new UpdateCommand("VALIDATORDISPLAYSDT");
                 oUpdateCommand.Fields.Add("VDD_FONT", VDD_FONT);
-                oUpdateCommand.Fields.Add("VDD_TEXT", VDD_TEXT, ItemType.UString);
-                oUpdateCommand.Fields.Add("VDD_STATUS", VDD_STATUS, ItemType.UString);
+                oUpdateCommand.Fields.Add("VDD_TEXT", VDD_TEXT, ItemType.String);
+                oUpdateCommand.Fields.Add("VDD_STATUS", VDD_STATUS, ItemType.String);
                 oUpdateCommand.Fields.Add("VDD_REGDATE", VDD_REGDATE, ItemType.Date);
-                oUpdateCommand.Fields.Add("VDD_REGUSER", VDD_REGUSER, ItemType.UString);
+                oUpdateCommand.Fields.Add("VDD_REGUSER", VDD_REGUSER, ItemType.String);
                 // The << placeholders here must match the names added to Conditions just below.
                 oUpdateCommand.Condition = "WHERE VDM_CODE = <<VDM_CODE AND VDD_LINE = <<VDD_LINE and VDD_COLUMN = <<VDD_COLUMN";
                 oUpdateCommand.Conditions.Add("VDM_CODE", VDM_CODE);

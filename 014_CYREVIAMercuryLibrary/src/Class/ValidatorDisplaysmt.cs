@@ -204,7 +204,7 @@ namespace CYREVIA.Mercury.Library.Class
                 iComm.Fields.Add("VDM_LEDSETTINGS", VDM_LEDSETTINGS, Query.ItemType.Numeric);
                 iComm.Fields.Add("VDM_OPTIONS", VDM_OPTIONS, Query.ItemType.Numeric);
                 iComm.Fields.Add("VDM_STATUS", VDM_STATUS, Query.ItemType.String);
-                iComm.Fields.Add("VDM_REGDATE", VDM_REGDATE, Query.ItemType.DateTime);
+                iComm.Fields.Add("VDM_REGDATE", VDM_REGDATE, Query.ItemType.Date);
                 iComm.Fields.Add("VDM_REGUSER", VDM_REGUSER, Query.ItemType.String);
                 iComm.Execute(defaultDb);
             }
@@ -234,7 +234,7 @@ namespace CYREVIA.Mercury.Library.Class
                 uComm.Fields.Add("VDM_LEDSETTINGS", VDM_LEDSETTINGS, Query.ItemType.Numeric);
                 uComm.Fields.Add("VDM_OPTIONS", VDM_OPTIONS, Query.ItemType.Numeric);
                 uComm.Fields.Add("VDM_STATUS", VDM_STATUS, Query.ItemType.String);
-                uComm.Fields.Add("VDM_REGDATE", VDM_REGDATE, Query.ItemType.DateTime);
+                uComm.Fields.Add("VDM_REGDATE", VDM_REGDATE, Query.ItemType.Date);
                 uComm.Fields.Add("VDM_REGUSER", VDM_REGUSER, Query.ItemType.String);
                 // The row is matched on the code it was loaded with, so a changed VDM_CODE is
                 // written in the same statement that finds the record.

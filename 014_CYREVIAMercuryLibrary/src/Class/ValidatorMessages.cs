@@ -295,7 +295,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // Add writes the description, status and user as they are. Update uppercases them,
                 // so the same record can be stored with different casing depending on which path
                 // saved it.
-                oInsertCommand.Fields.Add("MSG_DESC",  MSG_DESC,  _framework.DataBase.ItemType.StringQuoted);
+                oInsertCommand.Fields.Add("MSG_DESC",  MSG_DESC,  _framework.DataBase.ItemType.String);
                 // MSG_KIND is always inserted as 1, whatever the property holds. Update, by
                 // contrast, writes the property value.
                 oInsertCommand.Fields.Add("MSG_KIND",  1,  _framework.DataBase.ItemType.Integer);
@@ -309,13 +309,13 @@ namespace CYREVIA.Mercury.Library.Class
                 oInsertCommand.Fields.Add("MSG_LONGBEEP",  MSG_LONGBEEP,  _framework.DataBase.ItemType.Integer);
                 oInsertCommand.Fields.Add("MSG_SETLEDS",  MSG_SETLEDS,  _framework.DataBase.ItemType.Integer);
                 oInsertCommand.Fields.Add("MSG_ORLEDS",  MSG_ORLEDS,  _framework.DataBase.ItemType.Integer);
-                oInsertCommand.Fields.Add("MSG_COMMENT",  MSG_COMMENT,  _framework.DataBase.ItemType.StringQuoted);
+                oInsertCommand.Fields.Add("MSG_COMMENT",  MSG_COMMENT,  _framework.DataBase.ItemType.String);
                 oInsertCommand.Fields.Add("MSG_BLINKGREEN",  MSG_BLINKGREEN,  _framework.DataBase.ItemType.Integer);
-                oInsertCommand.Fields.Add("MSG_STATUS",  MSG_STATUS,  _framework.DataBase.ItemType.StringQuoted);
+                oInsertCommand.Fields.Add("MSG_STATUS",  MSG_STATUS,  _framework.DataBase.ItemType.String);
                 // The registration date is inserted from the property. It is not filled in by this
                 // class.
                 oInsertCommand.Fields.Add("MSG_REGDATE",  MSG_REGDATE,  _framework.DataBase.ItemType.Date );
-                oInsertCommand.Fields.Add("MSG_REGUSER",  MSG_REGUSER,  _framework.DataBase.ItemType.StringQuoted );
+                oInsertCommand.Fields.Add("MSG_REGUSER",  MSG_REGUSER,  _framework.DataBase.ItemType.String );
                 // executar comando
                 oInsertCommand.Execute(DataBase.Instance.CreateDatabase());
             }
@@ -357,7 +357,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // ToUpper on a null description, status or user throws a NullReferenceException
                 // before the command runs. That exception is then reported under the update error
                 // key.
-                oUpdateCommand.Fields.Add("MSG_DESC", MSG_DESC.ToUpper(), _framework.DataBase.ItemType.StringQuoted);
+                oUpdateCommand.Fields.Add("MSG_DESC", MSG_DESC.ToUpper(), _framework.DataBase.ItemType.String);
                 oUpdateCommand.Fields.Add("MSG_KIND", MSG_KIND, _framework.DataBase.ItemType.Integer);
                 oUpdateCommand.Fields.Add("MSG_COLOR", MSG_COLOR, _framework.DataBase.ItemType.Integer);
                 oUpdateCommand.Fields.Add("MSG_BLINKYELLOW", MSG_BLINKYELLOW, _framework.DataBase.ItemType.Integer);
@@ -369,11 +369,11 @@ namespace CYREVIA.Mercury.Library.Class
                 oUpdateCommand.Fields.Add("MSG_LONGBEEP", MSG_LONGBEEP, _framework.DataBase.ItemType.Integer);
                 oUpdateCommand.Fields.Add("MSG_SETLEDS", MSG_SETLEDS, _framework.DataBase.ItemType.Integer);
                 oUpdateCommand.Fields.Add("MSG_ORLEDS", MSG_ORLEDS, _framework.DataBase.ItemType.Integer);
-                oUpdateCommand.Fields.Add("MSG_COMMENT", MSG_COMMENT, _framework.DataBase.ItemType.StringQuoted);
+                oUpdateCommand.Fields.Add("MSG_COMMENT", MSG_COMMENT, _framework.DataBase.ItemType.String);
                 oUpdateCommand.Fields.Add("MSG_BLINKGREEN", MSG_BLINKGREEN, _framework.DataBase.ItemType.Integer);
-                oUpdateCommand.Fields.Add("MSG_STATUS", MSG_STATUS.ToUpper(), _framework.DataBase.ItemType.StringQuoted);
+                oUpdateCommand.Fields.Add("MSG_STATUS", MSG_STATUS.ToUpper(), _framework.DataBase.ItemType.String);
                 oUpdateCommand.Fields.Add("MSG_REGDATE", MSG_REGDATE, _framework.DataBase.ItemType.Date);
-                oUpdateCommand.Fields.Add("MSG_REGUSER", MSG_REGUSER.ToUpper(), _framework.DataBase.ItemType.StringQuoted);
+                oUpdateCommand.Fields.Add("MSG_REGUSER", MSG_REGUSER.ToUpper(), _framework.DataBase.ItemType.String);
                 // adicionando condição WHERE
                 oUpdateCommand.Condition = "WHERE MSG_ID = <<MSG_ID_OLD";
                 // MSG_ID_OLD is not refreshed after a successful update. A second update issued

@@ -155,7 +155,7 @@ namespace CYREVIA.Mercury.Library.Class
 			try
 			{
 				CYREVIA.Framework.DataBase.UpdateCommand updtcmd = new CYREVIA.Framework.DataBase.UpdateCommand("WHOLESALEORDERMT");
-				updtcmd.Fields.Add("WOM_REGDATE", System.DateTime.Now, CYREVIA.Framework.DataBase.ItemType.DateTime);
+				updtcmd.Fields.Add("WOM_REGDATE", System.DateTime.Now, CYREVIA.Framework.DataBase.ItemType.Date);
 				// The status is stored in upper case; a null status throws, and that error is
 				// wrapped.
 				updtcmd.Fields.Add("WOM_REGSTATUS", status.ToUpper(), CYREVIA.Framework.DataBase.ItemType.String);
@@ -179,7 +179,7 @@ namespace CYREVIA.Mercury.Library.Class
 			try
 			{
 				CYREVIA.Framework.DataBase.UpdateCommand updtcmd = new CYREVIA.Framework.DataBase.UpdateCommand("WHOLESALEORDERMT");
-				updtcmd.Fields.Add("WOM_REGDATE", System.DateTime.Now, CYREVIA.Framework.DataBase.ItemType.DateTime);
+				updtcmd.Fields.Add("WOM_REGDATE", System.DateTime.Now, CYREVIA.Framework.DataBase.ItemType.Date);
 				updtcmd.Fields.Add("ROM_TRANID", this.ROM_TRANID, CYREVIA.Framework.DataBase.ItemType.Number);
 				updtcmd.Fields.Add("ROM_SEQNBR", this.ROM_SEQNBR, CYREVIA.Framework.DataBase.ItemType.Number);
 				updtcmd.Condition = "WHERE WOM_ID = <<WOM_ID";
@@ -297,7 +297,7 @@ namespace CYREVIA.Mercury.Library.Class
 				insrtcmd.Fields.Add("PRV_ID", PRV_ID, CYREVIA.Framework.DataBase.ItemType.Number);
 				insrtcmd.Fields.Add("ROM_TRANID", ROM_TRANID, CYREVIA.Framework.DataBase.ItemType.Number);
 				insrtcmd.Fields.Add("ROM_SEQNBR", ROM_SEQNBR, CYREVIA.Framework.DataBase.ItemType.Number);
-				insrtcmd.Fields.Add("WOM_REGDATE", WOM_REGDATE, CYREVIA.Framework.DataBase.ItemType.DateTime);
+				insrtcmd.Fields.Add("WOM_REGDATE", WOM_REGDATE, CYREVIA.Framework.DataBase.ItemType.Date);
 				insrtcmd.Fields.Add("WOM_REGSTATUS", WOM_REGSTATUS, CYREVIA.Framework.DataBase.ItemType.String);
 				insrtcmd.Fields.Add("WOM_REGUSER", WOM_REGUSER, CYREVIA.Framework.DataBase.ItemType.String);
 				insrtcmd.Execute(DataBase.Instance.CreateDatabase());
@@ -314,7 +314,7 @@ namespace CYREVIA.Mercury.Library.Class
 				updtcmd.Fields.Add("PRV_ID", PRV_ID, CYREVIA.Framework.DataBase.ItemType.Number);
 				updtcmd.Fields.Add("ROM_TRANID", ROM_TRANID, CYREVIA.Framework.DataBase.ItemType.Number);
 				updtcmd.Fields.Add("ROM_SEQNBR", ROM_SEQNBR, CYREVIA.Framework.DataBase.ItemType.Number);
-				updtcmd.Fields.Add("WOM_REGDATE", WOM_REGDATE, CYREVIA.Framework.DataBase.ItemType.DateTime);
+				updtcmd.Fields.Add("WOM_REGDATE", WOM_REGDATE, CYREVIA.Framework.DataBase.ItemType.Date);
 				updtcmd.Fields.Add("WOM_REGSTATUS", WOM_REGSTATUS, CYREVIA.Framework.DataBase.ItemType.String);
 				updtcmd.Fields.Add("WOM_REGUSER", WOM_REGUSER, CYREVIA.Framework.DataBase.ItemType.String);
 				updtcmd.Condition = "WHERE WOM_ID = <<WOM_ID";
