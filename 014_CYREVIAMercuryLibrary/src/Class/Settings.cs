@@ -113,9 +113,9 @@ namespace CYREVIA.Mercury.Library.Class
                     if (SystemParameters == null)
                     {
                         SystemParameters = new XmlDocument();
-                        // CodeBase is a URI; stripping the "file:\\" prefix turns it into a local
-                        // path so the file beside the assembly is tried before the embedded copy.
-                        string systemParametersFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase).Replace("file:\\", ""), "SystemParameters.xml");
+                        // CodeBase is a URI; its local path gives the folder of the assembly, so the
+                        // file beside the assembly is tried before the embedded copy.
+                        string systemParametersFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath), "SystemParameters.xml");
 
                         if (File.Exists(systemParametersFile))
                             SystemParameters.Load(systemParametersFile);

@@ -269,8 +269,8 @@ namespace CYREVIA.Mercury.Library.Collections
       }
       finally
       {
-        gTable.Clear();
-        gTable.Dispose();
+        gTable?.Clear();
+        gTable?.Dispose();
       }
     }
 
@@ -676,8 +676,8 @@ namespace CYREVIA.Mercury.Library.Collections
       }
       finally
       {
-        gTable.Clear();
-        gTable.Dispose();
+        gTable?.Clear();
+        gTable?.Dispose();
       }
       return this;
     }
@@ -723,8 +723,8 @@ namespace CYREVIA.Mercury.Library.Collections
       }
       finally
       {
-        gTable.Clear();
-        gTable.Dispose();
+        gTable?.Clear();
+        gTable?.Dispose();
       }
       return this;
     }
