@@ -54,6 +54,18 @@ namespace CYREVIA.Mercury.DataObjects
 
         #endregion
 
+        #region Scalar
+
+        /// <summary>
+        /// First column of the first row of pQuery (null when it returns no row).
+        /// </summary>
+        public static object Scalar(ConnectionInfo pConnInfo, string pQuery)
+        {
+            return new SelectCommand(pQuery).ReturnScalar(Instance.CreateDatabase(pConnInfo));
+        }
+
+        #endregion
+
         #region SystemParameter
 
         public static OperationResult SystemParameter(string pType, string pCode, ConnectionInfo pConnInfo)

@@ -8,6 +8,17 @@ namespace CYREVIA.Mercury.DataObjects
     public static class UserType
     {
         /// <summary>
+        /// User type ids (UT_ID) of the card holders whose cards are generated in batches.
+        /// </summary>
+        public enum Id
+        {
+            Funcional = 1,
+            Aluno = 2,
+            Idoso = 3,
+            Especial = 4
+        }
+
+        /// <summary>
         /// Errors are captured in the result rather than thrown; callers must check
         /// OperationException before using ReturnObject.
         /// </summary>

@@ -280,6 +280,102 @@ namespace CYREVIA.Mercury.DataObjects
             }
 
         }
+
+        /// <summary>
+        /// Inserts the product in one transaction; WebProductDo takes the key from the sequence and
+        /// returns it in ReturnObject.
+        /// </summary>
+        public static OperationResult Insert(ConnectionInfo pConnInfo, DataFieldCollection pWebProductValues)
+        {
+            Transaction tran = null;
+            OperationResult opResult = new OperationResult();
+
+            try
+            {
+                tran = new Transaction(Instance.CreateDatabase(pConnInfo));
+                opResult.ChildOperationResults.Add(WebProductDo.Insert(pWebProductValues, tran, pConnInfo));
+
+                if (opResult.IsValid)
+                {
+                    opResult.ReturnObject = opResult.ChildOperationResults[0].ReturnObject;
+                    opResult.AddOperationMessage("InsertSucessfuly");
+                    tran.Commit();
+                }
+                else
+                    tran.Rollback();
+            }
+            catch (Exception ex)
+            {
+                if (tran != null)
+                    tran.Rollback();
+                opResult.OperationException = new SerializableException(ex);
+            }
+
+            return opResult;
+        }
+
+        /// <summary>
+        /// Updates the product whose WPD_ID is in the collection, in one transaction.
+        /// </summary>
+        public static OperationResult Update(ConnectionInfo pConnInfo, DataFieldCollection pWebProductValues)
+        {
+            Transaction tran = null;
+            OperationResult opResult = new OperationResult();
+
+            try
+            {
+                tran = new Transaction(Instance.CreateDatabase(pConnInfo));
+                opResult.ChildOperationResults.Add(WebProductDo.Update(tran, pWebProductValues));
+
+                if (opResult.IsValid)
+                {
+                    opResult.AddOperationMessage("UpdateSucessfuly");
+                    tran.Commit();
+                }
+                else
+                    tran.Rollback();
+            }
+            catch (Exception ex)
+            {
+                if (tran != null)
+                    tran.Rollback();
+                opResult.OperationException = new SerializableException(ex);
+            }
+
+            return opResult;
+        }
+
+        /// <summary>
+        /// Soft delete: sets the product whose WPD_ID is in the collection to inactive ('I').
+        /// </summary>
+        public static OperationResult Delete(DataFieldCollection pWebProductValues, ConnectionInfo pConnInfo)
+        {
+            Transaction tran = null;
+            OperationResult opResult = new OperationResult();
+
+            try
+            {
+                pWebProductValues.Add(WebProductTd._WPD_STATUS, "I");
+                tran = new Transaction(Instance.CreateDatabase(pConnInfo));
+                opResult.ChildOperationResults.Add(WebProductDo.Update(tran, pWebProductValues));
+
+                if (opResult.IsValid)
+                {
+                    opResult.AddOperationMessage("DeleteSucessfuly");
+                    tran.Commit();
+                }
+                else
+                    tran.Rollback();
+            }
+            catch (Exception ex)
+            {
+                if (tran != null)
+                    tran.Rollback();
+                opResult.OperationException = new SerializableException(ex);
+            }
+
+            return opResult;
+        }
         
     }
 }

@@ -1,3 +1,4 @@
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System;
 using System.Data;
 using System.Web.UI;
@@ -79,7 +80,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 //BLOCO DO ERRO E SUCESSO
                 if (retorno.IsValid)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetOperationMessages(retorno), TypeMessage.Success);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetOperationMessages(retorno), BaseMaster.JavaScriptAlertType.Success);
 
                     // After an update the saved row is reloaded from the database to show its
                     // stored values. After an insert the form is cleared, and hidRowId keeps "-1",
@@ -91,12 +92,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {                    
-                    ((BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(retorno), TypeMessage.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(retorno), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, TypeMessage.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -136,7 +137,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, TypeMessage.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -172,7 +173,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, TypeMessage.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -189,7 +190,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch(Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, TypeMessage.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -209,7 +210,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, TypeMessage.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -262,18 +263,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), TypeMessage.Success);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
                     }
                     //#################################
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(retorno), TypeMessage.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(retorno), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, TypeMessage.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -293,7 +294,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch(Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, TypeMessage.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

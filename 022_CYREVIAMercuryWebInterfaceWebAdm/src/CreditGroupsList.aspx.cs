@@ -1,3 +1,4 @@
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System;
 using System.Data;
 using System.Web.UI;
@@ -51,7 +52,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, TypeMessage.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -106,12 +107,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(retorno), TypeMessage.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(retorno), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, TypeMessage.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -134,7 +135,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, TypeMessage.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -157,7 +158,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch(Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, TypeMessage.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -175,7 +176,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch(Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, TypeMessage.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }        
 
@@ -199,7 +200,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch(Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, TypeMessage.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -10,6 +10,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages

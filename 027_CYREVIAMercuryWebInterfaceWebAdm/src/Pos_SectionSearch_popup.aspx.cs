@@ -11,7 +11,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.LocalResources;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
@@ -293,11 +293,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // The selection is removed only after every insert has succeeded.
                 Session.Remove("_TABLESECTION");
 
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(base.GetLocalResourceObject("SaveSuccessfully").ToString(), JSMessageType.Information);
+                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(base.GetLocalResourceObject("SaveSuccessfully").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
             }
             else
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(base.GetLocalResourceObject("NoSectionSelected").ToString(), JSMessageType.Error);
+                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(base.GetLocalResourceObject("NoSectionSelected").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion

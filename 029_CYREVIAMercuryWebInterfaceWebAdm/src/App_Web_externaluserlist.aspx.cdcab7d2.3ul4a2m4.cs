@@ -17,7 +17,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
     /// <summary>
     ///ExternalUserList
     /// </summary>
-    public class ExternalUserList : CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseSeltefenPage, System.Web.SessionState.IRequiresSessionState, CYREVIA.Framework.DataBase.IPaging {
+    public class ExternalUserList : CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages.BaseSeltefenPage, System.Web.SessionState.IRequiresSessionState, CYREVIA.Framework.DataBase.IPaging {
         
         protected System.Web.Profile.DefaultProfile Profile {
             get {

@@ -11,7 +11,6 @@ using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects.WebSales;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
-using WebSales.Utilitarios;
 using System.Collections.Generic;
 using System.Web.Script.Serialization;
 
@@ -104,12 +103,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), JsMessageType.Alert);
+                    MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                MasterPage.JavaScriptAlert(this.GetLocalResourceObject("TransportProviderStoreNotFound").ToString(), JsMessageType.Alert);
+                MasterPage.JavaScriptAlert(this.GetLocalResourceObject("TransportProviderStoreNotFound").ToString(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -140,7 +139,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, JsMessageType.Alert);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -210,7 +209,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     if (oResult.IsValid == true)
                     {
-                        MasterPage.JavaScriptAlert(oResult.GetOperationMessages(), JsMessageType.Info);
+                        MasterPage.JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                         // Clearing first drops a pending edit id, so the following save inserts
                         // again. The grid is then reloaded on the same page.
                         this.Interface_ClearFields();
@@ -218,17 +217,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), JsMessageType.Alert);
+                        MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(this.GetLocalResourceObject("TransportProviderStoreNotFound").ToString(), JsMessageType.Alert);
+                    MasterPage.JavaScriptAlert(this.GetLocalResourceObject("TransportProviderStoreNotFound").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, JsMessageType.Alert);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         
@@ -330,11 +329,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // the removed link.
                     this.Interface_ClearFields();
                     this.Interface_LoadTpsXScheduleTimeLimits();
-                    MasterPage.JavaScriptAlert(oResult.GetOperationMessages(), JsMessageType.Info);
+                    MasterPage.JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), JsMessageType.Alert);
+                    MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -13,6 +13,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using CYREVIA.Mercury.DataObjects;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
     /// <summary>
     /// Keeps the dated schedule-hour groups of one carrier store. The store comes from the TPS_ID
@@ -111,12 +112,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lOpResult.GetErrorMessages(), (byte)BaseMaster.MessageType.InfoMessage);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lOpResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("TransportProviderStoreNotFound").ToString(), (byte)BaseMaster.MessageType.InfoMessage);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("TransportProviderStoreNotFound").ToString(), (byte)BaseMaster.JavaScriptAlertType.Information);
             }
         }
 
@@ -152,7 +153,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (byte)BaseMaster.MessageType.InfoMessage);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (byte)BaseMaster.JavaScriptAlertType.Information);
                 return;
             }
         }
@@ -239,7 +240,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     if (lResult.IsValid)
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(lResult.GetOperationMessages(), (byte)BaseMaster.MessageType.Normal);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(lResult.GetOperationMessages(), (byte)BaseMaster.JavaScriptAlertType.Information);
                         // Clears before reloading so the form goes back to insert mode with empty
                         // fields after a save succeeds.
                         this.Interface_ClearFields();
@@ -247,18 +248,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), (byte)BaseMaster.MessageType.InfoMessage);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Information);
                     }
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("TransportProviderStoreNotFound").ToString(), (byte)BaseMaster.MessageType.InfoMessage);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("TransportProviderStoreNotFound").ToString(), (byte)BaseMaster.JavaScriptAlertType.Information);
                     return;
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (byte)BaseMaster.MessageType.InfoMessage);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (byte)BaseMaster.JavaScriptAlertType.Information);
                 return;
             }
         }
@@ -356,11 +357,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     {
                         this.Interface_ClearFields();
                         Interface_LoadTpsScheduleHoursDays();
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), (byte)BaseMaster.MessageType.Normal);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), (byte)BaseMaster.JavaScriptAlertType.Information);
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), (byte)BaseMaster.MessageType.InfoMessage);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Information);
                     }
 
                     break;

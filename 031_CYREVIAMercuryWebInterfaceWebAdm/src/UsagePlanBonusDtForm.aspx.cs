@@ -1,5 +1,6 @@
 #region Imports
 
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
@@ -89,7 +90,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
       }
       catch (Exception ex)
       {
-        ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, (byte)0);
+        ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
       }
     }
 
@@ -126,7 +127,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
       }
       catch (Exception ex)
       {
-        ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, (byte)0);
+        ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
       }
     }
 
@@ -188,7 +189,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
       }
       else
       {
-        ((BaseMaster)MasterPage).JavaScriptAlert(objData.GetErrorMessages(), (byte)0);
+        ((BaseMaster)MasterPage).JavaScriptAlert(objData.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
       }
     }
 
@@ -233,7 +234,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
       }
       else
       {
-        ((BaseMaster)MasterPage).JavaScriptAlert(objData.GetErrorMessages(), (byte)0);
+        ((BaseMaster)MasterPage).JavaScriptAlert(objData.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
       }
     }
 

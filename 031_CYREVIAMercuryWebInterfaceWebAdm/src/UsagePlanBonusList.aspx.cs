@@ -1,3 +1,4 @@
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;

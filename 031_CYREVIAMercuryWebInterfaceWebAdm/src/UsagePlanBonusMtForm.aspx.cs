@@ -8,12 +8,11 @@ using System.Data;
 using System.Security;
 using CYREVIA.Framework.Exceptions;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Enumerations;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
 using CYREVIA.Mercury.DataObjects;
+using UsagePlanBonusDt = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.UsagePlanBonusDt;
 using System.Web.Profile;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.WebComponents;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -153,11 +152,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // after a successful save.
                 btnNewRangeBonus.Enabled = true;
 
-                MasterPage.JavaScriptAlert(Result.GetOperationMessages(), (byte)BoMessageTypes.BoMessageTypesEnum.CONFIRMATION);
+                MasterPage.JavaScriptAlert(Result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
             }
             else
             {
-                MasterPage.JavaScriptAlert(Result.GetErrorMessages(), (byte)BoMessageTypes.BoMessageTypesEnum.ERROR);
+                MasterPage.JavaScriptAlert(Result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -202,7 +201,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, (byte)BoMessageTypes.BoMessageTypesEnum.ERROR);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         
@@ -255,12 +254,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(this.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), (byte)BoMessageTypes.BoMessageTypesEnum.CONFIRMATION);
+                    MasterPage.JavaScriptAlert(this.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
                 }
             }
             else
             {
-                MasterPage.JavaScriptAlert(Result.GetErrorMessages(), (byte)BoMessageTypes.BoMessageTypesEnum.ERROR);
+                MasterPage.JavaScriptAlert(Result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -317,7 +316,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                MasterPage.JavaScriptAlert(Result.GetErrorMessages(), (byte)BoMessageTypes.BoMessageTypesEnum.ERROR);
+                MasterPage.JavaScriptAlert(Result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -370,11 +369,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // The grid is reloaded on the current page before the alert, so the deleted
                     // range disappears from the list the user sees.
                     LoadGridPlanBonusDT(Wuc_Paginacao1.atualpage);
-                    MasterPage.JavaScriptAlert(Result.GetOperationMessages(), (byte)BoMessageTypes.BoMessageTypesEnum.CONFIRMATION);
+                    MasterPage.JavaScriptAlert(Result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(Result.GetErrorMessages(), (byte)BoMessageTypes.BoMessageTypesEnum.ERROR);
+                    MasterPage.JavaScriptAlert(Result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }
@@ -439,7 +438,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, (byte)BoMessageTypes.BoMessageTypesEnum.ERROR);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -8,13 +8,13 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using CYREVIA.Mercury.Core.Configuration;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.DataObjects;
 using CYREVIA.Mercury.DataObjects.DataObjectsTd;
 using System.Collections.Generic;
 using System.Web.Script.Serialization;
+using DataObjectsTd = CYREVIA.Mercury.DataObjects.DataObjectsTd;
 
 #endregion
 
@@ -105,7 +105,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)SeltefenCommon.MessageType.current);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
         /// <summary>
@@ -118,7 +118,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // The interval type data for all provider conditions is sent to the client as JSON
                 // in a hidden field. An empty filter collection is passed, so no condition is
                 // applied.
-                OperationResult rsProviderCondition = DataObjects.ProviderConditions.GetJSONProviderConditions(LocalInstance.ConnectionInfo, new DataFieldCollection());
+                OperationResult rsProviderCondition = DataObjects.DataObjects.ProviderConditions.GetJSONProviderConditions(LocalInstance.ConnectionInfo, new DataFieldCollection());
 
                 if (rsProviderCondition.IsValid)
                 {
@@ -132,12 +132,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderCondition.GetErrorMessages(), (Byte)SeltefenCommon.MessageType.current);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderCondition.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)SeltefenCommon.MessageType.current);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -164,7 +164,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)SeltefenCommon.MessageType.current);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -185,7 +185,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)SeltefenCommon.MessageType.current);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -217,7 +217,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // PrepareToUpdate throws.
                 regProviderConditionsCond.Add(DataObjectsTd.ProviderConditionsTd._PC_STATUS, RegStatus.Active.ToString());
 
-                rsProviderConditions = DataObjects.ProviderConditions.List(LocalInstance.ConnectionInfo, regProviderConditionsCond);
+                rsProviderConditions = DataObjects.DataObjects.ProviderConditions.List(LocalInstance.ConnectionInfo, regProviderConditionsCond);
                 if (rsProviderConditions.IsValid)
                 {
 
@@ -226,12 +226,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditions.GetErrorMessages(), (Byte)SeltefenCommon.MessageType.current);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditions.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)SeltefenCommon.MessageType.current);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -261,7 +261,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // Filtering on the tier id should return at most one row, and only row 0 is
                     // read.
                     regProviderConditionsFeeCond.Add(DataObjectsTd.ProviderConditionsFeeTd._PCF_ID, gRowEditId);
-                    rsProviderConditionsFee = DataObjects.ProviderConditionsFee.List(LocalInstance.ConnectionInfo, regProviderConditionsFeeCond);
+                    rsProviderConditionsFee = DataObjects.DataObjects.ProviderConditionsFee.List(LocalInstance.ConnectionInfo, regProviderConditionsFeeCond);
                     if (rsProviderConditionsFee.IsValid)
                     {
                         providerConditionsFeeDT = (DataTable)rsProviderConditionsFee.ReturnObject;
@@ -283,18 +283,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), (Byte)SeltefenCommon.MessageType.current);
+                            ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), (Byte)BaseMaster.JavaScriptAlertType.Error);
                         }
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditionsFee.GetErrorMessages(), (Byte)SeltefenCommon.MessageType.current);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditionsFee.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)SeltefenCommon.MessageType.current);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -330,7 +330,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)SeltefenCommon.MessageType.current);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }        
 
@@ -393,10 +393,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // alone.
                 regProviderConditionsFee.Add(DataObjectsTd.ProviderConditionsFeeTd._FL_UPDONLYSTATUS, 0);
 
-                rsProviderConditionsFee = DataObjects.ProviderConditionsFee.Save(LocalInstance.ConnectionInfo, regProviderConditionsFee);
+                rsProviderConditionsFee = DataObjects.DataObjects.ProviderConditionsFee.Save(LocalInstance.ConnectionInfo, regProviderConditionsFee);
                 if (rsProviderConditionsFee.IsValid)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditionsFee.GetOperationMessages(), (Byte)SeltefenCommon.MessageType.ok);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditionsFee.GetOperationMessages(), (Byte)BaseMaster.JavaScriptAlertType.Success);
 
                     // After an update the user goes back to the list. After an insert the form
                     // stays open in edit mode for the new id.
@@ -417,12 +417,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditionsFee.GetErrorMessages(), (Byte)SeltefenCommon.MessageType.current);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditionsFee.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)SeltefenCommon.MessageType.current);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion

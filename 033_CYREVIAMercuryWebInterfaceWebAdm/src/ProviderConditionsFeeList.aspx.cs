@@ -9,14 +9,11 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.Core.Configuration;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.DataObjects;
 using CYREVIA.Mercury.DataObjects.DataObjectsTd;
-using CYREVIA.Mercury.DataObjects.DomainObjects;
-using CYREVIA.Mercury.DataObjects.Scripts;
-using CYREVIA.Mercury.DataObjects.Scripts.PropertyBagFields;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using DataObjectsTd = CYREVIA.Mercury.DataObjects.DataObjectsTd;
 
 #endregion
 
@@ -71,7 +68,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (Byte)SeltefenCommon.MessageType.current);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -118,7 +115,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (Byte)SeltefenCommon.MessageType.current);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -148,7 +145,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)SeltefenCommon.MessageType.current);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -166,7 +163,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)SeltefenCommon.MessageType.current);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -215,7 +212,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 // PageSize comes from settings as a value that Convert.ToInt32 must be able to
                 // turn into a number.
-                rsProviderConditionFee = DataObjects.ProviderConditionsFee.List(LocalInstance.ConnectionInfo, dataFields, pPage, Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize));
+                rsProviderConditionFee = DataObjects.DataObjects.ProviderConditionsFee.List(LocalInstance.ConnectionInfo, dataFields, pPage, Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize));
                 if (rsProviderConditionFee.IsValid)
                 {
                     Data lsProviderConditionFeeData = (Data)rsProviderConditionFee.ReturnObject;
@@ -227,12 +224,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditionFee.GetErrorMessages(), (Byte)SeltefenCommon.MessageType.current);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditionFee.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (Byte)SeltefenCommon.MessageType.current);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -276,7 +273,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // modality cannot be filtered by it.
                 cpProviderConditions.Add(DataObjectsTd.ProviderConditionsTd._PC_STATUS, RegStatus.Active.ToString());
 
-                rsProviderConditions = DataObjects.ProviderConditions.List(LocalInstance.ConnectionInfo, cpProviderConditions);
+                rsProviderConditions = DataObjects.DataObjects.ProviderConditions.List(LocalInstance.ConnectionInfo, cpProviderConditions);
 
                 if (rsProviderConditions.IsValid)
                 {
@@ -291,12 +288,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditions.GetErrorMessages(), (Byte)SeltefenCommon.MessageType.current);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditions.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)SeltefenCommon.MessageType.current);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion

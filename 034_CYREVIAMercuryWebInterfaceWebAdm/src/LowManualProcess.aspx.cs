@@ -1,3 +1,4 @@
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
     using System;

@@ -3,14 +3,13 @@
 using System;
 using System.Web.UI.WebControls;
 
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Code;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Common;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 
 using System.Data;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 #endregion
 

@@ -16,6 +16,7 @@ using System.Collections.Generic;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Framework.DataBase;
 using System.Data;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -111,7 +112,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                MasterPage.JavaScriptAlert(Result.GetErrorMessages(), TipoMsg.Erro);
+                MasterPage.JavaScriptAlert(Result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 return;
             }
         }
@@ -207,7 +208,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, TipoMsg.Erro);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         protected void dgdOpenCards_RowDataBound(object sender, GridViewRowEventArgs e)

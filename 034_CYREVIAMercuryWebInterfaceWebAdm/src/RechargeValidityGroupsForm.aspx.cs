@@ -17,6 +17,7 @@ using System.Collections.Generic;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Framework.DataBase;
 using System.Data;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -76,11 +77,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (Result.IsValid)
             {
-                MasterPage.JavaScriptAlert(Result.GetOperationMessages(), TipoMsg.Sucesso);
+                MasterPage.JavaScriptAlert(Result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
             }
             else
             {
-                MasterPage.JavaScriptAlert(Result.GetErrorMessages(), TipoMsg.Erro);
+                MasterPage.JavaScriptAlert(Result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 return;
             }
         }
@@ -116,7 +117,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, TipoMsg.Erro);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -156,13 +157,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     // No row for the id means the record is gone. The user is alerted and the
                     // fields stay empty.
-                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), TipoMsg.Sucesso);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
                     return;
                 }
             }
             else
             {
-                MasterPage.JavaScriptAlert(Result.GetErrorMessages(), TipoMsg.Erro);
+                MasterPage.JavaScriptAlert(Result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

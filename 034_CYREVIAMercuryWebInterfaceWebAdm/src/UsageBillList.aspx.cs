@@ -1,3 +1,5 @@
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using BillStatus = CYREVIA.Mercury.Library.Class.BillStatus;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.DataObjects;
@@ -153,9 +155,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             // Each item's value is the status enum cast to its char code, the same form used in
             // the filter and in each row's status column.
-            ddlStatus.Items.Add(new ListItem(Enumeration.GetDescription(CYREVIA.Mercury.DataObjects.BillStatus.N), ((char)BillStatus.N).ToString()));
-            ddlStatus.Items.Add(new ListItem(Enumeration.GetDescription(CYREVIA.Mercury.DataObjects.BillStatus.D), ((char)BillStatus.D).ToString()));
-            ddlStatus.Items.Add(new ListItem(Enumeration.GetDescription(CYREVIA.Mercury.DataObjects.BillStatus.P), ((char)BillStatus.P).ToString()));
+            ddlStatus.Items.Add(new ListItem(Enumeration.GetDescription(BillStatus.Pending), ((char)BillStatus.Pending).ToString()));
+            ddlStatus.Items.Add(new ListItem(Enumeration.GetDescription(BillStatus.Cancel), ((char)BillStatus.Cancel).ToString()));
+            ddlStatus.Items.Add(new ListItem(Enumeration.GetDescription(BillStatus.Pay), ((char)BillStatus.Pay).ToString()));
 
             ddlStatus.DataBind();
         }
@@ -201,7 +203,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 // The value in cell 6 is shown only for status P; every other status shows zero in
                 // the same currency format.
-                if (status == CYREVIA.Mercury.DataObjects.BillStatus.P)
+                if (status == BillStatus.Pay)
                 {
                     e.Row.Cells[6].Text = string.Format(new CultureInfo(LocalInstance.ValidatedSettings.UICulture), "{0:c}", new object[] { Convert.ToDecimal(e.Row.Cells[6].Text) });
 

@@ -6,6 +6,7 @@ using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using System.Collections.Generic;
 using System.Data;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -47,7 +48,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)(MasterPage)).JavaScriptAlert(ex.Message, CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                ((BaseMaster)(MasterPage)).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -95,12 +96,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -166,12 +167,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -190,7 +191,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -210,7 +211,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -222,7 +223,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -248,12 +249,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -305,7 +306,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -345,18 +346,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                            ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Error);
                         }
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -452,7 +453,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     if (lOperationResult.IsValid)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Sucesso);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
 
                         if (lIsUpdate)
                         {                            
@@ -472,17 +473,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Framework.SecureConstants.JavaScriptMessageType.Erro);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion

@@ -2,6 +2,7 @@ using System;
 using System.Web;
 using CYREVIA.Mercury.DataObjects;
 using System.Security;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {

@@ -1,3 +1,4 @@
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
     using CYREVIA.Framework.DataBase;
@@ -62,7 +63,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exception)
             {
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(exception.Message, MessageType.Failure);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(exception.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -99,7 +100,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(result.GetErrorMessages(), MessageType.Failure);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -128,12 +129,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)base.MasterPage).JavaScriptAlert(result.GetErrorMessages(), MessageType.Failure);
+                    ((BaseMaster)base.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception exception)
             {
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(exception.Message, MessageType.Failure);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(exception.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -152,7 +153,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exception)
             {
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(exception.Message, MessageType.Failure);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(exception.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -176,12 +177,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)base.MasterPage).JavaScriptAlert(result.GetErrorMessages(), MessageType.Failure);
+                    ((BaseMaster)base.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception exception)
             {
-                ((BaseMaster)base.MasterPage).JavaScriptAlert(exception.Message, MessageType.Failure);
+                ((BaseMaster)base.MasterPage).JavaScriptAlert(exception.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

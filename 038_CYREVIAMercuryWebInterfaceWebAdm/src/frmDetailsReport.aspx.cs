@@ -5,11 +5,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data;
 
-using CYREVIA.Mercury.Common.Entity;
-using CYREVIA.Mercury.Common.JavaScript;
-using CYREVIA.Mercury.Common.Util;
 
-using CYREVIA.Mercury.BusinessFacade;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {

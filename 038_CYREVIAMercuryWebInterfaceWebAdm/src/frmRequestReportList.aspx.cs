@@ -5,11 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using CYREVIA.Mercury.Common.Entity;
-using CYREVIA.Mercury.Common.JavaScript;
-using CYREVIA.Mercury.Common.Util;
 
-using CYREVIA.Mercury.BusinessFacade;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages

@@ -13,6 +13,8 @@ using System.Web.UI.HtmlControls;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Framework.DataBase;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 
 #endregion
 
@@ -328,13 +330,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                 }
 
-                ((Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(sMessages, Www.MasterPages.BaseMaster.JavaScriptAlertType.CantSave);
+                ((Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(sMessages, Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 // On a failed save the user is sent back to the edit form for the same entry.
                 EnterEditMode(lCprcID);
                 return;
             }
 
-            ((Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("SaveSuccess").ToString(), Www.MasterPages.BaseMaster.JavaScriptAlertType.SavingSuccess);
+            ((Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("SaveSuccess").ToString(), Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
             LeaveEditMode();
             ResetForm();
         }
@@ -404,7 +406,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NoLongerAvailable").ToString(), Www.MasterPages.BaseMaster.JavaScriptAlertType.SearchFail);
+                    ((Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NoLongerAvailable").ToString(), Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     LeaveEditMode();
                 }
             }
@@ -429,7 +431,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                     }
 
-                    ((Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(sMessages, Www.MasterPages.BaseMaster.JavaScriptAlertType.CantSave);
+                    ((Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(sMessages, Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
 

@@ -7,8 +7,8 @@ using System.Data;
 using CYREVIA.Framework.DataBase;
 
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Classes;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -84,17 +84,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), (int)SR.Level.Error);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), (int)BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), (int)SR.Level.Error);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), (int)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (int)SR.Level.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (int)BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -137,17 +137,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // cancellation from the page that redirected here, shown once on first load.
                     if (Request.QueryString["ManualRequest"] == "0")
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("ManualRequestSuccess").ToString(), (int)SR.Level.Success);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("ManualRequestSuccess").ToString(), (int)BaseMaster.JavaScriptAlertType.Success);
                     }
                     if (Request.QueryString["Cancel"] == "0")
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("CancelSuccess").ToString(), (int)SR.Level.Success);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("CancelSuccess").ToString(), (int)BaseMaster.JavaScriptAlertType.Success);
                     }
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (int)SR.Level.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (int)BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion

@@ -6,8 +6,8 @@ using System.Web.UI.WebControls;
 using System.Data;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Classes;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -67,12 +67,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), (int)SR.Level.Error);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), (int)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (int)SR.Level.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (int)BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -102,7 +102,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (int)SR.Level.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (int)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

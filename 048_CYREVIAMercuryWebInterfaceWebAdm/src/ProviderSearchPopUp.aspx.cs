@@ -5,6 +5,7 @@ using System;
 using System.Data;
 using System.Web;
 using System.Web.UI.WebControls;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
@@ -86,7 +87,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             else
             {
                 #region (Mensagem padrão ao usuário quando a operação falhar)
-                ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetErrorMessages(), JAlertType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 #endregion
             }
             #endregion
@@ -139,7 +140,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exc)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, JAlertType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -9,6 +9,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Web;
 using System.Web.UI.WebControls;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -85,13 +86,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 else
                 {
                     #region (Mensagem padrão ao usuário quando a operação falhar)
-                    ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetErrorMessages(), JAlertType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     #endregion
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("WebProductXPaymentModesNotFound").ToString(), JAlertType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("WebProductXPaymentModesNotFound").ToString(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -139,7 +140,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exc)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, JAlertType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -195,7 +196,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     if (valOpResult.IsValid)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetOperationMessages(), JAlertType.Success);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                         // Fields are cleared before reloading so the form returns to insert mode
                         // after a successful save.
                         Interface_ClearFields();
@@ -204,18 +205,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     else
                     {
                         #region (Mensagem padrão ao usuário quando a operação falhar)
-                        ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetErrorMessages(), JAlertType.Error);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                         #endregion
                     }
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("WebProductNotFound").ToString(), JAlertType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("WebProductNotFound").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception exc)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, JAlertType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -315,7 +316,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("WebProductNotFound").ToString(), JAlertType.Error);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("WebProductNotFound").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
@@ -330,12 +331,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (valOpResult.IsValid)
                 {
                     Interface_LoadGrid();
-                    ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetOperationMessages(), JAlertType.Success);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
                     #region (Mensagem padrão ao usuário quando a operação falhar)
-                    ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetErrorMessages(), JAlertType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     #endregion
                 }
             }

@@ -10,6 +10,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 
 using CYREVIA.Mercury.DataObjects; 
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.Utility;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www; 
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;

@@ -10,6 +10,7 @@ using System.Data;
 using System.Web.Profile;
 using System.Web.SessionState;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -96,7 +97,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (System.Exception err)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(err.Message, JAVASCRIPT_ALERT_TYPE.Error);
+                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -184,12 +185,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else  //NAO EXISTE ESSE REGISTRO
                 {
-                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), JAVASCRIPT_ALERT_TYPE.Info);
+                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             else //ERRO DE CONSULTA
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(((CYREVIA.Mercury.DataObjects.OperationResult)vOpResult).GetErrorMessages(), JAVASCRIPT_ALERT_TYPE.Error);
+                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(((CYREVIA.Mercury.DataObjects.OperationResult)vOpResult).GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -210,7 +211,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (System.Exception err)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(err.Message, JAVASCRIPT_ALERT_TYPE.Error);
+                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -237,7 +238,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (System.Exception err)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(err.Message, JAVASCRIPT_ALERT_TYPE.Error);
+                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -341,7 +342,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (!vIsUpdate)
                 {
-                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(((CYREVIA.Mercury.DataObjects.OperationResult)vOpResult).GetOperationMessages(), JAVASCRIPT_ALERT_TYPE.Info);
+                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(((CYREVIA.Mercury.DataObjects.OperationResult)vOpResult).GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
 
                     // After an insert the new id is read from the first child result. Storing it
                     // in the hidden field turns later saves on this page into updates, and
@@ -363,7 +364,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else //Erro na transacao
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(((CYREVIA.Mercury.DataObjects.OperationResult)vOpResult).GetErrorMessages(), JAVASCRIPT_ALERT_TYPE.Error);
+                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(((CYREVIA.Mercury.DataObjects.OperationResult)vOpResult).GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

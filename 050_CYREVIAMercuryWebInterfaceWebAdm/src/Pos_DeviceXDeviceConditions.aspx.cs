@@ -8,10 +8,9 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
  
-using CYREVIA.Framework.Parameter;
 using CYREVIA.Framework.Security;
-using CYREVIA.Framework.SharedDefinitions;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
 using CYREVIA.Framework.DataBase;
@@ -127,7 +126,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
            }
            else
            {
-               ((BaseMaster)MasterPage).JavaScriptAlert(vResult.GetErrorMessages(), AlertType.Ok);
+               ((BaseMaster)MasterPage).JavaScriptAlert(vResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
            }
         }
 
@@ -154,7 +153,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			}
 			catch(Exception Ex)
 			{
- 				((BaseMaster)MasterPage).JavaScriptAlert(Ex.Message, AlertType.Ok);
+ 				((BaseMaster)MasterPage).JavaScriptAlert(Ex.Message, BaseMaster.JavaScriptAlertType.Error);
 			}
         }
 
@@ -215,12 +214,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (lResult.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lResult.GetOperationMessages(), AlertType.Success);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
 
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), AlertType.Ok);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -263,11 +262,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 						// The grid is reloaded before the alert, so the removed row disappears in
 						// the same response.
 						Interface_LoadPos_DeviceXDeviceConditionsList();
-						((BaseMaster)MasterPage).JavaScriptAlert(result.GetOperationMessages(), AlertType.Success);
+						((BaseMaster)MasterPage).JavaScriptAlert(result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
 					}
 					else
 					{
-						((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), AlertType.Ok);
+						((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 					}
   				}
 				break;

@@ -8,10 +8,9 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
  
-using CYREVIA.Framework.Parameter;
 using CYREVIA.Framework.Security;
-using CYREVIA.Framework.SharedDefinitions;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
 using CYREVIA.Framework.DataBase;
@@ -84,7 +83,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
            }
            else
            {
-               ((BaseMaster)MasterPage).JavaScriptAlert(vResult.GetErrorMessages(), AlertType.Ok);
+               ((BaseMaster)MasterPage).JavaScriptAlert(vResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
            }
         }
 
@@ -108,7 +107,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			}
 			catch(Exception Ex)
 			{
- 				((BaseMaster)MasterPage).JavaScriptAlert(Ex.Message, AlertType.Ok);
+ 				((BaseMaster)MasterPage).JavaScriptAlert(Ex.Message, BaseMaster.JavaScriptAlertType.Error);
 			}
         }
 
@@ -206,11 +205,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 						// The grid is reloaded before the alert is shown, so the deleted row is
 						// already gone from the page.
 						Interface_LoadPos_DeviceXReceiptList();
-						((BaseMaster)MasterPage).JavaScriptAlert(result.GetOperationMessages(), AlertType.Success);
+						((BaseMaster)MasterPage).JavaScriptAlert(result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
 					}
 					else
 					{
-						((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), AlertType.Ok);
+						((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 					}
   				}
 				break;

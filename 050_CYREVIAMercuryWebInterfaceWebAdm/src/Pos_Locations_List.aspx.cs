@@ -7,6 +7,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
 
@@ -61,7 +62,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), FrameworkEnumerators.JavaScriptAlertType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
         
@@ -83,7 +84,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, FrameworkEnumerators.JavaScriptAlertType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -156,11 +157,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     // After a delete the list reloads at page 1, not the page the user was on.
                     Interface_LoadPos_LocationsList();
-                    ((BaseMaster)MasterPage).JavaScriptAlert(oResult.GetOperationMessages(), FrameworkEnumerators.JavaScriptAlertType.Information);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), FrameworkEnumerators.JavaScriptAlertType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -6,6 +6,7 @@ using CYREVIA.Mercury.DataObjects;
 using System.Data;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 #endregion
 
@@ -61,7 +62,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                MasterPage.JavaScriptAlert(err.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.MessageTypes.error);
+                MasterPage.JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -172,12 +173,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     // A missing record is reported with a success-type alert and the form stays in
                     // update mode with empty fields.
-                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.MessageTypes.success);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                 }
             }
             else
             {
-                MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(operationResult), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.MessageTypes.error);
+                MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(operationResult), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -244,7 +245,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 if (!isUpdate)
                 {
-                    MasterPage.JavaScriptAlert(Extensions.GetOperationMessages(result), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.MessageTypes.success);
+                    MasterPage.JavaScriptAlert(Extensions.GetOperationMessages(result), MasterPages.BaseMaster.JavaScriptAlertType.Success);
 
                     // On a successful insert the new payment-mode code is read from the first
                     // child result; the form then switches to edit mode for that code, so a second
@@ -262,7 +263,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(result), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.MessageTypes.error);
+                MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(result), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -358,7 +359,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                MasterPage.JavaScriptAlert(err.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.MessageTypes.error);
+                MasterPage.JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -381,7 +382,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                MasterPage.JavaScriptAlert(err.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.MessageTypes.error);
+                MasterPage.JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

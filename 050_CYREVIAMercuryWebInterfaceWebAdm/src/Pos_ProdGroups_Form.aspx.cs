@@ -10,6 +10,7 @@ using System.Web.UI.WebControls.WebParts;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -69,7 +70,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, Icon.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -148,12 +149,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), Icon.Information);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(_operationResult.GetErrorMessages(), Icon.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(_operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -197,7 +198,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 if (!isUpdate)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(_operationResult.GetOperationMessages(), Icon.Information);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(_operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                     // The new code is read from the first child result. After that the form
                     // switches to edit mode on the same page, rather than going back to the list.
                     gRowEditId = _operationResult.ChildOperationResults[0].ReturnObject.DBToDecimal();
@@ -211,7 +212,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(_operationResult.GetErrorMessages(), Icon.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(_operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

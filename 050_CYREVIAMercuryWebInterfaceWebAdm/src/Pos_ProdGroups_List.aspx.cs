@@ -10,6 +10,7 @@ using System.Web.UI.WebControls.WebParts;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -96,7 +97,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(_operationResult.GetErrorMessages(), Icon.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(_operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -118,7 +119,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, Icon.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -198,11 +199,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // The list reloads at page 1 after a delete, because the current page may have
                     // become empty.
                     Interface_LoadPos_ProdGroupsList();
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(_operationResult.GetOperationMessages(), Icon.Information);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(_operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(_operationResult.GetErrorMessages(), Icon.Error);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(_operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -14,6 +14,7 @@ using CYREVIA.Mercury.Utility;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using System.Data;
 using System.Globalization;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -66,7 +67,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, OperationResultType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -105,7 +106,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception loEx)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(loEx.Message, OperationResultType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(loEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -123,7 +124,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, OperationResultType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -157,7 +158,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, OperationResultType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -308,12 +309,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), OperationResultType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(loriOperationResult.GetErrorMessages(), OperationResultType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(loriOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -497,7 +498,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // anything is written.
                 if (String.IsNullOrEmpty(CYREVIA.Mercury.Library.Class.SystemParameters.PVCDEFAULTCODE))
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("DefaultPvcCodeNotSet").ToString(), OperationResultType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("DefaultPvcCodeNotSet").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
                 else
@@ -518,7 +519,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(loriOperationResult.GetOperationMessages(), OperationResultType.Success);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(loriOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                     // The new product code is taken from the first child result of the insert.
                     // After that the page switches to edit mode in place, without redirecting, so
                     // the locations and conditions tabs become available.
@@ -530,7 +531,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(loriOperationResult.GetErrorMessages(), OperationResultType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(loriOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -591,24 +592,24 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     OperationResult lOperationResult = PosLocationsXProducts.Insert(LocalInstance.ConnectionInfo, lFilter);
                     if (lOperationResult.IsValid)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), OperationResultType.Success);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                         gRowEditId = lProductsCode;
 
                         LocationXProducts_Interface_LoadPos_LocationsXProductsList();
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), OperationResultType.Error);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("AlreadyExists").ToString(), OperationResultType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("AlreadyExists").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("ConditionNotSelected").ToString(), OperationResultType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("ConditionNotSelected").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -642,11 +643,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (lOperationResult.IsValid)
                 {
                     LocationXProducts_Interface_LoadPos_LocationsXProductsList();
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), OperationResultType.Success);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), OperationResultType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }
@@ -681,7 +682,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, OperationResultType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -699,7 +700,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, OperationResultType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -732,7 +733,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), OperationResultType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -786,22 +787,22 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     OperationResult lOperationResult = PosProductsXPosProdConditions.Insert(LocalInstance.ConnectionInfo, lTransaction, lFilter);
                     if (lOperationResult.IsValid)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), OperationResultType.Success);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                         DeviceXCodition_Interface_LoadPos_DeviceXDeviceConditionsList();
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), OperationResultType.Error);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("AlreadyExists").ToString(), OperationResultType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("AlreadyExists").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("ConditionNotSelected").ToString(), OperationResultType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("ConditionNotSelected").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -828,13 +829,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (lOperationResult.IsValid)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), OperationResultType.Success);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                     this.gRowEditId = lPpCode;
                     DeviceXCodition_Interface_LoadPos_DeviceXDeviceConditionsList();
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), OperationResultType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }
@@ -873,7 +874,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, OperationResultType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -903,7 +904,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), OperationResultType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -63,7 +63,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.AlertService.Types.Error);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -159,12 +159,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.AlertService.Types.Information);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             else
             {
-                MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(Oresult), MasterPages.AlertService.Types.Error);
+                MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(Oresult), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -236,14 +236,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (operationresult.IsValid)
                 {
-                    MasterPage.JavaScriptAlert(Extensions.GetOperationMessages(operationresult), MasterPages.AlertService.Types.Information);
+                    MasterPage.JavaScriptAlert(Extensions.GetOperationMessages(operationresult), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                     // After a successful save the inputs are cleared and the button shows the
                     // insert caption again.
                     PrepareToInsert();
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(operationresult), MasterPages.AlertService.Types.Error);
+                    MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(operationresult), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
            
         }

@@ -8,13 +8,12 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
  
-using CYREVIA.Framework.Parameter;
 using CYREVIA.Framework.Security;
-using CYREVIA.Framework.SharedDefinitions;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
 using CYREVIA.Framework.DataBase;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
     public partial class TranspProvXScmDevice_List : BaseSeltefenPage, IPaging, IRequiresSessionState
@@ -108,7 +107,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(vResult.GetErrorMessages(), AlertType.Ok);
+                ((BaseMaster)MasterPage).JavaScriptAlert(vResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
             }
         }
 
@@ -134,7 +133,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			}
 			catch(Exception Ex)
 			{
- 				((BaseMaster)MasterPage).JavaScriptAlert(Ex.Message, AlertType.Ok);
+ 				((BaseMaster)MasterPage).JavaScriptAlert(Ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Information);
 			}
         }
 
@@ -194,12 +193,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (lResult.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lResult.GetOperationMessages(), AlertType.Success);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
 
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), AlertType.Ok);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
             }
         }
 
@@ -241,11 +240,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 						// The grid is reloaded before the success alert, so the page reflects the
 						// delete.
 						Interface_LoadPos_TransportProviderList();
-						((BaseMaster)MasterPage).JavaScriptAlert(result.GetOperationMessages(), AlertType.Success);
+						((BaseMaster)MasterPage).JavaScriptAlert(result.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
 					}
 					else
 					{
-						((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), AlertType.Ok);
+						((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
 					}
   				}
 				break;

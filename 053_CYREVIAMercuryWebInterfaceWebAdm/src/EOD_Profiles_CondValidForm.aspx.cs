@@ -64,7 +64,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.MessageType.StayPage);
+                MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -104,7 +104,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             try
             {
 
-                _SQLCommand = QueryDictionaries.ValidatorConditionsQd.qValidatorCond;
+                _SQLCommand = ValidatorConditionsQd.qValidatorCond;
                 
                 // "-1" is handled the same as an empty value, so in that case every condition is
                 // listed as available.
@@ -130,7 +130,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.MessageType.StayPage);
+                MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
 
             }
 
@@ -148,7 +148,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             try
             {
 
-                _SQLCommand = QueryDictionaries.ValidatorConditionsQd.qValidatorCond;
+                _SQLCommand = ValidatorConditionsQd.qValidatorCond;
  
                 // When nothing is selected, "IN (-1)" is used so the selected list binds with no
                 // rows and the SQL stays valid.
@@ -176,7 +176,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.MessageType.StayPage);
+                MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -217,20 +217,20 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        MasterPage.JavaScriptAlert(String.Format(GetLocalResourceObject("INVALID_APP_ISS").ToString(), hidApplicationId.Value, hidIssuerId.Value), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.MessageType.ClosePage);
+                        MasterPage.JavaScriptAlert(String.Format(GetLocalResourceObject("INVALID_APP_ISS").ToString(), hidApplicationId.Value, hidIssuerId.Value), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.CloseWindow);
                     }
 
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(results.GetErrorMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.MessageType.ClosePage);
+                    MasterPage.JavaScriptAlert(results.GetErrorMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.CloseWindow);
                     return;
                 }
 
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.MessageType.StayPage);
+                MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
 
             }
         }

@@ -14,6 +14,7 @@ using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -109,7 +110,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
 			try
 			{
-				stringSQL = QueryDictionaries.WebAdminExternalInterfaces.ValidatorActionsQd.qValidatorAction;
+				stringSQL = ValidatorActionsQd.qValidatorAction;
 
                 // Ids already selected in VA are left out of the available list. An empty VA or
                 // "-1" lists every action.
@@ -148,7 +149,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
 			try
 			{
-				stringSQL = QueryDictionaries.WebAdminExternalInterfaces.ValidatorActionsQd.qValidatorAction;
+				stringSQL = ValidatorActionsQd.qValidatorAction;
 
 				// IN (-1) is used so that an empty selection returns no rows while the SQL stays
 				// valid.

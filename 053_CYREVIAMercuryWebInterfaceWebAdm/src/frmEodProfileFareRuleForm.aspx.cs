@@ -6,6 +6,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using System.Web.UI;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
     /// <summary>
     /// Shows the fare rule and issuer rule choices and the fare grace period for one application

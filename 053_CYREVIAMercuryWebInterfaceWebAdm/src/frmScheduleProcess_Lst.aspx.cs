@@ -8,6 +8,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using System.Data;
     using System.Web.UI;
     using System.Web.UI.WebControls;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
     /// <summary>
     /// Lists scheduled processes with optional filters on process, execution type and status.

@@ -1,5 +1,6 @@
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
     using System;
     using System.Collections.Generic;
     using System.Data;
@@ -82,17 +83,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ret.GetErrorMessages(), Common.PopupType.Error);
+                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ret.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 catch (Exception ex)
                 {
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, Common.PopupType.Error);
+                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(validateFields.GetErrorMessages(), Common.PopupType.Error);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(validateFields.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -181,7 +182,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, Common.PopupType.Error);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -233,7 +234,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, Common.PopupType.Error);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
             return filters;
@@ -274,7 +275,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, Common.PopupType.Error);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -334,7 +335,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // first, the previous list stays in place.
                 this.ddlDeniedReason.DataSource = (DataTable)ret.ReturnObject;
                 this.ddlDeniedReason.DataBind();
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ret.GetErrorMessages(), Common.PopupType.Error);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ret.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -70,17 +71,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(vResult), BaseMaster.ExceptionTypes.JavascriptAlert);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(vResult), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 catch (Exception vEx)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.Message, BaseMaster.ExceptionTypes.JavascriptAlert);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(vRes), BaseMaster.ExceptionTypes.JavascriptAlert);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(vRes), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -164,7 +165,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception vEx)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.Message, BaseMaster.ExceptionTypes.JavascriptAlert);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -222,7 +223,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception vEx)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.Message, BaseMaster.ExceptionTypes.JavascriptAlert);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
             return vFilters;
         }
@@ -265,7 +266,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception vEx)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.Message, BaseMaster.ExceptionTypes.JavascriptAlert);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -297,7 +298,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             this.ddlApplication.DataTextField = TableDefinitions.ApplicationTd._APP_DESCSHORT.Name;
             this.ddlApplication.DataValueField = TableDefinitions.ApplicationTd._APP_ID.Name;
             this.ddlApplication.Items.Add(new System.Web.UI.WebControls.ListItem(this.GetLocalResourceObject("SelectItemDropDownList").ToString(), "-1"));
-            this.ddlApplication.DataSource = (DataTable)Applications.LoadCombo(LocalInstance.ConnectionInfo, false).ReturnObject;
+            this.ddlApplication.DataSource = (DataTable)CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.Applications.LoadCombo(LocalInstance.ConnectionInfo, false).ReturnObject;
             this.ddlApplication.DataBind();
         }
 
@@ -365,22 +366,22 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("NoDataToExport").ToString(), BaseMaster.ExceptionTypes.JavascriptAlert);
+                            ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("NoDataToExport").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                         }
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("NoDateFilterSelected").ToString(), BaseMaster.ExceptionTypes.JavascriptAlert);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("NoDateFilterSelected").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 catch (Exception vEx)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.Message, BaseMaster.ExceptionTypes.JavascriptAlert);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(vRes), BaseMaster.ExceptionTypes.JavascriptAlert);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(vRes), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -449,7 +450,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 catch (Exception vEx)
                 {
                     pObj = null;
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.ToString(), BaseMaster.ExceptionTypes.JavascriptAlert);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             finally

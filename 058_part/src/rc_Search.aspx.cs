@@ -3,7 +3,6 @@ using System.Web.SessionState;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using CrystalDecisions.Web;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Controller;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 

@@ -1,4 +1,4 @@
-using CYREVIA.Framework.ErrorHandling;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library.Class;
 using System;
@@ -131,7 +131,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     btnInsertValidity.Enabled = true;
 
                     //Preenche o Desc da transportadora
-                    TransportProviders entity = new TransportProviders(hidTP_ID.Value.DBToDecimal());
+                    CYREVIA.Mercury.Library.Class.TransportProviders entity = new CYREVIA.Mercury.Library.Class.TransportProviders(hidTP_ID.Value.DBToDecimal());
                     litDescTranportProvider.Text = entity.TP_DESC.ToString();
 
                     //Fazendo o Load dos Status
@@ -485,7 +485,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         //Alert para o usuario informando o codigo buscado
                         ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(
                             string.Format(this.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(),
-                            hidLGRM_ID.Value), MessageType.Information);
+                            hidLGRM_ID.Value), MasterPages.BaseMaster.JavaScriptAlertType.Information);
 
                         //Preparar Para inserir
                         hidLGRM_ID.Value = string.Empty;

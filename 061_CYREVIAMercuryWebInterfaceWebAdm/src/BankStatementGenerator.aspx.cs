@@ -22,6 +22,7 @@ using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using System.Data.SqlClient;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using ScheduledPayments = CYREVIA.Mercury.DataObjects.ScheduledPayments;
 
 #endregion
 
@@ -2066,7 +2067,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 decimal dayQty = this.GetDecimal(pAttendance, "DLVP_DAYQTY");
 
-                newInstruction = newInstruction.Replace("%P6%", ((int)(dayQty)).ToString() + " (" + ((int)(dayQty)).NumberInFull().ToLower() + ") " + ((dayQty < 2) ? "dia útil" : "dias úteis"));
+                newInstruction = newInstruction.Replace("%P6%", ((int)(dayQty)).ToString() + " (" + Library.Extensions.NumberInFull((int)(dayQty)).ToLower() + ") " + ((dayQty < 2) ? "dia útil" : "dias úteis"));
             }
 
             if (!String.IsNullOrEmpty(pAttendance["SESSIONID"].ToString()))
@@ -2358,13 +2359,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             decimal temp = this.GetDecimal(pData, pProperty);
             System.Globalization.CultureInfo brCult = System.Globalization.CultureInfo.CurrentCulture;
-            return String.Format(brCult, "{0:c}", temp.FromFinance());
+            return String.Format(brCult, "{0:c}", Library.Extensions.FromFinance(temp));
         }
 
         private string GetFinance(decimal pValue)
         {
             System.Globalization.CultureInfo brCult = System.Globalization.CultureInfo.CurrentCulture;
-            return String.Format(brCult, "{0:c}", pValue.FromFinance());
+            return String.Format(brCult, "{0:c}", Library.Extensions.FromFinance(pValue));
         }
 
         protected void btnSearch_Click(object sender, EventArgs e)

@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataBase.Data;
+using static CYREVIA.Framework.DataBase.Data;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
@@ -17,6 +17,9 @@ using CYREVIA.Mercury.Library.Class;
 using System.Data.OleDb;
 using System.Globalization;
 using System.Collections.Generic;
+using ScheduledPayments = CYREVIA.Mercury.DataObjects.ScheduledPayments;
+using Softwares = CYREVIA.Mercury.DataObjects.Softwares;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {

@@ -1,3 +1,4 @@
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System;
 using System.Web;
 using System.Web.Security;
@@ -41,10 +42,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			ddlStatus.Items.Clear();
 
 			// Adiciona o primeiro registro
-			ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("status_O").ToString(), ((char)TableDefinitions.ClrControlTd.Status.O).ToString()));
-			ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("status_P").ToString(), ((char)TableDefinitions.ClrControlTd.Status.P).ToString()));
-			ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("status_X").ToString(), ((char)TableDefinitions.ClrControlTd.Status.X).ToString()));
-			ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("status_Z").ToString(), ((char)TableDefinitions.ClrControlTd.Status.Z).ToString()));
+			ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("status_O").ToString(), ((char)TableDefinitions.ClrControlTd.Status.Open).ToString()));
+			ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("status_P").ToString(), ((char)TableDefinitions.ClrControlTd.Status.InProcess).ToString()));
+			ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("status_X").ToString(), ((char)TableDefinitions.ClrControlTd.Status.PartialClosed).ToString()));
+			ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("status_Z").ToString(), ((char)TableDefinitions.ClrControlTd.Status.Closed).ToString()));
 		}
 
 		private void Interface_LoadPage()
@@ -159,7 +160,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 				fields.Add(TableDefinitions.ClrControlTd._CLRC_ENDDATE, null);
 
 			if (divStatus.Visible == false)
-				fields.Add(TableDefinitions.ClrControlTd._CLRC_STATUS, TableDefinitions.ClrControlTd.Status.O);
+				fields.Add(TableDefinitions.ClrControlTd._CLRC_STATUS, TableDefinitions.ClrControlTd.Status.Open);
 			else
 				fields.Add(TableDefinitions.ClrControlTd._CLRC_STATUS, ddlStatus.SelectedValue);
 

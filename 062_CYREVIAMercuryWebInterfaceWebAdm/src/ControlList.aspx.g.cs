@@ -1,3 +1,4 @@
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -56,10 +57,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             // Adiciona o primeiro registro
             ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("SelectItemDropDownList").ToString(), "-1"));
-            ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("status_O").ToString(), ((char)TableDefinitions.ClrControlTd.Status.O).ToString()));
-            ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("status_P").ToString(), ((char)TableDefinitions.ClrControlTd.Status.P).ToString()));
-            ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("status_X").ToString(), ((char)TableDefinitions.ClrControlTd.Status.X).ToString()));
-            ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("status_Z").ToString(), ((char)TableDefinitions.ClrControlTd.Status.Z).ToString()));
+            ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("status_O").ToString(), ((char)TableDefinitions.ClrControlTd.Status.Open).ToString()));
+            ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("status_P").ToString(), ((char)TableDefinitions.ClrControlTd.Status.InProcess).ToString()));
+            ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("status_X").ToString(), ((char)TableDefinitions.ClrControlTd.Status.PartialClosed).ToString()));
+            ddlStatus.Items.Add(new ListItem(GetLocalResourceObject("status_Z").ToString(), ((char)TableDefinitions.ClrControlTd.Status.Closed).ToString()));
         }
 
         private void Interface_LoadControlList()
@@ -160,16 +161,16 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 switch (status)
                 {
-                    case TableDefinitions.ClrControlTd.Status.O:
+                    case TableDefinitions.ClrControlTd.Status.Open:
                         e.Row.Cells[4].Text = GetLocalResourceObject("status_O").ToString();
                         break;
-                    case TableDefinitions.ClrControlTd.Status.P:
+                    case TableDefinitions.ClrControlTd.Status.InProcess:
                         e.Row.Cells[4].Text = GetLocalResourceObject("status_P").ToString();                        
                         break;
-                    case TableDefinitions.ClrControlTd.Status.Z:
+                    case TableDefinitions.ClrControlTd.Status.Closed:
                         e.Row.Cells[4].Text = GetLocalResourceObject("status_Z").ToString();                        
                         break;
-                    case TableDefinitions.ClrControlTd.Status.X:
+                    case TableDefinitions.ClrControlTd.Status.PartialClosed:
                         e.Row.Cells[4].Text = GetLocalResourceObject("status_X").ToString();
                         break;
                 }

@@ -1,3 +1,4 @@
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System;
 using System.Data;
 using System.Web;
@@ -25,7 +26,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 		private void FormatPage()
 		{
 			rdbStatus.SelectedIndex = 0;
-			LoadComboPeriod(TableDefinitions.ClrControlTd.Status.O);
+			LoadComboPeriod(TableDefinitions.ClrControlTd.Status.Open);
 		}
 
 		private void LoadComboPeriod(TableDefinitions.ClrControlTd.Status pStatus)
@@ -130,13 +131,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
 			switch (status)
 			{
-				case TableDefinitions.ClrControlTd.Status.O: //Abertura
-					LoadComboPeriod(TableDefinitions.ClrControlTd.Status.O);
+				case TableDefinitions.ClrControlTd.Status.Open: //Abertura
+					LoadComboPeriod(TableDefinitions.ClrControlTd.Status.Open);
 					break;
-				case TableDefinitions.ClrControlTd.Status.Z: //Fechamento
-					LoadComboPeriod(TableDefinitions.ClrControlTd.Status.P);
+				case TableDefinitions.ClrControlTd.Status.Closed: //Fechamento
+					LoadComboPeriod(TableDefinitions.ClrControlTd.Status.InProcess);
 					break;
-				case TableDefinitions.ClrControlTd.Status.P: //Fechamento Parcial
+				case TableDefinitions.ClrControlTd.Status.InProcess: //Fechamento Parcial
 					LoadComboPeriodPartialCloseProcess();
 					break;
 			}

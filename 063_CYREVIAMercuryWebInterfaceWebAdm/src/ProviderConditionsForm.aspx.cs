@@ -5,6 +5,7 @@ using System.Web.UI.WebControls;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.DataObjects;
 using System.Data;
+using DataObjectsTd = CYREVIA.Mercury.DataObjects.DataObjectsTd;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -83,7 +84,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageTypeIcon.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -130,14 +131,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MessageTypeIcon.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }
             catch (Exception ex)
             {
 
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageTypeIcon.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -172,14 +173,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MessageTypeIcon.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }
             catch (Exception ex)
             {
 
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageTypeIcon.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -223,7 +224,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageTypeIcon.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -263,7 +264,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageTypeIcon.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -333,19 +334,19 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MessageTypeIcon.Error);
+                            ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Error);
                         }
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MessageTypeIcon.Error);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
 
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageTypeIcon.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -414,7 +415,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 operationResult = DataObjects.DataObjects.ProviderConditions.Save(LocalInstance.ConnectionInfo, dataFieldCollection);
                 if (operationResult.IsValid)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), MessageTypeIcon.Information);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
 
 
                     // Do rebind operation.
@@ -439,13 +440,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MessageTypeIcon.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageTypeIcon.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -480,7 +481,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageTypeIcon.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

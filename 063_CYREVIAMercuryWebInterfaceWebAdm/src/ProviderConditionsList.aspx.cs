@@ -7,6 +7,7 @@ using CYREVIA.Mercury.DataObjects;
 using Security = CYREVIA.Framework.Security.DAL.DataAccess;
 using System.Drawing;
 using CYREVIA.Mercury.Library.Class;
+using DataObjectsTd = CYREVIA.Mercury.DataObjects.DataObjectsTd;
 
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
@@ -75,12 +76,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(_Result.GetErrorMessages(), BaseMaster.MsgType.msgUserError);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(_Result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MsgType.msgUserError);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -167,7 +168,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MsgType.msgUserError);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
 
             
@@ -231,11 +232,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         // After a toggle, the list reloads on the page being viewed rather than
                         // page 1, so the user stays where they were.
                         this.Interface_LoadProviderConditionsList(this.Wuc_Paginacao1.atualpage);
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(_Result.GetOperationMessages(), BaseMaster.MsgType.msgOk);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(_Result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(_Result.GetErrorMessages(), BaseMaster.MsgType.msgUserError);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(_Result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else if (e.CommandName == "Permissions")
@@ -258,7 +259,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MsgType.msgUserError);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -315,7 +316,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MsgType.msgUserError);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -336,7 +337,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MsgType.msgUserError);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -161,7 +161,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 gResult = SamValidityParameter.Save(LocalInstance.ConnectionInfo, gDataFieldCollection);
                 if (gResult.IsValid)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(gResult.GetOperationMessages(), AlertTypeEnum.Info);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(gResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
 
                     txtSVP_QTYDAYSVALIDITY.Text = String.Empty;
                     txtSVP_QTYDAYSWARNING.Text = String.Empty;
@@ -241,7 +241,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     gResult = SamValidityParameter.Save(LocalInstance.ConnectionInfo, gDataFieldCollection);
                     if (gResult.IsValid)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(gResult.GetOperationMessages(), AlertTypeEnum.Info);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(gResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
 
                         txtSVP_QTYDAYSVALIDITY.Text = String.Empty;
                         txtSVP_QTYDAYSWARNING.Text = String.Empty;

@@ -10,10 +10,12 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
+using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 
 using CYREVIA.Mercury.DataObjects;
 
 using System.Data.SqlClient;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 public partial class ApartmentForm : BaseSeltefenPage
 {

@@ -10,11 +10,13 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
+using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using System.Data.SqlClient;
 
 using CYREVIA.Mercury.DataObjects;
 
 using CYREVIA.Framework.DataBase;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 public partial class ApartmentList : BaseSeltefenPage, IPaging
 {

@@ -8,7 +8,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.LocalInstance;
+using static CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.LocalInstance;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
@@ -124,7 +124,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(vOperationResult.GetErrorMessages(), JavaScriptAlertType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(vOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -207,7 +207,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception vException)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(vException.Message, JavaScriptAlertType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(vException.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -4,11 +4,12 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataBase.Data;
+using static CYREVIA.Framework.DataBase.Data;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.DataObjects;
-using CYREVIA.Mercury.DataObjects.WebSales.AdminExternalInterface;
 using CYREVIA.Mercury.Library.Class;
+using Provider = CYREVIA.Mercury.DataObjects.Provider;
+using Card = CYREVIA.Mercury.Library.Class.Card;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
@@ -66,16 +67,16 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
             OperationResult result = CYREVIA.Mercury.DataObjects.DataObjects.User.ReceiveCard(LocalInstance.ConnectionInfo, usrId, cdId, crdSnr, issId, this.SessionUser.Name, DateTime.Now, DateTime.Now, null);
             if (result.IsValid)
             {
-                this.MasterPage.JavaScriptAlert("Operação Realizada com sucesso!", GeneralEnum.Success);
+                this.MasterPage.JavaScriptAlert("Operação Realizada com sucesso!", BaseMaster.JavaScriptAlertType.Success);
             }
             else
             {
-                this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), GeneralEnum.Fail);
+                this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
         catch (Exception ex)
         {
-            this.MasterPage.JavaScriptAlert(ex.Message, GeneralEnum.Fail);
+            this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
 
@@ -112,10 +113,10 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
 
                 var result = CYREVIA.Mercury.DataObjects.DataObjects.User.ReceiveCardBatch(LocalInstance.ConnectionInfo, int.Parse(valuesArray[0]),this.SessionUser.Name, deliveryLocal, DateTime.TryParse(valuesArray[5], out receiveDate) ? receiveDate : DateTime.Now);
                 if (result.IsValid) {
-                    this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", GeneralEnum.Success);
+                    this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", BaseMaster.JavaScriptAlertType.Success);
                 }
                 else {
-                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages(),GeneralEnum.Fail);
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages(),BaseMaster.JavaScriptAlertType.Error);
                 }
                 return;
             }
@@ -141,11 +142,11 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
                     }
                     CYREVIA.Mercury.DataObjects.DataObjects.User.ReceiveCardBatch(LocalInstance.ConnectionInfo, localParam, this.SessionUser.Name, localDesc, DateTime.TryParse(valuesArray[5], out receiveDate) ? receiveDate : DateTime.Now);
                 }
-                this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", GeneralEnum.Success);
+                this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", BaseMaster.JavaScriptAlertType.Success);
             }
         }
         catch (Exception ex) {
-            this.MasterPage.JavaScriptAlert(ex.Message, GeneralEnum.Fail);
+            this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
 
@@ -164,9 +165,9 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
             if (string.IsNullOrEmpty(listIds)) {
                 var result = CYREVIA.Mercury.DataObjects.DataObjects.User.RegisterCardBatch(LocalInstance.ConnectionInfo, int.Parse(valuesArray[0]), int.Parse(valuesArray[1]), dates, int.Parse(valuesArray[3]), this.SessionUser.Name);
                 if (result.IsValid) {
-                    this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", GeneralEnum.Success);
+                    this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", BaseMaster.JavaScriptAlertType.Success);
                 } else {
-                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), GeneralEnum.Fail);
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
                 return;
             }
@@ -178,11 +179,11 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
                     var localParam = int.Parse(batch);
                     CYREVIA.Mercury.DataObjects.DataObjects.User.RegisterCardBatch(LocalInstance.ConnectionInfo, localParam, int.Parse(valuesArray[1]), dates, int.Parse(valuesArray[3]), this.SessionUser.Name);
                 }
-                this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", GeneralEnum.Success);
+                this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", BaseMaster.JavaScriptAlertType.Success);
             }
         }
         catch (Exception ex) {
-            this.MasterPage.JavaScriptAlert(ex.Message, GeneralEnum.Fail);
+            this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
 
@@ -225,13 +226,13 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
             else
             {
                 //caso haja algum erro apresenta a mensagem de erro, e se não for conseguido carregar os registros
-                this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), GeneralEnum.Fail);
+                this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
         catch (Exception ex)
         {
             //caso haja alguma exception apresenta a mensagem de erro, e se não for conseguido carregar os registros
-            this.MasterPage.JavaScriptAlert(ex.Message, GeneralEnum.Fail);
+            this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
 
@@ -290,13 +291,13 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
             else
             {
                 //caso haja algum erro apresenta a mensagem de erro, e se não for conseguido carregar os registros
-                this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), GeneralEnum.Fail);
+                this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
         catch (Exception ex)
         {
             //caso haja alguma exception apresenta a mensagem de erro, e se não for conseguido carregar os registros
-            this.MasterPage.JavaScriptAlert(ex.Message, GeneralEnum.Fail);
+            this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
 
@@ -312,7 +313,7 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
         catch (Exception ex)
         {
             //caso haja alguma exception apresenta a mensagem de erro, e se não for conseguido carregar os registros
-            this.MasterPage.JavaScriptAlert(ex.Message, GeneralEnum.Fail);
+            this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
 
@@ -335,7 +336,7 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
     protected void btnDevolucao_OnClick(object sender, EventArgs e)
     {
         if (string.IsNullOrEmpty(this.hdnCardIdBatch.Value)) {
-            this.MasterPage.JavaScriptAlert("Selecione pelo menos um lote.", GeneralEnum.Success);
+            this.MasterPage.JavaScriptAlert("Selecione pelo menos um lote.", BaseMaster.JavaScriptAlertType.Success);
             return;
         }
 
@@ -356,13 +357,13 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
             {
                 if (string.IsNullOrEmpty(txtCardNumber.Text))
                 {
-                    this.MasterPage.JavaScriptAlert("Informe um cartão.", GeneralEnum.Success);
+                    this.MasterPage.JavaScriptAlert("Informe um cartão.", BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
                     valueArray = txtCardNumber.Text.Split('.');
                     if (valueArray.Length < 3)
-                        this.MasterPage.JavaScriptAlert("O cartão informado não esta no formato correto.", GeneralEnum.Success);
+                        this.MasterPage.JavaScriptAlert("O cartão informado não esta no formato correto.", BaseMaster.JavaScriptAlertType.Success);
                     else
                     {
                         var crdSnr = Convert.ToInt32(valueArray[2]);
@@ -388,11 +389,11 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
                         OperationResult result = CYREVIA.Mercury.DataObjects.DataObjects.User.ReceiveCard(LocalInstance.ConnectionInfo, 0,cdId, crdSnr, issId, this.SessionUser.Name, DateTime.Now, dates, deliveryLocal);
                         if (result.IsValid)
                         {
-                            this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", GeneralEnum.Success);
+                            this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", BaseMaster.JavaScriptAlertType.Success);
                         }
                         else
                         {
-                            this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), GeneralEnum.Fail);
+                            this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                         }
                     }
                 }
@@ -426,7 +427,7 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
                     CYREVIA.Mercury.DataObjects.DataObjects.User.ReceiveCard(LocalInstance.ConnectionInfo, 0, cdId, crdSnr, issId, this.SessionUser.Name, DateTime.Now, null, deliveryLocal);
                 }
 
-                this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", GeneralEnum.Success);
+                this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", BaseMaster.JavaScriptAlertType.Success);
                 ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "Message", "alert('Operação realizada com sucesso')", true);
                 Interface_LoadCardList(1, Convert.ToInt32(this.hdnCardIdBatch.Value));
                 Interface_LoadBatchList(1);
@@ -438,7 +439,7 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
         }
         catch (Exception ex)
         {
-            this.MasterPage.JavaScriptAlert(ex.Message, GeneralEnum.Fail);
+            this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
 

@@ -8,6 +8,7 @@ using System.Web.UI.HtmlControls;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.DataObjects;
 using System.Data;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {

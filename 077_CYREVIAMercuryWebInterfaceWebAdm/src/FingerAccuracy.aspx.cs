@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Framework.DataBase;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
@@ -164,7 +165,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 decimal pID = e.CommandArgument.DBToDecimal();
 
-                Result = CYREVIA.Mercury.DataObjects.DataObjects.FingerPrintAccuracyDt.Delete(pID, LocalInstance.ConnectionInfo);
+                Result = CYREVIA.Mercury.DataObjects.DataObjects.FingerPrintAccuracyDt.Delete(pID, LocalInstance.ConnectionInfo, null);
 
                 if (Result.IsValid)
                 {
@@ -217,7 +218,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     //É Update
                     Data.Add(TableDefinitions.FingerPrintAccuracyMtTd._FPAM_ID, id);
-                    Result = CYREVIA.Mercury.DataObjects.DataObjects.FingerPrintAccuracyMt.Update(Data, LocalInstance.ConnectionInfo);
+                    Result = CYREVIA.Mercury.DataObjects.DataObjects.FingerPrintAccuracyMt.Update(Data, LocalInstance.ConnectionInfo, null);
                     // Update does not return the id, so it is set here to keep the shared success
                     // path below working.
                     Result.ReturnObject = id;
@@ -225,7 +226,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 else
                 {
                     //É Insert
-                    Result = CYREVIA.Mercury.DataObjects.DataObjects.FingerPrintAccuracyMt.Insert(Data, LocalInstance.ConnectionInfo);
+                    Result = CYREVIA.Mercury.DataObjects.DataObjects.FingerPrintAccuracyMt.Insert(Data, LocalInstance.ConnectionInfo, null);
                 }
             }
 

@@ -3,6 +3,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using WuAppConfig = CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.LocalInstance;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
@@ -41,7 +43,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MessageType.Error);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -94,7 +96,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MessageType.Error);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -130,20 +132,20 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MessageType.Error);
+                            ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                         }
 
                     }
                     else
                     {
-                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MessageType.Error);
+                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
 
                 }
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MessageType.Error);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -199,7 +201,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (operationResult.IsValid)
                 {
 
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), MessageType.Success);
+                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
 
                     if (isUpdate == true)
                     {
@@ -221,13 +223,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MessageType.Error);
+                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MessageType.Error);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }

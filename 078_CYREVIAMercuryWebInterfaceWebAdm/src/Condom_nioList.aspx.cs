@@ -7,6 +7,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Data = CYREVIA.Framework.DataBase.Data;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using WuAppConfig = CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.LocalInstance;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
@@ -60,7 +62,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MessageType.Error);
+                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
@@ -71,14 +73,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     this.Wuc_Paginacao1.Visible = false;
 
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert("O campo Nome é obrigatório.", MessageType.Error);
+                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert("O campo Nome é obrigatório.", MasterPages.BaseMaster.JavaScriptAlertType.Error);
 
                 }
 
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MessageType.Error);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -152,11 +154,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         // icon show. This reload still needs the search box to be non-blank.
                         Interface_LoadImagesList(Wuc_Paginacao1.atualpage);
 
-                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), MessageType.Success);
+                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                     }
                     else
                     {
-                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MessageType.Error);
+                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
 
                 }
@@ -164,7 +166,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MessageType.Error);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -186,7 +188,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MessageType.Error);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -238,7 +240,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MessageType.Error);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }

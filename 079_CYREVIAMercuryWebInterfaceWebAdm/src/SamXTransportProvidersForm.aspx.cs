@@ -9,6 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -78,7 +79,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // treat 0 as the current TP.
             if (!int.TryParse(ddlTP_ID.SelectedValue, out selectedTP))
             {
-                MasterPage.JavaScriptAlert(GetLocalResourceObject("litSELECTTP.Text").ToString(), JavaScriptAlertCode.ErrorAlert);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("litSELECTTP.Text").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
             // SAMs taken back from the selected TP are removed
@@ -175,7 +176,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 //reload search
                 this.Interface_FilterSAM();
-                base.MasterPage.JavaScriptAlert(interfaceResult.GetOperationMessages(), JavaScriptAlertCode.InformationAlert);
+                base.MasterPage.JavaScriptAlert(interfaceResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
             }
         }
         private void Interface_Clean()
@@ -453,7 +454,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exception)
             {
-                base.MasterPage.JavaScriptAlert(exception.Message, JavaScriptAlertCode.ErrorAlert);
+                base.MasterPage.JavaScriptAlert(exception.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         /// <summary>
@@ -477,7 +478,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exception)
             {
-                base.MasterPage.JavaScriptAlert(exception.Message, JavaScriptAlertCode.ErrorAlert);
+                base.MasterPage.JavaScriptAlert(exception.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -514,7 +515,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                base.MasterPage.JavaScriptAlert(GetLocalResourceObject("NOT_ALLOWED").ToString(), JavaScriptAlertCode.ErrorAlert);
+                base.MasterPage.JavaScriptAlert(GetLocalResourceObject("NOT_ALLOWED").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

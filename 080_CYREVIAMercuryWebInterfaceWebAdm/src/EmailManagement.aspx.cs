@@ -9,12 +9,10 @@ using Forms = System.Web.Security.FormsAuthentication;
 using System.Web.SessionState;
 
 using CYREVIA.Framework;
-using CYREVIA.Framework.BusinessRule;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.Resources;
-using CYREVIA.Mercury.BusinessRule;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -71,9 +69,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             ddlStatus.Items.Add(new ListItem(" -- Selecione -- ", String.Empty));
             // The item value is the status enum cast to char, the same form that
             // grdSendMails_RowDataBound reads back from SMA_STATUS.
-            ddlStatus.Items.Add(new ListItem(Enumeration.GetDescription(DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Nao_Enviado).ToString(), ((char)DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Nao_Enviado).ToString()));
-            ddlStatus.Items.Add(new ListItem(Enumeration.GetDescription(DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Enviado).ToString(), ((char)DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Enviado).ToString()));
-            ddlStatus.Items.Add(new ListItem(Enumeration.GetDescription(DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Inativo).ToString(), ((char)DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Inativo).ToString()));
+            ddlStatus.Items.Add(new ListItem(Enumeration.GetDescription(DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Pending).ToString(), ((char)DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Pending).ToString()));
+            ddlStatus.Items.Add(new ListItem(Enumeration.GetDescription(DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Success).ToString(), ((char)DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Success).ToString()));
+            ddlStatus.Items.Add(new ListItem(Enumeration.GetDescription(DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Inactive).ToString(), ((char)DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Inactive).ToString()));
             ddlStatus.DataBind();
         }
 
@@ -264,12 +262,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (e.CommandName == "SendMail")
             {
-                DataObjects.WebAdminExternalInterfaces.SendMails.UpdateStatus(LocalInstance.ConnectionInfo, id, DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Nao_Enviado);
+                DataObjects.WebAdminExternalInterfaces.SendMails.UpdateStatus(LocalInstance.ConnectionInfo, id, DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Pending);
                 load = true;
             }
             else if (e.CommandName == "InactiveMail")
             {
-                DataObjects.WebAdminExternalInterfaces.SendMails.UpdateStatus(LocalInstance.ConnectionInfo, id, DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Inativo);
+                DataObjects.WebAdminExternalInterfaces.SendMails.UpdateStatus(LocalInstance.ConnectionInfo, id, DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Inactive);
                 load = true;
             }
 
@@ -308,15 +306,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 // A label is set only when the error column is empty; otherwise the cell keeps
                 // what was bound to it.
-                if ((statusEmail == DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Nao_Enviado) && (rowView[TableDefinitions.SendMailsTd._SMA_ERROR.Name].ToString() == String.Empty))
+                if ((statusEmail == DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Pending) && (rowView[TableDefinitions.SendMailsTd._SMA_ERROR.Name].ToString() == String.Empty))
                 {
                     e.Row.Cells[6].Text = "Não enviado";
                 }
-                if ((statusEmail == DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Enviado) && (rowView[TableDefinitions.SendMailsTd._SMA_ERROR.Name].ToString() == String.Empty))
+                if ((statusEmail == DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Success) && (rowView[TableDefinitions.SendMailsTd._SMA_ERROR.Name].ToString() == String.Empty))
                 {
                     e.Row.Cells[6].Text = "Enviado com sucesso";
                 }
-                if ((statusEmail == DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Erro) && (rowView[TableDefinitions.SendMailsTd._SMA_ERROR.Name].ToString() == String.Empty))
+                if ((statusEmail == DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Inactive) && (rowView[TableDefinitions.SendMailsTd._SMA_ERROR.Name].ToString() == String.Empty))
                 {
                     e.Row.Cells[6].Text = "Erro indefinido";
                 }
@@ -327,8 +325,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 imbSendMail.Attributes.Add("style", "width:auto;height:auto;text-align:center;float:none;");
 
                 // Re-sending is disabled for e-mails already waiting to be sent, because SendMail
-                // only sets them back to Nao_Enviado.
-                if (statusEmail != DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Nao_Enviado)
+                // only sets them back to Pending.
+                if (statusEmail != DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Pending)
                 {
                     imbSendMail.ImageUrl = "~/Images/bt_email.png";
                     imbSendMail.Attributes.Add("OnClick", "ViewReport('');");
@@ -343,7 +341,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 imbSendMail.Attributes.Add("style", "width:auto;height:auto;text-align:center;float:none;");
 
                 // Inactivating is offered only for e-mails that are not already inactive.
-                if (statusEmail != DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Inativo)
+                if (statusEmail != DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Inactive)
                 {
                     imbSendMail.ImageUrl = "~/Images/bt_excluir.png";
                     imbSendMail.Attributes.Add("OnClick", "ViewReport('');");
@@ -402,7 +400,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 DataTable dt = (DataTable)DataObjects.WebAdminExternalInterfaces.SendMails.List(LocalInstance.ConnectionInfo, filters).ReturnObject;
 
                 foreach (DataRow dr in dt.Rows)
-                    DataObjects.WebAdminExternalInterfaces.SendMails.UpdateStatus(LocalInstance.ConnectionInfo, DataObjects.Extensions.DBToDecimal(dr["SMA_ID"]), DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Nao_Enviado);
+                    DataObjects.WebAdminExternalInterfaces.SendMails.UpdateStatus(LocalInstance.ConnectionInfo, DataObjects.Extensions.DBToDecimal(dr["SMA_ID"]), DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Pending);
             }
             else
             {
@@ -412,7 +410,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 foreach (var key in sIds)
                 {
                     if (!String.IsNullOrEmpty(key))
-                        DataObjects.WebAdminExternalInterfaces.SendMails.UpdateStatus(LocalInstance.ConnectionInfo, Convert.ToDecimal(key), DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Nao_Enviado);
+                        DataObjects.WebAdminExternalInterfaces.SendMails.UpdateStatus(LocalInstance.ConnectionInfo, Convert.ToDecimal(key), DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Pending);
                 }
 
 
@@ -423,7 +421,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     {
                         if (((CheckBox)rows.FindControl("chkAdd")).Checked)
                         {
-                            DataObjects.WebAdminExternalInterfaces.SendMails.UpdateStatus(LocalInstance.ConnectionInfo, Convert.ToDecimal(rows.Cells[11].Text), DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Nao_Enviado);
+                            DataObjects.WebAdminExternalInterfaces.SendMails.UpdateStatus(LocalInstance.ConnectionInfo, Convert.ToDecimal(rows.Cells[11].Text), DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Pending);
                         }
                     }
                 }
@@ -441,7 +439,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 DataTable dt = (DataTable)DataObjects.WebAdminExternalInterfaces.SendMails.List(LocalInstance.ConnectionInfo, filters).ReturnObject;
 
                 foreach (DataRow dr in dt.Rows)
-                    DataObjects.WebAdminExternalInterfaces.SendMails.UpdateStatus(LocalInstance.ConnectionInfo, DataObjects.Extensions.DBToDecimal(dr["SMA_ID"]), DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Inativo);
+                    DataObjects.WebAdminExternalInterfaces.SendMails.UpdateStatus(LocalInstance.ConnectionInfo, DataObjects.Extensions.DBToDecimal(dr["SMA_ID"]), DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Inactive);
             }
             else
             {
@@ -450,7 +448,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 foreach (var key in sIds)
                 {
                     if (!String.IsNullOrEmpty(key))
-                        DataObjects.WebAdminExternalInterfaces.SendMails.UpdateStatus(LocalInstance.ConnectionInfo, Convert.ToDecimal(key), DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Inativo);
+                        DataObjects.WebAdminExternalInterfaces.SendMails.UpdateStatus(LocalInstance.ConnectionInfo, Convert.ToDecimal(key), DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Inactive);
                 }
 
                 //----- Verifica se os Ids da última página estão marcados
@@ -460,7 +458,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     {
                         if (((CheckBox)rows.FindControl("chkAdd")).Checked)
                         {
-                            DataObjects.WebAdminExternalInterfaces.SendMails.UpdateStatus(LocalInstance.ConnectionInfo, Convert.ToDecimal(rows.Cells[11].Text), DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Inativo);
+                            DataObjects.WebAdminExternalInterfaces.SendMails.UpdateStatus(LocalInstance.ConnectionInfo, Convert.ToDecimal(rows.Cells[11].Text), DataObjects.WebAdminExternalInterfaces.SendMails.SendMailsStatus.Inactive);
                         }
                     }
                 }

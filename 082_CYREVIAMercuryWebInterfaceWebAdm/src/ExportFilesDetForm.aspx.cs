@@ -8,6 +8,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
     using System.Web.UI.HtmlControls;
     using CYREVIA.Mercury.WebInterface;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
+    using CYREVIA.Mercury.DataObjects;
     
     public partial class ExportFilesDetForm : BaseSeltefenPage, IRequiresSessionState {
         #region Controls

@@ -15,6 +15,8 @@ using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Framework.DataBase;
 
 using CYREVIA.Mercury.DataObjects.GarvaRo;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using QueryDictionaries = CYREVIA.Mercury.DataObjects.QueryDictionaries;
 
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages

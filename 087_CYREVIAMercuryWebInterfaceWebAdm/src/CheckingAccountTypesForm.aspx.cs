@@ -1,3 +1,4 @@
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System;
 using System.Web;
 using CYREVIA.Mercury.DataObjects;

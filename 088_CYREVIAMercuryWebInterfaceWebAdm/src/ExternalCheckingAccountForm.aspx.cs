@@ -10,11 +10,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using System.Data.SqlClient;
 
     using CYREVIA.Framework;
-    using CYREVIA.Framework.Utility;
     using CYREVIA.Framework.DataBase;
     using CYREVIA.Mercury.DataObjects;
+    using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
     using CYREVIA.Mercury.DataObjects.TableDefinitions;
-    using CYREVIA.Framework.DataBase.Exceptions;
 
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
@@ -48,7 +47,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // "-1" stands for no choice here. Interface_SaveRegister turns it into a null field.
             ddlPeriod.Items.Add(new ListItem(GetLocalResourceObject("SelectItemDropDownList").ToString(), "-1"));
             DataFieldCollection lDataFieldCollection = new DataFieldCollection();
-            lDataFieldCollection.Add(ClrControlTd._CLRC_STATUS, Convert.ToChar(ClrControlTd.Status.Opened));
+            lDataFieldCollection.Add(ClrControlTd._CLRC_STATUS, Convert.ToChar(ClrControlTd.Status.Open));
             ddlPeriod.DataSource = (DataTable)WebAdminExternalInterfaces.ClrControl.LoadComboPeriod(LocalInstance.ConnectionInfo, lDataFieldCollection).ReturnObject;
             ddlPeriod.DataBind();
         }
@@ -109,7 +108,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, JavascriptAlertType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -216,12 +215,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), JavascriptAlertType.Info);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), JavascriptAlertType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -274,7 +273,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             lReturn = WebAdminExternalInterfaces.ClrExternalCheckingAccount.SaveRegister(LocalInstance.ConnectionInfo, lClrBaseHourDataFieldCollection);
             if (lReturn.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetOperationMessages(), JavascriptAlertType.Info);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 if (lInsert)
                 {
                     // After an update the same row is reloaded from the hidden id. After an insert
@@ -287,7 +286,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), JavascriptAlertType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }        
 

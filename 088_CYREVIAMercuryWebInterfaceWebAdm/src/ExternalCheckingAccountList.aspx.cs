@@ -9,16 +9,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using System.Web.UI.WebControls;
 
     using CYREVIA.Framework;
-    using CYREVIA.Framework.Utility;
     using CYREVIA.Framework.DataBase;
     using CYREVIA.Mercury.DataObjects;
+    using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
     using CYREVIA.Mercury.DataObjects.TableDefinitions;
 
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
     
-    using CYREVIA.Framework.DataBase.Exceptions;
     using System.Data.SqlClient;
 
     #endregion
@@ -116,7 +115,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), JavascriptAlertType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -146,7 +145,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, JavascriptAlertType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -221,11 +220,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // The list is reloaded before the alert so the deleted row is already gone
                     // when the message shows.
                     Interface_LoadExternalCheckingAccountList();
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationReturn.GetOperationMessages(), JavascriptAlertType.Info);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationReturn.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationReturn.GetErrorMessages(), JavascriptAlertType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -11,6 +11,7 @@ using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using System.Web.Script.Serialization;
 using System.Data;
 using System.Linq;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -56,7 +57,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 				LoadEditMode();
 			}
 			catch (Exception ex)
-			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageType.Error); }
+			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 		}
 
 		/// <summary>
@@ -80,7 +81,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 				}
 			}
 			catch (Exception ex)
-			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageType.Error); }
+			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 		}
 
 		/// <summary>
@@ -110,11 +111,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 				}
 				else
 				{
-					((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), MessageType.Error);
+					((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
 				}
 			}
 			catch (Exception ex)
-			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageType.Error); }
+			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 		}
 
 		/// <summary>
@@ -146,10 +147,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					this.ddlBackgroundImage.DataBind();
 				}
 				else
-				{ ((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), MessageType.Error); }
+				{ ((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 			}
 			catch (Exception ex)
-			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageType.Error); }
+			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 		}
 
 		/// <summary>
@@ -200,7 +201,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 				btnSave.Value = GetLocalResourceObject("btnSave.Insert.Text").ToString();
 			}
 			catch (Exception ex)
-			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageType.Error); }
+			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 		}
 
 		/// <summary>
@@ -236,10 +237,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					txtDesc.Focus();
 				}
 				else
-				{ ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MessageType.Error); }
+				{ ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 			}
 			else
-			{ ((BaseMaster)MasterPage).JavaScriptAlert(resultado.GetErrorMessages(), MessageType.Error); }
+			{ ((BaseMaster)MasterPage).JavaScriptAlert(resultado.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 		}
 
 		/// <summary>
@@ -274,10 +275,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					hidIdFontDefault.Value = ddlConfigDtDispFont.SelectedValue;
 				}
 				else
-				{ ((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), MessageType.Error); }
+				{ ((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 			}
 			catch (Exception ex)
-			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageType.Error); }
+			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 		}
 
 		#region Eventos

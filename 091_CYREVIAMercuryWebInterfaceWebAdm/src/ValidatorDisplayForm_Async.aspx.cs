@@ -13,6 +13,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using System.Web.UI;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
     using CYREVIA.Mercury.DataObjects;
     using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;

@@ -13,6 +13,8 @@ using CYREVIA.Framework;
 using CYREVIA.Framework.Text;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
@@ -145,7 +147,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.MessageType.Alert);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
                 }
             }
             catch (Exception ex)
@@ -172,7 +174,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.MessageType.Alert);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
                 }
             }
             catch (Exception ex)
@@ -317,7 +319,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (!result.IsValid)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.MessageType.Critic);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
                 else
                 {
@@ -376,14 +378,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(string.Format(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), pProfile), BaseMaster.MessageType.Alert);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(string.Format(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), pProfile), BaseMaster.JavaScriptAlertType.Warning);
                         this.hidProfileId.Value = string.Empty;
                         this.hidLoadTableApp.Value = string.Empty;
                     }
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.MessageType.Alert);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
                 }
             }
             catch (Exception ex)

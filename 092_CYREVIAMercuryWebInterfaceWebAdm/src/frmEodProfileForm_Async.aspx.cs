@@ -9,6 +9,7 @@ using System.IO;
 using System.Text;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 #endregion Using Directives
 

@@ -13,10 +13,10 @@ using CYREVIA.Mercury;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.WebControls;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using SchedulerTd = CYREVIA.Mercury.DataObjects.TableDefinitions.SchedulerTd;
 using SchedulerXTransportProvidersTd = CYREVIA.Mercury.DataObjects.TableDefinitions.SchedulerXTransportProvidersTd;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -352,7 +352,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     LoadEditMode();
                     // The sync box is display only. New and updated schedules are saved with sync
                     // status "W".
-                    txtSync.Text = TableDefinitions.SchedulerTd.SyncStatus.WaitingSync.GetDescription();
+                    txtSync.Text = Enumeration.GetDescription(TableDefinitions.SchedulerTd.SyncStatus.Waiting);
 
                 }
             }

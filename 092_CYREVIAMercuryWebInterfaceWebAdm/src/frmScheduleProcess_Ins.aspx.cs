@@ -15,6 +15,7 @@ using System.Globalization;
 using System.Resources;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Framework.Text;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -507,9 +508,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (result.IsValid)
                 {
                     if (hidRowEditId.Value == "0")
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("InsertSucessfuly").ToString(), BaseMaster.MessageType.Info);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("InsertSucessfuly").ToString(), BaseMaster.JavaScriptAlertType.Information);
                     else
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("UpdateSucessfuly").ToString(), BaseMaster.MessageType.Info);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("UpdateSucessfuly").ToString(), BaseMaster.JavaScriptAlertType.Information);
 
                     PrepareToInsert();
                 }
@@ -552,7 +553,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             ddlType.SelectedIndex = 0;
             ddlStatus.SelectedIndex = 0;
             txtTime.Text = string.Empty;
-            txtSync.Text = TableDefinitions.SchedulerTd.SyncStatus.Waiting.GetDescription();
+            txtSync.Text = Enumeration.GetDescription(TableDefinitions.SchedulerTd.SyncStatus.Waiting);
             rdbExecTypeEventual.Checked = false;
             rdbExecTypeMonthly.Checked = false;
             rdbExecTypeWeekly.Checked = false;
@@ -603,7 +604,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         ddlType.SelectedValue = dr[TableDefinitions.SchedulerTd._SCHPRC_ID.Name].ToString();
                         ddlStatus.SelectedValue = dr[TableDefinitions.SchedulerTd._SCH_STATUS.Name].ToString();
                         txtTime.Text = Convert.ToDateTime(dr[TableDefinitions.SchedulerTd._SCH_SCHEDULETIME.Name]).ToString("HH:mm");
-                        txtSync.Text = Convert.ToChar(dr[TableDefinitions.SchedulerTd._SCH_SYNCSTATUS.Name]).GetDescription<TableDefinitions.SchedulerTd.SyncStatus>();
+                        txtSync.Text = Enumeration.GetDescription((TableDefinitions.SchedulerTd.SyncStatus)Convert.ToChar(dr[TableDefinitions.SchedulerTd._SCH_SYNCSTATUS.Name]));
 
                         switch (Convert.ToInt32(dr[TableDefinitions.SchedulerTd._SCHT_ID.Name]))
                         {

@@ -1,3 +1,4 @@
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
     using System;
     using System.Data;
@@ -13,6 +14,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
     using System.Web.Profile;
     using CYREVIA.Mercury.DataObjects;
     using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
+    using Applications = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.Applications;
 
     /// <summary>Página que realiza el registro de las Aplicaciones.</summary>
     public class frmApplicationsForm : BaseSeltefenPage {

@@ -8,10 +8,10 @@ using System.Web.UI.WebControls;
 using System.Data;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.LocalClass;
-using CYREVIA.Mercury.Framework.Www.LocalClass;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
     public class frmApplicationsList : BaseSeltefenPage, IRequiresSessionState, IPaging

@@ -12,6 +12,8 @@ using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.GarvaRo;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -54,7 +56,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // chama o método base para o Buttons e Título da Página do SELTEFEN
                 base.LoadHeader();
 
-                BaseSeltefenMaster seltefen = this.MasterPage;
+                BaseSeltefenMaster seltefen = (BaseSeltefenMaster)this.MasterPage;
 
                 seltefen.AddJavaScriptBodyOnLoad(@"PageIni();");
 
@@ -65,7 +67,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (byte)TypeMsg.ERROR);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -117,7 +119,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(opRes.GetErrorMessages(), (byte)(TypeMsg.ERROR));
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(opRes.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -10,6 +10,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -318,7 +319,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception error)
             {
-                ((BaseMaster) this.MasterPage).JavaScriptAlert(error.Message, AlertType.Error);
+                ((BaseMaster) this.MasterPage).JavaScriptAlert(error.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -398,7 +399,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster) this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(ObjOperationResult), AlertType.Error);
+                ((BaseMaster) this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(ObjOperationResult), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

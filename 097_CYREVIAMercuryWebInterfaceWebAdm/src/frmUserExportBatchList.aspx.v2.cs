@@ -10,6 +10,7 @@ using System.Configuration;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using System.Data;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -66,7 +67,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception error)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(error.Message, AlertType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(error.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -110,7 +111,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(ObjOperationResult), AlertType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(ObjOperationResult), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

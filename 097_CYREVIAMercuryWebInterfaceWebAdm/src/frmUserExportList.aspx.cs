@@ -15,6 +15,8 @@ using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.GarvaRo;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using QueryDictionaries = CYREVIA.Mercury.DataObjects.QueryDictionaries;
 
 /// <summary>
 /// Lista de arquivos com os dados importados do usuário na pagina

@@ -10,7 +10,7 @@ using System.Web.UI.HtmlControls;
 using System.Text;
 
 using CYREVIA.Mercury.DataObjects;
-using WebInterface = CYREVIA.Mercury.WebInterface.WebAdminExternalInterface;
+using WebAdminInterface = CYREVIA.Mercury.WebInterface.WebAdminExternalInterface;
 
 public partial class Controls_uc_Search : System.Web.UI.UserControl
 {
@@ -324,8 +324,8 @@ public partial class Controls_uc_Search : System.Web.UI.UserControl
                                                                string.Empty,
                                                                string.Empty,
                                                                1,
-                                                               Convert.ToInt32(WebInterface.Www.LocalInstance.ValidatedSettings.PageSize),
-                                                               WebInterface.Www.LocalInstance.ConnectionInfo
+                                                               Convert.ToInt32(WebAdminInterface.Www.LocalInstance.ValidatedSettings.PageSize),
+                                                               WebAdminInterface.Www.LocalInstance.ConnectionInfo
                                                             );
 
             if (lResult.IsValid)
@@ -407,8 +407,8 @@ public partial class Controls_uc_Search : System.Web.UI.UserControl
                                                                   string.Empty,
                                                                   string.Empty,
                                                                   1,
-                                                                  Convert.ToInt32(WebInterface.Www.LocalInstance.ValidatedSettings.PageSize),
-                                                                  WebInterface.Www.LocalInstance.ConnectionInfo
+                                                                  Convert.ToInt32(WebAdminInterface.Www.LocalInstance.ValidatedSettings.PageSize),
+                                                                  WebAdminInterface.Www.LocalInstance.ConnectionInfo
                                                                 );
 
         if (lResult.IsValid)

@@ -7,7 +7,6 @@ using System.Data;
 using System.Linq;
 using CYREVIA.Mercury.Library;
 using C = CYREVIA.Mercury.Library.Class;
-using Crypto = CYREVIA.Framework.Encryption.Crypto;
 using DB = CYREVIA.Mercury.DataObjects.Extensions;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -504,7 +503,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
 
                     ((BaseMaster)(this.MasterPage)).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(),
-                            JsAlertType.Success);
+                            BaseMaster.JavaScriptAlertType.Success);
                 }
             }
             else
@@ -589,7 +588,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (result.IsValid)
             {
-                ((BaseMaster)(this.MasterPage)).JavaScriptAlert(result.GetOperationMessages(), JsAlertType.Success);                
+                ((BaseMaster)(this.MasterPage)).JavaScriptAlert(result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);                
 
                 // A successful update returns to the list page; a successful insert stays on the
                 // form and clears it so the next account can be entered.
@@ -642,7 +641,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (operationResult.IsValid)
             {
-                ((BaseMaster)(this.MasterPage)).JavaScriptAlert(operationResult.GetOperationMessages(), JsAlertType.Success);
+                ((BaseMaster)(this.MasterPage)).JavaScriptAlert(operationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
             }
             else
                 ((BaseMaster)(this.MasterPage)).JavaScriptAlert(operationResult.GetErrorMessages());

@@ -13,6 +13,7 @@ using System.Xml.Linq;
 
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.WebSales;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -54,7 +55,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, Extensions.MsgType.Critical);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -316,11 +317,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // and move to the 4-part ID form. A later save then updates those rows instead of
                 // inserting them again.
                 LoadForm();
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), Extensions.MsgType.Warning);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Warning);
             }
             else
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), Extensions.MsgType.Critical);
+                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }

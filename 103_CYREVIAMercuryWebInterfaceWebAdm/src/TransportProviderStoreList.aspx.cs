@@ -91,7 +91,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), TypeAlert.OK);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -117,7 +117,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, TypeAlert.OK);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -205,11 +205,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     // The list is reloaded on the current page before the result alert is shown.
                     Interface_LoadTransportProviderStoreList();
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetOperationMessages(), TypeAlert.STAY_ON_THE_POST);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), TypeAlert.OK);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

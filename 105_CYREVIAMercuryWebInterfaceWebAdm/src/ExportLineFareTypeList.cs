@@ -16,6 +16,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
     
     
     public class ExportLineFareTypeList : BaseSeltefenPage, System.Web.SessionState.IRequiresSessionState, CYREVIA.Framework.DataBase.IPaging {

@@ -11,9 +11,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using System.Web.UI.HtmlControls;
     using System.Web.SessionState;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
-    using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.ClassesSession;
     using CYREVIA.Mercury.DataObjects;
-    using CYREVIA.Mercury.CommonService;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
     /// <summary>
     /// Shows the lines a terminal (query string Value1, with its label in value2) can use and ticks
@@ -93,7 +92,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (System.Exception criticalEx)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(criticalEx.Message, (byte)MsgBoxStyle.OKOnly);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(criticalEx.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -192,7 +191,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (System.Exception criticalEx)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(criticalEx.Message, (byte)MsgBoxStyle.OKOnly);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(criticalEx.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -409,7 +408,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
 
                 if (lMessage.Length > 0)
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lMessage.ToString(), (byte)MsgBoxStyle.OKOnly);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lMessage.ToString(), (byte)BaseMaster.JavaScriptAlertType.Error);
 
                 // The commit happens only if at least one line reached the insert step. Otherwise
                 // the transaction is rolled back and, when no other message was shown, the user is
@@ -419,14 +418,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     hasInclude = false;
                     lTransaction.Commit();
 
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("MessageSaveSucessfully").ToString(), (byte)MsgBoxStyle.Information);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("MessageSaveSucessfully").ToString(), (byte)BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {
                     lTransaction.Rollback();
 
                     if (lMessage.Length == 0)
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("MessageNoLineSelected").ToString(), (byte)MsgBoxStyle.OKOnly);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("MessageNoLineSelected").ToString(), (byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (System.Exception criticalEx)
@@ -436,7 +435,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if(hasInclude)
                     lTransaction.Rollback();
 
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(criticalEx.Message, (byte)MsgBoxStyle.OKOnly);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(criticalEx.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

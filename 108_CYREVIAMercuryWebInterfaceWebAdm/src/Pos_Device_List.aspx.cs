@@ -111,7 +111,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MessageTypes.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -161,7 +161,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageTypes.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -294,12 +294,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // gone when the message shows.
                     this.Interface_LoadPos_DeviceList();
 
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), MessageTypes.Success);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
     
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MessageTypes.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -11,9 +11,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using System.Web.SessionState;
     using System.Configuration.Provider;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
-    using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.ClassesSession;
     using CYREVIA.Mercury.DataObjects;
-    using CYREVIA.Mercury.CommonService;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
     /// <summary>
     /// Lists the parameters of the device whose id is held in Session["SD_ID"], one page at a time,
@@ -86,7 +85,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             else
             {
                 // Apresenta o erro na tela
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOr.GetErrorMessages(), (byte)MsgBoxStyle.OKOnly);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOr.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -111,7 +110,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (System.Exception criticalEx)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(criticalEx.Message, (byte)MsgBoxStyle.OKOnly);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(criticalEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

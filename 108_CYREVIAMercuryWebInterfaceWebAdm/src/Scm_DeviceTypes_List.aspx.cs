@@ -96,7 +96,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MessageTypes.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -120,7 +120,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageTypes.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -215,12 +215,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // row.
                     this.Interface_LoadScmDeviceTypesList();
 
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), MessageTypes.Success);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
     
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MessageTypes.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -12,14 +12,17 @@ using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
 using CYREVIA.Framework;
-using CYREVIA.Framework.Encryption;
 using WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH;
 using System.Data;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataBase.Data;
+using static CYREVIA.Framework.DataBase.Data;
 using System.Text;
 using System.Collections.Concurrent;
 using System.Security.Cryptography;
+using DataObjects = CYREVIA.Mercury.DataObjects.DataObjects;
+using DataObjectsTd = CYREVIA.Mercury.DataObjects.DataObjectsTd;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using CYREVIA.Mercury.Utility;
 
 
 namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH

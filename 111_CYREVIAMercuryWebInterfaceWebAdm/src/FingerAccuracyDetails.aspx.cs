@@ -9,6 +9,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
@@ -391,9 +392,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // Reloads the lists from the database, so the screen shows what was actually
                 // stored.
                 PrepareToUpdate();
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject(oResult.OperationMessages[0]).ToString(), (byte)MessageType.INFORMATION);
+                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject(oResult.OperationMessages[0]).ToString(), (byte)BaseMaster.JavaScriptAlertType.Information);
             }else{
-                ((BaseMaster)MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), (byte)MessageType.ERROR);
+                ((BaseMaster)MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Error);
             } 
         }
 

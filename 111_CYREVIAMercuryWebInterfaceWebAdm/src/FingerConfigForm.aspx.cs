@@ -13,8 +13,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using System.Xml.Serialization;
 
     using CYREVIA.Framework.DataBase;
-    using CYREVIA.Framework.Encryption;
     using CYREVIA.Mercury.DataObjects;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
     using CYREVIA.Mercury.DataObjects.DataObjects.Finger;
     using CYREVIA.Mercury.DataObjects.TableDefinitions;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
@@ -814,7 +814,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 var accuracyFile = ConfigurationSettings.AppSettings["FingerAccuracyOutput"].ToString();
                 if (File.Exists(accuracyFile)) File.Delete(accuracyFile);
 
-                operationResult = FingerAccuracy.GenerateFingerAccuracyXML(accuracyFile, LocalInstance.ConnectionInfo);
+                operationResult = DataObjects.DataObjects.Finger.FingerAccuracy.GenerateFingerAccuracyXML(accuracyFile, LocalInstance.ConnectionInfo);
                 if (operationResult.IsValid)
                 {
                     var fingerAccuracyDoc = new XmlDocument();
@@ -822,7 +822,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     var streamw = new StreamWriter(accuracyFile);
                     // The file holds a single line: the encrypted InnerXml of the generated
                     // accuracy document.
-                    streamw.WriteLine(Crypto.Encrypt(fingerAccuracyDoc.InnerXml));
+                    streamw.WriteLine(CYREVIA.Mercury.Utility.Crypto.Encrypt(fingerAccuracyDoc.InnerXml));
                     streamw.Close();
                     ((BaseMaster) MasterPage).JavaScriptAlert(
                         GetLocalResourceObject("GenerateFingerAccSuccess").ToString(), 1);

@@ -17,13 +17,11 @@ using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls.Grid;
 
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls.Grid;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
 
 public partial class Seltefen_Admin_WSCH_LimitsForm : BaseSeltefenPage, IRequiresSessionState
@@ -164,7 +162,7 @@ public partial class Seltefen_Admin_WSCH_LimitsForm : BaseSeltefenPage, IRequire
 		}
 		catch (Exception ex)
 		{
-			((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, AlertMessageType.Error);
+			((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 		}
 	}
 
@@ -218,7 +216,7 @@ public partial class Seltefen_Admin_WSCH_LimitsForm : BaseSeltefenPage, IRequire
 		}
 		catch (Exception ex)
 		{
-			((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, AlertMessageType.Error);
+			((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 		}
 	}
 		
@@ -256,16 +254,16 @@ public partial class Seltefen_Admin_WSCH_LimitsForm : BaseSeltefenPage, IRequire
 
 			if (outOpResult.IsValid)
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert("Ofício salvo com sucesso", AlertMessageType.Information);
+				((BaseMaster)this.MasterPage).JavaScriptAlert("Ofício salvo com sucesso", BaseMaster.JavaScriptAlertType.Information);
 			}
 			else
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert(outOpResult.GetErrorMessages(), AlertMessageType.Warning);
+				((BaseMaster)this.MasterPage).JavaScriptAlert(outOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
 			}
 		}
 		catch (Exception ex)
 		{
-			((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, AlertMessageType.Error);
+			((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 		}
 	}
 

@@ -9,12 +9,10 @@ using System.Data;
 using System.Web.UI.WebControls.WebParts;
 
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.Reports;
 using CYREVIA.Mercury.DataObjects;
 
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls.Grid;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using System.Web.UI.WebControls.Expressions;
@@ -23,7 +21,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls.Grid;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
 
 public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRequiresSessionState, IPaging
@@ -92,12 +89,12 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 			}
 			else
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert(outOpResult.GetErrorMessages(), AlertMessageType.Warning);
+				((BaseMaster)this.MasterPage).JavaScriptAlert(outOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
 			}
 		}
 		catch(Exception ex)
 		{
-			((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, AlertMessageType.Error);
+			((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 		}
 	}
 	private void Interface_LoadPage()
@@ -153,7 +150,7 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 		}
 		catch (Exception ex)
 		{
-			((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, AlertMessageType.Error);
+			((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 		}
 	}
 	/// <summary>
@@ -240,7 +237,7 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 					outOpResult = RequestForm.UpdateRequestForm(LocalInstance.ConnectionInfo, inDataFields);
 					if (outOpResult.IsValid)
 					{
-						((BaseMaster)this.MasterPage).JavaScriptAlert(@"Ofício Fechado com sucesso!", AlertMessageType.Information);
+						((BaseMaster)this.MasterPage).JavaScriptAlert(@"Ofício Fechado com sucesso!", BaseMaster.JavaScriptAlertType.Information);
 
 						// After a successful update the list reloads at page 1 with the current
 						// filters, so the user leaves the page they were on.
@@ -248,13 +245,13 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 					}
 					else
 					{
-						((BaseMaster)this.MasterPage).JavaScriptAlert(outOpResult.GetErrorMessages(), AlertMessageType.Warning);
+						((BaseMaster)this.MasterPage).JavaScriptAlert(outOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
 					}
 				}
 				catch (Exception errEx)
 				{
 					err = errEx;
-					((BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, AlertMessageType.Error);
+					((BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, BaseMaster.JavaScriptAlertType.Error);
 				}
 			}
 		#endregion
@@ -285,7 +282,7 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 					outOpResult = RequestForm.UpdateRequestForm(LocalInstance.ConnectionInfo, inDataFields);
 					if (outOpResult.IsValid)
 					{
-						((BaseMaster)this.MasterPage).JavaScriptAlert(@"Ofício Inativo com sucesso!", AlertMessageType.Information);
+						((BaseMaster)this.MasterPage).JavaScriptAlert(@"Ofício Inativo com sucesso!", BaseMaster.JavaScriptAlertType.Information);
 
 						Interface_LoadBatchList();
 					}
@@ -293,7 +290,7 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 				catch (Exception errEx)
 				{
 					err = errEx;
-					((BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, AlertMessageType.Error);
+					((BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, BaseMaster.JavaScriptAlertType.Error);
 				}
 			}
 		#endregion
@@ -354,7 +351,7 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 			}
 			catch (Exception ex)
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, AlertMessageType.Error);
+				((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 			}
 		}
 

@@ -5,6 +5,7 @@ using System.Data;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -330,7 +331,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (lObjOpResult.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lObjOpResult.GetOperationMessages(), JsMsgType.Information);
+                ((BaseMaster)MasterPage).JavaScriptAlert(lObjOpResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
 
                 // After an edit the page returns to the list. After an insert the form is cleared
                 // for another entry while the hidden id stays "-1".

@@ -1,3 +1,4 @@
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using System;
@@ -27,7 +28,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             DataFieldCollection lDataFields = new DataFieldCollection();
             // Only periods in status Aberto are offered, so a new or edited entry cannot be moved
             // into a closed period.
-            lDataFields.Add(TableDefinitions.ClrControlTd._CLRC_STATUS, Convert.ToChar(TableDefinitions.ClrControlTd.Status.Aberto));
+            lDataFields.Add(TableDefinitions.ClrControlTd._CLRC_STATUS, Convert.ToChar(TableDefinitions.ClrControlTd.Status.Open));
 
             ddlPeriod.DataSource = (DataTable)ClrControl.LoadComboPeriod(Www.LocalInstance.ConnectionInfo, lDataFields).ReturnObject;
             ddlPeriod.DataBind();
@@ -67,7 +68,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, Enums.MessageStatus.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -151,12 +152,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), Enums.MessageStatus.Success);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), Enums.MessageStatus.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -200,7 +201,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (lResult.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetOperationMessages(lResult), Enums.MessageStatus.Success);
+                ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetOperationMessages(lResult), BaseMaster.JavaScriptAlertType.Success);
 
                 if (lIsUpdate)
                 {
@@ -214,7 +215,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), Enums.MessageStatus.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

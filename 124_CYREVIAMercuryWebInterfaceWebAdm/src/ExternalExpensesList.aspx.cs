@@ -1,3 +1,4 @@
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
@@ -85,7 +86,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), Enums.MessageStatus.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -111,7 +112,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, Enums.MessageStatus.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -169,11 +170,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // Reloads the current page after a delete; the pager is expected to cope if
                     // that page is now empty.
                     Interface_LoadExternalExpensesList();
-                    ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetOperationMessages(lResult), Enums.MessageStatus.Success);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetOperationMessages(lResult), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), Enums.MessageStatus.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -1,5 +1,6 @@
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages 
 {
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
    using System;
    using CYREVIA.Mercury.DataObjects;
    using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
@@ -22,7 +23,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			// The form lists only periods whose status is P. New or edited records can therefore
 			// only be placed in pending periods, unlike the list page, which shows every period
 			// for filtering.
-			lFields.Add(TableDefinitions.ClrControlTd._CLRC_STATUS, Convert.ToChar(TableDefinitions.ClrControlTd.Status.P));
+			lFields.Add(TableDefinitions.ClrControlTd._CLRC_STATUS, Convert.ToChar(TableDefinitions.ClrControlTd.Status.InProcess));
 
             ddlPeriod.DataSource = (System.Data.DataTable) ClrControl.LoadComboPeriod(LocalInstance.ConnectionInfo, lFields).ReturnObject;
             ddlPeriod.DataBind();

@@ -1,5 +1,6 @@
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
    using System;
    using CYREVIA.Mercury.DataObjects;
    using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
@@ -196,7 +197,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // Edit and delete stay enabled only while the record's period status is P; any
                 // other status greys both buttons out and disables them, so records in closed
                 // periods cannot be changed from this list.
-                if (System.Convert.ToChar(rowView[TableDefinitions.ClrControlTd._CLRC_STATUS.Name].ToString()) != (char)TableDefinitions.ClrControlTd.Status.P)
+                if (System.Convert.ToChar(rowView[TableDefinitions.ClrControlTd._CLRC_STATUS.Name].ToString()) != (char)TableDefinitions.ClrControlTd.Status.InProcess)
                 {
                     imbDelete.ImageUrl = "~/Images/icon-delete-disabled.gif";
                     imbDelete.Enabled = false;

@@ -8,8 +8,9 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
-using CYREVIA.Mercury.WebInterface.Definitions;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 
 
 
@@ -40,7 +41,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MessageDefaultHTMLTypes.ALERT_ERROR_TYPE);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -119,7 +120,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     if (objOperationResult.IsValid)
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(objOperationResult.GetOperationMessages(), MessageDefaultHTMLTypes.ALERT_INFORM_TYPE);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(objOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
 
                         // The grid is rebuilt after a successful save so that newly inserted
                         // mappings get their ids into "lsvalue". Without that, a second save would
@@ -127,12 +128,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         FormatForm();
                     }
                     else
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), MessageDefaultHTMLTypes.ALERT_ERROR_TYPE);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MessageDefaultHTMLTypes.ALERT_ERROR_TYPE);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         /// <summary>
@@ -448,11 +449,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
 
                 if (!objOptRes.IsValid)
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(objOptRes.GetErrorMessages(), MessageDefaultHTMLTypes.ALERT_ERROR_TYPE);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(objOptRes.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MessageDefaultHTMLTypes.ALERT_ERROR_TYPE);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion

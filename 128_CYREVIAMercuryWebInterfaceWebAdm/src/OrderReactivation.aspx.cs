@@ -11,6 +11,7 @@ using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using CYREVIA.Framework.DataBase;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 #endregion
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
@@ -87,7 +88,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else 
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("CardNumberRequired").ToString(), JavaScriptMessageType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("CardNumberRequired").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
                 
@@ -118,7 +119,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(oOpResult.GetErrorMessages(), JavaScriptMessageType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(oOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
 
@@ -141,7 +142,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 catch (Exception ex)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, JavaScriptMessageType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }
@@ -203,9 +204,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // listed until the user filters or pages again.
                 OperationResult oOpResult = RechargeOrderMtDo.Reactivate(oDfcOrder, LocalInstance.ConnectionInfo);
                 if (oOpResult.IsValid)
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("OrderReactivatedSuccessfully").ToString(), JavaScriptMessageType.Information);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("OrderReactivatedSuccessfully").ToString(), BaseMaster.JavaScriptAlertType.Information);
                 else
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("OrderReactivationError").ToString(), JavaScriptMessageType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("OrderReactivationError").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     
             }
         }

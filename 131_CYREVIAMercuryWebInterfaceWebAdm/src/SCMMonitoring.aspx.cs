@@ -7,10 +7,10 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Controls;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -178,16 +178,16 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     switch (((TableDefinitions.GenericThresholdTypesTd.ThresholdTypes)pThresholdConfig[TableDefinitions.GenericThresholdConfigTd._GTT_ID.Name].DBToUInt16()))
                     {
-                        case TableDefinitions.GenericThresholdTypesTd.ThresholdTypes.BalanceFlow:
+                        case TableDefinitions.GenericThresholdTypesTd.ThresholdTypes.SAMBalanceFlow:
                             ConfigureSubtitleBalanceFlow(pThresholdConfig, lCultInfo);
                             break;
-                        case TableDefinitions.GenericThresholdTypesTd.ThresholdTypes.M0BalanceControl:
+                        case TableDefinitions.GenericThresholdTypesTd.ThresholdTypes.SAMM0Stock:
                             ConfigureSubtitleM0Balance(pThresholdConfig, lCultInfo);
                             break;
-                        case TableDefinitions.GenericThresholdTypesTd.ThresholdTypes.M1BalanceControl:
+                        case TableDefinitions.GenericThresholdTypesTd.ThresholdTypes.SAMM1Stock:
                             ConfigureSubtitleM1Balance(pThresholdConfig, lCultInfo);
                             break;
-                        case TableDefinitions.GenericThresholdTypesTd.ThresholdTypes.M2BalanceControl:
+                        case TableDefinitions.GenericThresholdTypesTd.ThresholdTypes.SAMM2Stock:
                             ConfigureSubtitleM2Balance(pThresholdConfig, lCultInfo);
                             break;
                         // Threshold types other than the four legends are ignored.

@@ -6,6 +6,8 @@ using System.Text;
 using System.Data;
 using System.Web.UI;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -241,7 +243,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 e.Row.Cells[2].Text = String.Format(lCultInfo, gNumberFormat, lDRV["SAMACC_PHYSICALBALANCE"].DBToDecimal());
                 
                 //Getting the CTC and SAM Credit index critical values
-                if (gCTCValueType == TableDefinitions.GenericThresholdConfigTd.ValueTypes.Absolut)
+                if (gCTCValueType == TableDefinitions.GenericThresholdConfigTd.ValueTypes.Absolute)
                 {
                     // Both comparisons are strict, so a CTC equal to a limit keeps the default
                     // cell style. Critical is tested before warning, so the two limits are
@@ -335,12 +337,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             divBalanceFlowValue.Style.Add("margin-left", lMarginLeft.ToString().Replace(",", ".") + "%");
 
             //Getting the Credit Balance threshold
-            DataRow[] lDR = pDataTables[2].Select(TableDefinitions.GenericThresholdConfigTd._GTT_ID.Name + " = "+ ((int)TableDefinitions.GenericThresholdConfigTd.IDs.Credit_from_SAM) );
+            DataRow[] lDR = pDataTables[2].Select(TableDefinitions.GenericThresholdConfigTd._GTT_ID.Name + " = "+ ((int)TableDefinitions.GenericThresholdTypesTd.ThresholdTypes.SAMBalanceFlow) );
             if (lDR.Length > 0)
             {                
                 // The type column holds a single character, so the enum value is converted to a
                 // char and then to a string before the two are compared.
-                if (lDR[0][TableDefinitions.GenericThresholdConfigTd._GTC_THRESHOLDVALUETYPE.Name].ToString() == Convert.ToChar(TableDefinitions.GenericThresholdConfigTd.ValueTypes.Absolut).ToString())
+                if (lDR[0][TableDefinitions.GenericThresholdConfigTd._GTC_THRESHOLDVALUETYPE.Name].ToString() == Convert.ToChar(TableDefinitions.GenericThresholdConfigTd.ValueTypes.Absolute).ToString())
                 {
                     // The absolute type compares the raw balance, while the other type compares
                     // the computed percentage width. The comparisons use <=, so a value exactly on
@@ -392,10 +394,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             divChipM0Balance.Style.Add("margin-left", lMarginLeft.ToString().Replace(",", ".") + "%");
             
             //Getting the Credit Balance threshold
-            DataRow[] lDR = pDataTables[2].Select(TableDefinitions.GenericThresholdConfigTd._GTT_ID.Name + " = "+ ((int)TableDefinitions.GenericThresholdConfigTd.IDs.Low_balance_M0) );
+            DataRow[] lDR = pDataTables[2].Select(TableDefinitions.GenericThresholdConfigTd._GTT_ID.Name + " = "+ ((int)TableDefinitions.GenericThresholdTypesTd.ThresholdTypes.SAMM0Stock) );
             if (lDR.Length > 0)
             {
-                if (lDR[0][TableDefinitions.GenericThresholdConfigTd._GTC_THRESHOLDVALUETYPE.Name].ToString() == Convert.ToChar(TableDefinitions.GenericThresholdConfigTd.ValueTypes.Absolut).ToString())
+                if (lDR[0][TableDefinitions.GenericThresholdConfigTd._GTC_THRESHOLDVALUETYPE.Name].ToString() == Convert.ToChar(TableDefinitions.GenericThresholdConfigTd.ValueTypes.Absolute).ToString())
                 {
                     if (pDataTables[0].Rows[0]["TOTALBALANCE_M0"].DBToDecimal() <= lDR[0][TableDefinitions.GenericThresholdConfigTd._GTC_CRITICALTHRESHOLDVALUE.Name].DBToDecimal())
                         divChipM0.Attributes.Add("class", "bar bar-danger");
@@ -444,10 +446,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             divChipM1Balance.Style.Add("margin-left", lMarginLeft.ToString().Replace(",", ".") + "%");
             
             //Getting the Credit Balance threshold
-            DataRow[] lDR = pDataTables[2].Select(TableDefinitions.GenericThresholdConfigTd._GTT_ID.Name + " = " + ((int)TableDefinitions.GenericThresholdConfigTd.IDs.Low_balance_M1));
+            DataRow[] lDR = pDataTables[2].Select(TableDefinitions.GenericThresholdConfigTd._GTT_ID.Name + " = " + ((int)TableDefinitions.GenericThresholdTypesTd.ThresholdTypes.SAMM1Stock));
             if (lDR.Length > 0)
             {
-                if (lDR[0][TableDefinitions.GenericThresholdConfigTd._GTC_THRESHOLDVALUETYPE.Name].ToString() == Convert.ToChar(TableDefinitions.GenericThresholdConfigTd.ValueTypes.Absolut).ToString())
+                if (lDR[0][TableDefinitions.GenericThresholdConfigTd._GTC_THRESHOLDVALUETYPE.Name].ToString() == Convert.ToChar(TableDefinitions.GenericThresholdConfigTd.ValueTypes.Absolute).ToString())
                 {
                     if (pDataTables[0].Rows[0]["TOTALBALANCE_M1"].DBToDecimal() <= lDR[0][TableDefinitions.GenericThresholdConfigTd._GTC_CRITICALTHRESHOLDVALUE.Name].DBToDecimal())
                         divChipM1.Attributes.Add("class", "bar bar-danger");
@@ -496,10 +498,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             divChipM2Balance.Style.Add("margin-left", lMarginLeft.ToString().Replace(",", ".") + "%");
             
             //Getting the Credit Balance threshold
-            DataRow[] lDR = pDataTables[2].Select(TableDefinitions.GenericThresholdConfigTd._GTT_ID.Name + " = " + ((int)TableDefinitions.GenericThresholdConfigTd.IDs.Low_balance_M2));
+            DataRow[] lDR = pDataTables[2].Select(TableDefinitions.GenericThresholdConfigTd._GTT_ID.Name + " = " + ((int)TableDefinitions.GenericThresholdTypesTd.ThresholdTypes.SAMM2Stock));
             if (lDR.Length > 0)
             {
-                if (lDR[0][TableDefinitions.GenericThresholdConfigTd._GTC_THRESHOLDVALUETYPE.Name].ToString() == Convert.ToChar(TableDefinitions.GenericThresholdConfigTd.ValueTypes.Absolut).ToString())
+                if (lDR[0][TableDefinitions.GenericThresholdConfigTd._GTC_THRESHOLDVALUETYPE.Name].ToString() == Convert.ToChar(TableDefinitions.GenericThresholdConfigTd.ValueTypes.Absolute).ToString())
                 {
                     if (pDataTables[0].Rows[0]["TOTALBALANCE_M2"].DBToDecimal() <= lDR[0][TableDefinitions.GenericThresholdConfigTd._GTC_CRITICALTHRESHOLDVALUE.Name].DBToDecimal())
                         divChipM2.Attributes.Add("class", "bar bar-danger");
@@ -534,7 +536,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// </summary>
         decimal gCTCWarningValue = 0;
         decimal gCTCCriticalValue = 0;
-        TableDefinitions.GenericThresholdConfigTd.ValueTypes gCTCValueType = TableDefinitions.GenericThresholdConfigTd.ValueTypes.Absolut;
+        TableDefinitions.GenericThresholdConfigTd.ValueTypes gCTCValueType = TableDefinitions.GenericThresholdConfigTd.ValueTypes.Absolute;
         
         /// <summary>
         /// Builds the CTC legend texts and stores the CTC_SAM threshold for the grid colouring.
@@ -542,11 +544,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// </summary>
         private void ConfigureCTCSubtitle(DataTable pDTThresholdConfig)
         {            
-            DataRow[] lDTGenThreshholdConfig = pDTThresholdConfig.Select(TableDefinitions.GenericThresholdConfigTd._GTT_ID.Name + " = " + ((int)TableDefinitions.GenericThresholdConfigTd.IDs.CTC_SAM));
+            DataRow[] lDTGenThreshholdConfig = pDTThresholdConfig.Select(TableDefinitions.GenericThresholdConfigTd._GTT_ID.Name + " = " + ((int)TableDefinitions.GenericThresholdTypesTd.ThresholdTypes.SAMCTC));
             if (lDTGenThreshholdConfig.Length > 0)
             {
                 DataRow lDR = lDTGenThreshholdConfig[0];
-                if (lDR[TableDefinitions.GenericThresholdConfigTd._GTC_THRESHOLDVALUETYPE.Name].ToString() == Convert.ToChar(TableDefinitions.GenericThresholdConfigTd.ValueTypes.Absolut).ToString())
+                if (lDR[TableDefinitions.GenericThresholdConfigTd._GTC_THRESHOLDVALUETYPE.Name].ToString() == Convert.ToChar(TableDefinitions.GenericThresholdConfigTd.ValueTypes.Absolute).ToString())
                 {
                     // The absolute limits are formatted as N0 with the current culture, then
                     // commas are turned into points so the thousands separator always shows as a

@@ -3,6 +3,7 @@ using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using System;
 using System.Data;
 using System.Globalization;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {

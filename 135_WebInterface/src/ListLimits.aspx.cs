@@ -5,6 +5,8 @@ using System;
 using System.Data;
 using System.Web.SessionState;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using DataObjects = CYREVIA.Mercury.DataObjects.DataObjects;
+using DataObjectsTd = CYREVIA.Mercury.DataObjects.DataObjectsTd;
 
 public partial class Seltefen_Admin_WSCH_ListLimits : BaseSeltefenPage, IPaging, IRequiresSessionState
 {
@@ -44,12 +46,12 @@ public partial class Seltefen_Admin_WSCH_ListLimits : BaseSeltefenPage, IPaging,
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(_OperationResult.GetErrorMessages(), MSGTypes.Danger);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(_OperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
         catch (Exception ex)
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MSGTypes.Danger);
+            ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
     #endregion
@@ -86,7 +88,7 @@ public partial class Seltefen_Admin_WSCH_ListLimits : BaseSeltefenPage, IPaging,
         }
         catch (Exception ex)
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MSGTypes.Danger);
+            ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
     #endregion
@@ -148,7 +150,7 @@ public partial class Seltefen_Admin_WSCH_ListLimits : BaseSeltefenPage, IPaging,
 
                 if (_OperationResult.IsValid)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Status alterado com sucesso.", MSGTypes.Danger);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Status alterado com sucesso.", BaseMaster.JavaScriptAlertType.Error);
                     // The list is reloaded only on success, and always from page 1, so the user
                     // loses the current page after a status change.
                     Interface_LoadBatchList();
@@ -156,7 +158,7 @@ public partial class Seltefen_Admin_WSCH_ListLimits : BaseSeltefenPage, IPaging,
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MSGTypes.Danger);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -179,13 +181,13 @@ public partial class Seltefen_Admin_WSCH_ListLimits : BaseSeltefenPage, IPaging,
 
                 if (_OperationResult.IsValid)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Status alterado com sucesso.", MSGTypes.Danger);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Status alterado com sucesso.", BaseMaster.JavaScriptAlertType.Error);
                     Interface_LoadBatchList();
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MSGTypes.Danger);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
     }
@@ -234,7 +236,7 @@ public partial class Seltefen_Admin_WSCH_ListLimits : BaseSeltefenPage, IPaging,
         }
         catch (Exception ex)
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MSGTypes.Danger);
+            ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
     #endregion

@@ -3,6 +3,7 @@ using System.Data;
 using System.Configuration;
 using System.Web.UI.WebControls;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.Utility;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Framework.DataBase;
@@ -292,14 +293,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptMessageTypes.Alert);
+                            MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Information);
                         }
                     }
                     
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptMessageTypes.Alert);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             else
@@ -414,7 +415,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptMessageTypes.Alert);
+                    MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                     // The second child result of the insert carries the new device code; it
                     // becomes the edit key so PrepareToUpdate can reload the record and show the
                     // tabs.
@@ -585,13 +586,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     {
                         if (lUpdate)
                         {
-                            MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptMessageTypes.Alert);
+                            MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                             gRowEditId = lRowId;
                             DeviceXReceipt_Interface_LoadPos_DeviceXReceiptList(Wuc_Paginacao.atualpage);
                         }
                         else
                         {
-                            MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptMessageTypes.Alert);
+                            MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                             gRowEditId = lRowId;
                             DeviceXReceipt_Interface_LoadPos_DeviceXReceiptList(Wuc_Paginacao.atualpage);
                         }
@@ -679,7 +680,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert( GetLocalResourceObject("REGISTER_NON_EXISTS").ToString() , BaseMaster.JavaScriptMessageTypes.Alert);
+                    MasterPage.JavaScriptAlert( GetLocalResourceObject("REGISTER_NON_EXISTS").ToString() , BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             else
@@ -817,7 +818,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         
                     if (lResult.IsValid)
                     {
-                        MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptMessageTypes.Alert);
+                        MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                         gRowEditId = lRowId;
                         DeviceXPaymentModes_Interface_LoadPos_DeviceXPaymentModesList();
                     }
@@ -869,7 +870,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     gRowEditId = mRowId;
                     this.DeviceXPaymentModes_Interface_LoadPos_DeviceXPaymentModesList();
 
-                    MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptMessageTypes.Alert);
+                    MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {
@@ -1011,7 +1012,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (lResult.IsValid)
                 {
-                    MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptMessageTypes.Alert);
+                    MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                     gRowEditId = mRowId;
                     this.DeviceXConditions_Interface_LoadPos_DeviceXDeviceConditionsList();
                 }
@@ -1121,7 +1122,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (lResult.IsValid)
                 {
-                    MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptMessageTypes.Alert);
+                    MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                     gRowEditId = mRowId;
                     this.DeviceXConditions_Interface_LoadPos_DeviceXDeviceConditionsList();
                 }
@@ -1177,7 +1178,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     gRowEditId = txtID.Text.Trim().DBToDecimal();
                     this.DeviceXTranspProvider_Interface_LoadPos_TransportProviderList();
-                    MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptMessageTypes.Alert);
+                    MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {
@@ -1295,7 +1296,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     if (lResult.IsValid)
                     {
-                        MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptMessageTypes.Alert);
+                        MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                         gRowEditId = mScmDeviceID;
                         this.DeviceXTranspProvider_Interface_LoadPos_TransportProviderList();
                     }
@@ -1472,7 +1473,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (lResult.IsValid)
             {
                     
-                MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptMessageTypes.Alert);
+                MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 gRowEditId = txtID.Text.Trim().DBToDecimal();
                 this.DeviceXParameters_Forms_Interface_LoadPos_DeviceParametersList();
                 pnlDeviceXParameters_Forms.Visible = true;
@@ -1563,7 +1564,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptMessageTypes.Alert);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             else
@@ -1660,7 +1661,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             if (this.DevXLineInterfaceInclude_PosDevicexLineDetails())
             {
-                this.MasterPage.JavaScriptAlert(this.GetLocalResourceObject("InsertSucessfuly").ToString(), BaseMaster.JavaScriptMessageTypes.Alert);
+                this.MasterPage.JavaScriptAlert(this.GetLocalResourceObject("InsertSucessfuly").ToString(), BaseMaster.JavaScriptAlertType.Information);
                 // The grid goes back to page 1 after an insert, whether it succeeded or not.
                 this.DevXLinePopulate_grdLine(1);
             }

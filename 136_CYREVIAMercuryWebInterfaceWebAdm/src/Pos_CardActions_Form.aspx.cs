@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
     public partial class Pos_CardActions_Form : BaseSeltefenPage
@@ -42,7 +43,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception Err)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(Err.Message, MessageIcon.E);
+                ((BaseMaster)MasterPage).JavaScriptAlert(Err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -62,7 +63,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception Err)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(Err.Message, MessageIcon.E);
+                ((BaseMaster)MasterPage).JavaScriptAlert(Err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -89,7 +90,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageIcon.E);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -168,12 +169,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MessageIcon.S);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MessageIcon.E);
+                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -197,7 +198,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("Required_PCA_DESC").ToString(), MessageIcon.E);
+                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("Required_PCA_DESC").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
             mFieldCollectionSave.Add(TableDefinitions.PosCardActionsTd._PCA_REGDATE, DateTime.Now.DBToDateTime());
             mFieldCollectionSave.Add(TableDefinitions.PosCardActionsTd._PCA_REGUSER, SessionUser.Name.DBToString());
@@ -224,7 +225,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("Required_APP_ID").ToString(), MessageIcon.E);
+                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("Required_APP_ID").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
             // Multiplo vinculo de produto - ação de cartão.
@@ -241,7 +242,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("Required_PP_CODE").ToString(), MessageIcon.E);
+                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("Required_PP_CODE").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
             // A value above 0 means update, 0 means insert. Both paths need one application, one
@@ -262,7 +263,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MessageIcon.E);
+                            ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                         }
                     }                   
                 }
@@ -276,7 +277,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         operationResult = DataObjects.PosCardActions.Insert(LocalInstance.ConnectionInfo, mFieldCollectionSave, mFieldCollectionPosApplications, mFieldCollectionPosProducts);
                         if (operationResult.IsValid == true)
                         {                            
-                            ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), MessageIcon.S);
+                            ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                             // The new key is read from the first child result's return object.
                             // Storing it in the hidden field and reloading turns the form into
                             // edit mode, so the next save updates the record.
@@ -286,7 +287,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MessageIcon.E);
+                            ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                         }
                     }                    
                 }

@@ -5,9 +5,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.WebAdminExternalInterface;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages

@@ -10,12 +10,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
 
-    using CYREVIA.Mercury.DataObjects.WebPOSSys;
     using CYREVIA.Mercury.DataObjects;
     using CYREVIA.Framework.DataBase;
-    using CYREVIA.Mercury.DataObjects.WebAutonomous;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
-    using DataObjects.WebPOSSys;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
     /// <summary>
     /// Insert/edit form for a product condition. Products move between the available list
@@ -88,7 +86,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception lException)
             {
-                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, BaseMaster.JavaScriptAlertType.Error);
+                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -177,10 +175,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     pnlProducts.Visible = true;
                 }
                 else
-                    (((BaseMaster)MasterPage)).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
+                    (((BaseMaster)MasterPage)).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
             }
             else
-                (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), BaseMaster.JavaScriptAlertType.Error);
+                (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), MasterPages.BaseMaster.JavaScriptAlertType.Error);
         }
 
         private void Interface_SaveRegister()
@@ -227,7 +225,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 if (!lbEdit)
                 {
-                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetOperationMessages(lrOpResult), BaseMaster.JavaScriptAlertType.Success);
+                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetOperationMessages(lrOpResult), MasterPages.BaseMaster.JavaScriptAlertType.Success);
 
                     // The new id is taken from the first child result of the insert. The form then
                     // moves to edit mode on the same page instead of redirecting, so products can
@@ -243,7 +241,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), BaseMaster.JavaScriptAlertType.Error);
+                (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -332,7 +330,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception lException)
             {
-                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, BaseMaster.JavaScriptAlertType.Error);
+                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -353,7 +351,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception lException)
             {
-                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, BaseMaster.JavaScriptAlertType.Error);
+                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -8,12 +8,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
 
-    using CYREVIA.Mercury.DataObjects.WebPOSSys;
     using CYREVIA.Mercury.DataObjects;
     using CYREVIA.Framework.DataBase;
-    using CYREVIA.Mercury.DataObjects.WebAutonomous;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
     /// <summary>
     /// Lists product conditions filtered by code and description, a page at a time, with edit and
@@ -93,7 +92,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 Wuc_Paginacao1.Paging(ldtPos_ProductsConditions.paging);
             }
             else
-                (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), BaseMaster.JavaScriptAlertType.Error);
+                (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), MasterPages.BaseMaster.JavaScriptAlertType.Error);
         }
 
         private void Interface_LoadPage()
@@ -114,7 +113,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception lException)
             {
-                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, BaseMaster.JavaScriptAlertType.Error);
+                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -186,10 +185,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // After a delete the grid goes back to page 1 with the current filter.
                     Interface_LoadPos_ProductsConditionsList();
 
-                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetOperationMessages(lrOpResult), BaseMaster.JavaScriptAlertType.Success);
+                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetOperationMessages(lrOpResult), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
-                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), BaseMaster.JavaScriptAlertType.Error);
+                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -68,7 +68,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), CYREVIA.Mercury.DataObjects.MsgBoxIcons.Error);
+                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -90,7 +90,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			}
 			catch (Exception ex)
 			{
-				((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Mercury.DataObjects.MsgBoxIcons.Error);
+				((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
 			}
 		}
 
@@ -174,11 +174,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     // After a delete, the list reloads on page 1 with the current filters.
                     Interface_LoadPos_ProductsList();
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lResult.GetOperationMessages(), CYREVIA.Mercury.DataObjects.MsgBoxIcons.Info);
+                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), CYREVIA.Mercury.DataObjects.MsgBoxIcons.Error);
+                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }

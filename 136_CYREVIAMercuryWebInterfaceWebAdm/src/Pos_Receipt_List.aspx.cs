@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
 using System.Web.UI.WebControls;
@@ -61,7 +62,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MessageIcon.E);
+                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -81,7 +82,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MessageIcon.E);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -144,11 +145,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // After a delete the list reloads from page 1, not from the page the user was
                     // on.
                     this.Interface_LoadPos_ReceiptList();
-                    ((BaseMaster)MasterPage).JavaScriptAlert(mOperationResult.GetOperationMessages(), MessageIcon.S);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(mOperationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(mOperationResult.GetErrorMessages(), MessageIcon.E);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(mOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Configuration;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using System.Web.UI.WebControls;
 
@@ -72,7 +73,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert("Selecione pelo menos um item", MessageIcon.E);
+                ((BaseMaster)MasterPage).JavaScriptAlert("Selecione pelo menos um item", BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -104,7 +105,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception Err)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(Err.Message, MessageIcon.E);
+                ((BaseMaster)MasterPage).JavaScriptAlert(Err.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

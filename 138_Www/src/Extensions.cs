@@ -29,6 +29,14 @@ public static class Extensions
     /// Error messages of the result and its children: the error texts, parameterised errors filled in, the
     /// message keys of invalid fields and the exception's message.
     /// </summary>
+    /// <summary>
+    /// The values one after the other, pSeparator between two of them.
+    /// </summary>
+    public static string Join(this IEnumerable<string> pValues, char pSeparator)
+    {
+        return string.Join(pSeparator.ToString(), pValues);
+    }
+
     public static string[] GetErrorMessages(this OperationResult pOperationResult)
     {
         List<string> lMessages = new List<string>();

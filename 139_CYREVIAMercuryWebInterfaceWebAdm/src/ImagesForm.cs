@@ -13,6 +13,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
     using CYREVIA.Mercury.DataObjects;
     using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
     public class ImagesForm : BaseSeltefenPage, System.Web.SessionState.IRequiresSessionState {
 
@@ -109,10 +110,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     ddlImageType.DataSource = (DataTable)lSourceValueType.ReturnObject;
                     ddlImageType.DataBind();
                 } else {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lSourceValueType.GetErrorMessages(), (byte)0);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lSourceValueType.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             } catch (Exception ex) {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (byte)0);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -129,7 +130,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 if (!Page.IsPostBack) LoadEditMode();
                 SetPageH3();
             } catch (Exception ex) {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (byte)0);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -227,11 +228,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
 
                         ddlImageType.Focus();
                     } else {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), (byte)0);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
 
                 } else {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(loOperationResult.GetErrorMessages(), (byte)0);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(loOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }
@@ -268,7 +269,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
             lOperationResult = ImagesMT.SaveRegister(LocalInstance.ConnectionInfo, lParameters);
 
             if (lOperationResult.IsValid) {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), (byte)1);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 if (lInsertFlag) {
                     var vURL = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/Images/ImagesList.aspx";
                     Response.Redirect(vURL);
@@ -280,7 +281,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     PrepareToUpdate(true);
                 }
             } else {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), (byte)0);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -345,7 +346,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
             lOperationResult = ImagesDT.SaveRegister(LocalInstance.ConnectionInfo, lParameters);
 
             if (lOperationResult.IsValid) {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), (byte)1);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 Interface_LoadImages();
 
                 // The inputs are cleared only on success, so a failed save leaves the order and
@@ -353,7 +354,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 txtImageOrder.Text = string.Empty;
                 hidImageFilePath.Value = string.Empty;
             } else {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), (byte)0);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -372,7 +373,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 grdImages.DataSource = (DataTable)lOperationResult.ReturnObject;
                 grdImages.DataBind();
             } else {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), (byte)0);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -442,9 +443,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
 
                 if (lOperationResult.IsValid) {
                     Interface_LoadImages();
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), (byte)1);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 } else {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), (byte)0);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -10,6 +10,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using CYREVIA.Mercury.DataObjects.TableDefinitions;
     using CYREVIA.Framework.DataBase;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+    using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 
     public partial class DeviceFirmwareVersionForm : BaseSeltefenPage
     {
@@ -233,7 +235,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), JSMessageIcon.Information);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             else
@@ -288,7 +290,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (result.IsValid)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetOperationMessages(), JSMessageIcon.Information);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 // After an update the form reloads the saved row. After an insert it is cleared
                 // for the next entry, and the new row's id is never read back.
                 if (Inserted)

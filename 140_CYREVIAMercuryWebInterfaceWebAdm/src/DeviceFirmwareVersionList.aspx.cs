@@ -10,6 +10,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using CYREVIA.Mercury.DataObjects.TableDefinitions;
     using System.Data;
     using System.Collections.Generic;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+    using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 
     public partial class DeviceFirmwareVersionList : BaseSeltefenPage, IPaging
     {

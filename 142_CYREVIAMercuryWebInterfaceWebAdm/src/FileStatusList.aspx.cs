@@ -8,6 +8,8 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury;
 using CYREVIA.Mercury.DataObjects;
 using System.Text;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -83,7 +85,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             ddlTransportProvider.DataValueField = TableDefinitions.TransportProvidersTd._TP_ID.Name;
             ddlTransportProvider.Items.Add(new ListItem(GetLocalResourceObject("SelectItemDropDownList").ToString(), "-1"));
             DataTable LteDataTable;
-            LteDataTable = TransportProviders.LoadCombo(LocalInstance.ConnectionInfo, TableDefinitions.TransportProvidersTd._TP_NAMEONCARD).ReturnObject;
+            LteDataTable = (DataTable)TransportProviders.LoadCombo(LocalInstance.ConnectionInfo, TableDefinitions.TransportProvidersTd._TP_NAMEONCARD).ReturnObject;
             ddlTransportProvider.DataSource = LteDataTable;
             ddlTransportProvider.DataBind();
         }
@@ -220,7 +222,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 }
                 else
-                    base.MasterPage.JavaScriptAlert(lResult.GetErrorMessages(),MessageType.Critical);
+                    base.MasterPage.JavaScriptAlert(lResult.GetErrorMessages(),MasterPages.BaseMaster.JavaScriptAlertType.Error);
 
             }
             else
@@ -336,7 +338,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception Ex)
             {
-                base.MasterPage.JavaScriptAlert(Ex.Message,MessageType.Critical);
+                base.MasterPage.JavaScriptAlert(Ex.Message,MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }

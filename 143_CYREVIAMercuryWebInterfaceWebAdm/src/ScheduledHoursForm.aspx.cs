@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -73,7 +74,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					}
 					catch(Exception err)
 					{
-						this.MasterPage.JavaScriptAlert(err.Message, MessageIcon.Error);
+						this.MasterPage.JavaScriptAlert(err.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
 					}
 				}
 
@@ -143,12 +144,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 						}
 						else
 						{
-							this.MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MessageIcon.Warning);
+							this.MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Warning);
 						}
 					}
 					else
 					{
-						this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), MessageIcon.Error);
+						this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
 					}
 				}
 
@@ -173,7 +174,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					}
 					else
 					{
-						this.MasterPage.JavaScriptAlert(GetLocalResourceObject("InvalidScheduledGroup").ToString(), MessageIcon.Error);
+						this.MasterPage.JavaScriptAlert(GetLocalResourceObject("InvalidScheduledGroup").ToString(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
 						return;
 					}
 
@@ -190,12 +191,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					{
 						// Response.Redirect ends the response, so the success alert is not seen on
 						// this page.
-						this.MasterPage.JavaScriptAlert(opResult.GetOperationMessages(), MessageIcon.Success);
+						this.MasterPage.JavaScriptAlert(opResult.GetOperationMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
 						Response.Redirect("../Scheduled/ScheduledHoursList.aspx");
 					}
 					else
 					{
-						this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), MessageIcon.Error);
+						this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
 					}
 				}
 			#endregion

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 
 
@@ -92,7 +93,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					}
 					catch(Exception err)
 					{
-						this.MasterPage.JavaScriptAlert(err.Message, MessageIcon.Error);
+						this.MasterPage.JavaScriptAlert(err.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
 					}
 				}
 				#endregion
@@ -126,7 +127,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					}
 					catch (Exception err)
 					{
-						this.MasterPage.JavaScriptAlert(err.Message, MessageIcon.Error);
+						this.MasterPage.JavaScriptAlert(err.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
 					}
 				}
 
@@ -157,12 +158,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 						}
 						else
 						{
-							this.MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MessageIcon.Warning);
+							this.MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Warning);
 						}
 					}
 					else
 					{
-						this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), MessageIcon.Error);
+						this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
 					}
 				}
 
@@ -191,7 +192,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					}
 					catch (Exception err)
 					{
-						this.MasterPage.JavaScriptAlert(err.Message, MessageIcon.Error);
+						this.MasterPage.JavaScriptAlert(err.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
 					}
 				}
 
@@ -271,16 +272,16 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 							if (opRes.IsValid)
 								Response.Redirect("ScheduledHoursList.aspx?RowEditId=" + this.hidRowEditId.Value);
 							else
-								this.MasterPage.JavaScriptAlert(opRes.GetErrorMessages(), MessageIcon.Error);
+								this.MasterPage.JavaScriptAlert(opRes.GetErrorMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
 						}
 						else
 						{
-							this.MasterPage.JavaScriptAlert(GetLocalResourceObject("MaxQuantityExceeded").ToString(), MessageIcon.Error);
+							this.MasterPage.JavaScriptAlert(GetLocalResourceObject("MaxQuantityExceeded").ToString(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
 						}
 					}
 					catch (Exception err)
 					{
-							this.MasterPage.JavaScriptAlert(err.Message, MessageIcon.Error);
+							this.MasterPage.JavaScriptAlert(err.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
 					}
 				}
 				protected void btnBack_Click(object source, System.EventArgs e)

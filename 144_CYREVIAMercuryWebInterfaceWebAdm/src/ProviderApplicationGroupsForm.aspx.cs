@@ -8,8 +8,6 @@ using System.Web.UI.HtmlControls;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Auxiliar;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.HelperClasses;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using System.Data;
 
@@ -94,14 +92,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.txtPAGAPP_PRIORITYORDER.Text = string.Empty;
                 this.btnAPP.Text = GetLocalResourceObject("btnSaveApp.Insert.Text").ToString();
 
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetOperationMessages(), EnumMessageType.Success);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
 
                 this.pnlInsertApp.Visible = true;
                 if (!isSuccessfull)
                     gAppCod = ((OperationResult)olrResult.ReturnObject).ReturnObject;
             }
             else
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), EnumMessageType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
          
         }
 
@@ -122,7 +120,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             olrResult = ProviderApplicationGroup.SaveGroup(LocalInstance.ConnectionInfo, dicFieldCollection);
             if (olrResult.IsValid)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetOperationMessages(), EnumMessageType.Success);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
 
                 if (!gIsUpdateMode)
                 {
@@ -133,7 +131,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.PrepareToUpdate();
             }
             else
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), EnumMessageType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
         }
 
         private bool ValidaInsertApp()
@@ -147,7 +145,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     if (dr["APP_ID"].ToString() == this.ddlAPP_DESCSHORT.SelectedValue)
                     {
                         verify = false;
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("APP_EXISTS").ToString(), EnumMessageType.Success);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("APP_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
 
                         break;
                     }
@@ -155,7 +153,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         if (dr["PAGAPP_PRIORITYORDER"].ToString() == this.txtPAGAPP_PRIORITYORDER.Text)
                         {
                             verify = false;
-                            ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("PRIORITY_EXISTS").ToString(), EnumMessageType.Success);
+                            ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("PRIORITY_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
 
                             break;
                         }
@@ -179,7 +177,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.grdProviderAppGroup.DataBind();
             }
             else
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), EnumMessageType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
         }
 
         private void LoadComboApplication()
@@ -198,7 +196,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.ddlAPP_DESCSHORT.DataBind();
             }
             else
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), EnumMessageType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
         }
 
         private void LoadComboStatus()
@@ -260,7 +258,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             catch (Exception)
             {
                 this.txtPAGAPP_PRIORITYORDER.Text = string.Empty;
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("Required_PAGAPP_PRIORITYORDER_VALIDATE").ToString(), EnumMessageType.Error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("Required_PAGAPP_PRIORITYORDER_VALIDATE").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 return false;
             }
         }
@@ -332,11 +330,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     olrResult = ProviderApplicationGroup.SaveApp(LocalInstance.ConnectionInfo, dicFieldCollection);
                     if (olrResult.IsValid)
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("INACTIVE_SUCCESFULLY").ToString(), EnumMessageType.Success);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("INACTIVE_SUCCESFULLY").ToString(), BaseMaster.JavaScriptAlertType.Success);
                         this.PopulateGrid();
                     }
                     else
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), EnumMessageType.Error);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 
                     break;
                 default:

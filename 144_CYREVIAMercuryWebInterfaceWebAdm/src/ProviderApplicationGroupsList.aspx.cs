@@ -11,7 +11,6 @@ using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.HelperClasses;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -132,11 +131,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     this.Wuc_Paginacao1.Visible = objData.dataTable.Rows.Count > 0;
                 }
                 else
-                    ((BaseMaster)MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), EnumMessageType.Error);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, EnumMessageType.Error);
+                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

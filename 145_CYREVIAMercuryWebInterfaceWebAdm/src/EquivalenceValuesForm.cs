@@ -176,7 +176,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), eJavaScriptAlert.JavaScriptAlert);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             else
@@ -231,7 +231,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (result.IsValid)
             {
-                MasterPage.JavaScriptAlert(result.GetOperationMessages(), eJavaScriptAlert.JavaScriptAlert);
+                MasterPage.JavaScriptAlert(result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 if (isupdating)
                 {
                     // gRowEditId is not kept across postbacks, so it is reloaded from the hidden

@@ -177,7 +177,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 // Any error during load becomes a client alert, so the page still renders even
                 // when a lookup fails.
-                this.MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.DataObjects.Constants.AlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         /// <summary>

@@ -10,6 +10,7 @@ using System.Linq.Expressions;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using System.Data;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {

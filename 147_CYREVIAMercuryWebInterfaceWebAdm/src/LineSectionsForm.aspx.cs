@@ -7,6 +7,9 @@ using System.Data;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
+using QueryDictionaries = CYREVIA.Mercury.DataObjects.QueryDictionaries;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -156,7 +159,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MsgType.Info);
+                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             else
@@ -222,7 +225,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 gRowEditLdId = hidRowEditLdId.Value.DBToDecimal();
                 gRowEditLsId = hidRowEditLsId.Value.DBToDecimal();
 
-                ((BaseMaster)MasterPage).JavaScriptAlert(loLineSections.GetOperationMessages(), MsgType.Info);
+                ((BaseMaster)MasterPage).JavaScriptAlert(loLineSections.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
 
                 this.PrepareToUpdate();
             }
@@ -251,7 +254,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (loOr.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetOperationMessages(), MsgType.Info);
+                ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 HiddenValPointId.Value = loOr.ReturnObject.ToString();
                 // A newly saved point can receive devices immediately, and its next device
                 // position is shown.
@@ -315,7 +318,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (loOr.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetOperationMessages(), MsgType.Info);
+                ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 btnSavePointInfra.Enabled = true;
                 // Clearing the device id puts the form back into insert mode, matching the button
                 // text set below.
@@ -568,7 +571,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // inside the loop.
             if (loOr.IsValid) 
             { 
-                ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetOperationMessages(), MsgType.Info);
+                ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 this.Interface_ClearFilter();
             }
         }
@@ -689,7 +692,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     {
                         LoadPointInfraGrid();
                         LoadValPointRepeater();
-                        ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetOperationMessages(), MsgType.Info);
+                        ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                     }
                     else ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetErrorMessages());
                 }

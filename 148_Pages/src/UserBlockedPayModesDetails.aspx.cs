@@ -6,13 +6,12 @@ using System.Web.UI.HtmlControls;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.ModalPages;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.FwFunctions;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 public partial class UserBlockedPayModesDetails : BaseSeltefenPage, IPaging
 {
@@ -77,7 +76,7 @@ public partial class UserBlockedPayModesDetails : BaseSeltefenPage, IPaging
         }
         else
         {
-            MasterPage.JavaScriptAlert(vOperationResult.GetErrorMessages(), MessageType.Notific);
+            MasterPage.JavaScriptAlert(vOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Information);
         }        
         
 
@@ -110,7 +109,7 @@ public partial class UserBlockedPayModesDetails : BaseSeltefenPage, IPaging
         }
         catch (Exception ex)
         {
-            MasterPage.JavaScriptAlert(ex.Message, MessageType.Notific);
+            MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Information);
         }
     }
     #endregion

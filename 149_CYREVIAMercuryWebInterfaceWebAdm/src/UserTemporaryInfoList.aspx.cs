@@ -12,6 +12,7 @@ using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages{
 	public partial class UserTemporaryInfoList : BaseSeltefenPage, System.Web.SessionState.IRequiresSessionState , CYREVIA.Framework.DataBase.IPaging{

@@ -7,6 +7,8 @@ using System.Web.UI.WebControls;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using System.Web.SessionState;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -206,7 +208,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (lResult.IsValid)
             {
-                MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), AlertType.Information);
+                MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
             }
             else
             {
@@ -265,7 +267,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             OperationResult lResult = WebAdminExternalInterfaces.EodVersionInfo.UpdateProcessingFlag(LocalInstance.ConnectionInfo, lParameters);
             if (lResult.IsValid)
             {
-                MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), AlertType.Information);
+                MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
             }
             else
             {

@@ -1,3 +1,5 @@
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
  using System;
  using System.Data;
  using System.Web;
@@ -9,7 +11,6 @@
  using CYREVIA.Mercury.DataObjects;
  using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
  using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
- using CYREVIA.Mercury.Components;
 
  namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
  {
@@ -120,7 +121,7 @@
              }
              catch (Exception exception)
              {
-                 MasterPage.JavaScriptAlert(exception.Message, AlertType.Error);
+                 MasterPage.JavaScriptAlert(exception.Message, BaseMaster.JavaScriptAlertType.Error);
              }
          }
 
@@ -200,13 +201,13 @@
                      }
                      else
                      {
-                         MasterPage.JavaScriptAlert(this.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), AlertType.Information);
+                         MasterPage.JavaScriptAlert(this.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Information);
                      }
                  }
              }
              catch (Exception exception)
              {
-                 MasterPage.JavaScriptAlert(exception.Message, AlertType.Error);
+                 MasterPage.JavaScriptAlert(exception.Message, BaseMaster.JavaScriptAlertType.Error);
              }
          }
 
@@ -259,13 +260,13 @@
                  result = WebAdminExternalInterfaces.RechargeInfoXUsagePlanApp.SaveRegister(LocalInstance.ConnectionInfo, values, this.SessionUser.Name, "WEBCITYBUS", E_P);
 
                  if (result.IsValid)
-                     MasterPage.JavaScriptAlert(result.GetOperationMessages(), AlertType.Information);
+                     MasterPage.JavaScriptAlert(result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                  else
-                     MasterPage.JavaScriptAlert(result.GetErrorMessages(), AlertType.Error);
+                     MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
              }
              catch (Exception exception)
              {
-                 MasterPage.JavaScriptAlert(exception.Message, AlertType.Error);
+                 MasterPage.JavaScriptAlert(exception.Message, BaseMaster.JavaScriptAlertType.Error);
              }
          }
          #endregion

@@ -6,6 +6,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using System.Web.UI;
     using System.Web.UI.WebControls;
     using CYREVIA.Mercury.DataObjects;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
     using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 

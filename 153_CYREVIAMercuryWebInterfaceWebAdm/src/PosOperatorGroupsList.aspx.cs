@@ -9,6 +9,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using System.Web.UI.HtmlControls;
     using Framework.DataBase;
     using CYREVIA.Mercury.DataObjects;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
     using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 

@@ -10,6 +10,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using System.Data;
     using CYREVIA.Framework.DataBase;
     using CYREVIA.Mercury.DataObjects;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
     using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 

@@ -15,6 +15,7 @@ using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.DataObjects;
 using CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -170,7 +171,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             var response = new CYREVIA.Mercury.DataObjects.OperationResult();
             if (!lValidaDate)
             {
-                ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert(string.Concat("O usuário deve ter entre ", iMinAgeAllowed * -1, " a ", iMaxAgeAllowed * -1, " anos"), msgType: 1);
+                ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert(string.Concat("O usuário deve ter entre ", iMinAgeAllowed * -1, " a ", iMaxAgeAllowed * -1, " anos"), 1);
             }
             else
             {
@@ -198,7 +199,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 if (achou)
                 {
-                    ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert("O Usuário tem um cartão do tipo Idoso Ativo", msgType: 1);
+                    ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert("O Usuário tem um cartão do tipo Idoso Ativo", 1);
                     return;
                 }
 
@@ -278,7 +279,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 result = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.Elder.Save(LocalInstance.ConnectionInfo, lDataFields);
                 if (result.IsValid)
                 {
-                    ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert(result.OperationMessages[0], msgType: 1);
+                    ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert(result.OperationMessages[0], 1);
                     this.PrepareToInsert();
                     hdnSearched.Value = "false";
                 }
@@ -475,12 +476,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert("É necessário o preenchimento de pelo menos 2 campos ou o CPF para realizar a pesquisa", msgType: 1);
+                    ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert("É necessário o preenchimento de pelo menos 2 campos ou o CPF para realizar a pesquisa", 1);
                 }
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert(ex.Message, msgType: 0);
+                ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert(ex.Message, 0);
             }
         }
 
@@ -1684,14 +1685,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 String cep = txtCep.Text;
                 if (String.IsNullOrEmpty(cep))
                 {
-                    ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert("Por favor preencha o campo CEP", msgType: 1);
+                    ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert("Por favor preencha o campo CEP", 1);
                 }
                 else
                 {
                     CEP.Address res = CEP.CEPDatabase.GetAddress(cep.Replace("-", ""), LocalInstance.ConnectionInfo.ConnectionString);
                     if (res == null)
                     {
-                        ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert("CEP não encontrado", msgType: 1);
+                        ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert("CEP não encontrado", 1);
                     }
                     else
                     {
@@ -1716,7 +1717,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert(ex.Message, msgType: 0);
+                ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert(ex.Message, 0);
             }
         }
 
@@ -1733,7 +1734,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert(ex.Message, msgType: 0);
+                ((MasterPages.BaseMaster)(this.MasterPage)).JavaScriptAlert(ex.Message, 0);
             }
         }
         #endregion 

@@ -6,11 +6,14 @@ using System.Web.UI.WebControls;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.Library.Class;
+using Personnel = CYREVIA.Mercury.DataObjects.Personnel;
+using TransportProviders = CYREVIA.Mercury.DataObjects.TransportProviders;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Framework.DataBase;
 
 using System.IO;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages

@@ -12,6 +12,8 @@ using System.Data;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 
 
 

@@ -6,6 +6,8 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -52,12 +54,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    (this.MasterPage as BaseMaster).JavaScriptAlert(loRes.GetErrorMessages(), (byte)Commons.Enumerators.AlertTypes.Error);
+                    (this.MasterPage as BaseMaster).JavaScriptAlert(loRes.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception err)
             {
-                (this.MasterPage as BaseMaster).JavaScriptAlert(err.Message, (byte)Commons.Enumerators.AlertTypes.Error);
+                (this.MasterPage as BaseMaster).JavaScriptAlert(err.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -94,7 +96,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                (this.MasterPage as BaseMaster).JavaScriptAlert(loRes.GetErrorMessages(), (byte)Commons.Enumerators.AlertTypes.Error);
+                (this.MasterPage as BaseMaster).JavaScriptAlert(loRes.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -122,7 +124,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                (this.MasterPage as BaseMaster).JavaScriptAlert(err.Message, (byte)Commons.Enumerators.AlertTypes.Error);
+                (this.MasterPage as BaseMaster).JavaScriptAlert(err.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -145,7 +147,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                (this.MasterPage as BaseMaster).JavaScriptAlert(err.Message, (byte)Commons.Enumerators.AlertTypes.Error);
+                (this.MasterPage as BaseMaster).JavaScriptAlert(err.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -187,12 +189,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    (this.MasterPage as BaseMaster).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), (byte)Commons.Enumerators.AlertTypes.Error);
+                    (this.MasterPage as BaseMaster).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), (byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                (this.MasterPage as BaseMaster).JavaScriptAlert(loRes.GetErrorMessages(), (byte)Commons.Enumerators.AlertTypes.Error);
+                (this.MasterPage as BaseMaster).JavaScriptAlert(loRes.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -256,11 +258,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // to page 1, whichever page was shown before.
                 this.PrepareToInsert();
                 this.Interface_LoadValidatorSysList();
-                (this.MasterPage as BaseMaster).JavaScriptAlert(loRes.GetOperationMessages(), (byte)Commons.Enumerators.AlertTypes.Sucess);
+                (this.MasterPage as BaseMaster).JavaScriptAlert(loRes.GetOperationMessages(), (byte)BaseMaster.JavaScriptAlertType.Success);
             }
             else
             {
-                (this.MasterPage as BaseMaster).JavaScriptAlert(loRes.GetErrorMessages(), (byte)Commons.Enumerators.AlertTypes.Error);
+                (this.MasterPage as BaseMaster).JavaScriptAlert(loRes.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion

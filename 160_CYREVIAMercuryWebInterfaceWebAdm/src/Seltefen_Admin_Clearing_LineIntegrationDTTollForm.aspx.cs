@@ -151,7 +151,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception erro)
             {
-                MasterPage.JavaScriptAlert(erro.Message, BaseMaster.AlertType.error);
+                MasterPage.JavaScriptAlert(erro.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -214,7 +214,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (gLineIntegrationDTToll.LID_DATE < dateNow)
             {
-                MasterPage.JavaScriptAlert("Data em vigência, insira uma nova data.", BaseMaster.AlertType.error);
+                MasterPage.JavaScriptAlert("Data em vigência, insira uma nova data.", BaseMaster.JavaScriptAlertType.Error);
                 Session["LineIntegrationDTToll"] = null;
             }
             else
@@ -282,14 +282,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     CleanFields();
                     gLineIntegrationDTToll = null;
                     Session["LineIntegrationDTToll"] = null;
-                    MasterPage.JavaScriptAlert("Percentuais inserido com sucesso para a Integração", BaseMaster.AlertType.sucess);
+                    MasterPage.JavaScriptAlert("Percentuais inserido com sucesso para a Integração", BaseMaster.JavaScriptAlertType.Success);
                     PopulaGrid(Convert.ToInt32(Wuc_Paginacao1.atualpage));
                 }
                 catch (Exception erro)
                 {
                     gLineIntegrationDTToll = null;
                     Session["LineIntegrationDTToll"] = null;
-                    MasterPage.JavaScriptAlert(erro.Message, BaseMaster.AlertType.error);
+                    MasterPage.JavaScriptAlert(erro.Message, BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }
@@ -320,14 +320,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     gLineIntegrationDTToll = null;
                     Session["LineIntegrationDTToll"] = null;
                     CleanFields();
-                    MasterPage.JavaScriptAlert("Percentuais atualizado com sucesso para a Integração", BaseMaster.AlertType.sucess);
+                    MasterPage.JavaScriptAlert("Percentuais atualizado com sucesso para a Integração", BaseMaster.JavaScriptAlertType.Success);
                     PopulaGrid(Convert.ToInt32(Wuc_Paginacao1.atualpage));
                 }
                 catch (Exception erro)
                 {
                     gLineIntegrationDTToll = null;
                     Session["LineIntegrationDTToll"] = null;
-                    MasterPage.JavaScriptAlert(erro.Message, BaseMaster.AlertType.error);
+                    MasterPage.JavaScriptAlert(erro.Message, BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }
@@ -390,14 +390,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     if (gLineIntegrationDTToll.LID_DATE > DateTime.Now)
                         gLineIntegrationDTToll.Del();
                     else
-                        MasterPage.JavaScriptAlert("Para excluir a data deve ser maior que a data atual.", BaseMaster.AlertType.error);
+                        MasterPage.JavaScriptAlert("Para excluir a data deve ser maior que a data atual.", BaseMaster.JavaScriptAlertType.Error);
 
                     PopulaGrid(Convert.ToInt32(Wuc_Paginacao1.atualpage));
                 }
             }
             catch (Exception erro)
             {
-                MasterPage.JavaScriptAlert(erro.Message, BaseMaster.AlertType.error);
+                MasterPage.JavaScriptAlert(erro.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -416,7 +416,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (String.IsNullOrEmpty(txtStartDate.Text))
                 {
-                    MasterPage.JavaScriptAlert("Data Inicial deve ser informada", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.AlertType.error);
+                    MasterPage.JavaScriptAlert("Data Inicial deve ser informada", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     return false;
                 }
 
@@ -437,7 +437,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                             if (!(p_line.validStartDate(p_LI_ID, p_LIS_DATE)))
                             {
-                                MasterPage.JavaScriptAlert("Integração: " + p_LI_ID.ToString() + " - Data Inicial deve ser maior que uma Data já cadastrada", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.AlertType.error);
+                                MasterPage.JavaScriptAlert("Integração: " + p_LI_ID.ToString() + " - Data Inicial deve ser maior que uma Data já cadastrada", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
                                 return false;
                             }
                         }
@@ -447,7 +447,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception erro)
             {
-                MasterPage.JavaScriptAlert(erro.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.AlertType.error);
+                MasterPage.JavaScriptAlert(erro.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
             return true;

@@ -11,6 +11,7 @@ using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -58,12 +59,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(operation.GetErrorMessages(), MessagesForms.error);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(operation.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MessagesForms.error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -88,7 +89,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MessagesForms.error);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         private void FillForm()

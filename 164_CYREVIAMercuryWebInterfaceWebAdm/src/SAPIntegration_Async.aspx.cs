@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {

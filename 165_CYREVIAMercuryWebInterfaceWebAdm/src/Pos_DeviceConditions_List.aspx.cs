@@ -10,6 +10,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
@@ -99,7 +100,7 @@ public class Pos_DeviceConditions_List : BaseSeltefenPage, IRequiresSessionState
         }
         catch (Exception exception)
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(exception.Message, Alert.Alert_Types.IsErrorLayout);
+            ((BaseMaster)this.MasterPage).JavaScriptAlert(exception.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
 
@@ -128,7 +129,7 @@ public class Pos_DeviceConditions_List : BaseSeltefenPage, IRequiresSessionState
         }
         catch (Exception exception)
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(exception.Message, Alert.Alert_Types.IsErrorLayout);
+            ((BaseMaster)this.MasterPage).JavaScriptAlert(exception.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
 
@@ -182,7 +183,7 @@ public class Pos_DeviceConditions_List : BaseSeltefenPage, IRequiresSessionState
         }
         else
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), Alert.Alert_Types.IsErrorLayout);
+            ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
         }
     }
 

@@ -3,6 +3,7 @@ using System.Data;
 using System.Collections.Generic;
 using System.Web.UI.WebControls;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Framework.DataBase;
 
 using System.Web;
@@ -69,7 +70,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), ALERT_TYPE.ERROR_MESSAGE);
+                MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -95,7 +96,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, ALERT_TYPE.ERROR_MESSAGE);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -138,12 +139,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 // The grid is not rebound after an insert, so the new link appears only after
                 // filtering or paging.
-                MasterPage.JavaScriptAlert(oResult.GetOperationMessages(), ALERT_TYPE.INFO_MESSAGE);
+                MasterPage.JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 
             }
             else
             {
-                MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), ALERT_TYPE.ERROR_MESSAGE);
+                MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -179,11 +180,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // The grid is rebound before the alert so the deleted row is already gone when
                     // the message appears.
                     Interface_LoadPos_DeviceXPaymentModesList();
-                    MasterPage.JavaScriptAlert(oResult.GetOperationMessages(), ALERT_TYPE.INFO_MESSAGE);
+                    MasterPage.JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), ALERT_TYPE.ERROR_MESSAGE);
+                    MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

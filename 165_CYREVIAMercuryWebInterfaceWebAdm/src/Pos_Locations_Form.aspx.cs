@@ -1,6 +1,7 @@
 #region Using Directives
 
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using System;
 using System.Data;
 using System.Web;
@@ -9,7 +10,6 @@ using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using CYREVIA.Mercury.DataObjects.Utilities;
 using System.Web.UI.WebControls.WebParts;
 using System.Collections.Generic;
 
@@ -139,7 +139,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, JavaScriptMessageType.Information);
+                MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Information);
             }
         }
 
@@ -169,7 +169,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, JavaScriptMessageType.Information);
+                MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Information);
             }
         }
 
@@ -290,12 +290,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), JavaScriptMessageType.Warning);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Warning);
                 }
             }
             else
             {
-                MasterPage.JavaScriptAlert(loCallResult.GetErrorMessages(), JavaScriptMessageType.Information);
+                MasterPage.JavaScriptAlert(loCallResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
             }
         }
 
@@ -370,7 +370,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     if (!liUpdate)
                     {
-                        MasterPage.JavaScriptAlert(loOperationResult.GetOperationMessages(), JavaScriptMessageType.Warning);
+                        MasterPage.JavaScriptAlert(loOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Warning);
                         // After an insert, the new key is read from the first child result; the
                         // page then switches to update mode on that key, so the next save is an
                         // update and not a second insert.
@@ -389,12 +389,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 else
                 {
                     MasterPage.JavaScriptAlert(loOperationResult.GetErrorMessages(),
-                                               JavaScriptMessageType.Information);
+                                               MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, JavaScriptMessageType.Information);
+                MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Information);
             }
         }
 
@@ -491,7 +491,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, JavaScriptMessageType.Information);
+                MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Information);
             }
         }
 
@@ -516,7 +516,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, JavaScriptMessageType.Information);
+                MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Information);
             }
         }
 

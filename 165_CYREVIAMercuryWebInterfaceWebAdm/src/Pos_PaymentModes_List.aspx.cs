@@ -13,6 +13,7 @@ using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -105,7 +106,7 @@ public class Pos_PaymentModes_List : BaseSeltefenPage, IRequiresSessionState, IP
         }
         else
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), Alert.Alert_Types.IsErrorLayout);
+            ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
         }
     }
     #endregion
@@ -129,7 +130,7 @@ public class Pos_PaymentModes_List : BaseSeltefenPage, IRequiresSessionState, IP
         }
         catch (Exception exception)
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(exception.Message, Alert.Alert_Types.IsErrorLayout);
+            ((BaseMaster)this.MasterPage).JavaScriptAlert(exception.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
         }
     }
 
@@ -190,11 +191,11 @@ public class Pos_PaymentModes_List : BaseSeltefenPage, IRequiresSessionState, IP
                 // removed row disappears and paging is recomputed.
                 this.Interface_LoadPos_PaymentModesList();
 
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetOperationMessages(), Alert.Alert_Types.IsCorrectLayout);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), Alert.Alert_Types.IsErrorLayout);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
     }

@@ -36,9 +36,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 		{
 			// Processing needs insert rights; without edit rights the page only shows an alert and
 			// stays usable.
-			btnProcess.Enabled = Permissions.CanInsert(Convert.ToInt32(MenuItems.BankStatementGenerator));
+			btnProcess.Enabled = Permissions.CanInsert(Convert.ToInt32(MenuValue.BankStatementGenerator));
 
-            bool IsEditAllowed = Permissions.CanEdit(Convert.ToInt32(MenuItems.BankStatementGenerator));
+            bool IsEditAllowed = Permissions.CanEdit(Convert.ToInt32(MenuValue.BankStatementGenerator));
             if (!IsEditAllowed)
                 ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NotAllowed").ToString(), 0);
 		}
@@ -2089,7 +2089,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (!string.IsNullOrEmpty(pAttendance["DLVP_DAYQTY"].ToString()) && GetDecimal(pAttendance, "DLVP_DAYQTY") > 0)
             {
                 mDLVPDAYQTY = GetDecimal(pAttendance, "DLVP_DAYQTY");
-                lOutput = lOutput.Replace("%P6%", ((int)mDLVPDAYQTY).ToString() + " (" + Library.Class.Extensions.NumberInFull((int)mDLVPDAYQTY).ToLower() + ") " + (mDLVPDAYQTY < 2 ? "dia útil" : "dias úteis"));
+                lOutput = lOutput.Replace("%P6%", ((int)mDLVPDAYQTY).ToString() + " (" + Library.Extensions.NumberInFull((int)mDLVPDAYQTY).ToLower() + ") " + (mDLVPDAYQTY < 2 ? "dia útil" : "dias úteis"));
             }
 
             if (!string.IsNullOrEmpty(pAttendance["SESSIONID"].ToString()))
@@ -2339,12 +2339,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             decimal lFromFinance = GetDecimal(pData, pProperty);
             // Values go through FromFinance before currency formatting in the current culture.
-            return string.Format(CultureInfo.CurrentCulture, "{0:c}", lFromFinance.FromFinance());
+            return string.Format(CultureInfo.CurrentCulture, "{0:c}", Library.Extensions.FromFinance(lFromFinance));
         }
 
         private string GetFinance(decimal pValue)
         {
-            return string.Format(CultureInfo.CurrentCulture, "{0:c}", pValue.FromFinance());
+            return string.Format(CultureInfo.CurrentCulture, "{0:c}", Library.Extensions.FromFinance(pValue));
         }
 
         /// <summary>

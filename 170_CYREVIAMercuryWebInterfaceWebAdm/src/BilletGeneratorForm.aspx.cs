@@ -7,8 +7,6 @@ using System.Web.SessionState;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.DataObjects.Common;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Interface;
 using System.Globalization;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages

@@ -9,6 +9,7 @@ using System.Web.UI.HtmlControls;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -56,7 +57,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.MessageType.Critical);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -152,12 +153,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.MessageType.Critical);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lOpResult.GetErrorMessages(), BaseMaster.MessageType.Critical);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }
@@ -210,7 +211,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)(this.MasterPage)).JavaScriptAlert(lOpResult.GetErrorMessages(), BaseMaster.MessageType.Critical);
+                ((BaseMaster)(this.MasterPage)).JavaScriptAlert(lOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -247,7 +248,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)(this.MasterPage)).JavaScriptAlert(lOpResult.GetErrorMessages(), BaseMaster.MessageType.Critical);
+                ((BaseMaster)(this.MasterPage)).JavaScriptAlert(lOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -266,7 +267,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)(this.MasterPage)).JavaScriptAlert(lOpResult.GetErrorMessages(), BaseMaster.MessageType.Critical);
+                ((BaseMaster)(this.MasterPage)).JavaScriptAlert(lOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -339,7 +340,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)(this.MasterPage)).JavaScriptAlert(lOpResult.GetErrorMessages(), BaseMaster.MessageType.Critical);
+                    ((BaseMaster)(this.MasterPage)).JavaScriptAlert(lOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

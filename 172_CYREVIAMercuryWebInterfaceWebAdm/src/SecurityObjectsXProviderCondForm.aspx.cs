@@ -9,15 +9,14 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.DataObjects.DataAccess;
 using CYREVIA.Mercury.Library;
 using CYREVIA.Mercury.Library.Class;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Framework.Security;
-using CYREVIA.Framework.Utility;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Security.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
+using DataObjectsTd = CYREVIA.Mercury.DataObjects.DataObjectsTd;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {

@@ -1,4 +1,5 @@
 using System;
+using CYREVIA.Mercury.DataObjects;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {

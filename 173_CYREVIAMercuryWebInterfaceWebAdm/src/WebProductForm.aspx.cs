@@ -11,6 +11,7 @@ using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
+using Applications = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.Applications;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -210,7 +211,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 // Errors during page setup are shown to the user as an alert instead of failing
                 // the page.
-                this.MasterPage.JavaScriptAlert(ex.Message, AlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -348,12 +349,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    this.MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), AlertType.Information);
+                    this.MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             else
             {
-                MasterPage.JavaScriptAlert(returnCode.GetErrorMessages(), AlertType.Error);
+                MasterPage.JavaScriptAlert(returnCode.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -409,23 +410,23 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (hidRowEditId.Value.DBToDecimal() > 0)
             {
                 filters.Add(WebProductTd._WPD_ID, hidRowEditId.Value.DBToDecimal());
-                returnCode = DataObjects.WebAdminExternalInterfaces.WebProduct.Update(LocalInstance.ConnectionInfo, filters);
+                returnCode = DataObjects.WebProduct.Update(LocalInstance.ConnectionInfo, filters);
             }
             else
             {
-                returnCode = DataObjects.WebAdminExternalInterfaces.WebProduct.Insert(LocalInstance.ConnectionInfo, filters);
+                returnCode = DataObjects.WebProduct.Insert(LocalInstance.ConnectionInfo, filters);
             }
 
             if (returnCode.IsValid)
             {
-                MasterPage.JavaScriptAlert(returnCode.GetOperationMessages(), AlertType.Information);
+                MasterPage.JavaScriptAlert(returnCode.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 // Redirect ends the response, so the alert registered just before it may not reach
                 // the browser.
                 Response.Redirect(MasterPage.BaseURL + "/Seltefen/WebProduct/WebProductList.aspx");
             }
             else
             {
-                MasterPage.JavaScriptAlert(returnCode.GetErrorMessages(), AlertType.Error);
+                MasterPage.JavaScriptAlert(returnCode.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -14,6 +14,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
+    using Applications = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.Applications;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
     #endregion
 
@@ -138,7 +140,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                base.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), WarningMessageType.Danger);
+                base.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -166,7 +168,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                base.MasterPage.JavaScriptAlert(ex.Message, WarningMessageType.Danger);
+                base.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -235,7 +237,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     dParams = new DataFieldCollection();
                     dParams.Add(TableDefinitions.WebProductTd._WPD_ID, intId);
-                    opResult = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.WebProduct.Delete(dParams, LocalInstance.ConnectionInfo);
+                    opResult = CYREVIA.Mercury.DataObjects.WebProduct.Delete(dParams, LocalInstance.ConnectionInfo);
                 }
                 else
                 {
@@ -246,11 +248,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     // The list reloads at the current page with the current filter fields.
                     this.Interface_LoadWebProductList();
-                    base.MasterPage.JavaScriptAlert(opResult.GetOperationMessages(), WarningMessageType.Success);
+                    base.MasterPage.JavaScriptAlert(opResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    base.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), WarningMessageType.Danger);
+                    base.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -12,6 +12,7 @@ using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.WebSales;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -84,12 +85,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(OperationResult.GetErrorMessages(), (byte)JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(OperationResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                MasterPage.JavaScriptAlert(GetLocalResourceObject("WebProductNotFound").ToString(), (byte)JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("WebProductNotFound").ToString(), (byte)BaseMaster.JavaScriptAlertType.Error);
             }
 
 
@@ -121,7 +122,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, (byte)JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -187,7 +188,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     if (OperationResult.IsValid)
                     {
-                        MasterPage.JavaScriptAlert(OperationResult.GetOperationMessages(), (byte)JavaScriptAlertType.Success);
+                        MasterPage.JavaScriptAlert(OperationResult.GetOperationMessages(), (byte)BaseMaster.JavaScriptAlertType.Success);
                         // The fields are cleared before the reload, so the form is back in insert
                         // mode before the refreshed grid is shown.
                         Interface_ClearFields();
@@ -195,17 +196,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        MasterPage.JavaScriptAlert(OperationResult.GetErrorMessages(), (byte)JavaScriptAlertType.Error);
+                        MasterPage.JavaScriptAlert(OperationResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(GetLocalResourceObject("WebProductNotFound").ToString(), (byte)JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("WebProductNotFound").ToString(), (byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, (byte)JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -296,7 +297,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     {
                         // In this branch the result object is left untouched, so the validity
                         // check below runs after this alert as well.
-                        MasterPage.JavaScriptAlert(GetLocalResourceObject("WebProductNotFound").ToString(), (byte)JavaScriptAlertType.Error);
+                        MasterPage.JavaScriptAlert(GetLocalResourceObject("WebProductNotFound").ToString(), (byte)BaseMaster.JavaScriptAlertType.Error);
                     }                    
                 }
                 else
@@ -307,11 +308,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (OperationResult.IsValid)
                 {                    
                     Interface_LoadWebProductRechargeTemplate();
-                    MasterPage.JavaScriptAlert(OperationResult.GetOperationMessages(), (byte)JavaScriptAlertType.Success);
+                    MasterPage.JavaScriptAlert(OperationResult.GetOperationMessages(), (byte)BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(OperationResult.GetErrorMessages(), (byte)JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(OperationResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -14,6 +14,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     using CYREVIA.Mercury.DataObjects;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
     #endregion
 
@@ -115,12 +116,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    base.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), WarningMessageType.Danger);
+                    base.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else 
             {
-                base.MasterPage.JavaScriptAlert(this.GetLocalResourceObject("WebProductNotFound").ToString(), WarningMessageType.Danger);
+                base.MasterPage.JavaScriptAlert(this.GetLocalResourceObject("WebProductNotFound").ToString(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -150,7 +151,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                base.MasterPage.JavaScriptAlert(ex.Message, WarningMessageType.Danger);
+                base.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -227,7 +228,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     opResult = WebProductTax.SaveRegister(dParans, LocalInstance.ConnectionInfo);
                     if (opResult.IsValid)
                     {
-                        base.MasterPage.JavaScriptAlert(opResult.GetOperationMessages(), WarningMessageType.Success);
+                        base.MasterPage.JavaScriptAlert(opResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                         // Clearing first removes the hidden band id, so the next save is an insert
                         // again.
                         this.Interface_ClearFields();
@@ -235,17 +236,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        base.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), WarningMessageType.Danger);
+                        base.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
                 {
-                    base.MasterPage.JavaScriptAlert(this.GetLocalResourceObject("WebProductNotFound").ToString(), WarningMessageType.Danger);
+                    base.MasterPage.JavaScriptAlert(this.GetLocalResourceObject("WebProductNotFound").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                base.MasterPage.JavaScriptAlert(ex.Message, WarningMessageType.Danger);
+                base.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -355,11 +356,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (opResult.IsValid)
                 {
                     this.Interface_LoadWebProductTax();
-                    base.MasterPage.JavaScriptAlert(opResult.GetOperationMessages(), WarningMessageType.Success);
+                    base.MasterPage.JavaScriptAlert(opResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    base.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), WarningMessageType.Danger);
+                    base.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }
@@ -385,7 +386,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // Fixed fees are shown as currency, and any other type as a percentage. The stored
                 // value is in percent units, so it is divided by 100 before the "p" format, for
                 // example 2.5 is shown as 2.50 %.
-                if (Convert.ToDecimal(drv[TableDefinitions.WebProductTaxTd._WPDTT_ID.Name]) == Convert.ToDecimal(WebProductTaxType.Type.Fixed))
+                if (Convert.ToDecimal(drv[TableDefinitions.WebProductTaxTd._WPDTT_ID.Name]) == Convert.ToDecimal(WebProductTaxType.Type.TaxaPorValor))
                 {
                     e.Row.Cells[2].Text = string.Format(culture, "{0:c}", Convert.ToDecimal(drv[TableDefinitions.WebProductTaxTd._WPDT_ADMINTAX.Name]));
                 }

@@ -64,7 +64,7 @@ namespace BoletoNet
                 l.Add(Linha(400, "1", N(0, 19),
                     "0" + N(carteira, 3) + N(cedente.ContaBancaria.Agencia, 5) + N(cedente.ContaBancaria.Conta, 7) + N(cedente.ContaBancaria.DigitoConta, 1),
                     A(b.NumeroDocumento, 25), N(0, 3), percMulta > 0 ? "2" : "0", V(percMulta, 4), N(b.NossoNumero, 11), DigitoNossoNumero(carteira, b.NossoNumero),
-                    N(0, 10), "2", "N", A("", 10), rateio ? "R" : " ", "2", A("", 2), Ocorrencia(b), A(b.NumeroDocumento, 10), Data(b.DataVencimento),
+                    N(0, 10), b.ApenasRegistrar ? "2" : "1", b.DebitoAutomatico ? "S" : "N", A("", 10), rateio ? "R" : " ", "2", A("", 2), Ocorrencia(b), A(b.NumeroDocumento, 10), Data(b.DataVencimento),
                     V(b.ValorBoleto, 13), N(0, 3), N(0, 5), N(b.EspecieDocumento == null ? "" : b.EspecieDocumento.Codigo, 2), b.Aceite == "A" ? "A" : "N",
                     Data(b.DataDocumento), "00", "00", V(jurosDia, 13), N(0, 6), N(0, 13), N(0, 13), N(0, 13),
                     TipoInscricao(b.Sacado), N(b.Sacado == null ? "" : b.Sacado.CPFCNPJ, 14), A(b.Sacado == null ? "" : b.Sacado.Nome, 40),

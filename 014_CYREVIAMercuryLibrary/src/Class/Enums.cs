@@ -40,7 +40,9 @@ namespace CYREVIA.Mercury.Library.Class
         {
             WCO,
             WC,
-            WA
+            WA,
+            ExpertPortal,
+            Corporative
         }
 
         /// <summary>

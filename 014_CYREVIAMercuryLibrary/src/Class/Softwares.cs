@@ -43,7 +43,12 @@ namespace CYREVIA.Mercury.Library.Class
 			WEBCORPORATE,
 			WEBFLEET,
 			WEBSALES,
-			WEBCLIENT
+			WEBCLIENT,
+			SIGSS,
+			SIO,
+			Expert,
+			SaudeFacil,
+			CorporateFacil
 		}
 
 		#endregion

@@ -11,6 +11,8 @@ using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
 using System.Resources;
+using DataObjects = CYREVIA.Mercury.DataObjects.DataObjects;
+using DataObjectsTd = CYREVIA.Mercury.DataObjects.DataObjectsTd;
 
 namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
 {

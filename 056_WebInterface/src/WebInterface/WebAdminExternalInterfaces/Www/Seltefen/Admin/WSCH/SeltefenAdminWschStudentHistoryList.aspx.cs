@@ -5,6 +5,8 @@ using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.WebSales;
 using CYREVIA.Framework.DataBase;
+using DataObjects = CYREVIA.Mercury.DataObjects.DataObjects;
+using DataObjectsTd = CYREVIA.Mercury.DataObjects.DataObjectsTd;
 
 namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
 {
@@ -196,7 +198,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             // every load while it is set.
             if (Session["HistoryMsg"] != null)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(Session["HistoryMsg"].ToString(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.JavaScriptAlerts.Success);
+                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(Session["HistoryMsg"].ToString(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
             }            
         }
 
@@ -260,7 +262,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             
             if (updateOR.IsValid)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Operação realizada com sucesso.", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.JavaScriptAlerts.Success);
+                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Operação realizada com sucesso.", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
             }
             else
             {

@@ -14,6 +14,9 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
     using CYREVIA.Mercury.DataObjects;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
     using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
+    using DataObjects = CYREVIA.Mercury.DataObjects.DataObjects;
+    using DataObjectsTd = CYREVIA.Mercury.DataObjects.DataObjectsTd;
+    using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
     /// <summary>
     /// Classe para manipulação das permissões ao sistema
@@ -308,7 +311,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                     // reported when the final one succeeds.
                     if (operResult != null && operResult.IsValid)
                     {
-                        this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", BasePage.JavaScriptAlertTypes.Success);
+                        this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
                         // The tree is reloaded so the checkboxes show the permissions that were
                         // just stored.
                         this.LoadSecurityObjects();

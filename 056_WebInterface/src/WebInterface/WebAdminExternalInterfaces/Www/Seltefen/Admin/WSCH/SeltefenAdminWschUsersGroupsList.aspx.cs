@@ -3,6 +3,8 @@ using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Framework.DataBase;
+using DataObjects = CYREVIA.Mercury.DataObjects.DataObjects;
+using DataObjectsTd = CYREVIA.Mercury.DataObjects.DataObjectsTd;
 
 namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
 {
@@ -171,7 +173,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                 OperationResult deleteOR = DataObjects.UserGroup.Update(LocalInstance.ConnectionInfo, dataCollectionColl);
                 if (deleteOR.IsValid)
                 {
-                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Operação realizada com sucesso.", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.JavaScriptAlerts.Success);
+                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Operação realizada com sucesso.", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
 
                     // After a successful deactivation the list reloads at page 1, keeping the
                     // current description filter.

@@ -44,7 +44,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                 vOutPut = DataObjects.UserGroup.Insert(CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.LocalInstance.ConnectionInfo, param);
                 if (vOutPut.IsValid)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Grupo salvo com sucesso", isError: true);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Grupo salvo com sucesso", BaseMaster.JavaScriptAlertType.Error);
                     txtDesc.Text = string.Empty;
                 }
                 else

@@ -6,18 +6,13 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.DataBase.Data;
+using static CYREVIA.Framework.DataBase.Data;
 using CYREVIA.Mercury.DataObjects;
-using CYREVIA.Mercury.DataObjects.DataObjectsTd.Users;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
-using CYREVIA.Mercury.DataObjects.TableDefinitions.Users;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
-using WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User.Handicapped;
-using Resources;
 using CYREVIA.Mercury.DataObjects.DataObjectsTd;
-using WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User.Handicapped;
 
 namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
 {

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using System.Text;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {

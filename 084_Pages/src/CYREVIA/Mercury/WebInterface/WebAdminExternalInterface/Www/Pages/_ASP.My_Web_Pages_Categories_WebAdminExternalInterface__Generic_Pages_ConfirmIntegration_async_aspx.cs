@@ -77,7 +77,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
     #line hidden
     
     #line 14 "/var/src/MercuryDotNET/WebInterface/WebAdminExternalInterface/Generic/Pages/ConfirmIntegration_async.aspx" 
-    using Telerik.Web.UI;
     
     #line default
     #line hidden

@@ -10,6 +10,7 @@ using CYREVIA.Mercury.DataObjects.WebSales;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
@@ -44,7 +45,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                             gdCards.DataBind();
                         }
                         else
-                            MasterPage.JavaScriptAlert(result.GetErrorMessages(), MessageBoxIcon.Error);
+                            MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
             }
@@ -52,7 +53,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 // Any failure during load, including parsing or data access, is shown to the user
                 // as a JavaScript alert.
-                MasterPage.JavaScriptAlert(ex.Message, MessageBoxIcon.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion

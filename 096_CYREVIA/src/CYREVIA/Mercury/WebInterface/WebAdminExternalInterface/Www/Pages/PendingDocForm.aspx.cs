@@ -11,6 +11,7 @@ using CYREVIA.Mercury.DataObjects.WebSales;
 using CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -44,7 +45,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, MessageBoxIcon.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         private void LoadEditMode()
@@ -97,12 +98,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     // An id that matches no row leaves the description empty and only shows a
                     // notice.
-                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MessageBoxIcon.Accept);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
                 }
 
             }
             else
-                MasterPage.JavaScriptAlert(_result.GetErrorMessages(), MessageBoxIcon.Error);
+                MasterPage.JavaScriptAlert(_result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
         }
         private void InterfaceSaveRegister()
         {
@@ -128,7 +129,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             OperationResult _result = PendingDoc.Save(LocalInstance.ConnectionInfo, _data);
             if (_result.IsValid)
             {
-                MasterPage.JavaScriptAlert(_result.GetOperationMessages(), MessageBoxIcon.Accept);
+                MasterPage.JavaScriptAlert(_result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 if (_isNew)
                 {
                     // The field was reset by the postback, so the id is restored from the hidden
@@ -140,7 +141,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     PrepareToInsert();
             }
             else
-                MasterPage.JavaScriptAlert(_result.GetErrorMessages(), MessageBoxIcon.Error);
+                MasterPage.JavaScriptAlert(_result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
         }
         #endregion
         #region Interface Events

@@ -23,6 +23,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             ((BaseMaster)MasterPage).JavaScriptAlert(message, type);
         }
 
+        private void ShowAlert(string[] messages, byte type)
+        {
+            ((BaseMaster)MasterPage).JavaScriptAlert(messages, type);
+        }
+
         private void LoadCities()
         {
             DataFieldCollection filter = new DataFieldCollection();

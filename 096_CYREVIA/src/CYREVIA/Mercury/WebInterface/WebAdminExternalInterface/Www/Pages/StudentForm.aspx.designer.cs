@@ -8,7 +8,7 @@ using System.Web.UI.HtmlControls;
 using CYREVIA.Mercury.CEP;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
-    public partial class StudentForm : CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.BaseSeltefenPage {
+    public partial class StudentForm : CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages.BaseSeltefenPage {
         
         /// <summary>
         /// lblInscricao control.

@@ -877,7 +877,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             DataFieldCollection gTableParam = new DataFieldCollection();
             gTableParam.Add(ApplicationTd._APP_STATUS, RegStatus.Active.ToString());
-            DataTable lTableCombo = (DataTable)Applications.ListApplications(LocalInstance.ConnectionInfo, gTableParam).ReturnObject;
+            DataTable lTableCombo = (DataTable)CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.Applications.ListApplications(LocalInstance.ConnectionInfo, gTableParam).ReturnObject;
 
             foreach (DataRow lRow in lTableCombo.Rows)
             {

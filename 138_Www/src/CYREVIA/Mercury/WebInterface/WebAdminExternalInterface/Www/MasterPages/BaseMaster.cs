@@ -132,6 +132,16 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages
             this.JavaScriptAlert(new string[] { pMessage }, (JavaScriptAlertType)pType);
         }
 
+        public void JavaScriptAlert(string pMessage, byte pType)
+        {
+            this.JavaScriptAlert(new string[] { pMessage }, (JavaScriptAlertType)pType);
+        }
+
+        public void JavaScriptAlert(string[] pMessages, byte pType)
+        {
+            this.JavaScriptAlert(pMessages, (JavaScriptAlertType)pType);
+        }
+
         public void JavaScriptAlert(string pMessage, JavaScriptAlertType pType)
         {
             this.JavaScriptAlert(new string[] { pMessage }, pType);

@@ -7,14 +7,12 @@ using System.Web.UI.HtmlControls;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.ModalPages;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.FwFunctions;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
-using CYREVIA.Framework.FwClass;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -59,7 +57,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, MessageType.Notific);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Information);
             }
         }
         #endregion
@@ -93,12 +91,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(vOperationResult.GetErrorMessages(), MessageType.Notific);
+                    MasterPage.JavaScriptAlert(vOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, MessageType.Notific);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Information);
             }
         }
         #endregion
@@ -173,7 +171,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (vOperationResult.IsValid)
                 {                    
-                    MasterPage.JavaScriptAlert(vOperationResult.GetOperationMessages(), MessageType.Success);
+                    MasterPage.JavaScriptAlert(vOperationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
 
                     // After a successful insert the form is cleared so another block can be
                     // entered. After a successful update the page returns to the list.
@@ -192,12 +190,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(vOperationResult.GetErrorMessages(), MessageType.Notific);
+                    MasterPage.JavaScriptAlert(vOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, MessageType.Notific);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Information);
             }
         }
         #endregion                               

@@ -7,14 +7,12 @@ using System.Web.UI.HtmlControls;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.ModalPages;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.FwFunctions;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
-using CYREVIA.Framework.FwClass;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -51,7 +49,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, MessageType.Notific);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Information);
             }
         }
         #endregion
@@ -83,12 +81,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(vOperationResult.GetErrorMessages(), MessageType.Notific);
+                    MasterPage.JavaScriptAlert(vOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, MessageType.Notific);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Information);
             }
         }
         #endregion
@@ -168,12 +166,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(vOperationReturn.GetErrorMessages(), MessageType.Notific);
+                    MasterPage.JavaScriptAlert(vOperationReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, MessageType.Notific);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Information);
             }
 
         }
@@ -230,7 +228,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    MasterPage.JavaScriptAlert(vOperationReturn.GetErrorMessages(), MessageType.Notific);
+                    MasterPage.JavaScriptAlert(vOperationReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Information);
                 }                            
             }
         }

@@ -4,9 +4,9 @@ using System.Configuration;
 using System.Data;
 using System.Linq;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControl;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.Library;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
@@ -675,7 +675,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     if (lNewBatchQTY > 0)
                     {
                         ((BaseMaster)this.MasterPage).AddJavaScriptBodyOnLoad("pageLoad('" + lSite + "', '" + ConfigurationManager.AppSettings["WebSiteWebAdmin"] + "', " + lNewBatchID + " );");
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert("Cartões Gerados com sucesso!", BaseMaster.enumMessageType.Info);
+                        ((BaseMaster)this.MasterPage).JavaScriptAlert("Cartões Gerados com sucesso!", BaseMaster.JavaScriptAlertType.Information);
                     }
                     else
                     {
@@ -800,7 +800,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             if (this.ddlUserType.Value == string.Empty)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert("Selecione um tipo de usuário", BaseMaster.enumMessageType.Info);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert("Selecione um tipo de usuário", BaseMaster.JavaScriptAlertType.Information);
                 ((System.Web.UI.WebControls.RadioButton)sender).Checked = false;
                 return;
             }
@@ -809,7 +809,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.Interface_LoadUserAvulso();
                 if (ddlUserAvulso.Items.Count == 0)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Nenhum Usuário Encontrado", BaseMaster.enumMessageType.Info);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Nenhum Usuário Encontrado", BaseMaster.JavaScriptAlertType.Information);
                     ((System.Web.UI.WebControls.RadioButton)sender).Checked = false;
                     this.Load_Combos();
                 }
@@ -820,7 +820,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             if (this.ddlUserType.Value == string.Empty)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert("Selecione um tipo de usuário", BaseMaster.enumMessageType.Info);
+                ((BaseMaster)this.MasterPage).JavaScriptAlert("Selecione um tipo de usuário", BaseMaster.JavaScriptAlertType.Information);
                 this.rbtAvulso1Via.Checked = false;
                 this.rbtAvulso2Via.Checked = false;
                 return;
@@ -830,7 +830,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.Interface_LoadUserAvulso();
                 if (ddlUserAvulso.Items.Count == 0)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Nenhum Usuário Encontrado", BaseMaster.enumMessageType.Info);
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Nenhum Usuário Encontrado", BaseMaster.JavaScriptAlertType.Information);
                     this.rbtAvulso1Via.Checked = false;
                     this.rbtAvulso2Via.Checked = false;
                     this.Load_Combos();

@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+using CYREVIA.Framework.DataBase;
+using CYREVIA.Mercury.DataObjects.TableDefinitions;
+
+namespace CYREVIA.Mercury.DataObjects
+{
+    /// <summary>
+    /// Static facade over PosDeviceXReceiptDo: the receipts linked to a POS device, and delete of a link.
+    /// </summary>
+    public static class PosDeviceXReceipt
+    {
+        private static readonly string qList = "SELECT PDR.*, PR." + PosReceiptTd._PR_DESC.Name + " FROM " + PosDeviceXReceiptTd.TableName + " PDR, " + PosReceiptTd.TableName
+                                             + " PR WHERE PDR." + PosDeviceXReceiptTd._PR_CODE.Name + " = PR." + PosReceiptTd._PR_CODE.Name;
+
+        public static OperationResult List(ConnectionInfo pConnInfo, DataFieldCollection pFilterValues)
+        {
+            return List(pConnInfo, pFilterValues, 0, 0);
+        }
+
+        /// <summary>
+        /// Links filtered by the given columns, with the receipt's PR_DESC.
+        /// </summary>
+        public static OperationResult List(ConnectionInfo pConnInfo, DataFieldCollection pFilterValues, int pPage, int pRowCount)
+        {
+            return TableQuery.List(pConnInfo, qList, "PDR", pFilterValues, pPage, pRowCount);
+        }
+
+        public static OperationResult Delete(ConnectionInfo pConnInfo, DataFieldCollection pValues)
+        {
+            return TableQuery.Execute(pConnInfo, t => PosDeviceXReceiptDo.Delete(t, pValues), "DELETE_SUCCESSFULLY");
+        }
+
+        /// <summary>
+        /// Inserts every link row of pLinks in one transaction.
+        /// </summary>
+        public static OperationResult Insert(ConnectionInfo pConnInfo, List<DataFieldCollection> pLinks)
+        {
+            return TableQuery.Execute(pConnInfo, t => InsertAll(t, pConnInfo, pLinks, new OperationResult()), "INSERT_SUCCESSFULLY");
+        }
+
+        /// <summary>
+        /// Replaces the links of the receipt pKey (PR_CODE) by the rows of pLinks, in one transaction.
+        /// </summary>
+        public static OperationResult Update(ConnectionInfo pConnInfo, DataFieldCollection pKey, List<DataFieldCollection> pLinks)
+        {
+            return TableQuery.Execute(pConnInfo, t => InsertAll(t, pConnInfo, pLinks, PosDeviceXReceiptDo.Delete(t, pKey)), "UPDATE_SUCCESSFULLY");
+        }
+
+        private static OperationResult InsertAll(Transaction pTransaction, ConnectionInfo pConnInfo, List<DataFieldCollection> pLinks, OperationResult pResult)
+        {
+            foreach (DataFieldCollection vLink in pLinks)
+            {
+                if (!pResult.IsValid) break;
+                pResult = PosDeviceXReceiptDo.Insert(vLink, pTransaction, pConnInfo);
+            }
+            return pResult;
+        }
+    }
+}

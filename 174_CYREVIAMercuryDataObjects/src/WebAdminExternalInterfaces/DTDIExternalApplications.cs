@@ -1,0 +1,50 @@
+using System;
+using CYREVIA.Mercury.DataObjects;
+using CYREVIA.Mercury.DataObjects.TableDefinitions;
+using CYREVIA.Framework.DataBase;
+
+namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
+{
+    /// <summary>
+    /// External applications of the DT/DI integration: listing and save through
+    /// DTDIExternalApplicationsDo.
+    /// </summary>
+    public static class DTDIExternalApplications
+    {
+        public static OperationResult List(ConnectionInfo pConnInfo, DataFieldCollection pFilterValues)
+        {
+            return DTDIExternalApplicationsDo.List(pConnInfo, pFilterValues);
+        }
+
+        /// <summary>
+        /// Inserts the record (no DEA_ID given) or updates it, in one transaction.
+        /// </summary>
+        public static OperationResult Save(ConnectionInfo pConnInfo, DataFieldCollection pValues)
+        {
+            Transaction vDiTrans = null;
+            OperationResult vResult = new OperationResult();
+
+            try
+            {
+                vDiTrans = new Transaction(Instance.CreateDatabase(pConnInfo));
+                OperationResult vChild = DTDIExternalApplicationsDo.Save(pValues, vDiTrans);
+                vResult.ChildOperationResults.Add(vChild);
+                if (vResult.IsValid)
+                {
+                    vDiTrans.Commit();
+                    vResult.ReturnObject = vChild.ReturnObject;
+                    if (pValues.ContainsKey(DTDIExternalApplicationsTd._DEA_ID)) vResult.AddOperationMessage("UPDATE_SUCCESSFULLY");
+                    else vResult.AddOperationMessage("INSERT_SUCCESSFULLY");
+                }
+                else vDiTrans.Rollback();
+            }
+            catch (Exception ex)
+            {
+                if (vDiTrans != null) vDiTrans.Rollback();
+                vResult.OperationException = new SerializableException(ex);
+            }
+
+            return vResult;
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using CYREVIA.Framework.DataBase;
+using CYREVIA.Mercury.DataObjects.TableDefinitions;
+
+namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
+{
+    /// <summary>
+    /// Period-use limits of a RechargeRestrictionGroups row: save (insert without RRGPUT_ID, update with it).
+    /// </summary>
+    public static class RecRestGroupsXPerUseTypes
+    {
+        /// <summary>On insert ReturnObject holds the new RRGPUT_ID.</summary>
+        public static OperationResult SaveRegister(ConnectionInfo pConnInfo, DataFieldCollection pValues)
+        {
+            Transaction vTransaction = null;
+            OperationResult vResult = new OperationResult();
+            try
+            {
+                vTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
+                bool vUpdate = pValues.ContainsKey(RecRestGroupsXPerUseTypesTd._RRGPUT_ID);
+                OperationResult vChild = vUpdate ? RecRestGroupsXPerUseTypesDo.Update(vTransaction, pValues) : RecRestGroupsXPerUseTypesDo.Insert(pValues, vTransaction);
+                vResult.ChildOperationResults.Add(vChild);
+                if (vResult.IsValid)
+                {
+                    vTransaction.Commit();
+                    vResult.ReturnObject = vChild.ReturnObject;
+                    vResult.AddOperationMessage(vUpdate ? "UpdateSucessfuly" : "InsertSucessfuly");
+                }
+                else
+                    vTransaction.Rollback();
+            }
+            catch (Exception ex)
+            {
+                if (vTransaction != null)
+                    vTransaction.Rollback();
+                vResult.OperationException = new SerializableException(ex);
+            }
+            return vResult;
+        }
+    }
+}

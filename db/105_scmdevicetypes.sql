@@ -1,0 +1,14 @@
+-- SCM device types (area A05): the table the device type list page Seltefen/POSSys/Scm_DeviceTypes_List.aspx
+-- reads (ScmDeviceTypes.List over SCM_DEVICETYPES), with one type.
+
+-- ScmDeviceTypesTd
+CREATE TABLE SCM_DEVICETYPES (
+  SDT_ID      NUMBER(10)    NOT NULL,
+  SDT_DESC    VARCHAR2(100) NOT NULL,
+  SDT_STATUS  CHAR(1)       DEFAULT 'A' NOT NULL,
+  SDT_REGDATE DATE          DEFAULT SYSDATE,
+  SDT_REGUSER VARCHAR2(50),
+  CONSTRAINT PK_SCM_DEVICETYPES PRIMARY KEY (SDT_ID)
+);
+
+INSERT INTO SCM_DEVICETYPES (SDT_ID, SDT_DESC, SDT_STATUS, SDT_REGUSER) VALUES (1, 'VALIDADOR EMBARCADO', 'A', 'ADMIN');

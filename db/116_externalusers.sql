@@ -1,0 +1,32 @@
+-- Cardholders / users registration (area A16): the external users the list page
+-- Seltefen/ExternalUser/ExternalUserList.aspx reads (012 ExternalUsersQd.qExternalUserWithoutFilter:
+-- EXTERNALUSER joined to USERS for the user's name), with one user of the sales portal.
+
+-- UserTd (only the columns the pages read so far)
+CREATE TABLE USERS (
+  USR_ID     NUMBER(10)    NOT NULL,
+  USR_NAME   VARCHAR2(100) NOT NULL,
+  USR_STATUS CHAR(1)       DEFAULT 'A' NOT NULL,
+  CONSTRAINT PK_USERS PRIMARY KEY (USR_ID)
+);
+
+-- ExternalUserTd
+CREATE TABLE EXTERNALUSER (
+  EUSR_ID       NUMBER(10)    NOT NULL,
+  PIU_ID        NUMBER(10),
+  EUSR_LOGIN    VARCHAR2(50)  NOT NULL,
+  EUSR_EMAIL    VARCHAR2(100),
+  EUSR_PASSWORD VARCHAR2(100),
+  EUSR_TYPE     NUMBER(10),
+  USR_ID        NUMBER(10),
+  EUSR_STATUS   CHAR(1)       DEFAULT 'A' NOT NULL,
+  WPD_ID        NUMBER(10),
+  EUSR_REGDATE  DATE          DEFAULT SYSDATE,
+  EUSR_REGUSER  VARCHAR2(50),
+  CONSTRAINT PK_EXTERNALUSER PRIMARY KEY (EUSR_ID)
+);
+
+INSERT INTO USERS (USR_ID, USR_NAME, USR_STATUS) VALUES (1, 'MARIA DA SILVA', 'A');
+
+INSERT INTO EXTERNALUSER (EUSR_ID, EUSR_LOGIN, EUSR_EMAIL, EUSR_TYPE, USR_ID, EUSR_STATUS, EUSR_REGDATE, EUSR_REGUSER)
+VALUES (1, 'MSILVA', 'MSILVA@EXAMPLE.COM', 2, 1, 'A', DATE '2026-01-05', 'ADMIN');

@@ -1,0 +1,47 @@
+-- Student transport (WSCH, area A17): the user groups the list page Seltefen/Admin/WSCH/
+-- UsersGroupsList.aspx reads through UserGroupDo.List (procedure WSCH_LISTUSERGROUP), with one group.
+
+-- UserGroupTd
+CREATE TABLE SECURITYUSERSGROUPS (
+  SG_GROUPID NUMBER(10)    NOT NULL,
+  SG_DESC    VARCHAR2(100) NOT NULL,
+  SG_STATUS  CHAR(1)       DEFAULT 'A' NOT NULL,
+  SG_REGDATE DATE          DEFAULT SYSDATE,
+  SG_REGUSER VARCHAR2(50),
+  CONSTRAINT PK_SECURITYUSERSGROUPS PRIMARY KEY (SG_GROUPID)
+);
+
+INSERT INTO SECURITYUSERSGROUPS (SG_GROUPID, SG_DESC, SG_STATUS, SG_REGDATE, SG_REGUSER)
+VALUES (1, 'SECRETARIA DE EDUCACAO', 'A', DATE '2026-01-05', 'ADMIN');
+
+DELIMITER $$
+
+-- UserGroupDo.List: one page of the active groups (description containing P_SG_DESC when given,
+-- any case), by description: P_PAGE_SIZE rows after the first P_PAGE_NUMBER; P_TOTAL_COUNT is the
+-- number of matching groups. P_RESULT 1 with a message when the caller's procedure version is not
+-- this one's. (Oracle's P_CURSOR OUT: here the result set comes back directly.)
+CREATE OR REPLACE PROCEDURE WSCH_LISTUSERGROUP(P_PROC_VERSION IN NUMBER, P_RESULT OUT NUMBER,
+  P_RESULT_MSG OUT VARCHAR2, P_SG_DESC IN VARCHAR2, P_PAGE_SIZE IN NUMBER, P_PAGE_NUMBER IN NUMBER,
+  P_TOTAL_COUNT OUT NUMBER, P_ORDER IN VARCHAR2)
+AS
+BEGIN
+  P_RESULT := 0;
+  IF P_PROC_VERSION <> 15001 THEN
+    P_RESULT := 1;
+    P_RESULT_MSG := 'Versão de procedure incompatível: ' || P_PROC_VERSION;
+  END IF;
+  SELECT COUNT(*) INTO P_TOTAL_COUNT
+    FROM SECURITYUSERSGROUPS
+   WHERE SG_STATUS = 'A' AND (P_SG_DESC IS NULL OR UPPER(SG_DESC) LIKE '%' || UPPER(P_SG_DESC) || '%');
+  SELECT SG_GROUPID, SG_DESC, SG_STATUS, SG_REGDATE, SG_REGUSER
+    FROM (SELECT Q.*, ROWNUM LINHA
+            FROM (SELECT SG_GROUPID, SG_DESC, SG_STATUS, SG_REGDATE, SG_REGUSER
+                    FROM SECURITYUSERSGROUPS
+                   WHERE P_RESULT = 0 AND SG_STATUS = 'A'
+                     AND (P_SG_DESC IS NULL OR UPPER(SG_DESC) LIKE '%' || UPPER(P_SG_DESC) || '%')
+                   ORDER BY SG_DESC) Q) P
+   WHERE LINHA > P_PAGE_NUMBER AND LINHA <= P_PAGE_NUMBER + P_PAGE_SIZE;
+END;
+$$
+
+DELIMITER ;

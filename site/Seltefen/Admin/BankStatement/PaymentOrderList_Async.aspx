@@ -1,0 +1,10 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages.PaymentOrderList_Async" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><title></title></head>
+<body>
+<form id="form1" runat="server">
+
+</form>
+</body>
+</html>

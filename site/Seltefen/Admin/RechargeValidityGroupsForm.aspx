@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="true" MasterPageFile="~/MasterPages/SeltefenMaster.Master" Inherits="CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages.RechargeValidityGroupsForm" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+<asp:TextBox ID="txtID" runat="server" />
+<asp:TextBox ID="txtDescricao" runat="server" />
+<asp:TextBox ID="txtQtDias" runat="server" />
+<asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />
+<asp:Button ID="btnBack" runat="server" Text="Back" OnClick="btnBack_Click" />
+</asp:Content>

@@ -1,0 +1,7 @@
+<%@ Page Language="C#" AutoEventWireup="true" MasterPageFile="~/MasterPages/SeltefenMaster.Master" Inherits="CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages.ValidatorSysXDisplaysMTForm" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+<input type="hidden" id="hidVsDm" runat="server" />
+<table id="tabMain" runat="server"><tr><td></td></tr></table>
+<asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />
+<fieldset id="fdsMainForm" runat="server"></fieldset>
+</asp:Content>

@@ -1,0 +1,6 @@
+<%@ Page Language="C#" AutoEventWireup="true" MasterPageFile="~/MasterPages/SeltefenMaster.Master" Inherits="CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages.ValidatorSysXTranspProvForm" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+<table id="tabMain" runat="server"><tr><td></td></tr></table>
+<asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />
+<fieldset id="fdsMainForm" runat="server"></fieldset>
+</asp:Content>

@@ -1,0 +1,46 @@
+<%@ Page Language="C#" AutoEventWireup="true" MasterPageFile="~/MasterPages/SeltefenMaster.Master" Inherits="CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages.SCMMonitoring" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+<asp:HiddenField ID="hidTimerRefresh" runat="server" />
+<div id="ulTabs" runat="server"></div>
+<div id="divTabs" runat="server"></div>
+<span id="lblFlowSuccessValue_V" runat="server"></span>
+<span id="lblFlowSuccessValue_T" runat="server"></span>
+<span id="lblFlowSuccessValue_P" runat="server"></span>
+<span id="lblFlowWarningValue_V" runat="server"></span>
+<span id="lblFlowWarningValue_T" runat="server"></span>
+<span id="lblFlowWarningValue_P" runat="server"></span>
+<span id="lblFlowCriticalValue_V" runat="server"></span>
+<span id="lblFlowCriticalValue_T" runat="server"></span>
+<span id="lblFlowCriticalValue_P" runat="server"></span>
+<div id="divSubtitleBalanceFlow" runat="server"></div>
+<span id="lblM0BalanceSuccessValue_V" runat="server"></span>
+<span id="lblM0BalanceSuccessValue_T" runat="server"></span>
+<span id="lblM0BalanceSuccessValue_P" runat="server"></span>
+<span id="lblM0BalanceWarningValue_V" runat="server"></span>
+<span id="lblM0BalanceWarningValue_T" runat="server"></span>
+<span id="lblM0BalanceWarningValue_P" runat="server"></span>
+<span id="lblM0BalanceCriticalValue_V" runat="server"></span>
+<span id="lblM0BalanceCriticalValue_T" runat="server"></span>
+<span id="lblM0BalanceCriticalValue_P" runat="server"></span>
+<div id="divSubtitleM0Balance" runat="server"></div>
+<span id="lblM1BalanceSuccessValue_V" runat="server"></span>
+<span id="lblM1BalanceSuccessValue_T" runat="server"></span>
+<span id="lblM1BalanceSuccessValue_P" runat="server"></span>
+<span id="lblM1BalanceWarningValue_V" runat="server"></span>
+<span id="lblM1BalanceWarningValue_T" runat="server"></span>
+<span id="lblM1BalanceWarningValue_P" runat="server"></span>
+<span id="lblM1BalanceCriticalValue_V" runat="server"></span>
+<span id="lblM1BalanceCriticalValue_T" runat="server"></span>
+<span id="lblM1BalanceCriticalValue_P" runat="server"></span>
+<div id="divSubtitleM1Balance" runat="server"></div>
+<span id="lblM2BalanceSuccessValue_V" runat="server"></span>
+<span id="lblM2BalanceSuccessValue_T" runat="server"></span>
+<span id="lblM2BalanceSuccessValue_P" runat="server"></span>
+<span id="lblM2BalanceWarningValue_V" runat="server"></span>
+<span id="lblM2BalanceWarningValue_T" runat="server"></span>
+<span id="lblM2BalanceWarningValue_P" runat="server"></span>
+<span id="lblM2BalanceCriticalValue_V" runat="server"></span>
+<span id="lblM2BalanceCriticalValue_T" runat="server"></span>
+<span id="lblM2BalanceCriticalValue_P" runat="server"></span>
+<div id="divSubtitleM2Balance" runat="server"></div>
+</asp:Content>

@@ -1,0 +1,34 @@
+<%@ Page Language="C#" AutoEventWireup="true" MasterPageFile="~/MasterPages/SeltefenMaster.Master" Inherits="CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages.EmailManagement" %>
+<%@ Register TagPrefix="uc" TagName="Paging" Src="~/UserControls/uc_Paging.ascx" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+<asp:Literal ID="litEmailFrom" runat="server" />
+<asp:TextBox ID="txtEmailFrom" runat="server" />
+<asp:Literal ID="litEmailTo" runat="server" />
+<asp:TextBox ID="txtEmailTo" runat="server" />
+<asp:Literal ID="litStatus" runat="server" />
+<asp:DropDownList ID="ddlStatus" runat="server" />
+<asp:Literal ID="litNbrOfRetries" runat="server" />
+<asp:TextBox ID="txtNbrOfRetries" runat="server" />
+<asp:Button ID="btnFilter" runat="server" Text="Filter" />
+<asp:GridView ID="grdSendMails" runat="server" AutoGenerateColumns="false">
+  <Columns>
+    <asp:TemplateField><HeaderTemplate><asp:CheckBox ID="chkAddAll" runat="server" /></HeaderTemplate><ItemTemplate><asp:CheckBox ID="chkAdd" runat="server" /></ItemTemplate></asp:TemplateField>
+    <asp:BoundField DataField="SMA_ID" HeaderText="Id" />
+    <asp:BoundField DataField="SMA_FROM" HeaderText="From" />
+    <asp:BoundField DataField="SMA_TO" HeaderText="To" />
+    <asp:BoundField DataField="SMA_REGDATE" HeaderText="Registered" />
+    <asp:BoundField DataField="SMA_LASTRETRYDATE" HeaderText="Last retry" />
+    <asp:BoundField DataField="SMA_ERROR" HeaderText="Status" />
+    <asp:BoundField DataField="SMA_DELIVERYDATE" HeaderText="Delivered" />
+    <asp:TemplateField HeaderText=""><ItemTemplate><asp:HiddenField ID="hidRowId" runat="server" Value='<%# Eval("SMA_ID") %>' /><asp:ImageButton ID="imbSendMail" runat="server" CommandName="SendMail" CommandArgument='<%# Eval("SMA_ID") %>' ImageUrl="~/Images/bt_email.png" /></ItemTemplate></asp:TemplateField>
+    <asp:TemplateField HeaderText=""><ItemTemplate><asp:ImageButton ID="imbInactiveMail" runat="server" CommandName="InactiveMail" CommandArgument='<%# Eval("SMA_ID") %>' ImageUrl="~/Images/bt_excluir.png" /></ItemTemplate></asp:TemplateField>
+    <asp:BoundField DataField="SMA_STATUS" HeaderText="Code" />
+    <asp:BoundField DataField="SMA_ID" HeaderText="Key" />
+  </Columns>
+</asp:GridView>
+<uc:Paging ID="Wuc_Paginacao1" runat="server" />
+<asp:Button ID="btnSendMails" runat="server" Text="SendMails" />
+<asp:Button ID="btnInactiveMails" runat="server" Text="InactiveMails" />
+<asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" Text="Back" />
+<fieldset id="fdsFilterArea" runat="server"></fieldset>
+</asp:Content>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="true" MasterPageFile="~/MasterPages/SeltefenMaster.Master" Inherits="CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages.Pos_PaymentModes_List" %>
+<%@ Register TagPrefix="uc" TagName="Paging" Src="~/UserControls/uc_Paging.ascx" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+<asp:Button ID="btnInsertPosPaymentMode" runat="server" Text="InsertPosPaymentMode" OnClick="btnInsertPosPaymentMode_Click" />
+<asp:Literal ID="litID" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:Literal ID="litStatus" runat="server" />
+<asp:DropDownList ID="ddlStatus" runat="server" />
+<asp:Literal ID="litShortDescription" runat="server" />
+<asp:TextBox ID="txtShortDescription" runat="server" />
+<asp:Literal ID="litLongDescription" runat="server" />
+<asp:TextBox ID="txtLongDescription" runat="server" />
+<asp:Button ID="btnFilter" runat="server" Text="Filter" OnClick="btnFilter_Click" />
+<asp:GridView ID="grdPos_PaymentModes" runat="server" AutoGenerateColumns="true" OnRowCommand="grdPos_PaymentModes_RowCommand1" OnRowDataBound="grdPos_PaymentModes_RowDataBound" />
+<uc:Paging ID="Wuc_Paginacao1" runat="server" />
+<fieldset id="fdsFilterArea" runat="server"></fieldset>
+<asp:Button ID="btnBack" runat="server" Text="Back" OnClick="btnBack_Click" />
+</asp:Content>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="true" MasterPageFile="~/MasterPages/SeltefenMaster.Master" Inherits="CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages.Pos_ProdGroups_List" %>
+<%@ Register TagPrefix="uc" TagName="Paging" Src="~/UserControls/uc_Paging.ascx" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+<asp:Button ID="btnInsert" runat="server" Text="Insert" OnClick="btnInsert_Click" />
+<asp:Literal ID="litID" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:Literal ID="litStatus" runat="server" />
+<asp:DropDownList ID="ddlStatus" runat="server" />
+<asp:Literal ID="litDescription" runat="server" />
+<asp:TextBox ID="txtDescription" runat="server" />
+<asp:Literal ID="litLongDescription" runat="server" />
+<asp:TextBox ID="txtLongDescription" runat="server" />
+<asp:Button ID="btnFilter" runat="server" Text="Filter" OnClick="btnFilter_Click" />
+<asp:GridView ID="grdPos_ProdGroups" runat="server" AutoGenerateColumns="true" OnRowCommand="grdPos_ProdGroups_RowCommand1" OnRowDataBound="grdPos_ProdGroups_RowDataBound" />
+<uc:Paging ID="Wuc_Paginacao1" runat="server" />
+<fieldset id="fdsFilterArea" runat="server"></fieldset>
+<asp:Button ID="btnBack" runat="server" Text="Back" OnClick="btnBack_Click" />
+</asp:Content>

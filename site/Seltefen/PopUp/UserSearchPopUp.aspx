@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="true" MasterPageFile="~/MasterPages/SeltefenPopUpMaster.Master" Inherits="CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages.UserSearchPopUp" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <asp:Literal ID="litCode" runat="server" />
+    <asp:TextBox ID="txtCode" runat="server" />
+    <asp:Literal ID="litName" runat="server" />
+    <asp:TextBox ID="txtName" runat="server" />
+    <asp:Button ID="btnFilter" runat="server" OnClick="btnFilter_Click" />
+    <asp:Button ID="btnClear" runat="server" OnClick="btnClear_Click" />
+    <div id="dvFilter" runat="server"></div>
+    <asp:GridView ID="grdUser" runat="server" OnPageIndexChanging="grdUser_PageIndexChanging" OnRowDataBound="grdUser_RowDataBound">
+        <Columns><asp:TemplateField><ItemTemplate><asp:ImageButton ID="imgSelect" runat="server" /></ItemTemplate></asp:TemplateField></Columns>
+    </asp:GridView>
+    <asp:HiddenField ID="hidRowEditId" runat="server" />
+    <div id="fdsSearchList" runat="server"></div>
+</asp:Content>
