@@ -56,5 +56,25 @@ namespace CYREVIA.Mercury.DataObjects
             }
             return pResult;
         }
+
+        /// <summary>
+        /// The active receipts (PR_CODE, PR_DESC) a device can be linked to.
+        /// </summary>
+        public static OperationResult ReceiptList(ConnectionInfo pConnInfo)
+        {
+            DataFieldCollection vFilter = new DataFieldCollection();
+            vFilter.Add(PosReceiptTd._PR_STATUS, RegStatus.Active);
+            return TableQuery.List(pConnInfo, "SELECT PR." + PosReceiptTd._PR_CODE.Name + ", PR." + PosReceiptTd._PR_DESC.Name + " FROM " + PosReceiptTd.TableName + " PR WHERE 1 = 1", "PR", vFilter, 0, 0);
+        }
+
+        public static OperationResult Insert(ConnectionInfo pConnInfo, DataFieldCollection pValues)
+        {
+            return TableQuery.Execute(pConnInfo, t => PosDeviceXReceiptDo.Insert(pValues, t, pConnInfo), "INSERT_SUCCESSFULLY");
+        }
+
+        public static OperationResult Update(ConnectionInfo pConnInfo, DataFieldCollection pValues)
+        {
+            return TableQuery.Execute(pConnInfo, t => PosDeviceXReceiptDo.Update(t, pValues), "UPDATE_SUCCESSFULLY");
+        }
     }
 }

@@ -18,5 +18,20 @@ namespace CYREVIA.Mercury.DataObjects
         {
             return TableQuery.List(pConnInfo, qList, "SDP", pFilterValues, pPage, pRowCount);
         }
+
+        public static OperationResult List(ConnectionInfo pConnInfo, DataFieldCollection pFilterValues)
+        {
+            return List(pConnInfo, pFilterValues, 0, 0);
+        }
+
+        public static OperationResult Insert(ConnectionInfo pConnInfo, DataFieldCollection pValues)
+        {
+            return TableQuery.Execute(pConnInfo, t => ScmDeviceParametersDo.Insert(pValues, t, pConnInfo), "INSERT_SUCCESSFULLY");
+        }
+
+        public static OperationResult Update(ConnectionInfo pConnInfo, DataFieldCollection pValues)
+        {
+            return TableQuery.Execute(pConnInfo, t => ScmDeviceParametersDo.Update(t, pValues), "UPDATE_SUCCESSFULLY");
+        }
     }
 }

@@ -2,13 +2,14 @@ using System;
 using System.Data;
 using System.Web.UI;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
 
 namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
 {
-  public class RegistrationHandicappedList : BaseSeltefenPage
+  public class RegistrationHandicappedForm : BaseSeltefenPage
   {
     protected System.Web.UI.WebControls.GridView grdHistory;
     protected System.Web.UI.WebControls.Button btnRenew;

@@ -41,7 +41,7 @@ public partial class Pos_ReceiptText_List : BaseSeltefenPage, IPaging
         _FieldCollection.Add(TableDefinitions.PosReceiptTextTd._PR_CODE, PR_CODE);
           // Page size here comes from ValidatedSettings, not from the PageSize app setting used on
           // the other pages.
-          _Result = PosReceipt.List(LocalInstance.ConnectionInfo,
+          _Result = PosReceiptText.List(LocalInstance.ConnectionInfo,
             _FieldCollection,
             pPage,
             Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize));
@@ -159,7 +159,7 @@ public partial class Pos_ReceiptText_List : BaseSeltefenPage, IPaging
                 _FieldCollection.Add(TableDefinitions.PosReceiptTextTd._PR_CODE, PR_CODE);
                 _FieldCollection.Add(TableDefinitions.PosReceiptTextTd._PRT_LINENBR, lineNbr);
 
-                _Result = PosReceipt.Delete(LocalInstance.ConnectionInfo, _FieldCollection);
+                _Result = PosReceiptText.Delete(LocalInstance.ConnectionInfo, _FieldCollection);
                 
             }
             else

@@ -10,7 +10,7 @@ using Www = CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using DataObjects = CYREVIA.Mercury.DataObjects.DataObjects;
 using DataObjectsTd = CYREVIA.Mercury.DataObjects.DataObjectsTd;
 
-public class Seltefen_Admin_WSCH_LimitsForm : BaseSeltefenPage
+public class SeltefenAdminWschLimitsForm : BaseSeltefenPage
 {
     #region Controls TableDefinitions
     protected System.Web.UI.WebControls.Label litDataInicio;

@@ -6,18 +6,15 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using CYREVIA.Framework.Library;
-using CYREVIA.Framework.Library.Library;
-using CYREVIA.Framework.Library.Library.Monitoring;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.Library.Class;
-using CYREVIA.Mercury.Library.Class.Enum;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
 using MasterPages = CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 using System.IO;
 
-public partial class Seltefen_Admin_WSCH_LimitsForm : BaseSeltefenPage {
+public partial class Seltefen_Admin_WSCH_PreLimitsForm : BaseSeltefenPage {
 
     /// <summary>
     /// This value is kept in ViewState so it survives postbacks, and it reads as 0 when unset.
@@ -56,7 +53,7 @@ public partial class Seltefen_Admin_WSCH_LimitsForm : BaseSeltefenPage {
                     Value = ""
                 });
 
-                ddlFunction.DataSource = CYREVIA.Mercury.Library.Class.PersonnelFunctions.List();
+                ddlFunction.DataSource = CYREVIA.Mercury.Library.PersonnelFunctions.List();
                 ddlFunction.DataTextField = "PF_DESC";
                 ddlFunction.DataValueField = "PF_ID";
                 ddlFunction.DataBind();
@@ -120,7 +117,7 @@ public partial class Seltefen_Admin_WSCH_LimitsForm : BaseSeltefenPage {
                 // Each pass inserts its rows as soon as it runs. A failure partway through leaves
                 // the earlier users in place and shows the exception text instead of the success
                 // message.
-                User newUser = CYREVIA.Mercury.Library.Class.User.AddUser(insertUser, SessionUser.Name, false);
+                CYREVIA.Mercury.Library.Class.User newUser = CYREVIA.Mercury.Library.Class.User.AddUser(insertUser, SessionUser.Name, false);
 
                 DataFieldCollection paramPersonnelTd = new DataFieldCollection();
                 paramPersonnelTd.Add(CYREVIA.Mercury.DataObjects.PersonnelTd._UT_ID, userTypeWebLimits);
@@ -156,7 +153,7 @@ public partial class Seltefen_Admin_WSCH_LimitsForm : BaseSeltefenPage {
                 }
             }
 
-            ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Os cartões estão pendentes para impressão. Para gerar a impressão utilize o menu Geração de Cartão em lote no menu Bureau", true);
+            ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Os cartões estão pendentes para impressão. Para gerar a impressão utilize o menu Geração de Cartão em lote no menu Bureau", MasterPages.BaseMaster.JavaScriptAlertType.Information);
         } catch (Exception ex) {
             ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
         }

@@ -8,9 +8,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
     using System.Web.UI.HtmlControls;
     using System.IO;
     using CYREVIA.Framework.Upload;
+    using FileUpload = CYREVIA.Framework.Upload.FileUpload;
     using CYREVIA.Mercury.WebInterface;
     
-    public partial class LowManual : BaseSeltefenPage, IRequiresSessionState {
+    public partial class LowManualUpload : BaseSeltefenPage, IRequiresSessionState {
         #region Controls
 
         protected Literal litFolderImport;

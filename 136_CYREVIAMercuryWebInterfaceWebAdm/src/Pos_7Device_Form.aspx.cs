@@ -933,7 +933,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (ddlPaymentMode.SelectedValue != "-1")
                 lFilter.Add(TableDefinitions.PosDeviceXPaymentModesTd._PPM_CODE, ddlPaymentMode.SelectedValue);
 
-            lResult = PosDeviceXPaymentModes.ListJoinPaymentModes(LocalInstance.ConnectionInfo, lFilter, pPage, Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize));
+            lResult = PosDeviceXPaymentModes.List(LocalInstance.ConnectionInfo, lFilter, pPage, Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize));
 
             if (lResult.IsValid)
             {
@@ -1233,7 +1233,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // applied at all.
             if (gRowEditId > 0) lFilter.Add(TableDefinitions.TransportProvidersXScmDevicesTd._SD_ID, txtScmDeviceID.Text.DBToDecimal());
             
-            lResult = TransportProvidersXScmDevices.ListByScmId(LocalInstance.ConnectionInfo, lFilter, pPage, Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize));
+            lResult = TransportProvidersXScmDevices.List(LocalInstance.ConnectionInfo, lFilter, pPage, Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize));
 
             if (lResult.IsValid)
             {
@@ -1286,7 +1286,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 // The insert happens only when the listing for this SCM device and provider finds
                 // no row.
-                if (((Data)TransportProvidersXScmDevices.ListByScmId(LocalInstance.ConnectionInfo, lFilter, 1, 10).ReturnObject).dataTable.Rows.Count > 0)
+                if (((Data)TransportProvidersXScmDevices.List(LocalInstance.ConnectionInfo, lFilter, 1, 10).ReturnObject).dataTable.Rows.Count > 0)
                     lInsert = false;
 
                 if (lInsert)

@@ -17,15 +17,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             ddlStatus.Items.Clear();
             ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem(base.GetLocalResourceObject("StatusAll").ToString(), "-1"));
-            ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem(base.GetLocalResourceObject("StatusActive").ToString(), DataObjects.Status.A.ToString()));
-            ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem(base.GetLocalResourceObject("StatusInactive").ToString(), DataObjects.Status.I.ToString()));
+            ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem(base.GetLocalResourceObject("StatusActive").ToString(), DataObjects.RegStatus.Active.ToString()));
+            ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem(base.GetLocalResourceObject("StatusInactive").ToString(), DataObjects.RegStatus.Inactive.ToString()));
         }
 
         protected void Status_Desciption(GridViewRow row)
         {
-            if (row.Cells[3].Text == DataObjects.Status.A.ToString())
+            if (row.Cells[3].Text == DataObjects.RegStatus.Active.ToString())
                 row.Cells[3].Text = base.GetLocalResourceObject("StatusActive").ToString();
-            else if (row.Cells[3].Text == DataObjects.Status.I.ToString())
+            else if (row.Cells[3].Text == DataObjects.RegStatus.Inactive.ToString())
                 row.Cells[3].Text = base.GetLocalResourceObject("StatusInactive").ToString();
         } 
 

@@ -29,5 +29,13 @@ namespace CYREVIA.Mercury.DataObjects
             }
             return lResult;
         }
+
+        /// <summary>
+        /// The active locations (LOC_STATUS 'A').
+        /// </summary>
+        public static OperationResult ActiveList(ConnectionInfo pConnInfo)
+        {
+            return TableQuery.List(pConnInfo, QueryDictionaries.LocationsQd.qActiveList, null, null, 0, 0);
+        }
     }
 }

@@ -10,7 +10,7 @@
     <asp:Literal ID="litAlterPrecision" runat="server" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
     <asp:Button ID="btnInsertPrecision" runat="server" OnClick="btnInsertPrecision_Click" />
-    <asp:GridView ID="grdDetails" runat="server" OnRowCommand="grdDetails_RowCommand" OnRowDataBound="grdDetails_RowDataBound"></asp:GridView>
+    <asp:GridView ID="grdDetails" runat="server" OnRowCommand="grdDetails_RowCommand" OnRowDataBound="grdDetails_RowDataBound"><Columns><asp:TemplateField><ItemTemplate><asp:ImageButton ID="imgDelete" runat="server" CommandName="DeleteRow" CommandArgument='<%# Eval("FPAD_ID") %>' /></ItemTemplate></asp:TemplateField></Columns></asp:GridView>
     <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" />
     <asp:HiddenField ID="hdnIsUpdate" runat="server" />
     <div id="Fieldset1" runat="server"></div>

@@ -7,6 +7,8 @@ using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Framework.DataBase;
+using DataObjects = CYREVIA.Mercury.DataObjects.DataObjects;
+using DataObjectsTd = CYREVIA.Mercury.DataObjects.DataObjectsTd;
 
 
 namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
@@ -15,7 +17,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
     /// Lists the students of one password batch, ten per page, and removes the checked ones from
     /// the batch.
     /// </summary>
-    public class SeltefenAdminWschPasswordGeneratorList : BaseSeltefenPage, IPaging
+    public class SeltefenAdminWschBatchDetails : BaseSeltefenPage, IPaging
     {
         #region Controles
 
@@ -115,7 +117,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                     if (o.IsValid)
                     {
                         Interface_LoadDetailBatch();
-                        ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Alunos Removidos do lote", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.JavaScriptAlerts.Success);
+                        ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Alunos Removidos do lote", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
                         
                     }
                     else
@@ -128,7 +130,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             }
             else
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Selecione os aluno para remover do lote.", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.JavaScriptAlerts.Success);
+                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Selecione os aluno para remover do lote.", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
                 
             }
         }

@@ -6,21 +6,18 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using CYREVIA.Framework.Common;
-using CYREVIA.Framework.Control;
 using CYREVIA.Framework.DataBase;
-using CYREVIA.Framework.Helper;
 using CYREVIA.Mercury.DataObjects;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
+using DataObjectsTd = CYREVIA.Mercury.DataObjects.DataObjectsTd;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages;
-using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Services;
 #endregion
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
-    public class BatchList : BaseSeltefenPage, CYREVIA.Framework.DataBase.IPaging
+    public class SeltefenAdminWschBatchList : BaseSeltefenPage, CYREVIA.Framework.DataBase.IPaging
     {
         protected Literal litNameSchool;
         protected HtmlSelect ddlNameSchool;
@@ -78,7 +75,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     if (String.IsNullOrEmpty(ddlNameSchool.Value))
                     {
-                        this.MasterPage.JavaScriptAlert("Por favor preencha um dos campos do filtro", MessageManager.AlertMessageType.Error);
+                        this.MasterPage.JavaScriptAlert("Por favor preencha um dos campos do filtro", MasterPages.BaseMaster.JavaScriptAlertType.Error);
                         return;
                     }
 
@@ -110,7 +107,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    this.MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(result), MessageManager.AlertMessageType.Error);
+                    this.MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(result), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
 
                 result = DataObjects.DataObjects.Batch.ListBatch(LocalInstance.ConnectionInfo, dataField, pPage, 10);
@@ -127,13 +124,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    this.MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(result), MessageManager.AlertMessageType.Error);
+                    this.MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(result), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }
             catch (Exception ex)
             {
-                this.MasterPage.JavaScriptAlert(ex.Message, MessageManager.AlertMessageType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         private void Interface_LoadPage()
@@ -177,7 +174,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                this.MasterPage.JavaScriptAlert(ex.Message, MessageManager.AlertMessageType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         private int GetRemainingQuota()
@@ -192,7 +189,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             OperationResult result = DataObjects.DataObjects.Batch.ListPeriodBatch(LocalInstance.ConnectionInfo, dataField);
 
             if (!result.IsValid)
-                throw new Exception(Extensions.GetErrorMessages(result));
+                throw new Exception(result.GetFullErrorMessages());
 
             DataTable temp = (DataTable)result.ReturnObject;
             return int.Parse(temp.Rows[0]["TOTAL_RESTANTE"].ToString());
@@ -216,7 +213,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                this.MasterPage.JavaScriptAlert(ex.Message, MessageManager.AlertMessageType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -300,7 +297,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     Interface_LoadBatchList(1);
 
-                    this.MasterPage.JavaScriptAlert("Lotes Aprovados com sucesso.", MessageManager.AlertMessageType.Info);
+                    this.MasterPage.JavaScriptAlert("Lotes Aprovados com sucesso.", MasterPages.BaseMaster.JavaScriptAlertType.Information);
 
                     // Imprimindo Relatorio propriamente dito
                     string PRV_ID = ddlNameSchool.Value;
@@ -323,13 +320,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    this.MasterPage.JavaScriptAlert("Quantidade de alunos no lote ultrapassa o limite permitido.", MessageManager.AlertMessageType.Info);
+                    this.MasterPage.JavaScriptAlert("Quantidade de alunos no lote ultrapassa o limite permitido.", MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 }
 
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, MessageManager.AlertMessageType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -342,7 +339,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                MasterPage.JavaScriptAlert(ex.Message, MessageManager.AlertMessageType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
     }

@@ -1,0 +1,26 @@
+-- POS devices (area A03): the device conditions the list page Seltefen/POSSys/Pos_DeviceConditions_List.aspx
+-- reads (DeviceConditions.List over DEVICECONDITIONS) and the device types of its filter combo
+-- (DeviceTypesQd.qListActives), with one type and one condition.
+
+-- DeviceTypesTd
+CREATE TABLE DEVICETYPES (
+  DVT_ID      NUMBER(10)    NOT NULL,
+  DVT_DESC    VARCHAR2(100) NOT NULL,
+  DVT_STATUS  CHAR(1)       DEFAULT 'A' NOT NULL,
+  DVT_REGDATE DATE          DEFAULT SYSDATE,
+  DVT_REGUSER VARCHAR2(50),
+  CONSTRAINT PK_DEVICETYPES PRIMARY KEY (DVT_ID)
+);
+
+-- DeviceConditionsTd
+CREATE TABLE DEVICECONDITIONS (
+  DC_ID     NUMBER(10)    NOT NULL,
+  DC_BINID  NUMBER(10)    NOT NULL,
+  DVT_ID    NUMBER(10)    NOT NULL,
+  DC_DESC   VARCHAR2(100) NOT NULL,
+  DC_STATUS CHAR(1)       DEFAULT 'A' NOT NULL,
+  CONSTRAINT PK_DEVICECONDITIONS PRIMARY KEY (DC_ID)
+);
+
+INSERT INTO DEVICETYPES (DVT_ID, DVT_DESC, DVT_STATUS, DVT_REGUSER) VALUES (1, 'VALIDADOR', 'A', 'ADMIN');
+INSERT INTO DEVICECONDITIONS (DC_ID, DC_BINID, DVT_ID, DC_DESC, DC_STATUS) VALUES (1, 4, 1, 'CARTAO ESTUDANTE', 'A');
