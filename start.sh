@@ -37,9 +37,10 @@ if [ "${1:-}" != "--no-build" ]; then
   dotnet build build/WebAdmin/WebAdmin.csproj -nologo -v:q
   dotnet build stubs/SignIn/SignIn.csproj -nologo -v:q
 fi
+# The site stops first: its open transactions would keep db/start from reloading a changed schema.
+stop
 db/start
 
-stop
 mkdir -p "$RUN/tmp"
 sed -e "s#@PORT@#$PORT#g" -e "s#@SOCKET@#$SOCK#g" -e "s#@RUN@#$RUN#g" -e "s#@SITE@#$SITE#g" \
   build/nginx/nginx.conf >"$RUN/nginx.conf"

@@ -68,7 +68,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         operationResult = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.UserFingerPrints.ProcessFile(uploadPath, fileName, SessionUser.TruncName, filterData, WebAdminExternalInterface.Www.LocalInstance.ConnectionInfo);
                     //Mostrar mensaje de éxito o error
                     if (operationResult.IsValid)
-                        MasterPage.JavaScriptAlert(GetLocalResourceObject("RecordSucesfuly").ToString(), BaseMaster.JS_Alert_Types.Successful);
+                        MasterPage.JavaScriptAlert(GetLocalResourceObject("RecordSucesfuly").ToString(), BaseMaster.JavaScriptAlertType.Success);
                     else
                         MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }

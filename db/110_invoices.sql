@@ -1,0 +1,27 @@
+-- Invoices (area A10): the service invoices the list page Seltefen/Admin/BankStatement/InvoiceList.aspx
+-- reads (Invoice.List over InvoiceQd.qInvoice), with one invoice.
+
+-- InvoiceTd
+CREATE TABLE INVOICE (
+  INV_ID                     NUMBER(10)    NOT NULL,
+  OD_ID                      NUMBER(10),
+  INV_ROMRECEIPTNBR          NUMBER(10),
+  INV_INVOICESTATUS          NUMBER(2)     DEFAULT 0 NOT NULL,
+  INV_FILEPATH               VARCHAR2(500),
+  INV_STATUS                 CHAR(1)       DEFAULT 'A' NOT NULL,
+  INV_REGDATE                DATE          DEFAULT SYSDATE,
+  INV_REGUSER                VARCHAR2(50),
+  INV_EXTERNALHANDLEID       NUMBER(20),
+  INV_EXTERNALRECEIPTNBR     NUMBER(20),
+  INV_EXTERNALBATCHNBR       NUMBER(20),
+  INV_EMISSIONDATE           DATE,
+  INV_EXTERNALMESSAGERECEIPT VARCHAR2(4000),
+  INV_TXDATA                 NUMBER(20),
+  INV_XMLRECEIPT             CLOB,
+  INV_RPSNUMBER              NUMBER(20),
+  INV_CANCELDATE             DATE,
+  CONSTRAINT PK_INVOICE PRIMARY KEY (INV_ID)
+);
+
+INSERT INTO INVOICE (INV_ID, OD_ID, INV_ROMRECEIPTNBR, INV_INVOICESTATUS, INV_STATUS, INV_REGDATE, INV_REGUSER, INV_EXTERNALRECEIPTNBR, INV_EMISSIONDATE)
+VALUES (1, 500, NULL, 2, 'A', DATE '2026-01-05', 'ADMIN', 9001, DATE '2026-01-06');
