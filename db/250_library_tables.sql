@@ -1,0 +1,145 @@
+-- Tables the Library code and the stored procedures use that no TableDefinitions (*Td) class describes,
+-- with the columns their callers read and write. IF NOT EXISTS: a later file creating one leaves it as here. No data rows.
+
+-- RemotePrinters (014 Library): the remote card printers.
+CREATE TABLE IF NOT EXISTS REMOTEPRINTERS (
+  RP_ID        NUMBER(18),
+  RP_DESCSHORT VARCHAR2(255),
+  RP_DESCLONG  VARCHAR2(255),
+  RP_STATUS    VARCHAR2(255),
+  RP_REGDATE   DATE,
+  RP_REGUSER   VARCHAR2(255),
+  PRIMARY KEY (RP_ID)
+);
+
+-- RemotePrinterCards (014 Library): cards queued on a remote printer.
+CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDS (
+  RPC_ID               NUMBER(18),
+  RP_ID                NUMBER(18),
+  ISS_ID               NUMBER(18),
+  CD_ID                NUMBER(18),
+  CRD_SNR              NUMBER(18),
+  USR_ID               NUMBER(18),
+  OWN_ID               NUMBER(18),
+  RPC_RECORDDATE       DATE,
+  RPC_PRINTDATE        DATE,
+  RPC_RECORDSTATUS     VARCHAR2(255),
+  RPC_HAS_PRIO         VARCHAR2(255),
+  RPC_STATUS           VARCHAR2(255),
+  RPC_REGDATE          DATE,
+  RPC_REGUSER          VARCHAR2(255),
+  RPC_CUSTOMPRINTORDER NUMBER(18),
+  PRIMARY KEY (RPC_ID)
+);
+
+-- RemotePrinterCards_Batch (014 Library), WADM_SEL_CARDBATCHRECEIVE: card print batches with the filters that built them.
+CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDS_BATCH (
+  RPCB_ID                       NUMBER(18),
+  RPCB_STATUS                   VARCHAR2(255),
+  RPCB_REGDATE                  DATE,
+  RPCB_REGUSER                  VARCHAR2(255),
+  PRV_ID                        NUMBER(18),
+  RPCB_FILTER_CTY_ID            NUMBER(18),
+  RPCB_FILTER_UT_ID             NUMBER(18),
+  RPCB_FILTER_INITIAL_USR_ID    NUMBER(18),
+  RPCB_FILTER_FINAL_USR_ID      NUMBER(18),
+  RPCB_FILTER_ISS_ID            NUMBER(18),
+  RPCB_FILTER_CD_ID             NUMBER(18),
+  RPCB_FILTER_INITIAL_CRD_SNR   NUMBER(18),
+  RPCB_FILTER_FINAL_CRD_SNR     NUMBER(18),
+  RPCB_FILTER_CRD_REGUSER       VARCHAR2(255),
+  RPCB_FILTER_CI_HLSID          VARCHAR2(255),
+  RPCB_FILTER_RECHARGEINFO      NUMBER(18),
+  RPCB_FILTER_STUDENTS          NUMBER(18),
+  RPCB_FILTER_HANDICAPPED       NUMBER(18),
+  RPCB_FILTER_ELDERLIES         NUMBER(18),
+  RPCB_FILTER_TRANSPORTPROVIDER NUMBER(18),
+  RPCB_FILTER_CRD_DESIGN        VARCHAR2(255),
+  RPCB_FILTER_QTD_CARDS         NUMBER(18),
+  RPCB_SELECTEDORDERBY          VARCHAR2(255),
+  RPCB_COMMENTS                 VARCHAR2(255),
+  PRIMARY KEY (RPCB_ID)
+);
+
+-- RemotePrinterCardsxBatch (014 Library), WADM_SEL_CARDSBATCH, WADM_UPD_RECEIVECARDBATCH: the cards of a batch.
+CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDSXBATCH (
+  RPCB_ID    NUMBER(18),
+  RPCXB_ID   NUMBER(18),
+  RPC_ID     NUMBER(18),
+  ISS_ID     NUMBER(18),
+  CD_ID      NUMBER(18),
+  CRD_SNR    NUMBER(18),
+  USR_ID     NUMBER(18),
+  RPCBPRV_ID NUMBER(18),
+  RPCBLA_ID  NUMBER(18),
+  RPCBTP_ID  NUMBER(18),
+  PRIMARY KEY (RPCB_ID, RPCXB_ID)
+);
+
+-- RemotePrinterCardsBatchXLA (014 Library): local agendas of a batch.
+CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDS_BATCHXLA (
+  RPCBLA_ID NUMBER(18),
+  RPCB_ID   NUMBER(18),
+  LA_ID     NUMBER(18),
+  PRIMARY KEY (RPCBLA_ID)
+);
+
+-- RemotePrinterCardsBatchXPRV (014 Library): providers of a batch.
+CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDS_BATCHXPRV (
+  RPCBPRV_ID NUMBER(18),
+  RPCB_ID    NUMBER(18),
+  PRV_ID     NUMBER(18),
+  PRIMARY KEY (RPCBPRV_ID)
+);
+
+-- RemotePrinterCardsBatchXTP (014 Library): transport providers of a batch.
+CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDS_BATCHXTP (
+  RPCBTP_ID NUMBER(18),
+  RPCB_ID   NUMBER(18),
+  TP_ID     NUMBER(18),
+  PRIMARY KEY (RPCBTP_ID)
+);
+
+-- CitiesXPreregistrationLocalQd, WADM_SEL_CARDBATCHPREVIEW: the preregistration locals of a city.
+CREATE TABLE IF NOT EXISTS CITIESXPREREGISTRATIONLOCAL (
+  CIT_ID NUMBER(18),
+  PRL_ID NUMBER(18),
+  PRIMARY KEY (CIT_ID, PRL_ID)
+);
+
+-- EODPackagesQd, ExecutedSchedulerQd, EODBinFileDistributorDo, EOD_GETEODPACKAGE/EOD_GETEVICODE/EOD_BUILDVERSION: EOD packages.
+CREATE TABLE IF NOT EXISTS EOD_PACKAGES (
+  EPKG_ID          NUMBER(18),
+  EVI_CODE         VARCHAR2(255),
+  EPKG_STATUS      VARCHAR2(255),
+  EPKG_INIFILENAME VARCHAR2(255),
+  EPKG_INIFILECODE VARCHAR2(255),
+  PRIMARY KEY (EPKG_ID)
+);
+
+-- EODFilesMtTd (table name only), EOD_PACKAGEFILE: the files of an EOD package (provider flag 0 general, 1 company).
+CREATE TABLE IF NOT EXISTS EOD_FILESMT (
+  EFM_ID           NUMBER(18),
+  EPKG_ID          NUMBER(18),
+  EFM_FILENAME     VARCHAR2(255),
+  EFM_FLLITTLEBIG  NUMBER,
+  EFM_PROVIDERFLAG NUMBER,
+  PRIMARY KEY (EFM_ID)
+);
+
+-- Paygate (021 TranGate), PRC_VALIDATEORDER/PRC_INSERTORDER: payment gateway orders; SIGNATURE holds the confirmation XML.
+CREATE TABLE IF NOT EXISTS PAYGATE_ORDERS (
+  ORDERID                NUMBER(18),
+  PROVIDERID             NUMBER(18),
+  RECHARGEORDERNBR       NUMBER(18),
+  SHOPID                 NUMBER(18),
+  ITEMDESCRIPTION        VARCHAR2(255),
+  ITEMPRICE              NUMBER(18),
+  SESSIONID              VARCHAR2(255),
+  SIGNATURE              CLOB,
+  PAYMENTTYPEID          NUMBER(18),
+  CURRENTSTATUS          NUMBER(18),
+  LASTSTATUSDATE         DATE,
+  PAYMENTPROVIDERORDERID VARCHAR2(255),
+  PRIMARY KEY (ORDERID)
+);
