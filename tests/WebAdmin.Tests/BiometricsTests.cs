@@ -6,7 +6,8 @@ namespace WebAdmin.Tests
 {
     /// <summary>Biometrics (area A19): the accuracy page opens the setting of db/119_biometrics.sql with its
     /// active detail listed, ready to delete.</summary>
-    public class BiometricsTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class BiometricsTests
     {
         private const string Page = "Seltefen/Finger/FingerAccuracy.aspx?fpamid=1";
         private readonly SiteFixture gSite;

@@ -5,7 +5,8 @@ using Xunit;
 namespace WebAdmin.Tests
 {
     /// <summary>Card generation (area A18): the batch page offers the user type of db/118_cardgenerate.sql.</summary>
-    public class CardGenerateTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class CardGenerateTests
     {
         private const string BatchPage = "Seltefen/Admin/CardGenerate/BatchList.aspx";
         private readonly SiteFixture gSite;

@@ -5,7 +5,8 @@ using Xunit;
 namespace WebAdmin.Tests
 {
     /// <summary>Clearing (area A09): the checking-account types list shows the type of db/109_clearing.sql.</summary>
-    public class ClearingTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class ClearingTests
     {
         private const string ListPage = "Seltefen/Admin/ClrCheckingAccountTypes/CheckingAccountTypesList.aspx";
         private readonly SiteFixture gSite;

@@ -5,7 +5,8 @@ using Xunit;
 namespace WebAdmin.Tests
 {
     /// <summary>EOD profiles (area A07): the profile list shows the profile of db/107_eod.sql with its status text.</summary>
-    public class EodTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class EodTests
     {
         private const string ListPage = "Seltefen/Admin/EOD/frmEodProfileList.aspx";
         private readonly SiteFixture gSite;

@@ -6,7 +6,8 @@ namespace WebAdmin.Tests
 {
     /// <summary>Cardholders / users registration (area A16): the external users list shows the user of
     /// db/116_externalusers.sql with the name of the user it belongs to.</summary>
-    public class ExternalUsersTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class ExternalUsersTests
     {
         private const string ListPage = "Seltefen/ExternalUser/ExternalUserList.aspx";
         private readonly SiteFixture gSite;

@@ -5,7 +5,8 @@ using Xunit;
 namespace WebAdmin.Tests
 {
     /// <summary>Validator configuration (area A06): the image list shows the image of db/106_images.sql with its type.</summary>
-    public class ImagesTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class ImagesTests
     {
         private const string ListPage = "Seltefen/Admin/Images/ImagesList.aspx";
         private readonly SiteFixture gSite;

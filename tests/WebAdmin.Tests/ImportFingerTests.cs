@@ -13,7 +13,8 @@ namespace WebAdmin.Tests
 {
     /// <summary>Fingerprint import (area A19): a file line "card;Base64 template" for the card of
     /// db/115_importfinger.sql becomes that user's active fingerprint.</summary>
-    public class ImportFingerTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class ImportFingerTests
     {
         private const string Page = "Seltefen/Finger/ImportFinger.aspx";
         private readonly SiteFixture gSite;

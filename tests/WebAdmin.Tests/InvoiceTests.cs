@@ -8,7 +8,8 @@ namespace WebAdmin.Tests
 {
     /// <summary>Invoices (area A10): the invoice list, filtered with no conditions, shows the invoice of
     /// db/110_invoices.sql with its order id taken from OD_ID.</summary>
-    public class InvoiceTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class InvoiceTests
     {
         private const string ListPage = "Seltefen/Admin/BankStatement/InvoiceList.aspx";
         private readonly SiteFixture gSite;

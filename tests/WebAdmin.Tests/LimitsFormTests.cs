@@ -6,7 +6,8 @@ namespace WebAdmin.Tests
 {
     /// <summary>Student transport (area A17): the limit form opens the limit of db/117_wsch_limits.sql
     /// as ListLimits links to it, with its quantity and its location selected and locked.</summary>
-    public class LimitsFormTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class LimitsFormTests
     {
         private const string FormPage = "Seltefen/Admin/WSCH/LimitsForm.aspx";
         private readonly SiteFixture gSite;

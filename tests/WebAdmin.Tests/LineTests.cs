@@ -5,7 +5,8 @@ using Xunit;
 namespace WebAdmin.Tests
 {
     /// <summary>Lines and sections (area A08): the section list shows the section of db/108_lines.sql with its provider and line.</summary>
-    public class LineTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class LineTests
     {
         private const string ListPage = "Seltefen/LineConnection/LineSectionsList.aspx";
         private readonly SiteFixture gSite;

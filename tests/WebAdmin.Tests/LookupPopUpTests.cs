@@ -6,7 +6,8 @@ namespace WebAdmin.Tests
 {
     /// <summary>Shared lookup pop-ups (area A02): the line-detail pop-up lists the active line details of
     /// db/150_popups.sql with their provider, each selectable into the calling form's fields.</summary>
-    public class LookupPopUpTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class LookupPopUpTests
     {
         private const string PopUp = "Seltefen/LineConnection/LineDetailsSearchPopUp.aspx";
         private readonly SiteFixture gSite;

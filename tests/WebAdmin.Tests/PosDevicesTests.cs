@@ -6,7 +6,8 @@ namespace WebAdmin.Tests
 {
     /// <summary>POS devices (area A03): the device-condition list shows the condition of db/103_posdevices.sql
     /// (its id column hidden, its status as text) and offers the device type as a filter.</summary>
-    public class PosDevicesTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class PosDevicesTests
     {
         private const string ListPage = "Seltefen/POSSys/Pos_DeviceConditions_List.aspx";
         private readonly SiteFixture gSite;

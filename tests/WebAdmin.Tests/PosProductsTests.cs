@@ -5,7 +5,8 @@ using Xunit;
 namespace WebAdmin.Tests
 {
     /// <summary>POS product catalogue (area A04): the product list shows the product of db/104_posproducts.sql.</summary>
-    public class PosProductsTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class PosProductsTests
     {
         private const string ListPage = "Seltefen/POSSys/Pos_Products_List.aspx";
         private readonly SiteFixture gSite;

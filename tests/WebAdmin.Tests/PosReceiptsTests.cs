@@ -5,7 +5,8 @@ using Xunit;
 namespace WebAdmin.Tests
 {
     /// <summary>POS receipts (area A03): the receipt list shows the receipt of db/103_posreceipts.sql.</summary>
-    public class PosReceiptsTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class PosReceiptsTests
     {
         private const string ListPage = "Seltefen/POSSys/Pos_Receipt_List.aspx";
         private readonly SiteFixture gSite;

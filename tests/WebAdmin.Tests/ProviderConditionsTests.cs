@@ -6,7 +6,8 @@ namespace WebAdmin.Tests
 {
     /// <summary>Card applications and provider conditions (area A13): the provider-condition list shows the
     /// condition of db/113_providerconditions.sql, active, so offering to inactivate it.</summary>
-    public class ProviderConditionsTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class ProviderConditionsTests
     {
         private const string ListPage = "Seltefen/Admin/ProviderConditions/ProviderConditionsList.aspx";
         private readonly SiteFixture gSite;

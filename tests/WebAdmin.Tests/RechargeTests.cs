@@ -6,7 +6,8 @@ namespace WebAdmin.Tests
 {
     /// <summary>Recharge orders and restrictions (area A12): the recharge validity groups list shows the
     /// group of db/112_recharge.sql.</summary>
-    public class RechargeTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class RechargeTests
     {
         private const string ListPage = "Seltefen/Admin/RechargeValidityGroupsList.aspx";
         private readonly SiteFixture gSite;

@@ -6,7 +6,8 @@ namespace WebAdmin.Tests
 {
     /// <summary>External integrations (area A20): the SAP integration list shows the run of
     /// db/120_sapintegration.sql with its progress, type, arguments and status as text.</summary>
-    public class SAPIntegrationTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class SAPIntegrationTests
     {
         private const string ListPage = "Seltefen/SAPIntegration/SAPIntegrationList.aspx";
         private readonly SiteFixture gSite;

@@ -5,7 +5,8 @@ using Xunit;
 namespace WebAdmin.Tests
 {
     /// <summary>Field devices (area A05): the SCM device type list shows the type of db/105_scmdevicetypes.sql.</summary>
-    public class ScmDeviceTypesTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class ScmDeviceTypesTests
     {
         private const string ListPage = "Seltefen/POSSys/Scm_DeviceTypes_List.aspx";
         private readonly SiteFixture gSite;

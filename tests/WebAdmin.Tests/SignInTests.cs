@@ -6,7 +6,8 @@ namespace WebAdmin.Tests
 {
     /// <summary>Signing in through LoginRedirect.aspx with the link of the sign-in system
     /// (stubs/SignIn), as the administrator of db/138_web.sql (ADMIN / admin).</summary>
-    public class SignInTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class SignInTests
     {
         // A page of the site that wants a signed-in user.
         private const string ProtectedPage = "Seltefen/Default.aspx";

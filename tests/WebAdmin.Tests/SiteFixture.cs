@@ -3,9 +3,14 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using Xunit;
 
 namespace WebAdmin.Tests
 {
+    /// <summary>The test classes share one site: it starts once for them all.</summary>
+    [CollectionDefinition("Site")]
+    public sealed class SiteCollection : ICollectionFixture<SiteFixture> { }
+
     /// <summary>The site at 127.0.0.1 ($MERCURY_WEB_PORT, 8088): started with start.sh --no-build
     /// when nothing answers there, and stopped again afterwards.</summary>
     public sealed class SiteFixture : IDisposable

@@ -5,7 +5,8 @@ using Xunit;
 namespace WebAdmin.Tests
 {
     /// <summary>Student transport (area A17): the user-group list shows the group of db/117_wsch.sql.</summary>
-    public class StudentTransportTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class StudentTransportTests
     {
         private const string ListPage = "Seltefen/Admin/WSCH/UsersGroupsList.aspx";
         private readonly SiteFixture gSite;

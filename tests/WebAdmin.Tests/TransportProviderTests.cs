@@ -5,7 +5,8 @@ using Xunit;
 namespace WebAdmin.Tests
 {
     /// <summary>Transport providers and stores (area A14): the store list shows the store of db/114_transportproviders.sql.</summary>
-    public class TransportProviderTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class TransportProviderTests
     {
         private const string ListPage = "Seltefen/TransportProvider/TransportProviderStoreList.aspx";
         private readonly SiteFixture gSite;

@@ -5,7 +5,8 @@ using Xunit;
 namespace WebAdmin.Tests
 {
     /// <summary>Web contents (area A15): the content list shows the content of db/133_webcontent.sql.</summary>
-    public class WebContentTests : IClassFixture<SiteFixture>
+    [Collection("Site")]
+    public class WebContentTests
     {
         private const string ListPage = "Seltefen/WebContent/WebContentList.aspx";
         private readonly SiteFixture gSite;
