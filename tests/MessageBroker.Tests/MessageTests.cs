@@ -213,5 +213,16 @@ namespace MessageBroker.Tests
             Assert.Equal(3, BitConverter.ToInt32(sent, 5));
             Assert.Equal(12, cryptogram[11]);
         }
+
+        [Fact]
+        public void Example_MessageRoundTripThroughSocketConnection()
+        {
+            var voucher = CYREVIA.MessageBroker.Example.Program.RoundTrip(0x0011223344556677, 5, 9, 1500, "gift", new DateTime(2024, 3, 15, 10, 30, 0));
+            Assert.Equal(0x0011223344556677ul, voucher.CardSerialNumber);
+            Assert.Equal(9, voucher.Issuer);
+            Assert.Equal(1500, voucher.Value);
+            Assert.Equal("gift", voucher.Reason);
+            Assert.Equal(new DateTime(2024, 3, 15, 10, 30, 0), voucher.DateClaimed);
+        }
     }
 }
