@@ -41,7 +41,9 @@ fi
 stop
 db/start
 
-mkdir -p "$RUN/tmp"
+mkdir -p "$RUN/tmp" "$SITE/Js/jquery/js"
+# jQuery, which BasePage adds to every page, is Debian's libjs-jquery (a symbolic link would be served cut short).
+cp /usr/share/javascript/jquery/jquery.min.js "$SITE/Js/jquery/js/jquery.js"
 sed -e "s#@PORT@#$PORT#g" -e "s#@SOCKET@#$SOCK#g" -e "s#@RUN@#$RUN#g" -e "s#@SITE@#$SITE#g" \
   build/nginx/nginx.conf >"$RUN/nginx.conf"
 

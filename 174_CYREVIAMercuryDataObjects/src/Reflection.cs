@@ -15,9 +15,11 @@ namespace CYREVIA.Mercury.DataObjects
             OperationResult lReturn = new OperationResult();
             try
             {
-                // If the type cannot be found, GetType returns null. The next line then throws,
-                // and the catch turns that into an error result.
-                Type lType = Type.GetType(namespaceName + "." + typeName + "," + assemblyName);
+                // The data-object assemblies the callers name are built into this one, so a type the
+                // named assembly does not give is taken from here; one found nowhere is null, the next
+                // line then throws, and the catch turns that into an error result.
+                Type lType = Type.GetType(namespaceName + "." + typeName + "," + assemblyName)
+                             ?? typeof(Reflection).Assembly.GetType(namespaceName + "." + typeName);
                 // The method must return an OperationResult, or the cast fails. Exceptions thrown
                 // inside the method reach the catch wrapped in TargetInvocationException.
                 lReturn = (OperationResult)lType.InvokeMember(methodName, BindingFlags.Static | BindingFlags.Public | BindingFlags.InvokeMethod, null, null, pParams);

@@ -11,8 +11,13 @@
     <asp:TextBox ID="txtDescription" runat="server" />
     <asp:Literal ID="litStatus" runat="server" />
     <asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList>
-    <asp:GridView ID="grdProvider" runat="server" OnRowDataBound="grdProvider_RowDataBound" OnRowCommand="grdProvider_RowCommand">
-        <Columns><asp:TemplateField><ItemTemplate><asp:ImageButton ID="imgSelect" runat="server" /></ItemTemplate></asp:TemplateField></Columns>
+    <asp:GridView ID="grdProvider" runat="server" AutoGenerateColumns="false" OnRowDataBound="grdProvider_RowDataBound" OnRowCommand="grdProvider_RowCommand">
+        <Columns>
+            <asp:TemplateField><ItemTemplate><asp:ImageButton ID="imgSelect" runat="server" CommandName="SelectRow" /></ItemTemplate></asp:TemplateField>
+            <asp:BoundField DataField="ID" />
+            <asp:BoundField DataField="DESCRIPTION_SHORT" Visible="false" />
+            <asp:BoundField DataField="DESCRIPTION" />
+        </Columns>
     </asp:GridView>
     <uc:Paging ID="Wuc_Paginacao1" runat="server" />
     <div id="Fieldset1" runat="server"></div>

@@ -76,5 +76,46 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
 
             return vResult;
         }
+
+        /// <summary>
+        /// One page of the lines for the search pop-up (SearchPopup.aspx and uc_Search call it by name): ID,
+        /// DESCRIPTION_SHORT and DESCRIPTION, by id (when above 0), description part and status (when given).
+        /// </summary>
+        public static OperationResult Search(int pId, string pDescription, string pStatus, int pPage, int pRowCount, ConnectionInfo pConnInfo)
+        {
+            OperationResult vResult = new OperationResult();
+            FieldList vFields = new FieldList();
+
+            try
+            {
+                string vQuery = "SELECT LM_ID AS ID, LM_DESCSHORT AS DESCRIPTION_SHORT, LM_DESC AS DESCRIPTION FROM LINEMT WHERE 1 = 1";
+                if (pId > 0)
+                {
+                    vQuery += " AND LM_ID = >>LM_ID";
+                    vFields.Add(LineMtTd._LM_ID.Name, pId);
+                }
+                if (!string.IsNullOrEmpty(pDescription))
+                {
+                    vQuery += " AND LM_DESC LIKE >>LM_DESC";
+                    vFields.Add(LineMtTd._LM_DESC.Name, "%" + pDescription + "%");
+                }
+                if (!string.IsNullOrEmpty(pStatus))
+                {
+                    vQuery += " AND LM_STATUS = >>LM_STATUS";
+                    vFields.Add(LineMtTd._LM_STATUS.Name, pStatus);
+                }
+                vQuery += " ORDER BY LM_ID ASC";
+
+                SelectCommand vCommand = new SelectCommand(vQuery);
+                vCommand.Fields.AddRange(vFields);
+                vResult.ReturnObject = vCommand.ReturnData(Instance.CreateDatabase(pConnInfo), pPage, pRowCount);
+            }
+            catch (Exception ex)
+            {
+                vResult.OperationException = new SerializableException(ex);
+            }
+
+            return vResult;
+        }
     }
 }

@@ -11,7 +11,7 @@
     <asp:Button ID="btnFilter" runat="server" OnClick="btnFilter_Click" />
     <asp:Button ID="btnClear" runat="server" OnClick="btnClear_Click" />
     <div id="fdsSearchList" runat="server"></div>
-    <asp:GridView ID="grdLineSections" runat="server" OnRowDataBound="grdLineSections_RowDataBound">
-        <Columns><asp:TemplateField><ItemTemplate><asp:HiddenField ID="hidTpId" runat="server" /><asp:HiddenField ID="hidLdId" runat="server" /><asp:ImageButton ID="imgSelect" runat="server" /></ItemTemplate></asp:TemplateField></Columns>
+    <asp:GridView ID="grdLineSections" runat="server" AllowSorting="true" OnSorting="Interface_SortingGrid" AllowPaging="true" OnPageIndexChanging="grdLineSections_PageIndexChanging" OnRowDataBound="grdLineSections_RowDataBound">
+        <Columns><asp:TemplateField><ItemTemplate><asp:HiddenField ID="hidTpId" runat="server" Value='<%# Eval("TP_ID") %>' /><asp:HiddenField ID="hidLdId" runat="server" Value='<%# Eval("LD_ID") %>' /><asp:ImageButton ID="imgSelect" runat="server" /></ItemTemplate></asp:TemplateField></Columns>
     </asp:GridView>
 </asp:Content>

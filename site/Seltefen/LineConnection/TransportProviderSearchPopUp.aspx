@@ -7,7 +7,7 @@
     <asp:Button ID="btnFilter" runat="server" OnClick="btnFilter_Click" />
     <asp:Button ID="btnClear" runat="server" OnClick="btnClear_Click" />
     <div id="fdsSearchList" runat="server"></div>
-    <asp:GridView ID="grdTranspProvider" runat="server" OnRowDataBound="grdTranspProvider_RowDataBound">
+    <asp:GridView ID="grdTranspProvider" runat="server" AllowSorting="true" OnSorting="Interface_SortingGrid" AllowPaging="true" OnPageIndexChanging="grdTranspProvider_PageIndexChanging" OnRowDataBound="grdTranspProvider_RowDataBound">
         <Columns><asp:TemplateField><ItemTemplate><asp:ImageButton ID="imgSelect" runat="server" /></ItemTemplate></asp:TemplateField></Columns>
     </asp:GridView>
 </asp:Content>

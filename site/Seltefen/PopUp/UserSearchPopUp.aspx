@@ -7,7 +7,7 @@
     <asp:Button ID="btnFilter" runat="server" OnClick="btnFilter_Click" />
     <asp:Button ID="btnClear" runat="server" OnClick="btnClear_Click" />
     <div id="dvFilter" runat="server"></div>
-    <asp:GridView ID="grdUser" runat="server" OnPageIndexChanging="grdUser_PageIndexChanging" OnRowDataBound="grdUser_RowDataBound">
+    <asp:GridView ID="grdUser" runat="server" AllowSorting="true" OnSorting="Interface_SortingGrid" AllowPaging="true" OnPageIndexChanging="grdUser_PageIndexChanging" OnRowDataBound="grdUser_RowDataBound">
         <Columns><asp:TemplateField><ItemTemplate><asp:ImageButton ID="imgSelect" runat="server" /></ItemTemplate></asp:TemplateField></Columns>
     </asp:GridView>
     <asp:HiddenField ID="hidRowEditId" runat="server" />

@@ -6,7 +6,7 @@
     <asp:TextBox ID="txtName" runat="server" />
     <asp:Button ID="btnFilter" runat="server" OnClick="btnFilter_Click" />
     <asp:Button ID="btnClear" runat="server" OnClick="btnClear_Click" />
-    <asp:GridView ID="grdProvider" runat="server" AllowSorting="true" OnSorting="Interface_SortingGrid" OnPageIndexChanging="grdProvider_PageIndexChanging" OnRowDataBound="grdProvider_RowDataBound">
+    <asp:GridView ID="grdProvider" runat="server" AllowSorting="true" OnSorting="Interface_SortingGrid" AllowPaging="true" OnPageIndexChanging="grdProvider_PageIndexChanging" OnRowDataBound="grdProvider_RowDataBound">
         <Columns><asp:TemplateField><ItemTemplate><asp:ImageButton ID="imgSelect" runat="server" /></ItemTemplate></asp:TemplateField></Columns>
     </asp:GridView>
     <div id="fdsSearchList" runat="server"></div>

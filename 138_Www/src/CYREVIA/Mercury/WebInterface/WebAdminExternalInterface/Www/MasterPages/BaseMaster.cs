@@ -30,7 +30,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages
         private const string _JavaScriptFolder = "Js/";
         private const string _CSSFolder = "Skin/";
 
-        private readonly List<string> gJavaScripts = new List<string>();
         private readonly List<string> gCSS = new List<string>();
         private readonly StringBuilder gBodyOnLoad = new StringBuilder();
         private readonly StringBuilder gAlerts = new StringBuilder();
@@ -97,12 +96,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages
         }
 
         /// <summary>
-        /// Adds a script of the Js folder (e.g. "Pages/SearchPopUp.js"); each once.
+        /// Adds a script of the Js folder (e.g. "Pages/SearchPopUp.js"); each once. It is registered at once, so
+        /// that it comes before the script blocks the page's events register (a pop-up opened by a click).
         /// </summary>
         public void AddJavaScript(string pFile)
         {
-            if (!this.gJavaScripts.Contains(pFile))
-                this.gJavaScripts.Add(pFile);
+            this.Page.ClientScript.RegisterClientScriptInclude(typeof(BaseMaster), pFile, this.BaseURL + _JavaScriptFolder + pFile);
         }
 
         /// <summary>
@@ -188,9 +187,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages
                     this.Page.Header.Controls.Add(lLink);
                 }
             }
-
-            foreach (string lJavaScript in this.gJavaScripts)
-                this.Page.ClientScript.RegisterClientScriptInclude(typeof(BaseMaster), lJavaScript, lBaseURL + _JavaScriptFolder + lJavaScript);
 
             if (this.gBodyOnLoad.Length > 0 || this.gAlerts.Length > 0)
             {

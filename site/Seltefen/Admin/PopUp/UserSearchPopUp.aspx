@@ -1,0 +1,1 @@
+../../PopUp/UserSearchPopUp.aspx

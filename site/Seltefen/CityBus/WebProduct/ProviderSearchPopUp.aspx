@@ -1,0 +1,1 @@
+../../WebProduct/ProviderSearchPopUp.aspx

@@ -1,0 +1,1 @@
+../LineConnection/TransportProviderSearchPopUp.aspx
