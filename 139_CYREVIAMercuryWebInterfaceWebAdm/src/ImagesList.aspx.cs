@@ -216,7 +216,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         #region btnClear_Click()
         protected void btnClear_Click(object sender, EventArgs e)
         {
-            Response.Redirect("AutoUpload.aspx");
+            Interface_ClearPage();
         }
         #endregion
 
