@@ -3,7 +3,8 @@
 // procedure becomes "CALL name(...)" with its arguments in the procedure's own order, OUT values
 // travelling in user variables and copied back into the parameters; a cursor parameter is left
 // out, since a MariaDB procedure hands its result set back directly; ALTER SESSION does nothing;
-// TO_CHAR(number, 'FM00..0'), which MariaDB lacks, becomes LPAD(number, n, '0').
+// TO_CHAR(number, 'FM00..0'), which MariaDB lacks, becomes LPAD(number, n, '0'); "DELETE FROM table
+// alias WHERE", which MariaDB has only in its multi-table form, becomes "DELETE alias FROM table alias WHERE".
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Text;
@@ -16,6 +17,7 @@ namespace System.Data.OracleClient
     {
         private static readonly Regex gToCharZeros = new Regex(@"\bTO_CHAR\(\s*([\w.]+)\s*,\s*'FM(0+)'\s*\)", RegexOptions.IgnoreCase);
         private static readonly Regex gAlterSession = new Regex(@"^\s*ALTER\s+SESSION\b", RegexOptions.IgnoreCase);
+        private static readonly Regex gDeleteAlias = new Regex(@"^(\s*DELETE)(\s+FROM\s+[\w.]+\s+)(?!WHERE\b)(\w+)(?=\s+WHERE\b)", RegexOptions.IgnoreCase);
 
         private readonly OracleParameterCollection gParameters = new OracleParameterCollection();
         private OracleConnection gConnection;
@@ -133,6 +135,7 @@ namespace System.Data.OracleClient
         private string Binds(MySqlCommand pCommand)
         {
             string lText = gToCharZeros.Replace(CommandText ?? string.Empty, m => "LPAD(" + m.Groups[1].Value + ", " + m.Groups[2].Value.Length + ", '0')");
+            lText = gDeleteAlias.Replace(lText, "$1 $3$2$3");
             StringBuilder lResult = new StringBuilder(lText.Length);
             int i = 0;
             while (i < lText.Length)

@@ -1,14 +1,26 @@
+using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Field devices (area A05): the SCM device type list shows the type of db/105_scmdevicetypes.sql.</summary>
+    /// <summary>Field devices (area A05): SCM device types, parameters and transport providers, device
+    /// suppliers, firmware versions, the device log, the usage data files and the SCM monitoring, with the
+    /// rows of db/105_scmdevicetypes.sql and db/905_fielddevices.sql, each job as the administrator does it.</summary>
     [Collection("Site")]
     public class ScmDeviceTypesTests
     {
-        private const string ListPage = "Seltefen/POSSys/Scm_DeviceTypes_List.aspx";
+        private const string TypeList = "Seltefen/POSSys/Scm_DeviceTypes_List.aspx";
+        private const string ParameterList = "Seltefen/POSSys/Scm_DeviceParameters_List.aspx";
+        private const string ProviderList = "Seltefen/POSSys/TranspProvXScmDevice_List.aspx";
+        private const string SupplierList = "Seltefen/Admin/DeviceSupplier/DeviceSupplierList.aspx";
+        private const string FirmwareList = "Seltefen/Admin/DeviceFirmwareVersion/DeviceFirmwareVersionList.aspx";
+        private const string DeviceLog = "Seltefen/Devices/DeviceGenericLog.aspx";
+        private const string FileStatus = "Seltefen/Devices/FileStatusList.aspx";
+        private const string Monitoring = "Seltefen/Devices/SCMMonitoring.aspx";
         private readonly SiteFixture gSite;
 
         public ScmDeviceTypesTests(SiteFixture pSite)
@@ -16,18 +28,328 @@ namespace WebAdmin.Tests
             gSite = pSite;
         }
 
+        /// <summary>A value no earlier run has saved.</summary>
+        private static long Unique()
+        {
+            return DateTime.Now.Ticks / 10000 % 1000000000L;
+        }
+
         [Fact]
         public void DeviceTypeListShowsTheSeededTypeWithItsStatus()
         {
-            HttpClient lBrowser = gSite.NewClient();
-            Assert.Equal(HttpStatusCode.Found, lBrowser.GetAsync(SignIn.Program.Link(gSite.Url, "ADMIN", "admin", ListPage)).Result.StatusCode);
+            Browser lList = new Browser(gSite, TypeList);
 
-            HttpResponseMessage lList = lBrowser.GetAsync(gSite.Url + ListPage).Result;
-            string lHtml = lList.Content.ReadAsStringAsync().Result;
+            Assert.Contains("id=\"ctl00_ContentPlaceHolder1_grdScmDeviceTypes\"", lList.Html);
+            Assert.Contains("<td>1</td><td>VALIDADOR EMBARCADO</td><td>Status active</td>", lList.Html);
+        }
 
-            Assert.Equal(HttpStatusCode.OK, lList.StatusCode);
-            Assert.Contains("id=\"ctl00_ContentPlaceHolder1_grdScmDeviceTypes\"", lHtml);
-            Assert.Contains("<td>1</td><td>VALIDADOR EMBARCADO</td><td>Status active</td>", lHtml);
+        [Fact]
+        public void DeviceTypeFormInsertsAType()
+        {
+            string lDesc = "TIPO " + Unique();
+            Browser lPage = new Browser(gSite, TypeList).Click("btnInsertdeviceType").Click("btnSave", "txtDescription=" + lDesc);
+
+            Assert.Equal("Insert sucessfuly", lPage.Alerts);
+            Assert.Contains(lDesc + "</td><td>Status active</td>", lPage.Open(TypeList).Click("btnFilter", "txtDescription=" + lDesc).Html);
+        }
+
+        [Fact]
+        public void DeviceTypeEditFromTheListUpdatesIt()
+        {
+            string lDesc = "CATRACA " + Unique();
+            Browser lPage = new Browser(gSite, TypeList).Click("btnFilter", "txtDeviceTypeID=2").PostBack("grdScmDeviceTypes", "Edit$0");
+
+            Assert.EndsWith("Scm_DeviceTypes_Form.aspx?RowEditId=2", lPage.Url);
+            Assert.Contains("<td>2</td><td>" + lDesc + "</td><td>Status inactive</td>", lPage.Click("btnSave", "txtDescription=" + lDesc, "ddlStatus=I").Html);
+        }
+
+        [Fact]
+        public void DeviceTypeDeleteRowRemovesIt()
+        {
+            string lDesc = "TIPO " + Unique();
+            new Browser(gSite, TypeList).Click("btnInsertdeviceType").Click("btnSave", "txtDescription=" + lDesc);
+            Browser lList = new Browser(gSite, TypeList).Click("btnFilter", "txtDescription=" + lDesc);
+            Assert.Contains("<td>" + lDesc + "</td>", lList.Html);
+
+            lList.PostBack("ctl02$lnkDelete", "");
+
+            Assert.Equal("DELETE_SUCCESSFULLY", lList.Alerts);
+            Assert.DoesNotContain("<td>" + lDesc + "</td>", lList.Html);
+        }
+
+        [Fact]
+        public void DeviceParameterListShowsTheParametersOfTheDevice()
+        {
+            Assert.Contains("<td>TEMPO_ESPERA</td><td>N</td><td>30</td>", new Browser(gSite, ParameterList).Html);
+        }
+
+        [Fact]
+        public void DeviceParameterEditSendsItsCodeToTheForm()
+        {
+            Uri lForm = new Browser(gSite, ParameterList).PostBackRedirect("grdScm_DeviceParameters", "Edit$0");
+
+            Assert.EndsWith("Seltefen/POSSys/Scm_DeviceParameters_Form.aspx?RowEditId=TEMPO_ESPERA", lForm.ToString());
+        }
+
+        [Fact]
+        public void TransportProviderInsertLinksItToTheDevice()
+        {
+            Browser lList = new Browser(gSite, ProviderList);
+            int lLinks = Regex.Matches(lList.Html, "<td>CENTRAL</td><td>VALIDADOR GARAGEM NORTE</td>").Count;
+
+            Assert.Equal("INSERT_SUCCESSFULLY", lList.Click("btnInsert", "ddlTransportProvider=1").Alerts);
+            Assert.Equal(lLinks + 1, Regex.Matches(lList.Click("btnFilter").Html, "<td>CENTRAL</td><td>VALIDADOR GARAGEM NORTE</td>").Count);
+        }
+
+        [Fact]
+        public void TransportProviderDeleteRowUnlinksIt()
+        {
+            Browser lList = new Browser(gSite, ProviderList).Click("btnInsert", "ddlTransportProvider=1").Click("btnFilter");
+            Assert.Contains("<td>CENTRAL</td>", lList.Html);
+
+            lList.ClickImage("ctl02$imbDelete");
+
+            Assert.Equal("DELETE_SUCCESSFULLY", lList.Alerts);
+            Assert.DoesNotContain("<td>CENTRAL</td>", lList.Html);
+        }
+
+        [Fact]
+        public void DeviceSupplierListShowsTheSeededSupplier()
+        {
+            Assert.Contains("<td>10</td><td>ELETRO VALIDADORES</td><td>Status a</td><td>05/01/2026</td>", new Browser(gSite, SupplierList).Html);
+        }
+
+        [Fact]
+        public void DeviceSupplierFormInsertsASupplier()
+        {
+            long lCode = Unique();
+            Browser lPage = new Browser(gSite, SupplierList).Click("btnInsert").Click("btnSave", "txtDSU_CODE=" + lCode, "txtDSU_NAME=novo fornecedor");
+
+            Assert.Equal("SAVE_SUCCESSFULLY", lPage.Alerts);
+            Assert.Contains("<td>" + lCode + "</td><td>NOVO FORNECEDOR</td><td>Status a</td>", lPage.Open(SupplierList).Click("btnFilter", "txtDSU_CODE=" + lCode).Html);
+        }
+
+        [Fact]
+        public void DeviceSupplierEditFromTheListUpdatesIt()
+        {
+            string lName = "FORNECEDOR " + Unique();
+            Browser lPage = new Browser(gSite, SupplierList).Click("btnFilter", "txtDSU_CODE=20").ClickImage("btnEdit");
+
+            Assert.EndsWith("DeviceSupplierForm.aspx?RowEditId=20", lPage.Url);
+            Assert.Equal("SAVE_SUCCESSFULLY", lPage.Click("btnSave", "txtDSU_NAME=" + lName).Alerts);
+            Assert.Contains("<td>20</td><td>" + lName + "</td>", lPage.Open(SupplierList).Click("btnFilter", "txtDSU_CODE=20").Html);
+        }
+
+        [Fact]
+        public void FirmwareVersionListShowsTheSeededVersion()
+        {
+            Browser lList = new Browser(gSite, FirmwareList);
+
+            Assert.Contains("<option value=\"10\">ELETRO VALIDADORES</option>", lList.Html);
+            Assert.Contains("<td>1</td><td>VALIDADOR</td><td>ELETRO VALIDADORES</td><td>305</td><td>10/01/2026</td><td>&nbsp;</td><td>Status a</td>", lList.Html);
+        }
+
+        [Fact]
+        public void FirmwareVersionFormInsertsAVersion()
+        {
+            long lVersion = Unique();
+            Browser lPage = new Browser(gSite, FirmwareList).Click("btnInsert")
+                .Click("btnSave", "ddlDVT_ID=1", "ddlDSU_CODE=10", "txtDFV_VERSION=" + lVersion, "txtDFV_DATESTART=01/02/2026");
+
+            Assert.Equal("INSERT_SUCCESSFULLY", lPage.Alerts);
+            Assert.Contains("<td>ELETRO VALIDADORES</td><td>" + lVersion + "</td><td>01/02/2026</td>", lPage.Open(FirmwareList).Click("btnFilter", "txtDFV_VERSION=" + lVersion).Html);
+        }
+
+        [Fact]
+        public void FirmwareVersionEditFromTheListUpdatesIt()
+        {
+            long lVersion = Unique();
+            Browser lPage = new Browser(gSite, FirmwareList).Click("btnFilter", "ddlDSU_CODE=20").ClickImage("btnEdit");
+
+            Assert.EndsWith("DeviceFirmwareVersionForm.aspx?RowEditId=2", lPage.Url);
+            Assert.Equal("UPDATE_SUCCESSFULLY", lPage.Click("btnSave", "txtDFV_VERSION=" + lVersion).Alerts);
+            Assert.Contains("<td>2</td><td>VALIDADOR</td><td>FORNECEDOR", lPage.Open(FirmwareList).Click("btnFilter", "ddlDSU_CODE=20").Html);
+            Assert.Contains("</td><td>" + lVersion + "</td><td>01/06/2025</td><td>31/12/2025</td><td>Status i</td>", lPage.Html);
+        }
+
+        [Fact]
+        public void DeviceLogFilterListsTheLogsOfThePeriod()
+        {
+            Browser lPage = new Browser(gSite, DeviceLog).Click("btnFilter", "txtStartDate=12/01/2026", "txtEndDate=12/01/2026");
+
+            Assert.Contains("<td>VIACAO CENTRAL</td><td>1502</td><td>1.1.4567</td><td>VT</td><td>12/01/2026 08:15:00</td><td>LEITURA DE CARTAO RECUSADA</td>", lPage.Html);
+        }
+
+        [Fact]
+        public void DeviceLogExportSendsTheSpreadsheet()
+        {
+            Browser lPage = new Browser(gSite, DeviceLog).Click("btnExport", "txtStartDate=12/01/2026", "txtEndDate=12/01/2026");
+
+            Assert.Equal("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", lPage.ContentType);
+        }
+
+        [Fact]
+        public void FileStatusFilterListsTheProcessedFilesOfThePeriod()
+        {
+            Browser lPage = new Browser(gSite, FileStatus).Click("btnFilter", "txtStartDate=12/01/2026", "txtEndDate=12/01/2026");
+
+            Assert.Contains("<td>UD_7001_20260112.DAT</td><td>Status c</td><td>VALIDADOR</td><td>Sem erro</td><td>20,0 Kb</td>", lPage.Html);
+        }
+
+        [Fact]
+        public void FileStatusFilterByErrorTypeListsTheFileInError()
+        {
+            Browser lPage = new Browser(gSite, FileStatus).PostBack("lstStatus", "", "lstStatus=E")
+                .Click("btnFilter", "txtStartDate=12/01/2026", "txtEndDate=12/01/2026", "lstErrors=Structural");
+
+            Assert.Contains("<td>UD_7001_20260112B.DAT</td><td>Status null</td><td>VALIDADOR</td><td>Estrutura</td>", lPage.Html);
+            Assert.DoesNotContain("UD_7001_20260112.DAT", lPage.Html);
+        }
+
+        [Fact]
+        public void FileStatusSortsByTheClickedColumn()
+        {
+            Browser lPage = new Browser(gSite, FileStatus).PostBack("lstStatus", "", "lstStatus=-1")
+                .Click("btnFilter", "txtFilename=20260112", "lstErrors=Structural");
+            Assert.True(lPage.Html.IndexOf("20260112B.DAT") < lPage.Html.IndexOf("20260112.DAT"));
+
+            lPage.PostBack("grdUsageDataFile", "Sort$UDF_FILENAME");
+
+            Assert.True(lPage.Html.IndexOf("20260112.DAT") < lPage.Html.IndexOf("20260112B.DAT"));
+        }
+
+        [Fact]
+        public void ScmMonitoringShowsATabPerActiveCreditSeries()
+        {
+            Browser lPage = new Browser(gSite, Monitoring);
+
+            Assert.Contains("<li crs_id=\"1\" scm_tab_index=\"0\"><a href=\"#tabs-1\"", lPage.Html);
+            Assert.Contains("value=\"60000\"", lPage.Html);
+        }
+
+        [Fact]
+        public void ScmMonitoringAsyncAnswersTheContentOfTheSeries()
+        {
+            Browser lPage = new Browser(gSite, "Seltefen/Devices/SCMMonitoring_Async.aspx?CRS_ID=1&TABINDEX=0");
+
+            Assert.Contains("\"RequestGroup\":\"0\"", lPage.Html);
+            Assert.Contains("\"ReturnId\":\"0\"", lPage.Html);
+            Assert.Contains("01.01.00000345", lPage.Html);
+        }
+
+        /// <summary>The administrator's browser on one page: posts its form back as its buttons, image
+        /// buttons and links do (controls named by the end of their names), following redirects.</summary>
+        private sealed class Browser
+        {
+            private readonly SiteFixture gSite;
+            private readonly HttpClient gClient;
+
+            public string Url { get; private set; }
+            public string Html { get; private set; }
+            public string ContentType { get; private set; }
+
+            /// <summary>The page's alert() messages, one a line.</summary>
+            public string Alerts
+            {
+                get
+                {
+                    List<string> lAlerts = new List<string>();
+                    foreach (Match lAlert in Regex.Matches(Html, "alert\\(\"(.*?)\"\\);"))
+                        lAlerts.Add(Regex.Unescape(lAlert.Groups[1].Value));
+                    return string.Join("\n", lAlerts);
+                }
+            }
+
+            public Browser(SiteFixture pSite, string pPage)
+            {
+                gSite = pSite;
+                gClient = pSite.NewClient();
+                Assert.Equal(HttpStatusCode.Found, gClient.GetAsync(SignIn.Program.Link(pSite.Url, "ADMIN", "admin", pPage)).Result.StatusCode);
+                Open(pPage);
+            }
+
+            public Browser Open(string pPage)
+            {
+                return Follow(gClient.GetAsync(gSite.Url + pPage).Result, gSite.Url + pPage);
+            }
+
+            public Browser Click(string pButton, params string[] pValues)
+            {
+                return Follow(Post(pValues, Name(pButton), "x"), Url);
+            }
+
+            public Browser ClickImage(string pButton, params string[] pValues)
+            {
+                return Follow(Post(pValues, Name(pButton) + ".x", "1", Name(pButton) + ".y", "1"), Url);
+            }
+
+            public Browser PostBack(string pTarget, string pArgument, params string[] pValues)
+            {
+                return Follow(Post(pValues, "__EVENTTARGET", Name(pTarget), "__EVENTARGUMENT", pArgument), Url);
+            }
+
+            /// <summary>Where the postback sends the browser.</summary>
+            public Uri PostBackRedirect(string pTarget, string pArgument)
+            {
+                HttpResponseMessage lResponse = Post(new string[0], "__EVENTTARGET", Name(pTarget), "__EVENTARGUMENT", pArgument);
+                Assert.Equal(HttpStatusCode.Found, lResponse.StatusCode);
+                return lResponse.Headers.Location;
+            }
+
+            private string Name(string pEnd)
+            {
+                Match lName = Regex.Match(Html, "name=\"([^\"]*" + Regex.Escape(pEnd) + ")\"");
+                if (lName.Success) return lName.Groups[1].Value;
+                return Regex.Match(Html, "__doPostBack\\(&#39;([^&]*" + Regex.Escape(pEnd) + ")&#39;").Groups[1].Value;
+            }
+
+            /// <summary>The form's fields as the page rendered them, pValues ("end of name=value") set, and pSend.</summary>
+            private HttpResponseMessage Post(string[] pValues, params string[] pSend)
+            {
+                Dictionary<string, string> lFields = new Dictionary<string, string>();
+                foreach (Match lInput in Regex.Matches(Html, "<input [^>]*>"))
+                {
+                    string lName = Attribute(lInput.Value, "name"), lType = Attribute(lInput.Value, "type");
+                    if (lName != null && lType != "submit" && lType != "image" && !lInput.Value.Contains("disabled=\""))
+                        lFields[lName] = WebUtility.HtmlDecode(Attribute(lInput.Value, "value") ?? "");
+                }
+                foreach (Match lSelect in Regex.Matches(Html, "<select [^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
+                {
+                    Match lOption = Regex.Match(lSelect.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
+                    if (!lOption.Success && !lSelect.Value.Contains("multiple=")) lOption = Regex.Match(lSelect.Groups[2].Value, "<option value=\"([^\"]*)\"");
+                    if (lOption.Success) lFields[lSelect.Groups[1].Value] = WebUtility.HtmlDecode(lOption.Groups[1].Value);
+                }
+                foreach (string lValue in pValues)
+                {
+                    string[] lPair = lValue.Split(new[] { '=' }, 2);
+                    lFields[Name(lPair[0])] = lPair[1];
+                }
+                for (int i = 0; i < pSend.Length; i += 2)
+                    lFields[pSend[i]] = pSend[i + 1];
+                string lAction = WebUtility.HtmlDecode(Regex.Match(Html, "<form [^>]*action=\"([^\"]*)\"").Groups[1].Value);
+                return gClient.PostAsync(new Uri(new Uri(Url), lAction), new FormUrlEncodedContent(lFields)).Result;
+            }
+
+            private static string Attribute(string pTag, string pName)
+            {
+                Match lValue = Regex.Match(pTag, " " + pName + "=\"([^\"]*)\"");
+                return lValue.Success ? lValue.Groups[1].Value : null;
+            }
+
+            private Browser Follow(HttpResponseMessage pResponse, string pUrl)
+            {
+                while (pResponse.StatusCode == HttpStatusCode.Found)
+                {
+                    pUrl = new Uri(new Uri(pUrl), pResponse.Headers.Location).ToString();
+                    pResponse = gClient.GetAsync(pUrl).Result;
+                }
+                Assert.Equal(HttpStatusCode.OK, pResponse.StatusCode);
+                Url = pUrl;
+                ContentType = pResponse.Content.Headers.ContentType == null ? null : pResponse.Content.Headers.ContentType.MediaType;
+                if (ContentType == "text/html")
+                    Html = pResponse.Content.ReadAsStringAsync().Result;
+                return this;
+            }
         }
     }
 }

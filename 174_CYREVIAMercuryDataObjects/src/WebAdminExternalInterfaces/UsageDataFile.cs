@@ -17,6 +17,9 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
         private static string UnquoteListItem(string pItem)
         {
             string item = pItem.Trim();
+            // FileStatusList sends each item as UPPER('x'): the value compared is X.
+            if (item.StartsWith("UPPER(", StringComparison.OrdinalIgnoreCase) && item.EndsWith(")"))
+                return UnquoteListItem(item.Substring(6, item.Length - 7)).ToUpper();
             if (item.Length >= 2 && item[0] == '\'' && item[item.Length - 1] == '\'')
                 item = item.Substring(1, item.Length - 2).Replace("''", "'");
             return item;
