@@ -1,5 +1,6 @@
 -- POS product catalogue (area A04): the table the product list page Seltefen/POSSys/Pos_Products_List.aspx
--- reads (PosProducts.List over POS_PRODUCTS), with one product.
+-- reads (PosProducts.List over POS_PRODUCTS), with two products; the rows of the area's other tables
+-- (created by 900_tables.sql) are in 904_posproducts_rows.sql.
 
 -- PosProductsTd
 CREATE TABLE POS_PRODUCTS (
@@ -29,5 +30,7 @@ CREATE TABLE POS_PRODUCTS (
   CONSTRAINT PK_POS_PRODUCTS PRIMARY KEY (PP_CODE)
 );
 
-INSERT INTO POS_PRODUCTS (PP_CODE, PP_SHORTDESC, PP_LONGDESC, PP_PRICE, PP_STATUS, PP_REGUSER)
-VALUES (1, 'VALE TRANSPORTE', 'RECARGA VALE TRANSPORTE', 4.50, 'A', 'ADMIN');
+INSERT INTO POS_PRODUCTS (PP_CODE, PPG_CODE, PMG_CODE, PP_SHORTDESC, PP_LONGDESC, PP_PRICE, PP_STATUS, PP_REGUSER)
+VALUES (1, 1, 1, 'VALE TRANSPORTE', 'RECARGA VALE TRANSPORTE', 4.50, 'A', 'ADMIN');
+INSERT INTO POS_PRODUCTS (PP_CODE, PPG_CODE, PMG_CODE, PP_SHORTDESC, PP_LONGDESC, PP_PRICE, PP_STATUS, PP_REGUSER)
+VALUES (2, 1, 1, 'PASSE ESCOLAR', 'RECARGA PASSE ESCOLAR', 2.25, 'A', 'ADMIN');

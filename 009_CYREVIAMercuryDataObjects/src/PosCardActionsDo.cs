@@ -134,6 +134,7 @@ namespace CYREVIA.Mercury.DataObjects
                                                           POS_CARDACTIONS
                                                       WHERE
                                                           1 = 1
+                                                          AND PCA_CODE = >>PCA_CODE
 					                                  ");
                 // A partir do DataFieldCollection são adicionados os parametros que serão utilizados na query.
                 vQuery.AddParameter(PosCardActionsTd._PCA_CODE.Name, pPosCardActionsValues[PosCardActionsTd._PCA_CODE].DBToString());

@@ -120,6 +120,7 @@ namespace CYREVIA.Mercury.DataObjects
                                                           POS_MAINGROUPS
                                                       WHERE
                                                           1 = 1
+                                                          AND PMG_CODE = >>PMG_CODE
 					                                  ");
 
 				s_QueryExec.AddParameter(PosMainGroupsTd._PMG_CODE.Name, pPosMainGroupsValues[PosMainGroupsTd._PMG_CODE].DBToString());

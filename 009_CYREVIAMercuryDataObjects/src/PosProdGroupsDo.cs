@@ -120,6 +120,7 @@ namespace CYREVIA.Mercury.DataObjects
                                                           POS_PRODGROUPS
                                                       WHERE
                                                           1 = 1
+                                                          AND PPG_CODE = >>PPG_CODE
 					                                  ");
 
 				s_QueryExec.AddParameter(PosProdGroupsTd._PPG_CODE.Name, pPosProdGroupsValues[PosProdGroupsTd._PPG_CODE].DBToString());

@@ -133,6 +133,7 @@ namespace CYREVIA.Mercury.DataObjects
                                                           POS_PRODUCTSCONDITIONS
                                                       WHERE
                                                           1 = 1
+                                                          AND PPC_CODE = >>PPC_CODE
 					                                  ");
                 // A partir do DataFieldCollection são adicionados os parametros que serão utilizados na query.
                 vQuery.AddParameter(PosProductsConditionsTd._PPC_CODE.Name, pPosProductsConditionsValues[PosProductsConditionsTd._PPC_CODE].DBToString());

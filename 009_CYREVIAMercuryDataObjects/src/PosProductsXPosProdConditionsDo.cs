@@ -28,8 +28,8 @@ namespace CYREVIA.Mercury.DataObjects
 
             try
             {
-                // The WHERE clause names PPC_CODE explicitly, so this removes every link of one
-                // condition, not a single link row.
+                // Removes every link of one condition; when PP_CODE is given too (the product
+                // form's condition tab), only that product's link.
                 var vQuery = new SqlQuery(pTransaction,
                                           @"
                                                       DELETE FROM 
@@ -39,6 +39,11 @@ namespace CYREVIA.Mercury.DataObjects
 					                                  ");
                 // A partir do DataFieldCollection são adicionados os parametros que serão utilizados na query.
                 vQuery.AddParameter(PosProductsXPosProdConditionsTd._PPC_CODE.Name, pPosProdConditionsValues[PosProductsXPosProdConditionsTd._PPC_CODE].DBToString());
+                if (pPosProdConditionsValues.ContainsKey(PosProductsXPosProdConditionsTd._PP_CODE))
+                {
+                    vQuery.Query += " AND PP_CODE = >>PP_CODE";
+                    vQuery.AddParameter(PosProductsXPosProdConditionsTd._PP_CODE.Name, pPosProdConditionsValues[PosProductsXPosProdConditionsTd._PP_CODE].DBToString());
+                }
 
                 // executa a query.
                 vResult.Trace("PosProductsXPosProdConditionsDo: Executando o Delete");

@@ -269,8 +269,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         private void Interface_InsertAllDevices()
         {
-            lstDevicesSelected.Items.Clear();
-
             foreach (ListItem li in lstDevices.Items)
             {
                 // The same ListItem objects are added to the selected box; the available box is

@@ -251,7 +251,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// </summary>
         private void Interface_InsertAllProducts()
         {
-            lstProductsSelected.Items.Clear();
             foreach (ListItem item in lstProducts.Items)
             {
                 lstProductsSelected.Items.Add(item);

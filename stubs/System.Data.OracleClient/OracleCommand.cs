@@ -1,6 +1,6 @@
 // Stand-in for the Oracle client (System.Data.OracleClient): the command. Each execution builds a
-// MySqlConnector command: ":name" binds become "@NAME" (outside quotes and comments); a stored
-// procedure becomes "CALL name(...)" with its arguments in the procedure's own order, OUT values
+// MySqlConnector command: ":name" (or ": name") binds become "@NAME" (outside quotes and comments);
+// a stored procedure becomes "CALL name(...)" with its arguments in the procedure's own order, OUT values
 // travelling in user variables and copied back into the parameters; a cursor parameter is left
 // out, since a MariaDB procedure hands its result set back directly; ALTER SESSION does nothing;
 // TO_CHAR(number, 'FM00..0'), which MariaDB lacks, becomes LPAD(number, n, '0').
@@ -154,10 +154,16 @@ namespace System.Data.OracleClient
                     lEnd = lText.IndexOf("*/", i + 2, StringComparison.Ordinal);
                     lEnd = lEnd < 0 ? lText.Length : lEnd + 2;
                 }
-                else if (c == ':' && i + 1 < lText.Length && (char.IsLetterOrDigit(lText[i + 1]) || lText[i + 1] == '_'))
+                else if (c == ':' && i + 1 < lText.Length && (char.IsLetterOrDigit(lText[i + 1]) || lText[i + 1] == '_' || lText[i + 1] == ' '))
                 {
+                    // Oracle lets blanks stand between the colon and the name (": NAME"): such a name
+                    // binds when it is a parameter's.
+                    int lStart = i + 1;
+                    while (lStart < lText.Length && lText[lStart] == ' ') lStart++;
+                    lEnd = lStart;
                     while (lEnd < lText.Length && (char.IsLetterOrDigit(lText[lEnd]) || lText[lEnd] == '_' || lText[lEnd] == '$' || lText[lEnd] == '#')) lEnd++;
-                    int lIndex = gParameters.IndexOf(lText.Substring(i + 1, lEnd - i - 1));
+                    int lIndex = gParameters.IndexOf(lText.Substring(lStart, lEnd - lStart));
+                    if (lIndex < 0 && lStart > i + 1) { lResult.Append(c); i++; continue; }
                     if (lIndex < 0) throw new InvalidOperationException("ORA-01008: not all variables bound (" + lText.Substring(i, lEnd - i) + ")");
                     Bind(pCommand, gParameters.Items[lIndex]);
                     lResult.Append('@').Append(gParameters.Items[lIndex].BindName);

@@ -9,7 +9,16 @@
 <asp:Literal ID="litDescription" runat="server" />
 <asp:TextBox ID="txtDescription" runat="server" />
 <asp:Button ID="btnFilter" runat="server" Text="Filter" OnClick="btnFilter_Click" />
-<asp:GridView ID="grdPos_CardActions" runat="server" AutoGenerateColumns="true" OnRowCommand="grdPos_CardActions_RowCommand1" OnRowDataBound="grdPos_CardActions_RowDataBound" />
+<asp:GridView ID="grdPos_CardActions" runat="server" AutoGenerateColumns="false" OnRowCommand="grdPos_CardActions_RowCommand1" OnRowDataBound="grdPos_CardActions_RowDataBound">
+  <Columns>
+    <asp:TemplateField><ItemTemplate><asp:HiddenField ID="hidRowId" runat="server" Value='<%# Eval("PCA_CODE") %>' /></ItemTemplate></asp:TemplateField>
+    <asp:BoundField DataField="PCA_CODE" HeaderText="Code" />
+    <asp:BoundField DataField="PCA_DESC" HeaderText="Description" />
+    <asp:BoundField DataField="PCA_STATUS" HeaderText="Status" />
+    <asp:ButtonField CommandName="Edit" Text="Edit" />
+    <asp:TemplateField><ItemTemplate><asp:ImageButton ID="imbDelete" runat="server" CommandName="DeleteRow" CommandArgument='<%# Eval("PCA_CODE") %>' AlternateText="Delete" /></ItemTemplate></asp:TemplateField>
+  </Columns>
+</asp:GridView>
 <uc:Paging ID="Wuc_Paginacao1" runat="server" />
 <fieldset id="fdsFilterArea" runat="server"></fieldset>
 <asp:Button ID="btnBack" runat="server" Text="Back" OnClick="btnBack_Click" />

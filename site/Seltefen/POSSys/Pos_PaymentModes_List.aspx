@@ -11,7 +11,17 @@
 <asp:Literal ID="litLongDescription" runat="server" />
 <asp:TextBox ID="txtLongDescription" runat="server" />
 <asp:Button ID="btnFilter" runat="server" Text="Filter" OnClick="btnFilter_Click" />
-<asp:GridView ID="grdPos_PaymentModes" runat="server" AutoGenerateColumns="true" OnRowCommand="grdPos_PaymentModes_RowCommand1" OnRowDataBound="grdPos_PaymentModes_RowDataBound" />
+<asp:GridView ID="grdPos_PaymentModes" runat="server" AutoGenerateColumns="false" OnRowCommand="grdPos_PaymentModes_RowCommand1" OnRowDataBound="grdPos_PaymentModes_RowDataBound">
+  <Columns>
+    <asp:TemplateField><ItemTemplate><asp:HiddenField ID="hidRowId" runat="server" Value='<%# Eval("PPM_CODE") %>' /></ItemTemplate></asp:TemplateField>
+    <asp:BoundField DataField="PPM_CODE" HeaderText="Code" />
+    <asp:BoundField DataField="PPM_SHORTDESC" HeaderText="Short description" />
+    <asp:BoundField DataField="PPM_LONGDESC" HeaderText="Description" />
+    <asp:BoundField DataField="PPM_STATUS" HeaderText="Status" />
+    <asp:ButtonField CommandName="Edit" Text="Edit" />
+    <asp:TemplateField><ItemTemplate><asp:ImageButton ID="imbDelete" runat="server" CommandName="DeleteRow" CommandArgument='<%# Eval("PPM_CODE") %>' AlternateText="Delete" /></ItemTemplate></asp:TemplateField>
+  </Columns>
+</asp:GridView>
 <uc:Paging ID="Wuc_Paginacao1" runat="server" />
 <fieldset id="fdsFilterArea" runat="server"></fieldset>
 <asp:Button ID="btnBack" runat="server" Text="Back" OnClick="btnBack_Click" />

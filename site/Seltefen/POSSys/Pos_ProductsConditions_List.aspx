@@ -7,7 +7,15 @@
 <asp:Literal ID="litDescription" runat="server" />
 <asp:TextBox ID="txtDescription" runat="server" />
 <asp:Button ID="btnFilter" runat="server" Text="Filter" OnClick="btnFilter_Click" />
-<asp:GridView ID="grdPos_ProductsConditions" runat="server" AutoGenerateColumns="true" OnRowDataBound="grdPos_ProductsConditions_DataBound" OnRowCommand="grdPos_ProductsConditions_RowCommand" />
+<asp:GridView ID="grdPos_ProductsConditions" runat="server" AutoGenerateColumns="false" OnRowDataBound="grdPos_ProductsConditions_DataBound" OnRowCommand="grdPos_ProductsConditions_RowCommand">
+  <Columns>
+    <asp:TemplateField><ItemTemplate><asp:HiddenField ID="hidRowId" runat="server" Value='<%# Eval("PPC_CODE") %>' /></ItemTemplate></asp:TemplateField>
+    <asp:BoundField DataField="PPC_CODE" HeaderText="Code" />
+    <asp:BoundField DataField="PPC_DESCRIPTION" HeaderText="Description" />
+    <asp:ButtonField CommandName="Edit" Text="Edit" />
+    <asp:TemplateField><ItemTemplate><asp:ImageButton ID="imbDelete" runat="server" CommandName="DeleteRow" CommandArgument='<%# Eval("PPC_CODE") %>' AlternateText="Delete" /></ItemTemplate></asp:TemplateField>
+  </Columns>
+</asp:GridView>
 <uc:Paging ID="Wuc_Paginacao1" runat="server" />
 <fieldset id="fdsFilterArea" runat="server"></fieldset>
 <asp:Button ID="btnBack" runat="server" Text="Back" OnClick="btnBack_Click" />

@@ -16,6 +16,7 @@
     <asp:BoundField DataField="PP_LONGDESC" HeaderText="Description" />
     <asp:BoundField DataField="PP_STATUS" HeaderText="Status" />
     <asp:ButtonField CommandName="Edit" Text="Edit" />
+    <asp:TemplateField><ItemTemplate><asp:ImageButton ID="imbDelete" runat="server" CommandName="DeleteRow" CommandArgument='<%# Eval("PP_CODE") %>' AlternateText="Delete" /></ItemTemplate></asp:TemplateField>
   </Columns>
 </asp:GridView>
 <uc:Paging ID="Wuc_Paginacao" runat="server" />

@@ -4,7 +4,8 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries.Base
     {
         /// <summary>
         /// Only active applications that have at least one POS card action; DISTINCT removes the
-        /// duplicates the join produces for each action.
+        /// duplicates the join produces for each action. IssApp and AppIdDesc are what
+        /// Applications.List orders by and the card action form binds.
         /// </summary>
         public static string qListApplication
         {
@@ -13,7 +14,9 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries.Base
                 return " " +
                        @"               SELECT DISTINCT  
                                 APPLICATIONS.APP_ID, 
-                                APPLICATIONS.APP_DESCSHORT
+                                APPLICATIONS.APP_DESCSHORT,
+                                (APPLICATIONS.ISS_ID || '|' || APPLICATIONS.APP_ID) AS IssApp,
+                                (APPLICATIONS.APP_ID || ' - ' || APPLICATIONS.APP_DESCSHORT) AppIdDesc
                              FROM 
                                 APPLICATIONS
                        INNER JOIN  
