@@ -2,11 +2,35 @@
 -- Seltefen/ExternalUser/ExternalUserList.aspx reads (012 ExternalUsersQd.qExternalUserWithoutFilter:
 -- EXTERNALUSER joined to USERS for the user's name), with one user of the sales portal.
 
--- UserTd (only the columns the pages read so far)
+-- UserTd (its columns: User.Add writes them for the users the recharge-info job makes,
+-- db/251_services.sql)
 CREATE TABLE USERS (
   USR_ID     NUMBER(10)    NOT NULL,
   USR_NAME   VARCHAR2(100) NOT NULL,
   USR_STATUS CHAR(1)       DEFAULT 'A' NOT NULL,
+  NAT_ID                 NUMBER(18),
+  CS_ID                  NUMBER(18),
+  OWN_ID                 NUMBER(18),
+  BK_ID                  NUMBER(18),
+  FG_ID                  NUMBER(18),
+  SC_ID                  NUMBER(18),
+  USR_NAMEFATHER         VARCHAR2(255),
+  USR_NAMEMOTHER         VARCHAR2(255),
+  USR_BIRTHDATE          DATE,
+  USR_GENDER             VARCHAR2(255),
+  USR_COMMENT            VARCHAR2(2000),
+  USR_PERSONALGAIN       NUMBER,
+  USR_FAMILYGAIN         NUMBER,
+  USR_RESPONSIBLE        VARCHAR2(255),
+  USR_DOCRESPONSIBLE     VARCHAR2(255),
+  USR_NAMEONCARD1        VARCHAR2(255),
+  USR_NAMEONCARD2        VARCHAR2(255),
+  USR_CARDBILLCLOSUREDAY NUMBER,
+  USR_EXPORTDATE         DATE,
+  USR_USERDATE           DATE,
+  USR_USERCAD            VARCHAR2(255),
+  USR_REGDATE            DATE,
+  USR_REGUSER            VARCHAR2(255),
   CONSTRAINT PK_USERS PRIMARY KEY (USR_ID)
 );
 

@@ -3,7 +3,8 @@
 // procedure becomes "CALL name(...)" with its arguments in the procedure's own order, OUT values
 // travelling in user variables and copied back into the parameters; a cursor parameter is left
 // out, since a MariaDB procedure hands its result set back directly; ALTER SESSION does nothing;
-// TO_CHAR(number, 'FM00..0'), which MariaDB lacks, becomes LPAD(number, n, '0').
+// TO_CHAR(number, 'FM00..0'), which MariaDB lacks, becomes LPAD(number, n, '0'); a "--" line
+// comment gets the space after "--" that MariaDB needs to read it as one.
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Text;
@@ -148,6 +149,10 @@ namespace System.Data.OracleClient
                 {
                     lEnd = lText.IndexOf('\n', i);
                     lEnd = lEnd < 0 ? lText.Length : lEnd;
+                    // Oracle ends a "--" comment at the line's end; MariaDB needs a space after "--".
+                    lResult.Append("-- ").Append(lText, i + 2, lEnd - i - 2);
+                    i = lEnd;
+                    continue;
                 }
                 else if (c == '/' && i + 1 < lText.Length && lText[i + 1] == '*')
                 {

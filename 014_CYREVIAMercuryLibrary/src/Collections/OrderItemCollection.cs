@@ -5,13 +5,22 @@ using CYREVIA.Mercury.Library.Class;
 namespace CYREVIA.Mercury.Library.Collections
 {
     /// <summary>
-    /// Items (RECHARGEORDERDT) of one recharge order, built as OrderItem from the columns of its
-    /// collection constructor. An order not yet saved gets an empty list that Add fills.
+    /// Items (RECHARGEORDERDT) of one recharge order, built as OrderItem by its fullest row
+    /// constructor: with the application and the card (CardCode, which Order.Update credits), the
+    /// staff's name and document and the card's print date. An order not yet saved gets an empty
+    /// list that Add fills.
     /// </summary>
     [Serializable]
     public sealed class OrderItemCollection : CollectionBase
     {
-        private const string QUERYITEMS = "SELECT PRV_ID, ROM_TRANID, ROM_SEQNBR, ROD_SEQNBR, RI_ID, ROD_AMOUNT, ROD_CREDITS, ROD_STATUS, RDT_ID FROM RECHARGEORDERDT WHERE PRV_ID = {0} AND ROM_TRANID = {1} AND ROM_SEQNBR = {2} ";
+        private const string QUERYITEMS = @"SELECT ROD.PRV_ID, ROD.ROM_TRANID, ROD.ROM_SEQNBR, ROD.ROD_SEQNBR, ROD.RI_ID, ROD.ROD_AMOUNT, ROD.ROD_CREDITS, ROD.ROD_STATUS,
+                   ROD.APP_ID, ROD.APP_ISS_ID, ROD.ISS_ID, ROD.CD_ID, ROD.CRD_SNR, RISTF.RISTF_NAME, RISTF.RISTF_DOCNBR,
+                   (SELECT MAX(CRDUSR.CRDUSR_DATEPRINT) FROM CARDSXUSERS CRDUSR
+                     WHERE CRDUSR.ISS_ID = ROD.ISS_ID AND CRDUSR.CD_ID = ROD.CD_ID AND CRDUSR.CRD_SNR = ROD.CRD_SNR) CRDUSR_DATEPRINT,
+                   ROD.RDT_ID
+              FROM RECHARGEORDERDT ROD
+              LEFT JOIN RECHARGEINFOSTAFFS RISTF ON RISTF.RI_ID = ROD.RI_ID AND RISTF.RISTF_STATUS = 'A'
+             WHERE ROD.PRV_ID = {0} AND ROD.ROM_TRANID = {1} AND ROD.ROM_SEQNBR = {2} ";
         private const string ORDERBY = " ORDER BY ROD_SEQNBR";
 
         private static string Items(decimal pPRV_ID, decimal pROM_TRANID, decimal pROM_SEQNBR)

@@ -1,0 +1,58 @@
+// The start of the Library's batch jobs (014): the Windows service that ran them is not in the
+// sources. Runs one named job once through the job's own start method, then ends: exit code 0, or
+// 1 with the error printed. Usage: Services JOB [ARGS] (the README lists the jobs and arguments).
+using System;
+using System.Globalization;
+using CYREVIA.Mercury.Library.Class;
+
+namespace Services
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            try
+            {
+                Run(args);
+                return 0;
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine(ex);
+                return 1;
+            }
+        }
+
+        private static decimal Number(string pValue)
+        {
+            return decimal.Parse(pValue, CultureInfo.InvariantCulture);
+        }
+
+        private static void Run(string[] args)
+        {
+            switch (args.Length > 0 ? args[0] : string.Empty)
+            {
+                case "ProcessRechargeInfoToUser":
+                    (args.Length > 1 ? new ProcessRechargeInfoToUser(args[1]) : new ProcessRechargeInfoToUser()).StartService();
+                    break;
+                case "ProcessReleaseOrder":
+                    ProcessReleaseOrder lRelease;
+                    if (args.Length == 2)
+                        lRelease = new ProcessReleaseOrder(Number(args[1]));
+                    else if (args.Length == 3)
+                        lRelease = new ProcessReleaseOrder(Number(args[1]), Number(args[2]));
+                    else if (args.Length == 4)
+                        lRelease = new ProcessReleaseOrder(Number(args[1]), Number(args[2]), Number(args[3]));
+                    else
+                        throw new ArgumentException("ProcessReleaseOrder OD_ID | OD_ID COM_ID | ROM_TRANID ROM_SEQNBR PRV_ID");
+                    lRelease.StartService();
+                    break;
+                case "OrderReleaseProcess":
+                    (args.Length > 2 ? new OrderReleaseProcess(args[1], args[2]) : new OrderReleaseProcess()).StartService();
+                    break;
+                default:
+                    throw new ArgumentException("usage: Services JOB [ARGS]; unknown job '" + (args.Length > 0 ? args[0] : string.Empty) + "'");
+            }
+        }
+    }
+}

@@ -1,0 +1,623 @@
+-- The batch jobs' start (build/Services, shared/notes/batch-jobs.txt): the run log every job writes,
+-- the SYSTEMPARAMETERS rows and SEQUENCES rows the jobs read, and tables of the card paths they
+-- take (each with the columns every caller in the tree reads or writes).
+
+-- RUNNINGSERVICES: one row per run (StartLog / StopLog / ErrorLog of each job). RSR_STATUS O open,
+-- C closed, E error, P / R stopped with commit / rollback, I partly done; RSR_PROCESS1..4 hold the
+-- latest message of each level (cut to 199 characters); RSRC_ID the command an operator gave the
+-- run (RunningServices.GetStatus: null or 4 go on, 1 stop and commit, 2 stop and roll back).
+CREATE TABLE RUNNINGSERVICES (
+  RSR_ID       NUMBER(18)    NOT NULL,
+  RSRT_ID      NUMBER(18)    NOT NULL,
+  RSR_START    DATE,
+  RSR_END      DATE,
+  RSR_STATUS   VARCHAR2(1),
+  RSR_PROCESS1 VARCHAR2(200),
+  RSR_PROCESS2 VARCHAR2(200),
+  RSR_PROCESS3 VARCHAR2(200),
+  RSR_PROCESS4 VARCHAR2(200),
+  RSRC_ID      NUMBER(18),
+  RSR_REGDATE  DATE,
+  RSR_REGUSER  VARCHAR2(50),
+  CONSTRAINT PK_RUNNINGSERVICES PRIMARY KEY (RSR_ID)
+);
+
+-- RUNNINGSERVICESEXEC: a run's messages in order (RSRE_SEQ). No key: RunningServicesExec.Insert
+-- numbers from 1 on every call, and a run stopped by hand writes its list twice.
+CREATE TABLE RUNNINGSERVICESEXEC (
+  RSR_ID       NUMBER(18)     NOT NULL,
+  RSRE_SEQ     NUMBER(18)     NOT NULL,
+  RSRE_DESC    VARCHAR2(4000),
+  RSRE_REGDATE DATE,
+  RSRE_REGUSER VARCHAR2(50)
+);
+CREATE INDEX IX_RUNNINGSERVICESEXEC ON RUNNINGSERVICESEXEC (RSR_ID, RSRE_SEQ);
+
+-- RUNNINGSERVICESCOMMANDS: the commands RSRC_ID names (RunningServicesTranslation).
+CREATE TABLE RUNNINGSERVICESCOMMANDS (
+  RSRC_ID   NUMBER(18)   NOT NULL,
+  RSRC_DESC VARCHAR2(100),
+  CONSTRAINT PK_RUNNINGSERVICESCOMMANDS PRIMARY KEY (RSRC_ID)
+);
+INSERT INTO RUNNINGSERVICESCOMMANDS (RSRC_ID, RSRC_DESC) VALUES (1, 'Parar e confirmar');
+INSERT INTO RUNNINGSERVICESCOMMANDS (RSRC_ID, RSRC_DESC) VALUES (2, 'Parar e desfazer');
+INSERT INTO RUNNINGSERVICESCOMMANDS (RSRC_ID, RSRC_DESC) VALUES (4, 'Continuar');
+
+-- RUNNINGSERVICESTYPES: the jobs, by the RSRT_ID each StartLog writes (RunningServicesTypes lists
+-- those in status 'A').
+CREATE TABLE RUNNINGSERVICESTYPES (
+  RSRT_ID     NUMBER(18)   NOT NULL,
+  RSRT_DESC   VARCHAR2(100),
+  RSRT_STATUS VARCHAR2(1)  DEFAULT 'A',
+  CONSTRAINT PK_RUNNINGSERVICESTYPES PRIMARY KEY (RSRT_ID)
+);
+INSERT INTO RUNNINGSERVICESTYPES (RSRT_ID, RSRT_DESC, RSRT_STATUS) VALUES (1, 'Usuários e cartões a partir dos usuários de recarga', 'A');
+INSERT INTO RUNNINGSERVICESTYPES (RSRT_ID, RSRT_DESC, RSRT_STATUS) VALUES (2, 'Retorno bancário', 'A');
+INSERT INTO RUNNINGSERVICESTYPES (RSRT_ID, RSRT_DESC, RSRT_STATUS) VALUES (3, 'Liberação de pedidos', 'A');
+INSERT INTO RUNNINGSERVICESTYPES (RSRT_ID, RSRT_DESC, RSRT_STATUS) VALUES (5, 'Fechamento de planos de uso', 'A');
+INSERT INTO RUNNINGSERVICESTYPES (RSRT_ID, RSRT_DESC, RSRT_STATUS) VALUES (6, 'Importação POS fiscal', 'A');
+INSERT INTO RUNNINGSERVICESTYPES (RSRT_ID, RSRT_DESC, RSRT_STATUS) VALUES (7, 'Exportação POS fiscal', 'A');
+INSERT INTO RUNNINGSERVICESTYPES (RSRT_ID, RSRT_DESC, RSRT_STATUS) VALUES (9, 'Débito de pedidos', 'A');
+INSERT INTO RUNNINGSERVICESTYPES (RSRT_ID, RSRT_DESC, RSRT_STATUS) VALUES (10, 'Sincronização EOD', 'A');
+INSERT INTO RUNNINGSERVICESTYPES (RSRT_ID, RSRT_DESC, RSRT_STATUS) VALUES (11, 'Arquivo de remessa', 'A');
+INSERT INTO RUNNINGSERVICESTYPES (RSRT_ID, RSRT_DESC, RSRT_STATUS) VALUES (12, 'Recepção de arquivos de retorno', 'A');
+INSERT INTO RUNNINGSERVICESTYPES (RSRT_ID, RSRT_DESC, RSRT_STATUS) VALUES (15, 'Emissão de notas fiscais', 'A');
+INSERT INTO RUNNINGSERVICESTYPES (RSRT_ID, RSRT_DESC, RSRT_STATUS) VALUES (21, 'Uso de QR Codes', 'A');
+
+DELIMITER $$
+-- RunningServicesExec.InsertImmediately (LogId > 0): one message of run P_RSR_ID, numbered after
+-- the run's last one. P_RESULT 0 done, 1 with P_RESULT_MSG.
+CREATE OR REPLACE PROCEDURE INS_RUNNINGSERVICEEXEC(P_PROC_VERSION IN NUMBER, P_RESULT OUT NUMBER,
+  P_RESULT_MSG OUT VARCHAR2, P_RSR_ID IN NUMBER, P_RSRE_DESC IN VARCHAR2, P_REGUSER IN VARCHAR2)
+AS
+BEGIN
+  P_RESULT := 0;
+  IF P_PROC_VERSION <> 11001 THEN
+    P_RESULT := 1;
+    P_RESULT_MSG := 'Versão de procedure incompatível: ' || P_PROC_VERSION;
+    RETURN;
+  END IF;
+  INSERT INTO RUNNINGSERVICESEXEC (RSR_ID, RSRE_SEQ, RSRE_DESC, RSRE_REGDATE, RSRE_REGUSER)
+  SELECT P_RSR_ID, NVL(MAX(RSRE_SEQ), 0) + 1, P_RSRE_DESC, SYSDATE, P_REGUSER
+    FROM RUNNINGSERVICESEXEC WHERE RSR_ID = P_RSR_ID;
+  P_RESULT_MSG := 'OK';
+END;
+$$
+DELIMITER ;
+
+-- Counters of Sequence.NextValue: ReturnFileBank.Add (RFM_ID), EMail.NextValue (SMA_ID),
+-- ProcessSendBillets (PCTM_ID).
+INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE, SEQ_END, SEQ_STATUS) VALUES ('RFM_ID', 0, 999999999999, 'A');
+INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE, SEQ_END, SEQ_STATUS) VALUES ('SMA_ID', 0, 999999999999, 'A');
+INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE, SEQ_END, SEQ_STATUS) VALUES ('PCTM_ID', 0, 999999999999, 'A');
+
+-- SYSTEMPARAMETERS the jobs read (Settings.ReturnSPValue; the one-argument form reads the type of
+-- AppSettings ApplicationName, VTWEB in build/Services/App.config). Without a row the code falls
+-- back to an embedded SystemParameters.xml the Library does not have, and throws.
+-- ProcessRechargeInfoToUser: routine 2 (1 only logs that it is gone), card orders fed (not 0),
+-- cards made (1), any recharge order (CREATECARDORDERPAYED 0), only active recharge info
+-- (CHECKRISTATUS 1), RG checked as well as CPF (CLIENT_VERIFY_RG 1); defaults where RECHARGEINFO
+-- gives no design, template or user type: design 4, template 1, user type 5 (the v1 routine's VT
+-- values), issuer 1.
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'PROCESSRECHARGEINFO', 'NUMBER', '2', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'CARDUSERSTOCARDORDER', 'NUMBER', '1', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'CARDUSERSCREATECARD', 'NUMBER', '1', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'CREATECARDORDERPAYED', 'NUMBER', '0', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'CHECKRISTATUS', 'NUMBER', '1', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'CLIENT_VERIFY_RG', 'NUMBER', '1', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'CDIDRECHARGEINFO', 'NUMBER', '4', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'SUPPCDIDRECHARGEINFO', 'STRING', '4', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'CTEID', 'NUMBER', '1', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'USERTYPE', 'NUMBER', '5', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('GENERAL', 'ISS_ID', 'NUMBER', '1', 'A', 'SERVICES');
+-- Card.Add for a recharge-info card: its card type (CTYID + table name), and CONFIRMRECEIVECARD 0:
+-- new cards stay locked until their receipt is confirmed (1 unlocks second copies, 2 first cards).
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'CTYIDRECHARGEINFO', 'NUMBER', '1', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'CONFIRMRECEIVECARD', 'NUMBER', '0', 'A', 'SERVICES');
+-- Its second copies (staff rows in status S), CardTransfer: the old card's usage read with the plain
+-- query (DISABLECHKRSNTRANSF 0), credit moved only to applications the new card has
+-- (ALLOWTRSFWITHOUTAPP 0), to the application itself, not its SAM's (TRANSFAPPWITHOUTSAM 0), no
+-- hot-list reason that returns the credit to the provider (HLRIDRETURNCCPRV / APPIDRETURNCCPRV
+-- empty), no transfer log (CREDITTRANSFERLOG 0).
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'DISABLECHKRSNTRANSF', 'NUMBER', '0', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'ALLOWTRSFWITHOUTAPP', 'NUMBER', '0', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'TRANSFAPPWITHOUTSAM', 'NUMBER', '0', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'HLRIDRETURNCCPRV', 'NUMBER', '', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'APPIDRETURNCCPRV', 'STRING', '', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'CREDITTRANSFERLOG', 'NUMBER', '0', 'A', 'SERVICES');
+-- ProcessReleaseOrder: items credited to the card account (not 1).
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'ORDRELNOTADDCRDACC', 'NUMBER', '0', 'A', 'SERVICES');
+-- OrderReleaseProcess: its message file (config/OrderReleaseMessages.txt, the path relative to the
+-- checkout root where the command runs), paid orders only (RELEASEORDERNOTPAID not 1).
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'MESSAGEFILEPATH', 'STRING', 'config', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'MESSAGEFILENAME', 'STRING', 'OrderReleaseMessages.txt', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'RELEASEORDERNOTPAID', 'NUMBER', '0', 'A', 'SERVICES');
+-- Order.Update (the release): items of a deleted order are not cancelled (RMITENSONORDERCANCEL 0);
+-- Logger: the debug log file is off (ENABLEDLOGDEBUG 0).
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'RMITENSONORDERCANCEL', 'NUMBER', '0', 'A', 'SERVICES');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('VTWEB', 'ENABLEDLOGDEBUG', 'NUMBER', '0', 'A', 'SERVICES');
+
+-- RECHARGEINFO: RechargeInfoTd's columns (db/900_tables.sql) and the external card and product
+-- ProcessReleaseOrder and Order read (a recharge for a card of another system gets no CARDACCOUNT row).
+CREATE TABLE RECHARGEINFO (
+  RI_ID                NUMBER(18),
+  PRV_ID               NUMBER(18),
+  USR_ID               NUMBER(18),
+  UT_ID                NUMBER(18),
+  USRUT_SEQNBR         NUMBER,
+  RI_QTYPERDAY         NUMBER,
+  RI_STATUS            VARCHAR2(255),
+  RI_REGDATE           DATE,
+  RI_REGUSER           VARCHAR2(255),
+  RI_TEMP              NUMBER,
+  RI_CARDTYPE          NUMBER,
+  RDT_ID               NUMBER(18),
+  CD_ID                NUMBER(18),
+  CTE_ID               NUMBER(18),
+  RI_EXTERNALCRDINTSNR NUMBER(20),
+  RI_EXTERNALPRODUCTID NUMBER(18),
+  PRIMARY KEY (RI_ID)
+);
+
+-- RECHARGEORDERMT: RechargeOrderMtTd's columns (db/900_tables.sql) and those Order reads and writes
+-- (provider group and list, payment and release dates) and ProcessReleaseOrder copies.
+CREATE TABLE RECHARGEORDERMT (
+  PRV_ID                      NUMBER(18),
+  ROM_TRANID                  NUMBER(18),
+  ROM_SEQNBR                  NUMBER(18),
+  PTM_TRANNBR                 NUMBER,
+  PD_CODE                     NUMBER,
+  ROM_DATE                    DATE,
+  ROM_RECEIPTNBR              NUMBER,
+  ROM_REMOTEORDERID           NUMBER,
+  ROM_REMOTEORDERDATE         DATE,
+  ROM_MEMODATE                DATE,
+  ROM_EXPDATE                 DATE,
+  ROM_RECSTAT                 VARCHAR2(255),
+  ROM_FEEDBACK                NUMBER,
+  ROM_STATUS                  VARCHAR2(255),
+  ROM_REGDATE                 DATE,
+  ROM_REGUSER                 VARCHAR2(255),
+  ROM_TYPE                    VARCHAR2(255),
+  PRV_ID_SRV                  NUMBER,
+  ROM_ADMINTAX                NUMBER,
+  COM_ID                      NUMBER(18),
+  COM_SEQNBR                  NUMBER,
+  ROPT_ID                     NUMBER(18),
+  RVG_ID                      NUMBER(18),
+  ROM_REMOTEORDERDATE_INITIAL DATE,
+  ROM_REMOTEORDERDATE_FINAL   DATE,
+  SF_ID_ORIG                  NUMBER,
+  ROM_RECEIPTITENSTYPE        VARCHAR2(255),
+  ROM_RECEIPTSTATUS           VARCHAR2(255),
+  ROM_RECEIPTVALUE            NUMBER,
+  ROM_LOGINNUMBER             VARCHAR2(255),
+  ROM_NTUSER                  VARCHAR2(255),
+  FTY_ID                      NUMBER(18),
+  CUR_ID                      VARCHAR2(255),
+  PRVGRP_SEQNBR               NUMBER,
+  PRL_ID                      NUMBER(18),
+  ROM_PAYMENTDATE             DATE,
+  ROM_RELEASEDATE             DATE,
+  PRIMARY KEY (ROM_TRANID, PRV_ID, ROM_SEQNBR)
+);
+
+-- RECHARGEORDERDT: RechargeOrderDtTd's columns (db/900_tables.sql); ROD_STATUS as text, the type of
+-- OrderItem's ROD_STATUS (OrderItemCollection builds the items from the row by that constructor).
+CREATE TABLE RECHARGEORDERDT (
+  PRV_ID              NUMBER(18),
+  ROM_TRANID          NUMBER(18),
+  ROM_SEQNBR          NUMBER(18),
+  ROD_SEQNBR          NUMBER(18),
+  ISS_ID              NUMBER(18),
+  CD_ID               NUMBER(18),
+  CRD_SNR             NUMBER,
+  APP_ISS_ID          NUMBER(18),
+  APP_ID              NUMBER(18),
+  ROD_AMOUNT          NUMBER,
+  ROD_CREDITS         NUMBER,
+  ROD_STATUS          VARCHAR2(2),
+  ROD_UPLOADED        NUMBER,
+  ROD_RECTYPE         VARCHAR2(255),
+  ROD_LNKPRVID        NUMBER,
+  ROD_LNKROMTRANID    NUMBER,
+  ROD_LNKROMSEQNBR    NUMBER,
+  ROD_LNKRODSEQNBR    NUMBER,
+  ROD_TRIPQTTY        NUMBER,
+  ROD_TRIPVALUE       NUMBER,
+  RI_ID               NUMBER(18),
+  RDT_ID              NUMBER(18),
+  ROD_PRODUCT         VARCHAR2(255),
+  ROD_COMPONENTCODE   NUMBER,
+  ROD_PENALTYORCHARGE VARCHAR2(255),
+  ROD_REGDATE         DATE,
+  PRIMARY KEY (ROM_TRANID, PRV_ID, ROM_SEQNBR, ROD_SEQNBR)
+);
+
+-- CARDTYPES: the card media (CardType, CardTypeCollection, Card and CardImage join it, UserType).
+CREATE TABLE CARDTYPES (
+  CTY_ID              NUMBER(18)    NOT NULL,
+  CTY_DESC            VARCHAR2(255),
+  CTY_SECTORQTY       NUMBER,
+  CTY_BLOCKSIZE       NUMBER,
+  CTY_BLOCKSPERSECTOR NUMBER,
+  CTY_TAGTYPE         NUMBER,
+  CTY_STATUS          VARCHAR2(1)   DEFAULT 'A',
+  CTY_REGDATE         DATE,
+  CTY_REGUSER         VARCHAR2(50),
+  CONSTRAINT PK_CARDTYPES PRIMARY KEY (CTY_ID)
+);
+
+-- PROVIDERS: ProviderTd's columns (db/900_tables.sql) and the others Provider reads and writes
+-- (its contact, site, credits, card and contract data, validity group, owner, user counter); the
+-- order release job builds one for each released order's e-mail.
+CREATE TABLE PROVIDERS (
+  PRV_ID                    NUMBER(18),
+  PRV_SHORTDESC             VARCHAR2(255),
+  PRV_INSCRESTADUAL         VARCHAR2(255),
+  TPS_ID                    NUMBER(18),
+  PRV_INSCRMUNICIPAL        VARCHAR2(255),
+  PRV_DESC                  VARCHAR2(255),
+  PRV_LONGDESC              VARCHAR2(255),
+  PRV_CONTACT               VARCHAR2(255),
+  PRV_STATUS                VARCHAR2(255),
+  PRV_REGDATE               DATE,
+  PRV_REGUSER               VARCHAR2(255),
+  PRV_ADMINTAX              NUMBER,
+  PRV_MINADMINTAX           NUMBER,
+  PRV_MAXIMUMCARD_CORP      NUMBER,
+  PRV_CARDVALUE_CORP        NUMBER,
+  PRV_ADMINTAXCARD_CORP     NUMBER,
+  PRV_MINADMINTAXCARD_CORP  NUMBER,
+  PRV_ADMINTAX_CORP         NUMBER,
+  PRV_MINADMINTAX_CORP      NUMBER,
+  PRV_MINFIRSTRECHARGE_CORP NUMBER,
+  PRV_MINRECHARGE_CORP      NUMBER,
+  PRV_MAXRECHARGE_CORP      NUMBER,
+  PRV_MINCARDORDER_CORP     NUMBER,
+  PRV_MAXCARDORDER_CORP     NUMBER,
+  PRV_CARDTYPE              NUMBER,
+  PRV_CONTACT_CORP          VARCHAR2(255),
+  BK_ID                     NUMBER(18),
+  CED_ID                    NUMBER(18),
+  PRV_CONTACTDEPARTMENT     VARCHAR2(255),
+  PRV_RAMOATIV              VARCHAR2(255),
+  PRV_RECEIVENEWS           NUMBER,
+  PRV_HOMEPAGE              VARCHAR2(255),
+  PRV_QTYCREDITS            NUMBER,
+  PRV_CODE                  VARCHAR2(255),
+  PRV_MAXNEGACCOUNTVALUE    NUMBER,
+  PRV_UNIQUEFUNC            NUMBER,
+  PRV_CARDVALUE             NUMBER,
+  PRV_CARDUSED              NUMBER,
+  PRV_COMMENT               VARCHAR2(2000),
+  PRV_FEEDBACK              NUMBER,
+  PRV_DELIVERY              NUMBER,
+  PRV_ACCEPTCONTRACT        NUMBER,
+  PRV_CHARGECANCELTAX       NUMBER,
+  PRV_CHARGECARD            NUMBER,
+  PRV_MIGRATIONSTATUS       NUMBER,
+  PRV_SEQUSER               NUMBER,
+  RVG_ID                    NUMBER(18),
+  OWN_ID                    NUMBER(18),
+  PRIMARY KEY (PRV_ID)
+);
+
+-- PROVIDERSINFO: ProviderInfoTd's columns (db/900_tables.sql) and the provider's service id
+-- (PRVINF_PRVSRVID) Provider reads.
+CREATE TABLE PROVIDERSINFO (
+  PRV_ID           NUMBER(18),
+  PRVINF_SEQNBR    NUMBER,
+  PRVINF_PSW       VARCHAR2(255),
+  PRVINF_UPDATEPSW VARCHAR2(255),
+  PRVINF_STATUS    VARCHAR2(255),
+  PRVINF_REGDATE   DATE,
+  PRVINF_REGUSER   VARCHAR2(255),
+  PRVINF_PRVSRVID  NUMBER(18)
+);
+
+-- EMAILTYPES / TELEPHONETYPES: the kinds of e-mail and telephone (EmailTypeCollection,
+-- TelephoneTypesCollection; Provider, User and RechargeInfo join them). Seeded with the ids the code
+-- names: e-mail 2 the main one (Provider.PRVEM_ACCOUNT, the recharge jobs' users), 3 and 4 the
+-- corporate ones (Provider); telephone 2 the one the recharge jobs give users.
+CREATE TABLE EMAILTYPES (
+  EMT_ID   NUMBER(18)    NOT NULL,
+  EMT_DESC VARCHAR2(255),
+  CONSTRAINT PK_EMAILTYPES PRIMARY KEY (EMT_ID)
+);
+INSERT INTO EMAILTYPES (EMT_ID, EMT_DESC) VALUES (2, 'Principal');
+INSERT INTO EMAILTYPES (EMT_ID, EMT_DESC) VALUES (3, 'Corporativo');
+INSERT INTO EMAILTYPES (EMT_ID, EMT_DESC) VALUES (4, 'Corporativo (cópia)');
+
+CREATE TABLE TELEPHONETYPES (
+  TT_ID   NUMBER(18)    NOT NULL,
+  TT_DESC VARCHAR2(255),
+  TT_MASK VARCHAR2(50),
+  CONSTRAINT PK_TELEPHONETYPES PRIMARY KEY (TT_ID)
+);
+INSERT INTO TELEPHONETYPES (TT_ID, TT_DESC, TT_MASK) VALUES (2, 'Residencial', '9999-9999');
+
+-- PROVIDERTYPES: the kinds of provider (ProviderType; Provider.PRVT_CODE reads the provider's
+-- active ones, code 2 picks the applications a recharge may use).
+CREATE TABLE PROVIDERTYPES (
+  PRVT_CODE    VARCHAR2(10)  NOT NULL,
+  PRVT_DESC    VARCHAR2(255),
+  PRVT_STATUS  VARCHAR2(1)   DEFAULT 'A',
+  PRVT_REGDATE DATE,
+  PRVT_REGUSER VARCHAR2(50),
+  CONSTRAINT PK_PROVIDERTYPES PRIMARY KEY (PRVT_CODE)
+);
+
+-- PROVXPROVTYPESXAPPS: the applications a provider of a type sells (Application; RechargeInfo
+-- narrows the card designs of a recharge to them).
+CREATE TABLE PROVXPROVTYPESXAPPS (
+  PRV_ID             NUMBER(18)   NOT NULL,
+  PRVT_CODE          VARCHAR2(10) NOT NULL,
+  ISS_ID             NUMBER(18)   NOT NULL,
+  APP_ID             NUMBER(18)   NOT NULL,
+  PRVPRVTAPP_STATUS  VARCHAR2(1)  DEFAULT 'A',
+  PRVPRVTAPP_REGDATE DATE,
+  PRVPRVTAPP_REGUSER VARCHAR2(50),
+  CONSTRAINT PK_PROVXPROVTYPESXAPPS PRIMARY KEY (PRV_ID, PRVT_CODE, ISS_ID, APP_ID)
+);
+
+-- CARDDESIGNXAPPLICATIONS: the applications a card design carries (CardDesign, Application,
+-- RechargeInfo).
+CREATE TABLE CARDDESIGNXAPPLICATIONS (
+  CD_ID         NUMBER(18)   NOT NULL,
+  ISS_ID        NUMBER(18)   NOT NULL,
+  APP_ID        NUMBER(18)   NOT NULL,
+  CDAPP_STATUS  VARCHAR2(1)  DEFAULT 'A',
+  CDAPP_REGDATE DATE,
+  CDAPP_REGUSER VARCHAR2(50),
+  CONSTRAINT PK_CARDDESIGNXAPPLICATIONS PRIMARY KEY (CD_ID, ISS_ID, APP_ID)
+);
+
+-- SEQUENCESCONTROL counter USR_ID (SequenceControl.NextValue("USR_ID"), which reads 0 without a
+-- row): User.Add numbers new users with it, after the users already loaded.
+INSERT INTO SEQUENCESCONTROL (CONTROLNAME, CONTROLVALUE) SELECT 'USR_ID', NVL(MAX(USR_ID), 0) FROM USERS;
+
+-- HANDICAPPED: a user's handicapped registration (Handicapped; Card and the card lists join it by
+-- USR_ID, Card.Add reads HC_ID for a handicapped card).
+CREATE TABLE HANDICAPPED (
+  HC_ID                    NUMBER(18)    NOT NULL,
+  USR_ID                   NUMBER(18),
+  UT_ID                    NUMBER(18),
+  USRUT_SEQNBR             NUMBER,
+  HT_ID                    NUMBER(18),
+  APT_ID                   VARCHAR2(50),
+  HCE_ID                   NUMBER(18),
+  PRV_ID                   NUMBER(18),
+  HC_ACCESSPOST            VARCHAR2(255),
+  HC_ATTENDANT             VARCHAR2(10),
+  HC_ATTENDANTRULEOVERRIDE NUMBER,
+  HC_CONTROLNBR            VARCHAR2(50),
+  HC_REGISTRATIONDATE      DATE,
+  HC_SEALNBR               VARCHAR2(50),
+  HC_DOCTORNAME            VARCHAR2(255),
+  HC_DOCTORREG             VARCHAR2(50),
+  HC_COMMENT               VARCHAR2(2000),
+  HC_STATUS                VARCHAR2(1)   DEFAULT 'A',
+  HC_REGDATE               DATE,
+  HC_REGUSER               VARCHAR2(50),
+  CONSTRAINT PK_HANDICAPPED PRIMARY KEY (HC_ID)
+);
+
+-- PERSONNEL: a transport operator's staff member (Personnel, PersonnelCollection; Card.Add reads
+-- PRS_ID, TP_ID and PRS_HRID for a personnel card). PersonnelTd names the table PERSONNNEL
+-- (db/900_tables.sql, the WADM_*PERSONNEL procedures); the Library's classes use PERSONNEL.
+CREATE TABLE PERSONNEL (
+  PRS_ID         NUMBER(18)    NOT NULL,
+  USR_ID         NUMBER(18),
+  UT_ID          NUMBER(18),
+  USRUT_SEQNBR   NUMBER,
+  TP_ID          NUMBER(18),
+  PF_ID          NUMBER(18),
+  PRS_HRID       VARCHAR2(50),
+  PRS_COMMENTS   VARCHAR2(2000),
+  PRS_BLOODTYPE  VARCHAR2(10),
+  PRS_DTACTIVE   DATE,
+  PRS_DTINACTIVE DATE,
+  PRS_LICENSE    VARCHAR2(50),
+  PRS_CATEGORY   VARCHAR2(50),
+  PRS_TEMPCARD   NUMBER,
+  PRS_STATUS     VARCHAR2(1)   DEFAULT 'A',
+  PRS_REGDATE    DATE,
+  PRS_REGUSER    VARCHAR2(50),
+  CONSTRAINT PK_PERSONNEL PRIMARY KEY (PRS_ID)
+);
+
+-- PERSONNELFUNCTIONS: the staff functions, each of a personnel type (PersonnelFunctions; Card.Add
+-- reads PRST_ID of the member's active ones).
+CREATE TABLE PERSONNELFUNCTIONS (
+  PF_ID      NUMBER(18)    NOT NULL,
+  PRST_ID    NUMBER(18),
+  PF_DESC    VARCHAR2(255),
+  PF_STATUS  VARCHAR2(1)   DEFAULT 'A',
+  PF_REGDATE DATE,
+  PF_REGUSER VARCHAR2(50),
+  CONSTRAINT PK_PERSONNELFUNCTIONS PRIMARY KEY (PF_ID)
+);
+
+-- PERSONNELXPRSFCTS: the functions of a staff member over time (Personnel.AddFunctions).
+CREATE TABLE PERSONNELXPRSFCTS (
+  PRS_ID        NUMBER(18)   NOT NULL,
+  PRSPF_SEQNBR  NUMBER       NOT NULL,
+  PF_ID         NUMBER(18),
+  PRSPF_DTSTART DATE,
+  PRSPF_DTEND   DATE,
+  PRSPF_STATUS  VARCHAR2(1)  DEFAULT 'A',
+  PRSPF_REGDATE DATE,
+  PRSPF_REGUSER VARCHAR2(50),
+  CONSTRAINT PK_PERSONNELXPRSFCTS PRIMARY KEY (PRS_ID, PRSPF_SEQNBR)
+);
+
+-- HOTLISTAPPLICATIONS: an application of a card blocked in the hot list (HotlistApplications,
+-- Card.Update, CardTransfer, User).
+CREATE TABLE HOTLISTAPPLICATIONS (
+  ISS_ID               NUMBER(18)   NOT NULL,
+  CD_ID                NUMBER(18)   NOT NULL,
+  CRD_SNR              NUMBER(20)   NOT NULL,
+  USR_ID               NUMBER(18)   NOT NULL,
+  CI_ID                NUMBER(18)   NOT NULL,
+  APP_ISS_ID           NUMBER(18)   NOT NULL,
+  APP_ID               NUMBER(18)   NOT NULL,
+  CIAPP_SEQNBR         NUMBER(18)   NOT NULL,
+  HLR_ID               NUMBER(18),
+  HLA_DATE             DATE,
+  HLA_DATEOUT          DATE,
+  HLA_DETECTDATE       DATE,
+  HLA_LASTUSE          DATE,
+  HLA_REACTIVATIONDATE DATE,
+  HLA_STATUS           VARCHAR2(1),
+  HLA_REGDATE          DATE,
+  HLA_REGUSER          VARCHAR2(50),
+  CONSTRAINT PK_HOTLISTAPPLICATIONS PRIMARY KEY (ISS_ID, CD_ID, CRD_SNR, USR_ID, CI_ID, APP_ISS_ID, APP_ID, CIAPP_SEQNBR)
+);
+
+-- CARDBALANCE: the purse balances last read from a card, per application (CardTransfer moves them
+-- to a second copy; CardUsage, RechargeInfoCollection show them). No code writes it.
+CREATE TABLE CARDBALANCE (
+  ISS_ID         NUMBER(18)   NOT NULL,
+  CD_ID          NUMBER(18)   NOT NULL,
+  CRD_SNR        NUMBER(20)   NOT NULL,
+  USR_ID         NUMBER(18)   NOT NULL,
+  CI_ID          NUMBER(18)   NOT NULL,
+  APP_ISS_ID     NUMBER(18)   NOT NULL,
+  APP_ID         NUMBER(18)   NOT NULL,
+  CIAPP_SEQNBR   NUMBER(18)   NOT NULL,
+  CB_LASTTSN     NUMBER,
+  CB_LASTDATEUSE DATE,
+  CB_PURSEAVALUE NUMBER,
+  CB_PURSEADATE  DATE,
+  CB_PURSEASERIE NUMBER,
+  CB_PURSEBVALUE NUMBER,
+  CB_PURSEBDATE  DATE,
+  CB_PURSEBSERIE NUMBER,
+  CONSTRAINT PK_CARDBALANCE PRIMARY KEY (ISS_ID, CD_ID, CRD_SNR, USR_ID, CI_ID, APP_ISS_ID, APP_ID, CIAPP_SEQNBR)
+);
+
+-- A card's line restrictions per application: lines (LINEMT) and line groups (LINEGROUPS), on the
+-- card (CARDSXAPPSX*, Card.Add, Card.Update) and on its image (CARDIMAGESXAPPSX*).
+CREATE TABLE CARDSXAPPSXLINEMT (
+  ISS_ID                NUMBER(18)   NOT NULL,
+  CD_ID                 NUMBER(18)   NOT NULL,
+  CRD_SNR               NUMBER(20)   NOT NULL,
+  USR_ID                NUMBER(18)   NOT NULL,
+  CI_ID                 NUMBER(18)   NOT NULL,
+  APP_ISS_ID            NUMBER(18)   NOT NULL,
+  APP_ID                NUMBER(18)   NOT NULL,
+  CIAPP_SEQNBR          NUMBER(18)   NOT NULL,
+  LM_ID                 NUMBER(18)   NOT NULL,
+  CRDAPPLM_SEQNBR       NUMBER,
+  CRDAPPLM_STATUS       VARCHAR2(1),
+  CRDAPPLM_UPDATESTATUS VARCHAR2(1),
+  CRDAPPLM_REGDATE      DATE,
+  CRDAPPLM_REGUSER      VARCHAR2(50)
+);
+
+CREATE TABLE CARDSXAPPSXLINEGROUPS (
+  ISS_ID                NUMBER(18)   NOT NULL,
+  CD_ID                 NUMBER(18)   NOT NULL,
+  CRD_SNR               NUMBER(20)   NOT NULL,
+  USR_ID                NUMBER(18)   NOT NULL,
+  CI_ID                 NUMBER(18)   NOT NULL,
+  APP_ISS_ID            NUMBER(18)   NOT NULL,
+  APP_ID                NUMBER(18)   NOT NULL,
+  CIAPP_SEQNBR          NUMBER(18)   NOT NULL,
+  LG_ID                 NUMBER(18)   NOT NULL,
+  CRDAPPLG_SEQNBR       NUMBER,
+  CRDAPPLG_STATUS       VARCHAR2(1),
+  CRDAPPLG_UPDATESTATUS VARCHAR2(1),
+  CRDAPPLG_REGDATE      DATE,
+  CRDAPPLG_REGUSER      VARCHAR2(50)
+);
+
+CREATE TABLE CARDIMAGESXAPPSXLINEMT (
+  USR_ID          NUMBER(18)   NOT NULL,
+  CI_ID           NUMBER(18)   NOT NULL,
+  ISS_ID          NUMBER(18)   NOT NULL,
+  APP_ID          NUMBER(18)   NOT NULL,
+  CIAPP_SEQNBR    NUMBER(18)   NOT NULL,
+  LM_ID           NUMBER(18)   NOT NULL,
+  CIAPPLM_SEQNBR  NUMBER,
+  CIAPPLM_STATUS  VARCHAR2(1),
+  CIAPPLM_REGDATE DATE,
+  CIAPPLM_REGUSER VARCHAR2(50)
+);
+
+CREATE TABLE CARDIMAGESXAPPSXLINEGROUPS (
+  USR_ID          NUMBER(18)   NOT NULL,
+  CI_ID           NUMBER(18)   NOT NULL,
+  ISS_ID          NUMBER(18)   NOT NULL,
+  APP_ID          NUMBER(18)   NOT NULL,
+  CIAPP_SEQNBR    NUMBER(18)   NOT NULL,
+  LG_ID           NUMBER(18)   NOT NULL,
+  CIAPPLG_SEQNBR  NUMBER,
+  CIAPPLG_STATUS  VARCHAR2(1),
+  CIAPPLG_REGDATE DATE,
+  CIAPPLG_REGUSER VARCHAR2(50)
+);
+
+-- The card image's application for a user of a kind: elderly (ELDERLIES.EY_ID), handicapped
+-- (HANDICAPPED.HC_ID), staff (PERSONNEL.PRS_ID), student (STUDENTS.STU_ID), system user
+-- (SYSTEMUSERS.SU_ID), as Card.Add writes them and the card lists read them.
+CREATE TABLE CARDIMAGESXAPPSXELDERLIES (
+  USR_ID          NUMBER(18)   NOT NULL,
+  CI_ID           NUMBER(18)   NOT NULL,
+  ISS_ID          NUMBER(18)   NOT NULL,
+  APP_ID          NUMBER(18)   NOT NULL,
+  CIAPP_SEQNBR    NUMBER(18)   NOT NULL,
+  EY_ID           NUMBER(18),
+  CIAPPEY_STATUS  VARCHAR2(1),
+  CIAPPEY_REGDATE DATE,
+  CIAPPEY_REGUSER VARCHAR2(50)
+);
+
+CREATE TABLE CARDIMAGESXAPPSXHANDICAPPED (
+  USR_ID          NUMBER(18)   NOT NULL,
+  CI_ID           NUMBER(18)   NOT NULL,
+  ISS_ID          NUMBER(18)   NOT NULL,
+  APP_ID          NUMBER(18)   NOT NULL,
+  CIAPP_SEQNBR    NUMBER(18)   NOT NULL,
+  HC_ID           NUMBER(18),
+  CIAPPHC_STATUS  VARCHAR2(1),
+  CIAPPHC_REGDATE DATE,
+  CIAPPHC_REGUSER VARCHAR2(50)
+);
+
+CREATE TABLE CARDIMAGESXAPPSXPERSONNEL (
+  USR_ID          NUMBER(18)   NOT NULL,
+  CI_ID           NUMBER(18)   NOT NULL,
+  ISS_ID          NUMBER(18)   NOT NULL,
+  APP_ID          NUMBER(18)   NOT NULL,
+  CIAPP_SEQNBR    NUMBER(18)   NOT NULL,
+  PRS_ID          NUMBER(18),
+  CIAPPPRS_STATUS VARCHAR2(1),
+  CIAPPPRS_REGDATE DATE,
+  CIAPPPRS_REGUSER VARCHAR2(50)
+);
+
+CREATE TABLE CARDIMAGESXAPPSXSTUDENTS (
+  USR_ID          NUMBER(18)   NOT NULL,
+  CI_ID           NUMBER(18)   NOT NULL,
+  ISS_ID          NUMBER(18)   NOT NULL,
+  APP_ID          NUMBER(18)   NOT NULL,
+  CIAPP_SEQNBR    NUMBER(18)   NOT NULL,
+  STU_ID          NUMBER(18),
+  CIAPPSTU_STATUS VARCHAR2(1),
+  CIAPPSTU_REGDATE DATE,
+  CIAPPSTU_REGUSER VARCHAR2(50)
+);
+
+CREATE TABLE CARDIMAGESXAPPSXSYSTEMUSERS (
+  USR_ID          NUMBER(18)   NOT NULL,
+  CI_ID           NUMBER(18)   NOT NULL,
+  ISS_ID          NUMBER(18)   NOT NULL,
+  APP_ID          NUMBER(18)   NOT NULL,
+  CIAPP_SEQNBR    NUMBER(18)   NOT NULL,
+  SU_ID           NUMBER(18),
+  CIAPPSU_STATUS  VARCHAR2(1),
+  CIAPPSU_REGDATE DATE,
+  CIAPPSU_REGUSER VARCHAR2(50)
+);
