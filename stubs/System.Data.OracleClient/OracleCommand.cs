@@ -4,7 +4,8 @@
 // travelling in user variables and copied back into the parameters; a cursor parameter is left
 // out, since a MariaDB procedure hands its result set back directly; ALTER SESSION does nothing;
 // TO_CHAR(number, 'FM00..0'), which MariaDB lacks, becomes LPAD(number, n, '0'); "DELETE FROM table
-// alias WHERE", which MariaDB has only in its multi-table form, becomes "DELETE alias FROM table alias WHERE".
+// alias WHERE", which MariaDB has only in its multi-table form, becomes "DELETE alias FROM table alias WHERE";
+// a "--" line comment gets the space after "--" that MariaDB needs to read it as one.
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Text;
@@ -151,6 +152,10 @@ namespace System.Data.OracleClient
                 {
                     lEnd = lText.IndexOf('\n', i);
                     lEnd = lEnd < 0 ? lText.Length : lEnd;
+                    // Oracle ends a "--" comment at the line's end; MariaDB needs a space after "--".
+                    lResult.Append("-- ").Append(lText, i + 2, lEnd - i - 2);
+                    i = lEnd;
+                    continue;
                 }
                 else if (c == '/' && i + 1 < lText.Length && lText[i + 1] == '*')
                 {
