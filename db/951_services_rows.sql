@@ -1,8 +1,7 @@
 -- The rows the batch jobs' SYSTEMPARAMETERS defaults name (db/251_services.sql), loaded after
--- db/900_tables.sql, which creates most of their tables: issuer 1, card type 1, card design 4,
+-- db/900_tables.sql, which creates most of their tables (issuer 1 is db/140_validators.sql's): card type 1, card design 4,
 -- user type 5 (UT_TYPE 5 is a recharge-info user, InsertCardType.RechargeInfo), card template 1
 -- of user type 5 with application 1 of issuer 1.
-INSERT INTO ISSUERS (ISS_ID, ISS_DESCSHORT, ISS_DESCLONG, ISS_STATUS, ISS_REGDATE, ISS_REGUSER) VALUES (1, 'EMISSOR', 'EMISSOR DOS CARTOES', 'A', SYSDATE, 'SERVICES');
 INSERT INTO CARDTYPES (CTY_ID, CTY_DESC, CTY_SECTORQTY, CTY_BLOCKSIZE, CTY_BLOCKSPERSECTOR, CTY_STATUS, CTY_REGDATE, CTY_REGUSER) VALUES (1, 'MIFARE 1K', 16, 16, 4, 'A', SYSDATE, 'SERVICES');
 INSERT INTO CARDDESIGN (CD_ID, CD_DESC, CD_STATUS, CD_REGDATE, CD_REGUSER) VALUES (4, 'VALE TRANSPORTE', 'A', SYSDATE, 'SERVICES');
 INSERT INTO USERTYPES (UT_ID, CTY_ID, UT_TYPE, UT_DESC, UT_STATUS, UT_REGDATE, UT_REGUSER) VALUES (5, 1, 5, 'VALE TRANSPORTE', 'A', SYSDATE, 'SERVICES');
