@@ -131,7 +131,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 // Printing happens client-side through ViewReport with the row id taken from the
                 // hidden field.
-                btnPrintBillet.Attributes.Add("OnClick", "ViewReport(" + ((HiddenField)e.Row.FindControl("hidRowId")).DBToString() + ");");
+                btnPrintBillet.Attributes.Add("OnClick", "ViewReport(" + ((HiddenField)e.Row.FindControl("hidRowId")).Value + ");");
             }
         }
 

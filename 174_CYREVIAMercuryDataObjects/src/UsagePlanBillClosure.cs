@@ -210,6 +210,12 @@ namespace CYREVIA.Mercury.DataObjects
           lFilters.Add(ScheduledPaymentTd._PRV_ID.Name, Extensions.DBToDecimal(pUsagePlanBillClosure[ScheduledPaymentTd._PRV_ID]));
         }
 
+        if (pUsagePlanBillClosure.ContainsKey(UsagePlanBillClosureTd._USR_ID))
+        {
+          lStrQuery += " AND " + UsagePlanBillClosureTd.TableAlias + "." + UsagePlanBillClosureTd._USR_ID.Name + @" = >>" + UsagePlanBillClosureTd._USR_ID.Name;
+          lFilters.Add(UsagePlanBillClosureTd._USR_ID.Name, Extensions.DBToDecimal(pUsagePlanBillClosure[UsagePlanBillClosureTd._USR_ID]));
+        }
+
         if (pUsagePlanBillClosure.ContainsKey(UsagePlanBillClosureTd._UPBC_PAYLIMITDATE_MIN))
         {
           // Both bounds are inclusive, and the MIN and MAX keys bind to the same column through

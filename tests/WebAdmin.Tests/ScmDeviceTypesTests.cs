@@ -239,7 +239,7 @@ namespace WebAdmin.Tests
 
         /// <summary>The administrator's browser on one page: posts its form back as its buttons, image
         /// buttons and links do (controls named by the end of their names), following redirects.</summary>
-        private sealed class Browser
+        internal sealed class Browser
         {
             private readonly SiteFixture gSite;
             private readonly HttpClient gClient;

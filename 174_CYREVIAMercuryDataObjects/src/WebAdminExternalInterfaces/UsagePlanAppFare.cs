@@ -25,6 +25,9 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                 {
                     mTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
                     bool mUpdate = pValues.ContainsKey(Td._UPFRE_ID);
+                    // A new row takes its key from the SEQUENCES counter of the table.
+                    if (!mUpdate)
+                        pValues.Add(Td._UPFRE_ID, DataBaseSequence.GetNext(pConnInfo, Td.SequenceName));
                     mOpResult.ChildOperationResults.Add(mUpdate
                         ? UsagePlanAppFareDo.Update(mTransaction, pValues)
                         : UsagePlanAppFareDo.Insert(pValues, mTransaction, pConnInfo));

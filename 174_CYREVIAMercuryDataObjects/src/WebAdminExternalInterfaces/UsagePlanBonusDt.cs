@@ -25,6 +25,9 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                 {
                     mTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
                     bool mUpdate = pValues.ContainsKey(Td._UPBDT_ID);
+                    // A new row takes its key from the SEQUENCES counter of the table.
+                    if (!mUpdate)
+                        pValues.Add(Td._UPBDT_ID, DataBaseSequence.GetNext(pConnInfo, Td.SequenceName));
                     mOpResult.ChildOperationResults.Add(mUpdate
                         ? UsagePlanBonusDtDo.Update(mTransaction, pValues)
                         : UsagePlanBonusDtDo.Insert(pValues, mTransaction, pConnInfo));
@@ -103,10 +106,11 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                     mSql += " AND " + mAlias + Td._UPBDT_ID.Name + " = >>" + Td._UPBDT_ID.Name;
                     mFieldsWhere.Add(Td._UPBDT_ID.Name, pFilterValues[Td._UPBDT_ID].DBToDecimal());
                 }
-                if (pFilterValues.ContainsKey(Td._UPBMT_ID))
+                // The bonus form filters by its master's key, UsagePlanBonusMtTd's field.
+                if (pFilterValues.ContainsKey(TableDefinitions.UsagePlanBonusMtTd._UPBMT_ID))
                 {
                     mSql += " AND " + mAlias + Td._UPBMT_ID.Name + " = >>" + Td._UPBMT_ID.Name;
-                    mFieldsWhere.Add(Td._UPBMT_ID.Name, pFilterValues[Td._UPBMT_ID].DBToDecimal());
+                    mFieldsWhere.Add(Td._UPBMT_ID.Name, pFilterValues[TableDefinitions.UsagePlanBonusMtTd._UPBMT_ID].DBToDecimal());
                 }
                 if (pFilterValues.ContainsKey(Td._UPBDT_STATUS))
                 {

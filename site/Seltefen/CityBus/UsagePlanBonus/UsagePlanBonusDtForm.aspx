@@ -2,13 +2,13 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
 <asp:HiddenField ID="hidRowEditId" runat="server" />
 <asp:HiddenField ID="hidUpbmtId" runat="server" />
-<asp:TextBox ID="txtDescription" runat="server" />
-<asp:DropDownList ID="ddlReferenceType" runat="server" />
-<asp:DropDownList ID="ddlReferenceValueType" runat="server" />
-<asp:TextBox ID="txtMinValue" runat="server" />
-<asp:TextBox ID="txtMaxValue" runat="server" />
-<asp:TextBox ID="txtReturnValue" runat="server" />
-<asp:DropDownList ID="ddlStatus" runat="server" />
+Description <asp:TextBox ID="txtDescription" runat="server" />
+Reference <asp:DropDownList ID="ddlReferenceType" runat="server" />
+Value type <asp:DropDownList ID="ddlReferenceValueType" runat="server" />
+From <asp:TextBox ID="txtMinValue" runat="server" />
+To <asp:TextBox ID="txtMaxValue" runat="server" />
+Return <asp:TextBox ID="txtReturnValue" runat="server" />
+Status <asp:DropDownList ID="ddlStatus" runat="server" />
 <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="Save" />
 <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" Text="Back" />
 </asp:Content>
