@@ -23,7 +23,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     /// Session["LineIntegrationDTToll"], and a non-null entry there is what marks the form as being
     /// in edit mode.
     /// </summary>
-    public class Seltefen_Admin_Clearing_LineIntegrationDTTollForm : BaseSeltefenPage, System.Web.SessionState.IRequiresSessionState
+    public class Seltefen_Admin_Clearing_LineIntegrationDTTollForm : BaseSeltefenPage, System.Web.SessionState.IRequiresSessionState, IPaging
     {
         //Cultura atual
         CultureInfo CultInfo = CultureInfo.CurrentCulture;

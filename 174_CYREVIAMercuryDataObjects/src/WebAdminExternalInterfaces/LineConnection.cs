@@ -509,9 +509,9 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                     loParams.Add(LineSectionsTd._LS_ID.Name + "_DEST", pLineConnectionDest[LineSectionsTd._LS_ID].DBToDecimal());
                 }
                
-                // The status columns are named without a table alias, so they must be unambiguous
-                // within the base query.
-                lsQuery += " AND " + LineSectionsTd._LS_STATUS.Name + " = '" + RegStatus.Active + "'";
+                // The base query joins LINESECTIONS twice, so the section status is the origin's
+                // (LS_ORIG); the connection status is unambiguous.
+                lsQuery += " AND LS_ORIG." + LineSectionsTd._LS_STATUS.Name + " = '" + RegStatus.Active + "'";
                 lsQuery += " AND " + LineConnectionTd._LCO_STATUS.Name + " = '" + RegStatus.Active + "'";
 
                 loCmd = new SelectCommand(lsQuery);
