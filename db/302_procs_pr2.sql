@@ -318,7 +318,8 @@ BEGIN
 END;
 $$
 
--- ClrControlDo.ClrOpenProcess: opens the control period (status O).
+-- ClrControlDo.ClrOpenProcess: opens the clearing of the period, which is then in process (status P;
+-- ExecuteClearing offers periods in process for the final close, the external entries are made then).
 CREATE OR REPLACE PROCEDURE WADM_CLROPENPROCESS(P_PROC_VERSION IN NUMBER, P_RESULT OUT NUMBER,
   P_RESULT_MSG OUT VARCHAR2, P_CLRC_ID IN NUMBER, P_CLRC_REGUSER IN VARCHAR2)
 AS
@@ -329,7 +330,7 @@ BEGIN
     P_RESULT_MSG := 'Versão de procedure incompatível: ' || P_PROC_VERSION;
     RETURN;
   END IF;
-  UPDATE CLRCONTROL SET CLRC_STATUS = 'O', CLRC_REGDATE = SYSDATE, CLRC_REGUSER = NVL(P_CLRC_REGUSER, CLRC_REGUSER)
+  UPDATE CLRCONTROL SET CLRC_STATUS = 'P', CLRC_REGDATE = SYSDATE, CLRC_REGUSER = NVL(P_CLRC_REGUSER, CLRC_REGUSER)
    WHERE CLRC_ID = P_CLRC_ID;
   IF SQL%ROWCOUNT = 0 THEN
     P_RESULT := 1;

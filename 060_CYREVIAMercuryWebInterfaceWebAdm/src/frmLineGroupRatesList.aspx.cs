@@ -14,7 +14,7 @@ using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControls;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
-    public class frmLineGroupRatesList : BaseSeltefenPage, System.Web.SessionState.IRequiresSessionState
+    public class frmLineGroupRatesList : BaseSeltefenPage, System.Web.SessionState.IRequiresSessionState, CYREVIA.Framework.DataBase.IPaging
     {
         #region Controles da Página
         protected HtmlInputHidden hidTP_ID;

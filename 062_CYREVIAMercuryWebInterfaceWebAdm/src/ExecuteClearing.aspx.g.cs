@@ -137,7 +137,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 				case TableDefinitions.ClrControlTd.Status.Closed: //Fechamento
 					LoadComboPeriod(TableDefinitions.ClrControlTd.Status.InProcess);
 					break;
-				case TableDefinitions.ClrControlTd.Status.InProcess: //Fechamento Parcial
+				case TableDefinitions.ClrControlTd.Status.PartialClosed: //Fechamento Parcial
 					LoadComboPeriodPartialCloseProcess();
 					break;
 			}

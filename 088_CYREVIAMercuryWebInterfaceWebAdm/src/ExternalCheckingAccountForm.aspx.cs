@@ -47,7 +47,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // "-1" stands for no choice here. Interface_SaveRegister turns it into a null field.
             ddlPeriod.Items.Add(new ListItem(GetLocalResourceObject("SelectItemDropDownList").ToString(), "-1"));
             DataFieldCollection lDataFieldCollection = new DataFieldCollection();
-            lDataFieldCollection.Add(ClrControlTd._CLRC_STATUS, Convert.ToChar(ClrControlTd.Status.Open));
+            lDataFieldCollection.Add(ClrControlTd._CLRC_STATUS, Convert.ToChar(ClrControlTd.Status.InProcess));
             ddlPeriod.DataSource = (DataTable)WebAdminExternalInterfaces.ClrControl.LoadComboPeriod(LocalInstance.ConnectionInfo, lDataFieldCollection).ReturnObject;
             ddlPeriod.DataBind();
         }

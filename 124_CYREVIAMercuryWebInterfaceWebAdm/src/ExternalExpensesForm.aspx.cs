@@ -26,9 +26,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             ddlPeriod.Items.Add(new System.Web.UI.WebControls.ListItem(GetLocalResourceObject("SelectItemDropDownList").ToString(), "-1"));
 
             DataFieldCollection lDataFields = new DataFieldCollection();
-            // Only periods in status Aberto are offered, so a new or edited entry cannot be moved
-            // into a closed period.
-            lDataFields.Add(TableDefinitions.ClrControlTd._CLRC_STATUS, Convert.ToChar(TableDefinitions.ClrControlTd.Status.Open));
+            // Only periods in process are offered (the list edits the entries of those periods), so
+            // a new or edited entry cannot be moved into a closed period.
+            lDataFields.Add(TableDefinitions.ClrControlTd._CLRC_STATUS, Convert.ToChar(TableDefinitions.ClrControlTd.Status.InProcess));
 
             ddlPeriod.DataSource = (DataTable)ClrControl.LoadComboPeriod(Www.LocalInstance.ConnectionInfo, lDataFields).ReturnObject;
             ddlPeriod.DataBind();

@@ -3,8 +3,9 @@
 <asp:HiddenField ID="hidRowEditId" runat="server" />
 <asp:TextBox ID="txtDescription" runat="server" />
 <asp:DropDownList ID="ddlDebitCredit" runat="server" />
+<div id="divStatus" runat="server">
 <asp:DropDownList ID="ddlStatus" runat="server" />
-<div id="divStatus" runat="server"></div>
+</div>
 <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="Save" />
 <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" Text="Back" />
 </asp:Content>

@@ -4,7 +4,16 @@
 <asp:TextBox ID="txtDescription" runat="server" />
 <asp:DropDownList ID="ddlDebitCredit" runat="server" />
 <asp:DropDownList ID="ddlStatus" runat="server" />
-<asp:GridView ID="grdCheckingAccountTypes" runat="server" AutoGenerateColumns="true" OnRowCommand="grdCheckingAccountTypes_RowCommand" OnRowDataBound="grdCheckingAccountTypes_RowDataBound" />
+<asp:GridView ID="grdCheckingAccountTypes" runat="server" AutoGenerateColumns="false" OnRowCommand="grdCheckingAccountTypes_RowCommand" OnRowDataBound="grdCheckingAccountTypes_RowDataBound">
+  <Columns>
+    <asp:BoundField DataField="CLRCAT_ID" HeaderText="Code" />
+    <asp:BoundField DataField="CLRCAT_DESC" HeaderText="Description" />
+    <asp:BoundField DataField="CLRCAT_DEBITCREDIT" HeaderText="Debit/Credit" />
+    <asp:BoundField DataField="CLRCAT_STATUS" HeaderText="Status" />
+    <asp:BoundField DataField="CLRCAT_REGDATE" HeaderText="Date" />
+    <asp:ButtonField CommandName="Edit" Text="Edit" />
+  </Columns>
+</asp:GridView>
 <uc:Paging ID="Wuc_Paginacao1" runat="server" />
 <asp:Button ID="btnFilter" runat="server" OnClick="btnFilter_Click" Text="Filter" />
 <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="Insert" />

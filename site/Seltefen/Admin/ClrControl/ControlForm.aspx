@@ -10,10 +10,11 @@
 <asp:Literal ID="litEndDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:Label ID="lblEndDate_Rqd" runat="server" />
+<div id="divStatus" runat="server">
 <asp:Literal ID="litStatus" runat="server" />
 <asp:DropDownList ID="ddlStatus" runat="server" />
 <asp:Label ID="lblStatus_Rqd" runat="server" />
-<div id="divStatus" runat="server"></div>
+</div>
 <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="Save" />
 <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" Text="Back" />
 <fieldset id="fdsMainForm" runat="server"></fieldset>

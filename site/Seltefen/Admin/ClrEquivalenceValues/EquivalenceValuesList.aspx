@@ -9,7 +9,17 @@
 <asp:Literal ID="litStartDate" runat="server" />
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:Button ID="btnFilter" runat="server" OnClick="btnFilter_Click" Text="Filter" />
-<asp:GridView ID="grdEquivalenceValues" runat="server" AutoGenerateColumns="true" OnRowCommand="grdEquivalenceValues_RowCommand" OnRowDataBound="grdEquivalenceValues_RowDataBound" />
+<asp:GridView ID="grdEquivalenceValues" runat="server" AutoGenerateColumns="false" OnRowCommand="grdEquivalenceValues_RowCommand" OnRowDataBound="grdEquivalenceValues_RowDataBound">
+  <Columns>
+    <asp:BoundField DataField="CLREV_ID" HeaderText="Code" />
+    <asp:BoundField DataField="CLREV_DESC" HeaderText="Description" />
+    <asp:BoundField DataField="CLRCG_DESC" HeaderText="Group" />
+    <asp:BoundField DataField="CLREV_STARTDATE" HeaderText="Start date" />
+    <asp:BoundField DataField="CLREV_STATUS" HeaderText="Status" />
+    <asp:BoundField DataField="CLREV_PERCENTAGE" HeaderText="%" />
+    <asp:ButtonField CommandName="Edit" Text="Edit" />
+  </Columns>
+</asp:GridView>
 <uc:Paging ID="Wuc_Paginacao1" runat="server" />
 <fieldset id="fdsFilterArea" runat="server"></fieldset>
 <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" Text="Back" />

@@ -11,11 +11,18 @@
 <asp:Literal ID="litType" runat="server" />
 <asp:DropDownList ID="ddlType" runat="server" />
 <asp:Button ID="btnFilter" runat="server" OnClick="btnFilter_Click" Text="Filter" />
-<asp:GridView ID="grdExternalCheckingAccount" runat="server" AutoGenerateColumns="true" OnRowCommand="grdExternalCheckingAccount_RowCommand" OnRowDataBound="grdExternalCheckingAccount_RowDataBound">
-    <Columns><asp:TemplateField><ItemTemplate>
-<asp:ImageButton ID="imbDelete" runat="server" CommandName="DeleteRow" />
-<asp:ImageButton ID="imbEdit" runat="server" CommandName="Edit" />
-    </ItemTemplate></asp:TemplateField></Columns>
+<asp:GridView ID="grdExternalCheckingAccount" runat="server" AutoGenerateColumns="false" OnRowCommand="grdExternalCheckingAccount_RowCommand" OnRowDataBound="grdExternalCheckingAccount_RowDataBound">
+  <Columns>
+    <asp:BoundField DataField="CLRC_PERIOD" HeaderText="Period" />
+    <asp:BoundField DataField="TP_DESC" HeaderText="Transport provider" />
+    <asp:BoundField DataField="CLRECA_DATE" HeaderText="Date" />
+    <asp:BoundField DataField="CLRCAT_DESC" HeaderText="Type" />
+    <asp:BoundField DataField="CLRECA_VALUE" HeaderText="Value" />
+    <asp:TemplateField><ItemTemplate>
+      <asp:ImageButton ID="imbEdit" runat="server" CommandName="Edit" CommandArgument='<%# Eval("CLRECA_ID") %>' AlternateText="Edit" />
+      <asp:ImageButton ID="imbDelete" runat="server" CommandName="DeleteRow" CommandArgument='<%# Eval("CLRECA_ID") %>' AlternateText="Delete" />
+    </ItemTemplate></asp:TemplateField>
+  </Columns>
 </asp:GridView>
 <uc:Paging ID="Wuc_Paginacao1" runat="server" />
 <fieldset id="fdsFilterArea" runat="server"></fieldset>

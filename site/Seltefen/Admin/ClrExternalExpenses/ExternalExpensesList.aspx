@@ -9,11 +9,17 @@
 <asp:Literal ID="litDate" runat="server" />
 <asp:TextBox ID="txtDate" runat="server" />
 <asp:Button ID="btnFilter" runat="server" OnClick="btnFilter_Click" Text="Filter" />
-<asp:GridView ID="grdExternalExpenses" runat="server" AutoGenerateColumns="true" OnRowCommand="grdExternalExpenses_RowCommand" OnRowDataBound="grdExternalExpenses_RowDataBound">
-    <Columns><asp:TemplateField><ItemTemplate>
-<asp:ImageButton ID="imbDelete" runat="server" CommandName="DeleteRow" />
-<asp:ImageButton ID="imbEdit" runat="server" CommandName="Edit" />
-    </ItemTemplate></asp:TemplateField></Columns>
+<asp:GridView ID="grdExternalExpenses" runat="server" AutoGenerateColumns="false" OnRowCommand="grdExternalExpenses_RowCommand" OnRowDataBound="grdExternalExpenses_RowDataBound">
+  <Columns>
+    <asp:BoundField DataField="CLRC_PERIOD" HeaderText="Period" />
+    <asp:BoundField DataField="TP_DESC" HeaderText="Transport provider" />
+    <asp:BoundField DataField="CLREE_DATE" HeaderText="Date" />
+    <asp:BoundField DataField="CLREE_VALUE" HeaderText="Value" />
+    <asp:TemplateField><ItemTemplate>
+      <asp:ImageButton ID="imbEdit" runat="server" CommandName="Edit" CommandArgument='<%# Eval("CLREE_ID") %>' AlternateText="Edit" />
+      <asp:ImageButton ID="imbDelete" runat="server" CommandName="DeleteRow" CommandArgument='<%# Eval("CLREE_ID") %>' AlternateText="Delete" />
+    </ItemTemplate></asp:TemplateField>
+  </Columns>
 </asp:GridView>
 <uc:Paging ID="Wuc_Paginacao1" runat="server" />
 <fieldset id="fdsFilterArea" runat="server"></fieldset>

@@ -4,11 +4,17 @@
 <asp:DropDownList ID="ddlPeriod" runat="server" />
 <asp:DropDownList ID="ddlTransportProvider" runat="server" />
 <asp:DropDownList ID="ddlCreditType" runat="server" />
-<asp:GridView ID="grdExternalTranspPassengers" runat="server" AutoGenerateColumns="true" OnRowCommand="grdExternalTranspPassengers_RowCommand" OnRowDataBound="grdExternalTranspPassengers_RowDataBound">
-    <Columns><asp:TemplateField><ItemTemplate>
-<asp:ImageButton ID="imbDelete" runat="server" CommandName="DeleteRow" />
-<asp:ImageButton ID="imbEdit" runat="server" CommandName="Edit" />
-    </ItemTemplate></asp:TemplateField></Columns>
+<asp:GridView ID="grdExternalTranspPassengers" runat="server" AutoGenerateColumns="false" OnRowCommand="grdExternalTranspPassengers_RowCommand" OnRowDataBound="grdExternalTranspPassengers_RowDataBound">
+  <Columns>
+    <asp:BoundField DataField="CLRC_PERIOD" HeaderText="Period" />
+    <asp:BoundField DataField="TP_DESC" HeaderText="Transport provider" />
+    <asp:BoundField DataField="CLRCT_DESC" HeaderText="Credit type" />
+    <asp:BoundField DataField="CLRETPSG_PSGQTY" HeaderText="Passengers" />
+    <asp:TemplateField><ItemTemplate>
+      <asp:ImageButton ID="imbEdit" runat="server" CommandName="Edit" CommandArgument='<%# Eval("CLRETPSG_ID") %>' AlternateText="Edit" />
+      <asp:ImageButton ID="imbDelete" runat="server" CommandName="DeleteRow" CommandArgument='<%# Eval("CLRETPSG_ID") %>' AlternateText="Delete" />
+    </ItemTemplate></asp:TemplateField>
+  </Columns>
 </asp:GridView>
 <uc:Paging ID="Wuc_Paginacao1" runat="server" />
 <asp:Button ID="btnFilter" runat="server" OnClick="btnFilter_Click" Text="Filter" />

@@ -21,19 +21,25 @@
 <asp:Literal ID="litValuePercent" runat="server" />
 <asp:TextBox ID="txtValuePercent" runat="server" />
 <asp:Button ID="btnInsertValidity" runat="server" OnClick="btnInsertValidity_Click" Text="InsertValidity" />
-<asp:GridView ID="grdValidity" runat="server" AutoGenerateColumns="true" OnRowCommand="grdValidity_RowCommand" OnRowDataBound="grdValidity_RowDataBound">
-    <Columns><asp:TemplateField><ItemTemplate>
-<asp:ImageButton ID="imbStatus" runat="server" CommandName="UpdateStatus" />
-    </ItemTemplate></asp:TemplateField></Columns>
+<asp:GridView ID="grdValidity" runat="server" AutoGenerateColumns="false" OnRowCommand="grdValidity_RowCommand" OnRowDataBound="grdValidity_RowDataBound">
+  <Columns>
+    <asp:BoundField DataField="LGRV_ID" HeaderText="Code" />
+    <asp:BoundField DataField="LGRV_RATEPERCENT" HeaderText="Rate" />
+    <asp:BoundField DataField="LGRV_STARTDATE" HeaderText="Start date" />
+    <asp:BoundField DataField="LGRV_ENDDATE" HeaderText="End date" />
+    <asp:TemplateField><ItemTemplate><asp:ImageButton ID="imbStatus" runat="server" CommandName="UpdateStatus" CommandArgument='<%# Container.DataItemIndex %>' AlternateText="Inactivate" /></ItemTemplate></asp:TemplateField>
+  </Columns>
 </asp:GridView>
 <fieldset id="Fieldset1" runat="server"></fieldset>
 <asp:Literal ID="litLine" runat="server" />
 <asp:DropDownList ID="ddlLine" runat="server" />
 <asp:Button ID="btnInsertLine" runat="server" OnClick="btnInsertLine_Click" Text="InsertLine" />
-<asp:GridView ID="grdLine" runat="server" AutoGenerateColumns="true" OnRowCommand="grdLine_RowCommand" OnRowDataBound="grdLine_RowDataBound">
-    <Columns><asp:TemplateField><ItemTemplate>
-<asp:ImageButton ID="imbStatus" runat="server" CommandName="UpdateStatus" />
-    </ItemTemplate></asp:TemplateField></Columns>
+<asp:GridView ID="grdLine" runat="server" AutoGenerateColumns="false" OnRowCommand="grdLine_RowCommand" OnRowDataBound="grdLine_RowDataBound">
+  <Columns>
+    <asp:BoundField DataField="LM_ID" HeaderText="Line" />
+    <asp:BoundField DataField="LM_DESC" HeaderText="Description" />
+    <asp:TemplateField><ItemTemplate><asp:ImageButton ID="imbStatus" runat="server" CommandName="UpdateStatus" CommandArgument='<%# Container.DataItemIndex %>' AlternateText="Inactivate" /></ItemTemplate></asp:TemplateField>
+  </Columns>
 </asp:GridView>
 <fieldset id="Fieldset2" runat="server"></fieldset>
 <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="Save" />

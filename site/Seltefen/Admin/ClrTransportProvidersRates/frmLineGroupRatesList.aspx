@@ -12,10 +12,13 @@
 <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" Text="Search" />
 <asp:Button ID="btnClear" runat="server" OnClick="btnClear_Click" Text="Clear" />
 <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="Insert" />
-<asp:GridView ID="gvList" runat="server" AutoGenerateColumns="true" OnRowCommand="gvList_RowCommand" OnRowDataBound="gvList_RowDataBound">
-    <Columns><asp:TemplateField><ItemTemplate>
-<asp:Label ID="lblStatus" runat="server" />
-    </ItemTemplate></asp:TemplateField></Columns>
+<asp:GridView ID="gvList" runat="server" AutoGenerateColumns="false" OnRowCommand="gvList_RowCommand" OnRowDataBound="gvList_RowDataBound">
+  <Columns>
+    <asp:BoundField DataField="LGRM_ID" HeaderText="Code" />
+    <asp:BoundField DataField="LGRM_DESC" HeaderText="Description" />
+    <asp:TemplateField HeaderText="Status"><ItemTemplate><asp:Label ID="lblStatus" runat="server" /></ItemTemplate></asp:TemplateField>
+    <asp:ButtonField CommandName="EditStatus" Text="Edit" />
+  </Columns>
 </asp:GridView>
 <uc:Paging ID="Wuc_Paginacao1" runat="server" />
 <fieldset id="fdsFilterArea" runat="server"></fieldset>
