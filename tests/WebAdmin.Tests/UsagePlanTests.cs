@@ -1,7 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
 using Xunit;
-using Browser = WebAdmin.Tests.ScmDeviceTypesTests.Browser;
 
 namespace WebAdmin.Tests
 {
@@ -48,13 +47,13 @@ namespace WebAdmin.Tests
         [Fact]
         public void BonusListShowsTheSeededBonusWithItsValidity()
         {
-            Assert.Contains("value=\"1\" /></td><td>1</td><td>BONUS PRE-PAGO 2026</td><td>30</td><td>01/01/2026</td><td>31/12/2026</td><td>A</td>", new Browser(gSite, BonusList).Html);
+            Assert.Contains("value=\"1\" /></td><td>1</td><td>BONUS PRE-PAGO 2026</td><td>30</td><td>01/01/2026</td><td>31/12/2026</td><td>A</td>", new ScmDeviceTypesTests.Browser(gSite, BonusList).Html);
         }
 
         [Fact]
         public void BonusListFilterByPlanKeepsItsBonusOnly()
         {
-            Browser lList = new Browser(gSite, BonusList).Click("btnFilter", "ddlUsagePlan=1");
+            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, BonusList).Click("btnFilter", "ddlUsagePlan=1");
 
             Assert.Contains("<td>1</td><td>BONUS PRE-PAGO 2026</td>", lList.Html);
             Assert.DoesNotContain("<td>2</td>", lList.Html);
@@ -65,7 +64,7 @@ namespace WebAdmin.Tests
         {
             long lUnique = Unique();
             string lDay = Day(lUnique);
-            Browser lPage = new Browser(gSite, BonusList).Click("btnInsertBonus")
+            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, BonusList).Click("btnInsertBonus")
                 .Click("btnSave", "txtDescription=BONUS " + lUnique, "ddlPlanBonus=1", "txtValidityQtyDay=7", "txtValidityStart=" + lDay, "txtValidityEnd=" + lDay);
 
             Assert.Equal("InsertSucessfuly", lPage.Alerts);
@@ -77,7 +76,7 @@ namespace WebAdmin.Tests
         public void BonusEditFromTheListUpdatesIt()
         {
             string lDesc = "BONUS POS " + Unique();
-            Browser lPage = new Browser(gSite, BonusList).Click("btnFilter", "txtId=2").PostBack("grdUsagePlanBonus", "Edit$0");
+            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, BonusList).Click("btnFilter", "txtId=2").PostBack("grdUsagePlanBonus", "Edit$0");
 
             Assert.EndsWith("UsagePlanBonusMtForm.aspx?RowEditId=2", lPage.Url);
             Assert.Equal("UpdateSucessfuly", lPage.Click("btnSave", "txtDescription=" + lDesc).Alerts);
@@ -89,9 +88,9 @@ namespace WebAdmin.Tests
         {
             long lUnique = Unique();
             string lDay = Day(lUnique);
-            new Browser(gSite, BonusList).Click("btnInsertBonus")
+            new ScmDeviceTypesTests.Browser(gSite, BonusList).Click("btnInsertBonus")
                 .Click("btnSave", "txtDescription=APAGAR " + lUnique, "ddlPlanBonus=2", "txtValidityStart=" + lDay, "txtValidityEnd=" + lDay);
-            Browser lList = new Browser(gSite, BonusList).Click("btnFilter", "txtValidityStart=" + lDay, "txtValidityEnd=" + lDay);
+            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, BonusList).Click("btnFilter", "txtValidityStart=" + lDay, "txtValidityEnd=" + lDay);
 
             lList.ClickImage("ctl02$imbDelete");
 
@@ -102,7 +101,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void BonusFormListsTheRangesOfItsBonusByValueType()
         {
-            Browser lForm = new Browser(gSite, BonusForm + "1");
+            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, BonusForm + "1");
 
             Assert.Contains(Selected("1", "CITYBUS PRE-PAGO"), lForm.Html);
             Assert.Contains("<td>ATE 20 VIAGENS</td><td>0</td><td>20</td><td>10,00%</td><td>QUANTIDADE DE VIAGENS</td><td>PERCENTUAL</td>", lForm.Html);
@@ -114,7 +113,7 @@ namespace WebAdmin.Tests
         public void RangeNewFromTheBonusFormSavesItUnderTheBonus()
         {
             long lMin = Unique();
-            Browser lPage = new Browser(gSite, BonusForm + "1").Click("btnNewRangeBonus");
+            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, BonusForm + "1").Click("btnNewRangeBonus");
             Assert.EndsWith("UsagePlanBonusDtForm.aspx", lPage.Url);
 
             Assert.Equal("InsertSucessfuly", lPage.Click("btnSave", "txtDescription=FAIXA " + lMin, "ddlReferenceType=2", "ddlReferenceValueType=1",
@@ -127,7 +126,7 @@ namespace WebAdmin.Tests
         public void RangeEditFromTheBonusFormUpdatesIt()
         {
             string lDesc = "TODAS " + Unique();
-            Browser lPage = new Browser(gSite, BonusForm + "2").PostBack("grdRangeBonus", "Edit$0");
+            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, BonusForm + "2").PostBack("grdRangeBonus", "Edit$0");
 
             Assert.EndsWith("UsagePlanBonusDtForm.aspx?RowEditId=3", lPage.Url);
             Assert.Equal("UpdateSucessfuly", lPage.Click("btnSave", "txtDescription=" + lDesc).Alerts);
@@ -138,7 +137,7 @@ namespace WebAdmin.Tests
         public void RangeDeleteRowRemovesItFromTheBonus()
         {
             long lMin = Unique();
-            Browser lForm = new Browser(gSite, BonusForm + "2").Click("btnNewRangeBonus")
+            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, BonusForm + "2").Click("btnNewRangeBonus")
                 .Click("btnSave", "txtDescription=APAGAR " + lMin, "ddlReferenceType=1", "ddlReferenceValueType=2", "txtMinValue=" + lMin, "txtMaxValue=" + lMin, "txtReturnValue=1")
                 .Click("btnBack");
             Assert.Contains("<td>APAGAR " + lMin + "</td>", lForm.Html);
@@ -153,13 +152,13 @@ namespace WebAdmin.Tests
         [Fact]
         public void FareListShowsTheSeededFares()
         {
-            Assert.Contains("value=\"2\" /></td><td>2</td><td>CITYBUS POS</td><td>01/01/2026</td><td>31/12/2026</td>", new Browser(gSite, FareList).Html);
+            Assert.Contains("value=\"2\" /></td><td>2</td><td>CITYBUS POS</td><td>01/01/2026</td><td>31/12/2026</td>", new ScmDeviceTypesTests.Browser(gSite, FareList).Html);
         }
 
         [Fact]
         public void FareListFilterByApplicationKeepsItsFaresOnly()
         {
-            Browser lList = new Browser(gSite, FareList).Click("btnFilter", "ddlAplication=30");
+            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, FareList).Click("btnFilter", "ddlAplication=30");
 
             Assert.Contains("<td>1</td><td>CITYBUS PRE</td><td>01/01/2026</td><td>31/12/2026</td><td>R$ 4,50</td>", lList.Html);
             Assert.DoesNotContain("CITYBUS POS</td>", lList.Html);
@@ -169,7 +168,7 @@ namespace WebAdmin.Tests
         public void FareInsertFromTheListSavesANewFare()
         {
             string lDay = Day(Unique());
-            Browser lPage = new Browser(gSite, FareList).Click("btnInsertFare")
+            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, FareList).Click("btnInsertFare")
                 .Click("btnSave", "ddlAplication=31", "txtStartPeriod=" + lDay, "txtEndPeriod=" + lDay, "txtFareValue=5,75");
 
             Assert.Equal("InsertSucessfuly", lPage.Alerts);
@@ -181,7 +180,7 @@ namespace WebAdmin.Tests
         public void FareEditFromTheListUpdatesIt()
         {
             string lFare = (Unique() % 100) + ",25";
-            Browser lPage = new Browser(gSite, FareList).Click("btnFilter", "ddlAplication=31", "txtStartPeriod=01/01/2026", "txtEndPeriod=31/12/2026")
+            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, FareList).Click("btnFilter", "ddlAplication=31", "txtStartPeriod=01/01/2026", "txtEndPeriod=31/12/2026")
                 .PostBack("grdUsagePlanAppFare", "Edit$0");
 
             Assert.EndsWith("UsagePlanAppFareForm.aspx?RowEditId=2", lPage.Url);
@@ -194,9 +193,9 @@ namespace WebAdmin.Tests
         public void FareDeleteRowInactivatesIt()
         {
             string lDay = Day(Unique());
-            new Browser(gSite, FareList).Click("btnInsertFare")
+            new ScmDeviceTypesTests.Browser(gSite, FareList).Click("btnInsertFare")
                 .Click("btnSave", "ddlAplication=30", "txtStartPeriod=" + lDay, "txtEndPeriod=" + lDay, "txtFareValue=1");
-            Browser lList = new Browser(gSite, FareList).Click("btnFilter", "txtStartPeriod=" + lDay, "txtEndPeriod=" + lDay);
+            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, FareList).Click("btnFilter", "txtStartPeriod=" + lDay, "txtEndPeriod=" + lDay);
 
             lList.ClickImage("ctl02$imbDelete");
 
@@ -207,7 +206,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void UsageBillFilterByStatusListsThePaidBill()
         {
-            Browser lList = new Browser(gSite, BillList).Click("btnFilter", "ddlStatus=P");
+            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, BillList).Click("btnFilter", "ddlStatus=P");
 
             Assert.Contains("<td>2</td><td>300</td><td>31/12/2025</td><td>10/01/2026</td><td>R$ 40,00</td><td>08/01/2026</td><td>R$ 40,00</td><td>Pago</td>", lList.Html);
             Assert.DoesNotContain("Pendente</td>", lList.Html);
@@ -216,18 +215,18 @@ namespace WebAdmin.Tests
         [Fact]
         public void UsageBillWithoutAFilterAsksForOne()
         {
-            Assert.Equal("Fill in at least one filter.", new Browser(gSite, BillList).Click("btnFilter").Alerts);
+            Assert.Equal("Fill in at least one filter.", new ScmDeviceTypesTests.Browser(gSite, BillList).Click("btnFilter").Alerts);
         }
 
         [Fact]
         public void UsageBillProviderPopUpHandsBackTheProviderItFiltersBy()
         {
-            Browser lList = new Browser(gSite, BillList);
+            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, BillList);
             string lPopUp = Regex.Match(lList.Html, "popUpSearchList\\(&#39;\\.\\./([^&]*)&amp;([^&]*)&#39;").Result("$1&$2");
             Assert.Equal("WebProduct/ProviderSearchPopUp.aspx?ParentFieldId=ctl00_ContentPlaceHolder1_hidProviderId&ParentFieldText=ctl00_ContentPlaceHolder1_txtProvider", lPopUp);
 
             Assert.Contains("SelectValue(&#39;300&#39;,&#39;CITYBUS TRANSPORTES&#39;,&#39;ctl00_ContentPlaceHolder1_hidProviderId&#39;,&#39;ctl00_ContentPlaceHolder1_txtProvider&#39;);",
-                new Browser(gSite, "Seltefen/CityBus/" + lPopUp).Html);
+                new ScmDeviceTypesTests.Browser(gSite, "Seltefen/CityBus/" + lPopUp).Html);
             lList.Click("btnFilter", "hidProviderId=300", "txtProvider=CITYBUS TRANSPORTES");
             Assert.Contains("<td>1</td><td>300</td><td>31/01/2026</td><td>10/02/2026</td><td>R$ 45,00</td><td></td><td>R$ 0,00</td><td>Pendente</td>", lList.Html);
             Assert.Contains("value=\"CITYBUS TRANSPORTES\"", lList.Html);
@@ -236,7 +235,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void BillClosureListShowsTheBills()
         {
-            Browser lList = new Browser(gSite, BillClosureList);
+            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, BillClosureList);
 
             Assert.Contains("<td>1</td><td>31/01/2026</td><td>10/02/2026</td><td>45</td><td>N</td>", lList.Html);
             Assert.Contains("<td>2</td><td>31/12/2025</td><td>10/01/2026</td><td>40</td><td>P</td><td>08/01/2026</td>", lList.Html);
@@ -245,7 +244,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void BillClosureFilterByUserKeepsTheUsersBills()
         {
-            Browser lList = new Browser(gSite, BillClosureList).Click("btnFilter", "txtIdUser=300");
+            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, BillClosureList).Click("btnFilter", "txtIdUser=300");
 
             Assert.Contains("<td>2</td><td>31/12/2025</td>", lList.Html);
             Assert.DoesNotContain("<td>1</td><td>31/01/2026</td>", lList.Html);
@@ -254,7 +253,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void UsageHistoryFilterByMonthShowsTheUsagesWithTheirBonus()
         {
-            Browser lList = new Browser(gSite, UsageHistory).Click("btnFilter", "ddlMonth=1", "ddlYear=2026", "txtUserName=maria");
+            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, UsageHistory).Click("btnFilter", "ddlMonth=1", "ddlYear=2026", "txtUserName=maria");
 
             Assert.Contains("<td>MARIA DA SILVA</td><td>1.1.4567</td><td>12/01/2026 08:15:00</td><td>CENTRO - AEROPORTO</td><td>ATE 20 VIAGENS</td><td>R$ 4,50</td><td>10,00%</td><td>R$ 4,05</td>", lList.Html);
             Assert.DoesNotContain("03/02/2026", lList.Html);
@@ -263,7 +262,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void UsageHistoryFilterByUserLeavesOutOtherUsers()
         {
-            Browser lList = new Browser(gSite, UsageHistory).Click("btnFilter", "ddlMonth=2", "ddlYear=2026", "txtUserId=1");
+            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, UsageHistory).Click("btnFilter", "ddlMonth=2", "ddlYear=2026", "txtUserId=1");
             Assert.Contains("<td>03/02/2026 18:40:00</td>", lList.Html);
 
             Assert.DoesNotContain("MARIA DA SILVA", lList.Click("btnFilter", "txtUserId=300").Html);
@@ -272,7 +271,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void DeniedReasonFilterListsTheDeniedUsesOfThePeriod()
         {
-            Browser lList = new Browser(gSite, DeniedList).Click("btnFilter", "txtStartDate=12/01/2026", "txtEndDate=12/01/2026", "txtCard=1.1.4567-0", "txtVehicle=1502");
+            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, DeniedList).Click("btnFilter", "txtStartDate=12/01/2026", "txtEndDate=12/01/2026", "txtCard=1.1.4567-0", "txtVehicle=1502");
 
             Assert.Contains("<td>9001</td><td>1</td><td>1</td><td>4567</td><td>12/01/2026 08:20:00</td>", lList.Html);
             Assert.Contains("<td>CARTAO BLOQUEADO</td><td>1</td><td>VALIDADOR</td>", lList.Html);
@@ -281,13 +280,13 @@ namespace WebAdmin.Tests
         [Fact]
         public void DeniedReasonWithoutThePeriodAsksForIt()
         {
-            Assert.Equal("NoDateFilterSelected", new Browser(gSite, DeniedList).Click("btnFilter").Alerts);
+            Assert.Equal("NoDateFilterSelected", new ScmDeviceTypesTests.Browser(gSite, DeniedList).Click("btnFilter").Alerts);
         }
 
         [Fact]
         public void DeniedReasonModeLoadsItsReasonsToFilterBy()
         {
-            Browser lList = new Browser(gSite, DeniedList).PostBack("ddlDeniedReasonMode", "", "ddlDeniedReasonMode=1");
+            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, DeniedList).PostBack("ddlDeniedReasonMode", "", "ddlDeniedReasonMode=1");
             Assert.Contains("<option value=\"1\">CARTAO BLOQUEADO</option>", lList.Html);
             Assert.DoesNotContain("SALDO INSUFICIENTE", lList.Html);
 
@@ -299,7 +298,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void ProviderPlanFormShowsTheProvidersPlan()
         {
-            Browser lForm = new Browser(gSite, ProviderPlan + "300");
+            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, ProviderPlan + "300");
 
             Assert.Contains(Selected("2", "CITYBUS POS-PAGO"), lForm.Html);
             Assert.Contains(Selected("31", "CITYBUS POS"), lForm.Html);
@@ -310,7 +309,7 @@ namespace WebAdmin.Tests
         public void ProviderPlanSaveInsertsThePlanOfAProviderWithoutOne()
         {
             string lProvider = (1000000 + Unique()).ToString();
-            Browser lForm = new Browser(gSite, ProviderPlan + lProvider).PostBack("ddlUsagePlan", "", "ddlUsagePlan=1");
+            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, ProviderPlan + lProvider).PostBack("ddlUsagePlan", "", "ddlUsagePlan=1");
             Assert.Contains("<option value=\"30\">CITYBUS PRE</option>", lForm.Html);
 
             lForm.Click("btnSave", "ddlApplication=30", "ddlUsagePlanBonusMT=1", "ddlPayDayOption=20");
@@ -323,7 +322,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void ProviderPlanSaveUpdatesThePayDay()
         {
-            Browser lForm = new Browser(gSite, ProviderPlan + "300");
+            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, ProviderPlan + "300");
             string lPayDay = lForm.Html.Contains(Selected("15", "15")) ? "5" : "15";
 
             lForm.Click("btnSave", "ddlPayDayOption=" + lPayDay);
@@ -335,7 +334,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void HolderPlanFormShowsTheHolderAndThePlan()
         {
-            Browser lForm = new Browser(gSite, HolderPlan + "300");
+            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, HolderPlan + "300");
 
             Assert.Contains("value=\"MARIA DA SILVA\"", lForm.Html);
             Assert.Contains(Selected("1", "CITYBUS PRE-PAGO"), lForm.Html);
@@ -345,7 +344,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void HolderPlanSaveStoresTheChosenPlan()
         {
-            Browser lForm = new Browser(gSite, HolderPlan + "301");
+            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, HolderPlan + "301");
             Assert.Contains("value=\"JOAO PEREIRA\"", lForm.Html);
             string[] lPlan = lForm.Html.Contains(Selected("1", "CITYBUS PRE-PAGO")) ? new[] { "2", "31", "CITYBUS POS" } : new[] { "1", "30", "CITYBUS PRE" };
 
