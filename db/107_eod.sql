@@ -1,5 +1,5 @@
 -- EOD profiles (area A07): the profiles the list page Seltefen/Admin/EOD/frmEodProfileList.aspx reads
--- (174 EodProfilesQd.qEodProfiles), with one profile.
+-- (174 EodProfilesQd.qEodProfiles), with three profiles (their applications: db/907_eod_rows.sql).
 
 -- EodProfilesTd
 CREATE TABLE EOD_PROFILES (
@@ -14,3 +14,41 @@ CREATE TABLE EOD_PROFILES (
 
 INSERT INTO EOD_PROFILES (EPRF_ID, EPRF_DESC, EPRF_TIMEOUT, EPRF_STATUS, EPRF_REGDATE, EPRF_REGUSER)
 VALUES (1, 'URBAN BUSES', 30, 'A', DATE '2026-01-05', 'ADMIN');
+INSERT INTO EOD_PROFILES (EPRF_ID, EPRF_DESC, EPRF_TIMEOUT, EPRF_STATUS, EPRF_REGDATE, EPRF_REGUSER)
+VALUES (2, 'RODOVIARIO', 60, 'A', DATE '2026-01-05', 'ADMIN');
+INSERT INTO EOD_PROFILES (EPRF_ID, EPRF_DESC, EPRF_TIMEOUT, EPRF_STATUS, EPRF_REGDATE, EPRF_REGUSER)
+VALUES (3, 'ESCOLAR', 20, 'A', DATE '2026-01-05', 'ADMIN');
+
+-- Sequences of the profile and scheduler saves (EodProfilesTd, EodProfilesXApplicationsTd,
+-- EodProfilesXAppsXValCondTd/ValActTd, SchedulerTd, SchedulerXWeekdaysTd), starting after the seed
+-- rows of db/907_eod_rows.sql (db/900_tables.sql creates them only if they are not here).
+CREATE SEQUENCE SEQ_EPRF_ID START WITH 10 INCREMENT BY 1 NOCACHE;
+CREATE SEQUENCE SEQ_EPRFAPP_ID START WITH 10 INCREMENT BY 1 NOCACHE;
+CREATE SEQUENCE SEQ_EPRFAPPVC_ID START WITH 10 INCREMENT BY 1 NOCACHE;
+CREATE SEQUENCE SEQ_EPRFAPPVA_ID START WITH 10 INCREMENT BY 1 NOCACHE;
+CREATE SEQUENCE SEQ_SCH_ID START WITH 10 INCREMENT BY 1 NOCACHE;
+CREATE SEQUENCE SEQ_SCHWKD_ID START WITH 10 INCREMENT BY 1 NOCACHE;
+
+-- The distribution of a generated version to each distribution point, read by the monitoring pages
+-- (174 ExecutedSchedulerQd.qList, qGetDataDistribution) and written by 010 EODBinFileDistributorDO
+-- (INS_DATADISTRIBUTION: EL_CODE, DP_ID, DD_BATCHID, DD_SEQNBR, TP_ID, DD_STATUS, DD_REGDATE,
+-- DD_REGUSER). EL_CODE is the version's EVI_CODE, DD_BATCHID its EVI_VERSION.
+CREATE TABLE DATADISTRIBUTION (
+  EL_CODE            VARCHAR2(10)  NOT NULL,
+  DP_ID              NUMBER(10)    NOT NULL,
+  DD_BATCHID         NUMBER(18)    NOT NULL,
+  DD_SEQNBR          NUMBER(10)    NOT NULL,
+  TP_ID              NUMBER(10),
+  DD_STATUS          CHAR(1),
+  DD_REGDATE         DATE,
+  DD_REGUSER         VARCHAR2(20),
+  DD_DT_DELIVERY     DATE,
+  DD_DT_RELEASE      DATE,
+  DD_RELEASE_STATUS  NUMBER(2),
+  DD_PATH            VARCHAR2(255),
+  DD_DELIVERY_STATUS NUMBER(2),
+  DD_RECEIVED_DT     DATE,
+  DD_RECEIVED_MSG    VARCHAR2(255),
+  DD_RECEIVED_DATE   DATE,
+  CONSTRAINT PK_DATADISTRIBUTION PRIMARY KEY (EL_CODE, DP_ID, DD_BATCHID, DD_SEQNBR)
+);

@@ -4,9 +4,9 @@
 <head runat="server"><title></title></head>
 <body>
 <form id="form1" runat="server">
-<div id="divTreeView" runat="server"></div>
-<asp:Panel ID="pnlXml" runat="server" />
-<div id="DivMain" runat="server"></div>
+<div id="DivMain" runat="server">
+<asp:Panel ID="pnlXml" runat="server"><ul id="divTreeView" runat="server"></ul></asp:Panel>
+</div>
 </form>
 </body>
 </html>

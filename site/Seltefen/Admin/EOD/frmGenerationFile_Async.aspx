@@ -4,11 +4,14 @@
 <head runat="server"><title></title></head>
 <body>
 <form id="form1" runat="server">
-<asp:Literal ID="litTypeValue" runat="server" />
-<asp:Literal ID="litStatusValue" runat="server" />
-<asp:Literal ID="litStartGenerationValue" runat="server" />
-<asp:Literal ID="litEndGenerationValue" runat="server" />
-<div id="DivMain" runat="server"></div>
+<div id="DivMain" runat="server">
+<table>
+<tr><td>Process</td><td><asp:Literal ID="litTypeValue" runat="server" /></td></tr>
+<tr><td>Status</td><td><asp:Literal ID="litStatusValue" runat="server" /></td></tr>
+<tr><td>Start</td><td><asp:Literal ID="litStartGenerationValue" runat="server" /></td></tr>
+<tr><td>End</td><td><asp:Literal ID="litEndGenerationValue" runat="server" /></td></tr>
+</table>
+</div>
 </form>
 </body>
 </html>
