@@ -898,6 +898,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             try
             {
                 arquivoRemessa.GerarArquivoRemessa(cedente.Convenio.ToString(), bts.Banco, cedente, bts, outStream, sequence, lTrailerDetails);
+                outStream.Close();
             }
             catch (Exception ex)
             {

@@ -511,8 +511,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 Directory.CreateDirectory(lDbFilePath);
 
             string lDbFilename = GenerateBankStatementFilename(pPayeeData, pTransaction);
-            // The output file is created and left open for the rest of the method; an early return
-            // further down leaves it open and on disk.
+            // The output file is created here and closed once the remittance file is written (the
+            // download reads it); an early return further down leaves it open and on disk.
             FileStream lDbOutputFile = new FileStream(lDbFilePath + lDbFilename, FileMode.Create, FileAccess.Write);
 
             //OutputFormat
@@ -899,6 +899,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // failure here returns false and the caller rolls those rows back.
                 arquivoRemessa.GerarArquivoRemessa(lCedente.Convenio.ToString(), boletos.Banco, lCedente, boletos,
                     lDbOutputFile, seqSPFM, lGeraTrailerDetalhes);
+                lDbOutputFile.Close();
             }
             catch (Exception err)
             {

@@ -320,7 +320,7 @@ namespace WebAdmin.Tests
 
         /// <summary>A signed-in browser on one page: posts the page's form back as a browser does (every field
         /// with its value, some changed), and keeps the answer (its HTML, alerts and redirect).</summary>
-        private sealed class Browser
+        internal sealed class Browser
         {
             private readonly HttpClient gClient;
             private readonly string gUrl;

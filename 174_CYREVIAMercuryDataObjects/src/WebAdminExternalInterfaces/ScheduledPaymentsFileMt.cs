@@ -123,7 +123,7 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                         else
                             operationResult.AddOperationMessage("UPDATE_SUCCESSFULLY");
 
-                        operationResult.ReturnObject = Convert.ToDecimal(operationResult.ChildOperationResults[operationResult.ChildOperationResults.Count - 1].ReturnObject);
+                        operationResult.ReturnObject = Convert.ToDecimal(operationResult.ReturnObject);
                     }
                 }
             }
