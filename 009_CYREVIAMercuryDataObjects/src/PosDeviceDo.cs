@@ -137,13 +137,13 @@ namespace CYREVIA.Mercury.DataObjects
 
             try
             {
-                // The statement text ends in 1 = 1, and the key is supplied only as a parameter.
                 var vQuery = new SqlQuery(pTransaction,
                                           @"
                                                       DELETE FROM 
                                                           POS_Device
                                                       WHERE
                                                           1 = 1
+                                                          AND PD_CODE = >>PD_CODE
 					                                  ");
                 // A partir do DataFieldCollection são adicionados os parametros que serão utilizados na query.
                 vQuery.AddParameter(PosDeviceTd._PD_CODE.Name, pPosDeviceValues[PosDeviceTd._PD_CODE].ToString());

@@ -11,8 +11,9 @@ namespace CYREVIA.Mercury.DataObjects
     public static class PosDeviceXDeviceConditions
     {
         private static readonly string qList = "SELECT PDDC." + PosDeviceXDeviceConditionsTd._PD_CODE.Name + ", PDDC." + PosDeviceXDeviceConditionsTd._DC_ID.Name
-                                             + ", DC." + DeviceConditionsTd._DC_DESC.Name + " FROM " + PosDeviceXDeviceConditionsTd.TableName + " PDDC, " + DeviceConditionsTd.TableName
-                                             + " DC WHERE PDDC." + PosDeviceXDeviceConditionsTd._DC_ID.Name + " = DC." + DeviceConditionsTd._DC_ID.Name;
+                                             + ", DC." + DeviceConditionsTd._DC_DESC.Name + ", PD." + PosDeviceTd._PD_DESC.Name + " FROM " + PosDeviceXDeviceConditionsTd.TableName + " PDDC, " + DeviceConditionsTd.TableName
+                                             + " DC, " + PosDeviceTd.TableName + " PD WHERE PDDC." + PosDeviceXDeviceConditionsTd._DC_ID.Name + " = DC." + DeviceConditionsTd._DC_ID.Name
+                                             + " AND PDDC." + PosDeviceXDeviceConditionsTd._PD_CODE.Name + " = PD." + PosDeviceTd._PD_CODE.Name;
 
         private static readonly string qConditionList = "SELECT " + DeviceConditionsTd._DC_ID.Name + ", " + DeviceConditionsTd._DC_DESC.Name
                                                       + " FROM " + DeviceConditionsTd.TableName + " DC WHERE 1 = 1";

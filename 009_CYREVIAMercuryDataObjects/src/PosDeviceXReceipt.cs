@@ -10,8 +10,9 @@ namespace CYREVIA.Mercury.DataObjects
     /// </summary>
     public static class PosDeviceXReceipt
     {
-        private static readonly string qList = "SELECT PDR.*, PR." + PosReceiptTd._PR_DESC.Name + " FROM " + PosDeviceXReceiptTd.TableName + " PDR, " + PosReceiptTd.TableName
-                                             + " PR WHERE PDR." + PosDeviceXReceiptTd._PR_CODE.Name + " = PR." + PosReceiptTd._PR_CODE.Name;
+        private static readonly string qList = "SELECT PDR.*, PR." + PosReceiptTd._PR_DESC.Name + ", PD." + PosDeviceTd._PD_DESC.Name + " FROM " + PosDeviceXReceiptTd.TableName + " PDR, " + PosReceiptTd.TableName
+                                             + " PR, " + PosDeviceTd.TableName + " PD WHERE PDR." + PosDeviceXReceiptTd._PR_CODE.Name + " = PR." + PosReceiptTd._PR_CODE.Name
+                                             + " AND PDR." + PosDeviceXReceiptTd._PD_CODE.Name + " = PD." + PosDeviceTd._PD_CODE.Name;
 
         public static OperationResult List(ConnectionInfo pConnInfo, DataFieldCollection pFilterValues)
         {

@@ -132,6 +132,7 @@ namespace CYREVIA.Mercury.DataObjects
                                                           POS_RECEIPT
                                                       WHERE
                                                           1 = 1
+                                                          AND PR_CODE = >>PR_CODE
 					                                  ");
                 // A partir do DataFieldCollection são adicionados os parametros que serão utilizados na query.
                 vQuery.AddParameter(PosReceiptTd._PR_CODE.Name, pPosReceiptValues[PosReceiptTd._PR_CODE].DBToString());

@@ -80,14 +80,15 @@ namespace CYREVIA.Mercury.DataObjects
                     UpdateCommand vCommand = new UpdateCommand(PosReceiptTextTd.TableName);
 
                     // Matches on both key columns, receipt code and line number, so the values
-                    // must include both PK fields.
-                    vCommand.Condition = string.Format(" WHERE {0} = <<{0} AND {1} = <<{1}", PosReceiptTextTd._PR_CODE.Name, PosReceiptTextTd._PRT_LINENBR.Name);
+                    // must include both PK fields. The old line number is bound as OLD..., apart
+                    // from the new one that the SET list binds under the column's own name.
+                    vCommand.Condition = string.Format(" WHERE {0} = <<{0} AND {1} = <<OLD{1}", PosReceiptTextTd._PR_CODE.Name, PosReceiptTextTd._PRT_LINENBR.Name);
 
                     foreach (DataField kField in pValues.Keys)
                     {
                         if (PosReceiptTextTd.PKFields.Contains(kField))
                         {
-                            vCommand.Conditions.Add(kField.Name, pValues[kField], (ItemType)kField.DBType);
+                            vCommand.Conditions.Add((kField == PosReceiptTextTd._PRT_LINENBR ? "OLD" : "") + kField.Name, pValues[kField], (ItemType)kField.DBType);
                         }
                         else if (PosReceiptTextTd.TableFields.Contains(kField))
                         {

@@ -10,11 +10,15 @@ namespace CYREVIA.Mercury.DataObjects
     public static class SamTypes
     {
         /// <summary>
-        /// The SAM types matching the filter values (none: every type).
+        /// The SAM types (no filter values: every type; else the types of the SAMs matching them,
+        /// SamTd columns such as the issuer).
         /// </summary>
         public static OperationResult ListByIssuer(ConnectionInfo pConnInfo, DataFieldCollection pFilterValues)
         {
-            return TableQuery.List(pConnInfo, "SELECT * FROM " + SamTypesTd.TableName + " STP WHERE 1 = 1", "STP", pFilterValues, 0, 0);
+            if (pFilterValues == null || pFilterValues.Count == 0)
+                return TableQuery.List(pConnInfo, "SELECT * FROM " + SamTypesTd.TableName + " STP WHERE 1 = 1", "STP", pFilterValues, 0, 0);
+            return TableQuery.List(pConnInfo, "SELECT DISTINCT STP.* FROM " + SamTypesTd.TableName + " STP, " + SamTd.TableName + " SAM WHERE SAM."
+                + SamTd._STP_ID.Name + " = STP." + SamTypesTd._STP_ID.Name, "SAM", pFilterValues, 0, 0);
         }
     }
 }

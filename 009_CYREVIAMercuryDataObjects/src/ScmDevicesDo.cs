@@ -112,7 +112,7 @@ namespace CYREVIA.Mercury.DataObjects
                                                           SCM_DEVICES
                                                       WHERE
                                                           1 = 1
-                                                          AND {0} = <<{0}
+                                                          AND {0} = >>{0}
 					                                  ", ScmDevicesTd._SD_ID.Name));
                 // The id is bound as text, so the database converts it when comparing it with the
                 // column.

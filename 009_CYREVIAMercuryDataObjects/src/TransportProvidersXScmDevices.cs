@@ -10,7 +10,9 @@ namespace CYREVIA.Mercury.DataObjects
     public static class TransportProvidersXScmDevices
     {
         private static readonly string qList =
-            "SELECT TPSD.*, TP." + TransportProvidersTd._TP_NAMEONCARD.Name + " DESCRIPTION, SD." + ScmDevicesTd._SD_DESC.Name +
+            "SELECT TPSD." + TransportProvidersXScmDevicesTd._TPSD_ID.Name + ", TPSD." + TransportProvidersXScmDevicesTd._TP_ID.Name + ", TPSD." + TransportProvidersXScmDevicesTd._SD_ID.Name +
+            ", TPSD." + TransportProvidersXScmDevicesTd._TPSD_STATUS.Name + ", TPSD." + TransportProvidersXScmDevicesTd._TPSD_REGDATE.Name + ", TPSD." + TransportProvidersXScmDevicesTd._TPSD_REGUSER.Name +
+            ", TP." + TransportProvidersTd._TP_NAMEONCARD.Name + " DESCRIPTION, SD." + ScmDevicesTd._SD_DESC.Name +
             " FROM " + TransportProvidersXScmDevicesTd.TableName + " TPSD" +
             " JOIN " + TransportProvidersTd.TableName + " TP ON TP." + TransportProvidersTd._TP_ID.Name + " = TPSD." + TransportProvidersXScmDevicesTd._TP_ID.Name +
             " JOIN " + ScmDevicesTd.TableName + " SD ON SD." + ScmDevicesTd._SD_ID.Name + " = TPSD." + TransportProvidersXScmDevicesTd._SD_ID.Name +

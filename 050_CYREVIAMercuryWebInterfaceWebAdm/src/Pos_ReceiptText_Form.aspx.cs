@@ -126,7 +126,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         private void PrepareToUpdate()
         {
-            decimal Cod = Convert.ToDecimal(Request.QueryString[""].ToString());
+            decimal Cod = Convert.ToDecimal(Request.QueryString["PosReceiptID"].ToString());
             btnSave.Text = GetLocalResourceObject("btnSave.Update.Text").ToString();
 
             DataObjects.DataFieldCollection fieldCollection = new DataObjects.DataFieldCollection();
@@ -180,8 +180,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 DataObjects.OperationResult operationresult;
                 DataObjects.DataFieldCollection fieldCollection = new DataObjects.DataFieldCollection();
    
-                // Builds the full set of columns for both insert and update. Only the line number,
-                // added for update, differs.
+                // Builds the full set of columns for both insert and update, for the receipt the list
+                // passed (PosReceiptID). The line number is the one typed on insert, the edited one on update.
+                fieldCollection.Add(DataObjects.TableDefinitions.PosReceiptTextTd._PR_CODE, DataObjects.Extensions.DBToDecimal(Request.QueryString["PosReceiptID"]));
                 fieldCollection.Add(DataObjects.TableDefinitions.PosReceiptTextTd._PRT_TEXT, txtText.Text); 
                        
                 if (ddlStatus.SelectedValue.ToString() != "-1")
@@ -230,6 +231,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
+                    fieldCollection.Add(DataObjects.TableDefinitions.PosReceiptTextTd._PRT_LINENBR, DataObjects.Extensions.DBToDecimal(txtID.Text));
                     operationresult = DataObjects.PosReceiptText.Insert(LocalInstance.ConnectionInfo, fieldCollection);
 
                 }

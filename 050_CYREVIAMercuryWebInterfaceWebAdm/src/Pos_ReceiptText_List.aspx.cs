@@ -117,7 +117,7 @@ public partial class Pos_ReceiptText_List : BaseSeltefenPage, IPaging
     /// <param name="e">Evento.</param>
     protected void btnInsertPosReceiptText_Click(object sender, EventArgs e)
     {               
-        Response.Redirect("Pos_ReceiptText_Form.aspx");               
+        Response.Redirect("Pos_ReceiptText_Form.aspx?PosReceiptID=" + Request.QueryString["PosReceiptID"]);               
     }
     #endregion
 

@@ -283,6 +283,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
 					DataFieldCollection posDeviceTdCollect = new DataFieldCollection();
 					posDeviceTdCollect.Add(TableDefinitionsPOSSCHEME.PosDeviceTd._PD_CODE, posDeviceID);
+					// PosDevice.Delete also deletes the terminal's SCM device, so it needs its SD_ID.
+					posDeviceTdCollect.Add(TableDefinitionsPOSSCHEME.PosDeviceTd._SD_ID, ((Data)PosDevice.List(LocalInstance.ConnectionInfo, posDeviceTdCollect, 1, 1).ReturnObject).dataTable.Rows[0][TableDefinitionsPOSSCHEME.PosDeviceTd._SD_ID.Name]);
 					operationResult = PosDevice.Delete(LocalInstance.ConnectionInfo, posDeviceTdCollect);
                 }
                 else

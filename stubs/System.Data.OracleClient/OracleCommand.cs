@@ -3,7 +3,9 @@
 // procedure becomes "CALL name(...)" with its arguments in the procedure's own order, OUT values
 // travelling in user variables and copied back into the parameters; a cursor parameter is left
 // out, since a MariaDB procedure hands its result set back directly; ALTER SESSION does nothing;
-// TO_CHAR(number, 'FM00..0'), which MariaDB lacks, becomes LPAD(number, n, '0').
+// TO_CHAR(number, 'FM00..0'), which MariaDB lacks, becomes LPAD(number, n, '0'); "DELETE FROM table
+// alias WHERE", whose alias MariaDB's single-table DELETE does not take, becomes "DELETE alias FROM
+// table alias WHERE".
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Text;
@@ -15,6 +17,7 @@ namespace System.Data.OracleClient
     public sealed class OracleCommand : DbCommand
     {
         private static readonly Regex gToCharZeros = new Regex(@"\bTO_CHAR\(\s*([\w.]+)\s*,\s*'FM(0+)'\s*\)", RegexOptions.IgnoreCase);
+        private static readonly Regex gDeleteAlias = new Regex(@"^(\s*)DELETE\s+FROM\s+([\w.$#]+)\s+(?!WHERE\b)(\w+)\s+WHERE\b", RegexOptions.IgnoreCase);
         private static readonly Regex gAlterSession = new Regex(@"^\s*ALTER\s+SESSION\b", RegexOptions.IgnoreCase);
 
         private readonly OracleParameterCollection gParameters = new OracleParameterCollection();
@@ -133,6 +136,7 @@ namespace System.Data.OracleClient
         private string Binds(MySqlCommand pCommand)
         {
             string lText = gToCharZeros.Replace(CommandText ?? string.Empty, m => "LPAD(" + m.Groups[1].Value + ", " + m.Groups[2].Value.Length + ", '0')");
+            lText = gDeleteAlias.Replace(lText, "$1DELETE $3 FROM $2 $3 WHERE");
             StringBuilder lResult = new StringBuilder(lText.Length);
             int i = 0;
             while (i < lText.Length)
@@ -154,10 +158,12 @@ namespace System.Data.OracleClient
                     lEnd = lText.IndexOf("*/", i + 2, StringComparison.Ordinal);
                     lEnd = lEnd < 0 ? lText.Length : lEnd + 2;
                 }
-                else if (c == ':' && i + 1 < lText.Length && (char.IsLetterOrDigit(lText[i + 1]) || lText[i + 1] == '_'))
+                else if (c == ':' && (lEnd = NameStart(lText, i + 1)) < lText.Length && (char.IsLetterOrDigit(lText[lEnd]) || lText[lEnd] == '_'))
                 {
+                    // Oracle also takes blanks between the colon and the name (": PL_CODE").
+                    int lStart = lEnd;
                     while (lEnd < lText.Length && (char.IsLetterOrDigit(lText[lEnd]) || lText[lEnd] == '_' || lText[lEnd] == '$' || lText[lEnd] == '#')) lEnd++;
-                    int lIndex = gParameters.IndexOf(lText.Substring(i + 1, lEnd - i - 1));
+                    int lIndex = gParameters.IndexOf(lText.Substring(lStart, lEnd - lStart));
                     if (lIndex < 0) throw new InvalidOperationException("ORA-01008: not all variables bound (" + lText.Substring(i, lEnd - i) + ")");
                     Bind(pCommand, gParameters.Items[lIndex]);
                     lResult.Append('@').Append(gParameters.Items[lIndex].BindName);
@@ -168,6 +174,12 @@ namespace System.Data.OracleClient
                 i = lEnd;
             }
             return lResult.ToString();
+        }
+
+        private static int NameStart(string pText, int pIndex)
+        {
+            while (pIndex < pText.Length && (pText[pIndex] == ' ' || pText[pIndex] == '\t')) pIndex++;
+            return pIndex;
         }
 
         /// <summary>"CALL name(@IN, @__O_OUT...)" with the arguments in the routine's declared order;

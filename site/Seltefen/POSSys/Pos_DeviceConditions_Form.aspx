@@ -13,15 +13,16 @@
     <asp:Literal ID="lblDeviceType" runat="server" />
     <asp:DropDownList ID="ddlDeviceType" runat="server"></asp:DropDownList>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
-    <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" />
+    <asp:Button ID="btnBack" runat="server" Text="Back" OnClick="btnBack_Click" />
     <asp:HiddenField ID="hidRowEditId" runat="server" />
+    <div id="divProducts" runat="server"></div>
+    <asp:Panel ID="pnlDevices" runat="server">
     <asp:ListBox ID="lstDevices" runat="server"></asp:ListBox>
     <asp:ImageButton ID="btnInsertSelected" runat="server" OnClick="btnInsertSelected_Click" />
     <asp:ImageButton ID="btnInsertAll" runat="server" OnClick="btnInsertAll_Click" />
     <asp:ImageButton ID="btnRemoveAll" runat="server" OnClick="btnRemoveAll_Click" />
     <asp:ImageButton ID="btnRemoveSelected" runat="server" OnClick="btnRemoveSelected_Click" />
     <asp:ListBox ID="lstDeviceSelected" runat="server"></asp:ListBox>
-    <div id="divProducts" runat="server"></div>
-    <asp:Panel ID="pnlDevices" runat="server"></asp:Panel>
+    </asp:Panel>
     <div id="fdsMainForm" runat="server"></div>
 </asp:Content>

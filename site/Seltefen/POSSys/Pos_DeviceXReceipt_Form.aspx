@@ -15,5 +15,5 @@
     <asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
     <asp:HiddenField ID="hidRowEditId" runat="server" />
-    <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" />
+    <asp:Button ID="btnBack" runat="server" Text="Back" OnClick="btnBack_Click" />
 </asp:Content>

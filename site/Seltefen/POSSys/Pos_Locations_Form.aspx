@@ -13,8 +13,10 @@
     <asp:Literal ID="litLocation" runat="server" />
     <asp:DropDownList ID="ddlLocation" runat="server"></asp:DropDownList>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
-    <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" />
+    <asp:Button ID="btnBack" runat="server" Text="Back" OnClick="btnBack_Click" />
     <asp:HiddenField ID="hidRowEditId" runat="server" />
+    <div id="divProducts" runat="server"></div>
+    <asp:Panel ID="pnlProducts" runat="server">
     <asp:Literal ID="litRelactionProduct" runat="server" />
     <asp:Literal ID="litAvailable" runat="server" />
     <asp:Literal ID="litRelated" runat="server" />
@@ -24,7 +26,6 @@
     <asp:ImageButton ID="btnRemoveAll" runat="server" OnClick="btnRemoveAll_Click" />
     <asp:ImageButton ID="btnRemoveSelected" runat="server" OnClick="btnRemoveSelected_Click" />
     <asp:ListBox ID="lstProductsSelected" runat="server"></asp:ListBox>
-    <div id="divProducts" runat="server"></div>
-    <asp:Panel ID="pnlProducts" runat="server"></asp:Panel>
+    </asp:Panel>
     <div id="fdsMainForm" runat="server"></div>
 </asp:Content>

@@ -6,5 +6,5 @@
     <asp:RadioButtonList ID="rblHeaderFooterFlag" runat="server"><asp:ListItem Value="Header" /><asp:ListItem Value="Footer" /></asp:RadioButtonList>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
     <asp:HiddenField ID="hidRowEditId" runat="server" />
-    <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" />
+    <asp:Button ID="btnBack" runat="server" Text="Back" OnClick="btnBack_Click" />
 </asp:Content>

@@ -10,10 +10,12 @@
             <asp:BoundField DataField="PR_CODE" />
             <asp:BoundField DataField="PR_DESC" />
             <asp:BoundField DataField="PR_STATUS" />
+            <asp:ButtonField CommandName="Edit" Text="Edit" />
+            <asp:TemplateField><ItemTemplate><asp:LinkButton ID="lnkDelete" runat="server" CommandName="DeleteRow" CommandArgument='<%# Eval("PR_CODE") %>' Text="Delete" /></ItemTemplate></asp:TemplateField>
         </Columns>
     </asp:GridView>
     <uc:Paging ID="Wuc_Paginacao1" runat="server" />
-    <asp:Button ID="btnFilter" runat="server" OnClick="btnFilter_Click" />
-    <asp:Button ID="btnInsertPosReceipt" runat="server" OnClick="btnInsertPosReceipt_Click" />
-    <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" />
+    <asp:Button ID="btnFilter" runat="server" Text="Filter" OnClick="btnFilter_Click" />
+    <asp:Button ID="btnInsertPosReceipt" runat="server" Text="Insert" OnClick="btnInsertPosReceipt_Click" />
+    <asp:Button ID="btnBack" runat="server" Text="Back" OnClick="btnBack_Click" />
 </asp:Content>

@@ -20,7 +20,7 @@
     <asp:CheckBox ID="chkSaturday" runat="server" />
     <asp:CheckBox ID="chkSunday" runat="server" />
     <asp:Button ID="btnConfirm" runat="server" OnClick="btnConfirm_Click" />
-    <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" />
+    <asp:Button ID="btnBack" runat="server" Text="Back" OnClick="btnBack_Click" />
     <asp:HiddenField ID="hidRowEditId" runat="server" />
     <div id="fdsMainForm" runat="server"></div>
 </asp:Content>

@@ -4,6 +4,6 @@
     <asp:TextBox ID="txtDescription" runat="server" />
     <asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
+    <asp:Button ID="btnCancel" runat="server" Text="Back" OnClick="btnCancel_Click" />
     <asp:HiddenField ID="hidRowEditId" runat="server" />
-    <asp:Button ID="btnCancel" runat="server" OnClick="btnCancel_Click" />
 </asp:Content>
