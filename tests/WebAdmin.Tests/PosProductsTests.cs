@@ -170,7 +170,7 @@ namespace WebAdmin.Tests
         [Theory]
         [InlineData("Pos_Products_List.aspx", "grdPos_Products", "Pos_Products_Form.aspx", "value=\"VALE TRANSPORTE\"", "<option selected=\"selected\" value=\"100\">100 - VALE TRANSPORTE</option>")]
         [InlineData("Pos_CardActions_List.aspx", "grdPos_CardActions", "Pos_CardActions_Form.aspx", "value=\"RECARGA VALE TRANSPORTE\"", "<option selected=\"selected\" value=\"1\\|100\">100 - VALE TRANSPORTE</option>")]
-        [InlineData("Pos_PaymentModes_List.aspx", "grdPos_PaymentModes", "Pos_PaymentModes_Form.aspx", "value=\"DINHEIRO\"", "lstDevicesSelected\"[^>]*>\\s*<option value=\"1\">CAIXA 01</option>")]
+        [InlineData("Pos_PaymentModes_List.aspx", "grdPos_PaymentModes", "Pos_PaymentModes_Form.aspx", "value=\"DINHEIRO\"", "lstDevicesSelected\"[^>]*>\\s*<option value=\"1\">POS LOJA CENTRO</option>")]
         [InlineData("Pos_ProdGroups_List.aspx", "grdPos_ProdGroups", "Pos_ProdGroups_Form.aspx", "value=\"RECARGAS\"", "value=\"RECARGAS DE CARTAO\"")]
         [InlineData("Pos_ProductsConditions_List.aspx", "grdPos_ProductsConditions", "Pos_ProductsConditions_Form.aspx", "value=\"ESTUDANTE\"", "lstProductsSelected\"[^>]*>\\s*<option value=\"1\">VALE TRANSPORTE</option>")]
         public void ListEditOpensTheRowInItsForm(string pList, string pGrid, string pForm, string pValue, string pPattern)
@@ -283,8 +283,8 @@ namespace WebAdmin.Tests
             Follow(Post(lForm, "btnSave=Save"), "Pos_PaymentModes_List.aspx");
 
             lForm = Open(Dir + "Pos_PaymentModes_Form.aspx?RowEditId=2");
-            Assert.Matches("lstDevices\"[^>]*>\\s*<option value=\"1\">CAIXA 01</option>\\s*</select>", lForm.Html);
-            Assert.Matches("lstDevicesSelected\"[^>]*>\\s*<option value=\"2\">CAIXA 02</option>\\s*</select>", lForm.Html);
+            Assert.Matches("lstDevices\"[^>]*>\\s*<option value=\"1\">POS LOJA CENTRO</option>\\s*</select>", lForm.Html);
+            Assert.Matches("lstDevicesSelected\"[^>]*>\\s*<option value=\"2\">POS QUIOSQUE</option>\\s*</select>", lForm.Html);
         }
 
         [Fact]
