@@ -492,7 +492,7 @@ namespace WebAdmin.Tests
         {
             Browser lForm = NewReceipt(Unique("RECIBO "));
             string lCode = lForm.Value("hidRowEditId");
-            lForm.Click("btnInsertSelected", "lstAvaliableDevices=2").Click("btnConfirm", "TextStartDate=01/02/2026", "TextStartHour=08:00", "txtEndDate=12/31/2026", "txtEndHour=18:00", "chkMonday=on");
+            lForm.Click("btnInsertSelected", "lstAvaliableDevices=2").Click("btnConfirm", "TextStartDate=02/01/2026", "TextStartHour=08:00", "txtEndDate=31/12/2026", "txtEndHour=18:00", "chkMonday=on");
             Assert.Equal("UPDATE_SUCCESSFULLY", lForm.Alerts);
             DataTable lLink = Query("SELECT PD_CODE, PDR_STARTDATE, PDR_MONDAY FROM POS_DEVICEXRECEIPT WHERE PR_CODE = " + lCode);
             Assert.Equal("2 26002 1", string.Join(" ", lLink.Rows[0].ItemArray.Select(v => Convert.ToDecimal(v).ToString(CultureInfo.InvariantCulture))));

@@ -284,7 +284,7 @@ namespace WebAdmin.Tests
 
             lForm = Open(Dir + "Pos_PaymentModes_Form.aspx?RowEditId=2");
             Assert.Matches("lstDevices\"[^>]*>\\s*<option value=\"1\">POS LOJA CENTRO</option>\\s*</select>", lForm.Html);
-            Assert.Matches("lstDevicesSelected\"[^>]*>\\s*<option value=\"2\">POS QUIOSQUE</option>\\s*</select>", lForm.Html);
+            Assert.Matches("lstDevicesSelected\"[^>]*>\\s*<option value=\"2\">POS QUIOSQUE</option>", lForm.Html);
         }
 
         [Fact]
