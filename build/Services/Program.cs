@@ -50,6 +50,26 @@ namespace Services
                 case "OrderReleaseProcess":
                     (args.Length > 2 ? new OrderReleaseProcess(args[1], args[2]) : new OrderReleaseProcess()).StartService();
                     break;
+                case "ProcessUsagePlanClosure":
+                    (args.Length > 1 ? new ProcessUsagePlanClosure(args[1]) : new ProcessUsagePlanClosure()).StartService();
+                    break;
+                case "ProcessSendBillets":
+                    ProcessSendBillets.ProcessBillets();
+                    ProcessSendBillets.SendBillets();
+                    break;
+                case "ProcessEodDbSync":
+                    EodDbSync.Run();
+                    break;
+                case "ProcessQRCodes":
+                    if (!new ProcessQRCodes().StartService())
+                        throw new InvalidOperationException("ProcessQRCodes: a run (RSRT_ID 21) is still open");
+                    break;
+                case "SendMails":
+                    SendMails.Run();
+                    break;
+                case "PayOrderNoCard":
+                    PayOrderNoCard.ProcessPayOrderNoCard();
+                    break;
                 default:
                     throw new ArgumentException("usage: Services JOB [ARGS]; unknown job '" + (args.Length > 0 ? args[0] : string.Empty) + "'");
             }

@@ -50,8 +50,8 @@ where crd_snr is null and (select rom_status from rechargeordermt where rom_tran
 and prv_id = rechargeorderdt.prv_id 
 and rom_seqnbr = rechargeorderdt.rom_seqnbr) = 'P'";
 
-            UpdateCommand cu = new UpdateCommand(Select);
-		    cu.Execute(DataBase.Instance.CreateDatabase());						
+            SqlQuery cu = new SqlQuery(DataBase.Instance.CreateDatabase(), Select);
+		    cu.ExecuteNonQuery();						
         }
     }
 }
