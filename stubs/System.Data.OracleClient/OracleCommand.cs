@@ -5,7 +5,10 @@
 // out, since a MariaDB procedure hands its result set back directly; ALTER SESSION does nothing;
 // TO_CHAR(number, 'FM00..0'), which MariaDB lacks, becomes LPAD(number, n, '0'); "DELETE FROM table
 // alias WHERE", which MariaDB has only in its multi-table form, becomes "DELETE alias FROM table alias WHERE";
-// a "--" line comment gets the space after "--" that MariaDB needs to read it as one.
+// a "--" line comment gets the space after "--" that MariaDB needs to read it as one; the idiom that splits a
+// comma list into rows, "SELECT REGEXP_SUBSTR(list, '[^,]+', 1, ROWNUM) FROM DUAL CONNECT BY REGEXP_SUBSTR(list,
+// '[^,]+', 1, ROWNUM) IS NOT NULL" (MariaDB has no CONNECT BY), becomes a JSON_TABLE over the list's items,
+// one NULL row when it has none, as Oracle's gives.
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Text;
@@ -19,6 +22,8 @@ namespace System.Data.OracleClient
         private static readonly Regex gToCharZeros = new Regex(@"\bTO_CHAR\(\s*([\w.]+)\s*,\s*'FM(0+)'\s*\)", RegexOptions.IgnoreCase);
         private static readonly Regex gAlterSession = new Regex(@"^\s*ALTER\s+SESSION\b", RegexOptions.IgnoreCase);
         private static readonly Regex gDeleteAlias = new Regex(@"^(\s*DELETE)(\s+FROM\s+[\w.]+\s+)(?!WHERE\b)(\w+)(?=\s+WHERE\b)", RegexOptions.IgnoreCase);
+
+        private static readonly Regex gSplitList = new Regex(@"\bSELECT\s+REGEXP_SUBSTR\(\s*([^,()]+?)\s*,\s*'\[\^,\]\+'\s*,\s*1\s*,\s*ROWNUM\s*\)\s+FROM\s+DUAL\s+CONNECT\s+BY\s+REGEXP_SUBSTR\(\s*\1\s*,\s*'\[\^,\]\+'\s*,\s*1\s*,\s*ROWNUM\s*\)\s+IS\s+NOT\s+NULL", RegexOptions.IgnoreCase);
 
         private readonly OracleParameterCollection gParameters = new OracleParameterCollection();
         private OracleConnection gConnection;
@@ -137,6 +142,8 @@ namespace System.Data.OracleClient
         {
             string lText = gToCharZeros.Replace(CommandText ?? string.Empty, m => "LPAD(" + m.Groups[1].Value + ", " + m.Groups[2].Value.Length + ", '0')");
             lText = gDeleteAlias.Replace(lText, "$1 $3$2$3");
+            lText = gSplitList.Replace(lText, m => "SELECT NULLIF(J.V, '') FROM JSON_TABLE(CONCAT('[\"', REPLACE(COALESCE(TRIM(BOTH ',' FROM REGEXP_REPLACE("
+                + m.Groups[1].Value + ", ',+', ',')), ''), ',', '\",\"'), '\"]'), '$[*]' COLUMNS (V VARCHAR(4000) PATH '$')) J");
             StringBuilder lResult = new StringBuilder(lText.Length);
             int i = 0;
             while (i < lText.Length)

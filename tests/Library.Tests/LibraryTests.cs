@@ -72,6 +72,18 @@ namespace CYREVIA.Mercury.Library.Tests
                   VALUES (>>P0, >>P1, 1, 1, 1, 4, >>P2, 1, 1, 25, 25, '0', >>P1)", pProvider, pTran, pSerial);
         }
 
+        private static decimal NewSerial()
+        {
+            lock (gRandom) return gRandom.Next(1, 99999999);
+        }
+
+        /// <summary>Hot-list reason pId, taking cards off the list after pDays days (0 never), unless it stands.</summary>
+        private static void AddReason(decimal pId, decimal pDays)
+        {
+            Run(@"INSERT INTO HOTLISTREASON (HLR_ID, HLR_DESC, HLR_TYPE, HLR_ACTION, HLR_STATUS, HLR_REGDATE, HLR_REGUSER, HLR_REACTIVATIONDAYQTY)
+                  SELECT >>P0, 'MOTIVO TESTE', 'C', 1, 'A', SYSDATE, 'TESTE', >>P1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM HOTLISTREASON WHERE HLR_ID = >>P0)", pId, pDays);
+        }
+
         private static decimal AddZip(decimal pProvider, string pZip, decimal pStart, decimal pEnd)
         {
             new ProviderNearZIPs(pProvider, 0, pStart, pEnd, pZip, "A", DateTime.Today, "TESTE").Add();
@@ -215,6 +227,111 @@ namespace CYREVIA.Mercury.Library.Tests
             Assert.Equal("25", Scalar("SELECT CAC_TRANVALUE FROM CARDACCOUNT WHERE CRD_SNR = >>P0", order));
             Assert.Equal("EMPRESA@127.0.0.1", Scalar("SELECT UPPER(SMA_TO) FROM SENDMAILS WHERE UPPER(SMA_SUBJECT) = UPPER(>>P0)", "Pedido " + order + " liberado"));
             Assert.Equal("C", RunStatus("Liberando pedido - " + order));
+        }
+
+        [Fact]
+        public void HotlistBatchPutsCardsOnAndTakesThemOffTheHotList()
+        {
+            decimal serial = NewSerial(), reason = NewProvider();
+            Run("INSERT INTO USERS (USR_ID, USR_NAME, USR_STATUS) VALUES (>>P0, 'ANA TESTE', 'A')", serial);
+            AddCard(serial, serial);
+            AddReason(reason, 30);
+            AddReason(99, 0);
+            Run("INSERT INTO ORDERMT (OD_ID, PRV_ID, OD_DATE, OD_STATUS) VALUES (>>P0, 1, SYSDATE, 'P')", serial);
+            Run("INSERT INTO CC_ATENDIMENTO (CC_ID, CC_DATAHORA, CTA_ID, USR_ID, ISS_ID, CD_ID, CRD_SNR, OD_ID, CC_STATUS) VALUES (>>P0, SYSDATE, 29, >>P0, 1, 4, >>P0, >>P0, 'A')", serial);
+            string card = Card.FormatCard(1, 4, serial), missing = Card.FormatCard(1, 4, 0);
+            int ok, failed, total;
+            string failedCards;
+
+            HotlistBatch.InsereHotList(new[] { card, missing }, reason.ToString(), "TESTE", out ok, out failed, out total, out failedCards);
+            Assert.Equal(new object[] { 1, 1, 2, missing + "|" }, new object[] { ok, failed, total, failedCards });
+            Assert.Equal("H", Scalar("SELECT CRD_STATUS FROM CARDS WHERE ISS_ID = 1 AND CD_ID = 4 AND CRD_SNR = >>P0", serial));
+            System.Data.DataRow hotlisted = HotlistBatch.ReturnHotList(1, 4, serial).Rows[0];
+            Assert.Equal(reason, Convert.ToDecimal(hotlisted["HLR_ID"]));
+            Assert.Equal(DateTime.Today.AddDays(30), Convert.ToDateTime(hotlisted["HLS_REACTIVATIONDATE"]).Date);
+            Assert.Equal(1, HotlistBatch.alimentaGridBatch("R", " AND CRD.CRD_SNR = " + serial, 0).Rows.Count);
+
+            // Another reason only moves the card's hot-list row to it; reason 99 takes the card off.
+            HotlistBatch.RetiraHotList(new[] { card }, reason.ToString(), "TESTE", out ok, out failed, out total, out failedCards);
+            Assert.Equal(1, ok);
+            HotlistBatch.RetiraHotList(new[] { card }, "99", "TESTE", out ok, out failed, out total, out failedCards);
+            Assert.Equal(new object[] { 1, 0, 1, "" }, new object[] { ok, failed, total, failedCards });
+            Assert.Equal("A", Scalar("SELECT CRDUSR_STATUS FROM CARDSXUSERS WHERE ISS_ID = 1 AND CD_ID = 4 AND CRD_SNR = >>P0", serial));
+            Assert.Equal(99m, Convert.ToDecimal(Scalar("SELECT HLR_ID FROM HOTLISTSINGLE WHERE ISS_ID = 1 AND CD_ID = 4 AND CRD_SNR = >>P0", serial)));
+            // The order of the card's last attendance of kind 29 is set I.
+            Assert.Equal("I", Scalar("SELECT OD_STATUS FROM ORDERMT WHERE OD_ID = >>P0", serial));
+        }
+
+        [Fact]
+        public void RemotePrinterBatchIsMadeSentRefreshedAndCancelled()
+        {
+            decimal serial = NewSerial(), provider = NewProvider();
+            Run("INSERT INTO PROVIDERS (PRV_ID, PRV_DESC, PRV_SHORTDESC, PRV_STATUS, PRV_REGDATE) VALUES (>>P0, 'POSTO TESTE', 'POSTO', 'A', SYSDATE)", provider);
+            Run("INSERT INTO USERS (USR_ID, USR_NAME, USR_STATUS) VALUES (>>P0, 'ANA TESTE', 'A')", serial);
+            Run("INSERT INTO USERSXUSERTYPES (USR_ID, UT_ID, USRUT_SEQNBR, USRUT_STATUS) VALUES (>>P0, 5, 1, 'A')", serial);
+            Run("INSERT INTO RECHARGEINFO (RI_ID, PRV_ID, USR_ID, RI_STATUS, RI_REGDATE, RI_REGUSER) VALUES (>>P0, >>P1, >>P0, 'A', SYSDATE, 'TESTE')", serial, provider);
+            AddCard(serial, serial);
+            Run("UPDATE CARDS SET CRD_STATUS = 'T' WHERE ISS_ID = 1 AND CD_ID = 4 AND CRD_SNR = >>P0", serial);
+            decimal quantity;
+            string expired = null;
+
+            decimal batch = RemotePrinterCards_Batch.CreateBatch("TESTE", out quantity, provider, -1, serial, serial, null, null, null, null, 1,
+                provider.ToString(), null, null, null, null, -1, RemotePrinterCards_Batch.HotList_Status.All, 10, null, null, "1", ref expired);
+            Assert.Equal(1m, quantity);
+            Assert.Equal(provider, Convert.ToDecimal(Scalar("SELECT PRV_ID FROM REMOTEPRINTERCARDS_BATCHXPRV WHERE RPCB_ID = >>P0", batch)));
+
+            RemotePrinterCards_Batch.Send_Batch_ToPrint(batch, 1, "TESTE");
+            Assert.Equal("W", new RemotePrinterCards_Batch(batch).RPCB_STATUS);
+            Assert.Equal("W", Scalar("SELECT RPC.RPC_STATUS FROM REMOTEPRINTERCARDS RPC JOIN REMOTEPRINTERCARDSXBATCH X ON X.RPC_ID = RPC.RPC_ID WHERE X.RPCB_ID = >>P0", batch));
+
+            // The printer (outside the sources) fails the card: the batch ends in error, is sent again, then its reprint cancelled.
+            Run("UPDATE REMOTEPRINTERCARDS SET RPC_STATUS = 'E' WHERE CRD_SNR = >>P0", serial);
+            RemotePrinterCards_Batch.Refresh_Concluded_Batch_Status();
+            Assert.Equal("E", new RemotePrinterCards_Batch(batch).RPCB_STATUS);
+            RemotePrinterCards_Batch.Reprint_Batch(batch);
+            Assert.Equal("W", Scalar("SELECT RPC_STATUS FROM REMOTEPRINTERCARDS WHERE CRD_SNR = >>P0", serial));
+            Run("UPDATE REMOTEPRINTERCARDS SET RPC_STATUS = 'E' WHERE CRD_SNR = >>P0", serial);
+            RemotePrinterCards_Batch.CancelReprint_Batch(batch);
+            Assert.Equal("I", Scalar("SELECT RPC_STATUS FROM REMOTEPRINTERCARDS WHERE CRD_SNR = >>P0", serial));
+            Assert.Equal("A", RemotePrinterCards_Batch.List(1, 10, batch, batch, null, null, "POSTO TESTE", null).dataTable.Rows[0]["RPCB_STATUS"]);
+
+            RemotePrinterCards_Batch.CancelBatch(batch);
+            Assert.Equal(0m, Convert.ToDecimal(Scalar("SELECT COUNT(1) FROM REMOTEPRINTERCARDSXBATCH WHERE RPCB_ID = >>P0", batch)));
+        }
+
+        [Fact]
+        public void BelnetecListShowsABatchNotDeliveredAndCancelsItBeforePrint()
+        {
+            decimal serial = NewSerial(), provider = NewProvider();
+            Run("INSERT INTO PROVIDERS (PRV_ID, PRV_DESC, PRV_SHORTDESC, PRV_STATUS, PRV_REGDATE) VALUES (>>P0, 'POSTO TESTE', 'POSTO', 'A', SYSDATE)", provider);
+            AddCard(serial, serial);
+            Run(@"INSERT INTO REMOTEPRINTERCARDS_BATCH (RPCB_ID, RPCB_STATUS, RPCB_REGDATE, RPCB_REGUSER, PRV_ID, RPCB_FILTER_CD_ID, RPCB_FILTER_UT_ID, RPCB_FILTER_QTD_CARDS)
+                  VALUES (>>P0, 'T', SYSDATE, 'TESTE', >>P1, 4, 4, 1)", serial, provider);
+            Run("INSERT INTO REMOTEPRINTERCARDSXBATCH (RPCB_ID, RPCXB_ID, ISS_ID, CD_ID, CRD_SNR, USR_ID) VALUES (>>P0, 1, 1, 4, >>P0, >>P0)", serial);
+            Run("INSERT INTO STUDENTLOG (STL_ID, USR_ID, SIT_ID, STL_DATE, STL_COD) VALUES (>>P0, >>P0, 7000, SYSDATE, >>P0)", serial);
+
+            System.Data.DataRow listed = RemotePrinterCards_Batch.Not_Delivered_Belnetec(1, 10, serial, serial, null, null, null, null, "1 VIA", 4).dataTable.Rows[0];
+            Assert.Equal("VALE TRANSPORTE", listed["CD_DESC"]);
+
+            RemotePrinterCards_Batch.CancelBatchBeforePrint_Belnetec(serial);
+            Assert.Equal("I", new RemotePrinterCards_Batch(serial).RPCB_STATUS);
+            Assert.Equal(7080m, Convert.ToDecimal(Scalar("SELECT SIT_ID FROM STUDENTLOG WHERE STL_ID = >>P0", serial)));
+        }
+
+        [Fact]
+        public void TempUsersBatchIsMadeAndClosed()
+        {
+            decimal provider = NewProvider(), certificate = NewProvider();
+            TempUsersMTBatch batch = new TempUsersMTBatch();
+            Assert.True(batch.CanInsert(provider));
+
+            batch.Add("TESTE", provider, "LOTE TESTE");
+            Assert.False(batch.CanInsert(provider));
+            batch.AddTempUserMt(certificate, batch.TUMB_ID, null);
+            batch.Close("TESTE", batch.TUMB_ID);
+
+            Assert.Equal("W", new TempUsersMTBatch(batch.TUMB_ID).TUMB_STATUS);
+            Assert.Equal(batch.TUMB_ID, Convert.ToDecimal(Scalar("SELECT TUMB_ID FROM TEMPUSERSMTBATCHXTEMPUSERMT WHERE TUM_CERTIFICATE = >>P0", certificate)));
         }
 
         [Fact]

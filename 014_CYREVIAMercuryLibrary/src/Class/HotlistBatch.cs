@@ -405,6 +405,7 @@ namespace CYREVIA.Mercury.Library.Class
                         vSqlQueryr.AddParameter("HLR_ID", pMotivo);
                         vSqlQueryr.AddParameter("HLS_REGDATE", DateTime.Now);
                         vSqlQueryr.AddParameter("HLS_REGUSER", pREGUSER);
+                        vSqlQueryr.AddParameter("HLS_STATUS", "A");
                         vSqlQueryr.AddParameter("HLS_DATE", DateTime.Now);
                         vSqlQueryr.AddParameter("ISS_ID", vISS_ID);
                         vSqlQueryr.AddParameter("CD_ID", vCD_ID);
