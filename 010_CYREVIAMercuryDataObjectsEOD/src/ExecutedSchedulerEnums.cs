@@ -6,7 +6,8 @@ namespace CYREVIA.Mercury.DataObjects.EOD
     /// </summary>
     public enum ExecutedSchedulerType
     {
-        Binary = 'B'
+        Binary = 'B',
+        Distribution = 'D'
     }
 
     /// <summary>

@@ -50,6 +50,12 @@ namespace Services
                 case "OrderReleaseProcess":
                     (args.Length > 2 ? new OrderReleaseProcess(args[1], args[2]) : new OrderReleaseProcess()).StartService();
                     break;
+                case "EODGenerator":
+                    EodJobs.Generate(args.Length == 2 ? (int)Number(args[1]) : throw new ArgumentException("EODGenerator SCH_ID"));
+                    break;
+                case "EODDistributor":
+                    EodJobs.Distribute(args.Length == 2 ? (int)Number(args[1]) : throw new ArgumentException("EODDistributor SCH_ID"));
+                    break;
                 default:
                     throw new ArgumentException("usage: Services JOB [ARGS]; unknown job '" + (args.Length > 0 ? args[0] : string.Empty) + "'");
             }

@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Text;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Class;
 using CYREVIA.Mercury.Library.Collections;
+using CYREVIA.Mercury.DataObjects.EOD.DataObjects;
 using CYREVIA.Mercury.Library.DataBase;
 using Xunit;
 
@@ -223,6 +227,85 @@ namespace CYREVIA.Mercury.Library.Tests
             Exception error = Record.Exception(() => new ProviderNearZIPsCollection(1, 2, "WHERE NOCOLUMN = 1"));
             Assert.NotNull(error);
             Assert.IsNotType<NullReferenceException>(error);
+        }
+
+        /// <summary>Scheduler pSch for operator 70 of scheduled process pProcess (db/907_eod_rows.sql: 1 generates, 2 distributes package 1).</summary>
+        private static void AddScheduler(decimal pSch, int pProcess)
+        {
+            Run("INSERT INTO SCHEDULER (SCH_ID, SCHT_ID, SCH_DESC, SCHPRC_ID, SCH_STATUS, SCH_COMMENT, SCH_SYNCSTATUS, SCH_REGDATE, SCH_REGUSER) VALUES (>>P0, 5, '', >>P1, 'A', 'TESTE', 'W', SYSDATE, 'TESTE')", pSch, pProcess);
+            Run("INSERT INTO SCHEDULERXTRANSPORTPROVIDERS (SCH_ID, TP_ID, SCHTP_STATUS, SCHTP_REGDATE, SCHTP_REGUSER) VALUES (>>P0, 70, 'A', SYSDATE, 'TESTE')", pSch);
+        }
+
+        /// <summary>Takes the scheduler and its runs away again, so that the EOD monitoring list keeps its seeded runs on its first page.</summary>
+        private static void RemoveScheduler(decimal pSch)
+        {
+            Run("DELETE FROM EXECUTEDSCHEDULER WHERE SCH_ID = >>P0", pSch);
+            Run("DELETE FROM SCHEDULERXTRANSPORTPROVIDERS WHERE SCH_ID = >>P0", pSch);
+            Run("DELETE FROM SCHEDULER WHERE SCH_ID = >>P0", pSch);
+        }
+
+        /// <summary>Folder of the binaries of the last version of package 1 (EVI_CODE EOD).</summary>
+        private static string EodFolder(out decimal pVersion)
+        {
+            pVersion = Convert.ToDecimal(Scalar("SELECT MAX(EVI_VERSION) FROM EOD_VERSIONINFO WHERE EVI_CODE = 'EOD'"));
+            return EODControlFile.GetBinFolder(pVersion, "EOD", Instance.GetConnectionInfo());
+        }
+
+        [Fact]
+        public void EodGeneratorWritesThePackagesBinaryFilesAndShowsAsARun()
+        {
+            decimal sch = NewProvider();
+            AddScheduler(sch, 1);
+            try
+            {
+                Assert.Equal(0, global::Services.Program.Main(new[] { "EODGenerator", sch.ToString() }));
+
+                string folder = EodFolder(out decimal version);
+                Assert.Equal("P", Scalar("SELECT ESCH_EXECSTATUS FROM EXECUTEDSCHEDULER WHERE SCH_ID = >>P0 AND ESCH_TYPE = 'B' AND EVI_VERSION = >>P1", sch, version));
+                byte[] operators = File.ReadAllBytes(Path.Combine(folder, "OPERATORS.BIN"));
+                Assert.Equal("EODOPR", Encoding.ASCII.GetString(operators, 0, 6));
+                Assert.Equal(8 + 28 * BitConverter.ToInt16(operators, 6), operators.Length);
+                // Operator 70's profile 1 holds application 701 of issuer 70, fare rule 17, grace period 60.
+                Assert.Equal(Encoding.ASCII.GetBytes("EODAPP").Concat(new byte[] { 1, 0, 70, 0, 0xBD, 0x02, 17, 60, 0 }), File.ReadAllBytes(Path.Combine(folder, "70", "APPLICATIONS.BIN")));
+            }
+            finally
+            {
+                RemoveScheduler(sch);
+            }
+        }
+
+        [Fact]
+        public void EodDistributorPlacesTheFileSignedByVTransInTheDepotsExportLocation()
+        {
+            decimal generation = NewProvider(), distribution = NewProvider();
+            AddScheduler(generation, 1);
+            AddScheduler(distribution, 2);
+            string folder = EodFolder(out decimal version);
+            decimal sent = Convert.ToDecimal(Scalar("SELECT NVL(MAX(DD_SEQNBR), 0) FROM DATADISTRIBUTION WHERE EL_CODE = 'EOD' AND DP_ID = 2 AND DD_BATCHID = >>P0", version));
+            TcpListener vtrans = VTransSigner.Server.Listen(Convert.ToInt32(Scalar("SELECT SP_VALUE FROM SYSTEMPARAMETERS WHERE SP_TYPE = 'EODSYSTEM' AND SP_CODE = 'PORT_VTRANS'")));
+            try
+            {
+                Assert.Equal(0, global::Services.Program.Main(new[] { "EODGenerator", generation.ToString() }));
+                Assert.Equal(0, global::Services.Program.Main(new[] { "EODDistributor", distribution.ToString() }));
+
+                // Depot 2 (operator 70) takes the general file and operator 70's in one file signed by the VTrans stand-in.
+                byte[] files = File.ReadAllBytes(Path.Combine(folder, "OPERATORS.BIN")).Concat(File.ReadAllBytes(Path.Combine(folder, "70", "APPLICATIONS.BIN"))).ToArray();
+                string location = Scalar("SELECT EXL_PATH FROM EXPORTLOCATIONS WHERE EPKG_ID = 1 AND DP_ID = 2").ToString();
+                byte[] signed = File.ReadAllBytes(Path.Combine(location, "EOD" + version.ToString("00000") + ".SIG"));
+                Assert.Equal("EOD", Encoding.ASCII.GetString(signed, 0, 3));
+                Assert.Equal(2, signed[8]);
+                Assert.Equal(files, signed.Skip(10).Take(signed.Length - 32));
+                Assert.NotEqual(Enumerable.Repeat((byte)0xFF, 16), signed.Skip(signed.Length - 16));
+                Assert.Equal("P", Scalar("SELECT ESCH_EXECSTATUS FROM EXECUTEDSCHEDULER WHERE SCH_ID = >>P0 AND ESCH_TYPE = 'D' AND EVI_VERSION = >>P1", distribution, version));
+                Assert.Equal("W70", Scalar("SELECT DD_STATUS || TP_ID FROM DATADISTRIBUTION WHERE EL_CODE = 'EOD' AND DP_ID = 2 AND DD_BATCHID = >>P0 AND DD_SEQNBR = >>P1", version, sent + 1));
+            }
+            finally
+            {
+                vtrans.Stop();
+                Run("DELETE FROM DATADISTRIBUTION WHERE EL_CODE = 'EOD' AND DP_ID = 2 AND DD_BATCHID = >>P0 AND DD_SEQNBR > >>P1", version, sent);
+                RemoveScheduler(generation);
+                RemoveScheduler(distribution);
+            }
         }
     }
 }

@@ -104,7 +104,7 @@ namespace MessageBroker.Tests
         public void ValidationSignatureResult_RoundTripAndImpossibleCountRejected()
         {
             var result = new ValidationSignatureResult(1) { Status = 3 };
-            result.SignResponse.Add(new SignatureResponse { Hash1 = new byte[24] });
+            result.SignResponse.Add(new SignatureResponse { Hash1 = new byte[16] });
             result.SignResponse[0].Hash1[0] = 0xAB;
 
             var back = new ValidationSignatureResult(result.ToArray());

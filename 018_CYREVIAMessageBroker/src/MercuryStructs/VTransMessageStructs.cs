@@ -72,12 +72,13 @@ namespace CYREVIA.MessageBroker.MercuryStructs
     }
 
     /// <summary>
-    /// One signed entry of a signing response: the signed 24-byte hash block.
+    /// One signed entry of a signing response: the 16-byte signature (016 ClientConnection places it
+    /// in the 16 signature bytes of the signed file).
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct SignatureResponse
     {
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 24)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)]
         public byte[] Hash1;
 
         public static int GetSize()
