@@ -42,6 +42,9 @@ stop
 db/start
 
 mkdir -p "$RUN/tmp" "$SITE/Js/jquery/js"
+# The GarvaRo program's settings, which frmExecuteGarvaRo edits, and LowManual's upload folder.
+mkdir -p "$SITE/App_Data/GarvaRo" "$SITE/App_Data/POSFiscal/Upload"
+[ -f "$SITE/App_Data/GarvaRo/GarvaRo.config" ] || cp config/GarvaRo.config "$SITE/App_Data/GarvaRo/"
 # jQuery, which BasePage adds to every page, is Debian's libjs-jquery (a symbolic link would be served cut short).
 cp /usr/share/javascript/jquery/jquery.min.js "$SITE/Js/jquery/js/jquery.js"
 sed -e "s#@PORT@#$PORT#g" -e "s#@SOCKET@#$SOCK#g" -e "s#@RUN@#$RUN#g" -e "s#@SITE@#$SITE#g" \

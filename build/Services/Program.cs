@@ -50,6 +50,15 @@ namespace Services
                 case "OrderReleaseProcess":
                     (args.Length > 2 ? new OrderReleaseProcess(args[1], args[2]) : new OrderReleaseProcess()).StartService();
                     break;
+                case "PosFiscalExport":
+                    PosFiscal.Export(args[1], args[2], args[3]);
+                    break;
+                case "PosFiscalImport":
+                    PosFiscal.Import(args.Length > 1 ? args[1] : "SERVICES");
+                    break;
+                case "GarvaRo":
+                    GarvaRo.Run();
+                    break;
                 default:
                     throw new ArgumentException("usage: Services JOB [ARGS]; unknown job '" + (args.Length > 0 ? args[0] : string.Empty) + "'");
             }

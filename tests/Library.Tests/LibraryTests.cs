@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Class;
@@ -70,6 +71,26 @@ namespace CYREVIA.Mercury.Library.Tests
                   VALUES (>>P0, >>P1, 1, SYSDATE, SYSDATE, SYSDATE, >>P1, 0, 'A', 'P', 'VTW')", pProvider, pTran);
             Run(@"INSERT INTO RECHARGEORDERDT (PRV_ID, ROM_TRANID, ROM_SEQNBR, ROD_SEQNBR, ISS_ID, CD_ID, CRD_SNR, APP_ISS_ID, APP_ID, ROD_AMOUNT, ROD_CREDITS, ROD_STATUS, RI_ID)
                   VALUES (>>P0, >>P1, 1, 1, 1, 4, >>P2, 1, 1, 25, 25, '0', >>P1)", pProvider, pTran, pSerial);
+        }
+
+        /// <summary>The checkout root.</summary>
+        private static string Root()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "config", "OrderReleaseMessages.txt")))
+                root = Path.GetDirectoryName(root.TrimEnd('/'));
+            return root;
+        }
+
+        /// <summary>Runs a program of the checkout from its root (as the site starts it) to its end: its exit code.</summary>
+        private static int Start(string pProgram, string pArguments)
+        {
+            ProcessStartInfo info = new ProcessStartInfo(Path.Combine(Root(), pProgram), pArguments) { UseShellExecute = false, WorkingDirectory = Root() };
+            using (Process process = Process.Start(info))
+            {
+                process.WaitForExit();
+                return process.ExitCode;
+            }
         }
 
         private static decimal AddZip(decimal pProvider, string pZip, decimal pStart, decimal pEnd)
@@ -205,16 +226,69 @@ namespace CYREVIA.Mercury.Library.Tests
             Run("INSERT INTO PROVIDERS (PRV_ID, PRV_SHORTDESC, PRV_STATUS, PRV_REGDATE) VALUES (>>P0, 'EMPRESA', 'A', SYSDATE)", provider);
             Run("INSERT INTO PROVIDEREMAILS (PRV_ID, EMT_ID, PRVEM_SEQNBR, PRVEM_ACCOUNT, PRVEM_STATUS) VALUES (>>P0, 2, 1, 'empresa@127.0.0.1', 'A')", provider);
             AddRechargeOrder(provider, order, order);
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "config", "OrderReleaseMessages.txt")))
-                root = Path.GetDirectoryName(root.TrimEnd('/'));
-
-            new OrderReleaseProcess(Path.Combine(root, "config"), "OrderReleaseMessages.txt") { FilterOrderListPay = " AND ROM.PRV_ID = " + provider }.StartService();
+            new OrderReleaseProcess(Path.Combine(Root(), "config"), "OrderReleaseMessages.txt") { FilterOrderListPay = " AND ROM.PRV_ID = " + provider }.StartService();
 
             Assert.Equal("Q", Scalar("SELECT ROM_STATUS FROM RECHARGEORDERMT WHERE PRV_ID = >>P0 AND ROM_TRANID = >>P1", provider, order));
             Assert.Equal("25", Scalar("SELECT CAC_TRANVALUE FROM CARDACCOUNT WHERE CRD_SNR = >>P0", order));
             Assert.Equal("EMPRESA@127.0.0.1", Scalar("SELECT UPPER(SMA_TO) FROM SENDMAILS WHERE UPPER(SMA_SUBJECT) = UPPER(>>P0)", "Pedido " + order + " liberado"));
             Assert.Equal("C", RunStatus("Liberando pedido - " + order));
+        }
+
+        [Fact]
+        public void PosFiscalExportWritesTheCompanysSalesIntoFilesAndAZip()
+        {
+            decimal company = NewProvider();
+            Run("INSERT INTO TRANSPORTPROVIDERS (TP_ID, TP_DESC, TP_EXTCODE, TP_STATUS) VALUES (>>P0, 'EMPRESA', 'EXT', 'A')", company);
+            Run("INSERT INTO USAGEDATAFILE (UDF_ID, TP_ID, VEH_ID, DV_ID) VALUES (>>P0, >>P0, 12, 34)", company);
+            Run("INSERT INTO USAGEDATASERVICE (UDS_ID, UDF_ID, UDS_PRSHRIDMOT, UDS_STADATE_VINC_MOT) VALUES (>>P0, >>P0, 'M1', DATE '2026-02-10')", company);
+            Run("INSERT INTO USAGEDATATRIPMT (UDTM_ID, UDS_ID, UDTM_DTSTART_DVS) VALUES (>>P0, >>P0, DATE '2026-02-10')", company);
+            Run("INSERT INTO ECFTICKETS (ECFT_ID, UDTM_ID, ECFT_CCF, ECFT_COO, ECFT_SALEDATE, ECFT_FAREVALUE) VALUES (>>P0, >>P0, 1, >>P1, DATE '2026-02-10', 12.5)", company, "C" + company);
+
+            // The page's arguments: the period in its culture (pt-BR) and the company.
+            Assert.Equal(0, Start("build/Services/PosFiscalExport.sh", "\"01/02/2026 00:00:00\" \"28/02/2026 23:59:59\" \"" + company + "\""));
+
+            object run = Scalar("SELECT MAX(RSR_ID) FROM RUNNINGSERVICES WHERE RSRT_ID = 7 AND RSR_PROCESS2 = >>P0", company.ToString());
+            Assert.Equal("C", Scalar("SELECT RSR_STATUS FROM RUNNINGSERVICES WHERE RSR_ID = >>P0", run));
+            Assert.Equal("~/POSFiscal/" + run + ".zip", Scalar("SELECT RSR_PROCESS3 FROM RUNNINGSERVICES WHERE RSR_ID = >>P0", run));
+            string sales = File.ReadAllText(Path.Combine(Root(), "site", "POSFiscal", run.ToString(), "SGVEVEND.CDI"));
+            Assert.Contains("#RECCNT: 1", sales);
+            Assert.Contains("C" + company, sales);
+            Assert.True(File.Exists(Path.Combine(Root(), "site", "POSFiscal", run + ".zip")));
+        }
+
+        [Fact]
+        public void PosFiscalImportReadsTheUploadedFiles()
+        {
+            decimal line = NewProvider();
+            string upload = Path.Combine(Root(), "site", "App_Data", "POSFiscal", "Upload");
+            Directory.CreateDirectory(upload);
+            File.WriteAllText(Path.Combine(upload, "SGVELINH.TXT"), "#CDBID: CASL\r\n\"0x00000000\",\"0x0000\",\"" + line + "\",\"X\",\"LINHA " + line + "\",\"L\"\r\n");
+
+            Assert.Equal(0, Start("build/Services/bin/Debug/Services.exe", "PosFiscalImport"));
+
+            Assert.Equal("LINHA " + line, Scalar("SELECT ECFLN_DESC FROM ECFLINES WHERE ECFLN_ID = >>P0", line));
+            Assert.False(File.Exists(Path.Combine(upload, "SGVELINH.TXT")));
+        }
+
+        [Fact]
+        public void GarvaRoUserExportPutsTheUsersToExportIntoABatch()
+        {
+            decimal user = NewProvider();
+            string config = Path.Combine(Root(), "site", "App_Data", "GarvaRo", "GarvaRo.config");
+            Directory.CreateDirectory(Path.GetDirectoryName(config));
+            File.Copy(Path.Combine(Root(), "config", "GarvaRo.config"), config, true);
+            Run("INSERT INTO USERS (USR_ID, USR_NAME, USR_STATUS, USR_BIRTHDATE) VALUES (>>P0, 'ANA EXPORTADA', 'A', DATE '1980-03-12')", user);
+            Run("INSERT INTO CARDSXUSERS (ISS_ID, CD_ID, CRD_SNR, USR_ID, CRDUSR_STATUS, CRDUSR_DATEPRINT) VALUES (1, 4, >>P0, >>P0, 'A', DATE '2000-01-05')", user);
+            Run("INSERT INTO RECHARGEINFO (RI_ID, PRV_ID, USR_ID, RI_STATUS) VALUES (>>P0, 1, >>P0, 'A')", user);
+            Run("INSERT INTO USERDOCUMENTS (DT_ID, USR_ID, USRDOC_SEQNBR, USRDOC_NUMBER, USRDOC_STATUS) VALUES (6, >>P0, 1, >>P1, 'A')", user, user.ToString("00000000000"));
+
+            // frmExecuteGarvaRo's start and arguments; the template enables UserExport alone.
+            Assert.Equal(0, Start("build/Services/GarvaRo.sh", "now web"));
+
+            object batch = Scalar("SELECT USREB_ID FROM USEREXPORT WHERE USR_ID = >>P0 AND USRE_RECSTATUS = 'A'", user);
+            Assert.Equal(1m, Convert.ToDecimal(Scalar("SELECT COUNT(1) FROM USEREXPORTBATCH WHERE USREB_ID = >>P0", batch)));
+            Assert.IsType<DateTime>(Scalar("SELECT USR_EXPORTDATE FROM USERS WHERE USR_ID = >>P0", user));
+            Assert.Matches("key=\"LastProcess\" value=\"\\d{4}/\\d\\d/\\d\\d ", File.ReadAllText(config));
         }
 
         [Fact]
