@@ -76,6 +76,15 @@ namespace Services
                 case "EODDistributor":
                     EodJobs.Distribute(args.Length == 2 ? (int)Number(args[1]) : throw new ArgumentException("EODDistributor SCH_ID"));
                     break;
+                case "PosFiscalExport":
+                    PosFiscal.Export(args[1], args[2], args[3]);
+                    break;
+                case "PosFiscalImport":
+                    PosFiscal.Import(args.Length > 1 ? args[1] : "SERVICES");
+                    break;
+                case "GarvaRo":
+                    GarvaRo.Run();
+                    break;
                 default:
                     throw new ArgumentException("usage: Services JOB [ARGS]; unknown job '" + (args.Length > 0 ? args[0] : string.Empty) + "'");
             }
