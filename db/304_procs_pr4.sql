@@ -533,7 +533,7 @@ BEGIN
 END;
 $$
 
--- PeriodUseTypesDo.List: the active period use types.
+-- PeriodUseTypesDo.List: the active period use types, with "id - description" (PUT_ID_DESC) for the restriction forms
 CREATE OR REPLACE PROCEDURE WADM_SEL_PERIODUSETYPES(P_PROC_VERSION IN NUMBER, P_RESULT OUT NUMBER,
   P_RESULT_MSG OUT VARCHAR2)
 AS
@@ -543,7 +543,7 @@ BEGIN
     P_RESULT := 1;
     P_RESULT_MSG := 'Versão de procedure incompatível: ' || P_PROC_VERSION;
   END IF;
-  SELECT PUT_ID, PUT_DESC, PUT_STATUS, PUT_REGDATE, PUT_REGUSER
+  SELECT PUT_ID, PUT_DESC, PUT_ID || ' - ' || PUT_DESC PUT_ID_DESC, PUT_STATUS, PUT_REGDATE, PUT_REGUSER
     FROM PERIODUSETYPES
    WHERE P_RESULT = 0 AND PUT_STATUS = 'A'
    ORDER BY PUT_ID;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -116,21 +115,6 @@ namespace WebAdmin.Tests
             return Go(pBrowser, Dir + pPage);
         }
 
-        /// <summary>Runs SQL on the site's database (the mariadb client): puts in place a row a test deletes.</summary>
-        private static void Sql(string pStatements)
-        {
-            ProcessStartInfo lInfo = new ProcessStartInfo("mariadb", "--no-defaults -h127.0.0.1 -P" + (Environment.GetEnvironmentVariable("MERCURY_DB_PORT") ?? "13306") + " -umercury -pmercury mercury")
-            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardError = true };
-            using (Process lProcess = Process.Start(lInfo))
-            {
-                lProcess.StandardInput.Write(pStatements);
-                lProcess.StandardInput.Close();
-                string lError = lProcess.StandardError.ReadToEnd();
-                lProcess.WaitForExit();
-                Assert.True(lProcess.ExitCode == 0, lError);
-            }
-        }
-
         /// <summary>Filters the list pList with pSets.</summary>
         private Browser Filter(string pList, params string[] pSets)
         {
@@ -192,7 +176,7 @@ namespace WebAdmin.Tests
         [InlineData("Pos_ProductsConditions_List.aspx", "grdPos_ProductsConditions", "PPC_CODE", "POS_PRODUCTSCONDITIONS (PPC_CODE, PPC_DESCRIPTION) VALUES (9001, 'A APAGAR')", "ESTUDANTE")]
         public void ListDeleteRemovesTheRowOnly(string pList, string pGrid, string pKey, string pInsert, string pKept)
         {
-            Sql("DELETE FROM " + pInsert.Substring(0, pInsert.IndexOf(' ')) + " WHERE " + pKey + " = 9001; INSERT INTO " + pInsert + ";");
+            SiteDatabase.Run("DELETE FROM " + pInsert.Substring(0, pInsert.IndexOf(' ')) + " WHERE " + pKey + " = 9001; INSERT INTO " + pInsert + ";");
             Browser lList = Filter(pList, "txtID=9001");
 
             lList = Post(lList, Click(DeleteButton(lList.Html, pGrid, "9001")));
@@ -245,7 +229,7 @@ namespace WebAdmin.Tests
         [InlineData("POS_PRODUCTSXPOSPRODCONDITIONS", "ddlCondition", "DeviceXCodition_btnInsert", "<td>2</td><td>IDOSO")]
         public void ProductFormAddsALink(string pTable, string pList, string pButton, string pShown)
         {
-            Sql("DELETE FROM " + pTable + " WHERE PP_CODE = 2;");
+            SiteDatabase.Run("DELETE FROM " + pTable + " WHERE PP_CODE = 2;");
 
             Browser lForm = Post(Open(Dir + "Pos_Products_Form.aspx?RowEditId=2"), pList + "=2", pButton + "=Insert");
 
@@ -260,7 +244,7 @@ namespace WebAdmin.Tests
         [InlineData("POS_PRODUCTSXPOSPRODCONDITIONS (PP_CODE, PPC_CODE, PPPPC_CODE) VALUES (2, 1, 9001)", "grdPos_DeviceXDeviceConditions", "<td>1</td><td>ESTUDANTE</td>")]
         public void ProductFormRemovesThisProductsLinkOnly(string pInsert, string pGrid, string pRow)
         {
-            Sql("DELETE FROM " + pInsert.Substring(0, pInsert.IndexOf(' ')) + " WHERE PP_CODE = 2; INSERT INTO " + pInsert + ";");
+            SiteDatabase.Run("DELETE FROM " + pInsert.Substring(0, pInsert.IndexOf(' ')) + " WHERE PP_CODE = 2; INSERT INTO " + pInsert + ";");
             Browser lForm = Open(Dir + "Pos_Products_Form.aspx?RowEditId=2");
 
             lForm = Post(lForm, Click(DeleteButton(lForm.Html, pGrid, "1")));
@@ -277,7 +261,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void PaymentModeFormSavesTheDevicesMovedToItsList()
         {
-            Sql("DELETE FROM POS_DEVICEXPAYMENTMODES WHERE PPM_CODE = 2; INSERT INTO POS_DEVICEXPAYMENTMODES (PD_CODE, PPM_CODE) VALUES (2, 2);");
+            SiteDatabase.Run("DELETE FROM POS_DEVICEXPAYMENTMODES WHERE PPM_CODE = 2; INSERT INTO POS_DEVICEXPAYMENTMODES (PD_CODE, PPM_CODE) VALUES (2, 2);");
             Browser lForm = Post(Open(Dir + "Pos_PaymentModes_Form.aspx?RowEditId=2"), Click("ctl00$ContentPlaceHolder1$btnInsertAll"));
             lForm = Post(lForm, new[] { "lstDevicesSelected=1" }.Concat(Click("ctl00$ContentPlaceHolder1$btnRemoveSelected")).ToArray());
             Follow(Post(lForm, "btnSave=Save"), "Pos_PaymentModes_List.aspx");

@@ -14,10 +14,18 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
         {
             Transaction vTransaction = null;
             OperationResult vResult = new OperationResult();
+            bool vUpdate = pValues.ContainsKey(RecRestGroupsXPerUseTypesTd._RRGPUT_ID);
+            // The forms leave out what was not filled in and leave its check to the save: a new row needs them.
+            if (!vUpdate)
+            {
+                GenericDataObject.ValidateRequired(RecRestGroupsXPerUseTypesTd._PUT_ID, pValues, vResult);
+                GenericDataObject.ValidateRequired(RecRestGroupsXPerUseTypesTd._RRGPUT_PERRECLIMIT, pValues, vResult);
+                if (!vResult.IsValid)
+                    return vResult;
+            }
             try
             {
                 vTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
-                bool vUpdate = pValues.ContainsKey(RecRestGroupsXPerUseTypesTd._RRGPUT_ID);
                 OperationResult vChild = vUpdate ? RecRestGroupsXPerUseTypesDo.Update(vTransaction, pValues) : RecRestGroupsXPerUseTypesDo.Insert(pValues, vTransaction);
                 vResult.ChildOperationResults.Add(vChild);
                 if (vResult.IsValid)

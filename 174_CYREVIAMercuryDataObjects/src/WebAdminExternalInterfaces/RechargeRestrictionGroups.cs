@@ -29,10 +29,17 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
         {
             Transaction vTransaction = null;
             OperationResult vResult = new OperationResult();
+            bool vUpdate = pValues.ContainsKey(RechargeRestrictionGroupsTd._RRG_ID);
+            // The forms leave out what was not filled in and leave its check to the save: a new row needs them.
+            if (!vUpdate)
+            {
+                GenericDataObject.ValidateRequired(RechargeRestrictionGroupsTd._RRG_DESC, pValues, vResult);
+                if (!vResult.IsValid)
+                    return vResult;
+            }
             try
             {
                 vTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
-                bool vUpdate = pValues.ContainsKey(RechargeRestrictionGroupsTd._RRG_ID);
                 OperationResult vChild = vUpdate ? RechargeRestrictionGroupsDo.Update(vTransaction, pValues) : RechargeRestrictionGroupsDo.Insert(pValues, vTransaction);
                 vResult.ChildOperationResults.Add(vChild);
                 if (vResult.IsValid)

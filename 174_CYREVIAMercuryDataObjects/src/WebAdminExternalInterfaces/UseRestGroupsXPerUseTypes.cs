@@ -14,10 +14,18 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
         {
             Transaction vTransaction = null;
             OperationResult vResult = new OperationResult();
+            bool vUpdate = pValues.ContainsKey(UseRestGroupsXPerUseTypesTd._URGPUT_ID);
+            // The forms leave out what was not filled in and leave its check to the save: a new row needs them.
+            if (!vUpdate)
+            {
+                GenericDataObject.ValidateRequired(UseRestGroupsXPerUseTypesTd._PUT_ID, pValues, vResult);
+                GenericDataObject.ValidateRequired(UseRestGroupsXPerUseTypesTd._URGPUT_PERUSELIMIT, pValues, vResult);
+                if (!vResult.IsValid)
+                    return vResult;
+            }
             try
             {
                 vTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
-                bool vUpdate = pValues.ContainsKey(UseRestGroupsXPerUseTypesTd._URGPUT_ID);
                 OperationResult vChild = vUpdate ? UseRestGroupsXPerUseTypesDo.Update(vTransaction, pValues) : UseRestGroupsXPerUseTypesDo.Insert(pValues, vTransaction);
                 vResult.ChildOperationResults.Add(vChild);
                 if (vResult.IsValid)

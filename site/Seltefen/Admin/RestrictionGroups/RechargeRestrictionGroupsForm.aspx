@@ -1,28 +1,32 @@
 <%@ Page Language="C#" AutoEventWireup="true" MasterPageFile="~/MasterPages/SeltefenMaster.Master" Inherits="CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages.RechargeRestrictionGroupsForm" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
 <asp:HiddenField ID="hidRowEditId" runat="server" />
-<asp:Literal ID="litID" runat="server" />
-<asp:TextBox ID="txtID" runat="server" />
-<asp:Literal ID="litDescription" runat="server" />
-<asp:TextBox ID="txtDescription" runat="server" />
-<asp:Literal ID="litStatus" runat="server" />
-<asp:DropDownList ID="ddlStatus" runat="server" />
+<fieldset id="fdsMainForm" runat="server">
+<asp:Literal ID="litID" runat="server" Text="Id" /> <asp:TextBox ID="txtID" runat="server" />
+<asp:Literal ID="litDescription" runat="server" Text="Description" /> <asp:TextBox ID="txtDescription" runat="server" />
+<asp:Literal ID="litStatus" runat="server" Text="Status" /> <asp:DropDownList ID="ddlStatus" runat="server" />
+</fieldset>
 <asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />
 <asp:Button ID="btnBack" runat="server" Text="Back" OnClick="btnBack_Click" />
-<asp:Literal ID="litTabName" runat="server" />
-<asp:Literal ID="litPeriodUseType" runat="server" />
-<asp:DropDownList ID="ddlPeriodUseType" runat="server" />
-<asp:Literal ID="litLimit" runat="server" />
-<asp:TextBox ID="txtLimit" runat="server" />
-<asp:Button ID="btnInsertRestriction" runat="server" Text="InsertRestriction" OnClick="btnInsertRestriction_Click" />
-<asp:GridView ID="grdRestrictions" runat="server" AutoGenerateColumns="true" OnRowCommand="grdRestrictions_RowCommand" OnRowDataBound="grdRestrictions_RowDataBound">
-    <Columns><asp:TemplateField><ItemTemplate>
-<asp:ImageButton ID="imbStatus" runat="server" CommandName="imbStatus" />
-<asp:HiddenField ID="hidRowId" runat="server" />
-    </ItemTemplate></asp:TemplateField></Columns>
+<asp:Panel ID="pnlTabs" runat="server">
+<asp:Literal ID="litTabName" runat="server" Text="Restrictions" />
+<fieldset id="fdsFilterArea" runat="server">
+<asp:Literal ID="litPeriodUseType" runat="server" Text="Period" /> <asp:DropDownList ID="ddlPeriodUseType" runat="server" />
+<asp:Literal ID="litLimit" runat="server" Text="Limit" /> <asp:TextBox ID="txtLimit" runat="server" />
+<asp:Button ID="btnInsertRestriction" runat="server" Text="Insert restriction" OnClick="btnInsertRestriction_Click" />
+</fieldset>
+<asp:GridView ID="grdRestrictions" runat="server" AutoGenerateColumns="false" OnRowCommand="grdRestrictions_RowCommand" OnRowDataBound="grdRestrictions_RowDataBound">
+  <Columns>
+    <asp:BoundField DataField="PUT_ID" HeaderText="Period" />
+    <asp:BoundField DataField="PUT_DESC" HeaderText="Description" />
+    <asp:BoundField DataField="RRGPUT_PERRECLIMIT" HeaderText="Limit" />
+    <asp:BoundField DataField="RRGPUT_REGDATE" HeaderText="Registered" />
+    <asp:BoundField DataField="RRGPUT_STATUS" HeaderText="Status" />
+    <asp:TemplateField><ItemTemplate>
+      <asp:HiddenField ID="hidRowId" runat="server" Value='<%# Eval("RRGPUT_ID") %>' />
+      <asp:ImageButton ID="imbStatus" runat="server" CommandName="UpdateStatus" CommandArgument='<%# Container.DataItemIndex %>' />
+    </ItemTemplate></asp:TemplateField>
+  </Columns>
 </asp:GridView>
-<fieldset id="fdsFilterArea" runat="server"></fieldset>
-<asp:Panel ID="pnlTabs" runat="server" />
-<fieldset id="fdsMainForm" runat="server"></fieldset>
-<asp:HiddenField ID="vHidRowId" runat="server" />
+</asp:Panel>
 </asp:Content>
