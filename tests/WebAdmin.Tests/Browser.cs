@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -118,6 +119,25 @@ namespace WebAdmin.Tests
         {
             Match lMatch = Regex.Match(pTag, "\\s" + pName + "=\"([^\"]*)\"");
             return lMatch.Success ? lMatch.Groups[1].Value : null;
+        }
+    }
+
+    /// <summary>The site's database, for a test that puts in place the rows it changes.</summary>
+    internal static class SiteDatabase
+    {
+        /// <summary>Runs SQL on the site's database (the mariadb client): puts in place a row a test deletes.</summary>
+        public static void Run(string pStatements)
+        {
+            ProcessStartInfo lInfo = new ProcessStartInfo("mariadb", "--no-defaults -h127.0.0.1 -P" + (Environment.GetEnvironmentVariable("MERCURY_DB_PORT") ?? "13306") + " -umercury -pmercury mercury")
+            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardError = true };
+            using (Process lProcess = Process.Start(lInfo))
+            {
+                lProcess.StandardInput.Write(pStatements);
+                lProcess.StandardInput.Close();
+                string lError = lProcess.StandardError.ReadToEnd();
+                lProcess.WaitForExit();
+                Assert.True(lProcess.ExitCode == 0, lError);
+            }
         }
     }
 }
