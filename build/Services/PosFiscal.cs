@@ -34,6 +34,9 @@ namespace Services
                 Pos_Fiscal.LogExport("1", pStart + " - " + pEnd, EventLogEntryType.Information);
                 Pos_Fiscal.LogExport("2", pTpId, EventLogEntryType.Information);
                 string lDir = Path.Combine(ConfigurationManager.AppSettings["PathExportFilesPOSFiscal"], Pos_Fiscal._LOG_ID.ToString());
+                // A run id the database gives again after a reload: its earlier files are not this run's.
+                if (Directory.Exists(lDir)) Directory.Delete(lDir, true);
+                File.Delete(lDir + ".zip");
                 Directory.CreateDirectory(lDir);
                 Pos_Fiscal.Export(lDir, lStart, lEnd, decimal.Parse(pTpId, CultureInfo.InvariantCulture));
                 // The address as it is: the run's messages are stored upper-cased, which the link can't take.
