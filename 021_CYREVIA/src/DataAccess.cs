@@ -173,8 +173,8 @@ public class DataAccess
     }
 
     /// <summary>
-    /// pSelect is always run as a stored procedure name here. Output parameters are written back
-    /// into the passed objects.
+    /// pSelect is run as a stored procedure name when pIsProcedure, else as SQL text. Output
+    /// parameters are written back into the passed objects.
     /// </summary>
     public static int ExecuteNonQuery(string pSelect, List<OracleParameter> pParameters, bool pIsProcedure)
     {
@@ -184,7 +184,7 @@ public class DataAccess
             lConnection.Open();
             using (OracleCommand lCommand = lConnection.CreateCommand())
             {
-                lCommand.CommandType = CommandType.StoredProcedure;
+                lCommand.CommandType = pIsProcedure ? CommandType.StoredProcedure : CommandType.Text;
                 lCommand.CommandText = pSelect;
                 foreach (OracleParameter lParameter in pParameters)
                     lCommand.Parameters.Add(lParameter);

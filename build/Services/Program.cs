@@ -50,6 +50,9 @@ namespace Services
                 case "OrderReleaseProcess":
                     (args.Length > 2 ? new OrderReleaseProcess(args[1], args[2]) : new OrderReleaseProcess()).StartService();
                     break;
+                case "GenerateInvoice":
+                    new GenerateInvoice().StartService();
+                    break;
                 default:
                     throw new ArgumentException("usage: Services JOB [ARGS]; unknown job '" + (args.Length > 0 ? args[0] : string.Empty) + "'");
             }

@@ -1,7 +1,7 @@
 // Stand-in for Boleto.Net (see BoletoNet.csproj): FEBRABAN check digits.
 namespace BoletoNet
 {
-    internal static class Modulo
+    public static class Modulo
     {
         /// <summary>Module 10 (weights 2,1 from the right, digits of each product added).</summary>
         public static int Modulo10(string numero)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.Library.Class;
 using CYREVIA.Mercury.Library.Collections;
@@ -215,6 +216,33 @@ namespace CYREVIA.Mercury.Library.Tests
             Assert.Equal("25", Scalar("SELECT CAC_TRANVALUE FROM CARDACCOUNT WHERE CRD_SNR = >>P0", order));
             Assert.Equal("EMPRESA@127.0.0.1", Scalar("SELECT UPPER(SMA_TO) FROM SENDMAILS WHERE UPPER(SMA_SUBJECT) = UPPER(>>P0)", "Pedido " + order + " liberado"));
             Assert.Equal("C", RunStatus("Liberando pedido - " + order));
+        }
+
+        [Fact]
+        public void GenerateInvoiceIssuesTheWaitingInvoiceAtTheNfseService()
+        {
+            decimal invoice = NewProvider();
+            Run(@"INSERT INTO INVOICE (INV_ID, INV_INVOICESTATUS, INV_STATUS, INV_REGDATE, INV_REGUSER, INV_RPSNUMBER, INV_TXDATA)
+                  VALUES (>>P0, 0, 'A', SYSDATE, 'TESTE', >>P0, >>P1)", invoice, string.Format(
+                "formato=tx2\ncnpj=12345678000199\n\nINCLUIR\nNumeroLote={0}\nSALVAR\n\nINCLUIRRPS\nNumeroRps={0}\nSerieRps=CRP\nTipoRps=1\n" +
+                "DataEmissao=10/01/2026 09:30:00\nValorServicos=50.00\nCpfCnpjPrestador=12345678000199\nCpfCnpjTomador=11222333000181\n" +
+                "RazaoSocialTomador=PADARIA CENTRAL LTDA\nSALVARRPS\n", invoice));
+
+            HttpListener hosts = TranGateHosts.Program.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "BanksResource.xml"));
+            try
+            {
+                Assert.Equal(0, global::Services.Program.Main(new[] { "GenerateInvoice" }));
+            }
+            finally
+            {
+                hosts.Close();
+            }
+
+            Assert.Equal(2m, Convert.ToDecimal(Scalar("SELECT INV_INVOICESTATUS FROM INVOICE WHERE INV_ID = >>P0", invoice)));
+            Assert.Equal(invoice, Convert.ToDecimal(Scalar("SELECT INV_EXTERNALBATCHNBR FROM INVOICE WHERE INV_ID = >>P0", invoice)));
+            Assert.NotEqual(DBNull.Value, Scalar("SELECT INV_EXTERNALRECEIPTNBR FROM INVOICE WHERE INV_ID = >>P0", invoice));
+            Assert.Contains("<IdentificacaoRps><Numero>" + invoice + "</Numero>", Convert.ToString(Scalar("SELECT INV_XMLRECEIPT FROM INVOICE WHERE INV_ID = >>P0", invoice)));
+            Assert.Equal("C", Scalar("SELECT RSR_STATUS FROM RUNNINGSERVICES WHERE RSR_ID = (SELECT MAX(RSR_ID) FROM RUNNINGSERVICES WHERE RSRT_ID = 15)"));
         }
 
         [Fact]

@@ -1,17 +1,67 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
 using System.Web.Script.Serialization;
 using System.Xml.Serialization;
 using CYREVIA.Mercury.TranGate;
 using CYREVIA.TranGate.Models.Response;
+using CYREVIA.TranGate.Paygate.Model;
 using CYREVIA.TranGate.Paygate.Util;
 using CYREVIA.TranGate.Payment.BankBillet;
 using CYREVIA.TranGate.Util;
 using Newtonsoft.Json;
 using Xunit;
 
-public class TranGateTests
+/// <summary>
+/// Starts the stand-in hosts (stubs/TranGateHosts) on the settings' addresses, in this process, and puts the
+/// client certificate the settings name into the user's store (certmgr), once for the class.
+/// </summary>
+public class TranGateHostsFixture : IDisposable
 {
+    private readonly HttpListener gHosts;
+
+    public TranGateHostsFixture()
+    {
+        if (Utilities.GetCertificate(SettingsBradesco.GetSetting("BANKBILLET_BRADESCO__CERTTHUMBONLREG")) == null)
+            Process.Start(new ProcessStartInfo("certmgr", "-add -c -p \"\" My TranGateClient.pfx") { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false, RedirectStandardOutput = true }).WaitForExit();
+        gHosts = TranGateHosts.Program.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "BanksResource.xml"));
+    }
+
+    public void Dispose()
+    {
+        gHosts.Close();
+    }
+}
+
+public class TranGateTests : IClassFixture<TranGateHostsFixture>
+{
+    private static readonly Random gRandom = new Random();
+
+    /// <summary>A slip of pBank with a new our number.</summary>
+    static BilletToRegister NewBillet(decimal pBank)
+    {
+        BilletToRegister lBillet = Billet(pBank);
+        lock (gRandom) lBillet.BilletNN = gRandom.Next(10000000, 99999999).ToString();
+        return lBillet;
+    }
+
+    /// <summary>
+    /// Registers the slip through BankBillet, which must accept it, and returns the TranGate log of the
+    /// registration (TangateLog), which holds the bank's reply.
+    /// </summary>
+    static string Registered(BilletToRegister pBillet)
+    {
+        string reject, log;
+        Assert.True(new BankBillet().Register(pBillet, out reject, out log));
+        Assert.Equal("0", reject);
+        string file = Path.Combine(SettingsTrangateLog.GetSetting("TRANGATE_LOG_PATH"),
+            $"TranGate_{pBillet.BankCode}_{pBillet.CedenteDocumentNumber}_{pBillet.BilletNN}_{DateTime.Now:yyyy-MM-dd}.log");
+        log = File.ReadAllText(file);
+        File.Delete(file);
+        return log;
+    }
+
     static BilletToRegister Billet(decimal pBank) => new BilletToRegister
     {
         BilletId = 7, BankCode = pBank, BilletNN = "1234", RomReceiptNumber = 55, CodCedente = "12.345-6",
@@ -123,12 +173,73 @@ public class TranGateTests
     }
 
     [Fact]
-    public void Register_rejects_unsupported_bank_and_missing_certificate_without_a_call()
+    public void Register_rejects_unsupported_bank_without_a_call()
     {
         string reject, log;
         Assert.False(new BankBillet().Register(Billet(1), out reject, out log));
         Assert.Equal("TGATE00001", reject);
-        Assert.False(new BankBillet().Register(Billet(237), out reject, out log));
-        Assert.Equal("TGATE00002", reject);
+    }
+
+    [Fact]
+    public void Bradesco_registers_the_signed_slip_and_answers_its_bar_code()
+    {
+        Assert.Matches("\"cdBarras\":\"2379\\d{40}\"", Registered(NewBillet(237)));
+    }
+
+    [Fact]
+    public void Itau_registers_the_slip_after_its_token()
+    {
+        Assert.Matches("\"codigo_barras\":\"3419\\d{40}\"", Registered(NewBillet(341)));
+    }
+
+    [Fact]
+    public void Caruana_registers_the_slip_in_the_Bradesco_layout()
+    {
+        Assert.Matches("\"cdBarras\":\"1309\\d{40}\"", Registered(NewBillet(130)));
+    }
+
+    [Fact]
+    public void Santander_registers_the_slip_of_its_ticket_once()
+    {
+        BilletToRegister billet = NewBillet(33);
+        Registered(billet);
+        string reject, log;
+        Assert.False(new BankBillet().Register(billet, out reject, out log));
+        Assert.Equal("TGATE_33_01", reject);
+    }
+
+    [Fact]
+    public void Sicoob_token_and_registration_give_the_banks_number_and_bar_code()
+    {
+        BankBilletSicoob sicoob = new BankBilletSicoob();
+        string reject;
+        AuthResponse token = sicoob.GetToken(SettingsSicoob.GetSetting("BANKBILLET__SICOOB__TOKEN_BILLETONLINEREG"), "client", "secret", out reject);
+        var reply = sicoob.RegisterBilletRequest(SettingsSicoob.GetSetting("BANKBILLET__SICOOB__BILLETONLINEREGURL"), token.access_token, "client",
+                                                 sicoob.SicoobBilletData(Billet(756), out reject), out reject);
+        Resultado result = JsonConvert.DeserializeObject<BankBilletSicoobResponse>(reply.Content).Resultados[0];
+        Assert.Equal(200, result.status.codigo);
+        Assert.True(result.boleto.nossoNumero > 0);
+        Assert.Matches("^7569\\d{40}$", result.boleto.codigoBarras);
+    }
+
+    [Fact]
+    public void Paygate_order_is_started_validated_confirmed_and_paid()
+    {
+        DataAccess.ConnectionString = SettingsPaygate.GetSetting("database");
+        Paygate paygate = new Paygate();
+        int provider = 1003, recharge;
+        lock (gRandom) recharge = gRandom.Next(1, int.MaxValue);
+
+        PaygateResult order = paygate.Start_Order("SESSAO", provider, recharge, "Recarga", 2500);
+        int id = Convert.ToInt32(order.ordernumber);
+        Assert.Equal("SUCCESS", order.status);
+        Assert.True(paygate.ValidateOrder(id));
+        Assert.True(paygate.ValidateRechargeOrderPayment(id));
+        paygate.UpdateConfirmation(id, "PP" + id, "<recibo/>");
+        paygate.Set_Order_ConfirmIntegration(provider, recharge.ToString());
+        Assert.Equal("<?xml version=\"1.0\" encoding=\"utf-8\"?><recibo/>", paygate.Get_Order_Receipt(provider, recharge));
+        Assert.Equal("PP" + id, paygate.GetPaymentProviderOrderId(provider, recharge));
+        paygate.UpdateCurrentStatus(id, 20);
+        Assert.False(paygate.ValidateOrder(id));
     }
 }
