@@ -85,6 +85,9 @@ namespace Services
                 case "GarvaRo":
                     GarvaRo.Run();
                     break;
+                case "GenerateInvoice":
+                    new GenerateInvoice().StartService();
+                    break;
                 default:
                     throw new ArgumentException("usage: Services JOB [ARGS]; unknown job '" + (args.Length > 0 ? args[0] : string.Empty) + "'");
             }
