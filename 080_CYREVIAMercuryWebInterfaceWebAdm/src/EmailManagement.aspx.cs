@@ -187,8 +187,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 // The filters are kept only after a successful list, so "all" actions in
                 // btnSendMails_Click and btnInactiveMails_Click run on the set of filters that was
-                // last shown.
-                ViewState["GridSelectedFilters"] = RuleParameters;
+                // last shown. They stay in the session, not in ViewState, whose copy of the
+                // collection holds copies of the DataField keys that SendMails.List does not find.
+                Session["GridSelectedFilters"] = RuleParameters;
                 Data data = (Data)result.ReturnObject;
 
                 grdSendMails.DataSource = data.dataTable;
@@ -396,7 +397,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // not just the visible page, and the list is fetched again without paging.
             if (((CheckBox)this.grdSendMails.HeaderRow.FindControl("chkAddAll")).Checked)
             {
-                DataFieldCollection filters = (DataFieldCollection)ViewState["GridSelectedFilters"];
+                DataFieldCollection filters = (DataFieldCollection)Session["GridSelectedFilters"];
                 DataTable dt = (DataTable)DataObjects.WebAdminExternalInterfaces.SendMails.List(LocalInstance.ConnectionInfo, filters).ReturnObject;
 
                 foreach (DataRow dr in dt.Rows)
@@ -435,7 +436,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             if (((CheckBox)this.grdSendMails.HeaderRow.FindControl("chkAddAll").FindControl("chkAddAll")).Checked)
             {
-                DataFieldCollection filters = (DataFieldCollection)ViewState["GridSelectedFilters"];
+                DataFieldCollection filters = (DataFieldCollection)Session["GridSelectedFilters"];
                 DataTable dt = (DataTable)DataObjects.WebAdminExternalInterfaces.SendMails.List(LocalInstance.ConnectionInfo, filters).ReturnObject;
 
                 foreach (DataRow dr in dt.Rows)

@@ -117,7 +117,7 @@ namespace WebAdmin.Tests
         }
 
         /// <summary>Runs SQL on the site's database (the mariadb client): puts in place a row a test deletes.</summary>
-        private static void Sql(string pStatements)
+        internal static void Sql(string pStatements)
         {
             ProcessStartInfo lInfo = new ProcessStartInfo("mariadb", "--no-defaults -h127.0.0.1 -P" + (Environment.GetEnvironmentVariable("MERCURY_DB_PORT") ?? "13306") + " -umercury -pmercury mercury")
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardError = true };

@@ -24,7 +24,7 @@
 <asp:TextBox ID="txtEditTitle" runat="server" />
 <asp:Literal ID="litAlterText" runat="server" />
 <asp:Button ID="btnAlterText" runat="server" OnClick="btnAlterText_Click" Text="AlterText" />
-<asp:TextBox ID="txtEditText" runat="server" />
+<asp:TextBox ID="txtEditText" runat="server" TextMode="MultiLine" />
 <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="Save" />
 <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" Text="Back" />
 <fieldset id="fdsMainForm" runat="server"></fieldset>

@@ -44,18 +44,14 @@
 <asp:Literal ID="litUrlLogin" runat="server" />
 <asp:TextBox ID="txtUrlLogin" runat="server" />
 <div id="pUrlLogin" runat="server"></div>
-<asp:Button ID="btnConditions" runat="server" Text="Conditions" />
-<asp:Button ID="btnRechargeTemplate" runat="server" Text="RechargeTemplate" />
-<asp:Button ID="btnSecurity" runat="server" Text="Security" />
-<asp:Button ID="btnAdminTax" runat="server" Text="AdminTax" />
-<asp:Button ID="btnPaymentModes" runat="server" Text="PaymentModes" />
+<asp:Button ID="btnConditions" runat="server" OnClick="lnkConditions_Click" Text="Conditions" />
+<asp:Button ID="btnRechargeTemplate" runat="server" OnClick="lnkRechargeTemplate_Click" Text="RechargeTemplate" />
+<asp:Button ID="btnSecurity" runat="server" OnClick="lnkSecurity_Click" Text="Security" />
+<asp:Button ID="btnAdminTax" runat="server" OnClick="lnkAdminTax_Click" Text="AdminTax" />
+<asp:Button ID="btnPaymentModes" runat="server" OnClick="btnPaymentModes_Click" Text="PaymentModes" />
 <div id="pLinks" runat="server"></div>
 <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="Save" />
 <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" Text="Back" />
 <asp:HiddenField ID="hidRowEditId" runat="server" />
 <fieldset id="fdsMainForm" runat="server"></fieldset>
-<asp:LinkButton ID="lnkConditions" runat="server" OnClick="lnkConditions_Click" Text="Conditions" />
-<asp:LinkButton ID="lnkRechargeTemplate" runat="server" OnClick="lnkRechargeTemplate_Click" Text="RechargeTemplate" />
-<asp:LinkButton ID="lnkSecurity" runat="server" OnClick="lnkSecurity_Click" Text="Security" />
-<asp:LinkButton ID="lnkAdminTax" runat="server" OnClick="lnkAdminTax_Click" Text="AdminTax" />
 </asp:Content>

@@ -17,10 +17,16 @@
 <div id="pTaxValue" runat="server"></div>
 <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="Insert" />
 <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" Text="Back" />
-<asp:Button ID="btnUpate" runat="server" Text="Upate" />
+<asp:Button ID="btnUpate" runat="server" OnClick="btnUpdate_Click" Text="Update" />
 <asp:Button ID="btnCancel" runat="server" OnClick="btnCancel_Click" Text="Cancel" />
-<asp:GridView ID="grdWebProductTax" runat="server" OnRowCommand="grdWebProductTax_RowCommand" OnRowDataBound="grdWebProductTax_RowDataBound" AutoGenerateColumns="true" />
+<asp:GridView ID="grdWebProductTax" runat="server" OnRowCommand="grdWebProductTax_RowCommand" OnRowDataBound="grdWebProductTax_RowDataBound" AutoGenerateColumns="false">
+  <Columns>
+    <asp:BoundField DataField="WPDT_MINVALUE" HeaderText="Minimum" />
+    <asp:BoundField DataField="WPDT_MAXVALUE" HeaderText="Maximum" />
+    <asp:BoundField DataField="WPDT_ADMINTAX" HeaderText="Fee" />
+    <asp:TemplateField><ItemTemplate><asp:ImageButton ID="imbEdit" runat="server" CommandName="EditRow" CommandArgument='<%# Eval("WPDT_ID") + ";" + Eval("WPDTT_ID") + ";" + Eval("WPDT_MINVALUE") + ";" + Eval("WPDT_MAXVALUE") + ";" + Eval("WPDT_ADMINTAX") %>' ImageUrl="~/Images/bt_editar.png" /><asp:ImageButton ID="imbDelete" runat="server" CommandName="DeleteRow" CommandArgument='<%# Eval("WPDT_ID") %>' ImageUrl="~/Images/bt_excluir.png" /></ItemTemplate></asp:TemplateField>
+  </Columns>
+</asp:GridView>
 <uc:Paging ID="Wuc_Paginacao1" runat="server" />
 <fieldset id="fdsFilterArea" runat="server"></fieldset>
-<asp:Button ID="btnUpdate" runat="server" OnClick="btnUpdate_Click" Text="Update" />
 </asp:Content>
