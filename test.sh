@@ -4,6 +4,7 @@ set -eo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 if [ -x db/start ]; then db/start; fi
+if [ -x build/sftp/start ]; then build/sftp/start; fi
 mkdir -p run
 dotnet build Mercury.sln
 # One test class at a time: Mono 6.8 now and then dies (SIGSEGV) running xunit classes in parallel.

@@ -80,6 +80,7 @@ CREATE TABLE SCHEDULEDPAYMENTS (
   SP_TYPE               NUMBER,
   SP_NN                 NUMBER,
   OD_ID                 NUMBER(18),
+  COM_ID                NUMBER(18),   -- the card order a slip charges (ProcessReturnBankFile, ScheduledPayments)
   SP_ACTION             NUMBER,
   SP_INTERESTTYPE       NUMBER,
   SP_PENALTYTYPE        NUMBER,

@@ -50,6 +50,15 @@ namespace Services
                 case "OrderReleaseProcess":
                     (args.Length > 2 ? new OrderReleaseProcess(args[1], args[2]) : new OrderReleaseProcess()).StartService();
                     break;
+                case "ProcessDeliveryFileBank":
+                    new ProcessDeliveryFileBank().StartService();
+                    break;
+                case "ProcessReceiveFileBank":
+                    new ProcessReceiveFileBank().StartService();
+                    break;
+                case "ProcessReturnBankFile":
+                    (args.Length > 1 ? new ProcessReturnBankFile(true, args[1]) : new ProcessReturnBankFile()).StartService();
+                    break;
                 default:
                     throw new ArgumentException("usage: Services JOB [ARGS]; unknown job '" + (args.Length > 0 ? args[0] : string.Empty) + "'");
             }

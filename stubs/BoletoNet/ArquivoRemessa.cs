@@ -12,7 +12,7 @@ namespace BoletoNet
     /// Remittance file of slips in FEBRABAN's fixed-width layouts: CNAB 240 when the layout name
     /// has "240" in it, CNAB 400 otherwise. Positions follow the common (Bradesco-style) CNAB 400
     /// and the FEBRABAN CNAB 240 segments P and Q; the banks' own variants are not reproduced.
-    /// Lines end with CR LF; the stream is flushed and left open.
+    /// Lines end with CR LF; the stream is closed when written, as Boleto.Net's writer closes it.
     /// </summary>
     public partial class ArquivoRemessa
     {
@@ -44,7 +44,7 @@ namespace BoletoNet
 
             byte[] bytes = Encoding.GetEncoding("ISO-8859-1").GetBytes(string.Join("\r\n", linhas) + "\r\n");
             arquivo.Write(bytes, 0, bytes.Length);
-            arquivo.Flush();
+            arquivo.Close();
         }
 
         private List<string> Cnab400(string convenio, IBanco banco, Cedente cedente, Boletos boletos, int sequencia, bool trailerDetalhes)

@@ -12,7 +12,7 @@ using Xunit;
 namespace CYREVIA.Mercury.Library.Tests
 {
     /// <summary>The Library's jobs against the MariaDB of db/start (db/009_shared.sql, db/014_*.sql).</summary>
-    public class LibraryTests
+    public partial class LibraryTests
     {
         private static readonly Random gRandom = new Random();
 

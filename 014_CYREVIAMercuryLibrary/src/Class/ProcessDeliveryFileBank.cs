@@ -1284,15 +1284,15 @@ namespace CYREVIA.Mercury.Library.Class
                     }
                     return ret;
                 }
-                // Both paths are used as plain prefixes, so a trailing backslash is added. An
+                // Both paths are used as plain prefixes, so a trailing separator (the platform's) is added. An
                 // empty setting throws on Substring.
-                if (CobreBemPath.Substring(CobreBemPath.Length - 1) != @"\")
+                if (CobreBemPath.Substring(CobreBemPath.Length - 1) != Path.DirectorySeparatorChar.ToString())
                 {
-                    CobreBemPath += @"\";
+                    CobreBemPath += Path.DirectorySeparatorChar.ToString();
                 }
-                if (OutputFilePath.Substring(OutputFilePath.Length - 1) != @"\")
+                if (OutputFilePath.Substring(OutputFilePath.Length - 1) != Path.DirectorySeparatorChar.ToString())
                 {
-                    OutputFilePath += @"\";
+                    OutputFilePath += Path.DirectorySeparatorChar.ToString();
                 }
 
                 lRows = lTable.Rows;
@@ -2279,7 +2279,8 @@ namespace CYREVIA.Mercury.Library.Class
                             {
                                 sftp.UploadFile(uploadfilestream, lFilePathNameSFTP, (x) => { Console.WriteLine(x); });
                                 //Atualiza SCHEDULEDPAYMENTSFILE
-                                Framework.DataBase.DataBase dataBaseSPF = new Framework.DataBase.DataBase((DataBaseType)CYREVIA.Mercury.Library.DataBase.Instance.GetConnectionInfo().DataBaseType == DataBaseType.PostgreSQL ? Framework.DataBase.DataBaseType.PostgreSQL : Framework.DataBase.DataBaseType.OleDb, CYREVIA.Mercury.Library.DataBase.Instance.GetConnectionInfo().ConnectionString);
+                                // The Framework's DataBase serves Oracle and SqlServer only, so the Oracle connection string goes with the Oracle type.
+                                Framework.DataBase.DataBase dataBaseSPF = new Framework.DataBase.DataBase((DataBaseType)CYREVIA.Mercury.Library.DataBase.Instance.GetConnectionInfo().DataBaseType == DataBaseType.PostgreSQL ? Framework.DataBase.DataBaseType.PostgreSQL : Framework.DataBase.DataBaseType.Oracle, CYREVIA.Mercury.Library.DataBase.Instance.GetConnectionInfo().ConnectionString);
 
                                 DataFieldCollection paramSPF = new DataFieldCollection();
                                 paramSPF.Add(TableDefinitions.ScheduledPaymentsFileMtTd._SPFM_ID, gSPFM_ID);

@@ -433,17 +433,17 @@ namespace CYREVIA.Mercury.Library.Class
 
                 // PathFiles must be set, because an empty or null value throws here and drops into
                 // the catch below.
-                if (vPathFiles.Substring(vPathFiles.Length - 1) != "\\")
+                if (vPathFiles.Substring(vPathFiles.Length - 1) != Path.DirectorySeparatorChar.ToString())
                 {
-                    vPathFiles = vPathFiles + "\\";
+                    vPathFiles = vPathFiles + Path.DirectorySeparatorChar.ToString();
                 }
-                if (!string.IsNullOrEmpty(vPathProcess) && vPathProcess.Substring(vPathProcess.Length - 1) != "\\")
+                if (!string.IsNullOrEmpty(vPathProcess) && vPathProcess.Substring(vPathProcess.Length - 1) != Path.DirectorySeparatorChar.ToString())
                 {
-                    vPathProcess = vPathProcess + "\\";
+                    vPathProcess = vPathProcess + Path.DirectorySeparatorChar.ToString();
                 }
-                if (!string.IsNullOrEmpty(vPathXmlBank) && vPathXmlBank.Substring(vPathXmlBank.Length - 1) != "\\")
+                if (!string.IsNullOrEmpty(vPathXmlBank) && vPathXmlBank.Substring(vPathXmlBank.Length - 1) != Path.DirectorySeparatorChar.ToString())
                 {
-                    vPathXmlBank = vPathXmlBank + "\\";
+                    vPathXmlBank = vPathXmlBank + Path.DirectorySeparatorChar.ToString();
                 }
 
                 //Solicita que o status do processo seja verificado para caso de alguma ação requisitada
@@ -521,10 +521,10 @@ namespace CYREVIA.Mercury.Library.Class
 
                         try
                         {
-                            // PathProcess already ends with "\", so this path holds a doubled
-                            // separator, which Windows accepts.
-                            if (!Directory.Exists(vPathProcess + @"\Success\"))
-                                Directory.CreateDirectory(vPathProcess + @"\Success\");
+                            // PathProcess already ends with the separator, so this path holds a doubled
+                            // separator, which the file system accepts.
+                            if (!Directory.Exists(vPathProcess + Path.DirectorySeparatorChar + "Success" + Path.DirectorySeparatorChar))
+                                Directory.CreateDirectory(vPathProcess + Path.DirectorySeparatorChar + "Success" + Path.DirectorySeparatorChar);
                         }
                         catch (Exception ex)
                         {
@@ -536,7 +536,7 @@ namespace CYREVIA.Mercury.Library.Class
                         // The archived name is lower-cased and every "ret" in it becomes "old",
                         // for example "ABC.RET" becomes "abc.old" and "retorno.ret" becomes
                         // "oldorno.old".
-                        File.Copy(sendFilename, vPathProcess + @"\Success\" + sendFilename.Replace(vPathProcess, "").ToLower().Replace("ret", "old"), true);
+                        File.Copy(sendFilename, vPathProcess + Path.DirectorySeparatorChar + "Success" + Path.DirectorySeparatorChar + sendFilename.Replace(vPathProcess, "").ToLower().Replace("ret", "old"), true);
                         File.Delete(sendFilename);
 
                         // chamar async

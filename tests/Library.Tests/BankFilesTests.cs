@@ -1,0 +1,157 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using CYREVIA.Mercury.Library.Class;
+using Xunit;
+
+namespace CYREVIA.Mercury.Library.Tests
+{
+    /// <summary>
+    /// The bank-file jobs through their start (build/Services), for payee 1 of bank 600
+    /// (db/253_bankfiles.sql), with the SFTP server of build/sftp/start.
+    /// </summary>
+    public partial class LibraryTests
+    {
+        /// <summary>The checkout root, where the jobs run and their folders are.</summary>
+        private static string Root()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "build", "Services", "App.config")))
+                root = Path.GetDirectoryName(root.TrimEnd('/'));
+            return root;
+        }
+
+        /// <summary>Runs pJob through Services.exe from the checkout root; the status its run logged (pRunType).</summary>
+        private static object RunJob(string pJob, int pRunType)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("mono", "build/Services/bin/Debug/Services.exe " + pJob)
+            {
+                WorkingDirectory = Root(),
+                UseShellExecute = false
+            };
+            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process job = Process.Start(info))
+            {
+                Assert.True(job.WaitForExit(120000), pJob + " did not end");
+                Assert.Equal(0, job.ExitCode);
+            }
+            return Scalar("SELECT RSR_STATUS FROM RUNNINGSERVICES WHERE RSR_ID = (SELECT MAX(RSR_ID) FROM RUNNINGSERVICES WHERE RSRT_ID = >>P0)", pRunType);
+        }
+
+        /// <summary>
+        /// Slip pOrder (our number pOrder, 25 + fee 2.50, due in 45 days: out of the payment order list's default
+        /// range) of payee 600/1 for recharge order pOrder (status N, one item of 25) of provider pProvider, who has an
+        /// address and a CNPJ; pFileFlag 0 is pending for the remittance file.
+        /// </summary>
+        private static void AddSlip(decimal pProvider, decimal pOrder, int pFileFlag)
+        {
+            Run("INSERT INTO PROVIDERS (PRV_ID, PRV_SHORTDESC, PRV_STATUS, PRV_REGDATE) VALUES (>>P0, 'PADARIA DO PORTO', 'A', SYSDATE)", pProvider);
+            Run(@"INSERT INTO PROVIDERADDRESSES (PRV_ID, AT_ID, PRVADD_SEQNBR, ST_CODE, PRVADD_ADDRESS, PRVADD_ADDNBR, PRVADD_DISTRICT, PRVADD_CITY, PRVADD_ZIP, PRVADD_STATUS)
+                  VALUES (>>P0, 1, 1, 'SP', 'RUA DO PORTO', '10', 'CENTRO', 'SANTOS', '11010000', 'A')", pProvider);
+            Run("INSERT INTO PROVIDERDOCUMENTS (PRV_ID, DT_ID, PRVDOC_SEQNBR, PRVDOC_NUMBER, PRVDOC_STATUS) VALUES (>>P0, 8, 1, '44555666000177', 'A')", pProvider);
+            Run(@"INSERT INTO RECHARGEORDERMT (PRV_ID, ROM_TRANID, ROM_SEQNBR, ROM_DATE, ROM_MEMODATE, ROM_REMOTEORDERDATE, ROM_RECEIPTNBR, ROM_ADMINTAX, ROM_RECSTAT, ROM_STATUS, ROM_TYPE)
+                  VALUES (>>P0, >>P1, 1, SYSDATE, SYSDATE, SYSDATE, >>P1, 0, 'A', 'N', 'VTW')", pProvider, pOrder);
+            Run(@"INSERT INTO RECHARGEORDERDT (PRV_ID, ROM_TRANID, ROM_SEQNBR, ROD_SEQNBR, ISS_ID, CD_ID, CRD_SNR, APP_ISS_ID, APP_ID, ROD_AMOUNT, ROD_CREDITS, ROD_STATUS)
+                  VALUES (>>P0, >>P1, 1, 1, 1, 4, >>P1, 1, 1, 25, 25, '0')", pProvider, pOrder);
+            Run(@"INSERT INTO SCHEDULEDPAYMENTS (SP_ID, BK_ID, CED_ID, PRV_ID, SP_NN, SP_VALUE, SP_VALORBOLETO, SP_DTVCTO, SP_DTPROCESS, SP_STATUS, SP_REGDATE,
+                  SP_ROMTRANID, SP_TYPE, SP_FILEGENERATED) VALUES (>>P0, 600, 1, >>P1, >>P0, 25, 2.5, ADDDATE(TRUNC(SYSDATE), 45), SYSDATE, 'A', SYSDATE, >>P0, 0, >>P2)", pOrder, pProvider, pFileFlag);
+        }
+
+        /// <summary>A CNAB 400 return file of bank 600 (config/BankTemplate/600.xml) with one line for our number pOrder.</summary>
+        private static string ReturnFile(decimal pOrder, string pOccurrence, string pPaid)
+        {
+            string today = DateTime.Today.ToString("ddMMyy");
+            return Line("02RETORNO01COBRANCA", 76, "600", 394, "000001") + "\r\n"
+                + Line("1", 70, pOrder.ToString("00000000000") + "0", 108, pOccurrence, 110, today, 253, pPaid.PadLeft(13, '0'), 295, today, 318, "0000000001", 394, "000002") + "\r\n"
+                + Line("9", 394, "000003") + "\r\n";
+        }
+
+        /// <summary>A 400-character line starting pStart, with the texts of pAt (position, text pairs) put in.</summary>
+        private static string Line(string pStart, params object[] pAt)
+        {
+            char[] line = pStart.PadRight(400).ToCharArray();
+            for (int i = 0; i < pAt.Length; i += 2)
+                ((string)pAt[i + 1]).CopyTo(0, line, (int)pAt[i], ((string)pAt[i + 1]).Length);
+            return new string(line);
+        }
+
+        /// <summary>The remittance file that holds slip pSlip, read from the folder its file row names.</summary>
+        private static string RemittanceFileOf(decimal pSlip, out string pName, out object pStatus)
+        {
+            string folder = (string)Scalar("SELECT MAX(SPFM_FOLDERNAME) FROM SCHEDULEDPAYMENTSFILEMT WHERE SPFM_ID = (SELECT MAX(SPFM_ID) FROM SCHEDULEDPAYMENTSFILEDT WHERE SP_ID = >>P0)", pSlip);
+            pName = (string)Scalar("SELECT MAX(SPFM_FILENAME) FROM SCHEDULEDPAYMENTSFILEMT WHERE SPFM_ID = (SELECT MAX(SPFM_ID) FROM SCHEDULEDPAYMENTSFILEDT WHERE SP_ID = >>P0)", pSlip);
+            pStatus = Scalar("SELECT MAX(SPFM_STATUS) FROM SCHEDULEDPAYMENTSFILEMT WHERE SPFM_ID = (SELECT MAX(SPFM_ID) FROM SCHEDULEDPAYMENTSFILEDT WHERE SP_ID = >>P0)", pSlip);
+            return File.ReadAllText(Path.Combine(Root(), folder, pName));
+        }
+
+        [Fact]
+        public void DeliveryFileBankWritesTheRemittanceFileThroughCobreBemX()
+        {
+            decimal provider = NewProvider(), slip = NewProvider();
+            AddSlip(provider, slip, 0);
+            Run("UPDATE CEDENTE SET CED_BILLETCOMPONENT = '0' WHERE BK_ID = 600 AND CED_ID = 1");
+            // The licence file the payee names (CED_ARQUIVOLICENCA) in CobreBemXConfigPath; the stand-in reads that it is there.
+            Directory.CreateDirectory(Path.Combine(Root(), "run", "services", "CobreBemX"));
+            File.WriteAllText(Path.Combine(Root(), "run", "services", "CobreBemX", "cobrebemx.lic"), "licença do stand-in de testes");
+
+            Assert.Equal("C", RunJob("ProcessDeliveryFileBank", 11));
+
+            string name;
+            object status;
+            string file = RemittanceFileOf(slip, out name, out status);
+            Assert.StartsWith("01REMESSA01COBRANCA", file);
+            Assert.Contains("44555666000177PADARIA DO PORTO", file);
+            Assert.Equal("P", status);
+        }
+
+        [Fact]
+        public void DeliveryFileBankWritesTheRemittanceFileThroughBoletoNetAndSendsItToTheBank()
+        {
+            decimal provider = NewProvider(), slip = NewProvider();
+            AddSlip(provider, slip, 0);
+            Run("UPDATE CEDENTE SET CED_BILLETCOMPONENT = '1' WHERE BK_ID = 600 AND CED_ID = 1");
+
+            Assert.Equal("C", RunJob("ProcessDeliveryFileBank", 11));
+
+            string name;
+            object status;
+            string file = RemittanceFileOf(slip, out name, out status);
+            Assert.Contains("44555666000177PADARIA DO PORTO", file);
+            Assert.Equal(file, File.ReadAllText(Path.Combine(Root(), "run", "sftp", "root", "retorno", name)));
+            Assert.Equal("S", status);
+        }
+
+        [Fact]
+        public void ReceiveFileBankTakesTheReturnFileFromTheSftpFolderPaysTheSlipAndReleasesItsOrder()
+        {
+            decimal provider = NewProvider(), slip = NewProvider();
+            AddSlip(provider, slip, 1);
+            string sent = Path.Combine(Root(), "run", "sftp", "root", "retorno", "R" + slip + ".ret");
+            File.WriteAllText(sent, ReturnFile(slip, "06", "2750"));
+
+            Assert.Equal("C", RunJob("ProcessReceiveFileBank", 12));
+
+            Assert.False(File.Exists(sent));
+            Assert.Equal("A", Scalar("SELECT RFM_STATUSFILE FROM RETURNFILESMT WHERE RFM_FILENAME = >>P0", "R" + slip + ".RET"));
+            Assert.Equal(27.5m, Convert.ToDecimal(Scalar("SELECT SP_PAIDVALUE FROM SCHEDULEDPAYMENTS WHERE SP_ID = >>P0 AND SP_DTPAYMENT = TRUNC(SYSDATE)", slip)));
+            Assert.Equal("Q", Scalar("SELECT ROM_STATUS FROM RECHARGEORDERMT WHERE PRV_ID = >>P0 AND ROM_TRANID = >>P1", provider, slip));
+        }
+
+        [Fact]
+        public void ReturnBankFileMarksTheSlipTheBankRefused()
+        {
+            decimal provider = NewProvider(), slip = NewProvider();
+            AddSlip(provider, slip, 1);
+            string file = Path.Combine(Path.GetTempPath(), "R" + slip + ".ret");
+            File.WriteAllText(file, ReturnFile(slip, "03", "0"));
+            new ReturnFileBank(file, ReturnFileBank.FileLayout.CNAB400).Add("TESTE", Path.Combine(Root(), "config", "BankTemplate") + "/");
+            File.Delete(file);
+
+            Assert.Equal("C", RunJob("ProcessReturnBankFile", 2));
+
+            Assert.Equal("T", Scalar("SELECT RFD_STATUS FROM RETURNFILESDT WHERE RFM_FILENAME = >>P0", "R" + slip + ".RET"));
+            Assert.Equal(4m, Convert.ToDecimal(Scalar("SELECT SP_FILEGENERATED FROM SCHEDULEDPAYMENTS WHERE SP_ID = >>P0", slip)));
+            Assert.Equal("N", Scalar("SELECT ROM_STATUS FROM RECHARGEORDERMT WHERE PRV_ID = >>P0 AND ROM_TRANID = >>P1", provider, slip));
+        }
+    }
+}
