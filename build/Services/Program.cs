@@ -88,6 +88,15 @@ namespace Services
                 case "GenerateInvoice":
                     new GenerateInvoice().StartService();
                     break;
+                case "ProcessDeliveryFileBank":
+                    new ProcessDeliveryFileBank().StartService();
+                    break;
+                case "ProcessReceiveFileBank":
+                    new ProcessReceiveFileBank().StartService();
+                    break;
+                case "ProcessReturnBankFile":
+                    (args.Length > 1 ? new ProcessReturnBankFile(true, args[1]) : new ProcessReturnBankFile()).StartService();
+                    break;
                 default:
                     throw new ArgumentException("usage: Services JOB [ARGS]; unknown job '" + (args.Length > 0 ? args[0] : string.Empty) + "'");
             }
