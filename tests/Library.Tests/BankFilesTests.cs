@@ -12,15 +12,6 @@ namespace CYREVIA.Mercury.Library.Tests
     /// </summary>
     public partial class LibraryTests
     {
-        /// <summary>The checkout root, where the jobs run and their folders are.</summary>
-        private static string Root()
-        {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "build", "Services", "App.config")))
-                root = Path.GetDirectoryName(root.TrimEnd('/'));
-            return root;
-        }
-
         /// <summary>Runs pJob through Services.exe from the checkout root; the status its run logged (pRunType).</summary>
         private static object RunJob(string pJob, int pRunType)
         {
