@@ -39,3 +39,7 @@ VALUES (1, 'VIACAO CENTRAL', 'CENTRAL', 'A', DATE '2026-01-05', 'ADMIN');
 
 INSERT INTO TRANSPPROVIDERSTORE (TPS_ID, TP_ID, TPS_DESC, TPS_ADDRESS, TPS_STATUS, TPS_REGDATE, TPS_REGUSER)
 VALUES (1, 1, 'POSTO RODOVIARIA', 'RUA DA ESTACAO 100', 'A', DATE '2026-01-05', 'ADMIN');
+
+-- TranspProviderStore.Insert takes the next TPS_ID from the SEQUENCES counter of that name (the
+-- schedule tables' rows and counters are in db/914_transportproviders_rows.sql).
+INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE, SEQ_STATUS) VALUES ('TPS_ID', 1, 'A');
