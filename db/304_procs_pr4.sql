@@ -633,7 +633,8 @@ BEGIN
 END;
 $$
 
--- ProviderApplicationGroupDo.ListDetails: the applications of one group, by priority.
+-- ProviderApplicationGroupDo.ListDetails: the active applications of one group (Exclude inactivates one), by
+-- priority.
 CREATE OR REPLACE PROCEDURE WADM_SEL_PROVIDERAPPGRPDETAIL(P_PROC_VERSION IN NUMBER, P_RESULT OUT NUMBER,
   P_RESULT_MSG OUT VARCHAR2, P_PAG_ID IN NUMBER)
 AS
@@ -649,6 +650,7 @@ BEGIN
     LEFT JOIN APPLICATIONS A ON A.APP_ID = X.APP_ID AND (X.ISS_ID IS NULL OR A.ISS_ID = X.ISS_ID)
    WHERE P_RESULT = 0
      AND X.PAG_ID = P_PAG_ID
+     AND X.PAGAPP_STATUS = 'A'
    ORDER BY X.PAGAPP_PRIORITYORDER, X.PAGAPP_ID;
 END;
 $$

@@ -87,8 +87,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
 
         /// <summary>
-        /// Maps the Software query value to a software code, with SIGSS checked before SIO, and
-        /// stores the id from the first column of the first matching row in hidSoftwareId.
+        /// Maps the Software query value to a software code, with CorporateFacil checked before
+        /// SaudeFacil (the codes the form maps it to), and stores the id from the first column of
+        /// the first matching row in hidSoftwareId.
         /// </summary>
         private void GetSoftware()
        {
@@ -99,11 +100,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // This is a containment test rather than an equality test, so any query value that
                 // includes the code matches. If neither code is found, the list call runs with no
                 // filter.
-                if (gSoftware.Contains(Library.Class.Softwares.Software_SF_COD.SIGSS.ToString()))
-                { lfiltro.Add(DataObjects.TableDefinitions.SoftwaresTd._SF_COD, Library.Class.Softwares.Software_SF_COD.SIGSS.ToString()); }
+                if (gSoftware.Contains(Library.Class.Softwares.Software_SF_COD.CorporateFacil.ToString()))
+                { lfiltro.Add(DataObjects.TableDefinitions.SoftwaresTd._SF_COD, Library.Class.Softwares.Software_SF_COD.CorporateFacil.ToString()); }
 
-                else if (gSoftware.Contains(Library.Class.Softwares.Software_SF_COD.SIO.ToString()))
-                { lfiltro.Add(DataObjects.TableDefinitions.SoftwaresTd._SF_COD, Library.Class.Softwares.Software_SF_COD.SIO.ToString()); }
+                else if (gSoftware.Contains(Library.Class.Softwares.Software_SF_COD.SaudeFacil.ToString()))
+                { lfiltro.Add(DataObjects.TableDefinitions.SoftwaresTd._SF_COD, Library.Class.Softwares.Software_SF_COD.SaudeFacil.ToString()); }
 
 
                 OperationResult _Result = DataObjects.Softwares.List(lfiltro, WebAdmin.LocalInstance.ConnectionInfo);

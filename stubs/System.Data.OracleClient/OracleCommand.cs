@@ -5,7 +5,8 @@
 // out, since a MariaDB procedure hands its result set back directly; ALTER SESSION does nothing;
 // TO_CHAR(number, 'FM00..0'), which MariaDB lacks, becomes LPAD(number, n, '0'); "DELETE FROM table
 // alias WHERE", which MariaDB has only in its multi-table form, becomes "DELETE alias FROM table alias WHERE";
-// a "--" line comment gets the space after "--" that MariaDB needs to read it as one.
+// a "--" line comment gets the space after "--" that MariaDB needs to read it as one; a stored function
+// without parameters named without parentheses, as Oracle calls one (CAF_VALUE), gets them.
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Text;
@@ -19,6 +20,8 @@ namespace System.Data.OracleClient
         private static readonly Regex gToCharZeros = new Regex(@"\bTO_CHAR\(\s*([\w.]+)\s*,\s*'FM(0+)'\s*\)", RegexOptions.IgnoreCase);
         private static readonly Regex gAlterSession = new Regex(@"^\s*ALTER\s+SESSION\b", RegexOptions.IgnoreCase);
         private static readonly Regex gDeleteAlias = new Regex(@"^(\s*DELETE)(\s+FROM\s+[\w.]+\s+)(?!WHERE\b)(\w+)(?=\s+WHERE\b)", RegexOptions.IgnoreCase);
+
+        private static readonly Dictionary<string, HashSet<string>> gBareFunctions = new Dictionary<string, HashSet<string>>();
 
         private readonly OracleParameterCollection gParameters = new OracleParameterCollection();
         private OracleConnection gConnection;
@@ -138,11 +141,22 @@ namespace System.Data.OracleClient
             string lText = gToCharZeros.Replace(CommandText ?? string.Empty, m => "LPAD(" + m.Groups[1].Value + ", " + m.Groups[2].Value.Length + ", '0')");
             lText = gDeleteAlias.Replace(lText, "$1 $3$2$3");
             StringBuilder lResult = new StringBuilder(lText.Length);
+            HashSet<string> lFunctions = BareFunctions();
             int i = 0;
             while (i < lText.Length)
             {
                 char c = lText[i];
                 int lEnd = i + 1;
+                if ((char.IsLetter(c) || c == '_') && (i == 0 || !(char.IsLetterOrDigit(lText[i - 1]) || "_$#.@".IndexOf(lText[i - 1]) >= 0)))
+                {
+                    while (lEnd < lText.Length && (char.IsLetterOrDigit(lText[lEnd]) || lText[lEnd] == '_' || lText[lEnd] == '$' || lText[lEnd] == '#')) lEnd++;
+                    int lNext = lEnd;
+                    while (lNext < lText.Length && char.IsWhiteSpace(lText[lNext])) lNext++;
+                    lResult.Append(lText, i, lEnd - i);
+                    if (lFunctions.Contains(lText.Substring(i, lEnd - i)) && (lNext == lText.Length || lText[lNext] != '(')) lResult.Append("()");
+                    i = lEnd;
+                    continue;
+                }
                 if (c == '\'' || c == '"')
                 {
                     lEnd = lText.IndexOf(c, i + 1);
@@ -182,6 +196,25 @@ namespace System.Data.OracleClient
                 i = lEnd;
             }
             return lResult.ToString();
+        }
+
+        /// <summary>The stored functions of the connection's database that take no parameters (read once a database).</summary>
+        private HashSet<string> BareFunctions()
+        {
+            lock (gBareFunctions)
+            {
+                HashSet<string> lNames;
+                if (gBareFunctions.TryGetValue(gConnection.Database, out lNames)) return lNames;
+                lNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                using (MySqlCommand lCommand = new MySqlCommand(
+                    "SELECT R.ROUTINE_NAME FROM information_schema.ROUTINES R WHERE R.ROUTINE_SCHEMA = DATABASE() AND R.ROUTINE_TYPE = 'FUNCTION' " +
+                    "AND NOT EXISTS (SELECT 1 FROM information_schema.PARAMETERS P WHERE P.SPECIFIC_SCHEMA = R.ROUTINE_SCHEMA " +
+                    "AND P.SPECIFIC_NAME = R.SPECIFIC_NAME AND P.ORDINAL_POSITION > 0)", gConnection.Inner))
+                using (MySqlDataReader lReader = lCommand.ExecuteReader())
+                    while (lReader.Read()) lNames.Add(lReader.GetString(0));
+                gBareFunctions[gConnection.Database] = lNames;
+                return lNames;
+            }
         }
 
         /// <summary>"CALL name(@IN, @__O_OUT...)" with the arguments in the routine's declared order;
