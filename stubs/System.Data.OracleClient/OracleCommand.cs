@@ -8,7 +8,8 @@
 // a "--" line comment gets the space after "--" that MariaDB needs to read it as one; the idiom that splits a
 // comma list into rows, "SELECT REGEXP_SUBSTR(list, '[^,]+', 1, ROWNUM) FROM DUAL CONNECT BY REGEXP_SUBSTR(list,
 // '[^,]+', 1, ROWNUM) IS NOT NULL" (MariaDB has no CONNECT BY), becomes a JSON_TABLE over the list's items,
-// one NULL row when it has none, as Oracle's gives.
+// one NULL row when it has none, as Oracle's gives; a stored function without parameters named without
+// parentheses, as Oracle calls one (CAF_VALUE), gets them.
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Text;
@@ -24,6 +25,7 @@ namespace System.Data.OracleClient
         private static readonly Regex gDeleteAlias = new Regex(@"^(\s*DELETE)(\s+FROM\s+[\w.]+\s+)(?!WHERE\b)(\w+)(?=\s+WHERE\b)", RegexOptions.IgnoreCase);
 
         private static readonly Regex gSplitList = new Regex(@"\bSELECT\s+REGEXP_SUBSTR\(\s*([^,()]+?)\s*,\s*'\[\^,\]\+'\s*,\s*1\s*,\s*ROWNUM\s*\)\s+FROM\s+DUAL\s+CONNECT\s+BY\s+REGEXP_SUBSTR\(\s*\1\s*,\s*'\[\^,\]\+'\s*,\s*1\s*,\s*ROWNUM\s*\)\s+IS\s+NOT\s+NULL", RegexOptions.IgnoreCase);
+        private static readonly Dictionary<string, HashSet<string>> gBareFunctions = new Dictionary<string, HashSet<string>>();
 
         private readonly OracleParameterCollection gParameters = new OracleParameterCollection();
         private OracleConnection gConnection;
@@ -145,11 +147,22 @@ namespace System.Data.OracleClient
             lText = gSplitList.Replace(lText, m => "SELECT NULLIF(J.V, '') FROM JSON_TABLE(CONCAT('[\"', REPLACE(COALESCE(TRIM(BOTH ',' FROM REGEXP_REPLACE("
                 + m.Groups[1].Value + ", ',+', ',')), ''), ',', '\",\"'), '\"]'), '$[*]' COLUMNS (V VARCHAR(4000) PATH '$')) J");
             StringBuilder lResult = new StringBuilder(lText.Length);
+            HashSet<string> lFunctions = BareFunctions();
             int i = 0;
             while (i < lText.Length)
             {
                 char c = lText[i];
                 int lEnd = i + 1;
+                if ((char.IsLetter(c) || c == '_') && (i == 0 || !(char.IsLetterOrDigit(lText[i - 1]) || "_$#.@".IndexOf(lText[i - 1]) >= 0)))
+                {
+                    while (lEnd < lText.Length && (char.IsLetterOrDigit(lText[lEnd]) || lText[lEnd] == '_' || lText[lEnd] == '$' || lText[lEnd] == '#')) lEnd++;
+                    int lNext = lEnd;
+                    while (lNext < lText.Length && char.IsWhiteSpace(lText[lNext])) lNext++;
+                    lResult.Append(lText, i, lEnd - i);
+                    if (lFunctions.Contains(lText.Substring(i, lEnd - i)) && (lNext == lText.Length || lText[lNext] != '(')) lResult.Append("()");
+                    i = lEnd;
+                    continue;
+                }
                 if (c == '\'' || c == '"')
                 {
                     lEnd = lText.IndexOf(c, i + 1);
@@ -189,6 +202,25 @@ namespace System.Data.OracleClient
                 i = lEnd;
             }
             return lResult.ToString();
+        }
+
+        /// <summary>The stored functions of the connection's database that take no parameters (read once a database).</summary>
+        private HashSet<string> BareFunctions()
+        {
+            lock (gBareFunctions)
+            {
+                HashSet<string> lNames;
+                if (gBareFunctions.TryGetValue(gConnection.Database, out lNames)) return lNames;
+                lNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                using (MySqlCommand lCommand = new MySqlCommand(
+                    "SELECT R.ROUTINE_NAME FROM information_schema.ROUTINES R WHERE R.ROUTINE_SCHEMA = DATABASE() AND R.ROUTINE_TYPE = 'FUNCTION' " +
+                    "AND NOT EXISTS (SELECT 1 FROM information_schema.PARAMETERS P WHERE P.SPECIFIC_SCHEMA = R.ROUTINE_SCHEMA " +
+                    "AND P.SPECIFIC_NAME = R.SPECIFIC_NAME AND P.ORDINAL_POSITION > 0)", gConnection.Inner))
+                using (MySqlDataReader lReader = lCommand.ExecuteReader())
+                    while (lReader.Read()) lNames.Add(lReader.GetString(0));
+                gBareFunctions[gConnection.Database] = lNames;
+                return lNames;
+            }
         }
 
         /// <summary>"CALL name(@IN, @__O_OUT...)" with the arguments in the routine's declared order;
