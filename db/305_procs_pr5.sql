@@ -617,7 +617,8 @@ BEGIN
 END;
 $$
 
--- PreRegistrationStudentDo.ListPendingDocs: a user's pending documents with the document's description.
+-- PreRegistrationStudentDo.ListPendingDocs: a user's pending documents with the document's description (the
+-- active ones: PendencyStudentForm deletes a pendency by making it inactive).
 CREATE OR REPLACE PROCEDURE WADM_SEL_USERSXPENDINGDOCS(P_PROC_VERSION IN NUMBER, P_RESULT OUT NUMBER,
   P_RESULT_MSG OUT VARCHAR2, P_USR_ID IN NUMBER, P_USRPD_ID IN NUMBER)
 AS
@@ -633,6 +634,7 @@ BEGIN
    WHERE P_RESULT = 0
      AND (P_USR_ID IS NULL OR X.USR_ID = P_USR_ID)
      AND (P_USRPD_ID IS NULL OR X.USRPD_ID = P_USRPD_ID)
+     AND X.USRPD_STATUS = 'A'
    ORDER BY X.USRPD_ID;
 END;
 $$

@@ -8,7 +8,8 @@
 // a "--" line comment gets the space after "--" that MariaDB needs to read it as one; the idiom that splits a
 // comma list into rows, "SELECT REGEXP_SUBSTR(list, '[^,]+', 1, ROWNUM) FROM DUAL CONNECT BY REGEXP_SUBSTR(list,
 // '[^,]+', 1, ROWNUM) IS NOT NULL" (MariaDB has no CONNECT BY), becomes a JSON_TABLE over the list's items,
-// one NULL row when it has none, as Oracle's gives.
+// one NULL row when it has none, as Oracle's gives; an empty literal '' in a comparison (=, <>, !=, <, >) is NULL,
+// as Oracle reads it (MariaDB's '' equals ' ').
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Text;
@@ -154,6 +155,14 @@ namespace System.Data.OracleClient
                 {
                     lEnd = lText.IndexOf(c, i + 1);
                     lEnd = lEnd < 0 ? lText.Length : lEnd + 1;
+                    if (lEnd == i + 2 && c == '\'' && IsComparedEmpty(lText, i))
+                    {
+                        // Oracle's '' is NULL: compared, it matches nothing (MariaDB's '' equals ' ',
+                        // blanks padded).
+                        lResult.Append("NULL");
+                        i = lEnd;
+                        continue;
+                    }
                 }
                 else if (c == '-' && i + 1 < lText.Length && lText[i + 1] == '-')
                 {
@@ -189,6 +198,17 @@ namespace System.Data.OracleClient
                 i = lEnd;
             }
             return lResult.ToString();
+        }
+
+        /// <summary>Whether the literal '' at pAt (not part of an escaped quote) is an operand of a comparison (=, <>, !=, <, >).</summary>
+        private static bool IsComparedEmpty(string pText, int pAt)
+        {
+            if ((pAt > 0 && pText[pAt - 1] == '\'') || (pAt + 2 < pText.Length && pText[pAt + 2] == '\'')) return false;
+            int lBefore = pAt - 1, lAfter = pAt + 2;
+            while (lBefore >= 0 && char.IsWhiteSpace(pText[lBefore])) lBefore--;
+            while (lAfter < pText.Length && char.IsWhiteSpace(pText[lAfter])) lAfter++;
+            return (lBefore >= 0 && (pText[lBefore] == '=' || pText[lBefore] == '>' || pText[lBefore] == '<'))
+                || (lAfter < pText.Length && (pText[lAfter] == '=' || pText[lAfter] == '<' || pText[lAfter] == '!'));
         }
 
         /// <summary>"CALL name(@IN, @__O_OUT...)" with the arguments in the routine's declared order;

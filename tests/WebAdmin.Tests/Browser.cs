@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -16,6 +17,7 @@ namespace WebAdmin.Tests
         private readonly HttpClient gClient;
         private readonly string gUrl;
         private string gAddress;
+        private Tuple<string, string, byte[]> gFile;
         public string Html;
         public string Location;
 
@@ -61,6 +63,15 @@ namespace WebAdmin.Tests
             return Post(pSets, lImage ? new[] { lName + ".x=1", lName + ".y=1" } : new[] { lName + "=" + pButton });
         }
 
+        /// <summary>Clicks pButton sending pContent as file pFileName in the upload field whose name ends with
+        /// pField (a multipart post, as a browser sends a form holding a file).</summary>
+        public Browser Upload(string pButton, string pField, string pFileName, byte[] pContent, params string[] pSets)
+        {
+            gFile = Tuple.Create(Regex.Match(Html, "name=\"([^\"]*" + Regex.Escape(pField) + ")\"").Groups[1].Value, pFileName, pContent);
+            try { return Click(pButton, pSets); }
+            finally { gFile = null; }
+        }
+
         /// <summary>Raises __doPostBack(target, argument) of the control whose id ends with pTarget.</summary>
         public Browser Raise(string pTarget, string pArgument, params string[] pSets)
         {
@@ -81,7 +92,20 @@ namespace WebAdmin.Tests
             }
             string lAction = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
             gAddress = new Uri(new Uri(gAddress), lAction).ToString();
-            return Keep(gClient.PostAsync(gAddress, new FormUrlEncodedContent(lFields)).Result);
+            if (gFile == null)
+                return Keep(gClient.PostAsync(gAddress, new FormUrlEncodedContent(lFields)).Result);
+            MultipartFormDataContent lForm = new MultipartFormDataContent();
+            // as a browser sends them: names quoted (Mono's System.Web reads no other), a field with no Content-Type
+            foreach (KeyValuePair<string, string> lField in lFields)
+            {
+                StringContent lValue = new StringContent(lField.Value);
+                lValue.Headers.ContentType = null;
+                lForm.Add(lValue, "\"" + lField.Key + "\"");
+            }
+            ByteArrayContent lFile = new ByteArrayContent(gFile.Item3);
+            lFile.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"" + gFile.Item1 + "\"", FileName = "\"" + gFile.Item2 + "\"" };
+            lForm.Add(lFile);
+            return Keep(gClient.PostAsync(gAddress, lForm).Result);
         }
 
         private Browser Keep(HttpResponseMessage pAnswer)

@@ -1,11 +1,11 @@
 <%@ Page Language="C#" AutoEventWireup="true" MasterPageFile="~/MasterPages/SeltefenMaster.Master" Inherits="ApartmentForm" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
-    <asp:Button ID="btnConfirm" runat="server" OnClick="btnConfirm_Click" />
-    <asp:DropDownList ID="ddlCondominium" runat="server"></asp:DropDownList>
-    <asp:DropDownList ID="ddlFreightage" runat="server"></asp:DropDownList>
     <asp:HiddenField ID="hidRowEditId" runat="server" />
-    <asp:TextBox ID="txtIdentification" runat="server" />
+    <asp:DropDownList ID="ddlCondominium" runat="server"></asp:DropDownList>
     <asp:TextBox ID="txtNumber" runat="server" />
+    <asp:TextBox ID="txtIdentification" runat="server" />
     <asp:TextBox ID="txtRGI" runat="server" />
-    <asp:Button ID="btnCancel" runat="server" OnClick="btnCancel_Click" />
+    <asp:DropDownList ID="ddlFreightage" runat="server"></asp:DropDownList>
+    <asp:Button ID="btnConfirm" runat="server" OnClick="btnConfirm_Click" />
+    <asp:Button ID="btnCancel" runat="server" OnClick="btnCancel_Click" Text="Voltar" />
 </asp:Content>

@@ -69,7 +69,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
 
                 if (!string.IsNullOrEmpty(txtBirthDate.Text))
                 {
-                    dataFields.Add(UserTd._USR_NAMEMOTHER, txtBirthDate.Text);
+                    dataFields.Add(UserTd._USR_BIRTHDATE, txtBirthDate.Text);
                 }
                 
                 int count;
