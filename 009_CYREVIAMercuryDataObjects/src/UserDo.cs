@@ -909,7 +909,7 @@ namespace CYREVIA.Mercury.DataObjects
                 lparamComment.Value = pComment;
                 lparameters.Add(lparamComment);
 
-                // Output with the number of cards placed in the batch, read back at index 14.
+                // Output with the number of cards placed in the batch, read back at index 26.
                 IDataParameter lparamCountCards = lQuery.DataBase.CreateParameter();
                 ((OracleParameter)lparamCountCards).OracleType = OracleType.UInt32;
                 lparamCountCards.ParameterName = "P_COUNT_CARDS";
@@ -917,7 +917,7 @@ namespace CYREVIA.Mercury.DataObjects
                 lparamCountCards.Value = 0;
                 lparameters.Add(lparamCountCards);
 
-                // Output with the new batch id, read back at index 15.
+                // Output with the new batch id, read back at index 27.
                 IDataParameter lparamBatchId = lQuery.DataBase.CreateParameter();
                 ((OracleParameter)lparamBatchId).OracleType = OracleType.UInt32;
                 lparamBatchId.ParameterName = "P_RPCB_ID";
@@ -925,7 +925,7 @@ namespace CYREVIA.Mercury.DataObjects
                 lparamBatchId.Value = 0;
                 lparameters.Add(lparamBatchId);
 
-                // Output with the user ids included in the batch, read back at index 16.
+                // Output with the user ids included in the batch, read back at index 28.
                 IDataParameter lparamUsrIdsReturn = lQuery.DataBase.CreateParameter();
                 ((OracleParameter)lparamUsrIdsReturn).OracleType = OracleType.VarChar;
                 ((OracleParameter)lparamUsrIdsReturn).Size = 1000;
@@ -969,13 +969,13 @@ namespace CYREVIA.Mercury.DataObjects
                     lreturn.AddErrorMessage(lQuery.Parameters[2].Value.ToString());
                 else
                 {
-                    // Positions count from zero in the order the parameters were added: 14 is
-                    // P_COUNT_CARDS, 15 is P_RPCB_ID and 16 is P_USR_IDS. Inserting or removing
+                    // Positions count from zero in the order the parameters were added: 26 is
+                    // P_COUNT_CARDS, 27 is P_RPCB_ID and 28 is P_USR_IDS. Inserting or removing
                     // any parameter above them shifts these indexes and makes them read the wrong
                     // values.
-                    pBatchId = int.Parse(lQuery.Parameters[15].Value.ToString());
-                    pCountCards = int.Parse(lQuery.Parameters[14].Value.ToString());
-                    psUsrIds = lQuery.Parameters[16].Value.ToString();
+                    pBatchId = int.Parse(lQuery.Parameters[27].Value.ToString());
+                    pCountCards = int.Parse(lQuery.Parameters[26].Value.ToString());
+                    psUsrIds = lQuery.Parameters[28].Value.ToString();
                 }
             }
             catch (Exception ex)

@@ -128,15 +128,28 @@ namespace WebAdmin.Tests
         /// <summary>Runs SQL on the site's database (the mariadb client): puts in place a row a test deletes.</summary>
         public static void Run(string pStatements)
         {
-            ProcessStartInfo lInfo = new ProcessStartInfo("mariadb", "--no-defaults -h127.0.0.1 -P" + (Environment.GetEnvironmentVariable("MERCURY_DB_PORT") ?? "13306") + " -umercury -pmercury mercury")
-            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardError = true };
+            Client(pStatements, "");
+        }
+
+        /// <summary>The first value a query gives (text, "" for none): what a page wrote where no page shows it.</summary>
+        public static string Value(string pQuery)
+        {
+            return Client(pQuery, " -N -B").Split('\n')[0];
+        }
+
+        private static string Client(string pStatements, string pOptions)
+        {
+            ProcessStartInfo lInfo = new ProcessStartInfo("mariadb", "--no-defaults -h127.0.0.1 -P" + (Environment.GetEnvironmentVariable("MERCURY_DB_PORT") ?? "13306") + " -umercury -pmercury mercury" + pOptions)
+            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             using (Process lProcess = Process.Start(lInfo))
             {
                 lProcess.StandardInput.Write(pStatements);
                 lProcess.StandardInput.Close();
+                string lOutput = lProcess.StandardOutput.ReadToEnd();
                 string lError = lProcess.StandardError.ReadToEnd();
                 lProcess.WaitForExit();
                 Assert.True(lProcess.ExitCode == 0, lError);
+                return lOutput;
             }
         }
     }
