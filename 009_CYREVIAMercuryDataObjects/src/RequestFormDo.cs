@@ -17,13 +17,17 @@ namespace CYREVIA.Mercury.DataObjects
             RequestFormTd._DRFM_BATCHNBR, RequestFormTd._DRFM_REGDATE, RequestFormTd._DRFM_REGUSER };
 
         /// <summary>
-        /// Select over the table with one bound AND clause per filter; dates compare by day.
+        /// Select over the table with one bound AND clause per filter; dates compare by day. The
+        /// status comes back as its text (ABERTO, EM ANDAMENTO, FECHADO, INATIVO), which the form
+        /// compares with "FECHADO"; the filter compares the stored code.
         /// </summary>
         private static SelectCommand Filter(DataFieldCollection pValues)
         {
             string lQuery = "SELECT ";
             for (int i = 0; i < gFields.Length; i++)
-                lQuery += (i > 0 ? ", " : "") + gFields[i].Name;
+                lQuery += (i > 0 ? ", " : "") + (gFields[i] == RequestFormTd._DRFM_STATUS
+                    ? "DECODE(DRFM_STATUS, 'O', 'ABERTO', 'A', 'EM ANDAMENTO', 'C', 'FECHADO', 'I', 'INATIVO', DRFM_STATUS) DRFM_STATUS"
+                    : gFields[i].Name);
             lQuery += " FROM " + RequestFormTd.TableName + " WHERE 1 = 1";
 
             FieldList lFieldList = new FieldList();

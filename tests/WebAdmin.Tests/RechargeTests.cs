@@ -30,13 +30,13 @@ namespace WebAdmin.Tests
         }
 
         /// <summary>A value no earlier run has saved.</summary>
-        private static long Unique()
+        internal static long Unique()
         {
             return DateTime.Now.Ticks / 10000 % 1000000000L;
         }
 
         /// <summary>The name of control pControl in the row of grid pGrid that shows pCell.</summary>
-        private static string RowControl(string pHtml, string pGrid, string pCell, string pControl)
+        internal static string RowControl(string pHtml, string pGrid, string pCell, string pControl)
         {
             string lGrid = Regex.Match(pHtml, "<table[^>]*id=\"ctl00_ContentPlaceHolder1_" + pGrid + "\".*?</table>", RegexOptions.Singleline).Value;
             foreach (Match lRow in Regex.Matches(lGrid, "<tr[^>]*>.*?</tr>", RegexOptions.Singleline))

@@ -207,7 +207,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 dataField.Add(DataObjectsTd.BatchTd._PRB_REGDATE, DateTime.Now);
                 dataField.Add(DataObjectsTd.BatchTd._PRB_REGUSER, SessionUser.Name);
                 dataField.Add(DataObjectsTd.BatchTd._PRB_STATUS, 'O');
-                dataField.Add(new DataField("PRLI_ID"), gPrliID);
+                // BatchDo finds PRLI_ID by name and the number type (0), which the one-argument DataField lacks
+                dataField.Add(new DataField("PRLI_ID", DataFieldType.Number), gPrliID);
                 // Atualizando Registro
                 result = DataObjects.DataObjects.Batch.UpdateBatch(LocalInstance.ConnectionInfo, dataField);
             }
