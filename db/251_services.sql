@@ -373,9 +373,6 @@ CREATE TABLE CARDDESIGNXAPPLICATIONS (
   CONSTRAINT PK_CARDDESIGNXAPPLICATIONS PRIMARY KEY (CD_ID, ISS_ID, APP_ID)
 );
 
--- SEQUENCESCONTROL counter USR_ID (SequenceControl.NextValue("USR_ID"), which reads 0 without a
--- row): User.Add numbers new users with it, after the users already loaded.
-INSERT INTO SEQUENCESCONTROL (CONTROLNAME, CONTROLVALUE) SELECT 'USR_ID', NVL(MAX(USR_ID), 0) FROM USERS;
 
 -- HANDICAPPED: a user's handicapped registration (Handicapped; Card and the card lists join it by
 -- USR_ID, Card.Add reads HC_ID for a handicapped card).
