@@ -28,6 +28,8 @@ stop() {
     for _ in $(seq 1 20); do kill -0 "$(cat "$RUN/fastcgi.pid")" 2>/dev/null || break; sleep 0.25; done
   fi
   rm -f "$RUN/nginx.pid" "$RUN/fastcgi.pid" "$SOCK"
+  if [ -f "$RUN/mrc.pid" ] && kill -0 "$(cat "$RUN/mrc.pid")" 2>/dev/null; then kill "$(cat "$RUN/mrc.pid")"; fi
+  rm -f "$RUN/mrc.pid"
 }
 
 if [ "${1:-}" = "stop" ]; then stop; echo "site stopped"; exit 0; fi
@@ -36,12 +38,16 @@ cd "$ROOT"
 if [ "${1:-}" != "--no-build" ]; then
   dotnet build build/WebAdmin/WebAdmin.csproj -nologo -v:q
   dotnet build stubs/SignIn/SignIn.csproj -nologo -v:q
+  dotnet build stubs/MRCReportServer/MRCReportServer.csproj -nologo -v:q
 fi
 # The site stops first: its open transactions would keep db/start from reloading a changed schema.
 stop
 db/start
 
 mkdir -p "$RUN/tmp" "$SITE/Js/jquery/js"
+# The MRC report service's stand-in, at the address of the site's MRCWebService setting.
+(exec setsid mono stubs/MRCReportServer/bin/Debug/MRCReportServer.exe site/Web.config >"$RUN/mrc.log" 2>&1) &
+echo $! >"$RUN/mrc.pid"
 # The GarvaRo program's settings, which frmExecuteGarvaRo edits, and LowManual's upload folder.
 mkdir -p "$SITE/App_Data/GarvaRo" "$SITE/App_Data/POSFiscal/Upload"
 [ -f "$SITE/App_Data/GarvaRo/GarvaRo.config" ] || cp config/GarvaRo.config "$SITE/App_Data/GarvaRo/"

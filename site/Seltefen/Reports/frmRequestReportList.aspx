@@ -3,7 +3,6 @@
 <input type="hidden" id="hidExternalSystemId" runat="server" />
 <input type="hidden" id="hidExternalUserId" runat="server" />
 <input type="hidden" id="hidIntervalRefresh" runat="server" />
+<fieldset id="fdsFilterArea" runat="server">Quantidade: <asp:DropDownList ID="ddlQtdRecord" runat="server" /></fieldset>
 <div id="DivGrid" runat="server"></div>
-<asp:DropDownList ID="ddlQtdRecord" runat="server" />
-<fieldset id="fdsFilterArea" runat="server"></fieldset>
 </asp:Content>
