@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
 using CYREVIA.Mercury.Library.Class;
 using Xunit;
 
@@ -55,6 +56,15 @@ namespace CYREVIA.Mercury.Library.Tests
             return Line("02RETORNO01COBRANCA", 76, "600", 394, "000001") + "\r\n"
                 + Line("1", 70, pOrder.ToString("00000000000") + "0", 108, pOccurrence, 110, today, 253, pPaid.PadLeft(13, '0'), 295, today, 318, "0000000001", 394, "000002") + "\r\n"
                 + Line("9", 394, "000003") + "\r\n";
+        }
+
+        /// <summary>Registers (RETURNFILESMT/DT) the return file R&lt;pOrder&gt;.RET of ReturnFile, as the receiving job does.</summary>
+        private static void RegisterReturnFile(decimal pOrder, string pOccurrence, string pPaid)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "R" + pOrder + ".ret");
+            File.WriteAllText(file, ReturnFile(pOrder, pOccurrence, pPaid));
+            new ReturnFileBank(file, ReturnFileBank.FileLayout.CNAB400).Add("TESTE", Path.Combine(Root(), "config", "BankTemplate") + "/");
+            File.Delete(file);
         }
 
         /// <summary>A 400-character line starting pStart, with the texts of pAt (position, text pairs) put in.</summary>
@@ -129,14 +139,40 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void ReturnBankFileMakesThePaidOrdersInvoiceThatGenerateInvoiceIssues()
+        {
+            decimal provider = NewProvider(), slip = NewProvider();
+            AddSlip(provider, slip, 1);
+            RegisterReturnFile(slip, "06", "2750");
+
+            Assert.Equal("C", RunJob("ProcessReturnBankFile", 2));
+
+            // issued by provider 1000 (PROVIDERISSUERS, db/961_invoice_issuer.sql) to the slip's provider, for the order's item
+            Assert.Equal("0", Convert.ToString(Scalar("SELECT INV_INVOICESTATUS FROM INVOICE WHERE INV_ROMRECEIPTNBR = >>P0", slip)));
+            string text = Convert.ToString(Scalar("SELECT INV_TXDATA FROM INVOICE WHERE INV_ROMRECEIPTNBR = >>P0", slip));
+            Assert.Contains("ValorServicos=25\n", text);
+            Assert.Contains("CpfCnpjPrestador=12345678000199\n", text);
+            Assert.Contains("CpfCnpjTomador=44555666000177\n", text);
+
+            HttpListener hosts = TranGateHosts.Program.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "BanksResource.xml"));
+            try
+            {
+                Assert.Equal("C", RunJob("GenerateInvoice", 15));
+            }
+            finally
+            {
+                hosts.Close();
+            }
+            Assert.Equal(2m, Convert.ToDecimal(Scalar("SELECT INV_INVOICESTATUS FROM INVOICE WHERE INV_ROMRECEIPTNBR = >>P0", slip)));
+            Assert.Contains("<Cnpj>44555666000177</Cnpj>", Convert.ToString(Scalar("SELECT INV_XMLRECEIPT FROM INVOICE WHERE INV_ROMRECEIPTNBR = >>P0", slip)));
+        }
+
+        [Fact]
         public void ReturnBankFileMarksTheSlipTheBankRefused()
         {
             decimal provider = NewProvider(), slip = NewProvider();
             AddSlip(provider, slip, 1);
-            string file = Path.Combine(Path.GetTempPath(), "R" + slip + ".ret");
-            File.WriteAllText(file, ReturnFile(slip, "03", "0"));
-            new ReturnFileBank(file, ReturnFileBank.FileLayout.CNAB400).Add("TESTE", Path.Combine(Root(), "config", "BankTemplate") + "/");
-            File.Delete(file);
+            RegisterReturnFile(slip, "03", "0");
 
             Assert.Equal("C", RunJob("ProcessReturnBankFile", 2));
 

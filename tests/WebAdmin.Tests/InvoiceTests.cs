@@ -46,6 +46,27 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void InvoiceListReissueSendsTheRefusedInvoiceBackToWaitingWithANewText()
+        {
+            // a refused invoice of order 88001 like invoice 2, which the other tests keep refused
+            SiteDatabase.Run("DELETE FROM INVOICE WHERE INV_ID = 90; INSERT INTO INVOICE (INV_ID, INV_ROMRECEIPTNBR, INV_INVOICESTATUS, INV_STATUS, " +
+                "INV_REGDATE, INV_REGUSER, INV_EXTERNALMESSAGERECEIPT, INV_RPSNUMBER) VALUES (90, 88001, 4, 'A', DATE '2026-01-06', 'ADMIN', 'E160 CNPJ DO TOMADOR INVALIDO', 90);");
+            Browser lList = new Browser(gSite, InvoicePage).Click("btnFilter", "txtId=90");
+
+            lList.Click("ctl00$ContentPlaceHolder1$grdInvoice$ctl02$changeStatus");
+
+            Assert.Contains("<td>90</td><td>88001</td><td>&nbsp;</td><td>06/01/2026</td><td>Aguardando</td>", lList.Html);
+            string lText = SiteDatabase.Value("SELECT INV_TXDATA FROM INVOICE WHERE INV_ID = 90");
+            string lRps = SiteDatabase.Value("SELECT INV_RPSNUMBER FROM INVOICE WHERE INV_ID = 90");
+            Assert.NotEqual("90", lRps);
+            // the client's batch output writes the text's line ends as \n
+            Assert.Contains("NumeroRps=" + lRps + "\\n", lText);
+            Assert.Contains("ValorServicos=100\\n", lText);
+            Assert.Contains("CpfCnpjPrestador=12345678000199\\n", lText);
+            Assert.Contains("CpfCnpjTomador=11222333000181\\n", lText);
+        }
+
+        [Fact]
         public void InvoiceListExportWritesTheCheckedInvoiceFromItsReceipt()
         {
             Browser lList = new Browser(gSite, InvoicePage).Click("btnFilter", "txtId=1");
