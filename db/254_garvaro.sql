@@ -1,7 +1,8 @@
 -- The GarvaRo program (build/Services job GarvaRo, started by frmExecuteGarvaRo): the tables of
 -- 011's GarvaRo data objects whose TableDefinitions sit in *.Designer.cs files (missed by
--- db/900_tables.sql), VALIDATIONPERIODS (011 CardBr.CalculateValidationPeriod), and the system
--- parameters and SEQUENCES rows its user export reads (011 UserBr.ReturnUserToExport,
+-- db/900_tables.sql), USEREXPORTBATCH and EXTERNALREJECTFILETYPE (the ZalriTro pages),
+-- VALIDATIONPERIODS (011 CardBr.CalculateValidationPeriod), and the system parameters
+-- and SEQUENCES rows its user export reads (011 UserBr.ReturnUserToExport,
 -- UserExportBr.CreateUserExportBatch).
 
 -- ExternalRecordCardMtTd: a batch of cards handed to the external card issuer.
@@ -71,6 +72,25 @@ CREATE TABLE EXTERNALFILEIMPORTDT (
   CONSTRAINT PK_EXTERNALFILEIMPORTDT PRIMARY KEY (EFID_ID)
 );
 
+-- ExternalRejectFileType: the kind of file a rejection came back in (frmExternalRejectCardList's
+-- filter; its code treats 1, the user export, and 3, the external cards).
+CREATE TABLE EXTERNALREJECTFILETYPE (
+  ERJFT_ID   NUMBER(10)    NOT NULL,
+  ERJFT_DESC VARCHAR2(100),
+  CONSTRAINT PK_EXTERNALREJECTFILETYPE PRIMARY KEY (ERJFT_ID)
+);
+INSERT INTO EXTERNALREJECTFILETYPE (ERJFT_ID, ERJFT_DESC) VALUES (1, 'EXPORTACAO DE USUARIOS');
+INSERT INTO EXTERNALREJECTFILETYPE (ERJFT_ID, ERJFT_DESC) VALUES (3, 'CARTOES EXTERNOS');
+
+-- UserExportBatchTd: a batch of the user export. Its file name (USREB_FILENAME) is no column: the queries
+-- that show a batch (UserExportBatchQd) make it from the date and the key.
+CREATE TABLE USEREXPORTBATCH (
+  USREB_ID     NUMBER(18)  NOT NULL,
+  USREB_DATE   DATE,
+  USREB_REGQTY NUMBER(10),
+  CONSTRAINT PK_USEREXPORTBATCH PRIMARY KEY (USREB_ID)
+);
+
 -- VALIDATIONPERIODS: the periods CardBr.CalculateValidationPeriod adds to a date.
 CREATE TABLE VALIDATIONPERIODS (
   VP_ID       NUMBER(18)   NOT NULL,
@@ -93,3 +113,7 @@ INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS
 -- The keys of the export batches and their rows (DataBaseSequence.GetNext).
 INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE, SEQ_END, SEQ_STATUS) VALUES ('USREB_ID', 0, 999999999999, 'A');
 INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE, SEQ_END, SEQ_STATUS) VALUES ('USRE_ID', 0, 999999999999, 'A');
+-- The status history of an external card and of an exported user (ExternalRecordCardDtDo.Update and
+-- UserExportDo.Update, when frmExternalRejectCardList treats a rejection).
+INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE, SEQ_END, SEQ_STATUS) VALUES ('ERCDH_ID', 0, 999999999999, 'A');
+INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE, SEQ_END, SEQ_STATUS) VALUES ('USREH_ID', 0, 999999999999, 'A');

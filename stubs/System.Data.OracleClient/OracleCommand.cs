@@ -3,7 +3,8 @@
 // a stored procedure becomes "CALL name(...)" with its arguments in the procedure's own order, OUT values
 // travelling in user variables and copied back into the parameters; a cursor parameter is left
 // out, since a MariaDB procedure hands its result set back directly; ALTER SESSION does nothing;
-// TO_CHAR(number, 'FM00..0'), which MariaDB lacks, becomes LPAD(number, n, '0'); "DELETE FROM table
+// TO_CHAR(number, 'FM00..0'), which MariaDB lacks, becomes LPAD(number, n, '0'), and TO_CHAR(column) with no
+// format (a number, which MariaDB's TO_CHAR refuses) CAST(column AS CHAR); "DELETE FROM table
 // alias WHERE", which MariaDB has only in its multi-table form, becomes "DELETE alias FROM table alias WHERE";
 // a "--" line comment gets the space after "--" that MariaDB needs to read it as one; the idiom that splits a
 // comma list into rows, "SELECT REGEXP_SUBSTR(list, '[^,]+', 1, ROWNUM) FROM DUAL CONNECT BY REGEXP_SUBSTR(list,
@@ -21,6 +22,7 @@ namespace System.Data.OracleClient
     public sealed class OracleCommand : DbCommand
     {
         private static readonly Regex gToCharZeros = new Regex(@"\bTO_CHAR\(\s*([\w.]+)\s*,\s*'FM(0+)'\s*\)", RegexOptions.IgnoreCase);
+        private static readonly Regex gToCharPlain = new Regex(@"\bTO_CHAR\(\s*([\w.]+)\s*\)", RegexOptions.IgnoreCase);
         private static readonly Regex gAlterSession = new Regex(@"^\s*ALTER\s+SESSION\b", RegexOptions.IgnoreCase);
         private static readonly Regex gDeleteAlias = new Regex(@"^(\s*DELETE)(\s+FROM\s+[\w.]+\s+)(?!WHERE\b)(\w+)(?=\s+WHERE\b)", RegexOptions.IgnoreCase);
 
@@ -143,6 +145,7 @@ namespace System.Data.OracleClient
         private string Binds(MySqlCommand pCommand)
         {
             string lText = gToCharZeros.Replace(CommandText ?? string.Empty, m => "LPAD(" + m.Groups[1].Value + ", " + m.Groups[2].Value.Length + ", '0')");
+            lText = gToCharPlain.Replace(lText, "CAST($1 AS CHAR)");
             lText = gDeleteAlias.Replace(lText, "$1 $3$2$3");
             lText = gSplitList.Replace(lText, m => "SELECT NULLIF(J.V, '') FROM JSON_TABLE(CONCAT('[\"', REPLACE(COALESCE(TRIM(BOTH ',' FROM REGEXP_REPLACE("
                 + m.Groups[1].Value + ", ',+', ',')), ''), ',', '\",\"'), '\"]'), '$[*]' COLUMNS (V VARCHAR(4000) PATH '$')) J");

@@ -152,7 +152,9 @@ namespace CYREVIA.Mercury.DataObjects
 
 				foreach (DataField lDataField in pFilters.Keys)
 				{
-					if (lDataField.DBType == DataFieldType.String)
+					// SIMT_ID (a Number field) takes this branch too: unqualified, it is ambiguous
+					// between the run and its details.
+					if (lDataField.DBType == DataFieldType.String || lDataField.Name == SAPIntegrationDtTd._SIMT_ID.Name)
 					{
 						// SIMT_ID is qualified with the detail table alias so that the column
 						// reference in the base query is unambiguous. Every other column name is
