@@ -466,5 +466,12 @@ CREATE OR REPLACE FUNCTION CAF_ATTENDANT RETURN NUMBER AS BEGIN RETURN 5; END;
 $$
 CREATE OR REPLACE FUNCTION CAF_ATTENDANT_SAM RETURN NUMBER AS BEGIN RETURN 6; END;
 $$
+-- The two other value functions 014 Card.GetValueApplications names (the applications whose credit a second
+-- copy's CardTransfer moves); no source numbers them: the next AF_IDs that neither these rows nor the code's
+-- literal AF_IDs (4-8, 14, 25-33, 35, 36, 40, 45, 46) take.
+CREATE OR REPLACE FUNCTION CAF_VALUESPK RETURN NUMBER AS BEGIN RETURN 9; END;
+$$
+CREATE OR REPLACE FUNCTION CAF_EPURSE RETURN NUMBER AS BEGIN RETURN 10; END;
+$$
 
 DELIMITER ;

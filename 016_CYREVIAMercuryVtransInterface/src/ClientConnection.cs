@@ -103,7 +103,7 @@ namespace CYREVIA.Mercury.VtransInterface
             signatureDetail[5] = 3;
             Buffer.BlockCopy(data, 0, signatureDetail, (signatureDetail.Length - 16), data.Length);
 
-            Stream outFileStream = File.Open(PathExportLocation + "\\" + this.FileName, FileMode.OpenOrCreate);
+            Stream outFileStream = File.Open(PathExportLocation + "\\" + this.FileName, FileMode.Create);
 
             outFileStream.Write(dataToWrite, 0, dataToWrite.Length);
             outFileStream.Write(signatureDetail, 0, signatureDetail.Length);

@@ -24,9 +24,8 @@ namespace Services
         /// </summary>
         public static void Export(string pStart, string pEnd, string pTpId)
         {
-            CultureInfo lCulture = new CultureInfo(ConfigurationManager.AppSettings["Culture"]);
-            DateTime lStart = DateTime.Parse(pStart, lCulture);
-            DateTime lEnd = DateTime.Parse(pEnd, lCulture);
+            DateTime lStart = DateTime.Parse(pStart);
+            DateTime lEnd = DateTime.Parse(pEnd);
 
             Pos_Fiscal.StartLogExport();
             try

@@ -2,7 +2,9 @@
 // sources. Runs one named job once through the job's own start method, then ends: exit code 0, or
 // 1 with the error printed. Usage: Services JOB [ARGS] (the README lists the jobs and arguments).
 using System;
+using System.Configuration;
 using System.Globalization;
+using System.Threading;
 using CYREVIA.Mercury.Library.Class;
 
 namespace Services
@@ -13,6 +15,7 @@ namespace Services
         {
             try
             {
+                ApplyCulture();
                 Run(args);
                 return 0;
             }
@@ -21,6 +24,17 @@ namespace Services
                 Console.Error.WriteLine(ex);
                 return 1;
             }
+        }
+
+        /// <summary>
+        /// The jobs were written for pt-BR machines: they run, with the threads they start, in the
+        /// Culture setting, as the site runs in its globalization culture (site/Web.config).
+        /// </summary>
+        public static void ApplyCulture()
+        {
+            CultureInfo lCulture = new CultureInfo(ConfigurationManager.AppSettings["Culture"]);
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = lCulture;
+            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = lCulture;
         }
 
         private static decimal Number(string pValue)

@@ -10,7 +10,6 @@ using System.Linq;
 using System.Net;
 using System.Security.Cryptography.Pkcs;
 using System.Text;
-using System.Web;
 using System.Xml.Linq;
 using BoletoNet;
 
@@ -171,7 +170,7 @@ namespace TranGateHosts
         /// <summary>Client credentials (Basic and form) of the settings give a token.</summary>
         public static Reply ItauToken(HttpListenerRequest pRequest, string pBody)
         {
-            var lForm = HttpUtility.ParseQueryString(pBody);
+            var lForm = Program.Form(pBody);
             string lClient = Program.Setting("BANKBILLET_ITAU__CLIENT_ID");
             if (lForm["grant_type"] != "client_credentials" || lForm["client_id"] != lClient
                 || Program.BasicCredentials(pRequest) != lClient + ":" + Program.Setting("BANKBILLET_ITAU__CLIENT_SECRET"))
@@ -344,7 +343,7 @@ namespace TranGateHosts
         /// <summary>The client id of the settings (form) gets a token.</summary>
         public static Reply SicoobToken(HttpListenerRequest pRequest, string pBody)
         {
-            var lForm = HttpUtility.ParseQueryString(pBody);
+            var lForm = Program.Form(pBody);
             if (lForm["grant_type"] != "client_credentials" || lForm["client_id"] != Program.Setting("BANKBILLET__SICOOB__CLIENT_ID"))
                 return Program.Json(401, new Dictionary<string, object> { { "error", "invalid_client" } });
             return Program.Json(200, new Dictionary<string, object> { { "access_token", NewToken() }, { "token_type", "Bearer" }, { "expires_in", 300 }, { "scope", lForm["scope"] } });

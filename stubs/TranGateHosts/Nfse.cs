@@ -10,7 +10,6 @@ using System.Linq;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
-using System.Web;
 using System.Xml.Linq;
 
 namespace TranGateHosts
@@ -32,7 +31,7 @@ namespace TranGateHosts
         {
             if (!Authorized(pRequest))
                 return Program.Text(401, "EXCEPTION,Usuário ou senha inválidos");
-            var lForm = HttpUtility.ParseQueryString(pBody);
+            var lForm = Program.Form(pBody);
             if (lForm["grupo"] != Program.Setting("NFE_GROUP") || lForm["cnpj"] != Program.Setting("NFE_CNPJ"))
                 return Program.Text(200, "EXCEPTION,Grupo ou CNPJ não cadastrado");
 

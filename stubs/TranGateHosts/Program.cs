@@ -6,6 +6,7 @@
 // kept in memory while it runs. Run: mono TranGateHosts.exe [BanksResource.xml]; it stops on Ctrl+C.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -135,6 +136,23 @@ namespace TranGateHosts
         {
             string lValue;
             return gSettings.TryGetValue(pKey, out lValue) ? lValue ?? string.Empty : string.Empty;
+        }
+
+        /// <summary>
+        /// The fields of a form body. Not through System.Web's HttpUtility.ParseQueryString: under Mono
+        /// that puts the web configuration in place of the process's own (its AppSettings are gone
+        /// after it), and the Library tests run this server inside their own process.
+        /// </summary>
+        public static NameValueCollection Form(string pBody)
+        {
+            NameValueCollection lForm = new NameValueCollection();
+            foreach (string lField in pBody.Split('&'))
+            {
+                int lEquals = lField.IndexOf('=');
+                if (lEquals > 0)
+                    lForm.Add(WebUtility.UrlDecode(lField.Substring(0, lEquals)), WebUtility.UrlDecode(lField.Substring(lEquals + 1)));
+            }
+            return lForm;
         }
 
         /// <summary>"user:password" of the request's Basic authorization, empty without one.</summary>

@@ -22,6 +22,12 @@ namespace CYREVIA.Mercury.Library.Tests
     {
         private static readonly Random gRandom = new Random();
 
+        /// <summary>The jobs the tests create run in the culture the start gives them (App.config's Culture).</summary>
+        public LibraryTests()
+        {
+            global::Services.Program.ApplyCulture();
+        }
+
         private static string NewName()
         {
             return "T" + Guid.NewGuid().ToString("N").Substring(0, 12).ToUpper();
@@ -194,6 +200,29 @@ namespace CYREVIA.Mercury.Library.Tests
             Assert.Equal(1m, Convert.ToDecimal(Scalar("SELECT COUNT(1) FROM CARDSXUSERS WHERE USR_ID = >>P0 AND CD_ID = 4 AND CRDUSR_STATUS = 'T'", user)));
             Assert.Equal("A", Scalar("SELECT RISTF_STATUSGENERATIONCARD FROM RECHARGEINFOSTAFFS WHERE RI_ID = >>P0", ri));
             Assert.Equal("C", RunStatus("Fim de processamento - RI_ID = " + ri));
+        }
+
+        [Fact]
+        public void RechargeInfoSecondCopyTransfersTheOldCardsCredit()
+        {
+            decimal id = NewProvider();
+            Run("INSERT INTO PROVIDERS (PRV_ID, PRV_SHORTDESC, PRV_STATUS, PRV_REGDATE) VALUES (>>P0, 'EMPRESA', 'A', SYSDATE)", id);
+            Run("INSERT INTO RECHARGEINFO (RI_ID, PRV_ID, USR_ID, RI_STATUS, RI_REGDATE, RI_REGUSER) VALUES (>>P0, >>P0, >>P0, 'A', SYSDATE, 'TESTE')", id);
+            Run("INSERT INTO RECHARGEINFOSTAFFS (RI_ID, RISTF_ID, PRV_ID, RISTF_NAME, RISTF_STATUS, RISTF_STATUSGENERATIONCARD) VALUES (>>P0, 1, >>P0, 'ANA TESTE', 'A', 'S')", id);
+            Run("INSERT INTO CARDORDERMT (COM_ID, PRV_ID, COM_DATE, COM_STATUS, COM_RECSTAT) VALUES (>>P0, >>P0, SYSDATE, 'P', 'A')", id);
+            Run("INSERT INTO CARDORDERDT (COM_ID, COD_SEQNBR, RI_ID, ISS_ID, CD_ID, UT_ID, CTE_ID, COD_STATUS) VALUES (>>P0, 1, >>P0, 1, 4, 5, 1, 'T')", id);
+            // The old card, cancelled, holds 12.50 on application 130 (AF_ID 1, CAF_VALUE: db/913_providerconditions_rows.sql).
+            AddCard(id, id);
+            Run("UPDATE CARDSXUSERS SET CRDUSR_STATUS = 'I' WHERE USR_ID = >>P0", id);
+            Run("UPDATE CARDIMAGESXAPPLICATIONS SET APP_ID = 130 WHERE USR_ID = >>P0", id);
+            Run("UPDATE CARDSXUSERSXAPPLICATIONS SET APP_ID = 130 WHERE USR_ID = >>P0", id);
+            Run("INSERT INTO CARDBALANCE (ISS_ID, CD_ID, CRD_SNR, USR_ID, CI_ID, APP_ISS_ID, APP_ID, CIAPP_SEQNBR, CB_LASTTSN, CB_PURSEAVALUE) VALUES (1, 4, >>P0, >>P0, 1, 1, 130, 1, 7, 12.5)", id);
+
+            new ProcessRechargeInfoToUser().StartService();
+
+            object image = Scalar("SELECT CI_ID FROM CARDSXUSERS WHERE USR_ID = >>P0 AND CRDUSR_STATUS = 'T'", id);
+            Assert.Equal(2m, Convert.ToDecimal(image));
+            Assert.Equal("W", Scalar("SELECT CTS_CODE FROM CREDITTRANSFER WHERE USR_ID_ORIG = >>P0 AND CI_ID_ORIG = 1 AND APP_ID_ORIG = 130 AND CI_ID_DST = >>P1", id, image));
         }
 
         [Fact]

@@ -377,8 +377,8 @@ namespace CYREVIA.Mercury.Library.Class
         }
 
         /// <summary>
-        /// Any failure silently stops the remaining inserts. The date is parsed back from the
-        /// dd/MM/yyyy text as pt-BR, the format it was written in.
+        /// Any failure silently stops the remaining inserts. The date is parsed back from
+        /// dd/MM/yyyy text, which depends on the current culture.
         /// </summary>
         private static void InsertLogDB(decimal PUP_ID, System.Collections.ArrayList pArrLog)
         {
@@ -392,7 +392,7 @@ namespace CYREVIA.Mercury.Library.Class
                     cmd.Fields.Add("RSR_ID", lRSR_ID);
                     cmd.Fields.Add("RSRE_SEQ", arrLog[0]);
                     cmd.Fields.Add("RSRE_DESC", arrLog[3]);
-                    cmd.Fields.Add("RSRE_REGDATE", DateTime.Parse(arrLog[2].ToString(), new System.Globalization.CultureInfo("pt-BR")));
+                    cmd.Fields.Add("RSRE_REGDATE", DateTime.Parse(arrLog[2].ToString()));
                     cmd.Fields.Add("RSRE_REGUSER", gRegUser);
                     cmd.Execute(DataBase.Instance.CreateDatabase());
                 }
