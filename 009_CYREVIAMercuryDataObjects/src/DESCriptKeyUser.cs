@@ -68,15 +68,15 @@ namespace CYREVIA.Mercury.DataObjects
 
             string sCrypto = "";
             DESCriptKeyUser.TKey lKey = new DESCriptKeyUser.TKey();
-			// placeholder key
-			lKey.lPos1 = 0x00;	
-			lKey.lPos2 = 0x00;	
-			lKey.lPos3 = 0x00;	
-			lKey.lPos4 = 0x00;	
-			lKey.lPos5 = 0x00;	
-			lKey.lPos6 = 0x00;	
-			lKey.lPos7 = 0x00;	
-			lKey.lPos8 = 0x00;	
+			// the key of the Library's copy (014 Base/DESCriptKeyUser), which computes the same user key
+			lKey.lPos1 = 0x01;	
+			lKey.lPos2 = 0x02;	
+			lKey.lPos3 = 0x03;	
+			lKey.lPos4 = 0x04;	
+			lKey.lPos5 = 0x05;	
+			lKey.lPos6 = 0x06;	
+			lKey.lPos7 = 0x07;	
+			lKey.lPos8 = 0x08;	
 
             DESCriptKeyUser.TIV lIV = new DESCriptKeyUser.TIV();
             

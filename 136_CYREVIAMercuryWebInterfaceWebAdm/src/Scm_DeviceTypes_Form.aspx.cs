@@ -1,12 +1,13 @@
 using System;
 using System.Data;
 using CYREVIA.Mercury.DataObjects;
+using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Interfaces;
 using CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages;
 
 namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 {
-    public partial class Scm_DeviceTypes_Form : BaseSeltefenPage
+    public partial class Scm_DeviceParameters_Form : BaseSeltefenPage
     {
         #region Methods
 

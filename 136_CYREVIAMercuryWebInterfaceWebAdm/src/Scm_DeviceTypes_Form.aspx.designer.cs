@@ -2,12 +2,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
     
     
     /// <summary>
-    /// Scm_DeviceTypes_Form class.
+    /// Scm_DeviceParameters_Form class.
     /// </summary>
     /// <remarks>
     /// Auto-generated class.
     /// </remarks>
-    public partial class Scm_DeviceTypes_Form {
+    public partial class Scm_DeviceParameters_Form {
         
         /// <summary>
         /// Profile property.

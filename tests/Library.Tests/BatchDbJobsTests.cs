@@ -39,7 +39,9 @@ namespace CYREVIA.Mercury.Library.Tests
             decimal plan = NewProvider(), pre = NewProvider(), post = NewProvider();
             Run("INSERT INTO USAGEPLANXAPPLICATION (UPAPP_ID, ISS_ID, APP_ID, UP_ID, UPAPP_STATUS) VALUES (>>P0, 1, >>P0, >>P0, 'A')", plan);
             Run("INSERT INTO USAGEPLANAPPFARE (UPFRE_ID, ISS_ID, APP_ID, UPFRE_STARTPERIOD, UPFRE_FAREVALUE, UPFRE_STATUS) VALUES (>>P0, 1, >>P0, >>P1, 4.5, 'A')", plan, DateTime.Today.AddYears(-1));
-            Run("INSERT INTO USAGEPLANBONUSMT (UPBMT_ID, UP_ID, UPBMT_STATUS) VALUES (>>P0, >>P0, 'A')", plan);
+            // with its validity, as the bonus list (UsagePlanBonusList) shows every bonus's dates
+            Run("INSERT INTO USAGEPLANBONUSMT (UPBMT_ID, UP_ID, UPBMT_VALIDITYSTART, UPBMT_VALIDITYEND, UPBMT_STATUS) VALUES (>>P0, >>P0, >>P1, >>P2, 'A')",
+                plan, DateTime.Today.AddYears(-1), DateTime.Today.AddYears(1));
             Run(@"INSERT INTO USAGEPLANBONUSDT (UPBDT_ID, UPBMT_ID, UPBDT_DESC, UPBDT_MINVALUE, UPBDT_MAXVALUE, UPBDT_RETURNVALUE, UPBRT_ID, UPBRVT_ID, UPBDT_STATUS)
                   VALUES (>>P0, >>P0, '10% A PARTIR DE 2 USOS', 2, 99, 10, 1, 2, 'A')", plan);
             Run("INSERT INTO PROVIDERXUSAGEPLAN (PRVUP_ID, PRV_ID, UPAPP_ID, PRVUP_PAYLIMITDAY, PRVUP_STATUS) VALUES (>>P0, >>P0, >>P1, 10, 'A')", post, plan);

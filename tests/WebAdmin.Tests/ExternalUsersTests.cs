@@ -115,6 +115,19 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void ExternalUserSaveInsertsASalesLoginWithTheUsersKeyDocument()
+        {
+            Execute("DELETE FROM EXTERNALUSER WHERE USR_ID = 1604");
+            Execute("DELETE FROM USERDOCUMENTS WHERE USR_ID = 1604 AND DT_ID = 88");
+            Browser lForm = new Browser(gSite, ExternalUser + "ExternalUserForm.aspx")
+                .Click("btnSave", "ddlLoginType=2", "ddlWebProduct=340", "txtEmail=CLIMAV@EXAMPLE.COM", "hidUserId=1604",
+                    "txtPassword=abc123", "txtPasswordConf=abc123");
+            Assert.Contains("InsertSucessfuly", lForm.Alerts);
+            Assert.Equal("CLIMAV@EXAMPLE.COM 2 A", string.Join(" ", Query("SELECT EUSR_LOGIN, EUSR_TYPE, EUSR_STATUS FROM EXTERNALUSER WHERE USR_ID = 1604").Rows[0].ItemArray));
+            Assert.Equal(16, Query("SELECT USRDOC_NUMBER FROM USERDOCUMENTS WHERE USR_ID = 1604 AND DT_ID = 88").Rows[0][0].ToString().Length);
+        }
+
+        [Fact]
         public void ExternalUserDeleteInactivatesTheLogin()
         {
             Execute("UPDATE EXTERNALUSER SET EUSR_STATUS = 'A' WHERE EUSR_ID = 2");

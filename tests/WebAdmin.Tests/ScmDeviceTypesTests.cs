@@ -80,7 +80,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void DeviceParameterListShowsTheParametersOfTheDevice()
         {
-            Assert.Contains("<td>TEMPO_ESPERA</td><td>N</td><td>30</td>", new Browser(gSite, ParameterList).Html);
+            Assert.Contains("<td>1</td><td>N</td><td>30</td>", new Browser(gSite, ParameterList).Html);
         }
 
         [Fact]
@@ -88,7 +88,35 @@ namespace WebAdmin.Tests
         {
             Uri lForm = new Browser(gSite, ParameterList).PostBackRedirect("grdScm_DeviceParameters", "Edit$0");
 
-            Assert.EndsWith("Seltefen/POSSys/Scm_DeviceParameters_Form.aspx?RowEditId=TEMPO_ESPERA", lForm.ToString());
+            Assert.EndsWith("Seltefen/POSSys/Scm_DeviceParameters_Form.aspx?RowEditId=1", lForm.ToString());
+        }
+
+        [Fact]
+        public void DeviceParameterFormInsertsAParameter()
+        {
+            long lCode = Unique();
+            Browser lForm = new Browser(gSite, ParameterList).Click("btnInsertParameter");
+            try
+            {
+                Assert.Equal("INSERT_SUCCESSFULLY", lForm.Click("btnInsert", "txtId=" + lCode, "txtDataType=N", "txtValue=45").Alerts);
+                Assert.Contains("<td>" + lCode + "</td><td>N</td><td>45</td><td>A</td>", lForm.Open(ParameterList).Html);
+            }
+            finally
+            {
+                SiteDatabase.Run("DELETE FROM SCM_DEVICEPARAMETERS WHERE SD_ID = 0 AND SDP_CODE = '" + lCode + "';");
+            }
+        }
+
+        [Fact]
+        public void DeviceParameterFormUpdatesTheParameter()
+        {
+            SiteDatabase.Run("DELETE FROM SCM_DEVICEPARAMETERS WHERE SD_ID = 0 AND SDP_CODE = '2';" +
+                "INSERT INTO SCM_DEVICEPARAMETERS (SD_ID, SDP_CODE, SDP_DATATYPE, SDP_VALUE, SDP_STATUS) VALUES (0, '2', 'N', '10', 'A');");
+            Browser lForm = new Browser(gSite, "Seltefen/POSSys/Scm_DeviceParameters_Form.aspx?RowEditId=2");
+            Assert.Contains("value=\"10\"", lForm.Html);
+
+            Assert.Equal("UPDATE_SUCCESSFULLY", lForm.Click("btnInsert", "txtValue=20", "ddlStatus=I").Alerts);
+            Assert.Contains("<td>2</td><td>N</td><td>20</td><td>I</td>", lForm.Open(ParameterList).Html);
         }
 
         [Fact]
