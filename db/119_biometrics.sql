@@ -1,6 +1,7 @@
 -- Biometrics (area A19): the accuracy page Seltefen/Finger/FingerAccuracy.aspx?fpamid=1 reads one
 -- accuracy setting (FingerPrintAccuracyMt.List over 009_fingerprint.sql's FINGERPRINTACCURACYMT) and
--- lists its active details (FingerPrintAccuracyDtQd.qList), with one setting and one detail.
+-- lists its active details (FingerPrintAccuracyDtQd.qList), with one setting and one detail; below,
+-- the tables FingerConfigForm's Generate files reads.
 
 -- FingerPrintAccuracyDtTd
 CREATE TABLE FINGERPRINTACCURACYDT (
@@ -19,3 +20,54 @@ INSERT INTO FINGERPRINTACCURACYMT (FPAM_ID, FPAM_DESC, FPAM_ALLOWSYSTEMUPDATE, F
 VALUES (1, 'PRECISAO PADRAO', 1, 3, 'A', DATE '2026-01-05', 'ADMIN');
 INSERT INTO FINGERPRINTACCURACYDT (FPAD_ID, FPAM_ID, FPAD_REGISTERACCURACY, FPAD_REQUESTACCURACY, FPAD_PRIORITY, FPAD_STATUS, FPAD_REGDATE, FPAD_REGUSER)
 VALUES (1, 1, 80, 60, 1, 'A', DATE '2026-01-05', 'ADMIN');
+
+-- FingerConfigForm's Generate files: 174 ExternalCardTemplate.Process exports the active card templates
+-- (a new EXTERNALCARDTEMPLATE version, ECTE_ID from SEQUENCES, when a template's applications changed),
+-- each record with the system id GENERAL/SYS_ID, the last one with the key type RECORDER/KeyTypeLock
+-- (KEYTYPES 'M' of db/140_validators.sql); its queries read an application's function version and the
+-- sectors of its card type (the tables of 014's ApplicationFunctionVersions and CardTypesXAppsSectors).
+-- CARDTEMPLATESXAPPLICATIONS is db/900_tables.sql's form less ECTE_VERSION and APP_COUNTERSAMTYPE, which
+-- those queries compute or read from APPLICATIONS (as columns of this table they are ambiguous there).
+CREATE TABLE CARDTEMPLATESXAPPLICATIONS (
+  CTE_ID          NUMBER(18),
+  ISS_ID          NUMBER(18),
+  APP_ID          NUMBER(18),
+  PUT_ID          NUMBER(18),
+  TG_ID           NUMBER(18),
+  VP_ID           NUMBER(18),
+  LG_ID           NUMBER(18),
+  LM_ID           NUMBER(18),
+  VT_ID           NUMBER(18),
+  DS_ID           NUMBER(18),
+  CTA_VALDATEQTY  NUMBER,
+  CTA_PERUSELIMIT NUMBER,
+  CTA_RESTRICT    NUMBER
+);
+
+CREATE TABLE APPLICATIONFUNCTIONVERSIONS (
+  AF_ID          NUMBER(10)   NOT NULL,
+  AFV_VERSIONNBR NUMBER(10)   NOT NULL,
+  AFV_VALIDITY   DATE,
+  AFV_SAMMIRROR  NUMBER(10),
+  AFV_STATUS     CHAR(1)      DEFAULT 'A' NOT NULL,
+  AFV_REGDATE    DATE,
+  AFV_REGUSER    VARCHAR2(50),
+  CONSTRAINT PK_APPLICATIONFUNCTIONVERSIONS PRIMARY KEY (AF_ID, AFV_VERSIONNBR)
+);
+
+CREATE TABLE CARDTYPESXAPPSSECTORS (
+  ISS_ID            NUMBER(10)   NOT NULL,
+  APP_ID            NUMBER(10)   NOT NULL,
+  CTY_ID            NUMBER(10)   NOT NULL,
+  CTYAPPSEC_SECTOR  NUMBER(5)    NOT NULL,
+  CTYAPPSEC_SEQNBR  NUMBER(5)    NOT NULL,
+  CTYAPPSEC_SECBU   NUMBER(5),
+  CTYAPPSEC_STATUS  CHAR(1)      DEFAULT 'A' NOT NULL,
+  CTYAPPSEC_REGDATE DATE,
+  CTYAPPSEC_REGUSER VARCHAR2(50),
+  CONSTRAINT PK_CARDTYPESXAPPSSECTORS PRIMARY KEY (ISS_ID, APP_ID, CTY_ID, CTYAPPSEC_SECTOR, CTYAPPSEC_SEQNBR)
+);
+
+INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE, SEQ_STATUS) VALUES ('ECTE_ID', 0, 'A');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('GENERAL', 'SYS_ID', 'NUMBER', '1', 'A', 'ADMIN');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('RECORDER', 'KeyTypeLock', 'STRING', 'M', 'A', 'ADMIN');

@@ -43,12 +43,13 @@ namespace CYREVIA.Mercury.DataObjects
         }
 
         /// <summary>
-        /// The rows of TableFrom as the only table of a DataSet.
+        /// The rows of TableFrom as the only table of a DataSet (a copy: TableFrom's table belongs to
+        /// its query's DataSet).
         /// </summary>
         public static DataSet From(ConnectionInfo pConnInfo, string pQuery, DataFieldCollection pFields)
         {
             DataSet lDataSet = new DataSet();
-            lDataSet.Tables.Add(TableFrom(pQuery, pFields, pConnInfo));
+            lDataSet.Tables.Add(TableFrom(pQuery, pFields, pConnInfo).Copy());
             return lDataSet;
         }
 

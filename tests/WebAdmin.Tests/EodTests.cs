@@ -240,7 +240,7 @@ namespace WebAdmin.Tests
             string lHtml = Get(SignedIn(), "frmEodProfileCondValidForm.aspx?Row=1&App=701&Iss=70&VC=2");
 
             Assert.Contains("COMUM - METRO", lHtml);
-            Assert.Matches("lstAll\"[^>]*>\\s*<option value=\"1\">CARTAO DENTRO DA VALIDADE</option>\\s*</select>", lHtml);
+            Assert.Matches("lstAll\"[^>]*>\\s*<option value=\"1\">CARTAO DENTRO DA VALIDADE</option>\\s*<option value=\"19\">DIGITAL RECONHECIDA</option>\\s*</select>", lHtml);
             Assert.Matches("lstIns\"[^>]*>\\s*<option value=\"2\">SALDO SUFICIENTE</option>\\s*</select>", lHtml);
         }
 
@@ -249,7 +249,7 @@ namespace WebAdmin.Tests
         {
             string lHtml = Get(SignedIn(), "frmEodProfileActionValidForm.aspx?Row=1&App=701&Iss=70&VA=1");
 
-            Assert.Matches("lstAll\"[^>]*>\\s*<option value=\"2\">LIBERAR CATRACA</option>\\s*</select>", lHtml);
+            Assert.Matches("lstAll\"[^>]*>\\s*<option value=\"2\">LIBERAR CATRACA</option>\\s*<option value=\"19\">SOLICITAR DIGITAL</option>\\s*</select>", lHtml);
             Assert.Matches("lstIns\"[^>]*>\\s*<option value=\"1\">DEBITAR TARIFA</option>\\s*</select>", lHtml);
         }
 

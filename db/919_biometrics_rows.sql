@@ -1,0 +1,22 @@
+-- Rows of area A19's pages (biometrics) in tables that db/900_tables.sql creates; the accuracy settings
+-- and their details are in db/009_fingerprint.sql and db/119_biometrics.sql.
+
+-- FingerConfigForm: the validator action "request the fingerprint" (VA_BINID 16) and the condition
+-- "fingerprint recognised" (VC_BINID 16777216), the bin ids the page looks them up by; application 200
+-- of issuer 1 (GENERAL/ISS_ID) asks for it and has the condition.
+INSERT INTO VALIDATORACTIONS (VA_ID, VA_DESC, VA_BINID, VA_STATUS, VA_REGDATE, VA_REGUSER) VALUES (19, 'SOLICITAR DIGITAL', 16, 'A', DATE '2026-01-05', 'ADMIN');
+INSERT INTO VALIDATORCONDITIONS (VC_ID, VC_DESC, VC_BINID, VC_STATUS, VC_REGDATE, VC_REGUSER) VALUES (19, 'DIGITAL RECONHECIDA', 16777216, 'A', DATE '2026-01-05', 'ADMIN');
+INSERT INTO APPSXVALIDATORACTIONS (ISS_ID, APP_ID, VA_ID) VALUES (1, 200, 19);
+INSERT INTO APPSXVALIDATORCONDITIONS (ISS_ID, APP_ID, VC_ID) VALUES (1, 200, 19);
+-- The reader type (one of FingerConfig.xml's equipment types) and the number of tries, kept as
+-- "<tryfinger>$<count>".
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('GENERAL', 'FINGERPRINTTYPE', 'STRING', 'FT_FIM10', 'A', 'ADMIN');
+INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('PARAMBUSVAL', 'TRYFINGER', 'STRING', 'TRYFINGER$3', 'A', 'ADMIN');
+
+-- FingerAccuracyDetails: the conditions a detail is chosen under; detail 1 of setting 1 holds for user
+-- type 5 (VALE TRANSPORTE, web product 340's, so the accuracy file has its card design 4) and condition 1.
+INSERT INTO FINGERPRINTACCURACYCONDITION (FPAC_ID, FPAC_DESC, FPAC_BINID) VALUES (1, 'PRIMEIRO CADASTRO', 1);
+INSERT INTO FINGERPRINTACCURACYCONDITION (FPAC_ID, FPAC_DESC, FPAC_BINID) VALUES (2, 'RECADASTRAMENTO', 2);
+INSERT INTO FINGERPRINTACCURACYDTXUSERTYPE (FPADUT_ID, FPAD_ID, UT_ID, FPADUT_STATUS, FPADUT_REGDATE, FPADUT_REGUSER) VALUES (1, 1, 5, 'A', DATE '2026-01-05', 'ADMIN');
+INSERT INTO FINGERPRINTACCDTXCONDITION (FPAFPAC_ID, FPAD_ID, FPAC_ID, FPAFPAC_STATUS, FPAFPAC_REGDATE, FPAFPAC_REGUSER) VALUES (1, 1, 1, 'A', DATE '2026-01-05', 'ADMIN');
+
