@@ -188,11 +188,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages
                 }
             }
 
-            if (this.gBodyOnLoad.Length > 0 || this.gAlerts.Length > 0)
-            {
-                string lScript = "window.addEventListener(\"load\", function () {\n" + this.gBodyOnLoad.ToString() + this.gAlerts.ToString() + "});\n";
-                this.Page.ClientScript.RegisterStartupScript(typeof(BaseMaster), "BodyOnLoad", lScript, true);
-            }
+            // The alerts have a load handler of their own: a page's load call whose script is not in the sources
+            // (PageIni) stops only its own handler.
+            foreach (StringBuilder lCalls in new[] { this.gBodyOnLoad, this.gAlerts })
+                if (lCalls.Length > 0)
+                    this.Page.ClientScript.RegisterStartupScript(typeof(BaseMaster), lCalls == this.gAlerts ? "Alerts" : "BodyOnLoad",
+                        "window.addEventListener(\"load\", function () {\n" + lCalls.ToString() + "});\n", true);
         }
 
         #endregion
