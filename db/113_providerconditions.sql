@@ -453,22 +453,26 @@ $$
 
 -- The application functions of value, period and attendant applications (with and without SAM) that
 -- 174 IssuerQd.qListCorrelationIssuer names as Oracle calls functions without parameters (the correlation
--- pages' issuers): the AF_ID of db/913_providerconditions_rows.sql's APPLICATIONFUNCTIONS.
-CREATE OR REPLACE FUNCTION CAF_VALUE RETURN NUMBER AS BEGIN RETURN 1; END;
+-- pages' issuers): the AF_IDs the code uses for them (rows in db/913_providerconditions_rows.sql). Value 5 and
+-- value SAM 28 (014 CardUsage's purses 5, 6, 28, 29; 020 ApplicationFunction.afValueSAM 0x1C), attendant 8 and
+-- attendant SAM 31 (014 Application.IsAttendant; afAttendantSAM 0x1F); period 7, the function without SAM
+-- (014 CardApplication) left between trip 6 and attendant 8, and period SAM 30, its SAM twin 23 above as
+-- 5/28, 6/29 and 8/31 are (both in 014 Card's functions with a validity).
+CREATE OR REPLACE FUNCTION CAF_VALUE RETURN NUMBER AS BEGIN RETURN 5; END;
 $$
-CREATE OR REPLACE FUNCTION CAF_VALUE_SAM RETURN NUMBER AS BEGIN RETURN 2; END;
+CREATE OR REPLACE FUNCTION CAF_VALUE_SAM RETURN NUMBER AS BEGIN RETURN 28; END;
 $$
-CREATE OR REPLACE FUNCTION CAF_PERIOD RETURN NUMBER AS BEGIN RETURN 3; END;
+CREATE OR REPLACE FUNCTION CAF_PERIOD RETURN NUMBER AS BEGIN RETURN 7; END;
 $$
-CREATE OR REPLACE FUNCTION CAF_PERIOD_SAM RETURN NUMBER AS BEGIN RETURN 4; END;
+CREATE OR REPLACE FUNCTION CAF_PERIOD_SAM RETURN NUMBER AS BEGIN RETURN 30; END;
 $$
-CREATE OR REPLACE FUNCTION CAF_ATTENDANT RETURN NUMBER AS BEGIN RETURN 5; END;
+CREATE OR REPLACE FUNCTION CAF_ATTENDANT RETURN NUMBER AS BEGIN RETURN 8; END;
 $$
-CREATE OR REPLACE FUNCTION CAF_ATTENDANT_SAM RETURN NUMBER AS BEGIN RETURN 6; END;
+CREATE OR REPLACE FUNCTION CAF_ATTENDANT_SAM RETURN NUMBER AS BEGIN RETURN 31; END;
 $$
 -- The two other value functions 014 Card.GetValueApplications names (the applications whose credit a second
--- copy's CardTransfer moves); no source numbers them: the next AF_IDs that neither these rows nor the code's
--- literal AF_IDs (4-8, 14, 25-33, 35, 36, 40, 45, 46) take.
+-- copy's CardTransfer moves); no source numbers them: the next AF_IDs after the functions without SAM (5-8)
+-- that none of the code's literal AF_IDs (4-8, 14, 19, 25-33, 35, 36, 45, 46) nor db/913's rows take.
 CREATE OR REPLACE FUNCTION CAF_VALUESPK RETURN NUMBER AS BEGIN RETURN 9; END;
 $$
 CREATE OR REPLACE FUNCTION CAF_EPURSE RETURN NUMBER AS BEGIN RETURN 10; END;

@@ -211,7 +211,7 @@ namespace CYREVIA.Mercury.Library.Tests
             Run("INSERT INTO RECHARGEINFOSTAFFS (RI_ID, RISTF_ID, PRV_ID, RISTF_NAME, RISTF_STATUS, RISTF_STATUSGENERATIONCARD) VALUES (>>P0, 1, >>P0, 'ANA TESTE', 'A', 'S')", id);
             Run("INSERT INTO CARDORDERMT (COM_ID, PRV_ID, COM_DATE, COM_STATUS, COM_RECSTAT) VALUES (>>P0, >>P0, SYSDATE, 'P', 'A')", id);
             Run("INSERT INTO CARDORDERDT (COM_ID, COD_SEQNBR, RI_ID, ISS_ID, CD_ID, UT_ID, CTE_ID, COD_STATUS) VALUES (>>P0, 1, >>P0, 1, 4, 5, 1, 'T')", id);
-            // The old card, cancelled, holds 12.50 on application 130 (AF_ID 1, CAF_VALUE: db/913_providerconditions_rows.sql).
+            // The old card, cancelled, holds 12.50 on application 130 (AF_ID 5, CAF_VALUE: db/913_providerconditions_rows.sql).
             AddCard(id, id);
             Run("UPDATE CARDSXUSERS SET CRDUSR_STATUS = 'I' WHERE USR_ID = >>P0", id);
             Run("UPDATE CARDIMAGESXAPPLICATIONS SET APP_ID = 130 WHERE USR_ID = >>P0", id);

@@ -252,7 +252,7 @@ namespace WebAdmin.Tests
             Browser lForm = Follow(lList);
 
             Assert.Equal("PASSE DO ATENDENTE", lForm.Value("txtDescLong"));
-            Assert.Equal("5", lForm.Value("ddlFunction"));
+            Assert.Equal("8", lForm.Value("ddlFunction"));
         }
 
         [Fact]
