@@ -1,15 +1,11 @@
 using System;
 using System.Data;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
-using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects;
 using Xunit;
+using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
@@ -23,19 +19,12 @@ namespace WebAdmin.Tests
         private const string Config = "Seltefen/Finger/FingerConfigForm.aspx";
         private const string Page = "Seltefen/Finger/FingerAccuracy.aspx?fpamid=1";
         private const string Import = "Seltefen/Finger/ImportFinger.aspx";
-        private static readonly long gRun = DateTime.Now.Ticks / 10000 % 100000;
+        private static readonly long gRun = Unique(5);
         private readonly SiteFixture gSite;
 
         public BiometricsTests(SiteFixture pSite)
         {
             gSite = pSite;
-        }
-
-        private static DataTable Query(string pSql)
-        {
-            ConnectionInfo lConn = new ConnectionInfo("Data Source=127.0.0.1;Port=" + (Environment.GetEnvironmentVariable("MERCURY_DB_PORT") ?? "13306")
-                + ";Database=mercury;User ID=mercury;Password=mercury", (int)DataBaseType.Oracle, CultureInfo.InvariantCulture);
-            return new SelectCommand(pSql).ReturnData(Instance.CreateDatabase(lConn));
         }
 
         /// <summary>Setting 190 with detail 190 (70 / 50, user type 5), and nothing else under it.</summary>
@@ -49,25 +38,10 @@ namespace WebAdmin.Tests
                 + "INSERT INTO FINGERPRINTACCURACYDTXUSERTYPE (FPADUT_ID, FPAD_ID, UT_ID, FPADUT_STATUS) VALUES (190, 190, 5, 'A');");
         }
 
-        /// <summary>Follows the redirect the last answer made.</summary>
-        private static Browser Follow(Browser pPage)
-        {
-            Assert.NotNull(pPage.Location);
-            return pPage.Open(pPage.Location);
-        }
-
-        /// <summary>The name prefix of an application's row in the settings page's grid (its boxes unchecked are
-        /// not among the fields posted back, so they are set by their whole name).</summary>
+        /// <summary>The name prefix of an application's row in the settings page's grid.</summary>
         private static string AppRow(Browser pPage, int pAppId)
         {
             return Regex.Match(pPage.Html, "<td>" + pAppId + "</td><td>[^<]*</td><td>\\s*<input name=\"([^\"]*\\$grdApplicationFinger\\$ctl\\d+\\$)chkNumberFinger\"").Groups[1].Value;
-        }
-
-        /// <summary>The checked boxes as a browser posts them ("on").</summary>
-        private static string[] Checked(Browser pPage, params string[] pSets)
-        {
-            return Regex.Matches(pPage.Html, "<input name=\"([^\"]*)\"[^>]*type=\"checkbox\"[^>]*checked=\"checked\"")
-                .Cast<Match>().Select(m => m.Groups[1].Value + "=on").Concat(pSets).ToArray();
         }
 
         /// <summary>The settings page's row of an accuracy setting ("parentRepeater$ctlNN$").</summary>
@@ -102,11 +76,11 @@ namespace WebAdmin.Tests
         {
             SiteDatabase.Run("UPDATE SYSTEMPARAMETERS SET SP_VALUE = 'FT_FIM10' WHERE SP_TYPE = 'GENERAL' AND SP_CODE = 'FINGERPRINTTYPE';");
             Browser lPage = new Browser(gSite, Config);
-            lPage.Click("btnSave", Checked(lPage, "ddlEquipamentType=FT_TERMICAL", "txtNumberUtil=5"));
+            lPage.Click("btnSave", "ddlEquipamentType=FT_TERMICAL", "txtNumberUtil=5");
 
             Assert.Equal("Record sucesfuly", Assert.Single(lPage.Alerts));
-            Assert.Equal("FT_TERMICAL", Query("SELECT SP_VALUE FROM SYSTEMPARAMETERS WHERE SP_TYPE = 'GENERAL' AND SP_CODE = 'FINGERPRINTTYPE'").Rows[0][0]);
-            Assert.Equal("TRYFINGER$5", Query("SELECT SP_VALUE FROM SYSTEMPARAMETERS WHERE SP_TYPE = 'PARAMBUSVAL' AND SP_CODE = 'TRYFINGER'").Rows[0][0]);
+            Assert.Equal("FT_TERMICAL", SiteDatabase.Query("SELECT SP_VALUE FROM SYSTEMPARAMETERS WHERE SP_TYPE = 'GENERAL' AND SP_CODE = 'FINGERPRINTTYPE'").Rows[0][0]);
+            Assert.Equal("TRYFINGER$5", SiteDatabase.Query("SELECT SP_VALUE FROM SYSTEMPARAMETERS WHERE SP_TYPE = 'PARAMBUSVAL' AND SP_CODE = 'TRYFINGER'").Rows[0][0]);
         }
 
         [Fact]
@@ -117,12 +91,12 @@ namespace WebAdmin.Tests
             // the applications pop-up writes "code - name" into txtApplication
             Browser lPage = new Browser(gSite, Config).Click("btnInsertApp", "txtApplication=100 - VALE TRANSPORTE");
             string lRow = AppRow(lPage, 100);
-            lPage.Click("btnSave", Checked(lPage, lRow + "chkNumberFinger=on", lRow + "txtNumberFingers=2", lRow + "chkSolicitFinger=on"));
+            lPage.Click("btnSave", lRow + "chkNumberFinger=on", lRow + "txtNumberFingers=2", lRow + "chkSolicitFinger=on");
 
             Assert.Equal("Record sucesfuly", Assert.Single(lPage.Alerts));
-            Assert.Equal(1, Query("SELECT 1 FROM APPSXVALIDATORACTIONS WHERE ISS_ID = 1 AND APP_ID = 100 AND VA_ID = 19").Rows.Count);
-            Assert.Equal(1, Query("SELECT 1 FROM APPSXVALIDATORCONDITIONS WHERE ISS_ID = 1 AND APP_ID = 100 AND VC_ID = 19").Rows.Count);
-            Assert.Equal(2m, Convert.ToDecimal(Query("SELECT APP_RANDOMFINGER FROM APPLICATIONS WHERE APP_ID = 100").Rows[0][0]));
+            Assert.Equal(1, SiteDatabase.Query("SELECT 1 FROM APPSXVALIDATORACTIONS WHERE ISS_ID = 1 AND APP_ID = 100 AND VA_ID = 19").Rows.Count);
+            Assert.Equal(1, SiteDatabase.Query("SELECT 1 FROM APPSXVALIDATORCONDITIONS WHERE ISS_ID = 1 AND APP_ID = 100 AND VC_ID = 19").Rows.Count);
+            Assert.Equal(2m, Convert.ToDecimal(SiteDatabase.Query("SELECT APP_RANDOMFINGER FROM APPLICATIONS WHERE APP_ID = 100").Rows[0][0]));
         }
 
         [Fact]
@@ -135,8 +109,8 @@ namespace WebAdmin.Tests
 
             Assert.Equal("Delete success", Assert.Single(lPage.Alerts));
             Assert.DoesNotContain("<td>100</td>", lPage.Html);
-            Assert.Equal(0, Query("SELECT 1 FROM APPSXVALIDATORACTIONS WHERE APP_ID = 100 AND VA_ID = 19").Rows.Count);
-            Assert.Equal(0, Query("SELECT 1 FROM APPSXVALIDATORCONDITIONS WHERE APP_ID = 100 AND VC_ID = 19").Rows.Count);
+            Assert.Equal(0, SiteDatabase.Query("SELECT 1 FROM APPSXVALIDATORACTIONS WHERE APP_ID = 100 AND VA_ID = 19").Rows.Count);
+            Assert.Equal(0, SiteDatabase.Query("SELECT 1 FROM APPSXVALIDATORCONDITIONS WHERE APP_ID = 100 AND VC_ID = 19").Rows.Count);
         }
 
         [Fact]
@@ -156,17 +130,14 @@ namespace WebAdmin.Tests
 
             Assert.Equal("Delete sucessfuly", Assert.Single(lPage.Alerts));
             Assert.Equal("", SettingRow(lPage, 190));
-            Assert.Equal("I", Query("SELECT FPAM_STATUS FROM FINGERPRINTACCURACYMT WHERE FPAM_ID = 190").Rows[0][0]);
-            Assert.Equal("I", Query("SELECT FPAD_STATUS FROM FINGERPRINTACCURACYDT WHERE FPAD_ID = 190").Rows[0][0]);
+            Assert.Equal("I", SiteDatabase.Query("SELECT FPAM_STATUS FROM FINGERPRINTACCURACYMT WHERE FPAM_ID = 190").Rows[0][0]);
+            Assert.Equal("I", SiteDatabase.Query("SELECT FPAD_STATUS FROM FINGERPRINTACCURACYDT WHERE FPAD_ID = 190").Rows[0][0]);
         }
 
         [Fact]
         public void GenerateFilesWritesTheEncryptedAccuracyFile()
         {
-            string lRoot = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(lRoot, "start.sh")))
-                lRoot = Path.GetDirectoryName(lRoot.TrimEnd('/'));
-            string lFile = Path.Combine(lRoot, "site", "App_Data", "FingerAccuracy.xml");
+            string lFile = Path.Combine(SiteFixture.Root(), "site", "App_Data", "FingerAccuracy.xml");
             File.Delete(lFile);
 
             Browser lPage = new Browser(gSite, Config).Click("btnGenerateFiles");
@@ -180,13 +151,8 @@ namespace WebAdmin.Tests
         [Fact]
         public void AccuracyPageShowsTheSeededSettingAndItsDetail()
         {
-            HttpClient lBrowser = gSite.NewClient();
-            Assert.Equal(HttpStatusCode.Found, lBrowser.GetAsync(SignIn.Program.Link(gSite.Url, "ADMIN", "admin", Page)).Result.StatusCode);
+            string lHtml = new Browser(gSite, Page).Html;
 
-            HttpResponseMessage lForm = lBrowser.GetAsync(gSite.Url + Page).Result;
-            string lHtml = lForm.Content.ReadAsStringAsync().Result;
-
-            Assert.Equal(HttpStatusCode.OK, lForm.StatusCode);
             Assert.Contains("value=\"PRECISAO PADRAO\"", lHtml);
             Assert.Contains("type=\"checkbox\" checked=\"checked\"", lHtml);
             Assert.Contains("id=\"ctl00_ContentPlaceHolder1_grdDetails_ctl02_imgDelete\"", lHtml);
@@ -196,11 +162,11 @@ namespace WebAdmin.Tests
         [Fact]
         public void NewAccuracySettingIsSaved()
         {
-            Browser lPage = Follow(new Browser(gSite, Config).Click("btnNewPrecision"));
+            Browser lPage = new Browser(gSite, Config).Click("btnNewPrecision").Redirected();
             lPage.Click("btnSave", "txtDescription=PRECISAO " + gRun, "txtQtyMinAttempts=2", "ctl00$ContentPlaceHolder1$chkAllowSystemAlter=on");
 
             Assert.Equal("Insert sucessfuly", Assert.Single(lPage.Alerts));
-            DataRow lRow = Query("SELECT FPAM_QTYMINRETRY, FPAM_ALLOWSYSTEMUPDATE, FPAM_STATUS FROM FINGERPRINTACCURACYMT WHERE FPAM_DESC = 'PRECISAO " + gRun + "'").Rows.Cast<DataRow>().Single();
+            DataRow lRow = SiteDatabase.Query("SELECT FPAM_QTYMINRETRY, FPAM_ALLOWSYSTEMUPDATE, FPAM_STATUS FROM FINGERPRINTACCURACYMT WHERE FPAM_DESC = 'PRECISAO " + gRun + "'").Rows.Cast<DataRow>().Single();
             Assert.Equal(2m, Convert.ToDecimal(lRow[0]));
             Assert.Equal(1m, Convert.ToDecimal(lRow[1]));
             Assert.Equal("A", lRow[2]);
@@ -211,12 +177,12 @@ namespace WebAdmin.Tests
         {
             PutSetting190();
             Browser lPage = new Browser(gSite, Config);
-            lPage = Follow(lPage.Click(SettingRow(lPage, 190) + "imgEdit"));
+            lPage = lPage.Click(SettingRow(lPage, 190) + "imgEdit").Redirected();
             Assert.Equal("PRECISAO 190", lPage.Value("txtDescription"));
             lPage.Click("btnSave", "txtDescription=PRECISAO 190 " + gRun, "txtQtyMinAttempts=5");
 
             Assert.Equal("Update sucessfuly", Assert.Single(lPage.Alerts));
-            DataRow lRow = Query("SELECT FPAM_DESC, FPAM_QTYMINRETRY FROM FINGERPRINTACCURACYMT WHERE FPAM_ID = 190").Rows[0];
+            DataRow lRow = SiteDatabase.Query("SELECT FPAM_DESC, FPAM_QTYMINRETRY FROM FINGERPRINTACCURACYMT WHERE FPAM_ID = 190").Rows[0];
             Assert.Equal("PRECISAO 190 " + gRun, lRow[0]);
             Assert.Equal(5m, Convert.ToDecimal(lRow[1]));
         }
@@ -229,8 +195,8 @@ namespace WebAdmin.Tests
 
             Assert.Equal("Delete sucessfuly", Assert.Single(lPage.Alerts));
             Assert.DoesNotContain("grdDetails$ctl02", lPage.Html);
-            Assert.Equal("I", Query("SELECT FPAD_STATUS FROM FINGERPRINTACCURACYDT WHERE FPAD_ID = 190").Rows[0][0]);
-            Assert.Equal("I", Query("SELECT FPADUT_STATUS FROM FINGERPRINTACCURACYDTXUSERTYPE WHERE FPADUT_ID = 190").Rows[0][0]);
+            Assert.Equal("I", SiteDatabase.Query("SELECT FPAD_STATUS FROM FINGERPRINTACCURACYDT WHERE FPAD_ID = 190").Rows[0][0]);
+            Assert.Equal("I", SiteDatabase.Query("SELECT FPADUT_STATUS FROM FINGERPRINTACCURACYDTXUSERTYPE WHERE FPADUT_ID = 190").Rows[0][0]);
         }
 
         // FingerAccuracyDetails
@@ -238,7 +204,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void DetailPageShowsTheDetailWithItsUserTypesAndConditions()
         {
-            Browser lPage = Follow(new Browser(gSite, Page).Click("grdDetails$ctl02$imgEdit"));
+            Browser lPage = new Browser(gSite, Page).Click("grdDetails$ctl02$imgEdit").Redirected();
 
             Assert.Equal("80", lPage.Value("txtRegisterAccuracy"));
             Assert.Equal("60", lPage.Value("txtRequestAccuracy"));
@@ -250,26 +216,26 @@ namespace WebAdmin.Tests
         public void NewDetailIsSavedWithItsUserTypesAndConditions()
         {
             PutSetting190();
-            Browser lPage = Follow(new Browser(gSite, "Seltefen/Finger/FingerAccuracy.aspx?fpamid=190").Click("btnInsertPrecision"));
+            Browser lPage = new Browser(gSite, "Seltefen/Finger/FingerAccuracy.aspx?fpamid=190").Click("btnInsertPrecision").Redirected();
             lPage.Click("btnSave", "txtRegisterAccuracy=90", "txtRequestAccuracy=75", "hdnUserTypesSelected=2,5", "hdnConditionsSeleted=2");
 
             Assert.Equal("Insert sucessfuly", Assert.Single(lPage.Alerts));
-            string lId = Query("SELECT FPAD_ID FROM FINGERPRINTACCURACYDT WHERE FPAM_ID = 190 AND FPAD_REGISTERACCURACY = 90 AND FPAD_REQUESTACCURACY = 75 AND FPAD_STATUS = 'A'").Rows[0][0].ToString();
-            Assert.Equal("2,5", string.Join(",", Query("SELECT UT_ID FROM FINGERPRINTACCURACYDTXUSERTYPE WHERE FPADUT_STATUS = 'A' AND FPAD_ID = " + lId + " ORDER BY UT_ID").Rows.Cast<DataRow>().Select(r => r[0].ToString())));
-            Assert.Equal("2", Query("SELECT FPAC_ID FROM FINGERPRINTACCDTXCONDITION WHERE FPAFPAC_STATUS = 'A' AND FPAD_ID = " + lId).Rows.Cast<DataRow>().Single()[0].ToString());
+            string lId = SiteDatabase.Query("SELECT FPAD_ID FROM FINGERPRINTACCURACYDT WHERE FPAM_ID = 190 AND FPAD_REGISTERACCURACY = 90 AND FPAD_REQUESTACCURACY = 75 AND FPAD_STATUS = 'A'").Rows[0][0].ToString();
+            Assert.Equal("2,5", string.Join(",", SiteDatabase.Query("SELECT UT_ID FROM FINGERPRINTACCURACYDTXUSERTYPE WHERE FPADUT_STATUS = 'A' AND FPAD_ID = " + lId + " ORDER BY UT_ID").Rows.Cast<DataRow>().Select(r => r[0].ToString())));
+            Assert.Equal("2", SiteDatabase.Query("SELECT FPAC_ID FROM FINGERPRINTACCDTXCONDITION WHERE FPAFPAC_STATUS = 'A' AND FPAD_ID = " + lId).Rows.Cast<DataRow>().Single()[0].ToString());
         }
 
         [Fact]
         public void DetailEditIsSavedWithItsUserTypes()
         {
             PutSetting190();
-            Browser lPage = Follow(new Browser(gSite, "Seltefen/Finger/FingerAccuracy.aspx?fpamid=190").Click("grdDetails$ctl02$imgEdit"));
+            Browser lPage = new Browser(gSite, "Seltefen/Finger/FingerAccuracy.aspx?fpamid=190").Click("grdDetails$ctl02$imgEdit").Redirected();
             lPage.Click("btnSave", "txtRegisterAccuracy=85", "txtRequestAccuracy=65", "hdnUserTypesSelected=2");
 
             Assert.Equal("Update sucessfuly", Assert.Single(lPage.Alerts));
-            DataRow lRow = Query("SELECT FPAD_REGISTERACCURACY, FPAD_REQUESTACCURACY FROM FINGERPRINTACCURACYDT WHERE FPAD_ID = 190").Rows[0];
+            DataRow lRow = SiteDatabase.Query("SELECT FPAD_REGISTERACCURACY, FPAD_REQUESTACCURACY FROM FINGERPRINTACCURACYDT WHERE FPAD_ID = 190").Rows[0];
             Assert.Equal("85 65", Convert.ToDecimal(lRow[0]) + " " + Convert.ToDecimal(lRow[1]));
-            Assert.Equal("2", Query("SELECT UT_ID FROM FINGERPRINTACCURACYDTXUSERTYPE WHERE FPADUT_STATUS = 'A' AND FPAD_ID = 190").Rows.Cast<DataRow>().Single()[0].ToString());
+            Assert.Equal("2", SiteDatabase.Query("SELECT UT_ID FROM FINGERPRINTACCURACYDTXUSERTYPE WHERE FPADUT_STATUS = 'A' AND FPAD_ID = 190").Rows.Cast<DataRow>().Single()[0].ToString());
         }
 
         // ImportFinger
@@ -277,20 +243,11 @@ namespace WebAdmin.Tests
         [Fact]
         public void ImportedLineIsStoredAsTheUsersActiveFingerprint()
         {
-            HttpClient lBrowser = gSite.NewClient();
-            Assert.Equal(HttpStatusCode.Found, lBrowser.GetAsync(SignIn.Program.Link(gSite.Url, "ADMIN", "admin", Import)).Result.StatusCode);
-            string lForm = lBrowser.GetAsync(gSite.Url + Import).Result.Content.ReadAsStringAsync().Result;
-
             byte[] lTemplate = Guid.NewGuid().ToByteArray();
-            MultipartFormDataContent lPost = new MultipartFormDataContent();
-            foreach (Match lHidden in Regex.Matches(lForm, "name=\"(__[A-Z]+)\" id=\"__[A-Z]+\" value=\"([^\"]*)\""))
-                lPost.Add(new StringContent(lHidden.Groups[2].Value), lHidden.Groups[1].Value);
-            lPost.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("FP0001;" + Convert.ToBase64String(lTemplate) + "\n")), "ctl00$ContentPlaceHolder1$upl_Archive", "fingers.txt");
-            lPost.Add(new StringContent("Import"), "ctl00$ContentPlaceHolder1$btnImport");
-            string lHtml = lBrowser.PostAsync(gSite.Url + Import, lPost).Result.Content.ReadAsStringAsync().Result;
+            string lHtml = new Browser(gSite, Import).Upload("btnImport", "upl_Archive", "fingers.txt", Encoding.ASCII.GetBytes("FP0001;" + Convert.ToBase64String(lTemplate) + "\n")).Html;
 
             Assert.Contains("alert(\"File imported successfully\")", lHtml);
-            DataTable lActive = Query("SELECT USRFP_FINGERPRINT, USRFP_REGUSER FROM USERFINGERPRINTS WHERE USR_ID = 1 AND USRFP_STATUS = 'A'");
+            DataTable lActive = SiteDatabase.Query("SELECT USRFP_FINGERPRINT, USRFP_REGUSER FROM USERFINGERPRINTS WHERE USR_ID = 1 AND USRFP_STATUS = 'A'");
             Assert.Single(lActive.Rows);
             Assert.Equal(lTemplate, (byte[])lActive.Rows[0]["USRFP_FINGERPRINT"]);
             Assert.Equal("ADMIN", lActive.Rows[0]["USRFP_REGUSER"]);

@@ -1,32 +1,46 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
 using System.Text.RegularExpressions;
+using CYREVIA.Framework.DataBase;
+using CYREVIA.Mercury.DataObjects;
 using Xunit;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>A signed-in browser on one page: posts the page's form back as a browser does (every field
-    /// with its value, some changed), and keeps the answer (its HTML, alerts and redirect).</summary>
+    /// <summary>A signed-in browser on one page: posts the page's form back as a browser does (its fields
+    /// with their values, some changed, and the button clicked or the event raised), follows the redirects
+    /// and keeps the answer (its HTML and alerts, and where it redirected to). Controls and fields are
+    /// named by the end of their names (or of their client ids).</summary>
     internal sealed class Browser
     {
         private readonly HttpClient gClient;
-        private readonly string gUrl;
-        private string gAddress;
+        private readonly string gSite;
         private Tuple<string, string, byte[]> gFile;
+        /// <summary>The address of the page (the last one a redirect led to).</summary>
+        public string Url;
         public string Html;
+        /// <summary>Where the last answer redirected the browser (null when it did not).</summary>
         public string Location;
+        /// <summary>The media type of the last answer.</summary>
+        public string ContentType;
 
-        public Browser(SiteFixture pSite, string pPage)
+        public Browser(SiteFixture pSite, string pPage) : this(pSite.SignedIn(pPage), pSite.Url, pPage) { }
+
+        /// <summary>A pop-up window of this browser (the same session) on pPage.</summary>
+        public Browser(Browser pOpener, string pPage) : this(pOpener.gClient, pOpener.gSite, pPage) { }
+
+        private Browser(HttpClient pClient, string pSite, string pPage)
         {
-            gClient = pSite.NewClient();
-            gUrl = pSite.Url;
-            Assert.Equal(HttpStatusCode.Found, gClient.GetAsync(SignIn.Program.Link(gUrl, "ADMIN", "admin", pPage)).Result.StatusCode);
+            gClient = pClient;
+            gSite = pSite;
             Open(pPage);
         }
 
@@ -37,15 +51,22 @@ namespace WebAdmin.Tests
 
         public Browser Open(string pPage)
         {
-            gAddress = new Uri(new Uri(gUrl), pPage).ToString();
-            return Keep(gClient.GetAsync(gAddress).Result);
+            Url = new Uri(new Uri(gSite), pPage).ToString();
+            return Keep(gClient.GetAsync(Url).Result);
+        }
+
+        /// <summary>This browser, which the last answer must have redirected (it shows the page it was sent to).</summary>
+        public Browser Redirected()
+        {
+            Assert.NotNull(Location);
+            return this;
         }
 
         /// <summary>The answer of an asynchronous call of the page's script (a POST of pBody, else a GET).</summary>
         public string Send(string pPage, string pBody)
         {
-            HttpResponseMessage lAnswer = pBody == null ? gClient.GetAsync(gUrl + pPage).Result
-                : gClient.PostAsync(gUrl + pPage, new StringContent(pBody, Encoding.UTF8, "text/plain")).Result;
+            HttpResponseMessage lAnswer = pBody == null ? gClient.GetAsync(gSite + pPage).Result
+                : gClient.PostAsync(gSite + pPage, new StringContent(pBody, Encoding.UTF8, "text/plain")).Result;
             Assert.Equal(HttpStatusCode.OK, lAnswer.StatusCode);
             return lAnswer.Content.ReadAsStringAsync().Result;
         }
@@ -53,48 +74,80 @@ namespace WebAdmin.Tests
         /// <summary>The value of the field whose name ends with pName (a select's chosen option).</summary>
         public string Value(string pName)
         {
-            return WebUtility.HtmlDecode(Fields().Last(f => f.Key.EndsWith(pName)).Value);
+            return WebUtility.HtmlDecode(Fields(true).Last(f => f.Key.EndsWith(pName)).Value);
         }
 
-        /// <summary>Clicks the button (or image button) whose name ends with pButton.</summary>
-        public Browser Click(string pButton, params string[] pSets)
+        /// <summary>Clicks the control pControl: a button or image button, else a link or an auto-postback
+        /// control (its postback), with the fields pSets ("name=value"; "name=" unchecks a box).</summary>
+        public Browser Click(string pControl, params string[] pSets)
         {
-            string lName = Regex.Match(Html, "name=\"([^\"]*" + Regex.Escape(pButton) + ")\"").Groups[1].Value;
-            bool lImage = Regex.IsMatch(Html, "<input type=\"image\" name=\"" + Regex.Escape(lName) + "\"");
-            return Post(pSets, lImage ? new[] { lName + ".x=1", lName + ".y=1" } : new[] { lName + "=" + pButton });
+            string lName = Name(pControl);
+            string lInput = Regex.Match(Html, "<input[^>]*\\sname=\"" + Regex.Escape(lName) + "\"[^>]*>").Value;
+            string lType = Attribute(lInput, "type");
+            if (lType == "image")
+                return Post(pSets, lName + ".x=1", lName + ".y=1");
+            if (lType == "submit")
+                return Post(pSets, lName + "=" + WebUtility.HtmlDecode(Attribute(lInput, "value") ?? ""));
+            return Raise(lName, "", pSets);
         }
 
         /// <summary>Clicks pButton sending pContent as file pFileName in the upload field whose name ends with
         /// pField (a multipart post, as a browser sends a form holding a file).</summary>
         public Browser Upload(string pButton, string pField, string pFileName, byte[] pContent, params string[] pSets)
         {
-            gFile = Tuple.Create(Regex.Match(Html, "name=\"([^\"]*" + Regex.Escape(pField) + ")\"").Groups[1].Value, pFileName, pContent);
+            gFile = Tuple.Create(Name(pField), pFileName, pContent);
             try { return Click(pButton, pSets); }
             finally { gFile = null; }
         }
 
-        /// <summary>Raises __doPostBack(target, argument) of the control whose id ends with pTarget.</summary>
+        /// <summary>Raises __doPostBack(target, argument) of the control pTarget.</summary>
         public Browser Raise(string pTarget, string pArgument, params string[] pSets)
         {
-            string lTarget = Regex.Match(Html, "name=\"([^\"]*\\$" + Regex.Escape(pTarget) + ")\"|id=\"ctl00_ContentPlaceHolder1_" + pTarget + "\"").Groups[1].Value;
-            if (lTarget.Length == 0) lTarget = "ctl00$ContentPlaceHolder1$" + pTarget;
-            return Post(pSets, new[] { "__EVENTTARGET=" + lTarget, "__EVENTARGUMENT=" + pArgument });
+            return Post(pSets, "__EVENTTARGET=" + Name(pTarget), "__EVENTARGUMENT=" + pArgument);
         }
 
-        private Browser Post(string[] pSets, string[] pExtra)
+        /// <summary>The grid row (its tr) that shows pText, in the grid whose id ends with pGrid if one is named.</summary>
+        public string Row(string pText, string pGrid = null)
         {
-            List<KeyValuePair<string, string>> lFields = Fields();
-            foreach (string lSet in pSets.Concat(pExtra))
-            {
-                string lKey = lSet.Substring(0, lSet.IndexOf('=')), lValue = lSet.Substring(lSet.IndexOf('=') + 1);
-                int lAt = lFields.FindIndex(f => f.Key.EndsWith(lKey));
-                if (lAt >= 0) lFields[lAt] = new KeyValuePair<string, string>(lFields[lAt].Key, lValue);
-                else lFields.Add(new KeyValuePair<string, string>(lKey, lValue));
-            }
+            string lHtml = pGrid == null ? Html : Regex.Match(Html, "<table[^>]*id=\"[^\"]*_" + pGrid + "\".*?</table>", RegexOptions.Singleline).Value;
+            Match lRow = Regex.Matches(lHtml, "<tr[^>]*>.*?</tr>", RegexOptions.Singleline).Cast<Match>().FirstOrDefault(m => m.Value.Contains(pText));
+            Assert.True(lRow != null, "no row with " + pText);
+            return lRow.Value;
+        }
+
+        /// <summary>The name of the control pControl (the end of its name or postback target) in the row that shows pText.</summary>
+        public string RowControl(string pText, string pControl, string pGrid = null)
+        {
+            return Regex.Match(Row(pText, pGrid), "(?:\\sname=\"|__doPostBack\\(&#39;)([^\"&]*\\$" + Regex.Escape(pControl) + ")[\"&]").Groups[1].Value;
+        }
+
+        /// <summary>Raises the grid command pCommand ("Edit", its postback "Edit$row") of the row that shows pText.</summary>
+        public Browser RowCommand(string pText, string pCommand)
+        {
+            Match lLink = Regex.Match(Row(pText), "__doPostBack\\(&#39;([^&]*)&#39;,&#39;(" + pCommand + "\\$\\d+)&#39;\\)");
+            Assert.True(lLink.Success, "no " + pCommand + " in the row with " + pText);
+            return Raise(lLink.Groups[1].Value, lLink.Groups[2].Value);
+        }
+
+        /// <summary>The value of the option pText of the select pSelect ("" when it has none).</summary>
+        public string Option(string pSelect, string pText)
+        {
+            string lOptions = Regex.Match(Html, "<select[^>]*name=\"[^\"]*" + pSelect + "\"[^>]*>(.*?)</select>", RegexOptions.Singleline).Groups[1].Value;
+            return Regex.Match(lOptions, "<option[^>]*value=\"([^\"]*)\">" + Regex.Escape(pText) + "</option>").Groups[1].Value;
+        }
+
+        /// <summary>The form's fields with pSets (their names' ends) set, and pFields as they are, posted to its action.</summary>
+        private Browser Post(string[] pSets, params string[] pFields)
+        {
+            List<KeyValuePair<string, string>> lFields = Fields(false);
+            foreach (string lSet in pSets)
+                Set(lFields, Name(lSet.Substring(0, lSet.IndexOf('='))), lSet.Substring(lSet.IndexOf('=') + 1));
+            foreach (string lField in pFields)
+                Set(lFields, lField.Substring(0, lField.IndexOf('=')), lField.Substring(lField.IndexOf('=') + 1));
             string lAction = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
-            gAddress = new Uri(new Uri(gAddress), lAction).ToString();
+            Url = new Uri(new Uri(Url), lAction).ToString();
             if (gFile == null)
-                return Keep(gClient.PostAsync(gAddress, new FormUrlEncodedContent(lFields)).Result);
+                return Keep(gClient.PostAsync(Url, new FormUrlEncodedContent(lFields)).Result);
             MultipartFormDataContent lForm = new MultipartFormDataContent();
             // as a browser sends them: names quoted (Mono's System.Web reads no other), a field with no Content-Type
             foreach (KeyValuePair<string, string> lField in lFields)
@@ -106,35 +159,68 @@ namespace WebAdmin.Tests
             ByteArrayContent lFile = new ByteArrayContent(gFile.Item3);
             lFile.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"" + gFile.Item1 + "\"", FileName = "\"" + gFile.Item2 + "\"" };
             lForm.Add(lFile);
-            return Keep(gClient.PostAsync(gAddress, lForm).Result);
+            return Keep(gClient.PostAsync(Url, lForm).Result);
         }
 
+        /// <summary>Sets the field pName to pValue ("" for a box: unchecked).</summary>
+        private void Set(List<KeyValuePair<string, string>> pFields, string pName, string pValue)
+        {
+            pFields.RemoveAll(f => f.Key == pName);
+            if (pValue.Length > 0 || Attribute(Regex.Match(Html, "<input[^>]*\\sname=\"" + Regex.Escape(pName) + "\"[^>]*>").Value, "type") != "checkbox")
+                pFields.Add(new KeyValuePair<string, string>(pName, pValue));
+        }
+
+        /// <summary>Keeps the answer (a page or a redirect, which it follows), which must not be the site's error page.</summary>
         private Browser Keep(HttpResponseMessage pAnswer)
         {
+            Assert.True(pAnswer.StatusCode == HttpStatusCode.OK || pAnswer.StatusCode == HttpStatusCode.Found, pAnswer.Content.ReadAsStringAsync().Result);
+            Location = pAnswer.Headers.Location == null ? null : pAnswer.Headers.Location.OriginalString;
+            while (pAnswer.StatusCode == HttpStatusCode.Found)
+            {
+                Url = new Uri(new Uri(Url), pAnswer.Headers.Location).ToString();
+                pAnswer = gClient.GetAsync(Url).Result;
+            }
             Html = pAnswer.Content.ReadAsStringAsync().Result;
-            Location = pAnswer.Headers.Location == null ? null : pAnswer.Headers.Location.ToString();
-            Assert.True(pAnswer.StatusCode == HttpStatusCode.OK || pAnswer.StatusCode == HttpStatusCode.Found, Html);
+            ContentType = pAnswer.Content.Headers.ContentType == null ? null : pAnswer.Content.Headers.ContentType.MediaType;
+            Assert.DoesNotContain("id=\"Error\"", Html);
             return this;
         }
 
-        /// <summary>The form's fields as a browser sends them: inputs (checked boxes only, no buttons)
-        /// and single selects with their chosen option.</summary>
-        private List<KeyValuePair<string, string>> Fields()
+        /// <summary>The full name of a field or postback target on the page: the one ending with "$" + pEnd, else
+        /// with pEnd, else the one whose client id (its name with '_' for '$') ends with pEnd.</summary>
+        private string Name(string pEnd)
+        {
+            List<string> lNames = Regex.Matches(Html, "\\sname=\"([^\"]*)\"|__doPostBack\\(\\\\?(?:&#39;|')([^&'\\\\]*)").Cast<Match>()
+                .Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value).ToList();
+            string lName = lNames.FirstOrDefault(n => n == pEnd || n.EndsWith("$" + pEnd)) ?? lNames.FirstOrDefault(n => n.EndsWith(pEnd))
+                ?? lNames.FirstOrDefault(n => n.Replace('$', '_').EndsWith(pEnd.Replace('$', '_')));
+            Assert.True(lName != null, "no control " + pEnd + " on " + Url);
+            return lName;
+        }
+
+        /// <summary>The form's fields as a browser sends them: inputs (no buttons, checked boxes only) and the
+        /// chosen options of the selects (a single one's first when none is chosen); the disabled ones too if pDisabled.</summary>
+        private List<KeyValuePair<string, string>> Fields(bool pDisabled)
         {
             List<KeyValuePair<string, string>> lFields = new List<KeyValuePair<string, string>>();
             foreach (Match lInput in Regex.Matches(Html, "<input[^>]*>"))
             {
-                string lName = Attribute(lInput.Value, "name"), lType = Attribute(lInput.Value, "type") ?? "text";
-                if (lName == null || lType == "submit" || lType == "button" || lType == "image") continue;
-                if ((lType == "checkbox" || lType == "radio") && !lInput.Value.Contains("checked")) continue;
-                lFields.Add(new KeyValuePair<string, string>(lName, WebUtility.HtmlDecode(Attribute(lInput.Value, "value") ?? "")));
+                string lTag = lInput.Value, lName = Attribute(lTag, "name"), lType = Attribute(lTag, "type") ?? "text";
+                if (lName == null || (!pDisabled && lTag.Contains("disabled=\"disabled\"")) || lType == "submit" || lType == "button" || lType == "image") continue;
+                if ((lType == "checkbox" || lType == "radio") && !lTag.Contains("checked=\"checked\"")) continue;
+                lFields.Add(new KeyValuePair<string, string>(lName, WebUtility.HtmlDecode(Attribute(lTag, "value") ?? (lType == "checkbox" ? "on" : ""))));
             }
-            foreach (Match lSelect in Regex.Matches(Html, "<select([^>]*)>(.*?)</select>", RegexOptions.Singleline))
+            foreach (Match lSelect in Regex.Matches(Html, "(<select[^>]*>)(.*?)</select>", RegexOptions.Singleline))
             {
-                if (lSelect.Groups[1].Value.Contains("multiple")) continue;
-                Match lOption = Regex.Match(lSelect.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
-                if (!lOption.Success) lOption = Regex.Match(lSelect.Groups[2].Value, "<option[^>]*value=\"([^\"]*)\"");
-                lFields.Add(new KeyValuePair<string, string>(Attribute(lSelect.Value, "name"), WebUtility.HtmlDecode(lOption.Groups[1].Value)));
+                string lTag = lSelect.Groups[1].Value;
+                if (!pDisabled && lTag.Contains("disabled=\"disabled\"")) continue;
+                List<string> lOptions = Regex.Matches(lSelect.Groups[2].Value, "<option[^>]*>").Cast<Match>().Select(m => m.Value).ToList();
+                List<string> lChosen = lOptions.Where(o => o.Contains("selected=\"selected\"")).ToList();
+                bool lList = lTag.Contains("multiple") || Regex.IsMatch(lTag, "\\ssize=\"([2-9]|\\d\\d+)\"");
+                if (!lList)
+                    lChosen = lChosen.Concat(lOptions).Take(1).ToList();
+                foreach (string lOption in lChosen)
+                    lFields.Add(new KeyValuePair<string, string>(Attribute(lTag, "name"), WebUtility.HtmlDecode(Attribute(lOption, "value") ?? "")));
             }
             return lFields;
         }
@@ -146,13 +232,15 @@ namespace WebAdmin.Tests
         }
     }
 
-    /// <summary>The site's database, for a test that puts in place the rows it changes.</summary>
+    /// <summary>The site's database, for a test that puts in place the rows it changes or reads what a page wrote.</summary>
     internal static class SiteDatabase
     {
-        /// <summary>Runs SQL on the site's database (the mariadb client): puts in place a row a test deletes.</summary>
-        public static void Run(string pStatements)
+        private static readonly string gPort = Environment.GetEnvironmentVariable("MERCURY_DB_PORT") ?? "13306";
+
+        /// <summary>Runs SQL statements on the site's database (the mariadb client): puts in place a row a test changes.</summary>
+        public static void Run(params string[] pStatements)
         {
-            Client(pStatements, "");
+            Client(string.Join("\n", pStatements.Select(s => s.TrimEnd().EndsWith(";") ? s : s + ";")), "");
         }
 
         /// <summary>The first value a query gives (text, "" for none): what a page wrote where no page shows it.</summary>
@@ -161,9 +249,17 @@ namespace WebAdmin.Tests
             return Client(pQuery, " -N -B").Split('\n')[0];
         }
 
+        /// <summary>The rows a query gives, their values typed as the site's data layer reads them.</summary>
+        public static DataTable Query(string pQuery)
+        {
+            ConnectionInfo lConn = new ConnectionInfo("Data Source=127.0.0.1;Port=" + gPort + ";Database=mercury;User ID=mercury;Password=mercury",
+                (int)DataBaseType.Oracle, CultureInfo.InvariantCulture);
+            return new SelectCommand(pQuery).ReturnData(Instance.CreateDatabase(lConn));
+        }
+
         private static string Client(string pStatements, string pOptions)
         {
-            ProcessStartInfo lInfo = new ProcessStartInfo("mariadb", "--no-defaults -h127.0.0.1 -P" + (Environment.GetEnvironmentVariable("MERCURY_DB_PORT") ?? "13306") + " -umercury -pmercury mercury" + pOptions)
+            ProcessStartInfo lInfo = new ProcessStartInfo("mariadb", "--no-defaults -h127.0.0.1 -P" + gPort + " -umercury -pmercury mercury" + pOptions)
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             using (Process lProcess = Process.Start(lInfo))
             {
@@ -175,6 +271,17 @@ namespace WebAdmin.Tests
                 Assert.True(lProcess.ExitCode == 0, lError);
                 return lOutput;
             }
+        }
+    }
+
+    /// <summary>What tells this run's rows from those of earlier runs.</summary>
+    internal static class TestRun
+    {
+        /// <summary>The last pDigits digits of the clock's milliseconds: a number no recent run has had
+        /// (9 digits turn over every 11 days, 6 every 16 minutes).</summary>
+        public static long Unique(int pDigits = 9)
+        {
+            return DateTime.Now.Ticks / 10000 % (long)Math.Pow(10, pDigits);
         }
     }
 }

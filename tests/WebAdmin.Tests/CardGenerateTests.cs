@@ -1,6 +1,4 @@
 using System;
-using System.Net;
-using System.Net.Http;
 using Xunit;
 
 namespace WebAdmin.Tests
@@ -42,13 +40,8 @@ namespace WebAdmin.Tests
         [Fact]
         public void BatchPageOffersTheSeededUserType()
         {
-            HttpClient lBrowser = gSite.NewClient();
-            Assert.Equal(HttpStatusCode.Found, lBrowser.GetAsync(SignIn.Program.Link(gSite.Url, "ADMIN", "admin", BatchPage)).Result.StatusCode);
+            string lHtml = new Browser(gSite, BatchPage).Html;
 
-            HttpResponseMessage lPage = lBrowser.GetAsync(gSite.Url + BatchPage).Result;
-            string lHtml = lPage.Content.ReadAsStringAsync().Result;
-
-            Assert.Equal(HttpStatusCode.OK, lPage.StatusCode);
             Assert.Contains("id=\"ctl00_ContentPlaceHolder1_ddlUserType\"", lHtml);
             Assert.Contains("<option value=\"2\">ESTUDANTE</option>", lHtml);
         }

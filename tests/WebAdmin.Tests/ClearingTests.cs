@@ -1,9 +1,8 @@
 using System;
-using System.Collections.Generic;
-using System.Net;
-using System.Net.Http;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
@@ -15,10 +14,9 @@ namespace WebAdmin.Tests
     public class ClearingTests
     {
         private const string Admin = "Seltefen/Admin/";
-        private const string Grid = "ctl00$ContentPlaceHolder1$";
         private const string GroupList = Admin + "ClrTransportProvidersRates/frmLineGroupRatesList.aspx?_Params=TP_ID%3D1%2CTPR_ID%3D";
         private const string GroupForm = Admin + "ClrTransportProvidersRates/frmLineGroupRatesForm.aspx?TP_ID=1&TPR_ID=1&LGRM_ID=";
-        private static readonly string gRun = (DateTime.Now.Ticks / 10000 % 100000).ToString("00000");
+        private static readonly string gRun = Unique(5).ToString("00000");
         /// <summary>A whole number of this run above 10000 as typed and as the lists print it (pt-BR).</summary>
         private static readonly int gUnits = 10000 + int.Parse(gRun);
         private static readonly string gUnitsShown = gUnits.ToString("#,##0", new System.Globalization.CultureInfo("pt-BR"));
@@ -29,128 +27,10 @@ namespace WebAdmin.Tests
             gSite = pSite;
         }
 
-        /// <summary>A signed-in browser on one page at a time: posts the page's fields back as a
-        /// browser does, with a button, an image button or a __doPostBack event, and follows a redirect.</summary>
-        private sealed class Browser
-        {
-            private readonly HttpClient gClient;
-            private readonly string gUrl;
-            private string gPage;
-            public string Html;
-
-            public Browser(SiteFixture pSite)
-            {
-                gUrl = pSite.Url;
-                gClient = pSite.NewClient();
-                Assert.Equal(HttpStatusCode.Found, gClient.GetAsync(SignIn.Program.Link(gUrl, "ADMIN", "admin", "Seltefen/Default.aspx")).Result.StatusCode);
-            }
-
-            public Browser Open(string pPage)
-            {
-                return Answer(gClient.GetAsync(gPage = gUrl + pPage).Result);
-            }
-
-            private Browser Answer(HttpResponseMessage pResponse)
-            {
-                if (pResponse.StatusCode == HttpStatusCode.Found)
-                    pResponse = gClient.GetAsync(gPage = new Uri(new Uri(gPage), pResponse.Headers.Location).ToString()).Result;
-                Assert.Equal(HttpStatusCode.OK, pResponse.StatusCode);
-                Html = pResponse.Content.ReadAsStringAsync().Result;
-                Assert.DoesNotContain("id=\"Error\"", Html);
-                return this;
-            }
-
-            /// <summary>Clicks the button or image button whose name ends with pButton, or raises the
-            /// event "target:argument", after setting the fields named (by their ends) in pFields.</summary>
-            public Browser Post(string pButton, params string[] pFields)
-            {
-                Dictionary<string, string> lFields = new Dictionary<string, string>();
-                foreach (Match lInput in Regex.Matches(Html, "<input[^>]*>"))
-                {
-                    string lName = Attribute(lInput.Value, "name"), lType = Attribute(lInput.Value, "type") ?? "text";
-                    if (lName == null || lType == "submit" || lType == "image" || ((lType == "radio" || lType == "checkbox") && !lInput.Value.Contains("checked")))
-                        continue;
-                    lFields[lName] = Attribute(lInput.Value, "value") ?? "";
-                }
-                foreach (Match lSelect in Regex.Matches(Html, "<select[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
-                {
-                    Match lOption = Regex.Match(lSelect.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
-                    if (!lOption.Success)
-                        lOption = Regex.Match(lSelect.Groups[2].Value, "<option[^>]*value=\"([^\"]*)\"");
-                    if (lOption.Success)
-                        lFields[lSelect.Groups[1].Value] = WebUtility.HtmlDecode(lOption.Groups[1].Value);
-                }
-                foreach (string lField in pFields)
-                {
-                    string[] lPair = lField.Split(new[] { '=' }, 2);
-                    lFields[Grid + lPair[0]] = lPair[1];
-                }
-                if (pButton.Contains(":"))
-                {
-                    lFields["__EVENTTARGET"] = Grid + pButton.Split(':')[0];
-                    lFields["__EVENTARGUMENT"] = pButton.Split(':')[1];
-                }
-                else
-                {
-                    Match lButton = Regex.Match(Html, "<input[^>]*name=\"([^\"]*" + Regex.Escape(pButton) + ")\"[^>]*>");
-                    Assert.True(lButton.Success, pButton);
-                    if (Attribute(lButton.Value, "type") == "image")
-                    {
-                        lFields[lButton.Groups[1].Value + ".x"] = "1";
-                        lFields[lButton.Groups[1].Value + ".y"] = "1";
-                    }
-                    else
-                        lFields[lButton.Groups[1].Value] = Attribute(lButton.Value, "value");
-                }
-                return Answer(gClient.PostAsync(gPage, new FormUrlEncodedContent(lFields)).Result);
-            }
-
-            private static string Attribute(string pTag, string pName)
-            {
-                Match lMatch = Regex.Match(pTag, " " + pName + "=\"([^\"]*)\"");
-                return lMatch.Success ? WebUtility.HtmlDecode(lMatch.Groups[1].Value) : null;
-            }
-
-            public string Alert()
-            {
-                return Regex.Match(Html, "alert\\(\"(.*?)\"\\);").Groups[1].Value;
-            }
-
-            /// <summary>The grid row holding pText.</summary>
-            public string Row(string pText)
-            {
-                string[] lRows = Html.Split(new[] { "<tr" }, StringSplitOptions.None);
-                for (int i = 1; i < lRows.Length; i++)
-                    if (lRows[i].Contains(pText))
-                        return lRows[i].Substring(0, lRows[i].IndexOf("</tr>"));
-                throw new Xunit.Sdk.XunitException("no row with " + pText);
-            }
-
-            /// <summary>The ButtonField event of the row holding pText: "grid:Command$index".</summary>
-            public string RowEvent(string pText, string pCommand)
-            {
-                Match lMatch = Regex.Match(Row(pText), "__doPostBack\\(&#39;" + Regex.Escape(Grid) + "([^&]*)&#39;,&#39;(" + pCommand + "\\$\\d+)&#39;\\)");
-                return lMatch.Groups[1].Value + ":" + lMatch.Groups[2].Value;
-            }
-
-            /// <summary>The name (its grid part) of the image button pId in the row holding pText.</summary>
-            public string RowButton(string pText, string pId)
-            {
-                return Regex.Match(Row(pText), "name=\"" + Regex.Escape(Grid) + "([^\"]*\\$" + pId + ")\"").Groups[1].Value;
-            }
-
-            /// <summary>The value of the option pText of the combo pCombo.</summary>
-            public string Option(string pCombo, string pText)
-            {
-                string lOptions = Regex.Match(Html, "<select[^>]*name=\"[^\"]*" + pCombo + "\"[^>]*>(.*?)</select>", RegexOptions.Singleline).Groups[1].Value;
-                return Regex.Match(lOptions, "<option[^>]*value=\"([^\"]*)\">" + Regex.Escape(pText) + "</option>").Groups[1].Value;
-            }
-        }
-
         [Fact]
         public void CheckingAccountTypesListShowsTheSeededTypeWithItsStatusText()
         {
-            Browser lList = new Browser(gSite).Open(Admin + "ClrCheckingAccountTypes/CheckingAccountTypesList.aspx");
+            Browser lList = new Browser(gSite, Admin + "ClrCheckingAccountTypes/CheckingAccountTypesList.aspx");
 
             Assert.Contains("id=\"ctl00_ContentPlaceHolder1_grdCheckingAccountTypes\"", lList.Html);
             Assert.Contains("<td>1</td><td>FARE REVENUE</td><td>C</td><td>Active</td><td>05/01/2026</td>", lList.Html);
@@ -160,24 +40,27 @@ namespace WebAdmin.Tests
         /// image button imbEdit), checks the form shows pShown, saves pFields: the form shows pSaved.</summary>
         private void AssertUpdated(string pList, string pRow, string pCommand, string pShown, string pSaved, params string[] pFields)
         {
-            Browser lPage = new Browser(gSite).Open(Admin + pList);
-            lPage.Post(pCommand == "imbEdit" ? lPage.RowButton(pRow, pCommand) : lPage.RowEvent(pRow, pCommand));
+            Browser lPage = new Browser(gSite, Admin + pList);
+            if (pCommand == "imbEdit")
+                lPage.Click(lPage.RowControl(pRow, pCommand));
+            else
+                lPage.RowCommand(pRow, pCommand);
             Assert.Contains(pShown, lPage.Html);
 
-            lPage.Post("btnSave", pFields);
+            lPage.Click("btnSave", pFields);
 
-            Assert.Equal("UpdateSucessfuly", lPage.Alert());
+            Assert.Equal("UpdateSucessfuly", lPage.Alerts.FirstOrDefault());
             Assert.Contains(pSaved, lPage.Html);
         }
 
         /// <summary>Saves pFields from the list's insert button; the list filtered with pFilter shows pRow.</summary>
         private Browser AssertInserted(string pList, string pFilter, string pRow, params string[] pFields)
         {
-            Browser lPage = new Browser(gSite).Open(Admin + pList).Post("btnInsert");
-            lPage.Post("btnSave", pFields);
-            Assert.Equal("InsertSucessfuly", lPage.Alert());
+            Browser lPage = new Browser(gSite, Admin + pList).Click("btnInsert");
+            lPage.Click("btnSave", pFields);
+            Assert.Equal("InsertSucessfuly", lPage.Alerts.FirstOrDefault());
 
-            lPage.Open(Admin + pList).Post("btnFilter", pFilter);
+            lPage.Open(Admin + pList).Click("btnFilter", pFilter);
 
             Assert.Contains(pRow, lPage.Html);
             return lPage;
@@ -208,12 +91,12 @@ namespace WebAdmin.Tests
         [Fact]
         public void PeriodSavedFromInsertIsOpenAndFoundByThePeriodFilter()
         {
-            Browser lPage = new Browser(gSite).Open(Admin + "ClrControl/ControlList.aspx").Post("btnInsert");
-            lPage.Post("btnSave", "txtPeriod=C" + gRun, "txtStartDate=01/04/2026", "txtEndDate=30/04/2026");
-            Assert.Equal("InsertSucessfuly", lPage.Alert());
+            Browser lPage = new Browser(gSite, Admin + "ClrControl/ControlList.aspx").Click("btnInsert");
+            lPage.Click("btnSave", "txtPeriod=C" + gRun, "txtStartDate=01/04/2026", "txtEndDate=30/04/2026");
+            Assert.Equal("InsertSucessfuly", lPage.Alerts.FirstOrDefault());
 
             lPage.Open(Admin + "ClrControl/ControlList.aspx");
-            lPage.Post("btnFilter", "ddlPeriod=" + lPage.Option("ddlPeriod", "C" + gRun));
+            lPage.Click("btnFilter", "ddlPeriod=" + lPage.Option("ddlPeriod", "C" + gRun));
 
             Assert.Contains("<td>C" + gRun + "</td><td>01/04/2026</td><td>30/04/2026</td><td>Open</td>", lPage.Html);
             Assert.DoesNotContain("<td>2026/01</td>", lPage.Html);
@@ -222,34 +105,34 @@ namespace WebAdmin.Tests
         [Fact]
         public void ExecuteClearingOpensAPeriodAndClosesIt()
         {
-            Browser lPage = new Browser(gSite).Open(Admin + "ClrControl/ControlForm.aspx");
-            lPage.Post("btnSave", "txtPeriod=E" + gRun, "txtStartDate=01/05/2026", "txtEndDate=31/05/2026");
+            Browser lPage = new Browser(gSite, Admin + "ClrControl/ControlForm.aspx");
+            lPage.Click("btnSave", "txtPeriod=E" + gRun, "txtStartDate=01/05/2026", "txtEndDate=31/05/2026");
 
             lPage.Open(Admin + "ClrControl/ExecuteClearing.aspx");
             string lPeriod = lPage.Option("ddlPeriod", "E" + gRun);
-            lPage.Post("btnExecute", "ddlPeriod=" + lPeriod);
-            Assert.Equal("OpenProcessSucessfuly", lPage.Alert());
-            lPage.Post("rdbStatus$2:", "rdbStatus=Z");
+            lPage.Click("btnExecute", "ddlPeriod=" + lPeriod);
+            Assert.Equal("OpenProcessSucessfuly", lPage.Alerts.FirstOrDefault());
+            lPage.Raise("rdbStatus$2", "", "rdbStatus=Z");
             Assert.Equal(lPeriod, lPage.Option("ddlPeriod", "E" + gRun));
-            lPage.Post("btnExecute", "ddlPeriod=" + lPeriod);
-            Assert.Equal("CloseProcessSucessfuly", lPage.Alert());
+            lPage.Click("btnExecute", "ddlPeriod=" + lPeriod);
+            Assert.Equal("CloseProcessSucessfuly", lPage.Alerts.FirstOrDefault());
 
-            lPage.Open(Admin + "ClrControl/ControlList.aspx").Post("btnFilter", "ddlPeriod=" + lPeriod);
+            lPage.Open(Admin + "ClrControl/ControlList.aspx").Click("btnFilter", "ddlPeriod=" + lPeriod);
             Assert.Contains("<td>E" + gRun + "</td><td>01/05/2026</td><td>31/05/2026</td><td>Closed</td>", lPage.Html);
         }
 
         [Fact]
         public void ExecuteClearingPartialCloseListsPeriodsInProcessAndClosesOne()
         {
-            Browser lPage = new Browser(gSite).Open(Admin + "ClrControl/ExecuteClearing.aspx");
+            Browser lPage = new Browser(gSite, Admin + "ClrControl/ExecuteClearing.aspx");
             Assert.Equal("", lPage.Option("ddlPeriod", "2025/12"));
-            lPage.Post("rdbStatus$1:", "rdbStatus=X");
+            lPage.Raise("rdbStatus$1", "", "rdbStatus=X");
             Assert.Equal("3", lPage.Option("ddlPeriod", "2025/12"));
 
-            lPage.Post("btnExecute", "ddlPeriod=3");
-            Assert.Equal("PartialCloseProcessSucessfuly", lPage.Alert());
+            lPage.Click("btnExecute", "ddlPeriod=3");
+            Assert.Equal("PartialCloseProcessSucessfuly", lPage.Alerts.FirstOrDefault());
 
-            lPage.Open(Admin + "ClrControl/ControlList.aspx").Post("btnFilter", "ddlPeriod=3");
+            lPage.Open(Admin + "ClrControl/ControlList.aspx").Click("btnFilter", "ddlPeriod=3");
             Assert.Contains("<td>2025/12</td><td>01/12/2025</td><td>31/12/2025</td><td>Partially closed</td>", lPage.Html);
         }
 
@@ -289,9 +172,9 @@ namespace WebAdmin.Tests
         {
             Browser lPage = AssertInserted(pList, "ddlTransportProvider=150", pRow, pFields);
 
-            lPage.Post(lPage.RowButton(pRow, "imbDelete"));
+            lPage.Click(lPage.RowControl(pRow, "imbDelete"));
 
-            Assert.Equal("DELETE_SUCCESSFUL", lPage.Alert());
+            Assert.Equal("DELETE_SUCCESSFUL", lPage.Alerts.FirstOrDefault());
             Assert.DoesNotContain(pRow, lPage.Html);
         }
 
@@ -345,12 +228,12 @@ namespace WebAdmin.Tests
         [Fact]
         public void LineGroupOpenedFromTheListShowsItsRateAndLineAndIsUpdated()
         {
-            Browser lPage = new Browser(gSite).Open(GroupList + "1");
-            lPage.Post(lPage.RowEvent("<td>1</td>", "EditStatus"));
+            Browser lPage = new Browser(gSite, GroupList + "1");
+            lPage.RowCommand("<td>1</td>", "EditStatus");
             Assert.Contains("<td>1</td><td>12,0000 %</td><td>01/01/2026</td><td>&nbsp;</td>", lPage.Html);
             Assert.Contains("<td>100</td><td>CENTRO - AEROPORTO</td>", lPage.Html);
 
-            lPage.Post("btnSave", "txtDescription=GRUPO CENTRO " + gRun);
+            lPage.Click("btnSave", "txtDescription=GRUPO CENTRO " + gRun);
 
             Assert.Contains("<td>1</td><td>GRUPO CENTRO " + gRun + "</td>", lPage.Html);
         }
@@ -358,12 +241,12 @@ namespace WebAdmin.Tests
         [Fact]
         public void LineGroupSavedFromInsertIsFoundByTheFilter()
         {
-            Browser lPage = new Browser(gSite).Open(GroupList + "1").Post("btnInsert");
-            lPage.Post("btnSave", "txtDescription=GRUPO " + gRun);
-            Assert.Equal("Saved.", lPage.Alert());
+            Browser lPage = new Browser(gSite, GroupList + "1").Click("btnInsert");
+            lPage.Click("btnSave", "txtDescription=GRUPO " + gRun);
+            Assert.Equal("Saved.", lPage.Alerts.FirstOrDefault());
 
-            lPage.Open(GroupList + "1").Post("btnSearch", "txtDesc=GRUPO " + gRun);
-            lPage.Post(lPage.RowEvent("GRUPO " + gRun, "EditStatus"));
+            lPage.Open(GroupList + "1").Click("btnSearch", "txtDesc=GRUPO " + gRun);
+            lPage.RowCommand("GRUPO " + gRun, "EditStatus");
 
             Assert.Contains("value=\"GRUPO " + gRun + "\"", lPage.Html);
         }
@@ -371,13 +254,13 @@ namespace WebAdmin.Tests
         [Fact]
         public void LineGroupTakesALineAndLetsItGo()
         {
-            Browser lPage = new Browser(gSite).Open(GroupForm + "3");
-            lPage.Post("btnInsertLine", "ddlLine=101").Post("btnSave");
+            Browser lPage = new Browser(gSite, GroupForm + "3");
+            lPage.Click("btnInsertLine", "ddlLine=101").Click("btnSave");
             lPage.Open(GroupForm + "3");
             Assert.Contains("<td>101</td><td>CENTRO - RODOVIARIA</td>", lPage.Html);
             Assert.Equal("", lPage.Option("ddlLine", "CENTRO - RODOVIARIA"));
 
-            lPage.Post(lPage.RowButton("<td>101</td>", "imbStatus")).Post("btnSave");
+            lPage.Click(lPage.RowControl("<td>101</td>", "imbStatus")).Click("btnSave");
             lPage.Open(GroupForm + "3");
 
             Assert.DoesNotContain("<td>101</td>", lPage.Html);
@@ -387,9 +270,9 @@ namespace WebAdmin.Tests
         [Fact]
         public void LineGroupRateIsReplacedByANewOne()
         {
-            Browser lPage = new Browser(gSite).Open(GroupForm + "2");
-            lPage.Post(lPage.RowButton("01/01/2026", "imbStatus"));
-            lPage.Post("btnInsertValidity", "txtStartDate=01/01/2026", "txtValuePercent=9," + gRun.Substring(0, 2)).Post("btnSave");
+            Browser lPage = new Browser(gSite, GroupForm + "2");
+            lPage.Click(lPage.RowControl("01/01/2026", "imbStatus"));
+            lPage.Click("btnInsertValidity", "txtStartDate=01/01/2026", "txtValuePercent=9," + gRun.Substring(0, 2)).Click("btnSave");
 
             lPage.Open(GroupForm + "2");
 
@@ -400,10 +283,10 @@ namespace WebAdmin.Tests
         [Fact]
         public void LineGroupListPagesOnToTheRateSGroupsBeyondTheFirstPage()
         {
-            Browser lPage = new Browser(gSite).Open(GroupList + "2");
+            Browser lPage = new Browser(gSite, GroupList + "2");
             Assert.DoesNotContain("GRUPO 121", lPage.Html);
 
-            lPage.Post("Wuc_Paginacao1$lnkProxima:");
+            lPage.Raise("Wuc_Paginacao1$lnkProxima", "");
 
             Assert.Contains("<td>121</td><td>GRUPO 121</td>", lPage.Html);
         }

@@ -20,8 +20,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void UnhandledErrorLandsOnTheErrorPageWithItsMessage()
         {
-            HttpClient lBrowser = gSite.NewClient();
-            Assert.Equal(HttpStatusCode.Found, lBrowser.GetAsync(SignIn.Program.Link(gSite.Url, "ADMIN", "admin", Form)).Result.StatusCode);
+            HttpClient lBrowser = gSite.SignedIn(Form);
 
             // The form's user search box looks up what is typed in it: letters make LookupEntity's
             // Convert.ToDecimal throw.

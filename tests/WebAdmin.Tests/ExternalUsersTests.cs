@@ -1,14 +1,10 @@
 using System;
 using System.Data;
-using System.Globalization;
 using System.Linq;
-using System.Net;
-using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
-using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects;
 using Xunit;
+using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
@@ -25,7 +21,7 @@ namespace WebAdmin.Tests
         private const string Condo = "Seltefen/Admin/Condom%C3%ADnio/Condom%C3%ADnio";
         private const string Protocol = "Seltefen/Admin/ProtocolDocument/";
         private const string User = "Seltefen/Admin/User/";
-        private static readonly string gRun = (DateTime.Now.Ticks / 10000 % 1000000).ToString("000000");
+        private static readonly string gRun = Unique(6).ToString("000000");
         private readonly SiteFixture gSite;
 
         public ExternalUsersTests(SiteFixture pSite)
@@ -33,41 +29,13 @@ namespace WebAdmin.Tests
             gSite = pSite;
         }
 
-        private static DataTable Query(string pSql)
-        {
-            return new SelectCommand(pSql).ReturnData(Instance.CreateDatabase(Connection()));
-        }
-
-        private static void Execute(string pSql)
-        {
-            new SqlQuery(Instance.CreateDatabase(Connection()), pSql).ExecuteNonQuery();
-        }
-
-        private static ConnectionInfo Connection()
-        {
-            return new ConnectionInfo("Data Source=127.0.0.1;Port=" + (Environment.GetEnvironmentVariable("MERCURY_DB_PORT") ?? "13306")
-                + ";Database=mercury;User ID=mercury;Password=mercury", (int)DataBaseType.Oracle, CultureInfo.InvariantCulture);
-        }
-
-        /// <summary>The name (after the content placeholder's) of control pId in the grid row that shows pCellText.</summary>
-        private static string InRow(Browser pPage, string pCellText, string pId)
-        {
-            string lRow = pPage.Html.Substring(pPage.Html.LastIndexOf("<tr", pPage.Html.IndexOf(pCellText, StringComparison.Ordinal), StringComparison.Ordinal));
-            return Regex.Match(lRow, "ContentPlaceHolder1\\$(\\w+\\$\\w+\\$" + pId + ")").Groups[1].Value;
-        }
-
         // The external users' list and form (Seltefen/ExternalUser)
 
         [Fact]
         public void ExternalUserListShowsTheSeededUserWithTheUsersName()
         {
-            HttpClient lBrowser = gSite.NewClient();
-            Assert.Equal(HttpStatusCode.Found, lBrowser.GetAsync(SignIn.Program.Link(gSite.Url, "ADMIN", "admin", ListPage)).Result.StatusCode);
+            string lHtml = new Browser(gSite, ListPage).Html;
 
-            HttpResponseMessage lList = lBrowser.GetAsync(gSite.Url + ListPage).Result;
-            string lHtml = lList.Content.ReadAsStringAsync().Result;
-
-            Assert.Equal(HttpStatusCode.OK, lList.StatusCode);
             Assert.Contains("id=\"ctl00_ContentPlaceHolder1_grdExternalUser\"", lHtml);
             Assert.Contains("<td>MSILVA</td><td>MSILVA@EXAMPLE.COM</td><td>MARIA DA SILVA</td><td>A</td>", lHtml);
         }
@@ -84,9 +52,9 @@ namespace WebAdmin.Tests
         public void ExternalUserEditOpensTheLogin()
         {
             Browser lList = new Browser(gSite, ListPage);
-            lList.Click(InRow(lList, "<td>JSOUZA</td>", "btnEdit"));
+            lList.Click(lList.RowControl("<td>JSOUZA</td>", "btnEdit"));
             Assert.EndsWith("ExternalUserForm.aspx?RowEditId=2", lList.Location);
-            Browser lForm = lList.Open(lList.Location);
+            Browser lForm = lList;
             Assert.Equal("JSOUZA", lForm.Value("txtLogin"));
             Assert.Equal("JOSE ALVES DE SOUZA", lForm.Value("txtUser"));
         }
@@ -94,56 +62,56 @@ namespace WebAdmin.Tests
         [Fact]
         public void ExternalUserSaveUpdatesTheEmailAndOperators()
         {
-            Execute("UPDATE EXTERNALUSERXTRANSPORTPROVIDER SET EUSRTP_STATUS = 'I' WHERE EUSR_ID = 2");
+            SiteDatabase.Run("UPDATE EXTERNALUSERXTRANSPORTPROVIDER SET EUSRTP_STATUS = 'I' WHERE EUSR_ID = 2");
             Browser lForm = new Browser(gSite, ExternalUser + "ExternalUserForm.aspx?RowEditId=2")
                 .Click("btnInsertSelected", "ctl00$ContentPlaceHolder1$lstTransProv=2");
             lForm.Click("btnSave", "txtEmail=JSOUZA" + gRun + "@EXAMPLE.COM");
             Assert.EndsWith("ExternalUserList.aspx", lForm.Location);
-            Assert.Equal("JSOUZA" + gRun + "@EXAMPLE.COM", Query("SELECT EUSR_EMAIL FROM EXTERNALUSER WHERE EUSR_ID = 2").Rows[0][0]);
-            Assert.Equal(1, Query("SELECT TP_ID FROM EXTERNALUSERXTRANSPORTPROVIDER WHERE EUSR_ID = 2 AND TP_ID = 2 AND EUSRTP_STATUS = 'A'").Rows.Count);
+            Assert.Equal("JSOUZA" + gRun + "@EXAMPLE.COM", SiteDatabase.Query("SELECT EUSR_EMAIL FROM EXTERNALUSER WHERE EUSR_ID = 2").Rows[0][0]);
+            Assert.Equal(1, SiteDatabase.Query("SELECT TP_ID FROM EXTERNALUSERXTRANSPORTPROVIDER WHERE EUSR_ID = 2 AND TP_ID = 2 AND EUSRTP_STATUS = 'A'").Rows.Count);
         }
 
         [Fact]
         public void ExternalUserSaveInsertsAGarageLogin()
         {
-            Execute("DELETE FROM EXTERNALUSER WHERE USR_ID = 1604");
+            SiteDatabase.Run("DELETE FROM EXTERNALUSER WHERE USR_ID = 1604");
             Browser lForm = new Browser(gSite, ExternalUser + "ExternalUserForm.aspx")
                 .Click("btnSave", "ddlLoginType=1", "txtLogin=CLIMA", "txtEmail=CLIMA@EXAMPLE.COM", "hidUserId=1604",
                     "txtPassword=abc123", "txtPasswordConf=abc123");
             Assert.Contains("InsertSucessfuly", lForm.Alerts);
-            Assert.Equal("CLIMA 1 A", string.Join(" ", Query("SELECT EUSR_LOGIN, EUSR_TYPE, EUSR_STATUS FROM EXTERNALUSER WHERE USR_ID = 1604").Rows[0].ItemArray));
+            Assert.Equal("CLIMA 1 A", string.Join(" ", SiteDatabase.Query("SELECT EUSR_LOGIN, EUSR_TYPE, EUSR_STATUS FROM EXTERNALUSER WHERE USR_ID = 1604").Rows[0].ItemArray));
         }
 
         [Fact]
         public void ExternalUserSaveInsertsASalesLoginWithTheUsersKeyDocument()
         {
-            Execute("DELETE FROM EXTERNALUSER WHERE USR_ID = 1604");
-            Execute("DELETE FROM USERDOCUMENTS WHERE USR_ID = 1604 AND DT_ID = 88");
+            SiteDatabase.Run("DELETE FROM EXTERNALUSER WHERE USR_ID = 1604");
+            SiteDatabase.Run("DELETE FROM USERDOCUMENTS WHERE USR_ID = 1604 AND DT_ID = 88");
             Browser lForm = new Browser(gSite, ExternalUser + "ExternalUserForm.aspx")
                 .Click("btnSave", "ddlLoginType=2", "ddlWebProduct=340", "txtEmail=CLIMAV@EXAMPLE.COM", "hidUserId=1604",
                     "txtPassword=abc123", "txtPasswordConf=abc123");
             Assert.Contains("InsertSucessfuly", lForm.Alerts);
-            Assert.Equal("CLIMAV@EXAMPLE.COM 2 A", string.Join(" ", Query("SELECT EUSR_LOGIN, EUSR_TYPE, EUSR_STATUS FROM EXTERNALUSER WHERE USR_ID = 1604").Rows[0].ItemArray));
-            Assert.Equal(16, Query("SELECT USRDOC_NUMBER FROM USERDOCUMENTS WHERE USR_ID = 1604 AND DT_ID = 88").Rows[0][0].ToString().Length);
+            Assert.Equal("CLIMAV@EXAMPLE.COM 2 A", string.Join(" ", SiteDatabase.Query("SELECT EUSR_LOGIN, EUSR_TYPE, EUSR_STATUS FROM EXTERNALUSER WHERE USR_ID = 1604").Rows[0].ItemArray));
+            Assert.Equal(16, SiteDatabase.Query("SELECT USRDOC_NUMBER FROM USERDOCUMENTS WHERE USR_ID = 1604 AND DT_ID = 88").Rows[0][0].ToString().Length);
         }
 
         [Fact]
         public void ExternalUserDeleteInactivatesTheLogin()
         {
-            Execute("UPDATE EXTERNALUSER SET EUSR_STATUS = 'A' WHERE EUSR_ID = 2");
+            SiteDatabase.Run("UPDATE EXTERNALUSER SET EUSR_STATUS = 'A' WHERE EUSR_ID = 2");
             Browser lList = new Browser(gSite, ListPage);
-            lList.Click(InRow(lList, "<td>JSOUZA</td>", "imbDelete"));
+            lList.Click(lList.RowControl("<td>JSOUZA</td>", "imbDelete"));
             Assert.Contains("DELETE_SUCCESSFUL", lList.Alerts);
-            Assert.Equal("I", Query("SELECT EUSR_STATUS FROM EXTERNALUSER WHERE EUSR_ID = 2").Rows[0][0]);
+            Assert.Equal("I", SiteDatabase.Query("SELECT EUSR_STATUS FROM EXTERNALUSER WHERE EUSR_ID = 2").Rows[0][0]);
         }
 
         [Fact]
         public void ExternalUserNewPasswordQueuesItsMail()
         {
-            int lMails = Query("SELECT SMA_ID FROM SENDMAILS WHERE SMA_TO = 'MSILVA@EXAMPLE.COM'").Rows.Count;
+            int lMails = SiteDatabase.Query("SELECT SMA_ID FROM SENDMAILS WHERE SMA_TO = 'MSILVA@EXAMPLE.COM'").Rows.Count;
             Browser lForm = new Browser(gSite, ExternalUser + "ExternalUserForm.aspx?RowEditId=1").Raise("lnkNewPasswordRequest", "");
             Assert.Contains("GenerateNewPasswordSucessfuly", lForm.Alerts);
-            Assert.Equal(lMails + 1, Query("SELECT SMA_ID FROM SENDMAILS WHERE SMA_TO = 'MSILVA@EXAMPLE.COM'").Rows.Count);
+            Assert.Equal(lMails + 1, SiteDatabase.Query("SELECT SMA_ID FROM SENDMAILS WHERE SMA_TO = 'MSILVA@EXAMPLE.COM'").Rows.Count);
         }
 
         // Apartments (Seltefen/Admin/Apartment)
@@ -167,8 +135,8 @@ namespace WebAdmin.Tests
         public void ApartmentEditOpensTheApartment()
         {
             Browser lList = new Browser(gSite, Apartment + "ApartmentList.aspx");
-            lList.Click(InRow(lList, "<td>RGI101</td>", "btnAlter"));
-            Browser lForm = lList.Open(lList.Location);
+            lList.Click(lList.RowControl("<td>RGI101</td>", "btnAlter"));
+            Browser lForm = lList;
             Assert.Equal("1", lForm.Value("hidRowEditId"));
             Assert.Equal("RGI101", lForm.Value("txtRGI"));
             Assert.Equal("1", lForm.Value("ddlCondominium"));
@@ -179,7 +147,7 @@ namespace WebAdmin.Tests
         {
             Browser lForm = new Browser(gSite, Apartment + "ApartmentForm.aspx?RowEditId=2").Click("btnConfirm", "txtIdentification=bloco " + gRun);
             Assert.EndsWith("ApartmentList.aspx", lForm.Location);
-            Assert.Equal("BLOCO " + gRun, Query("SELECT AP_REFERENCENAME FROM APARTMENT WHERE AP_ID = 2").Rows[0][0]);
+            Assert.Equal("BLOCO " + gRun, SiteDatabase.Query("SELECT AP_REFERENCENAME FROM APARTMENT WHERE AP_ID = 2").Rows[0][0]);
         }
 
         [Fact]
@@ -188,17 +156,17 @@ namespace WebAdmin.Tests
             Browser lForm = new Browser(gSite, Apartment + "ApartmentForm.aspx")
                 .Click("btnConfirm", "ddlCondominium=2", "txtNumber=" + gRun, "txtIdentification=torre 2", "ddlFreightage=0");
             Assert.Contains("INSERT_SUCCESSFULLY", lForm.Alerts);
-            Assert.Equal(lForm.Value("hidRowEditId"), Query("SELECT AP_ID FROM APARTMENT WHERE AP_APARTMENTNUMBER = '" + gRun + "'").Rows[0][0].ToString());
+            Assert.Equal(lForm.Value("hidRowEditId"), SiteDatabase.Query("SELECT AP_ID FROM APARTMENT WHERE AP_APARTMENTNUMBER = '" + gRun + "'").Rows[0][0].ToString());
         }
 
         [Fact]
         public void ApartmentStatusCommandInactivatesTheApartment()
         {
-            Execute("UPDATE APARTMENT SET AP_STATUS = 'A' WHERE AP_ID = 1");
+            SiteDatabase.Run("UPDATE APARTMENT SET AP_STATUS = 'A' WHERE AP_ID = 1");
             Browser lList = new Browser(gSite, Apartment + "ApartmentList.aspx");
-            lList.Click(InRow(lList, "<td>RGI101</td>", "imbStatus"));
-            Assert.Equal("I", Query("SELECT AP_STATUS FROM APARTMENT WHERE AP_ID = 1").Rows[0][0]);
-            Execute("UPDATE APARTMENT SET AP_STATUS = 'A' WHERE AP_ID = 1");
+            lList.Click(lList.RowControl("<td>RGI101</td>", "imbStatus"));
+            Assert.Equal("I", SiteDatabase.Query("SELECT AP_STATUS FROM APARTMENT WHERE AP_ID = 1").Rows[0][0]);
+            SiteDatabase.Run("UPDATE APARTMENT SET AP_STATUS = 'A' WHERE AP_ID = 1");
         }
 
         // Condominiums (Seltefen/Admin/Condomínio)
@@ -220,7 +188,7 @@ namespace WebAdmin.Tests
         public void CondoEditOpensTheCondominium()
         {
             Browser lList = new Browser(gSite, Condo + "List.aspx").Click("btnResearch", "txtDesc=flores");
-            lList.Click(InRow(lList, "<td>RESIDENCIAL DAS FLORES</td>", "btnAlter"));
+            lList.Click(lList.RowControl("<td>RESIDENCIAL DAS FLORES</td>", "btnAlter"));
             Assert.EndsWith("Form.aspx?RowEditId=1", lList.Location);
             Assert.Equal("RESIDENCIAL DAS FLORES", lList.Open(Condo + "Form.aspx?RowEditId=1").Value("txtDescription"));
         }
@@ -229,7 +197,7 @@ namespace WebAdmin.Tests
         public void CondoSaveUpdatesTheName()
         {
             new Browser(gSite, Condo + "Form.aspx?RowEditId=2").Click("btnSave", "txtDescription=edificio aurora " + gRun);
-            Assert.Equal("EDIFICIO AURORA " + gRun, Query("SELECT CND_DESC FROM CONDO WHERE CND_ID = 2").Rows[0][0]);
+            Assert.Equal("EDIFICIO AURORA " + gRun, SiteDatabase.Query("SELECT CND_DESC FROM CONDO WHERE CND_ID = 2").Rows[0][0]);
         }
 
         [Fact]
@@ -237,17 +205,17 @@ namespace WebAdmin.Tests
         {
             Browser lForm = new Browser(gSite, Condo + "Form.aspx").Click("btnSave", "txtDescription=condominio " + gRun);
             Assert.Contains("INSERT_SUCCESSFULLY", lForm.Alerts);
-            Assert.Equal(lForm.Value("hidRowEditId"), Query("SELECT CND_ID FROM CONDO WHERE CND_DESC = 'CONDOMINIO " + gRun + "'").Rows[0][0].ToString());
+            Assert.Equal(lForm.Value("hidRowEditId"), SiteDatabase.Query("SELECT CND_ID FROM CONDO WHERE CND_DESC = 'CONDOMINIO " + gRun + "'").Rows[0][0].ToString());
         }
 
         [Fact]
         public void CondoStatusCommandInactivatesTheCondominium()
         {
-            Execute("UPDATE CONDO SET CND_STATUS = 'A' WHERE CND_ID = 2");
+            SiteDatabase.Run("UPDATE CONDO SET CND_STATUS = 'A' WHERE CND_ID = 2");
             Browser lList = new Browser(gSite, Condo + "List.aspx").Click("btnResearch", "txtDesc=aurora");
-            lList.Click(InRow(lList, "<td>2</td>", "imbStatus"));
+            lList.Click(lList.RowControl("<td>2</td>", "imbStatus"));
             Assert.Contains("<td>I</td>", lList.Html);
-            Execute("UPDATE CONDO SET CND_STATUS = 'A' WHERE CND_ID = 2");
+            SiteDatabase.Run("UPDATE CONDO SET CND_STATUS = 'A' WHERE CND_ID = 2");
         }
 
         // Document protocols (Seltefen/Admin/ProtocolDocument)
@@ -262,9 +230,9 @@ namespace WebAdmin.Tests
         public void ProtocolEditOpensTheProtocol()
         {
             Browser lList = new Browser(gSite, Protocol + "ProtocolDocumentList.aspx");
-            lList.Raise(InRow(lList, "<td>CARTA DE ENTREGA</td>", "lnkEdit"), "");
+            lList.Raise(lList.RowControl("<td>CARTA DE ENTREGA</td>", "lnkEdit"), "");
             Assert.EndsWith("ProtocolDocumentEdit.aspx?RowEditId=1", lList.Location);
-            Browser lForm = lList.Open(lList.Location);
+            Browser lForm = lList;
             Assert.Equal("4", lForm.Value("ddlCardDesign"));
             Assert.Equal("1", lForm.Value("ddlProtocolType"));
         }
@@ -275,7 +243,7 @@ namespace WebAdmin.Tests
             Browser lForm = new Browser(gSite, Protocol + "ProtocolDocumentEdit.aspx?RowEditId=1");
             lForm.Click("btnInsert", "hidListStatusAssigned=T;H");
             Assert.EndsWith("ProtocolDocumentList.aspx", lForm.Location);
-            Assert.Equal("H T", string.Join(" ", Query("SELECT DOCPTS_CARDSTATUS FROM DOCUMENTPROTOCOLTYPESTATUS WHERE DOCPT_ID = 1 AND DOCPTS_STATUS = 'A' ORDER BY 1").Rows.Cast<DataRow>().Select(r => r[0])));
+            Assert.Equal("H T", string.Join(" ", SiteDatabase.Query("SELECT DOCPTS_CARDSTATUS FROM DOCUMENTPROTOCOLTYPESTATUS WHERE DOCPT_ID = 1 AND DOCPTS_STATUS = 'A' ORDER BY 1").Rows.Cast<DataRow>().Select(r => r[0])));
             new Browser(gSite, Protocol + "ProtocolDocumentEdit.aspx?RowEditId=1").Click("btnInsert", "hidListStatusAssigned=T;A");
         }
 
@@ -321,8 +289,8 @@ namespace WebAdmin.Tests
         public void PendingDocEditOpensTheDocument()
         {
             Browser lList = new Browser(gSite, User + "PendingDocList.aspx");
-            lList.Click(InRow(lList, "<td>COMPROVANTE DE MATRICULA</td>", "btnEdit"));
-            Assert.Equal("COMPROVANTE DE MATRICULA", lList.Open(lList.Location).Value("txtPEND_DESCRIPTION"));
+            lList.Click(lList.RowControl("<td>COMPROVANTE DE MATRICULA</td>", "btnEdit"));
+            Assert.Equal("COMPROVANTE DE MATRICULA", lList.Value("txtPEND_DESCRIPTION"));
         }
 
         [Fact]
@@ -330,7 +298,7 @@ namespace WebAdmin.Tests
         {
             Browser lForm = new Browser(gSite, User + "PendingDocForm.aspx?RowEditId=2").Click("btnSave", "txtPEND_DESCRIPTION=FOTO 3X4 " + gRun);
             Assert.Contains("UPDATE_SUCCESSFULLY", lForm.Alerts);
-            Assert.Equal("FOTO 3X4 " + gRun, Query("SELECT PEND_DESCRIPTION FROM PENDINGDOCS WHERE PEND_ID = 2").Rows[0][0]);
+            Assert.Equal("FOTO 3X4 " + gRun, SiteDatabase.Query("SELECT PEND_DESCRIPTION FROM PENDINGDOCS WHERE PEND_ID = 2").Rows[0][0]);
         }
 
         [Fact]
@@ -338,7 +306,7 @@ namespace WebAdmin.Tests
         {
             Browser lForm = new Browser(gSite, User + "PendingDocForm.aspx").Click("btnSave", "txtPEND_DESCRIPTION=DOCUMENTO " + gRun);
             Assert.Contains("INSERT_SUCCESSFULLY", lForm.Alerts);
-            Assert.Equal(1, Query("SELECT PEND_ID FROM PENDINGDOCS WHERE PEND_DESCRIPTION = 'DOCUMENTO " + gRun + "'").Rows.Count);
+            Assert.Equal(1, SiteDatabase.Query("SELECT PEND_ID FROM PENDINGDOCS WHERE PEND_DESCRIPTION = 'DOCUMENTO " + gRun + "'").Rows.Count);
         }
 
         // The handicapped's renewal (Seltefen/Admin/User/RegistrationHandicapped*)
@@ -354,18 +322,18 @@ namespace WebAdmin.Tests
         public void HandicappedSelectOpensTheRenewals()
         {
             Browser lList = new Browser(gSite, User + "RegistrationHandicappedList.aspx").Click("btnFilter", "txtName=antonio");
-            lList.Click(InRow(lList, "<td>1601</td>", "imgSelect"));
+            lList.Click(lList.RowControl("<td>1601</td>", "imgSelect"));
             Assert.EndsWith("RegistrationHandicappedForm.aspx?UsrId=1601", lList.Location);
-            Assert.Contains("<td>01/06/2025</td><td>W</td><td>ADMIN</td>", lList.Open(lList.Location).Html);
+            Assert.Contains("<td>01/06/2025</td><td>W</td><td>ADMIN</td>", lList.Html);
         }
 
         [Fact]
         public void HandicappedRenewAddsARenewal()
         {
-            int lRenewals = Query("SELECT CRH_ID FROM CARDRENEWHISTORY WHERE USR_ID = 1601").Rows.Count;
+            int lRenewals = SiteDatabase.Query("SELECT CRH_ID FROM CARDRENEWHISTORY WHERE USR_ID = 1601").Rows.Count;
             Browser lForm = new Browser(gSite, User + "RegistrationHandicappedForm.aspx?UsrId=1601").Click("btnRenew");
             Assert.Contains("Recadastro efetuado com sucesso!", lForm.Alerts);
-            Assert.Equal(lRenewals + 1, Query("SELECT CRH_ID FROM CARDRENEWHISTORY WHERE USR_ID = 1601").Rows.Count);
+            Assert.Equal(lRenewals + 1, SiteDatabase.Query("SELECT CRH_ID FROM CARDRENEWHISTORY WHERE USR_ID = 1601").Rows.Count);
         }
 
         // Elderly (Seltefen/Admin/User/ElderlyForm.aspx) and a user's cards (CardsxUsersList.aspx)
@@ -381,7 +349,7 @@ namespace WebAdmin.Tests
         public void ElderlySelectLoadsThePerson()
         {
             Browser lForm = new Browser(gSite, User + "ElderlyForm.aspx").Click("btnSearch", "txtCpf=123.456.789-09");
-            lForm.Raise(InRow(lForm, "<td>1602</td>", "lnkEdit"), "");
+            lForm.Raise(lForm.RowControl("<td>1602</td>", "lnkEdit"), "");
             Assert.Equal("JOSE ALVES DE SOUZA", lForm.Value("txtNome"));
             Assert.Equal("20/07/1950", lForm.Value("txtNascimento"));
             Assert.Equal("1234567", lForm.Value("txtNrDoc"));
@@ -392,9 +360,9 @@ namespace WebAdmin.Tests
         public void ElderlySaveUpdatesThePerson()
         {
             Browser lForm = new Browser(gSite, User + "ElderlyForm.aspx").Click("btnSearch", "txtCpf=123.456.789-09");
-            lForm.Raise(InRow(lForm, "<td>1602</td>", "lnkEdit"), "").Click("btnSalvar", "txtNumero=" + gRun);
+            lForm.Raise(lForm.RowControl("<td>1602</td>", "lnkEdit"), "").Click("btnSalvar", "txtNumero=" + gRun);
             Assert.Contains("Registro atualizado com sucesso. Id do usuário: 1602", lForm.Alerts);
-            Assert.Equal(gRun, Query("SELECT USRADD_ADDNBR FROM USERADDRESSES WHERE USR_ID = 1602 AND AT_ID = 1").Rows[0][0]);
+            Assert.Equal(gRun, SiteDatabase.Query("SELECT USRADD_ADDNBR FROM USERADDRESSES WHERE USR_ID = 1602 AND AT_ID = 1").Rows[0][0]);
         }
 
         [Fact]
@@ -402,7 +370,7 @@ namespace WebAdmin.Tests
         {
             new Browser(gSite, User + "ElderlyForm.aspx").Click("btnSalvar", "txtNome=BENEDITA " + gRun, "txtNascimento=10/10/1945",
                 "txtMae=RITA COSTA", "txtEndereco=RUA A", "txtNumero=5", "txtNrRegistro=" + gRun, "txtDtCadastro=01/02/2026", "ddlPosto=1");
-            Assert.Equal(gRun + " 1602", string.Join(" ", Query("SELECT E.EY_REGISTRATIONNBR, E.UT_ID FROM ELDERLIES E JOIN USERS U ON U.USR_ID = E.USR_ID WHERE U.USR_NAME = 'BENEDITA " + gRun + "'").Rows[0].ItemArray));
+            Assert.Equal(gRun + " 1602", string.Join(" ", SiteDatabase.Query("SELECT E.EY_REGISTRATIONNBR, E.UT_ID FROM ELDERLIES E JOIN USERS U ON U.USR_ID = E.USR_ID WHERE U.USR_NAME = 'BENEDITA " + gRun + "'").Rows[0].ItemArray));
         }
 
         [Fact]
@@ -416,7 +384,7 @@ namespace WebAdmin.Tests
         public void ElderlyCardListOpensTheUsersCards()
         {
             Browser lForm = new Browser(gSite, User + "ElderlyForm.aspx").Click("btnSearch", "txtCpf=123.456.789-09");
-            lForm.Raise(InRow(lForm, "<td>1602</td>", "lnkCardList"), "");
+            lForm.Raise(lForm.RowControl("<td>1602</td>", "lnkCardList"), "");
             string lUrl = Regex.Match(lForm.Html, "window.open\\('([^']*)'").Groups[1].Value;
             Assert.EndsWith("/Seltefen/Admin/User/CardsXUserslist.aspx?id=1602", lUrl);
             Assert.Contains("<td>01.04.00001602</td><td>Gravado com sucesso</td>", lForm.Open(lUrl).Html);
@@ -447,7 +415,7 @@ namespace WebAdmin.Tests
             Browser lForm = new Browser(gSite, User + "StudentForm.aspx").Click("btnSearch", "txtInscricao=2026001")
                 .Click("btnSalvar", "txtPai=ROBERTO " + gRun, "txtRg=555", "txtCpf=123.456.789-00");
             Assert.Contains("UPDATE_SUCCESSFULLY", lForm.Alerts);
-            Assert.Equal("ROBERTO " + gRun, Query("SELECT USR_NAMEFATHER FROM USERS WHERE USR_ID = 1603").Rows[0][0]);
+            Assert.Equal("ROBERTO " + gRun, SiteDatabase.Query("SELECT USR_NAMEFATHER FROM USERS WHERE USR_ID = 1603").Rows[0][0]);
         }
 
         [Fact]
@@ -469,20 +437,20 @@ namespace WebAdmin.Tests
         [Fact]
         public void PendencyInsertAddsAPendency()
         {
-            int lPendencies = Query("SELECT USRPD_ID FROM USERSXPENDINGDOCS WHERE USR_ID = 1603 AND PEND_ID = 2 AND USRPD_STATUS = 'A'").Rows.Count;
+            int lPendencies = SiteDatabase.Query("SELECT USRPD_ID FROM USERSXPENDINGDOCS WHERE USR_ID = 1603 AND PEND_ID = 2 AND USRPD_STATUS = 'A'").Rows.Count;
             Browser lForm = new Browser(gSite, User + "PendencyStudentForm.aspx").Click("btnSearch", "txtInscricao=1603").Click("btnInserirPend", "ddlPendencia=2");
             Assert.Contains("INSERT_SUCCESSFULLY", lForm.Alerts);
-            Assert.Equal(lPendencies + 1, Query("SELECT USRPD_ID FROM USERSXPENDINGDOCS WHERE USR_ID = 1603 AND PEND_ID = 2 AND USRPD_STATUS = 'A'").Rows.Count);
+            Assert.Equal(lPendencies + 1, SiteDatabase.Query("SELECT USRPD_ID FROM USERSXPENDINGDOCS WHERE USR_ID = 1603 AND PEND_ID = 2 AND USRPD_STATUS = 'A'").Rows.Count);
         }
 
         [Fact]
         public void PendencyDeleteInactivatesThePendency()
         {
-            Execute("DELETE FROM USERSXPENDINGDOCS WHERE USRPD_ID = 16031");
-            Execute("INSERT INTO USERSXPENDINGDOCS (USRPD_ID, USR_ID, PEND_ID, USRPD_STATUS, USRPD_REGDATE, USRPD_REGUSER) VALUES (16031, 1603, 3, 'A', SYSDATE, 'TESTE')");
+            SiteDatabase.Run("DELETE FROM USERSXPENDINGDOCS WHERE USRPD_ID = 16031");
+            SiteDatabase.Run("INSERT INTO USERSXPENDINGDOCS (USRPD_ID, USR_ID, PEND_ID, USRPD_STATUS, USRPD_REGDATE, USRPD_REGUSER) VALUES (16031, 1603, 3, 'A', SYSDATE, 'TESTE')");
             Browser lForm = new Browser(gSite, User + "PendencyStudentForm.aspx").Click("btnSearch", "txtInscricao=1603");
-            lForm.Click(InRow(lForm, "<td>DECLARACAO ESCOLAR</td>", "ibtnEdit"));
-            Assert.Equal("I", Query("SELECT USRPD_STATUS FROM USERSXPENDINGDOCS WHERE USRPD_ID = 16031").Rows[0][0]);
+            lForm.Click(lForm.RowControl("<td>DECLARACAO ESCOLAR</td>", "ibtnEdit"));
+            Assert.Equal("I", SiteDatabase.Query("SELECT USRPD_STATUS FROM USERSXPENDINGDOCS WHERE USRPD_ID = 16031").Rows[0][0]);
             Assert.DoesNotContain("<td>DECLARACAO ESCOLAR</td>", lForm.Html);
         }
 
@@ -493,12 +461,12 @@ namespace WebAdmin.Tests
         {
             int lFirst = 100000 + int.Parse(gRun) * 10;
             // the user counter UserDo takes keys from, above the users other jobs made with the highest key + 1
-            Execute("UPDATE SEQUENCESCONTROL SET CONTROLVALUE = (SELECT MAX(USR_ID) FROM USERS) WHERE CONTROLNAME = 'USR_ID' AND CONTROLVALUE < (SELECT MAX(USR_ID) FROM USERS)");
+            SiteDatabase.Run("UPDATE SEQUENCESCONTROL SET CONTROLVALUE = (SELECT MAX(USR_ID) FROM USERS) WHERE CONTROLNAME = 'USR_ID' AND CONTROLVALUE < (SELECT MAX(USR_ID) FROM USERS)");
             Browser lForm = new Browser(gSite, User + "TempPersonnelRequest.aspx").Raise("ddlPF_ID", "", "ddlTP_ID=1", "ddlPF_ID=1601");
             Assert.Equal("VIACAO CENTRAL MOTORISTA", lForm.Value("txtUSR_NAME"));
             lForm.Upload("btnUpload", "fUpload", "foto.png", Encoding.ASCII.GetBytes("PNG"), "txtPRS_HRID=" + lFirst, "txtQty=2");
             Assert.Contains("Usuário temporário gerado com sucesso.", lForm.Alerts);
-            DataTable lPersonnel = Query("SELECT P.UT_ID, P.PRS_TEMPCARD, U.USR_NAME FROM PERSONNNEL P JOIN USERS U ON U.USR_ID = P.USR_ID WHERE P.PRS_HRID IN (" + (lFirst + 1) + ", " + (lFirst + 2) + ") ORDER BY P.PRS_HRID");
+            DataTable lPersonnel = SiteDatabase.Query("SELECT P.UT_ID, P.PRS_TEMPCARD, U.USR_NAME FROM PERSONNNEL P JOIN USERS U ON U.USR_ID = P.USR_ID WHERE P.PRS_HRID IN (" + (lFirst + 1) + ", " + (lFirst + 2) + ") ORDER BY P.PRS_HRID");
             Assert.Equal(2, lPersonnel.Rows.Count);
             Assert.Equal("1603 1 VIACAO CENTRAL MOTORISTA " + (lFirst + 2), string.Join(" ", lPersonnel.Rows[1].ItemArray));
         }

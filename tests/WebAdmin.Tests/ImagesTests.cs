@@ -2,10 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
+using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
@@ -34,22 +34,11 @@ namespace WebAdmin.Tests
             gSite = pSite;
         }
 
-        /// <summary>A number no earlier run used, to tell this run's values apart.</summary>
-        private static string Fresh(int pDigits)
-        {
-            return (DateTime.Now.Ticks / 10000 % (long)Math.Pow(10, pDigits)).ToString();
-        }
-
         [Fact]
         public void ImageListShowsTheSeededImageWithItsType()
         {
-            HttpClient lBrowser = gSite.NewClient();
-            Assert.Equal(HttpStatusCode.Found, lBrowser.GetAsync(SignIn.Program.Link(gSite.Url, "ADMIN", "admin", ListPage)).Result.StatusCode);
+            string lHtml = new Browser(gSite, ListPage).Html;
 
-            HttpResponseMessage lList = lBrowser.GetAsync(gSite.Url + ListPage).Result;
-            string lHtml = lList.Content.ReadAsStringAsync().Result;
-
-            Assert.Equal(HttpStatusCode.OK, lList.StatusCode);
             Assert.Contains("id=\"ctl00_ContentPlaceHolder1_grdImages\"", lHtml);
             Assert.Contains("<td>1</td><td>LOGO DA CIDADE</td><td>FUNDO DE VALIDADOR</td>", lHtml);
         }
@@ -73,9 +62,9 @@ namespace WebAdmin.Tests
         /// inserts it, and the list filtered by its description shows it.</summary>
         private void InsertFromListSaves(string pList, string pName, params string[] pFields)
         {
-            string lName = pName + Fresh(9);
+            string lName = pName + Unique(9);
             Browser lForm = new Browser(gSite, pList).Click("btnInsert");
-            lForm.Open(lForm.Location).Click("btnSave", pFields.Concat(new[] { "txtDescription=" + lName }).ToArray());
+            lForm.Click("btnSave", pFields.Concat(new[] { "txtDescription=" + lName }).ToArray());
 
             Assert.Contains("INSERT_SUCCESSFULLY", lForm.Alerts);
             Assert.Contains("<td>" + lName + "</td>", lForm.Open(pList).Click("btnFilter", "txtDescription=" + lName).Html);
@@ -97,11 +86,11 @@ namespace WebAdmin.Tests
         /// there goes back to the list, and the row opened again shows it.</summary>
         private void EditFromListUpdates(string pList, string pGrid, string pForm, string pField)
         {
-            string lValue = Fresh(4);
+            string lValue = Unique(4).ToString();
             Browser lPage = new Browser(gSite, pList).Click("btnFilter", "txtID=2").Raise(pGrid, "Edit$0");
             Assert.EndsWith(pForm + "?RowEditId=2", lPage.Location);
 
-            lPage.Open(lPage.Location).Click("btnSave", pField + "=" + lValue);
+            lPage.Click("btnSave", pField + "=" + lValue);
 
             Assert.EndsWith(pList, lPage.Location);
             Assert.Equal(lValue, lPage.Open(pForm + "?RowEditId=2").Value(pField));
@@ -121,8 +110,8 @@ namespace WebAdmin.Tests
         [Fact]
         public void ImageFormSavesTheUploadedFileAndItsStatusButtonRemovesIt()
         {
-            string lFile = "fundo" + Fresh(9) + ".gif";
-            string lFolder = Path.Combine(SiteFolder(), "Upload", "Images");
+            string lFile = "fundo" + Unique(9) + ".gif";
+            string lFolder = Path.Combine(SiteFixture.Root(), "site", "Upload", "Images");
             Directory.CreateDirectory(lFolder);
             File.WriteAllBytes(Path.Combine(lFolder, "up___" + lFile), Encoding.ASCII.GetBytes("GIF89a"));
 
@@ -140,7 +129,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void SamValidityListsTheParametersAndInsertAddsOne()
         {
-            string lDays = "4" + Fresh(3);
+            string lDays = "4" + Unique(3);
             Browser lForm = new Browser(gSite, SamValidity);
             Assert.Contains("<td>1</td><td>05/01/2026</td><td>365</td><td>30</td>", lForm.Html);
 
@@ -215,7 +204,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void ValidatorSysProvidersSaveStoresTheProviderCodeInTheOtherSystem()
         {
-            string lCode = Fresh(4);
+            string lCode = Unique(4).ToString();
             Browser lForm = new Browser(gSite, SysProviders);
 
             lForm.Click("btnSave", ProviderBox(lForm, "2_1") + "=" + lCode);
@@ -245,7 +234,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void ValidatorSysDisplaysSaveStoresTheDisplayCodesOfTheOtherSystem()
         {
-            string lMatrix = "1;1=7|12;8|" + Fresh(4);
+            string lMatrix = "1;1=7|12;8|" + Unique(4);
             Browser lForm = new Browser(gSite, SysDisplays);
             Assert.Contains("1 - TELA DE BOAS-VINDAS", lForm.Html);
 
@@ -258,7 +247,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void ValidatorSysSectionsSaveStoresTheLineAndSectionOfTheOtherSystem()
         {
-            string lLine = Fresh(4);
+            string lLine = Unique(4).ToString();
             Browser lForm = new Browser(gSite, SysSections);
             Assert.Contains("lsvalue=\"1;100;1;1\"", lForm.Html);
 
@@ -281,7 +270,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void ValidatorDisplaySaveInsertsTheDisplayAndSavingItAgainUpdatesIt()
         {
-            string lName = "TELA " + Fresh(9);
+            string lName = "TELA " + Unique(9);
             Browser lPage = new Browser(gSite, DisplayForm);
             string lNew = lPage.Send(DisplayAsync + "?TP=2", "{\"Id\":\"\",\"Desc\":\"" + lName + "\",\"Image\":\"1\",\"Config\":\"1\"," +
                 "\"Details\":{\"0\":{\"FontId\":\"2\",\"FontSize\":\"10\",\"Color\":\"#FF0000\",\"Text\":\"OLA\",\"MarginLeft\":\"3\",\"MarginTop\":\"1\",\"MarginBotton\":\"0\"}}}");
@@ -306,15 +295,6 @@ namespace WebAdmin.Tests
             string lImage = Regex.Match(lPage.Send(DisplayAsync + "?TP=3", "{\"Image\":\"1\"}"), "\"DsReturn\":\"([^\"]+)\"").Groups[1].Value;
             Assert.EndsWith("/Upload/Displays/logo.gif", lImage);
             Assert.Equal("GIF89a", Encoding.ASCII.GetString(gSite.NewClient().GetByteArrayAsync(lImage).Result, 0, 6));
-        }
-
-        /// <summary>site/ of the repository (the folder above the tests' bin/ that holds start.sh).</summary>
-        private static string SiteFolder()
-        {
-            string lRoot = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(lRoot, "start.sh")))
-                lRoot = Path.GetDirectoryName(lRoot.TrimEnd('/'));
-            return Path.Combine(lRoot, "site");
         }
     }
 }

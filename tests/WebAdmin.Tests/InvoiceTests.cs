@@ -181,7 +181,9 @@ namespace WebAdmin.Tests
         [Fact]
         public void GeneratorFileRecordsListTheFilesOrders()
         {
+            // the seeded file is the oldest: on the last page, behind the files the runs make
             Browser lList = new Browser(gSite, GeneratorPage).Click("btnSearch", Payee);
+            lList.Click("Wuc_PaginacaoSPFM$btnGo", "Wuc_PaginacaoSPFM$txtPage=" + Regex.Match(lList.Html, "lblPaginaAtual\">[^<]*<b>\\d+</b>[^<]*<b>(\\d+)</b>").Groups[1].Value);
             Assert.Contains("onclick=\"OpenDetails(1); return false;\"", lList.Html);
             Assert.Contains("window.open('PaymentOrderList.aspx?file=' + pFileId)", lList.Html);
 

@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
+using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
@@ -34,12 +35,6 @@ namespace WebAdmin.Tests
             gSite = pSite;
         }
 
-        /// <summary>A number no earlier run used, to tell this run's values apart.</summary>
-        private static string Fresh(int pDigits)
-        {
-            return (DateTime.Now.Ticks / 10000 % (long)Math.Pow(10, pDigits)).ToString();
-        }
-
         // Lines (LineMtList, LineMtForm)
 
         [Fact]
@@ -61,7 +56,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void LineFormSaveUpdatesTheLineAndGoesBackToTheList()
         {
-            string lRoute = "AV. " + Fresh(6);
+            string lRoute = "AV. " + Unique(6);
             Browser lForm = new Browser(gSite, LineForm + "?RowEditId=200").Click("btnSave", "txtRoute=" + lRoute);
 
             Assert.EndsWith(LineList, lForm.Location);
@@ -71,9 +66,9 @@ namespace WebAdmin.Tests
         [Fact]
         public void LineListNewOpensTheFormAndSavingInsertsTheLine()
         {
-            string lName = "LINHA " + Fresh(9);
+            string lName = "LINHA " + Unique(9);
             Browser lPage = new Browser(gSite, LineList).Click("btnInsertLines");
-            lPage.Open(lPage.Location).Click("btnSave", "txtBasicDescription=L" + Fresh(6), "txtDescription=" + lName, "ddlLineGroupIntegration=1");
+            lPage.Click("btnSave", "txtBasicDescription=L" + Unique(6), "txtDescription=" + lName, "ddlLineGroupIntegration=1");
 
             Assert.Contains("INSERT_SUCCESSFULLY", lPage.Alerts);
             Assert.Contains("<td>" + lName + "</td>", lPage.Open(LineList).Click("btnFilter", "txtDesc=" + lName).Html);
@@ -82,7 +77,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void LineFormVariantEditShowsTheVariantAndSavingUpdatesIt()
         {
-            string lShort = "V" + Fresh(6);
+            string lShort = "V" + Unique(6);
             Browser lForm = new Browser(gSite, LineForm + "?RowEditId=200").Raise("grdLineDetails$ctl03$lnkEdit", "");
             Assert.Equal("BAIRRO - CENTRO (VOLTA)", lForm.Value("txtLineDetailDescription"));
 
@@ -95,7 +90,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void LineFormVariantSaveInsertsAVariantOfTheNewLine()
         {
-            string lName = "VARIANTE " + Fresh(9);
+            string lName = "VARIANTE " + Unique(9);
             Browser lForm = NewLine().Click("btnSaveLineDetails", "txtLine=V1", "txtLineDetailDescription=" + lName, "txtSectionQty=3", "ddlLineDetailType=1");
 
             Assert.Contains("LD_INSERT_SUCCESSFULLY", lForm.Alerts);
@@ -105,7 +100,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void LineFormFrequencySaveAddsAFrequencyToTheVariant()
         {
-            string lVehicles = Fresh(5);
+            string lVehicles = Unique(5).ToString();
             Browser lForm = NewLine().Click("btnSaveLineDetails", "txtLine=V1", "txtLineDetailDescription=IDA", "txtSectionQty=1")
                 .Raise("grdLineDetails$ctl02$lnkEdit", "")
                 .Click("btnLineDetailFrequencySave", "ddlFrequencyType=1", "txtStartDate=05:30", "txtEndDate=08:00", "txtFrequency=" + lVehicles);
@@ -117,7 +112,7 @@ namespace WebAdmin.Tests
         /// <summary>The form of a line it has just saved (a new one of this run), in edit mode.</summary>
         private Browser NewLine()
         {
-            return new Browser(gSite, LineForm).Click("btnSave", "txtBasicDescription=L" + Fresh(6), "txtDescription=LINHA " + Fresh(9));
+            return new Browser(gSite, LineForm).Click("btnSave", "txtBasicDescription=L" + Unique(6), "txtDescription=LINHA " + Unique(9));
         }
 
         [Fact]
@@ -143,15 +138,15 @@ namespace WebAdmin.Tests
             lList.Raise("grdLineIntegrationGroup$ctl02$lnkEdit", "");
 
             Assert.EndsWith(GroupForm + "?RowEditId=1", lList.Location);
-            Assert.Equal("1", lList.Open(lList.Location).Value("hidListIntegrationsSel"));
+            Assert.Equal("1", lList.Value("hidListIntegrationsSel"));
         }
 
         [Fact]
         public void IntegrationGroupFormSaveInsertsAGroup()
         {
-            string lName = "GRUPO " + Fresh(9);
+            string lName = "GRUPO " + Unique(9);
             Browser lPage = new Browser(gSite, GroupList).Click("btnInsertLineIntegrationGroup");
-            lPage.Open(lPage.Location).Click("btnSave", "txtDescription=" + lName);
+            lPage.Click("btnSave", "txtDescription=" + lName);
 
             Assert.Contains("INSERT_SUCCESSFULLY", lPage.Alerts);
             Assert.Contains("<td>" + lName + "</td>", lPage.Open(GroupList).Click("btnFilter", "txtDescription=" + lName).Html);
@@ -160,7 +155,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void IntegrationGroupFormSaveUpdatesTheGroupAndItsIntegrations()
         {
-            string lName = "INTEGRACAO " + Fresh(6);
+            string lName = "INTEGRACAO " + Unique(6);
             Browser lForm = new Browser(gSite, GroupForm + "?RowEditId=2").Click("btnSave", "txtDescription=" + lName, "hidListIntegrationsSel=2");
 
             Assert.EndsWith(GroupList, lForm.Location);
@@ -183,11 +178,11 @@ namespace WebAdmin.Tests
         [Fact]
         public void FareTypeListEditOpensTheRuleAndSavingUpdatesIt()
         {
-            string lCode = Fresh(4);
+            string lCode = Unique(4).ToString();
             Browser lPage = new Browser(gSite, FareTypeList).Raise("grdExportLineFareType$ctl02$lnkEdit", "");
             Assert.EndsWith(FareTypeForm + "?RowEditId=1", lPage.Location);
 
-            lPage.Open(lPage.Location).Click("btnInsert", "txtBilletType=" + lCode);
+            lPage.Click("btnInsert", "txtBilletType=" + lCode);
 
             Assert.EndsWith(FareTypeList, lPage.Location);
             Assert.Equal(lCode, lPage.Open(FareTypeForm + "?RowEditId=1").Value("txtBilletType"));
@@ -196,9 +191,9 @@ namespace WebAdmin.Tests
         [Fact]
         public void FareTypeListNewOpensTheFormAndSavingInsertsTheRule()
         {
-            string lCode = Fresh(5);
+            string lCode = Unique(5).ToString();
             Browser lPage = new Browser(gSite, FareTypeList).Click("btnInsertPassageType");
-            lPage.Open(lPage.Location).Click("btnInsert", "rbOrig=rbLineGroups", "ddlIntegrationOriginLineGroups=1", "ddlDestinationLine=200", "txtBilletType=" + lCode);
+            lPage.Click("btnInsert", "rbOrig=rbLineGroups", "ddlIntegrationOriginLineGroups=1", "ddlDestinationLine=200", "txtBilletType=" + lCode);
 
             Assert.EndsWith(FareTypeList, lPage.Location);
             Assert.Contains("<td>200 - BAI-CEN</td><td>1 - GRUPO CENTRO</td><td>LineGroups</td>",
@@ -210,7 +205,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void DtdiApplicationEditShowsItAndSavingUpdatesIt()
         {
-            string lQty = Fresh(3);
+            string lQty = Unique(3).ToString();
             Browser lPage = new Browser(gSite, DtdiApps).Raise("grdExternalApps$ctl02$lnkEdit", "");
             Assert.Equal("10", lPage.Value("txtApplicationOrig"));
 
@@ -223,21 +218,21 @@ namespace WebAdmin.Tests
         [Fact]
         public void DtdiApplicationSaveInsertsAndItsStatusButtonInactivatesIt()
         {
-            string lApp = Fresh(6);
+            string lApp = Unique(6).ToString();
             Browser lPage = new Browser(gSite, DtdiApps).Click("btnSave", "ddlIssuerOrig=1", "txtApplicationOrig=" + lApp, "ddlIssuerDest=1", "txtApplicationDest=1", "txtItgQty=1");
             Assert.Contains("INSERT_SUCCESSFULLY", lPage.Alerts);
-            string lRow = Row(lPage.Html, "<td>" + lApp + "</td>");
+            string lRow = lPage.Row("<td>" + lApp + "</td>");
             Assert.Contains("<td>A</td>", lRow);
 
-            lPage.Click(Regex.Match(lRow, "grdExternalApps\\$ctl\\d+\\$imbStatus").Value);
+            lPage.Click(lPage.RowControl("<td>" + lApp + "</td>", "imbStatus"));
 
-            Assert.Contains("<td>I</td>", Row(lPage.Html, "<td>" + lApp + "</td>"));
+            Assert.Contains("<td>I</td>", lPage.Row("<td>" + lApp + "</td>"));
         }
 
         [Fact]
         public void DtdiLineEditShowsItAndSavingUpdatesIt()
         {
-            string lName = "METRO " + Fresh(6);
+            string lName = "METRO " + Unique(6);
             Browser lPage = new Browser(gSite, DtdiLines).Raise("grdDTDIExternalLines$ctl02$lnkEdit", "");
             Assert.Equal("500", lPage.Value("txtLineId"));
 
@@ -249,12 +244,11 @@ namespace WebAdmin.Tests
         [Fact]
         public void DtdiLineSaveInsertsAndItsDeleteButtonTakesItOutOfTheList()
         {
-            string lLine = Fresh(6);
+            string lLine = Unique(6).ToString();
             Browser lPage = new Browser(gSite, DtdiLines).Click("btnSave", "ddlIssId=1", "txtLineId=" + lLine, "txtLineDesc=LINHA " + lLine);
             Assert.Contains("INSERT_SUCCESSFULLY", lPage.Alerts);
-            string lRow = Row(lPage.Html, "<td>" + lLine + "</td>");
 
-            lPage.Click(Regex.Match(lRow, "grdDTDIExternalLines\\$ctl\\d+\\$imbDelete").Value);
+            lPage.Click(lPage.RowControl("<td>" + lLine + "</td>", "imbDelete"));
 
             Assert.DoesNotContain("<td>" + lLine + "</td>", lPage.Html);
         }
@@ -314,12 +308,6 @@ namespace WebAdmin.Tests
                 .Select(m => DateTime.ParseExact(m.Groups[1].Value, "dd/MM/yyyy", CultureInfo.InvariantCulture)).ToArray();
         }
 
-        /// <summary>The grid row that holds the cell pCell.</summary>
-        private static string Row(string pHtml, string pCell)
-        {
-            return Regex.Matches(pHtml, "<tr>(.*?)</tr>", RegexOptions.Singleline).Cast<Match>().First(m => m.Value.Contains(pCell)).Value;
-        }
-
         // Sections, their validation points and connection fares (LineSectionsList, LineSectionsForm,
         // LineConnectionFareList)
 
@@ -357,8 +345,6 @@ namespace WebAdmin.Tests
             Browser lList = new Browser(gSite, SectionList).Click("btnFilter", "txtSection=TERMINAL").Raise("grdLineSections$ctl02$lnkEdit", "");
             Assert.EndsWith(SectionForm + "?RowEditLdId=100&RowEditLsId=1", lList.Location);
 
-            lList.Open(lList.Location);
-
             Assert.Equal("CENTRO - AEROPORTO (IDA)", lList.Value("txtLine"));
             Assert.Equal("TERMINAL CENTRAL", lList.Value("txtDesc"));
         }
@@ -366,7 +352,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void SectionFormSaveInsertsAndTheListDeleteRemovesTheSection()
         {
-            string lName = "PRACA " + Fresh(9);
+            string lName = "PRACA " + Unique(9);
             Browser lPage = new Browser(gSite, SectionForm).Click("btnSave", "hidTranspProviderId=160", "hidLineDetailsId=200", "txtDesc=" + lName);
             Assert.Contains("INSERT_SUCCESSFULLY", lPage.Alerts);
             lPage.Open(SectionList).Click("btnFilter", "txtSection=" + lName);
@@ -381,7 +367,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void SectionFormSaveUpdatesTheSection()
         {
-            string lName = "PRACA DO BAIRRO " + Fresh(4);
+            string lName = "PRACA DO BAIRRO " + Unique(4);
             Browser lForm = new Browser(gSite, SectionForm + "?RowEditLdId=210&RowEditLsId=1").Click("btnSave", "txtDesc=" + lName);
 
             Assert.Contains("UPDATE_SUCCESSFULLY", lForm.Alerts);
@@ -391,7 +377,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void SectionFormSavesAValidationPointWithItsDevice()
         {
-            string lName = "PORTAO " + Fresh(9);
+            string lName = "PORTAO " + Unique(9);
             Browser lForm = new Browser(gSite, SectionForm + "?RowEditLdId=210&RowEditLsId=1").Click("btnSaveValPoint", "txtValPointDesc=" + lName);
             Assert.Contains("InsertValidationPointSucessfuly", lForm.Alerts);
 
@@ -405,7 +391,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void SectionFormDeviceEditChangesItsModeAndDeleteRemovesIt()
         {
-            Browser lForm = new Browser(gSite, SectionForm + "?RowEditLdId=210&RowEditLsId=2").Click("btnSaveValPoint", "txtValPointDesc=PORTAO " + Fresh(9))
+            Browser lForm = new Browser(gSite, SectionForm + "?RowEditLdId=210&RowEditLsId=2").Click("btnSaveValPoint", "txtValPointDesc=PORTAO " + Unique(9))
                 .Click("btnSavePointInfra", "ddlDeviceMode=1").Raise("grdPointInfra$ctl02$lnkEdit", "");
             Assert.Equal("1", lForm.Value("ddlDeviceMode"));
 
@@ -429,7 +415,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void SectionFormFareSaveClosesTheOldFareAndTheFareListShowsTheNewOne()
         {
-            string lPrice = Fresh(2) + ",25";
+            string lPrice = Unique(2) + ",25";
             Browser lForm = new Browser(gSite, SectionForm + "?RowEditLdId=200&RowEditLsId=1").Click("btnFilterConnectionFare");
             Assert.Contains("<td>ESTACAO BAIRRO</td>", lForm.Html);
 

@@ -1,7 +1,3 @@
-using System.Collections.Generic;
-using System.Net;
-using System.Net.Http;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace WebAdmin.Tests
@@ -20,24 +16,11 @@ namespace WebAdmin.Tests
             gSite = pSite;
         }
 
-        private HttpClient SignedIn()
-        {
-            HttpClient lBrowser = gSite.NewClient();
-            Assert.Equal(HttpStatusCode.Found, lBrowser.GetAsync(SignIn.Program.Link(gSite.Url, "ADMIN", "admin", "Seltefen/Default.aspx")).Result.StatusCode);
-            return lBrowser;
-        }
-
-        private static string Body(HttpResponseMessage pResponse)
-        {
-            Assert.Equal(HttpStatusCode.OK, pResponse.StatusCode);
-            return pResponse.Content.ReadAsStringAsync().Result;
-        }
-
         /// <summary>Opens the pop-up: it lists the row (its cells) and its select button hands it back
         /// with the client call pChoice.</summary>
         private string AssertHandsBack(string pPage, string pRow, string pChoice)
         {
-            string lHtml = Body(SignedIn().GetAsync(gSite.Url + pPage).Result);
+            string lHtml = new Browser(gSite, pPage).Html;
             Assert.Contains(pRow, lHtml);
             Assert.Contains(pChoice, lHtml);
             return lHtml;
@@ -95,10 +78,10 @@ namespace WebAdmin.Tests
         {
             // uc_UserSearch's lookup of the typed user code (UserBlockedPayModesForm)
             string lLookup = "Seltefen/Admin/PopUp/LookupEntity.aspx?AssemblyName=CYREVIA.Mercury.DataObjects.WebSales&Namespace=CYREVIA.Mercury.DataObjects&EntityLookupClass=User&EntityLookupMethod=GetUserString&Id=";
-            HttpClient lBrowser = SignedIn();
+            Browser lBrowser = new Browser(gSite, lLookup + "1");
 
-            Assert.Equal("MARIA DA SILVA", Body(lBrowser.GetAsync(gSite.Url + lLookup + "1").Result));
-            Assert.Equal("-1", Body(lBrowser.GetAsync(gSite.Url + lLookup + "7").Result));
+            Assert.Equal("MARIA DA SILVA", lBrowser.Html);
+            Assert.Equal("-1", lBrowser.Open(lLookup + "7").Html);
         }
 
         [Fact]
@@ -123,18 +106,11 @@ namespace WebAdmin.Tests
         public void SearchPopupSelectingALineCallsTheOpenersLoadItemSelected()
         {
             // uc_Search's line search (BatchIntegrationForm's srcOriginLine): the class is found by reflection
-            string lPage = gSite.Url + "Seltefen/SearchPopup.aspx?Class=LineMT&Method=Search&Namespace=CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces&AssemblyName=WebAdminExternalInterfaces&CallBackLoadItemMethodSufix=" + Opener + "srcOriginLine&AditionalFilter=";
-            HttpClient lBrowser = SignedIn();
-            string lList = Body(lBrowser.GetAsync(lPage).Result);
-            Assert.Contains("<td>100</td><td>CEN-AER</td><td>CENTRO - AEROPORTO</td>", lList);
+            string lPage = "Seltefen/SearchPopup.aspx?Class=LineMT&Method=Search&Namespace=CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces&AssemblyName=WebAdminExternalInterfaces&CallBackLoadItemMethodSufix=" + Opener + "srcOriginLine&AditionalFilter=";
+            Browser lBrowser = new Browser(gSite, lPage);
+            Assert.Contains("<td>100</td><td>CEN-AER</td><td>CENTRO - AEROPORTO</td>", lBrowser.Html);
 
-            string lHtml = Body(lBrowser.PostAsync(lPage, new FormUrlEncodedContent(new Dictionary<string, string>
-            {
-                { "__VIEWSTATE", Regex.Match(lList, "id=\"__VIEWSTATE\" value=\"([^\"]*)\"").Groups[1].Value },
-                { "__EVENTVALIDATION", Regex.Match(lList, "id=\"__EVENTVALIDATION\" value=\"([^\"]*)\"").Groups[1].Value },
-                { "ctl00$ContentPlaceHolder1$grdProvider$ctl02$imgSelect.x", "1" },
-                { "ctl00$ContentPlaceHolder1$grdProvider$ctl02$imgSelect.y", "1" }
-            })).Result);
+            string lHtml = lBrowser.Click("grdProvider$ctl02$imgSelect").Html;
 
             Assert.Contains("page.LoadItemSelected('LoadItemSelected_" + Opener + "srcOriginLine','100','CENTRO - AEROPORTO','CEN-AER');", lHtml);
             Assert.Contains("window.close();", lHtml);

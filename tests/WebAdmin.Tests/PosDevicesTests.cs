@@ -1,14 +1,9 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Linq;
-using System.Net;
-using System.Net.Http;
-using System.Text.RegularExpressions;
-using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects;
 using Xunit;
+using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
@@ -26,139 +21,6 @@ namespace WebAdmin.Tests
         public PosDevicesTests(SiteFixture pSite)
         {
             gSite = pSite;
-        }
-
-        /// <summary>A browser signed in as ADMIN: opens a page and posts its form back as a browser
-        /// does, with the fields named (by the end of their name) changed, and follows a redirect.</summary>
-        private sealed class Browser
-        {
-            private readonly HttpClient gClient;
-            private readonly string gSite;
-            public string Url;
-            public string Html;
-            public string Location;
-
-            public Browser(SiteFixture pSite, string pPage)
-            {
-                gSite = pSite.Url;
-                gClient = pSite.NewClient();
-                Assert.Equal(HttpStatusCode.Found, gClient.GetAsync(SignIn.Program.Link(gSite, "ADMIN", "admin", pPage)).Result.StatusCode);
-                Assert.Equal(HttpStatusCode.OK, Open(pPage));
-            }
-
-            /// <summary>A pop-up window of this browser (same session) on pPage.</summary>
-            public Browser(Browser pOpener, string pPage)
-            {
-                gSite = pOpener.gSite;
-                gClient = pOpener.gClient;
-                Assert.Equal(HttpStatusCode.OK, Open(pPage));
-            }
-
-            public HttpStatusCode Open(string pPage)
-            {
-                Url = gSite + pPage;
-                HttpResponseMessage lResponse = gClient.GetAsync(Url).Result;
-                Html = lResponse.Content.ReadAsStringAsync().Result;
-                return lResponse.StatusCode;
-            }
-
-            /// <summary>The id of the control pId in the grid row that shows pCellText.</summary>
-            public string RowControl(string pCellText, string pId)
-            {
-                string lRow = Html.Substring(Html.LastIndexOf("<tr", Html.IndexOf(pCellText, StringComparison.Ordinal), StringComparison.Ordinal));
-                return Regex.Match(lRow, "id=\"([^\"]*_" + pId + ")\"").Groups[1].Value;
-            }
-
-            /// <summary>The postback ("grid|Command$row") of the grid command pCommand in the row that shows pCellText.</summary>
-            public string RowCommand(string pCellText, string pCommand)
-            {
-                Match lLink = Regex.Match(Html.Substring(Html.IndexOf(pCellText, StringComparison.Ordinal)), "__doPostBack\\(&#39;[^&]*\\$(\\w+)&#39;,&#39;(" + pCommand + "\\$\\d+)&#39;\\)");
-                return lLink.Groups[1].Value + "|" + lLink.Groups[2].Value;
-            }
-
-            /// <summary>Clicks pControl (a button, or "grid|Command$row" for a grid's postback) with
-            /// the fields "name=value" ("name=" with no value unchecks a box).</summary>
-            public Browser Click(string pControl, params string[] pFields)
-            {
-                Dictionary<string, string> lFields = Fields();
-                foreach (string lField in pFields)
-                {
-                    string lName = Name(lField.Split('=')[0]), lValue = lField.Substring(lField.IndexOf('=') + 1);
-                    if (lValue.Length == 0 && Regex.IsMatch(Html, "type=\"checkbox\" name=\"" + Regex.Escape(lName) + "\"")) lFields.Remove(lName);
-                    else lFields[lName] = lValue;
-                }
-                string[] lTarget = pControl.Split('|');
-                string lControl = Name(lTarget[0]);
-                Match lButton = Regex.Match(Html, "<input type=\"(submit|image)\" name=\"" + Regex.Escape(lControl) + "\"");
-                if (lTarget.Length == 1 && lButton.Success && lButton.Groups[1].Value == "submit") lFields[lControl] = "x";
-                else if (lTarget.Length == 1 && lButton.Success) { lFields[lControl + ".x"] = "1"; lFields[lControl + ".y"] = "1"; }
-                else
-                {
-                    lFields["__EVENTTARGET"] = lControl;
-                    lFields["__EVENTARGUMENT"] = lTarget.Length > 1 ? lTarget[1] : "";
-                }
-                HttpResponseMessage lResponse = gClient.PostAsync(Url, new FormUrlEncodedContent(lFields)).Result;
-                Html = lResponse.Content.ReadAsStringAsync().Result;
-                Location = lResponse.Headers.Location == null ? null : lResponse.Headers.Location.OriginalString;
-                Assert.True(lResponse.StatusCode == HttpStatusCode.OK || lResponse.StatusCode == HttpStatusCode.Found, Html);
-                if (Location != null)
-                    Open(Uri.EscapeUriString(Location.Substring(Location.IndexOf("Seltefen/", StringComparison.Ordinal))));
-                return this;
-            }
-
-            public string Alerts { get { return string.Join("|", Regex.Matches(Html, "alert\\(\"(.*?)\"\\);").Cast<Match>().Select(m => m.Groups[1].Value)); } }
-
-            public string Value(string pName)
-            {
-                string lValue;
-                return Fields().TryGetValue(Name(pName), out lValue) ? lValue : null;
-            }
-
-            /// <summary>The full name of a field or postback target: the one ending in "$" + pEnd, else
-            /// the one whose client id (or name with '_' for '$') ends in pEnd.</summary>
-            private string Name(string pEnd)
-            {
-                List<string> lNames = Regex.Matches(Html, "name=\"([^\"]*)\"|__doPostBack\\(&#39;([^&]*)&#39;").Cast<Match>()
-                    .Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value).ToList();
-                return lNames.FirstOrDefault(n => n.EndsWith("$" + pEnd)) ?? lNames.First(n => n.Replace('$', '_').EndsWith(pEnd.Replace('$', '_')));
-            }
-
-            private Dictionary<string, string> Fields()
-            {
-                Dictionary<string, string> lFields = new Dictionary<string, string>();
-                foreach (Match lInput in Regex.Matches(Html, "<input [^>]*>"))
-                {
-                    string lTag = lInput.Value, lName = Attribute(lTag, "name"), lType = Attribute(lTag, "type") ?? "text";
-                    if (lName == null || lTag.Contains("disabled=\"disabled\"") || lType == "submit" || lType == "image") continue;
-                    if ((lType == "checkbox" || lType == "radio") && !lTag.Contains("checked=\"checked\"")) continue;
-                    lFields[lName] = WebUtility.HtmlDecode(Attribute(lTag, "value") ?? (lType == "checkbox" ? "on" : ""));
-                }
-                foreach (Match lSelect in Regex.Matches(Html, "<select ([^>]*)>(.*?)</select>", RegexOptions.Singleline))
-                {
-                    Match lOption = Regex.Match(lSelect.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
-                    if (!lOption.Success && !lSelect.Groups[1].Value.Contains("multiple")) lOption = Regex.Match(lSelect.Groups[2].Value, "<option value=\"([^\"]*)\"");
-                    if (lOption.Success && !lSelect.Groups[1].Value.Contains("disabled=\"disabled\"")) lFields[Attribute(lSelect.Value, "name")] = WebUtility.HtmlDecode(lOption.Groups[1].Value);
-                }
-                return lFields;
-            }
-
-            private static string Attribute(string pTag, string pName)
-            {
-                Match lMatch = Regex.Match(pTag, " " + pName + "=\"([^\"]*)\"");
-                return lMatch.Success ? lMatch.Groups[1].Value : null;
-            }
-        }
-
-        private static DataTable Query(string pSql)
-        {
-            ConnectionInfo lConn = new ConnectionInfo("Data Source=127.0.0.1;Port=" + (Environment.GetEnvironmentVariable("MERCURY_DB_PORT") ?? "13306")
-                + ";Database=mercury;User ID=mercury;Password=mercury", (int)DataBaseType.Oracle, CultureInfo.InvariantCulture);
-            return new SelectCommand(pSql).ReturnData(Instance.CreateDatabase(lConn));
-        }
-
-        private static string Unique(string pPrefix)
-        {
-            return pPrefix + DateTime.Now.Ticks % 100000000;
         }
 
         // Terminals: Pos_Device_List and Pos_Device_Form with its tabs
@@ -181,7 +43,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void DeviceListEditOpensTheTerminal()
         {
-            Browser lForm = new Browser(gSite, PosSys + "Pos_Device_List.aspx").Click("btnFilter", "txtDescription=loja centro").Click("grdPos_Device|Edit$0");
+            Browser lForm = new Browser(gSite, PosSys + "Pos_Device_List.aspx").Click("btnFilter", "txtDescription=loja centro").Raise("grdPos_Device", "Edit$0");
             Assert.EndsWith("Pos_Device_Form.aspx?RowEditId=1", lForm.Location);
             Assert.Equal("POS LOJA CENTRO", lForm.Value("txtDescription"));
         }
@@ -195,11 +57,11 @@ namespace WebAdmin.Tests
         [Fact]
         public void NewTerminalIsSavedWithItsScmDevice()
         {
-            string lDescription = Unique("POS ");
+            string lDescription = "POS " + Unique(8);
             Browser lForm = NewTerminal(lDescription);
 
-            Assert.Equal("InsertSucessfuly", lForm.Alerts);
-            DataTable lRow = Query("SELECT PD.PD_CODE, PD.SAM_SNR, SD.SD_DESC FROM POS_DEVICE PD, SCM_DEVICES SD WHERE SD.SD_ID = PD.SD_ID AND PD.PD_DESC = '" + lDescription + "'");
+            Assert.Equal(new[] { "InsertSucessfuly" }, lForm.Alerts);
+            DataTable lRow = SiteDatabase.Query("SELECT PD.PD_CODE, PD.SAM_SNR, SD.SD_DESC FROM POS_DEVICE PD, SCM_DEVICES SD WHERE SD.SD_ID = PD.SD_ID AND PD.PD_DESC = '" + lDescription + "'");
             Assert.Equal(1002m, Convert.ToDecimal(lRow.Rows[0]["SAM_SNR"]));
             Assert.Equal(lDescription, lRow.Rows[0]["SD_DESC"]);
             Assert.Equal(lRow.Rows[0]["PD_CODE"].ToString(), lForm.Value("hidRowEditId"));
@@ -210,31 +72,31 @@ namespace WebAdmin.Tests
         {
             Browser lList = new Browser(gSite, PosSys + "Pos_Device_Form.aspx?RowEditId=1").Click("btnSave", "txtEndTime=19:30");
             Assert.EndsWith("Pos_Device_List.aspx", lList.Location);
-            Assert.Equal(new DateTime(1900, 1, 1, 19, 30, 59), Query("SELECT SD_ENDTIME FROM SCM_DEVICES WHERE SD_ID = 1").Rows[0][0]);
+            Assert.Equal(new DateTime(1900, 1, 1, 19, 30, 59), SiteDatabase.Query("SELECT SD_ENDTIME FROM SCM_DEVICES WHERE SD_ID = 1").Rows[0][0]);
         }
 
         [Fact]
         public void DeletedTerminalIsRemovedWithItsScmDevice()
         {
-            string lDescription = Unique("POS ");
+            string lDescription = "POS " + Unique(8);
             string lCode = NewTerminal(lDescription).Value("hidRowEditId");
-            string lScmDevice = Query("SELECT SD_ID FROM POS_DEVICE WHERE PD_CODE = " + lCode).Rows[0][0].ToString();
+            string lScmDevice = SiteDatabase.Query("SELECT SD_ID FROM POS_DEVICE WHERE PD_CODE = " + lCode).Rows[0][0].ToString();
 
             Browser lList = new Browser(gSite, PosSys + "Pos_Device_List.aspx").Click("btnFilter", "txtID=" + lCode).Click("grdPos_Device_ctl02_lnkDelete");
 
-            Assert.Equal("DELETE_SUCCESSFUL", lList.Alerts);
-            Assert.Empty(Query("SELECT PD_CODE FROM POS_DEVICE WHERE PD_CODE = " + lCode).Rows);
-            Assert.Empty(Query("SELECT SD_ID FROM SCM_DEVICES WHERE SD_ID = " + lScmDevice).Rows);
+            Assert.Equal(new[] { "DELETE_SUCCESSFUL" }, lList.Alerts);
+            Assert.Empty(SiteDatabase.Query("SELECT PD_CODE FROM POS_DEVICE WHERE PD_CODE = " + lCode).Rows);
+            Assert.Empty(SiteDatabase.Query("SELECT SD_ID FROM SCM_DEVICES WHERE SD_ID = " + lScmDevice).Rows);
         }
 
         [Fact]
         public void TerminalReceiptLinkIsUpdated()
         {
-            Browser lForm = new Browser(gSite, PosSys + "Pos_Device_Form.aspx?RowEditId=1").Click("grdPos_DeviceXReceipt|Edit$0");
+            Browser lForm = new Browser(gSite, PosSys + "Pos_Device_Form.aspx?RowEditId=1").Raise("grdPos_DeviceXReceipt", "Edit$0");
             Assert.Equal("1", lForm.Value("ddlReceipt"));
             lForm.Click("btnSaveReceipt", "chkSaturday=on");
-            Assert.Equal("UPDATE_SUCCESSFULLY", lForm.Alerts);
-            Assert.Equal(1m, Convert.ToDecimal(Query("SELECT PDR_SATURDAY FROM POS_DEVICEXRECEIPT WHERE PD_CODE = 1 AND PR_CODE = 1").Rows[0][0]));
+            Assert.Equal(new[] { "UPDATE_SUCCESSFULLY" }, lForm.Alerts);
+            Assert.Equal(1m, Convert.ToDecimal(SiteDatabase.Query("SELECT PDR_SATURDAY FROM POS_DEVICEXRECEIPT WHERE PD_CODE = 1 AND PR_CODE = 1").Rows[0][0]));
         }
 
         /// <summary>On a tab of terminal 1: the row showing pRow is deleted (pLinks then finds none),
@@ -243,11 +105,11 @@ namespace WebAdmin.Tests
         {
             Browser lForm = new Browser(gSite, PosSys + "Pos_Device_Form.aspx?RowEditId=1");
             lForm.Click(lForm.RowControl(pRow, "imbDelete"));
-            Assert.Equal("DELETE_SUCCESSFULLY", lForm.Alerts);
-            Assert.Empty(Query(pLinks).Rows);
+            Assert.Equal(new[] { "DELETE_SUCCESSFULLY" }, lForm.Alerts);
+            Assert.Empty(SiteDatabase.Query(pLinks).Rows);
 
             lForm.Click(pInsert, pChoice);
-            Assert.Equal("INSERT_SUCCESSFULLY", lForm.Alerts);
+            Assert.Equal(new[] { "INSERT_SUCCESSFULLY" }, lForm.Alerts);
             Assert.Contains(pRow, lForm.Html);
         }
 
@@ -272,21 +134,21 @@ namespace WebAdmin.Tests
         [Fact]
         public void TerminalParameterIsAdded()
         {
-            Browser lForm = NewTerminal(Unique("POS "));
-            string lScmDevice = Query("SELECT SD_ID FROM POS_DEVICE WHERE PD_CODE = " + lForm.Value("hidRowEditId")).Rows[0][0].ToString();
+            Browser lForm = NewTerminal("POS " + Unique(8));
+            string lScmDevice = SiteDatabase.Query("SELECT SD_ID FROM POS_DEVICE WHERE PD_CODE = " + lForm.Value("hidRowEditId")).Rows[0][0].ToString();
             lForm.Click("btnInsertParameter").Click("btnInsertParam", "DeviceXParameters_Ins_TxtId=MODO", "txtDataType=S", "txtValue=ONLINE");
-            Assert.Equal("INSERT_SUCCESSFULLY", lForm.Alerts);
-            Assert.Equal("S ONLINE A", string.Join(" ", Query("SELECT SDP_DATATYPE, SDP_VALUE, SDP_STATUS FROM SCM_DEVICEPARAMETERS WHERE SDP_CODE = 'MODO' AND SD_ID = " + lScmDevice).Rows[0].ItemArray));
+            Assert.Equal(new[] { "INSERT_SUCCESSFULLY" }, lForm.Alerts);
+            Assert.Equal("S ONLINE A", string.Join(" ", SiteDatabase.Query("SELECT SDP_DATATYPE, SDP_VALUE, SDP_STATUS FROM SCM_DEVICEPARAMETERS WHERE SDP_CODE = 'MODO' AND SD_ID = " + lScmDevice).Rows[0].ItemArray));
         }
 
         [Fact]
         public void TerminalParameterIsUpdated()
         {
             Browser lForm = new Browser(gSite, PosSys + "Pos_Device_Form.aspx?RowEditId=1");
-            lForm.Click(lForm.RowCommand("<td>TIMEOUT</td>", "Edit"));
+            lForm.RowCommand("<td>TIMEOUT</td>", "Edit");
             Assert.Equal("TIMEOUT", lForm.Value("DeviceXParameters_Ins_TxtId"));
             lForm.Click("btnInsertParam", "txtValue=45");
-            Assert.Equal("UPDATE_SUCCESSFULLY", lForm.Alerts);
+            Assert.Equal(new[] { "UPDATE_SUCCESSFULLY" }, lForm.Alerts);
             Assert.Contains("<td>TIMEOUT</td><td>N</td><td>45</td>", lForm.Html);
         }
 
@@ -294,19 +156,19 @@ namespace WebAdmin.Tests
         public void TerminalLineIsAddedAndExcluded()
         {
             Browser lForm = new Browser(gSite, PosSys + "Pos_Device_Form.aspx?RowEditId=1").Click("btnInsertLine", "ddlLines=110");
-            Assert.Equal("InsertSucessfuly", lForm.Alerts);
+            Assert.Equal(new[] { "InsertSucessfuly" }, lForm.Alerts);
             Assert.Contains("<td>110</td><td>CENTRO - AEROPORTO (VOLTA)</td>", lForm.Html);
 
-            lForm.Click(lForm.RowCommand("<td>110</td>", "ExcludeLine"));
+            lForm.RowCommand("<td>110</td>", "ExcludeLine");
             Assert.DoesNotContain("<td>110</td>", lForm.Html);
-            Assert.Empty(Query("SELECT PDLD_ID FROM POS_DEVICEXLINEDETAILS WHERE PD_CODE = 1 AND LD_ID = 110 AND PDLD_STATUS = 'A'").Rows);
+            Assert.Empty(SiteDatabase.Query("SELECT PDLD_ID FROM POS_DEVICEXLINEDETAILS WHERE PD_CODE = 1 AND LD_ID = 110 AND PDLD_STATUS = 'A'").Rows);
         }
 
         [Fact]
         public void TerminalLineSectionsOpenTheSectionPopup()
         {
-            string lLink = Query("SELECT PDLD_ID FROM POS_DEVICEXLINEDETAILS WHERE PD_CODE = 1 AND LD_ID = 100 AND PDLD_STATUS = 'A'").Rows[0][0].ToString();
-            Browser lForm = new Browser(gSite, PosSys + "Pos_Device_Form.aspx?RowEditId=1").Click("grdLine|OpenLine$0");
+            string lLink = SiteDatabase.Query("SELECT PDLD_ID FROM POS_DEVICEXLINEDETAILS WHERE PD_CODE = 1 AND LD_ID = 100 AND PDLD_STATUS = 'A'").Rows[0][0].ToString();
+            Browser lForm = new Browser(gSite, PosSys + "Pos_Device_Form.aspx?RowEditId=1").Raise("grdLine", "OpenLine$0");
             Assert.Contains("popUpSearchList('Pos_SectionSearch_popup.aspx?Value1=100&Value2=" + lLink + "', 'SectionSearch');", lForm.Html);
         }
 
@@ -315,11 +177,11 @@ namespace WebAdmin.Tests
         [Fact]
         public void SectionPopupSavesTheChosenSections()
         {
-            string lLink = Query("SELECT PDLD_ID FROM POS_DEVICEXLINEDETAILS WHERE PD_CODE = 1 AND LD_ID = 100 AND PDLD_STATUS = 'A'").Rows[0][0].ToString();
+            string lLink = SiteDatabase.Query("SELECT PDLD_ID FROM POS_DEVICEXLINEDETAILS WHERE PD_CODE = 1 AND LD_ID = 100 AND PDLD_STATUS = 'A'").Rows[0][0].ToString();
             Browser lPopup = new Browser(gSite, PosSys + "Pos_SectionSearch_popup.aspx?Value1=100&Value2=" + lLink)
                 .Click("btnSelect", "ctl02$chkSelectGone=on", "ctl02$chkSelectBack=", "ctl03$chkSelectGone=", "ctl03$chkSelectBack=on");
-            Assert.Equal("Save successfully", lPopup.Alerts);
-            DataTable lSections = Query("SELECT PDLDS_SECTIONNBR, LDR_ID FROM POS_DEVICEXLINEDETAILSSECTIONS WHERE PDLDS_STATUS = 'A' AND PDLD_ID = " + lLink + " ORDER BY PDLDS_SECTIONNBR");
+            Assert.Equal(new[] { "Save successfully" }, lPopup.Alerts);
+            DataTable lSections = SiteDatabase.Query("SELECT PDLDS_SECTIONNBR, LDR_ID FROM POS_DEVICEXLINEDETAILSSECTIONS WHERE PDLDS_STATUS = 'A' AND PDLD_ID = " + lLink + " ORDER BY PDLDS_SECTIONNBR");
             Assert.Equal("1-0 2-1", string.Join(" ", lSections.Rows.Cast<DataRow>().Select(r => r[0] + "-" + r[1])));
         }
 
@@ -331,15 +193,15 @@ namespace WebAdmin.Tests
         {
             Browser lList = new Browser(gSite, PosSys + "Pos_DevicexLine_List.aspx?RowEditId=2").Click("btnInsertLine", "ddlLines=111");
             Assert.Contains("alert('Inserte concluído com sucesso.');", lList.Html);
-            Assert.NotEmpty(Query("SELECT PDLD_ID FROM POS_DEVICEXLINEDETAILS WHERE PD_CODE = 2 AND LD_ID = 111 AND PDLD_STATUS = 'A'").Rows);
+            Assert.NotEmpty(SiteDatabase.Query("SELECT PDLD_ID FROM POS_DEVICEXLINEDETAILS WHERE PD_CODE = 2 AND LD_ID = 111 AND PDLD_STATUS = 'A'").Rows);
         }
 
         [Fact]
         public void LineListSectionsOpenTheSectionPopup()
         {
-            string lLink = Query("SELECT PDLD_ID FROM POS_DEVICEXLINEDETAILS WHERE PD_CODE = 1 AND LD_ID = 100 AND PDLD_STATUS = 'A'").Rows[0][0].ToString();
+            string lLink = SiteDatabase.Query("SELECT PDLD_ID FROM POS_DEVICEXLINEDETAILS WHERE PD_CODE = 1 AND LD_ID = 100 AND PDLD_STATUS = 'A'").Rows[0][0].ToString();
             Browser lList = new Browser(gSite, PosSys + "Pos_DevicexLine_List.aspx");
-            lList.Click(lList.RowCommand("<td>CENTRO - AEROPORTO (IDA)</td><td>1</td>", "OpenLine"));
+            lList.RowCommand("<td>CENTRO - AEROPORTO (IDA)</td><td>1</td>", "OpenLine");
             Assert.Contains("popUpSearchList('Pos_SectionSearch_popup.aspx?Value1=100&Value2=" + lLink + "', 'SectionSearch');", lList.Html);
         }
 
@@ -361,15 +223,15 @@ namespace WebAdmin.Tests
             lForm.Click("btnPesquisar");
             lForm.Click("btnInsert", lForm.RowControl("<td>100</td>", "chkSelect") + "=on");
 
-            Assert.Equal("MessageSaveSucessfully", lForm.Alerts);
-            DataTable lSections = Query("SELECT S.PDLDS_SECTIONNBR FROM POS_DEVICEXLINEDETAILS L, POS_DEVICEXLINEDETAILSSECTIONS S WHERE S.PDLD_ID = L.PDLD_ID AND L.PD_CODE = 2 AND L.LD_ID = 100 AND L.PDLD_STATUS = 'A'");
+            Assert.Equal(new[] { "MessageSaveSucessfully" }, lForm.Alerts);
+            DataTable lSections = SiteDatabase.Query("SELECT S.PDLDS_SECTIONNBR FROM POS_DEVICEXLINEDETAILS L, POS_DEVICEXLINEDETAILSSECTIONS S WHERE S.PDLD_ID = L.PDLD_ID AND L.PD_CODE = 2 AND L.LD_ID = 100 AND L.PDLD_STATUS = 'A'");
             Assert.Equal(4, lSections.Rows.Count);
         }
 
         [Fact]
         public void MaintenanceEditsTheLinesOfTheTerminalFound()
         {
-            Browser lEdit = new Browser(gSite, PosSys + "Pos_DevicexLine_Maintenance.aspx").Click("btnSearch", "txtDescription=loja centro").Click("grdTerminal|Editar$0");
+            Browser lEdit = new Browser(gSite, PosSys + "Pos_DevicexLine_Maintenance.aspx").Click("btnSearch", "txtDescription=loja centro").Raise("grdTerminal", "Editar$0");
             Assert.EndsWith("Pos_DeviceXLine_MainTenance_Edit.aspx?value1=1&value2=POS LOJA CENTRO", lEdit.Location);
             Assert.Contains("<td>100</td><td>CENTRO - AEROPORTO (IDA)</td>", lEdit.Html);
         }
@@ -377,14 +239,14 @@ namespace WebAdmin.Tests
         [Fact]
         public void MaintenanceEditSavesTheSectionsChosenInThePopup()
         {
-            Browser lEdit = new Browser(gSite, PosSys + "Pos_DeviceXLine_MainTenance_Edit.aspx?value1=1&value2=POS").Click("grdLine|OpenLine$0");
+            Browser lEdit = new Browser(gSite, PosSys + "Pos_DeviceXLine_MainTenance_Edit.aspx?value1=1&value2=POS").Raise("grdLine", "OpenLine$0");
             Assert.Contains("popUpSearchList('Pos_SectionSearch_popup.aspx?Value1=100&Value3=1', 'SectionSearch');", lEdit.Html);
 
             new Browser(lEdit, PosSys + "Pos_SectionSearch_popup.aspx?Value1=100&Value3=1").Click("btnSelect", "ctl02$chkSelectGone=", "ctl02$chkSelectBack=", "ctl03$chkSelectGone=on", "ctl03$chkSelectBack=");
             lEdit.Click("btnUpdate");
 
-            Assert.Equal("Message save sucessfully", lEdit.Alerts);
-            DataTable lSections = Query("SELECT S.PDLDS_SECTIONNBR, S.LDR_ID FROM POS_DEVICEXLINEDETAILS L, POS_DEVICEXLINEDETAILSSECTIONS S WHERE S.PDLD_ID = L.PDLD_ID AND L.PD_CODE = 1 AND L.LD_ID = 100 AND L.PDLD_STATUS = 'A' AND S.PDLDS_STATUS = 'A'");
+            Assert.Equal(new[] { "Message save sucessfully" }, lEdit.Alerts);
+            DataTable lSections = SiteDatabase.Query("SELECT S.PDLDS_SECTIONNBR, S.LDR_ID FROM POS_DEVICEXLINEDETAILS L, POS_DEVICEXLINEDETAILSSECTIONS S WHERE S.PDLD_ID = L.PDLD_ID AND L.PD_CODE = 1 AND L.LD_ID = 100 AND L.PDLD_STATUS = 'A' AND S.PDLDS_STATUS = 'A'");
             Assert.Equal("2-0", string.Join(" ", lSections.Rows.Cast<DataRow>().Select(r => r[0] + "-" + r[1])));
         }
 
@@ -400,30 +262,30 @@ namespace WebAdmin.Tests
         [Fact]
         public void NewLocationIsSaved()
         {
-            string lDescription = Unique("LOJA ");
+            string lDescription = "LOJA " + Unique(8);
             Browser lForm = new Browser(gSite, PosSys + "Pos_Locations_List.aspx").Click("btnInsert").Click("btnSave", "txtDescription=" + lDescription, "txtType=Q", "ddlLocation=1");
-            Assert.Equal("INSERT_SUCCESSFULLY", lForm.Alerts);
-            Assert.Equal(lForm.Value("hidRowEditId"), Query("SELECT PL_CODE FROM POS_LOCATIONS WHERE PL_SHORTDESC = '" + lDescription + "'").Rows[0][0].ToString());
+            Assert.Equal(new[] { "INSERT_SUCCESSFULLY" }, lForm.Alerts);
+            Assert.Equal(lForm.Value("hidRowEditId"), SiteDatabase.Query("SELECT PL_CODE FROM POS_LOCATIONS WHERE PL_SHORTDESC = '" + lDescription + "'").Rows[0][0].ToString());
         }
 
         [Fact]
         public void LocationIsUpdatedWithItsProducts()
         {
-            Browser lList = new Browser(gSite, PosSys + "Pos_Locations_List.aspx").Click("btnFilter", "txtDescription=centro").Click("grdPos_Locations|Edit$0")
+            Browser lList = new Browser(gSite, PosSys + "Pos_Locations_List.aspx").Click("btnFilter", "txtDescription=centro").Raise("grdPos_Locations", "Edit$0")
                 .Click("btnRemoveAll").Click("btnInsertSelected", "lstProducts=1").Click("btnSave", "txtLongDescription=LOJA DA PRACA");
             Assert.EndsWith("Pos_Locations_List.aspx", lList.Location);
-            Assert.Equal("LOJA DA PRACA", Query("SELECT PL_LONGDESC FROM POS_LOCATIONS WHERE PL_CODE = 1").Rows[0][0]);
-            Assert.Equal(1m, Convert.ToDecimal(Query("SELECT PP_CODE FROM POS_LOCATIONSXPRODUCTS WHERE PL_CODE = 1").Rows[0][0]));
+            Assert.Equal("LOJA DA PRACA", SiteDatabase.Query("SELECT PL_LONGDESC FROM POS_LOCATIONS WHERE PL_CODE = 1").Rows[0][0]);
+            Assert.Equal(1m, Convert.ToDecimal(SiteDatabase.Query("SELECT PP_CODE FROM POS_LOCATIONSXPRODUCTS WHERE PL_CODE = 1").Rows[0][0]));
         }
 
         [Fact]
         public void DeletedLocationIsRemoved()
         {
-            string lDescription = Unique("LOJA ");
+            string lDescription = "LOJA " + Unique(8);
             string lCode = new Browser(gSite, PosSys + "Pos_Locations_Form.aspx").Click("btnSave", "txtDescription=" + lDescription).Value("hidRowEditId");
             Browser lList = new Browser(gSite, PosSys + "Pos_Locations_List.aspx").Click("btnFilter", "txtID=" + lCode).Click("grdPos_Locations_ctl02_lnkDelete");
-            Assert.Equal("DELETE_SUCCESSFULLY", lList.Alerts);
-            Assert.Empty(Query("SELECT PL_CODE FROM POS_LOCATIONS WHERE PL_CODE = " + lCode).Rows);
+            Assert.Equal(new[] { "DELETE_SUCCESSFULLY" }, lList.Alerts);
+            Assert.Empty(SiteDatabase.Query("SELECT PL_CODE FROM POS_LOCATIONS WHERE PL_CODE = " + lCode).Rows);
         }
 
         // Receipts: Pos_Receipt_List and Pos_Receipt_Form with its lines and terminals
@@ -443,58 +305,58 @@ namespace WebAdmin.Tests
         [Fact]
         public void NewReceiptIsSaved()
         {
-            string lDescription = Unique("RECIBO ");
+            string lDescription = "RECIBO " + Unique(8);
             Browser lForm = NewReceipt(lDescription);
-            Assert.Equal("InsertSucessfuly", lForm.Alerts);
-            Assert.Equal(lForm.Value("hidRowEditId"), Query("SELECT PR_CODE FROM POS_RECEIPT WHERE PR_DESC = '" + lDescription + "'").Rows[0][0].ToString());
+            Assert.Equal(new[] { "InsertSucessfuly" }, lForm.Alerts);
+            Assert.Equal(lForm.Value("hidRowEditId"), SiteDatabase.Query("SELECT PR_CODE FROM POS_RECEIPT WHERE PR_DESC = '" + lDescription + "'").Rows[0][0].ToString());
         }
 
         [Fact]
         public void EditedReceiptIsUpdated()
         {
-            string lCode = NewReceipt(Unique("RECIBO ")).Value("hidRowEditId");
+            string lCode = NewReceipt("RECIBO " + Unique(8)).Value("hidRowEditId");
             Browser lList = new Browser(gSite, PosSys + "Pos_Receipt_Form.aspx?RowEditId=" + lCode).Click("btnSave", "txtDescription=RECIBO " + lCode, "ddlStatus=I");
             Assert.EndsWith("Pos_Receipt_List.aspx", lList.Location);
-            Assert.Equal("RECIBO " + lCode + " I", string.Join(" ", Query("SELECT PR_DESC, PR_STATUS FROM POS_RECEIPT WHERE PR_CODE = " + lCode).Rows[0].ItemArray));
+            Assert.Equal("RECIBO " + lCode + " I", string.Join(" ", SiteDatabase.Query("SELECT PR_DESC, PR_STATUS FROM POS_RECEIPT WHERE PR_CODE = " + lCode).Rows[0].ItemArray));
         }
 
         [Fact]
         public void DeletedReceiptIsRemoved()
         {
-            string lCode = NewReceipt(Unique("RECIBO ")).Value("hidRowEditId");
+            string lCode = NewReceipt("RECIBO " + Unique(8)).Value("hidRowEditId");
             Browser lList = new Browser(gSite, PosSys + "Pos_Receipt_List.aspx").Click("btnFilter", "txtID=" + lCode).Click("grdPos_Receipt_ctl02_lnkDelete");
-            Assert.Equal("DELETE_SUCCESSFULLY", lList.Alerts);
-            Assert.Single(Query("SELECT PR_CODE FROM POS_RECEIPT WHERE PR_CODE = 1").Rows);
-            Assert.Empty(Query("SELECT PR_CODE FROM POS_RECEIPT WHERE PR_CODE = " + lCode).Rows);
+            Assert.Equal(new[] { "DELETE_SUCCESSFULLY" }, lList.Alerts);
+            Assert.Single(SiteDatabase.Query("SELECT PR_CODE FROM POS_RECEIPT WHERE PR_CODE = 1").Rows);
+            Assert.Empty(SiteDatabase.Query("SELECT PR_CODE FROM POS_RECEIPT WHERE PR_CODE = " + lCode).Rows);
         }
 
         [Fact]
         public void ReceiptLineIsAddedAsFooter()
         {
-            Browser lForm = NewReceipt(Unique("RECIBO ")).Click("btnInsertPosReceiptText").Click("ReceiptText_btnSave", "ReceiptText_ID=2", "ReceiptText_text=VOLTE SEMPRE", "rblFooter=rblFooter");
-            Assert.Equal("INSERT_SUCCESSFULLY", lForm.Alerts);
+            Browser lForm = NewReceipt("RECIBO " + Unique(8)).Click("btnInsertPosReceiptText").Click("ReceiptText_btnSave", "ReceiptText_ID=2", "ReceiptText_text=VOLTE SEMPRE", "rblFooter=rblFooter");
+            Assert.Equal(new[] { "INSERT_SUCCESSFULLY" }, lForm.Alerts);
             Assert.Contains("<td>2</td><td>VOLTE SEMPRE</td><td>Footer</td><td>A</td>", lForm.Html);
         }
 
         [Fact]
         public void ReceiptLineIsRenumbered()
         {
-            Browser lForm = NewReceipt(Unique("RECIBO ")).Click("btnInsertPosReceiptText").Click("ReceiptText_btnSave", "ReceiptText_ID=2", "ReceiptText_text=OBRIGADO", "rblHeader=rblHeader")
-                .Click("grdPos_ReceiptText|Edit$0");
+            Browser lForm = NewReceipt("RECIBO " + Unique(8)).Click("btnInsertPosReceiptText").Click("ReceiptText_btnSave", "ReceiptText_ID=2", "ReceiptText_text=OBRIGADO", "rblHeader=rblHeader")
+                .Raise("grdPos_ReceiptText", "Edit$0");
             Assert.Equal("OBRIGADO", lForm.Value("ReceiptText_text"));
             lForm.Click("ReceiptText_btnSave", "ReceiptText_ID=5");
-            Assert.Equal("UPDATE_SUCCESSFULLY", lForm.Alerts);
+            Assert.Equal(new[] { "UPDATE_SUCCESSFULLY" }, lForm.Alerts);
             Assert.Contains("<td>5</td><td>OBRIGADO</td><td>Header</td>", lForm.Html);
         }
 
         [Fact]
         public void ReceiptIsRelatedToTheChosenTerminals()
         {
-            Browser lForm = NewReceipt(Unique("RECIBO "));
+            Browser lForm = NewReceipt("RECIBO " + Unique(8));
             string lCode = lForm.Value("hidRowEditId");
             lForm.Click("btnInsertSelected", "lstAvaliableDevices=2").Click("btnConfirm", "TextStartDate=02/01/2026", "TextStartHour=08:00", "txtEndDate=31/12/2026", "txtEndHour=18:00", "chkMonday=on");
-            Assert.Equal("UPDATE_SUCCESSFULLY", lForm.Alerts);
-            DataTable lLink = Query("SELECT PD_CODE, PDR_STARTDATE, PDR_MONDAY FROM POS_DEVICEXRECEIPT WHERE PR_CODE = " + lCode);
+            Assert.Equal(new[] { "UPDATE_SUCCESSFULLY" }, lForm.Alerts);
+            DataTable lLink = SiteDatabase.Query("SELECT PD_CODE, PDR_STARTDATE, PDR_MONDAY FROM POS_DEVICEXRECEIPT WHERE PR_CODE = " + lCode);
             Assert.Equal("2 26002 1", string.Join(" ", lLink.Rows[0].ItemArray.Select(v => Convert.ToDecimal(v).ToString(CultureInfo.InvariantCulture))));
         }
 
@@ -510,10 +372,10 @@ namespace WebAdmin.Tests
         /// <summary>A new receipt (Pos_Receipt_Form) with one line "line:text" added through Pos_ReceiptText_Form.</summary>
         private string NewReceiptText(string pLine, string pText)
         {
-            string lReceipt = NewReceipt(Unique("RECIBO ")).Value("hidRowEditId");
+            string lReceipt = NewReceipt("RECIBO " + Unique(8)).Value("hidRowEditId");
             Browser lForm = new Browser(gSite, PosSys + "Pos_ReceiptText_List.aspx?PosReceiptID=" + lReceipt).Click("btnInsertPosReceiptText")
                 .Click("btnSave", "txtID=" + pLine, "txtText=" + pText, "rblHeaderFooterFlag=Footer");
-            Assert.Equal("INSERT_SUCCESSFULLY", lForm.Alerts);
+            Assert.Equal(new[] { "INSERT_SUCCESSFULLY" }, lForm.Alerts);
             return lReceipt;
         }
 
@@ -521,18 +383,18 @@ namespace WebAdmin.Tests
         public void NewReceiptTextIsSaved()
         {
             string lReceipt = NewReceiptText("3", "ATE LOGO");
-            Assert.Equal("ATE LOGO 0 1", string.Join(" ", Query("SELECT PRT_TEXT, PRT_HEADERFLAG, PRT_FOOTERFLAG FROM POS_RECEIPTTEXT WHERE PRT_LINENBR = 3 AND PR_CODE = " + lReceipt).Rows[0].ItemArray));
+            Assert.Equal("ATE LOGO 0 1", string.Join(" ", SiteDatabase.Query("SELECT PRT_TEXT, PRT_HEADERFLAG, PRT_FOOTERFLAG FROM POS_RECEIPTTEXT WHERE PRT_LINENBR = 3 AND PR_CODE = " + lReceipt).Rows[0].ItemArray));
         }
 
         [Fact]
         public void EditedReceiptTextIsUpdated()
         {
             string lReceipt = NewReceiptText("3", "ATE LOGO");
-            Browser lList = new Browser(gSite, PosSys + "Pos_ReceiptText_List.aspx?PosReceiptID=" + lReceipt).Click("grdPos_ReceiptText|Edit$0");
+            Browser lList = new Browser(gSite, PosSys + "Pos_ReceiptText_List.aspx?PosReceiptID=" + lReceipt).Raise("grdPos_ReceiptText", "Edit$0");
             Assert.EndsWith("Pos_ReceiptText_Form.aspx?PosReceiptID=" + lReceipt + "&RowEditId=3", lList.Location);
             lList.Click("btnSave", "txtText=ATE BREVE");
-            Assert.Equal("UPDATE_SUCCESSFULLY", lList.Alerts);
-            Assert.Equal("ATE BREVE", Query("SELECT PRT_TEXT FROM POS_RECEIPTTEXT WHERE PRT_LINENBR = 3 AND PR_CODE = " + lReceipt).Rows[0][0]);
+            Assert.Equal(new[] { "UPDATE_SUCCESSFULLY" }, lList.Alerts);
+            Assert.Equal("ATE BREVE", SiteDatabase.Query("SELECT PRT_TEXT FROM POS_RECEIPTTEXT WHERE PRT_LINENBR = 3 AND PR_CODE = " + lReceipt).Rows[0][0]);
         }
 
         [Fact]
@@ -540,8 +402,8 @@ namespace WebAdmin.Tests
         {
             string lReceipt = NewReceiptText("3", "ATE LOGO");
             Browser lList = new Browser(gSite, PosSys + "Pos_ReceiptText_List.aspx?PosReceiptID=" + lReceipt).Click("grdPos_ReceiptText_ctl02_imbDelete");
-            Assert.Equal("DELETE_SUCCESSFULLY", lList.Alerts);
-            Assert.Empty(Query("SELECT PRT_LINENBR FROM POS_RECEIPTTEXT WHERE PR_CODE = " + lReceipt).Rows);
+            Assert.Equal(new[] { "DELETE_SUCCESSFULLY" }, lList.Alerts);
+            Assert.Empty(SiteDatabase.Query("SELECT PRT_LINENBR FROM POS_RECEIPTTEXT WHERE PR_CODE = " + lReceipt).Rows);
         }
 
         // Receipt types: Pos_ReceiptTypes_Form
@@ -549,10 +411,10 @@ namespace WebAdmin.Tests
         [Fact]
         public void NewReceiptTypeIsSaved()
         {
-            string lDescription = Unique("TIPO ");
+            string lDescription = "TIPO " + Unique(8);
             Browser lForm = new Browser(gSite, PosSys + "Pos_ReceiptTypes_Form.aspx").Click("btnSave", "txtShortDescription=" + lDescription);
-            Assert.Equal("INSERT_SUCCESSFULLY", lForm.Alerts);
-            Assert.Equal(lForm.Value("txtID"), Query("SELECT PRT_CODE FROM POS_RECEIPTTYPES WHERE PRT_SHORTDESC = '" + lDescription + "'").Rows[0][0].ToString());
+            Assert.Equal(new[] { "INSERT_SUCCESSFULLY" }, lForm.Alerts);
+            Assert.Equal(lForm.Value("txtID"), SiteDatabase.Query("SELECT PRT_CODE FROM POS_RECEIPTTYPES WHERE PRT_SHORTDESC = '" + lDescription + "'").Rows[0][0].ToString());
         }
 
         [Fact]
@@ -562,7 +424,7 @@ namespace WebAdmin.Tests
             Assert.Equal("VENDA", lForm.Value("txtShortDescription"));
             lForm.Click("btnSave", "txtLongDescription=RECIBO DE VENDA AVULSA");
             Assert.EndsWith("Pos_ReceiptTypes_List.aspx", lForm.Location);
-            Assert.Equal("RECIBO DE VENDA AVULSA", Query("SELECT PRT_LONGDESC FROM POS_RECEIPTTYPES WHERE PRT_CODE = 1").Rows[0][0]);
+            Assert.Equal("RECIBO DE VENDA AVULSA", SiteDatabase.Query("SELECT PRT_LONGDESC FROM POS_RECEIPTTYPES WHERE PRT_CODE = 1").Rows[0][0]);
         }
 
         // Terminal conditions: Pos_DeviceConditions_List and Pos_DeviceConditions_Form
@@ -579,20 +441,20 @@ namespace WebAdmin.Tests
         [Fact]
         public void NewDeviceConditionIsSaved()
         {
-            string lDescription = Unique("CONDICAO ");
+            string lDescription = "CONDICAO " + Unique(8);
             Browser lForm = new Browser(gSite, PosSys + "Pos_DeviceConditions_List.aspx").Click("BntInsertDeviceConditions")
                 .Click("btnSave", "txtDescription=" + lDescription, "txtBin=8", "ddlDeviceType=1");
-            Assert.Equal("INSERT_SUCCESSFULLY", lForm.Alerts);
-            Assert.Equal(lForm.Value("hidRowEditId"), Query("SELECT DC_ID FROM DEVICECONDITIONS WHERE DC_BINID = 8 AND DC_DESC = '" + lDescription + "'").Rows[0][0].ToString());
+            Assert.Equal(new[] { "INSERT_SUCCESSFULLY" }, lForm.Alerts);
+            Assert.Equal(lForm.Value("hidRowEditId"), SiteDatabase.Query("SELECT DC_ID FROM DEVICECONDITIONS WHERE DC_BINID = 8 AND DC_DESC = '" + lDescription + "'").Rows[0][0].ToString());
         }
 
         [Fact]
         public void DeviceConditionIsUpdatedWithItsTerminals()
         {
-            Browser lList = new Browser(gSite, PosSys + "Pos_DeviceConditions_List.aspx").Click("btnFilter", "txtID=1").Click("grdPos_DeviceConditions|Edit$0")
+            Browser lList = new Browser(gSite, PosSys + "Pos_DeviceConditions_List.aspx").Click("btnFilter", "txtID=1").Raise("grdPos_DeviceConditions", "Edit$0")
                 .Click("btnRemoveAll").Click("btnInsertAll").Click("btnSave");
             Assert.EndsWith("Pos_DeviceConditions_List.aspx", lList.Location);
-            Assert.Equal("1 2", string.Join(" ", Query("SELECT PD_CODE FROM POS_DEVICEXDEVICECONDITIONS WHERE DC_ID = 1 AND PD_CODE < 3 ORDER BY PD_CODE").Rows.Cast<DataRow>().Select(r => r[0])));
+            Assert.Equal("1 2", string.Join(" ", SiteDatabase.Query("SELECT PD_CODE FROM POS_DEVICEXDEVICECONDITIONS WHERE DC_ID = 1 AND PD_CODE < 3 ORDER BY PD_CODE").Rows.Cast<DataRow>().Select(r => r[0])));
         }
 
         [Fact]
@@ -617,45 +479,45 @@ namespace WebAdmin.Tests
         private string NewOperatorGroup(string pDescription)
         {
             Browser lForm = new Browser(gSite, Groups + "PosOperatorGroupsList.aspx").Click("btnInsert").Click("btnSave", "txtDescription=" + pDescription);
-            Assert.Equal("SAVE_SUCCESSFULLY", lForm.Alerts);
-            return Query("SELECT POG_ID FROM POS_OPERATORGROUPS WHERE POG_DESC = '" + pDescription + "'").Rows[0][0].ToString();
+            Assert.Equal(new[] { "SAVE_SUCCESSFULLY" }, lForm.Alerts);
+            return SiteDatabase.Query("SELECT POG_ID FROM POS_OPERATORGROUPS WHERE POG_DESC = '" + pDescription + "'").Rows[0][0].ToString();
         }
 
         [Fact]
         public void NewOperatorGroupIsSaved()
         {
-            string lDescription = Unique("GRUPO ");
-            Assert.Equal("A", Query("SELECT POG_STATUS FROM POS_OPERATORGROUPS WHERE POG_ID = " + NewOperatorGroup(lDescription)).Rows[0][0]);
+            string lDescription = "GRUPO " + Unique(8);
+            Assert.Equal("A", SiteDatabase.Query("SELECT POG_STATUS FROM POS_OPERATORGROUPS WHERE POG_ID = " + NewOperatorGroup(lDescription)).Rows[0][0]);
         }
 
         [Fact]
         public void EditedOperatorGroupIsUpdated()
         {
-            string lCode = NewOperatorGroup(Unique("GRUPO "));
+            string lCode = NewOperatorGroup("GRUPO " + Unique(8));
             Browser lList = new Browser(gSite, Groups + "PosOperatorGroupsForm.aspx?RowEditId=" + lCode).Click("btnSave", "txtDescription=supervisores " + lCode);
             Assert.EndsWith("PosOperatorGroupsList.aspx", lList.Location);
-            Assert.Equal("SUPERVISORES " + lCode, Query("SELECT POG_DESC FROM POS_OPERATORGROUPS WHERE POG_ID = " + lCode).Rows[0][0]);
+            Assert.Equal("SUPERVISORES " + lCode, SiteDatabase.Query("SELECT POG_DESC FROM POS_OPERATORGROUPS WHERE POG_ID = " + lCode).Rows[0][0]);
         }
 
         [Fact]
         public void OperatorGroupStatusIsSwitched()
         {
-            string lCode = NewOperatorGroup(Unique("GRUPO "));
+            string lCode = NewOperatorGroup("GRUPO " + Unique(8));
             Browser lList = new Browser(gSite, Groups + "PosOperatorGroupsList.aspx").Click("btnFilter", "txtID=" + lCode).Click("grdPosOperatorGroup_ctl02_imbStatus");
-            Assert.Equal("SAVE_SUCCESSFULLY", lList.Alerts);
-            Assert.Equal("I", Query("SELECT POG_STATUS FROM POS_OPERATORGROUPS WHERE POG_ID = " + lCode).Rows[0][0]);
+            Assert.Equal(new[] { "SAVE_SUCCESSFULLY" }, lList.Alerts);
+            Assert.Equal("I", SiteDatabase.Query("SELECT POG_STATUS FROM POS_OPERATORGROUPS WHERE POG_ID = " + lCode).Rows[0][0]);
         }
 
         [Fact]
         public void OperatorGroupFunctionsAreSaved()
         {
-            string lCode = NewOperatorGroup(Unique("GRUPO "));
+            string lCode = NewOperatorGroup("GRUPO " + Unique(8));
             Browser lForm = new Browser(gSite, Groups + "PosOperatorGroupsXFunctionsForm.aspx?POG_ID=1");
             Assert.Equal("1", lForm.Value("hidSelFunctions"));
             lForm.Open(Groups + "PosOperatorGroupsXFunctionsForm.aspx?POG_ID=" + lCode);
             lForm.Click("btnFilter", "hidSelFunctions=1;2");
             Assert.EndsWith("PosOperatorGroupsList.aspx", lForm.Location);
-            Assert.Equal("1 2", string.Join(" ", Query("SELECT POSF_ID FROM POS_OPERATORGROUPSXFUNCTIONS WHERE POG_ID = " + lCode + " ORDER BY POSF_ID").Rows.Cast<DataRow>().Select(r => r[0])));
+            Assert.Equal("1 2", string.Join(" ", SiteDatabase.Query("SELECT POSF_ID FROM POS_OPERATORGROUPSXFUNCTIONS WHERE POG_ID = " + lCode + " ORDER BY POSF_ID").Rows.Cast<DataRow>().Select(r => r[0])));
         }
 
         [Fact]
@@ -665,7 +527,7 @@ namespace WebAdmin.Tests
             Assert.Contains("<option value=\"1\">MARIA DA SILVA</option>", lForm.Html);
             lForm.Click("btnSave", "hidSelOperators=1;2");
             Assert.EndsWith("PosOperatorGroupsList.aspx", lForm.Location);
-            Assert.Equal("1 1", string.Join(" ", Query("SELECT POG_ID FROM PERSONNELXPOS_USERLEVELS WHERE PRS_ID IN (1, 2)").Rows.Cast<DataRow>().Select(r => r[0])));
+            Assert.Equal("1 1", string.Join(" ", SiteDatabase.Query("SELECT POG_ID FROM PERSONNELXPOS_USERLEVELS WHERE PRS_ID IN (1, 2)").Rows.Cast<DataRow>().Select(r => r[0])));
         }
     }
 }

@@ -1,9 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Http;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace WebAdmin.Tests
@@ -26,109 +22,18 @@ namespace WebAdmin.Tests
             gSite = pSite;
         }
 
-        #region Browser
-
-        /// <summary>A browser signed in as the administrator, and the page it has open.</summary>
-        private sealed class Browser
-        {
-            public HttpClient Client;
-            public string Url;
-            public string Page;
-            public string Html;
-            public HttpResponseMessage Response;
-        }
-
-        private Browser Open(string pPage)
-        {
-            Browser lBrowser = new Browser { Client = gSite.NewClient(), Url = gSite.Url };
-            Assert.Equal(HttpStatusCode.Found, lBrowser.Client.GetAsync(SignIn.Program.Link(gSite.Url, "ADMIN", "admin", pPage)).Result.StatusCode);
-            return Go(lBrowser, pPage);
-        }
-
-        private static Browser Go(Browser pBrowser, string pPage)
-        {
-            pBrowser.Page = pPage;
-            pBrowser.Response = pBrowser.Client.GetAsync(pBrowser.Url + pPage).Result;
-            pBrowser.Html = pBrowser.Response.Content.ReadAsStringAsync().Result;
-            Assert.Equal(HttpStatusCode.OK, pBrowser.Response.StatusCode);
-            return pBrowser;
-        }
-
-        /// <summary>Posts the open page's form as a browser does (its inputs and the selected option of each
-        /// single list), with pSets ("control=value", the control's name or the end of it) on top.</summary>
-        private static Browser Post(Browser pBrowser, params string[] pSets)
-        {
-            List<KeyValuePair<string, string>> lFields = new List<KeyValuePair<string, string>>();
-            foreach (Match lInput in Regex.Matches(pBrowser.Html, "<input[^>]*>"))
-            {
-                string lName = Attribute(lInput.Value, "name"), lType = Attribute(lInput.Value, "type") ?? "text";
-                if (lName == null || lType == "submit" || lType == "image" || lType == "button") continue;
-                lFields.Add(new KeyValuePair<string, string>(lName, WebUtility.HtmlDecode(Attribute(lInput.Value, "value") ?? "")));
-            }
-            foreach (Match lSelect in Regex.Matches(pBrowser.Html, "(<select[^>]*>)(.*?)</select>", RegexOptions.Singleline))
-            {
-                if (lSelect.Groups[1].Value.Contains("multiple")) continue;
-                Match lOption = Regex.Match(lSelect.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
-                if (!lOption.Success) lOption = Regex.Match(lSelect.Groups[2].Value, "<option value=\"([^\"]*)\"");
-                lFields.Add(new KeyValuePair<string, string>(Attribute(lSelect.Groups[1].Value, "name"), WebUtility.HtmlDecode(lOption.Groups[1].Value)));
-            }
-            foreach (string lSet in pSets)
-            {
-                string lKey = lSet.Substring(0, lSet.IndexOf('=')), lValue = lSet.Substring(lKey.Length + 1);
-                string lName = Regex.Matches(pBrowser.Html, "name=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value)
-                    .FirstOrDefault(n => n == lKey || n.EndsWith("$" + lKey)) ?? lKey;
-                lFields.RemoveAll(f => f.Key == lName);
-                lFields.Add(new KeyValuePair<string, string>(lName, lValue));
-            }
-            pBrowser.Response = pBrowser.Client.PostAsync(pBrowser.Url + pBrowser.Page, new FormUrlEncodedContent(lFields)).Result;
-            pBrowser.Html = pBrowser.Response.Content.ReadAsStringAsync().Result;
-            Assert.NotEqual(HttpStatusCode.InternalServerError, pBrowser.Response.StatusCode);
-            return pBrowser;
-        }
-
-        private static string Attribute(string pTag, string pName)
-        {
-            Match lMatch = Regex.Match(pTag, " " + pName + "=\"([^\"]*)\"");
-            return lMatch.Success ? lMatch.Groups[1].Value : null;
-        }
-
-        /// <summary>The two fields a browser posts for a click on the image button pName.</summary>
-        private static string[] Click(string pName)
-        {
-            return new[] { pName + ".x=1", pName + ".y=1" };
-        }
-
-        /// <summary>The delete button (imbDelete) of the row of grid pGrid whose first shown cell is pCode.</summary>
-        private static string DeleteButton(string pHtml, string pGrid, string pCode)
-        {
-            string lGrid = Regex.Match(pHtml, "<table[^>]*id=\"ctl00_ContentPlaceHolder1_" + pGrid + "\".*?</table>", RegexOptions.Singleline).Value;
-            Match lRow = Regex.Match(lGrid, "<tr>\\s*<td>" + pCode + "</td>((?!</tr>).)*name=\"([^\"]*imbDelete)\"", RegexOptions.Singleline);
-            Assert.True(lRow.Success, "no row " + pCode + " in " + pGrid);
-            return lRow.Groups[2].Value;
-        }
-
-        /// <summary>Follows the redirect a save or row command answered with.</summary>
-        private static Browser Follow(Browser pBrowser, string pPage)
-        {
-            Assert.Equal(HttpStatusCode.Found, pBrowser.Response.StatusCode);
-            Assert.EndsWith(pPage, pBrowser.Response.Headers.Location.OriginalString);
-            return Go(pBrowser, Dir + pPage);
-        }
-
-        /// <summary>Filters the list pList with pSets.</summary>
+        /// <summary>The list pList filtered with pSets.</summary>
         private Browser Filter(string pList, params string[] pSets)
         {
-            return Post(Open(Dir + pList), pSets.Concat(new[] { "btnFilter=Filter" }).ToArray());
+            return new Browser(gSite, Dir + pList).Click("btnFilter", pSets);
         }
-
-        #endregion
 
         #region Lists and forms
 
         [Fact]
         public void ProductListShowsTheSeededProductWithItsStatus()
         {
-            Browser lList = Open(ListPage);
+            Browser lList = new Browser(gSite, ListPage);
 
             Assert.Contains("id=\"ctl00_ContentPlaceHolder1_grdPos_Products\"", lList.Html);
             Assert.Contains("<td>1</td><td>VALE TRANSPORTE</td><td>RECARGA VALE TRANSPORTE</td><td>Select active</td>", lList.Html);
@@ -159,8 +64,9 @@ namespace WebAdmin.Tests
         [InlineData("Pos_ProductsConditions_List.aspx", "grdPos_ProductsConditions", "Pos_ProductsConditions_Form.aspx", "value=\"ESTUDANTE\"", "lstProductsSelected\"[^>]*>\\s*<option value=\"1\">VALE TRANSPORTE</option>")]
         public void ListEditOpensTheRowInItsForm(string pList, string pGrid, string pForm, string pValue, string pPattern)
         {
-            Browser lForm = Follow(Post(Open(Dir + pList), "__EVENTTARGET=ctl00$ContentPlaceHolder1$" + pGrid, "__EVENTARGUMENT=Edit$0"), pForm + "?RowEditId=1");
+            Browser lForm = new Browser(gSite, Dir + pList).Raise(pGrid, "Edit$0");
 
+            Assert.EndsWith(pForm + "?RowEditId=1", lForm.Location);
             Assert.Contains(pValue, lForm.Html);
             Assert.Matches(pPattern, lForm.Html);
         }
@@ -179,11 +85,11 @@ namespace WebAdmin.Tests
             SiteDatabase.Run("DELETE FROM " + pInsert.Substring(0, pInsert.IndexOf(' ')) + " WHERE " + pKey + " = 9001; INSERT INTO " + pInsert + ";");
             Browser lList = Filter(pList, "txtID=9001");
 
-            lList = Post(lList, Click(DeleteButton(lList.Html, pGrid, "9001")));
+            lList.Click(lList.RowControl("<td>9001</td>", "imbDelete", pGrid));
 
             Assert.Contains("alert(\"DELETE_SUCCESSFULLY\");", lList.Html);
             Assert.DoesNotContain("A APAGAR", lList.Html);
-            Assert.Contains(pKept, Open(Dir + pList).Html);
+            Assert.Contains(pKept, new Browser(gSite, Dir + pList).Html);
         }
 
         /// <summary>The empty form saved with pSets ({0}: a stamp of the run) inserts the row: the list, filtered
@@ -197,7 +103,7 @@ namespace WebAdmin.Tests
         [InlineData("Pos_ProductsConditions_Form.aspx", "Pos_ProductsConditions_List.aspx", "txtDescription", "<td>CONDICAO {0}</td>", "txtDescription=CONDICAO {0}")]
         public void FormSaveInsertsTheRow(string pForm, string pList, string pFilter, string pShown, params string[] pSets)
         {
-            Browser lForm = Post(Open(Dir + pForm), pSets.Select(v => string.Format(v, gStamp)).Concat(new[] { "btnSave=Save" }).ToArray());
+            Browser lForm = new Browser(gSite, Dir + pForm).Click("btnSave", pSets.Select(v => string.Format(v, gStamp)).ToArray());
 
             Assert.Contains("alert(\"INSERT_SUCCESSFULLY\");", lForm.Html);
             Assert.Contains(string.Format(pShown, gStamp), Filter(pList, pFilter + "=" + gStamp).Html);
@@ -213,8 +119,9 @@ namespace WebAdmin.Tests
         [InlineData("Pos_ProductsConditions_Form.aspx", "Pos_ProductsConditions_List.aspx", "txtDescription=IDOSO {0}", "<td>2</td><td>IDOSO {0}</td>")]
         public void FormSaveUpdatesTheRow(string pForm, string pList, string pSet, string pShown)
         {
-            Browser lList = Follow(Post(Open(Dir + pForm + "?RowEditId=2"), string.Format(pSet, gStamp), "btnSave=Save"), pList);
+            Browser lList = new Browser(gSite, Dir + pForm + "?RowEditId=2").Click("btnSave", string.Format(pSet, gStamp));
 
+            Assert.EndsWith(pList, lList.Location);
             Assert.Contains(string.Format(pShown, gStamp), lList.Html);
         }
 
@@ -231,7 +138,7 @@ namespace WebAdmin.Tests
         {
             SiteDatabase.Run("DELETE FROM " + pTable + " WHERE PP_CODE = 2;");
 
-            Browser lForm = Post(Open(Dir + "Pos_Products_Form.aspx?RowEditId=2"), pList + "=2", pButton + "=Insert");
+            Browser lForm = new Browser(gSite, Dir + "Pos_Products_Form.aspx?RowEditId=2").Click(pButton, pList + "=2");
 
             Assert.Contains("alert(\"INSERT_SUCCESSFULLY\");", lForm.Html);
             Assert.Contains(pShown, lForm.Html);
@@ -245,13 +152,13 @@ namespace WebAdmin.Tests
         public void ProductFormRemovesThisProductsLinkOnly(string pInsert, string pGrid, string pRow)
         {
             SiteDatabase.Run("DELETE FROM " + pInsert.Substring(0, pInsert.IndexOf(' ')) + " WHERE PP_CODE = 2; INSERT INTO " + pInsert + ";");
-            Browser lForm = Open(Dir + "Pos_Products_Form.aspx?RowEditId=2");
+            Browser lForm = new Browser(gSite, Dir + "Pos_Products_Form.aspx?RowEditId=2");
 
-            lForm = Post(lForm, Click(DeleteButton(lForm.Html, pGrid, "1")));
+            lForm.Click(lForm.RowControl("<td>1</td>", "imbDelete", pGrid));
 
             Assert.Contains("alert(\"DELETE_SUCCESSFULLY\");", lForm.Html);
             Assert.DoesNotContain(pRow, lForm.Html);
-            Assert.Contains(pRow, Open(Dir + "Pos_Products_Form.aspx?RowEditId=1").Html);
+            Assert.Contains(pRow, new Browser(gSite, Dir + "Pos_Products_Form.aspx?RowEditId=1").Html);
         }
 
         #endregion
@@ -262,11 +169,10 @@ namespace WebAdmin.Tests
         public void PaymentModeFormSavesTheDevicesMovedToItsList()
         {
             SiteDatabase.Run("DELETE FROM POS_DEVICEXPAYMENTMODES WHERE PPM_CODE = 2; INSERT INTO POS_DEVICEXPAYMENTMODES (PD_CODE, PPM_CODE) VALUES (2, 2);");
-            Browser lForm = Post(Open(Dir + "Pos_PaymentModes_Form.aspx?RowEditId=2"), Click("ctl00$ContentPlaceHolder1$btnInsertAll"));
-            lForm = Post(lForm, new[] { "lstDevicesSelected=1" }.Concat(Click("ctl00$ContentPlaceHolder1$btnRemoveSelected")).ToArray());
-            Follow(Post(lForm, "btnSave=Save"), "Pos_PaymentModes_List.aspx");
+            Browser lForm = new Browser(gSite, Dir + "Pos_PaymentModes_Form.aspx?RowEditId=2").Click("btnInsertAll").Click("btnRemoveSelected", "lstDevicesSelected=1");
+            Assert.EndsWith("Pos_PaymentModes_List.aspx", lForm.Click("btnSave").Location);
 
-            lForm = Open(Dir + "Pos_PaymentModes_Form.aspx?RowEditId=2");
+            lForm = new Browser(gSite, Dir + "Pos_PaymentModes_Form.aspx?RowEditId=2");
             Assert.Matches("lstDevices\"[^>]*>\\s*<option value=\"1\">POS LOJA CENTRO</option>\\s*</select>", lForm.Html);
             Assert.Matches("lstDevicesSelected\"[^>]*>\\s*<option value=\"2\">POS QUIOSQUE</option>", lForm.Html);
         }
@@ -274,11 +180,10 @@ namespace WebAdmin.Tests
         [Fact]
         public void ProductConditionFormSavesTheProductsMovedToItsList()
         {
-            Browser lForm = Post(Open(Dir + "Pos_ProductsConditions_Form.aspx?RowEditId=2"), Click("ctl00$ContentPlaceHolder1$btnRemoveAll"));
-            lForm = Post(lForm, new[] { "lstProducts=2" }.Concat(Click("ctl00$ContentPlaceHolder1$btnInsertSelected")).ToArray());
-            Follow(Post(lForm, "btnSave=Save"), "Pos_ProductsConditions_List.aspx");
+            Browser lForm = new Browser(gSite, Dir + "Pos_ProductsConditions_Form.aspx?RowEditId=2").Click("btnRemoveAll").Click("btnInsertSelected", "lstProducts=2");
+            Assert.EndsWith("Pos_ProductsConditions_List.aspx", lForm.Click("btnSave").Location);
 
-            lForm = Open(Dir + "Pos_ProductsConditions_Form.aspx?RowEditId=2");
+            lForm = new Browser(gSite, Dir + "Pos_ProductsConditions_Form.aspx?RowEditId=2");
             Assert.Matches("lstProductsSelected\"[^>]*>\\s*<option value=\"2\">PASSE ESCOLAR</option>\\s*</select>", lForm.Html);
         }
 

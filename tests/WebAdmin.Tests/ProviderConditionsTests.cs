@@ -1,6 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using Xunit;
+using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
@@ -17,19 +18,12 @@ namespace WebAdmin.Tests
         private const string Correlations = "Seltefen/WebAdmin/Correlation/CorrelationList.aspx";
         private const string Applications = "Seltefen/Admin/Application/frmApplicationsList.aspx";
         private const string AppPopUp = "Seltefen/Admin/Application/ApplicationsList.aspx";
-        private static readonly long gRun = DateTime.Now.Ticks / 10000 % 100000;
+        private static readonly long gRun = Unique(5);
         private readonly SiteFixture gSite;
 
         public ProviderConditionsTests(SiteFixture pSite)
         {
             gSite = pSite;
-        }
-
-        /// <summary>Follows the redirect the last answer made.</summary>
-        private static Browser Follow(Browser pPage)
-        {
-            Assert.NotNull(pPage.Location);
-            return pPage.Open(pPage.Location);
         }
 
         /// <summary>A new condition of software SaudeFacil, made on the form the list's insert link opens;
@@ -45,7 +39,8 @@ namespace WebAdmin.Tests
         [Fact]
         public void ConditionListShowsTheSeededConditionOfTheSoftware()
         {
-            Browser lList = new Browser(gSite, Conditions);
+            // filtered by its description: the conditions other tests (and runs) add would push it off the first page
+            Browser lList = new Browser(gSite, Conditions).Click("btnFilter", "txtDescription=PRE-PAGO MENSAL");
 
             Assert.Contains("href=\"ProviderConditionsForm.aspx?RowEditId=1&amp;Software=SaudeFacil\">1</a>", lList.Html);
             Assert.Contains("<td>PRE-PAGO MENSAL</td>", lList.Html);
@@ -60,14 +55,14 @@ namespace WebAdmin.Tests
         [Fact]
         public void ConditionEditFromTheListUpdatesIt()
         {
-            Browser lForm = new Browser(gSite, Conditions);
+            Browser lForm = new Browser(gSite, Conditions).Click("btnFilter", "txtDescription=PRE-PAGO MENSAL");
             lForm.Open("Seltefen/Admin/ProviderConditions/" + System.Net.WebUtility.HtmlDecode(Regex.Match(lForm.Html, "href=\"(ProviderConditionsForm.aspx\\?RowEditId=1&amp;[^\"]*)\"").Groups[1].Value));
             Assert.Equal("PRE-PAGO MENSAL", lForm.Value("txtDescription"));
             Assert.Equal("1", lForm.Value("ddlIntervalType"));
 
-            Browser lList = Follow(lForm.Click("btnSave", "txtPriority=" + (gRun % 90 + 10)));
+            Browser lList = lForm.Click("btnSave", "txtPriority=" + (gRun % 90 + 10)).Redirected();
 
-            Assert.Contains("<td>PRE-PAGO MENSAL</td><td>" + (gRun % 90 + 10) + "</td>", lList.Html);
+            Assert.Contains("<td>PRE-PAGO MENSAL</td><td>" + (gRun % 90 + 10) + "</td>", lList.Click("btnFilter", "txtDescription=PRE-PAGO MENSAL").Html);
         }
 
         [Fact]
@@ -75,7 +70,7 @@ namespace WebAdmin.Tests
         {
             Browser lList = NewCondition("INATIVAR " + gRun);
 
-            lList.Click("ctl02$imbStatus");
+            lList.Click(lList.RowControl("<td>INATIVAR " + gRun + "</td>", "imbStatus"));
 
             Assert.Equal("SaveSuccessfully", Assert.Single(lList.Alerts));
             Assert.Contains("<td>INATIVAR " + gRun + "</td><td>9</td><td>I</td>", lList.Html);
@@ -84,7 +79,8 @@ namespace WebAdmin.Tests
         [Fact]
         public void ConditionPermissionsSaveTheObjectsItShows()
         {
-            Browser lPage = Follow(NewCondition("PERMISSAO " + gRun).Click("ctl02$imbPermission"));
+            Browser lList = NewCondition("PERMISSAO " + gRun);
+            Browser lPage = lList.Click(lList.RowControl("<td>PERMISSAO " + gRun + "</td>", "imbPermission")).Redirected();
             Assert.Contains("<span id=\"ctl00_ContentPlaceHolder1_litVlGroup\">PERMISSAO " + gRun + "</span>", lPage.Html);
             Assert.Matches("<span class=\"TypeP\">PEDIDOS</span><input name=\"[^\"]*\" type=\"checkbox\"[^>]*myname=\"VIS_2133\" fathername=\"VIS_2132\" onclick=\"ControlCheck\\(this\\);\" />", lPage.Html);
 
@@ -103,7 +99,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void FeeFormInsertsAFee()
         {
-            Browser lPage = Follow(new Browser(gSite, Fees).Click("btnInsert"));
+            Browser lPage = new Browser(gSite, Fees).Click("btnInsert").Redirected();
 
             lPage.Click("btnSave", "dllModality=1", "txtExternalID=TX" + gRun, "txtCardNumber1=200", "txtCardNumber2=300", "txtPercentageRequest=1,5", "txtAdministrativeFee=2,25");
 
@@ -116,10 +112,10 @@ namespace WebAdmin.Tests
         [Fact]
         public void FeeEditFromTheListUpdatesIt()
         {
-            Browser lForm = Follow(new Browser(gSite, Fees).Click("btnFilter", "txtID=1").Raise("grdProviderConditionsFeeList", "Edit$0"));
+            Browser lForm = new Browser(gSite, Fees).Click("btnFilter", "txtID=1").Raise("grdProviderConditionsFeeList", "Edit$0").Redirected();
             Assert.Equal("TX01", lForm.Value("txtExternalID"));
 
-            Browser lList = Follow(lForm.Click("btnSave", "txtAdministrativeFee=" + (gRun % 90 + 10)));
+            Browser lList = lForm.Click("btnSave", "txtAdministrativeFee=" + (gRun % 90 + 10)).Redirected();
 
             Assert.Contains("<td>1</td><td>100</td><td>R$ " + (gRun % 90 + 10) + ",00</td>", lList.Html);
         }
@@ -133,7 +129,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void GroupFormInsertsAGroupWithAnApplication()
         {
-            Browser lPage = Follow(new Browser(gSite, Groups).Click("btnInsert"));
+            Browser lPage = new Browser(gSite, Groups).Click("btnInsert").Redirected();
 
             Assert.Equal("INSERT_SUCCESSFULLY_GROUP", Assert.Single(lPage.Click("btnPAG", "txtPAG_DESC=GRUPO " + gRun).Alerts));
             lPage.Click("btnAPP", "ddlAPP_DESCSHORT=131", "txtPAGAPP_PRIORITYORDER=1");
@@ -145,7 +141,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void GroupEditFromTheListUpdatesIt()
         {
-            Browser lForm = Follow(new Browser(gSite, Groups).Click("btnFilter", "txtPAG_ID=1").Click("ctl02$btnEdit"));
+            Browser lForm = new Browser(gSite, Groups).Click("btnFilter", "txtPAG_ID=1").Click("ctl02$btnEdit").Redirected();
             Assert.Equal("A", lForm.Value("ddlStatus"));
 
             Assert.Equal("UPDATE_SUCCESSFULLY_GROUP", Assert.Single(lForm.Click("btnPAG", "txtPAG_DESC=GRUPO PASSES " + gRun).Alerts));
@@ -155,7 +151,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void GroupApplicationAlterChangesItsPriority()
         {
-            Browser lForm = Follow(new Browser(gSite, Groups).Click("btnInsert"));
+            Browser lForm = new Browser(gSite, Groups).Click("btnInsert").Redirected();
             lForm.Click("btnPAG", "txtPAG_DESC=ALTERAR " + gRun).Click("btnAPP", "ddlAPP_DESCSHORT=100", "txtPAGAPP_PRIORITYORDER=1");
 
             lForm.Click("ctl02$btnAlter");
@@ -169,7 +165,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void GroupApplicationExcludeRemovesItFromTheGroup()
         {
-            Browser lForm = Follow(new Browser(gSite, Groups).Click("btnInsert"));
+            Browser lForm = new Browser(gSite, Groups).Click("btnInsert").Redirected();
             lForm.Click("btnPAG", "txtPAG_DESC=EXCLUIR " + gRun).Click("btnAPP", "ddlAPP_DESCSHORT=200", "txtPAGAPP_PRIORITYORDER=1");
             Assert.Contains("<td>ESCOLAR</td>", lForm.Html);
 
@@ -182,15 +178,16 @@ namespace WebAdmin.Tests
         [Fact]
         public void CorrelationListShowsTheSeededCorrelation()
         {
+            // listed for its application, 130: the correlations of 131 the other tests add would push it off the first page
             Assert.Matches("<td>1</td><td>1</td><td>130 - PASSE DE VALOR[^<]*</td><td>1</td><td>131 - PASSE DO ATENDENTE</td><td>[^<]*%</td><td>5%</td><td>Active item</td>",
-                new Browser(gSite, Correlations).Html);
+                new Browser(gSite, Correlations).Click("btnList", "ddlApplication=1|130|0").Html);
         }
 
         /// <summary>The correlation form, opened from the list's insert button, saving application 131's
         /// price correlated with 130's; back on the list filtered by application 131.</summary>
         private Browser InsertCorrelation(string pRecord)
         {
-            Browser lForm = Follow(new Browser(gSite, Correlations).Click("btnInsert"));
+            Browser lForm = new Browser(gSite, Correlations).Click("btnInsert").Redirected();
             lForm.Click("btnInsert", "ddlIssuer=1", "ddlApplication=1|131|1", "ddlRelatedIssuer=1", "ddlRelatedApplication=1|130|0", "txtPercentRecord=" + pRecord);
             return lForm.Open(Correlations).Click("btnList", "ddlApplication=1|131|1");
         }
@@ -224,10 +221,10 @@ namespace WebAdmin.Tests
         [Fact]
         public void CorrelationEditFromTheListUpdatesIt()
         {
-            Browser lForm = Follow(new Browser(gSite, Correlations).Click("btnList", "ddlApplication=1|130|0").Click("ctl02$imbEdit"));
+            Browser lForm = new Browser(gSite, Correlations).Click("btnList", "ddlApplication=1|130|0").Click("ctl02$imbEdit").Redirected();
             Assert.Equal("1|131|1", lForm.Value("ddlRelatedApplication"));
 
-            Browser lList = Follow(lForm.Click("btnSave", "txtPercentDebit=" + (gRun % 90 + 1)));
+            Browser lList = lForm.Click("btnSave", "txtPercentDebit=" + (gRun % 90 + 1)).Redirected();
 
             Assert.Contains("<td>131 - PASSE DO ATENDENTE</td><td>" + (gRun % 90 + 1) + "%</td>", lList.Html);
         }
@@ -249,7 +246,7 @@ namespace WebAdmin.Tests
             Assert.Contains("<td>131</td><td>1</td><td>PASSE ATENDENTE</td><td>PASSE DO ATENDENTE</td><td>A</td>", lList.Html);
 
             Assert.EndsWith("frmApplicationsForm.aspx?APP=131&ISS=1", lList.Raise("grdApplications", "Edit$0").Location);
-            Browser lForm = Follow(lList);
+            Browser lForm = lList;
 
             Assert.Equal("PASSE DO ATENDENTE", lForm.Value("txtDescLong"));
             Assert.Equal("5", lForm.Value("ddlFunction"));
@@ -259,7 +256,7 @@ namespace WebAdmin.Tests
         public void ApplicationFormInsertsAnApplicationWithItsSaleRule()
         {
             long lApp = 5000 + gRun;
-            Browser lForm = Follow(new Browser(gSite, Applications).Click("bntInsert"));
+            Browser lForm = new Browser(gSite, Applications).Click("bntInsert").Redirected();
 
             lForm.Click("btnSave", "ddlIssuer=1", "txtApp=" + lApp, "txtDescShort=APP " + gRun, "txtDescLong=APLICACAO " + gRun, "txtPriority=4",
                 "hidListTranspProvidersSel=1;2", "txtValStartDate=01/02/2026", "txtValEndDate=31/12/2026", "txtSalesStartDate=01/02/2026",
@@ -275,9 +272,9 @@ namespace WebAdmin.Tests
         [Fact]
         public void ApplicationFormUpdatesTheApplication()
         {
-            Browser lForm = Follow(new Browser(gSite, Applications).Click("btnFilter", "txtApp=130").Raise("grdApplications", "Edit$0"));
+            Browser lForm = new Browser(gSite, Applications).Click("btnFilter", "txtApp=130").Raise("grdApplications", "Edit$0").Redirected();
 
-            Browser lList = Follow(lForm.Click("btnSave", "txtDescLong=PASSE DE VALOR " + gRun, "hidListValCondSel=1;2", "txtAutoReloadQty=2", "ddlAutoReloadPeriod=1"));
+            Browser lList = lForm.Click("btnSave", "txtDescLong=PASSE DE VALOR " + gRun, "hidListValCondSel=1;2", "txtAutoReloadQty=2", "ddlAutoReloadPeriod=1").Redirected();
 
             Assert.Contains("<td>PASSE DE VALOR " + gRun + "</td>", lList.Click("btnFilter", "txtApp=130").Html);
             Assert.Equal("1;2", lList.Open("Seltefen/Admin/Application/frmApplicationsForm.aspx?APP=130&ISS=1").Value("hidListValCondSel"));

@@ -1,8 +1,7 @@
-using System;
 using System.Net;
-using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
+using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
@@ -29,33 +28,11 @@ namespace WebAdmin.Tests
             gSite = pSite;
         }
 
-        /// <summary>A value no earlier run has saved.</summary>
-        internal static long Unique()
-        {
-            return DateTime.Now.Ticks / 10000 % 1000000000L;
-        }
-
-        /// <summary>The name of control pControl in the row of grid pGrid that shows pCell.</summary>
-        internal static string RowControl(string pHtml, string pGrid, string pCell, string pControl)
-        {
-            string lGrid = Regex.Match(pHtml, "<table[^>]*id=\"ctl00_ContentPlaceHolder1_" + pGrid + "\".*?</table>", RegexOptions.Singleline).Value;
-            foreach (Match lRow in Regex.Matches(lGrid, "<tr[^>]*>.*?</tr>", RegexOptions.Singleline))
-                if (lRow.Value.Contains("<td>" + pCell + "</td>"))
-                    return Regex.Match(lRow.Value, "ctl\\d+\\$" + pControl).Value;
-            Assert.True(false, "no row " + pCell + " in " + pGrid);
-            return null;
-        }
-
         [Fact]
         public void RechargeValidityGroupsListShowsTheSeededGroup()
         {
-            HttpClient lBrowser = gSite.NewClient();
-            Assert.Equal(HttpStatusCode.Found, lBrowser.GetAsync(SignIn.Program.Link(gSite.Url, "ADMIN", "admin", ListPage)).Result.StatusCode);
+            string lHtml = new Browser(gSite, ListPage).Html;
 
-            HttpResponseMessage lList = lBrowser.GetAsync(gSite.Url + ListPage).Result;
-            string lHtml = lList.Content.ReadAsStringAsync().Result;
-
-            Assert.Equal(HttpStatusCode.OK, lList.StatusCode);
             Assert.Contains("id=\"ctl00_ContentPlaceHolder1_grdRechargeValidityGroupsList\"", lHtml);
             Assert.Contains("<td>1</td><td>MONTHLY PASS</td><td>30</td><td>A</td>", lHtml);
         }
@@ -63,7 +40,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void RechargeValidityGroupsFilterKeepsTheMatchingGroup()
         {
-            string lHtml = new ScmDeviceTypesTests.Browser(gSite, ListPage).Click("btnFilter", "txtQtDias=7").Html;
+            string lHtml = new Browser(gSite, ListPage).Click("btnFilter", "txtQtDias=7").Html;
 
             Assert.Contains("<td>2</td><td>", lHtml);
             Assert.DoesNotContain("MONTHLY PASS", lHtml);
@@ -73,9 +50,9 @@ namespace WebAdmin.Tests
         public void RechargeValidityGroupsFormInsertsAGroup()
         {
             string lDesc = "GRUPO " + Unique();
-            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, ValidityForm).Click("btnSave", "txtDescricao=" + lDesc, "txtQtDias=15");
+            Browser lPage = new Browser(gSite, ValidityForm).Click("btnSave", "txtDescricao=" + lDesc, "txtQtDias=15");
 
-            Assert.Equal("InsertSucessfuly", lPage.Alerts);
+            Assert.Equal(new[] { "InsertSucessfuly" }, lPage.Alerts);
             Assert.Contains("<td>" + lDesc + "</td><td>15</td><td>A</td>", lPage.Open(ListPage).Click("btnFilter", "txtDescricao=" + lDesc).Html);
         }
 
@@ -83,10 +60,10 @@ namespace WebAdmin.Tests
         public void RechargeValidityGroupsEditFromTheListUpdatesIt()
         {
             string lDesc = "SEMANAL " + Unique();
-            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, ListPage).Click("btnFilter", "txtId=2").PostBack("ctl02$lnkEdit", "");
+            Browser lPage = new Browser(gSite, ListPage).Click("btnFilter", "txtId=2").Raise("ctl02$lnkEdit", "");
 
             Assert.EndsWith("RechargeValidityGroupsForm.aspx?RowEditId=2", lPage.Url);
-            Assert.Equal("UpdateSucessfuly", lPage.Click("btnSave", "txtDescricao=" + lDesc).Alerts);
+            Assert.Equal(new[] { "UpdateSucessfuly" }, lPage.Click("btnSave", "txtDescricao=" + lDesc).Alerts);
             Assert.Contains("<td>2</td><td>" + lDesc + "</td><td>7</td>", lPage.Open(ListPage).Click("btnFilter", "txtId=2").Html);
         }
 
@@ -95,7 +72,7 @@ namespace WebAdmin.Tests
         [InlineData("UseRestrictionGroupsList.aspx", "grdUseRestrictionGroups", "USO ESCOLAR")]
         public void RestrictionGroupListShowsTheActiveSeededGroup(string pList, string pGrid, string pDesc)
         {
-            string lHtml = new ScmDeviceTypesTests.Browser(gSite, Restrictions + pList).Html;
+            string lHtml = new Browser(gSite, Restrictions + pList).Html;
 
             Assert.Contains("id=\"ctl00_ContentPlaceHolder1_" + pGrid + "\"", lHtml);
             Assert.Contains("<td>1</td><td>" + pDesc + "</td><td>05/01/2026</td><td>A</td>", lHtml);
@@ -106,12 +83,12 @@ namespace WebAdmin.Tests
         [InlineData("UseRestrictionGroupsList.aspx", "grdUseRestrictionGroups")]
         public void RestrictionGroupStatusButtonSwitchesTheStatus(string pList, string pGrid)
         {
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, Restrictions + pList).Click("btnFilter", "txtID=2", "ddlStatus=-1");
+            Browser lList = new Browser(gSite, Restrictions + pList).Click("btnFilter", "txtID=2", "ddlStatus=-1");
             string lBefore = Regex.Match(lList.Html, "<td>2</td><td>[^<]*</td><td>[^<]*</td><td>(A|I)</td>").Groups[1].Value;
 
-            lList.ClickImage(RowControl(lList.Html, pGrid, "2", "imbStatus"));
+            lList.Click(lList.RowControl("<td>2</td>", "imbStatus", pGrid));
 
-            Assert.Equal("UpdateSucessfuly", lList.Alerts);
+            Assert.Equal(new[] { "UpdateSucessfuly" }, lList.Alerts);
             Assert.Contains("</td><td>" + (lBefore == "A" ? "I" : "A") + "</td>", lList.Click("btnFilter", "txtID=2", "ddlStatus=-1").Html);
         }
 
@@ -121,7 +98,7 @@ namespace WebAdmin.Tests
         public void RestrictionGroupEditFromTheListUpdatesIt(string pList, string pForm)
         {
             string lDesc = "GRUPO " + Unique();
-            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, Restrictions + pList).Click("btnFilter", "txtID=2", "ddlStatus=-1").PostBack("ctl02$lnkEdit", "");
+            Browser lPage = new Browser(gSite, Restrictions + pList).Click("btnFilter", "txtID=2", "ddlStatus=-1").Raise("ctl02$lnkEdit", "");
 
             Assert.EndsWith(pForm + "?RowEditId=2", lPage.Url);
             lPage.Click("btnSave", "txtDescription=" + lDesc);
@@ -136,9 +113,9 @@ namespace WebAdmin.Tests
         public void RestrictionGroupFormInsertsAGroupAndOpensItsLimits(string pList)
         {
             string lDesc = "NOVO " + Unique();
-            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, Restrictions + pList).Click("btnInsert").Click("btnSave", "txtDescription=" + lDesc);
+            Browser lPage = new Browser(gSite, Restrictions + pList).Click("btnInsert").Click("btnSave", "txtDescription=" + lDesc);
 
-            Assert.Equal("InsertSucessfuly", lPage.Alerts);
+            Assert.Equal(new[] { "InsertSucessfuly" }, lPage.Alerts);
             Assert.Contains("<option value=\"4\">4 - MENSAL</option>", lPage.Html);
             Assert.Contains("<td>" + lDesc + "</td>", lPage.Open(Restrictions + pList).Click("btnFilter", "txtDescription=" + lDesc).Html);
         }
@@ -148,7 +125,7 @@ namespace WebAdmin.Tests
         [InlineData("UseRestrictionGroupsForm.aspx", "Required_URG_DESC")]
         public void RestrictionGroupFormAsksForTheDescription(string pForm, string pMessage)
         {
-            Assert.Equal(pMessage, new ScmDeviceTypesTests.Browser(gSite, Restrictions + pForm).Click("btnSave").Alerts);
+            Assert.Equal(new[] { pMessage }, new Browser(gSite, Restrictions + pForm).Click("btnSave").Alerts);
         }
 
         [Theory]
@@ -157,9 +134,9 @@ namespace WebAdmin.Tests
         public void RestrictionFormAddsALimitOfThePeriod(string pForm)
         {
             long lLimit = Unique();
-            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, Restrictions + pForm + "?RowEditId=1").Click("btnInsertRestriction", "ddlPeriodUseType=3", "txtLimit=" + lLimit);
+            Browser lForm = new Browser(gSite, Restrictions + pForm + "?RowEditId=1").Click("btnInsertRestriction", "ddlPeriodUseType=3", "txtLimit=" + lLimit);
 
-            Assert.Equal("InsertSucessfuly", lForm.Alerts);
+            Assert.Equal(new[] { "InsertSucessfuly" }, lForm.Alerts);
             Assert.Contains("<td>3</td><td>QUINZENAL</td><td>" + lLimit + "</td>", lForm.Html);
         }
 
@@ -169,18 +146,18 @@ namespace WebAdmin.Tests
         public void RestrictionFormStatusButtonInactivatesTheLimit(string pForm)
         {
             long lLimit = Unique();
-            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, Restrictions + pForm + "?RowEditId=1").Click("btnInsertRestriction", "ddlPeriodUseType=2", "txtLimit=" + lLimit);
+            Browser lForm = new Browser(gSite, Restrictions + pForm + "?RowEditId=1").Click("btnInsertRestriction", "ddlPeriodUseType=2", "txtLimit=" + lLimit);
 
-            lForm.ClickImage(RowControl(lForm.Html, "grdRestrictions", lLimit.ToString(), "imbStatus"));
+            lForm.Click(lForm.RowControl("<td>" + lLimit + "</td>", "imbStatus", "grdRestrictions"));
 
-            Assert.Equal("UpdateSucessfuly", lForm.Alerts);
+            Assert.Equal(new[] { "UpdateSucessfuly" }, lForm.Alerts);
             Assert.Matches("<td>" + lLimit + "</td><td>[^<]*</td><td>I</td>", lForm.Html);
         }
 
         [Fact]
         public void QuoteLimitUseListShowsTheSeededRule()
         {
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, QuoteList);
+            Browser lList = new Browser(gSite, QuoteList);
 
             Assert.Contains("<option value=\"1\">52 | 1 | VT COMUM | VT</option>", lList.Html);
             Assert.Contains("<td>1</td><td>VT COMUM</td><td>01/01</td><td>31/12</td>", lList.Html);
@@ -189,7 +166,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void QuoteLimitUseFilterByStartMonthKeepsTheMatchingRules()
         {
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, QuoteList);
+            Browser lList = new Browser(gSite, QuoteList);
 
             Assert.Contains("<td>1</td><td>VT COMUM</td>", lList.Click("btnSearch", "ddlMonths=1").Html);
             Assert.DoesNotContain("<td>1</td><td>VT COMUM</td>", lList.Click("btnSearch", "ddlMonths=2").Html);
@@ -198,7 +175,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void QuoteLimitUseEditFromTheListUpdatesTheDailyQuota()
         {
-            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, QuoteList).PostBack("ctl02$lnkEdit", "");
+            Browser lPage = new Browser(gSite, QuoteList).Raise("ctl02$lnkEdit", "");
             Assert.EndsWith("QuoteLimitUseForm.aspx?AAURM_ID=1", lPage.Url);
             string lDaily = Regex.Match(lPage.Html, "ddlQuotaTypePeriodDaily\".*?<option selected=\"selected\" value=\"(\\d)\"", RegexOptions.Singleline).Groups[1].Value == "1" ? "2" : "1";
 
@@ -211,31 +188,31 @@ namespace WebAdmin.Tests
         [Fact]
         public void QuoteLimitUseFormInsertsARule()
         {
-            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, QuoteList).Click("btnInsert")
-                .PostBack("ddlStartMonths", "", "ddlStartMonths=3").PostBack("ddlEndMonths", "", "ddlEndMonths=6");
+            Browser lPage = new Browser(gSite, QuoteList).Click("btnInsert")
+                .Raise("ddlStartMonths", "", "ddlStartMonths=3").Raise("ddlEndMonths", "", "ddlEndMonths=6");
 
             lPage.Click("btnSave", "ddlApplications=2", "ddlStartDate=10", "ddlEndDate=20", "ddlQuotaTypePeriodDaily=1");
 
-            Assert.Equal("Insert success", lPage.Alerts);
+            Assert.Equal(new[] { "Insert success" }, lPage.Alerts);
             Assert.Contains("</td><td>VT INTEGRADO</td><td>10/03</td><td>20/06</td><td>1</td>", lPage.Open(QuoteList).Click("btnSearch", "ddlApplication=2").Html);
         }
 
         [Fact]
         public void QuoteLimitUseFormAsksForTheApplication()
         {
-            Assert.Equal("Campo Aplicação obrigatório!", new ScmDeviceTypesTests.Browser(gSite, QuoteList).Click("btnInsert").Click("btnSave").Alerts);
+            Assert.Equal(new[] { "Campo Aplicação obrigatório!" }, new Browser(gSite, QuoteList).Click("btnInsert").Click("btnSave").Alerts);
         }
 
         [Fact]
         public void BlockedPayModesListShowsTheSeededBlock()
         {
-            Assert.Contains(">MARIA DA SILVA</a></td><td>BOLETO</td><td>05/01/2026 00:00:00</td><td>ADMIN</td>", new ScmDeviceTypesTests.Browser(gSite, BlockedList).Html);
+            Assert.Contains(">MARIA DA SILVA</a></td><td>BOLETO</td><td>05/01/2026 00:00:00</td><td>ADMIN</td>", new Browser(gSite, BlockedList).Html);
         }
 
         [Fact]
         public void BlockedPayModesFilterByNameKeepsTheUsersBlocks()
         {
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, BlockedList);
+            Browser lList = new Browser(gSite, BlockedList);
 
             Assert.Contains(">MARIA DA SILVA</a>", lList.Click("btnFilter", "txtUser=maria").Html);
             Assert.DoesNotContain(">MARIA DA SILVA</a>", lList.Click("btnFilter", "txtUser=ninguem").Html);
@@ -244,22 +221,22 @@ namespace WebAdmin.Tests
         [Fact]
         public void BlockedPayModesFormBlocksAModeForTheUser()
         {
-            int lBlocks = Regex.Matches(new ScmDeviceTypesTests.Browser(gSite, BlockedList).Click("btnFilter", "ddlPaymentForm=2").Html, ">MARIA DA SILVA</a>").Count;
+            int lBlocks = Regex.Matches(new Browser(gSite, BlockedList).Click("btnFilter", "ddlPaymentForm=2").Html, ">MARIA DA SILVA</a>").Count;
 
-            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, BlockedList).Click("btnInsert").Click("btnConfirm", "ddlPaymentForm=2", "ucUserSearch$txtCode=1", "ucUserSearch$hidUserId=1");
+            Browser lPage = new Browser(gSite, BlockedList).Click("btnInsert").Click("btnConfirm", "ddlPaymentForm=2", "ucUserSearch$txtCode=1", "ucUserSearch$hidUserId=1");
 
-            Assert.Equal("INSERT_SUCCESSFULLY", lPage.Alerts);
+            Assert.Equal(new[] { "INSERT_SUCCESSFULLY" }, lPage.Alerts);
             Assert.Equal(lBlocks + 1, Regex.Matches(lPage.Open(BlockedList).Click("btnFilter", "ddlPaymentForm=2").Html, ">MARIA DA SILVA</a></td><td>CARTAO DE CREDITO</td>").Count);
         }
 
         [Fact]
         public void BlockedPayModesExcludeLiftsTheBlock()
         {
-            new ScmDeviceTypesTests.Browser(gSite, BlockedList).Click("btnInsert").Click("btnConfirm", "ddlPaymentForm=2", "ucUserSearch$txtCode=1", "ucUserSearch$hidUserId=1");
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, BlockedList).Click("btnFilter", "ddlPaymentForm=2");
+            new Browser(gSite, BlockedList).Click("btnInsert").Click("btnConfirm", "ddlPaymentForm=2", "ucUserSearch$txtCode=1", "ucUserSearch$hidUserId=1");
+            Browser lList = new Browser(gSite, BlockedList).Click("btnFilter", "ddlPaymentForm=2");
             int lBlocks = Regex.Matches(lList.Html, ">MARIA DA SILVA</a>").Count;
 
-            lList.ClickImage("ctl02$imbDelete");
+            lList.Click("ctl02$imbDelete");
 
             Assert.Equal(lBlocks - 1, Regex.Matches(lList.Html, ">MARIA DA SILVA</a>").Count);
         }
@@ -267,10 +244,10 @@ namespace WebAdmin.Tests
         [Fact]
         public void BlockedPayModesUserLinkShowsTheUsersBlocks()
         {
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, BlockedList);
+            Browser lList = new Browser(gSite, BlockedList);
             string lLink = WebUtility.HtmlDecode(Regex.Match(lList.Html, "href=\"(UserBlockedPayModesDetails.aspx[^\"]*)\">MARIA DA SILVA").Groups[1].Value);
 
-            ScmDeviceTypesTests.Browser lDetails = lList.Open("Seltefen/Admin/UserBlockedPayModes/" + lLink.Replace(" ", "%20"));
+            Browser lDetails = lList.Open("Seltefen/Admin/UserBlockedPayModes/" + lLink.Replace(" ", "%20"));
 
             Assert.Contains("User MARIA DA SILVA", lDetails.Html);
             Assert.Contains("<td>BOLETO</td><td>05/01/2026 00:00:00</td><td>ADMIN</td><td>&nbsp;</td><td>&nbsp;</td><td>A</td>", lDetails.Html);
@@ -279,7 +256,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void BlockedPayModesUserSearchPopUpHandsTheUserBack()
         {
-            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, BlockedList).Click("btnInsert");
+            Browser lForm = new Browser(gSite, BlockedList).Click("btnInsert");
             string lPopUp = Regex.Match(WebUtility.HtmlDecode(lForm.Html), "window.open\\('\\.\\./(PopUp/UserSearchPopUp.aspx[^']*)'").Groups[1].Value;
             const string lUc = "ctl00_ContentPlaceHolder1_ucUserSearch_";
 
@@ -291,7 +268,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void OrderHistoryListsTheOrdersOfTheCard()
         {
-            string lHtml = new ScmDeviceTypesTests.Browser(gSite, History).Click("btnRsearch", "txtCardNumber=01.01.00001201-2").Html;
+            string lHtml = new Browser(gSite, History).Click("btnRsearch", "txtCardNumber=01.01.00001201-2").Html;
 
             Assert.Contains("<td>5002</td><td>11/01/2026</td><td>R$ 20,00</td><td>12/01/2026</td><td>Liberado</td>", lHtml);
             Assert.Contains("<td>5001</td><td>09/01/2026</td><td>R$ 50,00</td>", lHtml);
@@ -300,7 +277,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void OrderHistoryRefusesAWrongCheckDigit()
         {
-            Assert.Equal("Invalid card number", new ScmDeviceTypesTests.Browser(gSite, History).Click("btnRsearch", "txtCardNumber=01.01.00001201-3").Alerts);
+            Assert.Equal(new[] { "Invalid card number" }, new Browser(gSite, History).Click("btnRsearch", "txtCardNumber=01.01.00001201-3").Alerts);
         }
 
         [Fact]
@@ -308,20 +285,20 @@ namespace WebAdmin.Tests
         {
             SiteDatabase.Run("UPDATE RECHARGEORDERMT SET ROM_STATUS = 'Q', ROM_MEMODATE = DATE '2025-10-01' WHERE PRV_ID = 1200 AND ROM_TRANID = 1203;" +
                 " UPDATE CARDACCOUNT SET CAC_STATUS = 'X' WHERE CRD_SNR = 1201 AND CAC_SEQNBR = 3;");
-            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, Reactivation).Click("btnFilter", "txtCard=01.01.00001201");
+            Browser lPage = new Browser(gSite, Reactivation).Click("btnFilter", "txtCard=01.01.00001201");
             Assert.Contains("<td>5003</td><td>RECARGA CENTRAL</td><td>100 - VALE TRANSPORTE</td><td>01/10/2025</td><td>31/10/2025</td>", lPage.Html);
             Assert.Contains(">JOAO PEREIRA</span>", lPage.Html);
 
-            lPage.PostBack("ctl02$lnkReactivate", "");
+            lPage.Raise("ctl02$lnkReactivate", "");
 
-            Assert.Equal("Order reactivated successfully", lPage.Alerts);
+            Assert.Equal(new[] { "Order reactivated successfully" }, lPage.Alerts);
             Assert.DoesNotContain("<td>5003</td>", lPage.Click("btnFilter").Html);
         }
 
         [Fact]
         public void OrderDetailShowsThePaymentOrderWithItsRechargeAndCard()
         {
-            string lHtml = new ScmDeviceTypesTests.Browser(gSite, "Seltefen/Admin/OrderDetailForm.aspx?&_Params=1201|1200").Html;
+            string lHtml = new Browser(gSite, "Seltefen/Admin/OrderDetailForm.aspx?&_Params=1201|1200").Html;
 
             Assert.Contains("_lblOrderNumber\">5002</span>", lHtml);
             Assert.Contains("_lblProviderDesc\">POSTO DE RECARGA CENTRAL</span>", lHtml);
@@ -341,10 +318,10 @@ namespace WebAdmin.Tests
         public void LowManualCardOfAnOpenRequestLeadsToItsRequests()
         {
             OpenRequest();
-            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, LowManual).Click("btnSeach", "rdbSelectCard=0", "txtIssueDate=01/01/2026");
+            Browser lPage = new Browser(gSite, LowManual).Click("btnSeach", "rdbSelectCard=0", "txtIssueDate=01/01/2026");
             Assert.Contains(">01.01.00001201</a></td><td>1200</td><td>5001</td><td>10/01/2026</td><td>50</td><td>10</td>", lPage.Html);
 
-            lPage.PostBack(RowControl(lPage.Html, "dgdOpenCards", "5001", "lbtnCard"), "");
+            lPage.Raise(lPage.RowControl("<td>5001</td>", "lbtnCard", "dgdOpenCards"), "");
 
             Assert.Contains("<script>location.href=\"LowManualProcess.aspx\"</script>", lPage.Html);
             Assert.Contains("value=\"JOAO PEREIRA\"", lPage.Open("Seltefen/Admin/LowManualProcess.aspx").Html);
@@ -354,11 +331,11 @@ namespace WebAdmin.Tests
         public void LowManualProcessWritesOffTheRequest()
         {
             OpenRequest();
-            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, LowManual).PostBack("rdbSelectCard", "", "rdbSelectCard=1").Click("btnSeach", "txtCardNumber=01.01.00001201");
+            Browser lPage = new Browser(gSite, LowManual).Raise("rdbSelectCard", "", "rdbSelectCard=1").Click("btnSeach", "txtCardNumber=01.01.00001201");
             Assert.EndsWith("LowManualProcess.aspx", lPage.Url);
             Assert.Contains("<td>5001</td><td>1201</td><td>1200</td><td>10/01/2026</td><td>10</td><td>50</td><td>R</td><td>Liberado</td>", lPage.Html);
 
-            lPage.PostBack(RowControl(lPage.Html, "dgdRequest", "5001", "lbtnAction"), "");
+            lPage.Raise(lPage.RowControl("<td>5001</td>", "lbtnAction", "dgdRequest"), "");
 
             Assert.Contains("<td>5001</td><td>1201</td><td>1200</td><td>10/01/2026</td><td>10</td><td>50</td><td>C</td><td>Carregado</td>", lPage.Html);
         }

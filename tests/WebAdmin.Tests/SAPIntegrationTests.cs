@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
@@ -30,10 +29,7 @@ namespace WebAdmin.Tests
         /// <summary>site/ of the repository (the folder above the tests' bin/ that holds start.sh).</summary>
         private static string Site(params string[] pPath)
         {
-            string lRoot = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(lRoot, "start.sh")))
-                lRoot = Path.GetDirectoryName(lRoot.TrimEnd('/'));
-            return Path.Combine(new[] { lRoot, "site" }.Concat(pPath).ToArray());
+            return Path.Combine(new[] { SiteFixture.Root(), "site" }.Concat(pPath).ToArray());
         }
 
         #region SAP integration
@@ -41,13 +37,8 @@ namespace WebAdmin.Tests
         [Fact]
         public void IntegrationListShowsTheSeededRunWithItsProgressAndTexts()
         {
-            HttpClient lBrowser = gSite.NewClient();
-            Assert.Equal(HttpStatusCode.Found, lBrowser.GetAsync(SignIn.Program.Link(gSite.Url, "ADMIN", "admin", ListPage)).Result.StatusCode);
+            string lHtml = new Browser(gSite, ListPage).Html;
 
-            HttpResponseMessage lList = lBrowser.GetAsync(gSite.Url + ListPage).Result;
-            string lHtml = lList.Content.ReadAsStringAsync().Result;
-
-            Assert.Equal(HttpStatusCode.OK, lList.StatusCode);
             Assert.Contains("id=\"ctl00_ContentPlaceHolder1_grdSAPIntegration\"", lHtml);
             // 10 succeeded + 1 failed of 12: "11 de 12"; type A and status S from the page's resources
             Assert.Contains("<td>10</td><td>1</td><td>11 de 12</td><td>Automatic</td><td>05/01/2026&nbsp|&nbsp12</td><td>Success</td>", lHtml);
@@ -196,19 +187,11 @@ namespace WebAdmin.Tests
         {
             string lFile = Site("App_Data", "POSFiscal", "Upload", "SGVEOPER.TXT");
             File.Delete(lFile);
-            HttpClient lBrowser = gSite.NewClient();
-            Assert.Equal(HttpStatusCode.Found, lBrowser.GetAsync(SignIn.Program.Link(gSite.Url, "ADMIN", "admin", Export + "LowManual.aspx")).Result.StatusCode);
-            string lForm = lBrowser.GetStringAsync(gSite.Url + Export + "LowManual.aspx").Result;
-            Assert.Contains("enctype=\"multipart/form-data\"", lForm);
-
-            MultipartFormDataContent lPost = new MultipartFormDataContent();
-            foreach (Match lHidden in Regex.Matches(lForm, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
-                lPost.Add(new StringContent(WebUtility.HtmlDecode(lHidden.Groups[2].Value)), lHidden.Groups[1].Value);
-            lPost.Add(new StringContent("Enviar"), "ctl00$ContentPlaceHolder1$btnProcess");
-            lPost.Add(new ByteArrayContent(new byte[] { 0x23, 0x43, 0x44, 0x42, 0x49, 0x44, 0x0D, 0x0A }), "ctl00$ContentPlaceHolder1$upl_Archive", "sgveoper.txt");
+            Browser lForm = new Browser(gSite, Export + "LowManual.aspx");
+            Assert.Contains("enctype=\"multipart/form-data\"", lForm.Html);
             try
             {
-                string lAnswer = lBrowser.PostAsync(gSite.Url + Export + "LowManual.aspx", lPost).Result.Content.ReadAsStringAsync().Result;
+                string lAnswer = lForm.Upload("btnProcess", "upl_Archive", "sgveoper.txt", new byte[] { 0x23, 0x43, 0x44, 0x42, 0x49, 0x44, 0x0D, 0x0A }).Html;
 
                 Assert.Contains("alert(\"File uploaded.\");", lAnswer);
                 Assert.True(File.Exists(lFile));
@@ -233,7 +216,6 @@ namespace WebAdmin.Tests
 
             lPage.Click("btnResearch", "txtLot=120").Raise("gvExternalFileImportMt", "Consultar$0");
             Assert.EndsWith("frmExternalFileImportDtList.aspx?RowId=120", lPage.Location);
-            lPage.Open(lPage.Location);
             Assert.Contains("value=\"OPE1001202601050200000120.TXT\"", lPage.Html);
             Assert.Contains("<td>01;0104920003;X</td>", lPage.Html);
         }
@@ -259,7 +241,7 @@ namespace WebAdmin.Tests
             lPage.Raise("gvExternalFileImportDt$ctl04$btnStatus", "");
 
             Assert.EndsWith("frmExternalRejectCardList.aspx?RowId=1203", lPage.Location);
-            Assert.Contains("<td>01.04.00920002</td>", lPage.Open(lPage.Location).Html);
+            Assert.Contains("<td>01.04.00920002</td>", lPage.Html);
             Assert.DoesNotContain("ANA RECUSADA", lPage.Html);
         }
 
@@ -298,7 +280,7 @@ namespace WebAdmin.Tests
 
             lPage.Raise("gvUserExport$ctl03$btnStatus", "");
             Assert.EndsWith("frmExternalRejectCardList.aspx?RowId=L9120", lPage.Location);
-            lPage.Open(lPage.Location).Click("btnProcess", "ctl00$ContentPlaceHolder1$dgdExternalRejectCard$ctl01$chkAdd=on");
+            lPage.Click("btnProcess", "ctl00$ContentPlaceHolder1$dgdExternalRejectCard$ctl01$chkAdd=on");
 
             Assert.Contains("<td>9122</td><td>920</td><td>9122</td><td>R</td>", lPage.Html);
             Assert.Contains("Tratado</span></td>", lPage.Open(Zalri + "frmUserExportList.aspx?RowId=9120").Html);
@@ -313,7 +295,7 @@ namespace WebAdmin.Tests
 
             lPage.Click("btnResearch", "txtDateERCM=05/01/2026").Raise("gvExternalRecordCardMt", "Consultar$0");
             Assert.EndsWith("frmExternalRecordCardDtList.aspx?RowId=120", lPage.Location);
-            Assert.Contains("<td>01.04.00920001</td><td>&nbsp;</td><td>&nbsp;</td><td><span id=\"ctl00_ContentPlaceHolder1_gvExternalRecordCardDt_ctl02_colERCD_BIRTHDATE\">12/03/1980</span>", lPage.Open(lPage.Location).Html);
+            Assert.Contains("<td>01.04.00920001</td><td>&nbsp;</td><td>&nbsp;</td><td><span id=\"ctl00_ContentPlaceHolder1_gvExternalRecordCardDt_ctl02_colERCD_BIRTHDATE\">12/03/1980</span>", lPage.Html);
             Assert.Contains("Pronto", lPage.Html);
         }
 
@@ -326,7 +308,7 @@ namespace WebAdmin.Tests
 
             lPage.Click("btnResearch", "txtLot=9120", "txtDateUSREB=").Raise("gvUserExportBatch", "Consultar$0");
             Assert.EndsWith("frmUserExportList.aspx?RowId=9120", lPage.Location);
-            Assert.Contains("<td>9121</td><td>1</td><td>MARIA DA SILVA</td>", lPage.Open(lPage.Location).Html);
+            Assert.Contains("<td>9121</td><td>1</td><td>MARIA DA SILVA</td>", lPage.Html);
             Assert.Contains("Aprovado", lPage.Html);
         }
 

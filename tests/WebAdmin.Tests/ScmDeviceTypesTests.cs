@@ -1,9 +1,6 @@
-using System;
-using System.Collections.Generic;
-using System.Net;
-using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
+using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
@@ -28,12 +25,6 @@ namespace WebAdmin.Tests
             gSite = pSite;
         }
 
-        /// <summary>A value no earlier run has saved.</summary>
-        private static long Unique()
-        {
-            return DateTime.Now.Ticks / 10000 % 1000000000L;
-        }
-
         [Fact]
         public void DeviceTypeListShowsTheSeededTypeWithItsStatus()
         {
@@ -49,7 +40,7 @@ namespace WebAdmin.Tests
             string lDesc = "TIPO " + Unique();
             Browser lPage = new Browser(gSite, TypeList).Click("btnInsertdeviceType").Click("btnSave", "txtDescription=" + lDesc);
 
-            Assert.Equal("Insert sucessfuly", lPage.Alerts);
+            Assert.Equal(new[] { "Insert sucessfuly" }, lPage.Alerts);
             Assert.Contains(lDesc + "</td><td>Status active</td>", lPage.Open(TypeList).Click("btnFilter", "txtDescription=" + lDesc).Html);
         }
 
@@ -57,7 +48,7 @@ namespace WebAdmin.Tests
         public void DeviceTypeEditFromTheListUpdatesIt()
         {
             string lDesc = "CATRACA " + Unique();
-            Browser lPage = new Browser(gSite, TypeList).Click("btnFilter", "txtDeviceTypeID=2").PostBack("grdScmDeviceTypes", "Edit$0");
+            Browser lPage = new Browser(gSite, TypeList).Click("btnFilter", "txtDeviceTypeID=2").Raise("grdScmDeviceTypes", "Edit$0");
 
             Assert.EndsWith("Scm_DeviceTypes_Form.aspx?RowEditId=2", lPage.Url);
             Assert.Contains("<td>2</td><td>" + lDesc + "</td><td>Status inactive</td>", lPage.Click("btnSave", "txtDescription=" + lDesc, "ddlStatus=I").Html);
@@ -71,9 +62,9 @@ namespace WebAdmin.Tests
             Browser lList = new Browser(gSite, TypeList).Click("btnFilter", "txtDescription=" + lDesc);
             Assert.Contains("<td>" + lDesc + "</td>", lList.Html);
 
-            lList.PostBack("ctl02$lnkDelete", "");
+            lList.Raise("ctl02$lnkDelete", "");
 
-            Assert.Equal("DELETE_SUCCESSFULLY", lList.Alerts);
+            Assert.Equal(new[] { "DELETE_SUCCESSFULLY" }, lList.Alerts);
             Assert.DoesNotContain("<td>" + lDesc + "</td>", lList.Html);
         }
 
@@ -86,9 +77,9 @@ namespace WebAdmin.Tests
         [Fact]
         public void DeviceParameterEditSendsItsCodeToTheForm()
         {
-            Uri lForm = new Browser(gSite, ParameterList).PostBackRedirect("grdScm_DeviceParameters", "Edit$0");
+            string lForm = new Browser(gSite, ParameterList).Raise("grdScm_DeviceParameters", "Edit$0").Location;
 
-            Assert.EndsWith("Seltefen/POSSys/Scm_DeviceParameters_Form.aspx?RowEditId=1", lForm.ToString());
+            Assert.EndsWith("Seltefen/POSSys/Scm_DeviceParameters_Form.aspx?RowEditId=1", lForm);
         }
 
         [Fact]
@@ -98,7 +89,7 @@ namespace WebAdmin.Tests
             Browser lForm = new Browser(gSite, ParameterList).Click("btnInsertParameter");
             try
             {
-                Assert.Equal("INSERT_SUCCESSFULLY", lForm.Click("btnInsert", "txtId=" + lCode, "txtDataType=N", "txtValue=45").Alerts);
+                Assert.Equal(new[] { "INSERT_SUCCESSFULLY" }, lForm.Click("btnInsert", "txtId=" + lCode, "txtDataType=N", "txtValue=45").Alerts);
                 Assert.Contains("<td>" + lCode + "</td><td>N</td><td>45</td><td>A</td>", lForm.Open(ParameterList).Html);
             }
             finally
@@ -115,7 +106,7 @@ namespace WebAdmin.Tests
             Browser lForm = new Browser(gSite, "Seltefen/POSSys/Scm_DeviceParameters_Form.aspx?RowEditId=2");
             Assert.Contains("value=\"10\"", lForm.Html);
 
-            Assert.Equal("UPDATE_SUCCESSFULLY", lForm.Click("btnInsert", "txtValue=20", "ddlStatus=I").Alerts);
+            Assert.Equal(new[] { "UPDATE_SUCCESSFULLY" }, lForm.Click("btnInsert", "txtValue=20", "ddlStatus=I").Alerts);
             Assert.Contains("<td>2</td><td>N</td><td>20</td><td>I</td>", lForm.Open(ParameterList).Html);
         }
 
@@ -125,7 +116,7 @@ namespace WebAdmin.Tests
             Browser lList = new Browser(gSite, ProviderList);
             int lLinks = Regex.Matches(lList.Html, "<td>CENTRAL</td><td>VALIDADOR GARAGEM NORTE</td>").Count;
 
-            Assert.Equal("INSERT_SUCCESSFULLY", lList.Click("btnInsert", "ddlTransportProvider=1").Alerts);
+            Assert.Equal(new[] { "INSERT_SUCCESSFULLY" }, lList.Click("btnInsert", "ddlTransportProvider=1").Alerts);
             Assert.Equal(lLinks + 1, Regex.Matches(lList.Click("btnFilter").Html, "<td>CENTRAL</td><td>VALIDADOR GARAGEM NORTE</td>").Count);
         }
 
@@ -135,9 +126,9 @@ namespace WebAdmin.Tests
             Browser lList = new Browser(gSite, ProviderList).Click("btnInsert", "ddlTransportProvider=1").Click("btnFilter");
             Assert.Contains("<td>CENTRAL</td>", lList.Html);
 
-            lList.ClickImage("ctl02$imbDelete");
+            lList.Click("ctl02$imbDelete");
 
-            Assert.Equal("DELETE_SUCCESSFULLY", lList.Alerts);
+            Assert.Equal(new[] { "DELETE_SUCCESSFULLY" }, lList.Alerts);
             Assert.DoesNotContain("<td>CENTRAL</td>", lList.Html);
         }
 
@@ -153,7 +144,7 @@ namespace WebAdmin.Tests
             long lCode = Unique();
             Browser lPage = new Browser(gSite, SupplierList).Click("btnInsert").Click("btnSave", "txtDSU_CODE=" + lCode, "txtDSU_NAME=novo fornecedor");
 
-            Assert.Equal("SAVE_SUCCESSFULLY", lPage.Alerts);
+            Assert.Equal(new[] { "SAVE_SUCCESSFULLY" }, lPage.Alerts);
             Assert.Contains("<td>" + lCode + "</td><td>NOVO FORNECEDOR</td><td>Status a</td>", lPage.Open(SupplierList).Click("btnFilter", "txtDSU_CODE=" + lCode).Html);
         }
 
@@ -161,10 +152,10 @@ namespace WebAdmin.Tests
         public void DeviceSupplierEditFromTheListUpdatesIt()
         {
             string lName = "FORNECEDOR " + Unique();
-            Browser lPage = new Browser(gSite, SupplierList).Click("btnFilter", "txtDSU_CODE=20").ClickImage("btnEdit");
+            Browser lPage = new Browser(gSite, SupplierList).Click("btnFilter", "txtDSU_CODE=20").Click("btnEdit");
 
             Assert.EndsWith("DeviceSupplierForm.aspx?RowEditId=20", lPage.Url);
-            Assert.Equal("SAVE_SUCCESSFULLY", lPage.Click("btnSave", "txtDSU_NAME=" + lName).Alerts);
+            Assert.Equal(new[] { "SAVE_SUCCESSFULLY" }, lPage.Click("btnSave", "txtDSU_NAME=" + lName).Alerts);
             Assert.Contains("<td>20</td><td>" + lName + "</td>", lPage.Open(SupplierList).Click("btnFilter", "txtDSU_CODE=20").Html);
         }
 
@@ -184,7 +175,7 @@ namespace WebAdmin.Tests
             Browser lPage = new Browser(gSite, FirmwareList).Click("btnInsert")
                 .Click("btnSave", "ddlDVT_ID=1", "ddlDSU_CODE=10", "txtDFV_VERSION=" + lVersion, "txtDFV_DATESTART=01/02/2026");
 
-            Assert.Equal("INSERT_SUCCESSFULLY", lPage.Alerts);
+            Assert.Equal(new[] { "INSERT_SUCCESSFULLY" }, lPage.Alerts);
             Assert.Contains("<td>ELETRO VALIDADORES</td><td>" + lVersion + "</td><td>01/02/2026</td>", lPage.Open(FirmwareList).Click("btnFilter", "txtDFV_VERSION=" + lVersion).Html);
         }
 
@@ -192,10 +183,10 @@ namespace WebAdmin.Tests
         public void FirmwareVersionEditFromTheListUpdatesIt()
         {
             long lVersion = Unique();
-            Browser lPage = new Browser(gSite, FirmwareList).Click("btnFilter", "ddlDSU_CODE=20").ClickImage("btnEdit");
+            Browser lPage = new Browser(gSite, FirmwareList).Click("btnFilter", "ddlDSU_CODE=20").Click("btnEdit");
 
             Assert.EndsWith("DeviceFirmwareVersionForm.aspx?RowEditId=2", lPage.Url);
-            Assert.Equal("UPDATE_SUCCESSFULLY", lPage.Click("btnSave", "txtDFV_VERSION=" + lVersion).Alerts);
+            Assert.Equal(new[] { "UPDATE_SUCCESSFULLY" }, lPage.Click("btnSave", "txtDFV_VERSION=" + lVersion).Alerts);
             Assert.Contains("<td>2</td><td>VALIDADOR</td><td>FORNECEDOR", lPage.Open(FirmwareList).Click("btnFilter", "ddlDSU_CODE=20").Html);
             Assert.Contains("</td><td>" + lVersion + "</td><td>01/06/2025</td><td>31/12/2025</td><td>Status i</td>", lPage.Html);
         }
@@ -227,7 +218,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void FileStatusFilterByErrorTypeListsTheFileInError()
         {
-            Browser lPage = new Browser(gSite, FileStatus).PostBack("lstStatus", "", "lstStatus=E")
+            Browser lPage = new Browser(gSite, FileStatus).Raise("lstStatus", "", "lstStatus=E")
                 .Click("btnFilter", "txtStartDate=12/01/2026", "txtEndDate=12/01/2026", "lstErrors=Structural");
 
             Assert.Contains("<td>UD_7001_20260112B.DAT</td><td>Status null</td><td>VALIDADOR</td><td>Estrutura</td>", lPage.Html);
@@ -237,11 +228,11 @@ namespace WebAdmin.Tests
         [Fact]
         public void FileStatusSortsByTheClickedColumn()
         {
-            Browser lPage = new Browser(gSite, FileStatus).PostBack("lstStatus", "", "lstStatus=-1")
+            Browser lPage = new Browser(gSite, FileStatus).Raise("lstStatus", "", "lstStatus=-1")
                 .Click("btnFilter", "txtFilename=20260112", "lstErrors=Structural");
             Assert.True(lPage.Html.IndexOf("20260112B.DAT") < lPage.Html.IndexOf("20260112.DAT"));
 
-            lPage.PostBack("grdUsageDataFile", "Sort$UDF_FILENAME");
+            lPage.Raise("grdUsageDataFile", "Sort$UDF_FILENAME");
 
             Assert.True(lPage.Html.IndexOf("20260112.DAT") < lPage.Html.IndexOf("20260112B.DAT"));
         }
@@ -263,121 +254,6 @@ namespace WebAdmin.Tests
             Assert.Contains("\"RequestGroup\":\"0\"", lPage.Html);
             Assert.Contains("\"ReturnId\":\"0\"", lPage.Html);
             Assert.Contains("01.01.00000345", lPage.Html);
-        }
-
-        /// <summary>The administrator's browser on one page: posts its form back as its buttons, image
-        /// buttons and links do (controls named by the end of their names), following redirects.</summary>
-        internal sealed class Browser
-        {
-            private readonly SiteFixture gSite;
-            private readonly HttpClient gClient;
-
-            public string Url { get; private set; }
-            public string Html { get; private set; }
-            public string ContentType { get; private set; }
-
-            /// <summary>The page's alert() messages, one a line.</summary>
-            public string Alerts
-            {
-                get
-                {
-                    List<string> lAlerts = new List<string>();
-                    foreach (Match lAlert in Regex.Matches(Html, "alert\\(\"(.*?)\"\\);"))
-                        lAlerts.Add(Regex.Unescape(lAlert.Groups[1].Value));
-                    return string.Join("\n", lAlerts);
-                }
-            }
-
-            public Browser(SiteFixture pSite, string pPage)
-            {
-                gSite = pSite;
-                gClient = pSite.NewClient();
-                Assert.Equal(HttpStatusCode.Found, gClient.GetAsync(SignIn.Program.Link(pSite.Url, "ADMIN", "admin", pPage)).Result.StatusCode);
-                Open(pPage);
-            }
-
-            public Browser Open(string pPage)
-            {
-                return Follow(gClient.GetAsync(gSite.Url + pPage).Result, gSite.Url + pPage);
-            }
-
-            public Browser Click(string pButton, params string[] pValues)
-            {
-                return Follow(Post(pValues, Name(pButton), "x"), Url);
-            }
-
-            public Browser ClickImage(string pButton, params string[] pValues)
-            {
-                return Follow(Post(pValues, Name(pButton) + ".x", "1", Name(pButton) + ".y", "1"), Url);
-            }
-
-            public Browser PostBack(string pTarget, string pArgument, params string[] pValues)
-            {
-                return Follow(Post(pValues, "__EVENTTARGET", Name(pTarget), "__EVENTARGUMENT", pArgument), Url);
-            }
-
-            /// <summary>Where the postback sends the browser.</summary>
-            public Uri PostBackRedirect(string pTarget, string pArgument)
-            {
-                HttpResponseMessage lResponse = Post(new string[0], "__EVENTTARGET", Name(pTarget), "__EVENTARGUMENT", pArgument);
-                Assert.Equal(HttpStatusCode.Found, lResponse.StatusCode);
-                return lResponse.Headers.Location;
-            }
-
-            private string Name(string pEnd)
-            {
-                Match lName = Regex.Match(Html, "name=\"([^\"]*" + Regex.Escape(pEnd) + ")\"");
-                if (lName.Success) return lName.Groups[1].Value;
-                return Regex.Match(Html, "__doPostBack\\(&#39;([^&]*" + Regex.Escape(pEnd) + ")&#39;").Groups[1].Value;
-            }
-
-            /// <summary>The form's fields as the page rendered them, pValues ("end of name=value") set, and pSend.</summary>
-            private HttpResponseMessage Post(string[] pValues, params string[] pSend)
-            {
-                Dictionary<string, string> lFields = new Dictionary<string, string>();
-                foreach (Match lInput in Regex.Matches(Html, "<input [^>]*>"))
-                {
-                    string lName = Attribute(lInput.Value, "name"), lType = Attribute(lInput.Value, "type");
-                    if (lName != null && lType != "submit" && lType != "image" && !lInput.Value.Contains("disabled=\""))
-                        lFields[lName] = WebUtility.HtmlDecode(Attribute(lInput.Value, "value") ?? "");
-                }
-                foreach (Match lSelect in Regex.Matches(Html, "<select [^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
-                {
-                    Match lOption = Regex.Match(lSelect.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
-                    if (!lOption.Success && !lSelect.Value.Contains("multiple=")) lOption = Regex.Match(lSelect.Groups[2].Value, "<option value=\"([^\"]*)\"");
-                    if (lOption.Success) lFields[lSelect.Groups[1].Value] = WebUtility.HtmlDecode(lOption.Groups[1].Value);
-                }
-                foreach (string lValue in pValues)
-                {
-                    string[] lPair = lValue.Split(new[] { '=' }, 2);
-                    lFields[Name(lPair[0])] = lPair[1];
-                }
-                for (int i = 0; i < pSend.Length; i += 2)
-                    lFields[pSend[i]] = pSend[i + 1];
-                string lAction = WebUtility.HtmlDecode(Regex.Match(Html, "<form [^>]*action=\"([^\"]*)\"").Groups[1].Value);
-                return gClient.PostAsync(new Uri(new Uri(Url), lAction), new FormUrlEncodedContent(lFields)).Result;
-            }
-
-            private static string Attribute(string pTag, string pName)
-            {
-                Match lValue = Regex.Match(pTag, " " + pName + "=\"([^\"]*)\"");
-                return lValue.Success ? lValue.Groups[1].Value : null;
-            }
-
-            private Browser Follow(HttpResponseMessage pResponse, string pUrl)
-            {
-                while (pResponse.StatusCode == HttpStatusCode.Found)
-                {
-                    pUrl = new Uri(new Uri(pUrl), pResponse.Headers.Location).ToString();
-                    pResponse = gClient.GetAsync(pUrl).Result;
-                }
-                Assert.Equal(HttpStatusCode.OK, pResponse.StatusCode);
-                Url = pUrl;
-                ContentType = pResponse.Content.Headers.ContentType == null ? null : pResponse.Content.Headers.ContentType.MediaType;
-                if (ContentType == "text/html")
-                    Html = pResponse.Content.ReadAsStringAsync().Result;
-                return this;
-            }
         }
     }
 }

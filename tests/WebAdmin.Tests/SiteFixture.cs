@@ -24,13 +24,19 @@ namespace WebAdmin.Tests
             Url = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("MERCURY_WEB_PORT") ?? "8088") + "/";
             if (!Answers())
             {
-                // the repository: the folder above the test's bin/ that holds start.sh
-                gRoot = AppDomain.CurrentDomain.BaseDirectory;
-                while (!File.Exists(Path.Combine(gRoot, "start.sh")))
-                    gRoot = Path.GetDirectoryName(gRoot.TrimEnd('/'));
+                gRoot = Root();
                 StartSh("--no-build");
                 gStarted = true;
             }
+        }
+
+        /// <summary>The repository: the folder above the tests' bin/ that holds start.sh.</summary>
+        public static string Root()
+        {
+            string lRoot = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(lRoot, "start.sh")))
+                lRoot = Path.GetDirectoryName(lRoot.TrimEnd('/'));
+            return lRoot;
         }
 
         private bool Answers()
@@ -60,6 +66,15 @@ namespace WebAdmin.Tests
         public HttpClient NewClient()
         {
             return new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() });
+        }
+
+        /// <summary>A browser of its own signed in as the administrator (ADMIN / admin) through the sign-in
+        /// system's link, which would send it on to pPage.</summary>
+        public HttpClient SignedIn(string pPage)
+        {
+            HttpClient lClient = NewClient();
+            Assert.Equal(HttpStatusCode.Found, lClient.GetAsync(SignIn.Program.Link(Url, "ADMIN", "admin", pPage)).Result.StatusCode);
+            return lClient;
         }
 
         public void Dispose()

@@ -1,7 +1,7 @@
 using System;
-using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
+using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
@@ -14,18 +14,11 @@ namespace WebAdmin.Tests
     {
         private const string Wsch = "Seltefen/Admin/WSCH/";
         private const string Letters = "Seltefen/Admin/RequestForm/";
-        private const string Content = "ctl00$ContentPlaceHolder1$";
         private readonly SiteFixture gSite;
 
         public StudentTransportTests(SiteFixture pSite)
         {
             gSite = pSite;
-        }
-
-        /// <summary>The control pControl (grid$ctlNN$control) in the row of grid pGrid that shows pCell.</summary>
-        private static string Row(string pHtml, string pGrid, string pCell, string pControl)
-        {
-            return pGrid + "$" + RechargeTests.RowControl(pHtml, pGrid, pCell, pControl);
         }
 
         private static void ResetBatches()
@@ -68,7 +61,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void UserGroupFormInsertsAGroup()
         {
-            string lDesc = "GRUPO TESTE " + RechargeTests.Unique();
+            string lDesc = "GRUPO TESTE " + Unique();
             SiteDatabase.Run("DELETE FROM SECURITYUSERSGROUPS WHERE SG_DESC LIKE 'GRUPO TESTE %';");
             Browser lForm = new Browser(gSite, Wsch + "UserGroupForm.aspx").Click("btnInsert", "txtDesc=" + lDesc);
 
@@ -82,7 +75,7 @@ namespace WebAdmin.Tests
             SiteDatabase.Run("DELETE FROM SECURITYUSERSGROUPS WHERE SG_GROUPID = 3690;"
                 + "INSERT INTO SECURITYUSERSGROUPS (SG_GROUPID, SG_DESC, SG_STATUS) VALUES (3690, 'GRUPO A EXCLUIR', 'A');");
             Browser lList = new Browser(gSite, Wsch + "UsersGroupsList.aspx").Click("btnFilter", "txtDesc=A EXCLUIR");
-            lList.Raise(Row(lList.Html, "grdGroups", "3690", "lnkDelete"), "");
+            lList.Raise(lList.RowControl("<td>3690</td>", "lnkDelete", "grdGroups"), "");
 
             Assert.Equal(new[] { "Operação realizada com sucesso." }, lList.Alerts);
             Assert.DoesNotContain("GRUPO A EXCLUIR", lList.Html);
@@ -93,7 +86,7 @@ namespace WebAdmin.Tests
         {
             SiteDatabase.Run("UPDATE SECURITYUSERSGROUPSDT SET SGD_PERMISSION = '1111' WHERE SG_GROUPID = 1 AND SO_OBJECTID = 3601;");
             Browser lList = new Browser(gSite, Wsch + "UsersGroupsList.aspx");
-            lList.Raise(Row(lList.Html, "grdGroups", "1", "lnkPermission"), "");
+            lList.Raise(lList.RowControl("<td>1</td>", "lnkPermission", "grdGroups"), "");
 
             Assert.EndsWith(Wsch + "UserGroupPermissionsForm.aspx?GroupId=1", lList.Location);
             Assert.Matches("PRE-CADASTRO DE ALUNOS</span><input [^>]*myname=\"VIS_3601\"[^>]*checked=\"checked\"", lList.Open(Wsch + "UserGroupPermissionsForm.aspx?GroupId=1").Html);
@@ -132,7 +125,7 @@ namespace WebAdmin.Tests
         public void LimitListEditOpensTheLimitForm()
         {
             Browser lList = new Browser(gSite, Wsch + "ListLimits.aspx").Click("btnFilter", "txtIdLimits=10");
-            lList.Raise(Row(lList.Html, "grdLimits", "10", "lnkEdit"), "");
+            lList.Raise(lList.RowControl("<td>10</td>", "lnkEdit", "grdLimits"), "");
 
             Assert.EndsWith(Wsch + "LimitsForm.aspx?LimitId=10", lList.Location);
         }
@@ -145,7 +138,7 @@ namespace WebAdmin.Tests
                 + "INSERT INTO PREREGISTRATIONLIMITS (PRLI_ID, PRL_ID, PRLI_DATESTART, PRLI_DATEEND, PRLI_AUTHORIZEDQTY, PRLI_STATUS) VALUES (3691, 3690, DATE '2030-01-01', DATE '2030-06-30', 10, 'A');"
                 + "INSERT INTO PREREGISTRATIONLIMITS (PRLI_ID, PRL_ID, PRLI_DATESTART, PRLI_DATEEND, PRLI_AUTHORIZEDQTY, PRLI_STATUS) VALUES (3692, 3690, DATE '2030-07-01', DATE '2030-12-31', 20, 'I');");
             Browser lList = new Browser(gSite, Wsch + "ListLimits.aspx").Click("btnFilter", "ddlLocal=3690");
-            lList.Click(Row(lList.Html, "grdLimits", "3692", "btnAtivar"));
+            lList.Click(lList.RowControl("<td>3692</td>", "btnAtivar", "grdLimits"));
 
             Assert.Equal(new[] { "Status alterado com sucesso." }, lList.Alerts);
             Assert.Contains("<td>20</td><td>ATIVO</td>", lList.Html);
@@ -225,7 +218,7 @@ namespace WebAdmin.Tests
         public void LetterListAlterOpensTheLetter()
         {
             Browser lList = new Browser(gSite, Letters + "RequestFormList.aspx").Click("btnFilter", "txtNRequestForm=3600");
-            lList.Raise(Row(lList.Html, "grdRequestForm", "3600", "lnkAlterar"), "");
+            lList.Raise(lList.RowControl("<td>3600</td>", "lnkAlterar", "grdRequestForm"), "");
 
             Assert.EndsWith(Letters + "RequestForm.aspx?DRFM_ID=3600", lList.Location);
         }
@@ -235,7 +228,7 @@ namespace WebAdmin.Tests
         {
             PutLetter(36901, "OFICIO A FECHAR", "O");
             Browser lList = new Browser(gSite, Letters + "RequestFormList.aspx").Click("btnFilter", "txtNRequestForm=36901");
-            lList.Raise(Row(lList.Html, "grdRequestForm", "36901", "lnkClose"), "");
+            lList.Raise(lList.RowControl("<td>36901</td>", "lnkClose", "grdRequestForm"), "");
 
             Assert.Equal(new[] { "Ofício Fechado com sucesso!" }, lList.Alerts);
             Assert.Contains("<td>" + DateTime.Today.ToString("dd/MM/yyyy") + "</td><td>FECHADO</td>", lList.Html);
@@ -246,7 +239,7 @@ namespace WebAdmin.Tests
         {
             PutLetter(36902, "OFICIO A EXCLUIR", "O");
             Browser lList = new Browser(gSite, Letters + "RequestFormList.aspx").Click("btnFilter", "txtNRequestForm=36902");
-            lList.Raise(Row(lList.Html, "grdRequestForm", "36902", "lnkExcluir"), "");
+            lList.Raise(lList.RowControl("<td>36902</td>", "lnkExcluir", "grdRequestForm"), "");
 
             Assert.Equal(new[] { "Ofício Inativo com sucesso!" }, lList.Alerts);
             Assert.Contains("<td>INATIVO</td>", lList.Html);
@@ -255,7 +248,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void LetterFormInsertsALetter()
         {
-            string lDesc = "OFICIO " + RechargeTests.Unique();
+            string lDesc = "OFICIO " + Unique();
             Browser lForm = new Browser(gSite, Letters + "RequestForm.aspx")
                 .Click("btnSalvar", "ddlTransportProvider=2", "txtOpenDate=10/03/2026", "txtObservacao=" + lDesc, "ddlStatus=O");
 
@@ -316,7 +309,7 @@ namespace WebAdmin.Tests
         {
             ResetOperators();
             Browser lList = OperatorList();
-            lList.Raise(Row(lList.Html, "grdSendMails", "DIR3600", "lnkSendMail"), "", Content + Row(lList.Html, "grdSendMails", "DIR3600", "chkRow") + "=on");
+            lList.Raise(lList.RowControl("<td>DIR3600</td>", "lnkSendMail", "grdSendMails"), "", lList.RowControl("<td>DIR3600</td>", "chkRow", "grdSendMails") + "=on");
 
             Assert.Equal(new[] { "E-mail enviado com sucesso." }, lList.Alerts);
         }
@@ -326,7 +319,7 @@ namespace WebAdmin.Tests
         {
             ResetOperators();
             Browser lList = OperatorList();
-            lList.Raise(Row(lList.Html, "grdSendMails", "SEC3600", "lnkUnblock"), "");
+            lList.Raise(lList.RowControl("<td>SEC3600</td>", "lnkUnblock", "grdSendMails"), "");
 
             Assert.Equal(new[] { "Usuários Desbloqueados com sucesso!" }, lList.Alerts);
             Assert.Contains("<td>SEC3600</td><td>MESTRE</td><td>A</td>", lList.Click("btnFilter").Html);
@@ -337,7 +330,7 @@ namespace WebAdmin.Tests
         {
             ResetOperators();
             Browser lList = OperatorList();
-            lList.Click("btnPassGeneration", Content + Row(lList.Html, "grdSendMails", "DIR3600", "chkRow") + "=on");
+            lList.Click("btnPassGeneration", lList.RowControl("<td>DIR3600</td>", "chkRow", "grdSendMails") + "=on");
 
             Assert.Equal(new[] { "Senha(s) gerada(s) com sucesso." }, lList.Alerts);
             string lPassword = Regex.Match(lList.Html, "<td>DIR3600</td><td>([A-Z]{6})</td>").Groups[1].Value;
@@ -397,7 +390,7 @@ namespace WebAdmin.Tests
         {
             ResetBatches();
             Browser lList = BatchList();
-            lList.Click(Row(lList.Html, "grdBatch", "3601", "imbDetailBatch"));
+            lList.Click(lList.RowControl("<td>3601</td>", "imbDetailBatch", "grdBatch"));
 
             Assert.EndsWith(Wsch + "BatchDetails.aspx?BatchId=3601", lList.Location);
         }
@@ -407,7 +400,7 @@ namespace WebAdmin.Tests
         {
             ResetBatches();
             Browser lList = BatchList();
-            lList.Click("btnLiberar", Content + Row(lList.Html, "grdBatch", "3601", "chkRowBatch") + "=2");
+            lList.Click("btnLiberar", lList.RowControl("<td>3601</td>", "chkRowBatch", "grdBatch") + "=2");
 
             Assert.Equal(new[] { "Lotes Aprovados com sucesso." }, lList.Alerts);
             Assert.Contains("<td>3601</td><td>2026/0001</td><td>PENDENTE</td><td>2</td><td>APROVADO</td>", lList.Html);
@@ -420,7 +413,7 @@ namespace WebAdmin.Tests
             ResetBatches();
             SiteDatabase.Run("UPDATE PREREGISTRATIONLIMITS SET PRLI_AUTHORIZEDQTY = 2 WHERE PRLI_ID = 11;");
             Browser lList = BatchList();
-            lList.Click("btnLiberar", Content + Row(lList.Html, "grdBatch", "3601", "chkRowBatch") + "=2");
+            lList.Click("btnLiberar", lList.RowControl("<td>3601</td>", "chkRowBatch", "grdBatch") + "=2");
             ResetBatches();
 
             Assert.Equal(new[] { "Quantidade de alunos no lote ultrapassa o limite permitido." }, lList.Alerts);
@@ -442,7 +435,7 @@ namespace WebAdmin.Tests
         {
             ResetBatches();
             Browser lDetails = new Browser(gSite, Wsch + "BatchDetails.aspx?BatchId=3601");
-            lDetails.Click("btnRemoveStudents", Content + Row(lDetails.Html, "grdDetailBatch", "3602", "chkRow") + "=on");
+            lDetails.Click("btnRemoveStudents", lDetails.RowControl("<td>3602</td>", "chkRow", "grdDetailBatch") + "=on");
 
             Assert.Equal(new[] { "Alunos Removidos do lote" }, lDetails.Alerts);
             Assert.DoesNotContain("BRUNO LIMA", lDetails.Html);
@@ -480,7 +473,7 @@ namespace WebAdmin.Tests
         {
             ResetHistory();
             Browser lList = HistoryList();
-            lList.Raise(Row(lList.Html, "grdHistory", "3601", "lnkSelect"), "");
+            lList.Raise(lList.RowControl("<td>3601</td>", "lnkSelect", "grdHistory"), "");
 
             Assert.EndsWith(Wsch + "StudentHistoryDetails.aspx?StudentId=3601&_EscolaId=0", lList.Location);
         }
@@ -490,7 +483,7 @@ namespace WebAdmin.Tests
         {
             ResetHistory();
             Browser lList = HistoryList();
-            lList.Raise(Row(lList.Html, "grdHistory", "3602", "lnkDelete"), "");
+            lList.Raise(lList.RowControl("<td>3602</td>", "lnkDelete", "grdHistory"), "");
 
             Assert.Equal(new[] { "Operação realizada com sucesso." }, lList.Alerts);
             Assert.DoesNotContain("BRUNO LIMA", lList.Click("btnFilter").Html);
@@ -534,19 +527,10 @@ namespace WebAdmin.Tests
         [Fact]
         public void PreLimitsFormMakesTheStaffUsersWithTheirPhoto()
         {
-            HttpClient lClient = gSite.NewClient();
-            lClient.GetAsync(SignIn.Program.Link(gSite.Url, "ADMIN", "admin", Wsch + "PreLimitsForm.aspx")).Wait();
-            string lHtml = lClient.GetAsync(gSite.Url + Wsch + "PreLimitsForm.aspx").Result.Content.ReadAsStringAsync().Result;
-            MultipartFormDataContent lPost = new MultipartFormDataContent();
-            foreach (Match lHidden in Regex.Matches(lHtml, "<input[^>]*name=\"(__[A-Z]+)\"[^>]*value=\"([^\"]*)\""))
-                lPost.Add(new StringContent(System.Net.WebUtility.HtmlDecode(lHidden.Groups[2].Value)), lHidden.Groups[1].Value);
-            foreach (string lField in new[] { "txtName=MOTORISTA " + RechargeTests.Unique(), "txtRegistry=M-77", "ddlTransportProvider=1", "ddlFunction=3601", "txtQtyGenerated=2", "btnSalvar=Salvar" })
-                lPost.Add(new StringContent(lField.Substring(lField.IndexOf('=') + 1)), Content + lField.Substring(0, lField.IndexOf('=')));
-            lPost.Add(new ByteArrayContent(new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3 }), Content + "fUpload", "foto.jpg");
+            Browser lForm = new Browser(gSite, Wsch + "PreLimitsForm.aspx").Upload("btnSalvar", "fUpload", "foto.jpg", new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3 },
+                "txtName=MOTORISTA " + Unique(), "txtRegistry=M-77", "ddlTransportProvider=1", "ddlFunction=3601", "txtQtyGenerated=2");
 
-            string lAnswer = lClient.PostAsync(gSite.Url + Wsch + "PreLimitsForm.aspx", lPost).Result.Content.ReadAsStringAsync().Result;
-
-            Assert.Contains("Os cartões estão pendentes para impressão.", lAnswer);
+            Assert.Contains("Os cartões estão pendentes para impressão.", lForm.Html);
         }
     }
 }

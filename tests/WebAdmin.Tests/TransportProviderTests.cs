@@ -1,10 +1,6 @@
 using System;
-using System.Globalization;
 using System.Net;
-using System.Net.Http;
 using System.Text.RegularExpressions;
-using CYREVIA.Framework.DataBase;
-using CYREVIA.Mercury.DataObjects;
 using Xunit;
 
 namespace WebAdmin.Tests
@@ -29,20 +25,11 @@ namespace WebAdmin.Tests
             gSite = pSite;
         }
 
-        /// <summary>Runs each statement on the site's database: puts in place the rows a test changes.</summary>
-        private static void Sql(params string[] pStatements)
-        {
-            var lDataBase = Instance.CreateDatabase(new ConnectionInfo("Data Source=127.0.0.1;Port=" + (Environment.GetEnvironmentVariable("MERCURY_DB_PORT") ?? "13306")
-                + ";Database=mercury;User ID=mercury;Password=mercury", (int)DataBaseType.Oracle, CultureInfo.InvariantCulture));
-            foreach (string lStatement in pStatements)
-                new SqlQuery(lDataBase, lStatement).ExecuteNonQuery();
-        }
-
         /// <summary>Store 903 with a time limit (901, weekdays) and a dated group (901, 02/03/2026) to
         /// change, and a time limit (902, Saturday) and a dated group (902, 21/04/2026) to delete.</summary>
         private static void CalendarStore()
         {
-            Sql("DELETE FROM TRANSPPROVIDERSTORE WHERE TPS_ID = 903",
+            SiteDatabase.Run("DELETE FROM TRANSPPROVIDERSTORE WHERE TPS_ID = 903",
                 "INSERT INTO TRANSPPROVIDERSTORE (TPS_ID, TP_ID, TPS_DESC, TPS_STATUS) VALUES (903, 1, 'POSTO DOS CALENDARIOS', 'A')",
                 "DELETE FROM TPSXSCHEDULETIMELIMITS WHERE TPS_ID = 903",
                 "INSERT INTO TPSXSCHEDULETIMELIMITS (TPSSTL_ID, TPS_ID, STL_ID, SHOG_ID, TPSSTL_STATUS) VALUES (901, 903, 1, 1, 'A')",
@@ -55,33 +42,17 @@ namespace WebAdmin.Tests
         /// <summary>Hour pId of hours group 2 at pHour, for at most 10.</summary>
         private static void Hour(int pId, string pHour)
         {
-            Sql("DELETE FROM SCHEDULEDHOURS WHERE SHO_ID = " + pId,
+            SiteDatabase.Run("DELETE FROM SCHEDULEDHOURS WHERE SHO_ID = " + pId,
                 "INSERT INTO SCHEDULEDHOURS (SHO_ID, SHO_HOUR, SHOG_ID, SHO_QTYMAX, SHO_STATUS) VALUES (" + pId + ", '" + pHour + "', '2', '10', 'A')");
         }
-
-        /// <summary>The first match of pPattern after pText, in the grid row (or repeater item) that
-        /// shows pText: a row control's name end ("grdX$ctl03$imbDelete") or a grid command ("Edit$1").</summary>
-        private static string InRow(Browser pPage, string pText, string pPattern)
-        {
-            int lAt = pPage.Html.IndexOf(pText, StringComparison.Ordinal);
-            Assert.True(lAt >= 0, pText);
-            return Regex.Match(pPage.Html.Substring(lAt), pPattern).Value;
-        }
-
-        private const string RowControl = "grd\\w+\\$ctl\\d+\\$";
 
         // Stores: TransportProviderStoreList and TransportProviderStoreForm
 
         [Fact]
         public void StoreListShowsTheSeededActiveStoreWithItsProvider()
         {
-            HttpClient lBrowser = gSite.NewClient();
-            Assert.Equal(HttpStatusCode.Found, lBrowser.GetAsync(SignIn.Program.Link(gSite.Url, "ADMIN", "admin", ListPage)).Result.StatusCode);
+            string lHtml = new Browser(gSite, ListPage).Html;
 
-            HttpResponseMessage lList = lBrowser.GetAsync(gSite.Url + ListPage).Result;
-            string lHtml = lList.Content.ReadAsStringAsync().Result;
-
-            Assert.Equal(HttpStatusCode.OK, lList.StatusCode);
             Assert.Contains("id=\"ctl00_ContentPlaceHolder1_grdTranspProviderStore\"", lHtml);
             Assert.Contains("<td>1</td><td>POSTO RODOVIARIA</td><td>1</td><td>VIACAO CENTRAL</td><td>RUA DA ESTACAO 100</td>", lHtml);
         }
@@ -100,7 +71,7 @@ namespace WebAdmin.Tests
         public void StoreListEditOpensTheStoreForm()
         {
             Browser lList = new Browser(gSite, ListPage);
-            lList.Raise("grdTranspProviderStore", InRow(lList, "<td>POSTO RODOVIARIA</td>", "Edit\\$\\d+"));
+            lList.RowCommand("<td>POSTO RODOVIARIA</td>", "Edit");
 
             Assert.EndsWith("Seltefen/TransportProvider/TransportProviderStoreForm.aspx?RowEditId=1", lList.Location);
         }
@@ -108,10 +79,10 @@ namespace WebAdmin.Tests
         [Fact]
         public void StoreListDeleteDeactivatesTheStore()
         {
-            Sql("DELETE FROM TRANSPPROVIDERSTORE WHERE TPS_ID = 901",
+            SiteDatabase.Run("DELETE FROM TRANSPPROVIDERSTORE WHERE TPS_ID = 901",
                 "INSERT INTO TRANSPPROVIDERSTORE (TPS_ID, TP_ID, TPS_DESC, TPS_STATUS) VALUES (901, 1, 'POSTO A EXCLUIR', 'A')");
             Browser lList = new Browser(gSite, ListPage);
-            lList.Click(InRow(lList, "<td>POSTO A EXCLUIR</td>", RowControl + "imbDelete"));
+            lList.Click(lList.RowControl("<td>POSTO A EXCLUIR</td>", "imbDelete"));
 
             Assert.Equal(new[] { "DELETE_SUCCESSFUL" }, lList.Alerts);
             Assert.DoesNotContain("POSTO A EXCLUIR", lList.Html);
@@ -120,7 +91,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void StoreFormSavesANewStoreWithTheProviderChosenInThePopUp()
         {
-            Sql("DELETE FROM TRANSPPROVIDERSTORE WHERE TPS_DESC = 'POSTO NOVO'");
+            SiteDatabase.Run("DELETE FROM TRANSPPROVIDERSTORE WHERE TPS_DESC = 'POSTO NOVO'");
             Browser lForm = new Browser(gSite, Stores + "TransportProviderStoreForm.aspx");
             string lPopUp = WebUtility.HtmlDecode(Regex.Match(lForm.Html, "popUpSearchList\\(&#39;([^&]*(&amp;[^&]*)*)&#39;").Groups[1].Value);
             Match lChoice = Regex.Match(lForm.Open(Stores + lPopUp).Html, "SelectValue\\(&#39;(\\d+)&#39;,&#39;([^&]*)&#39;,&#39;\\w*_(\\w+)&#39;,&#39;\\w*_(\\w+)&#39;\\)");
@@ -137,7 +108,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void StoreFormShowsTheStoreAndSavesItsChanges()
         {
-            Sql("DELETE FROM TRANSPPROVIDERSTORE WHERE TPS_ID = 902",
+            SiteDatabase.Run("DELETE FROM TRANSPPROVIDERSTORE WHERE TPS_ID = 902",
                 "INSERT INTO TRANSPPROVIDERSTORE (TPS_ID, TP_ID, TPS_DESC, TPS_ADDRESS, TPS_STATUS) VALUES (902, 1, 'POSTO A ALTERAR', 'RUA UM 1', 'A')");
             Browser lForm = new Browser(gSite, Stores + "TransportProviderStoreForm.aspx?RowEditId=902");
             Assert.Equal("RUA UM 1", lForm.Value("txtAddress"));
@@ -173,7 +144,7 @@ namespace WebAdmin.Tests
         [InlineData(HoursDays, "DELETE FROM TPSSCHEDULEHOURSDAYS WHERE TPS_ID = 1 AND TSHD_DATE = DATE '2026-12-25'", "txtTpsHoursDaysDate=25/12/2026", "<td>25/12/2026</td><td>PLANTAO DE FERIADO</td>")]
         public void CalendarInsertAddsARow(string pPage, string pClear, string pSet, string pRow)
         {
-            Sql(pClear);
+            SiteDatabase.Run(pClear);
             Browser lPage = new Browser(gSite, pPage + "1").Click("btnInsert", pSet, "ddlScheduledHoursGroup=2");
 
             Assert.Equal(new[] { "InsertSucessfuly" }, lPage.Alerts);
@@ -187,7 +158,7 @@ namespace WebAdmin.Tests
         {
             CalendarStore();
             Browser lPage = new Browser(gSite, pPage + "903");
-            lPage.Raise(InRow(lPage, pRow, RowControl + "lnkEdit"), "");
+            lPage.Raise(lPage.RowControl(pRow, "lnkEdit"), "");
             Assert.Equal(pValue, lPage.Value(pField));
 
             lPage.Click("btnUpate", pSet);
@@ -203,7 +174,7 @@ namespace WebAdmin.Tests
         {
             CalendarStore();
             Browser lPage = new Browser(gSite, pPage + "903");
-            lPage.Click(InRow(lPage, pRow, RowControl + "imbDelete"));
+            lPage.Click(lPage.RowControl(pRow, "imbDelete"));
 
             Assert.Equal(new[] { pAlert }, lPage.Alerts);
             Assert.DoesNotContain(pRow, lPage.Html);
@@ -224,7 +195,7 @@ namespace WebAdmin.Tests
         public void HoursListEditOpensTheHoursForm()
         {
             Browser lList = new Browser(gSite, Scheduled + "ScheduledHoursList.aspx");
-            lList.Raise(InRow(lList, "<td>08:00</td>", RowControl + "lnkEdit"), "");
+            lList.Raise(lList.RowControl("<td>08:00</td>", "lnkEdit"), "");
 
             Assert.EndsWith("Seltefen/Scheduled/ScheduledHoursForm.aspx?RowEditId=1", lList.Location);
         }
@@ -233,7 +204,7 @@ namespace WebAdmin.Tests
         public void HoursListActionsOpensTheActionsOfTheHour()
         {
             Browser lList = new Browser(gSite, Scheduled + "ScheduledHoursList.aspx");
-            lList.Raise(InRow(lList, "<td>08:00</td>", RowControl + "lnkAction"), "");
+            lList.Raise(lList.RowControl("<td>08:00</td>", "lnkAction"), "");
 
             Assert.EndsWith("Seltefen/Scheduled/ScheduledHoursXTpsAction.aspx?RowEditId=1", lList.Location);
         }
@@ -243,7 +214,7 @@ namespace WebAdmin.Tests
         {
             Hour(902, "23:00");
             Browser lList = new Browser(gSite, Scheduled + "ScheduledHoursList.aspx");
-            lList.Click(InRow(lList, "<td>23:00</td>", RowControl + "imbDelete"));
+            lList.Click(lList.RowControl("<td>23:00</td>", "imbDelete"));
 
             Assert.Equal(new[] { "DELETE_SUCCESSFUL" }, lList.Alerts);
             Assert.DoesNotContain("<td>23:00</td>", lList.Html);
@@ -252,7 +223,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void HoursFormSavesANewHour()
         {
-            Sql("DELETE FROM SCHEDULEDHOURS WHERE SHO_HOUR = '12:00'");
+            SiteDatabase.Run("DELETE FROM SCHEDULEDHOURS WHERE SHO_HOUR = '12:00'");
             Browser lForm = new Browser(gSite, Scheduled + "ScheduledHoursForm.aspx").Click("btnSave", "ddlScheduledHoursGroup=2", "txtHours=12:00", "txtMaxQtde=4");
 
             Assert.EndsWith("Seltefen/Scheduled/ScheduledHoursList.aspx", lForm.Location);
@@ -285,10 +256,10 @@ namespace WebAdmin.Tests
         public void HourActionsSavesTheQuantityOfEachAction()
         {
             Hour(903, "07:00");
-            Sql("DELETE FROM SCHEDULEDHOURSXTPSACTION WHERE SHO_ID = 903",
+            SiteDatabase.Run("DELETE FROM SCHEDULEDHOURSXTPSACTION WHERE SHO_ID = 903",
                 "INSERT INTO SCHEDULEDHOURSXTPSACTION (SHO_ID, TPSA_ID, TPSASHO_SEQNBR, TPSSHO_QTYMAX, TPSSHO_STATUS) VALUES (903, 1, 1, 2, 'A')");
             Browser lPage = new Browser(gSite, Scheduled + "ScheduledHoursXTpsAction.aspx?RowEditId=903");
-            string lFirst = InRow(lPage, "PRIMEIRA VIA", "rptActions\\$ctl\\d+\\$txtTPSA_QTY"), lSecond = InRow(lPage, "SEGUNDA VIA", "rptActions\\$ctl\\d+\\$txtTPSA_QTY");
+            string lFirst = lPage.RowControl("PRIMEIRA VIA", "txtTPSA_QTY"), lSecond = lPage.RowControl("SEGUNDA VIA", "txtTPSA_QTY");
             Assert.Equal("2", lPage.Value(lFirst));
 
             lPage.Click("btnSave", lFirst + "=4", lSecond + "=5");
@@ -304,7 +275,7 @@ namespace WebAdmin.Tests
         {
             Hour(903, "07:00");
             Browser lPage = new Browser(gSite, Scheduled + "ScheduledHoursXTpsAction.aspx?RowEditId=903");
-            lPage.Click("btnSave", InRow(lPage, "PRIMEIRA VIA", "rptActions\\$ctl\\d+\\$txtTPSA_QTY") + "=6", InRow(lPage, "SEGUNDA VIA", "rptActions\\$ctl\\d+\\$txtTPSA_QTY") + "=5");
+            lPage.Click("btnSave", lPage.RowControl("PRIMEIRA VIA", "txtTPSA_QTY") + "=6", lPage.RowControl("SEGUNDA VIA", "txtTPSA_QTY") + "=5");
 
             Assert.Equal(new[] { "MaxQuantityExceeded" }, lPage.Alerts);
         }
@@ -323,7 +294,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void HoursGroupsInsertAddsAGroup()
         {
-            Sql("DELETE FROM SCHEDULEDHOURSGROUP WHERE SHOG_DESC = 'GRUPO NOVO'");
+            SiteDatabase.Run("DELETE FROM SCHEDULEDHOURSGROUP WHERE SHOG_DESC = 'GRUPO NOVO'");
             Browser lPage = new Browser(gSite, Scheduled + "ScheduledHoursGroupForm.aspx").Click("btnInsert", "txtShogDesc=GRUPO NOVO");
 
             Assert.Equal(new[] { "InsertSucessfuly" }, lPage.Alerts);
@@ -333,10 +304,10 @@ namespace WebAdmin.Tests
         [Fact]
         public void HoursGroupsEditShowsTheGroupAndUpdateSavesIt()
         {
-            Sql("DELETE FROM SCHEDULEDHOURSGROUP WHERE SHOG_ID = 901",
+            SiteDatabase.Run("DELETE FROM SCHEDULEDHOURSGROUP WHERE SHOG_ID = 901",
                 "INSERT INTO SCHEDULEDHOURSGROUP (SHOG_ID, SHOG_DESC, SHOG_STATUS) VALUES (901, 'GRUPO A ALTERAR', 'A')");
             Browser lPage = new Browser(gSite, Scheduled + "ScheduledHoursGroupForm.aspx");
-            lPage.Raise(InRow(lPage, "<td>901</td>", RowControl + "lnkEdit"), "");
+            lPage.Raise(lPage.RowControl("<td>901</td>", "lnkEdit"), "");
             Assert.Equal("GRUPO A ALTERAR", lPage.Value("txtShogDesc"));
 
             lPage.Click("btnUpate", "txtShogDesc=GRUPO ALTERADO");
@@ -348,10 +319,10 @@ namespace WebAdmin.Tests
         [Fact]
         public void HoursGroupsDeleteRemovesTheGroup()
         {
-            Sql("DELETE FROM SCHEDULEDHOURSGROUP WHERE SHOG_ID = 902",
+            SiteDatabase.Run("DELETE FROM SCHEDULEDHOURSGROUP WHERE SHOG_ID = 902",
                 "INSERT INTO SCHEDULEDHOURSGROUP (SHOG_ID, SHOG_DESC, SHOG_STATUS) VALUES (902, 'GRUPO A EXCLUIR', 'A')");
             Browser lPage = new Browser(gSite, Scheduled + "ScheduledHoursGroupForm.aspx");
-            lPage.Click(InRow(lPage, "<td>902</td>", RowControl + "imbDelete"));
+            lPage.Click(lPage.RowControl("<td>902</td>", "imbDelete"));
 
             Assert.Equal(new[] { "DeletedSucessfuly" }, lPage.Alerts);
             Assert.DoesNotContain("GRUPO A EXCLUIR", lPage.Html);

@@ -1,6 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using Xunit;
+using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
@@ -27,13 +28,7 @@ namespace WebAdmin.Tests
             gSite = pSite;
         }
 
-        /// <summary>A number no recent run has used (it turns over every 40 minutes).</summary>
-        private static long Unique()
-        {
-            return DateTime.Now.Ticks / 10000 % 2500000;
-        }
-
-        /// <summary>A day of its own for a period, from Unique().</summary>
+        /// <summary>A day of its own for a period, from a Unique(6) (six digits keep it a date).</summary>
         private static string Day(long pUnique)
         {
             return new DateTime(2100, 1, 1).AddDays(pUnique).ToString("dd/MM/yyyy");
@@ -47,13 +42,13 @@ namespace WebAdmin.Tests
         [Fact]
         public void BonusListShowsTheSeededBonusWithItsValidity()
         {
-            Assert.Contains("value=\"1\" /></td><td>1</td><td>BONUS PRE-PAGO 2026</td><td>30</td><td>01/01/2026</td><td>31/12/2026</td><td>A</td>", new ScmDeviceTypesTests.Browser(gSite, BonusList).Html);
+            Assert.Contains("value=\"1\" /></td><td>1</td><td>BONUS PRE-PAGO 2026</td><td>30</td><td>01/01/2026</td><td>31/12/2026</td><td>A</td>", new Browser(gSite, BonusList).Html);
         }
 
         [Fact]
         public void BonusListFilterByPlanKeepsItsBonusOnly()
         {
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, BonusList).Click("btnFilter", "ddlUsagePlan=1");
+            Browser lList = new Browser(gSite, BonusList).Click("btnFilter", "ddlUsagePlan=1");
 
             Assert.Contains("<td>1</td><td>BONUS PRE-PAGO 2026</td>", lList.Html);
             Assert.DoesNotContain("<td>2</td>", lList.Html);
@@ -62,12 +57,12 @@ namespace WebAdmin.Tests
         [Fact]
         public void BonusInsertFromTheListSavesANewBonus()
         {
-            long lUnique = Unique();
+            long lUnique = Unique(6);
             string lDay = Day(lUnique);
-            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, BonusList).Click("btnInsertBonus")
+            Browser lPage = new Browser(gSite, BonusList).Click("btnInsertBonus")
                 .Click("btnSave", "txtDescription=BONUS " + lUnique, "ddlPlanBonus=1", "txtValidityQtyDay=7", "txtValidityStart=" + lDay, "txtValidityEnd=" + lDay);
 
-            Assert.Equal("InsertSucessfuly", lPage.Alerts);
+            Assert.Equal(new[] { "InsertSucessfuly" }, lPage.Alerts);
             Assert.Contains("</td><td>BONUS " + lUnique + "</td><td>7</td><td>" + lDay + "</td><td>" + lDay + "</td><td>A</td>",
                 lPage.Open(BonusList).Click("btnFilter", "txtValidityStart=" + lDay, "txtValidityEnd=" + lDay).Html);
         }
@@ -75,33 +70,33 @@ namespace WebAdmin.Tests
         [Fact]
         public void BonusEditFromTheListUpdatesIt()
         {
-            string lDesc = "BONUS POS " + Unique();
-            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, BonusList).Click("btnFilter", "txtId=2").PostBack("grdUsagePlanBonus", "Edit$0");
+            string lDesc = "BONUS POS " + Unique(6);
+            Browser lPage = new Browser(gSite, BonusList).Click("btnFilter", "txtId=2").Raise("grdUsagePlanBonus", "Edit$0");
 
             Assert.EndsWith("UsagePlanBonusMtForm.aspx?RowEditId=2", lPage.Url);
-            Assert.Equal("UpdateSucessfuly", lPage.Click("btnSave", "txtDescription=" + lDesc).Alerts);
+            Assert.Equal(new[] { "UpdateSucessfuly" }, lPage.Click("btnSave", "txtDescription=" + lDesc).Alerts);
             Assert.Contains("<td>2</td><td>" + lDesc + "</td>", lPage.Open(BonusList).Click("btnFilter", "txtId=2").Html);
         }
 
         [Fact]
         public void BonusDeleteRowInactivatesIt()
         {
-            long lUnique = Unique();
+            long lUnique = Unique(6);
             string lDay = Day(lUnique);
-            new ScmDeviceTypesTests.Browser(gSite, BonusList).Click("btnInsertBonus")
+            new Browser(gSite, BonusList).Click("btnInsertBonus")
                 .Click("btnSave", "txtDescription=APAGAR " + lUnique, "ddlPlanBonus=2", "txtValidityStart=" + lDay, "txtValidityEnd=" + lDay);
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, BonusList).Click("btnFilter", "txtValidityStart=" + lDay, "txtValidityEnd=" + lDay);
+            Browser lList = new Browser(gSite, BonusList).Click("btnFilter", "txtValidityStart=" + lDay, "txtValidityEnd=" + lDay);
 
-            lList.ClickImage("ctl02$imbDelete");
+            lList.Click("ctl02$imbDelete");
 
-            Assert.Equal("DeleteSucessfuly", lList.Alerts);
+            Assert.Equal(new[] { "DeleteSucessfuly" }, lList.Alerts);
             Assert.Contains("<td>APAGAR " + lUnique + "</td><td>&nbsp;</td><td>" + lDay + "</td><td>" + lDay + "</td><td>I</td>", lList.Html);
         }
 
         [Fact]
         public void BonusFormListsTheRangesOfItsBonusByValueType()
         {
-            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, BonusForm + "1");
+            Browser lForm = new Browser(gSite, BonusForm + "1");
 
             Assert.Contains(Selected("1", "CITYBUS PRE-PAGO"), lForm.Html);
             Assert.Contains("<td>ATE 20 VIAGENS</td><td>0</td><td>20</td><td>10,00%</td><td>QUANTIDADE DE VIAGENS</td><td>PERCENTUAL</td>", lForm.Html);
@@ -112,11 +107,11 @@ namespace WebAdmin.Tests
         [Fact]
         public void RangeNewFromTheBonusFormSavesItUnderTheBonus()
         {
-            long lMin = Unique();
-            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, BonusForm + "1").Click("btnNewRangeBonus");
+            long lMin = Unique(6);
+            Browser lPage = new Browser(gSite, BonusForm + "1").Click("btnNewRangeBonus");
             Assert.EndsWith("UsagePlanBonusDtForm.aspx", lPage.Url);
 
-            Assert.Equal("InsertSucessfuly", lPage.Click("btnSave", "txtDescription=FAIXA " + lMin, "ddlReferenceType=2", "ddlReferenceValueType=1",
+            Assert.Equal(new[] { "InsertSucessfuly" }, lPage.Click("btnSave", "txtDescription=FAIXA " + lMin, "ddlReferenceType=2", "ddlReferenceValueType=1",
                 "txtMinValue=" + lMin, "txtMaxValue=" + (lMin + 10), "txtReturnValue=2,50").Alerts);
             Assert.Contains("<td>FAIXA " + lMin + "</td><td>" + lMin + "</td><td>" + (lMin + 10) + "</td><td>R$ 2,50</td><td>VALOR UTILIZADO</td><td>VALOR</td>",
                 lPage.Click("btnBack").Html);
@@ -125,40 +120,38 @@ namespace WebAdmin.Tests
         [Fact]
         public void RangeEditFromTheBonusFormUpdatesIt()
         {
-            string lDesc = "TODAS " + Unique();
-            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, BonusForm + "2").PostBack("grdRangeBonus", "Edit$0");
+            string lDesc = "TODAS " + Unique(6);
+            Browser lPage = new Browser(gSite, BonusForm + "2").Raise("grdRangeBonus", "Edit$0");
 
             Assert.EndsWith("UsagePlanBonusDtForm.aspx?RowEditId=3", lPage.Url);
-            Assert.Equal("UpdateSucessfuly", lPage.Click("btnSave", "txtDescription=" + lDesc).Alerts);
+            Assert.Equal(new[] { "UpdateSucessfuly" }, lPage.Click("btnSave", "txtDescription=" + lDesc).Alerts);
             Assert.Contains("<td>" + lDesc + "</td><td>0</td><td>999</td><td>5,00%</td>", lPage.Click("btnBack").Html);
         }
 
         [Fact]
         public void RangeDeleteRowRemovesItFromTheBonus()
         {
-            long lMin = Unique();
-            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, BonusForm + "2").Click("btnNewRangeBonus")
+            long lMin = Unique(6);
+            Browser lForm = new Browser(gSite, BonusForm + "2").Click("btnNewRangeBonus")
                 .Click("btnSave", "txtDescription=APAGAR " + lMin, "ddlReferenceType=1", "ddlReferenceValueType=2", "txtMinValue=" + lMin, "txtMaxValue=" + lMin, "txtReturnValue=1")
                 .Click("btnBack");
             Assert.Contains("<td>APAGAR " + lMin + "</td>", lForm.Html);
-            string lDelete = Regex.Match(lForm.Html, "<td>APAGAR " + lMin + "</td>.*?name=\"([^\"]*imbDelete)\"").Groups[1].Value;
+            lForm.Click(lForm.RowControl("<td>APAGAR " + lMin + "</td>", "imbDelete"));
 
-            lForm.ClickImage(lDelete);
-
-            Assert.Equal("DeleteSucessfuly", lForm.Alerts);
+            Assert.Equal(new[] { "DeleteSucessfuly" }, lForm.Alerts);
             Assert.DoesNotContain("<td>APAGAR " + lMin + "</td>", lForm.Html);
         }
 
         [Fact]
         public void FareListShowsTheSeededFares()
         {
-            Assert.Contains("value=\"2\" /></td><td>2</td><td>CITYBUS POS</td><td>01/01/2026</td><td>31/12/2026</td>", new ScmDeviceTypesTests.Browser(gSite, FareList).Html);
+            Assert.Contains("value=\"2\" /></td><td>2</td><td>CITYBUS POS</td><td>01/01/2026</td><td>31/12/2026</td>", new Browser(gSite, FareList).Html);
         }
 
         [Fact]
         public void FareListFilterByApplicationKeepsItsFaresOnly()
         {
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, FareList).Click("btnFilter", "ddlAplication=30");
+            Browser lList = new Browser(gSite, FareList).Click("btnFilter", "ddlAplication=30");
 
             Assert.Contains("<td>1</td><td>CITYBUS PRE</td><td>01/01/2026</td><td>31/12/2026</td><td>R$ 4,50</td>", lList.Html);
             Assert.DoesNotContain("CITYBUS POS</td>", lList.Html);
@@ -167,11 +160,11 @@ namespace WebAdmin.Tests
         [Fact]
         public void FareInsertFromTheListSavesANewFare()
         {
-            string lDay = Day(Unique());
-            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, FareList).Click("btnInsertFare")
+            string lDay = Day(Unique(6));
+            Browser lPage = new Browser(gSite, FareList).Click("btnInsertFare")
                 .Click("btnSave", "ddlAplication=31", "txtStartPeriod=" + lDay, "txtEndPeriod=" + lDay, "txtFareValue=5,75");
 
-            Assert.Equal("InsertSucessfuly", lPage.Alerts);
+            Assert.Equal(new[] { "InsertSucessfuly" }, lPage.Alerts);
             Assert.Contains("</td><td>CITYBUS POS</td><td>" + lDay + "</td><td>" + lDay + "</td><td>R$ 5,75</td><td>A</td>",
                 lPage.Open(FareList).Click("btnFilter", "txtStartPeriod=" + lDay, "txtEndPeriod=" + lDay).Html);
         }
@@ -179,34 +172,34 @@ namespace WebAdmin.Tests
         [Fact]
         public void FareEditFromTheListUpdatesIt()
         {
-            string lFare = (Unique() % 100) + ",25";
-            ScmDeviceTypesTests.Browser lPage = new ScmDeviceTypesTests.Browser(gSite, FareList).Click("btnFilter", "ddlAplication=31", "txtStartPeriod=01/01/2026", "txtEndPeriod=31/12/2026")
-                .PostBack("grdUsagePlanAppFare", "Edit$0");
+            string lFare = (Unique(6) % 100) + ",25";
+            Browser lPage = new Browser(gSite, FareList).Click("btnFilter", "ddlAplication=31", "txtStartPeriod=01/01/2026", "txtEndPeriod=31/12/2026")
+                .Raise("grdUsagePlanAppFare", "Edit$0");
 
             Assert.EndsWith("UsagePlanAppFareForm.aspx?RowEditId=2", lPage.Url);
             Assert.Contains(Selected("31", "CITYBUS POS"), lPage.Html);
-            Assert.Equal("UpdateSucessfuly", lPage.Click("btnSave", "txtFareValue=" + lFare).Alerts);
+            Assert.Equal(new[] { "UpdateSucessfuly" }, lPage.Click("btnSave", "txtFareValue=" + lFare).Alerts);
             Assert.Contains("<td>2</td><td>CITYBUS POS</td><td>01/01/2026</td><td>31/12/2026</td><td>R$ " + lFare + "</td>", lPage.Open(FareList).Html);
         }
 
         [Fact]
         public void FareDeleteRowInactivatesIt()
         {
-            string lDay = Day(Unique());
-            new ScmDeviceTypesTests.Browser(gSite, FareList).Click("btnInsertFare")
+            string lDay = Day(Unique(6));
+            new Browser(gSite, FareList).Click("btnInsertFare")
                 .Click("btnSave", "ddlAplication=30", "txtStartPeriod=" + lDay, "txtEndPeriod=" + lDay, "txtFareValue=1");
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, FareList).Click("btnFilter", "txtStartPeriod=" + lDay, "txtEndPeriod=" + lDay);
+            Browser lList = new Browser(gSite, FareList).Click("btnFilter", "txtStartPeriod=" + lDay, "txtEndPeriod=" + lDay);
 
-            lList.ClickImage("ctl02$imbDelete");
+            lList.Click("ctl02$imbDelete");
 
-            Assert.Equal("DeleteSucessfuly", lList.Alerts);
+            Assert.Equal(new[] { "DeleteSucessfuly" }, lList.Alerts);
             Assert.Contains("<td>" + lDay + "</td><td>R$ 1,00</td><td>I</td>", lList.Html);
         }
 
         [Fact]
         public void UsageBillFilterByStatusListsThePaidBill()
         {
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, BillList).Click("btnFilter", "ddlStatus=P");
+            Browser lList = new Browser(gSite, BillList).Click("btnFilter", "ddlStatus=P");
 
             Assert.Contains("<td>2</td><td>300</td><td>31/12/2025</td><td>10/01/2026</td><td>R$ 40,00</td><td>08/01/2026</td><td>R$ 40,00</td><td>Pago</td>", lList.Html);
             Assert.DoesNotContain("Pendente</td>", lList.Html);
@@ -215,18 +208,18 @@ namespace WebAdmin.Tests
         [Fact]
         public void UsageBillWithoutAFilterAsksForOne()
         {
-            Assert.Equal("Fill in at least one filter.", new ScmDeviceTypesTests.Browser(gSite, BillList).Click("btnFilter").Alerts);
+            Assert.Equal(new[] { "Fill in at least one filter." }, new Browser(gSite, BillList).Click("btnFilter").Alerts);
         }
 
         [Fact]
         public void UsageBillProviderPopUpHandsBackTheProviderItFiltersBy()
         {
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, BillList);
+            Browser lList = new Browser(gSite, BillList);
             string lPopUp = Regex.Match(lList.Html, "popUpSearchList\\(&#39;\\.\\./([^&]*)&amp;([^&]*)&#39;").Result("$1&$2");
             Assert.Equal("WebProduct/ProviderSearchPopUp.aspx?ParentFieldId=ctl00_ContentPlaceHolder1_hidProviderId&ParentFieldText=ctl00_ContentPlaceHolder1_txtProvider", lPopUp);
 
             Assert.Contains("SelectValue(&#39;300&#39;,&#39;CITYBUS TRANSPORTES&#39;,&#39;ctl00_ContentPlaceHolder1_hidProviderId&#39;,&#39;ctl00_ContentPlaceHolder1_txtProvider&#39;);",
-                new ScmDeviceTypesTests.Browser(gSite, "Seltefen/CityBus/" + lPopUp).Html);
+                new Browser(gSite, "Seltefen/CityBus/" + lPopUp).Html);
             lList.Click("btnFilter", "hidProviderId=300", "txtProvider=CITYBUS TRANSPORTES");
             Assert.Contains("<td>1</td><td>300</td><td>31/01/2026</td><td>10/02/2026</td><td>R$ 45,00</td><td></td><td>R$ 0,00</td><td>Pendente</td>", lList.Html);
             Assert.Contains("value=\"CITYBUS TRANSPORTES\"", lList.Html);
@@ -235,7 +228,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void BillClosureListShowsTheBills()
         {
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, BillClosureList);
+            Browser lList = new Browser(gSite, BillClosureList);
 
             Assert.Contains("<td>1</td><td>31/01/2026</td><td>10/02/2026</td><td>45</td><td>N</td>", lList.Html);
             Assert.Contains("<td>2</td><td>31/12/2025</td><td>10/01/2026</td><td>40</td><td>P</td><td>08/01/2026</td>", lList.Html);
@@ -244,7 +237,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void BillClosureFilterByUserKeepsTheUsersBills()
         {
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, BillClosureList).Click("btnFilter", "txtIdUser=300");
+            Browser lList = new Browser(gSite, BillClosureList).Click("btnFilter", "txtIdUser=300");
 
             Assert.Contains("<td>2</td><td>31/12/2025</td>", lList.Html);
             Assert.DoesNotContain("<td>1</td><td>31/01/2026</td>", lList.Html);
@@ -253,7 +246,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void UsageHistoryFilterByMonthShowsTheUsagesWithTheirBonus()
         {
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, UsageHistory).Click("btnFilter", "ddlMonth=1", "ddlYear=2026", "txtUserName=maria");
+            Browser lList = new Browser(gSite, UsageHistory).Click("btnFilter", "ddlMonth=1", "ddlYear=2026", "txtUserName=maria");
 
             Assert.Contains("<td>MARIA DA SILVA</td><td>1.1.4567</td><td>12/01/2026 08:15:00</td><td>CENTRO - AEROPORTO</td><td>ATE 20 VIAGENS</td><td>R$ 4,50</td><td>10,00%</td><td>R$ 4,05</td>", lList.Html);
             Assert.DoesNotContain("03/02/2026", lList.Html);
@@ -262,7 +255,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void UsageHistoryFilterByUserLeavesOutOtherUsers()
         {
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, UsageHistory).Click("btnFilter", "ddlMonth=2", "ddlYear=2026", "txtUserId=1");
+            Browser lList = new Browser(gSite, UsageHistory).Click("btnFilter", "ddlMonth=2", "ddlYear=2026", "txtUserId=1");
             Assert.Contains("<td>03/02/2026 18:40:00</td>", lList.Html);
 
             Assert.DoesNotContain("MARIA DA SILVA", lList.Click("btnFilter", "txtUserId=300").Html);
@@ -271,7 +264,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void DeniedReasonFilterListsTheDeniedUsesOfThePeriod()
         {
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, DeniedList).Click("btnFilter", "txtStartDate=12/01/2026", "txtEndDate=12/01/2026", "txtCard=1.1.4567-0", "txtVehicle=1502");
+            Browser lList = new Browser(gSite, DeniedList).Click("btnFilter", "txtStartDate=12/01/2026", "txtEndDate=12/01/2026", "txtCard=1.1.4567-0", "txtVehicle=1502");
 
             Assert.Contains("<td>9001</td><td>1</td><td>1</td><td>4567</td><td>12/01/2026 08:20:00</td>", lList.Html);
             Assert.Contains("<td>CARTAO BLOQUEADO</td><td>1</td><td>VALIDADOR</td>", lList.Html);
@@ -280,13 +273,13 @@ namespace WebAdmin.Tests
         [Fact]
         public void DeniedReasonWithoutThePeriodAsksForIt()
         {
-            Assert.Equal("NoDateFilterSelected", new ScmDeviceTypesTests.Browser(gSite, DeniedList).Click("btnFilter").Alerts);
+            Assert.Equal(new[] { "NoDateFilterSelected" }, new Browser(gSite, DeniedList).Click("btnFilter").Alerts);
         }
 
         [Fact]
         public void DeniedReasonModeLoadsItsReasonsToFilterBy()
         {
-            ScmDeviceTypesTests.Browser lList = new ScmDeviceTypesTests.Browser(gSite, DeniedList).PostBack("ddlDeniedReasonMode", "", "ddlDeniedReasonMode=1");
+            Browser lList = new Browser(gSite, DeniedList).Raise("ddlDeniedReasonMode", "", "ddlDeniedReasonMode=1");
             Assert.Contains("<option value=\"1\">CARTAO BLOQUEADO</option>", lList.Html);
             Assert.DoesNotContain("SALDO INSUFICIENTE", lList.Html);
 
@@ -298,7 +291,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void ProviderPlanFormShowsTheProvidersPlan()
         {
-            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, ProviderPlan + "300");
+            Browser lForm = new Browser(gSite, ProviderPlan + "300");
 
             Assert.Contains(Selected("2", "CITYBUS POS-PAGO"), lForm.Html);
             Assert.Contains(Selected("31", "CITYBUS POS"), lForm.Html);
@@ -308,8 +301,8 @@ namespace WebAdmin.Tests
         [Fact]
         public void ProviderPlanSaveInsertsThePlanOfAProviderWithoutOne()
         {
-            string lProvider = (1000000 + Unique()).ToString();
-            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, ProviderPlan + lProvider).PostBack("ddlUsagePlan", "", "ddlUsagePlan=1");
+            string lProvider = (1000000 + Unique(6)).ToString();
+            Browser lForm = new Browser(gSite, ProviderPlan + lProvider).Raise("ddlUsagePlan", "", "ddlUsagePlan=1");
             Assert.Contains("<option value=\"30\">CITYBUS PRE</option>", lForm.Html);
 
             lForm.Click("btnSave", "ddlApplication=30", "ddlUsagePlanBonusMT=1", "ddlPayDayOption=20");
@@ -322,7 +315,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void ProviderPlanSaveUpdatesThePayDay()
         {
-            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, ProviderPlan + "300");
+            Browser lForm = new Browser(gSite, ProviderPlan + "300");
             string lPayDay = lForm.Html.Contains(Selected("15", "15")) ? "5" : "15";
 
             lForm.Click("btnSave", "ddlPayDayOption=" + lPayDay);
@@ -334,7 +327,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void HolderPlanFormShowsTheHolderAndThePlan()
         {
-            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, HolderPlan + "300");
+            Browser lForm = new Browser(gSite, HolderPlan + "300");
 
             Assert.Contains("value=\"MARIA DA SILVA\"", lForm.Html);
             Assert.Contains(Selected("1", "CITYBUS PRE-PAGO"), lForm.Html);
@@ -344,13 +337,13 @@ namespace WebAdmin.Tests
         [Fact]
         public void HolderPlanSaveStoresTheChosenPlan()
         {
-            ScmDeviceTypesTests.Browser lForm = new ScmDeviceTypesTests.Browser(gSite, HolderPlan + "301");
+            Browser lForm = new Browser(gSite, HolderPlan + "301");
             Assert.Contains("value=\"JOAO PEREIRA\"", lForm.Html);
             string[] lPlan = lForm.Html.Contains(Selected("1", "CITYBUS PRE-PAGO")) ? new[] { "2", "31", "CITYBUS POS" } : new[] { "1", "30", "CITYBUS PRE" };
 
-            lForm.PostBack("ddlUsagePlan", "", "ddlUsagePlan=" + lPlan[0]).Click("btnSave", "ddlApplication=" + lPlan[1]);
+            lForm.Raise("ddlUsagePlan", "", "ddlUsagePlan=" + lPlan[0]).Click("btnSave", "ddlApplication=" + lPlan[1]);
 
-            Assert.Matches("^(Insert|Update)Sucessfuly$", lForm.Alerts);
+            Assert.Matches("^(Insert|Update)Sucessfuly$", Assert.Single(lForm.Alerts));
             Assert.Contains(Selected(lPlan[1], lPlan[2]), lForm.Open(HolderPlan + "301").Html);
         }
     }

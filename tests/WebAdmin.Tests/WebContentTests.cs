@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
+using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
@@ -26,7 +26,7 @@ namespace WebAdmin.Tests
         private const string PaymentModes = "Seltefen/WebProduct/WebProductXPaymentModesForm.aspx?WPD_ID=934&WPD_DESC=PRODUTO+934";
         private const string MailPage = "Seltefen/EmailManagement/EmailManagement.aspx";
         private readonly SiteFixture gSite;
-        private readonly string gStamp = (DateTime.Now.Ticks / 10000 % 100000000).ToString();
+        private readonly string gStamp = Unique(8).ToString();
 
         public WebContentTests(SiteFixture pSite)
         {
@@ -77,13 +77,8 @@ namespace WebAdmin.Tests
         [Fact]
         public void WebContentListShowsTheSeededContentWithItsDates()
         {
-            HttpClient lBrowser = gSite.NewClient();
-            Assert.Equal(HttpStatusCode.Found, lBrowser.GetAsync(SignIn.Program.Link(gSite.Url, "ADMIN", "admin", ListPage)).Result.StatusCode);
+            string lHtml = new Browser(gSite, ListPage).Html;
 
-            HttpResponseMessage lList = lBrowser.GetAsync(gSite.Url + ListPage).Result;
-            string lHtml = lList.Content.ReadAsStringAsync().Result;
-
-            Assert.Equal(HttpStatusCode.OK, lList.StatusCode);
             Assert.Contains("id=\"ctl00_ContentPlaceHolder1_grdWebContent\"", lHtml);
             Assert.Contains("<td>7</td><td>RECHARGE RECEIPT</td><td>05/01/2026</td><td>31/12/2026</td>", lHtml);
         }
@@ -96,7 +91,7 @@ namespace WebAdmin.Tests
         public void ListInsertSavesANewRow(string pList, string pInsert, string pFilter, string pRow, params string[] pSets)
         {
             Browser lPage = Open(pList).Click(pInsert);
-            lPage.Open(lPage.Location).Click("btnSave", pSets.Select(s => string.Format(s, gStamp)).ToArray());
+            lPage.Click("btnSave", pSets.Select(s => string.Format(s, gStamp)).ToArray());
 
             Assert.EndsWith(pList, lPage.Location);
             Assert.Contains(string.Format(pRow, gStamp), lPage.Open(pList).Click("btnFilter", string.Format(pFilter, gStamp)).Html);
@@ -111,7 +106,7 @@ namespace WebAdmin.Tests
             Put("");
             Browser lPage = Open(pList).Click("btnFilter", pFilter).Click(pEdit);
             Assert.EndsWith(pForm, lPage.Location);
-            Assert.Equal(Pair(pShown)[1], lPage.Open(lPage.Location).Value(Pair(pShown)[0]));
+            Assert.Equal(Pair(pShown)[1], lPage.Value(Pair(pShown)[0]));
 
             lPage.Click("btnSave", pSets).Open(pForm);
 
@@ -153,7 +148,7 @@ namespace WebAdmin.Tests
             Browser lPage = Open(ProductForm + "934").Click("btnConditions");
             Assert.EndsWith("WebProductConditionForm.aspx?WPD_ID=934", lPage.Location);
 
-            lPage.Open(lPage.Location).Click("btnSave", "rdbValue1=S");
+            lPage.Click("btnSave", "rdbValue1=S");
 
             Assert.EndsWith("WebProductForm.aspx?RowEditId=934", lPage.Location);
             string lHtml = lPage.Open("Seltefen/WebProduct/WebProductConditionForm.aspx?WPD_ID=934").Html;
@@ -179,7 +174,7 @@ namespace WebAdmin.Tests
             Browser lPage = Open(ProductForm + "340").Click(pButton);
 
             Assert.EndsWith(pPage, lPage.Location);
-            Assert.Contains(pRow, lPage.Open(lPage.Location).Html);
+            Assert.Contains(pRow, lPage.Html);
         }
 
         /// <summary>With pRows of product 934 in place, pButton of pPage (with pSets) answers pAlert and shows pRow.</summary>
