@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Starts the administration site on 127.0.0.1 and prints its address:
-#   builds build/WebAdmin into site/bin (and the sign-in stand-in stubs/SignIn), starts MariaDB with
+#   builds build/WebAdmin into site/bin (and the sign-in stand-in stubs/SignIn, and build/Services, the
+#   program the POS fiscal export and GarvaRo pages start), starts MariaDB with
 #   the schema (db/start), Mono's System.Web through fastcgi-mono-server4 for site/, and nginx with
 #   build/nginx/nginx.conf on 127.0.0.1:${MERCURY_WEB_PORT:-8088}. Pid and log files go to run/.
 # ./start.sh            build and (re)start
@@ -39,6 +40,7 @@ if [ "${1:-}" != "--no-build" ]; then
   dotnet build build/WebAdmin/WebAdmin.csproj -nologo -v:q
   dotnet build stubs/SignIn/SignIn.csproj -nologo -v:q
   dotnet build stubs/MRCReportServer/MRCReportServer.csproj -nologo -v:q
+  dotnet build build/Services/Services.csproj -nologo -v:q
 fi
 # The site stops first: its open transactions would keep db/start from reloading a changed schema.
 stop
