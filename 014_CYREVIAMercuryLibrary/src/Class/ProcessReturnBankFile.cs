@@ -348,9 +348,7 @@ namespace CYREVIA.Mercury.Library.Class
                                         {
                                             orderMt.Release();
 
-                                            // This debit is not multiplied by 100, unlike the
-                                            // credit above and every other debit here.
-                                            rpAccountMt.Debit(gTransaction, Convert.ToDecimal(strLine.ValorPago), "FILE_BANK", 4, 2, strLine.NossoNumero.ToString(), romTransID, false);
+                                            rpAccountMt.Debit(gTransaction, Convert.ToDecimal(strLine.ValorPago) * 100, "FILE_BANK", 4, 2, strLine.NossoNumero.ToString(), romTransID, false);
                                             Pos_TranMtAdminTax tMtAdminTax = new Pos_TranMtAdminTax();
                                             tMtAdminTax.AddToAccount(gRegUser, sysPayment.ROM_ADMINTAX, sysPayment, gTransaction);
 

@@ -214,7 +214,7 @@ namespace CYREVIA.Mercury.Library.Class
                             // 206, while the slip totals 196.
                             decimal dtotalmov = ptotaladmin + ptotalvalue + dvalue;
                             // The debit is taken even when no slip was issued.
-                            pram.Debit(dtotalmov, "SEND_BILLETS", new decimal(4),new decimal(2),"Débito Ref. Cred");
+                            pram.Debit(dtotalmov * 100, "SEND_BILLETS", new decimal(4),new decimal(2),"Débito Ref. Cred");
 
                             ProviderClosedTransmt pctm = new ProviderClosedTransmt();
                             pctm.PCTM_ENDVIG = dtNOW;
