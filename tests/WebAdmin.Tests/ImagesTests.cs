@@ -202,6 +202,18 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void ValidatorSysAndImageFormsSavedEmptyAskForTheRequiredFieldsAndStoreNothing()
+        {
+            string lRows = "SELECT (SELECT COUNT(*) FROM VALIDATORSYS), (SELECT COUNT(*) FROM IMAGESMT)";
+            string lBefore = SiteDatabase.Value(lRows);
+
+            Assert.Equal(new[] { "Required_ISS_ID\\nRequired_KT_CODE\\nRequired_VST_DESC\\nRequired_VST_PRIORITY\\nRequired_VST_SECTOR\\nRequired_VST_SECTYPE\\nRequired_VST_SLOT" },
+                new Browser(gSite, SysForm).Click("btnSave").Alerts);
+            Assert.Equal(new[] { "Required_IMGT_ID\\nRequired_IMGMT_DESC\\nRequired_IMGMT_CHANGETIME" }, new Browser(gSite, ImageForm).Click("btnSave").Alerts);
+            Assert.Equal(lBefore, SiteDatabase.Value(lRows));
+        }
+
+        [Fact]
         public void ValidatorSysProvidersSaveStoresTheProviderCodeInTheOtherSystem()
         {
             string lCode = Unique(4).ToString();

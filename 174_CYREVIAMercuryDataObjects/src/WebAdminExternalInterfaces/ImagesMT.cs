@@ -49,11 +49,30 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
         }
 
         /// <summary>
+        /// The fields ImagesMTDo.Insert reads, checked on every save but the list's status button
+        /// (FL_UPDONLYSTATUS 1), which sends only the key, the status and the audit fields.
+        /// </summary>
+        private static void ValidateSave(DataFieldCollection pValues, OperationResult pResult)
+        {
+            // Verifica campos obrigatórios
+            GenericDataObject.ValidateRequired(ImagesMTTd._IMGT_ID, pValues, pResult);
+            GenericDataObject.ValidateRequired(ImagesMTTd._IMGMT_DESC, pValues, pResult);
+            GenericDataObject.ValidateRequired(ImagesMTTd._IMGMT_CHANGETIME, pValues, pResult);
+            GenericDataObject.ValidateRequired(ImagesMTTd._IMGMT_STATUS, pValues, pResult);
+            GenericDataObject.ValidateRequired(ImagesMTTd._IMGMT_REGDATE, pValues, pResult);
+            GenericDataObject.ValidateRequired(ImagesMTTd._IMGMT_REGUSER, pValues, pResult);
+        }
+
+        /// <summary>
         /// Updates the image when IMGMT_ID is given (greater than 0), inserts it otherwise; ReturnObject is
         /// what the procedure returns.
         /// </summary>
         public static OperationResult SaveRegister(ConnectionInfo pConnInfo, DataFieldCollection pValues)
         {
+            OperationResult vResult = new OperationResult();
+            if (!pValues.ContainsKey(ImagesMTTd._FL_UPDONLYSTATUS) || pValues[ImagesMTTd._FL_UPDONLYSTATUS].DBToDecimal() != 1)
+                ValidateSave(pValues, vResult);
+            if (!vResult.IsValid) return vResult;
             if (pValues.ContainsKey(ImagesMTTd._IMGMT_ID) && pValues[ImagesMTTd._IMGMT_ID].DBToDecimal() > 0)
                 return TableQuery.Execute(pConnInfo, t => ImagesMTDo.Update(t, pValues), "UPDATE_SUCCESSFULLY");
             return TableQuery.Execute(pConnInfo, t => ImagesMTDo.Insert(pValues, t), "INSERT_SUCCESSFULLY");

@@ -36,11 +36,34 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
         }
 
         /// <summary>
+        /// The fields ValidatorSysDo.Insert reads (all but VST_MOREINF), checked on every save but the
+        /// list's status button (FL_UPDONLYSTATUS 1), which sends only the key, the status and the audit fields.
+        /// </summary>
+        private static void ValidateSave(DataFieldCollection pValues, OperationResult pResult)
+        {
+            // Verifica campos obrigatórios
+            GenericDataObject.ValidateRequired(ValidatorSysTd._ISS_ID, pValues, pResult);
+            GenericDataObject.ValidateRequired(ValidatorSysTd._KT_CODE, pValues, pResult);
+            GenericDataObject.ValidateRequired(ValidatorSysTd._VST_DESC, pValues, pResult);
+            GenericDataObject.ValidateRequired(ValidatorSysTd._VST_PRIORITY, pValues, pResult);
+            GenericDataObject.ValidateRequired(ValidatorSysTd._VST_SECTOR, pValues, pResult);
+            GenericDataObject.ValidateRequired(ValidatorSysTd._VST_SECTYPE, pValues, pResult);
+            GenericDataObject.ValidateRequired(ValidatorSysTd._VST_SLOT, pValues, pResult);
+            GenericDataObject.ValidateRequired(ValidatorSysTd._VST_STATUS, pValues, pResult);
+            GenericDataObject.ValidateRequired(ValidatorSysTd._VST_REGDATE, pValues, pResult);
+            GenericDataObject.ValidateRequired(ValidatorSysTd._VST_REGUSER, pValues, pResult);
+        }
+
+        /// <summary>
         /// Updates the system when VST_ID is given (greater than 0), inserts it otherwise; ReturnObject is
         /// what the procedure returns.
         /// </summary>
         public static OperationResult SaveRegister(ConnectionInfo pConnInfo, DataFieldCollection pValues)
         {
+            OperationResult vResult = new OperationResult();
+            if (!pValues.ContainsKey(ValidatorSysTd._FL_UPDONLYSTATUS) || pValues[ValidatorSysTd._FL_UPDONLYSTATUS].DBToDecimal() != 1)
+                ValidateSave(pValues, vResult);
+            if (!vResult.IsValid) return vResult;
             if (pValues.ContainsKey(ValidatorSysTd._VST_ID) && pValues[ValidatorSysTd._VST_ID].DBToDecimal() > 0)
                 return TableQuery.Execute(pConnInfo, t => ValidatorSysDo.Update(t, pValues), "UPDATE_SUCCESSFULLY");
             return TableQuery.Execute(pConnInfo, t => ValidatorSysDo.Insert(pValues, t), "INSERT_SUCCESSFULLY");
