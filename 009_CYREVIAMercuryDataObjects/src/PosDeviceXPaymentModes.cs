@@ -23,11 +23,11 @@ namespace CYREVIA.Mercury.DataObjects
         }
 
         /// <summary>
-        /// Device/payment-mode links filtered by the given columns, with the payment mode's DESCRIPTION.
+        /// Device/payment-mode links filtered by the key columns given (PD_CODE, PPM_CODE), with the payment mode's DESCRIPTION.
         /// </summary>
         public static OperationResult List(ConnectionInfo pConnInfo, DataFieldCollection pFilterValues, int pPage, int pRowCount)
         {
-            return TableQuery.List(pConnInfo, qList, "PDPM", pFilterValues, pPage, pRowCount);
+            return TableQuery.List(pConnInfo, qList, "PDPM", TableQuery.Only(pFilterValues, PosDeviceXPaymentModesTd.PKFields), pPage, pRowCount);
         }
 
         public static OperationResult Insert(ConnectionInfo pConnInfo, DataFieldCollection pValues)

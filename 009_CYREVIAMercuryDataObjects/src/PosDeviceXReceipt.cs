@@ -20,11 +20,11 @@ namespace CYREVIA.Mercury.DataObjects
         }
 
         /// <summary>
-        /// Links filtered by the given columns, with the receipt's PR_DESC.
+        /// Links filtered by the key columns given (PD_CODE, PR_CODE), with the receipt's PR_DESC.
         /// </summary>
         public static OperationResult List(ConnectionInfo pConnInfo, DataFieldCollection pFilterValues, int pPage, int pRowCount)
         {
-            return TableQuery.List(pConnInfo, qList, "PDR", pFilterValues, pPage, pRowCount);
+            return TableQuery.List(pConnInfo, qList, "PDR", TableQuery.Only(pFilterValues, PosDeviceXReceiptTd.PKFields), pPage, pRowCount);
         }
 
         public static OperationResult Delete(ConnectionInfo pConnInfo, DataFieldCollection pValues)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using CYREVIA.Framework.DataBase;
 
@@ -53,6 +54,18 @@ namespace CYREVIA.Mercury.DataObjects
                 vResult.OperationException = new SerializableException(ex);
             }
             return vResult;
+        }
+
+        /// <summary>
+        /// The values of pFilterValues for pFields only (the columns that identify a row), without the dates and
+        /// users a caller's filter may also hold.
+        /// </summary>
+        internal static DataFieldCollection Only(DataFieldCollection pFilterValues, List<DataField> pFields)
+        {
+            DataFieldCollection vFilter = new DataFieldCollection();
+            foreach (DataField vField in pFields)
+                if (pFilterValues.ContainsKey(vField)) vFilter.Add(vField, pFilterValues[vField]);
+            return vFilter;
         }
 
         /// <summary>

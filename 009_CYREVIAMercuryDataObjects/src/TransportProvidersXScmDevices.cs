@@ -22,11 +22,11 @@ namespace CYREVIA.Mercury.DataObjects
             "SELECT TP." + TransportProvidersTd._TP_ID.Name + ", TP." + TransportProvidersTd._TP_NAMEONCARD.Name + " DESCRIPTION FROM " + TransportProvidersTd.TableName + " TP WHERE 1 = 1";
 
         /// <summary>
-        /// Links of the device in the filter (SD_ID), with the provider's name (DESCRIPTION).
+        /// Links of the device in the filter (SD_ID, and TP_ID when given), with the provider's name (DESCRIPTION).
         /// </summary>
         public static OperationResult List(ConnectionInfo pConnInfo, DataFieldCollection pFilterValues, int pPage, int pRowCount)
         {
-            return TableQuery.List(pConnInfo, qList, "TPSD", pFilterValues, pPage, pRowCount);
+            return TableQuery.List(pConnInfo, qList, "TPSD", TableQuery.Only(pFilterValues, TransportProvidersXScmDevicesTd.FKFields), pPage, pRowCount);
         }
 
         /// <summary>

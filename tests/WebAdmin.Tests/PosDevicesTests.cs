@@ -131,6 +131,30 @@ namespace WebAdmin.Tests
             TerminalLinkIsDeletedAndAdded("<td>1</td><td>CENTRAL</td>", "SELECT TP_ID FROM TRANSPORTPROVIDERSXSCM_DEVICES WHERE SD_ID = 1", "btnInsertTransportProvider", "ddlTransportProvider=1");
         }
 
+        /// <summary>On a tab of the terminal in pForm, pInsert adds the choice pChoice (after pOpen, which opens the
+        /// tab's form, if given); a second add answers AlreadyExists and pLinks still finds one row.</summary>
+        private static void TerminalLinkIsAddedOnce(Browser pForm, string pInsert, string pChoice, string pLinks, string pOpen = null)
+        {
+            foreach (string lAlert in new[] { "INSERT_SUCCESSFULLY", "AlreadyExists" })
+            {
+                if (pOpen != null) pForm.Click(pOpen);
+                pForm.Click(pInsert, pChoice);
+                Assert.Equal(new[] { lAlert }, pForm.Alerts);
+            }
+            Assert.Single(SiteDatabase.Query(pLinks).Rows);
+        }
+
+        [Fact]
+        public void TerminalLinkAddedTwiceAlreadyExists()
+        {
+            string lCode = NewTerminal("POS " + Unique(8)).Value("hidRowEditId");
+            string lScmDevice = SiteDatabase.Query("SELECT SD_ID FROM POS_DEVICE WHERE PD_CODE = " + lCode).Rows[0][0].ToString();
+            Browser lForm = new Browser(gSite, PosSys + "Pos_Device_Form.aspx?RowEditId=" + lCode);
+            TerminalLinkIsAddedOnce(lForm, "btnInsertPaymentMode", "ddlPaymentMode=1", "SELECT PPM_CODE FROM POS_DEVICEXPAYMENTMODES WHERE PD_CODE = " + lCode);
+            TerminalLinkIsAddedOnce(lForm, "btnInsertTransportProvider", "ddlTransportProvider=1", "SELECT TP_ID FROM TRANSPORTPROVIDERSXSCM_DEVICES WHERE SD_ID = " + lScmDevice);
+            TerminalLinkIsAddedOnce(lForm, "btnSaveReceipt", "ddlReceipt=1", "SELECT PR_CODE FROM POS_DEVICEXRECEIPT WHERE PD_CODE = " + lCode, "btnInsertReceipt");
+        }
+
         [Fact]
         public void TerminalParameterIsAdded()
         {
