@@ -47,8 +47,10 @@ SELECT 'VTWEB', P.CODE, 'S', P.VAL, 'A', 'ADMIN'
         UNION ALL SELECT 'INVOICEDESCRIPTION', 'RECARGA DE CARTAO - TARIFA {0} - TRIBUTOS {1} {2}' FROM DUAL
         UNION ALL SELECT 'INVOICETAXPERCENTAGE', '2%' FROM DUAL UNION ALL SELECT 'INVOICEFARE', 'R$ 4,40' FROM DUAL) P;
 
--- Invoice.InsertInvoice numbers new invoices from the sequence INVOICEID: after the invoices of db/110_invoices.sql.
+-- Invoice.InsertInvoice numbers new invoices from the sequence INVOICEID, and the re-issue and ProcessReturnBankFile
+-- their RPS from INV_RPSNUMBERSEQUENCE: both after the invoices of db/110_invoices.sql (RPS 1 and 2).
 ALTER SEQUENCE INVOICEID RESTART WITH 3;
+ALTER SEQUENCE INV_RPSNUMBERSEQUENCE RESTART WITH 3;
 
 -- The item of recharge order 7001 of provider 1001 (receipt 88001, db/960_bankstatement.sql), whose refused invoice 2
 -- InvoiceList issues again: the invoice's value (ValorServicos) is the sum of the order's items.

@@ -261,6 +261,8 @@ namespace CYREVIA.Mercury.Library.Tests
             Assert.Equal("Q", Scalar("SELECT ROM_STATUS FROM RECHARGEORDERMT WHERE PRV_ID = >>P0 AND ROM_TRANID = >>P1", provider, order));
             Assert.Equal("25", Scalar("SELECT CAC_TRANVALUE FROM CARDACCOUNT WHERE CRD_SNR = >>P0", order));
             Assert.Equal("EMPRESA@127.0.0.1", Scalar("SELECT UPPER(SMA_TO) FROM SENDMAILS WHERE UPPER(SMA_SUBJECT) = UPPER(>>P0)", "Pedido " + order + " liberado"));
+            // numbered past the seeded mails 340 to 342 (db/933_webproducts_rows.sql)
+            Assert.True(Convert.ToDecimal(Scalar("SELECT SMA_ID FROM SENDMAILS WHERE UPPER(SMA_SUBJECT) = UPPER(>>P0)", "Pedido " + order + " liberado")) > 342);
             Assert.Equal("C", RunStatus("Liberando pedido - " + order));
         }
 

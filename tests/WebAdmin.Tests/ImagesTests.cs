@@ -296,5 +296,14 @@ namespace WebAdmin.Tests
             Assert.EndsWith("/Upload/Displays/logo.gif", lImage);
             Assert.Equal("GIF89a", Encoding.ASCII.GetString(gSite.NewClient().GetByteArrayAsync(lImage).Result, 0, 6));
         }
+
+        [Fact]
+        public void ValidatorDisplayAsyncGivesEveryOfferedBackgroundImageItsFile()
+        {
+            Browser lPage = new Browser(gSite, DisplayForm);
+
+            Assert.Contains("/Upload/Displays/natal.gif\"", lPage.Send(DisplayAsync + "?TP=3", "{\"Image\":\"2\"}"));
+            Assert.Contains("/Upload/Displays/carnaval.gif\"", lPage.Send(DisplayAsync + "?TP=3", "{\"Image\":\"3\"}"));
+        }
     }
 }

@@ -59,6 +59,7 @@ namespace WebAdmin.Tests
             string lText = SiteDatabase.Value("SELECT INV_TXDATA FROM INVOICE WHERE INV_ID = 90");
             string lRps = SiteDatabase.Value("SELECT INV_RPSNUMBER FROM INVOICE WHERE INV_ID = 90");
             Assert.NotEqual("90", lRps);
+            Assert.Equal("1", SiteDatabase.Value("SELECT COUNT(*) FROM INVOICE WHERE INV_RPSNUMBER = " + lRps));
             // the client's batch output writes the text's line ends as \n
             Assert.Contains("NumeroRps=" + lRps + "\\n", lText);
             Assert.Contains("ValorServicos=100\\n", lText);

@@ -206,6 +206,14 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void UsageBillFilterByClosureDateShowsTheBillsProviderAndStatus()
+        {
+            Browser lList = new Browser(gSite, BillList).Click("btnFilter", "txtClosureDateIni=05/01/2026", "txtClosureDateEnd=05/01/2026");
+
+            Assert.Contains("<td>901</td><td>300</td><td>05/01/2026</td><td>20/01/2026</td><td>R$ 40,00</td><td></td><td>R$ 0,00</td><td>Pendente</td>", lList.Html);
+        }
+
+        [Fact]
         public void UsageBillWithoutAFilterAsksForOne()
         {
             Assert.Equal(new[] { "Fill in at least one filter." }, new Browser(gSite, BillList).Click("btnFilter").Alerts);
