@@ -301,7 +301,7 @@ namespace CYREVIA.Mercury.Library.Class
                 
 
                 //Monta a Chave
-                return DESCriptKeyUser.CalcKeyUser((ushort)lSys_Id, (byte)lIss_Id, (int)pUserId, (byte)lUsrDoc_SeqNbr);
+                return CYREVIA.Mercury.DataObjects.DESCriptKeyUser.CalcKeyUser((ushort)lSys_Id, (byte)lIss_Id, (int)pUserId, (byte)lUsrDoc_SeqNbr);
             }
             catch (Exception ex)
             {
