@@ -51,7 +51,7 @@ namespace CYREVIA.CryptHash.Hash
 		/// <returns>Hash as Base64 string.</returns>
 		public string GetHash(string plainText)
 		{
-			byte[] hash = _algorithm.ComputeHash(System.Text.Encoding.ASCII.GetBytes(plainText));
+			byte[] hash = _algorithm.ComputeHash(System.Text.Encoding.UTF8.GetBytes(plainText));
 			
 			return Convert.ToBase64String(hash, 0, hash.Length);
 		}
