@@ -465,12 +465,14 @@ namespace CYREVIA.Framework.DataBase
             Debug.WriteLine(string.Format("{0} Conexoes fornecidas por esta instancia aparentemente nao haviam sido disposed.", gConnectionsServed.Count));
             TimeSpan lLifeTime = new TimeSpan(DateTime.Now.Ticks - gInstanceBirthTimeStamp.Ticks);
             Debug.WriteLine(string.Format("CYREVIA.DataAccess Database finalizada por Dispose(). Identificador da instancia: {0}  Tempo de vida: {1}", gInstanceGuid, lLifeTime.ToString()));
-            // Each Dispose raises Disposed, which removes element 0. If a connection throws before
-            // raising the event, this loop never shrinks the list.
+            // Each Dispose raises Disposed, which removes element 0. A connection that throws before
+            // raising the event is removed here, so the loop always shrinks the list.
             while (gConnectionsServed.Count > 0)
             {
-                try { gConnectionsServed[0].Dispose(); }
+                DbConnection _served = gConnectionsServed[0];
+                try { _served.Dispose(); }
                 catch { }
+                gConnectionsServed.Remove(_served);
             }
         }
         #endregion
@@ -597,12 +599,12 @@ namespace CYREVIA.Framework.DataBase.Domain
                 // unique.
                 if (Conditions.First().Key == _condition.Key)
                 {
-                    if (_condition.Value.GetType().IsArray)
+                    if (_condition.Value != null && _condition.Value.GetType().IsArray)
                         _conditions += $"{_condition.Key}{GetInCondition((_condition.Value as IEnumerable).Cast<object>().ToArray())}";
                     else
                         _conditions += $"{_condition.Key} = {BindConditionValue(_condition.Value)}";
                 }
-                else if(_condition.Value.GetType().IsArray && _condition.Value != null)
+                else if(_condition.Value != null && _condition.Value.GetType().IsArray)
                 {
                     _conditions += $" AND {_condition.Key}{GetInCondition((_condition.Value as IEnumerable).Cast<object>().ToArray())}";
                 }
