@@ -12,7 +12,7 @@ namespace CYREVIA.Framework.Exceptions
         {
         }
 
-        public CYREVIAException(string pMessage, Exception pInnerexception)
+        public CYREVIAException(string pMessage, Exception pInnerexception) : base(pMessage, pInnerexception)
         {
             if (pInnerexception == null)
                 pInnerexception = new Exception(pMessage);
