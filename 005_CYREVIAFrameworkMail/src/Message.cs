@@ -104,10 +104,11 @@ namespace CYREVIA.Framework.Mail
         {
             try
             {
-                MailMessage olMail = new MailMessage();
+                using (MailMessage olMail = new MailMessage())
+                {
 
-                // The attachment holds the file open until the message is disposed, which this
-                // method never does.
+                // The attachment holds the file open until the message is disposed at the end of
+                // the using block.
                 if (!(pAttachmentPath == null || string.IsNullOrEmpty(pAttachmentPath)))
                 {
                     System.Net.Mail.Attachment attachment = new System.Net.Mail.Attachment(pAttachmentPath);
@@ -158,7 +159,8 @@ namespace CYREVIA.Framework.Mail
                 // after the first send.
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
-                SmtpClient olSmtpClient = new SmtpClient();
+                using (SmtpClient olSmtpClient = new SmtpClient())
+                {
 
                 olSmtpClient.Host = pStrSmtpServer;
                 // Convert.ToBoolean accepts only "True" or "False" in any case, with null meaning
@@ -178,6 +180,8 @@ namespace CYREVIA.Framework.Mail
                     olSmtpClient.Credentials = new NetworkCredential(pAmtp_UserName, pSmtp_PassWord);
 
                 olSmtpClient.Send(olMail);
+                }
+                }
             }
             catch (Exception ex)
             {
