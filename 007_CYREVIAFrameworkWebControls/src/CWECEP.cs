@@ -151,10 +151,10 @@ namespace CYREVIA.Framework.WebControls
 		/// <returns>True se o campo for alterado pelo postback.</returns>
 		public virtual bool LoadPostData(string postDataKey, NameValueCollection values)
 		{
-			// Reads the hidden field named after the control ID, which the client script fills
+			// Reads the hidden field named after the control UniqueID, which the client script fills
 			// with the two boxes joined. Returns false, so the page never calls
 			// RaisePostDataChangedEvent.
-			string strValor = values[this.ID];
+			string strValor = values[this.UniqueID];
 
 			Text = strValor;
 
@@ -221,9 +221,9 @@ namespace CYREVIA.Framework.WebControls
 					strHtml = strHtml + "<input class=\"" + CssClass + "\" style=\"Width:30px\" type=\"text\" name=\"%CONTROLE%2\" value=\"" + strCEPParte2 + "\" " + strDisabled + " tabindex=\"" + TabIndex + "\" size=3 maxlength=3 onfocus=\"return OnFocus(this)\" onkeyup=\"return %CONTROLE%2_KeyUp(false)\" onkeypress=\"return %CONTROLE%_KeyPress()\" onkeydown=\"return %CONTROLE%_KeyDown()\" onchange=\"%CONTROLE%_OnChange()\" ID=\"%CONTROLE%2\">";
 				}
 
-				// This field's name equals the control ID and is the only value LoadPostData
+				// This field's name equals the control UniqueID and is the only value LoadPostData
 				// reads.
-				strHtml = strHtml + "<input type=\"hidden\" name=\"%CONTROLE%\" value=\"" + HttpUtility.HtmlAttributeEncode(Text) + "\" ID=\"%CONTROLE%\">";
+				strHtml = strHtml + "<input type=\"hidden\" name=\"" + this.UniqueID + "\" value=\"" + HttpUtility.HtmlAttributeEncode(Text) + "\" ID=\"%CONTROLE%\">";
 
 				strHtml = strHtml.Replace("%CONTROLE%", this.ID);
 			}
