@@ -171,9 +171,9 @@ namespace CYREVIA.Framework.WebControls
 		/// <returns>True se o campo for alterado pelo postback.</returns>
 		public virtual bool LoadPostData(string postDataKey, NameValueCollection values)
 		{
-			// Reads the hidden field named after the control ID, which holds the five boxes
+			// Reads the hidden field named after the control UniqueID, which holds the five boxes
 			// joined. Returns false, so the page never calls RaisePostDataChangedEvent.
-			string strValor = values[this.ID];
+			string strValor = values[postDataKey];
 
 			Text = strValor;
 
@@ -244,9 +244,9 @@ namespace CYREVIA.Framework.WebControls
 				// true or false. Boxes 1 to 4 always tab to the next box when full.
 				strHtml = strHtml + "<input class=\"" + CssClass + "\" style=\"Width:25px\" type=\"text\" name=\"%CONTROLE%5\" value=\"" + strCNPJParte5 + "\" " + strDisabled + " tabindex=\"" + TabIndex + "\" size=2 maxlength=2 onfocus=\"return OnFocus(this)\" onkeyup=\"return %CONTROLE%5_KeyUp(" + AutoTab.ToString().ToLower() + ")\" onkeypress=\"return %CONTROLE%_KeyPress()\" onkeydown=\"return %CONTROLE%_KeyDown()\" onchange=\"%CONTROLE%_OnChange()\" ID=\"%CONTROLE%5\">";
 				
-				// This field's name equals the control ID and is the only value LoadPostData
+				// This field's name equals the control UniqueID and is the only value LoadPostData
 				// reads.
-				strHtml = strHtml + "<input type=\"hidden\" name=\"%CONTROLE%\" value=\"" + HttpUtility.HtmlAttributeEncode(Text) + "\" ID=\"%CONTROLE%\">";
+				strHtml = strHtml + "<input type=\"hidden\" name=\"" + this.UniqueID + "\" value=\"" + HttpUtility.HtmlAttributeEncode(Text) + "\" ID=\"%CONTROLE%\">";
 
 				strHtml = strHtml.Replace("%CONTROLE%", this.ID);
 			}
@@ -294,7 +294,7 @@ namespace CYREVIA.Framework.WebControls
 
 				var cgc = %CONTROLE%_trimtodigits(scgc);
 
-				if ((cgc.indexOf(""-"") != -1) || (cgc.indexOf(""."") != -1) || (cgc.indexOf(""/"") != -1)){
+				if ((cgc.length != 14) || (cgc.indexOf(""-"") != -1) || (cgc.indexOf(""."") != -1) || (cgc.indexOf(""/"") != -1)){
 					return( false );
 				}
 	
