@@ -93,10 +93,10 @@ namespace CYREVIA.Framework.WebControls
 		public virtual bool LoadPostData(string postDataKey, NameValueCollection values) {	
 			string valor;
 
-			// The posted value is read from the hidden input, whose name is this.ID, not from
-			// postDataKey; the four visible boxes are never read back. If the field is absent,
+			// The posted value is read from the hidden input, whose name is the UniqueID passed
+			// as postDataKey; the four visible boxes are never read back. If the field is absent,
 			// Text becomes null and the Length checks in FormattedText and Render will throw.
-			valor = values[this.ID];
+			valor = values[postDataKey];
 			Text = valor;
 
 			// Não efetua marcação alguma.
@@ -366,7 +366,7 @@ namespace CYREVIA.Framework.WebControls
 				// The hidden input carries the unformatted value posted back through LoadPostData;
 				// the client keeps it in sync by concatenating the four boxes on every key up and
 				// change.
-				strOut = strOut + @"<input type=""hidden"" name=""%CONTROLE%"" value=""" + HttpUtility.HtmlAttributeEncode(Text) + @""" ID=""%CONTROLE%"">";
+				strOut = strOut + @"<input type=""hidden"" name=""" + this.UniqueID + @""" value=""" + HttpUtility.HtmlAttributeEncode(Text) + @""" ID=""%CONTROLE%"">";
 
 
 				// Define para todas as referências que devem aparecer o ID dinâmico
