@@ -1271,10 +1271,9 @@ namespace CYREVIA.Framework.WebControls {
 
 			DateTime datRetorno;	
 
-			// A non-empty value shorter than eight characters makes Substring throw. Non-numeric
-			// digits make int.Parse throw FormatException, and an impossible date such as month 13
-			// makes the DateTime constructor throw ArgumentOutOfRangeException.
-			if ( strData.Length > 0 ){
+			// A value that is not a complete, valid yyyyMMdd date, such as one that is too short,
+			// non-numeric or has month 13, is treated like an empty string and gives 1900-01-01.
+			if ( strData.Length == 8 && DateTime.TryParseExact( strData, "yyyyMMdd", objCultura.DateTimeFormat, System.Globalization.DateTimeStyles.None, out datRetorno ) ){
 
 				string strDia, strMes, strAno;
 
