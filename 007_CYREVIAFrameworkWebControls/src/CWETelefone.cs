@@ -196,7 +196,7 @@ namespace CYREVIA.Framework.WebControls
 
 		public virtual bool LoadPostData(string postDataKey, System.Collections.Specialized.NameValueCollection values)
 		{
-			string strNew = values[this.ID];
+			string strNew = values[postDataKey];
 
 			Text = strNew;
 
@@ -328,6 +328,10 @@ namespace CYREVIA.Framework.WebControls
 				{
 					strEnabled = "disabled=\"true\"";
 				}
+				if (ReadOnly)
+				{
+					strEnabled = strEnabled + " readonly=\"readonly\"";
+				}
 				if ( Text != "" && Text.Length >= 9 )
 				{
 					if ( Text.Length > 9 )
@@ -365,7 +369,7 @@ namespace CYREVIA.Framework.WebControls
 					strMascara = strMascara+"<a class=\"" + CssClassTexto + "\"> - </a><input class=\"" + CssClass + "\" type=\"text\" name=\"%CONTROLE%3\" value=\"" + strNumeroFinal + "\" " + strEnabled + " tabindex=\"" + TabIndex + "\" size=4 maxlength=4 onfocus=\"return OnFocus(this)\" onkeyup=\"return %CONTROLE%3_KeyUp(false)\" onkeypress=\"return %CONTROLE%_KeyPress()\" onkeydown=\"return %CONTROLE%_KeyDown()\" onchange=\"return %CONTROLE%_OnChange()\" ID=\"%CONTROLE%3\">";
 				}
 
-				strMascara = strMascara + "<input type=\"hidden\" name=\"%CONTROLE%\" value=\"" + HttpUtility.HtmlAttributeEncode(Text) + "\" ID=\"%CONTROLE%\">";
+				strMascara = strMascara + "<input type=\"hidden\" name=\"" + HttpUtility.HtmlAttributeEncode(UniqueID) + "\" value=\"" + HttpUtility.HtmlAttributeEncode(Text) + "\" ID=\"%CONTROLE%\">";
 
 				strMascara = strMascara.Replace( "%CONTROLE%", this.ID );
 			}
