@@ -5,6 +5,7 @@ using System.Web.UI.WebControls;
 using System.Collections.Specialized;
 using System.Web.UI.HtmlControls;
 using System.ComponentModel;
+using System.Web;
 
 namespace CYREVIA.Framework.WebControls
 {
@@ -131,7 +132,7 @@ namespace CYREVIA.Framework.WebControls
 
         protected override void Render(HtmlTextWriter writer)
         {
-            writer.WriteLine(@"<select id=""{0}"" class=" + Css + @" onchange=""" + (onchange == string.Empty ? "" : onchange) + @";ChangeValueComboDDLOPT_001(this.options[selectedIndex].value);"">", "select_" + this.ClientID);
+            writer.WriteLine(@"<select id=""" + "select_" + this.ClientID + @""" class=" + Css + @" onchange=""" + (onchange == string.Empty ? "" : onchange) + @";ChangeValueComboDDLOPT_001('" + this.ClientID + @"', this.options[selectedIndex].value);"">");
 
             listitemcol.Sort(new Comparison<Item>(Item.CompareByIndex));
 
@@ -141,9 +142,9 @@ namespace CYREVIA.Framework.WebControls
                 if (item.inner_type == 0)
                 {
                     if (Text != string.Empty && Text == item.inner_value)
-                        writer.Write("<option value='{0}' selected>{1}</option>", item.inner_value, item.inner_text);
+                        writer.Write("<option value='{0}' selected>{1}</option>", HttpUtility.HtmlEncode(item.inner_value), HttpUtility.HtmlEncode(item.inner_text));
                     else
-                        writer.Write("<option value='{0}'>{1}</option>", item.inner_value, item.inner_text);
+                        writer.Write("<option value='{0}'>{1}</option>", HttpUtility.HtmlEncode(item.inner_value), HttpUtility.HtmlEncode(item.inner_text));
                 }
                 else
                 {
@@ -151,9 +152,9 @@ namespace CYREVIA.Framework.WebControls
                 }
             }
 
-            writer.WriteLine("</select>" + "<input type=hidden id='" + this.ClientID + "' name='" + this.ClientID + "' value=''>", this.ClientID);
+            writer.WriteLine("</select>" + "<input type=hidden id='" + this.ClientID + "' name='" + this.UniqueID + "' value=''>", this.ClientID);
 
-            string str = "<script language=javascript>function ChangeValueComboDDLOPT_001(valor){" + "document.getElementById('" + this.ClientID + "').value = valor;}" + "</script>";
+            string str = "<script language=javascript>function ChangeValueComboDDLOPT_001(id, valor){" + "document.getElementById(id).value = valor;}" + "</script>";
             this.Page.ClientScript.RegisterStartupScript(this.GetType(),"script", str);
         }
 
@@ -177,7 +178,7 @@ namespace CYREVIA.Framework.WebControls
 
         public virtual bool LoadPostData(string postDataKey, System.Collections.Specialized.NameValueCollection postCollection)
         {
-            String present = postCollection[this.ID];
+            String present = postCollection[this.UniqueID];
 
             try
             {
