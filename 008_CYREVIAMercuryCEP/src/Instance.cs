@@ -26,9 +26,9 @@ namespace CYREVIA.Mercury.CEP
         {
             DataBaseType dbtype;
 
-            // The dialect is inferred only from the text "initial catalog" after position 0;
-            // anything else, including other casings, is treated as Oracle.
-            if (ConnectionString.IndexOf("initial catalog") > 0)
+            // The dialect is inferred only from the text "initial catalog", in any letter case;
+            // anything else is treated as Oracle.
+            if (ConnectionString.IndexOf("initial catalog", StringComparison.OrdinalIgnoreCase) >= 0)
                 dbtype = DataBaseType.SqlServer;
             else
                 dbtype = DataBaseType.Oracle;
