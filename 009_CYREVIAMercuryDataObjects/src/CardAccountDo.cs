@@ -200,8 +200,8 @@ namespace CYREVIA.Mercury.DataObjects
                     vResult.Trace("ExternalRejectCardDo: Executando o Update");
                     command.Execute(pTransaction);
 
-                    // Only commit is done here. On an exception the local transaction is neither
-                    // committed nor rolled back in this method.
+                    // Only commit is done here. On an exception the local transaction is rolled
+                    // back in the catch block below.
                     if (vLocalTransact && vResult.IsValid)
                     {
                         vResult.Trace("ExternalRejectCardDo: Update finalizado, executando commit");
@@ -211,6 +211,11 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception exc)
                 {
                     vResult.OperationException = new SerializableException(exc);
+                    if (vLocalTransact && pTransaction != null)
+                    {
+                        vResult.Trace("CardAccountDo: Update realizado com erros, executando rollback");
+                        pTransaction.Rollback();
+                    }
                 }
             }
             return vResult;
