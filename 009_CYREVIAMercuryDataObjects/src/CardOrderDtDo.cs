@@ -229,6 +229,7 @@ namespace CYREVIA.Mercury.DataObjects
         /// <param name="pValues"></param>
         public static OperationResult DeleteByComId(DataBase.DataBase pDataBase, DataBase.Transaction pTransaction, DataFieldCollection pValues)
         {
+            bool lIsLocalTransaction = pTransaction == null;
             UpdateCommand lCommand;
             var result = new OperationResult(TableDefinitions.CardOrderDtTd.TableName, "CardOrderDt");
             // No validation runs before this, so the result is always valid at this point and the
@@ -238,6 +239,12 @@ namespace CYREVIA.Mercury.DataObjects
                 try
                 {
                     //Prepara os comandos
+                    if (lIsLocalTransaction)
+                    {
+                        result.Trace("CardOrderDt: Transação local, instanciando banco...");
+                        pTransaction = new DataBase.Transaction(pDataBase);
+                    }
+
                     lCommand = new UpdateCommand(TableDefinitions.CardOrderDtTd.TableName);
 
                     lCommand.Condition = string.Format(" WHERE {0} = <<{0} ", TableDefinitions.CardOrderDtTd._COM_ID.Name);
@@ -250,13 +257,26 @@ namespace CYREVIA.Mercury.DataObjects
 
                     //Executa no Banco
                     result.Trace("CardOrderDtDo: Executando o Delete");
-                    // No commit happens here; the change lasts only if the caller commits
-                    // pTransaction. pDataBase is never used.
+                    // With no pTransaction, a local transaction on pDataBase is settled below;
+                    // otherwise the change lasts only if the caller commits pTransaction.
                     lCommand.Execute(pTransaction);
                 }
                 catch (Exception ex)
                 {
                     result.OperationException = new SerializableException(ex);
+                }
+            }
+            if (lIsLocalTransaction && pTransaction != null)
+            {
+                if (result.IsValid)
+                {
+                    result.Trace("CardOrderDt: Delete finalizado, executando commit");
+                    pTransaction.Commit();
+                }
+                else
+                {
+                    result.Trace("CardOrderDt: Delete com erro, executando rollback");
+                    pTransaction.Rollback();
                 }
             }
             return result;
