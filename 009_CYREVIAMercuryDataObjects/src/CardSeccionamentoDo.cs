@@ -24,6 +24,10 @@ namespace CYREVIA.Mercury.DataObjects
 
       try
       {
+        oReturn.AddParameter("P_PROC_VERSION", 11002, ParameterDirection.Input, DbType.Decimal);
+        oReturn.AddParameter("P_RESULT", DBNull.Value, ParameterDirection.Output, DbType.Decimal);
+        oReturn.AddParameter("P_RESULT_MSG", DBNull.Value);
+
         IDataParameter parameter = oReturn.DataBase.CreateParameter();
         parameter.ParameterName = "P_ULSC_ID";
         parameter.DbType = DbType.UInt32;
@@ -179,7 +183,7 @@ namespace CYREVIA.Mercury.DataObjects
 
         parameter = oReturn.DataBase.CreateParameter();
         parameter.ParameterName = "P_ULSC_FAREVALUE";
-        parameter.DbType = DbType.UInt32;
+        parameter.DbType = DbType.Decimal;
         parameter.Direction = ParameterDirection.Input;
         parameter.Value = DBNull.Value;
         if (pFieldValues.ContainsKey(TableDefinitions.CardSeccionamentoTd.ULSC_FAREVALUE))
@@ -190,33 +194,33 @@ namespace CYREVIA.Mercury.DataObjects
 
         parameter = oReturn.DataBase.CreateParameter();
         parameter.ParameterName = "P_ULSC_STATUS";
-        parameter.DbType = DbType.UInt32;
+        parameter.DbType = DbType.String;
         parameter.Direction = ParameterDirection.Input;
         parameter.Value = DBNull.Value;
         if (pFieldValues.ContainsKey(TableDefinitions.CardSeccionamentoTd.ULSC_STATUS))
-          parameter.Value = pFieldValues[TableDefinitions.CardSeccionamentoTd.ULSC_STATUS].DBToDecimal();
+          parameter.Value = pFieldValues[TableDefinitions.CardSeccionamentoTd.ULSC_STATUS];
         else
           parameter.Value = DBNull.Value;
         parameters.Add(parameter);
 
         parameter = oReturn.DataBase.CreateParameter();
         parameter.ParameterName = "P_ULSC_REGDATE";
-        parameter.DbType = DbType.UInt32;
+        parameter.DbType = DbType.DateTime;
         parameter.Direction = ParameterDirection.Input;
         parameter.Value = DBNull.Value;
         if (pFieldValues.ContainsKey(TableDefinitions.CardSeccionamentoTd.ULSC_REGDATE))
-          parameter.Value = pFieldValues[TableDefinitions.CardSeccionamentoTd.ULSC_REGDATE].DBToDecimal();
+          parameter.Value = pFieldValues[TableDefinitions.CardSeccionamentoTd.ULSC_REGDATE];
         else
           parameter.Value = DBNull.Value;
         parameters.Add(parameter);
 
         parameter = oReturn.DataBase.CreateParameter();
         parameter.ParameterName = "P_ULSC_REGUSER";
-        parameter.DbType = DbType.UInt32;
+        parameter.DbType = DbType.String;
         parameter.Direction = ParameterDirection.Input;
         parameter.Value = DBNull.Value;
         if (pFieldValues.ContainsKey(TableDefinitions.CardSeccionamentoTd.ULSC_REGUSER))
-          parameter.Value = pFieldValues[TableDefinitions.CardSeccionamentoTd.ULSC_REGUSER].DBToDecimal();
+          parameter.Value = pFieldValues[TableDefinitions.CardSeccionamentoTd.ULSC_REGUSER];
         else
           parameter.Value = DBNull.Value;
         parameters.Add(parameter);
@@ -262,8 +266,8 @@ namespace CYREVIA.Mercury.DataObjects
 
       try
       {
-        // The procedure version is sent as a fixed 11002. The TSN overload sends the same number,
-        // so the two must be changed together when the procedure's expected version changes.
+        // The procedure version is sent as a fixed 11002. The other overloads send the same number,
+        // so they must be changed together when the procedure's expected version changes.
         oReturn.AddParameter("P_PROC_VERSION", 11002, ParameterDirection.Input, DbType.Decimal);
         oReturn.AddParameter("P_RESULT", DBNull.Value, ParameterDirection.Output, DbType.Decimal);
         oReturn.AddParameter("P_RESULT_MSG", DBNull.Value);
