@@ -220,6 +220,12 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception e)
                 {
                     lResult.OperationException = new SerializableException(e);
+
+                    if (mLocalTrans && pTransaction != null)
+                    {
+                        lResult.Trace("CardStockDo: Update realizado com erros, executando rollback");
+                        pTransaction.Rollback();
+                    }
                 }
 
             return lResult;
