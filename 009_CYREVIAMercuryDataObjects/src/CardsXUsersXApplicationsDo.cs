@@ -126,7 +126,7 @@ namespace CYREVIA.Mercury.DataObjects
 
             // Commit and rollback sit outside the try, so a failure while committing propagates to
             // the caller instead of being captured in the result.
-            if (mLocalTrans)
+            if (mLocalTrans && pTransaction != null)
             {
                 if (mRetOp.IsValid)
                 {
@@ -212,7 +212,7 @@ namespace CYREVIA.Mercury.DataObjects
                 }
             }
 
-            if (mLocalTrans)
+            if (mLocalTrans && pTransaction != null)
             {
                 if (mRetOp.IsValid)
                 {
@@ -315,7 +315,7 @@ namespace CYREVIA.Mercury.DataObjects
                 }
             }
 
-            if (mLocalTrans)
+            if (mLocalTrans && pTransaction != null)
             {
                 if (mRetOp.IsValid)
                 {
