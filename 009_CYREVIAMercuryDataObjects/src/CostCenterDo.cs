@@ -498,7 +498,13 @@ namespace CYREVIA.Mercury.DataObjects
                 // The table is stored before the result code is checked. A non-zero code therefore
                 // leaves ReturnObject set and also adds an error message, so callers should test
                 // the error messages before using the rows.
-                lResult.ReturnObject = lObjSqlQuery.ExecuteDataTableProc();
+                DataTable lTable = lObjSqlQuery.ExecuteDataTableProc();
+                if (!string.IsNullOrEmpty(pSortExpression))
+                {
+                    lTable.DefaultView.Sort = pSortExpression;
+                    lTable = lTable.DefaultView.ToTable();
+                }
+                lResult.ReturnObject = lTable;
 
                 // Only the error path is checked here, so a zero result adds no operation message.
                 // The positional reads depend on P_RESULT and P_RESULT_MSG being the second and
