@@ -86,8 +86,8 @@ namespace CYREVIA.Mercury.DataObjects
             }
 
             // When validation fails, pTransaction is never created. In controlled mode it is still
-            // null here and Rollback would be called on it.
-            if (lControlled)
+            // null here and there is nothing to commit or roll back.
+            if (lControlled && pTransaction != null)
             {
                 if (lResult.IsValid)
                 {
