@@ -101,7 +101,7 @@ namespace CYREVIA.Mercury.DataObjects
 
             // Only the owner of a local transaction ends it. A caller's transaction is left open
             // even after an error, so the caller decides whether to roll back.
-            if (lControlled)
+            if (lControlled && pTransaction != null)
             {
                 if (lResult.IsValid)
                 {
