@@ -101,7 +101,8 @@ namespace CYREVIA.Mercury.DataObjects
                 else
                 {
                     lResult.Trace("CreditSeriesDo: Insert realizado com erros, executar rollback...");
-                    pTransaction.Rollback();
+                    if (pTransaction != null)
+                        pTransaction.Rollback();
                 }
             }
 
@@ -176,7 +177,8 @@ namespace CYREVIA.Mercury.DataObjects
                 else
                 {
                     lResult.Trace("CardsXUsersXApplications: Update realizado com erros, executando rollback");
-                    pTransaction.Rollback();
+                    if (pTransaction != null)
+                        pTransaction.Rollback();
                 }
             }
             return lResult;
