@@ -90,7 +90,7 @@ namespace CYREVIA.Mercury.DataObjects
                 }
             }
 
-            if (lControlled)
+            if (lControlled && pTransaction != null)
             {
                 if (lResult.IsValid)
                 {
