@@ -168,9 +168,13 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 vSqlQuery.AddParameter(pValuesFields);
                 vResult = vSqlQuery.ExecuteDataTable();
                 vReturn.ReturnObject = vResult;
+                if (pTransaction == null)
+                    vTransaction.Commit();
             }
             catch (Exception ex)
             {
+                if (pTransaction == null)
+                    vTransaction.Rollback();
                 vReturn.OperationException = new SerializableException(ex);
             }
             return vReturn;
