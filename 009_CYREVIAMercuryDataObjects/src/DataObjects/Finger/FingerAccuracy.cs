@@ -294,11 +294,13 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects.Finger
                 catch (Exception ex)
                 {
                     // Exceptions raised while building or serializing are stored on the result,
-                    // not rethrown. A failure from the data query is neither traced nor stored
-                    // here.
+                    // not rethrown. A failure from the data query is returned to the caller as
+                    // that query's own result.
                     lResult.OperationException = new SerializableException(ex); ;
                 }
             }
+            else
+                return lRes;
             return lResult;
         }
     }
