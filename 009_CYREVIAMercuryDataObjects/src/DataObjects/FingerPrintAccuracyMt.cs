@@ -20,7 +20,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
     {
 
         /// <summary>
-        /// Returns the raw data of qToGenerateXml; a transaction opened here is not closed.
+        /// Returns the raw data of qToGenerateXml; a transaction opened here is closed before returning.
         /// </summary>
         public static OperationResult ReturnDataToCreateXML(ConnectionInfo pConnInfo, Transaction pTransaction)
         {
@@ -40,6 +40,16 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
             catch (Exception ex)
             {
                 returnMsg.OperationException = new SerializableException(ex);
+            }
+            if (returnMsg.IsValid)
+            {
+                if (pTransaction == null)
+                    transaction.Commit();
+            }
+            else
+            {
+                if (pTransaction == null)
+                    transaction.Rollback();
             }
 
             return returnMsg;
@@ -107,6 +117,16 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
             catch (Exception ex)
             {
                 returnMsg.OperationException = new SerializableException(ex);
+            }
+            if (returnMsg.IsValid)
+            {
+                if (pTransaction == null)
+                    transaction.Commit();
+            }
+            else
+            {
+                if (pTransaction == null)
+                    transaction.Rollback();
             }
 
             return returnMsg;
@@ -225,14 +245,16 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 
             returnMsg = FingerPrintAccuracyDt.List(Fields, pConnInfo, transaction);
 
-            // If listing fails, dtDt stays an empty table and no details are touched, yet the
-            // master update still runs and overwrites that error.
+            // If listing fails, no details are touched and the master update does not run,
+            // so that error is returned.
             if (returnMsg.IsValid)
+            {
                 dtDt = (DataTable) returnMsg.ReturnObject;
 
             // The same collection now carries both the id and the new status for the update.
             Fields.Add(FingerPrintAccuracyMtTd._FPAM_STATUS, "I");
             returnMsg = FingerPrintAccuracyMtDo.Update(transaction, Fields);
+            }
             
             if (returnMsg.IsValid)
             {
