@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Mercury.DataObjects.TableDefinitions;
 using CYREVIA.Mercury.DataObjects.QueryDictionaries;
@@ -35,7 +36,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                     DataFieldCollection lFilters = new DataFieldCollection();
                     // The master id filter is numeric, so List turns it into a LIKE '%id%' match;
                     // master 1 also brings back rows of masters 10 or 21. The in-memory conditions
-                    // below do not filter on the master id again.
+                    // below filter on the exact master id again.
                     lFilters.Add(LineGroupRateValidityTd._LGRM_ID, pValues[LineGroupRateValidityTd._LGRM_ID].DBToDecimal());
                     // Only active rows are candidates for overlap, which is why inactivated
                     // history rows never block a new period.
@@ -54,6 +55,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 
                             //Condição de Status Ativo
                             lCondition += " (" + LineGroupRateValidityTd._LGRV_STATUS.Name + " = 'A') ";
+                            lCondition += " AND (" + LineGroupRateValidityTd._LGRM_ID.Name + " = " + pValues[LineGroupRateValidityTd._LGRM_ID].DBToDecimal().ToString(CultureInfo.InvariantCulture) + ")";
 
                             //Condição de Id
                             if (pValues.ContainsKey(LineGroupRateValidityTd._LGRV_ID))
@@ -349,8 +351,13 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                             if (lResult.IsValid)
                             {
                                 DataTable lTable = ((DataTable)lResult.ReturnObject);
+                                string lCondition = LineGroupRateValidityTd._LGRM_ID.Name + " = " + pValues[LineGroupRateValidityTd._LGRM_ID].DBToDecimal().ToString(CultureInfo.InvariantCulture) +
+                                                    " AND " + LineGroupRateValidityTd._LGRV_ID.Name + " = " + pValues[LineGroupRateValidityTd._LGRV_ID].DBToDecimal().ToString(CultureInfo.InvariantCulture) +
+                                                    " AND " + LineGroupRateValidityTd._LGRV_RATEPERCENT.Name + " = " + pValues[LineGroupRateValidityTd._LGRV_RATEPERCENT].DBToDecimal().ToString(CultureInfo.InvariantCulture);
+                                if (!pValues.ContainsKey(LineGroupRateValidityTd._LGRV_ENDDATE))
+                                    lCondition += " AND " + LineGroupRateValidityTd._LGRV_ENDDATE.Name + " IS NULL";
                                 //Só grava quando houve alteração
-                                if (!(lTable.Rows.Count > 0))
+                                if (!(lTable.Select(lCondition).Length > 0))
                                 {
                                     DataFieldCollection lValues = new DataFieldCollection();
                                     lValues.Add(LineGroupRateValidityTd._LGRM_ID, pValues[LineGroupRateValidityTd._LGRM_ID]);
