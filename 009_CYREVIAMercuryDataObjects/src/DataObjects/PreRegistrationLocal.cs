@@ -28,6 +28,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 {
                     lcTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
                     lcReturn = DataObjectsDo.PreRegsitrationLocalDo.ListLocal(pConnInfo, pValues);
+                    lcTransaction.Commit();
                 }
             }
             catch (Exception ex)
