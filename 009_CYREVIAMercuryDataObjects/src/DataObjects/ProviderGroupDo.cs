@@ -42,7 +42,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
             object value = oQuery.ExecuteScalar();
             int nReturnValue;
 
-            if (Int32.TryParse(value.ToString(), out nReturnValue))
+            if (value != null && Int32.TryParse(value.ToString(), out nReturnValue))
             {
                 // Any count above zero marks the description as taken, e.g. one active group named
                 // the same under the same provider gives 1 and fails.
@@ -147,9 +147,9 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                     oReturn.OperationException = new SerializableException(oException);
                 }
             }
-            // Commit or rollback of a local transaction runs whether validation failed, the group
-            // already existed, or an exception was caught.
-            if (newTransaction)
+            // Commit or rollback of a local transaction, once created, runs whether the group
+            // already existed or an exception was caught.
+            if (newTransaction && pTransaction != null)
             {
                 if (oReturn.IsValid)
                 {
@@ -217,15 +217,16 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                     {
                         oUpdate.Fields.Add(oField.Name, pProviderGroupsValues[oField], (ItemType)oField.DBType);
                     }
-                    // The condition filters on PRV_ID alone, so every group of the provider
-                    // receives the same field values.
-                    oUpdate.Condition = string.Format("{0} = <<{0}", ProviderGroupTd._PRV_ID.Name);
+                    // The condition filters on PRV_ID and PRVGRP_SEQNBR, so only the identified
+                    // group receives the field values.
+                    oUpdate.Condition = string.Format("{0} = <<{0} AND {1} = <<{1}", ProviderGroupTd._PRV_ID.Name, ProviderGroupTd._PRVGRP_SEQNBR.Name);
                     oUpdate.Conditions.Add(ProviderGroupTd._PRV_ID.Name, pProviderGroupsValues[ProviderGroupTd._PRV_ID].DBToDecimal());
+                    oUpdate.Conditions.Add(ProviderGroupTd._PRVGRP_SEQNBR.Name, pProviderGroupsValues[ProviderGroupTd._PRVGRP_SEQNBR].DBToDecimal());
 
                     oReturn.Trace("ProviderGroups: Executando o Update");
                     oUpdate.Execute(pTransaction);
-                    // After a commit here, the rollback that follows is also reached for a local
-                    // transaction.
+                    // A local transaction is committed here, or rolled back if the result is
+                    // invalid.
                     if (newTransaction)
                     {
                         if (oReturn.IsValid)
@@ -238,8 +239,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                             pTransaction.Rollback();
                         }
                     }
-                    if (newTransaction)
-                        pTransaction.Rollback();
                 }
                 catch (System.Exception oException)
                 {
