@@ -31,6 +31,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 {
                     lcTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
                     lcReturn = DataObjectsDo.StudentHistoryDo.Get(pConnInfo, pValues);
+                    lcTransaction.Commit();
                 }
             }
             catch (Exception ex)
@@ -70,6 +71,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                     // The data-access call has already set pTotalCount; copying it here keeps the
                     // final assignment below from overwriting it with zero.
                     TotalCount = pTotalCount;
+                    lcTransaction.Commit();
                 }
             }
             catch (Exception ex)
@@ -106,6 +108,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                     // As in Get, the transaction is not passed to the data-access call, so the
                     // update is not committed or rolled back through it.
                     lcReturn = DataObjectsDo.StudentHistoryDo.Update(pConnInfo, pValues);
+                    lcTransaction.Commit();
                 }
             }
             catch (Exception ex)
@@ -139,6 +142,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                     // Delete uses the same conversion-only validation, so an empty collection
                     // passes here and reaches the data-access layer.
                     lcReturn = DataObjectsDo.StudentHistoryDo.Delete(pConnInfo, pValues);
+                    lcTransaction.Commit();
                 }
             }
             catch (Exception ex)
