@@ -32,6 +32,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 // If UserDo throws, the OperationResult from the line above is still in place, so
                 // the catch always has a non-null result to attach the exception to.
                 myResult = UserDo.PreviewBatch(pConnInfo, pTranType, pCitId, pBeginPeriod, pEndPeriod, pLetters, pUserTypeId, pPrlId);
+                myTransaction.Rollback();
             }
             catch (Exception exc)
             {
@@ -54,6 +55,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 myResult = new OperationResult();
                 myTransaction = new CYREVIA.Framework.DataBase.Transaction(Instance.CreateDatabase(pConnInfo));
                 myResult = UserDo.DeliveryProtocolStudent(pConnInfo, pUsrIds);
+                myTransaction.Rollback();
             }
             catch (Exception exc)
             {
@@ -110,6 +112,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 // commits or rolls back its writes. The rollback in the catch only touches the
                 // unused transaction.
                 myResult = UserDo.GenerateCardBatch(pConnInfo, pTranType, pCitId, pBeginPeriod, pEndPeriod, pLetters, pHotListReasonId, pUserTypeId, pUsrIds, pRegUser, pComment, pPrvID, pPrvIDB, pPrvIDA, pPrvIDJ, pPrvIDM, pPrvIDMA, pPrvIDE, pPrlIDB, pPrlIDA, pPrlIDJ, pPrlIDM, pPrlIDMA, pPrlIDE, pPrlId, pSuId, out pBatchId, out pCountCards, out psUsrIds);
+                myTransaction.Rollback();
             }
             catch (Exception exc)
             {
