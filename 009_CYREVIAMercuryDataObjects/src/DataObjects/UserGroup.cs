@@ -30,6 +30,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 {
                     myTransaction = new CYREVIA.Framework.DataBase.Transaction(Instance.CreateDatabase(pConnInfo));
                     myResult = DataObjectsDo.UserGroupDo.Get(pConnInfo, pValues);
+                    myTransaction.Rollback();
                 }
             }
             catch (Exception exc)
@@ -63,6 +64,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 {
                     myTransaction = new CYREVIA.Framework.DataBase.Transaction(Instance.CreateDatabase(pConnInfo));
                     myResult = DataObjectsDo.UserGroupDo.List(pConnInfo, pValues, pPageSize, pRowCount, out pTotalCount);
+                    myTransaction.Rollback();
                     pCount = pTotalCount;
                 }
             }
@@ -92,6 +94,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 {
                     myTransaction = new CYREVIA.Framework.DataBase.Transaction(Instance.CreateDatabase(pConnInfo));
                     myResult = DataObjectsDo.UserGroupDo.ListSecurytObjects(pConnInfo, pValues);
+                    myTransaction.Rollback();
                 }
             }
             catch (Exception exc)
@@ -121,6 +124,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 {
                     myTransaction = new CYREVIA.Framework.DataBase.Transaction(Instance.CreateDatabase(pConnInfo));
                     myResult = DataObjectsDo.UserGroupDo.Update(pConnInfo, pValues);
+                    myTransaction.Rollback();
                 }
             }
             catch (Exception exc)
@@ -149,6 +153,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 {
                     myTransaction = new CYREVIA.Framework.DataBase.Transaction(Instance.CreateDatabase(pConnInfo));
                     myResult = DataObjectsDo.UserGroupDo.Insert(pConnInfo, pValues);
+                    myTransaction.Rollback();
                 }
             }
             catch (Exception exc)
@@ -188,6 +193,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 {
                     myTransaction = new CYREVIA.Framework.DataBase.Transaction(Instance.CreateDatabase(pConnInfo));
                     myResult = DataObjectsDo.UserGroupDo.SavePermissions(pConnInfo, pValues);
+                    myTransaction.Rollback();
                 }
             }
             catch (Exception exc)
