@@ -391,7 +391,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
                 }
                 //verificar o resultado
                 if (lqQuery.Parameters[1].Value.ToString() != "0" || lqQuery.Parameters[2].Value.ToString() != "") result.AddErrorMessage(lqQuery.Parameters[2].Value.ToString());
-                else result.ReturnObject = lqQuery.Parameters[3].Value;
+                else result.ReturnObject = lqQuery.Parameters[30].Value;
             }
             catch (Exception e)
             {
