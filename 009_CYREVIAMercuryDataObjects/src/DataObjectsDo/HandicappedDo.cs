@@ -137,9 +137,10 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
 
                 lSql.Parameters.AddRange(oParams);
                 lRes.ReturnObject = lSql.ExecuteDataTableProc();
-                // The count is taken from the rows returned in the DataTable. The P_TOTAL_COUNT
-                // output parameter is not read here.
-                pTotalCountOut = ((DataTable)lRes.ReturnObject).Rows.Count;
+                // The count is taken from the P_TOTAL_COUNT output parameter (index 8), which holds
+                // the number of all matching rows, not only the current page.
+                object lTotalCount = lSql.Parameters[8].Value;
+                pTotalCountOut = (lTotalCount == null || lTotalCount == DBNull.Value) ? 0 : Convert.ToInt32(lTotalCount);
 
                 // Any P_RESULT other than "0" is treated as failure. The table already set on
                 // ReturnObject stays in place alongside the error.
