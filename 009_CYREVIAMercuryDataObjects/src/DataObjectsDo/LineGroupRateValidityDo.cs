@@ -106,6 +106,8 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
             catch (Exception ex)
             {
                 result.OperationException = new SerializableException(ex);
+                if (hasInternalTransaction && pTransaction != null)
+                    pTransaction.Rollback();
             }
 
             return result;
@@ -175,6 +177,8 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
                 catch (Exception ex)
                 {
                     result.OperationException = new SerializableException(ex);
+                    if (hasInternalTransaction && pTransaction != null)
+                        pTransaction.Rollback();
                 }
             }
 
@@ -227,6 +231,8 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
             catch (Exception ex)
             {
                 result.OperationException = new SerializableException(ex);
+                if (hasInternalTransaction && pTransaction != null)
+                    pTransaction.Rollback();
             }
 
             return result;
