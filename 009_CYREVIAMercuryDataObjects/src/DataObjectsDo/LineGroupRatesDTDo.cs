@@ -117,7 +117,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
                 }
 
                 //Caso a transação tenha sido criada localmente, confirma a escrita.
-                if (hasInternalTransaction)
+                if (hasInternalTransaction && pTransaction != null)
                 {
                     //Verifica se ocorreram erros, que a operação continua válida.
                     if (result.IsValid)
@@ -135,6 +135,8 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
             catch (Exception ex)
             {
                 result.OperationException = new SerializableException(ex);
+                if (hasInternalTransaction && pTransaction != null)
+                    try { pTransaction.Rollback(); } catch (Exception) { }
             }
 
             return result;
@@ -204,6 +206,8 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
                 catch (Exception ex)
                 {
                     result.OperationException = new SerializableException(ex);
+                    if (hasInternalTransaction && pTransaction != null)
+                        try { pTransaction.Rollback(); } catch (Exception) { }
                 }
             }
 
@@ -256,6 +260,8 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
             catch (Exception ex)
             {
                 result.OperationException = new SerializableException(ex);
+                if (hasInternalTransaction && pTransaction != null)
+                    try { pTransaction.Rollback(); } catch (Exception) { }
             }
 
             return result;
