@@ -59,6 +59,20 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
             return Convert.ToString(pValue, System.Globalization.CultureInfo.InvariantCulture);
         }
 
+        private static void RollbackInternal(bool pHasInternalTransaction, DB.Transaction pTransaction)
+        {
+            if (pHasInternalTransaction && pTransaction != null)
+            {
+                try
+                {
+                    pTransaction.Rollback();
+                }
+                catch
+                {
+                }
+            }
+        }
+
         public static OperationResult Insert(ConnectionInfo pConnectionInfo, DataFieldCollection pValues)
         {
             return Insert(Instance.CreateDatabase(pConnectionInfo), pValues);
@@ -114,7 +128,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
                 }
 
                 //Caso a transação tenha sido criada localmente, confirma a escrita.
-                if (hasInternalTransaction)
+                if (hasInternalTransaction && pTransaction != null)
                 {
                     //Verifica se ocorreram erros, que a operação continua válida.
                     if (result.IsValid)
@@ -132,6 +146,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
             catch (Exception ex)
             {
                 result.OperationException = new SerializableException(ex);
+                RollbackInternal(hasInternalTransaction, pTransaction);
             }
 
             return result;
@@ -201,6 +216,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
                 catch (Exception ex)
                 {
                     result.OperationException = new SerializableException(ex);
+                    RollbackInternal(hasInternalTransaction, pTransaction);
                 }
             }
 
@@ -253,6 +269,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
             catch (Exception ex)
             {
                 result.OperationException = new SerializableException(ex);
+                RollbackInternal(hasInternalTransaction, pTransaction);
             }
 
             return result;
