@@ -410,9 +410,12 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
 
                 vQuery.Parameters.AddRange(vParameters);
 
-				// The table is stored without reading P_RESULT back, so a message the procedure
-				// returns is not added to the result here.
+				// The table is stored first; P_RESULT is then read back by position as in List, so a
+				// message the procedure returns is added to the result here.
 				vResult.ReturnObject = vQuery.ExecuteDataTableProc();
+
+                if (vQuery.Parameters[1].Value.ToString() != "0")
+                    vResult.AddErrorMessage(vQuery.Parameters[2].Value.ToString());
 			}
 			catch (Exception vException)
 			{
@@ -658,7 +661,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
                 if (vQuery.Parameters[1].Value.ToString() != "0")
                     vResult.AddErrorMessage(vQuery.Parameters[2].Value.ToString());
                 else
-                    vResult.ReturnObject = vQuery.Parameters[3].Value;
+                    vResult.ReturnObject = vQuery.Parameters[4].Value;
             }
             catch (Exception vException)
             {
