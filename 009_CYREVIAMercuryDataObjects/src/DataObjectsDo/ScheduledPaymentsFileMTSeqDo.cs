@@ -20,9 +20,8 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
         /// <returns>Retorna a sequencia</returns>
         public static uint GetNextSeqSPFM(DataBase pDB, DataFieldCollection pFilterValues)
         {
-            // Returns the next scheduled-payment file sequence for a bank and a cedente. The
-            // result is 0 on any failure, and the error message and exception never reach the
-            // caller.
+            // Returns the next scheduled-payment file sequence for a bank and a cedente. On any
+            // failure an exception is thrown to the caller.
             OperationResult Result = new OperationResult(CedenteTd.TableName, "ScheduledPaymentsFileMTSeqDo");
             IDataParameter dbParam;
             List<IDataParameter> DbParams = new List<IDataParameter>();
@@ -84,12 +83,15 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
                     dbq.ExecuteNonQueryProc();
 
                     if (dbq.Parameters[1].Value.ToString() != "0")
+                    {
                         Result.AddErrorMessage(dbq.Parameters[2].Value.ToString());
+                        throw new InvalidOperationException(dbq.Parameters[2].Value.ToString());
+                    }
                     else
                     {
                         // The sequence is read from position 5, the output P_SPFM_SEQ.
                         // Convert.ToUInt32 throws on a negative value or DBNull, and the catch
-                        // then leaves the result at 0.
+                        // then passes the exception on.
                         Result.ReturnObject = dbq.Parameters[5].Value;
                         sequence = Convert.ToUInt32(Result.ReturnObject);
                     }
@@ -97,6 +99,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
                 catch (Exception e)
                 {
                     Result.OperationException = new SerializableException(e);
+                    throw;
                 }
             }
             return sequence;
