@@ -230,10 +230,8 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
                     // DateTime.Parse uses the current culture, so the incoming text must match
                     // that culture's date format.
                     DateTime mdtmPrsBirthDate = DateTime.Parse(pFieldValues[PreRegistrationStudentTd._PRSTU_BIRTHDATE].ToString());
-                    // Sent as day-month-year text without zero padding, for example 5 March 2010
-                    // becomes "5-3-2010"; the provider must convert this string to the DateTime
-                    // type.
-                    mclsParam.Value = mdtmPrsBirthDate.Day + "-" + mdtmPrsBirthDate.Month + "-" + mdtmPrsBirthDate.Year;
+                    // Sent as a DateTime value, so the provider needs no text conversion.
+                    mclsParam.Value = mdtmPrsBirthDate;
                 }
                 else
                     mclsParam.Value = System.DBNull.Value; 
