@@ -193,12 +193,13 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
 
                 lQuery.Parameters.AddRange(lParams);
                 lResult.ReturnObject = lQuery.ExecuteDataTableProc();
-                // The total written back is the row count of the returned table, so it equals at
-                // most one page of rows rather than the P_TOTAL_COUNT output parameter.
+                // The total written back is the P_TOTAL_COUNT output parameter (index 8); when the
+                // procedure leaves it null, the row count of the returned table is used instead.
                 // DataFieldCollection.Add is called on the caller's collection, so reusing the
                 // same collection for a second List call adds this key again.
-                pFieldValues.Add(StudentHistoryTd._P_TOTAL_COUNT, ((DataTable)lResult.ReturnObject).Rows.Count);
-                lTotalCount = ((DataTable)lResult.ReturnObject).Rows.Count;
+                object lTotalValue = lQuery.Parameters[8].Value;
+                lTotalCount = (lTotalValue == null || lTotalValue is DBNull) ? ((DataTable)lResult.ReturnObject).Rows.Count : Convert.ToInt32(lTotalValue);
+                pFieldValues.Add(StudentHistoryTd._P_TOTAL_COUNT, lTotalCount);
                 // The table is stored in ReturnObject before the result code is checked, so a
                 // reported procedure error still comes back with whatever rows were read.
                 if (lQuery.Parameters[1].Value.ToString() == "1") lResult.AddErrorMessage(lQuery.Parameters[2].Value.ToString());
