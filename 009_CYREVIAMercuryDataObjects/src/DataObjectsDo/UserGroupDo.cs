@@ -189,8 +189,8 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
                 Parameter.Value = liPageNumber;
                 dalParameters.Add(Parameter);
 
-                // The procedure fills P_TOTAL_COUNT, but the count returned to the caller is taken
-                // from the row count of the returned table.
+                // The procedure fills P_TOTAL_COUNT, and the count returned to the caller is read
+                // from it after execution.
                 Parameter = lobjSqlQuery.DataBase.CreateParameter();
                 ((OracleParameter)Parameter).OracleType = OracleType.Number;
                 Parameter.ParameterName = "P_TOTAL_COUNT";
@@ -221,9 +221,10 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
                 // StudentHistoryTd key. The caller's collection is changed by this call.
                 pFieldValues.Add(StudentHistoryTd._P_TOTAL_COUNT, ((DataTable)lOperationResult.ReturnObject).Rows.Count);
 
-                // This counts only the rows in the returned page, not the total number of matching
-                // rows in the database.
-                liTotalCount = ((DataTable)lOperationResult.ReturnObject).Rows.Count;
+                // P_TOTAL_COUNT is at position 6 and holds the total number of matching rows in
+                // the database.
+                if (lobjSqlQuery.Parameters[6].Value != null && lobjSqlQuery.Parameters[6].Value != DBNull.Value)
+                    liTotalCount = Convert.ToInt32(lobjSqlQuery.Parameters[6].Value);
 
                 // A result flag of "1" adds the procedure message. The table and count are still
                 // set.
@@ -565,6 +566,9 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
                 // After execution, the generated id is held in the parameter at position 8 of the
                 // query's collection.
                 lobjSqlQuery.ExecuteNonQueryProc();
+
+                // Parameter still refers to the P_SG_GROUPID output.
+                lOperationResult.ReturnObject = Parameter.Value;
 
                 // The result flag "1" means the insert failed. The message comes from
                 // P_RESULT_MSG.
