@@ -105,7 +105,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
                     if (lDb.Parameters[1].Value.ToString() != "0")
                         lOr.AddErrorMessage(lDb.Parameters[2].Value.ToString());
                     else
-                        lOr.ReturnObject = lDb.Parameters[1].Value;
+                        lOr.ReturnObject = lDb.Parameters[3].Value;
                 }
                 catch (Exception ex)
                 {
