@@ -24,12 +24,10 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
         static List<DataField> gTableFields = new List<DataField>()
         {
             gPRB_ID,
-            gPRB_LOTNBR,
             gPRB_PROTOCOLNBR,
             gPRB_LOTNBR,
             gPRB_STATUS,
             gPRS_CODE,
-            gPRS_RECORDQTY,
             gPRS_RECORDQTY,
             gPRB_REGUSER,
             gPRB_REGDATE
