@@ -60,6 +60,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
                                                                     gPRO_LOGIN,
                                                                     gPRO_PASSWORD,
                                                                     gPRO_DOCNBR,
+                                                                    gCIT_ID,
                                                                     gPRO_FUNCTION,
                                                                     gPRO_STATUS,
                                                                     gPRO_REGDATE,
