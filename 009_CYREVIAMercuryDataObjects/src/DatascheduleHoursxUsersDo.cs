@@ -206,6 +206,11 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception e)
                 {
                     operationResult.OperationException = new SerializableException(e);
+                    if (isLocalTransaction && pTransaction != null)
+                    {
+                        operationResult.Trace("DatascheduleHoursxUsersDo: Update realizado com erros, executando rollback");
+                        pTransaction.Rollback();
+                    }
                 }            
             }
             return operationResult;
