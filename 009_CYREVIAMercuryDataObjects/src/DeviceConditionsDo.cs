@@ -117,7 +117,7 @@ namespace CYREVIA.Mercury.DataObjects
                                                       DELETE FROM 
                                                           DEVICECONDITIONS
                                                       WHERE
-                                                          1 = 1
+                                                          DC_ID = >>DC_ID
 					                                  ");
 
 				s_QueryExec.AddParameter(DeviceConditionsTd._DC_ID.Name, pDeviceConditionsValues[DeviceConditionsTd._DC_ID].DBToString());
