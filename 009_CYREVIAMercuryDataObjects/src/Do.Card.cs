@@ -144,9 +144,9 @@ namespace CYREVIA.Mercury.DataObjects
 				}
 			}
 			#region Local transaction
-			// Runs even when validation failed; the commit/rollback choice follows result.IsValid
-			// after the insert.
-			if (localTransaction)
+			// Runs only when a local transaction was created; the commit/rollback choice follows
+			// result.IsValid after the insert.
+			if (localTransaction && pTransaction != null)
 			{
 				if (result.IsValid)
 				{
@@ -217,8 +217,8 @@ namespace CYREVIA.Mercury.DataObjects
 					#endregion
 
 					#region Local transaction
-					// A local transaction is committed only on success; an exception leaves it
-					// without commit or rollback.
+					// A local transaction is committed only on success; an exception rolls it
+					// back.
 					if (localTransaction)
 					{
 						if (result.IsValid)
@@ -232,6 +232,8 @@ namespace CYREVIA.Mercury.DataObjects
 				catch (Exception genericException)
 				{
 					result.OperationException = new SerializableException(genericException);
+					if (localTransaction && pTransaction != null)
+						pTransaction.Rollback();
 				}
 			}
 
