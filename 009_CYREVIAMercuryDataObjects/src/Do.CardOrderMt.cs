@@ -131,7 +131,7 @@ namespace CYREVIA.Mercury.DataObjects
 			#region Local transaction
 			// Commit or rollback happens here, outside the try, so it also runs when validation
 			// failed; then the transaction created at 83 is also still null.
-			if (localTransaction)
+			if (localTransaction && pTransaction != null)
 			{
 				if (result.IsValid)
 				{
@@ -210,8 +210,7 @@ namespace CYREVIA.Mercury.DataObjects
                     update.Execute(pTransaction);
 
                     #region Local transaction
-                    // Commit runs before the rollback below whenever the update succeeds with a
-                    // local transaction.
+                    // Commit runs whenever the update succeeds with a local transaction.
                     if (localTransaction)
                     {
                         if (result.IsValid)
@@ -224,9 +223,6 @@ namespace CYREVIA.Mercury.DataObjects
                             pTransaction.Rollback();
                         }
                     }
-                    
-                    if (localTransaction)
-                        pTransaction.Rollback();
                     #endregion
                     #endregion
                 }
