@@ -105,7 +105,7 @@ namespace CYREVIA.Mercury.DataObjects
 				#region Local transaction
 				// Inside the IsValid block: when validation fails no local transaction was opened
 				// and none is finished here.
-				if (localTransaction)
+				if (localTransaction && pTransaction != null)
 				{
 					if (result.IsValid)
 					{
