@@ -93,7 +93,7 @@ namespace CYREVIA.Mercury.DataObjects
                         lOp.Trace("EOD_PROFILES: Insert finalizado, executando commit");
                         pTransaction.Commit();
                     }
-                    else
+                    else if (pTransaction != null)
                     {
                         lOp.Trace("EOD_PROFILES: Insert realizado com erros, executando rollback");
                         pTransaction.Rollback();
@@ -103,6 +103,8 @@ namespace CYREVIA.Mercury.DataObjects
             catch (Exception ex)
             {
                 lOp.OperationException = new SerializableException(ex);
+                if (lHasLocalTransaction && pTransaction != null)
+                    pTransaction.Rollback();
             }
 
             return lOp;
@@ -160,6 +162,8 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception ex)
                 {
                     lOp.OperationException = new SerializableException(ex);
+                    if (lHasLocalTransaction && pTransaction != null)
+                        pTransaction.Rollback();
                 }
             }
 
@@ -176,9 +180,10 @@ namespace CYREVIA.Mercury.DataObjects
             UpdateCommand lCmd;
             OperationResult lOp = new OperationResult(TableDefinitions.TransportProvidersTd.TableName, "TransportProvidersTd");
 
-            // The outcome of this validation does not gate the update. The command runs whether or
-            // not it passed.
+            // A failed validation returns before any transaction is opened or the update runs.
             GenericDataObject.ValidateConversion(pValues, lOp);
+            if (!lOp.IsValid)
+                return lOp;
 
             try
             {
@@ -215,6 +220,8 @@ namespace CYREVIA.Mercury.DataObjects
             catch (Exception ex)
             {
                 lOp.OperationException = new SerializableException(ex);
+                if (lHasLocalTransaction && pTransaction != null)
+                    pTransaction.Rollback();
             }
 
             return lOp;
@@ -272,6 +279,8 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception ex)
                 {
                     lOp.OperationException = new SerializableException(ex);
+                    if (lHasLocalTransaction && pTransaction != null)
+                        pTransaction.Rollback();
                 }
             }
 
