@@ -120,7 +120,7 @@ namespace CYREVIA.Mercury.DataObjects
                         vResult.Trace("EOD_PROFILESXAPPLICATIONS: Insert finalizado, executando commit");
                         pTransaction.Commit();
                     }
-                    else
+                    else if (pTransaction != null)
                     {
                         vResult.Trace("EOD_PROFILESXAPPLICATIONS: Insert realizado com erros, executando rollback");
                         pTransaction.Rollback();
@@ -131,6 +131,11 @@ namespace CYREVIA.Mercury.DataObjects
             catch (Exception ex)
             {
                 vResult.OperationException = new SerializableException(ex);
+                if (mLocalTransaction && pTransaction != null)
+                {
+                    try { pTransaction.Rollback(); }
+                    catch (Exception) { }
+                }
             }
 
             return vResult;
@@ -191,8 +196,8 @@ namespace CYREVIA.Mercury.DataObjects
                     vResult.Trace("EOD_PROFILESXAPP: Executando o Update");
                     vUpdateCommand.Execute(pTransaction);
 
-                    // Only a commit is done here. On failure a local transaction is neither rolled
-                    // back nor closed.
+                    // Only a commit is done here. On failure the catch rolls back a local
+                    // transaction.
                     if (vLocalTransaction && vResult.IsValid)
                     {
                         vResult.Trace("EOD_PROFILESXAPP: Update finalizado, executando commit");
@@ -202,6 +207,11 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception ex)
                 {
                     vResult.OperationException = new SerializableException(ex);
+                    if (vLocalTransaction && pTransaction != null)
+                    {
+                        try { pTransaction.Rollback(); }
+                        catch (Exception) { }
+                    }
                 }
             }
             return vResult;
@@ -264,6 +274,11 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception ex)
                 {
                     vResult.OperationException = new SerializableException(ex);
+                    if (vLocalTransaction && pTransaction != null)
+                    {
+                        try { pTransaction.Rollback(); }
+                        catch (Exception) { }
+                    }
                 }
             }
             return vResult;
