@@ -102,7 +102,7 @@ namespace CYREVIA.Mercury.DataObjects
 
                 // When validation fails, no transaction was created, so pTransaction can still be
                 // null here.
-                if (mLocalTransaction)
+                if (mLocalTransaction && pTransaction != null)
                 {
                     if (vResult.IsValid)
                     {
@@ -120,6 +120,17 @@ namespace CYREVIA.Mercury.DataObjects
             catch (Exception ex)
             {
                 vResult.OperationException = new SerializableException(ex);
+
+                if (mLocalTransaction && pTransaction != null)
+                {
+                    try
+                    {
+                        pTransaction.Rollback();
+                    }
+                    catch
+                    {
+                    }
+                }
             }
 
             return vResult;
