@@ -112,13 +112,24 @@ namespace CYREVIA.Mercury.DataObjects
                     else
                     {
                         vResult.Trace("EOD_PROFILESXAPPSXVALCOND: Insert realizado com erros, executando rollback");
-                        pTransaction.Rollback();
+                        if (pTransaction != null)
+                            pTransaction.Rollback();
                     }
 
                 }
             }
             catch (Exception ex)
             {
+                if (mLocalTransaction && pTransaction != null)
+                {
+                    try
+                    {
+                        pTransaction.Rollback();
+                    }
+                    catch
+                    {
+                    }
+                }
                 vResult.OperationException = new SerializableException(ex);
             }
 
