@@ -148,9 +148,9 @@ namespace CYREVIA.Mercury.DataObjects
                             System.Diagnostics.EventLog.WriteEntry(EventViewerSource, pEventMessage, System.Diagnostics.EventLogEntryType.Information);
                     }
             }
-                // Uses the 12-hour "hh" with no AM/PM marker, so 14:05 is stored as 02:05:00.
-                // DateTime.Now is read twice, so the date and time parts can straddle midnight.
-                gEvents.Add(System.DateTime.Now.ToString("dd/MM/yyyy") + " " + System.DateTime.Now.ToString("hh:mm:ss") + " - " + pEventMessage);
+                // Uses the 24-hour "HH", so 14:05 is stored as 14:05:00.
+                // DateTime.Now is read once, so the date and time parts come from the same instant.
+                gEvents.Add(System.DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + " - " + pEventMessage);
             }
 
         }
