@@ -87,6 +87,11 @@ namespace CYREVIA.Mercury.DataObjects
             if (pObject == null || pObject == DBNull.Value)
                 return DateTime.MinValue;
 
+            if (pObject is DateTime)
+            {
+                return (DateTime)pObject;
+            }
+
             DateTime dValue = DateTime.MinValue;
             if (DateTime.TryParse(pObject.ToString(), out dValue))
             {
