@@ -122,6 +122,11 @@ namespace CYREVIA.Mercury.DataObjects
                     // Exceptions are captured into the result, so callers must check the result
                     // instead of relying on a throw.
                     oReturn.OperationException = new SerializableException(oException);
+                    if (newTransaction && pTransaction != null)
+                    {
+                        try { pTransaction.Rollback(); }
+                        catch (System.Exception) { }
+                    }
                 }
             }
 
@@ -203,6 +208,11 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (System.Exception oException)
                 {
                     oReturn.OperationException = new SerializableException(oException);
+                    if (newTransaction && pTransaction != null)
+                    {
+                        try { pTransaction.Rollback(); }
+                        catch (System.Exception) { }
+                    }
                 }
             }
 
