@@ -88,9 +88,8 @@ namespace CYREVIA.Mercury.DataObjects
                     System.Collections.Generic.List<DBItem> pLstDBItem = new System.Collections.Generic.List<DBItem>();
                     pLstDBItem.Add(new DBItem(NossoNumeroTd._BK_ID.Name, pValues[NossoNumeroTd._BK_ID]));
                     // The next NN_ID is computed per bank, filtered by BK_ID, so each bank has its
-                    // own numbering. It is read through pDataBase, which is null when only a
-                    // transaction is given.
-                    decimal lnext = DataBaseSequence.GetNext(NossoNumeroTd.TableName, NossoNumeroTd._NN_ID.Name, pDataBase, pLstDBItem);
+                    // own numbering. It is read through the database of the transaction in use.
+                    decimal lnext = DataBaseSequence.GetNext(NossoNumeroTd.TableName, NossoNumeroTd._NN_ID.Name, pTransaction.DataBase, pLstDBItem);
                     lreturn.Trace("NossoNumeroDo: Adicionando campos ao objeto de insert");
                     // Any NN_ID supplied by the caller is replaced by the computed value, and the
                     // caller's pValues keeps it after the call.
