@@ -44,8 +44,8 @@ namespace CYREVIA.Mercury.DataObjects
 			// Invalid if any in the tree has an exception or invalid fields or error messages 
 			get {
 				// Each list stays null until its first entry, so null means "nothing recorded"; an
-				// empty list left by a Clear method still counts as invalid.
-				bool bResult = ((this._InvalidFields == null) && (this._OperationException == null) && (this._ErrorMessages == null) && (this._ErrorMessagesWithParam == null));
+				// empty error list left by a Clear method also counts as nothing recorded.
+				bool bResult = ((this._InvalidFields == null) && (this._OperationException == null) && (this._ErrorMessages == null || this._ErrorMessages.Count == 0) && (this._ErrorMessagesWithParam == null || this._ErrorMessagesWithParam.Count == 0));
 				if (bResult)
 				{
 					// The tree is walked recursively, so a cycle among children would never end.
@@ -70,7 +70,7 @@ namespace CYREVIA.Mercury.DataObjects
 		{
 			// Invalid External if any in the tree has an exception or invalid fields or error messages
 			get {
-				bool bResult = ((this._InvalidFields == null) && (this._OperationException == null) && (this._ErrorMessages == null));
+				bool bResult = ((this._InvalidFields == null) && (this._OperationException == null) && (this._ErrorMessages == null || this._ErrorMessages.Count == 0));
 				if (bResult)
 				{
 					foreach (OperationResult childOperationResult in ChildOperationResults)
@@ -424,8 +424,8 @@ namespace CYREVIA.Mercury.DataObjects
 
 		public void ErrorMessageClear()
 		{
-			// After this, ErrorMessages is non-null, so IsValid and IsValidExternal report false
-			// even with no errors left.
+			// After this, ErrorMessages is an empty list, which IsValid and IsValidExternal treat
+			// as no errors.
 			ErrorMessages = new List<string>();
 			ErrorMessagesWithParam = new Dictionary<string, string[]>();
 			for (int i = 0; i < ChildOperationResults.Count; i++)
