@@ -27,10 +27,14 @@ namespace CYREVIA.Mercury.DataObjects
         returnValue = new OperationResult();
         if (returnValue.IsValid)
         {
-          // The transaction built here is not passed to PersonnelDo, so the rollback in the catch
-          // block applies only to this object and not to the connection the insert uses.
+          // The transaction built here is passed to PersonnelDo, so the rollback of a failed
+          // insert undoes its work.
           transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
-          returnValue = PersonnelDo.AddPersonnel(pConnInfo, pValues);
+          returnValue = PersonnelDo.AddPersonnel(transaction, pValues);
+          if (returnValue.IsValid)
+            transaction.Commit();
+          else
+            transaction.Rollback();
         }
       }
       catch (Exception ex)
