@@ -131,7 +131,7 @@ namespace CYREVIA.Mercury.DataObjects
 
             // Finishing the local transaction sits outside the try, so it runs after a caught
             // exception too; an invalid result leads to rollback.
-            if (newTransaction)
+            if (newTransaction && pTransaction != null)
             {
                 if (oReturn.IsValid)
                 {
@@ -220,7 +220,7 @@ namespace CYREVIA.Mercury.DataObjects
                 }
             }
 
-            if (newTransaction)
+            if (newTransaction && pTransaction != null)
             {
                 if (oReturn.IsValid)
                 {
