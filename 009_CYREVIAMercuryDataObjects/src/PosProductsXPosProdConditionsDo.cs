@@ -126,12 +126,18 @@ namespace CYREVIA.Mercury.DataObjects
                     vCommand = new UpdateCommand(PosProductsXPosProdConditionsTd.TableName);
 
                     vResult.Trace("PosProductsXPosProdConditionsDo: Adicionando campos ao objeto de update");
-                    // All fields, PK included, go into SET. Nothing is added to Conditions.
+                    // The PK goes into Conditions; all other fields go into SET.
                     foreach (DataField kField in pValues.Keys)
                     {
-                        vCommand.Fields.Add(kField.Name, pValues[kField], (ItemType)kField.DBType);
+                        if (kField.Name == PosProductsXPosProdConditionsTd._PPPPC_CODE.Name)
+                        {
+                            vCondition = kField.Name + " = >>" + kField.Name;
+                            vCommand.Conditions.Add(kField.Name, pValues[kField], (ItemType)kField.DBType);
+                        }
+                        else
+                            vCommand.Fields.Add(kField.Name, pValues[kField], (ItemType)kField.DBType);
                     }
-                    // vCondition is never filled, so the command has an empty condition.
+                    // vCondition restricts the update to the row with the given link key.
                     vCommand.Condition = vCondition;
 
                     vResult.Trace("PosProductsXPosProdConditionsDo: Executando o Update");
