@@ -293,10 +293,16 @@ namespace CYREVIA.Mercury.DataObjects
 
         public static OperationResult List(ConnectionInfo pConnInfo, DataFieldCollection pFieldValues, string pSortExpression)
         {
-            // The sort expression passed in is not forwarded. This overload always sends an empty
-            // sort with page 0 and row count 0, which selects the unpaged branch of the full
-            // overload.
-            return List(pConnInfo, pFieldValues, string.Empty, 0, 0);
+            // This overload sends page 0 and row count 0, which selects the unpaged branch of the
+            // full overload, and then orders the returned rows by the sort expression.
+            OperationResult lResult = List(pConnInfo, pFieldValues, pSortExpression, 0, 0);
+            DataTable loDt = lResult.ReturnObject as DataTable;
+            if (loDt != null && !string.IsNullOrEmpty(pSortExpression))
+            {
+                loDt.DefaultView.Sort = pSortExpression;
+                lResult.ReturnObject = loDt.DefaultView.ToTable();
+            }
+            return lResult;
         }
 
         /// <summary>
