@@ -49,6 +49,8 @@ namespace CYREVIA.Mercury.DataObjects
         {
             InsertCommand oCmd;
 
+            bool bLocalTransaction = pTransaction == null;
+
             OperationResult oResult = new OperationResult(ProviderAddressTd.TableName, "ProviderAddresses");
 
             ValidateInsert(pValues, oResult);
@@ -56,6 +58,10 @@ namespace CYREVIA.Mercury.DataObjects
             {
                 try
                 {
+                    if (bLocalTransaction)
+                    {
+                        pTransaction = new Transaction(pDataBase);
+                    }
                     oCmd = new InsertCommand(ProviderAddressTd.TableName);
 
                     oResult.Trace("Provider Addresses: Pegando Sequence");
@@ -64,9 +70,9 @@ namespace CYREVIA.Mercury.DataObjects
                     decimal nNSeq = 1;
                     var list = new List<DBItem>();
                     list.Add(new DBItem(ProviderAddressTd._PRV_ID.Name, pValues[ProviderAddressTd._PRV_ID]));
-                    // Always passes pDataBase, so when called only with a transaction this lookup
-                    // receives null.
-                    nNSeq += DataBaseSequence.GetMaxValueField(ProviderAddressTd.TableName, ProviderAddressTd._PRVADD_SEQNBR.Name, pDataBase, list);
+                    // Uses pDataBase, or the transaction's database when called only with a
+                    // transaction.
+                    nNSeq += DataBaseSequence.GetMaxValueField(ProviderAddressTd.TableName, ProviderAddressTd._PRVADD_SEQNBR.Name, pDataBase ?? pTransaction.DataBase, list);
 
                     oResult.Trace("Provider Addresses: Adicionando campos ao objeto de insert");
                     // Overwrites any caller-supplied sequence number so the computed value always
@@ -94,6 +100,17 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception ex)
                 {
                     oResult.OperationException = new SerializableException(ex);
+                }
+                if (bLocalTransaction && pTransaction != null)
+                {
+                    if (oResult.IsValid)
+                    {
+                        pTransaction.Commit();
+                    }
+                    else
+                    {
+                        pTransaction.Rollback();
+                    }
                 }
             }
 
