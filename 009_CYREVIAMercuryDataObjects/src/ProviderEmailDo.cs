@@ -94,10 +94,25 @@ namespace CYREVIA.Mercury.DataObjects
                     }
 
                     oResult.Trace("Provider Emails: Executando o Insert");
-                    // Executed against pTransaction, which is null when called through the
-                    // database overload. Unlike the other inserts, the new sequence number is not
-                    // placed in ReturnObject.
-                    oCmd.Execute(pTransaction);
+                    // Executed against pTransaction, or against a local transaction on pDataBase
+                    // when called through the database overload. Unlike the other inserts, the new
+                    // sequence number is not placed in ReturnObject.
+                    if (pTransaction != null)
+                        oCmd.Execute(pTransaction);
+                    else
+                    {
+                        Transaction oLocalTransaction = new Transaction(pDataBase);
+                        try
+                        {
+                            oCmd.Execute(oLocalTransaction);
+                            oLocalTransaction.Commit();
+                        }
+                        catch
+                        {
+                            oLocalTransaction.Rollback();
+                            throw;
+                        }
+                    }
                 }
                 catch (Exception ex)
                 {
