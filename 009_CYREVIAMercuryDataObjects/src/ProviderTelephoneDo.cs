@@ -50,6 +50,7 @@ namespace CYREVIA.Mercury.DataObjects
         public static OperationResult Insert(DataBase.DataBase pDataBase, Transaction pTransaction, DataFieldCollection pValues)
         {
             InsertCommand oCmd;
+            Transaction oLocalTransaction = null;
 
             OperationResult oResult = new OperationResult(ProviderTelephoneTd.TableName, "ProviderTelephones");
 
@@ -64,9 +65,9 @@ namespace CYREVIA.Mercury.DataObjects
                     decimal nSeq;
                     var list = new List<DBItem>();
                     list.Add(new DBItem(ProviderTelephoneTd._PRV_ID.Name, pValues[ProviderTelephoneTd._PRV_ID]));
-                    // Per-supplier next sequence; always uses pDataBase, so the transaction-only
-                    // overload passes null here.
-                    nSeq = DataBaseSequence.GetNext(ProviderTelephoneTd.TableName, ProviderTelephoneTd._PRVTEL_SEQNBR.Name, pDataBase, list);
+                    // Per-supplier next sequence; uses pDataBase, or the transaction's database when
+                    // reached through the transaction-only overload.
+                    nSeq = DataBaseSequence.GetNext(ProviderTelephoneTd.TableName, ProviderTelephoneTd._PRVTEL_SEQNBR.Name, pDataBase ?? pTransaction.DataBase, list);
 
                     oResult.Trace("Provider Telephones: Adicionando campos ao objeto de insert");
                     // Overwrites a caller-supplied sequence number so the generated one is always
@@ -86,9 +87,13 @@ namespace CYREVIA.Mercury.DataObjects
                     }
 
                     oResult.Trace("Provider Telephones: Executando o Insert");
-                    // Runs on the given transaction, left open for the caller to commit; null when
-                    // reached through the database overload.
+                    // Runs on the given transaction, left open for the caller to commit; a local
+                    // transaction on pDataBase is used when reached through the database overload.
+                    if (pTransaction == null)
+                        oLocalTransaction = pTransaction = new Transaction(pDataBase);
                     oCmd.Execute(pTransaction);
+                    if (oLocalTransaction != null)
+                        oLocalTransaction.Commit();
                     // Returned only after the row is inserted, so a failed insert leaves
                     // ReturnObject unset.
                     oResult.ReturnObject = nSeq;
@@ -96,6 +101,8 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception ex)
                 {
                     oResult.OperationException = new SerializableException(ex);
+                    if (oLocalTransaction != null)
+                        oLocalTransaction.Rollback();
                 }
             }
 
