@@ -77,6 +77,7 @@ namespace CYREVIA.Mercury.DataObjects
         {
             // Validation runs before any command is built, so an invalid collection never reaches
             // the database and the result carries the validation errors.
+            bool llocalTrans = (pTransaction == null);
             OperationResult lreturn = new OperationResult(ProvidersXProviderTypesTd.TableName, "ProvidersXProviderTypes");
             ValidateInsert(pValues, lreturn);
 
@@ -84,6 +85,11 @@ namespace CYREVIA.Mercury.DataObjects
             {
                 try
                 {
+                    if (llocalTrans)
+                    {
+                        lreturn.Trace("ProvidersXProviderTypes: Transação local, instanciando banco...");
+                        pTransaction = new Transaction(pDataBase);
+                    }
                     //cria o objeto de insert
                     InsertCommand zCommand = new InsertCommand(ProvidersXProviderTypesTd.TableName);
                     //popula os campos
@@ -94,8 +100,8 @@ namespace CYREVIA.Mercury.DataObjects
                         zCommand.Fields.Add(zField.Name, pValues[zField], (ItemType)zField.DBType);
                     }
                     lreturn.Trace("ProvidersXProviderTypes: Executando o Insert");
-                    // Only the transaction is passed to Execute, and this method never commits or
-                    // rolls back, so the caller owns the outcome of the transaction.
+                    // Only the transaction is passed to Execute; a supplied transaction is left for
+                    // the caller to finish, while a local one is committed or rolled back here.
                     zCommand.Execute(pTransaction);
                 }
                 catch (Exception ex)
@@ -103,6 +109,19 @@ namespace CYREVIA.Mercury.DataObjects
                     // Exceptions are stored on the result rather than rethrown, so callers must
                     // check IsValid instead of relying on a catch.
                     lreturn.OperationException = new SerializableException(ex);
+                }
+                if (llocalTrans && pTransaction != null)
+                {
+                    if (lreturn.IsValid)
+                    {
+                        lreturn.Trace("ProvidersXProviderTypes: Insert finalizado, executando commit");
+                        pTransaction.Commit();
+                    }
+                    else
+                    {
+                        lreturn.Trace("ProvidersXProviderTypes: Insert com erros, executando rollback");
+                        pTransaction.Rollback();
+                    }
                 }
             }
 
