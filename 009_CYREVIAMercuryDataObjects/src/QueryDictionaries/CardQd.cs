@@ -300,8 +300,8 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
             get
             {
 
-                // The convert(...) + ... syntax is T-SQL, while the other texts in this class use
-                // Oracle NVL, TO_CHAR and CONNECT BY. {0} is filled by string.Format, so the
+                // The identifier column is built with Oracle TO_CHAR and ||, like the other texts in
+                // this class that use Oracle NVL, TO_CHAR and CONNECT BY. {0} is filled by string.Format, so the
                 // caller must supply either an empty string or a condition that starts with AND.
                 // Literal braces cannot be added to this text without escaping them.
                 return @"
@@ -323,7 +323,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                                 C.CRD_REGDATE,
                                 C.CRD_REGUSER,
                                 ' ' as PRVGRP_DESC,
-                                convert(varchar,C.ISS_ID) + convert(varchar,C.CD_ID) + convert(varchar,C.CRD_SNR) AS CRD_IDENTIFYNBR
+                                TO_CHAR(C.ISS_ID) || TO_CHAR(C.CD_ID) || TO_CHAR(C.CRD_SNR) AS CRD_IDENTIFYNBR
 						FROM 
 							CARDS C
                          WHERE
