@@ -167,7 +167,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                                                      FROM SCHEDULEDPAYMENTS SP
                                                     WHERE SP.SP_STATUS = 'A' 
                                                       AND SP.OD_ID = OD.OD_ID),0) SP_OVERDUEPENALTYAMNT,
-                                                                   (SELECT SP.SP_FILEGENERATED
+                                                                   (SELECT DISTINCT SP.SP_FILEGENERATED
                                                                       FROM SCHEDULEDPAYMENTS SP
                                                                      INNER JOIN ORDERDETAIL OD
                                                                         ON OD.OD_ID = SP.OD_ID
@@ -181,7 +181,6 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                                                           AND ODT.ODT_ID = 2
                            LEFT OUTER JOIN RECHARGEPROVIDERACCOUNTDT RPAD ON OD.OD_ID = RPAD.RPAD_ODID
                                                                          AND RPAD.RPAD_DC = 'C'
-                           LEFT JOIN SCHEDULEDPAYMENTS SP ON SP.OD_ID = OD.OD_ID
                                                          
                            
  
