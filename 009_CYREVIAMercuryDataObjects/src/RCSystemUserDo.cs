@@ -65,7 +65,10 @@ namespace CYREVIA.Mercury.DataObjects
 					else
 					{
 						o_Result.Trace("RCSystemUser: Insert com erros, executando rollback");
-						pTransaction.Rollback();
+						if (pTransaction != null)
+						{
+							pTransaction.Rollback();
+						}
 					}
 				}
 			}
