@@ -130,7 +130,7 @@ namespace CYREVIA.Mercury.DataObjects
                                                       DELETE FROM 
                                                           Pos_DeviceXReceipt
                                                       WHERE
-                                                          1 = 1
+                                                          " + PosDeviceXReceiptTd._PRT_CODE.Name + @" = >>" + PosDeviceXReceiptTd._PRT_CODE.Name + @"
 					                                  ");
 
               
