@@ -86,9 +86,8 @@ namespace CYREVIA.Mercury.DataObjects
                     result.OperationException = new SerializableException(e);
                 }
             }
-            // The commit or rollback runs even when validation failed, but only for a transaction
-            // this method opened.
-            if (OnlyCommand)
+            // The commit or rollback runs only for a transaction this method opened.
+            if (OnlyCommand && pTransaction != null)
             {
                 if (result.IsValid)
                 {
@@ -126,9 +125,8 @@ namespace CYREVIA.Mercury.DataObjects
 
                     foreach (DataField fld in pValues.Keys)
                     {
-                        // This test does not depend on fld, so every field follows the same branch
-                        // each time through the loop.
-                        if (RechargeInfoCorpUserTd.PKFields.Contains(RechargeInfoCorpUserTd._RICUSR_ID))
+                        // Key fields become conditions; other table fields are set.
+                        if (RechargeInfoCorpUserTd.PKFields.Contains(fld))
                         {
                             Command.Conditions.Add(fld.Name, pValues[fld], (ItemType) fld.DBType);
                         }
