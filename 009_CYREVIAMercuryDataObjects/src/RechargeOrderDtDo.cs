@@ -240,8 +240,8 @@ namespace CYREVIA.Mercury.DataObjects {
                     mResult.Trace("RechargeOrderDtDo: Executando o Update");
                     mCommand.Execute(pTransaction);
 
-                    // Commit happens only when this method opened the transaction. No rollback is
-                    // done on failure here, so a local transaction that fails is left open.
+                    // Commit happens only when this method opened the transaction. On failure a
+                    // local transaction is rolled back in the catch below.
                     if(mLocalTransaction) {
                         if(mResult.IsValid) {
                             mResult.Trace("RechargeOrderDtDo: Update finalizado, executando commit");
@@ -250,6 +250,8 @@ namespace CYREVIA.Mercury.DataObjects {
                     }
                 } catch(Exception mEx) {
                     mResult.OperationException = new SerializableException(mEx);
+                    if(mLocalTransaction && pTransaction != null)
+                        pTransaction.Rollback();
                 }
             }
 
