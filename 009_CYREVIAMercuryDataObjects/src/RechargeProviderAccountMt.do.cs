@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using CYREVIA.Framework.DataBase;
 
@@ -125,7 +126,7 @@ namespace CYREVIA.Mercury.DataObjects
 
             // Only a transaction created by this call is ended here; a commit happens only when
             // validation and execution both succeeded.
-            if (localTransaction)
+            if (localTransaction && pTransaction != null)
             {
                 if (result.IsValid)
                 {
@@ -195,6 +196,8 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception ex)
                 {
                     result.OperationException = new SerializableException(ex);
+                    if (localTransaction && pTransaction != null)
+                        pTransaction.Rollback();
                 }
             }
 
@@ -250,10 +253,10 @@ namespace CYREVIA.Mercury.DataObjects
                     result.Trace(String.Concat("RechargeProviderAccountMt: Adicionando condicao ao objeto de update"));
                     // The id is replaced first; each marker is matched by its full name, so
                     // INCREMENT, VALUECREDIT and VALUEDEBIT stay distinct.
-                    query = query.Replace(String.Concat(">>", RechargeProviderAccountMtTd._PRV_ID.Name), pPRV_ID.ToString());
-                    query = query.Replace(String.Concat(">>INCREMENT"), pIncrement.ToString());
-                    query = query.Replace(String.Concat(">>VALUECREDIT"), pValueCredit.ToString());
-                    query = query.Replace(String.Concat(">>VALUEDEBIT"), pValueDebit.ToString());
+                    query = query.Replace(String.Concat(">>", RechargeProviderAccountMtTd._PRV_ID.Name), Decimal.Parse(pPRV_ID).ToString(CultureInfo.InvariantCulture));
+                    query = query.Replace(String.Concat(">>INCREMENT"), Decimal.Parse(pIncrement).ToString(CultureInfo.InvariantCulture));
+                    query = query.Replace(String.Concat(">>VALUECREDIT"), Decimal.Parse(pValueCredit).ToString(CultureInfo.InvariantCulture));
+                    query = query.Replace(String.Concat(">>VALUEDEBIT"), Decimal.Parse(pValueDebit).ToString(CultureInfo.InvariantCulture));
 
                     result.Trace(String.Concat("RechargeProviderAccountMt: Executando o Update"));
                     queryExecute = new SqlQuery(pTransaction, query);
@@ -265,8 +268,8 @@ namespace CYREVIA.Mercury.DataObjects
                 }
             }
 
-            // Rollback also covers a validation failure, ending the transaction this call opened.
-            if (localTransaction)
+            // Only a transaction this call opened is committed or rolled back here.
+            if (localTransaction && pTransaction != null)
             {
                 if (result.IsValid)
                 {
