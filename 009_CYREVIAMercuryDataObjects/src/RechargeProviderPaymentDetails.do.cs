@@ -100,7 +100,7 @@ namespace CYREVIA.Mercury.DataObjects
 
             // A commit happens only when conversion and execution both succeeded; any recorded
             // failure rolls back.
-            if (vLocalTransaction)
+            if (vLocalTransaction && pTransaction != null)
             {
                 if (oResult.IsValid)
                 {
