@@ -38,6 +38,7 @@ namespace CYREVIA.Mercury.DataObjects
           // pPage and pRowCount are forwarded unchecked, so zero or negative values reach the
           // query as given.
           returnValue = RequestFormDo.ListRequestForm(pConnInfo, pValues, pPage, pRowCount);
+          transaction.Rollback();
         }
       }
       catch (Exception ex)
@@ -70,6 +71,7 @@ namespace CYREVIA.Mercury.DataObjects
         {
           transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
           returnValue = RequestFormDo.GetRequestForm(pConnInfo, pValues);
+          transaction.Rollback();
         }
       }
       catch (Exception ex)
@@ -102,6 +104,7 @@ namespace CYREVIA.Mercury.DataObjects
           // A duplicate or constraint failure surfaces through OperationException, not as a thrown
           // exception.
           returnValue = RequestFormDo.AddRequestForm(pConnInfo, pValues);
+          transaction.Rollback();
         }
       }
       catch (Exception ex)
@@ -134,6 +137,7 @@ namespace CYREVIA.Mercury.DataObjects
           // The row to update is identified entirely by pValues; nothing here checks that a key
           // field is present.
           returnValue = RequestFormDo.UpdateRequestForm(pConnInfo, pValues);
+          transaction.Rollback();
         }
       }
       catch (Exception ex)
