@@ -157,7 +157,7 @@ namespace CYREVIA.Mercury.DataObjects
                     result.Trace("ScheduleTimeLimitsDo: Executando o Update");
                     sqlCommand.Execute(pTransaction);
 
-                    // A thrown Execute skips this commit; no rollback is issued for the local
+                    // A thrown Execute skips this commit; the catch below rolls back the local
                     // transaction in that case.
                     if (localTransaction && result.IsValid)
                     {
@@ -168,6 +168,8 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception ex)
                 {
                     result.OperationException = new SerializableException(ex);
+                    if (localTransaction && pTransaction != null)
+                        pTransaction.Rollback();
                 }
             }
 
