@@ -222,8 +222,8 @@ namespace CYREVIA.Mercury.DataObjects
                     lUpdateCommand.Execute(pTransaction);
 
                     // A local transaction is committed only after the update runs without an
-                    // exception. On the failure path of this method, no rollback call is made for
-                    // the local transaction.
+                    // exception. On the failure path of this method, the local transaction is
+                    // rolled back in the catch block.
                     if (lLocalTransaction && lResult.IsValid)
                     {
                         lResult.Trace("ScheduledHoursDo: Update finalizado, executando commit");
@@ -233,6 +233,12 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception ex)
                 {
                     lResult.OperationException = new SerializableException(ex);
+
+                    if (lLocalTransaction && pTransaction != null)
+                    {
+                        lResult.Trace("ScheduledHoursDo: Update realizado com erros, executando rollback");
+                        pTransaction.Rollback();
+                    }
                 }
             }
 
