@@ -132,7 +132,7 @@ namespace CYREVIA.Mercury.DataObjects
         public static OperationResult Update(DataBase pDataBase, Framework.DataBase.Transaction pTransaction, DataFieldCollection pValues)
         {
             // With a caller's transaction the caller decides commit or rollback; with a local one
-            // only commit happens here, inside the try.
+            // commit happens here inside the try, and rollback in the catch.
             bool localTransaction = pTransaction == null;
             UpdateCommand sqlCommand;
             var result = new OperationResult(TableDefinitions.ScheduledHoursGroupTd.TableName, "ScheduledHoursGroup");
@@ -168,7 +168,7 @@ namespace CYREVIA.Mercury.DataObjects
                     sqlCommand.Execute(pTransaction);
 
                     // When Execute throws, this commit is skipped and the exception is stored in
-                    // the result; no rollback is called for the local transaction.
+                    // the result; the local transaction is then rolled back in the catch.
                     if (localTransaction && result.IsValid)
                     {
                         result.Trace("ScheduledHoursGroupDo: Update finalizado, executando commit");
@@ -178,6 +178,11 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception ex)
                 {
                     result.OperationException = new SerializableException(ex);
+                    if (localTransaction && pTransaction != null)
+                    {
+                        result.Trace("ScheduledHoursGroupDo: Update realizado com erros, executando rollback");
+                        pTransaction.Rollback();
+                    }
                 }
             }
 
