@@ -168,8 +168,8 @@ namespace CYREVIA.Mercury.DataObjects
                     result.Trace("ScheduledHoursxTpsActionDo: Executando o Update");
                     sqlCommand.Execute(pTransaction);
 
-                    // If Execute throws, the local transaction is neither committed nor rolled
-                    // back here; the error goes only into the result.
+                    // If Execute throws, the local transaction is rolled back in the catch block
+                    // and the error goes into the result.
                     if (localTransaction && result.IsValid)
                     {
                         result.Trace("ScheduledHoursxTpsActionDo: Update finalizado, executando commit");
@@ -179,6 +179,11 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception ex)
                 {
                     result.OperationException = new SerializableException(ex);
+                    if (localTransaction && pTransaction != null)
+                    {
+                        result.Trace("ScheduledHoursxTpsActionDo: Update realizado com erros, executando rollback");
+                        pTransaction.Rollback();
+                    }
                 }
             }
 
