@@ -715,9 +715,9 @@ namespace CYREVIA.Mercury.DataObjects
 					loInsert = new InsertCommand(ScheduledPaymentTd.TableName);
 					loResult.Trace("ScheduledPaymentDo: Pegando Sequence");
 					// The new id is the current highest SP_ID plus one. For example, a highest
-					// value of 120 gives 121. The lookup goes through pDataBase with no
+					// value of 120 gives 121. The lookup goes through the insert's
 					// transaction.
-					decimal lValue = DataBaseSequence.GetMaxValueField(ScheduledPaymentTd.TableName, ScheduledPaymentTd._SP_ID.Name, pDataBase, null);
+					decimal lValue = DataBaseSequence.GetMaxValueField(ScheduledPaymentTd.TableName, ScheduledPaymentTd._SP_ID.Name, pTransaction);
 					lValue++;
 					// ReturnObject is set before the insert runs. The caller therefore sees the
 					// computed id even when the insert later fails, and should check IsValid
