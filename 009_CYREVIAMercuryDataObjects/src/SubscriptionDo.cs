@@ -122,9 +122,10 @@ namespace CYREVIA.Mercury.DataObjects
                         emailInsert.Add(ProviderEmailTd._PRVEM_REGUSER, "WEB SUBSCRIPTION");
 
                         resultEmail.Trace("Provider Emails: Inserindo Email 1");
-                        // The result of this insert is discarded. A failure that ProviderEmailDo
-                        // reports in its result rather than by throwing is not noticed here.
-                        ProviderEmailDo.Insert(pTransaction, emailInsert);
+                        // A failure that ProviderEmailDo reports in its result is kept in resultEmail.
+                        OperationResult emailResult = ProviderEmailDo.Insert(pTransaction, emailInsert);
+                        if (!emailResult.IsValid)
+                            resultEmail = emailResult;
                     }
 
                     // This is the same decision for the second e-mail, which, when new, gets type
@@ -163,7 +164,9 @@ namespace CYREVIA.Mercury.DataObjects
                         emailInsert.Add(ProviderEmailTd._PRVEM_REGUSER, "WEB SUBSCRIPTION");
 
                         resultEmail.Trace("Provider Emails: Inserindo Email 2");
-                        ProviderEmailDo.Insert(pTransaction, emailInsert);
+                        OperationResult emailResult = ProviderEmailDo.Insert(pTransaction, emailInsert);
+                        if (!emailResult.IsValid)
+                            resultEmail = emailResult;
                     }
                 }
                 catch (Exception exception)
@@ -235,11 +238,15 @@ namespace CYREVIA.Mercury.DataObjects
                         DataFieldCollection pValues = phone;
 
                         resultTelephone = ProviderTelephoneDo.Delete(pValues, pTransaction.DataBase, pTransaction);
+                        if (!resultTelephone.IsValid)
+                            break;
                         pValues.Remove(ProviderTelephoneTd._PRVTEL_SEQNBR);
 
-                        // resultTelephone is overwritten on every pass, so only the last phone's
-                        // result reaches the check below. An earlier invalid result is lost.
+                        // The loop stops at the first invalid result, so that result reaches the
+                        // check below.
                         resultTelephone = ProviderTelephoneDo.Insert(pDataBase, pTransaction, pValues);
+                        if (!resultTelephone.IsValid)
+                            break;
                     }
                 }
                 catch (Exception exception)
@@ -272,7 +279,7 @@ namespace CYREVIA.Mercury.DataObjects
                         if (pValues[ProviderAddressTd._PRVADD_SEQNBR].ToString() == string.Empty)
                         {
                             pValues.Remove(ProviderAddressTd._PRVADD_SEQNBR);
-                            // As with phones, resultAddress holds only the last address's outcome.
+                            // As with phones, the loop stops at the first invalid address result.
                             // With an empty list it stays the fresh, valid result.
                             resultAddress = ProviderAddressDo.Insert(pTransaction.DataBase, pTransaction, pValues);
                         }
@@ -280,6 +287,8 @@ namespace CYREVIA.Mercury.DataObjects
                         {
                             resultAddress = ProviderAddressDo.Update(pTransaction.DataBase, pTransaction, pValues);
                         }
+                        if (!resultAddress.IsValid)
+                            break;
                     }
                 }
                 catch (Exception exception)
@@ -301,9 +310,6 @@ namespace CYREVIA.Mercury.DataObjects
                 }
             }
 
-            // This runs for both owned and caller-supplied transactions, so it also commits a
-            // transaction that was already committed or rolled back just above.
-            pTransaction.Commit();
             // Only the address result is returned on the normal path. Provider, e-mail and user
             // errors under a caller-owned transaction are not reported.
             return resultAddress;
