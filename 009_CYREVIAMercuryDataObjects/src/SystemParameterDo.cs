@@ -50,6 +50,7 @@ namespace CYREVIA.Mercury.DataObjects
 
             if (result.IsValid)
             {
+                Transaction localTransaction = null;
                 try
                 {
                     InsertCommand insert = new InsertCommand(SystemParameterTd.TableName);
@@ -61,14 +62,19 @@ namespace CYREVIA.Mercury.DataObjects
                     }
 
                     result.Trace("SystemParameterDo: Executando o Insert");
-                    // Execute receives only the transaction, so pDataBase is not used here. The
-                    // one-argument overload passes a null transaction.
-                    insert.Execute(pTransaction);
+                    // Execute receives only the transaction, so a local transaction is opened
+                    // on pDataBase when none was passed in.
+                    localTransaction = pTransaction ?? new Transaction(pDataBase);
+                    insert.Execute(localTransaction);
+                    if (pTransaction == null)
+                        localTransaction.Commit();
 
                 }
                 catch (Exception ex)
                 {
                     result.OperationException = new SerializableException(ex);
+                    if (pTransaction == null && localTransaction != null)
+                        localTransaction.Rollback();
                 }
             }
             return result;
@@ -96,8 +102,7 @@ namespace CYREVIA.Mercury.DataObjects
                     {
                         result.Trace("SystemParameters: Transação local, instanciando banco...");
                         // The local transaction is created inside the try. If creating it throws,
-                        // pTransaction stays null and the Rollback below raises a
-                        // NullReferenceException.
+                        // pTransaction stays null and no commit or rollback is attempted.
                         pTransaction = new Transaction(pDataBase);
                     }
 
@@ -125,7 +130,7 @@ namespace CYREVIA.Mercury.DataObjects
                     result.OperationException = new SerializableException(exception);
                 }
 
-                if (transactionIsNull)
+                if (transactionIsNull && pTransaction != null)
                 {
                     if (result.IsValid)
                     {
@@ -197,8 +202,8 @@ namespace CYREVIA.Mercury.DataObjects
             }
 
             // This sits outside the IsValid block. On a conversion failure no transaction is
-            // created, so when none was passed in, Rollback is called on null.
-            if (transactionIsNull)
+            // created, so no commit or rollback is attempted then.
+            if (transactionIsNull && pTransaction != null)
             {
                 if (result.IsValid)
                 {
