@@ -124,8 +124,8 @@ namespace CYREVIA.Mercury.DataObjects
             }
 
             // This runs even when validation failed. In that case no transaction was opened, so
-            // pTransaction is still null here and Rollback is reached on it.
-            if (local)
+            // pTransaction is still null here and the block is skipped.
+            if (local && pTransaction != null)
             {
                 if (result.IsValid)
                 {
@@ -146,7 +146,7 @@ namespace CYREVIA.Mercury.DataObjects
         #region Update
         /// <summary>
         /// With pTransaction null, a local transaction is opened on pDataBase and committed only on
-        /// success. No rollback path is shown for it.
+        /// success and rolled back when an exception is caught.
         /// </summary>
         public static OperationResult Update(DataBase pDataBase, Transaction pTransaction, DataFieldCollection pValues)
         {
@@ -199,6 +199,11 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception exc)
                 {
                     result.OperationException = new SerializableException(exc);
+                    if (local && pTransaction != null)
+                    {
+                        result.Trace("TpsScheduleHoursDaysDo: Update realizado com erros, executando rollback");
+                        pTransaction.Rollback();
+                    }
                 }
             }
 
