@@ -629,12 +629,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 		/// <summary>
 		/// Format string for string.Format with one placeholder. The value is spliced into the SQL
 		/// text as is, with no quoting, so a Char id must arrive already quoted. The filter column
-		/// is ColunaID, which is not one of the fields declared above. Example: passing 42 yields "
-		/// SELECT * FROM CARDUSAGE WHERE ColunaID = 42 ".
+		/// is CU_ID. Example: passing 42 yields "
+		/// SELECT * FROM CARDUSAGE WHERE CU_ID = 42 ".
 		/// </summary>
 		public static string qCARDUSAGEById
 		{
-			get { return " SELECT * FROM CARDUSAGE WHERE ColunaID = {0} "; }
+			get { return " SELECT * FROM CARDUSAGE WHERE CU_ID = {0} "; }
 		}
 		
 	}
