@@ -25,7 +25,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
     /// One shared mutable list, returned as is by TableFields.
     /// </summary>
     private static List<DataField> gTableFields = new List<DataField> {
-      gCC_ID, gCC_ID_PARENT, gCC_CODE, gCC_REGUSER, gCC_STATUS, gCC_DESC, gCC_REGDATE };
+      gCC_ID, gCC_ID_PARENT, gCC_CODE, gCC_REGUSER, gCC_STATUS, gCC_DESC, gCC_REGDATE, gCC_STOCKCONTROL };
 
     private static readonly List<DataField> _PKFields = new List<DataField> {
         gCC_ID };
