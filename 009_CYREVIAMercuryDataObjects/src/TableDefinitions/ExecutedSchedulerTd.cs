@@ -26,7 +26,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
     gESCH_COMMENT = new DataField("ESCH_COMMENT", 1),
     gESCH_STATUS = new DataField("ESCH_STATUS", 1),
     gESCH_REGDATE = new DataField("ESCH_REGDATE", 2),
-    gESCH_REGUSER = new DataField("ESCH_REGUSER ", 1),
+    gESCH_REGUSER = new DataField("ESCH_REGUSER", 1),
     gESCH_TYPE = new DataField("ESCH_TYPE", 1);
 
     /// <summary>
