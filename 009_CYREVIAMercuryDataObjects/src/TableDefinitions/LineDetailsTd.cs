@@ -155,7 +155,19 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     {
         gLD_ID,
         gLD_DESC,
-        gLD_STATUS
+        gLD_STATUS,
+        gLM_ID,
+        gLDT_CODE,
+        gLD_DESCSHORT,
+        gLD_PBMULTFACT,
+        gLD_EXTCODE,
+        gLD_TPINTCODE,
+        gLD_SECTIONSQTY,
+        gLD_DISTANCEOUTWARD,
+        gLD_DISTANCEBACKWARD,
+        gLDRNG_ID,
+        gLD_REGDATE,
+        gLD_REGUSER
     };
 
     public static List<DataField> TableFields
