@@ -142,11 +142,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         }
 
         /// <summary>
-        /// The key list holds OIPT_ID. Key-based updates and deletes filter on the columns listed
+        /// The key list holds OIPM_ID. Key-based updates and deletes filter on the columns listed
         /// here.
         /// </summary>
         private static readonly List<DataField> _PKFields
-            = new List<DataField>() { gOIPT_ID };
+            = new List<DataField>() { gOIPM_ID };
 
         /// <summary>
         /// Returns the same list instance on every call.
