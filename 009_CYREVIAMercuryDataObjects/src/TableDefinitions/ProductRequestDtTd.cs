@@ -58,7 +58,6 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
         /// names. Moved above them, it would hold nulls.
         /// </summary>
         private static List<DataField> gTableFields = new List<DataField>() {
-            gFL_UPDONLYSTATUS,
             gPRDT_ID,
             gPRMT_ID,
             gPRDT_REGDATE,
