@@ -25,7 +25,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
     /// One shared mutable instance, returned by TableFields without copying.
     /// </summary>
     private static List<DataField> gTableFields = new List<DataField> {
-      gPRD_ID, gPRD_DESCSHORT, gPRD_REGDATE, gPRDT_ID, gPRD_REGUSER, gPRD_STATUS, gPRD_DESCLONG };
+      gPRD_ID, gPRD_DESCSHORT, gPRD_UNITDESC, gPRD_REGDATE, gPRDT_ID, gPRD_REGUSER, gPRD_STATUS, gPRD_DESCLONG };
 
     private static readonly List<DataField> _PKFields = new List<DataField> {
         gPRD_ID 
