@@ -52,7 +52,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
                                                                     gPAGAPP_REGUSER
                                                                 };
         public static List<DataField> TableFields { get { return gTableFields; } }
-        private static readonly List<DataField> _PKFields = new List<DataField> { gPAG_ID };
+        private static readonly List<DataField> _PKFields = new List<DataField> { gPAGAPP_ID };
         public static List<DataField> PKFields { get { return _PKFields; } }
 
     }
