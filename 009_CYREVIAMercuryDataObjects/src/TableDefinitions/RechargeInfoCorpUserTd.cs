@@ -55,17 +55,17 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         private static DataField gRICUSR_BIRTHDATE = new DataField("RICUSR_BIRTHDATE", DataFieldType.Date);
         private static DataField gRICUSR_GENDER = new DataField("RICUSR_GENDER", DataFieldType.Varchar);
         /// <summary>
-        /// The column name string ends with a space. Any text built from this field carries that
-        /// space too.
+        /// The column name string matches the column exactly. Any text built from this field uses
+        /// that name as is.
         /// </summary>
-        private static DataField gRICUSR_NAMEMOTHER = new DataField("RICUSR_NAMEMOTHER ", DataFieldType.Varchar);
+        private static DataField gRICUSR_NAMEMOTHER = new DataField("RICUSR_NAMEMOTHER", DataFieldType.Varchar);
         private static DataField gRICUSR_NAMEFATHER = new DataField("RICUSR_NAMEFATHER", DataFieldType.Varchar);
         /// <summary>
-        /// Both document-number columns are typed as Date, not Varchar. Values bound through these
-        /// fields are handled with the Date type.
+        /// Both document-number columns are typed as Varchar. Values bound through these
+        /// fields are handled with the Varchar type.
         /// </summary>
-        private static DataField gRICUSR_DOCNBR1 = new DataField("RICUSR_DOCNBR1", DataFieldType.Date);
-        private static DataField gRICUSR_DOCNBR2 = new DataField("RICUSR_DOCNBR2", DataFieldType.Date);
+        private static DataField gRICUSR_DOCNBR1 = new DataField("RICUSR_DOCNBR1", DataFieldType.Varchar);
+        private static DataField gRICUSR_DOCNBR2 = new DataField("RICUSR_DOCNBR2", DataFieldType.Varchar);
         private static DataField gRICUSR_HRID = new DataField("RICUSR_HRID", DataFieldType.Number);
         private static DataField gRICUSR_QTYPERDAY = new DataField("RICUSR_QTYPERDAY", DataFieldType.Number);
         private static DataField gRICUSR_ADDRESS = new DataField("RICUSR_ADDRESS", DataFieldType.Varchar);
