@@ -58,7 +58,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 		{
 			get
 			{
-				return @" SELECT * FROM RechargeProviderAccountMt WHERE ColunaID = {0} ";
+				return @" SELECT * FROM RechargeProviderAccountMt WHERE PRV_ID = {0} ";
 			}
 		}
 
