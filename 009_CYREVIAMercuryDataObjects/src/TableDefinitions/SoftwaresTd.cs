@@ -51,7 +51,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// </summary>
         public static List<DataField> ReturnTableFieldCollection()
         {
-            return new List<DataField>() { gSF_ID, gSFT_ID, gSF_COD, gSF_DESC, gSF_PATH, gSF_REGDATE, gSF_REGUSER };
+            return new List<DataField>() { gSF_ID, gSFT_ID, gSF_COD, gSF_DESC, gSF_PATH, gSF_STATUS, gSF_REGDATE, gSF_REGUSER };
         }
 
         #endregion
