@@ -41,7 +41,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// </summary>
         private static List<DataField> gTableFields =
             new List<DataField>()
-            {gWPDT_ID, gWPD_ID, gWPDTT_ID, gWPDT_MINVALUE, gWPDT_MAXVALUE, gWPDT_ADMINTAX, gWPDT_STATUS, gWPDT_REGDATE, gWPDT_REGUSER};
+            {gWPDT_ID, gWPD_ID, gWPDTT_ID, gWPDT_MINVALUE, gWPDT_MAXVALUE, gWPDT_ADMINTAX, gPM_CODE, gWPDT_STATUS, gWPDT_REGDATE, gWPDT_REGUSER};
         public static List<DataField> TableFields
         {
             get { return gTableFields; }
