@@ -192,8 +192,8 @@ namespace CYREVIA.Mercury.DataObjects
 
                     updateCommand.Execute(pTransaction);
 
-                    // Unlike Insert, a failed update on a locally created transaction is never
-                    // rolled back; it is only committed on success.
+                    // A failed update on a locally created transaction is rolled back in the
+                    // catch block; it is only committed on success.
                     if (hasToRollback && result.IsValid)
                     {
                         result.Trace("TpsActionDo: Update finalizado, executando commit");
@@ -203,6 +203,11 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception ex)
                 {
                     result.OperationException = new SerializableException(ex);
+                    if (hasToRollback && pTransaction != null)
+                    {
+                        result.Trace("TpsActionDo: Update realizado com erros, executando rollback");
+                        pTransaction.Rollback();
+                    }
                 }
             }
 
