@@ -80,11 +80,15 @@ namespace CYREVIA.Mercury.DataObjects
                             {
                                 lcReturn = TransportProvidersXLineMtDo.Delete(pLM_ID, lcTransaction);
                             }                        
+                            if (!lcReturn.IsValid)
+                            {
+                                break;
+                            }
                             // Sequence numbers follow list order from 1, so three items get 1, 2
                             // and 3.
                             lcDataFieldCollection.Add(TableDefinitions.TransportProvidersXLineMtTd._TPLM_SEQNBR, lcSeqNbr + 1);
-                            // This overwrites the delete result, so a failed delete is not seen
-                            // unless the insert fails too.
+                            // A failed delete or earlier insert stops the loop above, so this
+                            // result is only reached after valid results.
                             lcReturn = TransportProvidersXLineMtDo.Insert(lcDataFieldCollection, lcTransaction);
                             lcSeqNbr++;                                         
                         }
