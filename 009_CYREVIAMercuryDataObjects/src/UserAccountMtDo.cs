@@ -121,9 +121,9 @@ namespace CYREVIA.Mercury.DataObjects
                     decimal vUSRA_ID = DataBaseSequence.GetNext(pDataBase, UserAccountMtTd._USRA_ID.Name);
 
                     opResult.Trace("UserAccountMt: Adicionando campos ao objeto de insert");
-                    // This adds the key to the caller's own collection, so pValues leaves this
+                    // This sets the key in the caller's own collection, so pValues leaves this
                     // call holding USRA_ID.
-                    pValues.Add(UserAccountMtTd._USRA_ID, vUSRA_ID);
+                    pValues[UserAccountMtTd._USRA_ID] = vUSRA_ID;
 
                     foreach (DataField f in pValues.Keys)
                     {
