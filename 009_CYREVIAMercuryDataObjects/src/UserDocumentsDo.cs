@@ -44,7 +44,11 @@ namespace CYREVIA.Mercury.DataObjects
                     pValues.Add(TD.UserDocumentsTd._USRDOC_STATUS, "I");
 
                     //inactivate the existing active records
-                    UserDocumentsDo.Update(null, pTransaction, pValues, collCondicoes);
+                    OperationResult operResultUpd = UserDocumentsDo.Update(null, pTransaction, pValues, collCondicoes);
+                    if (!operResultUpd.IsValid)
+                    {
+                        throw new Exception("Erro ao inativar registros de USRDOC");
+                    }
 
                     //create parameter to get the max sequential number of menu system
                     dbItemsSeqNbr.Add(new DBItem(TD.UserDocumentsTd._USR_ID.Name, pValues[TD.UserDocumentsTd._USR_ID]));
@@ -185,8 +189,8 @@ namespace CYREVIA.Mercury.DataObjects
                     //Adiciona o erro na operação atual
                     operResult.OperationException = new SerializableException(ex);
 
-                    // A commit or rollback already happens in this block, and the block after it
-                    // runs again on the same transaction.
+                    // A commit or rollback already happens in this block, so the block after it
+                    // is skipped for the same transaction.
                     if (commit && pTransaction != null)
                     {
                         if (operResult.IsValid)
@@ -199,6 +203,7 @@ namespace CYREVIA.Mercury.DataObjects
                             operResult.Trace("UserDocumentsDo: Insert realizado com erros, executando rollback");
                             pTransaction.Rollback();
                         }
+                        commit = false;
                     }
                 }
             }
@@ -460,7 +465,7 @@ namespace CYREVIA.Mercury.DataObjects
 
                 //Faz a validação para ver se atende as regras do DataBase antes de mandar o update
                 foreach (List<DataField> listweid in listSptAux)
-                    ValidateUpdate(pCondit, operResult, TD.UserDocumentsTd.PKFieldsMinimum);
+                    ValidateUpdate(pCondit, operResult, listweid);
 
                 if (operResult.IsValid)
                 {
