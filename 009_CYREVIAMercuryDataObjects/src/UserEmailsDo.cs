@@ -48,6 +48,10 @@ namespace CYREVIA.Mercury.DataObjects
                     // the values passed in. It runs on the caller's transaction, so it is
                     // committed or rolled back together with the insert that follows.
                     closeRes = Update(null, pTransaction, pValues, updateValues);
+                    if (!closeRes.IsValid)
+                    {
+                        return closeRes;
+                    }
 
 
                     resultadosMsg.Add(new DBItem(TableDefinitions.UserEmailsTd._USR_ID.Name, pValues[TableDefinitions.UserEmailsTd._USR_ID]));
@@ -341,7 +345,7 @@ namespace CYREVIA.Mercury.DataObjects
                 ValidateUpdate(pValues, retorno, new List<DataField>());
                 foreach (List<DataField> ltPkFields in tdList)
                 {
-                    ValidateUpdate(pCondit, retorno, TableDefinitions.UserEmailsTd.PKFieldsMinimum);
+                    ValidateUpdate(pCondit, retorno, ltPkFields);
                 }
                 #endregion
 
