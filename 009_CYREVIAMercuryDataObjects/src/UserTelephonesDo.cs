@@ -48,6 +48,7 @@ namespace CYREVIA.Mercury.DataObjects
                     // A null connection with a non-null pTransaction makes the update join the
                     // caller's transaction instead of opening its own.
                     OperationResult resultUpdate = Update(null, pTransaction, pValues, valuesUpdate);
+                    if (!resultUpdate.IsValid) return resultUpdate;
                     // The sequence is scoped by USR_ID, so numbering restarts per user rather than
                     // running across the whole table.
                     param.Add(new DBItem(UserTelephonesTd._USR_ID.Name, pValues[UserTelephonesTd._USR_ID]));
@@ -222,7 +223,7 @@ namespace CYREVIA.Mercury.DataObjects
             }
 
             // Commit or rollback happens only for a transaction this method opened itself.
-            if (local)
+            if (local && pTransaction != null)
             {
                 if (result.IsValid)
                 {
