@@ -54,6 +54,7 @@ namespace CYREVIA.Mercury.DataObjects
                 // caller after the call.
                 pValues.Add(UserXUserTypesTd._USRUT_SEQNBR, USRUT_SEQNBR);
                 ValidateInsert(pValues, result);
+                if (!result.IsValid) return result;
                 result.Trace("UserXUserTypesDo: Adicionando campos ao objeto de insert");
                 foreach (DataField key in pValues.Keys)
                 {
