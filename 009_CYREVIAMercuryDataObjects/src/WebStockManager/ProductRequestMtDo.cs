@@ -203,10 +203,9 @@ namespace CYREVIA.Mercury.DataObjects.WebStockManager
 
             try
             {
-                // The update path is chosen when the STMT_ID key from StockTransferMtTd is
-                // present, not the PRMT_ID key. Values that carry only a PRMT_ID therefore go
-                // through insert validation, and P_PRMT_ID is still sent below.
-                if (pValues.ContainsKey(StockTransferMtTd._STMT_ID))
+                // The update path is chosen when the PRMT_ID key is present. Values without a
+                // PRMT_ID go through insert validation.
+                if (pValues.ContainsKey(ProductRequestMtTd._PRMT_ID))
                 {
                     ValidateUpdate(pValues, result);
                 }
