@@ -48,9 +48,10 @@ namespace CYREVIA.Mercury.DataObjects.WebStockManager
                         validationResult = new OperationResult();
                         GenericDataObject.ValidateRequired(StockLocationXDevicesTd._DV_ID, pValues, validationResult);
                     }
-                    // This assignment replaces only the local parameter reference. The result
-                    // object the caller passed in is left as the required-field checks left it.
-                    pResult = validationResult;
+                    // When no identifier was found, the missing _DV_ID is reported on the result
+                    // object the caller passed in.
+                    if (!validationResult.IsValid)
+                        GenericDataObject.ValidateRequired(StockLocationXDevicesTd._DV_ID, pValues, pResult);
                 }
             }
         }
