@@ -165,14 +165,13 @@ namespace CYREVIA.Mercury.DataObjects.EOD.DataObjects
 			try
 			{
 
-				// An empty scheduler id is skipped here, but line 177 still converts it and throws
-				// FormatException, which the catch turns into a false result.
-				if (pSchedulerId != string.Empty) this.SchedulerId = Convert.ToInt32(pSchedulerId);
+				// An empty scheduler id is treated as -1, the same value used when no scheduler is given.
+				this.SchedulerId = pSchedulerId != string.Empty ? Convert.ToInt32(pSchedulerId) : -1;
 
 				LogEvent.Log(EventLog.EventLogLevel.MethodStartEndAudit, "Iniciando método ControlGenerator.");
 
 				LogEvent.Log(EventLog.EventLogLevel.MethodProcessInfo, "Executa ReturnProvider para obter um DataSet com todas empresas.");
-				lResultPackage = EODBinGeneratorDo.ReturnProviders(this.ConnInfo, Convert.ToInt32(pSchedulerId));
+				lResultPackage = EODBinGeneratorDo.ReturnProviders(this.ConnInfo, this.SchedulerId);
 
 				// This check comes after providers are loaded, so a missing package still costs
 				// one provider query.
@@ -188,6 +187,13 @@ namespace CYREVIA.Mercury.DataObjects.EOD.DataObjects
 
 				for (int i = 0; i < lPackages.Length; i++)
 				{
+					if (lExsId > 0)
+					{
+						OperationResult lResultExsEnd = ExecutedSchedulerDo.End(this.ConnInfo, lExsId, lResultPackage.IsValid ? ExecutedSchedulerStatus.Executed : ExecutedSchedulerStatus.Error, pRegUser);
+						if (!lResultExsEnd.IsValid)
+							LogEvent.Log(EventLog.EventLogLevel.Error, lResultExsEnd.GetFullErrorMessages());
+						lExsId = 0;
+					}
 
 					lEpkIid = Convert.ToInt32(lPackages[i]);
 
