@@ -259,9 +259,9 @@ namespace CYREVIA.Mercury.DataObjects
             DataTable lDt;
             DataRow lDr;
             string lROM_TRANID_D, lROD_TRANID_D, lAPP_ID, lCAC_TRANVALUE;
-            // Running total in cents of every line taken through the R/Q branch; it becomes the
-            // single provider credit amount. Example: two lines of 12.50 and 7.25 give 1250 + 725
-            // = 1975.
+            // Running total in currency units (as RPAD_AMOUNT is stored) of every line taken through
+            // the R/Q branch; it becomes the single provider credit amount. Example: two lines of
+            // 12.50 and 7.25 give 19.75.
             decimal lValor = 0;
             // One-based position of the current row in pDtRodOrig. It counts rows of every status,
             // including skipped rows, not just closed ones.
@@ -760,7 +760,7 @@ namespace CYREVIA.Mercury.DataObjects
 
                             // Queued debit for the provider account. Its RPAD_TRANID is set only
                             // after the loop, from the reserved block. The amount here is
-                            // ROD_AMOUNT unscaled, while lValor and the credit use cents.
+                            // ROD_AMOUNT unscaled, the same unit as lValor and the credit.
                             lColumnsDest = new DataFieldCollection();
                             lColumnsDest.Add(TableDefinitions.RechargeProviderAccountDtTd._PRV_ID, pPrvId_Dest);
                             lColumnsDest.Add(TableDefinitions.RechargeProviderAccountDtTd._RPAD_AMOUNT, dr[TableDefinitions.RechargeOrderDtTd._ROD_AMOUNT.Name].ToString());
@@ -770,7 +770,7 @@ namespace CYREVIA.Mercury.DataObjects
                             lColumnsDest.Add(TableDefinitions.RechargeProviderAccountDtTd._RPAD_REGUSER, pRegUser);
                             lColumnsDest.Add(TableDefinitions.RechargeProviderAccountDtTd._RPAD_REGDATE, pDtStartProcess);
 
-                            lValor += decimal.Parse(dr[TableDefinitions.RechargeOrderDtTd._ROD_AMOUNT.Name].ToString()) * 100;
+                            lValor += decimal.Parse(dr[TableDefinitions.RechargeOrderDtTd._ROD_AMOUNT.Name].ToString());
                             lRpadList.Add(lColumnsDest);
 
                             lRes.Trace("Atualizar RechargeOrderDt origem...");
