@@ -95,7 +95,7 @@ namespace CYREVIA.Mercury.DataObjects
                 }
             }
 
-            if (lTransLocal)
+            if (lTransLocal && pTransaction != null)
             {
                 if (lResult.IsValid)
                 {
