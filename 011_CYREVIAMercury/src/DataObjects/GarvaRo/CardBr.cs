@@ -382,11 +382,11 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
                     throw new CYREVIAException("Erro ao retornar a sequence do cartão.", exc);
                 }
 
-                // The check digit covers "947", then ISS_ID, then the two-digit CD_ID, then an
+                // The check digit covers "947", then the two-digit ISS_ID and CD_ID, then an
                 // eight-digit serial. For example, ISS_ID "1", CD_ID "3" and serial 42 give "947"
-                // + "1" + "03" + "00000042". CD_ID is padded by hand because the "00" format does
+                // + "01" + "03" + "00000042". Both ids are padded by hand because the "00" format does
                 // not pad a string argument. The serial is a decimal, so "00000000" does pad it.
-                CRD_CHKDG = (decimal)Module11.Execute(String.Concat("947", string.Format("{0:00}{1:00}{2:00000000}", ISS_ID, CD_ID.PadLeft(2, '0'), NextSequence)));
+                CRD_CHKDG = (decimal)Module11.Execute(String.Concat("947", string.Format("{0:00}{1:00}{2:00000000}", ISS_ID.PadLeft(2, '0'), CD_ID.PadLeft(2, '0'), NextSequence)));
 
                 dataFields.Add(TableDefinitions.CardTd._ISS_ID, ISS_ID);
                 dataFields.Add(TableDefinitions.CardTd._CD_ID, CD_ID);
@@ -730,9 +730,9 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
                     throw new CYREVIAException("Erro ao retornar a sequence do cartão", exc);
                 }
 
-                // Here CD_ID is used as read from the row, with no padding. The check digit input
+                // Here ISS_ID and CD_ID are padded by hand to two digits, as in CreateCardToExternalUse. The check digit input
                 // is "947" + ISS_ID + CD_ID + the eight-digit serial.
-                CRD_CHKDG = (decimal)Module11.Execute(String.Concat("947", string.Format("{0:00}{1:00}{2:00000000}", ISS_ID, CD_ID, NextSequence)));
+                CRD_CHKDG = (decimal)Module11.Execute(String.Concat("947", string.Format("{0:00}{1:00}{2:00000000}", ISS_ID.PadLeft(2, '0'), CD_ID.PadLeft(2, '0'), NextSequence)));
 
                 dataFields.Add(TableDefinitions.CardTd._ISS_ID, ISS_ID);
                 dataFields.Add(TableDefinitions.CardTd._CD_ID, CD_ID);
