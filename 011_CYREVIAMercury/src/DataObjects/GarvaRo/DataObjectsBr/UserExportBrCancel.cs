@@ -53,12 +53,16 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo.DataObjectsBr
                 foreach (UserExportBrCancelTD oUserCnc in oLstBrCancel)
                 {
                     CancelExportUser oExportUs = new CancelExportUser(oUserCnc, pConnectionInfo, 0);
-                    // lReturn is replaced on every pass, so after the loop it holds only the last
-                    // user's result, with the collected list put on it below.
-                    lReturn = oExportUs.ProcessUser();
+                    // Each user's result is added as a child of lReturn, with the collected list
+                    // put on it below.
+                    OperationResult oUserResult = oExportUs.ProcessUser();
+                    lReturn.ChildOperationResults.Add(oUserResult);
                     // ProcessUser always returns the user object as ReturnObject, even when
-                    // nothing was found, so every input user ends up in the list.
-                    olist.Add((UserExportBrCancelTD)lReturn.ReturnObject);
+                    // nothing was found; a user whose cancellation was rolled back is left out.
+                    if (oUserResult.IsValid)
+                    {
+                        olist.Add((UserExportBrCancelTD)oUserResult.ReturnObject);
+                    }
                 }
                 // With an empty input list the loop never runs and the list is returned empty.
                 lReturn.ReturnObject = olist;
@@ -486,9 +490,12 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo.DataObjectsBr
                         RENCApps += users.ToString() + ",";
                     }
                 }
-                // Cuts off the trailing comma. If no user has any batch id the string is empty and
-                // Substring throws; the catch below then hides it and the method returns a valid
-                // result.
+                // Cuts off the trailing comma. If no user has any batch id there is nothing to
+                // delete and the method returns a valid result.
+                if (RENCApps.Length == 0)
+                {
+                    return lReturn;
+                }
                 RENCApps = RENCApps.Substring(0, RENCApps.Length - 1);
                 lQuerySql = lQuerySql.Replace(">>USREB_ID", RENCApps);
 
@@ -498,8 +505,10 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo.DataObjectsBr
                 lReturn.Trace(this.LogLevel, "Terminar Deletar UserExportBatch.", "UserExport");
 
             }
-            catch (Exception)
+            catch (Exception oException)
             {
+                lReturn.Trace("Excessão: " + oException.Message + ".");
+                lReturn.OperationException = new SerializableException(oException);
             }
 
             return lReturn;
