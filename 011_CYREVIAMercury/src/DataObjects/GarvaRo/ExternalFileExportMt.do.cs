@@ -146,7 +146,7 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
                 } // End Try
             } // End If
 
-            if (lLocalTransaction)
+            if (lLocalTransaction && pTransaction != null)
             {
                 if (lReturn.IsValid)
                 {
@@ -223,8 +223,8 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
 
                     lCommand.Execute(pTransaction);
 
-                    // Unlike Insert, commit and rollback happen only inside the try, so a local
-                    // transaction is left open when Execute throws.
+                    // Unlike Insert, commit and rollback happen inside the try; the catch rolls
+                    // back a local transaction when Execute throws.
                     if (lLocalTransaction && lReturn.IsValid)
                     {
                         lReturn.Trace("ExternalFileExportMtDo: Update finalizado, executando commit");
@@ -236,6 +236,8 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
                 catch (Exception ex)
                 {
                     lReturn.OperationException = new SerializableException(ex);
+                    if (lLocalTransaction && pTransaction != null)
+                        pTransaction.Rollback();
                 } // End Try
             } // End If
 
