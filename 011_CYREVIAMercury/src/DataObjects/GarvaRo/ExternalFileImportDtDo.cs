@@ -128,7 +128,7 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
 
             // This runs outside the try block. If validation failed, no local transaction was
             // opened, so pTransaction is still null here.
-            if (lTransLocal)
+            if (lTransLocal && pTransaction != null)
             {
                 if (lResult.IsValid)
                 {
@@ -226,7 +226,7 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
                     lCommand.Execute(pTransaction);
 
                     // The local commit happens only on this path. If Execute throws, the catch
-                    // records the error and returns without a commit or rollback.
+                    // records the error and rolls back a local transaction.
                     if (lTransLocal & lResult.IsValid)
                     {
                         lResult.Trace("ExternalFileImportDtDo: Update finalizado, executando commit");
@@ -236,6 +236,8 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
                 catch (Exception ex)
                 {
                     lResult.OperationException = new SerializableException(ex);
+                    if (lTransLocal && pTransaction != null)
+                        pTransaction.Rollback();
                 }
             }
             return lResult;
