@@ -129,7 +129,7 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
 
             }
 
-            if (lTransLocal)
+            if (lTransLocal && pTransaction != null)
             {
                 if (lResult.IsValid)
                 {
@@ -216,15 +216,16 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
                     }
                     else
                     {
-                        // A local transaction is rolled back here only when the result is invalid
-                        // after Execute. If Execute throws, the catch leaves the local transaction
-                        // without a commit or rollback.
+                        // A local transaction is rolled back here when the result is invalid
+                        // after Execute. If Execute throws, the catch rolls back the local
+                        // transaction.
                         if (lTransLocal) pTransaction.Rollback();
                     }
                 }
                 catch (Exception ex)
                 {
                     lResult.OperationException = new SerializableException(ex);
+                    if (lTransLocal && pTransaction != null) pTransaction.Rollback();
                 }
             }
             return lResult;
