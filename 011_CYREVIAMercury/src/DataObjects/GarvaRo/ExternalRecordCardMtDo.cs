@@ -101,7 +101,7 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
 
             // Validation failures also reach this block, where a local pTransaction has not been
             // created yet.
-            if (local)
+            if (local && pTransaction != null)
             {
                 if (result.IsValid)
                 {
