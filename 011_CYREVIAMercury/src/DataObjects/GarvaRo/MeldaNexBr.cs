@@ -319,39 +319,39 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
                 if (lObjectMeldaNex == _Hours)
                 {
                     lDateTimeNextProcess = DateTime.ParseExact(pDateTime.ToString("dd/MM/yyyy HH"), "dd/MM/yyyy HH", null);
-                    lDateTimeNextProcess = pDateTime.AddHours(Double.Parse(pParameter));
+                    lDateTimeNextProcess = lDateTimeNextProcess.AddHours(Double.Parse(pParameter));
                 }
                 else if (lObjectMeldaNex == _Days)
                 {
-                    lDateTimeNextProcess = pDateTime.AddDays(Double.Parse(pParameter));
+                    lDateTimeNextProcess = lDateTimeNextProcess.AddDays(Double.Parse(pParameter));
                 }
                 else if (lObjectMeldaNex == _Wekely)
                 {
-                    lDateTimeNextProcess = pDateTime.AddDays(Double.Parse(pParameter) * 7);
+                    lDateTimeNextProcess = lDateTimeNextProcess.AddDays(Double.Parse(pParameter) * 7);
                 }
                 else if (lObjectMeldaNex == _Fortnightly)
                 {
-                    lDateTimeNextProcess = pDateTime.AddDays(Double.Parse(pParameter) * 15);
+                    lDateTimeNextProcess = lDateTimeNextProcess.AddDays(Double.Parse(pParameter) * 15);
                 }
                 else if (lObjectMeldaNex == _Months)
                 {
-                    lDateTimeNextProcess = pDateTime.AddMonths(Int32.Parse(pParameter));
+                    lDateTimeNextProcess = lDateTimeNextProcess.AddMonths(Int32.Parse(pParameter));
                 }
                 else if (lObjectMeldaNex == _Bimester)
                 {
-                    lDateTimeNextProcess = pDateTime.AddMonths(Int32.Parse(pParameter) * 2);
+                    lDateTimeNextProcess = lDateTimeNextProcess.AddMonths(Int32.Parse(pParameter) * 2);
                 }
                 else if (lObjectMeldaNex == _Quarter)
                 {
-                    lDateTimeNextProcess = pDateTime.AddMonths(Int32.Parse(pParameter) * 3);
+                    lDateTimeNextProcess = lDateTimeNextProcess.AddMonths(Int32.Parse(pParameter) * 3);
                 }
                 else if (lObjectMeldaNex == _Trimeter)
                 {
-                    lDateTimeNextProcess = pDateTime.AddMonths(Int32.Parse(pParameter) * 4);
+                    lDateTimeNextProcess = lDateTimeNextProcess.AddMonths(Int32.Parse(pParameter) * 4);
                 }
                 else if (lObjectMeldaNex == _Semester)
                 {
-                    lDateTimeNextProcess = pDateTime.AddMonths(Int32.Parse(pParameter) * 6);
+                    lDateTimeNextProcess = lDateTimeNextProcess.AddMonths(Int32.Parse(pParameter) * 6);
                 }
             }
             catch (Exception ex) 
