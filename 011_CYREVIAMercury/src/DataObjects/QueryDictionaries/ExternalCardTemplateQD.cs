@@ -9,8 +9,8 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
         public static string qExternalCardTemplateMaxVersionList
         {
             get {
-                // CARDTEMPLATESXAPPLICATIONS is joined by template only, not by application, so
-                // each row is repeated for every application of the template; GROUP BY over all
+                // CARDTEMPLATESXAPPLICATIONS is joined by template and application, so each row
+                // carries the restriction of its own application; GROUP BY over all
                 // selected columns then removes exact duplicates.
                 return @" 
 
@@ -46,7 +46,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                                 INNER JOIN  CARDTEMPLATES CT                    ON  ECT.CTE_ID  = CT.CTE_ID                
                                 INNER JOIN  APPLICATIONS APP                    ON  ECT.ISS_ID  = APP.ISS_ID        AND ECT.APP_ID  = APP.APP_ID
                                 INNER JOIN  KEYTYPES     KT                     ON  APP.KT_CODE = KT.KT_CODE                                
-                                INNER JOIN  CARDTEMPLATESXAPPLICATIONS CTAPP    ON  ECT.CTE_ID  = CTAPP.CTE_ID 
+                                INNER JOIN  CARDTEMPLATESXAPPLICATIONS CTAPP    ON  ECT.CTE_ID  = CTAPP.CTE_ID      AND ECT.ISS_ID  = CTAPP.ISS_ID      AND ECT.APP_ID  = CTAPP.APP_ID
                                 INNER JOIN APPLICATIONFUNCTIONVERSIONS AFV ON AFV.AF_ID = APP.AF_ID AND AFV.AFV_STATUS = 'A'
                                 LEFT OUTER JOIN  CARDTYPESXAPPSSECTORS CTYAPPSEC     ON  APP.ISS_ID  = CTYAPPSEC.ISS_ID  AND APP.APP_ID  = CTYAPPSEC.APP_ID AND CTYAPPSEC.CTY_ID =  CT.CTY_ID
                             
