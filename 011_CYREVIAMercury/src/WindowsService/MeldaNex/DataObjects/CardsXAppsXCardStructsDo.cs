@@ -115,7 +115,8 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                 else
                 {
                     lReturn.Trace("CardsXAppsXCardStructsDo: Insert realizado com erros, executando rollback");
-                    pTransaction.Rollback();
+                    if (pTransaction != null)
+                        pTransaction.Rollback();
                 }
             } // End If
 
