@@ -83,7 +83,7 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                 }
             }
 
-            if (lTransLocal)
+            if (lTransLocal && pTransaction != null)
             {
                 if (lResult.IsValid)
                 {
