@@ -103,7 +103,7 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
 
             // Only a transaction opened here is committed or rolled back. A caller's transaction
             // is left open for the caller to finish.
-            if (lTransLocal)
+            if (lTransLocal && pTransaction != null)
             {
                 if (lResult.IsValid)
                 {
