@@ -122,7 +122,7 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
 
             // Commit or rollback depends only on result.IsValid, so an exception caught above
             // always ends in a rollback.
-            if (local)
+            if (local && pTransaction != null)
             {
                 if (result.IsValid)
                 {
@@ -189,8 +189,8 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                                 ExternalRecordCardDtHistDo.Insert(Instance.CreateDatabase(pConnInfo), pTransaction, condits)
                             );
                             // A failed history insert returns before the update. A local
-                            // transaction is neither committed nor rolled back here.
-                            if (!result.IsValid) return result;
+                            // transaction is rolled back first.
+                            if (!result.IsValid) { if (local) pTransaction.Rollback(); return result; }
                         }
                     }
 
@@ -232,8 +232,8 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                     result.Trace("ExternalRecordCardDtDo: Executando o Update");
                     updCmd.Execute(pTransaction);
 
-                    // On an exception only the error is recorded. No rollback is issued for a
-                    // local transaction.
+                    // On an exception the error is recorded and a local transaction is rolled
+                    // back.
                     if (local && result.IsValid)
                     {
                         result.Trace("ExternalRecordCardDtDo: Update finalizado, executando commit");
@@ -243,6 +243,7 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                 catch (Exception f)
                 {
                     result.OperationException = new SerializableException(f);
+                    if (local && pTransaction != null) pTransaction.Rollback();
                 }
             }
 
