@@ -98,7 +98,7 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
 
             // Validation errors also reach this block, where a local pTransaction was never
             // created.
-            if (local)
+            if (local && pTransaction != null)
             {
                 if (result.IsValid)
                 {
@@ -161,8 +161,8 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                     result.Trace("ExternalRejectCardDo: Executando o Update");
                     updCmd.Execute(pTransaction);
 
-                    // On an exception only the error is recorded. No rollback is issued for a
-                    // local transaction.
+                    // On an exception the error is recorded and a local transaction is rolled
+                    // back.
                     if (local && result.IsValid)
                     {
                         result.Trace("ExternalRejectCardDo: Update finalizado, executando commit");
@@ -172,6 +172,10 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                 catch (Exception f)
                 {
                     result.OperationException = new SerializableException(f);
+                    if (local && pTransaction != null)
+                    {
+                        pTransaction.Rollback();
+                    }
                 }
             }
 
