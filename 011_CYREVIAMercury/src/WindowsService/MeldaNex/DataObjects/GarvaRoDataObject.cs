@@ -135,6 +135,7 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                 lDataFieldCollection.Add(Mercury.DataObjects.TableDefinitions.UserExportBatchTd._USREB_REGQTY, 0);
 
                 lOperationResult.ChildOperationResults.Add(UserExportBatchDo.Insert(Mercury.DataObjects.Instance.CreateDatabase(pConnectionInfo), lTransaction, lDataFieldCollection));
+                if (!lOperationResult.IsValid) { lTransaction.Rollback(); return lOperationResult; }
                 lTransaction.Commit();
             }
             catch (Exception lException)
