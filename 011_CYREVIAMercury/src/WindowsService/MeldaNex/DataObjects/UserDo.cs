@@ -60,8 +60,8 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                     result.OperationException = new SerializableException(f);
                 }
 
-                // Runs only when validation passed, so a local transaction always exists here.
-                if (local)
+                // Runs only when validation passed; a local transaction exists unless opening it failed.
+                if (local && pTransaction != null)
                 {
                     if (result.IsValid)
                     {
