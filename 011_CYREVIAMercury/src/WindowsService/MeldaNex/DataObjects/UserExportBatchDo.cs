@@ -113,9 +113,9 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                 }
             }
 
-            // Runs even when validation failed, in which case no local transaction was opened and
-            // pTransaction is still null.
-            if (vLocalTransaction)
+            // Skipped when no local transaction was opened (for example when validation failed),
+            // in which case pTransaction is still null.
+            if (vLocalTransaction && null != pTransaction)
             {
                 if (vResult.IsValid)
                 {
@@ -178,7 +178,7 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                     vUpdateCommand.Execute(pTransaction);
                     
                     // A local transaction is committed only on success; on an exception it is
-                    // neither committed nor rolled back here.
+                    // rolled back in the catch below.
                     if (vLocalTransaction && vResult.IsValid)
                     {
                         vResult.Trace("Update finalizado, executar commit...");
@@ -191,6 +191,11 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                 catch (Exception vOperationException)
                 {
                     vResult.OperationException = new SerializableException(vOperationException);
+                    if (vLocalTransaction && null != pTransaction)
+                    {
+                        vResult.Trace("Update realizado com erros, executar rollback...");
+                        pTransaction.Rollback();
+                    }
                 }
             }
             return vResult;
