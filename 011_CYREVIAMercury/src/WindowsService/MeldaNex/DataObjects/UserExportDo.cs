@@ -100,7 +100,7 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                 }
             }
 
-            if (vLocalTransaction)
+            if (vLocalTransaction && null != pTransaction)
             {
                 if (vResult.IsValid)
                 {
@@ -165,9 +165,12 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                         // The history insert receives the transaction, so it does not commit on
                         // its own; the database created here is used only to read the sequence.
                         vResult.ChildOperationResults.Add(UserExportHistDo.Insert(Instance.CreateDatabase(pConnInfo), pTransaction, vParms));
-                        // Returning here leaves a local transaction open, neither committed nor
-                        // rolled back.
-                        if (!vResult.IsValid) return vResult;
+                        // A local transaction is rolled back before returning here.
+                        if (!vResult.IsValid)
+                        {
+                            if (vLocalTransaction) pTransaction.Rollback();
+                            return vResult;
+                        }
                     }
 
                     vUpdateCommand = new UpdateCommand(UserExportTd.TableName);
@@ -207,6 +210,10 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                 {
                     vResult.Trace(ex.Message);
                     vResult.OperationException = new SerializableException(ex);
+                    if (vLocalTransaction && null != pTransaction)
+                    {
+                        pTransaction.Rollback();
+                    }
                 }
             }
             return vResult;
@@ -272,6 +279,10 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                     vResult.Trace(ex.Message);
                     vResult.Trace("Erro na inativação de registro de usuário exportado.");
                     vResult.OperationException = new SerializableException(ex);
+                    if (vLocalTransaction && null != pTransaction)
+                    {
+                        pTransaction.Rollback();
+                    }
                 }
             }
 
