@@ -102,7 +102,7 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                 }
             }
 
-            if (vLocalTransaction)
+            if (vLocalTransaction && null != pTransaction)
             {
                 if (vResult.IsValid)
                 {
