@@ -101,13 +101,13 @@ namespace CYREVIA.Mercury.DataObjects
 
                 IDataParameter objDataParameterCiId = sqCard.DataBase.CreateParameter();
                 objDataParameterCiId.DbType = DbType.Decimal;
-                objDataParameterCiId.ParameterName = "P_" + UserTd._USR_ID.Name;
+                objDataParameterCiId.ParameterName = "P_" + CardImageTd._CI_ID.Name;
                 objDataParameterCiId.Direction = ParameterDirection.Input;
                 objDataParameterCiId.Value = pFieldValues[CardImageTd._CI_ID];
 
                 IDataParameter objDataParameterUtId = sqCard.DataBase.CreateParameter();
                 objDataParameterUtId.DbType = DbType.Decimal;
-                objDataParameterUtId.ParameterName = "P_" + UserTd._USR_ID.Name;
+                objDataParameterUtId.ParameterName = "P_" + UserTypesTd._UT_ID.Name;
                 objDataParameterUtId.Direction = ParameterDirection.Input;
                 objDataParameterUtId.Value = pFieldValues[UserTypesTd._UT_ID];
 
@@ -130,9 +130,13 @@ namespace CYREVIA.Mercury.DataObjects
                 sqCard.Parameters.Add(objDataParameterRegUser);
                 sqCard.Parameters.Add(objDataParameterError);
 
-                // The value of P_ERROR is not read back after the call. Only an exception marks
-                // objResult as failed.
+                // The value of P_ERROR is read back after the call. A non-empty value or an
+                // exception marks objResult as failed.
                 sqCard.ExecuteNonQueryProc();
+
+                strError = Convert.ToString(objDataParameterError.Value);
+                if (!string.IsNullOrEmpty(strError))
+                    objResult.AddErrorMessage(strError);
             }
             catch (Exception ex)
             {
