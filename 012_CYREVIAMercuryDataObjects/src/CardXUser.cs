@@ -61,9 +61,9 @@ namespace CYREVIA.Mercury.DataObjects
                 luqrySqlCardXUser.AddParameter(WebProductTd._CD_ID.Name, lFieldUser[WebProductTd._CD_ID]);
                 luqrySqlCardXUser.AddParameter(WebProductTd._WPD_ID.Name, lFieldUser[WebProductTd._WPD_ID]);
 
-                // A null pstrCdId also enters this branch; NumericIdList turns null into an empty
-                // list.
-                if (pstrCdId != string.Empty)
+                // NumericIdList turns a null pstrCdId into an empty list; an empty list adds no
+                // clause.
+                if (NumericIdList(pstrCdId) != string.Empty)
                 {
                     // The ids are put into the SQL text, not passed as parameters. NumericIdList
                     // keeps only whole numbers, so nothing else reaches the query.
