@@ -293,6 +293,8 @@ namespace CYREVIA.Mercury.DataObjects
                     if (!lvOpRes.IsValid)
                     {
                         lvOpRes.OperationException = new SerializableException(new Exception("ErrorInactivateCurrentSchedule"));
+                        loTransaction.Rollback();
+                        return lvOpRes;
                     }
                 }
                 else
@@ -310,10 +312,14 @@ namespace CYREVIA.Mercury.DataObjects
                                                        pFieldDshXTpsa[DataScheduledHoursxTpsActionTd._TPSA_ID].DBToDecimal(),
                                                        loTransaction);
                     if (!lvOpRes.IsValid)
+                    {
+                        loTransaction.Rollback();
                         return lvOpRes;
+                    }
                     if (((DataTable)lvOpRes.ReturnObject).Rows.Count > 0)
                     {
                         lvOpRes.AddErrorMessage("RESETTING_SCHEDULE_ALREADY_EXISTS");
+                        loTransaction.Rollback();
                         return lvOpRes;
                     }
                 }
