@@ -141,8 +141,8 @@ namespace CYREVIA.Mercury.DataObjects
             }
 
             // If validation failed before a local transaction was created, pTransaction is still
-            // null here and Commit or Rollback throws.
-            if (xLocalTransaction)
+            // null here and there is nothing to commit or roll back.
+            if (xLocalTransaction && pTransaction != null)
             {
                 if (xResult.IsValid)
                 {
@@ -204,8 +204,8 @@ namespace CYREVIA.Mercury.DataObjects
 
                     xUpdate.Execute(pTransaction);
 
-                    // A local transaction is committed only on success; on failure it is neither
-                    // committed nor rolled back here.
+                    // A local transaction is committed only on success; on failure it is rolled
+                    // back in the catch below.
                     if (xLocalTransaction && xResult.IsValid)
                     {
                         xResult.Trace("DataScheduledHoursDo: Update finalizado, executando commit");
@@ -216,6 +216,11 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception xException)
                 {
                     xResult.OperationException = new SerializableException(xException);
+                    if (xLocalTransaction && pTransaction != null)
+                    {
+                        xResult.Trace("DataScheduledHoursDo: Update realizado com erros, executando rollback");
+                        pTransaction.Rollback();
+                    }
                 }
             }
 
@@ -333,10 +338,9 @@ namespace CYREVIA.Mercury.DataObjects
 
                     xResult.Trace("DataScheduledHours: Executando o Update");
 
-                    // Runs against pTransaction.DataBase rather than the transaction itself, so
-                    // this change is outside that transaction's commit or rollback; a null
-                    // pTransaction throws and is caught.
-                    xUpdate.Execute(pTransaction.DataBase);
+                    // Runs within pTransaction, so this change follows that transaction's commit
+                    // or rollback.
+                    xUpdate.Execute(pTransaction);
 
                 }
                 catch (Exception xException)
