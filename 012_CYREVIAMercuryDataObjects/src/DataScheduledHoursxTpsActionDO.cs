@@ -58,9 +58,13 @@ namespace CYREVIA.Mercury.DataObjects
                     pValues.Add(DataScheduledHoursxTpsActionTd._DSHTPSA_SEQNBR, xSequence);
 
                     // Validation runs inside the try, after the sequence is drawn, so a failed
-                    // check still uses up a sequence value. The insert below still runs even if
-                    // validation failed.
+                    // check still uses up a sequence value. The insert below runs only if
+                    // validation passed.
                     ValidateInsert(pValues, xResult);
+                    if (!xResult.IsValid)
+                    {
+                        return xResult;
+                    }
 
                     xResult.Trace("DataScheduledHoursxTpsActionDo: Adicionando campos ao objeto de insert");
 
