@@ -125,9 +125,9 @@ namespace CYREVIA.Mercury.DataObjects
             }
 
             // This runs even when validation failed; then no transaction was created and
-            // pTransaction is still null in the local case, so Rollback is reached on a null
-            // reference.
-            if (lNewTransaction)
+            // pTransaction is still null in the local case, so nothing is committed or rolled
+            // back.
+            if (lNewTransaction && pTransaction != null)
             {
                 // se não deu nenhum erro executa o commit
                 if (lRes.IsValid)
@@ -202,8 +202,8 @@ namespace CYREVIA.Mercury.DataObjects
                     // executa o comando
                     lComm.Execute(pTransaction);
 
-                    // Only the commit is handled here; on an error a local transaction is neither
-                    // committed nor rolled back.
+                    // Only the commit is handled here; on an error a local transaction is rolled
+                    // back below.
                     if (lNewTransaction && lRes.IsValid)
                     {
                         lRes.Trace("DatascheduleHoursxUsersDo: Update finalizado, executando commit");
@@ -215,6 +215,8 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception ex)
                 {
                     lRes.OperationException = new SerializableException(ex);
+                    if (lNewTransaction && pTransaction != null)
+                        pTransaction.Rollback();
                 }
             }
 
@@ -251,7 +253,7 @@ namespace CYREVIA.Mercury.DataObjects
                     lRes.Trace("DatascheduleHoursxUsers: Executando o Update");
 
                     // executa o comando
-                    lComm.Execute(pTransaction.DataBase);
+                    lComm.Execute(pTransaction);
 
                 }
                 catch (Exception ex)
