@@ -275,7 +275,15 @@ namespace CYREVIA.Mercury.DataObjects
             /// <returns></returns>
             public static OperationResult ConfirmLogin(DataFieldCollection pField, ConnectionInfo pConnInfo)
             {
-                return ConfirmLogin(pField, new Transaction(Instance.CreateDatabase(pConnInfo)));
+                Transaction _transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
+                try
+                {
+                    return ConfirmLogin(pField, _transaction);
+                }
+                finally
+                {
+                    _transaction.Rollback();
+                }
             }
             /// <summary>
             /// API Interna
@@ -702,7 +710,10 @@ namespace CYREVIA.Mercury.DataObjects
                 try
                 {
                     _result = Insert(pConnInfo, _transaction, pExternalUserValues, pExtUsrXTransProv);
-                    _transaction.Commit();
+                    if (_result.IsValid)
+                        _transaction.Commit();
+                    else
+                        _transaction.Rollback();
                 }
                 catch (Exception ex)
                 {
