@@ -108,7 +108,7 @@ namespace CYREVIA.Mercury.DataObjects
                                                       DELETE FROM 
                                                           LOCATIONS
                                                       WHERE
-                                                          1 = 1
+                                                          LOC_CODE = >>LOC_CODE
 					                                  ");
                 // The code is passed as a string whatever its column type, and indexing
                 // pLocationsValues fails if the code is missing.
