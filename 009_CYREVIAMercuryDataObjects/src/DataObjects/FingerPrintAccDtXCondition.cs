@@ -12,7 +12,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
     {
         /// <summary>
         /// pValuesFields is passed as query parameters, so its keys must match the parameters of
-        /// qList. A new transaction opened here is never committed or rolled back.
+        /// qList. A new transaction opened here is committed, or rolled back on an error.
         /// </summary>
         public static OperationResult List(DataFieldCollection pValuesFields, ConnectionInfo pConnInfo, Transaction pTransaction)
         {
@@ -31,9 +31,13 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 
                 dtReturn = query.ExecuteDataTable();
                 returnMsg.ReturnObject = dtReturn;
+                if (pTransaction == null)
+                    transaction.Commit();
             }
             catch (Exception ex)
             {
+                if (pTransaction == null)
+                    transaction.Rollback();
                 // Errors are returned in the result, never thrown, so callers must check it.
                 returnMsg.OperationException = new SerializableException(ex);
             }
