@@ -42,9 +42,9 @@ namespace CYREVIA.Mercury.DataObjects
                     pDeleteValues.Add(UserAddressesTd._USRADD_STATUS, "A");
 
                     // pValues supplies the new column values and pDeleteValues the WHERE
-                    // conditions. The inner result is not checked, so a failed deactivation does
-                    // not stop the sequence read.
+                    // conditions.
                     OperationResult pOpResult = Update(null, pTransaction, pValues, pDeleteValues);
+                    if (!pOpResult.IsValid) return pOpResult;
 
                     cList.Add(new DBItem(UserAddressesTd._USR_ID.Name, pValues[UserAddressesTd._USR_ID]));
 
