@@ -45,6 +45,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
           // The out value is copied to a local so it can be reassigned on every path, which the
           // compiler requires before return.
           total = pTotalCount;
+          transaction.Rollback();
         }
       }
       catch (Exception ex)
@@ -77,6 +78,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         {
           transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
           returnValue = RegistrationOperatorDo.Insert(pConnInfo, pValues);
+          transaction.Rollback();
         }
       }
       catch (Exception ex)
@@ -107,6 +109,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         {
           transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
           returnValue = RegistrationOperatorDo.Get(pConnInfo, pValues);
+          transaction.Rollback();
         }
       }
       catch (Exception ex)
@@ -137,6 +140,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         // No Validate call here, so pUseName, pRegdate and pCitId go straight to the data layer.
         transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
         returnValue = RegistrationOperatorDo.BlockPeriod(pConnInfo, pUseName, pRegdate, pCitId);
+        transaction.Rollback();
       }
       catch (Exception ex)
       {
@@ -165,6 +169,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         returnValue = new OperationResult();
         transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
         returnValue = RegistrationOperatorDo.UnblockOperator(pConnInfo, pProId, pUserName, pRegdate);
+        transaction.Rollback();
       }
       catch (Exception ex)
       {
@@ -196,6 +201,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         returnValue.ErrorMessages = new List<string>();
         transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
         returnValue = RegistrationOperatorDo.ResetPassword(pConnInfo, pPrvId, pUserName, pRegdate);
+        transaction.Rollback();
         // On success ErrorMessages is set to null, so callers must handle null and not only an
         // empty list.
         returnValue.ErrorMessages = null;
@@ -234,6 +240,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         returnValue.ErrorMessages = new List<string>();
         transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
         returnValue = RegistrationOperatorDo.InsertDirector(pConnInfo, pPrvId, pPassword, pUserName, pRegdate);
+        transaction.Rollback();
         returnValue.ErrorMessages = null;
       }
       catch (Exception ex)
@@ -267,6 +274,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         returnValue.ErrorMessages = new List<string>();
         transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
         returnValue = RegistrationOperatorDo.GenerateAllPassword(pConnInfo, pUserName, pRegdate, pCitId);
+        transaction.Rollback();
         returnValue.ErrorMessages = null;
       }
       catch (Exception ex)
@@ -297,6 +305,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         // The returned object is passed through as is; the export format is chosen in
         // RegistrationOperatorDo.
         returnValue = RegistrationOperatorDo.ExportOperator(pConnInfo, pCitId);
+        transaction.Rollback();
       }
       catch (Exception ex)
       {
