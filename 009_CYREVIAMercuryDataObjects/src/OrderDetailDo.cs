@@ -102,7 +102,7 @@ namespace CYREVIA.Mercury.DataObjects
                     result.OperationException = new SerializableException(x);
                 }
 
-                if (localTransaction)
+                if (localTransaction && pTransaction != null)
                 {
                     if (result.IsValid)
                     {
@@ -156,7 +156,7 @@ namespace CYREVIA.Mercury.DataObjects
 					result.OperationException = new SerializableException(x);
 				}
 
-				if (localTransaction)
+				if (localTransaction && pTransaction != null)
 				{
 					if (result.IsValid)
 					{
