@@ -36,9 +36,13 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 
                 dtReturn = query.ExecuteDataTable();
                 returnMsg.ReturnObject = dtReturn;
+                if (pTransaction == null)
+                    transaction.Commit();
             }
             catch (Exception ex)
             {
+                if (pTransaction == null)
+                    transaction.Rollback();
                 returnMsg.OperationException = new SerializableException(ex);
             }
 
