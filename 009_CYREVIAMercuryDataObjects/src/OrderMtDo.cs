@@ -94,7 +94,7 @@ namespace CYREVIA.Mercury.DataObjects
                     result.OperationException = new SerializableException(x);
                 }
 
-                if (localTransaction)
+                if (localTransaction && pTransaction != null)
                 {
                     if (result.IsValid)
                     {
@@ -167,7 +167,7 @@ namespace CYREVIA.Mercury.DataObjects
                     result.OperationException = new SerializableException(x);
                 }
 
-                if (localTransaction)
+                if (localTransaction && pTransaction != null)
                 {
                     if (result.IsValid)
                     {
@@ -235,7 +235,7 @@ namespace CYREVIA.Mercury.DataObjects
                     result.OperationException = new SerializableException(x);
                 }
 
-                if (localTransaction)
+                if (localTransaction && pTransaction != null)
                 {
                     if (result.IsValid)
                     {
@@ -298,7 +298,7 @@ namespace CYREVIA.Mercury.DataObjects
                     result.OperationException = new SerializableException(x);
                 }
 
-                if (localTransaction)
+                if (localTransaction && pTransaction != null)
                 {
                     if (result.IsValid)
                     {
