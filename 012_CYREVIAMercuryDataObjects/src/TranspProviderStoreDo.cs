@@ -133,8 +133,8 @@ namespace CYREVIA.Mercury.DataObjects
                 }
             }
 
-            // This is outside the try so that the rollback also runs after a validation failure.
-            if (lNewTransaction)
+            // This is outside the try; after a validation failure there is nothing to roll back.
+            if (lNewTransaction && pTransaction != null)
             {
                 if (lResult.IsValid)
                 {
@@ -156,8 +156,8 @@ namespace CYREVIA.Mercury.DataObjects
         #region Update
 
         /// <summary>
-        /// Updates by TPS_ID. A local transaction is committed on success but is not rolled back on
-        /// failure.
+        /// Updates by TPS_ID. A local transaction is committed on success and rolled back if the
+        /// update throws.
         /// </summary>
         public static OperationResult Update(DataBase pDataBase, Transaction pTransaction, DataFieldCollection pValues)
         {
@@ -211,6 +211,8 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception ex)
                 {
                     lResult.OperationException = new SerializableException(ex);
+                    if (lNewTransaction && pTransaction != null)
+                        pTransaction.Rollback();
                 }
             }
 
