@@ -136,9 +136,9 @@ namespace CYREVIA.Mercury.DataObjects
                 }
             }
 
-            // This sits outside the try so a local transaction is closed on both the validation
-            // and the exception paths.
-            if (lNewTransaction)
+            // This sits outside the try so a local transaction is closed on the exception path
+            // too; after a validation failure there is none to close.
+            if (lNewTransaction && pTransaction != null)
             {
                 if (lResult.IsValid)
                 {
@@ -166,8 +166,8 @@ namespace CYREVIA.Mercury.DataObjects
         public static OperationResult Update(DataBase pDataBase, Transaction pTransaction, DataFieldCollection pValues)
         {
             OperationResult lResult = new OperationResult(TpsxScheduleTimeLimitsTd.TableName, "TpsxScheduleTimeLimits");
-            // Unlike Insert, a local transaction is committed only on success and is not rolled
-            // back here when validation or execution fails.
+            // As in Insert, a local transaction is committed on success and rolled back here
+            // when execution fails.
             bool lNewTransaction = (pTransaction == null);
 
             ValidateUpdate(pValues, lResult, pDataBase);
@@ -218,6 +218,8 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception ex)
                 {
                     lResult.OperationException = new SerializableException(ex);
+                    if (lNewTransaction && pTransaction != null)
+                        pTransaction.Rollback();
                 }
             }
 
