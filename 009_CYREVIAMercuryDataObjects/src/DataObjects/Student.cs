@@ -30,10 +30,11 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 				if (lcReturn.IsValid)
 				{
 					// The transaction is opened but never handed to the data-access call below, so
-					// it serves only as a rollback target if an exception is thrown before or
-					// during the call.
+					// it is only committed after the call, or rolled back if an exception is thrown
+					// before or during the call.
 					lcTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
 					lcReturn = DataObjectsDo.StudentDo.Get(pConnInfo, pValues);
+					lcTransaction.Commit();
 				}
 			}
 			catch (Exception ex)
@@ -72,6 +73,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                     // The result returned by the data-access call replaces the one built here, so
                     // any messages added earlier are not kept.
                     lcReturn = DataObjectsDo.StudentDo.Update(pConnInfo, pValues);                   
+                    lcTransaction.Commit();
                 }
             }
             catch (Exception ex)
