@@ -394,15 +394,13 @@ namespace CYREVIA.Mercury.CEP
 
         /// <summary>
         /// Connection strings containing "initial catalog" are probed with SELECT 1, and any
-        /// failure falls back silently to the database named in DataAccess.config. IndexOf is
-        /// case-sensitive and needs the text after position 0, so "Initial Catalog" or a string
-        /// beginning with it always goes to the configuration file.
+        /// failure falls back silently to the database named in DataAccess.config.
         /// </summary>
         private static DataBase returnBase()
         {
             DataBase database = null;
 
-            if (ConnectionString != null && ConnectionString.IndexOf("initial catalog") > 0)
+            if (ConnectionString != null && ConnectionString.IndexOf("initial catalog", StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 // Tenta se conectar no banco remoto
                 try
