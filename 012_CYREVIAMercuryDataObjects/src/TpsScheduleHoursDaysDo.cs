@@ -153,6 +153,8 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception exception)
                 {
                     result.OperationException = new SerializableException(exception);
+                    if (localTransaction && pTransaction != null)
+                        pTransaction.Rollback();
                 }
             }
             return result;
