@@ -117,8 +117,8 @@ namespace CYREVIA.Mercury.DataObjects
             }
 
             // This also runs when validation failed, in which case the local transaction was never
-            // created and Rollback meets a null reference.
-            if (lNewTransaction)
+            // created and there is nothing to commit or roll back.
+            if (lNewTransaction && pTransaction != null)
             {
                 // se não deu nenhum erro executa o commit
                 if (lRes.IsValid)
@@ -191,8 +191,7 @@ namespace CYREVIA.Mercury.DataObjects
                     // executa o comando
                     lComm.Execute(pTransaction);
 
-                    // There is no rollback path: a failed local update leaves its transaction
-                    // open.
+                    // A failed local update is rolled back in the catch below.
                     if (lNewTransaction && lRes.IsValid)
                     {
                         lRes.Trace("ScheduledHoursGroupDo: Update finalizado, executando commit");
@@ -204,6 +203,8 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception ex)
                 {
                     lRes.OperationException = new SerializableException(ex);
+                    if (lNewTransaction && pTransaction != null)
+                        pTransaction.Rollback();
                 }
             }
 
