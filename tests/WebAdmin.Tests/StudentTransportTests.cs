@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using static WebAdmin.Tests.TestRun;
@@ -56,6 +57,18 @@ namespace WebAdmin.Tests
             Browser lList = new Browser(gSite, Wsch + "UsersGroupsList.aspx").Click("btnFilter", "txtDesc=NENHUM GRUPO");
 
             Assert.DoesNotContain("SECRETARIA DE EDUCACAO", lList.Html);
+        }
+
+        [Fact]
+        public void UserGroupListPagerCountsEveryMatchingGroup()
+        {
+            SiteDatabase.Run(new[] { "DELETE FROM SECURITYUSERSGROUPS WHERE SG_GROUPID BETWEEN 3700 AND 3724" }.Concat(Enumerable.Range(0, 25).Select(i =>
+                "INSERT INTO SECURITYUSERSGROUPS (SG_GROUPID, SG_DESC, SG_STATUS) VALUES (" + (3700 + i) + ", 'GRUPO PAGINADO " + i + "', 'A')")).ToArray());
+            string lHtml = new Browser(gSite, Wsch + "UsersGroupsList.aspx").Click("btnFilter", "txtDesc=GRUPO PAGINADO").Html;
+            SiteDatabase.Run("DELETE FROM SECURITYUSERSGROUPS WHERE SG_GROUPID BETWEEN 3700 AND 3724");
+
+            // 25 groups at 10 a page: 3 pages, not the 2 that the first page's 10 rows would give
+            Assert.Matches("lblPaginaAtual\">[^<]*<b>1</b>[^<]*<b>3</b>", lHtml);
         }
 
         [Fact]
