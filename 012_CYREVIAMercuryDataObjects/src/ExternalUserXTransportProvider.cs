@@ -152,9 +152,9 @@ namespace CYREVIA.Mercury.DataObjects
                     lstExtUserXTransportPrvDBItem.Add(new DBItem(ExternalUsersxTransportProvidersTd._TP_ID.Name, Extensions.DBToDecimal(item[ExternalUsersxTransportProvidersTd._TP_ID])));
                     dEusrTpSeqNbr = DataBaseSequence.GetNext(ExternalUsersxTransportProvidersTd.TableName, ExternalUsersxTransportProvidersTd._EUSRTP_SEQNBR.Name, pConnInfo, lstExtUserXTransportPrvDBItem, ExternalUsersxTransportProvidersTd.SequencePrefix);
                     // A sequence number of 1 is taken to mean that no link existed for this pair,
-                    // so an insert is needed. bInsert is never reset, however, so every operator
-                    // after the first new one also goes down the insert path.
-                    if (dEusrTpSeqNbr == 1) bInsert = true; //se o SEQNBR retornar 1 significa que o registro anterior que deveria ser atualizado não existia e portanto deve ser inserido um novo.
+                    // so an insert is needed. bInsert is set afresh on each pass, so each operator
+                    // is decided on its own.
+                    bInsert = (dEusrTpSeqNbr == 1); //se o SEQNBR retornar 1 significa que o registro anterior que deveria ser atualizado não existia e portanto deve ser inserido um novo.
 
                     if (bInsert)
                     {
