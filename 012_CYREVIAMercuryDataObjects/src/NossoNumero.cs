@@ -96,9 +96,9 @@ namespace CYREVIA.Mercury.DataObjects
                     // and end bounds from the old row.
                     if (NN_SEQVALUE >= endValue) //Desativa o número e ativa o próximo número
                     { 
-                        // The number handed out after a switch is 1, while the inserted row's
-                        // stored value is NN_SEQINI; the two differ whenever NN_SEQINI is not 1.
-                        NN_SEQVALUE = 1;//Proximo numero e o inicial, pois o anterior foi desativado
+                        // The number handed out after a switch is NN_SEQINI, matching the inserted
+                        // row's stored value.
+                        NN_SEQVALUE = Convert.ToDecimal(dt.Rows[0][TableDefinitions.NossoNumeroTd._NN_SEQINI.Name]);//Proximo numero e o inicial, pois o anterior foi desativado
 
                         fieldValues.Clear();
                         fieldValues.Add(TableDefinitions.NossoNumeroTd._BK_ID, dt.Rows[0][TableDefinitions.NossoNumeroTd._BK_ID.Name]);
@@ -124,6 +124,11 @@ namespace CYREVIA.Mercury.DataObjects
                             // the caller gets the id actually stored.
                             if (operationResult.IsValid)
                                 value = Convert.ToDecimal(operationResult.ReturnObject);
+                            else
+                            {
+                                transaction.Rollback();
+                                return operationResult;
+                            }
                         }
                     }
                 }
