@@ -188,11 +188,13 @@ namespace CYREVIA.Mercury.DataObjects
                 if (pSessionBuyList.SessionCardOrderMt.SessionCardOrderDt.Count > 0 && lbProductCardOrder)
                 {
                     bool lbRechargeSolicitation = false;
+                    bool lbCardForProduct = false;
 
                     foreach (SessionCardOrderDt lItemCardOrderDt in pSessionBuyList.SessionCardOrderMt.SessionCardOrderDt)
                     {
                         if (lItemCardOrderDt.WpdId == pWebProductId)
                         {
+                            lbCardForProduct = true;
                             foreach (SessionRechargeOrderDt lItemRechargeOrderDt in pSessionBuyList.SessionRechargeOrderMt.SessionRechargeOrderDt)
                             {
                                 if (lItemCardOrderDt.WpdId == lItemRechargeOrderDt.WpdId)
@@ -203,7 +205,7 @@ namespace CYREVIA.Mercury.DataObjects
 
                     // This is only checked when at least one card request matches pWebProductId.
                     // Card requests for other products never trip the error.
-                    if (!lbRechargeSolicitation)
+                    if (lbCardForProduct && !lbRechargeSolicitation)
                         lResult.AddErrorMessage("RequestCardRequiredFirstRecharge");
                 }
                 
@@ -323,6 +325,9 @@ namespace CYREVIA.Mercury.DataObjects
                                         }
                                     }
                                 }
+
+                                if (!lResult.IsValid)
+                                    break;
                             }
                         }
                     }
@@ -472,9 +477,9 @@ namespace CYREVIA.Mercury.DataObjects
                                         }
                                         else
                                         {
-                                            // Here the discount type is copied from the first row
-                                            // of the table, not from the row matched above.
-                                            lFieldRechargeOrderDt.Add(TableDefinitions.RechargeOrderDtTd._RDT_ID, ldtbRechargeInfo.Rows[0][TableDefinitions.RechargeInfoTd._RDT_ID.Name]);
+                                            // Here the discount type of the row matched above is
+                                            // stored.
+                                            lFieldRechargeOrderDt.Add(TableDefinitions.RechargeOrderDtTd._RDT_ID, lntRiId);
                                         }
                                     }
                                     else
@@ -489,6 +494,8 @@ namespace CYREVIA.Mercury.DataObjects
                                 // valid. The first failure stops the rest from being written.
                                 if (lResult.IsValid)
                                     lResult = RechargeOrderDtDo.Insert(lDataBase, lTransaction, lFieldRechargeOrderDt);
+                                else
+                                    break;
                             }
                         }
                     }
@@ -518,7 +525,7 @@ namespace CYREVIA.Mercury.DataObjects
 
                         lItemOrderDtRecharge = pSessionBuyList.SessionOrderDetail.Find(Item => Item.OrderDetailType == OrderDetailType.Type.PedidoRecarga);
 
-                        if (lItemOrderDtRecharge != null)
+                        if (lResult.IsValid && lItemOrderDtRecharge != null)
                         {
                             lFieldOrderDt.Clear();
                             lFieldOrderDt.Add(TableDefinitions.OrderDetailTd._OD_ID, lntOdId);
@@ -742,6 +749,11 @@ namespace CYREVIA.Mercury.DataObjects
                     {
                         lDtBilletInformation = (DataTable)lResult.ReturnObject;
                     }
+                    else
+                    {
+                        lTransaction.Rollback();
+                        return lResult;
+                    }
                 }
                
                 if (lbCancelMtOrder && ((lDtBilletInformation != null) && (lDtBilletInformation.Rows.Count > 0)))
@@ -777,6 +789,9 @@ namespace CYREVIA.Mercury.DataObjects
                     lRonWhere.Add(TableDefinitions.RechargeOrderMtTd._ROM_REGUSER, pOrderMtValue[TableDefinitions.OrderMtTd._OD_REGUSER].ToString());
 
                     lResult = WebSales.RechargeOrderMt.Cancel(pConnInfo, lTransaction, lRonWhere);
+
+                    if (!lResult.IsValid)
+                        break;
                 }
 
                 if (!lResult.IsValid)
@@ -797,6 +812,9 @@ namespace CYREVIA.Mercury.DataObjects
                     lCardOrderMt.Add(TableDefinitions.CardOrderMtTd._COM_ID, Convert.ToDecimal(lRow[TableDefinitions.CardOrderMtTd._COM_ID.Name]));
 
                     lResult = CardOrderMtDo.Cancel(lDataBase, lTransaction, lCardOrderMt);
+
+                    if (!lResult.IsValid)
+                        break;
                 }
 
                 if (!lResult.IsValid)

@@ -445,7 +445,7 @@ namespace CYREVIA.Mercury.Library.Class
             this._SequenceID = Convert.ToDecimal(Row["ROM_SEQNBR"]);
 
 
-            this._OrderDate = Convert.ToDateTime(Row["ROM_REMOTEORDERDATE"]);
+            this._OrderDate = Row["ROM_REMOTEORDERDATE"] != DBNull.Value ? Convert.ToDateTime(Row["ROM_REMOTEORDERDATE"]) : System.DateTime.MinValue;
             this._MemoDate = Convert.ToDateTime(Row["ROM_MEMODATE"]);
             if (Row["ROM_EXPDATE"] != DBNull.Value)
                 this.ExpirationDate = Convert.ToDateTime(Row["ROM_EXPDATE"]);
