@@ -99,18 +99,19 @@ namespace CYREVIA.Mercury.DataObjects
                         }
                         else
                         {
-                            _OperationResult = WebProductxWebProductCondition.VerifyCondition(pFieldWebProduct[WebProductTd._WPD_ID].DBToDecimal(), 32M, pConnInfo);
-                            if ((Boolean)_OperationResult.ReturnObject)
+                            OperationResult _ResultCondition = WebProductxWebProductCondition.VerifyCondition(pFieldWebProduct[WebProductTd._WPD_ID].DBToDecimal(), 32M, pConnInfo);
+                            if ((Boolean)_ResultCondition.ReturnObject)
                             {
                                 _FieldsUserDocuments = new DataFieldCollection();
                                 _FieldsUserDocuments.Add(UserDocumentsTd._USRDOC_STATUS, RegStatus.Active);
                                 _FieldsUserDocuments.Add(UserDocumentsTd._USRDOC_NUMBER, pFieldPreInsertUser[PreInsertUsersTd._PIU_DOCUMENT].ToString().ClearDocNumber());
                                 _FieldsUserDocuments.Add(UserDocumentsTd._DT_ID, DocumentTypes.Type.CPF);
 
-                                _OperationResult = UserDocuments.ReturnUserDocuments(_FieldsUserDocuments, pConnInfo);
-                                if (_OperationResult.IsValid)
+                                OperationResult _ResultDocuments = UserDocuments.ReturnUserDocuments(_FieldsUserDocuments, pConnInfo);
+                                _OperationResult.ChildOperationResults.Add(_ResultDocuments);
+                                if (_ResultDocuments.IsValid)
                                 {
-                                    if (((DataTable)_OperationResult.ReturnObject).Rows.Count > 0)
+                                    if (((DataTable)_ResultDocuments.ReturnObject).Rows.Count > 0)
                                         _ListInvalidFields.Add(new InvalidDataField(PreInsertUsersTd._PIU_DOCUMENT.Name, "Exists", pFieldPreInsertUser[PreInsertUsersTd._PIU_DOCUMENT].ToString()));
                                 }
                             }
