@@ -212,7 +212,7 @@ namespace CYREVIA.Mercury.DataObjects
                     {
                         lRes.Trace("PreInsertUsersDo: Delete com erros, executando rollback");
                         // se não executa rollback
-                        pTransaction.Rollback();
+                        if (pTransaction != null) pTransaction.Rollback();
                     }
 
                 }
