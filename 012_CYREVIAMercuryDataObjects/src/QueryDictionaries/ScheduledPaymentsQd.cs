@@ -220,7 +220,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                                 ELSE
                                     ''
                                 END ||
-                                CASE WHEN TRIM(PRV.PRV_DESC) IS NULL THEN
+                                CASE WHEN TRIM(PRV.PRV_SHORTDESC) IS NULL THEN
                                     'USUÁRIO SEM NOME|'
                                 ELSE
                                     ''
@@ -309,7 +309,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                             OR TRIM(ADDR.PRVADD_DISTRICT) IS NULL
                             OR TRIM(ADDR.PRVADD_CITY) IS NULL
                             OR TRIM(ADDR.PRVADD_ZIP) IS NULL
-                            OR TRIM(PRV.PRV_DESC) IS NULL                                      
+                            OR TRIM(PRV.PRV_SHORTDESC) IS NULL                                      
                             OR (   TRIM(CNPJ.PRVDOC_NUMBER) IS NULL
                                 AND
                                     TRIM(CPF.PRVDOC_NUMBER) IS NULL
