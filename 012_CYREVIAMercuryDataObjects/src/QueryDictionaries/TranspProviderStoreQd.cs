@@ -91,7 +91,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                 // Uses >> named markers instead of positional placeholders. Both date bounds are
                 // inclusive, so a range with the minimum equal to the maximum selects a single
                 // day.
-                return @" SELECT 
+                return @" SELECT DISTINCT
                               TPS.TP_ID, TPS.TPS_DESC, TPS.TPS_ID, TPS.TPS_ADDRESS,
                               TSHD.TSHD_ID, TSHD.TSHD_DATE, SHOG.SHOG_ID, SHOG.SHOG_DESC
                             FROM
