@@ -28,7 +28,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						WHERE
 							USR.USR_NAME  = >>USR_NAME
 	                        AND	USR.USR_NAMEMOTHER = >>USR_NAMEMOTHER	                        
-                            AND USR_DOC.USR_DOC_NUMBER = >>USR_DOC_NUMBER
+                            AND USR_DOC.USRDOC_NUMBER = >>USR_DOC_NUMBER
                             AND USR_DOC.DT_ID = 1
 						";
             }
@@ -203,7 +203,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
             get
             {
                 return @"
-                        SELECT USR.USR_ID,
+                        SELECT DISTINCT USR.USR_ID,
                                USR.USR_NAME,
                                USR.USR_BIRTHDATE,
                                USR.USR_GENDER,
