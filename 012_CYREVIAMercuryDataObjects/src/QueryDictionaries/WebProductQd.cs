@@ -133,7 +133,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                             INNER JOIN CARDSXUSERSXAPPLICATIONS CRDUSRAPP ON USR.USR_ID = CRDUSRAPP.USR_ID
                             INNER JOIN WEBPRODUCT WPD ON CRDUSRAPP.APP_ID = WPD.APP_ID
                         WHERE								
-                            USR_ID = >>USR_ID                                                        
+                            USR.USR_ID = >>USR_ID                                                        
                             AND WPD.WPD_STATUS IN('A')
 						";
 
@@ -211,7 +211,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                                                              CRDUSRAPP.CD_ID  = CRDUSR.CD_ID AND
                                                              CRDUSRAPP.CRD_SNR = CRDUSR.CRD_SNR
                         WHERE								
-                            USR_ID = >>USR_ID                                                        
+                            USR.USR_ID = >>USR_ID                                                        
                             AND WPD.WPD_STATUS IN('A')
                             AND CRDUSR.CI_ID IN(SELECT MAX(CI_ID) FROM CARDIMAGES CI WHERE CI.USR_ID = CRDUSR.USR_ID AND CI.CD_ID = CRDUSR.CD_ID)                            
 						";
