@@ -98,8 +98,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
             get
             {
                 // Finds active bands that contain the new band's minimum or maximum, both ends
-                // inclusive. A new band that wholly encloses an existing one has neither end
-                // inside it, so it is not returned.
+                // inclusive, or that lie wholly inside the new band.
                 return @"
                         SELECT 
                            	WPDT.WPDT_ID, WPDT.WPDT_MINVALUE, WPDT.WPDT_MAXVALUE
@@ -109,7 +108,9 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 							WPDT.WPD_ID  = >>WPD_ID	                        
 	                        AND ((WPDT.WPDT_MINVALUE  <= >>WPDT_MINVALUE AND WPDT.WPDT_MAXVALUE  >=  >>WPDT_MINVALUE)
                                   OR
-	                            (WPDT.WPDT_MINVALUE  <= >>WPDT_MAXVALUE AND WPDT.WPDT_MAXVALUE  >=  >>WPDT_MAXVALUE))
+	                            (WPDT.WPDT_MINVALUE  <= >>WPDT_MAXVALUE AND WPDT.WPDT_MAXVALUE  >=  >>WPDT_MAXVALUE)
+                                  OR
+	                            (WPDT.WPDT_MINVALUE  >= >>WPDT_MINVALUE AND WPDT.WPDT_MAXVALUE  <=  >>WPDT_MAXVALUE))
                             AND WPDT.WPDT_STATUS = 'A'                      
 						";
             }
