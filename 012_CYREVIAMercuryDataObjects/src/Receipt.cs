@@ -38,10 +38,10 @@ namespace CYREVIA.Mercury.DataObjects
                 if(objOperationResult.IsValid)
                 {
                     strOutputHtml = objOperationResult.ReturnObject.ToString();
-                    // Any error inside ReplaceHtmlTag is dropped here. Its ReturnObject is then
-                    // null, ToString throws, and the outer catch records a new exception in its
-                    // place.
-                    strOutputHtml = ReplaceHtmlTag(pPathFileTemplateHTMLRechargeOrderList, pPathFileTemplateHTMLCardOrderList, strOutputHtml, pOdId, pCultureUI, pConnInfo).ReturnObject.ToString();
+                    // An error inside ReplaceHtmlTag is passed on to the caller with an empty
+                    // string.
+                    objOperationResult = ReplaceHtmlTag(pPathFileTemplateHTMLRechargeOrderList, pPathFileTemplateHTMLCardOrderList, strOutputHtml, pOdId, pCultureUI, pConnInfo);
+                    strOutputHtml = objOperationResult.IsValid ? objOperationResult.ReturnObject.ToString() : string.Empty;
                 }
                 objOperationResult.ReturnObject = strOutputHtml;
             }
@@ -217,9 +217,9 @@ namespace CYREVIA.Mercury.DataObjects
                     // Card rows use the short date format, while recharge rows use the long date
                     // format.
                     strTemplateRecharch = strTemplateRecharch.Replace("{CARDORDERDATE}", Convert.ToDateTime(row[CardOrderMtTd._COM_DATE.Name]).ToShortDateString());
-                    // COM_PAYDATE is converted without a null check, so an unpaid card row throws
-                    // and fails the whole receipt.
-                    strTemplateRecharch = strTemplateRecharch.Replace("{CARDPAYORDERDATE}", Convert.ToDateTime(row[CardOrderMtTd._COM_PAYDATE.Name]).ToShortDateString());
+                    // When there is no pay date the tag is left in the output as it is.
+                    if (row[CardOrderMtTd._COM_PAYDATE.Name] != DBNull.Value)
+                        strTemplateRecharch = strTemplateRecharch.Replace("{CARDPAYORDERDATE}", Convert.ToDateTime(row[CardOrderMtTd._COM_PAYDATE.Name]).ToShortDateString());
 
                     if (!string.IsNullOrEmpty(row["COM_RECEIPTNBR"].ToString()))
                         strTemplateRecharch = strTemplateRecharch.Replace("{CARDRECEIPT}", System.Net.WebUtility.HtmlEncode(row["COM_RECEIPTNBR"].ToString()));
