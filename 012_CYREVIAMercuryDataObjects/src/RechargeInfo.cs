@@ -381,19 +381,17 @@ namespace CYREVIA.Mercury.DataObjects
                 {
                     DataFieldCollection lDataFieldCollection = new DataFieldCollection();
 
-                    // This lookup runs on its own connection, outside pTransaction, so it cannot
-                    // see uncommitted rows from the same transaction.
-                    DataBase lDataBase = Instance.CreateDatabase(pConnInfo);
-                    SqlQuery lqListByUsrIdAndUtId = new SqlQuery(lDataBase, UserXUserTypesQd.qListByUsrIdAndUtId);
-
-                    lqListByUsrIdAndUtId.AddParameter(UserXUserTypesTd._USR_ID.Name, pRi.USR_ID);
-                    lqListByUsrIdAndUtId.AddParameter(UserXUserTypesTd._UT_ID.Name, pRi.UT_ID);
+                    // This lookup runs inside pTransaction, so it sees uncommitted rows from the
+                    // same transaction.
+                    SelectCommand lqExistsUsersXUserTypes = new SelectCommand(gQUERYUSERSXUSERTYPES);
+                    lqExistsUsersXUserTypes.Fields.Add("USR_ID", pRi.USR_ID, ItemType.Number);
+                    lqExistsUsersXUserTypes.Fields.Add("UT_ID", pRi.UT_ID, ItemType.Number);
 
                     //Obtem o dado da tabela UserXUserTypes
-                    System.Data.DataTable lDataUserXUserTypes = lqListByUsrIdAndUtId.ExecuteDataTable();
+                    Object lExistingSeqNbr = lqExistsUsersXUserTypes.ReturnScalar(pTransaction);
 
                     //Verifica se existe
-                    if (lDataUserXUserTypes.Rows.Count == 0)
+                    if (lExistingSeqNbr == null || lExistingSeqNbr == DBNull.Value)
                     {
                         //Se nao existe, cadastra na UserXUserTypes
                         InsertCommand lInsertCommandUsersXUserTypes = new InsertCommand("USERSXUSERTYPES");
@@ -410,7 +408,7 @@ namespace CYREVIA.Mercury.DataObjects
                     else
                     {
                         //senao verifica qual usrut_seqnbr
-                        lnUSRUT_SEQNBR = lDataUserXUserTypes.Rows[0][UserXUserTypesTd._USRUT_SEQNBR.Name].DBToDecimal();
+                        lnUSRUT_SEQNBR = Convert.ToDecimal(lExistingSeqNbr);
                     }
 
                     // The sequence number is read again inside pTransaction, so the value written
