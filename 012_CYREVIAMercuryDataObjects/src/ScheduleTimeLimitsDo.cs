@@ -150,6 +150,12 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception exception)
                 {
                     result.OperationException = new SerializableException(exception);
+
+                    if (localTransaction && pTransaction != null)
+                    {
+                        result.Trace("ScheduleTimeLimitsDo: Update realizado com erros, executando rollback");
+                        pTransaction.Rollback();
+                    }
                 }
             }
             return result;
