@@ -98,7 +98,7 @@ namespace CYREVIA.Mercury.DataObjects
             DataTable mDtVerifyScheduledPayment = new DataTable();
             DataTable mDtOrderMt = new DataTable();
             DataTable mDtCedente = new DataTable();
-            Transaction mTransaction;
+            Transaction mTransaction = null;
             DataBase mDataBase;
             OperationResult mOR = new OperationResult();
             DataFieldCollection mDFNossoNumero = new DataFieldCollection();
@@ -295,9 +295,9 @@ namespace CYREVIA.Mercury.DataObjects
                         // are stored as computed.
                         if (TotalPercentParticipe > 0 && mBalanceOrder > TotalPercentParticipe)
                         {
-                            // A share that is not set is ranked as -1 here as well, so the
+                            // A share that is not set is ranked above every set share here, so the
                             // smallest value can only match a set share that is equal to it.
-                            decimal cdblMinPercValue = Math.Min(Part1percentValue ?? -1, Math.Min(Part2percentValue ?? -1, Math.Min(Part3percentValue ?? -1, Part4percentValue ?? -1)));
+                            decimal cdblMinPercValue = Math.Min(Part1percentValue ?? decimal.MaxValue, Math.Min(Part2percentValue ?? decimal.MaxValue, Math.Min(Part3percentValue ?? decimal.MaxValue, Part4percentValue ?? decimal.MaxValue)));
                             // Partner shares are rounded to cents one by one, so their sum can
                             // miss the order balance by a few cents. When the sum falls short, the
                             // whole gap goes to the smallest share, and on a tie to the first of
@@ -436,6 +436,9 @@ namespace CYREVIA.Mercury.DataObjects
             }
             catch (Exception ex)
             {
+                if (mTransaction != null)
+                    mTransaction.Rollback();
+
                 mOR.OperationException = new SerializableException(ex);
             }
 
