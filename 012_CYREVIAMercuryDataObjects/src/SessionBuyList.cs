@@ -436,6 +436,16 @@ namespace CYREVIA.Mercury.DataObjects
                     if (SessionRechargeOrderTmp != null)
                         this.SessionOrderDetail.Remove(SessionRechargeOrderTmp);
                 }
+                else
+                {
+                    decimal Value = 0;
+                    foreach (SessionRechargeOrderDt Item in this.SessionRechargeOrderMt.SessionRechargeOrderDt)
+                        Value = Value + Item.RechargeValue;
+
+                    Result = SearchItemOrderDetail(OrderDetailType.Type.PedidoRecarga);
+                    if (Result.IsValid && Result.ReturnObject != null)
+                        ((SessionOrderDetail)Result.ReturnObject).OrderDtValue = Value;
+                }
             }
             catch (Exception ex)
             {
