@@ -146,6 +146,11 @@ namespace CYREVIA.Mercury.DataObjects
                 catch (Exception exception)
                 {
                     result.OperationException = new SerializableException(exception);
+                    if (localTransaction && pTransaction != null)
+                    {
+                        result.Trace("TpsActionDo: Update realizado com erros, executando rollback");
+                        pTransaction.Rollback();
+                    }
                 }
             }
             return result;
