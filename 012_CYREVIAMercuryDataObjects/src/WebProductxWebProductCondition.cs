@@ -130,6 +130,9 @@ namespace CYREVIA.Mercury.DataObjects
 
                 foreach (DataFieldCollection webProductConditionValues in pWebProductConditionListValues)
                 {
+                    if (!returnValue.IsValid)
+                        break;
+
                     // This lookup uses the connection, not the transaction, so rows inserted
                     // earlier in this loop are not seen.
                     table = Select.TableFrom(QueryDictionaries.WebProductxWebProductConditionQd.qGetWebConditionByWebProductId,
@@ -156,7 +159,7 @@ namespace CYREVIA.Mercury.DataObjects
                     }
                 }
 
-                // Only the result of the last insert or update reaches this check; when every item
+                // The loop stops at the first failed insert or update, so a failure reaches this check; when every item
                 // is skipped the empty result is valid and the transaction commits.
                 if (returnValue.IsValid)
                 {
