@@ -123,12 +123,12 @@ namespace CYREVIA.Mercury.DataObjects.WebSales
                     maintainSuppRechargeOrderMt.Fields.Add(new DBItem("PTM_TRANNBR", vPtmTranNbr));
                 if (vPdCode != String.Empty)
                     maintainSuppRechargeOrderMt.Fields.Add(new DBItem("PD_CODE", vPdCode));
-                // COM_ID and COM_SEQNBR are both guarded by, and both filled from, the COM_ID
-                // value; zero leaves both columns out.
+                // COM_ID and COM_SEQNBR are both guarded by the COM_ID value and copied from
+                // their own columns; zero leaves both columns out.
                 if (selReturnRow[RechargeOrderMtTd._COM_ID.Name].DBToDecimal() != 0)
                     maintainSuppRechargeOrderMt.Fields.Add(new DBItem("COM_ID", selReturnRow[RechargeOrderMtTd._COM_ID.Name].DBToDecimal()));
                 if (selReturnRow[RechargeOrderMtTd._COM_ID.Name].DBToDecimal() != 0)
-                    maintainSuppRechargeOrderMt.Fields.Add(new DBItem("COM_SEQNBR", selReturnRow[RechargeOrderMtTd._COM_ID.Name].DBToDecimal()));
+                    maintainSuppRechargeOrderMt.Fields.Add(new DBItem("COM_SEQNBR", selReturnRow["COM_SEQNBR"].DBToDecimal()));
                 if (selReturnRow[RechargeOrderMtTd._ROPT_ID.Name].DBToDecimal() != 0)
                     maintainSuppRechargeOrderMt.Fields.Add("ROPT_ID", selReturnRow[RechargeOrderMtTd._ROPT_ID.Name].DBToDecimal());
 
