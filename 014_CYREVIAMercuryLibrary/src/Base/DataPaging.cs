@@ -63,9 +63,9 @@ namespace CYREVIA.Mercury.Library.Base
             SqlQuery q = new SqlQuery(DataBase.Instance.CreateDatabase(), lQuery2);
             lAux = Convert.ToInt32(q.ExecuteScalar());
 
-            lAux2 = lAux/pNumberofregs - (lAux % pNumberofregs == 0 ? 0 : 1);
+            lAux2 = lAux/pNumberofregs + (lAux % pNumberofregs == 0 ? 0 : 1);
 
-            return new DataProcess(ds.Tables[0], pPage += 1, pNumberofregs, Convert.ToInt32(lAux), lAux/pNumberofregs);
+            return new DataProcess(ds.Tables[0], pPage += 1, pNumberofregs, Convert.ToInt32(lAux), lAux2);
         }
 
         public static DataTable ReturnDataPaging(string pQuery)
