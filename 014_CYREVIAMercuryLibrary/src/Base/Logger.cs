@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 using CYREVIA.Mercury.Library.Class;
 
 namespace CYREVIA.Mercury.Library.Base
@@ -54,6 +55,7 @@ namespace CYREVIA.Mercury.Library.Base
             set { _FileName = value; }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private static void InfoAdmin(string info)
         {
             if (Enabled != "1") return;
@@ -102,6 +104,7 @@ namespace CYREVIA.Mercury.Library.Base
             }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private static void Info(string info)
         {
             if (Enabled != "1") return;
@@ -173,20 +176,20 @@ namespace CYREVIA.Mercury.Library.Base
             if (gMethodBase != null) { gMethodBase = null; }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void LogInfoAdmin(Exception ex)
         {
             try
             {
                 gStackTrace = new StackTrace(ex, true);
                 string filename = gStackTrace.GetFrame(gStackTrace.FrameCount - 1).GetFileName();
-                filename = filename.Substring(filename.LastIndexOf("Admin_Log"));
+                if (filename != null && filename.LastIndexOf("Admin_Log") >= 0) filename = filename.Substring(filename.LastIndexOf("Admin_Log"));
                 int linenumber = gStackTrace.GetFrame(gStackTrace.FrameCount - 1).GetFileLineNumber();
                 gMethodBase = gStackTrace.GetFrame(gStackTrace.FrameCount - 1).GetMethod();
                 string methodname = gMethodBase.Name;
             }
-            catch (Exception ee)
+            catch (Exception)
             {
-                LogInfoAdmin(ee);                
             }
             finally { Dispose(); }
         }
@@ -200,20 +203,20 @@ namespace CYREVIA.Mercury.Library.Base
             catch (Exception ex) { InfoAdmin("Error: " + ex.Message); }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void LogInfo(Exception ex)
         {
             try
             {
                 gStackTrace = new StackTrace(ex, true);
                 string filename = gStackTrace.GetFrame(gStackTrace.FrameCount - 1).GetFileName();
-                filename = filename.Substring(filename.LastIndexOf("Admin_Log"));
+                if (filename != null && filename.LastIndexOf("Admin_Log") >= 0) filename = filename.Substring(filename.LastIndexOf("Admin_Log"));
                 int linenumber = gStackTrace.GetFrame(gStackTrace.FrameCount - 1).GetFileLineNumber();
                 gMethodBase = gStackTrace.GetFrame(gStackTrace.FrameCount - 1).GetMethod();
                 string methodname = gMethodBase.Name;
             }
-            catch(Exception ee)
+            catch(Exception)
             {
-                LogInfo(ee);
             }
             finally { Dispose(); }
         }
