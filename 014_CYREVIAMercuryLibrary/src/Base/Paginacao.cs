@@ -35,7 +35,7 @@ namespace CYREVIA.Mercury.Library.Base
                     {
                         ReturnControl(lControl);
                         if (this.ViewState["Controle"] != null)
-                            return;
+                            break;
                     }
 
                 try
