@@ -58,6 +58,8 @@ namespace CYREVIA.Mercury.Library.Base
                     lString = lString.PadRight(gLength, ' ');
                     break;
             }
+            if (lString.Length > gLength)
+                lString = lString.Substring(0, gLength);
             return lString;
         }
     }
