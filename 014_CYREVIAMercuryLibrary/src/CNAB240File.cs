@@ -1024,6 +1024,14 @@ namespace CYREVIA.Mercury.Library
                 //Helper variable to identify each line
                 int _currentline = 0;
 
+                //Position of the last non-blank line, which holds the trailer
+                int _lastline = -1;
+                foreach (string _line in _reader.Lines)
+                {
+                    if (_line.Trim().Length != 0)
+                        _lastline++;
+                }
+
                 //Go over each line in the file's Lines collection
                 foreach (string _rawline in _reader.Lines)
                 {
@@ -1037,7 +1045,7 @@ namespace CYREVIA.Mercury.Library
                             //Create Header Record
                             Header = new CNAB240Header(_rawline, this);
                         }
-                        else if (_currentline == (_reader.Lines.Count - 1))
+                        else if (_currentline == _lastline)
                         {
                             //Create Trailer Record
                             Trailer = new CNAB240Trailer(_rawline, this);
