@@ -37,7 +37,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// <summary>
         /// Consulta AddressTypes Busca por Descrição antes de atualizar
         /// </summary> 
-        private static string QUERYUP = "Select * from ADDRESSTYPES where AT_SHORTDESC = >>AT_SHORTDESC AND AT_LONGDESC <> >>AT_LONGDESC";
+        private static string QUERYUP = "Select * from ADDRESSTYPES where AT_SHORTDESC = >>AT_SHORTDESC AND AT_ID <> >>AT_ID";
 
         #endregion
         /// <summary>
@@ -194,11 +194,11 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         public void Update()
         {
-            // The duplicate test counts rows with the same short description but a different long
-            // description, so a row that matches on both is not treated as a conflict.
+            // The duplicate test counts rows with the same short description but a different
+            // AT_ID, so the record's own row is not treated as a conflict.
             SelectCommand llSC = new SelectCommand( QUERYUP );
             llSC.Fields.Add("AT_SHORTDESC", this.AT_SHORTDESC, ItemType.String);
-            llSC.Fields.Add("AT_LONGDESC", this.AT_LONGDESC, ItemType.String);
+            llSC.Fields.Add("AT_ID", this.AT_ID, ItemType.Decimal);
             DataTable ldtValida = llSC.ReturnData(DataBase.Instance.CreateDatabase());
 
             if(ldtValida.Rows.Count == 0 )
