@@ -174,7 +174,9 @@ namespace CYREVIA.Mercury.Library.Class
                                                  APP_EXPWARNDISPLAYID,
                                                  APP_EXPDISPLAYID,
                                                  APP_REVALIDATIONPERIOD,
-                                                 SF_ID_SWALLOW
+                                                 SF_ID_SWALLOW,
+                                                 APP_MAXUSEPERDAYWITHOUTINTEG,
+                                                 SF_ID_INTEGRATION
                                             FROM APPLICATIONS  
                                             WHERE iss_id = >>ISS_ID and
                                                   app_id = >>APP_ID 
@@ -434,7 +436,17 @@ namespace CYREVIA.Mercury.Library.Class
             sel.Fields.Add("APP_ID", pAPP_ID);
             sel.Fields.Add("ISS_ID", pISS_ID);
 
-            DataRow dr = sel.ReturnDataRow(tran);
+            DataRow dr;
+            try
+            {
+                dr = sel.ReturnDataRow(tran);
+                tran.Commit();
+            }
+            catch
+            {
+                tran.Rollback();
+                throw;
+            }
 
             if (dr != null)
             {
@@ -591,7 +603,7 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 SelectCommand query = new SelectCommand(QUERYCOUNT);
                 query.Fields.Add("PRV_ID", pPRV_ID, ItemType.Number);
-                query.Fields.Add("PRVT_CODE", pPRVT_CODE, ItemType.Number);
+                query.Fields.Add("PRVT_CODE", pPRVT_CODE, ItemType.String);
                 query.Fields.Add("ISS_ID", pISS_ID, ItemType.Number);
                 query.Fields.Add("APP_ID", pAPP_ID, ItemType.Number);
 
@@ -632,9 +644,8 @@ namespace CYREVIA.Mercury.Library.Class
                 upd.Fields.Add("PRVPRVTAPP_REGUSER", pREGUSER, ItemType.String);
                 upd.Conditions.Add("PRV_ID", pPRV_ID, ItemType.Number);
                 upd.Conditions.Add("PRVT_CODE", pPRVT_CODE, ItemType.String);
-                // This update runs on a fresh connection, not on pTransaction, so the commit or
-                // rollback below does not cover it.
-                upd.Execute(DataBase.Instance.CreateDatabase());
+                // This update runs on pTransaction, so the commit or rollback below covers it.
+                upd.Execute(pTransaction);
 
                 if (!InternalTransaction)
                 {
