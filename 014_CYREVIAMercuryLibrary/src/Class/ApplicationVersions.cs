@@ -95,8 +95,8 @@ namespace CYREVIA.Mercury.Library.Class
 		}
 
 		/// <summary>
-		/// APP_ID and APPVER_VERSIONNBR are written as ordinary columns here, and the only
-		/// condition is ISS_ID, so every row with that issuer receives these values.
+		/// APP_ID and APPVER_VERSIONNBR are written as ordinary columns here, and the condition
+		/// is the full key, so only the row of this version receives these values.
 		/// </summary>
 		public void Update()
 		{
@@ -109,8 +109,10 @@ namespace CYREVIA.Mercury.Library.Class
 				u.Fields.Add("APPVER_STATUS",this.APPVER_STATUS,ItemType.String);
 				u.Fields.Add("APPVER_REGDATE",this.APPVER_REGDATE,ItemType.Date);
 				u.Fields.Add("APPVER_REGUSER",this.APPVER_REGUSER,ItemType.String);
-				u.Condition="WHERE ISS_ID = >>ISS_ID";
+				u.Condition="WHERE ISS_ID = >>ISS_ID AND APP_ID = >>APP_ID AND APPVER_VERSIONNBR = >>APPVER_VERSIONNBR";
 				u.Conditions.Add("ISS_ID",this.ISS_ID);
+				u.Conditions.Add("APP_ID",this.APP_ID);
+				u.Conditions.Add("APPVER_VERSIONNBR",this.APPVER_VERSIONNBR);
 				u.Execute(DataBase.Instance.CreateDatabase());
 			}
 			catch(Exception ex)
