@@ -212,7 +212,8 @@ namespace CYREVIA.Mercury.Library.Class
                 // Order matters here. The ISS_ID setter reads _APP_ID, so the issuer must be set
                 // while _APP_ID still holds the composite value. If APP_ID were shortened first,
                 // the setter would keep the assigned value instead.
-                ISS_ID = Convert.ToDecimal(PadLeftAppID(_APP_ID.ToString()).Substring(0, 3));
+                decimal issid = Convert.ToDecimal(PadLeftAppID(_APP_ID.ToString()).Substring(0, 3));
+                if (issid != 0) ISS_ID = issid;
                 APP_ID = appid;
 
                 // Validation runs before any command is built, so an invalid combination of date
@@ -255,7 +256,8 @@ namespace CYREVIA.Mercury.Library.Class
                 // Same split and ordering as in Add: the issuer is derived while _APP_ID is still
                 // composite, and only then is APP_ID reduced to its five application digits.
                 decimal appid = Convert.ToDecimal(PadLeftAppID(_APP_ID.ToString()).Substring(3, 5));
-                ISS_ID = Convert.ToDecimal(PadLeftAppID(_APP_ID.ToString()).Substring(0, 3));
+                decimal issid = Convert.ToDecimal(PadLeftAppID(_APP_ID.ToString()).Substring(0, 3));
+                if (issid != 0) ISS_ID = issid;
                 APP_ID = appid;
 
                 // Validation runs even when the record is about to be deleted, so a row with an
