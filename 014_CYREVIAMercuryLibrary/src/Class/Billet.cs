@@ -670,9 +670,12 @@ namespace CYREVIA.Mercury.Library.Class
             _SP_DTPROCESS = Convert.ToDateTime(Row["SP_DTPROCESS"]);
             _SP_NN = Convert.ToDecimal(Row["SP_NN"]);
             _SP_VALUE = Convert.ToDecimal(Row["SP_VALUE"]);
-            // Unlike the other loaders, a null SP_DTPAYMENT or SP_ROMTRANID here makes Convert
-            // throw instead of falling back to a default.
-            _SP_DTPAYMENT = Convert.ToDateTime(Row["SP_DTPAYMENT"]);
+            // Unlike the other loaders, a null SP_ROMTRANID here makes Convert throw instead of
+            // falling back to a default.
+            if (Row["SP_DTPAYMENT"] != DBNull.Value)
+                _SP_DTPAYMENT = Convert.ToDateTime(Row["SP_DTPAYMENT"]);
+            else
+                _SP_DTPAYMENT = DateTime.MinValue;
         }
 
         public Billet(decimal pPrv_id, decimal pSp_type)
@@ -690,7 +693,10 @@ namespace CYREVIA.Mercury.Library.Class
             _SP_DTPROCESS = Convert.ToDateTime(Row["SP_DTPROCESS"]);
             _SP_NN = Convert.ToDecimal(Row["SP_NN"]);
             _SP_VALUE = Convert.ToDecimal(Row["SP_VALUE"]);
-            _SP_DTPAYMENT = Convert.ToDateTime(Row["SP_DTPAYMENT"]);
+            if (Row["SP_DTPAYMENT"] != DBNull.Value)
+                _SP_DTPAYMENT = Convert.ToDateTime(Row["SP_DTPAYMENT"]);
+            else
+                _SP_DTPAYMENT = DateTime.MinValue;
             _SP_ID = Convert.ToDecimal(Row["SP_ID"]);
         }
 
@@ -835,8 +841,8 @@ namespace CYREVIA.Mercury.Library.Class
             }
             finally
             {
-                // Row is cleared even on success, so members that read this.Row afterwards, such
-                // as GetPayedValue, find nothing after a Build.
+                // Row is cleared even on success, so members that read this.Row afterwards find
+                // nothing after a Build; GetPayedValue then uses TransactionID instead.
                 Row = null;
             }
         }
@@ -1001,8 +1007,7 @@ namespace CYREVIA.Mercury.Library.Class
 
         /// <summary>
         /// Returns the first credit ('C') entry, newest first, whose recharge matches this slip, or
-        /// 0 when there is none. It reads this.Row, so it needs the loading constructor's Row to
-        /// still be set.
+        /// 0 when there is none. It reads this.Row when set, and otherwise uses TransactionID.
         /// </summary>
         public float GetPayedValue()
         {
@@ -1019,9 +1024,11 @@ namespace CYREVIA.Mercury.Library.Class
                                                     WHERE RECHARGEPROVIDERACCOUNTDT.PRV_ID = >>PRV_ID 
                                                     ORDER BY RPAD_DATE DESC,RPAD_TRANID DESC ", Param);
 
+            var romTranId = this.Row != null ? this.Row["SP_ROMTRANID"].ToString() : TransactionID.ToString();
+
             foreach (DataRow Row in Payments.Rows)
             {
-                if (Row["RPAD_ROMTRANID"].ToString() == this.Row["SP_ROMTRANID"].ToString() && Row["RPAD_DC"].ToString() == "C")
+                if (Row["RPAD_ROMTRANID"].ToString() == romTranId && Row["RPAD_DC"].ToString() == "C")
                 {
                     // Converting to float can lose cents on large amounts.
                     parReturn = Convert.ToSingle(Row["RPAD_AMOUNT"]);
