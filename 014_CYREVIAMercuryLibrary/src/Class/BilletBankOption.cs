@@ -97,9 +97,8 @@ namespace CYREVIA.Mercury.Library.Class
                         pBankParams.Clear();
                         pBankParams.Add(TableDefinitions.BankTd._BK_ID, Banks[i]);
                         pBankParams.Add(TableDefinitions.CedenteTd._CED_ID, cedenteBoletos[i]);
-                        // Each iteration overwrites opRes. The exception set for a missing bank is
-                        // therefore lost if a later pair succeeds, and the result reflects the
-                        // last pair only.
+                        // Each iteration replaces opRes. The loop stops at the first pair that is
+                        // missing or whose lookup fails, so that exception reaches the caller.
                         opRes = Bank.ReturnBank(pBankParams, pConnInfo);
 
                         if (opRes.IsValid)
@@ -117,6 +116,9 @@ namespace CYREVIA.Mercury.Library.Class
                             else
                                 opRes.OperationException = new SerializableException(new Exception("CEDENTEBANK_NOTFOUND"));
                         }
+
+                        if (!opRes.IsValid)
+                            break;
                     }
 
                     // If no bank table is ever returned, this is null.
