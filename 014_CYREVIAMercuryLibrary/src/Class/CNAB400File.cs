@@ -813,7 +813,7 @@ namespace CYREVIA.Mercury.Library.Class
 					else
 						return null;
 				}
-				catch (Exception) { };
+				catch (Exception) { throw; };
 				return null;
 			}
 
@@ -878,8 +878,8 @@ namespace CYREVIA.Mercury.Library.Class
 			{
 				get
 				{
-					// A null from Process makes Convert.ToDateTime return DateTime.MinValue, so a
-					// missing or malformed date shows up as MinValue and not as an exception.
+					// A null from Process, returned for an unknown field type, makes
+					// Convert.ToDateTime return DateTime.MinValue.
 					return Convert.ToDateTime(this.Process("DATA_PAGAMENTO"));
 				}
 			}
@@ -904,8 +904,8 @@ namespace CYREVIA.Mercury.Library.Class
 			{
 				get
 				{
-					// Process returns null on any failure, so this ToString throws a
-					// NullReferenceException when the field is missing from the template.
+					// Process returns null for an unknown field type, so this ToString throws a
+					// NullReferenceException in that case.
 					return this.Process("NOSSO_NUMERO").ToString();
 				}
 			}
@@ -914,8 +914,7 @@ namespace CYREVIA.Mercury.Library.Class
 			{
 				get
 				{
-					// A null from Process is converted to 0, so an absent or invalid field cannot
-					// be told apart from a real zero.
+					// A null from Process, returned for an unknown field type, is converted to 0.
 					return Convert.ToInt32(this.Process("SEQUENCIAL"));
 				}
 			}
