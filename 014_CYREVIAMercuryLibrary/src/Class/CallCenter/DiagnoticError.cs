@@ -24,7 +24,7 @@ and cu.crd_snr = ca.crd_snr
 join validatormessages vm on cu.cu_interrorcode = vm.msg_id
 where ca.usr_id =  >>USR_ID
 and cu.cu_errorcode = 0
-and cu.cu_interrorcode is not null order by cu.cu_datetime desc";
+and cu.cu_interrorcode is not null and cu.cu_interrorcode <> 0 order by cu.cu_datetime desc";
 
         /// <summary>
         /// Retorna os erros não diagnosticados referente as ultimas utilizações de um cliente
