@@ -323,9 +323,8 @@ namespace CYREVIA.Mercury.Library.Class
             cmd_select.Fields.Add("ISS_ID", pCard.Issuer.ISS_ID, ItemType.Number);
             cmd_select.Fields.Add("CD_ID", pCard.Design.CD_ID, ItemType.Number);
             cmd_select.Fields.Add("CRD_SNR", pCard.CRD_SNR, ItemType.Number);
-            // The select runs inside a newly created transaction that this method never commits or
-            // disposes.
-            return cmd_select.ReturnData(new Transaction(DataBase.Instance.CreateDatabase()));
+            // The select runs on its own database connection, without a transaction.
+            return cmd_select.ReturnData(DataBase.Instance.CreateDatabase());
         }
 
         // verifica se o cartão possui recarga
@@ -404,14 +403,14 @@ namespace CYREVIA.Mercury.Library.Class
         // verifica se por usuário e design do cartão E RETORNA O ID DA IMAGEM
         public static decimal retCI_ID(decimal USR_ID, decimal CD_ID)
         {
-            // The method returns -1 when the query yields DBNull, so callers can test for it. A
-            // null result (no row) is not checked and reaches Convert.ToDecimal.
+            // The method returns -1 when the query yields DBNull or no row, so callers can test
+            // for it.
             decimal CI_ID = -1;
             SelectCommand cmd_waiting_card = new SelectCommand(QUERYRETCDID);
             cmd_waiting_card.Fields.Add("CD_ID", CD_ID, ItemType.Number);
             cmd_waiting_card.Fields.Add("USR_ID", USR_ID, ItemType.Number);
             object oCI_ID = cmd_waiting_card.ReturnScalar(DataBase.Instance.CreateDatabase());
-            if(oCI_ID != System.DBNull.Value) CI_ID = Convert.ToDecimal(oCI_ID);
+            if(oCI_ID != null && oCI_ID != System.DBNull.Value) CI_ID = Convert.ToDecimal(oCI_ID);
             return CI_ID;
         }
 
