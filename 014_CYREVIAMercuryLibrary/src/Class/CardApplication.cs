@@ -129,7 +129,8 @@ namespace CYREVIA.Mercury.Library.Class
 						                                 AND CARDSXUSERS.ISS_ID = >>ISS_ID
 						                                 AND CARDSXUSERS.CD_ID = >>CD_ID
 						                                 AND CARDSXUSERS.CRD_SNR = >>CRD_SNR
-                                                         AND CARDIMAGESXAPPLICATIONS.APP_ID = >>APP_ID";
+                                                         AND CARDIMAGESXAPPLICATIONS.APP_ID = >>APP_ID
+                                                         AND CARDIMAGESXAPPLICATIONS.CIAPP_SEQNBR = >>CIAPP_SEQNBR";
 		private const string QUERYCONSTRUCTOR_3 = @" SELECT APPLICATIONS.APP_DESCSHORT, 
 				                                            CARDIMAGESXAPPLICATIONS.APP_ID,
 				                                            CARDIMAGESXAPPLICATIONS.TG_ID, 
@@ -250,6 +251,8 @@ namespace CYREVIA.Mercury.Library.Class
 
 			DataRow lRow = lSqlComm.ReturnDataRow(DataBase.Instance.CreateDatabase());
 
+			if (lRow != null)
+			{
 			if (lRow["PUT_ID"] != System.DBNull.Value) { PUT_ID = Convert.ToDecimal(lRow["PUT_ID"]); }
 			if (lRow["ISS_ID"] != System.DBNull.Value) { ISS_ID = Convert.ToDecimal(lRow["ISS_ID"]); }
 			if (lRow["TG_ID"] != System.DBNull.Value) { TG_ID = Convert.ToDecimal(lRow["TG_ID"]); }
@@ -258,6 +261,7 @@ namespace CYREVIA.Mercury.Library.Class
 			if (lRow["DS_ID"] != System.DBNull.Value) { DS_ID = Convert.ToDecimal(lRow["DS_ID"]); }
 			if (lRow["CTA_VALDATEQTY"] != System.DBNull.Value) { VALDATEQTY = Convert.ToDecimal(lRow["CTA_VALDATEQTY"]); }
 			if (lRow["CTA_PERUSELIMIT"] != System.DBNull.Value) { PERUSELIMIT = Convert.ToDecimal(lRow["CTA_PERUSELIMIT"]); }
+			}
 
 			// The validity period always starts now. The end date is computed only when the
 			// template defines a VP_ID; otherwise dtEnd stays DateTime.MinValue.
@@ -372,17 +376,17 @@ namespace CYREVIA.Mercury.Library.Class
 			lSqlComm.Fields.Add("CD_ID", pCD_ID);
 			lSqlComm.Fields.Add("CRD_SNR", pCRD_SNR);
 			lSqlComm.Fields.Add("APP_ID", pAPP_ID);
+			lSqlComm.Fields.Add("CIAPP_SEQNBR", pCIAPP_SEQNBR);
 
 			Row = lSqlComm.ReturnDataRow(Library.DataBase.Instance.CreateDatabase());
 
-			// This constructor expects a matching row. pCRDUSRAPP_STATUS, pCIAPP_SEQNBR and
-			// pHLR_ID are not used; the values are read from the row instead.
+			// This constructor expects a matching row. pCRDUSRAPP_STATUS and pHLR_ID are not
+			// used; the values are read from the row instead.
 			this.APP_DESCSHORT = Row["APP_DESCSHORT"].ToString();
 			this.APP_ID = pAPP_ID;
 			this.ISS_ID = pISS_ID;
 			this._Status = (Base.StatusType)Char.ConvertToUtf32(Row["CIAPP_STATUS"].ToString(), 0);
-			// The query has no CIAPP_SEQNBR filter, so with several sequence numbers only the row
-			// returned by ReturnDataRow is used.
+			// The query filters by CIAPP_SEQNBR, so the row is the requested instance.
 			this.CIAPP_SEQNBR = Convert.ToDecimal(Row["CIAPP_SEQNBR"]);
 			// HLR_ID is 0 when the application has no hotlist entry, because of the CASE in
 			// QUERYCONSTRUCTOR_2.
@@ -856,9 +860,7 @@ namespace CYREVIA.Mercury.Library.Class
                                   FROM CARDSXUSERSXAPPLICATIONS CXUXA 
                                   JOIN APPLICATIONS 
                                     ON APPLICATIONS.APP_ID = CXUXA.APP_ID
-                                 WHERE CXUXA.ISS_ID IN (" + lISS_ID + @")
-                                   AND CXUXA.CD_ID IN (" + lCD_ID + @") 
-                                   AND CXUXA.CRD_SNR IN (" + lCRD_SNR + @") 
+                                 WHERE (CXUXA.ISS_ID, CXUXA.CD_ID, CXUXA.CRD_SNR) IN (" + string.Join(",", pCards.Select(c => "(" + c.ISS_ID + "," + c.CD_ID + "," + c.CRD_SNR + ")")) + @") 
                                    AND (CXUXA.CRDUSRAPP_STATUS = 'A' 
                                     OR CXUXA.CRDUSRAPP_STATUS ='T') 
                                    AND APPLICATIONS.APP_ID IN (" + SanitizeIdList(pAPP_ID) + @") 
