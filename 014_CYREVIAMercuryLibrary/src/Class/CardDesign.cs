@@ -267,12 +267,16 @@ namespace CYREVIA.Mercury.Library.Class
                     else
                     {
                         // A deleted entry removes every link for the design, not only its own
-                        // pair. It also leaves the counter unchanged, so a later kept entry
-                        // deletes all links again before it inserts.
-                        SqlQuery query = new SqlQuery(DataBase.Instance.CreateDatabase(), QUERYDELETECARDDESIGNXAPPLICATIONS);
-                        query.AddParameter("CD_ID", iCDID);
+                        // pair, but only when nothing has been deleted or inserted yet in this call.
+                        if (bCountItens == 0)
+                        {
+                            SqlQuery query = new SqlQuery(DataBase.Instance.CreateDatabase(), QUERYDELETECARDDESIGNXAPPLICATIONS);
+                            query.AddParameter("CD_ID", iCDID);
 
-                        query.ExecuteNonQuery();
+                            query.ExecuteNonQuery();
+
+                            bCountItens++;
+                        }
                     }
                 }
             }
@@ -329,7 +333,7 @@ namespace CYREVIA.Mercury.Library.Class
             {
 
                 SelectCommand objCommand = new SelectCommand(
-                        @"SELECT ISS_ID, CD_ID, APP_ID
+                        @"SELECT COUNT(*)
                                                             FROM CARDDESIGNXAPPLICATIONS 
                                                            WHERE ISS_ID = >>ISS_ID
                                                              AND CD_ID = >>CD_ID
@@ -339,9 +343,8 @@ namespace CYREVIA.Mercury.Library.Class
                 objCommand.Fields.Add("CD_ID", pCD_ID, ItemType.Number);
                 objCommand.Fields.Add("APP_ID", pAPP_ID, ItemType.Number);
 
-                // ReturnScalar yields the first column of the first row, which here is ISS_ID. The
-                // method therefore returns false both when no row exists and when the matching
-                // issuer ID is 0.
+                // ReturnScalar yields the first column of the first row, which here is the number
+                // of matching rows. The method therefore returns false only when no row exists.
                 decimal Ret = Convert.ToDecimal(objCommand.ReturnScalar(DataBase.Instance.CreateDatabase()));
 
                 if (Ret == 0)
