@@ -194,10 +194,13 @@ namespace CYREVIA.Mercury.Library.Class
                             SPReturnCode.Add(pCardDesignTransfer.gPermissionAlreadyExists);
                     }
 
-                    // Returning here skips both Commit and Rollback, leaving the transaction open.
+                    // The transaction is rolled back before returning.
                     // A non-empty list means nothing was written.
                     if (SPReturnCode != null && SPReturnCode.Count > 0)
+                    {
+                        tr.Rollback();
                         return SPReturnCode;
+                    }
 
                     UpdateCommand up = new UpdateCommand(@"CARDDESIGNTRANSFER");
                     up.Fields.Add(@"CD_ID_ORIG", pCardDesignTransfer.CD_ID_ORIG);
@@ -222,7 +225,10 @@ namespace CYREVIA.Mercury.Library.Class
                         SPReturnCode.Add(pCardDesignTransfer.gPermissionAlreadyExists);
 
                     if (SPReturnCode != null && SPReturnCode.Count > 0)
+                    {
+                        tr.Rollback();
                         return SPReturnCode;
+                    }
 
                     // The next id is taken through the transaction, so it is only reserved
                     // together with the insert that uses it.
@@ -242,9 +248,10 @@ namespace CYREVIA.Mercury.Library.Class
             }
             catch (Exception)
             {
-                // Errors are swallowed after rollback. The caller then receives the validation
-                // list, possibly empty, and cannot tell it apart from a successful save.
+                // Errors are rethrown after rollback so the caller cannot mistake them for a
+                // successful save.
                 tr.Rollback();
+                throw;
             }
 
             return SPReturnCode;
