@@ -73,7 +73,7 @@ namespace CYREVIA.Mercury.Library.Class
 
             //Caso exista algum problema no cadastro deste registro e ele seja recuperado
             //via leitura no cartão este registro pode não existir então é passado nulo
-            if (Row["CTY_ID"] != DBNull.Value && Row["CTY_ID"] != null)
+            if (Row["CTY_SECTORQTY"] != DBNull.Value && Row["CTY_SECTORQTY"] != null)
             {
                 type = new CardType(Convert.ToDecimal(Row["CTY_ID"]), Convert.ToDecimal(Row["CTY_SECTORQTY"]), Convert.ToDecimal(Row["CTY_BLOCKSIZE"]), Convert.ToDecimal(Row["CTY_BLOCKSPERSECTOR"]), Row["CTY_DESC"].ToString());
             }
@@ -101,9 +101,12 @@ namespace CYREVIA.Mercury.Library.Class
 
             protocol = (Row["CI_PROTOCOLNBR"] is System.DBNull) ? String.Empty : Row["CI_PROTOCOLNBR"].ToString();
 
-            // Unlike the internal constructor, this one has no null check. A card image with no
-            // card type fails in Convert.ToDecimal.
-            type = new CardType(Convert.ToDecimal(Row["CTY_ID"]), Convert.ToDecimal(Row["CTY_SECTORQTY"]), Convert.ToDecimal(Row["CTY_BLOCKSIZE"]), Convert.ToDecimal(Row["CTY_BLOCKSPERSECTOR"]), Row["CTY_DESC"].ToString());
+            // As in the internal constructor, a card image whose card type row is missing leaves
+            // type null. CTY_ID is the image's own column, so the test is on a CARDTYPES column.
+            if (Row["CTY_SECTORQTY"] != DBNull.Value && Row["CTY_SECTORQTY"] != null)
+            {
+                type = new CardType(Convert.ToDecimal(Row["CTY_ID"]), Convert.ToDecimal(Row["CTY_SECTORQTY"]), Convert.ToDecimal(Row["CTY_BLOCKSIZE"]), Convert.ToDecimal(Row["CTY_BLOCKSPERSECTOR"]), Row["CTY_DESC"].ToString());
+            }
         }
         #endregion
 
