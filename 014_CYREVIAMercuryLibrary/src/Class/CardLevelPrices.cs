@@ -30,6 +30,10 @@ namespace CYREVIA.Mercury.Library.Class
 		const string QUERYCARDLEVELPRICES = @"SELECT CLP_ID,CLP_DESC,CLP_STATUS,CLP_REGDATE,CLP_REGUSER FROM CARDLEVELPRICES WHERE CLP_ID = >>CLP_ID";
 
 		const string DELETEQUERYCARDLEVELPRICESXCARDDESIGN = @"DELETE FROM CardLevelPricesxCardDesign WHERE CLP_ID = >>CLP_ID";
+
+		const string DELETEITEMCARDLEVELPRICESXCARDDESIGN = @"DELETE FROM CardLevelPricesxCardDesign WHERE CLP_ID = >>CLP_ID AND CD_ID = >>CD_ID";
+
+		const string DELETEITEMHOTLISTREASONXCARDLPRICES = @"DELETE FROM Hotlistreasonxcardlprices WHERE CLP_ID = >>CLP_ID AND HLR_ID = >>HLR_ID";
 		
 		#endregion
 		#region Private Variables
@@ -176,15 +180,16 @@ namespace CYREVIA.Mercury.Library.Class
 						objCom.Fields.Add("CLPCD_SEQNBR" , CLPCD_seqnbr , ItemType.Integer);
 						objCom.Fields.Add("CLPCD_REGDATE" , CLPCD_REGDATE , ItemType.Date);
 						objCom.Fields.Add("CLPCD_REGUSER" , CLPCD_REGUSER , ItemType.Character);
-						objCom.Execute(Mercury.Library.DataBase.Instance.CreateDatabase());
+						objCom.Execute(trans);
 						
 						tcont = tcont + 1;
 					}
 					else
 					{
 						//delete
-						objsqlCom = new SqlQuery(trans, DELETEQUERYCARDLEVELPRICESXCARDDESIGN);
+						objsqlCom = new SqlQuery(trans, DELETEITEMCARDLEVELPRICESXCARDDESIGN);
 						objsqlCom.AddParameter("CLP_ID" , CLP_ID);
+						objsqlCom.AddParameter("CD_ID" , CLPCD_ID);
 						objsqlCom.ExecuteNonQuery();
 					}
 				}
@@ -261,7 +266,7 @@ namespace CYREVIA.Mercury.Library.Class
 						objCom.Fields.Add("HLRCLP_SEQNBR" , HLRCLP_SEQNBR , ItemType.Integer);
 						objCom.Fields.Add("HLRCLP_REGDATE" , HLRCLP_REGDATE , ItemType.Date);
 						objCom.Fields.Add("HLRCLP_REGUSER" , HLRCLP_REGUSER , ItemType.Character);
-						objCom.Execute(Mercury.Library.DataBase.Instance.CreateDatabase());
+						objCom.Execute(trans);
 										
 						
 						tcont = tcont + 1;
@@ -269,8 +274,9 @@ namespace CYREVIA.Mercury.Library.Class
 					else
 					{
 						//excluir
-						objsqlCom = new SqlQuery(trans, DELETEQUERYHOTLISTREASONXCARDLPRICES);
+						objsqlCom = new SqlQuery(trans, DELETEITEMHOTLISTREASONXCARDLPRICES);
 						objsqlCom.AddParameter("CLP_ID" , CLP_ID);
+						objsqlCom.AddParameter("HLR_ID" , HLR_ID);
 						objsqlCom.ExecuteNonQuery();
 
 					}
