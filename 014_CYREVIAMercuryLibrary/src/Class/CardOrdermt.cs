@@ -395,11 +395,10 @@ namespace CYREVIA.Mercury.Library.Class
         #region CardOrdermt(decimal pCom_id)
         public CardOrdermt(decimal pCom_id)
         {
-            SelectCommand s = new SelectCommand(QUERYCARDORDERMT);
+            SelectCommand s = new SelectCommand(QUERYCARDORDERMT + " ORDER BY COM_SEQNBR DESC");
             s.Fields.Add("COM_ID", pCom_id);
-            // Loads the order by COM_ID alone. QUERYCARDORDERMT does not filter on COM_RECSTAT, so
-            // when several versions exist the row used depends on the order the database returns
-            // them in.
+            // Loads the order by COM_ID. When several versions exist, the newest one (highest
+            // COM_SEQNBR) comes first and is the row used.
             DataRow r = s.ReturnDataRow(DataBase.Instance.CreateDatabase());
 
             ReflectRow(r);
@@ -541,9 +540,8 @@ namespace CYREVIA.Mercury.Library.Class
                 sp.Fields.Add("SP_DTPROCESS", DateTime.Now);
                 sp.Fields.Add("SP_NN", nn_SEQ);
                 sp.Fields.Add("SP_STATUS", "A");
-                // SP_REGDATE receives CED_VALORBOLETO, the same value as SP_VALORBOLETO, and not a
-                // date.
-                sp.Fields.Add("SP_REGDATE", pBank.Cedente.CED_VALORBOLETO);
+                // SP_REGDATE receives the current date and time.
+                sp.Fields.Add("SP_REGDATE", DateTime.Now);
                 sp.Fields.Add("SP_REGUSER", "VTWEB");
                 sp.Fields.Add("SP_VALORBOLETO", pBank.Cedente.CED_VALORBOLETO);
                 sp.Fields.Add("SP_TYPE", 1);
@@ -673,9 +671,10 @@ namespace CYREVIA.Mercury.Library.Class
                 u.Fields.Add("COM_STATUS", COM_STATUS);
 
                 // Overwrites the header in place, without a new version, on its own connection.
-                // Every row with this COM_ID is changed, including inactive versions.
-                u.Condition = @"WHERE COM_ID = <<COM_ID";
+                // Only the row of this object's COM_SEQNBR is changed.
+                u.Condition = @"WHERE COM_ID = <<COM_ID AND COM_SEQNBR = <<COM_SEQNBR";
                 u.Conditions.Add("COM_ID", COM_ID);
+                u.Conditions.Add("COM_SEQNBR", COM_SEQNBR);
                 u.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception er)
@@ -933,13 +932,11 @@ namespace CYREVIA.Mercury.Library.Class
                 {
                     RechargeOrderMt ro = new RechargeOrderMt();
                     DataTable dt = ro.ListByComId(pCOM_ID);
-                    // The loop runs once per recharge order, but every pass reads row 0. A COM_ID
-                    // with several recharge orders has the first one paid repeatedly and the
-                    // others not at all.
+                    // The loop runs once per recharge order and pays each of them.
                     foreach (DataRow r2 in dt.Rows)
                     {
-                        ro.Pay(pTransaction, Convert.ToDecimal(dt.Rows[0]["ROM_TRANID"]), pScheduledPaymRow, pRegUser, pInconsistencyType,
-                                 Convert.ToDecimal(dt.Rows[0]["PRV_ID"]));
+                        ro.Pay(pTransaction, Convert.ToDecimal(r2["ROM_TRANID"]), pScheduledPaymRow, pRegUser, pInconsistencyType,
+                                 Convert.ToDecimal(r2["PRV_ID"]));
                     }
                 }
             }
@@ -996,13 +993,13 @@ namespace CYREVIA.Mercury.Library.Class
 
                     RechargeOrderMt ro = new RechargeOrderMt();
                     dt = ro.ListByComId(pCOM_ID);
-                    // As in Pay, each pass releases dt.Rows[0]. The first false result stops the
-                    // loop, but the order status written above is not undone here; that is left to
-                    // the caller's transaction.
+                    // As in Pay, each pass releases the recharge order of its row. The first false
+                    // result stops the loop, but the order status written above is not undone here;
+                    // that is left to the caller's transaction.
                     foreach (DataRow r2 in dt.Rows)
                     {
-                        pReleaseOk = ro.Release(pTransaction, Convert.ToDecimal(dt.Rows[0]["ROM_TRANID"]),
-                            pRegUser, Convert.ToDecimal(dt.Rows[0]["PRV_ID"]), pReleaseDate);
+                        pReleaseOk = ro.Release(pTransaction, Convert.ToDecimal(r2["ROM_TRANID"]),
+                            pRegUser, Convert.ToDecimal(r2["PRV_ID"]), pReleaseDate);
                         if (!pReleaseOk)
                             break;
                     }
