@@ -8,6 +8,8 @@ namespace CYREVIA.Mercury.Library.Class
 {
     public class CardProtocol
     {
+        private static readonly object nextIdLock = new object();
+
         private const string QUERYDATAFROMUSER = @"SELECT CPR_ID, CPR_EXTNBR, A.ISS_ID, A.CD_ID, A.CRD_SNR, CPR_REGDATE, CPR_STATUS  FROM CARDPROTOCOL A
 JOIN CARDSXUSERS B ON A.ISS_ID = B.ISS_ID
 AND A.CD_ID = B.CD_ID
@@ -100,8 +102,10 @@ WHERE A.ISS_ID = >>ISS_ID AND A.CD_ID = >>CD_ID AND A.CRD_SNR = >>CRD_SNR order 
         /// </summary>
         public static void AddProtocol(Card card, decimal TPS_ID, decimal CPR_EXTNBR, string CPR_REGUSER)
         {
-            // The next CPR_ID is read before the insert and outside the insert's command, so two
-            // concurrent calls can get the same value.
+            // The next CPR_ID is read before the insert, so the read and the insert are held under
+            // one lock to keep concurrent calls in this process from getting the same value.
+            lock (nextIdLock)
+            {
             decimal nextid = CYREVIA.Mercury.Library.DataBase.Max.NextValue("CARDPROTOCOL", "CPR_ID");
 
             InsertCommand any = new InsertCommand("CARDPROTOCOL");
@@ -121,6 +125,7 @@ WHERE A.ISS_ID = >>ISS_ID AND A.CD_ID = >>CD_ID AND A.CRD_SNR = >>CRD_SNR order 
             
 
             any.Execute(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
+            }
         }
 
         /// <summary>
