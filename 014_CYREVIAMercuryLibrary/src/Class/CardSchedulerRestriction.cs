@@ -457,7 +457,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 INSCOMCRDAPPSR.Fields.Add("USR_ID", _Card.USR_ID);
                                 INSCOMCRDAPPSR.Fields.Add("CD_ID", _Card.Design.CD_ID);
                                 INSCOMCRDAPPSR.Fields.Add("CRD_SNR", _Card.CRD_SNR);
-                                INSCOMCRDAPPSR.Fields.Add("APP_ISS_ID", _Card.Issuer.ISS_ID);
+                                INSCOMCRDAPPSR.Fields.Add("APP_ISS_ID", AppRow["APP_ISS_ID"]);
                                 INSCOMCRDAPPSR.Fields.Add("CI_ID", _Card.Image.CI_ID);
                                 INSCOMCRDAPPSR.Fields.Add("ISS_ID", _Card.Issuer.ISS_ID);
                                 INSCOMCRDAPPSR.Fields.Add("APP_ID", AppRow["APP_ID"]);
@@ -564,7 +564,7 @@ namespace CYREVIA.Mercury.Library.Class
                                     INSCOMCRDAPPSR.Fields.Add("USR_ID", _Card.USR_ID);
                                     INSCOMCRDAPPSR.Fields.Add("CD_ID", _Card.Design.CD_ID);
                                     INSCOMCRDAPPSR.Fields.Add("CRD_SNR", _Card.CRD_SNR);
-                                    INSCOMCRDAPPSR.Fields.Add("APP_ISS_ID", _Card.Issuer.ISS_ID);
+                                    INSCOMCRDAPPSR.Fields.Add("APP_ISS_ID", AppRow["APP_ISS_ID"]);
                                     INSCOMCRDAPPSR.Fields.Add("CI_ID", _Card.Image.CI_ID);
                                     INSCOMCRDAPPSR.Fields.Add("ISS_ID", _Card.Issuer.ISS_ID);
                                     INSCOMCRDAPPSR.Fields.Add("APP_ID", AppRow["APP_ID"]);
