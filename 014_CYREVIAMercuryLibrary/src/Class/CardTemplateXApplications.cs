@@ -49,7 +49,7 @@ namespace CYREVIA.Mercury.Library.Class {
         /// group links. PAGAPP_PRIORITYORDER is included so callers can see the priority of the
         /// returned application.
         /// </summary>
-        const string GET_APPLICATION_BY_APPLICATION_GROUP_PRIORITY = @" SELECT 
+        const string GET_APPLICATION_BY_APPLICATION_GROUP_PRIORITY = @" SELECT * FROM (SELECT 
                                                                                 CT.CTE_ID, 
                                                                                 CTE_DESC,
                                                                                 CT.UT_ID, 
@@ -59,8 +59,8 @@ namespace CYREVIA.Mercury.Library.Class {
                                                                                 FROM CARDTEMPLATES CT
                                                                                         JOIN CARDTEMPLATESXAPPLICATIONS CTA  ON CTA.CTE_ID = CT.CTE_ID 
                                                                                         JOIN PROVIDERAPPLICATIONGROUPXAPPS PAGXA ON PAGXA.APP_ID = CTA.APP_ID AND PAGXA.PAGAPP_STATUS = 'A'
-                                                                                WHERE CT.CTE_STATUS = 'A'  AND PAG_ID = >> PAG_ID AND ROWNUM = 1 
-                                                                                      AND CT.CTE_ID = >> CTE_ID  ORDER BY PAGXA.PAGAPP_PRIORITYORDER  ";
+                                                                                WHERE CT.CTE_STATUS = 'A'  AND PAG_ID = >> PAG_ID 
+                                                                                      AND CT.CTE_ID = >> CTE_ID  ORDER BY PAGXA.PAGAPP_PRIORITYORDER) WHERE ROWNUM = 1 ";
         /// <summary>
         /// When the recharge has no template, NVL falls back to the system parameter with code
         /// CTEID and type VTWEB. DISTINCT expects that parameter to have a single value. CD_ID is
@@ -93,8 +93,8 @@ namespace CYREVIA.Mercury.Library.Class {
         #region Constructors
 
         /// <summary>
-        /// Loads one link by its full key. On Oracle the composite APP_ID is passed as is. On SQL
-        /// Server only the 5-digit application part of the padded key is sent.
+        /// Loads one link by its full key. On both Oracle and SQL Server only the 5-digit
+        /// application part of the padded key is sent.
         /// </summary>
         public CardTemplateXApplications(decimal pApp_id, decimal pIss_id, decimal pCte_id) {
 
@@ -106,7 +106,7 @@ namespace CYREVIA.Mercury.Library.Class {
             selectCTAInfo.Fields.Add("ISS_ID", pIss_id);
 
             if (database.DataBaseType == DataBaseType.Oracle)
-                selectCTAInfo.Fields.Add("APP_ID", pApp_id);
+                selectCTAInfo.Fields.Add("APP_ID", Convert.ToDecimal(CardTemplateXApplications.PadLeftAppID(pApp_id.ToString()).Substring(3, 5)));
             else
                 selectCTAInfo.Fields.Add("APP_ID", Convert.ToDecimal(CardTemplateXApplications.PadLeftAppID(pApp_id.ToString()).Substring(3, 5)));
 
@@ -117,8 +117,8 @@ namespace CYREVIA.Mercury.Library.Class {
         }
 
         /// <summary>
-        /// Loads a link by application and issuer without a template. On SQL Server the issuer
-        /// value is taken from the application id text rather than from pIss_id.
+        /// Loads a link by application and issuer without a template. The issuer value is taken
+        /// from pIss_id on both databases.
         /// </summary>
         public CardTemplateXApplications(decimal pApp_id, decimal pIss_id) {
             CYREVIA.Framework.DataBase.DataBase database = Library.DataBase.Instance.CreateDatabase();
@@ -128,7 +128,7 @@ namespace CYREVIA.Mercury.Library.Class {
             if (database.DataBaseType == DataBaseType.Oracle)
                 selectCTAInfo.Fields.Add("ISS_ID", pIss_id);
             else
-                selectCTAInfo.Fields.Add("ISS_ID", Convert.ToDecimal(pApp_id.ToString().Substring(2, 4)));
+                selectCTAInfo.Fields.Add("ISS_ID", pIss_id);
 
             DataRow row = selectCTAInfo.ReturnDataRow(database);
             ReflectRow(row);
@@ -218,7 +218,8 @@ namespace CYREVIA.Mercury.Library.Class {
                 // would let the setter keep the passed value. For example, 1200345 gives issuer
                 // 012 (12) and application 00345 (345).
                 decimal tmpApp = Convert.ToDecimal(PadLeftAppID(_APP_ID.ToString()).Substring(3, 5));
-                ISS_ID = Convert.ToDecimal(PadLeftAppID(_APP_ID.ToString()).Substring(0, 3));
+                decimal issid = Convert.ToDecimal(PadLeftAppID(_APP_ID.ToString()).Substring(0, 3));
+                if (issid != 0) ISS_ID = issid;
 
                 // From here on APP_ID holds only the 5-digit application part, which matches the
                 // stored column.
@@ -280,7 +281,8 @@ namespace CYREVIA.Mercury.Library.Class {
                 // This uses the same split as Add. ISS_ID must be set before APP_ID is shortened,
                 // so the setter still sees the composite key.
                 decimal tmpApp = Convert.ToDecimal(PadLeftAppID(_APP_ID.ToString()).Substring(3, 5));
-                ISS_ID = Convert.ToDecimal(PadLeftAppID(_APP_ID.ToString()).Substring(0, 3));
+                decimal issid = Convert.ToDecimal(PadLeftAppID(_APP_ID.ToString()).Substring(0, 3));
+                if (issid != 0) ISS_ID = issid;
 
                 APP_ID = tmpApp;
 
@@ -293,15 +295,16 @@ namespace CYREVIA.Mercury.Library.Class {
                     updateCardModelInfoXIssuer.Fields.Add("PUT_ID", PUT_ID);
                     if (TG_ID > 0) updateCardModelInfoXIssuer.Fields.Add("TG_ID", TG_ID);
                     if (VP_ID > 0) updateCardModelInfoXIssuer.Fields.Add("VP_ID", VP_ID);
+                    else updateCardModelInfoXIssuer.Fields.Add("VP_ID", null);
 
-                    // LG_ID is the only optional column written as null when it is 0, which clears
-                    // the line group. TG_ID, VP_ID, LM_ID and VT_ID are left untouched when they
-                    // are 0.
+                    // LG_ID, VP_ID and VT_ID are written as null when they are 0, which clears
+                    // them. TG_ID and LM_ID are left untouched when they are 0.
                     if (LG_ID > 0) updateCardModelInfoXIssuer.Fields.Add("LG_ID", LG_ID);
                     else updateCardModelInfoXIssuer.Fields.Add("LG_ID", null);
 
                     if (LM_ID > 0) updateCardModelInfoXIssuer.Fields.Add("LM_ID", LM_ID);
                     if (VT_ID > 0) updateCardModelInfoXIssuer.Fields.Add("VT_ID", VT_ID);
+                    else updateCardModelInfoXIssuer.Fields.Add("VT_ID", null);
                     updateCardModelInfoXIssuer.Fields.Add("DS_ID", DS_ID);
                     updateCardModelInfoXIssuer.Fields.Add("CTA_VALDATEQTY", CTA_VALDATEQTY);
                     updateCardModelInfoXIssuer.Fields.Add("CTA_PERUSELIMIT", CTA_PERUSELIMIT);
