@@ -158,11 +158,11 @@ namespace CYREVIA.Mercury.Library.Class
                     }
 
                     // When pHLR_ID's text equals the HLRIDRETURNCCPRV setting, only applications
-                    // whose APP_ID text occurs in APPIDRETURNCCPRV are moved. The test is a
-                    // substring search, so APP_ID 1 also matches a list holding 12. The default
-                    // overload passes -1, so this applies only if the setting's value is also
-                    // "-1".
-                    if (pHLR_ID.ToString() == HLRIDRETURNCCPRV && APPIDRETURNCCPRV.IndexOf(drApp[TableDefinitions.ApplicationTd._APP_ID.Name].ToString()) == -1)
+                    // whose APP_ID text occurs in APPIDRETURNCCPRV are moved. The APP_ID must
+                    // match a whole number in the list, so APP_ID 1 does not match a list holding
+                    // 12. The default overload passes -1, so this applies only if the setting's
+                    // value is also "-1".
+                    if (pHLR_ID.ToString() == HLRIDRETURNCCPRV && !System.Text.RegularExpressions.Regex.IsMatch(APPIDRETURNCCPRV, @"(?<!\d)" + System.Text.RegularExpressions.Regex.Escape(drApp[TableDefinitions.ApplicationTd._APP_ID.Name].ToString()) + @"(?!\d)"))
                         lTransferCard = false;
 
                     objLG.Log("lTransferCard =  " + lTransferCard, lGuid);
