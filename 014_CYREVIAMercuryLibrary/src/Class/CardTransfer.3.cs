@@ -118,13 +118,7 @@ namespace CYREVIA.Mercury.Library.Class
                             }
                             if (!existsInDTACCESS && existsInCLASS)
                             {
-                                // The original order is built only when all three keys are
-                                // positive. If they are not, the value from an earlier purse card
-                                // stays in place and its RVG_ID can still be copied.
-                                if (lPurseCard.PRV_ID > 0
-                                    && lPurseCard.ROM_TRANID > 0
-                                    && lPurseCard.ROM_SEQNBR > 0)
-                                    lOriginalOrder = new Order(lPurseCard.PRV_ID, lPurseCard.ROM_TRANID, lPurseCard.ROM_SEQNBR);
+
                                  
                                 // A change of date closes the current order and starts a new one.
                                 // The first accepted card always lands here because lOrder is
@@ -223,6 +217,14 @@ namespace CYREVIA.Mercury.Library.Class
                                     lLastDate = lPurseCard.DATE;
                                 }
 
+                                // The original order is built only when all three keys are
+                                // positive. If they are not, the value from an earlier purse card
+                                // stays in place and its RVG_ID can still be copied.
+                                if (lPurseCard.PRV_ID > 0
+                                    && lPurseCard.ROM_TRANID > 0
+                                    && lPurseCard.ROM_SEQNBR > 0)
+                                    lOriginalOrder = new Order(lPurseCard.PRV_ID, lPurseCard.ROM_TRANID, lPurseCard.ROM_SEQNBR);
+
                                 // Every order built here is assigned provider 99999, whatever
                                 // provider the purse card came from. The provider account entries
                                 // above therefore always go to that provider.
@@ -319,6 +321,7 @@ namespace CYREVIA.Mercury.Library.Class
                                     // it is part of the key used by the counter read and update
                                     // that follow.
                                     decimal lciapp_seqnbr = Convert.ToDecimal(lSelectCIAPPSEQNBR.ReturnScalar(lTranDB));
+                                    decimal lciapp_seqnbr_orig = lciapp_seqnbr;
 
                                     SelectCommand lScCode = new SelectCommand(lcsamquery);
                                     lScCode.Fields.Add("USR_ID", this.OriginCard.USR_ID, ItemType.Number);
@@ -445,6 +448,7 @@ namespace CYREVIA.Mercury.Library.Class
                                     lUpdateCard.Conditions.Add("CRD_SNR", this.DestinationCard.CRD_SNR, ItemType.Number);
                                     lUpdateCard.Execute(lTranDB);
 
+                                    lciapp_seqnbr = lciapp_seqnbr_orig;
                                     lScCode = new SelectCommand(lcsamquery);
                                     lScCode.Fields.Add("USR_ID", this.OriginCard.USR_ID, ItemType.Number);
                                     lScCode.Fields.Add("CI_ID", this.OriginCard.Image.CI_ID, ItemType.Number);
