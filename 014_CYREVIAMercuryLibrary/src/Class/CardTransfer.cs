@@ -190,7 +190,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         private const String QUERYCAC_SEQNBR_OBJ = @"SELECT CRDUSRAPP_CACSEQNBR FROM CARDSXUSERSXAPPLICATIONS
                                                     WHERE USR_ID = >>USR_ID
-                                                    AND CI_ID = >>CD_ID
+                                                    AND CI_ID = >>CI_ID
                                                     AND APP_ISS_ID = >>APP_ISS_ID
                                                     AND APP_ID = >>APP_ID
                                                     AND CIAPP_SEQNBR = >>CIAPP_SEQNBR
