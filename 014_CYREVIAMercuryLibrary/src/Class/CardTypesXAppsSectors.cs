@@ -34,7 +34,7 @@ namespace CYREVIA.Mercury.Library.Class
           /// Counts the sector rows of this card type, application and issuer; Add stores the
           /// result as the application's repeat count.
           /// </summary>
-          private const string QUERYCONT = "SELECT COUNT(*) NUMERO FROM CARDTYPESXAPPSSECTORS WHERE CTY_ID = >>CTY_ID AND APP_ID= >>APP_ID AND ISS_ID = >>ISS_ID ORDER BY CTYAPPSEC_SECTOR DESC";
+          private const string QUERYCONT = "SELECT COUNT(*) NUMERO FROM CARDTYPESXAPPSSECTORS WHERE CTY_ID = >>CTY_ID AND APP_ID= >>APP_ID AND ISS_ID = >>ISS_ID";
           #endregion
           #region Fields
 
@@ -157,11 +157,12 @@ namespace CYREVIA.Mercury.Library.Class
                     // Worked example: sectors 4, 5 and 6 give a minimum of 4, a maximum of 6 and a
                     // repeat count of 3.
                     Int32 inumero = Convert.ToInt32(row["numero"]);
-                    //inserindo os valores possiveis nas aplicacoes
-                    InsertCommand upd = new InsertCommand("CARDTYPESXAPPLICATIONS");
-                    upd.Fields.Add("CTY_ID", CTY_ID, ItemType.Decimal);
-                    upd.Fields.Add("ISS_ID", ISS_ID, ItemType.Decimal);
-                    upd.Fields.Add("APP_ID", APP_ID, ItemType.Decimal);
+                    //atualizando os valores possiveis nas aplicacoes
+                    UpdateCommand upd = new UpdateCommand("CARDTYPESXAPPLICATIONS");
+                    upd.Conditions.Add("CTY_ID", CTY_ID, ItemType.Decimal);
+                    upd.Conditions.Add("ISS_ID", ISS_ID, ItemType.Decimal);
+                    upd.Conditions.Add("APP_ID", APP_ID, ItemType.Decimal);
+                    upd.Condition = "WHERE CTY_ID = <<CTY_ID and ISS_ID = <<ISS_ID and APP_ID = <<APP_ID ";
                     upd.Fields.Add("CTYAPP_MASTERSECIDMIN", setormin, ItemType.String);
                     upd.Fields.Add("CTYAPP_MASTERSECIDMAX", setormax, ItemType.String);
                     upd.Fields.Add("CTYAPP_BUSECIDMIN", setseginranmin, ItemType.String);
