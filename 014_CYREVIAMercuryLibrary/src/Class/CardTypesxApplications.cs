@@ -135,7 +135,10 @@ namespace CYREVIA.Mercury.Library.Class
                 oCommand.Fields.Add("CTYAPP_BUSECIDMAX", CTYAPP_BUSECIDMAX);
                 oCommand.Fields.Add("CTYAPP_REPEATQTY", CTYAPP_REPEATQTY);
 
-                oCommand.Condition = "WHERE CTY_ID = CTY_ID";
+                oCommand.Condition = "WHERE CTY_ID = <<CTY_ID AND ISS_ID = <<ISS_ID_WHERE AND APP_ID = <<APP_ID_WHERE";
+                oCommand.Conditions.Add("CTY_ID", CTY_ID);
+                oCommand.Conditions.Add("ISS_ID_WHERE", ISS_ID);
+                oCommand.Conditions.Add("APP_ID_WHERE", APP_ID);
 
                 oCommand.Execute(DataBase.Instance.CreateDatabase());
             }
