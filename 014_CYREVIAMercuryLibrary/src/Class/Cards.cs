@@ -40,6 +40,8 @@ namespace CYREVIA.Mercury.Library.Class
 				 pCTY_BLOCKSPERSECTOR, pCTY_DESC,  pUSR_ID,  pHLR_ID,  pHLS_DATE,  pHLR_DESC,
 				 pHLS_DETECTDATE, pCD_ID, pISS_DESCSHORT, pISS_REGDATE, pISS_REGUSER, 
 				 pISS_STATUS, pISS_DESCLONG, pISS_KEY_STR, pISS_KEY_ID);
+			this.RecieverName = pRECIEVERNAME;
+			this.RecieverDate = pRECIEVERDATE;
 		}
 
 
@@ -259,8 +261,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             get
             {
-                // This shares the applications cache with CardAppsToValidateTransfer, so whichever
-                // property is read first decides which list both return.
+                // The full list is cached after the first read.
                 if (this.applications == null)
                     this.applications = CardApplication.ListAll(USR_ID, this.issuer.ISS_ID, this.design.CD_ID, CRD_SNR);
                 return this.applications;
@@ -274,13 +275,14 @@ namespace CYREVIA.Mercury.Library.Class
         {
             get
             {
-                // This shares the same cache as CardApplications. If that was read first, its full
-                // list is returned here instead of the transfer list.
-                if (this.applications == null)
-                    this.applications = CardApplication.ListAllToValidateTransfer(USR_ID, this.issuer.ISS_ID, this.design.CD_ID, CRD_SNR);
-                return this.applications;
+                // The transfer list has its own cache, separate from CardApplications.
+                if (this.appsToValidateTransfer == null)
+                    this.appsToValidateTransfer = CardApplication.ListAllToValidateTransfer(USR_ID, this.issuer.ISS_ID, this.design.CD_ID, CRD_SNR);
+                return this.appsToValidateTransfer;
             }
         }
+
+        private CYREVIA.Mercury.Library.Interface.IObject[] appsToValidateTransfer;
 
         /// <summary>
         /// Retorna todas as aplicações habilitadas no cartão
@@ -402,14 +404,16 @@ namespace CYREVIA.Mercury.Library.Class
                     try
                     {
                         // The application id is spliced into the query text from the VTAPP_ID
-                        // setting before parameters are bound. Only an exception from this lookup
-                        // yields the transport-voucher error; otherwise the result is OK.
+                        // setting before parameters are bound. An exception from this lookup or no
+                        // matching row yields the transport-voucher error; otherwise the result is OK.
                         sqlCmdCardStatus = new SelectCommand(Card.QUERYAPPLICATIONVT_2.Replace(">>APP_ID", Settings.ReturnSPValue("VTAPP_ID")));
                         sqlCmdCardStatus.Fields.Add("ISS_ID", this.issuer.ISS_ID);
                         sqlCmdCardStatus.Fields.Add("CD_ID", this.design.CD_ID);
                         sqlCmdCardStatus.Fields.Add("CRD_SNR", this.CRD_SNR);
 
                         rsRow2 = sqlCmdCardStatus.ReturnDataRow(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
+                        if (rsRow2 == null)
+                            return "CARTAO_INVALIDO_PARA_VALE_TRANSPORTE";
                     }
                     catch
                     {
@@ -666,6 +670,7 @@ namespace CYREVIA.Mercury.Library.Class
 					{
 						status = oldStatus;
 						Tran.Rollback();
+						throw;
 					}
 
 				}
