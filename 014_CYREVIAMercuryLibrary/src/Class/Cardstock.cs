@@ -430,7 +430,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // UpdateLastRegistry is what closes it later.
                 Command.Fields.Add("CRI_DT_BEGIN", this.CRI_DT_BEGIN, ItemType.Date);
                 Command.Fields.Add("CRI_REGDATE", this.CRI_REGDATE, ItemType.Date);
-                Command.Fields.Add("CRI_REGUSER", this.CRI_REGUSER, ItemType.Number);
+                Command.Fields.Add("CRI_REGUSER", this.CRI_REGUSER, ItemType.String);
                 Command.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception ex)
