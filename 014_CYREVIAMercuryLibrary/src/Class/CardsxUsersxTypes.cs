@@ -587,9 +587,9 @@ namespace CYREVIA.Mercury.Library.Class
                     ins.Fields.Add("CIAPP_SEQNBR", Convert.ToInt32(dr["ciapp_seqnbr"]), ItemType.Decimal);
                     ins.Fields.Add("EY_ID", pEY_ID, ItemType.Decimal);
                     ins.Fields.Add("CIAPPEY_STATUS", "A");
-                    // The registration date is passed with ItemType.Decimal here, while the
-                    // handicapped, recharge and system-user versions pass ItemType.Date.
-                    ins.Fields.Add("CIAPPEY_REGDATE", DateTime.Now, ItemType.Decimal);
+                    // The registration date is passed with ItemType.Date, as in the
+                    // handicapped, recharge and system-user versions.
+                    ins.Fields.Add("CIAPPEY_REGDATE", DateTime.Now, ItemType.Date);
                     ins.Fields.Add("CIAPPEY_REGUSER", pLogin);
                     ins.Execute(DataBase.Instance.CreateDatabase());
                 }
@@ -637,8 +637,8 @@ namespace CYREVIA.Mercury.Library.Class
                     ins.Fields.Add("CIAPP_SEQNBR", Convert.ToInt32(dr["ciapp_seqnbr"]), ItemType.Decimal);
                     ins.Fields.Add("STU_ID", pSTU_ID, ItemType.Decimal);
                     ins.Fields.Add("CIAPPSTU_STATUS", "A");
-                    // Like the elderly version, the date goes in with ItemType.Decimal.
-                    ins.Fields.Add("CIAPPSTU_REGDATE", DateTime.Now, ItemType.Decimal);
+                    // Like the elderly version, the date goes in with ItemType.Date.
+                    ins.Fields.Add("CIAPPSTU_REGDATE", DateTime.Now, ItemType.Date);
                     ins.Fields.Add("CIAPPSTU_REGUSER", pLogin);
                     ins.Execute(DataBase.Instance.CreateDatabase());
                 }
