@@ -876,9 +876,12 @@ namespace CYREVIA.Mercury.Library.Class
                     // the table even though QUERYCEDENTE and QUERYCEDENTE2 do not select them.
                     this._CED_BILLETCOMPONENT = Row["CED_BILLETCOMPONENT"].ToString();
                     this.CED_ID = Convert.ToDecimal(Row["CED_ID"]);
-                    // The description goes into DESCRIPTION, not CED_DESC, so after this load
-                    // CED_DESC stays null. A later Update would send that null value.
+                    // The description goes into both DESCRIPTION and CED_DESC.
                     this._DESCRIPTION = Row["CED_DESC"].ToString();
+                    this._CED_DESC = Row["CED_DESC"].ToString();
+                    this._CED_STATUS = Row["CED_STATUS"].ToString();
+                    this._CED_REGUSER = Row["CED_REGUSER"].ToString();
+                    if (Row["CED_REGDATE"] != DBNull.Value) this._CED_REGDATE = Convert.ToDateTime(Row["CED_REGDATE"]);
                     this._CED_DOCNUMBER = Row["CED_DOCNUMBER"].ToString();
                     this._DT_ID = Row["DT_ID"] != DBNull.Value ? Convert.ToDecimal(Row["DT_ID"]) : 0;
                     this._CED_DESCSHORT = Row["CED_DESCSHORT"].ToString();
@@ -918,14 +921,21 @@ namespace CYREVIA.Mercury.Library.Class
 
                     // Fills CED_OBS0 from CED_OBS01 to CED_OBS04, so i = 1 goes to index 0. The
                     // array has four slots, and CED_OBS05 is not copied into it. The separate
-                    // CED_OBS01 to CED_OBS05 properties are not set by this load.
+                    // CED_OBS01 to CED_OBS05 properties are set just after.
                     for (int i = 1; i < 5; i++)
                         _CED_OBS0[i - 1] = Row["CED_OBS0" + i.ToString()].ToString();
+                    this._CED_OBS01 = Row["CED_OBS01"].ToString();
+                    this._CED_OBS02 = Row["CED_OBS02"].ToString();
+                    this._CED_OBS03 = Row["CED_OBS03"].ToString();
+                    this._CED_OBS04 = Row["CED_OBS04"].ToString();
+                    this._CED_OBS05 = Row["CED_OBS05"].ToString();
 
                     // Fills INSTRUCTION from CED_INSTRUCT1 and CED_INSTRUCT2 at indexes 0 and 1.
-                    // CED_INSTRUCT1 and CED_INSTRUCT2 themselves stay unset by this load.
+                    // CED_INSTRUCT1 and CED_INSTRUCT2 themselves are set just after.
                     for (int i = 1; i < 3; i++)
                         _INSTRUCTION[i - 1] = Row["CED_INSTRUCT" + i.ToString()].ToString();
+                    this._CED_INSTRUCT1 = Row["CED_INSTRUCT1"].ToString();
+                    this._CED_INSTRUCT2 = Row["CED_INSTRUCT2"].ToString();
 
                     this._CED_ADDRESS = Row["CED_ADDRESS"].ToString();
 
