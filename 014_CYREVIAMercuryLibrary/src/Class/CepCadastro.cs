@@ -40,7 +40,7 @@ namespace CYREVIA.Mercury.Library.Class
                                                                         {0})
                                                           WHERE ROWNUM <= >>ROWNUMBER ";
 
-        public const string CONST_PopulateGridSql = @"SELECT TOP >>ROWNUMBER,
+        public const string CONST_PopulateGridSql = @"SELECT TOP (>>ROWNUMBER)
                                                                 CC_ID,
                                                                 CC_LOCALIDADE,
                                                                 CC_ENDERECO,
@@ -61,7 +61,7 @@ namespace CYREVIA.Mercury.Library.Class
                                                                         CC_REGUSER
                                                                    FROM CEPCADASTRO
                                                                   WHERE 1 = 1
-                                                                        {0})";
+                                                                        {0}) AS CEPCAD";
 
         public const string CONST_PopulateGrid = @"SELECT CC_ID,
                                                           CC_LOCALIDADE,
