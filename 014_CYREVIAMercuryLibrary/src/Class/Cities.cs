@@ -49,7 +49,7 @@ namespace CYREVIA.Mercury.Library.Class
 			this._ST_CODE = this.Row["ST_CODE"].ToString();
 			this._REG_ID = this.Row["REG_ID"] == System.DBNull.Value ? -1 : Convert.ToDecimal(this.Row["REG_ID"]);
 			this._SUBREG_ID = this.Row["SUBREG_ID"] == System.DBNull.Value ? -1 : Convert.ToDecimal(this.Row["SUBREG_ID"]);
-			this.CIT_EXTERNALCODE = Convert.ToDecimal(this.Row["CIT_EXTERNALCODE"]);
+			this.CIT_EXTERNALCODE = this.Row["CIT_EXTERNALCODE"] == System.DBNull.Value ? -1 : Convert.ToDecimal(this.Row["CIT_EXTERNALCODE"]);
 		}
 		/// <summary>
 		///  Construtor para instanciação de dados
