@@ -204,7 +204,7 @@ namespace CYREVIA.Mercury.Library.Class
 		{
 			var cmd = new SelectCommand(QUERYGETMOV);
 			DataRow dr = cmd.ReturnDataRow(DATA.Instance.CreateDatabase());
-			return new decimal[] { Convert.ToDecimal(dr[0]), Convert.ToDecimal(dr[1]) };
+			return new decimal[] { dr[0] == DBNull.Value ? 0m : Convert.ToDecimal(dr[0]), dr[1] == DBNull.Value ? 0m : Convert.ToDecimal(dr[1]) };
 		}
 
 		/// <summary>
