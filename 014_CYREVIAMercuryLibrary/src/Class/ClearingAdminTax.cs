@@ -147,8 +147,8 @@ namespace CYREVIA.Mercury.Library.Class
 				var cmd = new CYREVIA.Framework.DataBase.InsertCommand("CLEARINGADMINTAX");
 
 				cmd.Fields.Add("CATX_ID", CATX_ID, ItemType.Number);
-				cmd.Fields.Add("CATX_VALUE", CATX_VALUE, ItemType.String);
-				cmd.Fields.Add("TP_ID", TP_ID, ItemType.String);
+				cmd.Fields.Add("CATX_VALUE", CATX_VALUE, ItemType.Number);
+				cmd.Fields.Add("TP_ID", TP_ID, ItemType.Number);
 				cmd.Fields.Add("CATX_REGDATE", CATX_REGDATE, ItemType.Date);
 				cmd.Fields.Add("CATX_STATUS", CATX_STATUS, ItemType.String);
 				cmd.Fields.Add("CATX_REGUSER", CATX_REGUSER, ItemType.String);
