@@ -140,11 +140,11 @@ namespace CYREVIA.Mercury.Library.Class
 				}
 				else
 				{
-					// A pending rate exists. Rows that already have an end date get it moved to
+					// A pending rate exists. The most recently closed row gets its end date moved to
 					// the day before the new start, then the open row is rewritten in place.
 					UpdateCommand update = new UpdateCommand("CLEARINGADMINTAX");
 					update.Fields.Add("CATX_END", dt);
-					update.Condition = " WHERE TP_ID = <<TP_ID AND CATX_END IS NOT NULL";
+					update.Condition = " WHERE TP_ID = <<TP_ID AND CATX_END = (SELECT MAX(C2.CATX_END) FROM CLEARINGADMINTAX C2 WHERE C2.TP_ID = CLEARINGADMINTAX.TP_ID)";
 					update.Conditions.Add("TP_ID", TP_ID);
 					update.Execute(transaction);
 
