@@ -118,8 +118,10 @@ namespace CYREVIA.Mercury.Library.Class
         {
             try
             {
+                string lIdList = SanitizeIdList(pNOT_TP_ID);
+                if (string.IsNullOrEmpty(lIdList)) return ListTransportProviders();
                 return (Interface.IObject[])List(typeof(TransportProviders),
-                    "SELECT TP_ID, TP_DESC, TP_NAMEONCARD FROM TRANSPORTPROVIDERS WHERE TP_STATUS = 'A' AND TP_ID NOT IN (" + SanitizeIdList(pNOT_TP_ID) + ") ORDER BY TP_NAMEONCARD");
+                    "SELECT TP_ID, TP_DESC, TP_NAMEONCARD FROM TRANSPORTPROVIDERS WHERE TP_STATUS = 'A' AND TP_ID NOT IN (" + lIdList + ") ORDER BY TP_NAMEONCARD");
             }
             catch (Exception pException)
             {
@@ -129,7 +131,7 @@ namespace CYREVIA.Mercury.Library.Class
 
         /// <summary>
         /// Keeps only the parts that parse as integers, for example " 3, x,5" becomes "3,5". If no
-        /// part parses, it returns an empty string, which makes the IN clause empty.
+        /// part parses, it returns an empty string, and the caller then excludes no provider.
         /// </summary>
         private static string SanitizeIdList(string pIdList)
         {
