@@ -97,6 +97,8 @@ namespace CYREVIA.Mercury.Library.Class
                 vQuery.Fields.Add("CLB_REGUSER", CLB_REGUSER, ItemType.String);
                 vQuery.Fields.Add("CLB_CRD_INTSNR", CLB_CRD_INTSNR, ItemType.Number);
                 vQuery.Fields.Add("CLB_TPDESC", CLB_TPDESC, ItemType.String);
+                vQuery.Fields.Add("CLB_REGDATE", CLB_REGDATE);
+                vQuery.Fields.Add("CLB_STATUS", CLB_STATUS, ItemType.String);
                 
                 
                 vQuery.Execute(DataBase.Instance.CreateDatabase());
