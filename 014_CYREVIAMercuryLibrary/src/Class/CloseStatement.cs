@@ -41,7 +41,7 @@ namespace CYREVIA.Mercury.Library.Class
        PtDt.Pd_Code = PtMt.Pd_Code AND PtMt.Ptm_TranNbr = PsTmt.Ptm_TranNbr AND
        PtMt.Pd_Code = PsTmt.Pd_Code AND PsTmt.Ps_Id = Ps.Ps_Id AND
        PsTmt.Pd_Code = Ps.Pd_Code AND PtMt.Ptm_Status = 'Z' AND
-       PtDt.Ptd_Status IN ('A', 'O') and prvprvs.prv_id = >>PRV_ID and prvs_id = >>PRVS_ID group by PtDt.Pd_Code, PD.PD_DESC,ps.ps_endsession,prvprvs.prv_id,prvprvs.prvs_id,prvs.prvs_desc ORDER BY Ptdt.pd_code, Pd.Pd_Desc";
+       PtDt.Ptd_Status IN ('A', 'O') and prvprvs.prv_id = >>PRV_ID and prvprvs.prvs_id = >>PRVS_ID group by PtDt.Pd_Code, PD.PD_DESC,ps.ps_endsession,prvprvs.prv_id,prvprvs.prvs_id,prvs.prvs_desc ORDER BY Ptdt.pd_code, Pd.Pd_Desc";
 
         /// <summary>
         /// Função do construtor
