@@ -505,13 +505,13 @@ namespace CYREVIA.Mercury.Library.Class {
 
                     }
 
-                    else
+                    else if (I == 0)
 
                     {
                         // A deleted entry removes every link of the consortium and closes its open
-                        // history, not only the link for that entry's ID. This does not depend on
-                        // the counter, so it can also run after links were added earlier in the
-                        // same loop.
+                        // history, not only the link for that entry's ID. It runs only while no
+                        // kept entry has been processed, so links added earlier in the same loop
+                        // are not removed.
                         SqlQuery cmdSQLTPxC = new SqlQuery(lvarTr, DELETEQUERYTRANSPORTPROVIDERSXCONSORTIUM);
                         cmdSQLTPxC.AddParameter("CSD_ID", lvarCSD_ID);
                         cmdSQLTPxC.ExecuteNonQuery();//Apaga todas as associações...
