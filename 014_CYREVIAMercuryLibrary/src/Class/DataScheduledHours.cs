@@ -26,7 +26,7 @@ namespace CYREVIA.Mercury.Library.Class
             "SCHEDULEDHOURS.SHO_ID, SHO_HOUR " +
             "FROM DATASCHEDULEDHOURS " +
             "JOIN SCHEDULEDHOURS ON DATASCHEDULEDHOURS.SHO_ID = SCHEDULEDHOURS.SHO_ID " +
-            "WHERE DSH_DATE between >>DSH_DATE1 and >>DSH_DATE2";
+            "WHERE DSH_DATE between >>DSH_DATE1 and >>DSH_DATE2 AND DATASCHEDULEDHOURS.UT_ID = >>UT_ID";
 
         private const string QUERYDATASCHEDULEDHOURSDATA =
             "SELECT " +
@@ -84,11 +84,12 @@ namespace CYREVIA.Mercury.Library.Class
                 // Round-tripping through the short date string drops the time of day, giving
                 // midnight as the lower bound.
                 DateTime DATE1 = Convert.ToDateTime(DateTime.Now.AddDays(i).ToShortDateString());
-                DateTime DATE2 = Convert.ToDateTime(DateTime.Now.AddDays(i).AddHours(23).AddMinutes(59).AddSeconds(59));
+                DateTime DATE2 = DATE1.AddHours(23).AddMinutes(59).AddSeconds(59);
            
                 SelectCommand qData = new SelectCommand(QUERYDATASCHEDULEDHOURS);
                 qData.Fields.Add("DSH_DATE1", DATE1);
                 qData.Fields.Add("DSH_DATE2", DATE2);
+                qData.Fields.Add("UT_ID", UT_ID);
 
                 DataTable dtData = qData.ReturnData(DataBase.Instance.CreateDatabase());
 
@@ -255,8 +256,8 @@ namespace CYREVIA.Mercury.Library.Class
         }
 
         /// <summary>
-        /// Adds one booking to the slot for the given hour, day and unit by reading the count and
-        /// writing it back plus one.
+        /// Adds one booking to the slot for the given hour, day and unit by raising the stored
+        /// count by one in a single update.
         /// </summary>
         public static void UpdateNumberOfCads(string SHO_HOUR, string DATA, decimal UT_ID)
         {
@@ -265,24 +266,14 @@ namespace CYREVIA.Mercury.Library.Class
 
             object ISHO_ID = qSelect.ReturnScalar(DataBase.Instance.CreateDatabase());
 
-            // The start of the day is parsed with the invariant culture, but the end of the day
-            // uses the current culture.
+            // The start of the day is parsed with the invariant culture, and the end of the day
+            // is derived from it.
             DateTime DATE1 = Convert.ToDateTime(DATA, CultureInfo.InvariantCulture);
-            DateTime DATE2 = Convert.ToDateTime(DATA).AddHours(23).AddMinutes(59).AddSeconds(59);
+            DateTime DATE2 = DATE1.AddHours(23).AddMinutes(59).AddSeconds(59);
 
-            SelectCommand qQTCAD = new SelectCommand("SELECT DSH_QTCAD FROM DATASCHEDULEDHOURS WHERE SHO_ID = >>SHO_ID AND DSH_DATE between >>DSH_DATE1 and >>DSH_DATE2 AND UT_ID=>>UT_ID");
-            qQTCAD.Fields.Add("SHO_ID", ISHO_ID, ItemType.Decimal);
-            qQTCAD.Fields.Add("DSH_DATE1", DATE1, ItemType.Date);
-            qQTCAD.Fields.Add("DSH_DATE2", DATE2, ItemType.Date);
-            qQTCAD.Fields.Add("UT_ID", UT_ID, ItemType.Decimal);
-            object QTCAD = qQTCAD.ReturnScalar(DataBase.Instance.CreateDatabase()); 
-
-            // A null count from the database becomes 0 here, so the new value is 1.
-            decimal INCRECAD = Convert.ToDecimal(QTCAD) + 1;
-
-            SqlQuery qUpdate = new SqlQuery(DataBase.Instance.CreateDatabase(),"UPDATE DATASCHEDULEDHOURS SET DSH_QTCAD = >>DSH_QTCAD WHERE SHO_ID = >>SHO_ID AND DSH_DATE between >>DSH_DATE1 and >>DSH_DATE2 AND UT_ID=>>UT_ID");
+            // A null count in the database counts as 0, so the new value is 1.
+            SqlQuery qUpdate = new SqlQuery(DataBase.Instance.CreateDatabase(),"UPDATE DATASCHEDULEDHOURS SET DSH_QTCAD = COALESCE(DSH_QTCAD, 0) + 1 WHERE SHO_ID = >>SHO_ID AND DSH_DATE between >>DSH_DATE1 and >>DSH_DATE2 AND UT_ID=>>UT_ID");
             qUpdate.AddParameter("SHO_ID", ISHO_ID);
-            qUpdate.AddParameter("DSH_QTCAD", INCRECAD);
             qUpdate.AddParameter("DSH_DATE1", DATE1);
             qUpdate.AddParameter("DSH_DATE2", DATE2);
             qUpdate.AddParameter("UT_ID", UT_ID);
@@ -294,7 +285,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         public static void SubtractNumberOfCads(decimal DSH_ID, decimal UT_ID)
         {
-            SqlQuery qUpdate = new SqlQuery(DataBase.Instance.CreateDatabase(),"UPDATE DATASCHEDULEDHOURS SET DSH_QTCAD = DSH_QTCAD + 1 WHERE DSH_ID=>>DSH_ID AND UT_ID=>>UT_ID");
+            SqlQuery qUpdate = new SqlQuery(DataBase.Instance.CreateDatabase(),"UPDATE DATASCHEDULEDHOURS SET DSH_QTCAD = DSH_QTCAD - 1 WHERE DSH_ID=>>DSH_ID AND UT_ID=>>UT_ID");
             qUpdate.AddParameter("DSH_ID", DSH_ID);
             qUpdate.AddParameter("UT_ID", UT_ID);
             qUpdate.ExecuteNonQuery();
