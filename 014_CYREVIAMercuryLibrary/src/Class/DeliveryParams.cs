@@ -117,9 +117,8 @@ namespace CYREVIA.Mercury.Library.Class
                 gComando.Fields.Add("DLP_REGDATE", this.DLP_REGDATE);
                 gComando.Fields.Add("DLP_REGUSER", this.DLP_REGUSER);
 
-                // The condition uses the same placeholder form as the select queries, while the
-                // other classes use <<.
-                gComando.Condition = "WHERE DLT_ID = >>DLT_ID";
+                // The condition uses the << placeholder form, as the other classes do.
+                gComando.Condition = "WHERE DLT_ID = <<DLT_ID";
                 // Every parameter row of this delivery type gets the same name, value and DLP_ID.
                 gComando.Conditions.Add("DLT_ID", this.DLT_ID);
                 gComando.Execute(DataBase.Instance.CreateDatabase());
