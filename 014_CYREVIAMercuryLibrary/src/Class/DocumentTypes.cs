@@ -436,10 +436,10 @@ namespace CYREVIA.Mercury.Library.Class
         {
             get
             {
-                // The stored value is normalised on read. Both "Y" and "1" (the checkbox value)
-                // map to "Y", and every other value, including null, maps to "N". The setter keeps
+                // The stored value is normalised on read. "Y" in either case and "1" (the checkbox
+                // value) map to "Y", and every other value, including null, maps to "N". The setter keeps
                 // the raw value.
-                if (_DT_DUPALLOWED == "Y" || _DT_DUPALLOWED == "1")
+                if (string.Equals(_DT_DUPALLOWED, "Y", StringComparison.OrdinalIgnoreCase) || _DT_DUPALLOWED == "1")
                     return "Y";
 
                 return "N";
