@@ -160,12 +160,18 @@ namespace CYREVIA.Mercury.Library.Class
             catch (System.Exception exception)
             {
                 lTransaction.Rollback();
-                // Creating an event source needs administrative rights. If it throws here, that
-                // exception replaces the logging and the rethrow below.
-                if (!EventLog.SourceExists("VTWeb"))
-                    EventLog.CreateEventSource("VTWeb", "Application");
+                // Creating an event source needs administrative rights. If it fails, logging is
+                // skipped and the rethrow below still happens.
+                try
+                {
+                    if (!EventLog.SourceExists("VTWeb"))
+                        EventLog.CreateEventSource("VTWeb", "Application");
 
-                EventLog.WriteEntry("VTWeb", exception.Message, EventLogEntryType.Error);
+                    EventLog.WriteEntry("VTWeb", exception.Message, EventLogEntryType.Error);
+                }
+                catch (System.Exception)
+                {
+                }
 
                 // The rethrown exception carries no inner exception, so the original cause is
                 // recorded only in the event log.
