@@ -68,15 +68,14 @@ namespace CYREVIA.Mercury.Library.Class
             this.Row = lSC.ReturnDataRow(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
 
             // USR_NAME, USR_GENDER, USR_STATUS and EY_REGUSER are converted with ToString, so
-            // DBNull becomes an empty string here. EY_DATE and USR_BIRTHDATE go through
-            // Convert.ToDateTime, which throws on DBNull before BuildCollection can map it to
-            // MinValue.
+            // DBNull becomes an empty string here. EY_DATE and USR_BIRTHDATE are passed as they
+            // are, so BuildCollection maps DBNull to MinValue.
             this.BuildCollection(Convert.ToDecimal(this.Row["USR_ID"]), this.Row["USR_NAME"].ToString(),
-                                 this.Row["USR_GENDER"].ToString(), Convert.ToDateTime(this.Row["USR_BIRTHDATE"]),
+                                 this.Row["USR_GENDER"].ToString(), this.Row["USR_BIRTHDATE"],
                                  this.Row["USR_NAMEMOTHER"], this.Row["USR_COMMENT"],
                                  this.Row["USR_PERSONALGAIN"], this.Row["USR_FAMILYGAIN"],
                                  this.Row["USR_STATUS"].ToString(), this.Row["CS_ID"],
-                                 this.Row["NAT_ID"], Convert.ToDateTime(this.Row["EY_DATE"]),
+                                 this.Row["NAT_ID"], this.Row["EY_DATE"],
                                  this.Row["EY_REGISTRATIONDATE"], this.Row["PRV_ID"],
                                  Convert.ToDecimal(this.Row["EY_ID"]), this.Row["EY_REGUSER"].ToString(),
                                  this.Row["EY_REGISTRATIONNBR"], this.Row["LA_ID"]);
@@ -369,10 +368,9 @@ namespace CYREVIA.Mercury.Library.Class
                 // REGDATE.
                 lIC.Fields.Add("EY_REGDATE", DateTime.Now);
                 lIC.Fields.Add("EY_REGUSER", USR_REGUSER);
-                // Both dates are written as they are, so an unset date goes in as
-                // DateTime.MinValue, not as NULL.
-                lIC.Fields.Add("EY_DATE", EY_DATE);
-                lIC.Fields.Add("EY_REGISTRATIONDATE", EY_REGISTRATIONDATE);
+                // An unset date (DateTime.MinValue) goes in as NULL.
+                lIC.Fields.Add("EY_DATE", EY_DATE == DateTime.MinValue ? null : (object)EY_DATE);
+                lIC.Fields.Add("EY_REGISTRATIONDATE", EY_REGISTRATIONDATE == DateTime.MinValue ? null : (object)EY_REGISTRATIONDATE);
                 lIC.Fields.Add("LA_ID", LA_ID);
                 lIC.Execute(pTransaction);
                 
