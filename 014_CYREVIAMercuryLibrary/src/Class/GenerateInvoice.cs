@@ -201,13 +201,12 @@ namespace CYREVIA.Mercury.Library.Class
                                     // replaces its content each time.
                                     xmlDocument.LoadXml(lXMLResponse.Replace("ns3:", string.Empty).Replace("ns4:", string.Empty).Replace(@"\delimiter", ","));
                                     // If the response has no CompNfse/Nfse/InfNfse path, lnode is
-                                    // null and the next line throws, which ends the whole run
-                                    // rather than just this invoice.
+                                    // null and the issue date falls back as below.
                                     XmlNode lnode = xmlDocument.SelectSingleNode("CompNfse/Nfse/InfNfse");
                                     // DataEmissao is parsed with DateTime.Parse under the current
                                     // culture; when the element is absent the issue date falls
                                     // back to the local time of this run, not the city's date.
-                                    lDtEmissao = (lnode["DataEmissao"] != null) ? DateTime.Parse(lnode["DataEmissao"].InnerText) : DateTime.Now;
+                                    lDtEmissao = (lnode != null && lnode["DataEmissao"] != null) ? DateTime.Parse(lnode["DataEmissao"].InnerText) : DateTime.Now;
                                     // The stored XML is the prefix-stripped form, not the raw
                                     // response received from the city.
                                     lXMLResponse = xmlDocument.InnerXml; // save XML in our database
