@@ -28,6 +28,7 @@ namespace CYREVIA.Mercury.Library.Class
             // The exception is stored in Items because they last through Server.Transfer, and the
             // error page reads it under the "Error" key.
             vHttpContext.Items.Add("Error", vUnhandledHttpException);
+            vHttpContext.Server.ClearError();
             vHttpContext.Server.Transfer(vURLError, true);
         }
 
