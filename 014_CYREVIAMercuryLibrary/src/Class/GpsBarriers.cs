@@ -290,7 +290,8 @@ namespace CYREVIA.Mercury.Library.Class
                 GPSBasicCoord.Angle                    = Convert.ToUInt16(this.GB_ANGLE);
                 
                 //Chama funçao coordenadas GPS 
-                GpsCoordinates(GPSBasicCoord, out GPSCoordToDLL);     
+                if (!GpsCoordinates(GPSBasicCoord, out GPSCoordToDLL))
+                    throw new Exception("Erro ao calcular coordenadas GPS");
 
                 //Atribui valores de saída estrutura
                 this.GB_TOPLEFTLATITUDE       = Convert.ToDecimal(GPSCoordToDLL.Top_Left_Latitude);
@@ -381,7 +382,8 @@ namespace CYREVIA.Mercury.Library.Class
                 GPSBasicCoord.Angle = Convert.ToUInt16(this.GB_ANGLE);
 
                 //Chama funçao coordenadas GPS 
-                GpsCoordinates(GPSBasicCoord, out GPSCoordToDLL);
+                if (!GpsCoordinates(GPSBasicCoord, out GPSCoordToDLL))
+                    throw new Exception("Erro ao calcular coordenadas GPS");
 
                 //Atribui valores de saída estrutura
                 this.GB_TOPLEFTLATITUDE = Convert.ToDecimal(GPSCoordToDLL.Top_Left_Latitude);
@@ -472,8 +474,7 @@ namespace CYREVIA.Mercury.Library.Class
 
         /// <summary>
         /// The native routine receives the input struct by value and writes the eight corner values
-        /// into the out struct. Its bool result is not read here, so only an exception stops Add or
-        /// Update.
+        /// into the out struct. Add and Update stop when its bool result is false.
         /// </summary>
         [DllImport(@"CYREVIAGpsChangeZone.dll", EntryPoint = "GpsCoordinates", CallingConvention = CallingConvention.StdCall, SetLastError = false)]
         public static extern bool GpsCoordinates(TGPSBasicCoordinates pBasicCoordinates, out TGPSCoordinates pCoordinate);
