@@ -87,9 +87,8 @@ namespace CYREVIA.Mercury.Library.Class{
             // which go through their properties.
             _GBLD_EFENCETYPE = pEfenceType;
             LD_ID = pLd_id;
-            // LDR_ID is set to 0 when pGbld_shortdesc is null, not when pLdr_id is null. A null
-            // pLdr_id with a non-null short description converts to 0 through Convert.ToDecimal.
-            LDR_ID = (pGbld_shortdesc == null) ? 0 : Convert.ToDecimal(pLdr_id);
+            // LDR_ID is set to 0 when pLdr_id is null or a database null.
+            LDR_ID = (pLdr_id == null || pLdr_id == DBNull.Value) ? 0 : Convert.ToDecimal(pLdr_id);
             GBLD_SECTION = pGbld_section;
             GBLD_LONGDESC = pGbld_longdesc;
             GBLD_SHORTDESC = (pGbld_shortdesc == null)?"":pGbld_shortdesc.ToString();
