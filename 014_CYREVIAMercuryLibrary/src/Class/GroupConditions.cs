@@ -163,11 +163,12 @@ namespace CYREVIA.Mercury.Library.Class{
                     }
                     else //DELETE
                     {
-                        // A delete entry removes every link of its group, not only this condition.
+                        // A delete entry removes only the link of its group to this condition.
                         // Any non-deleted entries after it are still inserted, because the flag
                         // was already past zero.
-                        SqlQuery lSqlQuery = new SqlQuery(lTransaction, "DELETE FROM GROUPCONDITIONSXITICONDITIONS WHERE GC_ID = >>GC_ID");
+                        SqlQuery lSqlQuery = new SqlQuery(lTransaction, "DELETE FROM GROUPCONDITIONSXITICONDITIONS WHERE GC_ID = >>GC_ID AND ITIC_ID = >>ITIC_ID");
                         lSqlQuery.AddParameter("GC_ID", lMasterID);
+                        lSqlQuery.AddParameter("ITIC_ID", lID);
                         lSqlQuery.ExecuteNonQuery();                        
 
                     }
