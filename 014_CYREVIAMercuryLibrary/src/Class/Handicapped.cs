@@ -453,7 +453,7 @@ namespace CYREVIA.Mercury.Library.Class
                 lUpdateCommand.Fields.Add("HC_DOCTORREG", this.HC_DOCTORREG);
                 lUpdateCommand.Fields.Add("HC_COMMENT", this.HC_COMMENT);
                 // The seal number is stored in upper case on update, while Add stores it as typed.
-                lUpdateCommand.Fields.Add("HC_SEALNBR", this.HC_SEALNBR == string.Empty ? null : this.HC_SEALNBR.ToUpper());
+                lUpdateCommand.Fields.Add("HC_SEALNBR", string.IsNullOrEmpty(this.HC_SEALNBR) ? null : this.HC_SEALNBR.ToUpper());
 				lUpdateCommand.Fields.Add("HC_REGUSER", this.USR_REGUSER);
 
 				lUpdateCommand.Condition = "WHERE HC_ID = <<HC_ID";
