@@ -406,9 +406,8 @@ namespace CYREVIA.Mercury.Library.Class
                 cmd.Fields.Add("HCAT_STATUS", _status);
                 cmd.Fields.Add("HCAT_REGDATE", DateTime.Now);
                 cmd.Fields.Add("HCAT_REGUSER", this.HCAT_REGUSER);
-                // HCAT_OBS must not be null here, or ToUpper throws and the insert is reported as
-                // failed.
-                cmd.Fields.Add("HCAT_OBS", this.HCAT_OBS.ToUpper());
+                // A null HCAT_OBS goes in as an empty value, which is stored as NULL.
+                cmd.Fields.Add("HCAT_OBS", (this.HCAT_OBS ?? "").ToUpper());
                 // DateTime.MinValue stands for an unset birth date, and the column is then left
                 // out.
                 if (this.HCAT_BIRTHDATE != DateTime.MinValue)
@@ -461,7 +460,7 @@ namespace CYREVIA.Mercury.Library.Class
                 ucmd.Execute(tran);
                 tran.Commit();
             }
-            catch { tran.Rollback(); }
+            catch { tran.Rollback(); throw; }
         }
         /// <summary>
         /// Atualizar esta instância da classe atual na tabela
@@ -474,7 +473,10 @@ namespace CYREVIA.Mercury.Library.Class
             if (this.Update(tran))
                 tran.Commit();
             else
+            {
                 tran.Rollback();
+                throw new Exception("Erro ao atualizar uma Acompanhante de Deficiente Fisico");
+            }
         }
 		/// <summary>
         /// Atualizar esta instancia da classe atual na tabela
