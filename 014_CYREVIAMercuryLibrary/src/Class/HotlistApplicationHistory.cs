@@ -51,7 +51,7 @@ namespace CYREVIA.Mercury.Library.Class
 		/// </summary>
 		public HotlistApplicationHistory(decimal pHLAH_ID)
 		{
-			// The select list in query has no HLAH_ID column, so this key is not filled from the
+			// The select list in query includes the HLAH_ID column, so this key is filled from the
 			// row read here.
 			CYREVIA.Framework.DataBase.SelectCommand selectCommand = new CYREVIA.Framework.DataBase.SelectCommand(query + " WHERE HLAH_ID = >>HLAH_ID ");
 			selectCommand.Fields.Add("HLAH_ID", pHLAH_ID, CYREVIA.Framework.DataBase.ItemType.Decimal);
@@ -223,6 +223,7 @@ namespace CYREVIA.Mercury.Library.Class
 		/// has no match; NVL turns those missing names into an empty string.
 		/// </summary>
 		private const string query = @"SELECT HLAH.ISS_ID                               ,               
+                                              HLAH.HLAH_ID                              ,
                                               HLAH.CD_ID                                ,
                                               HLAH.CRD_SNR                              ,
                                               HLAH.USR_ID                               ,
