@@ -210,7 +210,6 @@ namespace CYREVIA.Mercury.Library.Class
                 WHERE 1 = 1 
                       {5} {4}
                 GROUP BY 
-                      {3} 
 			            U.USR_ID, 
 			            U.USR_NAME, 
 			            U.USR_GENDER, 
