@@ -336,15 +336,16 @@ namespace CYREVIA.Mercury.Library.Class
         }
         
         /// <summary>
-        /// ReturnScalar's result is cast straight to decimal, so an empty table, or one holding
-        /// only ids 98 and 99, gives a MAX of NULL and the cast fails instead of starting at 1.
+        /// An empty table, or one holding only ids 98 and 99, gives a MAX of NULL, which is
+        /// treated as 0 so the first id is 1.
         /// </summary>
         private decimal GetNextHLR_ID()
         {
             decimal ret = 0;
             
             SelectCommand comando = new SelectCommand(QUERYMAXHLR_ID);
-            ret = (decimal)comando.ReturnScalar(Library.DataBase.Instance.CreateDatabase());
+            object max = comando.ReturnScalar(Library.DataBase.Instance.CreateDatabase());
+            ret = (max == null || max == DBNull.Value) ? 0 : (decimal)max;
             ret++;
             return ret;
         }
