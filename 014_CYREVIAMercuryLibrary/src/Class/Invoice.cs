@@ -151,7 +151,7 @@ namespace CYREVIA.Mercury.Library.Class
             INV_EXTERNALHANDLEID = lData["INV_EXTERNALHANDLEID"] != DBNull.Value ? Convert.ToDecimal(lData["INV_EXTERNALHANDLEID"]) : 0;
             INV_EXTERNALRECEIPTNBR = lData["INV_EXTERNALRECEIPTNBR"] != DBNull.Value ? Convert.ToDecimal(lData["INV_EXTERNALRECEIPTNBR"]) : 0;
             INV_EXTERNALBATCHNBR = lData["INV_EXTERNALBATCHNBR"] != DBNull.Value ? Convert.ToDecimal(lData["INV_EXTERNALBATCHNBR"]) : 0;
-            INV_EXTERNALMESSAGERECEIPT = lData["INV_EXTERNALBATCHNBR"] != DBNull.Value ? lData["INV_EXTERNALMESSAGERECEIPT"].ToString() : string.Empty;
+            INV_EXTERNALMESSAGERECEIPT = lData["INV_EXTERNALMESSAGERECEIPT"] != DBNull.Value ? lData["INV_EXTERNALMESSAGERECEIPT"].ToString() : string.Empty;
             INV_XMLRECEIPT = lData["INV_XMLRECEIPT"] != DBNull.Value ? lData["INV_XMLRECEIPT"].ToString() : string.Empty;
             INV_TXDATA = lData["INV_TXDATA"] != DBNull.Value ? lData["INV_TXDATA"].ToString() : string.Empty;
             INV_RPSNUMBER = lData["INV_RPSNUMBER"] != DBNull.Value ? Convert.ToDecimal(lData["INV_RPSNUMBER"]) : 0;
@@ -508,7 +508,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // INV_VALUE must already hold the order's active total, which Build or
                 // BuildInvoiceByOrder set through ReturnBalanceActiveOrders.
                 lSbTx2Data.AppendLine("ValorServicos=" + pOrder.Invoice.INV_VALUE);
-                lSbTx2Data.AppendLine("ValorPis=0.00" + RechargeTaxesMt.GetTaxByType(General.Enums.RechargeTaxes.PISVALUE).RechargeTaxesDt.RTXD_PERCENTAGE);
+                lSbTx2Data.AppendLine("ValorPis=" + RechargeTaxesMt.GetTaxByType(General.Enums.RechargeTaxes.PISVALUE).RechargeTaxesDt.RTXD_PERCENTAGE);
                 lSbTx2Data.AppendLine("ValorCofins=" + RechargeTaxesMt.GetTaxByType(General.Enums.RechargeTaxes.COFINSVALUE).RechargeTaxesDt.RTXD_PERCENTAGE);
                 lSbTx2Data.AppendLine("ValorInss=" + RechargeTaxesMt.GetTaxByType(General.Enums.RechargeTaxes.INSSVALUE).RechargeTaxesDt.RTXD_PERCENTAGE);
                 lSbTx2Data.AppendLine("ValorIr=" + RechargeTaxesMt.GetTaxByType(General.Enums.RechargeTaxes.IRVALUE).RechargeTaxesDt.RTXD_PERCENTAGE);
@@ -747,7 +747,7 @@ namespace CYREVIA.Mercury.Library.Class
                 lInvoice.INV_EXTERNALHANDLEID = lDataRow["INV_EXTERNALHANDLEID"] != DBNull.Value ? Convert.ToDecimal(lDataRow["INV_EXTERNALHANDLEID"]) : 0;
                 lInvoice.INV_EXTERNALRECEIPTNBR = lDataRow["INV_EXTERNALRECEIPTNBR"] != DBNull.Value ? Convert.ToDecimal(lDataRow["INV_EXTERNALRECEIPTNBR"]) : 0;
                 lInvoice.INV_EXTERNALBATCHNBR = lDataRow["INV_EXTERNALBATCHNBR"] != DBNull.Value ? Convert.ToDecimal(lDataRow["INV_EXTERNALBATCHNBR"]) : 0;
-                lInvoice.INV_EXTERNALMESSAGERECEIPT = lDataRow["INV_EXTERNALBATCHNBR"] != DBNull.Value ? lDataRow["INV_EXTERNALMESSAGERECEIPT"].ToString() : string.Empty;
+                lInvoice.INV_EXTERNALMESSAGERECEIPT = lDataRow["INV_EXTERNALMESSAGERECEIPT"] != DBNull.Value ? lDataRow["INV_EXTERNALMESSAGERECEIPT"].ToString() : string.Empty;
                 lInvoice.INV_XMLRECEIPT = lDataRow["INV_XMLRECEIPT"] != DBNull.Value ? lDataRow["INV_XMLRECEIPT"].ToString() : string.Empty;
                 lInvoice.INV_TXDATA = lDataRow["INV_TXDATA"] != DBNull.Value ? lDataRow["INV_TXDATA"].ToString() : string.Empty;
                 lInvoice.INV_RPSNUMBER = lDataRow["INV_RPSNUMBER"] != DBNull.Value ? Convert.ToDecimal(lDataRow["INV_RPSNUMBER"]) : 0;
