@@ -91,6 +91,7 @@ namespace CYREVIA.Mercury.Library.Class
         public Issuer(decimal pISS_ID, string pISS_DESCSHORT, DateTime pISS_REGDATE, string pISS_REGUSER, string pISS_STATUS, string pISS_DESCLONG, string pISS_KEY_STR, decimal pISS_KEY_ID)
         {
             ISS_ID = pISS_ID;
+            _ISS_DESCSHORT = pISS_DESCSHORT;
             REGDATE = pISS_REGDATE;
             _Creator = pISS_REGUSER;
             ISS_STATUS = pISS_STATUS;
