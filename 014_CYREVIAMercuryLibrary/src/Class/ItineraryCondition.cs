@@ -112,6 +112,7 @@ namespace CYREVIA.Mercury.Library.Class
             try
             {
 
+                if (!useTransaction) pTransaction.Commit();
             }
             catch (Exception error)
             {
