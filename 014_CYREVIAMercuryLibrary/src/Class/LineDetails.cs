@@ -176,7 +176,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             try
             {
-                string query = "SELECT MAX(LD_ID) FROM LINEDETAILS WHERE LD_STATUS IN ('A','I')";
+                string query = "SELECT MAX(LD_ID) FROM LINEDETAILS";
                 SqlQuery lSQLQuery = new SqlQuery(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase(), query);
                 object result = (object)(lSQLQuery.ExecuteScalar());
                 if (result == System.DBNull.Value)
@@ -297,7 +297,6 @@ namespace CYREVIA.Mercury.Library.Class
                 SqlQuery lSQLQuery = new SqlQuery(lTransaction, (string)CYREVIA.Mercury.Library.Class.LineDetails.gDeleteLineDetailsXLineConditions);
                 lSQLQuery.AddParameter("LD_ID", _LD_ID);
                 lSQLQuery.ExecuteNonQuery();
-                lTransaction.Commit();
 
                 foreach (CrossReference item in pColl)
                 {
@@ -306,9 +305,10 @@ namespace CYREVIA.Mercury.Library.Class
                         InsertCommand lInsertCommand = new InsertCommand("LINEDETAILSXLINECONDITIONS");
                         lInsertCommand.Fields.Add("LD_ID", item.MASTERID, ItemType.Number);
                         lInsertCommand.Fields.Add("LC_ID", item.ID, ItemType.Number);
-                        lInsertCommand.Execute(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
+                        lInsertCommand.Execute(lTransaction);
                     }
                 }
+                lTransaction.Commit();
             }
             catch (Exception ex)
             {
