@@ -159,9 +159,9 @@ namespace CYREVIA.Mercury.Library.Class
 		{
 			try
 			{
-				// The next id is derived from the largest LD_ID among rows with status 'A' or 'I';
-				// for example, with a highest matching LD_ID of 41 the new row gets 42.
-				string sSQL = "SELECT MAX(LD_ID) FROM LINEDETAILS WHERE LD_STATUS IN ('A','I')";
+				// The next id is derived from the largest LD_ID among all rows;
+				// for example, with a highest LD_ID of 41 the new row gets 42.
+				string sSQL = "SELECT MAX(LD_ID) FROM LINEDETAILS";
 				SqlQuery fObject = new SqlQuery(DataBase.Instance.CreateDatabase(), sSQL);
 
 				object Maxld_id = fObject.ExecuteScalar();
