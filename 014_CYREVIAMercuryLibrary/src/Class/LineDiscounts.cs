@@ -173,7 +173,8 @@ namespace CYREVIA.Mercury.Library.Class
         /// <summary>
         /// Fills the properties and the underlying Row from raw column values. Nullable columns
         /// arrive as object so that DBNull can be mapped to 0. Any other value must already be a
-        /// boxed decimal, or the cast throws.
+        /// boxed decimal, or the cast throws; LDI_SECTION alone is converted, so a boxed int is
+        /// accepted there.
         /// </summary>
         public void Build(Decimal pLd_id, Decimal pLdi_id, Decimal pLdi_seqnbr, Decimal pDt_id, Object pIss_id, Object pApp_id, DateTime pLdi_datestart, DateTime pLdi_dateend, DateTime pLdi_timestart, DateTime pLdi_timeend, Object pLdi_sct1_ida, Object pLdi_sct1_volta, Object pLdi_sct2_ida, Object pLdi_sct2_volta, Object pLdi_sct3_ida, Object pLdi_sct3_volta, Object pLdi_sct4_ida, Object pLdi_sct4_volta, Object pLdi_sct5_ida, Object pLdi_sct5_volta, Object pLdi_sct6_ida, Object pLdi_sct6_volta, Object pLdi_sct7_ida, Object pLdi_sct7_volta, Object pLdi_sct8_ida, Object pLdi_sct8_volta, Object pLdi_sct9_ida, Object pLdi_sct9_volta, Object pLdi_sct10_ida, Object pLdi_sct10_volta, Object pLdi_sct11_ida, Object pLdi_sct11_volta, Object pLdi_sct12_ida, Object pLdi_sct12_volta, Object pLdi_sct13_ida, Object pLdi_sct13_volta, Object pLdi_sct14_ida, Object pLdi_sct14_volta, Object pLdi_sct15_ida, Object pLdi_sct15_volta, Object pLdi_sct16_ida, Object pLdi_sct16_volta, Object pLdi_sct17_ida, Object pLdi_sct17_volta, Object pLdi_sct18_ida, Object pLdi_sct18_volta, Object pLdi_sct19_ida, Object pLdi_sct19_volta, Object pLdi_sct20_ida, Object pLdi_sct20_volta, Object pLdi_sct21_ida, Object pLdi_sct21_volta, Object pLdi_sct22_ida, Object pLdi_sct22_volta, Object pLdi_sct23_ida, Object pLdi_sct23_volta, Object pLdi_sct24_ida, Object pLdi_sct24_volta, Object pLdi_sct25_ida, Object pLdi_sct25_volta, Object pLdi_sct26_ida, Object pLdi_sct26_volta, Object pLdi_sct27_ida, Object pLdi_sct27_volta, Object pLdi_sct28_ida, Object pLdi_sct28_volta, Object pLdi_sct29_ida, Object pLdi_sct29_volta, Object pLdi_sct30_ida, Object pLdi_sct30_volta, String pLdi_status, DateTime pLdi_regdate, String pLdi_reguser, Object pLDI_SECTION)
         {
@@ -254,7 +255,7 @@ namespace CYREVIA.Mercury.Library.Class
             this.LDI_STATUS = pLdi_status;
             this.LDI_REGDATE = pLdi_regdate;
             this.LDI_REGUSER = pLdi_reguser;
-            this.LDI_SECTION = (pLDI_SECTION == DBNull.Value) ? 0 : (Decimal)pLDI_SECTION;
+            this.LDI_SECTION = (pLDI_SECTION == DBNull.Value) ? 0 : Convert.ToDecimal(pLDI_SECTION);
 
             // The row receives the raw arguments, DBNull included, while the properties receive
             // the 0-mapped values. The two can therefore differ for null columns.
