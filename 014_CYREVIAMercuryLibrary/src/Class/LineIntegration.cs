@@ -189,7 +189,7 @@ namespace CYREVIA.Mercury.Library.Class
                                                     CASE
                                                         WHEN LI_DEST_TYPE = 'L' THEN
                                                             (SELECT LM_DESCSHORT FROM LINEMT WHERE LM_ID = LI_DEST_LMID)
-                                                        WHEN LI_ORIG_TYPE = 'G' THEN
+                                                        WHEN LI_DEST_TYPE = 'G' THEN
                                                             (SELECT LG.LG_DESC FROM LINEGROUPS LG WHERE LG.LG_ID = LI_DEST_LGID)
                                                     END AS LM_DETAILS_DEST,
                                                     (SELECT ID.IDR_DESC
@@ -282,10 +282,10 @@ namespace CYREVIA.Mercury.Library.Class
                             WHERE LINEINTEGRATION.LI_ORIG_LMID IS NULL
                               AND A.LI_ORIG_LMID IS NULL";
 
-        const string SELECT_LINEINTEGRATION_LI_ORIG_LMID = "select * from LINEINTEGRATION where LI_ORIG_LMID = >>LI_ORIG_LMID and LI_DEST_LMID = >>LI_DEST_LMID AND LI_DEST_LGID = >>LI_DEST_LGID AND LI_ORIG_DIR =>>LI_ORIG_DIR AND LI_DEST_DIR = >>LI_DEST_DIR and LI_STATUS = 'A'";
-        const string SELECT_LINEINTEGRATION_LI_ORIG_LIID = "select * from LINEINTEGRATION where LI_ORIG_LIID = >>LI_ORIG_LIID and LI_DEST_LMID = >>LI_DEST_LMID AND LI_DEST_LGID = >>LI_DEST_LGID AND LI_ORIG_DIR =>>LI_ORIG_DIR AND LI_DEST_DIR = >>LI_DEST_DIR and LI_STATUS = 'A'";
-        const string SELECT_LINEINTEGRATION_LI_ORIG_LGID = "select * from LINEINTEGRATION where LI_ORIG_LGID = >>LI_ORIG_LGID and LI_DEST_LMID = >>LI_DEST_LMID and LI_DEST_LGID = >>LI_DEST_LGID AND LI_ORIG_DIR =>>LI_ORIG_DIR AND LI_DEST_DIR = >>LI_DEST_DIR and LI_STATUS = 'A'";
-        const string SELECT_LINEINTEGRATION_LI_ORIG_LIG_ID = "select * from LINEINTEGRATION where LI_ORIG_LIG_ID = >>LI_ORIG_LIG_ID and LI_DEST_LMID = >>LI_DEST_LMID and LI_DEST_LGID = >>LI_DEST_LGID AND LI_ORIG_DIR =>>LI_ORIG_DIR AND LI_DEST_DIR = >>LI_DEST_DIR and LI_STATUS = 'A'";
+        const string SELECT_LINEINTEGRATION_LI_ORIG_LMID = "select * from LINEINTEGRATION where LI_ORIG_LMID = >>LI_ORIG_LMID and COALESCE(LI_DEST_LMID, 0) = >>LI_DEST_LMID AND COALESCE(LI_DEST_LGID, 0) = >>LI_DEST_LGID AND LI_ORIG_DIR =>>LI_ORIG_DIR AND LI_DEST_DIR = >>LI_DEST_DIR and LI_STATUS = 'A'";
+        const string SELECT_LINEINTEGRATION_LI_ORIG_LIID = "select * from LINEINTEGRATION where LI_ORIG_LIID = >>LI_ORIG_LIID and COALESCE(LI_DEST_LMID, 0) = >>LI_DEST_LMID AND COALESCE(LI_DEST_LGID, 0) = >>LI_DEST_LGID AND LI_ORIG_DIR =>>LI_ORIG_DIR AND LI_DEST_DIR = >>LI_DEST_DIR and LI_STATUS = 'A'";
+        const string SELECT_LINEINTEGRATION_LI_ORIG_LGID = "select * from LINEINTEGRATION where LI_ORIG_LGID = >>LI_ORIG_LGID and COALESCE(LI_DEST_LMID, 0) = >>LI_DEST_LMID and COALESCE(LI_DEST_LGID, 0) = >>LI_DEST_LGID AND LI_ORIG_DIR =>>LI_ORIG_DIR AND LI_DEST_DIR = >>LI_DEST_DIR and LI_STATUS = 'A'";
+        const string SELECT_LINEINTEGRATION_LI_ORIG_LIG_ID = "select * from LINEINTEGRATION where LI_ORIG_LIG_ID = >>LI_ORIG_LIG_ID and COALESCE(LI_DEST_LMID, 0) = >>LI_DEST_LMID and COALESCE(LI_DEST_LGID, 0) = >>LI_DEST_LGID AND LI_ORIG_DIR =>>LI_ORIG_DIR AND LI_DEST_DIR = >>LI_DEST_DIR and LI_STATUS = 'A'";
 
         #endregion
 
@@ -304,12 +304,12 @@ namespace CYREVIA.Mercury.Library.Class
             ReflectRow(dr);
         }
         /// <summary>
-        /// The group ids are not taken here, so Build receives null for the origin group,
+        /// The group ids are not taken here, so Build receives DBNull for the origin group,
         /// destination group and integration group.
         /// </summary>
         public LineIntegration(decimal pLi_id, string pLi_orig_type, object pLi_orig_liid, object pLi_orig_lmid, object pLi_orig_dir, string pLi_dest_type, object pLi_dest_liid, decimal pLi_dest_lmid, decimal pLi_dest_dir, object pLi_integ_value, object pLi_integ_time, decimal pLi_integ_type, string pLi_status, DateTime pLi_regdate, string pLi_reguser, object pLm_details, object pLm_details_dest, object pLi_org_desc, object pLi_dest_desc, object pLi_orig_section, object pLi_orig_sectiond, object pLi_dest_sectiond, object pLi_dest_section)
         {
-            this.Build(pLi_id, pLi_orig_type, pLi_orig_liid, pLi_orig_lmid, pLi_orig_dir, pLi_dest_type, pLi_dest_liid, pLi_dest_lmid, pLi_dest_dir, pLi_integ_value, pLi_integ_time, pLi_integ_type, pLi_status, pLi_regdate, pLi_reguser, pLm_details, pLm_details_dest, pLi_org_desc, pLi_dest_desc, pLi_orig_section, pLi_orig_sectiond, pLi_dest_sectiond, pLi_dest_section, null, null, null);
+            this.Build(pLi_id, pLi_orig_type, pLi_orig_liid, pLi_orig_lmid, pLi_orig_dir, pLi_dest_type, pLi_dest_liid, pLi_dest_lmid, pLi_dest_dir, pLi_integ_value, pLi_integ_time, pLi_integ_type, pLi_status, pLi_regdate, pLi_reguser, pLm_details, pLm_details_dest, pLi_org_desc, pLi_dest_desc, pLi_orig_section, pLi_orig_sectiond, pLi_dest_sectiond, pLi_dest_section, System.DBNull.Value, System.DBNull.Value, System.DBNull.Value);
         }
 
         public LineIntegration()
