@@ -274,8 +274,6 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         public void Del(Transaction pTransaction)
         {
-            Transaction xTransaction = new Transaction(DataBase.Instance.CreateDatabase());
-
             try
             {
                 SelectCommand xSelectCommand = new SelectCommand("Delete from LINEINTEGRATIONDT_TOLL where LI_ID = >>LI_ID and LID_DATE = >>LID_DATE");
