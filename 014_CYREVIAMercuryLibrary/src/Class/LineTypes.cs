@@ -24,10 +24,9 @@ namespace CYREVIA.Mercury.Library.Class
 		#region Constructor Query
 
 		/// <summary>
-		/// The &gt;&gt;LT_CODE marker sits inside single quotes, so the code is matched as a quoted
-		/// text value.
+		/// The &gt;&gt;LT_CODE marker is bound as a text value.
 		/// </summary>
-		private const string gConstructorQuery = "SELECT LT_CODE,LT_DESC,LT_VALCODE,LT_STATUS,LT_REGDATE,LT_REGUSER FROM LINETYPES WHERE LT_CODE = '>>LT_CODE'";
+		private const string gConstructorQuery = "SELECT LT_CODE,LT_DESC,LT_VALCODE,LT_STATUS,LT_REGDATE,LT_REGUSER FROM LINETYPES WHERE LT_CODE = >>LT_CODE";
 
 		#endregion
 
@@ -49,9 +48,9 @@ namespace CYREVIA.Mercury.Library.Class
 		{
 			SelectCommand gComm = new SelectCommand(gConstructorQuery);
 
-			// The code is bound here as ItemType.Decimal, while Add, Update and the LT_CODE
+			// The code is bound here as ItemType.String, as Add, Update and the LT_CODE
 			// property treat it as a string.
-			gComm.Fields.Add("LT_CODE", pLT_CODE, ItemType.Decimal);
+			gComm.Fields.Add("LT_CODE", pLT_CODE, ItemType.String);
 
 			DataRow gDataRow = gComm.ReturnDataRow(DataBase.Instance.CreateDatabase());
 
