@@ -674,8 +674,8 @@ namespace CYREVIA.Mercury.Library.Class
 
 				var command = new UpdateCommand("LINEZONEPRICES");
 
-				if (MethodIsNull(ISS_ID) != "NULL") command.Fields.Add("ISS_ID", ISS_ID, ItemType.Number);
-				if (MethodIsNull(APP_ID) != "NULL") command.Fields.Add("APP_ID", APP_ID, ItemType.Number);
+				if (MethodIsNull(ISS_ID) != "NULL") command.Fields.Add("ISS_ID", ISS_ID, ItemType.Number); else command.Fields.Add("ISS_ID", DBNull.Value);
+				if (MethodIsNull(APP_ID) != "NULL") command.Fields.Add("APP_ID", APP_ID, ItemType.Number); else command.Fields.Add("APP_ID", DBNull.Value);
 				if (MethodIsNull(LZP_SCT1_IDA) != "NULL") command.Fields.Add("LZP_SCT1_IDA", LZP_SCT1_IDA, ItemType.Number); else command.Fields.Add("LZP_SCT1_IDA", DBNull.Value);
 				if (MethodIsNull(LZP_SCT1_VOLTA) != "NULL") command.Fields.Add("LZP_SCT1_VOLTA", LZP_SCT1_VOLTA, ItemType.Number); else command.Fields.Add("LZP_SCT1_VOLTA", DBNull.Value);
 				if (MethodIsNull(LZP_SCT1_EMTUID) != "NULL") command.Fields.Add("LZP_SCT1_EMTUID", LZP_SCT1_EMTUID, ItemType.Number); else command.Fields.Add("LZP_SCT1_EMTUID", DBNull.Value);
