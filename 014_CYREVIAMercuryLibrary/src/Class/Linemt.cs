@@ -434,13 +434,15 @@ namespace CYREVIA.Mercury.Library.Class
                         }
                         else
                         {
-                            // A deleted item removes every link of LM_ID, not only the one for
-                            // TP_ID, including rows already inserted earlier in this call. Its
-                            // position in pColl therefore changes the result: with items [A,
-                            // delete B, C], only C is left.
-                            SqlQuery qrySql = new SqlQuery(trans, DELETEQUERYTRANSPORTPROVIDERSXLINEMT);
-                            qrySql.AddParameter("LM_ID", LM_ID);
-                            qrySql.ExecuteNonQuery();
+                            // A deleted item removes every link of LM_ID only before the first
+                            // insert, so rows already inserted earlier in this call are kept:
+                            // with items [A, delete B, C], A and C are left.
+                            if (indice == 0)
+                            {
+                                SqlQuery qrySql = new SqlQuery(trans, DELETEQUERYTRANSPORTPROVIDERSXLINEMT);
+                                qrySql.AddParameter("LM_ID", LM_ID);
+                                qrySql.ExecuteNonQuery();
+                            }
                         }
                     }
                 }
