@@ -322,6 +322,7 @@ namespace CYREVIA.Mercury.Library.Class
                 pLp_status,
                 pLp_regdate,
                 pLp_reguser,
+                pLitg_id,
                 pLp_remunerationflag,
                 pLp_remunerationfare
 
