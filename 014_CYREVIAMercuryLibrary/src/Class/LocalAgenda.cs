@@ -133,7 +133,7 @@ namespace CYREVIA.Mercury.Library.Class
 
         /// <summary>
         /// Updates a place inside its own transaction. On any failure the transaction is rolled
-        /// back and the exception is swallowed, so callers get no sign that nothing was saved.
+        /// back and the exception is passed on to the caller.
         /// </summary>
         public void UpdateLocalAgenda(int pLaId, string pLaDesc, string pLaAddress, string pLaDistrict, string pLaCity, string pStatus, string pRegUser)
         {
@@ -171,6 +171,7 @@ namespace CYREVIA.Mercury.Library.Class
             catch (Exception)
             {
                 tran.Rollback();
+                throw;
             }
         }
 
