@@ -166,7 +166,7 @@ namespace CYREVIA.Mercury.Library.Class
                 }
 
                 if(op.IsValid) 
-                    this.Unlock(pUpdateUser);
+                    this.Unlock(pReceiverName);
 
             }
             catch (Exception ex)
