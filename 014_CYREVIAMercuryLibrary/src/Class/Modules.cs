@@ -125,7 +125,7 @@ namespace CYREVIA.Mercury.Library.Class
 		/// <summary>
 		/// This replaces the software links of a module in one transaction. The first kept item
 		/// deletes every existing link for its MASTERID before inserting. A deleted item deletes
-		/// every link for that module, including links inserted earlier in the same call. An empty
+		/// only its own link for that module. An empty
 		/// collection changes nothing, and any failure rolls back the whole call.
 		/// </summary>
 		public void AddSoftwares(CrossReferenceCollection pColl)
@@ -172,8 +172,9 @@ namespace CYREVIA.Mercury.Library.Class
 					}
 					else
 					{
-						SqlQuery sq = new SqlQuery(transaction, "DELETE FROM MODULESXSOFTWARES WHERE MOD_ID = >>MOD_ID");
+						SqlQuery sq = new SqlQuery(transaction, "DELETE FROM MODULESXSOFTWARES WHERE MOD_ID = >>MOD_ID AND SF_ID = >>SF_ID");
 						sq.AddParameter("MOD_ID", pMOD_ID);
+						sq.AddParameter("SF_ID", pSF_ID);
 						sq.ExecuteNonQuery();
 					}
 				}
@@ -247,8 +248,9 @@ namespace CYREVIA.Mercury.Library.Class
 					}
 					else
 					{
-						SqlQuery sq = new SqlQuery(transaction, "DELETE FROM MODULESXFORMS WHERE MOD_ID = >>MOD_ID");
+						SqlQuery sq = new SqlQuery(transaction, "DELETE FROM MODULESXFORMS WHERE MOD_ID = >>MOD_ID AND FRM_ID = >>FRM_ID");
 						sq.AddParameter("MOD_ID", pMOD_ID);
+						sq.AddParameter("FRM_ID", pFRM_ID);
 						sq.ExecuteNonQuery();
 					}
 				}
