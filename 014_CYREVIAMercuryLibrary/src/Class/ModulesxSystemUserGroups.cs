@@ -97,14 +97,14 @@ namespace CYREVIA.Mercury.Library.Class
 			try
 			{
 				UpdateCommand cmd = new UpdateCommand("MODULESXSYSTEMUSERGROUPS");
-				// SUG_ID is written as a field and the condition is MOD_ID alone. Every row of the
-				// module therefore receives the same group, status, date and user.
-				cmd.Fields.Add("SUG_ID",this.SUG_ID);
+				// The condition is MOD_ID and SUG_ID, so only the row of this module and group
+				// receives the status, date and user.
 				cmd.Fields.Add("MODSUG_STATUS",this.MODSUG_STATUS);
 				cmd.Fields.Add("MODSUG_REGDATE",this.MODSUG_REGDATE);
 				cmd.Fields.Add("MODSUG_REGUSER",this.MODSUG_REGUSER);
-				cmd.Condition = "MOD_ID = <<MOD_ID";
+				cmd.Condition = "MOD_ID = <<MOD_ID AND SUG_ID = <<SUG_ID";
 				cmd.Conditions.Add("MOD_ID",this.MOD_ID);
+				cmd.Conditions.Add("SUG_ID",this.SUG_ID);
 				cmd.Execute(Instance.CreateDatabase());
 			}
 			catch(Exception Ex)
