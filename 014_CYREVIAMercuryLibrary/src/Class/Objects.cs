@@ -214,9 +214,10 @@ namespace CYREVIA.Mercury.Library.Class
 					}
 					catch(Exception Ex)
 					{
-						// A failure on one item is swallowed, so the loop goes on and the commit
-						// still runs for the other items.
+						// A failure on one item is passed on, so the loop stops and the whole
+						// transaction is rolled back.
 						Ex.ToString();
+						throw;
 					}
 				}
 
@@ -225,7 +226,7 @@ namespace CYREVIA.Mercury.Library.Class
 			}
 			catch(Exception ex)
 			{
-				// Only errors raised outside the per-item handler reach this rollback; "throw ex"
+				// Errors from any item reach this rollback; "throw ex"
 				// resets the stack trace.
 				lTransaction.Rollback();
 
