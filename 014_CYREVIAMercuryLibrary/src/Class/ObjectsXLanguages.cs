@@ -52,8 +52,8 @@ namespace CYREVIA.Mercury.Library.Class
             OBJ_ID = pObj_id;
 			LNG_ID = pLng_id;
 			OBJLNG_DESC = pObjlng_desc;
-			OBJLNG_CAPTION = (pObjlng_caption == System.DBNull.Value)?"":pObjlng_caption.ToString();
-			OBJLNG_HINT = (pObjlng_hint == System.DBNull.Value)?"":pObjlng_hint.ToString();
+			OBJLNG_CAPTION = (pObjlng_caption == null || pObjlng_caption == System.DBNull.Value)?"":pObjlng_caption.ToString();
+			OBJLNG_HINT = (pObjlng_hint == null || pObjlng_hint == System.DBNull.Value)?"":pObjlng_hint.ToString();
 			OBJLNG_STATUS = pObjlng_status;
 			OBJLNG_REGDATE = pObjlng_regdate;
 			OBJLNG_REGUSER = pObjlng_reguser;
@@ -92,7 +92,7 @@ namespace CYREVIA.Mercury.Library.Class
             {
 				UpdateCommand lCommand = new UpdateCommand("OBJECTSXLANGUAGES");
 				
-				// LNG_ID is written as a field, not used as a condition.
+				// LNG_ID is written as a field and also used as a condition.
 				lCommand.Fields.Add("LNG_ID", LNG_ID);
 				lCommand.Fields.Add("OBJLNG_DESC", OBJLNG_DESC);
 				lCommand.Fields.Add("OBJLNG_CAPTION", OBJLNG_CAPTION);
@@ -101,11 +101,12 @@ namespace CYREVIA.Mercury.Library.Class
 				lCommand.Fields.Add("OBJLNG_REGDATE", OBJLNG_REGDATE);
 				lCommand.Fields.Add("OBJLNG_REGUSER", OBJLNG_REGUSER);
 				
-				// The match is on OBJ_ID only, so an update rewrites every language row of the
+				// The match is on OBJ_ID and LNG_ID, so an update rewrites only this language row of the
 				// object with these values.
-				lCommand.Condition = "OBJ_ID = <<OBJ_ID";
+				lCommand.Condition = "OBJ_ID = <<OBJ_ID AND LNG_ID = <<LNG_ID";
 				
 				lCommand.Conditions.Add("OBJ_ID", OBJ_ID);
+				lCommand.Conditions.Add("LNG_ID", LNG_ID);
 				
 				lCommand.Execute(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
 				
