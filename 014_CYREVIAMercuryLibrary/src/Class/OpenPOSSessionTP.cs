@@ -42,14 +42,14 @@ namespace CYREVIA.Mercury.Library.Class
                                                 {0}
                                                 ORDER BY PS.PS_STARTSESSION DESC";
         /// <summary>
-        /// Filtering on TP.TP_ID undoes the LEFT join: a session whose device has no active
-        /// provider never matches here, even though it appears in the list query.
+        /// A missing provider is compared as TP_ID 0, the value Build assigns when the list
+        /// query returns a session whose device has no active provider.
         /// </summary>
         private const string QUERYSELECTOPENPOSSESSIONTP = @"SELECT PS.PS_ID, PS.PS_STARTSESSION, PS.PD_CODE, PS.PRS_ID, POS.PD_DESC, TP.TP_ID, TP.TP_NAMEONCARD, U.USR_NAME
                                                              FROM POS_SESSION PS  JOIN POS_DEVICE POS ON POS.PD_CODE = PS.PD_CODE JOIN SCM_DEVICES S ON S.SD_ID= POS.SD_ID
                                                              LEFT JOIN TRANSPORTPROVIDERSXSCM_DEVICES TPS ON TPS.TPSD_STATUS = 'A' AND TPS.SD_ID = S.SD_ID
                                                              LEFT JOIN TRANSPORTPROVIDERS TP ON TP.TP_ID = TPS.TP_ID JOIN PERSONNEL P ON P.PRS_STATUS= 'A' AND P.PRS_ID = PS.PRS_ID
-                                                             JOIN USERS U ON U.USR_ID = P.USR_ID  WHERE  POS.PD_STATUS = 'A' AND PS.PS_ENDSESSION IS NULL AND PS.PS_ID = >>PS_ID AND PS.PD_CODE = >>PD_CODE AND TP.TP_ID = >>TP_ID";
+                                                             JOIN USERS U ON U.USR_ID = P.USR_ID  WHERE  POS.PD_STATUS = 'A' AND PS.PS_ENDSESSION IS NULL AND PS.PS_ID = >>PS_ID AND PS.PD_CODE = >>PD_CODE AND COALESCE(TP.TP_ID, 0) = >>TP_ID";
         /// <summary>
         /// Copies every pending ('O' or 'C') sale of this device, cashier and provider into the
         /// session link table, keyed by the session id.
