@@ -294,15 +294,17 @@ namespace CYREVIA.Mercury.Library.Class
                     {
                         //Excluido a associação
                         //Em HIST criar (inativar) e excluir na tabela principal:   
-                        SqlQuery lSQLDelete = new SqlQuery(lTransaction, DELETEQUERYOPERATIONAREAXLINEGROUPS);
+                        SqlQuery lSQLDelete = new SqlQuery(lTransaction, DELETEQUERYOPERATIONAREAXLINEGROUPS + " AND LG_ID = >>LG_ID");
                         lSQLDelete.AddParameter("OA_ID", masterid);
+                        lSQLDelete.AddParameter("LG_ID", id);
                         lSQLDelete.ExecuteNonQuery();
 
                         UpdateCommand lUpdateHist = new UpdateCommand("OPERATIONAREAXLG_HIST");
                         lUpdateHist.Fields.Add("OALGH_STATUS", "I");
                         lUpdateHist.Fields.Add("OALGH_ENDDATE", regdate, ItemType.Date);
                         lUpdateHist.Fields.Add("OALGH_REGUSER", reguser);
-                        lUpdateHist.Condition = "WHERE OA_ID = <<OA_ID AND OALGH_STATUS = 'A' AND OALGH_REGDATE IS NOT NULL AND OALGH_ENDDATE IS NULL ";
+                        lUpdateHist.Condition = "WHERE OA_ID = <<OA_ID AND LG_ID = <<LG_ID AND OALGH_STATUS = 'A' AND OALGH_REGDATE IS NOT NULL AND OALGH_ENDDATE IS NULL ";
+                        lUpdateHist.Conditions.Add("LG_ID", id);
 
                         lUpdateHist.Conditions.Add("OA_ID", masterid);
 
@@ -423,8 +425,9 @@ namespace CYREVIA.Mercury.Library.Class
                         {
                             //Excluido a associação
                             //Em HIST criar (inativar) e excluir na tabela principal:   
-                            SqlQuery lSQLDelete = new SqlQuery(lTransaction, DELETEQUERYOPERATIONAREAXCONSORTIUM);
+                            SqlQuery lSQLDelete = new SqlQuery(lTransaction, DELETEQUERYOPERATIONAREAXCONSORTIUM + " AND CSD_ID = >>CSD_ID");
                             lSQLDelete.AddParameter("OA_ID", masterid);
+                            lSQLDelete.AddParameter("CSD_ID", id);
                             lSQLDelete.ExecuteNonQuery();
 
                             UpdateCommand lUpdateHist = new UpdateCommand("OPERATIONAREAXCSD_HIST");
@@ -433,10 +436,11 @@ namespace CYREVIA.Mercury.Library.Class
                             lUpdateHist.Fields.Add("OACSDH_REGUSER", reguser);
                             // The history status is passed as a parameter here, but it matches the
                             // same 'A' rows as the literal used in the first clearing step.
-                            lUpdateHist.Condition = "WHERE OA_ID = <<OA_ID AND OACSDH_STATUS = <<OACSDH_STATUS AND OACSDH_REGDATE IS NOT NULL AND OACSDH_ENDDATE IS NULL ";
+                            lUpdateHist.Condition = "WHERE OA_ID = <<OA_ID AND CSD_ID = <<CSD_ID AND OACSDH_STATUS = <<OACSDH_STATUS AND OACSDH_REGDATE IS NOT NULL AND OACSDH_ENDDATE IS NULL ";
 
                             lUpdateHist.Conditions.Add("OA_ID", masterid);
                             lUpdateHist.Conditions.Add("OACSDH_STATUS", "A");
+                            lUpdateHist.Conditions.Add("CSD_ID", id);
 
                             lUpdateHist.Execute(lTransaction);
                         }
@@ -475,8 +479,9 @@ namespace CYREVIA.Mercury.Library.Class
                         else
                         {
                             //Excluido a associação
-                            SqlQuery lSQLDelete = new SqlQuery(lTransaction, DELETEQUERYOPERATIONAREAXCONSORTIUM);
+                            SqlQuery lSQLDelete = new SqlQuery(lTransaction, DELETEQUERYOPERATIONAREAXCONSORTIUM + " AND CSD_ID = >>CSD_ID");
                             lSQLDelete.AddParameter("OA_ID", masterid);
+                            lSQLDelete.AddParameter("CSD_ID", id);
                             lSQLDelete.ExecuteNonQuery();
                         }
                     }
