@@ -792,6 +792,7 @@ namespace CYREVIA.Mercury.Library.Class
                 {
                     retValue = Update(pOrder, pREGUSER, OrderStatusType.PayRelease);
                 }
+                tran.Commit();
                 return retValue;
             }
             catch (Exception ex)
