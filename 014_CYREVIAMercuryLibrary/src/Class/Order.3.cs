@@ -628,6 +628,9 @@ namespace CYREVIA.Mercury.Library.Class
                     }
                 }
 
+                if (!wOperationResult.IsValid)
+                    throw new Exception("Erro ao atualizar status do pedido: " + wOperationResult.GetFullErrorMessages());
+
                 // Commit and rollback happen only on a transaction this method opened. A
                 // transaction passed in by the caller is left for the caller to finish.
                 if (!wTransaction)
