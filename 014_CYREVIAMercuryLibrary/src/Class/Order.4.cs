@@ -98,16 +98,16 @@ namespace CYREVIA.Mercury.Library.Class
 
                 // Past the configured final value the slip sequence rolls over: the active row is
                 // closed and a new row opens with NN_ID one higher, restarting at its NN_SEQINI.
-                // The slip number used here becomes 1.
+                // The slip number used here becomes that NN_SEQINI.
                 if (lNN >= Convert.ToDecimal(Settings.ReturnSPValue("NOSSONUMERO_FINAL")))
                 {
-                    lNN = 1;
                     lSelectQuery = new SelectCommand(gQUERYGETNN);
                     lSelectQuery.Fields.Add("NN_ID", pBank.Cedente.NN_ID);
                     lSelectQuery.Fields.Add("BK_ID", pBank.BK_ID);
                     // The active row is read before it is set to 'I', because its bounds and
                     // carteira are copied into the new active row.
                     DataRow row = lSelectQuery.ReturnDataRow(lTransaction);
+                    lNN = Convert.ToDecimal(row["NN_SEQINI"]);
                     var lUpdateQuery = new UpdateCommand("NOSSONUMERO");
                     lUpdateQuery.Fields.Add("NN_STATUS", 'I');
                     lUpdateQuery.Condition = "WHERE NN_ID = >>NN_ID AND BK_ID = >>BK_ID AND NN_STATUS = >>NN_STATUS";
@@ -175,9 +175,8 @@ namespace CYREVIA.Mercury.Library.Class
                 // the card order value (0 when no card order is linked).
                 lScheduledInsert.Fields.Add("SP_VALUE", (lScheduledValue + ROM_ADMINTAX + lCOMValue));
                 lScheduledInsert.Fields.Add("SP_DTVCTO", lExpirationDate);
-                // Formatting to a date string and parsing it back drops the time of day. This
-                // depends on the current culture reading dd/MM/yyyy.
-                lScheduledInsert.Fields.Add("SP_DTPROCESS", Convert.ToDateTime(DateTime.Now.ToString("dd/MM/yyyy")));
+                // Taking only the date part drops the time of day.
+                lScheduledInsert.Fields.Add("SP_DTPROCESS", DateTime.Now.Date);
                 lScheduledInsert.Fields.Add("SP_NN", lNN);
                 lScheduledInsert.Fields.Add("SP_STATUS", 'A');
                 lScheduledInsert.Fields.Add("SP_REGDATE", DateTime.Now);
