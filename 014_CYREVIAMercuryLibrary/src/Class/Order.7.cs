@@ -208,7 +208,7 @@ namespace CYREVIA.Mercury.Library.Class
                 ((OracleParameter)parameter).OracleType = OracleType.DateTime;
                 parameter.ParameterName = "P_ROM_FINALDATE";
                 parameter.Direction = ParameterDirection.Input;
-                if (!String.IsNullOrEmpty(pROM_FINALDATE)) parameter.Value = pROM_FINALDATE;
+                if (!String.IsNullOrEmpty(pROM_FINALDATE)) parameter.Value = pROM_FINALDATE.DBToDateTime();
                 else parameter.Value = DBNull.Value;
                 loParameters.Add(parameter);
 
