@@ -267,6 +267,7 @@ namespace CYREVIA.Mercury.Library.Class
             this.ProviderIssID = Convert.ToDecimal(pPRVISS_ID);
             this._TransacionID = pTransactionID;
             this._SequenceID = pSequenceID;
+            if (Row == null) return;
 
 
             if (Row["ROM_REMOTEORDERDATE"] != DBNull.Value)
@@ -314,15 +315,15 @@ namespace CYREVIA.Mercury.Library.Class
             queryConstructor.Fields.Add("ROM_RECEIPTNBR", pROM_RECEIPTNBR);
 
             Row = queryConstructor.ReturnDataRow(DataBase.Instance.CreateDatabase());
+            if (Row == null) return;
 
            this.ProviderID = Convert.ToDecimal(Row["PRV_ID"]);
             this._TransacionID = Convert.ToDecimal(Row["ROM_TRANID"]);
             this._SequenceID = Convert.ToDecimal(Row["ROM_SEQNBR"]);
 
 
-            // In this lookup the remote order date is read without a DBNull check, unlike the
-            // key-based constructors.
-            this._OrderDate = Convert.ToDateTime(Row["ROM_REMOTEORDERDATE"]);
+            // As in the key-based constructors, a null remote order date becomes DateTime.MinValue.
+            this._OrderDate = Row["ROM_REMOTEORDERDATE"] != DBNull.Value ? Convert.ToDateTime(Row["ROM_REMOTEORDERDATE"]) : System.DateTime.MinValue;
             this._MemoDate = Convert.ToDateTime(Row["ROM_MEMODATE"]);
             if (Row["ROM_RELEASEDATE"] != DBNull.Value)
                 this._ReleaseDate = Convert.ToDateTime(Row["ROM_RELEASEDATE"]);
@@ -458,8 +459,8 @@ namespace CYREVIA.Mercury.Library.Class
                 this._Balance = 0;
 
             if (Row["PRV_ID_SRV"] != DBNull.Value) PRV_ID_SRV = Convert.ToDecimal(Row["PRV_ID_SRV"]);
-            // ROM_ADMINTAX is read without a DBNull check in this constructor.
-            this.ROM_ADMINTAX = Convert.ToDecimal(Row["ROM_ADMINTAX"]);
+            // A null ROM_ADMINTAX becomes 0 in this constructor.
+            if (Row["ROM_ADMINTAX"] != DBNull.Value) this.ROM_ADMINTAX = Convert.ToDecimal(Row["ROM_ADMINTAX"]); else this.ROM_ADMINTAX = 0;
             if (Row["ROM_RECEIPTNBR"] != DBNull.Value) this._ROM_RECEIPTNBR = Convert.ToDecimal(Row["ROM_RECEIPTNBR"]); else this._ROM_RECEIPTNBR = 0;
             if (Row["COM_ID"] != DBNull.Value) this.COM_ID = Convert.ToDecimal(Row["COM_ID"]); else this.COM_ID = 0;
             if (Row["RVG_ID"] != DBNull.Value) this._RVG_ID = Convert.ToInt32(Row["RVG_ID"]); else this._RVG_ID = 0;
@@ -482,7 +483,7 @@ namespace CYREVIA.Mercury.Library.Class
             this._SequenceID = Convert.ToDecimal(Row["ROM_SEQNBR"] != DBNull.Value ? Row["ROM_SEQNBR"] : "0");
 
 
-            this._OrderDate = Convert.ToDateTime(Row["ROM_REMOTEORDERDATE"] != DBNull.Value ? Row["ROM_REMOTEORDERDATE"] : "0");
+            this._OrderDate = Convert.ToDateTime(Row["ROM_REMOTEORDERDATE"] != DBNull.Value ? Row["ROM_REMOTEORDERDATE"] : (object)System.DateTime.MinValue);
             this._MemoDate = Convert.ToDateTime(Row["ROM_MEMODATE"] != DBNull.Value ? Row["ROM_MEMODATE"] : "0");
             if (Row["ROM_EXPDATE"] != DBNull.Value)
                 this.ExpirationDate = Convert.ToDateTime(Row["ROM_EXPDATE"]);
@@ -522,7 +523,7 @@ namespace CYREVIA.Mercury.Library.Class
             this._SequenceID = Convert.ToDecimal(Row["ROM_SEQNBR"] != DBNull.Value ? Row["ROM_SEQNBR"] : "0");
 
 
-            this._OrderDate = Convert.ToDateTime(Row["ROM_REMOTEORDERDATE"] != DBNull.Value ? Row["ROM_REMOTEORDERDATE"] : "0");
+            this._OrderDate = Convert.ToDateTime(Row["ROM_REMOTEORDERDATE"] != DBNull.Value ? Row["ROM_REMOTEORDERDATE"] : (object)System.DateTime.MinValue);
             this._MemoDate = Convert.ToDateTime(Row["ROM_MEMODATE"] != DBNull.Value ? Row["ROM_MEMODATE"] : "0");
             if (Row["ROM_EXPDATE"] != DBNull.Value)
                 this.ExpirationDate = Convert.ToDateTime(Row["ROM_EXPDATE"]);
@@ -606,10 +607,10 @@ namespace CYREVIA.Mercury.Library.Class
         {
             get
             {
-                // Only provider 99999 loads the user from USR_ID, and it does so again on every
-                // read. Any other provider returns whatever was assigned through the setter, or
+                // Only provider 99999 loads the user from USR_ID, once, when a USR_ID is set. Any
+                // other provider returns whatever was assigned through the setter, or
                 // null.
-                if (ProviderID == 99999)
+                if (ProviderID == 99999 && this._User == null && this.USR_ID.HasValue)
                     this._User = new User().GetUserById((decimal)this.USR_ID);
                 
                 return this._User;
