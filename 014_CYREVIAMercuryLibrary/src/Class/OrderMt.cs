@@ -905,7 +905,7 @@ namespace CYREVIA.Mercury.Library.Class
                     qUpdate.Fields.Add("RISTF_STATUSGENERATIONCARD", datacoll[RechargeInfoStaffsTd._RISTF_STATUSGENERATIONCARD].ToString()); //Atualiza Status
                     qUpdate.Condition = "WHERE RI_ID = <<RI_ID AND RISTF_STATUS = 'A'";
                     qUpdate.Conditions.Add("RI_ID", qRechargeInfo.RI_ID, ItemType.Number);
-                    qUpdate.Execute(DataBase.Instance.CreateDatabase());
+                    qUpdate.Execute(pTransaction);
 
                     qSequenceRD++;
                 }
@@ -992,12 +992,11 @@ namespace CYREVIA.Mercury.Library.Class
                     //testa se nosso numero é o último, inativa e cria um novo
                     if (qNNSeq >= Convert.ToDecimal(Settings.ReturnSPValue("NOSSONUMERO_FINAL")))
                     {
-                        qNNSeq = 1;
-
                         qSelect = new SelectCommand(gQUERYGETNN);
                         qSelect.Fields.Add("NN_ID",qBank.Cedente.NN_ID);
                         qSelect.Fields.Add("BK_ID", qBank.BK_ID);
                         qRow = qSelect.ReturnDataRow(pTransaction);
+                        qNNSeq = Convert.ToDecimal(qRow["NN_SEQINI"]);
 
                         qUpdate = new UpdateCommand("NOSSONUMERO");
                         qUpdate.Fields.Add("NN_STATUS", 'I');
