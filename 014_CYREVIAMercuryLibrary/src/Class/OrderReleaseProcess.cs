@@ -163,6 +163,7 @@ namespace CYREVIA.Mercury.Library.Class
                         // Reset for each order so that an id found for an earlier order does not
                         // lead to the wrong release path.
                         lOrderId = 0;
+                        lErrorMessage = string.Empty;
 
                         DataRow row = order.RowByRomTranId(lOrder.ProviderID, lOrder.TransactionID);
                         if (row != null) {
@@ -174,9 +175,8 @@ namespace CYREVIA.Mercury.Library.Class
                                 lOrderId = Convert.ToDecimal(row["RECMT_ODID"].ToString());
                         }
 
-                        // lErrorMessage is never reset inside the loop, so once one order fails,
-                        // every later order also reads as failed unless ReleaseOrder overwrites
-                        // the value.
+                        // lErrorMessage is reset for each order, so a failure of an earlier
+                        // order does not make later orders read as failed.
                         if (lOrderId > 0) {
                             vReleaseOrderMT = order.Release(lOrderId, DateTime.Now, RegUser);
                             if (!vReleaseOrderMT) {
