@@ -76,12 +76,12 @@ namespace CYREVIA.Mercury.Library.Class
           (select prv.prv_desc
              from providers prv
             where prv.prv_id = cast(substring(depdt.dfd_identifier,2,8) as number(10)))
-       end descprovider,
+       end providername,
        (select count(*)
                  from rechargeordermt rmt
                 where rmt.rom_status in ('N') and
-                      rmt.prv_id = cast(substring(depdt.dfd_identifier,2,8) as number(10)) AND ROM_RECSTAT = >>ROM_RECSTAT') AS totalpedido,
-       cast(substring(depdt.dfd_identifier,2,8) as prv_id,
+                      rmt.prv_id = cast(substring(depdt.dfd_identifier,2,8) as number(10)) AND ROM_RECSTAT = >>ROM_RECSTAT) AS countorder,
+       cast(substring(depdt.dfd_identifier,2,8) as number(10)) as prv_id,
        depdt.dfd_pyodervalue,
        DEPdt.Dfd_Status,
        depdt.dfd_id
@@ -105,11 +105,11 @@ where depdt.dfd_id = >>DFD_ID group by depdt.dfd_identifier, depdt.dfd_totalvalu
           (select prv.prv_desc
              from providers prv
             where prv.prv_id = cast(substr(depdt.dfd_identifier,2,8) as number(10)))
-       end descprovider,
+       end providername,
        (select count(*)
                  from rechargeordermt rmt
                 where rmt.rom_status in ('N') and
-                      rmt.prv_id = cast(substr(depdt.dfd_identifier,2,8) as number(10)) AND ROM_RECSTAT = >>ROM_RECSTAT) AS totalpedido,
+                      rmt.prv_id = cast(substr(depdt.dfd_identifier,2,8) as number(10)) AND ROM_RECSTAT = >>ROM_RECSTAT) AS countorder,
        cast(substr(depdt.dfd_identifier,2,8) as number(10)) as prv_id,
        depdt.dfd_pyodervalue,
        DEPdt.Dfd_Status,
@@ -190,8 +190,7 @@ where depdt.dfd_id = >>DFD_ID group by depdt.dfd_identifier, depdt.dfd_totalvalu
         /// <summary>
         /// This list form has no DFD_ID filter and returns every deposit line with status 'U'. The
         /// 'A' and 'U' values are written into the text itself. Its aliases providername and
-        /// countorder match the property names, while the single-row query uses descprovider and
-        /// totalpedido.
+        /// countorder match the property names, as do those of the single-row query.
         /// </summary>
         public const string CONST_GetPayDepositOracle = @"SELECT depdt.dfd_identifier,
        depdt.dfd_totalvalue,
@@ -235,7 +234,7 @@ where depdt.dfd_id = >>DFD_ID group by depdt.dfd_identifier, depdt.dfd_totalvalu
                  from rechargeordermt rmt
                 where rmt.rom_status in ('N') and
                       rmt.prv_id = cast(substring(depdt.dfd_identifier,2,8) as number(10)) AND ROM_RECSTAT = 'A') AS countorder,
-       cast(substring(depdt.dfd_identifier,2,8) as prv_id,
+       cast(substring(depdt.dfd_identifier,2,8) as number(10)) as prv_id,
        depdt.dfd_pyodervalue,
        DEPdt.Dfd_Status,
        depdt.dfd_id
