@@ -625,8 +625,7 @@ namespace CYREVIA.Mercury.Library.Class
 
     /// <summary>
     /// Calls an export procedure with a fixed version 10001, operator id and date range, and reads
-    /// the P_CUR cursor into a table. Any failure returns null. The Export* callers then write only
-    /// the header lines, with no RECCNT or rows.
+    /// the P_CUR cursor into a table. Any failure is thrown on to the caller.
     /// </summary>
     private static DataTable ExecuteProc(String pProcName, Decimal pTpId, DateTime pStartDate, DateTime pEndDate)
     {
@@ -700,7 +699,7 @@ namespace CYREVIA.Mercury.Library.Class
       }
       catch (Exception)
       {
-        returnTable = null;
+        throw;
       }
 
       return returnTable;
