@@ -317,8 +317,8 @@ namespace CYREVIA.Mercury.Library.Class
 
 
        /// <summary>
-       /// Opens its own transaction and commits it only after every step succeeds. Any failure is
-       /// wrapped in a new exception, and the transaction is neither rolled back nor disposed here.
+       /// Opens its own transaction and commits it only after every step succeeds. Any failure
+       /// rolls the transaction back and is wrapped in a new exception.
        /// </summary>
        public void AddToAccount(string pREGUSER,decimal pADMIN_TAX,Order pOrder)
        {
@@ -330,6 +330,7 @@ namespace CYREVIA.Mercury.Library.Class
            }
            catch (Exception ex)
            {
+               transaction.Rollback();
                throw new Exception("Erro ao inserir uma nova transação",ex);
            }
        }
