@@ -1037,20 +1037,23 @@ namespace CYREVIA.Mercury.Library.Class
 
 
                 // The check digit is computed over the carteira followed by the nosso numero
-                // padded to 11 digits, using base 7. A result above 9 is written as "P". The same
-                // nosso numero and digit are written on every detail line.
-                lNN = pCedCarteira + pNossoNumero.PadLeft(11, '0');
-                lDigit = Module11.Module11Base7(lNN);
-                lStrDigit = (lDigit <= 9) ? lDigit.ToString() : "P";
+                // padded to 11 digits, using base 7. A result above 9 is written as "P". Each
+                // detail line gets the next '|'-separated nosso numero and its own digit.
+                string[] lNossoNumeros = pNossoNumero.Split('|');
+                int lDetailIndex = 0;
 
                 for (int i = 0; i < lLines.Count(); i++)
                 {
                     lDataLine = lLines[i].ToString();
                     if (lDataLine.Substring(0, 1) == "1")
                     {
+                        string lLineNN = lNossoNumeros[lDetailIndex++];
+                        lNN = pCedCarteira + lLineNN.PadLeft(11, '0');
+                        lDigit = Module11.Module11Base7(lNN);
+                        lStrDigit = (lDigit <= 9) ? lDigit.ToString() : "P";
                         // Lines starting with "1" get the nosso numero in 12 digits at 70, the
                         // digit at 82, the carteira at 107 and the currency at 393.
-                        lDataLine = lDataLine.ToString().Remove(70, 12).Insert(70, pNossoNumero.PadLeft(12, '0'));
+                        lDataLine = lDataLine.ToString().Remove(70, 12).Insert(70, lLineNN.PadLeft(12, '0'));
                         lDataLine = lDataLine.ToString().Remove(82, 1).Insert(82, lStrDigit);
                         lDataLine = lDataLine.ToString().Remove(107, 1).Insert(107, pCedCarteira);
                         lDataLine = lDataLine.ToString().Remove(393, 1).Insert(393, pCurrency);
@@ -1093,9 +1096,8 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 StartLog();
 
-                GenerateFile();
-
-                StopLog();
+                if (GenerateFile())
+                    StopLog();
             }
             catch (Exception ex)
             {
@@ -1508,6 +1510,14 @@ namespace CYREVIA.Mercury.Library.Class
                         }
 
                         lResult = Save(lFilterValues, lDetailFiles);
+                        if (!lResult.IsValid)
+                        {
+                            lLogMessage = string.Format("Erro no processamento: {0}", "Erro ao salvar arquivo");
+                            rSRE.AddLogMessage(lSequence.ToString(), " ", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"), lLogMessage, gUserName);
+                            LogProcess("1", lLogMessage);
+                            ErrorLog();
+                            return false;
+                        }
                         lIdFile = Convert.ToInt16(lResult.ReturnObject);
                         gSPFM_ID = Convert.ToInt16(lResult.ReturnObject);
                         lDetailFiles.Clear();
@@ -1734,7 +1744,7 @@ namespace CYREVIA.Mercury.Library.Class
                     {
                         if (!(string.IsNullOrEmpty(sPar1) || string.IsNullOrEmpty(sPar2) || string.IsNullOrEmpty(sPar3) || string.IsNullOrEmpty(sPar4)))
                         {
-                            ChangeBankCod(lTSOutputFilePath, lTSFilename, sPar1, sPar2, sPar3, sPar4, lDetails[lPendenciesProcessed].NossoNumero); 
+                            ChangeBankCod(lTSOutputFilePath, lTSFilename, sPar1, sPar2, sPar3, sPar4, string.Join("|", lDetails.Select(d => d.NossoNumero).ToArray()));
                         }
                     }
                 }
@@ -1780,7 +1790,15 @@ namespace CYREVIA.Mercury.Library.Class
                 // of 150 nothing remains and no final save is made.
                 if (lDetailFiles.Count > 0)
                 {
-                    Save(lFilterValues, lDetailFiles);
+                    lResult = Save(lFilterValues, lDetailFiles);
+                    if (!lResult.IsValid)
+                    {
+                        lLogMessage = string.Format("Erro no processamento: {0}", "Erro ao salvar arquivo");
+                        rSRE.AddLogMessage(lSequence.ToString(), " ", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"), lLogMessage, gUserName);
+                        LogProcess("1", lLogMessage);
+                        ErrorLog();
+                        return false;
+                    }
                 }
                 #endregion
                 // A stop request at this point still returns true, because the file and records
