@@ -92,6 +92,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         Transaction gTransaction;
         decimal LOG_ID;
+        bool gStopRequested = false;
         bool gLog = true;
         string gPathLayout = string.Empty;
 
@@ -130,6 +131,7 @@ namespace CYREVIA.Mercury.Library.Class
                 result = false;
             }
 
+            gStopRequested = !result;
             return result;
         }
 
@@ -150,7 +152,9 @@ namespace CYREVIA.Mercury.Library.Class
                     // call and status check uses.
                     StartLog();
                     ProcessQRCodesReg();
-                    StopLog();
+                    // A manual stop has already marked the run "P" or "R"; StopLog would overwrite it.
+                    if (!gStopRequested)
+                        StopLog();
 
                     processFinished = true;
                 }
@@ -310,6 +314,8 @@ namespace CYREVIA.Mercury.Library.Class
                             }
                             
                             UpdateUsageDataQRCodeFlag(isRow4ADemo, long.Parse(dtQRCodeUsageMedia.Rows[i]["UDQRM_ID"].ToString()));
+
+                            if (gStopRequested) return;
 
                         }
 
