@@ -304,8 +304,8 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 // StartLog must run first, because ProssFile and StopLog use LOG_ID.
                 StartLog();
-                ProssFile();
-                StopLog();
+                if (ProssFile())
+                    StopLog();
             }
             catch (Exception ex)
             {
@@ -610,7 +610,7 @@ namespace CYREVIA.Mercury.Library.Class
                 message++;
 
                 // The run row is marked "E" here, and the method returns false instead of
-                // throwing, so StartService then calls StopLog, which sets "C".
+                // throwing, so StartService skips StopLog and the "E" status is kept.
                 ErrorLog();
                 return false;
             }
