@@ -123,6 +123,7 @@ namespace CYREVIA.Mercury.Library.Class
                 ProcessCardOrder(DataBase.Instance.CreateDatabase());
 
                 lDtRechargeInfo = ReturnRechargeInfoToProcessUsers();
+                if (lDtRechargeInfo == null) return;
 
                 ProcessUserToRechargeInfo(lDtRechargeInfo);
 
@@ -131,6 +132,7 @@ namespace CYREVIA.Mercury.Library.Class
                 if (Settings.ReturnSPValue("CARDUSERSTOCARDORDER", "VTWEB") != "0")
                 {
                     lDtRechargeInfo = ReturnRechargeInfoWithCardOrderToProcessUsers();
+                    if (lDtRechargeInfo == null) return;
 
                     ProcessUserToRechargeInfo(lDtRechargeInfo);
                 }
@@ -142,6 +144,7 @@ namespace CYREVIA.Mercury.Library.Class
                 if (Settings.ReturnSPValue("CARDUSERSCREATECARD", "VTWEB") == "1")
                 {
                     lDtRechargeInfo = ReturnRechargeInfoToProcessCards();
+                    if (lDtRechargeInfo == null) return;
 
                     ProcessCardsToRechargeInfo(lDtRechargeInfo);
                 }
@@ -155,6 +158,7 @@ namespace CYREVIA.Mercury.Library.Class
                     if (Settings.ReturnSPValue("CARDUSERSCREATECARD", "VTWEB") == "1")
                     {
                         lDtRechargeInfo = ReturnRechargeInfoWithCardOrderToProcessCards();
+                        if (lDtRechargeInfo == null) return;
 
                         ProcessCardsToRechargeInfo(lDtRechargeInfo);
                     }
@@ -171,6 +175,7 @@ namespace CYREVIA.Mercury.Library.Class
                 ProcessCardHotlist();
 
                 lDtRechargeInfo = ReturnRechargeOrderDTUpdateCard();
+                if (lDtRechargeInfo == null) return;
 
                 ProcessRechargeOrderDTUpdateCard(lDtRechargeInfo);
 
@@ -476,8 +481,8 @@ namespace CYREVIA.Mercury.Library.Class
 
                 lSQL = lWHERECONDITION;
 
-                // A stop request found before the query returns null. The caller passes that null
-                // on to ProcessUserToRechargeInfo, which reads Rows.Count from it.
+                // A stop request found before the query returns null, and the caller then ends
+                // the run.
                 if (Class.Services.RunningServices.GetStatus(LOG_ID) != 4)
                 {
                     LogProcess("1", "Processo parado manualmente");
@@ -516,7 +521,7 @@ namespace CYREVIA.Mercury.Library.Class
                 {                    
                     // The document number is taken from whichever column, DT_ID or DT_ID2, holds
                     // the chosen type.
-                    if(Convert.ToInt32(pDtRechargeInfo["DT_ID"]) == 6)
+                    if(StringDbNull(pDtRechargeInfo["DT_ID"]) != string.Empty && Convert.ToInt32(pDtRechargeInfo["DT_ID"]) == 6)
                         lRISTF_DOCNBR = pDtRechargeInfo["RISTF_DOCNBR"].ToString();
                     else
                         lRISTF_DOCNBR = pDtRechargeInfo["RISTF_DOCNBR2"].ToString();
@@ -526,7 +531,7 @@ namespace CYREVIA.Mercury.Library.Class
                 }
                 else
                 {
-                    if (Convert.ToInt32(pDtRechargeInfo["DT_ID"]) == 1)
+                    if (StringDbNull(pDtRechargeInfo["DT_ID"]) != string.Empty && Convert.ToInt32(pDtRechargeInfo["DT_ID"]) == 1)
                         lRISTF_DOCNBR = pDtRechargeInfo["RISTF_DOCNBR"].ToString();
                     else
                         lRISTF_DOCNBR = pDtRechargeInfo["RISTF_DOCNBR2"].ToString();
@@ -754,8 +759,8 @@ namespace CYREVIA.Mercury.Library.Class
                 {
                     // Documents are compared by type only. A user who has a document of the same
                     // type with a different number gets nothing added.
-                    if (Convert.ToInt32(lDr["DT_ID"]) == Convert.ToInt32(pDtRechargeInfo["DT_ID"])) lDocumentType1 = true;
-                    if (Convert.ToInt32(lDr["DT_ID"]) == Convert.ToInt32(pDtRechargeInfo["DT_ID2"])) lDocumentType2 = true;
+                    if (StringDbNull(pDtRechargeInfo["DT_ID"]) != string.Empty && Convert.ToInt32(lDr["DT_ID"]) == Convert.ToInt32(pDtRechargeInfo["DT_ID"])) lDocumentType1 = true;
+                    if (StringDbNull(pDtRechargeInfo["DT_ID2"]) != string.Empty && Convert.ToInt32(lDr["DT_ID"]) == Convert.ToInt32(pDtRechargeInfo["DT_ID2"])) lDocumentType2 = true;
                 }
 
                 if (!lDocumentType1)
@@ -1288,9 +1293,8 @@ namespace CYREVIA.Mercury.Library.Class
                 // Credit is moved only when the old card has purse applications.
                 if (lCardTransfer.PurseCards.Count > 0) lCardTransfer.AddCreditTransfer(lNewCard, RegUser, lTran, 1);
 
-                // Order lines of this RI_ID that have no card are linked to the old card's ids,
-                // not to the new card's ids.
-                UpdateRechargeOrderDtToRechargeInfo(pRiRow["RI_ID"].DBToDecimal(), lISS_ID, pRiRow["CD_ID"].DBToDecimal(), pRiRow["CRD_SNR"].DBToDecimal(), lTran);
+                // Order lines of this RI_ID that have no card are linked to the new card's ids.
+                UpdateRechargeOrderDtToRechargeInfo(pRiRow["RI_ID"].DBToDecimal(), Convert.ToDecimal(lCrd_ID.Split(new char[] { '.', '-' })[0]), Convert.ToDecimal(lCrd_ID.Split(new char[] { '.', '-' })[1]), Convert.ToDecimal(lCrd_ID.Split(new char[] { '.', '-' })[2]), lTran);
                 RechargeInfoStaffs.UpdateStatusGenerationCard(lTran, pRiRow["RI_ID"].DBToDecimal(), RechargeInfoStaffs.StatusGenerationCard.CardCreated, this.RegUser);
 
                 lTran.Commit();
@@ -2633,8 +2637,7 @@ where providersxprovidertypes.prv_id = RECHARGEINFO.prv_id and prvt_code = 42 ) 
                                    END,
                                    CRDUSR.CRDUSR_REGDATE DESC";
 
-                // A stop request returns null, and ProcessRechargeOrderDTUpdateCard then reads
-                // Rows.Count from that null.
+                // A stop request returns null, and the caller then ends the run.
                 if (Class.Services.RunningServices.GetStatus(LOG_ID) != 4)
                 {
                     LogProcess("1", "Processo parado manualmente");
