@@ -150,9 +150,9 @@ namespace CYREVIA.Mercury.Library.Class
             LogProcess("2", "Total de Registros (" + dt.Rows.Count.ToString() + ")");
 
             // Status 4 is the only value that lets the run go on; any other status counts as a
-            // manual stop. Status 1 and 2 are recorded as "P" and "R" here, but nothing is
-            // committed or rolled back in this branch, so the header copy stays pending until
-            // StartService commits.
+            // manual stop. Status 1 is recorded as "P" and the header copy stays pending until
+            // StartService commits. Status 2 is recorded as "R" and then throws, so StartService
+            // rolls back every write of the run and marks it "E".
             if (RunningServices.GetStatus(LOG_ID) != decimal.One * 4)
             {
                 LogProcess("1", "Processo parado manualmente");
@@ -160,7 +160,10 @@ namespace CYREVIA.Mercury.Library.Class
                 if (RunningServices.GetStatus(LOG_ID) == decimal.One * 1)
                     ErrorLog("P");
                 else if (RunningServices.GetStatus(LOG_ID) == decimal.One * 2)
+                {
                     ErrorLog("R");
+                    throw new Exception("Processo parado manualmente");
+                }
             }
             else
             {
@@ -228,7 +231,7 @@ namespace CYREVIA.Mercury.Library.Class
                             cmm = new SelectCommand(QUERYCARDSXUSERSXAPPLICATIONS);
                             cmm.Fields.Add("USR_ID", drD["USR_ID"]);
                             cmm.Fields.Add("CI_ID", drD["CI_ID"]);
-                            cmm.Fields.Add("APP_ISS_ID", drD["ISS_ID"]);
+                            cmm.Fields.Add("APP_ISS_ID", drD["APP_ISS_ID"]);
                             cmm.Fields.Add("APP_ID", drD["APP_ID"]);
                             cmm.Fields.Add("CIAPP_SEQNBR", p_CIAAP_SEQNBR);
                             cmm.Fields.Add("ISS_ID", drD["ISS_ID"]);
@@ -259,7 +262,7 @@ namespace CYREVIA.Mercury.Library.Class
 
                         cmmCard.Conditions.Add("USR_ID", drD["USR_ID"]);
                         cmmCard.Conditions.Add("CI_ID", drD["CI_ID"]);
-                        cmmCard.Conditions.Add("APP_ISS_ID", drD["ISS_ID"]);
+                        cmmCard.Conditions.Add("APP_ISS_ID", drD["APP_ISS_ID"]);
                         cmmCard.Conditions.Add("APP_ID", drD["APP_ID"]);
                         cmmCard.Conditions.Add("CIAPP_SEQNBR", p_CIAAP_SEQNBR);
                         cmmCard.Conditions.Add("ISS_ID", drD["ISS_ID"]);
@@ -322,8 +325,9 @@ namespace CYREVIA.Mercury.Library.Class
                 // After the work is done, a status other than 4 settles the transaction here.
                 // Status 1 commits and status 2 rolls back. StartService then calls Commit again
                 // on the same transaction, so the effect of that second call depends on how
-                // Transaction handles it.
-                if (RunningServices.GetStatus(LOG_ID) != decimal.One * 4)
+                // Transaction handles it. When ProcessOrderMT calls this for each recharge order,
+                // the check is left to ProcessOrderMT, as in ProcessCardOrder.
+                if (_od_id == 0 && RunningServices.GetStatus(LOG_ID) != decimal.One * 4)
                 {
                     LogProcess("1", "Processo parado manualmente");
 
@@ -358,9 +362,9 @@ namespace CYREVIA.Mercury.Library.Class
 
 
             // This is the same stop check as in ProcessOrder. When ProcessOrderMT calls this for
-            // each card order, a stop can commit or roll back partway through the loop, before the
-            // next order is handled.
-            if (RunningServices.GetStatus(LOG_ID) != decimal.One * 4)
+            // each card order, the check is left to ProcessOrderMT, so the shared transaction is
+            // not finished partway through the loop.
+            if (_od_id == 0 && RunningServices.GetStatus(LOG_ID) != decimal.One * 4)
             {
                 LogProcess("3", "Processo parado manualmente");
 
