@@ -87,8 +87,8 @@ namespace CYREVIA.Mercury.Library.Tests
             object slip = Scalar("SELECT SP_ID FROM PROVIDERCLOSEDTRANSMT WHERE PRV_ID = >>P0", provider);
             Assert.Equal(5m, Convert.ToDecimal(Scalar("SELECT PCTD_COMISSION FROM PROVIDERCLOSEDTRANSDT WHERE PD_CODE = >>P0 AND PTM_TRANNBR = 1", provider)));
             Assert.Equal(196m, Convert.ToDecimal(Scalar("SELECT SP_VALUE FROM SCHEDULEDPAYMENTS WHERE SP_ID = >>P0 AND SP_TYPE = 3 AND SP_STATUS = 'S'", slip)));
-            // the provider's account is debited sales + fee + commission (200 + 1 + 5)
-            Assert.Equal(206m, Convert.ToDecimal(Scalar("SELECT RPAD_AMOUNT FROM RECHARGEPROVIDERACCOUNTDT WHERE PRV_ID = >>P0 AND RPAD_DC = 'D'", provider)));
+            // the provider's account is debited the slip's total, sales + fee - commission (200 + 1 - 5)
+            Assert.Equal(196m, Convert.ToDecimal(Scalar("SELECT RPAD_AMOUNT FROM RECHARGEPROVIDERACCOUNTDT WHERE PRV_ID = >>P0 AND RPAD_DC = 'D'", provider)));
             Assert.Equal("REVENDA@127.0.0.1", Scalar("SELECT UPPER(SMA_TO) FROM SENDMAILS WHERE SMA_BODY LIKE >>P0", "%SP_ID=" + slip + "&PRV_ID=" + provider));
         }
 

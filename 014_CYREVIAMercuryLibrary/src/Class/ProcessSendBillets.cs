@@ -209,10 +209,10 @@ namespace CYREVIA.Mercury.Library.Class
                                 billetsp_id = Billet.InsertBillet(oBank, new decimal(3), Convert.ToDecimal(drRow["PRV_ID"]), DateTime.Now.AddDays(iqtyDays), ListSpd, "SEND_BILLETS","P");
 
                             RechargeProviderAccountMt pram = new RechargeProviderAccountMt(Convert.ToDecimal(drRow["PRV_ID"]));
-                            // Unlike the slip, commission is added here with a positive sign. For
-                            // example, sales of 200, commission 5 and admin fee 1 give a debit of
-                            // 206, while the slip totals 196.
-                            decimal dtotalmov = ptotaladmin + ptotalvalue + dvalue;
+                            // As on the slip, commission is subtracted here. For example, sales of
+                            // 200, commission 5 and admin fee 1 give a debit of 196, matching the
+                            // slip total.
+                            decimal dtotalmov = ptotaladmin - ptotalvalue + dvalue;
                             // The debit is taken even when no slip was issued.
                             pram.Debit(dtotalmov * 100, "SEND_BILLETS", new decimal(4),new decimal(2),"Débito Ref. Cred");
 
