@@ -72,13 +72,12 @@ namespace CYREVIA.Mercury.Library.Class
 		        dt.Columns.Add(p.Name, p.ParameterType);
 	        }
 	        DataRow dr = dt.NewRow();
-	        // ItemArray fills columns in order. This array has fewer values than the method has
-	        // parameters and skips the card, comment, feedback, charge-card and delivery
-	        // arguments, so from pPRV_UNIQUEFUNC on the values land in columns of other
-	        // parameters. Keep both lists in the same order when editing either.
+	        // ItemArray fills columns in order, so this array lists every argument in the same
+	        // order as the method's parameters. Keep both lists in the same order when editing either.
 	        dr.ItemArray = new object[] {pPRV_ID, pPRV_LONGDESC, pPRV_DESC, pPRV_SHORTDESC, pPRV_CONTACT, pPRVINF_PSW, pPRV_STATUS,
-		        pPRVINF_UPDATEPSW, pPRV_CONTACTDEPARTMENT, pPRV_RECEIVENEWS, pPRV_HOMEPAGE, pPRV_CODE, pPRV_QTYCREDITS, pPRV_RAMOATIV , pPRV_ADMINTAX , pPRV_MINADMINTAX ,
-                pPRV_UNIQUEFUNC, pPRVINF_PRVSRVID, pPRV_REGDATE, pPRV_MIGRATIONSTATUS};
+		        pPRVINF_UPDATEPSW, pPRV_CONTACTDEPARTMENT, pPRV_RECEIVENEWS, pPRV_HOMEPAGE, pPRV_CODE, pPRV_QTYCREDITS, pPRV_RAMOATIV , pPRV_ADMINTAX , pPRV_MINADMINTAX , pPRV_MAXNEGACCOUNTVALUE,
+                pPRV_UNIQUEFUNC, pPRVINF_PRVSRVID, pPRV_CARDTYPE, pPRV_CARDVALUE, pPRV_CARDUSED, pPRV_COMMENT,
+                pPRV_FEEDBACK, pPRV_CHARGECARD, pPRV_DELIVERY, pPRV_REGDATE, pPRV_MIGRATIONSTATUS};
 	        Row = dr;
           }
 
