@@ -484,16 +484,11 @@ namespace CYREVIA.Mercury.Library.Class
                     collection.Add(DataObjects.TableDefinitions.ProviderXUsagePlanTd._PRVUP_REGUSER, pREGUSER);
                      
                     lResult = ProviderXUsagePlan.Add(collection, pTransaction);
-                    // A failed plan insert rolls back and returns without an exception only for a
-                    // private transaction; with a caller's transaction the failure is ignored here
-                    // and the rest of the method runs.
+                    // A failed plan insert raises an exception, so the catch below rolls back and
+                    // reports it to the caller.
                     if (!lResult.IsValid)
                     {
-                        if (!OK_PARAM)
-                        {
-                            pTransaction.Rollback();
-                            return;
-                        }
+                        throw new Exception("Erro ao inserir o plano de uso do provider");
                     }
                 }
 
