@@ -91,7 +91,7 @@ namespace CYREVIA.Mercury.Library.Class
                 List<DBItem> lstSets = new List<DBItem>();
                 lstSets.Add(new DBItem(ProviderAddressTd._PRVADD_STATUS.Name, "I"));
 
-                Mercury.Library.DataBase.Clear.OnlyLastSequences(ProviderAddressTd.TableName, new decimal(99), new decimal(0), objTransaction, lstClearSequence, new DBItem(ProviderAddressTd._PRVADD_ADDNBR.Name, null), null, lstSets);
+                Mercury.Library.DataBase.Clear.OnlyLastSequences(ProviderAddressTd.TableName, new decimal(99), new decimal(0), objTransaction, lstClearSequence, new DBItem(ProviderAddressTd._PRVADD_SEQNBR.Name, null), null, lstSets);
                 
                 lstSets = null;
 
