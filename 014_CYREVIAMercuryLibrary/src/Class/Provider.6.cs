@@ -620,8 +620,7 @@ namespace CYREVIA.Mercury.Library.Class
 
         /// <summary>
         /// Sums order amounts per provider description, so providers that share a description are
-        /// merged. Fill with start 1 and count 10 skips the first ranked row and keeps the next
-        /// ten.
+        /// merged. Fill with start 0 and count 10 keeps the first ten ranked rows.
         /// </summary>
         public static DataTable GetTopBuyingProviders()
         {
@@ -633,14 +632,14 @@ namespace CYREVIA.Mercury.Library.Class
             IDbDataAdapter idataAdapter = Adapter;
             idataAdapter.SelectCommand.CommandText = sql;
             DataSet ds = new DataSet();
-            Adapter.Fill(ds, 1, 10, "TOP");
+            Adapter.Fill(ds, 0, 10, "TOP");
             DataTable dt = ds.Tables[0];
             return dt;
         }
 
         /// <summary>
         /// Ranks every provider by its count of active recharge records, including providers with
-        /// none. The same Fill(1, 10) window as GetTopBuyingProviders applies.
+        /// none. The same Fill(0, 10) window as GetTopBuyingProviders applies.
         /// </summary>
         public static DataTable GetTopStaffProviders()
         {
@@ -652,7 +651,7 @@ namespace CYREVIA.Mercury.Library.Class
             IDbDataAdapter idataAdapter = Adapter;
             idataAdapter.SelectCommand.CommandText = sql;
             DataSet ds = new DataSet();
-            Adapter.Fill(ds, 1, 10, "TOP");
+            Adapter.Fill(ds, 0, 10, "TOP");
             DataTable dt = ds.Tables[0];
             return dt;
         }
