@@ -862,7 +862,7 @@ namespace CYREVIA.Mercury.Library.Class
                                                        WHERE PRV_ID = >>PRV_ID
                                                          AND PRVC_STATUS = 'A'", gProperties_List_Parameters);
                 else
-                   lResult = ReturnData.ReturnDataTable(@"SELECT PC_ID                                                              
+                   lResult = ReturnData.ReturnDataTable(Provider.gTransaction, @"SELECT PC_ID                                                              
                                                         FROM PROVIDERSXCONDITIONS
                                                        WHERE PRV_ID = >>PRV_ID
                                                          AND PRVC_STATUS = 'A'", gProperties_List_Parameters);
