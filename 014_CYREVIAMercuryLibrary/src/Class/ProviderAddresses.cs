@@ -210,9 +210,9 @@ namespace CYREVIA.Mercury.Library.Class
             DataRow LoadedRow = SelectCommand.ReturnDataRow(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
 
             // AT_ID and CIT_ID go through decimal.Parse of the column text. A DBNull here becomes
-            // an empty string, and parsing that throws FormatException, so both columns must be
-            // non-null for this constructor. The text form of the decimal must also match the
-            // current culture's number format.
+            // an empty string, and parsing that throws FormatException, so AT_ID must be non-null
+            // for this constructor; a null CIT_ID is kept as 0. The text form of the decimal must
+            // also match the current culture's number format.
             AT_ID = decimal.Parse(LoadedRow["AT_ID"].ToString());
             AT_SHORTDESC = LoadedRow["AT_SHORTDESC"].ToString();
             ST_CODE = LoadedRow["ST_CODE"].ToString();
@@ -227,7 +227,7 @@ namespace CYREVIA.Mercury.Library.Class
             PRVADD_CITY = LoadedRow["PRVADD_CITY"].ToString();
             PRVADD_ZIP = LoadedRow["PRVADD_ZIP"].ToString();
             LTR_CODE = LoadedRow["LTR_CODE"].ToString();
-            CIT_ID = decimal.Parse(LoadedRow["CIT_ID"].ToString());
+            CIT_ID = LoadedRow["CIT_ID"] == System.DBNull.Value ? 0 : decimal.Parse(LoadedRow["CIT_ID"].ToString());
         }
 
         public decimal AT_ID
