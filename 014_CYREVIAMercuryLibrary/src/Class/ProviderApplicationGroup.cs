@@ -91,7 +91,7 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 var query = new Framework.DataBase.SelectCommand(QUERY_FIRST_GROUPID);
 
-                var resultTable = query.ReturnData(Library.DataBase.Instance.CreateDatabase());
+                var resultTable = query.ReturnData(DataObjects.Instance.CreateDatabase(pConnInfo));
 
                 foreach (DataRow row in resultTable.Rows)
                 {
