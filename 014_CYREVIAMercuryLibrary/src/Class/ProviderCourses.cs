@@ -107,8 +107,8 @@ namespace CYREVIA.Mercury.Library.Class
 
 
         /// <summary>
-        /// This lists only the courses linked to the provider. It does not filter on PRVCOU_STATUS,
-        /// so links made inactive by RemoveFromProvider are still listed.
+        /// This lists only the courses linked to the provider. It filters on PRVCOU_STATUS,
+        /// so links made inactive by RemoveFromProvider are not listed.
         /// </summary>
         public static IObject[] List(decimal pPRV_ID)
         {
@@ -120,6 +120,7 @@ namespace CYREVIA.Mercury.Library.Class
                             "JOIN PROVIDERSXCOURSES ",
                             "ON COURSES.COU_ID = PROVIDERSXCOURSES.COU_ID ",
                             "WHERE COU_STATUS = 'A' ",
+                            "AND PROVIDERSXCOURSES.PRVCOU_STATUS = 'A' ",
                             "AND PROVIDERSXCOURSES.PRV_ID = " + pPRV_ID,
                             "ORDER BY COU_DESC");
             }
