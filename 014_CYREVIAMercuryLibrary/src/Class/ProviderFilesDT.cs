@@ -112,10 +112,11 @@ namespace CYREVIA.Mercury.Library.Class
                 oUpdate.Fields.Add("CRD_SNR", CRD_SNR);
                 oUpdate.Fields.Add("PFD_REGDATE", PFD_REGDATE);
                 oUpdate.Fields.Add("PFD_REGUSER", PFD_REGUSER);
-                // Condition matches on PF_ID only, so every detail line of the same file gets
-                // these values, not just this line.
-                oUpdate.Condition = "PF_ID = <<PF_ID";
+                // Condition matches on PF_ID and PFD_LINENUMBER, so only this detail line of the
+                // file gets these values.
+                oUpdate.Condition = "PF_ID = <<PF_ID AND PFD_LINENUMBER = <<PFD_LINENUMBER";
                 oUpdate.Conditions.Add("PF_ID", PF_ID);
+                oUpdate.Conditions.Add("PFD_LINENUMBER", PFD_LINENUMBER);
                 oUpdate.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception ex)
