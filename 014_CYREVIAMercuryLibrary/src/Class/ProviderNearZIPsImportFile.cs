@@ -36,8 +36,8 @@ namespace CYREVIA.Mercury.Library.Class
         public class ProviderNearZIPsImportFileLine
         {
             /// <summary>
-            /// Process returns null on any failure, and Convert.ToInt32(null) gives 0, so a bad or
-            /// missing field reads as 0, not as an error.
+            /// Process throws on a bad or missing field, so the error reaches the caller rather
+            /// than reading as 0.
             /// </summary>
             public int PRV_ID
             {
@@ -48,8 +48,8 @@ namespace CYREVIA.Mercury.Library.Class
             }
 
             /// <summary>
-            /// A missing or unreadable field gives an empty string here, since
-            /// Convert.ToString(null) returns empty.
+            /// A field past the end of the line gives an empty string here, and a missing
+            /// key throws.
             /// </summary>
             public string PNZ_ZIP
             {
@@ -86,9 +86,8 @@ namespace CYREVIA.Mercury.Library.Class
             }
 
             /// <summary>
-            /// Every exception inside, including the key check and the format errors, is caught by
-            /// the outer handler and turned into null, so the messages below never reach the
-            /// caller.
+            /// Every exception inside, including the key check and the format errors, is passed
+            /// on by the outer handler, so the messages below reach the caller.
             /// </summary>
             protected object Process(string pKey)
             {
@@ -203,7 +202,7 @@ namespace CYREVIA.Mercury.Library.Class
                 }
                 catch (Exception)
                 {
-                    return null;
+                    throw;
                 }
             }
 
