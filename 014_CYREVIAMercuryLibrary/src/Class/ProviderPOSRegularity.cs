@@ -122,10 +122,9 @@ namespace CYREVIA.Mercury.Library.Class
         {
             try
             {
-                // The condition is PRV_ID alone, so every rule row of that provider receives these
-                // values, including PPR_ID.
+                // The condition is PRV_ID and PPR_ID, so only this rule row receives these values.
                 UpdateCommand cmd = new UpdateCommand("PROVIDERPOSREGULARITY");
-                cmd.Fields.Add("PPR_ID", PPR_ID, ItemType.Integer);
+                cmd.Conditions.Add("PPR_ID", PPR_ID, ItemType.Integer);
                 cmd.Fields.Add("PPR_TYPE", PPR_TYPE, ItemType.Integer);
                 cmd.Fields.Add("PPR_INIDATE", PPR_INIDATE, ItemType.Date);
                 cmd.Fields.Add("PPR_QUANTITY", PPR_QUANTITY, ItemType.Integer);
@@ -133,7 +132,7 @@ namespace CYREVIA.Mercury.Library.Class
                 cmd.Fields.Add("PPR_REGDATE", PPR_REGDATE, ItemType.Date);
                 cmd.Fields.Add("PPR_REGUSER", PPR_REGUSER, ItemType.String);
                 cmd.Conditions.Add("PRV_ID", PRV_ID, ItemType.Integer);
-				cmd.Condition = "WHERE PRV_ID = <<PRV_ID";
+				cmd.Condition = "WHERE PRV_ID = <<PRV_ID AND PPR_ID = <<PPR_ID";
                 cmd.Execute(lib.DataBase.Instance.CreateDatabase());
 
             }
@@ -157,9 +156,9 @@ namespace CYREVIA.Mercury.Library.Class
             decimal sequence = 0;
 
             DateTime dtNow = DateTime.Now;
-            // Holidays are fetched from yesterday onward, so any holiday that today's
-            // nth-working-day check can meet is in dtHol.
-            dtNow = dtNow.AddDays(-1);
+            // Holidays are fetched from the 1st of the current month onward, so any holiday that
+            // the nth-working-day check can meet is in dtHol.
+            dtNow = new DateTime(dtNow.Year, dtNow.Month, 1);
             string dtNowAux = dtNow.ToString();
 
             SelectCommand cmdHoli = new SelectCommand(QUERYHOLIDAYS);
@@ -216,16 +215,16 @@ namespace CYREVIA.Mercury.Library.Class
                     }
                     else if (Convert.ToInt32(row["PPR_TYPE"]) == 3)
                     {
-                        // sequence is one variable shared by all type 3 rows and is seeded only
-                        // from the first one. Each hit then moves it forward by that row's
-                        // PPR_QUANTITY. For example, with INIDATE the 1st and a quantity of 7, the
-                        // hits fall on the 8th, the 15th, the 22nd and so on.
-                        if (sequence == 0)
-                            sequence = Convert.ToInt32(row["PPR_QUANTITY"]);
+                        // sequence is taken from each row's PPR_QUANTITY, and the hits fall on
+                        // PPR_INIDATE plus whole multiples of it. For example, with INIDATE the 1st
+                        // and a quantity of 7, the hits fall on the 8th, the 15th, the 22nd and so on.
+                        sequence = Convert.ToInt32(row["PPR_QUANTITY"]);
                         
                         DateTime dtSeq = Convert.ToDateTime(row["PPR_INIDATE"]);
 
                         DateTime aux = dtSeq.AddDays(Convert.ToDouble(sequence));
+                        if (sequence > 0 && aux.Date < dtLoop.Date)
+                            aux = aux.AddDays(Math.Ceiling((dtLoop.Date - aux.Date).TotalDays / Convert.ToDouble(sequence)) * Convert.ToDouble(sequence));
 
                         // The date must not be before PPR_INIDATE and must equal the start date
                         // plus the accumulated offset, compared by day only.
