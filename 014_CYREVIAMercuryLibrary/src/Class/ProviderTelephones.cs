@@ -61,15 +61,15 @@ namespace CYREVIA.Mercury.Library.Class
             SelectCommand xSelectComm = new SelectCommand(QUERY);
             xSelectComm.Fields.Add("PRV_ID", pPRV_ID, ItemType.Decimal);
 
-            // Unlike the other constructors, null columns are not guarded here: a null area code
-            // makes decimal.Parse throw on the empty string.
+            // Unlike the other constructors, most null columns are not guarded here; a null area code
+            // is stored as 0, as in the other constructors.
             DataRow dr = xSelectComm.ReturnDataRow(DataBase.Instance.CreateDatabase());
 
             this.TT_ID= System.Convert.ToDecimal(dr["TT_ID"]);
             this.TT_DESC = dr["TT_DESC"].ToString();
             // Parse goes through the string form, so the area code's text must be a valid decimal
             // in the current culture.
-            this.PRVTEL_AREACODE = decimal.Parse(dr["PRVTEL_AREACODE"].ToString());
+            this.PRVTEL_AREACODE = dr["PRVTEL_AREACODE"] == System.DBNull.Value ? (decimal)0 : decimal.Parse(dr["PRVTEL_AREACODE"].ToString());
             this.PRVTEL_NUMBER = dr["PRVTEL_NUMBER"].ToString();
             this.PRVTEL_COMPLEMENT = dr["PRVTEL_COMPLEMENT"].ToString();
             #endregion
