@@ -102,8 +102,8 @@ namespace CYREVIA.Framework.IO.Parser
         /// <returns></returns>
         public override string ToString()
         {
-            // Padding only makes a value longer. Data longer than _length is left whole, which
-            // shifts every later column to the right.
+            // Padding makes a value longer; data longer than _length is cut to _length, so every
+            // column keeps its width.
             string val = _data;
             switch (_tokencomplement)
             {
@@ -124,6 +124,8 @@ namespace CYREVIA.Framework.IO.Parser
                     val = val.PadRight(_length, ' ');
                     break;
             }
+            if (val.Length > _length)
+                val = val.Substring(0, _length);
             return val;
         }
     }
