@@ -134,9 +134,8 @@ namespace CYREVIA.Mercury.DataObjects {
                         wConditionFieldList.Add(BankTd._BK_ID, wBanks[i]);
                         wConditionFieldList.Add(CedenteTd._CED_ID, wCedente[i]);
 
-                        // Each iteration replaces the result, so only the last pair's validity and
-                        // error reach the caller. Rows from earlier pairs still accumulate in the
-                        // combined table.
+                        // Each iteration replaces the result. The loop stops at the first pair that
+                        // is missing or whose lookup fails, so that error reaches the caller.
                         wOperationResult = Bank.ReturnBank(wConditionFieldList, pConnInfo);
 
                         if (wOperationResult.IsValid)
@@ -152,6 +151,9 @@ namespace CYREVIA.Mercury.DataObjects {
                                 wOperationResult.OperationException = new SerializableException(new Exception("CEDENTEBANK_NOTFOUND"));
 
                         }
+
+                        if (!wOperationResult.IsValid)
+                            break;
                     }
                     // This holds at most one row per pair that was found, in the same order as the
                     // listed banks.
