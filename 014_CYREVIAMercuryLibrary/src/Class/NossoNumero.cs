@@ -141,7 +141,7 @@ namespace CYREVIA.Mercury.Library.Class
                 decimal endValue = Convert.ToDecimal(Settings.ReturnSPValue("NOSSONUMERO_FINAL", pSpType));
                 if (operationResult.IsValid && NN_SEQVALUE >= endValue)
                 {
-                    NN_SEQVALUE = 1;
+                    NN_SEQVALUE = Convert.ToDecimal(row[NossoNumeroTd._NN_SEQINI.Name]);
                     fieldValues.Clear();
                     fieldValues.Add(NossoNumeroTd._BK_ID, row[NossoNumeroTd._BK_ID.Name]);
                     fieldValues.Add(NossoNumeroTd._NN_ID, row[NossoNumeroTd._NN_ID.Name]);
