@@ -106,10 +106,10 @@ namespace CYREVIA.Mercury.Library.Class
 				if (oOperationResult.IsValid)
 				{
 					outputHtml = oOperationResult.ReturnObject.ToString();
-					// ReturnObject is null when ReplaceHtmlTag catches an error, so ToString
-					// throws here and the outer catch records that exception instead of the inner
-					// one.
-					outputHtml = ReplaceHtmlTag(pPathFileTemplateHTMLRechargeOrderList, pPathFileTemplateHTMLCardOrderList, outputHtml, pOdId, pCultureUI).ReturnObject.ToString();
+					// An error inside ReplaceHtmlTag is passed on to the caller with an empty
+					// string.
+					oOperationResult = ReplaceHtmlTag(pPathFileTemplateHTMLRechargeOrderList, pPathFileTemplateHTMLCardOrderList, outputHtml, pOdId, pCultureUI);
+					outputHtml = oOperationResult.IsValid ? oOperationResult.ReturnObject.ToString() : string.Empty;
 				}
 
 				oOperationResult.ReturnObject = outputHtml;
