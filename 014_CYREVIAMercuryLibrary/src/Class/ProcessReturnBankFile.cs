@@ -30,6 +30,7 @@ namespace CYREVIA.Mercury.Library.Class
         private Transaction gTransaction;
         private decimal LOG_ID;
         private bool gLog = true;
+        private bool gStopRequested = false;
         private string gPathLayout = string.Empty;
 
         public ProcessReturnBankFile()
@@ -63,6 +64,7 @@ namespace CYREVIA.Mercury.Library.Class
                 else if (RunningServices.GetStatus(this.LOG_ID) == 2)
                     ErrorLog("R");
                 returnValue = false;
+                gStopRequested = true;
             }
             return returnValue;
         }
@@ -77,7 +79,9 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 StartLog();
                 ProcessReturnFile_v2();
-                StopLog();
+                // A manual stop has already marked the run "P" or "R"; StopLog would overwrite it.
+                if (!gStopRequested)
+                    StopLog();
             }
             catch (Exception erro)
             {
