@@ -168,6 +168,25 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void ReturnBankFileLeavesUnpaidTheSlipWhosePaidLineHasNoPaymentDate()
+        {
+            decimal provider = NewProvider(), slip = NewProvider();
+            AddSlip(provider, slip, 1);
+            string file = Path.Combine(Path.GetTempPath(), "R" + slip + ".ret");
+            string text = ReturnFile(slip, "06", "2750");
+            // the detail line (after the 400 characters and CR LF of the header) without its payment date
+            File.WriteAllText(file, text.Substring(0, 402 + 110) + "      " + text.Substring(402 + 116));
+            new ReturnFileBank(file, ReturnFileBank.FileLayout.CNAB400).Add("TESTE", Path.Combine(Root(), "config", "BankTemplate") + "/");
+            File.Delete(file);
+
+            RunJob("ProcessReturnBankFile", 2);
+
+            Assert.Equal("E", Scalar("SELECT RFD_STATUS FROM RETURNFILESDT WHERE RFM_FILENAME = >>P0", "R" + slip + ".RET"));
+            Assert.Null(Scalar("SELECT SP_DTPAYMENT FROM SCHEDULEDPAYMENTS WHERE SP_ID = >>P0", slip) as DateTime?);
+            Assert.Equal("N", Scalar("SELECT ROM_STATUS FROM RECHARGEORDERMT WHERE PRV_ID = >>P0 AND ROM_TRANID = >>P1", provider, slip));
+        }
+
+        [Fact]
         public void ReturnBankFileMarksTheSlipTheBankRefused()
         {
             decimal provider = NewProvider(), slip = NewProvider();

@@ -93,6 +93,25 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void ProcessSendBilletsClosesAProviderOnTheDayOfAnIntervalRuleStartedWeeksAgo()
+        {
+            decimal provider = NewProvider();
+            Run("INSERT INTO PROVIDERS (PRV_ID, PRV_SHORTDESC, PRV_STATUS, PRV_REGDATE) VALUES (>>P0, 'REVENDA', 'A', SYSDATE)", provider);
+            // every 7 days from four weeks ago, so today is a closing day
+            Run("INSERT INTO PROVIDERPOSREGULARITY (PRV_ID, PPR_ID, PPR_TYPE, PPR_INIDATE, PPR_QUANTITY, PPR_STATUS) VALUES (>>P0, 1, 3, >>P1, 7, 'A')",
+                provider, DateTime.Today.AddDays(-28));
+            Run("INSERT INTO PROVIDERSXPROVIDERSSTORE (PRV_ID, PRVS_ID, PRVPRVS_STATUS) VALUES (>>P0, >>P0, 'A')", provider);
+            Run(@"INSERT INTO PROVIDERSSTOREXPOS (PRVS_ID, PD_CODE, PRVSPD_SEQNBR, PRVSPD_ADMINTAX, PRVSPD_COMISSION, PRVSPD_STATUS, PRVSPD_INITVIG, PRVSPD_ENDVIG)
+                  VALUES (>>P0, >>P0, 1, 1, 2.5, 'A', >>P1, >>P2)", provider, DateTime.Today.AddDays(-30), DateTime.Today.AddDays(30));
+            Run("INSERT INTO POS_TRANMT (PTM_TRANNBR, PD_CODE, PTM_DATE, PTM_STATUS) VALUES (1, >>P0, >>P1, 'C')", provider, DateTime.Now.AddDays(-1));
+            Run("INSERT INTO POS_TRANDT (PTM_TRANNBR, PD_CODE, PTD_SEQNBR, PTD_AMOUNT) VALUES (1, >>P0, 1, 200)", provider);
+
+            ProcessSendBillets.ProcessBillets();
+
+            Assert.Equal(200m, Convert.ToDecimal(Scalar("SELECT PCTD_AMOUNT FROM PROVIDERCLOSEDTRANSDT WHERE PD_CODE = >>P0 AND PTM_TRANNBR = 1", provider)));
+        }
+
+        [Fact]
         public void EodDbSyncFromTheStartSynchronisesTheWaitingSchedules()
         {
             decimal schedule = NewProvider();

@@ -124,6 +124,51 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void CardDesignKeepsTheLinksSavedBeforeAnEntryMarkedForDeletion()
+        {
+            // application 1.1 kept (ID 00100001: issuer 1, application 1), then application 1.2 taken off
+            decimal design = NewProvider();
+            CrossReferenceCollection links = new CrossReferenceCollection();
+            links.Add(new CrossReference(100001, design, DateTime.Now, "TESTE", false));
+            links.Add(new CrossReference(100002, design, DateTime.Now, "TESTE", true));
+
+            new CardDesign().AddApplication(links);
+
+            Assert.Equal(1m, Convert.ToDecimal(Scalar("SELECT COUNT(1) FROM CARDDESIGNXAPPLICATIONS WHERE CD_ID = >>P0 AND ISS_ID = 1 AND APP_ID = 1", design)));
+        }
+
+        [Fact]
+        public void LineKeepsTheOperatorsAddedAroundAnEntryMarkedForDeletion()
+        {
+            // operators 1 and 3 of a new line kept, operator 2 taken off (TPXLINEMT_REQUIRED 0: the collection is the new set)
+            decimal line = NewProvider();
+            CrossReferenceCollection operators = new CrossReferenceCollection();
+            operators.Add(new CrossReference(1, line, DateTime.Now, "TESTE", false));
+            operators.Add(new CrossReference(2, line, DateTime.Now, "TESTE", true));
+            operators.Add(new CrossReference(3, line, DateTime.Now, "TESTE", false));
+
+            new Linemt().AddTransportProvider(operators);
+
+            Assert.Equal(2m, Convert.ToDecimal(Scalar("SELECT COUNT(1) FROM TRANSPORTPROVIDERSXLINEMT WHERE LM_ID = >>P0 AND TP_ID IN (1, 3)", line)));
+        }
+
+        [Fact]
+        public void LineIntegrationRefusesTheSameRuleBetweenTwoLinesTwice()
+        {
+            decimal origin = NewProvider(), destination = NewProvider();
+            Func<LineIntegration> rule = () => new LineIntegration
+            {
+                LI_ORIG_TYPE = "L", LI_ORIG_LMID = origin, LI_ORIG_DIR = 1,
+                LI_DEST_TYPE = "L", LI_DEST_LMID = destination, LI_DEST_DIR = 1,
+                LI_INTEG_TYPE = 1, LI_STATUS = "A", LI_REGDATE = DateTime.Now, LI_REGUSER = "TESTE"
+            };
+            rule().Add();
+
+            Assert.Contains("já existe", Assert.ThrowsAny<Exception>(() => rule().Add()).Message);
+            Assert.Equal(1m, Convert.ToDecimal(Scalar("SELECT COUNT(1) FROM LINEINTEGRATION WHERE LI_ORIG_LMID = >>P0", origin)));
+        }
+
+        [Fact]
         public void SystemParametersAddUpdateAndReadValues()
         {
             string type = NewName(), code = NewName();
@@ -183,6 +228,71 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void SlipNumberRestartsAtTheNewRangesFirstValueWhenTheRangeRunsOut()
+        {
+            // a cedente whose active range (from 5000) is one number short of NOSSONUMERO_FINAL (9999999999)
+            decimal bank = NewProvider();
+            Run("INSERT INTO CEDENTE (BK_ID, CED_ID, CED_CARTEIRA, CED_STATUS) VALUES (>>P0, 1, '18', 'A')", bank);
+            Run(@"INSERT INTO NOSSONUMERO (BK_ID, NN_ID, NN_SEQINI, NN_SEQEND, NN_SEQVALUE, NN_STATUS, CED_CARTEIRA)
+                  VALUES (>>P0, >>P0, 5000, 9999999999, 9999999998, 'A', '18')", bank);
+            CYREVIA.Mercury.DataObjects.DataFieldCollection cedente = new CYREVIA.Mercury.DataObjects.DataFieldCollection();
+            cedente.Add(CYREVIA.Mercury.DataObjects.TableDefinitions.CedenteTd._BK_ID, bank);
+            cedente.Add(CYREVIA.Mercury.DataObjects.TableDefinitions.CedenteTd._CED_ID, 1m);
+
+            CYREVIA.Mercury.DataObjects.OperationResult result = NossoNumero.ReturnNextNnSeqValue(cedente, "VTWEB", Instance.GetConnectionInfo(), 1);
+
+            // the number handed out is the new range's first, the one its row holds
+            Assert.True(result.IsValid);
+            Assert.Equal(5000m, ((CYREVIA.Mercury.DataObjects.DataFieldCollection)result.ReturnObject)[CYREVIA.Mercury.DataObjects.TableDefinitions.NossoNumeroTd._NN_SEQVALUE]);
+            Assert.Equal(5000m, Convert.ToDecimal(Scalar("SELECT NN_SEQVALUE FROM NOSSONUMERO WHERE BK_ID = >>P0 AND NN_STATUS = 'A'", bank)));
+        }
+
+        [Fact]
+        public void CedenteLoadedAndSavedKeepsItsStoredValues()
+        {
+            decimal bank = NewProvider();
+            Run(@"INSERT INTO CEDENTE (BK_ID, CED_ID, CED_DESC, CED_OBS01, CED_INSTRUCT1, CED_ACEITE, CED_CARTEIRA, CED_STATUS, CED_REGUSER)
+                  VALUES (>>P0, 1, 'CEDENTE TESTE', 'NAO RECEBER APOS O VENCIMENTO', 'PAGAVEL EM QUALQUER BANCO', 'N', '18', 'A', 'TESTE')", bank);
+            Run(@"INSERT INTO NOSSONUMERO (BK_ID, NN_ID, NN_SEQINI, NN_SEQEND, NN_SEQVALUE, NN_STATUS, CED_CARTEIRA)
+                  VALUES (>>P0, >>P0, 1, 9999, 1, 'A', '18')", bank);
+
+            new Cedente((int)bank, 1).Update();
+
+            Assert.Equal("CEDENTE TESTE", Scalar("SELECT CED_DESC FROM CEDENTE WHERE BK_ID = >>P0", bank));
+            Assert.Equal("NAO RECEBER APOS O VENCIMENTO", Scalar("SELECT CED_OBS01 FROM CEDENTE WHERE BK_ID = >>P0", bank));
+            Assert.Equal("PAGAVEL EM QUALQUER BANCO", Scalar("SELECT CED_INSTRUCT1 FROM CEDENTE WHERE BK_ID = >>P0", bank));
+            Assert.Equal("A", Scalar("SELECT CED_STATUS FROM CEDENTE WHERE BK_ID = >>P0", bank));
+        }
+
+        [Fact]
+        public void ProviderApplicationsRemovedInTheCallersTransactionComeBackWhenItRollsBack()
+        {
+            decimal provider = NewProvider();
+            Run("INSERT INTO PROVXPROVTYPESXAPPS (PRV_ID, PRVT_CODE, ISS_ID, APP_ID, PRVPRVTAPP_STATUS) VALUES (>>P0, 'R', 1, 1, 'A')", provider);
+
+            Transaction transaction = new Transaction(Instance.CreateDatabase());
+            Application.RemoveFromProvider(provider, "R", "TESTE", transaction);
+            transaction.Rollback();
+
+            Assert.Equal("A", Scalar("SELECT PRVPRVTAPP_STATUS FROM PROVXPROVTYPESXAPPS WHERE PRV_ID = >>P0", provider));
+        }
+
+        [Fact]
+        public void BookingAndCancellingASlotMovesItsCountUpAndBackDown()
+        {
+            // a slot of hour 08:00 (SHO_ID 1, db/914_transportproviders_rows.sql) today, 3 of its 10 places booked
+            decimal slot = NewProvider();
+            Run("INSERT INTO DATASCHEDULEDHOURS (DSH_ID, SHO_ID, UT_ID, DSH_DATE, DSH_QTMAX, DSH_QTCAD, DSH_STATUS) VALUES (>>P0, 1, >>P0, >>P1, 10, 3, 'A')",
+                slot, DateTime.Today.AddHours(8));
+
+            DataScheduledHours.UpdateNumberOfCads("08:00", DateTime.Today.ToString("yyyy-MM-dd"), slot);
+            Assert.Equal(4m, Convert.ToDecimal(Scalar("SELECT DSH_QTCAD FROM DATASCHEDULEDHOURS WHERE DSH_ID = >>P0", slot)));
+
+            DataScheduledHours.SubtractNumberOfCads(slot, slot);
+            Assert.Equal(3m, Convert.ToDecimal(Scalar("SELECT DSH_QTCAD FROM DATASCHEDULEDHOURS WHERE DSH_ID = >>P0", slot)));
+        }
+
+        [Fact]
         public void RechargeInfoBecomesAUserWithACard()
         {
             decimal provider = NewProvider(), ri = NewProvider();
@@ -226,6 +336,29 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void RechargeInfoSecondCopyTakesThePendingOrdersOfTheBlockedCard()
+        {
+            decimal id = NewProvider();
+            Run("INSERT INTO PROVIDERS (PRV_ID, PRV_SHORTDESC, PRV_STATUS, PRV_REGDATE) VALUES (>>P0, 'EMPRESA', 'A', SYSDATE)", id);
+            Run("INSERT INTO RECHARGEINFO (RI_ID, PRV_ID, USR_ID, RI_STATUS, RI_REGDATE, RI_REGUSER) VALUES (>>P0, >>P0, >>P0, 'A', SYSDATE, 'TESTE')", id);
+            Run("INSERT INTO RECHARGEINFOSTAFFS (RI_ID, RISTF_ID, PRV_ID, RISTF_NAME, RISTF_STATUS, RISTF_STATUSGENERATIONCARD) VALUES (>>P0, 1, >>P0, 'ANA TESTE', 'A', 'S')", id);
+            Run("INSERT INTO CARDORDERMT (COM_ID, PRV_ID, COM_DATE, COM_STATUS, COM_RECSTAT) VALUES (>>P0, >>P0, SYSDATE, 'P', 'A')", id);
+            Run("INSERT INTO CARDORDERDT (COM_ID, COD_SEQNBR, RI_ID, ISS_ID, CD_ID, UT_ID, CTE_ID, COD_STATUS) VALUES (>>P0, 1, >>P0, 1, 4, 5, 1, 'T')", id);
+            AddCard(id, id);
+            Run("UPDATE CARDSXUSERS SET CRDUSR_STATUS = 'I' WHERE USR_ID = >>P0", id);
+            // a recharge of the holder's not yet tied to a card
+            Run(@"INSERT INTO RECHARGEORDERDT (PRV_ID, ROM_TRANID, ROM_SEQNBR, ROD_SEQNBR, APP_ISS_ID, APP_ID, ROD_AMOUNT, ROD_CREDITS, ROD_STATUS, RI_ID)
+                  VALUES (>>P0, >>P0, 1, 1, 1, 1, 25, 25, '0', >>P0)", id);
+
+            new ProcessRechargeInfoToUser().StartService();
+
+            // both go to the new card, not to the blocked one
+            decimal card = Convert.ToDecimal(Scalar("SELECT CRD_SNR FROM CARDSXUSERS WHERE USR_ID = >>P0 AND CRDUSR_STATUS = 'T'", id));
+            Assert.Equal(card, Convert.ToDecimal(Scalar("SELECT CRD_SNR FROM RECHARGEORDERDT WHERE PRV_ID = >>P0 AND ROM_TRANID = >>P0", id)));
+            Assert.Equal(card, Convert.ToDecimal(Scalar("SELECT CRD_SNR FROM CARDORDERDT WHERE COM_ID = >>P0", id)));
+        }
+
+        [Fact]
         public void ReleaseOrderReleasesTheCardAndRechargeOrdersOfAPurchase()
         {
             decimal provider = NewProvider(), order = NewProvider();
@@ -264,6 +397,26 @@ namespace CYREVIA.Mercury.Library.Tests
             // numbered past the seeded mails 340 to 342 (db/933_webproducts_rows.sql)
             Assert.True(Convert.ToDecimal(Scalar("SELECT SMA_ID FROM SENDMAILS WHERE UPPER(SMA_SUBJECT) = UPPER(>>P0)", "Pedido " + order + " liberado")) > 342);
             Assert.Equal("C", RunStatus("Liberando pedido - " + order));
+        }
+
+        [Fact]
+        public void CardOrderReleaseReleasesEveryRechargeOrderOfTheCardOrder()
+        {
+            // a card order with all its cards made (none asked) holding two paid recharge orders
+            decimal provider = NewProvider(), order = NewProvider();
+            Run("INSERT INTO PROVIDERS (PRV_ID, PRV_SHORTDESC, PRV_STATUS, PRV_REGDATE) VALUES (>>P0, 'EMPRESA', 'A', SYSDATE)", provider);
+            AddRechargeOrder(provider, order, order);
+            AddRechargeOrder(provider, order + 1, order + 1);
+            Run("UPDATE RECHARGEORDERMT SET COM_ID = >>P0, ROM_REGDATE = SYSDATE WHERE PRV_ID = >>P1", order, provider);
+            Run("INSERT INTO CARDORDERMT (COM_ID, COM_SEQNBR, PRV_ID, COM_DATE, COM_STATUS, COM_RECSTAT, COM_QUANTITY) VALUES (>>P0, 1, >>P1, SYSDATE, 'P', 'A', 0)", order, provider);
+
+            Transaction transaction = new Transaction(Instance.CreateDatabase());
+            Assert.True(new CardOrdermt().Release(transaction, order, DateTime.Now, "TESTE"));
+            transaction.Commit();
+
+            Assert.Equal("Q", Scalar("SELECT COM_STATUS FROM CARDORDERMT WHERE COM_ID = >>P0", order));
+            Assert.Equal("Q", Scalar("SELECT ROM_STATUS FROM RECHARGEORDERMT WHERE PRV_ID = >>P0 AND ROM_TRANID = >>P1 AND ROM_RECSTAT = 'A'", provider, order));
+            Assert.Equal("Q", Scalar("SELECT ROM_STATUS FROM RECHARGEORDERMT WHERE PRV_ID = >>P0 AND ROM_TRANID = >>P1 AND ROM_RECSTAT = 'A'", provider, order + 1));
         }
 
         [Fact]

@@ -72,6 +72,24 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void ExternalUserSaveReactivatesALinkedOperatorListedAfterANewOne()
+        {
+            // operator 1 not linked yet, operator 2 linked once and inactive
+            SiteDatabase.Run("DELETE FROM EXTERNALUSERXTRANSPORTPROVIDER WHERE EUSR_ID = 2 AND (TP_ID <> 2 OR EUSRTP_SEQNBR <> 1)",
+                "DELETE FROM SEQUENCESCONTROL WHERE CONTROLNAME = 'EXTUSRXTP_2_1'",
+                @"INSERT INTO EXTERNALUSERXTRANSPORTPROVIDER (EUSR_ID, TP_ID, EUSRTP_SEQNBR, EUSRTP_STATUS)
+                  SELECT 2, 2, 1, 'I' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM EXTERNALUSERXTRANSPORTPROVIDER WHERE EUSR_ID = 2 AND TP_ID = 2)",
+                "UPDATE EXTERNALUSERXTRANSPORTPROVIDER SET EUSRTP_STATUS = 'I' WHERE EUSR_ID = 2");
+            Browser lForm = new Browser(gSite, ExternalUser + "ExternalUserForm.aspx?RowEditId=2")
+                .Click("btnInsertSelected", "ctl00$ContentPlaceHolder1$lstTransProv=1")
+                .Click("btnInsertSelected", "ctl00$ContentPlaceHolder1$lstTransProv=2");
+            lForm.Click("btnSave");
+            Assert.EndsWith("ExternalUserList.aspx", lForm.Location);
+            Assert.Equal("A", SiteDatabase.Value("SELECT EUSRTP_STATUS FROM EXTERNALUSERXTRANSPORTPROVIDER WHERE EUSR_ID = 2 AND TP_ID = 1"));
+            Assert.Equal("1 A", SiteDatabase.Value("SELECT COUNT(1) || ' ' || MAX(EUSRTP_STATUS) FROM EXTERNALUSERXTRANSPORTPROVIDER WHERE EUSR_ID = 2 AND TP_ID = 2"));
+        }
+
+        [Fact]
         public void ExternalUserSaveInsertsAGarageLogin()
         {
             SiteDatabase.Run("DELETE FROM EXTERNALUSER WHERE USR_ID = 1604");
