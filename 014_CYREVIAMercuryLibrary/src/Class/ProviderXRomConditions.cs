@@ -37,15 +37,15 @@ namespace CYREVIA.Mercury.Library.Class
         public ProviderXRomConditions(string pPRVC_ID)
         {
             #region Query
-            // This query does not select PCIM_ID, so an object loaded with this constructor keeps
-            // PCIM_ID at 0.
+            // This query also selects PCIM_ID, and a NULL value is kept as 0.
             string lQueryContructorPk =
                             @"SELECT PRVC_ID,
                                      PRV_ID,
                                      PC_ID,
                                      PRVC_STATUS,
                                      PRVC_REGDATE,
-                                     PRVC_REGUSER
+                                     PRVC_REGUSER,
+                                     PCIM_ID
                                 FROM PROVIDERSXCONDITIONS
                                WHERE PRVC_ID = >>PRVC_ID";
             #endregion
@@ -64,15 +64,15 @@ namespace CYREVIA.Mercury.Library.Class
         public ProviderXRomConditions(decimal pPRV_ID, decimal pPC_ID)
         {
             #region Query
-            // PCIM_ID is not read here either. A later Update from this object writes NULL to
-            // PCIM_ID unless the caller sets the field first.
+            // PCIM_ID is read here too, so a later Update keeps the stored value.
             string lQueryContructorFk =
                             @"SELECT PRVC_ID,
                                      PRV_ID,
                                      PC_ID,
                                      PRVC_STATUS,
                                      PRVC_REGDATE,
-                                     PRVC_REGUSER
+                                     PRVC_REGUSER,
+                                     PCIM_ID
                                 FROM PROVIDERSXCONDITIONS
                                WHERE PRV_ID = >>PRV_ID
                                  AND PC_ID = >>PC_ID";
@@ -87,8 +87,8 @@ namespace CYREVIA.Mercury.Library.Class
                 command.Fields.Add("PC_ID", pPC_ID);
                 lDataRow = command.ReturnDataRow(DataBase.Instance.CreateDatabase());
 
-                // When no row is found, or when any error is swallowed below, the object is left
-                // with default values such as PRVC_ID = 0, and the caller gets no signal.
+                // When no row is found, the object is left with default values such as
+                // PRVC_ID = 0, and the caller gets no signal. Errors are rethrown below.
                 if (lDataRow != null)
                 {
                     this._PRVC_ID = Convert.ToDecimal(lDataRow["PRVC_ID"]);
@@ -97,11 +97,13 @@ namespace CYREVIA.Mercury.Library.Class
                     this._PRVC_STATUS = Convert.ToString(lDataRow["PRVC_STATUS"]);
                     this._PRVC_REGUSER = Convert.ToString(lDataRow["PRVC_REGUSER"]);
                     this._PRVC_REGDATE = Convert.ToDateTime(lDataRow["PRVC_REGDATE"]);
+                    this._PCIM_ID = lDataRow["PCIM_ID"] == DBNull.Value ? 0 : Convert.ToDecimal(lDataRow["PCIM_ID"]);
                 }
             }
             catch
             {
                 lDataRow = null;
+                throw;
             }
         }
 
