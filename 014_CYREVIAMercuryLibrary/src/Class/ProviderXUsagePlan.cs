@@ -14,7 +14,7 @@ namespace CYREVIA.Mercury.Library.Class
 
         /// <summary>
         /// Picks the active application of the plan, and, when found, a bonus in force now: one
-        /// whose range covers the date, or an open-ended one starting on or after it.
+        /// whose range covers the date, or an open-ended one starting on or before it.
         /// </summary>
         private const string gGetCurrentUsagePlanBonusMt = @"SELECT
                                                                 UPAPP.UPAPP_ID, UPBMT.UPBMT_ID
@@ -22,7 +22,7 @@ namespace CYREVIA.Mercury.Library.Class
                                                                 USAGEPLAN UP INNER JOIN USAGEPLANXAPPLICATION UPAPP ON UP.UP_ID = UPAPP.UP_ID AND UPAPP.UPAPP_STATUS = 'A'
                                                                 LEFT OUTER JOIN USAGEPLANBONUSMT UPBMT ON UPAPP.UP_ID = UPBMT.UP_ID AND UPBMT.UPBMT_STATUS = 'A' 
                                                                                 AND ((UPBMT.UPBMT_VALIDITYSTART <= >>UPBMT_VALIDITYSTART AND UPBMT.UPBMT_VALIDITYEND >= >>UPBMT_VALIDITYEND) 
-                                                                                    OR (UPBMT.UPBMT_VALIDITYSTART >= >>UPBMT_VALIDITYSTART AND UPBMT.UPBMT_VALIDITYEND IS NULL))
+                                                                                    OR (UPBMT.UPBMT_VALIDITYSTART <= >>UPBMT_VALIDITYSTART AND UPBMT.UPBMT_VALIDITYEND IS NULL))
                                                             WHERE          
                                                                 UP.UP_ID = >>UP_ID";
 
