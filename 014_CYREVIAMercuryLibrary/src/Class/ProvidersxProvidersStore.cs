@@ -145,10 +145,11 @@ namespace CYREVIA.Mercury.Library.Class
 				gComando.Fields.Add("PRVPRVS_REGDATE", this.PRVPRVS_REGDATE);
 				gComando.Fields.Add("PRVPRVS_REGUSER", this.PRVPRVS_REGUSER);
 
-				// Every row with this PRV_ID is updated, so a supplier linked to several stores
-				// has all its links set to the same PRVS_ID.
-				gComando.Condition = "WHERE PRV_ID = <<PRV_ID";																								   
+				// Only the row linking this PRV_ID to this PRVS_ID is updated, so the other
+				// store links of the same supplier are left untouched.
+				gComando.Condition = "WHERE PRV_ID = <<PRV_ID AND PRVS_ID = <<PRVS_ID";																								   
 				gComando.Conditions.Add("PRV_ID", this.PRV_ID);
+				gComando.Conditions.Add("PRVS_ID", this.PRVS_ID);
 				gComando.Execute(DataBase.Instance.CreateDatabase());
 			}
 			catch (Exception ex)
