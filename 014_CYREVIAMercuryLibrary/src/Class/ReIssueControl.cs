@@ -23,7 +23,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// Status is returned only when the reissue belongs to a user whose recharge info lists a
         /// staff member with the given document number; a wrong pairing gives no row.
         /// </summary>
-        private const string QUERYVERIFYPROTOCOL = @"SELECT RC.RIC_STATUS FROM REISSUECONTROL RC JOIN USERS U ON U.USR_ID = RC.USR_ID JOIN RECHARGEINFO RI ON RI.USR_ID = U.USR_ID JOIN RECHARGEINFOSTAFFS RIS ON RIS.RI_ID = RI.RI_ID WHERE RIS.RISTF_DOCNBR = '>>RISTF_DOCNBR'AND RC.RIC_ID = >>RIC_ID";
+        private const string QUERYVERIFYPROTOCOL = @"SELECT RC.RIC_STATUS FROM REISSUECONTROL RC JOIN USERS U ON U.USR_ID = RC.USR_ID JOIN RECHARGEINFO RI ON RI.USR_ID = U.USR_ID JOIN RECHARGEINFOSTAFFS RIS ON RIS.RI_ID = RI.RI_ID WHERE RIS.RISTF_DOCNBR = >>RISTF_DOCNBR AND RC.RIC_ID = >>RIC_ID";
 
         #region Atributos
         private decimal _RIC_ID;
@@ -144,7 +144,7 @@ namespace CYREVIA.Mercury.Library.Class
                     IDataParameter ristfdocnbr = sqlQuery.DataBase.CreateParameter();
                     IDataParameter ricid = sqlQuery.DataBase.CreateParameter();
 
-                    ristfdocnbr.DbType = DbType.Decimal;
+                    ristfdocnbr.DbType = DbType.String;
                     ristfdocnbr.ParameterName = "RISTF_DOCNBR";
                     ristfdocnbr.Value = pCPF;
 
@@ -152,6 +152,8 @@ namespace CYREVIA.Mercury.Library.Class
                     ricid.ParameterName = "RIC_ID";
                     ricid.Value = RICID;
 
+                    sqlQuery.Parameters.Add(ristfdocnbr);
+                    sqlQuery.Parameters.Add(ricid);
 
                     sqlQuery.ParseQuery();
 
