@@ -178,7 +178,7 @@ namespace CYREVIA.Mercury.Library.Class
 				// lists are still filled.
 				if (dtOrderMT.Rows.Count > 0)
 				{
-					pOutputHtml = pOutputHtml.Replace("{NAME}", dtOrderMT.Rows[0][UserTd._USR_NAME.Name].ToString());
+					pOutputHtml = pOutputHtml.Replace("{NAME}", System.Net.WebUtility.HtmlEncode(dtOrderMT.Rows[0][UserTd._USR_NAME.Name].ToString()));
 					pOutputHtml = pOutputHtml.Replace("{RG}", dtOrderMT.Rows[0][UserDocumentsTd._USRDOC_NUMBER_RG.Name].ToString());
 					pOutputHtml = pOutputHtml.Replace("{CPF}", dtOrderMT.Rows[0][UserDocumentsTd._USRDOC_NUMBER_CPF.Name].ToString());
 					// Values are formatted as currency in the given culture, so symbol and
