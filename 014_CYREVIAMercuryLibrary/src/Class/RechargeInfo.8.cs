@@ -32,6 +32,8 @@ namespace CYREVIA.Mercury.Library.Class
             // commit or roll back.
             bool Commit = pTransaction != null;
 
+            try
+            {
             // Equal ids mean the form already has a card, handled in the else branch below.
             if (pRI_ID != pRechargeInfo.RI_ID)
             {
@@ -142,6 +144,15 @@ namespace CYREVIA.Mercury.Library.Class
                         lTempUser.USR_BIRTHDATE = pRechargeInfo.RISTF_BIRTHDATE;
                         lTempUser.USR_NAMEMOTHER = pRechargeInfo.RISTF_NAMEMOTHER;
                         lTempUser.USR_REGUSER = "SRV_RITOUSER";
+
+                        /////// ALTERANDO O SEXO DO USUARIO
+                        if (!String.IsNullOrEmpty(pRechargeInfo.RISTF_GENDER)) lTempUser.USR_GENDER = pRechargeInfo.RISTF_GENDER;
+
+                        if (pRechargeInfo.FG_ID.HasValue) lTempUser.FG_ID = pRechargeInfo.FG_ID;
+
+                        // ALTERANDO ID DA ESCOLA DO USUARIO
+                        if (pRechargeInfo.SC_ID.HasValue) lTempUser.SC_ID = pRechargeInfo.SC_ID;
+
                         // The user must be added first, because the documents, address, contacts
                         // and type below all attach to its new USR_ID.
                         lTempUser.Add(pTransaction);
@@ -175,15 +186,6 @@ namespace CYREVIA.Mercury.Library.Class
 
                         ////// ADD TELEFONE CADASTRO DO STAFF
                         if (!String.IsNullOrEmpty(pRechargeInfo.RISTF_TEL_NUMBER)) lTempUser.AddTelephones(2, Convert.ToDecimal(pRechargeInfo.RISTF_TEL_AREACODE), pRechargeInfo.RISTF_TEL_NUMBER, "", pTransaction);
-
-                        /////// ALTERANDO O SEXO DO USUARIO
-                        if (!String.IsNullOrEmpty(pRechargeInfo.RISTF_GENDER)) lTempUser.USR_GENDER = pRechargeInfo.RISTF_GENDER;
-
-                        if (pRechargeInfo.FG_ID.HasValue) lTempUser.FG_ID = pRechargeInfo.FG_ID;
-
-                        // ALTERANDO ID DA ESCOLA DO USUARIO
-                        if (pRechargeInfo.SC_ID.HasValue) lTempUser.SC_ID = pRechargeInfo.SC_ID;
-
 
                         ////// ADD USER TYPE
                         Decimal idSeq = lTempUser.AddType(5, pTransaction);
@@ -403,6 +405,12 @@ namespace CYREVIA.Mercury.Library.Class
             }
 
             return pRechargeInfo.RI_ID;
+            }
+            catch
+            {
+                if (!Commit && pTransaction != null) pTransaction.Rollback();
+                throw;
+            }
         }
 
         //Listar os registros a serem processados
