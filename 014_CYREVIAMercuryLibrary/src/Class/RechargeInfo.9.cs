@@ -334,6 +334,7 @@ namespace CYREVIA.Mercury.Library.Class
                     {
                         _number = string.Empty;
                         string _status = "A";
+                        string _cardStatus = dt.Rows[0]["CRDUSR_STATUS"].ToString();
                         while (_number == string.Empty)
                         {
                             foreach (DataRow _item in dt.Rows)
@@ -342,6 +343,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 {
                                     _number = string.Format("947{0:00}{1:00}{2:00000000}", _item["ISS_ID"], _item["CD_ID"], _item["CRD_SNR"]);
                                     _number = string.Format("{0:00}.{1:00}.{2:00000000}-", _item["ISS_ID"], _item["CD_ID"], _item["CRD_SNR"]) + Module11.Execute(_number);
+                                    _cardStatus = _status;
                                     break;
                                 }
                             }
@@ -353,7 +355,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 _status = "T";
                         }
                         _CardCode = _number;
-                        fastCard = new FastCard(_number, dt.Rows[0]["CRDUSR_STATUS"].ToString());
+                        fastCard = new FastCard(_number, _cardStatus);
                         card = new Card(_number);
                     }
                 }
@@ -397,6 +399,7 @@ namespace CYREVIA.Mercury.Library.Class
                     {
                         _number = string.Empty;
                         string _status = "A";
+                        string _cardStatus = dt.Rows[0]["CRDUSR_STATUS"].ToString();
                         while (_number == string.Empty)
                         {
                             foreach (DataRow _item in dt.Rows)
@@ -405,6 +408,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 {
                                     _number = string.Format("947{0:00}{1:00}{2:00000000}", _item["ISS_ID"], _item["CD_ID"], _item["CRD_SNR"]);
                                     _number = string.Format("{0:00}.{1:00}.{2:00000000}-", _item["ISS_ID"], _item["CD_ID"], _item["CRD_SNR"]) + Module11.Execute(_number);
+                                    _cardStatus = _status;
                                     break;
                                 }
                             }
@@ -416,7 +420,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 _status = "T";
                         }
                         _CardCode = _number;
-                        fastCard = new FastCard(_number, dt.Rows[0]["CRDUSR_STATUS"].ToString());
+                        fastCard = new FastCard(_number, _cardStatus);
                         card = new Card(_number);
                     }
                 }
