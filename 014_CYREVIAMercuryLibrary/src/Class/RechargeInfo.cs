@@ -730,7 +730,7 @@ namespace CYREVIA.Mercury.Library.Class
                                                                    FG_ID,
                                                                    SC_ID)
                                                                   SELECT RECHARGEINFO.RI_ID,
-                                                                         1,
+                                                                         ROW_NUMBER() OVER (ORDER BY USERDOCUMENTS.DT_ID),
                                                                          USERDOCUMENTS.DT_ID,
                                                                          null,
                                                                          USERS.USR_NAME,
@@ -761,14 +761,10 @@ namespace CYREVIA.Mercury.Library.Class
                                                                            WHERE USR_ID = >>USR_ID
                                                                              AND USRTEL_STATUS = 'A'),
                                                                          USERS.USR_GENDER,
-                                                                         (SELECT TOP 1 FG.FG_ID
-                                                                            FROM FAMILYGAIN FG
-                                                                            JOIN USERS ON USERS.FG_ID = FG.FG_ID),
-                                                                         (SELECT TOP 1 SC.SC_ID
-                                                                            FROM SCHOOLING SC
-                                                                            JOIN USERS ON USERS.SC_ID = SC.SC_ID)
+                                                                         USERS.FG_ID,
+                                                                         USERS.SC_ID
                                                                     FROM USERS
-                                                                    JOIN USERDOCUMENTS ON USERS.USR_ID = USERDOCUMENTS.USR_ID
+                                                                    JOIN USERDOCUMENTS ON USERS.USR_ID = USERDOCUMENTS.USR_ID AND USERDOCUMENTS.DT_ID IN (6,1) AND USERDOCUMENTS.USRDOC_STATUS = 'A'
                                                                     JOIN RECHARGEINFO ON USERS.USR_ID = RECHARGEINFO.USR_ID
                                                                    WHERE RECHARGEINFO.RI_ID = >>RI_ID";
         #endregion
