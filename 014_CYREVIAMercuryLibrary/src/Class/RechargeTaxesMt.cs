@@ -96,8 +96,8 @@ namespace CYREVIA.Mercury.Library.Class
 
         /// <summary>
         /// Loads one master with its detail rows, filtered by id only. Status and start date are
-        /// not filtered here, and with no ORDER BY the detail that comes first is whichever the
-        /// database returns.
+        /// not filtered here, but ORDER BY puts active details first, then those already started,
+        /// then the most recent start date, so the first row is the current rate when one exists.
         /// </summary>
         private const string QUERYRECHARGETAXES_BY_RTXM_ID = @"  SELECT RTXM.RTXM_ID,
                                                                         RTXM.RTXM_TYPE,
@@ -119,7 +119,10 @@ namespace CYREVIA.Mercury.Library.Class
                                                                    FROM RECHARGETAXESMT RTXM
                                                                    JOIN RECHARGETAXESDT RTXD
                                                                      ON RTXM.RTXM_ID = RTXD.RTXM_ID
-                                                                  WHERE RTXM.RTXM_ID = >>RTXM_ID";
+                                                                  WHERE RTXM.RTXM_ID = >>RTXM_ID
+                                                                  ORDER BY CASE WHEN RTXD.RTXD_STATUS = 'A' THEN 0 ELSE 1 END,
+                                                                           CASE WHEN RTXD.RTXD_STARTDATE <= SYSDATE THEN 0 ELSE 1 END,
+                                                                           RTXD.RTXD_STARTDATE DESC";
 
         #region "Atributos"
 
