@@ -84,7 +84,8 @@ namespace CYREVIA.Mercury.Library.Class
                                                                           RPCB_FILTER_ELDERLIES,
                                                                           RPCB_FILTER_TRANSPORTPROVIDER,
                                                                           RPCB_FILTER_CRD_DESIGN, 
-                                                                          RPCB_FILTER_QTD_CARDS
+                                                                          RPCB_FILTER_QTD_CARDS,
+                                                                          RPCB_SELECTEDORDERBY
 
                                                                FROM REMOTEPRINTERCARDS_BATCH WHERE RPCB_ID = >>RPCB_ID";
 
@@ -731,8 +732,8 @@ namespace CYREVIA.Mercury.Library.Class
     public RemotePrinterCards_Batch(Decimal pRPCB_ID)
     {
         // This loads every column listed in the query into the object through ReflectRow.
-        // RPCB_SELECTEDORDERBY is not in that list, so the loaded object does not have it. Update,
-        // however, writes that field back.
+        // RPCB_SELECTEDORDERBY is in that list, so Update writes back the stored value for that
+        // field.
         SelectCommand lStriSQL = new SelectCommand(QUERYREMOTEPRINTERCARDS_BATCH);
         lStriSQL.Fields.Add(@"RPCB_ID", pRPCB_ID);
         ReflectRow(lStriSQL.ReturnDataRow(DataBase.Instance.CreateDatabase()));
@@ -1345,7 +1346,7 @@ namespace CYREVIA.Mercury.Library.Class
         // On Oracle the ORDER BY goes inside the query before it is wrapped with ROWNUM. This
         // makes the limit keep the first N rows in the chosen order rather than an arbitrary N.
         // The same clause is added again outside the wrapper so the final rows stay sorted.
-        if (DataBase.Instance.CreateDatabase().DataBaseType == DataBaseType.Oracle)
+        if (DataBase.Instance.CreateDatabase().DataBaseType == DataBaseType.Oracle || pQtd_Max == 0)
             lsSql += lsOrderedBy;
 
         // Here is the Oracle result with pQtd_Max = 50 and pOrderBy = 0: "SELECT * FROM (<query>
@@ -1387,7 +1388,10 @@ namespace CYREVIA.Mercury.Library.Class
             // and no batch row is written.
             RPC.RPCB_FILTER_QTD_CARDS = pQty;
             if (RPC.RPCB_FILTER_QTD_CARDS == 0)
+            {
+                Tran.Rollback();
                 return 0;
+            }
 
             //Inserir Lote
             RPC.Add(Tran);
