@@ -37,21 +37,21 @@ namespace CYREVIA.Mercury.Library.Class
         private decimal _CRD_SNR = 0;
         private decimal _USR_ID = 0;
         /// <summary>
-        /// These three values are written by Add and Update but are not read back by any of the
-        /// SELECT texts here, so an object loaded from the database keeps them null.
+        /// These three values are written by Add and Update and read back by the load constructor
+        /// and List; the public SELECT texts do not return them.
         /// </summary>
         private decimal? _RPCBPRV_ID = null;
         private decimal? _RPCBLA_ID = null;
         private decimal? _RPCBTP_ID = null;
 
         ///////////////// Query Estaticas /////////////////////
-        private const string QUERYREMOTEPRINTERCARDSXBATCH = "SELECT RPCB_ID,RPCXB_ID,RPC_ID,ISS_ID, CD_ID, CRD_SNR, USR_ID\r\n                                                                    FROM REMOTEPRINTERCARDSXBATCH WHERE RPCB_ID = >>RPCB_ID AND RPCXB_ID = >>RPCXB_ID";
+        private const string QUERYREMOTEPRINTERCARDSXBATCH = "SELECT RPCB_ID,RPCXB_ID,RPC_ID,ISS_ID, CD_ID, CRD_SNR, USR_ID, RPCBPRV_ID, RPCBLA_ID, RPCBTP_ID\r\n                                                                    FROM REMOTEPRINTERCARDSXBATCH WHERE RPCB_ID = >>RPCB_ID AND RPCXB_ID = >>RPCXB_ID";
         /// <summary>
         /// The batch id is placed into the text with string.Format rather than passed as a field,
         /// so the text follows decimal.ToString under the current culture; only rows whose RPC_ID
         /// is still null are returned, ordered by RPCXB_ID.
         /// </summary>
-        private const string QUERYREMOTEPRINTERCARDSXBATCH_2 = "SELECT RPCB_ID,RPCXB_ID,RPC_ID,ISS_ID, CD_ID, CRD_SNR, USR_ID\r\n                                                                    FROM REMOTEPRINTERCARDSXBATCH WHERE RPCB_ID = {0} AND RPC_ID IS NULL ORDER BY RPCXB_ID";
+        private const string QUERYREMOTEPRINTERCARDSXBATCH_2 = "SELECT RPCB_ID,RPCXB_ID,RPC_ID,ISS_ID, CD_ID, CRD_SNR, USR_ID, RPCBPRV_ID, RPCBLA_ID, RPCBTP_ID\r\n                                                                    FROM REMOTEPRINTERCARDSXBATCH WHERE RPCB_ID = {0} AND RPC_ID IS NULL ORDER BY RPCXB_ID";
         /// <summary>
         /// Inner join on issuer, card type and serial number, so a batch entry with no matching row
         /// in CARDS is left out of the result; CTY_ID comes from CARDS, not from the batch table.
