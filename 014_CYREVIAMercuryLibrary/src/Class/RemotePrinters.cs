@@ -159,7 +159,7 @@ namespace CYREVIA.Mercury.Library.Class
                 SqlQuery query = new SqlQuery(pTransaction, @"SELECT MAX(RP_ID)+1 
                                                         FROM REMOTEPRINTERS");
                 System.Data.DataRow drReturned = query.ExecuteDataRow();
-                RP_ID = Decimal.Parse(drReturned.ItemArray[0].ToString());
+                RP_ID = Convert.IsDBNull(drReturned.ItemArray[0]) ? 1 : Decimal.Parse(drReturned.ItemArray[0].ToString());
                 InsertCommand insert = new InsertCommand("REMOTEPRINTERS");
 
                 insert.Fields.Add("RP_ID", RP_ID, ItemType.Number);
