@@ -85,10 +85,12 @@ namespace CYREVIA.Mercury.Library.Class.Report
             }
             sql.Append(" AND " + fieldgroupby + " = " + objectgroupby);
             sql.Append(filter);
+            string gbSep = " GROUP BY ";
             foreach (string gp in groupby)
             {
                 hasGroupBy = true;
-                sql.Append(" GROUP BY " + gp);
+                sql.Append(gbSep + gp);
+                gbSep = ",";
             }
 
             if (groupByForFields != string.Empty && hasGroupBy)
@@ -108,10 +110,11 @@ namespace CYREVIA.Mercury.Library.Class.Report
                 hasGroupBy = true;
                 break;
             }
-            if (!hasGroupBy || fieldSum.ToUpper().IndexOf(" AS ") == -1)
-                sql.Append("SELECT SUM(SUM(" + fieldSum + "))  ");
+            string sumField = fieldSum.ToUpper().IndexOf(" AS ") == -1 ? fieldSum : fieldSum.Substring(0, fieldSum.ToUpper().IndexOf(" AS ") + 1);
+            if (!hasGroupBy)
+                sql.Append("SELECT SUM(" + sumField + ")  ");
             else
-                sql.Append("SELECT SUM(" + fieldSum.Substring(0, fieldSum.ToUpper().IndexOf(" AS ") + 1) + ")  ");
+                sql.Append("SELECT SUM(SUM(" + sumField + "))  ");
             sql.Append(" FROM ");
             string separator = string.Empty;
             foreach (string s in tables)
@@ -127,10 +130,12 @@ namespace CYREVIA.Mercury.Library.Class.Report
             }
             sql.Append(" AND " + fieldgroupby + " = " + objectgroupby);
             sql.Append(filter);
+            string gbSep = " GROUP BY ";
             foreach (string gp in groupby)
             {
                 hasGroupBy = true;
-                sql.Append(" GROUP BY " + gp);
+                sql.Append(gbSep + gp);
+                gbSep = ",";
             }
 
             if (groupByForFields != string.Empty && hasGroupBy)
@@ -173,10 +178,12 @@ namespace CYREVIA.Mercury.Library.Class.Report
             }
             sql.Append(filter);
             bool hasGroupBy = false;
+            string gbSep = " GROUP BY ";
             foreach (string s in groupby)
             {
                 hasGroupBy = true;
-                sql.Append(" GROUP BY " + s);
+                sql.Append(gbSep + s);
+                gbSep = ",";
             }
 
             if (groupByForFields != string.Empty && hasGroupBy)
