@@ -731,7 +731,7 @@ namespace CYREVIA.Mercury.Library.Class
                         int ID = Convert.ToInt32(LRFDDR["RFD_ID"]);
                         // RFD_NN must be numeric; a non-numeric value throws and rolls back the
                         // whole run.
-                        int NN = Convert.ToInt32(LRFDDR["RFD_NN"]);
+                        decimal NN = Convert.ToDecimal(LRFDDR["RFD_NN"]);
                         string LINE = LRFDDR["RFD_LINE"].ToString();
 
                         CNAB400File lfile;
@@ -772,8 +772,20 @@ namespace CYREVIA.Mercury.Library.Class
                              
 
                             // A "nosso número" with no scheduled payment for this bank leaves no
-                            // row to read, and the access below throws.
+                            // row to read; the line is then marked 'E' and skipped.
                             DataRow LDR_SP = LCMDSP.ReturnDataRow(LTransaction);
+
+                            if (LDR_SP == null)
+                            {
+                                UpdateCommand LUpdateCommandNoSP = new UpdateCommand("RETURNFILESDT");
+                                LUpdateCommandNoSP.Fields.Add("RFD_STATUS", "E", ItemType.String);
+                                LUpdateCommandNoSP.Condition = " WHERE RFM_FILENAME = <<RFM_FILENAME AND RFM_SEQNBR = <<RFM_SEQNBR AND RFD_ID = <<RFD_ID";
+                                LUpdateCommandNoSP.Conditions.Add("RFM_FILENAME", FILENAME, ItemType.String);
+                                LUpdateCommandNoSP.Conditions.Add("RFM_SEQNBR", SEQNBR, ItemType.Number);
+                                LUpdateCommandNoSP.Conditions.Add("RFD_ID", ID, ItemType.Number);
+                                LUpdateCommandNoSP.Execute(LTransaction);
+                                continue;
+                            }
 
                             // Type "1" is a card order. It is marked paid, then the same amount is
                             // credited and debited, so the provider balance ends unchanged while
@@ -819,10 +831,11 @@ namespace CYREVIA.Mercury.Library.Class
                                 lOrder.SetOuterTransaction(LTransaction);
 
                                 RechargeProviderAccountMt lAccount = new RechargeProviderAccountMt(LPRVID, LTransaction);
-                                // The credit is posted before the status check, so it is booked
-                                // even when the order is not New or the amounts do not match.
-                                lAccount.Credit(LTransaction, Convert.ToDecimal(lFile.ValorPago) * 100, "FILE_BANK", 4, 2,
-                                    "RETORNO BANCÁRIO-REF. PEDIDO " + lOrder.ROM_RECEIPTNBR, LTRANID);
+                                // The credit is posted only while the order is New, before the
+                                // amounts are compared, so it is booked even when they do not match.
+                                if (lOrder.Status == OrderStatusType.New)
+                                    lAccount.Credit(LTransaction, Convert.ToDecimal(lFile.ValorPago) * 100, "FILE_BANK", 4, 2,
+                                        "RETORNO BANCÁRIO-REF. PEDIDO " + lOrder.ROM_RECEIPTNBR, LTRANID);
 
                                 SelectCommand LCMVBR = new SelectCommand(QUERYVALUE);
                                 LCMVBR.Fields.Add("PRV_ID", lOrder.ProviderID, ItemType.Number);
