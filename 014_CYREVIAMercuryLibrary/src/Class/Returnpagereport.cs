@@ -4,14 +4,17 @@ using CYREVIA.Framework.DataBase;
 namespace CYREVIA.Mercury.Library.Class
 {
     /// <summary>
-    /// Both properties read and write static fields, so every instance shares one value per
-    /// process, and the last constructor call wins.
+    /// Both properties read and write per-instance fields; the static fields still receive
+    /// the most recently assigned value.
     /// </summary>
     [Serializable]
     public sealed class ReturnPageReport
     {
         public static object ObjectValue;
         public static string NameValue;
+
+        private object _objectValue;
+        private string _nameValue;
 
         public ReturnPageReport()
         {
@@ -20,21 +23,21 @@ namespace CYREVIA.Mercury.Library.Class
 
         public ReturnPageReport(object pValor, string pNamepage)
         {
-            // Overwrites the value seen by all other instances.
+            // Stores the values on this instance.
             Objects = pValor;
             NamePage = pNamepage;
         }
 
         public object Objects
         {
-            get { return ObjectValue; }
-            set { ObjectValue = value; }
+            get { return _objectValue; }
+            set { _objectValue = value; ObjectValue = value; }
         }
 
         public string NamePage
         {
-            get { return NameValue; }
-            set { NameValue = value; }
+            get { return _nameValue; }
+            set { _nameValue = value; NameValue = value; }
         }
     }
 }
