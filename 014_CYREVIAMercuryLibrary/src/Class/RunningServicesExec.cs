@@ -27,6 +27,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// message shifts the fields.
         /// </summary>
         ArrayList  gLogList         = new ArrayList();
+        ArrayList  gImmediateLogList = new ArrayList();
         private string _ErrorMessage = string.Empty;
         private decimal _LogId       = 0;
         #endregion
@@ -79,13 +80,15 @@ namespace CYREVIA.Mercury.Library.Class
 		public void AddLogMessage(string sequence, string pLine, string pData, string pMessage, string pRegUser)
 		{
             // With LogId above zero the message is written to the database at once and also kept
-            // in memory. Insert later skips the batch so it is not written twice.
+            // in memory. Insert later skips such entries so they are not written twice.
             if (this.LogId > 0)
                 this.InsertImmediately(this.LogId, pMessage, pRegUser);
 
 		    // The overload without a user only adds to the list, so the message is always kept in
 		    // memory whether or not it was written at once.
 		    this.AddLogMessage(sequence, pLine, pData, pMessage);
+		    if (this.LogId > 0)
+		        gImmediateLogList.Add(gLogList[gLogList.Count - 1]);
 		}
 		
 		/// <summary>
@@ -297,10 +300,8 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         public void Insert(decimal pRSR_ID)
         {
-            // When LogId is set, messages were already written one by one by AddLogMessage, so the
-            // batch would duplicate them.
-            if (this.LogId > 0)
-                return;
+            // Entries already written one by one by AddLogMessage are skipped below, so the batch
+            // does not duplicate them.
             
             // RSRE_SEQ counts from 1 in list order within this call and ignores the sequence text
             // stored in each entry.
@@ -312,6 +313,9 @@ namespace CYREVIA.Mercury.Library.Class
 
                 foreach (string log in gLogList)
                 {
+                    if (this.IsImmediateLog(log))
+                        continue;
+
                     // A message without three '#' separators makes split[3] throw, and the
                     // exception leaves the loop. Rows inserted before the failure stay, since each
                     // row runs on its own database instance.
@@ -351,6 +355,14 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 throw Error;
             }
+        }
+
+        private bool IsImmediateLog(object pLog)
+        {
+            foreach (object item in gImmediateLogList)
+                if (object.ReferenceEquals(item, pLog))
+                    return true;
+            return false;
         }
 
         /// <summary>
