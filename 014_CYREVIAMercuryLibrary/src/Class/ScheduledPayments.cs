@@ -383,7 +383,7 @@ FROM
             DataTable lOrderMT = new DataTable();
             DataTable lCedente = new DataTable();
 
-            Transaction lTransaction;
+            Transaction lTransaction = null;
             CYREVIA.Framework.DataBase.DataBase lDataBase;
             OperationResult lOperationResult = new OperationResult();
             DataFieldCollection lNossoNumeroColumns = new DataFieldCollection();
@@ -566,8 +566,7 @@ FROM
                     }
                     else
                     {
-                        // The transaction is neither committed nor rolled back if Insert throws,
-                        // because the catch below only records the exception.
+                        // If Insert throws, the catch below rolls the transaction back.
                         lTransaction.Rollback();
                     }
                 }
@@ -576,6 +575,11 @@ FROM
             {
                 // Exceptions are never rethrown; callers must check IsValid and OperationException
                 // on the returned result.
+                if (lTransaction != null)
+                {
+                    try { lTransaction.Rollback(); }
+                    catch { }
+                }
                 lOperationResult.OperationException = new SerializableException(ex);
             }
 
