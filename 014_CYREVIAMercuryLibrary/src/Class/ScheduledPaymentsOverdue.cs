@@ -74,7 +74,7 @@ namespace CYREVIA.Mercury.Library.Class
             }
             catch (Exception _exception)
             {
-                if (!_externalTransaction)
+                if (!_externalTransaction && pTransaction != null)
                 {
                     pTransaction.Rollback();
                 }
