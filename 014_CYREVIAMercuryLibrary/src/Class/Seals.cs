@@ -43,13 +43,14 @@ namespace CYREVIA.Mercury.Library.Class
             "WHERE  >>SEL_ID BETWEEN SEALS.SEL_INIT_NUMBER AND SEALS.SEL_FINAL_NUMBER AND SEALS.SEL_STATUS = 'A'";
 
         /// <summary>
-        /// A range counts as taken when either of its endpoints falls inside another roll's range.
+        /// A range counts as taken when either of its endpoints falls inside another roll's range,
+        /// or when it contains another roll's initial number.
         /// For example, existing 100–200 and new 150–300 gives a count of 1. The roll's own SEL_ID
         /// is excluded so saving an edited roll does not collide with itself. Status is not
         /// filtered, so inactive rolls also block a range.
         /// </summary>
         const string QUERYVALIDATESEAL =
-            "SELECT COUNT(1) FROM SEALS WHERE (>>SEL_INIT_NUMBER BETWEEN SEL_INIT_NUMBER AND SEL_FINAL_NUMBER  OR >>SEL_FINAL_NUMBER BETWEEN SEL_INIT_NUMBER AND SEL_FINAL_NUMBER ) AND SEL_ID <> >>SEL_ID";
+            "SELECT COUNT(1) FROM SEALS WHERE (>>SEL_INIT_NUMBER BETWEEN SEL_INIT_NUMBER AND SEL_FINAL_NUMBER  OR >>SEL_FINAL_NUMBER BETWEEN SEL_INIT_NUMBER AND SEL_FINAL_NUMBER  OR SEL_INIT_NUMBER BETWEEN >>SEL_INIT_NUMBER AND >>SEL_FINAL_NUMBER ) AND SEL_ID <> >>SEL_ID";
 
         /// <summary>
         /// Finds the provider of whichever roll contains the number, with no status filter.
@@ -347,7 +348,9 @@ namespace CYREVIA.Mercury.Library.Class
 
             object vScalar = vSelect.ReturnScalar(DataBase.Instance.CreateDatabase());
             // When several rolls contain the number, the scalar comes from whichever row the
-            // database returns first.
+            // database returns first. A roll without a provider yields -1, the "no provider" marker.
+            if (vScalar == DBNull.Value)
+                return -1;
             return Convert.ToDecimal(vScalar);
         }
 
