@@ -173,9 +173,11 @@ namespace CYREVIA.Mercury.Library.Class
                 vUpdate.Fields.Add("SHLDT_STATUS", SHLDT_STATUS, ItemType.String);
                 vUpdate.Fields.Add("SHLDT_REGDATE", SHLDT_REGDATE, ItemType.Date);
                 vUpdate.Fields.Add("SHLDT_REGUSER", SHLDT_REGUSER);
-                // Updates every detail row that shares this SHLMT_ID, not only one row.
-                vUpdate.Condition = " WHERE SHLMT_ID = <<SHLMT_ID";
+                // Updates only the detail row of this SHLMT_ID with this seal (SEL_ID and SEL_NUMBER).
+                vUpdate.Condition = " WHERE SHLMT_ID = <<SHLMT_ID AND SEL_ID = <<SEL_ID AND SEL_NUMBER = <<SEL_NUMBER";
                 vUpdate.Conditions.Add("SHLMT_ID", SHLMT_ID);
+                vUpdate.Conditions.Add("SEL_ID", SEL_ID);
+                vUpdate.Conditions.Add("SEL_NUMBER", SEL_NUMBER);
 
                 vUpdate.Execute(pTransaction);
 
