@@ -22,11 +22,11 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         private const string QUERYSEALSHOTLISTMT = "SELECT SHLMT_ID,SEL_ID,HLR_ID FROM SEALSHOTLISTMT WHERE shlmt_id = >>SHLMT_ID";
         /// <summary>
-        /// Finds every seal roll that contains either end of the requested range, so a range
-        /// spanning two rolls yields two SEL_ID values and Add writes one header per roll.
+        /// Finds every seal roll that overlaps the requested range, so a range spanning several
+        /// rolls yields one SEL_ID value per roll and Add writes one header per roll.
         /// </summary>
-        private const string QUERYADD = "SELECT DISTINCT(SEL_ID) FROM SEALS WHERE >>SEL_INIT_NUMBER BETWEEN SEL_INIT_NUMBER  AND SEL_FINAL_NUMBER  OR >>SEL_FINAL_NUMBER " +
-                                        " BETWEEN SEL_INIT_NUMBER  AND SEL_FINAL_NUMBER";
+        private const string QUERYADD = "SELECT DISTINCT(SEL_ID) FROM SEALS WHERE SEL_INIT_NUMBER <= >>SEL_FINAL_NUMBER " +
+                                        " AND SEL_FINAL_NUMBER >= >>SEL_INIT_NUMBER";
         private const string QUERYDRTEMP = "SELECT SEL_INIT_NUMBER, SEL_FINAL_NUMBER FROM SEALS WHERE SEL_ID = >>SEL_ID";
         /// <summary>
         /// Looks up the roll holding a single seal number; Add binds it as "I" once per position in
