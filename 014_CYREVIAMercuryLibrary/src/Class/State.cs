@@ -177,7 +177,7 @@ string _ST_DESC;
 			}
 			else
 			{
-				if(rit.ToString() != "0")
+				if(rit != null && rit.ToString() != "0")
 				{
 					return "ESTADO_CADASTRADO";
 				}
