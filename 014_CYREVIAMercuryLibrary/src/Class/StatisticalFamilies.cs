@@ -185,28 +185,22 @@ namespace CYREVIA.Mercury.Library.Class
                     {
                         if (lCount == 0)
                         {
-                            CYREVIA.Framework.DataBase.SqlQuery lDeleteQuery = new CYREVIA.Framework.DataBase.SqlQuery(lTransaction, DELETEQUERYSTATFAMILIESXCONDITIONS);
+                            CYREVIA.Framework.DataBase.SqlQuery lDeleteQuery = new CYREVIA.Framework.DataBase.SqlQuery(lTransaction, DELETEQUERYSTATFAMILIESXCONDITIONS1);
 
                             IDataParameter parameterSF_ID = lDeleteQuery.DataBase.CreateParameter();
-                            IDataParameter parameterSFC_ID = lDeleteQuery.DataBase.CreateParameter();
 
                             parameterSF_ID.DbType = DbType.Decimal;
                             parameterSF_ID.ParameterName = "SF_ID";
                             parameterSF_ID.Value = lMasterID;
 
-                            parameterSFC_ID.DbType = DbType.Decimal;
-                            parameterSFC_ID.ParameterName = "SFC_ID";
-                            parameterSFC_ID.Value = lID;
-
                             lDeleteQuery.Parameters.Add(parameterSF_ID);
-                            lDeleteQuery.Parameters.Add(parameterSFC_ID);
 
                             lDeleteQuery.ParseQuery();
 
                             lDeleteQuery.ExecuteNonQuery();
                         }
 
-                        CYREVIA.Framework.DataBase.UpdateCommand lUpdate = new CYREVIA.Framework.DataBase.UpdateCommand("STATFAMILIESXCONDITIONS");
+                        CYREVIA.Framework.DataBase.InsertCommand lUpdate = new CYREVIA.Framework.DataBase.InsertCommand("STATFAMILIESXCONDITIONS");
                         lUpdate.Fields.Add("SF_ID", lMasterID, CYREVIA.Framework.DataBase.ItemType.Number);
                         lUpdate.Fields.Add("SFC_ID", lID, CYREVIA.Framework.DataBase.ItemType.Number);
                         lUpdate.Execute(lTransaction);
@@ -215,14 +209,20 @@ namespace CYREVIA.Mercury.Library.Class
                     }
                     else
                     {
-                        CYREVIA.Framework.DataBase.SqlQuery lDeleteQuery1 = new CYREVIA.Framework.DataBase.SqlQuery(lTransaction, DELETEQUERYSTATFAMILIESXCONDITIONS1);
+                        CYREVIA.Framework.DataBase.SqlQuery lDeleteQuery1 = new CYREVIA.Framework.DataBase.SqlQuery(lTransaction, DELETEQUERYSTATFAMILIESXCONDITIONS);
 
                         IDataParameter parameterSF_ID1 = lDeleteQuery1.DataBase.CreateParameter();
                         parameterSF_ID1.DbType = DbType.Decimal;
                         parameterSF_ID1.ParameterName = "SF_ID";
                         parameterSF_ID1.Value = lMasterID;
 
+                        IDataParameter parameterSFC_ID1 = lDeleteQuery1.DataBase.CreateParameter();
+                        parameterSFC_ID1.DbType = DbType.Decimal;
+                        parameterSFC_ID1.ParameterName = "SFC_ID";
+                        parameterSFC_ID1.Value = lID;
+
                         lDeleteQuery1.Parameters.Add(parameterSF_ID1);
+                        lDeleteQuery1.Parameters.Add(parameterSFC_ID1);
 
                         lDeleteQuery1.ParseQuery();
 
@@ -255,7 +255,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// <returns></returns>
         public IObject[] GetBoundConditions(decimal pSF_ID)
         {
-            return CYREVIA.Mercury.Library.Base.Object.List(typeof(CrossReferenceList), "SELECT SFXC.SF_ID,SFC.SFC_DESC FROM STATFAMILIESXCONDITIONS SFXC JOIN STATFAMILIESCONDITIONS SFC ON SFXC.SFC_ID = SFC.SFC_ID WHERE SFXC.SF_ID = " + pSF_ID.ToString());
+            return CYREVIA.Mercury.Library.Base.Object.List(typeof(CrossReferenceList), "SELECT SFXC.SFC_ID,SFC.SFC_DESC FROM STATFAMILIESXCONDITIONS SFXC JOIN STATFAMILIESCONDITIONS SFC ON SFXC.SFC_ID = SFC.SFC_ID WHERE SFXC.SF_ID = " + pSF_ID.ToString());
         }
         
         [PropertyDetails("Id", VarType.Decimal, -1)]
