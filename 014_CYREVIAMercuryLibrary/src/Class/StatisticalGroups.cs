@@ -40,6 +40,8 @@ namespace CYREVIA.Mercury.Library.Class
         private const string QUERYSELECTSTATISTICALGROUPS = @"SELECT SG_ID,SG_DESC,SG_DESCSHORT,SG_SORTORDER,SG_STATUS,SG_REGDATE,SG_REGUSER FROM STATISTICALGROUPS WHERE SG_ID = >>SG_ID";
         private const string DELETEQUERYSTATGROUPSXCONDITIONS = @"DELETE FROM STATGROUPSXCONDITIONS WHERE SG_ID = >>SG_ID";
         private const string DELETEQUERYTRANSPORTPROVIDERSXSTATGROUPS = @"DELETE FROM TRANSPORTPROVIDERSXSTATGROUPS WHERE SG_ID = >>SG_ID";
+        private const string DELETEQUERYSTATGROUPSXCONDITION = @"DELETE FROM STATGROUPSXCONDITIONS WHERE SG_ID = >>SG_ID AND SGC_ID = >>SGC_ID";
+        private const string DELETEQUERYTRANSPORTPROVIDERXSTATGROUP = @"DELETE FROM TRANSPORTPROVIDERSXSTATGROUPS WHERE SG_ID = >>SG_ID AND TP_ID = >>TP_ID";
 
 
         #endregion
@@ -214,10 +216,11 @@ namespace CYREVIA.Mercury.Library.Class
                     else
                     {
                         // Deleta o registro
-                        SqlQuery query = new SqlQuery(trans, DELETEQUERYSTATGROUPSXCONDITIONS);
+                        SqlQuery query = new SqlQuery(trans, DELETEQUERYSTATGROUPSXCONDITION);
 
                         // Define a condição para atualizar um único registro da tabela
-                        query.AddParameter("SG_ID", gd_codigo);	// Este campo de busca será substituído na string acima
+                        query.AddParameter("SG_ID", us_codigo);	// Este campo de busca será substituído na string acima
+                        query.AddParameter("SGC_ID", gd_codigo);
 
                         // Executa o comando
                         query.ExecuteNonQuery();
@@ -297,10 +300,11 @@ namespace CYREVIA.Mercury.Library.Class
                     else
                     {
                         // Deleta o registro
-                        SqlQuery query = new SqlQuery(trans, DELETEQUERYTRANSPORTPROVIDERSXSTATGROUPS);
+                        SqlQuery query = new SqlQuery(trans, DELETEQUERYTRANSPORTPROVIDERXSTATGROUP);
 
                         // Define a condição para atualizar um único registro da tabela
                         query.AddParameter("SG_ID", sg_id);	// Este campo de busca será substituído na string acima
+                        query.AddParameter("TP_ID", tp_id);
 
                         // Executa o comando
                         query.ExecuteNonQuery();
