@@ -188,14 +188,10 @@ namespace CYREVIA.Mercury.Library.Class
         {
             get
             {
-                if (_APP_ID == 0)
+                if (_APP_ID == -1)
                 {
-                    _APP_ID = -1;
+                    return 0;
                 }
-                else if (_APP_ID == -1)
-                {
-                    _APP_ID = 0;
-                }                   
                 return _APP_ID;
             }
             set
@@ -316,13 +312,13 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 // Same split as in Add. Order matters for the same reason: ISS_ID reads the
                 // combined _APP_ID.
-                if (_APP_ID.ToString() != "-1" && _APP_ID.ToString() != "0")
+                if (_APP_ID.ToString().Length > 5)
                 {
                     var lApp_id = Convert.ToDecimal(PadLeftAppID(_APP_ID.ToString()).Substring(3, 5));
                     ISS_ID = Convert.ToDecimal(PadLeftAppID(_APP_ID.ToString()).Substring(0, 3));
                     APP_ID = lApp_id;
                 }
-                else
+                else if (_APP_ID.ToString() == "-1" || _APP_ID.ToString() == "0")
                 {
                     ISS_ID = 0;
                     APP_ID = 0;
