@@ -47,7 +47,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         private const string QUERYSELECTSCALARSTUINF_SEQNBR_TEMP = "SELECT MAX(STUINF_SEQNBR) FROM STUDENTSXLINEMT WHERE LM_ID = >>LM_ID AND STU_ID = >>STU_ID";
 
-        private const string QUERYSELECTSTUDENTSINFO = "SELECT * FROM STUDENTSINFO WHERE STUINF_SEQNBR = >>STUINF_SEQNBR";
+        private const string QUERYSELECTSTUDENTSINFO = "SELECT * FROM STUDENTSINFO WHERE STUINF_SEQNBR = >>STUINF_SEQNBR AND STU_ID = >>STU_ID";
 
         public const string CONST_PopulateComboSeries_Belnetec = @"SELECT SEB_ID, SEB_DESC 
                                                                   FROM SERIESBLM 
@@ -1178,18 +1178,20 @@ namespace CYREVIA.Mercury.Library.Class
 
                         SelectCommand vCommandStudentsInfo = new SelectCommand(QUERYSELECTSTUDENTSINFO);
                         vCommandStudentsInfo.Fields.Add("STUINF_SEQNBR", vScalarSTUINF, ItemType.Number);
+                        vCommandStudentsInfo.Fields.Add("STU_ID", this.STU_ID, ItemType.Number);
 
                         DataRow vDataRowStudentsInfo = vCommandStudentsInfo.ReturnDataRow(vTransaction);
 
                         // The IMPFIL_ID filter is appended only when the found row has an import
                         // file. The parameter added just below follows the same test, so the two
                         // must change together.
-                        string vSQLStudents = "select max(STUINF_SEQNBR) from studentsinfo where 1=1 and STUINF_DOCNBR = >>STUINF_DOCNBR and STUINF_BATCHNBR = >>STUINF_BATCHNBR and STUINF_PAYMENTCODE = >>STUINF_PAYMENTCODE" +
+                        string vSQLStudents = "select max(STUINF_SEQNBR) from studentsinfo where 1=1 and STU_ID = >>STU_ID and STUINF_DOCNBR = >>STUINF_DOCNBR and STUINF_BATCHNBR = >>STUINF_BATCHNBR and STUINF_PAYMENTCODE = >>STUINF_PAYMENTCODE" +
                                          (vDataRowStudentsInfo["IMPFIL_ID"] == DBNull.Value ? "" : " and IMPFIL_ID = >>IMPFIL_ID");
 
                         SelectCommand vCommandStudentsInfo1 = new SelectCommand(vSQLStudents);
                         if (vDataRowStudentsInfo["IMPFIL_ID"] != DBNull.Value)
                             vCommandStudentsInfo1.Fields.Add("IMPFIL_ID", vDataRowStudentsInfo["IMPFIL_ID"], ItemType.Number);
+                        vCommandStudentsInfo1.Fields.Add("STU_ID", this.STU_ID, ItemType.Number);
                         vCommandStudentsInfo1.Fields.Add("STUINF_DOCNBR", vDataRowStudentsInfo["STUINF_DOCNBR"].ToString());
                         vCommandStudentsInfo1.Fields.Add("STUINF_BATCHNBR", vDataRowStudentsInfo["STUINF_BATCHNBR"].ToString());
                         vCommandStudentsInfo1.Fields.Add("STUINF_PAYMENTCODE", vDataRowStudentsInfo["STUINF_PAYMENTCODE"].ToString());
