@@ -1035,9 +1035,9 @@ namespace CYREVIA.Mercury.Library.Class
                 decimal _Bank;
                 decimal _Cedente;
 
-                // This call uses the overload without a transaction, so the ranking is read on a
-                // separate connection.
-                _SYOA_ID = Define_SystemOwner(out _Bank, out _Cedente);
+                // This call uses the transactional overload, so the ranking sees amounts updated
+                // earlier in the same transaction.
+                _SYOA_ID = Define_SystemOwner(pTransaction, out _Bank, out _Cedente);
                 Bank _banco = new Bank(_Bank, _Cedente);
                 // MinValue is treated the same as no value, so the order keeps its own expiration
                 // date.
