@@ -358,7 +358,7 @@ namespace CYREVIA.Mercury.Library.Class
         public static bool haveSuLogin(string pSU_LOGINNANE,decimal pSU_ID)
         {
             SelectCommand _Command = new SelectCommand(QUERYSELECTSYSTEMUSERS1);
-            _Command.Fields.Add("SU_LOGINNANE", pSU_LOGINNANE);
+            _Command.Fields.Add("SU_LOGINNANE", pSU_LOGINNANE.ToUpper());
             _Command.Fields.Add("SU_ID", pSU_ID);
             decimal _return = Convert.ToDecimal(_Command.ReturnScalar(Instance.CreateDatabase()));
 
