@@ -269,12 +269,13 @@ public const string QUERY_Get_UT_TYPE =
                 
                 updatecommand.Fields.Add("TUD_ORDERINS", TUD_ORDERINS, ItemType.Integer);
                 
-                // The condition matches on TUM_CERTIFICATE alone, so every row with this
-                // certificate receives the same alias, value, type and order.
-                updatecommand.Condition = "WHERE TUM_CERTIFICATE = <<TUM_CERTIFICATE";
+                // The condition matches on TUM_CERTIFICATE and TUD_ORDERINS, so only this
+                // entry of the certificate receives the alias, value, type and order.
+                updatecommand.Condition = "WHERE TUM_CERTIFICATE = <<TUM_CERTIFICATE AND TUD_ORDERINS = <<TUD_ORDERINS_KEY";
                 
-                // The name must match the <<TUM_CERTIFICATE placeholder in the condition above.
+                // The names must match the placeholders in the condition above.
                 updatecommand.Conditions.Add("TUM_CERTIFICATE", TUM_CERTIFICATE, ItemType.Integer);
+                updatecommand.Conditions.Add("TUD_ORDERINS_KEY", TUD_ORDERINS, ItemType.Integer);
                 
                 updatecommand.Execute(DataBase.Instance.CreateDatabase());
             }
