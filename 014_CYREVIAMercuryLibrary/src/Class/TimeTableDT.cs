@@ -282,7 +282,10 @@ public sealed class TimeTableDT : Base.Object {
         }
         catch (Exception e)
         {
-            try { pTransaction.Rollback(); } catch { }
+            if (!isControlTransaction)
+            {
+                try { pTransaction.Rollback(); } catch { }
+            }
             throw new Exception("Erro ao atualizar TIMETABLEDT", e);
         }
     }
