@@ -48,7 +48,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// <summary>
         /// Query Construtor para TimeTableFileLine
         /// </summary>
-        private const string QUERYCONSTRUCTOR = "SELECT TTF_ID,TTFL_LINENUMBER,TTFL_DESC,TTFL_STATUS FROM TIMETABLEFILELINE WHERE TTF_ID = <<TTF_ID";
+        private const string QUERYCONSTRUCTOR = "SELECT TTF_ID,TTFL_LINENUMBER,TTFL_DESC,TTFL_STATUS FROM TIMETABLEFILELINE WHERE TTF_ID = >>TTF_ID";
         
         #endregion
         
