@@ -136,7 +136,7 @@ namespace CYREVIA.Mercury.Library.Class
 						cQuery.ParseQuery();
 						// A vehicle missing for this provider is created with its number as
 						// description and plate, so the record can be stored without manual setup.
-						if (Convert.ToDecimal(cQuery.ExecuteScalar()) == 0)
+						if (Vehicle != null && Convert.ToDecimal(cQuery.ExecuteScalar()) == 0)
 						{
 						    InsertCommand cVehicleInsertCmd = new InsertCommand("VEHICLES");
 						    cVehicleInsertCmd.Fields.Add("VEH_ID", Vehicle, ItemType.Decimal);
@@ -385,6 +385,7 @@ namespace CYREVIA.Mercury.Library.Class
 				{
 					// For an undetermined file type, neither branch runs and the line is added
 					// with no data and the default line type.
+					LineType = ImportLineType.Itinerary;
 					Data = new ItineraryLine(cleanrawline, linenumber);
 				}
 			}
