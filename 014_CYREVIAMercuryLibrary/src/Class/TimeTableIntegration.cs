@@ -911,11 +911,9 @@ namespace CYREVIA.Mercury.Library.Class
                 #region Step 2: CHECK DT IF DT IS IN ACCEPTABLE STATUS IT WILL BE LOST
                 BusinessRulesMessage = String.Empty; //Clear BR message
 
-                // DayPattern.Value is read even for dated schedules, so a set whose DayPattern is
-                // null throws here. That exception is not caught inside the loop, so it ends the
-                // whole import.
+                // A null DayPattern is passed as 0. Dated schedules do not use it.
                 BusinressRulesResult = ProcessBusinessRulesTimeTable_Step2_CheckDT
-                    (lSet.Master.DayPattern.Value, lCurrentTTBMT.TTBMT_ID, lCurrentTTBMT.TP_ID, lSet.Master.Date, ref BusinessRulesMessage);
+                    ((lSet.Master.DayPattern == null ? 0 : lSet.Master.DayPattern.Value), lCurrentTTBMT.TTBMT_ID, lCurrentTTBMT.TP_ID, lSet.Master.Date, ref BusinessRulesMessage);
 
                 if (BusinessRulesMessage != String.Empty)
                 {
@@ -949,7 +947,7 @@ namespace CYREVIA.Mercury.Library.Class
                     (lCurrentTTBMT.TTBMT_ID, lCurrentTTBMT.TP_ID,
                      (lSet.Master.VehicleType == null ? 0 : lSet.Master.VehicleType.Value),
                      lSet.Master.Date,
-                     lSet.Master.DayPattern.Value,
+                     (lSet.Master.DayPattern == null ? 0 : lSet.Master.DayPattern.Value),
                      (lSet.Master.Vehicle == null ? 0 : lSet.Master.Vehicle.Value),
                      (lSet.Master.PeriodType == null ? 0 : lSet.Master.PeriodType.Value),
                      ref lTmDT,
