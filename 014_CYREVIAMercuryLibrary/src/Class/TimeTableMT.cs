@@ -151,8 +151,9 @@ namespace CYREVIA.Mercury.Library.Class
                 lCommand.Fields.Add("TTBMT_REGDATE", DateTime.Now, ItemType.Date);
                 lCommand.Fields.Add("TTBMT_REGUSER", TTBMT_REGUSER, ItemType.Varchar);
 
-                lCommand.Condition = "WHERE TTBMT_ID = <<TTBMT_ID";
+                lCommand.Condition = "WHERE TTBMT_ID = <<TTBMT_ID AND TP_ID = <<TP_ID";
                 lCommand.Conditions.Add("TTBMT_ID", TTBMT_ID, ItemType.Number);
+                lCommand.Conditions.Add("TP_ID", TP_ID, ItemType.Number);
 
                 lCommand.Execute(pTransaction);
 
@@ -449,9 +450,10 @@ namespace CYREVIA.Mercury.Library.Class
                             for (int x = 0; x < pDtitineraries.Length; x++)
                             {
                                 pDtitineraries[x].TTBDT_ID = ((TimeTableDT)pDts[i]).TTBDT_ID;
-                                // Only PROGTIME is moved onto the detail's date here, while
-                                // PROGENDTIME is kept exactly as it was passed.
+                                // Both PROGTIME and PROGENDTIME are moved onto the detail's
+                                // date here.
                                 pDtitineraries[x].TTBDTITI_PROGTIME = new DateTime(ldtData.Year, ldtData.Month, ldtData.Day, pDtitineraries[x].TTBDTITI_PROGTIME.Hour, pDtitineraries[x].TTBDTITI_PROGTIME.Minute, 0);
+                                pDtitineraries[x].TTBDTITI_PROGENDTIME = new DateTime(ldtData.Year, ldtData.Month, ldtData.Day, pDtitineraries[x].TTBDTITI_PROGENDTIME.Hour, pDtitineraries[x].TTBDTITI_PROGENDTIME.Minute, 0);
                                 pDtitineraries[x].TTBDTITI_VALSEQUENCE = x + 1;
 
                                 List<DBItem> lKeys = new List<DBItem>();
