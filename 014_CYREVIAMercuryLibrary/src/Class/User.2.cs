@@ -853,11 +853,11 @@ namespace CYREVIA.Mercury.Library.Class
                 #endregion
 
                 #region UPDATE TRANSFERENCIAS DE CARGA (RECHARGEINFO) PARA USUARIO INATIVADO
-                // This update for the retired record runs on its own connection, outside the
-                // transaction, after all inserts have been issued.
+                // This update for the retired record runs within the caller's transaction, after
+                // all inserts have been issued.
                 string sTransferenciasUpdateUsrInativo = CONST_UpdateRechargeInfoForInative;
                 string sSql = sTransferenciasUpdateUsrInativo.Replace(">>USR_ID", USR_ID.ToString());
-                SqlQuery sqlTransferenciasUpdateUsrInativo = new SqlQuery(DataBase.Instance.CreateDatabase(), sSql);
+                SqlQuery sqlTransferenciasUpdateUsrInativo = new SqlQuery(transaction, sSql);
                 sqlTransferenciasUpdateUsrInativo.ExecuteNonQuery();
                 #endregion
             }
