@@ -132,7 +132,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 .Replace(">>RISTF_DOCNBR2", EscapeSqlLiteral(docRISTF))
                                 .Replace(">>RISTF_DOCNBR", EscapeSqlLiteral(docRISb4))
                                 .Replace(">>USR_ID", USR_ID.ToString());
-                SqlQuery sql = new SqlQuery(DataBase.Instance.CreateDatabase(), query);
+                SqlQuery sql = new SqlQuery(transaction, query);
                 sql.ExecuteNonQuery();
 
             }
@@ -347,8 +347,8 @@ namespace CYREVIA.Mercury.Library.Class
                 // With no matching city and state, a city is created with REG_ID and SUBREG_ID set
                 // to -1, and its new id goes into the address.
                 Cities cities = new Cities();
-                cities.CIT_DESC = RemoveAcento.removerAcentos(pUSRADD_CITY.ToUpper());
-                cities.ST_CODE = pST_CODE.ToUpper();
+                cities.CIT_DESC = string.IsNullOrEmpty(pUSRADD_CITY) ? null : RemoveAcento.removerAcentos(pUSRADD_CITY.ToUpper());
+                cities.ST_CODE = string.IsNullOrEmpty(pST_CODE) ? null : pST_CODE.ToUpper();
                 cities.REG_ID = -1;
                 cities.SUBREG_ID = -1;
                 cities.Add();
