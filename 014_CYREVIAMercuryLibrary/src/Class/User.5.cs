@@ -65,7 +65,7 @@ namespace CYREVIA.Mercury.Library.Class
                 insert.Fields.Add("USRUT_SEQNBR", 1, ItemType.Decimal);
                 insert.Fields.Add("USRUT_STATUS", "A", ItemType.String);
                 insert.Fields.Add("USRUT_REGDATE", DateTime.Now, ItemType.Date);
-                insert.Fields.Add("USRUT_REGUSER", CON_UserTypeRecharge.ToUpper(), ItemType.Date);
+                insert.Fields.Add("USRUT_REGUSER", CON_UserTypeRecharge.ToUpper(), ItemType.String);
                 insert.Execute(trans);
 
                 // All three inserts are committed together. If any of them fails, the catch block
@@ -200,9 +200,9 @@ namespace CYREVIA.Mercury.Library.Class
                 sql.ParseQuery();
                 object result = sql.ExecuteScalar();
 
-                // This returns true when the count is zero, following the same pattern as the
-                // validation methods.
-                if (Convert.ToInt32(result) == 0) return true;
+                // This returns true when the count is not zero, meaning the document is
+                // registered for the user.
+                if (Convert.ToInt32(result) != 0) return true;
                 else return false;
             }
             catch (Exception ex)
@@ -239,8 +239,8 @@ namespace CYREVIA.Mercury.Library.Class
                 sql.ParseQuery();
                 object result = sql.ExecuteScalar();
 
-                // This returns true when the query counts no matching e-mail account.
-                if (Convert.ToInt32(result) == 0) return true;
+                // This returns true when the query counts at least one matching e-mail account.
+                if (Convert.ToInt32(result) != 0) return true;
                 else return false;
             }
             catch (Exception ex)
