@@ -240,7 +240,7 @@ namespace CYREVIA.Mercury.Library.Class
                         }
                         // Dates are compared by their short date string only, so the time of day
                         // is ignored.
-                        if (COMPBIRTHDATE && System.Convert.ToDateTime(rowDocOBJ["USR_BIRTHDATE"]).ToShortDateString() != BIRTHDATE.ToShortDateString())
+                        if (COMPBIRTHDATE && rowDocOBJ["USR_BIRTHDATE"] != DBNull.Value && System.Convert.ToDateTime(rowDocOBJ["USR_BIRTHDATE"]).ToShortDateString() != BIRTHDATE.ToShortDateString())
                         {
                             returnMsg = returnMsg.Replace("|CARD", "");
                             returnMsg += "|BIRTHDATE";
@@ -532,7 +532,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 returnMsg += "|NAMEOFMOTHER";
                             }
                         }
-                        if (COMPBIRTHDATE && System.Convert.ToDateTime(rowDocOBJ["USR_BIRTHDATE"]).ToShortDateString() != BIRTHDATE.ToShortDateString())
+                        if (COMPBIRTHDATE && rowDocOBJ["USR_BIRTHDATE"] != DBNull.Value && System.Convert.ToDateTime(rowDocOBJ["USR_BIRTHDATE"]).ToShortDateString() != BIRTHDATE.ToShortDateString())
                         {
                             returnMsg = returnMsg.Replace("|CARD", "");
                             returnMsg += "|BIRTHDATE";
