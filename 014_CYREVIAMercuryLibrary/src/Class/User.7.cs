@@ -497,8 +497,8 @@ namespace CYREVIA.Mercury.Library.Class
             // The id list is reduced to integers before it is spliced into both halves of the
             // union.
             pIDsDocument = SanitizeIdList(pIDsDocument);
-            // The first branch joins on the primary document type, the second on DT_ID2. Both
-            // return RISTF_DOCNBR as the value, even for the second document.
+            // The first branch joins on the primary document type, the second on DT_ID2. Each
+            // returns the document number that belongs to its own document type.
             string sql = @"SELECT doc.DT_ID,
                                       doc.DT_DESC,
                                       userd.ristf_docnbr AS DT_VALUE
@@ -512,7 +512,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 UNION ALL
                                SELECT doc.DT_ID,
                                       doc.DT_DESC,
-                                      userd.ristf_docnbr AS DT_VALUE
+                                      userd.ristf_docnbr2 AS DT_VALUE
                                  FROM rechargeinfostaffs userd
                                 INNER JOIN DOCUMENTTYPES doc 
                                    ON doc.dt_id = userd.dt_id2
