@@ -156,7 +156,7 @@ namespace CYREVIA.Mercury.Library.Class
                                                                 LEFT OUTER JOIN STOCKTRANSFERDT STDT ON STDTXSTU.STDT_ID = STDT.STDT_ID
                                                                 LEFT OUTER JOIN STOCKLOCATIONS SL ON STDT.SL_ID_DEST = SL.SL_ID
                                                                 LEFT OUTER JOIN STOCKUNIT STKUNT ON STDTXSTU.STU_ID = STKUNT.STU_ID
-	                                                            LEFT OUTER JOIN USERDOCUMENTS USR_DOC ON (USR.USR_ID = USR_DOC.USR_ID and USR_DOC.DT_ID = 77)
+	                                                            LEFT OUTER JOIN USERDOCUMENTS USR_DOC ON (USR.USR_ID = USR_DOC.USR_ID and USR_DOC.DT_ID = 77 and USR_DOC.USRDOC_STATUS = 'A')
 	                                                            LEFT OUTER JOIN STUDENTS STU ON USR.USR_ID = STU.USR_ID
                                                                 LEFT OUTER JOIN TRANSPPROVIDERSTORE TPS ON CTL.TPS_ID = TPS.TPS_ID
                                                                 LEFT OUTER JOIN USERS USR_OPERATOR ON USR_OPERATOR.USR_ID = CTL.USR_ID_OPERATOR
@@ -205,8 +205,8 @@ namespace CYREVIA.Mercury.Library.Class
 
         /// <summary>
         /// Reduced list that also brings one document number. An active document of type 6 is
-        /// preferred. Type 1 is taken only when the NOT EXISTS finds no type-6 row anywhere in
-        /// USERDOCUMENTS, because the subquery is not tied to the person. Every other type is
+        /// preferred. Type 1 is taken only when the NOT EXISTS finds no active type-6 row for the
+        /// same person. Every other type is
         /// always kept. A person therefore gets one row for each kept document, and a person with
         /// no document still appears once with NULLs. The active-card join brings in no columns,
         /// but it still repeats rows once per active card. {0} takes the caller's extra conditions,
@@ -224,7 +224,7 @@ namespace CYREVIA.Mercury.Library.Class
                                                                             ON USRDOC.USR_ID = U.USR_ID
                                                                            AND USRDOC.USRDOC_STATUS = 'A'
                                                                            AND (USRDOC.DT_ID = 6 OR
-                                                                               (USRDOC.DT_ID = 1 AND NOT EXISTS(SELECT 'X' FROM USERDOCUMENTS UD1 WHERE  UD1.DT_ID = 6)) OR
+                                                                               (USRDOC.DT_ID = 1 AND NOT EXISTS(SELECT 'X' FROM USERDOCUMENTS UD1 WHERE  UD1.DT_ID = 6 AND UD1.USR_ID = U.USR_ID AND UD1.USRDOC_STATUS = 'A')) OR
                                                                                (USRDOC.DT_ID NOT IN (1,6)))
                                                                           LEFT JOIN CARDSXUSERS CRDUSR
                                                                             ON CRDUSR.USR_ID = U.USR_ID
