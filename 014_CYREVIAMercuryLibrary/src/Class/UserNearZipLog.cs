@@ -23,10 +23,10 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         private const string QUERYLASTLOGBYUSER = "SELECT UNZL.USR_ID                ,\r\n                                                           UNZL.UNZL_AUTHORIZATIONUSER,\r\n                                                           UNZL.UNZL_AUTHORIZATIONACTION\r\n                                                      FROM USERNEARZIPLOG UNZL\r\n                                                     WHERE UNZL.UNZL_ID IN (SELECT NVL(MAX(UNZL2.UNZL_ID),0)\r\n                                                                              FROM USERNEARZIPLOG UNZL2\r\n                                                                             WHERE UNZL2.USR_ID = >>USR_ID)";
         /// <summary>
-        /// Counts logs whose new zip id maps to the given CEP in CEPCADASTRO. Any count above zero
-        /// means this user has used that CEP before, whatever action was recorded.
+        /// Counts logs whose new zip id maps to the given CEP in CEPCADASTRO and whose action is
+        /// 'L' (Released). Any count above zero means this user has released that CEP before.
         /// </summary>
-        private const string QUERYQTYLOGBYUSERZIP = "SELECT COUNT(1) AS QTY\r\n                                                        FROM USERNEARZIPLOG UNZL\r\n                                                       INNER JOIN CEPCADASTRO CC\r\n                                                          ON UNZL.CC_ID_NEW = CC.CC_ID\r\n                                                       WHERE UNZL.USR_ID = >>USR_ID\r\n                                                         AND CC.CC_CEP = >>CC_CEP";
+        private const string QUERYQTYLOGBYUSERZIP = "SELECT COUNT(1) AS QTY\r\n                                                        FROM USERNEARZIPLOG UNZL\r\n                                                       INNER JOIN CEPCADASTRO CC\r\n                                                          ON UNZL.CC_ID_NEW = CC.CC_ID\r\n                                                       WHERE UNZL.USR_ID = >>USR_ID\r\n                                                         AND CC.CC_CEP = >>CC_CEP\r\n                                                         AND UNZL.UNZL_AUTHORIZATIONACTION = 'L'";
         /// <summary>
         /// Counts every log row for a user, with no filter on the action taken.
         /// </summary>
