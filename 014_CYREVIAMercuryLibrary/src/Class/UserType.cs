@@ -353,12 +353,10 @@ namespace CYREVIA.Mercury.Library.Class
                 lCommand.Fields.Add("UT_STATUS", UT_STATUS, ItemType.String);
                 lCommand.Fields.Add("UT_REGDATE", UT_REGDATE, ItemType.Date);
                 lCommand.Fields.Add("UT_REGUSER", UT_REGUSER, ItemType.String);
-                // As in Add, a zero limit is skipped, so an update never clears a limit already
-                // stored: setting it to 0 leaves the old value in place.
-                if (UT_MINAGEALLOWED != 0)
-                    lCommand.Fields.Add("UT_MINAGEALLOWED", UT_MINAGEALLOWED, ItemType.Decimal);
-                if (UT_MAXAGEALLOWED != 0)
-                    lCommand.Fields.Add("UT_MAXAGEALLOWED", UT_MAXAGEALLOWED, ItemType.Decimal);
+                // As in Add, a zero limit means "no limit set", so it is written as null and a
+                // limit already stored is cleared.
+                lCommand.Fields.Add("UT_MINAGEALLOWED", UT_MINAGEALLOWED != 0 ? (object)UT_MINAGEALLOWED : DBNull.Value, ItemType.Decimal);
+                lCommand.Fields.Add("UT_MAXAGEALLOWED", UT_MAXAGEALLOWED != 0 ? (object)UT_MAXAGEALLOWED : DBNull.Value, ItemType.Decimal);
 
                 lCommand.Condition = "WHERE UT_ID = <<UT_ID";
                 lCommand.Conditions.Add("UT_ID", UT_ID, ItemType.Decimal);
