@@ -39,7 +39,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// Requires TP_ID, PRST_ID and VEHT_ID parameters; grouping yields one row per key for
         /// active vehicle types only.
         /// </summary>
-        private const string QUERYVALIDATORFCTSXPERSONNELTYPESDDD = @"SELECT TP_ID,PRST_ID,PTVF.VEHT_ID FROM PERSONNELTYPESXVALIDATORFCTS PTVF JOIN VEHICLETYPES V ON PTVF.VEHT_ID = V.VEHT_ID WHERE V.VEHT_STATUS = 'A' AND TP_ID = >>TP_ID AND PRST_ID = >>PRST_ID AND VEHT_ID = >>VEHT_ID GROUP BY TP_ID,PRST_ID,VEHT_ID";
+        private const string QUERYVALIDATORFCTSXPERSONNELTYPESDDD = @"SELECT TP_ID,PRST_ID,PTVF.VEHT_ID FROM PERSONNELTYPESXVALIDATORFCTS PTVF JOIN VEHICLETYPES V ON PTVF.VEHT_ID = V.VEHT_ID WHERE V.VEHT_STATUS = 'A' AND TP_ID = >>TP_ID AND PRST_ID = >>PRST_ID AND PTVF.VEHT_ID = >>VEHT_ID GROUP BY TP_ID,PRST_ID,PTVF.VEHT_ID";
         private const string QUERYVALIDATORFCTSXPERSONNELTYPESBOOL = @"SELECT TP_ID,PRST_ID,VF_ID,VS_ID,ptvf.VEHT_ID,ACT_CODE,PTVF_SORTORDER FROM PERSONNELTYPESXVALIDATORFCTS ptvf join vehicletypes v on ptvf.veht_id = v.veht_id where v.veht_status = 'A' ";
         /// <summary>
         /// Descending order makes the first value the highest sort order, which ExecuteScalar
@@ -80,8 +80,8 @@ namespace CYREVIA.Mercury.Library.Class
         public ValidatorFctsXPersonnelTypes(bool pBbolean)
 
         {
-            // Runs the keyed query without binding any of its three parameters.
-            SelectCommand command = new SelectCommand(QUERYVALIDATORFCTSXPERSONNELTYPESDDD);
+            // Runs the unkeyed query, which needs no parameters.
+            SelectCommand command = new SelectCommand(QUERYVALIDATORFCTSXPERSONNELTYPESBOOL);
             DataRow row = command.ReturnDataRow(Mercury.Library.DataBase.Instance.CreateDatabase());
             ReflectRow(row);
 
@@ -293,12 +293,13 @@ namespace CYREVIA.Mercury.Library.Class
                     }
                     else
                     {
-                        SqlQuery queryDelete = new SqlQuery(trans, "DELETE FROM personneltypesxvalidatorfcts WHERE TP_ID = >>TP_ID and  PRST_ID = >>PRST_ID and VS_ID = >>VS_ID and VEHT_ID = >>VEHT_ID");
+                        SqlQuery queryDelete = new SqlQuery(trans, "DELETE FROM personneltypesxvalidatorfcts WHERE TP_ID = >>TP_ID and  PRST_ID = >>PRST_ID and VS_ID = >>VS_ID and VEHT_ID = >>VEHT_ID and VF_ID = >>VF_ID");
 
                         IDataParameter __tp = queryDelete.DataBase.CreateParameter();
                         IDataParameter __prst = queryDelete.DataBase.CreateParameter();
                         IDataParameter __vs = queryDelete.DataBase.CreateParameter();
                         IDataParameter __veht = queryDelete.DataBase.CreateParameter();
+                        IDataParameter __vf = queryDelete.DataBase.CreateParameter();
 
                         __tp.DbType = DbType.Decimal;
                         __tp.ParameterName = "TP_ID";
@@ -317,10 +318,15 @@ namespace CYREVIA.Mercury.Library.Class
                         __veht.ParameterName = "VEHT_ID";
                         __veht.Value = VEHT_ID;
 
+                        __vf.DbType = DbType.Decimal;
+                        __vf.ParameterName = "VF_ID";
+                        __vf.Value = VF_ID;
+
                         queryDelete.Parameters.Add(__tp);
                         queryDelete.Parameters.Add(__prst);
                         queryDelete.Parameters.Add(__vs);
                         queryDelete.Parameters.Add(__veht);
+                        queryDelete.Parameters.Add(__vf);
 
                         queryDelete.ParseQuery();
                         queryDelete.ExecuteNonQuery();
