@@ -61,11 +61,10 @@ namespace CYREVIA.Mercury.Library.Class
             VMT_ID = pVmt_id == DBNull.Value ? 0 : (System.Decimal)pVmt_id;
             VEH_DESC = pVeh_desc;
             VEH_PLATE = pVeh_plate;
-            // A null production date becomes the current time, not DateTime.MinValue. So the
-            // "0001-01-01 00:00:00" checks in Add and Update never fire for a record built from a
-            // database row. They only fire when the property was never set.
-            VEH_PRODDATE = pVeh_proddate == DBNull.Value ? DateTime.Now : Convert.ToDateTime(pVeh_proddate);
-            VEH_DATEFIRSTUSE = pVeh_datefirstuse == DBNull.Value ? DateTime.Now : Convert.ToDateTime(pVeh_datefirstuse);
+            // A null production date becomes DateTime.MinValue, the same value as a property that
+            // was never set. Add and Update send DateTime.MinValue as null.
+            VEH_PRODDATE = pVeh_proddate == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(pVeh_proddate);
+            VEH_DATEFIRSTUSE = pVeh_datefirstuse == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(pVeh_datefirstuse);
             // Nullable text columns become empty strings. A record that is later saved therefore
             // writes "" where the database held null.
             VEH_COMMENT = pVeh_comment == DBNull.Value ? "" : pVeh_comment.ToString();
@@ -77,7 +76,7 @@ namespace CYREVIA.Mercury.Library.Class
             VEH_CHASSIS = pVeh_chassis == DBNull.Value ? "" : pVeh_chassis.ToString();
             VEH_BODYWORK = pVeh_bodywork == DBNull.Value ? "" : pVeh_bodywork.ToString();
             // The raw arguments go to BuildRow, not the converted properties. So Row keeps DBNull
-            // where the properties hold 0, the current time or "".
+            // where the properties hold 0, DateTime.MinValue or "".
             BuildRow(Row, pTp_id, pVeh_id, pVeht_id, pVmt_id, pVeh_desc, pVeh_plate, pVeh_proddate, pVeh_datefirstuse, pVeh_comment, pVeh_status, pVeh_regdate, pVeh_reguser, pVeh_extcode, pVeh_model, pVeh_chassis, pVeh_bodywork);
 
         }
@@ -132,8 +131,8 @@ namespace CYREVIA.Mercury.Library.Class
                 lVehicles.Fields.Add("VMT_ID", VMT_ID == 0 ? null : (object)VMT_ID, ItemType.Decimal);
                 lVehicles.Fields.Add("VEH_DESC", VEH_DESC, ItemType.String);
                 lVehicles.Fields.Add("VEH_PLATE", VEH_PLATE, ItemType.String);
-                lVehicles.Fields.Add("VEH_PRODDATE", VEH_PRODDATE, ItemType.Date);
-                lVehicles.Fields.Add("VEH_DATEFIRSTUSE", VEH_DATEFIRSTUSE, ItemType.Date);
+                lVehicles.Fields.Add("VEH_PRODDATE", VEH_PRODDATE == DateTime.MinValue ? null : (object)VEH_PRODDATE, ItemType.Date);
+                lVehicles.Fields.Add("VEH_DATEFIRSTUSE", VEH_DATEFIRSTUSE == DateTime.MinValue ? null : (object)VEH_DATEFIRSTUSE, ItemType.Date);
                 lVehicles.Fields.Add("VEH_COMMENT", VEH_COMMENT, ItemType.String);
                 lVehicles.Fields.Add("VEH_STATUS", VEH_STATUS, ItemType.String);
                 lVehicles.Fields.Add("VEH_REGDATE", VEH_REGDATE, ItemType.Date);
@@ -193,8 +192,8 @@ namespace CYREVIA.Mercury.Library.Class
                 lVehicles.Fields.Add("VMT_ID", VMT_ID == 0 ? null : (object)VMT_ID, ItemType.Decimal);
                 lVehicles.Fields.Add("VEH_DESC", VEH_DESC, ItemType.String);
                 lVehicles.Fields.Add("VEH_PLATE", VEH_PLATE, ItemType.String);
-                lVehicles.Fields.Add("VEH_PRODDATE", VEH_PRODDATE, ItemType.Date);
-                lVehicles.Fields.Add("VEH_DATEFIRSTUSE", VEH_DATEFIRSTUSE, ItemType.Date);
+                lVehicles.Fields.Add("VEH_PRODDATE", VEH_PRODDATE == DateTime.MinValue ? null : (object)VEH_PRODDATE, ItemType.Date);
+                lVehicles.Fields.Add("VEH_DATEFIRSTUSE", VEH_DATEFIRSTUSE == DateTime.MinValue ? null : (object)VEH_DATEFIRSTUSE, ItemType.Date);
                 lVehicles.Fields.Add("VEH_COMMENT", VEH_COMMENT, ItemType.String);
                 lVehicles.Fields.Add("VEH_STATUS", VEH_STATUS, ItemType.String);
                 lVehicles.Fields.Add("VEH_REGDATE", VEH_REGDATE, ItemType.Date);
