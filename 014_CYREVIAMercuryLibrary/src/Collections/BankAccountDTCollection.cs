@@ -63,7 +63,7 @@ namespace CYREVIA.Mercury.Library.Collections
             : base(typeof(CYREVIA.Mercury.Library.Class.BankAccountDT), NumberofRegs, Page, new object[] {
                 "SELECT BA.BAM_ID,BA.BAD_TRANID,BA.BAD_DATE,BA.BAD_OPERATIONTYPE,BA.BAD_KEY1,BA.BAD_VALUE,"+
                 "BA.BAD_KEY2,BA.BAD_KEY3,BA.BAD_KEY4,BA.BAD_KEY5,BA.BAD_KEY6,BA.BAD_KEY7,"+
-                "BA.BAD_BANKCONFIRMATION FROM BANKACCOUNTDT BA" + Filter + ORDER_BY
+                "BA.BAD_BANKCONFIRMATION FROM BANKACCOUNTDT BA " + Filter + ORDER_BY
         })
         {
         }
