@@ -513,6 +513,7 @@ namespace CYREVIA.Mercury.Library.Collections
     {
       this.member = member;
       gTipoOrdenacao = tipoOrdenacao;
+      direction = tipoOrdenacao;
       InnerList.Sort(this);
     }
 
