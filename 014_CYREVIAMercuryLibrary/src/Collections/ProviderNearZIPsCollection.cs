@@ -77,9 +77,12 @@ namespace CYREVIA.Mercury.Library.Collections
                         );
                 }
 
-                addString = addString.Remove(addString.LastIndexOf("OR"));
-                SqlQuery sql = new SqlQuery(transaction, addString);
-                sql.ExecuteNonQuery();
+                if (List.Count > 0)
+                {
+                    addString = addString.Remove(addString.LastIndexOf("OR"));
+                    SqlQuery sql = new SqlQuery(transaction, addString);
+                    sql.ExecuteNonQuery();
+                }
 
                 if (!commitRollBack)
                     transaction.Commit();
