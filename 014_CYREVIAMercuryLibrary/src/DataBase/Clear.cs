@@ -29,7 +29,11 @@ namespace CYREVIA.Mercury.Library.DataBase
                                                                      WHERE ROWN > {4} -- OnlyLastSequece
                                                                 )";
 	private const string QUPDATESEQUENCES = @"UPDATE {0}
-                                                     SET {1} = ROWNUM
+                                                     SET {1} = (SELECT COUNT(*)
+                                                                  FROM {0} x
+                                                                 WHERE 1 = 1
+                                                                 {2}
+                                                                 AND x.{1} <= {0}.{1})
                                                    WHERE 1 = 1
                                                    {2}
                                                    AND {1} IN (SELECT {1}
@@ -84,17 +88,17 @@ namespace CYREVIA.Mercury.Library.DataBase
 					{
 						if (q_order_by.Equals(string.Empty))
 						{
-							q_order_by += d.fieldname;
+							q_order_by += d.fieldname + " DESC";
 						}
 						else
 						{
-							q_order_by += ("," + d.fieldname);
+							q_order_by += ("," + d.fieldname + " DESC");
 						}
 					}
 				}
 				else
 				{
-					q_order_by = "1";
+					q_order_by = (pFieldSequence == null) ? "1" : pFieldSequence.fieldname + " DESC";
 				}
 				//Montando Query Filter.
 				if (pFieldFilter != null)
