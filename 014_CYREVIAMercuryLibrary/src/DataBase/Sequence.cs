@@ -237,9 +237,11 @@ namespace CYREVIA.Mercury.Library.DataBase
                     sqlQuery.AddParameter("CONTROLNAME", pName);
                     sqlQuery.ExecuteNonQuery();
 
-                    // Returns the value read + 1 instead of rereading it. Example: a stored value
-                    // of 7 returns 8.
-                    Vrs = Vrs + 1;
+                    // Rereads the value after the UPDATE, so it returns the value this transaction
+                    // wrote. Example: a stored value of 7 returns 8.
+                    sqlQuery = new SqlQuery(tran, "SELECT CONTROLVALUE FROM SEQUENCESCONTROL WHERE CONTROLNAME = >>CONTROLNAME");
+                    sqlQuery.AddParameter("CONTROLNAME", pName);
+                    Vrs = Convert.ToDecimal(sqlQuery.ExecuteScalar());
                 }
                 else
                 {
@@ -313,7 +315,9 @@ namespace CYREVIA.Mercury.Library.DataBase
                     sqlQuery.AddParameter("CONTROLNAME", pName);
                     sqlQuery.ExecuteNonQuery();
 
-                    Vrs = Vrs + 1;
+                    sqlQuery = new SqlQuery(tran, "SELECT CONTROLVALUE FROM SEQUENCESCONTROL WHERE CONTROLNAME = >>CONTROLNAME");
+                    sqlQuery.AddParameter("CONTROLNAME", pName);
+                    Vrs = Convert.ToDecimal(sqlQuery.ExecuteScalar());
                 }
                 else
                 {
