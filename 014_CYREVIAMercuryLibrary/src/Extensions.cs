@@ -24,7 +24,7 @@ namespace CYREVIA.Mercury.Library {
                 decimal financeNumberFactor = Convert.ToDecimal(Settings.ReturnSPValue("FINANCENUMBERFACTOR", "VTWEB"));
                 returnValue *= financeNumberFactor;
             } catch {
-                returnValue = 0;
+                throw;
             }
 
             return returnValue;
@@ -47,7 +47,7 @@ namespace CYREVIA.Mercury.Library {
                 float financeNumberFactor = Convert.ToSingle(Settings.ReturnSPValue("FINANCENUMBERFACTOR", "VTWEB"));
                 returnValue *= financeNumberFactor;
             } catch {
-                returnValue = 0;
+                throw;
             }
 
             return returnValue;
@@ -70,7 +70,7 @@ namespace CYREVIA.Mercury.Library {
                 decimal financeNumberFactor = Convert.ToDecimal(Settings.ReturnSPValue("FINANCENUMBERFACTOR", "VTWEB"));
                 returnValue /= financeNumberFactor;
             } catch {
-                returnValue = 0;
+                throw;
             }
 
             return returnValue;
