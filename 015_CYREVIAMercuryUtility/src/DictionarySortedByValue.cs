@@ -18,7 +18,7 @@ namespace CYREVIA.Mercury.Utility
                 {
                     for (var i = 0; i < valueList.Count; i++)
                     {
-                        if (Comparer<TValue>.Default.Compare(this[key], (TValue)valueList[i]) == 1)
+                        if (Comparer<TValue>.Default.Compare(this[key], (TValue)valueList[i]) > 0)
                         {
                             valueList.Insert(i, this[key]);
                             keyList.Insert(i, key);
