@@ -365,12 +365,13 @@ namespace CYREVIA.Mercury.Utility
 			float lAxisYHeight = this.gMasterGraphics.ClipBounds.Height - pOrigin.Y;
 			
 			// -- Calcula o deslocamento de pixels que cada marca valerá (em X e em Y) -- //
-			if (this.XAxis.InnerType == typeof(DateTime)) lMarkDistanceOnX = Convert.ToSingle((this.gMasterGraphics.ClipBounds.Width - pOrigin.X - this._Padding * 2) / Convert.ToDouble(Convert.ToDateTime(this.XAxis.MaxValue).Ticks));
+			if (this.XAxis.InnerType == typeof(DateTime)) lMarkDistanceOnX = Convert.ToSingle((this.gMasterGraphics.ClipBounds.Width - pOrigin.X - this._Padding * 2) / Convert.ToDouble(Convert.ToDateTime(this.XAxis.MaxValue).Ticks - Convert.ToDateTime(this.XAxis.MinValue).Ticks));
 			else lMarkDistanceOnX = Convert.ToSingle((this.gMasterGraphics.ClipBounds.Width - pOrigin.X - this._Padding * 2) / Convert.ToDouble(this.XAxis.MaxValue));
 			
 			// Pixels per unit of Y. Example: Origin.Y 300 and Padding 16 give (300 - 32) /
 			// MaxValue; with MaxValue 100 that is 2.68 px per unit.
-			lMarkDistanceOnY = Convert.ToSingle((this.gMasterGraphics.ClipBounds.Height - lAxisYHeight - this._Padding * 2) / Convert.ToDouble(this.YAxis.MaxValue));
+			if (this.YAxis.InnerType == typeof(DateTime)) lMarkDistanceOnY = Convert.ToSingle((this.gMasterGraphics.ClipBounds.Height - lAxisYHeight - this._Padding * 2) / Convert.ToDouble(Convert.ToDateTime(this.YAxis.MaxValue).Ticks - Convert.ToDateTime(this.YAxis.MinValue).Ticks));
+			else lMarkDistanceOnY = Convert.ToSingle((this.gMasterGraphics.ClipBounds.Height - lAxisYHeight - this._Padding * 2) / Convert.ToDouble(this.YAxis.MaxValue));
 
 			// -- Para cada valor X e Y na linha, cria uma ponto na tela e um label correspondente -- //
 			lFontBrush = new SolidBrush(pLine.DrawXValueLabel ? this.XAxis.ForeColor : this.YAxis.ForeColor); // Label em X tem prioridade
@@ -411,7 +412,7 @@ namespace CYREVIA.Mercury.Utility
 			gMasterGraphics.SmoothingMode = SmoothingMode.AntiAlias;
 			// Tension 0.1 keeps the curve close to straight segments, so it does not overshoot
 			// between points.
-			lPath.AddCurve(lPoints.ToArray(), 0.1f);
+			if (lPoints.Count >= 2) lPath.AddCurve(lPoints.ToArray(), 0.1f);
 			
 			// The wide border pen is drawn first and the narrow line pen on top, which leaves a
 			// coloured outline around the line.
@@ -894,11 +895,10 @@ namespace CYREVIA.Mercury.Utility
 			if (typeof(T) == typeof(DateTime))
 			{
 				lTempTimeSpan = TimeSpan.FromTicks(Convert.ToDateTime(this._MaxValue).Ticks - Convert.ToDateTime(this._MinValue).Ticks);
-				// Only date spans longer than an hour and up to 24 hours set lDTSpan to 1. In that
-				// case the divisor below becomes LabelCount rather than LabelCount - 1.
+				// Every date span leaves lDTSpan at 0, so the divisor below is LabelCount - 1.
 				if (lTempTimeSpan.TotalSeconds <= 60) lDTSpan = 0;
 				else if (lTempTimeSpan.TotalMinutes <= 60) lDTSpan = 0;
-				else if (lTempTimeSpan.TotalHours <= 24) lDTSpan = 1;
+				else if (lTempTimeSpan.TotalHours <= 24) lDTSpan = 0;
 				else lDTSpan = 0;
 
 				lTempMinValue = Convert.ToDateTime(this._MinValue).Ticks;
