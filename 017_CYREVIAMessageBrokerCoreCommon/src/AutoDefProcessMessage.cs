@@ -572,6 +572,10 @@ namespace CYREVIA.MessageBroker.CoreCommon
             if (pType == typeof(string))
                 return System.Text.Encoding.ASCII.GetString(pBuffer, pStartIndex, pLength);
 
+            // StringHEX values are hex text, two characters per byte.
+            if (pType == typeof(StringHEX))
+                return BitConverter.ToString(pBuffer, pStartIndex, pLength).Replace("-", "");
+
             return true;
         }
 
