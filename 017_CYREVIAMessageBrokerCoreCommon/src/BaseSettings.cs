@@ -73,7 +73,7 @@ namespace CYREVIA.MessageBroker.CoreCommon
                 var lProperty = GetType().GetProperty(pNode.LocalName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
                 if (lProperty != null)
                 {
-                    var lValue = ConvertValue(pNode.InnerXml, lProperty);
+                    var lValue = ConvertValue(pNode.InnerText, lProperty);
                     lProperty.SetValue(this, lValue, null);
                     // Recorded in lower case so Analysis_LoadedProperties can compare names
                     // case-insensitively.
