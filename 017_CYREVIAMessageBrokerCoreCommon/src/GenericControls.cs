@@ -7,9 +7,22 @@ namespace CYREVIA.MessageBroker.CoreCommon
 {
     public static class GenericControls
     {
+        [ThreadStatic]
+        private static List<object> TCHGetPath;
+
+        private static bool IsOnGetPath(object pObject)
+        {
+            if (TCHGetPath == null) return false;
+            foreach (object TCHItem in TCHGetPath)
+                if (ReferenceEquals(TCHItem, pObject)) return true;
+            return false;
+        }
+
         public static object GetPropertyValue<T>(ref T pObject, string pName)
         {
             object TCHValue = null;
+            if (TCHGetPath == null) TCHGetPath = new List<object>();
+            TCHGetPath.Add(pObject);
             PropertyInfo TCHPropValue = null;
             FieldInfo TCHFieldValue = null;
             List<PropertyInfo> TCHPropertyList = new List<PropertyInfo>();
@@ -30,7 +43,7 @@ namespace CYREVIA.MessageBroker.CoreCommon
                         if (Type.GetTypeCode(TCHFI.FieldType) == TypeCode.Object && !TCHFI.FieldType.IsArray)
                         {
                             object TCHFieldValues = TCHFI.GetValue(pObject);
-                            if (TCHFieldValues != null)
+                            if (TCHFieldValues != null && !IsOnGetPath(TCHFieldValues))
                             {
                                 TCHValue = GetPropertyValue(ref TCHFieldValues, pName);
                                 if (TCHValue != null)
@@ -48,7 +61,7 @@ namespace CYREVIA.MessageBroker.CoreCommon
                             object TCHObject = null;
                             IList TCHList = null;
                             if (pObject.GetType().Namespace == typeof(List<>).Namespace)
-                                TCHList = (IList)pObject;
+                                TCHList = pObject as IList;
 
                             if (TCHList != null)
                             {
@@ -62,8 +75,8 @@ namespace CYREVIA.MessageBroker.CoreCommon
                             }
                             else
                             {
-                                TCHObject = TCHPI.GetValue(pObject, null);
-                                if (TCHObject != null)
+                                TCHObject = TCHPI.GetIndexParameters().Length == 0 ? TCHPI.GetValue(pObject, null) : null;
+                                if (TCHObject != null && !IsOnGetPath(TCHObject))
                                     TCHValue = GetPropertyValue(ref TCHObject, pName);
                             }
 
@@ -88,6 +101,7 @@ namespace CYREVIA.MessageBroker.CoreCommon
             {
                 TCHPropertyList = null;
                 TCHFieldList = null;
+                TCHGetPath.RemoveAt(TCHGetPath.Count - 1);
             }
 
             return TCHValue;
@@ -96,6 +110,8 @@ namespace CYREVIA.MessageBroker.CoreCommon
         public static bool SetPropertyValue<T>(ref T pObject, string pName, object pValue)
         {
             bool TCHIsValueUpdated = false;
+            if (TCHGetPath == null) TCHGetPath = new List<object>();
+            TCHGetPath.Add(pObject);
             PropertyInfo TCHPropValue = null;
             FieldInfo TCHFieldValue = null;
             List<PropertyInfo> TCHPropertyList = new List<PropertyInfo>();
@@ -115,7 +131,7 @@ namespace CYREVIA.MessageBroker.CoreCommon
                         if (Type.GetTypeCode(TCHFI.FieldType) == TypeCode.Object && !TCHFI.FieldType.IsArray)
                         {
                             object TCHFieldValues = TCHFI.GetValue(pObject);
-                            if (TCHFieldValues != null)
+                            if (TCHFieldValues != null && !IsOnGetPath(TCHFieldValues))
                             {
                                 TCHIsValueUpdated = SetPropertyValue(ref TCHFieldValues, pName, pValue);
                                 if (TCHIsValueUpdated)
@@ -133,7 +149,7 @@ namespace CYREVIA.MessageBroker.CoreCommon
                             object TCHObject = null;
                             IList TCHList = null;
                             if (pObject.GetType().Namespace == typeof(List<>).Namespace)
-                                TCHList = (IList)pObject;
+                                TCHList = pObject as IList;
 
                             if (TCHList != null)
                             {
@@ -147,8 +163,8 @@ namespace CYREVIA.MessageBroker.CoreCommon
                             }
                             else
                             {
-                                TCHObject = TCHPI.GetValue(pObject, null);
-                                if (TCHObject != null)
+                                TCHObject = TCHPI.GetIndexParameters().Length == 0 ? TCHPI.GetValue(pObject, null) : null;
+                                if (TCHObject != null && !IsOnGetPath(TCHObject))
                                     TCHIsValueUpdated = SetPropertyValue(ref TCHObject, pName, pValue);
                             }
 
@@ -175,6 +191,7 @@ namespace CYREVIA.MessageBroker.CoreCommon
             {
                 TCHPropertyList = null;
                 TCHFieldList = null;
+                TCHGetPath.RemoveAt(TCHGetPath.Count - 1);
             }
 
             return TCHIsValueUpdated;
