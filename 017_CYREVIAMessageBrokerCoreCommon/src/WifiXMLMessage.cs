@@ -67,6 +67,7 @@ namespace CYREVIA.MessageBroker.CoreCommon
         {
             pReplyData = null;
             CurrentData = pData;
+            CurrentOffset = 0;
 
             //Le o protocol header
             if (!SetProtocolHeader(pData))
@@ -91,6 +92,7 @@ namespace CYREVIA.MessageBroker.CoreCommon
         public bool ReadMessage(byte[] pData)
         {
             CurrentData = pData;
+            CurrentOffset = 0;
             if (!SetProtocolHeader(pData))
                 return false;
 
@@ -141,6 +143,9 @@ namespace CYREVIA.MessageBroker.CoreCommon
                 //Associa os fields descritos no arquivo de configuracao ao Protocol Header 
                 foreach (XmlNode lRequestHeader in lNode.ChildNodes)
                 {
+                    if (lRequestHeader.NodeType == XmlNodeType.Comment)
+                        continue;
+
                     FieldDefs lFieldDef = GetFieldFromNode(lRequestHeader);
                     lFieldDef.DataIndex = lCurrentOffsetFromMessage;
                     lCurrentOffsetFromMessage += lFieldDef.FieldLength;
