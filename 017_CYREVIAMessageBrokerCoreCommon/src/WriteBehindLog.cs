@@ -78,7 +78,7 @@ namespace CYREVIA.MessageBroker.CoreCommon
             // Flush in intervals
             FlushTimer = new Timer(pFlushInterval);
             // Timer callbacks run on pool threads and can overlap each other and manual Flush
-            // calls.
+            // calls; Flush takes them one at a time.
             FlushTimer.Elapsed += (sender, e) => Flush();
             FlushTimer.Start();
         }
@@ -145,22 +145,25 @@ namespace CYREVIA.MessageBroker.CoreCommon
         /// </summary>
         public void Flush()
         {
-            // Another thread may empty the queue between Count and Dequeue; the
-            // InvalidOperationException then ends the loop.
-            while (!PendingEntries.Count.Equals(0))
+            lock (PhysicalFile)
             {
-                try
+                // If the queue is found empty at Dequeue, the
+                // InvalidOperationException ends the loop.
+                while (!PendingEntries.Count.Equals(0))
                 {
-                    if (!WritePhysicalFile(PendingEntries.Dequeue().ToString()))
-                        Trace.WriteLine("FALHA AO GRAVAR LOG");
+                    try
+                    {
+                        if (!WritePhysicalFile(PendingEntries.Dequeue().ToString()))
+                            Trace.WriteLine("FALHA AO GRAVAR LOG");
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        break;
+                    }
                 }
-                catch (InvalidOperationException)
-                {
-                    break;
-                }
-            }
 
-            PhysicalFile.Flush();
+                PhysicalFile.Flush();
+            }
         }
 
         private bool WritePhysicalFile(string pString)
@@ -223,8 +226,7 @@ namespace CYREVIA.MessageBroker.CoreCommon
         internal sealed class XmlEscapeHelper
         {
             /// <summary>
-            /// One shared element performs escaping, so Escape is not safe to call from several
-            /// threads at once.
+            /// One shared element performs escaping, so Escape serializes access to it.
             /// </summary>
             private readonly XmlElement gVirtualElement;
 
@@ -241,8 +243,11 @@ namespace CYREVIA.MessageBroker.CoreCommon
 
                 // Setting InnerText and reading InnerXml returns the text with XML special
                 // characters escaped.
-                gVirtualElement.InnerText = pRawString;
-                return gVirtualElement.InnerXml;
+                lock (gVirtualElement)
+                {
+                    gVirtualElement.InnerText = pRawString;
+                    return gVirtualElement.InnerXml;
+                }
             }
         }
         #endregion
