@@ -102,9 +102,9 @@ namespace CYREVIA.MessageBroker.MercuryStructs
             writter.WriteInt32(_status);
             writter.WriteBytes(OriginalRequest.ToArray());
             writter.WriteBytes(new byte[27]);
-            writter.WriteBytes(this.Cryptogram);
-            writter.WriteBytes(this.CreditInfoArray);
-            if (ApduCommand.Length > 0) writter.WriteBytes(ApduCommand);
+            if (this.Cryptogram != null) writter.WriteBytes(this.Cryptogram);
+            if (this.CreditInfoArray != null) writter.WriteBytes(this.CreditInfoArray);
+            if (ApduCommand != null && ApduCommand.Length > 0) writter.WriteBytes(ApduCommand);
             
             var result = writter.ToArray();
 
