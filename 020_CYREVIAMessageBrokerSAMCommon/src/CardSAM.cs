@@ -992,6 +992,7 @@ namespace CYREVIA.MessageBroker.SAMCommon
             }
             catch (Exception ex)
             {
+                ApduResult = 0;
                 // Exceptions are only logged, and the method returns 0. Callers must treat any
                 // value other than 0x9000 as failure.
                 EventLog.WriteEntry("CYREVIA.MessageBroker.SAMCommon.CardSAM", "Erro em SAMCredit() - " + ex.Message + " - " + ex.StackTrace.ToString(), EventLogEntryType.Error);
@@ -1161,11 +1162,13 @@ namespace CYREVIA.MessageBroker.SAMCommon
                 // Seleção do SFI obtido na requisição
                 LAPDU[6] = (byte)SFI_Purse;
 
-                // This uses the reader passed in, not the locked reader, and checks only the
-                // transport result, not the card status.
+                // This uses the reader passed in, not the locked reader, and checks both the
+                // transport result and the card status.
                 long retia = ExecuteAPDUCall(pReader, LAPDU, out RetornTransacFromSe);
 
-                if (retia == 0)
+                if (retia == 0 && RetornTransacFromSe.Length >= 2
+                    && RetornTransacFromSe[RetornTransacFromSe.Length - 2] == 0x90
+                    && RetornTransacFromSe[RetornTransacFromSe.Length - 1] == 0x00)
                 {
                     //Passo 2, Envia um comando de Leitura
                     LAPDU = new byte[APDU_READPURSE2.Length];
