@@ -57,10 +57,19 @@ namespace CYREVIA.MessageBroker.SAMCommon.SAM
                 catch (Exception ex)
                 {
                     // The whole received buffer is logged as hex, e.g. {0x0A, 0xFF} becomes
-                    // "0AFF".
-                    EventLog.WriteEntry(Assembly.GetExecutingAssembly().GetName().Name,
-                        "Error to Deserialize MonetelWraperMessage: Buffer Receipt - " + BitConverter.ToString(pData).Replace("-", "") + " - Error: " + ex.Message,
-                        EventLogEntryType.Error);
+                    // "0AFF"; when that entry is too long, only the buffer length is logged.
+                    try
+                    {
+                        EventLog.WriteEntry(Assembly.GetExecutingAssembly().GetName().Name,
+                            "Error to Deserialize MonetelWraperMessage: Buffer Receipt - " + BitConverter.ToString(pData).Replace("-", "") + " - Error: " + ex.Message,
+                            EventLogEntryType.Error);
+                    }
+                    catch (ArgumentException)
+                    {
+                        EventLog.WriteEntry(Assembly.GetExecutingAssembly().GetName().Name,
+                            "Error to Deserialize MonetelWraperMessage: Buffer Receipt - " + pData.Length + " bytes - Error: " + ex.Message,
+                            EventLogEntryType.Error);
+                    }
                     return null;
                 }
             }
