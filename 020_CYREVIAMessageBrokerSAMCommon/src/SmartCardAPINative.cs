@@ -265,9 +265,9 @@ namespace CYREVIA.MessageBroker.SAMCommon
 				if ((uint)returncode == SCARD_W_RESET_CARD)
 				{
 					gCounterGetStatusErrors++;
-					// Reconnects with the protocol the failed status call wrote back, in shared
-					// mode.
-					returncode = SCardReconnect(pCardHandle, (uint)SmartCardShareMode.SCARD_SHARE_SHARED, (uint)Protocol, (uint)SCARD_RESET_CARD, ref aux);
+					// Reconnects with the T0 protocol, as Transmit uses the T0 control block, in
+					// shared mode.
+					returncode = SCardReconnect(pCardHandle, (uint)SmartCardShareMode.SCARD_SHARE_SHARED, 1, (uint)SCARD_RESET_CARD, ref aux);
 					gCounterGetStatusReconnects++;
 				}
 				else if (returncode == (long)SmartCardAbstractor.ErrorCode.SUCCESS) { break; }
