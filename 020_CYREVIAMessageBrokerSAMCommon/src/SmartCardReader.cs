@@ -513,7 +513,9 @@ namespace CYREVIA.MessageBroker.SAMCommon
 
             // Only the first eight bytes are compared, so any bytes after the eighth do not affect
             // the match.
-            for (int i = 0; i < 8; i++)
+            if (Math.Min(lCardResult.Length, 8) != Math.Min(SerialBytes.Length, 8))
+                return false;
+            for (int i = 0; i < Math.Min(SerialBytes.Length, 8); i++)
                 if (lCardResult[i] != SerialBytes[i])
                     return false;
             return true;
