@@ -325,6 +325,11 @@ namespace CYREVIA.TranGate.Payment.BankBillet
 
                 TangateLog.Save(pBilletToRegister.BankCode, pBilletToRegister.CedenteDocumentNumber, pBilletToRegister.BilletNN, ex.ToString());
             }
+            finally
+            {
+                if (!mResult)
+                    mTransaction.Rollback();
+            }
 
             TangateLog.Save(pBilletToRegister.BankCode, pBilletToRegister.CedenteDocumentNumber, pBilletToRegister.BilletNN, "Fim do registro Sicoob");
 
