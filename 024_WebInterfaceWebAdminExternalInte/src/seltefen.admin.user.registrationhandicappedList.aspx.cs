@@ -51,8 +51,8 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
 
         this.LoadHeader();
 
-        // The session UserId is set only on the first GET. Postbacks reuse it, so another tab in
-        // the same session can change which user a click acts on.
+        // The session UserId is set on the first GET, and again from the request by the renew
+        // button, so another tab in the same session cannot change which user it acts on.
         if (!Page.IsPostBack)
         {
           if (Request["UsrId"] != null)
@@ -123,7 +123,8 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
         // still uses the UserId held in the session.
         if (Request["UsrId"] != null)
         {
-          _dfcSearchFields.Add(TableDefinitions.UserTd._USR_ID, Convert.ToInt32(Request["UsrId"].ToString()));
+          this.UserId = Convert.ToInt32(Request["UsrId"].ToString());
+          _dfcSearchFields.Add(TableDefinitions.UserTd._USR_ID, this.UserId);
         }
         // If this lookup fails, carValid stays false and the insert goes ahead without any card
         // check.
