@@ -257,6 +257,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 grdLine.DataSource      = lTable;
                 grdLine.DataBind();
 
+                foreach (GridViewRow lRowGrid in grdLine.Rows)
+                {
+                    if (Session["_TABLEITEMCHECKEDPREVIOUS"] != null && Session["_TABLEITEMCHECKEDPREVIOUS"].ToString().Contains(";" + lRowGrid.Cells[1].Text + ";"))
+                    {
+                        ((CheckBox)lRowGrid.FindControl("chkSelect")).Checked = true;
+                    }
+                }
+
                 Wuc_Paginacao1.Paging(((Framework.DataBase.Data)(lResult.ReturnObject)).paging);
 
                 ViewGridLine(); 
@@ -771,7 +779,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                 // leading delimiter of the next entry. For example, removing 12
                                 // from ";12;34;" gives ";34;".
                                 Session["_TABLEITEMCHECKEDPREVIOUS"] = Session["_TABLEITEMCHECKEDPREVIOUS"].ToString().Remove(Session["_TABLEITEMCHECKEDPREVIOUS"].ToString().IndexOf(lItemRemove), Convert.ToInt16(lItemRemove.Length) - 1);
-                                lItemChecked.Checked = true;
+                                lItemChecked.Checked = false;
                             }
                         }
                     }
