@@ -272,6 +272,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     decimal LD_ID = Extensions.DBToDecimal(LineZonesRow[TableDefinitions.LineDetailsTd._LD_ID.Name]);
 
+                    if (!LD_ID.ToString().Equals(hidLD_ID.Value))
+                    {
+                        continue;
+                    }
+
                       tDataFieldCollection.Add(TableDefinitions.PosDevicexLineDetailsSectionsTd._PDLD_ID, decimal.Parse(hidPDLD_ID.Value));
                       tDataFieldCollection.Add(TableDefinitions.PosDevicexLineDetailsSectionsTd._LDR_ID, LineZonesRow[TableDefinitions.PosDevicexLineDetailsSectionsTd._LDR_ID.Name]);
                       tDataFieldCollection.Add(TableDefinitions.PosDevicexLineDetailsSectionsTd._PDLDS_SECTIONNBR, LineZonesRow[TableDefinitions.PosDevicexLineDetailsSectionsTd._PDLDS_SECTIONNBR.Name]);
