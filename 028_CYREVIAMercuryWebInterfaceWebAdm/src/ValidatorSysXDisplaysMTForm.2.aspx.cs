@@ -84,6 +84,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
 
                     foreach (string line in hidVsDm.Value.Split(':')) {
 
+                        if (string.IsNullOrEmpty(line))
+                            continue;
+
                         operationResult = this.GetValuesLine(line);
                         // Stops at the first group that fails to parse; operationResult then stays
                         // invalid, nothing is saved and the error is shown.
@@ -135,12 +138,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                                     }
                                 }
 
-                                // When every cell for the destination carries the same origin
-                                // display and no app, all its rows are replaced by one row without
-                                // ISS_ID_ORIG, which applies to all systems. Example: dest 3 with
+                                // When every active system has cells for the destination and every
+                                // cell carries the same origin display and no app, all its rows are
+                                // replaced by one row without ISS_ID_ORIG, which applies to all
+                                // systems. Example: dest 3 with
                                 // cells "|5" under both systems becomes a single row dest 3,
                                 // origin 5.
-                                if (isFind) {
+                                if (isFind && this.CoversAllSystems(conts)) {
                                     decimal vdmCodeDestUpd = (decimal)conts[0][TableDefinitions.ValidatorSysXDisplaysMTTd._VDM_CODE_DEST].DBToDecimal();
                                     conts = new List<DataFieldCollection>();
                                     DataFieldCollection updCk = new DataFieldCollection();
@@ -201,7 +205,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                             }
                         }
 
-                        if (isFind) {
+                        if (isFind && this.CoversAllSystems(conts)) {
                             decimal vdmCodeDestUpd = (decimal)conts[0][TableDefinitions.ValidatorSysXDisplaysMTTd._VDM_CODE_DEST].DBToDecimal();
                             conts = new List<DataFieldCollection>();
                             DataFieldCollection updCk = new DataFieldCollection();
@@ -420,6 +424,33 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
             }
 
             return opResult;
+
+        }
+
+        /// <summary>
+        /// Tells whether every active system shown in the grid has at least one row in the list.
+        /// </summary>
+        private bool CoversAllSystems(List<DataFieldCollection> pConts) {
+
+            DataFieldCollection valLoc = new DataFieldCollection();
+            valLoc.Add(TableDefinitions.ValidatorSysTd._VST_STATUS, RegStatus.Active.ToString());
+            OperationResult opRes = ValidatorSys.List(LocalInstance.ConnectionInfo, valLoc);
+            if (!opRes.IsValid)
+                return false;
+
+            foreach (DataRow rowSys in ((DataTable)opRes.ReturnObject).Select(TableDefinitions.ValidatorSysTd._VST_ID.Name + " > 0")) {
+
+                bool found = false;
+                foreach (DataFieldCollection cont in pConts) {
+                    if (cont[TableDefinitions.ValidatorSysXDisplaysMTTd._ISS_ID_ORIG].ToString().DBToDecimal() == rowSys[TableDefinitions.ValidatorSysTd._ISS_ID.Name].ToString().DBToDecimal())
+                        found = true;
+                }
+
+                if (!found)
+                    return false;
+            }
+
+            return true;
 
         }
 
