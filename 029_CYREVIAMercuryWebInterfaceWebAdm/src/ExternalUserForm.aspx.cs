@@ -32,7 +32,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// </summary>
         private void Interface_InsertAllTranspProv()
         {
-            lstTransProvSelected.Items.Clear();
             foreach (ListItem item in lstTransProv.Items)
             {
                 lstTransProvSelected.Items.Add(item);
