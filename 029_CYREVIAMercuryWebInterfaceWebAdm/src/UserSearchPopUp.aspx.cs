@@ -181,9 +181,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void Interface_SortingGrid(Object sender, GridViewSortEventArgs e)
         {
-            // Rebinds from the filter boxes even in RowEditId mode, so sorting an external user's
-            // record replaces it with the filtered user list.
-            Interface_LoadUserList();
+            // Rebinds from whichever source the page was opened with before sorting.
+            if (Request.QueryString["RowEditId"] == null)
+                Interface_LoadUserList();
+            else
+                Interface_LoadExternalUserList();
             string sortingDirection = "ASC";
 
             DataTable dataTable = (DataTable)grdUser.DataSource;
