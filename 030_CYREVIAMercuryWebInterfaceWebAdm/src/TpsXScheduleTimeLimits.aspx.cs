@@ -96,6 +96,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     // After a load the form is in insert mode: Insert and Back are shown, Update
                     // and Cancel are hidden.
+                    this.hidTpsStlId.Value = string.Empty;
                     btnInsert.Visible = true;
                     btnBack.Visible = true;
                     btnUpate.Visible = false;
