@@ -202,6 +202,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             this.grdTranspProvider.PageIndex = e.NewPageIndex;
             // The rebind is needed because the grid keeps no data source between postbacks.
             this.Interface_LoadTransportProviderList();
+
+            DataTable dataTable = this.grdTranspProvider.DataSource as DataTable;
+            if (dataTable != null && this.ViewState["SortExpression"] != null)
+            {
+                DataView dataView = new DataView(dataTable);
+                dataView.Sort = this.ViewState["SortExpression"].ToString() + (((SortDirection)this.ViewState["SortDirection"] == SortDirection.Descending) ? " DESC" : " ASC");
+                this.grdTranspProvider.DataSource = dataView;
+                this.grdTranspProvider.DataBind();
+            }
         }
 
         protected void grdTranspProvider_RowDataBound(object sender, GridViewRowEventArgs e)
