@@ -228,8 +228,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
       if (objData.IsValid)
       {
         ((BaseMaster)MasterPage).JavaScriptAlert(objData.GetOperationMessages(), (byte)1);
-        // After a successful save the form is reset to insert mode, but the hidden edit id keeps
-        // its value, so a second save from the same page still sends the previous detail id.
+        // After a successful save the form is reset to insert mode, and the hidden edit id is
+        // cleared so that the next save from the same page inserts a new row.
+        hidRowEditId.Value = decimal.Zero.ToString();
         PrepareToInsert();
       }
       else
