@@ -237,16 +237,20 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     txtValidityQtyDay.Text = dtbl.Rows[0][CYREVIA.Mercury.DataObjects.TableDefinitions.UsagePlanBonusMtTd._UPBMT_VALIDITYQTYDAY.Name].ToString();
                     // The stored date is formatted with the configured output format, so the text
                     // box holds the same format the save path parses back with DBToDateTime.
-                    txtValidityStart.Text = Convert.ToDateTime(
-                        dtbl.Rows[0][CYREVIA.Mercury.DataObjects.TableDefinitions.UsagePlanBonusMtTd._UPBMT_VALIDITYSTART.Name].ToString()).
-                        ToString(LocalInstance.ValidatedSettings.DateOutPut);
-                    txtValidityEnd.Text = Convert.ToDateTime(
-                        dtbl.Rows[0][CYREVIA.Mercury.DataObjects.TableDefinitions.UsagePlanBonusMtTd._UPBMT_VALIDITYEND.Name].ToString()).
-                        ToString(LocalInstance.ValidatedSettings.DateOutPut);
-                    // Setting SelectedValue to a plan not in the list, for example one no longer
-                    // active, throws; the exception is caught in Interface_LoadPage and shown as
-                    // an alert.
-                    ddlPlanBonus.SelectedValue = dtbl.Rows[0][CYREVIA.Mercury.DataObjects.TableDefinitions.UsagePlanBonusMtTd._UP_ID.Name].ToString();
+                    string startText = dtbl.Rows[0][CYREVIA.Mercury.DataObjects.TableDefinitions.UsagePlanBonusMtTd._UPBMT_VALIDITYSTART.Name].ToString();
+                    string endText = dtbl.Rows[0][CYREVIA.Mercury.DataObjects.TableDefinitions.UsagePlanBonusMtTd._UPBMT_VALIDITYEND.Name].ToString();
+                    txtValidityStart.Text = string.IsNullOrEmpty(startText) ? string.Empty :
+                        Convert.ToDateTime(startText).ToString(LocalInstance.ValidatedSettings.DateOutPut);
+                    txtValidityEnd.Text = string.IsNullOrEmpty(endText) ? string.Empty :
+                        Convert.ToDateTime(endText).ToString(LocalInstance.ValidatedSettings.DateOutPut);
+                    // A plan not in the list, for example one no longer active, is added as an
+                    // item so it stays selected and is kept on save.
+                    string planId = dtbl.Rows[0][CYREVIA.Mercury.DataObjects.TableDefinitions.UsagePlanBonusMtTd._UP_ID.Name].ToString();
+                    if (!string.IsNullOrEmpty(planId) && ddlPlanBonus.Items.FindByValue(planId) == null)
+                    {
+                        ddlPlanBonus.Items.Add(new ListItem(planId, planId));
+                    }
+                    ddlPlanBonus.SelectedValue = string.IsNullOrEmpty(planId) ? "-1" : planId;
                     ddlStatus.SelectedValue = dtbl.Rows[0][CYREVIA.Mercury.DataObjects.TableDefinitions.UsagePlanBonusMtTd._UPBMT_STATUS.Name].ToString();
                     // Ranges are listed only when the bonus row was found, because the grid query
                     // filters on the hidden bonus id.
