@@ -350,8 +350,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (dllModality.SelectedValue != "-1")
                 {
                     regProviderConditionsFee.Add(DataObjectsTd.ProviderConditionsFeeTd._PC_ID, dllModality.SelectedValue);
-                    // Note that this passes the ListItem object rather than its text.
-                    regProviderConditionsFee.Add(DataObjectsTd.ProviderConditionsFeeTd._PCF_DESCRIPTION, dllModality.SelectedItem);
+                    // Note that this passes the text of the selected ListItem.
+                    regProviderConditionsFee.Add(DataObjectsTd.ProviderConditionsFeeTd._PCF_DESCRIPTION, dllModality.SelectedItem.Text);
                 }
                 if (ddlStatus.SelectedValue != "-1")
                 {
