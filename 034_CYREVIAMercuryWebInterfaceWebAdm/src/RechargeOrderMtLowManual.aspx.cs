@@ -172,8 +172,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    // The search runs on the pager's current page, not always the first.
-                    PopulateDgdOpenCards(Wuc_Paginacao1.atualpage);
+                    // A new search always starts on the first page.
+                    PopulateDgdOpenCards(1);
                 }
             }
             else
