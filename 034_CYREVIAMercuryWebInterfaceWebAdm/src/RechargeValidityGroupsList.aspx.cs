@@ -30,9 +30,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// </summary>
         private void Interface_LoadRechargeValidityGroupsList()
         {
-            // This overload loads whichever page the pager currently shows, so a filter from a
-            // later page keeps that page number.
-            Interface_LoadRechargeValidityGroupsList(Wuc_Paginacao1.atualpage);
+            // This overload always loads the first page, so a new filter starts from the
+            // beginning of its result.
+            Interface_LoadRechargeValidityGroupsList(1);
         }
 
         /// <summary>
