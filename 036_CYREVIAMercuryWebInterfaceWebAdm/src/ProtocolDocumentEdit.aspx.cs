@@ -90,7 +90,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     ddlCardDesign.AppendDataBoundItems = true;
                     ddlCardDesign.DataTextField = TableDefinitions.CardDesignTd._CD_DESC.Name;
                     ddlCardDesign.DataValueField = TableDefinitions.CardDesignTd._CD_ID.Name;
-                    ddlCardDesign.Items.Add(new ListItem(GetLocalResourceObject("SelectItemDropDownList").ToString(), null));
+                    ddlCardDesign.Items.Add(new ListItem(GetLocalResourceObject("SelectItemDropDownList").ToString(), string.Empty));
                     ddlCardDesign.DataSource = (DataTable)lOperationResult.ReturnObject;
                     ddlCardDesign.DataBind();
                 }
@@ -133,7 +133,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     lDataTable = (System.Data.DataTable)lOperationResult.ReturnObject;
 
                     ddlProtocolType.Items.Clear();
-                    ddlProtocolType.Items.Add(new ListItem(GetLocalResourceObject("SelectItemDropDownList").ToString(), null));
+                    ddlProtocolType.Items.Add(new ListItem(GetLocalResourceObject("SelectItemDropDownList").ToString(), string.Empty));
 
                     foreach (System.Data.DataRow lItems in lDataTable.Rows)
                     {
@@ -300,7 +300,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 ddlCardDesign.SelectedValue = null;
                 ddlProtocolType.SelectedValue = null;
-                ddlStatus.SelectedValue = "-1";
+                ddlStatus.SelectedValue = null;
                 hidListStatusAssigned.Value = string.Empty;
 
             }
