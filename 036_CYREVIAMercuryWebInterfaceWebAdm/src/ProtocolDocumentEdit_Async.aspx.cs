@@ -39,10 +39,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     if (lOperationResult.IsValid)
                     {
                         System.Data.DataRow lRow = (System.Data.DataRow)lOperationResult.ReturnObject;
-                        if (lRow != null)
+                        if (lRow != null && !(lRow[TableDefinitions.DocumentProtocolTd._DOCP_RPT.Name] is DBNull))
                         {
-                            // The cast throws if the template column holds DBNull, which happens
-                            // when a record was saved without a file.
+                            // A template column holding DBNull, which happens when a record was
+                            // saved without a file, writes no file.
                             lFileRPT = (byte[])lRow[TableDefinitions.DocumentProtocolTd._DOCP_RPT.Name];
                             lPath = "Relatorio.rpt";
 
@@ -53,6 +53,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                             Response.AddHeader("Content-Length", lFileRPT.Length.ToString());
                             Response.ContentType = "application/octet-stream";
                             Response.BinaryWrite(lFileRPT);
+                            Response.Flush();
+                            Response.SuppressContent = true;
                             // CompleteRequest skips the remaining pipeline steps without raising
                             // the thread abort that Response.End causes.
                             HttpContext.Current.ApplicationInstance.CompleteRequest();
