@@ -210,15 +210,19 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                 lvLine += (lvXmlNode["CodigoVerificacao"] != null ? lvXmlNode["CodigoVerificacao"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                 lvLine += (lvXmlNode["DataEmissao"] != null ? lvXmlNode["DataEmissao"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                 lvDocNode = lvXmlNode.SelectSingleNode("IdentificacaoRps");
-                                // Each optional group is appended only when its node exists. A
-                                // missing group drops its columns and shifts every later field to
-                                // the left. A missing element inside a present group still writes
-                                // an empty field.
+                                // Each optional group is read only when its node exists. A
+                                // missing group writes one empty field per column, so every later
+                                // field keeps its position. A missing element inside a present
+                                // group still writes an empty field.
                                 if (lvDocNode != null)
                                 {
                                     lvLine += (lvDocNode["Numero"] != null ? lvDocNode["Numero"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                     lvLine += (lvDocNode["Serie"] != null ? lvDocNode["Serie"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                     lvLine += (lvDocNode["Tipo"] != null ? lvDocNode["Tipo"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
+                                }
+                                else
+                                {
+                                    lvLine += "; ; ; ";
                                 }
                                 lvLine += (lvXmlNode["DataEmissaoRps"] != null ? lvXmlNode["DataEmissaoRps"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                 lvLine += (lvXmlNode["NaturezaOperacao"] != null ? lvXmlNode["NaturezaOperacao"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
@@ -239,10 +243,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                         lvLine += (lvXmlNodeDados["Aliquota"] != null ? lvXmlNodeDados["Aliquota"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                         lvLine += (lvXmlNodeDados["ValorLiquidoNfse"] != null ? lvXmlNodeDados["ValorLiquidoNfse"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                     }
+                                    else
+                                    {
+                                        lvLine += "; ; ; ; ; ; ";
+                                    }
                                     lvLine += (lvDocNode["ItemListaServico"] != null ? lvDocNode["ItemListaServico"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                     lvLine += (lvDocNode["CodigoTributacaoMunicipio"] != null ? lvDocNode["CodigoTributacaoMunicipio"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                     lvLine += (lvDocNode["Discriminacao"] != null ? lvDocNode["Discriminacao"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                     lvLine += (lvDocNode["CodigoMunicipio"] != null ? lvDocNode["CodigoMunicipio"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
+                                }
+                                else
+                                {
+                                    lvLine += "; ; ; ; ; ; ; ; ; ; ";
                                 }
                                 lvLine += (lvXmlNode["ValorCredito"] != null ? lvXmlNode["ValorCredito"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                 lvDocNode = lvXmlNode.SelectSingleNode("PrestadorServico/IdentificacaoPrestador");
@@ -251,10 +263,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                     lvLine += (lvDocNode["Cnpj"] != null ? lvDocNode["Cnpj"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                     lvLine += (lvDocNode["InscricaoMunicipal"] != null ? lvDocNode["InscricaoMunicipal"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                 }
+                                else
+                                {
+                                    lvLine += "; ; ";
+                                }
                                 lvDocNode = lvXmlNode.SelectSingleNode("PrestadorServico");
                                 if (lvDocNode != null)
                                 {
                                     lvLine += (lvDocNode["RazaoSocial"] != null ? lvDocNode["RazaoSocial"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
+                                }
+                                else
+                                {
+                                    lvLine += "; ";
                                 }
                                 lvDocNode = lvXmlNode.SelectSingleNode("PrestadorServico/Endereco");
                                 if (lvDocNode != null)
@@ -266,11 +286,19 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                     lvLine += (lvDocNode["Uf"] != null ? lvDocNode["Uf"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                     lvLine += (lvDocNode["Cep"] != null ? lvDocNode["Cep"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                 }
+                                else
+                                {
+                                    lvLine += "; ; ; ; ; ; ";
+                                }
                                 lvDocNode = lvXmlNode.SelectSingleNode("PrestadorServico/Contato");
                                 if (lvDocNode != null)
                                 {
                                     lvLine += (lvDocNode["Telefone"] != null ? lvDocNode["Telefone"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                     lvLine += (lvDocNode["Email"] != null ? lvDocNode["Email"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
+                                }
+                                else
+                                {
+                                    lvLine += "; ; ";
                                 }
                                 lvDocNode = lvXmlNode.SelectSingleNode("TomadorServico/IdentificacaoTomador/CpfCnpj");
                                 if (lvDocNode != null)
@@ -279,10 +307,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                     // same single column.
                                     lvLine += (lvDocNode["Cnpj"] != null ? lvDocNode["Cnpj"].InnerText.Replace("\n", string.Empty) : (lvDocNode["Cpf"] != null ? lvDocNode["Cpf"].InnerText.Replace("\n", string.Empty) : string.Empty)) + "; ";
                                 }
+                                else
+                                {
+                                    lvLine += "; ";
+                                }
                                 lvDocNode = lvXmlNode.SelectSingleNode("TomadorServico");
                                 if (lvDocNode != null)
                                 {
                                     lvLine += (lvDocNode["RazaoSocial"] != null ? lvDocNode["RazaoSocial"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
+                                }
+                                else
+                                {
+                                    lvLine += "; ";
                                 }
                                 lvDocNode = lvXmlNode.SelectSingleNode("TomadorServico/Endereco");
                                 if (lvDocNode != null)
@@ -294,17 +330,29 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                     lvLine += (lvDocNode["Uf"] != null ? lvDocNode["Uf"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                     lvLine += (lvDocNode["Cep"] != null ? lvDocNode["Cep"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                 }
+                                else
+                                {
+                                    lvLine += "; ; ; ; ; ; ";
+                                }
                                 lvDocNode = lvXmlNode.SelectSingleNode("TomadorServico/Contato");
                                 if (lvDocNode != null)
                                 {
                                     lvLine += (lvDocNode["Telefone"] != null ? lvDocNode["Telefone"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                     lvLine += (lvDocNode["Email"] != null ? lvDocNode["Email"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                 }
+                                else
+                                {
+                                    lvLine += "; ; ";
+                                }
                                 lvDocNode = lvXmlNode.SelectSingleNode("OrgaoGerador");
                                 if (lvDocNode != null)
                                 {
                                     lvLine += (lvDocNode["CodigoMunicipio"] != null ? lvDocNode["CodigoMunicipio"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
                                     lvLine += (lvDocNode["Uf"] != null ? lvDocNode["Uf"].InnerText.Replace("\n", string.Empty) : string.Empty) + "; ";
+                                }
+                                else
+                                {
+                                    lvLine += "; ; ";
                                 }
 
                                 //Define the current status and the special set to the represent it on the file.

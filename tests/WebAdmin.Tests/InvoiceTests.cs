@@ -75,7 +75,8 @@ namespace WebAdmin.Tests
             lList.Click("btnExport", "ctl00$ContentPlaceHolder1$grdInvoice$ctl02$checkInvoice=on");
 
             Assert.StartsWith("\ufeff9001; AB12CD34; 2026-01-06T10:00:00; 1; CRP; 1;", lList.Html);
-            Assert.Contains("; PADARIA CENTRAL LTDA; AUTORIZADA; ", lList.Html);
+            // the taker's address (6 columns), contact (2) and generating body (2) the note lacks stay empty
+            Assert.Contains("; PADARIA CENTRAL LTDA; ; ; ; ; ; ; ; ; ; ; AUTORIZADA; ", lList.Html);
         }
 
         [Fact]
