@@ -88,8 +88,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         /// <summary>
         /// Builds a fresh entry for one integration from the form fields. Empty percentage or toll
-        /// boxes become 0. When parsing fails, the alert is shown and the field keeps the new entry
-        /// with whatever was set before the failure.
+        /// boxes become 0. When parsing fails, the exception is passed on to the caller, which shows
+        /// the message.
         /// </summary>
         private void GetFields(decimal pLiId)
         {
@@ -99,7 +99,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 // Only the day is kept: the entered date gets a midnight time and is read with the
                 // current culture, so the entry starts at the beginning of that day. A text that
-                // does not parse throws, and the catch below shows the message.
+                // does not parse throws, and the caller's catch shows the message.
                 DateTime _dtStart = DateTime.Parse(this.txtStartDate.Text + " 00:00:00", CultInfo);
                 decimal _Perc = 0;
                 decimal _TollOrig = 0;
@@ -129,10 +129,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 gLineIntegrationDTToll.LID_PARTITIONSTATUS  = "A"; //Na inserção é automatico.
                 gLineIntegrationDTToll.LID_REGUSER          = base.SessionUser.TruncName; 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                this.MasterPage.JavaScriptAlert(ex.Message);
-                return;
+                throw;
             }
         }
 
