@@ -328,6 +328,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     vdJSON.IdReturn = "0";
                     vdJSON.DsReturn = url;
                 }
+                else
+                {
+                    vdJSON.IdReturn = "-1";
+                    vdJSON.DsReturn = or.GetErrorMessages()[0];
+                }
             }
             catch (Exception ex)
             {
