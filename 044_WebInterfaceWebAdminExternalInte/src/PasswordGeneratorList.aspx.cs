@@ -46,7 +46,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
 
             if (e.CommandName == "SendMail")
             {
-                var chkRow = (CheckBox)grdSendMails.Rows[0].Cells[0].FindControl("chkRow");
+                var chkRow = (CheckBox)((GridViewRow)((Control)e.CommandSource).NamingContainer).Cells[0].FindControl("chkRow");
                 if (!chkRow.Checked)
                 {
                     MasterPage.JavaScriptAlert(@"Selecione o item para enviar o e-mail.");
