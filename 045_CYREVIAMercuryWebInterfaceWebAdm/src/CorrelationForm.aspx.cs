@@ -358,11 +358,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             for (int i = 0; i < pTarget.Items.Count; i++)
             {
                 pTarget.Items[i].Selected = false;
-                // Match is by prefix, so application values are searched as "issuer|app|" with a
-                // trailing bar: "5|12|" finds "5|12|0" but not "5|120|1". Issuer and status values
-                // are passed without a bar, so a prefix such as "1" selects every item starting
-                // with "1" and the last one in list order wins.
-                if (pTarget.Items[i].Value.StartsWith(pValue))
+                // A value ending in a bar is matched by prefix, so application values are searched
+                // as "issuer|app|": "5|12|" finds "5|12|0" but not "5|120|1". Issuer and status
+                // values are passed without a bar and must match the item value exactly.
+                if (pValue.EndsWith("|") ? pTarget.Items[i].Value.StartsWith(pValue) : pTarget.Items[i].Value == pValue)
                     pTarget.Items[i].Selected = true;
             }//for (int i = 0; i < pTarget.Items.Count; i++)
         }//private void SetDropValue(DropDownList pTarget, string pValue)
