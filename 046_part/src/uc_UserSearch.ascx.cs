@@ -109,15 +109,15 @@ public partial class uc_UserSearch : System.Web.UI.UserControl
                                                                         
             // On blur the lookup always runs; the handler returns false after starting the
             // request, so the browser's default blur handling is cancelled.
-            txtCode.Attributes.Add("onblur", "return CallLookupEntity(event,"+ lLookupEntityMethodFunction +");"); 
+            txtCode.Attributes.Add("onblur", "return CallLookupEntity_" + this.ClientID + "(event,"+ lLookupEntityMethodFunction +");"); 
             
             // Only Enter (keyCode 13) starts a lookup and returns false, which stops Enter from
             // submitting the form; every other key returns true and types normally.
-            txtCode.Attributes.Add("onkeydown", "return CallLookupEntity(event,"+ lLookupEntityMethodFunction +");");
+            txtCode.Attributes.Add("onkeydown", "return CallLookupEntity_" + this.ClientID + "(event,"+ lLookupEntityMethodFunction +");");
             
             // Emptying the code clears the description, message and hidden id, so an erased code
             // does not leave the previous user selected.
-            txtCode.Attributes.Add("onkeyup", "VerifyDesc(event);");
+            txtCode.Attributes.Add("onkeyup", "VerifyDesc_" + this.ClientID + "(event);");
             
             // The popup receives the client ids of txtCode, and of txtDescription and hidUserId
             // joined by '|', so it can write the chosen user back into this control. UserPageURL
@@ -151,7 +151,7 @@ public partial class uc_UserSearch : System.Web.UI.UserControl
 
                              jQuery.ajaxSetup({cache: false});
                              
-                             function CallLookupEntity(pEvent, pAssemblyName, pNamespace, pEntityLookupClass, pEntityLookupMethod, pId)
+                             function CallLookupEntity_" + this.ClientID + @"(pEvent, pAssemblyName, pNamespace, pEntityLookupClass, pEntityLookupMethod, pId)
                              {
                                  var lEvent = pEvent || window.event;                       
                                 
@@ -211,7 +211,7 @@ public partial class uc_UserSearch : System.Web.UI.UserControl
                             
                              function trim(stringToTrim) { return stringToTrim.replace(/^\s+|\s+$/g,'');} 
 
-                             function VerifyDesc(pEvent)
+                             function VerifyDesc_" + this.ClientID + @"(pEvent)
                              {
                                  var lEvent = pEvent || window.event;
                                        
@@ -238,10 +238,9 @@ public partial class uc_UserSearch : System.Web.UI.UserControl
                              }
 
                              </script>";
-            // The key is the naming container's type name, so several instances in the same
-            // container register these functions once. Every instance's function reads the element
-            // ids of the control that registered first.
-            this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), this.NamingContainer.ToString(), lLookupEntityMethod);
+            // The key is this control's client id, so each instance registers its own functions,
+            // named after that id, which read the element ids of that instance.
+            this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), this.ClientID, lLookupEntityMethod);
         }
         
         /// <summary>
