@@ -162,7 +162,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            this.Interface_LoadList();
+            this.Interface_LoadList(1);
         }
 
         protected void grdSAPIntegration_RowCommand(object sender, GridViewCommandEventArgs e)
