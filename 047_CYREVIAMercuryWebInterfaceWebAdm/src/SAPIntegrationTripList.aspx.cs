@@ -389,10 +389,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 totalQTYPSG += Int32.Parse(row["TDT_QTYPSG"].ToString());
             }
 
-            float totalQTYVAL = 0;
+            decimal totalQTYVAL = 0;
             foreach (DataRow row in pDataTable.Rows)
             {
-                totalQTYVAL += float.Parse(row["TDT_QTYVAL"].ToString());
+                totalQTYVAL += Convert.ToDecimal(row["TDT_QTYVAL"]);
             }
 
             // No footer text is written for an empty result. The cell indices below must match the
@@ -415,10 +415,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// </summary>
         private void LoadAnaliticFooter(GridView pGridView, DataTable pDataTable)
         {
-            float totalREVENUE = 0;
+            decimal totalREVENUE = 0;
             foreach (DataRow row in pDataTable.Rows)
             {
-                totalREVENUE += float.Parse(row["FAREVALUE"].ToString());
+                totalREVENUE += Convert.ToDecimal(row["FAREVALUE"]);
             }
 
             int totalQTYPSG = 0;
@@ -427,10 +427,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 totalQTYPSG += Int32.Parse(row["TDT_QTYPSG"].ToString());
             }
 
-            float totalQTYVAL = 0;
+            decimal totalQTYVAL = 0;
             foreach (DataRow row in pDataTable.Rows)
             {
-                totalQTYVAL += float.Parse(row["TDT_QTYVAL"].ToString());
+                totalQTYVAL += Convert.ToDecimal(row["TDT_QTYVAL"]);
             }
 
             // The footer cells 11 to 14 must line up with the detailed grid columns. Adding or
@@ -637,6 +637,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             this.Interface_LoadListAnalitic(this.Wuc_Paginacao1.atualpage);
             this.Interface_LoadListSintetic(this.Wuc_Paginacao2.atualpage);
+            this.btnExportAnalitic.Visible = rbtOpcaoAnalitic.Checked;
+            this.btnExportSintetic.Visible = rbtOpcaoSintetic.Checked;
         }
 
         #endregion
