@@ -88,6 +88,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 return;
             }
 
+            if (SessionUser == null)
+            {
+                Response.Clear();
+                Response.Write(JsonConvert.SerializeObject(new { code = -1, message = "SessionExpired", body = string.Empty }));
+                Response.ContentType = "text/json";
+                Response.End();
+                return;
+            }
+
             DataFieldCollection Fields = new DataFieldCollection();
             Fields.Add(SAPIntegrationMtTd._SIMT_TYPE, "M");
             Fields.Add(SAPIntegrationMtTd._SIMT_STATUS, "W");
