@@ -105,8 +105,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     HtmlInputRadioButton rdbtstatus = (HtmlInputRadioButton)item.FindControl("rdbValueS");
                     cols.Add(_WPD_ID, vProductId);
                     cols.Add(_WPDC_ID, vConditionId);
-                    // The sequence number is added only when the condition id field is not empty.
-                    if(hidWpdcID.Value != String.Empty)
+                    // The sequence number is added only when the sequence number field is not empty.
+                    if(hidWpdWpdcSeqNbr.Value != String.Empty)
                     {
                         cols.Add(_WPDWPDC_SEQNBR, hidWpdWpdcSeqNbr.Value.DBToDecimal());
                     }
