@@ -244,20 +244,20 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // The application value is a composite "issuer|application" key; this string
                     // must match the DataValueField "IssApp" built by LoadComboApplication, or
                     // setting SelectedValue throws for a value not in the list.
-                    this.ddlApplication.SelectedValue = WebProductTable.Rows[0][TableDefinitions.WebProductTd._ISS_ID.Name].ToString() + "|" + WebProductTable.Rows[0][TableDefinitions.WebProductTd._APP_ID.Name].ToString();
-                    this.ddlCardDesign.SelectedValue = WebProductTable.Rows[0][TableDefinitions.WebProductTd._CD_ID.Name].ToString();
-                    this.ddlUserType.SelectedValue = WebProductTable.Rows[0][TableDefinitions.WebProductTd._UT_ID.Name].ToString();
+                    this.ddlApplication.SelectedValue = WebProductTable.Rows[0][TableDefinitions.WebProductTd._APP_ID.Name] == DBNull.Value ? "-1" : WebProductTable.Rows[0][TableDefinitions.WebProductTd._ISS_ID.Name].ToString() + "|" + WebProductTable.Rows[0][TableDefinitions.WebProductTd._APP_ID.Name].ToString();
+                    this.ddlCardDesign.SelectedValue = WebProductTable.Rows[0][TableDefinitions.WebProductTd._CD_ID.Name] == DBNull.Value ? "-1" : WebProductTable.Rows[0][TableDefinitions.WebProductTd._CD_ID.Name].ToString();
+                    this.ddlUserType.SelectedValue = WebProductTable.Rows[0][TableDefinitions.WebProductTd._UT_ID.Name] == DBNull.Value ? "-1" : WebProductTable.Rows[0][TableDefinitions.WebProductTd._UT_ID.Name].ToString();
                     // The card template list depends on the user type, so it must be reloaded
                     // after ddlUserType is set and before ddlCardTemplate.SelectedValue is
                     // assigned; otherwise the saved template id is not in the list and the
                     // assignment throws.
                     LoadComboCardTemplate();
-                    this.ddlCardTemplate.SelectedValue = WebProductTable.Rows[0][TableDefinitions.WebProductTd._CTE_ID.Name].ToString();
+                    this.ddlCardTemplate.SelectedValue = WebProductTable.Rows[0][TableDefinitions.WebProductTd._CTE_ID.Name] == DBNull.Value ? "-1" : WebProductTable.Rows[0][TableDefinitions.WebProductTd._CTE_ID.Name].ToString();
                     // Provider name and id come from provider columns in the same row, so
                     // WebProduct.List is expected to return them joined with the product.
                     this.txtProvider.Text = WebProductTable.Rows[0][TableDefinitions.ProviderTd._PRV_DESC.Name].ToString();
                     this.hiddenTxtProvider.Value = this.txtProvider.Text;
-                    this.ddlSkin.SelectedValue = WebProductTable.Rows[0][TableDefinitions.WebProductTd._SKN_ID.Name].ToString();
+                    this.ddlSkin.SelectedValue = WebProductTable.Rows[0][TableDefinitions.WebProductTd._SKN_ID.Name] == DBNull.Value ? "-1" : WebProductTable.Rows[0][TableDefinitions.WebProductTd._SKN_ID.Name].ToString();
                     // Null limit values leave their box empty, which the save path turns back into
                     // null.
                     if (WebProductTable.Rows[0][TableDefinitions.WebProductTd._WPD_MINFIRSTSELLVALUE.Name] != DBNull.Value)
