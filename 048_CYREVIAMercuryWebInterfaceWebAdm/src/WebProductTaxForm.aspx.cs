@@ -177,6 +177,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     if (String.IsNullOrEmpty(txtMinValue.Text) == false)
                     { vnumvalue = Convert.ToDecimal(txtMinValue.Text); }
                     cols.Add(_WPDT_MINVALUE, vnumvalue);
+                    vnumvalue = 0.0M;
                     if (String.IsNullOrEmpty(txtMaxValue.Text) == false)
                     { vnumvalue = Convert.ToDecimal(txtMaxValue.Text); }
                     cols.Add(_WPDT_MAXVALUE, vnumvalue);
@@ -185,6 +186,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     { cols.Add(_WPDTT_ID, ddlTaxType.SelectedValue); }
                     else
                     { cols.Add(_WPDTT_ID, null); }
+                    vnumvalue = 0.0M;
                     if (String.IsNullOrEmpty(txtTaxValue.Text) == false)
                     { vnumvalue = Convert.ToDecimal(txtTaxValue.Text); }
                     cols.Add(_WPDT_ADMINTAX, vnumvalue);
@@ -323,7 +325,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // The fee type equal to WebProductTaxType.Type.Value is shown as a currency
                 // amount. Any other type is read as a percentage stored as a whole number, so 2.5
                 // / 100 = 0.025 is shown as "2.50 %" by "{0:p}".
-                if (Convert.ToDecimal(vdrv[_WPDTT_ID.Name]) == (Decimal)WebProductTaxType.Type.Value)
+                if (vdrv[_WPDTT_ID.Name] != DBNull.Value && Convert.ToDecimal(vdrv[_WPDTT_ID.Name]) == (Decimal)WebProductTaxType.Type.Value)
                 {
                     e.Row.Cells[2].Text = String.Format(vculture, "{0:c}", Convert.ToDecimal(vdrv[_WPDT_ADMINTAX.Name]));
                 }
