@@ -88,7 +88,7 @@ public partial class _ReportViewer_Search : BasePage
 
             literal6.Text += "//essa funcao foi incluida via AddJavaScriptBodyOnLoad do master. \r\n\r\n";
 
-            literal6.Text = literal6.Text + "window.open('" + strWebPath + "', '_self')";
+            literal6.Text = literal6.Text + "window.open('" + HttpUtility.JavaScriptStringEncode(strWebPath) + "', '_self')";
             literal6.Text += "\r\n     \r\n\r\n";
 
             literal6.Text += "</script>   \r\n\r\n";
