@@ -764,12 +764,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     ReloadListBoxs();
 
                     // Stored day numbers are converted to UInt16, so they must fit in 0 to 65535.
-                    // A DBNull or out-of-range value throws.
-                    TextStartDate.Text = Julian.ToDate(Convert.ToUInt16(lDataTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_STARTDATE.Name])).ToShortDateString();
+                    // An out-of-range value throws. A DBNull leaves the date field empty.
+                    TextStartDate.Text = lDataTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_STARTDATE.Name] == DBNull.Value ? String.Empty : Julian.ToDate(Convert.ToUInt16(lDataTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_STARTDATE.Name])).ToShortDateString();
                     // Short time text such as "8:30" is padded to "08:30" to fit a five-character
                     // hour field.
                     TextStartHour.Text = Julian.JulianToTime(lDataTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_STARTTIME.Name].DBToUInt16()).ToShortTimeString().PadLeft(5, '0');
-                    txtEndDate.Text = Julian.ToDate(Convert.ToUInt16(lDataTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_ENDDATE.Name])).ToShortDateString();
+                    txtEndDate.Text = lDataTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_ENDDATE.Name] == DBNull.Value ? String.Empty : Julian.ToDate(Convert.ToUInt16(lDataTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_ENDDATE.Name])).ToShortDateString();
                     txtEndHour.Text = Julian.JulianToTime(lDataTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_ENDTIME.Name].DBToUInt16()).ToShortTimeString().PadLeft(5, '0');
                     chkSunday.Checked = Convert.ToBoolean(lDataTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_SUNDAY.Name]);
                     chkMonday.Checked = Convert.ToBoolean(lDataTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_MONDAY.Name]);
@@ -932,12 +932,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     ReceiptText_ID.Text = lDataTable.Rows[0][TableDefinitions.PosReceiptTextTd._PRT_LINENBR.Name].ToString();
                     ReceiptText_text.Text = lDataTable.Rows[0][TableDefinitions.PosReceiptTextTd._PRT_TEXT.Name].ToString();
                     DropDownList1.SelectedValue = lDataTable.Rows[0][TableDefinitions.PosReceiptTextTd._PRT_STATUS.Name].ToString();
-                    // A flag counts only when its text is exactly "1". These lines never clear a
-                    // box, so each box keeps any check it already had.
-                    if (lDataTable.Rows[0][TableDefinitions.PosReceiptTextTd._PRT_HEADERFLAG.Name].ToString() == "1")
-                        rblHeader.Checked = true;
-                    if (lDataTable.Rows[0][TableDefinitions.PosReceiptTextTd._PRT_FOOTERFLAG.Name].ToString() == "1")
-                        rblFooter.Checked = true;
+                    // A flag counts only when its text is exactly "1". Each box is set from the
+                    // loaded line, checked or cleared.
+                    rblHeader.Checked = lDataTable.Rows[0][TableDefinitions.PosReceiptTextTd._PRT_HEADERFLAG.Name].ToString() == "1";
+                    rblFooter.Checked = lDataTable.Rows[0][TableDefinitions.PosReceiptTextTd._PRT_FOOTERFLAG.Name].ToString() == "1";
                     ReceiptText_RowEditID.Value = ReceiptText_ID.Text;
                 }
                 else
