@@ -161,9 +161,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
 
 
-                    // If the stored type is not in the active list, setting SelectedValue throws,
-                    // and there is no catch here.
-                    ddlDeviceType.SelectedValue = vDeviceConditions.Rows[0][TableDefinitions.DeviceConditionsTd._DVT_ID.Name].ToString();
+                    // If the stored type is not in the active list, setting SelectedValue would throw,
+                    // so the list is left on its first item instead.
+                    string vDeviceTypeId = vDeviceConditions.Rows[0][TableDefinitions.DeviceConditionsTd._DVT_ID.Name].ToString();
+                    if (ddlDeviceType.Items.FindByValue(vDeviceTypeId) != null)
+                        ddlDeviceType.SelectedValue = vDeviceTypeId;
+                    else
+                        ddlDeviceType.ClearSelection();
 
                     LoadListDeviceSelected();
 
