@@ -297,6 +297,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             DataFieldCollection l_ddf = new DataFieldCollection();
             Transaction l_transaction = new Transaction(CYREVIA.Mercury.DataObjects.Instance.CreateDatabase(LocalInstance.ConnectionInfo));
             bool bSalvar = false;
+            bool bTransactionOpen = true;
 
             OperationResult odr = null;
 
@@ -319,6 +320,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         l_ddf.Add(TableDefinitions.PosdeviceXLineDetailsTd._LD_ID, vLD_ID);
                         l_ddf.Add(TableDefinitions.PosdeviceXLineDetailsTd._PD_CODE, vPD_CODE);
 
+                        vPDLD_ID = 0;
                         odr = PosDevicexLineDetails.GetPDLD_ID(LocalInstance.ConnectionInfo, l_ddf);
 
                         if (odr.IsValid)
@@ -376,6 +378,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (bSalvar)
                 {
                     bSalvar = false;
+                    bTransactionOpen = false;
                     l_transaction.Commit();
                     MasterPage.JavaScriptAlert(GetLocalResourceObject("MessageSaveSucessfully").ToString(), (byte)1);
                 }
@@ -383,6 +386,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     // Nothing was saved. The "no line selected" message appears only when no
                     // unlinked-line list was shown.
+                    bTransactionOpen = false;
                     l_transaction.Rollback();
                     if (m_line_not_related_to_device.Length == 0)
                     {
@@ -392,7 +396,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception x)
             {
-                if (bSalvar)
+                if (bTransactionOpen)
                 {
                     l_transaction.Rollback();
                 }
