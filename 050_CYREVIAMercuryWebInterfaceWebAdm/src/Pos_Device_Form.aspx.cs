@@ -281,13 +281,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                             ddlSAMNumber.SelectedValue          = dt.Rows[0][TableDefinitions.PosDeviceTd._SAM_SNR.Name].ToString();
 
                             ddlSCMDeviceType.SelectedValue      = dt_Scm.Rows[0][TableDefinitions.ScmDevicesTd._SDT_ID.Name].ToString();
-                            txtStartTime.Text                   = ((DateTime)dt_Scm.Rows[0][TableDefinitions.ScmDevicesTd._SD_STARTTIME.Name].DBToDateTime()).ToShortTimeString();
+                            txtStartTime.Text                   = dt_Scm.Rows[0][TableDefinitions.ScmDevicesTd._SD_STARTTIME.Name] == DBNull.Value ? string.Empty : ((DateTime)dt_Scm.Rows[0][TableDefinitions.ScmDevicesTd._SD_STARTTIME.Name].DBToDateTime()).ToShortTimeString();
                             // ToShortTimeString can give a one-digit hour, such as "0:00" for
                             // midnight, depending on culture; only midnight is widened to "00:00"
                             // here, and other times such as "9:30" are left as they are.
                             if (txtStartTime.Text == "0:00")
                                  txtStartTime.Text = "00:00";
-                            txtEndTime.Text                     = ((DateTime)dt_Scm.Rows[0][TableDefinitions.ScmDevicesTd._SD_ENDTIME.Name].DBToDateTime()).ToShortTimeString();
+                            txtEndTime.Text                     = dt_Scm.Rows[0][TableDefinitions.ScmDevicesTd._SD_ENDTIME.Name] == DBNull.Value ? string.Empty : ((DateTime)dt_Scm.Rows[0][TableDefinitions.ScmDevicesTd._SD_ENDTIME.Name].DBToDateTime()).ToShortTimeString();
                             if (txtEndTime.Text == "0:00")
                                 txtEndTime.Text = "00:00";
 
@@ -498,6 +498,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void DeviceXReceipt_btnFilter_Click(object sender, EventArgs e)
         {
+            gRowEditId = txtID.Text.Trim().DBToDecimal().Value;
             DeviceXReceipt_Interface_LoadPos_DeviceXReceiptList(Wuc_Paginacao.atualpage);
         }
 
@@ -599,13 +600,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 else
                     fields.Add(TableDefinitions.PosDeviceXReceiptTd._PDR_STATUS, null);
 
-                fields.Add(TableDefinitions.PosDeviceXReceiptTd._PDR_REGDATE, DateTime.Now);
-                fields.Add(TableDefinitions.PosDeviceXReceiptTd._PDR_REGUSER, SessionUser.TruncName);
-
                 // A positive receipt code in HiddenField1, set when a grid row is opened for
                 // editing, means update; DeviceXReceipt_PrepareToInsert resets it to "0".
                 if (HiddenField1.Value.DBToDecimal() > 0)
                 {
+                    fields.Add(TableDefinitions.PosDeviceXReceiptTd._PDR_REGDATE, DateTime.Now);
+                    fields.Add(TableDefinitions.PosDeviceXReceiptTd._PDR_REGUSER, SessionUser.TruncName);
                     result = PosDeviceXReceipt.Update(LocalInstance.ConnectionInfo, fields);
                     lUpdate = true;
                     lInsert = true;
@@ -618,6 +618,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     if (dt.Rows.Count == 0)
                     {
+                        fields.Add(TableDefinitions.PosDeviceXReceiptTd._PDR_REGDATE, DateTime.Now);
+                        fields.Add(TableDefinitions.PosDeviceXReceiptTd._PDR_REGUSER, SessionUser.TruncName);
                         result = PosDeviceXReceipt.Insert(LocalInstance.ConnectionInfo, fields);
                         lInsert = true;
                     }
@@ -716,13 +718,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     DeviceXReceipt_LoadComboStatus();
                     // Stored dates are Julian numbers that must fit in a UInt16 and are converted
                     // back to short dates for display.
-                    txtBeginDate.Text       = Julian.ToDate(Convert.ToUInt16(dt.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_STARTDATE.Name])).ToShortDateString();
+                    txtBeginDate.Text       = dt.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_STARTDATE.Name] == DBNull.Value ? string.Empty : Julian.ToDate(Convert.ToUInt16(dt.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_STARTDATE.Name])).ToShortDateString();
                     // Time values go through UInt16 and come back as short time strings; PadLeft
                     // makes them five characters wide, for example "9:05" becomes "09:05", to
                     // match the masked hour input.
-                    txtBeginHour.Text       = Julian.JulianToTime((int)dt.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_STARTTIME.Name].DBToUInt16()).ToShortTimeString().PadLeft(5, '0');
-                    txtEndDate.Text         = Julian.ToDate(Convert.ToUInt16(dt.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_ENDDATE.Name])).ToShortDateString();
-                    txtEndHour.Text         = Julian.JulianToTime((int)dt.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_ENDTIME.Name].DBToUInt16()).ToShortTimeString().PadLeft(5, '0');
+                    txtBeginHour.Text       = dt.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_STARTTIME.Name] == DBNull.Value ? string.Empty : Julian.JulianToTime((int)dt.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_STARTTIME.Name].DBToUInt16()).ToShortTimeString().PadLeft(5, '0');
+                    txtEndDate.Text         = dt.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_ENDDATE.Name] == DBNull.Value ? string.Empty : Julian.ToDate(Convert.ToUInt16(dt.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_ENDDATE.Name])).ToShortDateString();
+                    txtEndHour.Text         = dt.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_ENDTIME.Name] == DBNull.Value ? string.Empty : Julian.JulianToTime((int)dt.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_ENDTIME.Name].DBToUInt16()).ToShortTimeString().PadLeft(5, '0');
 
                     chkMonday.Checked       = Convert.ToBoolean(dt.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_MONDAY.Name].DBToDecimal());
                     chkTuesday.Checked      = Convert.ToBoolean(dt.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_TUESDAY.Name].DBToDecimal());
@@ -847,8 +849,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 fields.Add(TableDefinitions.PosDeviceXPaymentModesTd._PD_CODE, pD_CODE);
                 fields.Add(TableDefinitions.PosDeviceXPaymentModesTd._PPM_CODE, pPPM_CODE);
-                fields.Add(TableDefinitions.PosDeviceXPaymentModesTd._PDPM_REGDATE, DateTime.Now);
-                fields.Add(TableDefinitions.PosDeviceXPaymentModesTd._PDPM_REGUSER, SessionUser.TruncName);
 
                 // This only needs to know whether the pair already exists, so one small page is
                 // enough.
@@ -860,6 +860,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 if (lInsert)
                 {
+                    fields.Add(TableDefinitions.PosDeviceXPaymentModesTd._PDPM_REGDATE, DateTime.Now);
+                    fields.Add(TableDefinitions.PosDeviceXPaymentModesTd._PDPM_REGUSER, SessionUser.TruncName);
                     result = PosDeviceXPaymentModes.Insert(LocalInstance.ConnectionInfo, fields);
 
                     if (result.IsValid)
@@ -1001,11 +1003,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         public void DeviceXPaymentModes_PopulateSource(Data.Paging paging)
         {
-            DeviceXPaymentModes_Interface_LoadPos_DeviceXPaymentModesList(Wuc_Paginacao.atualpage);
+            DeviceXPaymentModes_Interface_LoadPos_DeviceXPaymentModesList(WUC_PAGINACAOPAYMENTS.atualpage);
         }
 
         protected void DeviceXPaymentModes_btnFilter_Click(object sender, EventArgs e)
         {
+            gRowEditId = txtID.Text.Trim().DBToDecimal().Value;
             DeviceXPaymentModes_Interface_LoadPos_DeviceXPaymentModesList();
         }
 
@@ -1123,7 +1126,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         public void DeviceXConditions_PopulateSource(Data.Paging paging)
         {
-            DeviceXConditions_Interface_LoadPos_DeviceXDeviceConditionsList(Wuc_Paginacao.atualpage);
+            DeviceXConditions_Interface_LoadPos_DeviceXDeviceConditionsList(Wuc_PaginacaoCondition.atualpage);
         }
 
         protected void DeviceXConditions_btnInsert_Click(object sender, EventArgs e)
@@ -1345,6 +1348,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void DeviceXTranspProvider_btnFilter_Click(object sender, EventArgs e)
         {
+            gRowEditId = txtID.Text.Trim().DBToDecimal().Value;
             DeviceXTranspProvider_Interface_LoadPos_TransportProviderList();
         }
 
@@ -1804,9 +1808,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             try
             {
                 DataFieldCollection lFields = new DataFieldCollection();
-                // The selected line is parsed here, so an empty line combo makes the status change
-                // fail.
-                decimal lLD_ID = decimal.Parse(ddlLines.SelectedValue);
+                // The selected line is not needed for the status change, so an empty line combo
+                // does not stop it.
+                decimal lLD_ID;
+                decimal.TryParse(ddlLines.SelectedValue, out lLD_ID);
 
                 lFields.Add(TableDefinitions.PosdeviceXLineDetailsTd._PDLD_ID, pPDLD_ID);
                 lFields.Add(TableDefinitions.PosdeviceXLineDetailsTd._PDLD_REGDATE, DateTime.Now);
