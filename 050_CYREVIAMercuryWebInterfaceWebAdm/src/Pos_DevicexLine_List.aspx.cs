@@ -162,13 +162,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
 
       /// <summary>
-      /// Lists only rows with PDLD_STATUS "A", one page of PageSize rows, and does not filter by
-      /// the terminal in RowEditId. It casts ReturnObject to Data without checking the result.
+      /// Lists only rows with PDLD_STATUS "A", one page of PageSize rows, filtered by the
+      /// terminal in RowEditId when one is given. It casts ReturnObject to Data without checking the result.
       /// </summary>
       private void Populate_grdLine(int pPage)
       {
           DataFieldCollection _FieldCollection = new DataFieldCollection();
           _FieldCollection.Add(TableDefinitions.PosdeviceXLineDetailsTd._PDLD_STATUS, "A");
+          if (!string.IsNullOrEmpty(hidRowEditId.Value))
+          {
+              _FieldCollection.Add(TableDefinitions.PosdeviceXLineDetailsTd._PD_CODE, decimal.Parse(hidRowEditId.Value));
+          }
           OperationResult _Result = CYREVIA.Mercury.DataObjects.PosDevicexLineDetails.List(LocalInstance.ConnectionInfo, _FieldCollection, pPage, int.Parse(System.Configuration.ConfigurationManager.AppSettings["PageSize"].ToString()));
           DataTable dataSource = ((Data)_Result.ReturnObject).dataTable;
           grdLine.DataSource = dataSource;
