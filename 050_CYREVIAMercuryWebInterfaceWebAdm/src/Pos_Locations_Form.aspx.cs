@@ -177,12 +177,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     txtID.Text = dt.Rows[0][PosLocationsTd._PL_CODE.Name].ToString();
                     // Assigning a SelectedValue that is not in the list throws, so a stored status
-                    // outside A/I or an unlisted site code ends in the error alert.
+                    // outside A/I ends in the error alert; an unlisted site code is added to the list.
                     ddlStatus.SelectedValue = dt.Rows[0][PosLocationsTd._PL_STATUS.Name].ToString();
                     txtDescription.Text = dt.Rows[0][PosLocationsTd._PL_SHORTDESC.Name].ToString();
                     txtLongDescription.Text = dt.Rows[0][PosLocationsTd._PL_LONGDESC.Name].ToString();
                     txtType.Text = dt.Rows[0][PosLocationsTd._PL_TYPE.Name].ToString();
-                    ddlLocation.SelectedValue = dt.Rows[0][PosLocationsTd._LOC_CODE.Name].ToString();
+                    string locCode = dt.Rows[0][PosLocationsTd._LOC_CODE.Name].ToString();
+                    if (ddlLocation.Items.FindByValue(locCode) == null)
+                        ddlLocation.Items.Add(new ListItem(locCode, locCode));
+                    ddlLocation.SelectedValue = locCode;
 
                     LoadListProductsSelected();
                     foreach (ListItem li in lstProductsSelected.Items)
