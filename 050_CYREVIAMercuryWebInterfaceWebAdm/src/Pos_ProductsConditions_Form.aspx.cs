@@ -299,9 +299,21 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 lstProductsSelected.DataValueField = TableDefinitions.PosProductsTd._PP_CODE.Name;
                 lstProductsSelected.DataTextField = TableDefinitions.PosProductsTd._PP_SHORTDESC.Name;
 
-                // Reads page 1 with a size of 100, so at most 100 linked products are loaded into
-                // the selected list.
-                lstProductsSelected.DataSource = ((Data)PosProductsXPosProdConditions.ListByPosProductId(LocalInstance.ConnectionInfo, lDataFilters, 1, 100).ReturnObject).dataTable;
+                // Reads pages of 100 until a page comes back short, so every linked product is
+                // loaded into the selected list.
+                DataTable lSelected = null;
+                DataTable lPageTable;
+                int lPage = 1;
+                do
+                {
+                    lPageTable = ((Data)PosProductsXPosProdConditions.ListByPosProductId(LocalInstance.ConnectionInfo, lDataFilters, lPage, 100).ReturnObject).dataTable;
+                    if (lSelected == null)
+                        lSelected = lPageTable;
+                    else
+                        lSelected.Merge(lPageTable);
+                    lPage++;
+                } while (lPageTable.Rows.Count == 100);
+                lstProductsSelected.DataSource = lSelected;
                 lstProductsSelected.DataBind();
             }
             catch (Exception ex)
