@@ -254,8 +254,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // Group and main group codes are read from the product row under the group
                     // tables' column names. The group combo only lists active groups, so a product
                     // in an inactive group will not find its value here.
-                    this.ddlGroup.SelectedValue = lDataTable.Rows[0][TableDefinitions.PosProdGroupsTd._PPG_CODE.Name].ToString();
-                    this.ddlMainGroup.SelectedValue = lDataTable.Rows[0][TableDefinitions.PosMainGroupsTd._PMG_CODE.Name].ToString();
+                    if (this.ddlGroup.Items.FindByValue(lDataTable.Rows[0][TableDefinitions.PosProdGroupsTd._PPG_CODE.Name].ToString()) != null)
+                        this.ddlGroup.SelectedValue = lDataTable.Rows[0][TableDefinitions.PosProdGroupsTd._PPG_CODE.Name].ToString();
+                    if (this.ddlMainGroup.Items.FindByValue(lDataTable.Rows[0][TableDefinitions.PosMainGroupsTd._PMG_CODE.Name].ToString()) != null)
+                        this.ddlMainGroup.SelectedValue = lDataTable.Rows[0][TableDefinitions.PosMainGroupsTd._PMG_CODE.Name].ToString();
 
                     //Carrega Combo ACTION 
                     lFilter = new DataFieldCollection();
