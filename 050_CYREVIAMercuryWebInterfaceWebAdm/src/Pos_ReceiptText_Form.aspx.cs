@@ -242,6 +242,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // After a successful save the inputs are cleared and the button shows the
                     // insert caption again.
                     PrepareToInsert();
+                    hidRowEditId.Value = (new decimal(0)).ToString();
                 }
                 else
                 {
