@@ -183,6 +183,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			for (int i = 0; i < this.lstRelatedDevices.Items.Count; i++)
 			{
 				DataFieldCollection dataFieldCollection2 = new DataFieldCollection();
+				dataFieldCollection2.Add(TableDefinitions.PosDeviceXReceiptTd._PD_CODE, CYREVIA.Mercury.DataObjects.Extensions.DBToDecimal(this.lstRelatedDevices.Items[i].Value));
+				dataFieldCollection2.Add(TableDefinitions.PosDeviceXReceiptTd._PR_CODE, CYREVIA.Mercury.DataObjects.Extensions.DBToDecimal(this.hidRowEditId.Value));
 				dataFieldCollection2.Add(TableDefinitions.PosDeviceXReceiptTd._PDR_STARTDATE, this.txtBeginDate.Text);
 				dataFieldCollection2.Add(TableDefinitions.PosDeviceXReceiptTd._PDR_STARTTIME, this.txtBeginHour.Text);
 				// Every row in one save gets its own DateTime.Now, in server local time, so the
@@ -301,6 +303,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 						CYREVIA.Mercury.DataObjects.Extensions.DBToDecimal(this.hidRowEditId.Value)
 					}
 				};
+				OperationResult operationResult = PosDeviceXReceipt.List(LocalInstance.ConnectionInfo, dataFieldCollection);
+				if (!operationResult.IsValid)
+				{
+					((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+					return;
+				}
+				this.lstRelatedDevices.DataSource = (System.Data.DataTable)operationResult.ReturnObject;
 				this.lstRelatedDevices.DataValueField = TableDefinitions.PosDeviceTd._PD_CODE.Name;
 				this.lstRelatedDevices.DataTextField = TableDefinitions.PosDeviceTd._PD_DESC.Name;
 				this.lstRelatedDevices.DataBind();
