@@ -81,6 +81,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     DataTable rstValores = (DataTable)result.ReturnObject;
                     if (rstValores.Rows != null && rstValores.Rows.Count > 0)
                     {
+                        hidEveryVersion.Value = string.Empty;
                         grdEodVersionProcessing.DataSource = result.ReturnObject;
                         grdEodVersionProcessing.DataBind();
                     }
@@ -193,6 +194,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void chkEVI_KEY_CheckedChanged(object sender, EventArgs e)
         {
+            if (!gCanEdit)
+            {
+                return;
+            }
+
             DataFieldCollection lUpdateEVIParameters = new DataFieldCollection();
             SetCommonFilters(lUpdateEVIParameters);
 
