@@ -917,8 +917,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         this.ddlIntegFareRule.SelectedValue = "-1";
                         // This splits the combined fare-rule value back into the two combos by
                         // range. For example, 34 falls in 32 to 63, so usage is 32 and integration
-                        // is 34 - 32 = 2. A value below 16 leaves both combos on "-1", so a saved
-                        // integration-only value such as 2 does not reload. Keep these ranges in
+                        // is 34 - 32 = 2. A value from 1 to 15 selects only the integration combo,
+                        // so a saved integration-only value such as 2 reloads. Keep these ranges in
                         // step with the addition made on save.
                         if (DataObjects.Extensions.DBToDecimal(dr[TableDefinitions.ApplicationTd._APP_FARERULE.Name]) >= 16 && DataObjects.Extensions.DBToDecimal(dr[TableDefinitions.ApplicationTd._APP_FARERULE.Name]) < 32)
                         {
@@ -945,6 +945,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                             {
                                 this.ddlIntegFareRule.SelectedValue = (DataObjects.Extensions.DBToDecimal(dr[TableDefinitions.ApplicationTd._APP_FARERULE.Name]) - 64).ToString();
                             }
+                        }
+                        else if (DataObjects.Extensions.DBToDecimal(dr[TableDefinitions.ApplicationTd._APP_FARERULE.Name]) > 0)
+                        {
+                            this.ddlIntegFareRule.SelectedValue = DataObjects.Extensions.DBToDecimal(dr[TableDefinitions.ApplicationTd._APP_FARERULE.Name]).ToString();
                         }
                         this.txtFareRulePeriod.Text = dr[TableDefinitions.ApplicationTd._APP_FAREGRACEPERIOD.Name].ToString();
                         this.txtNegativeValueLimit.Text = dr[TableDefinitions.ApplicationTd._APP_NEGATIVEVALUELIMIT.Name].ToString();
@@ -1190,6 +1194,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.hidListValStatesSel.Value = string.Empty;
                 this.hidListTranspProvidersSel.Value = string.Empty;
                 this.hidListLineExceptionsSel.Value = string.Empty;
+                this.hidListIncompatibleAppSel.Value = string.Empty;
                 this.hidQtyPanelLoad.Value = string.Empty;
                 //ID da regra de venda disponível
                 this.hidIdExtAppSaleRule.Value = string.Empty;
