@@ -278,7 +278,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         /// <summary>
         /// Returns the last file whose name starts with STATUSBINARYFILE_ plus the id, or null when
-        /// none parses. The prefix test also matches longer ids, so id 1 matches
+        /// none parses. A digit right after the id marks a longer id, so id 1 does not match
         /// STATUSBINARYFILE_12.
         /// </summary>
         private CYREVIA.Mercury.DataObjects.EOD.Serializable.Process LoadXML(string lPathXML, decimal pTpId)
@@ -295,7 +295,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 // decimal.ToString uses the current culture and keeps any scale, so "5.0" gives
                 // "5.0" and will not match a file ending in 5.
-                if (Path.GetFileName(sFile).ToUpper().StartsWith("STATUSBINARYFILE_" + pTpId.ToString()))
+                string tPrefix = "STATUSBINARYFILE_" + pTpId.ToString();
+                string tName = Path.GetFileName(sFile).ToUpper();
+                if (tName.StartsWith(tPrefix) && (tName.Length == tPrefix.Length || !char.IsDigit(tName[tPrefix.Length])))
                 {
 
 
