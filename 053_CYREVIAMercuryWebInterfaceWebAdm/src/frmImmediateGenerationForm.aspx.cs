@@ -34,7 +34,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (lstAvailable.SelectedItem != null)
             {
                 lstSelected.Items.Add(lstAvailable.SelectedItem);
-                lstAvailable.Items.Remove(lstSelected.SelectedItem);
+                lstAvailable.Items.Remove(lstAvailable.SelectedItem);
             }
 
             // Clearing both selections stops a moved item from staying selected in either list.
@@ -58,7 +58,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (lstSelected.SelectedItem != null)
             {
                 lstAvailable.Items.Add(lstSelected.SelectedItem);
-                lstSelected.Items.Remove(lstAvailable.SelectedItem);
+                lstSelected.Items.Remove(lstSelected.SelectedItem);
             }
 
             lstSelected.SelectedIndex = -1;
@@ -263,6 +263,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                                 // Linked providers that are no longer selected are not deleted.
                                 // They are updated to status "I".
+                                if (OR.IsValid)
                                 foreach (DataRow dr in dt.Rows)
                                 {
                                     exist = false;
@@ -432,6 +433,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             ddlType.SelectedValue = "-1";
             ddlStatus.SelectedValue = "A";
             lstSelected.Items.Clear();
+            lstAvailable.Items.Clear();
             FillLists();
             hidRowEditId.Value = new decimal(0).ToString();
         }
