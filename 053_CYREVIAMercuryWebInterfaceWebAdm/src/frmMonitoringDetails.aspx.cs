@@ -150,9 +150,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnClear_Click(object sender, EventArgs e)
         {
-            // Resets the filter to "All", but gTpId still holds the value Page_Load set from the
-            // old selection, so the rebuilt script uses that value.
+            // Resets the filter to "All" and the provider id to 0, so the rebuilt script uses 0.
             ddlProviders.SelectedValue = "-1";
+            gTpId = 0;
             AsyncGeneration();
         }
 
