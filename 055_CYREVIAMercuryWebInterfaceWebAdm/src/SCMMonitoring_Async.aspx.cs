@@ -74,11 +74,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 lRequestFields.Add(TableDefinitions.CreditSeriesTd._CRS_ID, pCRS_ID);
 
                 lReturnOriginalSerie = SCMMonitoring.GetSCMMonitoringData(LocalInstance.ConnectionInfo, lRequestFields);
-                // When the data call is not valid, FillData is skipped, but the form is still
-                // rendered with its default content and ReturnId "0".
+                // When the data call is not valid, FillData is skipped, no form is rendered and
+                // the reply carries ReturnId "1" with the call's error.
                 if (lReturnOriginalSerie.IsValid)
                 {
                     FillData((DataTableCollection)lReturnOriginalSerie.ReturnObject);
+                }
+                else
+                {
+                    lRetJSONContent.ReturnId = "1";
+                    lRetJSONContent.ReturnMsg = lReturnOriginalSerie.GetFullErrorMessages();
+                    return lRetJSONContent;
                 }
 
                 StringBuilder lSB = new StringBuilder();
