@@ -209,6 +209,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 vWoParam.Add(new DataField("PRLI_ID", 0), gPrliID);
 
                 vOutPut = DataObjects.Batch.UpdateBatch(Www.LocalInstance.ConnectionInfo, vWoParam);
+                if (!vOutPut.IsValid)
+                    throw new InvalidOperationException(vOutPut.GetFullErrorMessages());
+            }
+            catch (InvalidOperationException)
+            {
+                throw;
             }
             catch (Exception ex)
             {
@@ -268,7 +274,26 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             try
             {
 
-                int vRestante = int.Parse(hdnValoreRestante.Value);
+                DataFieldCollection vRestParam = new DataFieldCollection();
+                if (gPrvId == 0)
+                    vRestParam.Add(TableDefinitions.ProviderTd._PRV_ID, ddlNameSchool.Value);
+                else
+                    vRestParam.Add(TableDefinitions.ProviderTd._PRV_ID, gPrvId);
+
+                OperationResult vRestOut = DataObjects.Batch.ListPeriodBatch(Www.LocalInstance.ConnectionInfo, vRestParam);
+                if (!vRestOut.IsValid)
+                {
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(vRestOut.GetErrorMessages());
+                    return;
+                }
+
+                int vRestante = int.Parse(((DataTable)vRestOut.ReturnObject).Rows[0]["TOTAL_RESTANTE"].ToString());
+                foreach (GridViewRow vCheckRow in grdBatch.Rows)
+                {
+                    var vCheck = (System.Web.UI.HtmlControls.HtmlInputCheckBox)vCheckRow.FindControl("chkRowBatch");
+                    if (vCheck.Checked && !vCheck.Disabled)
+                        vRestante -= int.Parse(vCheck.Value);
+                }
 
                 if (vRestante >= 0)
                 {
