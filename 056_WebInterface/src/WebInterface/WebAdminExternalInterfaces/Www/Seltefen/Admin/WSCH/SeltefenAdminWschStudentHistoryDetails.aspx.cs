@@ -214,7 +214,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                        {DataObjectsTd.PreRegistrationStudentTd._PRSTU_REGDATE, DateTime.Now}
 
                 };
-                if (System.DateTime.Parse(litBirthDateValue.Text) != System.DateTime.Parse(studentHistoryTable.Rows[0]["PRSTU_BIRTHDATE"].ToString()))
+                if (studentHistoryTable.Rows[0]["PRSTU_BIRTHDATE"].ToString() != "" && (litBirthDateValue.Text == "" || System.DateTime.Parse(litBirthDateValue.Text) != System.DateTime.Parse(studentHistoryTable.Rows[0]["PRSTU_BIRTHDATE"].ToString())))
                 {
                     fieldsToUpdateStudent.Add(DataObjectsTd.PreRegistrationStudentTd._PRSTU_BIRTHDATE, System.DateTime.Parse(studentHistoryTable.Rows[0]["PRSTU_BIRTHDATE"].ToString()));
                 }
