@@ -90,8 +90,19 @@ public partial class _ReportViewer_Search : BasePage, IRequiresSessionState
         }
         catch (Exception ex)
         {
-            Response.Write(ex.StackTrace.ToString());
+            System.Diagnostics.Trace.TraceError(ex.ToString());
+            Response.Write("The report could not be loaded.");
         }
+    }
+    protected override void OnUnload(EventArgs e)
+    {
+        if (gReport != null)
+        {
+            gReport.Close();
+            gReport.Dispose();
+            gReport = null;
+        }
+        base.OnUnload(e);
     }
     private static bool IsInsideFolder(string baseFolder, string path)
     {
