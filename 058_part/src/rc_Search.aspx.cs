@@ -57,7 +57,7 @@ public partial class _rc_ReportViewer_Search : BasePage, IRequiresSessionState
         {
             gReport = new ReportDocument();
 
-            gReport.Load("../CityBus/Reports/rptBillClosure.rpt");
+            gReport.Load(Server.MapPath("../CityBus/Reports/rptBillClosure.rpt"));
 
             ConfigReportViewer();
 
@@ -67,9 +67,19 @@ public partial class _rc_ReportViewer_Search : BasePage, IRequiresSessionState
             crvReport.ReportSource = gReport;
             Page.Title = "Fechamento de Fatura";
         }
-        catch (Exception ex)
+        catch (Exception)
         {
-            Response.Write(ex.StackTrace.ToString());
+            throw;
+        }
+    }
+
+    protected override void OnUnload(EventArgs e)
+    {
+        base.OnUnload(e);
+        if (gReport != null)
+        {
+            gReport.Close();
+            gReport.Dispose();
         }
     }
     void ConfigReportViewer()
