@@ -19,17 +19,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// Cached rows of the group's applications from the last grid load. ValidaInsertApp checks
         /// against them, and AlterApp rewrites them.
         /// </summary>
-        private static DataTable gProviderAppGroup = null;
+        private DataTable gProviderAppGroup = null;
         static int gISS_ID;
         static bool gIsUpdateMode;
-        static bool gIsUpdateModeApp;
+        bool gIsUpdateModeApp;
         private decimal gRowEditId;
         static decimal gIssuerId;
         /// <summary>
         /// Id of the group-application link being edited. It is set by the "Alter" command or by a
         /// successful save.
         /// </summary>
-        private static object gAppCod = null;
+        private object gAppCod = null;
 
 
         /// <summary>
@@ -72,6 +72,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if ((gAppCod != null) && (gIsUpdateModeApp == true))
                 {
                     gIsUpdateModeApp = false;
+                    Session["gIsUpdateModeApp"] = false;
                     dataFieldCollection.Add(TableDefinitions.ProviderApplicationGroupXAppsTd._PAGAPP_ID, gAppCod);
                 }
                 dataFieldCollection.Add(TableDefinitions.ProviderApplicationGroupXAppsTd._PAG_ID, this.hidRowEditId.Value);
@@ -105,6 +106,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     if (appLoaded == false)
                     {
                         gAppCod = ((OperationResult)operation.ReturnObject).ReturnObject;
+                        Session["gAppCod"] = gAppCod;
                     }
                     return;
                 }
@@ -143,7 +145,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 ((BaseMaster)base.MasterPage).JavaScriptAlert(operation.GetOperationMessages(), BaseMaster.MessageType.None);
                 // On insert, the new group's id is read from the nested result. It is kept in the
                 // hidden field so that later application saves and grid loads point at this group.
-                if (gIsUpdateMode == false)
+                if (hidRowEditId.Value == "0")
                 {
                     this.hidRowEditId.Value = ((OperationResult)operation.ReturnObject).ReturnObject.ToString();
                     this.pnlInsertApp.Visible = true;
@@ -205,6 +207,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (operation.IsValid)
             {
                 gProviderAppGroup = (DataTable)operation.ReturnObject;
+                Session["gProviderAppGroup"] = gProviderAppGroup;
                 this.grdProviderAppGroup.DataSource = gProviderAppGroup;
                 this.grdProviderAppGroup.DataBind();
             }
@@ -295,6 +298,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
             }
             gProviderAppGroup = dtRemoveApp;
+            Session["gProviderAppGroup"] = gProviderAppGroup;
         }
 
         /// <summary>
@@ -339,11 +343,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // through view state.
             if (!Page.IsPostBack)
             {
+                Session["gIsUpdateModeApp"] = false;
                 LoadComboApplication();
                 LoadComboStatus();
                 LoadEditMode();
 
 
+            }
+            else
+            {
+                gProviderAppGroup = Session["gProviderAppGroup"] as DataTable;
+                gIsUpdateModeApp = Session["gIsUpdateModeApp"] is bool && (bool)Session["gIsUpdateModeApp"];
+                gAppCod = Session["gAppCod"];
             }
         }
 
@@ -381,11 +392,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     btnAPP.Text = base.GetLocalResourceObject("btnSaveApp.Update.Text").ToString();
                     gIsUpdateModeApp = true;
+                    Session["gIsUpdateModeApp"] = true;
 
                     HiddenField hidRowPagAppId = (HiddenField)row.FindControl("hidRowPagAppId");
                     HiddenField hidRowAppId = (HiddenField)row.FindControl("hidRowAppId");
 
                     gAppCod = hidRowPagAppId.Value;
+                    Session["gAppCod"] = gAppCod;
 
                     ddlAPP_DESCSHORT.SelectedValue = hidRowAppId.Value;
                     // Cell 1 holds the priority as rendered text.
