@@ -45,7 +45,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 string redirect = ((BaseMaster)base.MasterPage).BaseURL;
                 redirect += "Seltefen/Admin/ProviderApplicationGroups/ProviderApplicationGroupsForm.aspx?RowEditId=";
                 redirect += grdProviderAppGroup.Rows[Convert.ToInt16(e.CommandArgument)].Cells[0].Text;
-                redirect += "&RowDesc=" + HttpUtility.UrlEncode(grdProviderAppGroup.Rows[Convert.ToInt16(e.CommandArgument)].Cells[1].Text);
+                redirect += "&RowDesc=" + HttpUtility.UrlEncode(HttpUtility.HtmlDecode(grdProviderAppGroup.Rows[Convert.ToInt16(e.CommandArgument)].Cells[1].Text));
                 // Cell 2 holds the text written by RowDataBound, not the raw status column.
                 redirect += "&RowStatus=" + grdProviderAppGroup.Rows[Convert.ToInt16(e.CommandArgument)].Cells[2].Text;
                 Response.Redirect(redirect);
@@ -62,7 +62,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 DataRowView rowView = (DataRowView)e.Row.DataItem;
 
                 e.Row.Cells[0].Text = rowView[TableDefinitions.ProviderApplicationGroupTd._PAG_ID.Name].ToString();
-                e.Row.Cells[1].Text = rowView[TableDefinitions.ProviderApplicationGroupTd._PAG_DESC.Name].ToString();
+                e.Row.Cells[1].Text = HttpUtility.HtmlEncode(rowView[TableDefinitions.ProviderApplicationGroupTd._PAG_DESC.Name].ToString());
                 // Any status other than Active is shown as Inactive.
                 e.Row.Cells[2].Text = (rowView[TableDefinitions.ProviderApplicationGroupTd._PAG_STATUS.Name].ToString() ==
                     RegStatus.Active.ToString()) ? base.GetLocalResourceObject("status_A").ToString() : base.GetLocalResourceObject("status_I").ToString();
