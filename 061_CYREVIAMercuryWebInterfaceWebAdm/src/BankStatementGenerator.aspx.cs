@@ -224,7 +224,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                         if (processOk && inactivesBillerComponents.Rows.Count > 0)
                         {
-                            GenerateFileV2(inactivesBillerComponents.Rows, payeeInfo.Rows[0], true, t);
+                            processOk = GenerateFileV2(inactivesBillerComponents.Rows, payeeInfo.Rows[0], true, t);
                         }
                     }
                     else
@@ -804,7 +804,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         return false;
                     }
 
-                    headerFileId = Convert.ToInt16(recordsSaved.ReturnObject);
+                    headerFileId = Convert.ToInt32(recordsSaved.ReturnObject);
 
                     detailsCollection.Clear();
                 }
@@ -1253,7 +1253,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     recordsSaved = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.ScheduledPaymentsFileMt.Save(fields, detailsCollection,
                         LocalInstance.ConnectionInfo);
 
-                    headerFileId = Convert.ToInt16(recordsSaved.ReturnObject);
+                    if (!recordsSaved.IsValid)
+                    {
+                        //Mensagem de erro
+                        string msg = String.Format(GetLocalResourceObject("Failure").ToString(), "Erro ao salvar arquivo");
+
+                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(msg, 0);
+
+                        return false;
+                    }
+
+                    headerFileId = Convert.ToInt32(recordsSaved.ReturnObject);
 
                     detailsCollection.Clear();
                 }
@@ -1963,6 +1973,16 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 //Insere registros restantes no banco
                 recordsSaved = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.ScheduledPaymentsFileMt.Save(fields, detailsCollection,
                 LocalInstance.ConnectionInfo);
+
+                if (!recordsSaved.IsValid)
+                {
+                    //Mensagem de erro
+                    string msg = String.Format(GetLocalResourceObject("Failure").ToString(), "Erro ao salvar arquivo");
+
+                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(msg, 0);
+
+                    return false;
+                }
             }
 
             //Apresenta o grid com o histórico de arquivos já gerados
@@ -2406,6 +2426,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (e.CommandName.ToLower().Equals("confirmtransmission"))
             {
+                if (!Permissions.CanEdit(1659))
+                {
+                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("NotAllowed").ToString(), 0);
+
+                    return;
+                }
+
                 string transmissionArgument = e.CommandArgument.ToString();
 
                 int transmissionId = int.Parse(transmissionArgument);
