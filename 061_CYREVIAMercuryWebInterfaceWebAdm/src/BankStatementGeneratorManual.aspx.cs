@@ -222,7 +222,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                         if (success && totalDAta2.Rows.Count > 0)
                         {
-                            this.GenerateFileV2(totalDAta2.Rows, payeeData.Rows[0], true, transaction, manualBankId);
+                            success = this.GenerateFileV2(totalDAta2.Rows, payeeData.Rows[0], true, transaction, manualBankId);
                         }
                     }
                     else
@@ -1118,6 +1118,16 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     opSPF = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.ScheduledPaymentsFileMt.Save(
                         scheduledPaymentsFileMt, scheduledPaymentsFileDtCollection, LocalInstance.ConnectionInfo);
+
+                    if (!opSPF.IsValid)
+                    {
+                        var HSQMorMessage = string.Format(this.GetLocalResourceObject("Failure").ToString(), "Erro ao salvar arquivo");
+                        ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage)
+                            .JavaScriptAlert(HSQMorMessage, Enums.JavaScriptMessageIcon.Error);
+
+                        return false;
+                    }
+
                     idControl = Convert.ToInt32(opSPF.ReturnObject);
                     scheduledPaymentsFileDtCollection.Clear();
                 }
@@ -1671,8 +1681,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (scheduledPaymentsFileDtCollection.Count > 0)
             {
-                CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.ScheduledPaymentsFileMt.Save(
+                opSPF = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.ScheduledPaymentsFileMt.Save(
                     scheduledPaymentsFileMt, scheduledPaymentsFileDtCollection, LocalInstance.ConnectionInfo);
+
+                if (!opSPF.IsValid)
+                {
+                    var HSQMorMessage = string.Format(this.GetLocalResourceObject("Failure").ToString(), "Erro ao salvar arquivo");
+                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage)
+                        .JavaScriptAlert(HSQMorMessage, Enums.JavaScriptMessageIcon.Error);
+
+                    return false;
+                }
             }
 
             ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage)
