@@ -145,6 +145,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void grdPaymentOrders_ItemCommand(object sender, DataGridCommandEventArgs e)
         {
+            if (!Permissions.CanView(51))
+            {
+                return;
+            }
+
             string ProlinkBaseUrl = ConfigurationManager.AppSettings["WebSiteWebAdmin"];
 
             switch (e.CommandName.ToLower())
@@ -507,6 +512,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             Wuc_PaginacaoSPFM.Visible = false;
             grdPaymentOrders.Visible = false;
+
+            if (!Permissions.CanView(51))
+            {
+                return;
+            }
 
             CultureInfo lCulture = new CultureInfo(Www.LocalInstance.ValidatedSettings.Culture);
             int lPageSize = Convert.ToInt32(Www.LocalInstance.ValidatedSettings.PageSize);
