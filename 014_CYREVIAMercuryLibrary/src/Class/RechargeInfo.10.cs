@@ -573,13 +573,16 @@ namespace CYREVIA.Mercury.Library.Class
         /// Forms that are neither personal nor from solicited cards: the holder (a new one when
         /// USR_ID is -1) gets user type pUT_ID, the form is linked to it, and a card is issued to
         /// the holder for the order item, as the three-argument overload does with type 5. Only a
-        /// transaction opened here is committed. Returns the form's RI_ID.
+        /// transaction opened here is committed, or rolled back when a step throws. Returns the
+        /// form's RI_ID.
         /// </summary>
         public static Decimal ProcessRegs(Transaction pTransaction, RechargeInfo pRechargeInfo, Decimal pRI_ID, int pUT_ID)
         {
             bool Commit = pTransaction != null;
             if (!Commit) pTransaction = new Transaction(DataBase.Instance.CreateDatabase());
 
+            try
+            {
             User lUser = pRechargeInfo.USR_ID == -1 ? new User() : new User(pRechargeInfo.USR_ID);
             if (pRechargeInfo.USR_ID == -1)
             {
@@ -600,6 +603,12 @@ namespace CYREVIA.Mercury.Library.Class
 
             if (!Commit) pTransaction.Commit();
             return pRechargeInfo.RI_ID;
+            }
+            catch
+            {
+                if (!Commit) pTransaction.Rollback();
+                throw;
+            }
         }
 
         #endregion
