@@ -472,6 +472,9 @@ namespace CYREVIA.Mercury.Library.Tests
 
             RemotePrinterCards_Batch.Send_Batch_ToPrint(batch, 1, "TESTE");
             Assert.Equal("W", new RemotePrinterCards_Batch(batch).RPCB_STATUS);
+            Assert.Equal("1", Scalar("SELECT RPCB_SELECTEDORDERBY FROM REMOTEPRINTERCARDS_BATCH WHERE RPCB_ID = >>P0", batch));
+            Assert.Equal(provider, Convert.ToDecimal(Scalar(@"SELECT P.PRV_ID FROM REMOTEPRINTERCARDSXBATCH X
+                JOIN REMOTEPRINTERCARDS_BATCHXPRV P ON P.RPCBPRV_ID = X.RPCBPRV_ID WHERE X.RPCB_ID = >>P0", batch)));
             Assert.Equal("W", Scalar("SELECT RPC.RPC_STATUS FROM REMOTEPRINTERCARDS RPC JOIN REMOTEPRINTERCARDSXBATCH X ON X.RPC_ID = RPC.RPC_ID WHERE X.RPCB_ID = >>P0", batch));
 
             // The printer (outside the sources) fails the card: the batch ends in error, is sent again, then its reprint cancelled.
