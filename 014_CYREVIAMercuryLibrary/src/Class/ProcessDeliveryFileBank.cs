@@ -721,7 +721,7 @@ namespace CYREVIA.Mercury.Library.Class
         }
         /// <summary>
         /// Database amounts are stored scaled by FINANCENUMBERFACTOR. With a factor of 100, 12345
-        /// becomes 123.45. Null, DBNull or an unconvertible value gives 0.
+        /// becomes 123.45. Null or DBNull gives 0; an unconvertible value or factor throws.
         /// </summary>
         private static decimal FromFinance(object pValue)
         {
@@ -737,7 +737,7 @@ namespace CYREVIA.Mercury.Library.Class
             }
             catch
             {
-                lValue = 0;
+                throw;
             }
             return lValue;
         }
