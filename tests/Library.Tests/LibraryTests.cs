@@ -228,6 +228,24 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void NewDocumentPastTheSequenceLimitKeepsTheLastInactiveDocuments()
+        {
+            // 100 inactive documents, D1 the oldest and D100 the newest
+            decimal user = NewProvider();
+            Run("INSERT INTO USERS (USR_ID, USR_NAME, USR_STATUS, USR_REGUSER) VALUES (>>P0, 'ANA TESTE', 'A', 'TESTE')", user);
+            for (int seq = 1; seq <= 100; seq++)
+                Run("INSERT INTO USERDOCUMENTS (DT_ID, USR_ID, USRDOC_SEQNBR, USRDOC_NUMBER, USRDOC_STATUS) VALUES (1, >>P0, >>P1, >>P2, 'I')", user, seq, "D" + seq);
+
+            new User(user).AddDocuments(6, "NOVO");
+
+            // the five newest stay, numbered 1 to 5 in their order, and the new one follows them
+            Assert.Equal(6m, Convert.ToDecimal(Scalar("SELECT COUNT(1) FROM USERDOCUMENTS WHERE USR_ID = >>P0", user)));
+            Assert.Equal(1m, Convert.ToDecimal(Scalar("SELECT USRDOC_SEQNBR FROM USERDOCUMENTS WHERE USR_ID = >>P0 AND USRDOC_NUMBER = 'D96'", user)));
+            Assert.Equal(5m, Convert.ToDecimal(Scalar("SELECT USRDOC_SEQNBR FROM USERDOCUMENTS WHERE USR_ID = >>P0 AND USRDOC_NUMBER = 'D100'", user)));
+            Assert.Equal(6m, Convert.ToDecimal(Scalar("SELECT USRDOC_SEQNBR FROM USERDOCUMENTS WHERE USR_ID = >>P0 AND USRDOC_NUMBER = 'NOVO'", user)));
+        }
+
+        [Fact]
         public void SlipNumberRestartsAtTheNewRangesFirstValueWhenTheRangeRunsOut()
         {
             // a cedente whose active range (from 5000) is one number short of NOSSONUMERO_FINAL (9999999999)
