@@ -473,6 +473,8 @@ namespace CYREVIA.MessageBroker.CoreCommon
                 string s = System.Text.Encoding.ASCII.GetString(pBuffer, pStartIndex, pLength);
                 return s.Trim('\0');
             }
+            else if (pType == typeof(StringHEX))
+                return (BitConverter.ToString(pBuffer, pStartIndex, pLength).Replace("-", ""));
             else
                 return (true);
         }
