@@ -122,9 +122,9 @@ namespace CYREVIA.MessageBroker.CoreCommon
             pReplyData = null;
 
             // Must be set before the Set* steps, because GetFieldFromNode reads field values from
-            // CurrentData at CurrentOffset. CurrentOffset is not reset here, so reading starts
-            // wherever the caller or a previous call left it.
+            // CurrentData at CurrentOffset, which starts at 0 for each message.
             CurrentData = pData;
+            CurrentOffset = 0;
 
             // The order is required. The header supplies the versions that pick the request and
             // response layouts. Request fields must exist before DB rules copy them through
@@ -187,10 +187,13 @@ namespace CYREVIA.MessageBroker.CoreCommon
                 if (lNode == null)
                     return false;
 
-                // Unlike the request layout, comment nodes are not skipped here. A child without a
-                // "name" attribute throws, and the step returns false.
+                // As in the request layout, comment nodes are skipped. A child without a "name"
+                // attribute throws, and the step returns false.
                 foreach (XmlNode node in lNode.ChildNodes)
                 {
+                    if (node.NodeType == XmlNodeType.Comment)
+                        continue;
+
                     var lField = GetFieldFromNode(node);
                     // DataIndex is the field's byte offset within ProtocolHeader.Data: fields of
                     // 1, 2 and 4 bytes get indexes 0, 1 and 3.
