@@ -37,7 +37,14 @@ namespace CYREVIA.MessageBroker.SAMCommon.SAM
                 }
                 catch (Exception ex)
                 {
-                    EventLog.WriteEntry("CYREVIA.MessageBroker.SAMCommon", "Error to Deserialize MobMessageWraper: Buffer Receipt - " + BitConverter.ToString(pData).Replace("-", "") + " - Error: " + ex.Message, EventLogEntryType.Error);
+                    try
+                    {
+                        EventLog.WriteEntry("CYREVIA.MessageBroker.SAMCommon", "Error to Deserialize MobMessageWraper: Buffer Receipt - " + BitConverter.ToString(pData).Replace("-", "") + " - Error: " + ex.Message, EventLogEntryType.Error);
+                    }
+                    catch (ArgumentException)
+                    {
+                        EventLog.WriteEntry("CYREVIA.MessageBroker.SAMCommon", "Error to Deserialize MobMessageWraper: Buffer Receipt - " + pData.Length + " bytes - Error: " + ex.Message, EventLogEntryType.Error);
+                    }
                     return null;
                 }
             }
