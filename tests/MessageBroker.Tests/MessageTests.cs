@@ -49,6 +49,49 @@ namespace MessageBroker.Tests
         }
 
         [Fact]
+        public void AutoDefProcessMessage_ReadsAStringHexFieldAsHexText()
+        {
+            var config = Path.Combine(Path.GetTempPath(), "mb-autodef-" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(config,
+                "<MessageConfiguration><Messages>" +
+                "<ProtocolHeader><F name='Version' type='System.Byte'/><F name='Flags' type='System.Byte'/>" +
+                "<F name='ContentVersion' type='System.Byte'/><F name='ContentLength' type='System.UInt32'/></ProtocolHeader>" +
+                "<MessageCode name='Key'><RequestStruct><F name='Key' type='StringHEX' size='2'/></RequestStruct>" +
+                "<DBProcessRules name='PR_KEY'><P name='P_KEY' type='StringHEX' orig='RequestStruct' direction='input'>Key</P></DBProcessRules>" +
+                "</MessageCode></Messages></MessageConfiguration>");
+
+            var processor = new AutoDefProcessMessage("oracle", "Data Source=127.0.0.1:1/none;User Id=u;Password=p", config);
+            Assert.True(processor.LoadSettings());
+            byte[] reply;
+            Assert.False(processor.ProcessMessage(new byte[] { 1, 0, 1, 2, 0, 0, 0, 0x0A, 0x1B }, out reply));
+
+            Assert.Equal("0A1B", ((FieldDefs)processor.RequestStruct.Fields["Key"]).FieldValue);
+            Assert.Equal("0A1B", ((FieldDefs)processor.DBProcessRules.Fields["P_KEY"]).FieldValue);
+        }
+
+        [Fact]
+        public void WifiXMLMessage_ReadsEachMessageFromItsStart()
+        {
+            var config = Path.Combine(Path.GetTempPath(), "mb-wifi-" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(config,
+                "<MessageConfiguration><Messages>" +
+                "<ProtocolHeader><F name='Version' type='System.Byte'/><F name='Flags' type='System.Byte'/>" +
+                "<F name='ContentVersion' type='System.Byte'/><F name='ContentLength' type='System.UInt32'/></ProtocolHeader>" +
+                "<MessageCode name='Recharge'><RequestStruct><F name='CardId' type='System.UInt32'/></RequestStruct></MessageCode>" +
+                "</Messages></MessageConfiguration>");
+
+            var message = new WifiXMLMessage("oracle", "Data Source=127.0.0.1:1/none;User Id=u;Password=p", config);
+            Assert.True(message.LoadSettings());
+            foreach (uint card in new uint[] { 123456, 654321 })
+            {
+                var w = new ByteStreamWritter();
+                w.WriteByte(1); w.WriteByte(0); w.WriteByte(1); w.WriteUInt32(4); w.WriteUInt32(card);
+                Assert.True(message.ReadMessage(w.ToArray()));
+                Assert.Equal(card, ((FieldDefs)message.RequestStruct.Fields["CardId"]).FieldValue);
+            }
+        }
+
+        [Fact]
         public void VoucherRequest_DecodesTheVersionTheHeaderNames()
         {
             var w = new ByteStreamWritter();
@@ -169,6 +212,17 @@ namespace MessageBroker.Tests
         }
 
         [Fact]
+        public void SamCryptogramRequestResult_FailureSerializesWithoutACryptogram()
+        {
+            var w = new ByteStreamWritter();
+            w.WriteInt32(3); w.WriteULong(42); w.WriteUInt16(1); w.WriteByte(2); w.WriteByte(4); w.WriteUInt32(350);
+
+            var back = new SamCryptogramRequestResult(SamCryptogramRequestResult.EmptyResult(new SamCryptogramRequest(w.ToArray())).ToArray());
+            Assert.Equal(SamCryptogramResultStatus.Failure, back.Status);
+            Assert.Equal(350u, back.OriginalRequest.Value);
+        }
+
+        [Fact]
         public void CreditPrvSaleNetworkMessage_SerializedRoundTrip()
         {
             var message = new CreditPrvSaleNetworkMessage((byte)1) { TerminalID = 77, TransactionID = 9, WriteTransactionBuffer = new byte[] { 1, 2 } };
@@ -212,6 +266,23 @@ namespace MessageBroker.Tests
             Assert.Equal(5 + SAMDebitRequest.GetSize(), sent.Length);
             Assert.Equal(3, BitConverter.ToInt32(sent, 5));
             Assert.Equal(12, cryptogram[11]);
+        }
+
+        [Fact]
+        public void CardSAM_ReadPurseOnlyWhenThePurseIsSelected()
+        {
+            foreach (byte[] selectAnswer in new[] { new byte[] { 0x90, 0x00 }, new byte[] { 0x6A, 0x82 } })
+            {
+                ExecuteAPDUDelegate reader = (SmartCardReader r, byte[] apdu, out byte[] answer) =>
+                {
+                    answer = apdu[1] == 0xA4 ? selectAnswer : new byte[58];
+                    if (apdu[1] != 0xA4) answer[56] = 0x90;
+                    return 0;
+                };
+
+                TPurseData purse;
+                Assert.Equal(selectAnswer[0] == 0x90, new CardSAM(new SmartCardReader(), reader).SAM_ReadPurse(new SmartCardReader(), out purse, 1, 2));
+            }
         }
 
         [Fact]
