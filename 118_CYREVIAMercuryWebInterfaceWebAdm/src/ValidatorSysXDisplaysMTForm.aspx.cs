@@ -104,6 +104,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     foreach (string strLine in hidVsDm.Value.Split(':'))
                     {
+                        // An empty value, when the grid holds no mapping, is skipped, so the save
+                        // empties the matrix.
+                        if (string.IsNullOrEmpty(strLine))
+                            continue;
+
                         // An invalid line stops the loop. ReturnValue then stays invalid, so
                         // nothing is saved and the error is shown.
                         ReturnValue = GetValuesLine(strLine);
@@ -157,10 +162,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                         #endregion
 
                                     }
-                                    // Example: display 5 mapped to "|7" on systems 1, 2 and 3 is
-                                    // replaced by a single record (dest 5, origin 7) with no
-                                    // ISS_ID_ORIG, which applies to every system.
-                                    if (HaveColOtr == true)
+                                    // Example: display 5 mapped to "|7" on systems 1, 2 and 3, every
+                                    // active system, is replaced by a single record (dest 5, origin
+                                    // 7) with no ISS_ID_ORIG, which applies to every system.
+                                    if (HaveColOtr == true && CoversAllSystems(ListStep))
                                     {
 
                                         // The destination is read before ListStep is replaced,
@@ -235,10 +240,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                 #endregion
 
                             }
-                            // All remaining entries share one origin display and have no
-                            // application, so they collapse into one general record for the
-                            // display.
-                            if (HaveColOtr == true)
+                            // All remaining entries, of every active system, share one origin
+                            // display and have no application, so they collapse into one general
+                            // record for the display.
+                            if (HaveColOtr == true && CoversAllSystems(ListStep))
                             {
 
                                 IdDisplayDest = CYREVIA.Mercury.DataObjects.Extensions.DBToDecimal(ListStep[0][CYREVIA.Mercury.DataObjects.TableDefinitions.ValidatorSysXDisplaysMTTd._VDM_CODE_DEST]);
@@ -459,6 +464,25 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 ReturnValue.OperationException = new SerializableException(Ex);
             }
             return ReturnValue;
+        }
+
+        /// <summary>
+        /// Tells whether every active system of the grid has a record in the list.
+        /// </summary>
+        private bool CoversAllSystems(List<DataFieldCollection> pList)
+        {
+            CYREVIA.Mercury.DataObjects.DataFieldCollection Filtros = new CYREVIA.Mercury.DataObjects.DataFieldCollection();
+            Filtros.Add(CYREVIA.Mercury.DataObjects.TableDefinitions.ValidatorSysTd._VST_STATUS, RegStatus.Active.ToString());
+            CYREVIA.Mercury.DataObjects.OperationResult ReturnValue = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.ValidatorSys.List(LocalInstance.ConnectionInfo, Filtros);
+            if (ReturnValue.IsValid == false)
+                return false;
+
+            foreach (DataRow vSys in ((DataTable)ReturnValue.ReturnObject).Select(CYREVIA.Mercury.DataObjects.TableDefinitions.ValidatorSysTd._VST_ID.Name + " > 0"))
+            {
+                if (!pList.Exists(d => CYREVIA.Mercury.DataObjects.Extensions.DBToDecimal(d[CYREVIA.Mercury.DataObjects.TableDefinitions.ValidatorSysXDisplaysMTTd._ISS_ID_ORIG]) == CYREVIA.Mercury.DataObjects.Extensions.DBToDecimal(vSys[CYREVIA.Mercury.DataObjects.TableDefinitions.ValidatorSysTd._ISS_ID.Name])))
+                    return false;
+            }
+            return true;
         }
 
         /// <summary>
