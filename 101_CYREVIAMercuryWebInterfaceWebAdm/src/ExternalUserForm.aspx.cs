@@ -48,8 +48,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// </summary>
         private void Interface_InsertAllTranspProv()
         {
-            lstTransProvSelected.Items.Clear();
-
             // The original ListItem objects are moved rather than copied, so their value, text and
             // selection state go along with them; the source list is cleared only after the loop
             // because a collection cannot change while it is being enumerated.
