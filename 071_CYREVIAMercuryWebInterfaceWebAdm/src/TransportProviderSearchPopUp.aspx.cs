@@ -194,8 +194,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
 
                 DataView vDataView = new DataView(vDataTable);
-                // The ordering lasts only for this bind. Paging or filtering afterwards shows the
-                // unsorted order again.
+                // Paging afterwards sorts the new page the same way; filtering shows the unsorted
+                // order again.
                 vDataView.Sort = e.SortExpression + " " + vSortDirection;
 
                 grdTranspProvider.DataSource = vDataView;
@@ -209,6 +209,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             grdTranspProvider.PageIndex = e.NewPageIndex;
                 Interface_LoadTransportProviderList();
+
+            DataTable dataTable = grdTranspProvider.DataSource as DataTable;
+            if (dataTable != null && ViewState["SortExpression"] != null)
+            {
+                DataView dataView = new DataView(dataTable);
+                dataView.Sort = ViewState["SortExpression"].ToString() + (((SortDirection)ViewState["SortDirection"] == SortDirection.Descending) ? " DESC" : " ASC");
+                grdTranspProvider.DataSource = dataView;
+                grdTranspProvider.DataBind();
+            }
         }
 
         protected void grdTranspProvider_RowDataBound(object sender, GridViewRowEventArgs e)
