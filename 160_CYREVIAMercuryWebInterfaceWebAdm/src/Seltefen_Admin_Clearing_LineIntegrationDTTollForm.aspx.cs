@@ -113,8 +113,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         /// <summary>
         /// Turns the form fields into a fresh entry for route pLiId. Empty value fields are stored
-        /// as 0. The date is parsed with the current culture and set to midnight. Parse errors are
-        /// only shown as an alert, which leaves the entry partly built or null for the caller.
+        /// as 0. The date is parsed with the current culture and set to midnight. A parse error is
+        /// passed on to the caller, which shows it and writes nothing.
         /// </summary>
         private void GetFields(decimal pLiId)
         {
@@ -149,9 +149,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 gLineIntegrationDTToll.LID_REGUSER = SessionUser.TruncName;
 
             }
-            catch (Exception erro)
+            catch (Exception)
             {
-                MasterPage.JavaScriptAlert(erro.Message, BaseMaster.JavaScriptAlertType.Error);
+                throw;
             }
         }
 
