@@ -290,8 +290,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 _orImage = ImagesDT.List(LocalInstance.ConnectionInfo, _dfc);
 
-                // When the lookup is not valid, the reply is the posted object re-serialized, with
-                // IdReturn and DsReturn left unset.
+                // When the lookup is not valid, IdReturn is "-1" and DsReturn carries the first
+                // error message.
                 if (_orImage.IsValid)
                 {
                     var _dt = (DataTable)_orImage.ReturnObject;
@@ -333,6 +333,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // "0" marks success, and DsReturn then holds the image URL.
                     _vdJSON.IdReturn = "0";
                     _vdJSON.DsReturn = _fullPath;
+                }
+                else
+                {
+                    _vdJSON.IdReturn = "-1";
+                    _vdJSON.DsReturn = _orImage.GetErrorMessages()[0];
                 }
             }
             catch (Exception _ex)
