@@ -55,7 +55,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
         {
             if (e.CommandName == "SendMail")
             {
-                var chkSelected = (CheckBox)grdSendMails.Rows[0].Cells[0].FindControl("chkRow");
+                var chkSelected = (CheckBox)((GridViewRow)((Control)e.CommandSource).NamingContainer).Cells[0].FindControl("chkRow");
                 if (chkSelected.Checked)
                 {
 
