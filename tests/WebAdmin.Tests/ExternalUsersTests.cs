@@ -72,6 +72,18 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void ExternalUserInsertAllKeepsTheOperatorsAlreadySelected()
+        {
+            SiteDatabase.Run("UPDATE EXTERNALUSERXTRANSPORTPROVIDER SET EUSRTP_STATUS = 'I' WHERE EUSR_ID = 2");
+            Browser lForm = new Browser(gSite, ExternalUser + "ExternalUserForm.aspx?RowEditId=2")
+                .Click("btnInsertSelected", "ctl00$ContentPlaceHolder1$lstTransProv=2")
+                .Click("btnInsertAll");
+            lForm.Click("btnSave");
+            Assert.EndsWith("ExternalUserList.aspx", lForm.Location);
+            Assert.Equal(1, SiteDatabase.Query("SELECT TP_ID FROM EXTERNALUSERXTRANSPORTPROVIDER WHERE EUSR_ID = 2 AND TP_ID = 2 AND EUSRTP_STATUS = 'A'").Rows.Count);
+        }
+
+        [Fact]
         public void ExternalUserSaveReactivatesALinkedOperatorListedAfterANewOne()
         {
             // operator 1 not linked yet, operator 2 linked once and inactive

@@ -257,6 +257,18 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void ValidatorSysDisplaysSaveOfAnEmptyMatrixEmptiesIt()
+        {
+            Browser lForm = new Browser(gSite, SysDisplays);
+
+            lForm.Click("btnSave", "hidVsDm=");
+
+            Assert.Contains("SAVE_SUCCESSFULLY", lForm.Alerts);
+            Assert.Equal("", lForm.Open(SysDisplays).Value("hidVsDm"));
+            lForm.Click("btnSave", "hidVsDm=1;1=7|12");
+        }
+
+        [Fact]
         public void ValidatorSysSectionsSaveStoresTheLineAndSectionOfTheOtherSystem()
         {
             string lLine = Unique(4).ToString();
