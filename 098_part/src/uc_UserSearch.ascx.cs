@@ -59,9 +59,9 @@ public partial class uc_UserSearch : System.Web.UI.UserControl
 
         lClientCallBackScriptParam = @"'CYREVIA.Mercury.DataObjects.WebSales','CYREVIA.Mercury.DataObjects','User','GetUserString',document.getElementById('" + txtCode.ClientID + "').value";
         
-        txtCode.Attributes.Add("onblur", @"return CallLookupEntity(event," + lClientCallBackScriptParam + @");");
-        txtCode.Attributes.Add("onkeydown", @"return CallLookupEntity(event," + lClientCallBackScriptParam + @");");
-        txtCode.Attributes.Add("onkeyup", @"VerifyDesc(event);");
+        txtCode.Attributes.Add("onblur", @"return CallLookupEntity_" + ClientID + "(event," + lClientCallBackScriptParam + @");");
+        txtCode.Attributes.Add("onkeydown", @"return CallLookupEntity_" + ClientID + "(event," + lClientCallBackScriptParam + @");");
+        txtCode.Attributes.Add("onkeyup", @"VerifyDesc_" + ClientID + "(event);");
 
         string lSearchClientCallBackScript;
 
@@ -83,7 +83,7 @@ public partial class uc_UserSearch : System.Web.UI.UserControl
 
                              jQuery.ajaxSetup({cache: false});
                              
-                             function CallLookupEntity(pEvent, pAssemblyName, pNamespace, pEntityLookupClass, pEntityLookupMethod, pId)
+                             function CallLookupEntity_" + ClientID + @"(pEvent, pAssemblyName, pNamespace, pEntityLookupClass, pEntityLookupMethod, pId)
                              {
                                  var lEvent = pEvent || window.event;                       
                                 
@@ -143,7 +143,7 @@ public partial class uc_UserSearch : System.Web.UI.UserControl
                             
                              function trim(stringToTrim) { return stringToTrim.replace(/^\s+|\s+$/g,'');} 
 
-                             function VerifyDesc(pEvent)
+                             function VerifyDesc_" + ClientID + @"(pEvent)
                              {
                                  var lEvent = pEvent || window.event;
                                        
@@ -171,7 +171,7 @@ public partial class uc_UserSearch : System.Web.UI.UserControl
 
                              </script>";
 
-        Page.ClientScript.RegisterClientScriptBlock(GetType(), NamingContainer.ToString(), lScript);
+        Page.ClientScript.RegisterClientScriptBlock(GetType(), ClientID, lScript);
     }
 
     public void LoadFilter()
