@@ -109,6 +109,22 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 return;
             }
 
+            if (this.SessionUser == null)
+            {
+                Response.Clear();
+                Response.Write(JsonConvert.SerializeObject(
+                    new
+                    {
+                        ReturnCode = -1,
+                        ReturnMessage = "SessionExpired",
+                        ReturnObject = String.Empty
+                    }
+                ));
+                Response.ContentType = "text/json";
+                Response.End();
+                return;
+            }
+
             collection = new DataFieldCollection();
             collection.Add(TableDefinitions.SAPIntegrationMtTd._SIMT_TYPE, "M");
             collection.Add(TableDefinitions.SAPIntegrationMtTd._SIMT_STATUS, "W");
