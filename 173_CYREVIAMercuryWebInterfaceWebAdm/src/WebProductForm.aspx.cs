@@ -320,18 +320,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // issuer id and application id joined by '|', for example issuer 3 and
                     // application 12 give "3|12"; this string has to match that format or the
                     // selection throws.
-                    this.ddlApplication.SelectedValue = table.Rows[0][WebProductTd._ISS_ID.Name].ToString() + '|' + table.Rows[0][WebProductTd._APP_ID.Name].ToString();
-                    this.ddlCardDesign.SelectedValue = table.Rows[0][WebProductTd._CD_ID.Name].ToString();
-                    this.ddlUserType.SelectedValue = table.Rows[0][WebProductTd._UT_ID.Name].ToString();
+                    this.ddlApplication.SelectedValue = table.Rows[0][WebProductTd._APP_ID.Name] == System.DBNull.Value ? "-1" : table.Rows[0][WebProductTd._ISS_ID.Name].ToString() + '|' + table.Rows[0][WebProductTd._APP_ID.Name].ToString();
+                    this.ddlCardDesign.SelectedValue = table.Rows[0][WebProductTd._CD_ID.Name] == System.DBNull.Value ? "-1" : table.Rows[0][WebProductTd._CD_ID.Name].ToString();
+                    this.ddlUserType.SelectedValue = table.Rows[0][WebProductTd._UT_ID.Name] == System.DBNull.Value ? "-1" : table.Rows[0][WebProductTd._UT_ID.Name].ToString();
                     // The card template list depends on the selected user type, so it is rebuilt
                     // here after the user type is set and before the stored template is selected;
                     // selecting first would find no matching item.
                     this.LoadComboCardTemplate();
-                    this.ddlCardTemplate.SelectedValue = table.Rows[0][WebProductTd._CTE_ID.Name].ToString();
+                    this.ddlCardTemplate.SelectedValue = table.Rows[0][WebProductTd._CTE_ID.Name] == System.DBNull.Value ? "-1" : table.Rows[0][WebProductTd._CTE_ID.Name].ToString();
 
                     this.txtProvider.Text = table.Rows[0][ProviderTd._PRV_DESC.Name].ToString();
                     this.hiddenTxtProvider.Value = this.txtProvider.Text;
-                    this.ddlSkin.SelectedValue = table.Rows[0][WebProductTd._SKN_ID.Name].ToString();
+                    this.ddlSkin.SelectedValue = table.Rows[0][WebProductTd._SKN_ID.Name] == System.DBNull.Value ? "-1" : table.Rows[0][WebProductTd._SKN_ID.Name].ToString();
                     // Amounts are shown with two decimals in the UI culture, for example 1500
                     // shows as "1500.00" or "1500,00"; a NULL column leaves the box empty.
                     if (table.Rows[0][WebProductTd._WPD_MINFIRSTSELLVALUE.Name] != System.DBNull.Value) this.txtMinFirstSellValue.Text = string.Format(new System.Globalization.CultureInfo(LocalInstance.ValidatedSettings.UICulture), "{0:f}", Convert.ToDecimal(table.Rows[0][WebProductTd._WPD_MINFIRSTSELLVALUE.Name]));
