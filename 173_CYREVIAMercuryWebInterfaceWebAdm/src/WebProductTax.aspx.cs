@@ -195,14 +195,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     dParans.Add(TableDefinitions.WebProductTaxTd._WPD_ID, webProductId);
 
-                    // The single decValue is reused for all three amounts, so an empty field takes
-                    // the previous field's value instead of zero. For example, min 10 with max
-                    // left empty saves max as 10.
                     if (!string.IsNullOrEmpty(this.txtMinValue.Text))
                         decValue = Convert.ToDecimal(this.txtMinValue.Text);
 
                     dParans.Add(TableDefinitions.WebProductTaxTd._WPDT_MINVALUE, decValue);
 
+                    decValue = 0;
                     if (!string.IsNullOrEmpty(this.txtMaxValue.Text))
                         decValue = Convert.ToDecimal(this.txtMaxValue.Text);
 
@@ -214,6 +212,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     else
                         dParans.Add(TableDefinitions.WebProductTaxTd._WPDTT_ID, null);
 
+                    decValue = 0;
                     if (!string.IsNullOrEmpty(this.txtTaxValue.Text))
                         decValue = Convert.ToDecimal(this.txtTaxValue.Text);
 
@@ -386,7 +385,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // Fixed fees are shown as currency, and any other type as a percentage. The stored
                 // value is in percent units, so it is divided by 100 before the "p" format, for
                 // example 2.5 is shown as 2.50 %.
-                if (Convert.ToDecimal(drv[TableDefinitions.WebProductTaxTd._WPDTT_ID.Name]) == Convert.ToDecimal(WebProductTaxType.Type.TaxaPorValor))
+                if (drv[TableDefinitions.WebProductTaxTd._WPDTT_ID.Name] != System.DBNull.Value && Convert.ToDecimal(drv[TableDefinitions.WebProductTaxTd._WPDTT_ID.Name]) == Convert.ToDecimal(WebProductTaxType.Type.TaxaPorValor))
                 {
                     e.Row.Cells[2].Text = string.Format(culture, "{0:c}", Convert.ToDecimal(drv[TableDefinitions.WebProductTaxTd._WPDT_ADMINTAX.Name]));
                 }
