@@ -336,8 +336,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             decimal lTerminal = 0;
             decimal lLine = 0;
-            // This value is never reset between rows. If the lookup for a later line fails, the id
-            // found for an earlier line is used again.
             decimal lPosDevicexLineDetails = 0;
 
             CheckBox chkSelect;
@@ -365,6 +363,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         lDataFields.Add(TableDefinitions.PosdeviceXLineDetailsTd._LD_ID, lLine);
                         lDataFields.Add(TableDefinitions.PosdeviceXLineDetailsTd._PD_CODE, lTerminal);
 
+                        lPosDevicexLineDetails = 0;
                         lOperation = PosDevicexLineDetails.GetPDLD_ID(LocalInstance.ConnectionInfo, lDataFields);
                         if (lOperation.IsValid)
                             lPosDevicexLineDetails = Extensions.DBToDecimal(lOperation.ReturnObject);
@@ -430,9 +429,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (System.Exception criticalEx)
             {
-                // If a throw happens before any line is processed, there is nothing written to
-                // roll back.
-                if(hasInclude)
+                // A transaction not yet committed or rolled back (its DataBase still set) is rolled
+                // back.
+                if (lTransaction.DataBase != null)
                     lTransaction.Rollback();
 
                 ((BaseMaster)this.MasterPage).JavaScriptAlert(criticalEx.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
