@@ -462,6 +462,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         }
         protected void DeviceXReceipt_btnFilter_Click(object sender, System.EventArgs e)
         {
+            gRowEditId = txtID.Text.Trim().DBToDecimal();
             this.DeviceXReceipt_Interface_LoadPos_DeviceXReceiptList(this.Wuc_Paginacao.atualpage);
         }
         private void DeviceXReceipt_LoadEditMode()
@@ -659,11 +660,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     this.DeviceXReceipt_LoadComboStatus();
                     // Stored Julian days are read back as UInt16 and turned into short date
                     // strings for the date inputs.
-                    txtBeginDate.Text = Julian.ToDate(Convert.ToUInt16(lTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_STARTDATE.Name])).ToShortDateString();
+                    txtBeginDate.Text = lTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_STARTDATE.Name] == DBNull.Value ? string.Empty : Julian.ToDate(Convert.ToUInt16(lTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_STARTDATE.Name])).ToShortDateString();
                     // PadLeft(5,'0') makes a one-digit hour fit the two-digit input format: "9:05"
                     // becomes "09:05", and "14:30" stays unchanged.
                     txtBeginHour.Text = Julian.JulianToTime((int)lTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_STARTTIME.Name].DBToUInt16()).ToShortTimeString().PadLeft(5,'0');
-                    txtEndDate.Text = Julian.ToDate(Convert.ToUInt16(lTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_ENDDATE.Name])).ToShortDateString();
+                    txtEndDate.Text = lTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_ENDDATE.Name] == DBNull.Value ? string.Empty : Julian.ToDate(Convert.ToUInt16(lTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_ENDDATE.Name])).ToShortDateString();
                     txtEndHour.Text = Julian.JulianToTime((int)lTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_ENDTIME.Name].DBToUInt16()).ToShortTimeString().PadLeft(5, '0');
                     chkMonday.Checked = Convert.ToBoolean(lTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_MONDAY.Name].DBToDecimal());
                     chkTuesday.Checked = Convert.ToBoolean(lTable.Rows[0][TableDefinitions.PosDeviceXReceiptTd._PDR_TUESDAY.Name].DBToDecimal());
@@ -971,6 +972,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         }
         protected void DeviceXPaymentModes_btnFilter_Click(object sender, EventArgs e)
         {
+            gRowEditId = txtID.Text.Trim().DBToDecimal();
             this.DeviceXPaymentModes_Interface_LoadPos_DeviceXPaymentModesList();
         }
         protected void DeviceXPaymentModes_btnBack_Click(object sender, EventArgs e)
@@ -1136,6 +1138,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         }
         protected void DeviceXConditions_btnFilter_Click(object sender, EventArgs e)
         {
+            gRowEditId = txtID.Text.Trim().DBToDecimal();
             this.DeviceXConditions_Interface_LoadPos_DeviceXDeviceConditionsList();
         }
         protected void DeviceXConditions_btnBack_Click(object sender, EventArgs e)
@@ -1315,6 +1318,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         }
         protected void DeviceXTranspProvider_btnFilter_Click(object sender, EventArgs e)
         {
+            gRowEditId = txtID.Text.Trim().DBToDecimal();
             this.DeviceXTranspProvider_Interface_LoadPos_TransportProviderList();
         }
         protected void DeviceXTranspProvider_btnBack_Click(object sender, EventArgs e)
@@ -1777,11 +1781,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 DataFieldCollection lFilter = new DataFieldCollection();
                 OperationResult lResult;
-
-                // Parse throws when no line is selected, which makes the update report failure
-                // even though lLD_ID is not used in the filter.
-                decimal lLD_ID = Decimal.Parse(this.ddlLines.SelectedValue);
-
 
                 lFilter.Add(TableDefinitions.PosdeviceXLineDetailsTd._PDLD_ID, pPDLD_ID);
                 lFilter.Add(TableDefinitions.PosdeviceXLineDetailsTd._PDLD_REGDATE, DateTime.Now);
