@@ -163,6 +163,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             DataFieldCollection dataFields = new DataFieldCollection();
             dataFields.Add(TableDefinitions.PosdeviceXLineDetailsTd._PDLD_STATUS, "A");
+            if (!string.IsNullOrEmpty(hidRowEditId.Value))
+                dataFields.Add(TableDefinitions.PosdeviceXLineDetailsTd._PD_CODE, decimal.Parse(hidRowEditId.Value));
                     
             // PageSize must be present in the configuration and be an integer, otherwise int.Parse
             // throws before any data is read.
