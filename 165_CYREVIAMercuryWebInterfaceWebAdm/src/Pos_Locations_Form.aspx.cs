@@ -266,7 +266,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     txtLongDescription.Text = loRegisterInfo.Rows[0][TableDefinitions.PosLocationsTd._PL_LONGDESC.Name].ToString();
                     txtType.Text = loRegisterInfo.Rows[0][TableDefinitions.PosLocationsTd._PL_TYPE.Name].ToString();
 
-                    ddlLocation.SelectedValue = loRegisterInfo.Rows[0][TableDefinitions.PosLocationsTd._LOC_CODE.Name].ToString();
+                    string loLocCode = loRegisterInfo.Rows[0][TableDefinitions.PosLocationsTd._LOC_CODE.Name].ToString();
+                    if (ddlLocation.Items.FindByValue(loLocCode) == null)
+                        ddlLocation.Items.Add(new ListItem(loLocCode, loLocCode));
+                    ddlLocation.SelectedValue = loLocCode;
 
                     LoadListProductsSelected();
 
