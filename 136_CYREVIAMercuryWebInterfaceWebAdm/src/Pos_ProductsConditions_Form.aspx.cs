@@ -342,10 +342,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 ldfTemp.Add(TableDefinitions.PosProductsXPosProdConditionsTd._PPC_CODE, Extensions.DBToDecimal(hidRowEditId.Value));
                 lstProductsSelected.DataValueField = TableDefinitions.PosProductsTd._PP_CODE.Name;
                 lstProductsSelected.DataTextField = TableDefinitions.PosProductsTd._PP_SHORTDESC.Name;
-                // Reads only the first page, at most 100 linked products, for the condition id in
-                // the hidden field. Any further products are not shown, and a save would drop
-                // them.
-                lstProductsSelected.DataSource = ((Data)PosProductsXPosProdConditions.ListByPosProductId(LocalInstance.ConnectionInfo, ldfTemp, 1, 100).ReturnObject).dataTable;
+                // Reads every linked product (a page size of -1 is all rows) for the condition id
+                // in the hidden field, since a save replaces the whole set.
+                lstProductsSelected.DataSource = ((Data)PosProductsXPosProdConditions.ListByPosProductId(LocalInstance.ConnectionInfo, ldfTemp, 1, -1).ReturnObject).dataTable;
                 lstProductsSelected.DataBind();
             }
             catch (Exception lException)
