@@ -303,6 +303,17 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void LocationWhoseSiteIsInactiveKeepsItOnSave()
+        {
+            SiteDatabase.Run(@"DELETE FROM POS_LOCATIONS WHERE PL_CODE = 966; DELETE FROM LOCATIONS WHERE LOC_CODE = '966';
+                INSERT INTO LOCATIONS (LOC_CODE, LOC_DESC, LOC_STATUS, LOC_REGUSER) VALUES ('966', 'FECHADO', 'I', 'ADMIN');
+                INSERT INTO POS_LOCATIONS (PL_CODE, LOC_CODE, PL_SHORTDESC, PL_TYPE, PL_STATUS) VALUES (966, '966', 'LOJA 966', 'L', 'A');");
+            Browser lList = new Browser(gSite, PosSys + "Pos_Locations_Form.aspx?RowEditId=966").Click("btnSave", "txtLongDescription=LOJA FECHADA");
+            Assert.EndsWith("Pos_Locations_List.aspx", lList.Location);
+            Assert.Equal("LOJA FECHADA 966", string.Join(" ", SiteDatabase.Query("SELECT PL_LONGDESC, LOC_CODE FROM POS_LOCATIONS WHERE PL_CODE = 966").Rows[0].ItemArray));
+        }
+
+        [Fact]
         public void DeletedLocationIsRemoved()
         {
             string lDescription = "LOJA " + Unique(8);
@@ -382,6 +393,19 @@ namespace WebAdmin.Tests
             Assert.Equal(new[] { "UPDATE_SUCCESSFULLY" }, lForm.Alerts);
             DataTable lLink = SiteDatabase.Query("SELECT PD_CODE, PDR_STARTDATE, PDR_MONDAY FROM POS_DEVICEXRECEIPT WHERE PR_CODE = " + lCode);
             Assert.Equal("2 26002 1", string.Join(" ", lLink.Rows[0].ItemArray.Select(v => Convert.ToDecimal(v).ToString(CultureInfo.InvariantCulture))));
+        }
+
+        [Fact]
+        public void ReceiptRelatedWithoutDatesOpensAgain()
+        {
+            Browser lForm = NewReceipt("RECIBO " + Unique(8));
+            string lCode = lForm.Value("hidRowEditId");
+            lForm.Click("btnInsertSelected", "lstAvaliableDevices=2").Click("btnConfirm", "TextStartDate=", "TextStartHour=", "txtEndDate=", "txtEndHour=");
+            Assert.Equal(new[] { "UPDATE_SUCCESSFULLY" }, lForm.Alerts);
+
+            lForm.Open(PosSys + "Pos_Receipt_Form.aspx?RowEditId=" + lCode);
+            Assert.Empty(lForm.Alerts);
+            Assert.Matches("lstRelatedDevices\"[^>]*>\\s*<option value=\"2\">POS QUIOSQUE</option>", lForm.Html);
         }
 
         // Receipt lines on their own: Pos_ReceiptText_List and Pos_ReceiptText_Form (?PosReceiptID=)

@@ -187,6 +187,24 @@ namespace WebAdmin.Tests
             Assert.Matches("lstProductsSelected\"[^>]*>\\s*<option value=\"2\">PASSE ESCOLAR</option>\\s*</select>", lForm.Html);
         }
 
+        [Fact]
+        public void ProductConditionFormKeepsMoreThanAHundredProducts()
+        {
+            const string lRows = "DELETE FROM POS_PRODUCTSXPOSPRODCONDITIONS WHERE PPC_CODE = 9002; DELETE FROM POS_PRODUCTSCONDITIONS WHERE PPC_CODE = 9002; DELETE FROM POS_PRODUCTS WHERE PP_CODE BETWEEN 9100 AND 9200;";
+            SiteDatabase.Run(lRows + @"INSERT INTO POS_PRODUCTSCONDITIONS (PPC_CODE, PPC_DESCRIPTION) VALUES (9002, 'CENTO E UM');
+                INSERT INTO POS_PRODUCTS (PP_CODE, PP_SHORTDESC, PP_STATUS) SELECT 9100 + SEQ, 'PRODUTO ' || SEQ, 'I' FROM SEQ_0_TO_100;
+                INSERT INTO POS_PRODUCTSXPOSPRODCONDITIONS (PP_CODE, PPC_CODE, PPPPC_CODE) SELECT 9100 + SEQ, 9002, 9100 + SEQ FROM SEQ_0_TO_100;");
+            try
+            {
+                Assert.EndsWith("Pos_ProductsConditions_List.aspx", new Browser(gSite, Dir + "Pos_ProductsConditions_Form.aspx?RowEditId=9002").Click("btnSave").Location);
+                Assert.Equal(101, SiteDatabase.Query("SELECT PP_CODE FROM POS_PRODUCTSXPOSPRODCONDITIONS WHERE PPC_CODE = 9002").Rows.Count);
+            }
+            finally
+            {
+                SiteDatabase.Run(lRows);
+            }
+        }
+
         #endregion
     }
 }

@@ -198,6 +198,12 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void FeeBandWithoutAFeeIsSavedWithNone()
+        {
+            Saves("", Taxes, "btnInsert", "InsertSucessfuly", "<td>R$ 10,00</td><td>R$ 20,00</td><td>0,00%</td>", "txtMinValue=10", "txtMaxValue=20", "ddlTaxType=2", "txtTaxValue=");
+        }
+
+        [Fact]
         public void SecurityObjectInsertTakesThePopUpsChoice()
         {
             Put("");
