@@ -88,6 +88,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // not rebuilt.
                 if (lTable.Rows != null && lTable.Rows.Count > 0)
                 {
+                    hidEveryVersion.Value = string.Empty;
                     grdEodVersionProcessing.DataSource = lResult.ReturnObject;
                     grdEodVersionProcessing.DataBind();
                 }
