@@ -871,7 +871,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                         // This decodes APP_FARERULE into its two dropdowns. The ranges [16,32),
                         // [32,64) and [64,∞) pick the use rule, and what is left over picks the
                         // integration rule. For example, 34 gives 32 and 2, and 16 gives 16 with
-                        // no integration rule. A value below 16 leaves both dropdowns at -1.
+                        // no integration rule. A value from 1 to 15 picks only the integration rule.
                         if(Extensions.DBToDecimal(dataRow[TableDefinitions.ApplicationTd._APP_FARERULE.Name]) >= 16 && Extensions.DBToDecimal(dataRow[TableDefinitions.ApplicationTd._APP_FARERULE.Name]) < 32) {
                             ddlUseFareRule.SelectedValue = "16";
                             if(Extensions.DBToDecimal(dataRow[TableDefinitions.ApplicationTd._APP_FARERULE.Name]) - 16 > 0)
@@ -887,6 +887,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                             if(Extensions.DBToDecimal(dataRow[TableDefinitions.ApplicationTd._APP_FARERULE.Name]) - 64 > 0)
                                 ddlIntegFareRule.SelectedValue = (Extensions.DBToDecimal(dataRow[TableDefinitions.ApplicationTd._APP_FARERULE.Name]) - 64).ToString();
                         }
+                        else if(Extensions.DBToDecimal(dataRow[TableDefinitions.ApplicationTd._APP_FARERULE.Name]) > 0)
+                            ddlIntegFareRule.SelectedValue = Extensions.DBToDecimal(dataRow[TableDefinitions.ApplicationTd._APP_FARERULE.Name]).ToString();
                         this.txtFareRulePeriod.Text = dataRow[TableDefinitions.ApplicationTd._APP_FAREGRACEPERIOD.Name].ToString();
                         this.txtNegativeValueLimit.Text = dataRow[TableDefinitions.ApplicationTd._APP_NEGATIVEVALUELIMIT.Name].ToString();
                         this.txtAutoReloadValue.Text = dataRow[TableDefinitions.ApplicationTd._APP_AUTORELOADVALUE.Name].ToString();
@@ -1083,6 +1085,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 hidListValStatesSel.Value = String.Empty;
                 hidListTranspProvidersSel.Value = String.Empty;
                 hidListLineExceptionsSel.Value = String.Empty;
+                hidListIncompatibleAppSel.Value = String.Empty;
                 hidQtyPanelLoad.Value = String.Empty;
                 hidIdExtAppSaleRule.Value = String.Empty;
                 hidDdlSectionHab.Value = String.Empty;
