@@ -280,6 +280,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                 result = 0;
                                 // Second pass: every existing link whose provider is no longer in
                                 // the selected list is set to "I" rather than deleted.
+                                if (opr.IsValid)
                                 foreach (DataRow dr in transportProviders.Rows)
                                 {
                                     result = 0;
@@ -433,6 +434,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             ddlType.SelectedValue = "-1";
             ddlStatus.SelectedValue = "A";
             lstSelected.Items.Clear();
+            lstAvailable.Items.Clear();
             FillLists();
             // This resets the marker so that a save after a successful update creates a new
             // schedule.
