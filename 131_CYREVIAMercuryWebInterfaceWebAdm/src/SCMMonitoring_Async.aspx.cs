@@ -138,9 +138,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 lOpRes = WebAdminExternalInterfaces.SCMMonitoring.GetSCMMonitoringData(LocalInstance.ConnectionInfo, lDFCData);
 
-                // When the operation result is not valid, the form is still rendered with its
-                // unfilled controls and ReturnId stays "0".
+                // When the operation result is not valid, no form is rendered and the reply
+                // carries ReturnId "1" with the call's error.
                 if (lOpRes.IsValid) FillData((DataTableCollection)lOpRes.ReturnObject);
+                else
+                {
+                    lJSONCreditMonitoring.ReturnId = "1";
+                    lJSONCreditMonitoring.ReturnMsg = lOpRes.GetFullErrorMessages();
+                    return lJSONCreditMonitoring;
+                }
 
                 StringBuilder lStringBuilder = new StringBuilder();
                 StringWriter lStringWriter = new StringWriter(lStringBuilder);
