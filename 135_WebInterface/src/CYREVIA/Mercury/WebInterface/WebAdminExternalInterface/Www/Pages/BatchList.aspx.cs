@@ -211,6 +211,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 dataField.Add(new DataField("PRLI_ID", DataFieldType.Number), gPrliID);
                 // Atualizando Registro
                 result = DataObjects.DataObjects.Batch.UpdateBatch(LocalInstance.ConnectionInfo, dataField);
+                if (!result.IsValid)
+                    throw new InvalidOperationException(result.GetFullErrorMessages());
+            }
+            catch (InvalidOperationException)
+            {
+                throw;
             }
             catch (Exception ex)
             {
