@@ -102,8 +102,20 @@ public partial class _ReportViewer_Search : BasePage
         }
         catch (Exception ex)
         {
-            Response.Write(ex.StackTrace.ToString());
+            System.Diagnostics.Trace.TraceError(ex.ToString());
+            Response.Write("The report could not be loaded.");
         }
+    }
+
+    protected override void OnUnload(EventArgs e)
+    {
+        if (gReport != null)
+        {
+            gReport.Close();
+            gReport.Dispose();
+            gReport = null;
+        }
+        base.OnUnload(e);
     }
 
     private void ApplyPermission()
