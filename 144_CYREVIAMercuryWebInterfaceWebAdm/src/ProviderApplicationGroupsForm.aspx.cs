@@ -32,11 +32,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         protected HtmlGenericControl fdsMainForm;
 
         #region "Declarations"
-        private static DataTable gProviderAppGroup = null;
+        private DataTable gProviderAppGroup = null;
         private static int gISS_ID;
         private static bool gIsUpdateMode;
-        private static bool gIsUpdateModeApp;
-        private static Object gAppCod = null;
+        private bool gIsUpdateModeApp;
+        private Object gAppCod = null;
         private decimal gRowEditId;
         private static decimal gIssuerId;
         #endregion
@@ -71,6 +71,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (gAppCod != null && gIsUpdateModeApp)
             {
                 gIsUpdateModeApp = !gIsUpdateModeApp;
+                Session["gIsUpdateModeApp"] = false;
 
                 dicFieldCollection.Add(ProviderApplicationGroupXAppsTd._PAGAPP_ID, gAppCod);
             }
@@ -96,7 +97,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 this.pnlInsertApp.Visible = true;
                 if (!isSuccessfull)
+                {
                     gAppCod = ((OperationResult)olrResult.ReturnObject).ReturnObject;
+                    Session["gAppCod"] = gAppCod;
+                }
             }
             else
                 ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
@@ -122,7 +126,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
 
-                if (!gIsUpdateMode)
+                if (this.hidRowEditId.Value == "0")
                 {
                     this.hidRowEditId.Value = ((OperationResult)olrResult.ReturnObject).ReturnObject.ToString();
                     this.pnlInsertApp.Visible = true;
@@ -172,6 +176,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (olrResult.IsValid)
             {
                 gProviderAppGroup = (DataTable)olrResult.ReturnObject;
+                Session["gProviderAppGroup"] = gProviderAppGroup;
 
                 this.grdProviderAppGroup.DataSource = gProviderAppGroup;
                 this.grdProviderAppGroup.DataBind();
@@ -246,6 +251,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
 
             gProviderAppGroup = objDataTable;
+            Session["gProviderAppGroup"] = gProviderAppGroup;
         }
 
         private bool ValidateNumber(string pNumber)
@@ -271,9 +277,16 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (!this.Page.IsPostBack)
             {
+                Session["gIsUpdateModeApp"] = false;
                 LoadComboApplication();
                 LoadComboStatus();
                 LoadEditMode();
+            }
+            else
+            {
+                gProviderAppGroup = Session["gProviderAppGroup"] as DataTable;
+                gIsUpdateModeApp = Session["gIsUpdateModeApp"] is bool && (bool)Session["gIsUpdateModeApp"];
+                gAppCod = Session["gAppCod"];
             }
         }
 
@@ -301,10 +314,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 case "Alter":
                     this.btnAPP.Text = GetLocalResourceObject("btnSaveApp.Update.Text").ToString();
                     gIsUpdateModeApp = true;
+                    Session["gIsUpdateModeApp"] = true;
                     HiddenField hfAPP_ID = (HiddenField)row.FindControl("hidRowPagAppId");
                     HiddenField hfAPP_CODE = (HiddenField)row.FindControl("hidRowAppId");
 
                     gAppCod = hfAPP_ID.Value;
+                    Session["gAppCod"] = gAppCod;
                     this.ddlAPP_DESCSHORT.SelectedValue = hfAPP_CODE.Value;
                     this.txtPAGAPP_PRIORITYORDER.Text = grdProviderAppGroup.Rows[System.Convert.ToInt16(e.CommandArgument)].Cells[1].Text;
 
