@@ -34,8 +34,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 		/// </summary>
 		private void ApplyPermissions()
 		{
-			// Processing needs insert rights; without edit rights the page only shows an alert and
-			// stays usable.
+			// Processing needs insert rights; without edit rights the page shows an alert and
+			// refuses the transmission confirmation.
 			btnProcess.Enabled = Permissions.CanInsert(Convert.ToInt32(MenuValue.BankStatementGenerator));
 
             bool IsEditAllowed = Permissions.CanEdit(Convert.ToInt32(MenuValue.BankStatementGenerator));
@@ -241,12 +241,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         if (lPendenciesGood.Rows.Count > 0)
                             lProcessed = GenerateFileV2(lPendenciesGood.Rows, gPayeeInfo.Rows[0], true, lTransaction, gPathMtError);
 
-                        // The error file is written only when the good file succeeded; its own
-                        // return value is ignored, so a false from it still leads to a commit.
+                        // The error file is written only when the good file succeeded; a false
+                        // from it rolls back both.
                         if (lProcessed)
                         {
                             if (lPendenciesMtError.Rows.Count > 0)
-                                GenerateFileV2(lPendenciesMtError.Rows, gPayeeInfo.Rows[0], true, lTransaction, gPathMtError);
+                                lProcessed = GenerateFileV2(lPendenciesMtError.Rows, gPayeeInfo.Rows[0], true, lTransaction, gPathMtError);
                         }
                     }
                     else
@@ -254,8 +254,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 catch (Exception err)
                 {
-                    // Any exception thrown during generation, including int.Parse or Int16
-                    // overflow in the helpers, lands here and causes a rollback below.
+                    // Any exception thrown during generation, including int.Parse in the
+                    // helpers, lands here and causes a rollback below.
                     lProcessed = false;
                     string lMessageException = err.Message;
                     Exception lInner = err.InnerException;
@@ -796,7 +796,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
 
                     //Record the File Control Registering ID
-                    lSPFMId = (Convert.ToInt16(lOpResultForFileRegistering.ReturnObject));
+                    lSPFMId = (Convert.ToInt32(lOpResultForFileRegistering.ReturnObject));
 
                     lArrayRowValues.Clear();
                 }
@@ -1225,8 +1225,16 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     //Save File Register
                     lOpResult = DataObjects.WebAdminExternalInterfaces.ScheduledPaymentsFileMt.Save(lColsValues, lArrayRowValues, LocalInstance.ConnectionInfo);
 
+                    if (!lOpResult.IsValid)
+                    {
+                        //If failue, then show message to user
+                        string lMessage = string.Format(GetLocalResourceObject("Failure").ToString(), "Erro ao salvar arquivo");
+                        ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lMessage, 0);
+                        return false;
+                    }
+
                     //Record the File Control Registering seq (or ID)
-                    lSPFMId = (Convert.ToInt16(lOpResult.ReturnObject));
+                    lSPFMId = (Convert.ToInt32(lOpResult.ReturnObject));
 
                     lArrayRowValues.Clear();
                 }
@@ -1974,6 +1982,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 //Update File control register
                 lOpResult = DataObjects.WebAdminExternalInterfaces.ScheduledPaymentsFileMt.Save(lColsValues, lArrayRowValues, LocalInstance.ConnectionInfo);
+
+                if (!lOpResult.IsValid)
+                {
+                    //If failue, then show message to user
+                    string lMessage = string.Format(GetLocalResourceObject("Failure").ToString(), "Erro ao salvar arquivo");
+                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lMessage, 0);
+                    return false;
+                }
             }
 
             //Show success message
@@ -2373,6 +2389,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else if (e.CommandName.ToLower().Equals("confirmtransmission"))
             {
+                if (!Permissions.CanEdit(Convert.ToInt32(MenuValue.BankStatementGenerator)))
+                {
+                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NotAllowed").ToString(), 0);
+                    return;
+                }
+
                 //Get information to save new status of a File Control Generation
                 string lCurrentFileID = e.CommandArgument.ToString();
                 
