@@ -163,6 +163,21 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void GroupApplicationAlterOfOneAdministratorLeavesAnothersSaveANewApplication()
+        {
+            Browser lFirst = new Browser(gSite, Groups).Click("btnInsert").Redirected();
+            lFirst.Click("btnPAG", "txtPAG_DESC=PRIMEIRO " + gRun).Click("btnAPP", "ddlAPP_DESCSHORT=100", "txtPAGAPP_PRIORITYORDER=1");
+            Browser lSecond = new Browser(gSite, Groups).Click("btnInsert").Redirected();
+            lSecond.Click("btnPAG", "txtPAG_DESC=SEGUNDO " + gRun);
+
+            lFirst.Click("ctl02$btnAlter");
+            lSecond.Click("btnAPP", "ddlAPP_DESCSHORT=200", "txtPAGAPP_PRIORITYORDER=1");
+
+            Assert.Equal("100", SiteDatabase.Value("SELECT APP_ID FROM PROVIDERAPPLICATIONGROUPXAPPS WHERE PAG_ID = " + lFirst.Value("hidRowEditId")));
+            Assert.Equal("200", SiteDatabase.Value("SELECT APP_ID FROM PROVIDERAPPLICATIONGROUPXAPPS WHERE PAG_ID = " + lSecond.Value("hidRowEditId")));
+        }
+
+        [Fact]
         public void GroupApplicationExcludeRemovesItFromTheGroup()
         {
             Browser lForm = new Browser(gSite, Groups).Click("btnInsert").Redirected();
@@ -267,6 +282,18 @@ namespace WebAdmin.Tests
             Assert.Equal("APLICACAO " + gRun, lForm.Value("txtDescLong"));
             Assert.Equal("1;2", lForm.Value("hidListTranspProvidersSel"));
             Assert.Equal("3,5", lForm.Value("txtPrice"));
+        }
+
+        [Fact]
+        public void ApplicationFormSavedAgainKeepsAnIntegrationOnlyFareRule()
+        {
+            SiteDatabase.Run("UPDATE APPLICATIONS SET APP_FARERULE = 2 WHERE ISS_ID = 1 AND APP_ID = 130;");
+            Browser lForm = new Browser(gSite, Applications).Click("btnFilter", "txtApp=130").Raise("grdApplications", "Edit$0").Redirected();
+            Assert.Equal("2", lForm.Value("ddlIntegFareRule"));
+
+            lForm.Click("btnSave").Redirected();
+
+            Assert.Equal("2", SiteDatabase.Value("SELECT APP_FARERULE FROM APPLICATIONS WHERE ISS_ID = 1 AND APP_ID = 130;"));
         }
 
         [Fact]

@@ -525,6 +525,19 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void StudentHistoryDetailsApproveGivesTheBirthDateTheRegistrationLacks()
+        {
+            ResetHistory();
+            SiteDatabase.Run("UPDATE PREREGISTRATIONSTUDENT SET PRSTU_BIRTHDATE = NULL WHERE PRSTU_ID = 3602;");
+
+            Browser lDetails = new Browser(gSite, Wsch + "StudentHistoryDetails.aspx?StudentId=3602&_EscolaId=0").Click("btnApprove");
+
+            Assert.EndsWith(Wsch + "StudentHistoryList.aspx", lDetails.Location);
+            Assert.Equal("2014-07-20", SiteDatabase.Value("SELECT DATE_FORMAT(PRSTU_BIRTHDATE, '%Y-%m-%d') FROM PREREGISTRATIONSTUDENT WHERE PRSTU_ID = 3602;"));
+            ResetHistory();
+        }
+
+        [Fact]
         public void StudentHistoryDetailsOverruleRefusesTheChange()
         {
             ResetHistory();
