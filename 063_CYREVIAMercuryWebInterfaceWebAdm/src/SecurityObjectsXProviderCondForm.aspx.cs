@@ -350,8 +350,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 OperationResult lResult;
                 DataFieldCollection dfc = new DataFieldCollection();
 
-                // When no ids were posted, nothing is saved and no message is shown.
-                if (!String.IsNullOrEmpty(hidSOIds.Value))
+                // An empty id list is saved as well, so the last permissions can be revoked.
+                if (hidSOIds.Value != null)
                 {
                     dfc.Add(DataObjectsTd.SecurityObjectsXProviderCondTd._PC_ID, hidProviderConditionId.Value.DBToDecimal());
 
