@@ -164,8 +164,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            // Applies the current filter fields at the pager's current page.
-            Interface_LoadScheduledHoursList();
+            // Applies the current filter fields starting from the first page.
+            Interface_LoadScheduledHoursList(1);
         }
 
         #endregion
