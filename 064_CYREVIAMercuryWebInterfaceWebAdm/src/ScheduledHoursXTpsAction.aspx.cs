@@ -244,7 +244,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
 
                     //Faz o somatorio do campo antes de salvar
-                    totalQty = totalQty + _TPSA_QTY;
+                    totalQty = totalQty + (_TPSA_QTY > 0 ? _TPSA_QTY : 0);
                 }
 
                 // The limit is read from txtMaxQtde as it was posted back, not reloaded from the
