@@ -119,7 +119,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControl
 
         protected void btnGo_Click(object sender, EventArgs e)
         {
-            if (txtPage.Text.Trim() != string.Empty)
+            cstPage.Validate();
+            if (txtPage.Text.Trim() != string.Empty && cstPage.IsValid)
             {
 				// Convert.ToInt32 throws on non-numeric text; this relies on cstPage having
 				// rejected it first.
@@ -157,7 +158,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControl
 
         protected void txtPage_TextChanged(object sender, EventArgs e)
         {
-            if (txtPage.Text.Trim() != string.Empty)
+            cstPage.Validate();
+            if (txtPage.Text.Trim() != string.Empty && cstPage.IsValid)
             {
 				atualpage = Convert.ToInt32(txtPage.Text);
 
