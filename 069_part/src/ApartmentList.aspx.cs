@@ -164,7 +164,7 @@ public partial class ApartmentList : BaseSeltefenPage, IPaging
 
             // A single match opens the form directly. Because Response.Redirect ends the request,
             // the grid and pager are not updated.
-            if (objData.dataTable.Rows.Count == 1)
+            if (objData.dataTable.Rows.Count == 1 && pPage == 1)
             {
                 string url = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/Apartment/ApartmentForm.aspx?RowEditId=" + objData.dataTable.Rows[0]["AP_ID"].ToString();
                 Response.Redirect(url);
