@@ -755,8 +755,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // Registration date and user are stamped on every save, insert or update alike.
                 dataFields.Add(TableDefinitions.LineMtTd._LM_REGDATE, DateTime.Now);
                 dataFields.Add(TableDefinitions.LineMtTd._LM_REGUSER, SessionUser.TruncName);
-                // Status is always written as Active here, whatever ddlStatus shows.
-                dataFields.Add(TableDefinitions.LineMtTd._LM_STATUS, RegStatus.Active.ToString());
+                // Status is written from ddlStatus, which is preset to Active while inserting.
+                dataFields.Add(TableDefinitions.LineMtTd._LM_STATUS, this.ddlStatus.SelectedValue);
                 // The flag "0" asks Save for a full update rather than a status-only change.
                 dataFields.Add(TableDefinitions.LineMtTd._FL_UPDONLYSTATUS, "0");
                 // A positive hidden id marks an update and adds the key to the saved fields; zero
