@@ -194,6 +194,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // paging of the sections list.
             grdLineDetails.PageIndex = e.NewPageIndex;
             Interface_LoadLineDetailsList();
+
+            DataTable pagedSource = grdLineDetails.DataSource as DataTable;
+            if (pagedSource != null && this.ViewState["SortExpression"] != null)
+            {
+                DataView dataView = new DataView(pagedSource);
+                dataView.Sort = (string)this.ViewState["SortExpression"] + ((System.Web.UI.WebControls.SortDirection)this.ViewState["SortDirection"] == System.Web.UI.WebControls.SortDirection.Descending ? " DESC" : " ASC");
+                grdLineDetails.DataSource = dataView;
+                grdLineDetails.DataBind();
+            }
         }
 
         protected void grdLineDetails_RowDataBound(object sender, GridViewRowEventArgs e)
