@@ -361,16 +361,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (Page.IsPostBack == false)
                 {
+                    LoadComboDeviceTypes();
+                    LoadComboTransportProvider();
+                    LoadListStatus();
+                    LoadListError();
                     if (Request.QueryString["DATE"] != null) // existiu link de carregamento
                     {
                         this.btnBack.Visible = false;
+                        this.Interface_LoadFileStatusList(Wuc_Paginacao1.atualpage, string.Empty, Request.QueryString["DATE"]);
                     }
                     else
                     {
-                        LoadComboDeviceTypes();
-                        LoadComboTransportProvider();
-                        LoadListStatus();
-                        LoadListError();
                         Wuc_Paginacao1.Visible = false;
                     }
                 }
