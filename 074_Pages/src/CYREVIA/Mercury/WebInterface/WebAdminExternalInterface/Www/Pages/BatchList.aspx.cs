@@ -767,6 +767,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     MasterPage.JavaScriptAlert("Não há cartões a ser gerado com o filtro utilizado", 0);
                 }
+                else
+                {
+                    MasterPage.JavaScriptAlert(ex.Message, 0);
+                }
             }
         }
 
