@@ -245,7 +245,7 @@ public class Seltefen_Admin_WSCH_LimitsForm : CYREVIA.Mercury.WebInterface.WebAd
             }
             // A disabled status combo, as for a closed form, means the stored status is left
             // unchanged.
-            if (!ddlStatus.Disabled)
+            if (!ddlStatus.Disabled && (ddlStatus.Value != string.Empty || txtCodigoOficio.Text == string.Empty))
             {
                 company.Add(RequestFormTd._DRFM_STATUS, ddlStatus.Value);
             }
