@@ -408,10 +408,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // 100 pass: 100 is accepted and 100.5 is rejected.
             if (lOperationResult.IsValid)
             {
-                if (Convert.ToDecimal(txtRegisterAccuracy.Text) > 100)
+                decimal lRegisterAccuracy;
+                if (!decimal.TryParse(txtRegisterAccuracy.Text, out lRegisterAccuracy) || lRegisterAccuracy > 100)
                     lOperationResult.AddErrorMessage(GetLocalResourceObject("RegisterAccuracyLimit").ToString());
 
-                if (Convert.ToDecimal(txtRequestAccuracy.Text) > 100)
+                decimal lRequestAccuracy;
+                if (!decimal.TryParse(txtRequestAccuracy.Text, out lRequestAccuracy) || lRequestAccuracy > 100)
                     lOperationResult.AddErrorMessage(GetLocalResourceObject("RequestAccuracyLimit").ToString());
             }
              
