@@ -235,6 +235,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         {
                             foreach (GridViewRow gvRow in grdApplicationFinger.Rows)
                             {
+                                if (!operationResult.IsValid)
+                                    break;
                                 if (gvRow.RowType == DataControlRowType.DataRow)
                                 {
                                     decimal randomfinger = 0;
@@ -252,9 +254,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                         else
                                         {
                                             ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("RequiredQtdTransaction").ToString(), 0);
-                                            // Returning here leaves the transaction neither
-                                            // committed nor rolled back, and no later row is
-                                            // processed.
+                                            // The transaction is rolled back before returning,
+                                            // and no later row is processed.
+                                            pTransaction.Rollback();
                                             return;
                                         }
                                     }
@@ -341,9 +343,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                     }
                                 }
                             }
-                            // operationResult still holds the outcome of the last grid row. If
-                            // that row failed, the system-parameter steps are skipped and the
-                            // whole transaction is rolled back.
+                            // The loop stops at the first failed grid row. If a row failed, the
+                            // system-parameter steps are skipped and the whole transaction is
+                            // rolled back.
                             var dfc = new DataFieldCollection();
 
                             if (operationResult.IsValid)
@@ -522,6 +524,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 parentRepeater.DataBind();
             }
 
+            pTransaction.Commit();
+
 
 
         }
@@ -697,9 +701,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         private void DeleteApp(decimal pAppId)
         {
-            // Database rows are deleted only when the application appears in the first page of the
+            // Database rows are deleted only when the application appears in the stored
             // list. Otherwise it is removed from the session list alone.
-            DataTable dtbl = ((Data)(DataObjects.DataObjects.ApplicationsXValidatorActions.ListApplicationByBinId(16, LocalInstance.ConnectionInfo, 1, Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize)).ReturnObject)).dataTable;
+            DataTable dtbl = (DataTable)DataObjects.DataObjects.ApplicationsXValidatorActions.ListApplicationByBinId(16, LocalInstance.ConnectionInfo).ReturnObject;
             OperationResult operationResult = new OperationResult();
             Transaction pTransaction = new Transaction(Instance.CreateDatabase(LocalInstance.ConnectionInfo));
 
@@ -708,6 +712,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (dtbl.Rows.Count == 0)
                 {
                     RemoveAppSession(pAppId);
+                    pTransaction.Rollback();
                 }
                 else
                 {
@@ -804,11 +809,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnGenerateFiles_Click(object sender, EventArgs e)
         {
+            byte[] returnArray = null;
             try
             {
                 OperationResult opResult = new OperationResult();
 
-                byte[] returnArray = null;
                 //template de card externo
                 opResult = ExternalCardTemplate.Process(LocalInstance.ConnectionInfo);
                 if (opResult.IsValid)
@@ -862,6 +867,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, 0);
             }
 
+            if (returnArray != null)
+                Response.End();
         }
 
         /// <summary>
