@@ -161,8 +161,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     if (vTmr_RegisterNumber % 10 != 0)
                         vTmr_RealPages = vTmr_RealPages + 1;
 
-                    // The HTML is inserted into single quotes without escaping, so a quote in the
-                    // rendered grid would break this script.
+                    // The HTML is inserted into single quotes, so backslashes, quotes and closing
+                    // tags in the rendered grid are escaped first.
+                    vTmr_Html = vTmr_Html.Replace("\\", "\\\\").Replace("'", "\\'").Replace("</", "<\\/");
                     vTmr_ScriptScript = "window.parent.page_CallBack('" + vTmr_Html + "','" + vTmr_CurrentPage + "','" + vTmr_RealPages + "','" + vTmr_RegisterNumber + "');";
 
                     Page.ClientScript.RegisterStartupScript(GetType(), "ajax", string.Format("<script language=\"javascript\"> {0} </script>", vTmr_ScriptScript));                    
