@@ -119,7 +119,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 filters.Add(DataObjectsTd.PreRegistrationStudentTd._USR_ID, txtCodUsuario.Text.ToUpper());
                 result = DataObjects.WebAdminExternalInterfaces.PreRegistrationStudent.ListPendingDocs(LocalInstance.ConnectionInfo, filters);
-                if (!result.IsValid)
+                if (result.IsValid)
+                {
+                    this.gdvPendencia.DataSource = result.ReturnObject;
+                    this.gdvPendencia.DataBind();
+                }
+                else
                     this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JsPopUpTypes.AlertPopUp);
             }
         }
@@ -315,10 +320,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     if (resultTipoUser.IsValid && ((DataTable)resultTipoUser.ReturnObject).Rows.Count > 0)
                     {
                         var dr = ((DataTable)resultTipoUser.ReturnObject).Rows[0];
-                        idadeMin = dr[TableDefinitions.UserTypesTd._MINAGEALLOWED.Name] == null
+                        idadeMin = dr.IsNull(TableDefinitions.UserTypesTd._MINAGEALLOWED.Name)
                             ? 0
                             : int.Parse(dr[TableDefinitions.UserTypesTd._MINAGEALLOWED.Name].ToString()) * -1;
-                        idadeMax = dr[TableDefinitions.UserTypesTd._MAXAGEALLOWED.Name] == null
+                        idadeMax = dr.IsNull(TableDefinitions.UserTypesTd._MAXAGEALLOWED.Name)
                             ? 0
                             : int.Parse(dr[TableDefinitions.UserTypesTd._MAXAGEALLOWED.Name].ToString()) * -1;
 
@@ -328,7 +333,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                 }
 
-                DateTime nascimento = DateTime.Parse(txtNascimento.Text);
+                DateTime nascimento;
+                DateTime.TryParse(txtNascimento.Text, out nascimento);
                 var valida = false;
                 if (dataMin != null && dataMax != null && idTipoUser != null)
                 {
