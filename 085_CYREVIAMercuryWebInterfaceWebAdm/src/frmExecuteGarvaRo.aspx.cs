@@ -231,8 +231,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// <returns></returns>
         public static Process StartProcess(string pCmd, string pArgs, bool pShow, bool pWaitForExit)
         {
-            // Any failure to start is swallowed; the caller gets either an unstarted Process or
-            // null and cannot tell the start failed.
+            // Any failure to start is swallowed; the caller gets null and cannot tell why the
+            // start failed.
             ProcessStartInfo vPSI = null;
             Process vProcess = null;
 
@@ -260,6 +260,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception)
             {
+                vProcess = null;
             }
 
             return vProcess;
@@ -284,6 +285,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // Started without waiting, so the request returns while the service runs in the
                 // background.
                 vProcessa = StartProcess(vLocalFolderExeServiceGarvaRo, "now web", false, false);
+                if (vProcessa == null)
+                {
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Erro ao executar o serviço GarvaRo.");
+                    return;
+                }
 
                 #endregion
 
