@@ -203,8 +203,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 GridViewRow row = gvExternalRecordCardDt.Rows[index];
                 HiddenField h = this.hidRowReadId;
                 // The "E" prefix contains no "L", so the reject list treats this whole value as an
-                // EFID_ID filter. The URL is built here but no redirect follows.
+                // EFID_ID filter. The URL is built here and the page redirects to it.
                 string Url = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/IntegrZalriTro/frmExternalRejectCardList.aspx?RowId=E" + h.Value;
+                Response.Redirect(Url);
             }
         }
     }
