@@ -113,11 +113,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 try
                 {
-                    // The emptiness test reads ERJC_REJECTDATE, but the text shown comes from
-                    // ERJC_REGDATE. When the row lacks a usable value, the catch leaves the cell
+                    // The emptiness test and the text shown both read ERJC_REJECTDATE. When the
+                    // row lacks a usable value, the catch leaves the cell
                     // as the grid bound it.
                     if (!String.IsNullOrEmpty(((System.Data.DataRowView)(e.Item.DataItem))["ERJC_REJECTDATE"].ToString()))
-                        e.Item.Cells[CONST_ERJC_REJECTDATE].Text = Convert.ToDateTime(((System.Data.DataRowView)(e.Item.DataItem))["ERJC_REGDATE"]).ToString(ConfigurationManager.AppSettings["DateOutPutConfig"].ToString());
+                        e.Item.Cells[CONST_ERJC_REJECTDATE].Text = Convert.ToDateTime(((System.Data.DataRowView)(e.Item.DataItem))["ERJC_REJECTDATE"]).ToString(ConfigurationManager.AppSettings["DateOutPutConfig"].ToString());
                     else
                         e.Item.Cells[CONST_ERJC_REJECTDATE].Text = String.Empty;
                 }
@@ -182,10 +182,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         
                     if (chk != null)
                     {
-                        // When the header box is ticked, every row whose checkbox exists is sent,
-                        // ticked or not. Because the checkbox control exists even when it is
-                        // hidden, rows hidden as ineligible can still pass this test.
-                        if (chk.Checked || chkAll)
+                        // When the header box is ticked, every row whose checkbox is visible is
+                        // sent, ticked or not. Rows whose checkbox is hidden as ineligible are
+                        // skipped.
+                        if (chk.Visible && (chk.Checked || chkAll))
                         {
                             fldCol = new DataFieldCollection();
                             // Type "1" resubmits a holder record, keyed by the external code and
