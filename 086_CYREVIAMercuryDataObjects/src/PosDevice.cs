@@ -139,11 +139,13 @@ namespace CYREVIA.Mercury.DataObjects
 
             try
             {
-                // Commit runs whenever the inner insert returns without throwing, even when its
-                // result holds validation errors; in that case nothing was written by the inner
-                // call beyond what it reached before returning.
+                // Commit runs only when the inner insert's result is valid; otherwise whatever the
+                // inner call reached before returning is rolled back.
                 lOperationResult = Insert(pConnInfo, lTransaction, pPosDeviceValues, pScmDeviceValues);
-                lTransaction.Commit();
+                if (lOperationResult.IsValid)
+                    lTransaction.Commit();
+                else
+                    lTransaction.Rollback();
             }
             catch (Exception ex)
             {
