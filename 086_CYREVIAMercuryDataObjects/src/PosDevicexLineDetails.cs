@@ -142,6 +142,8 @@ namespace CYREVIA.Mercury.DataObjects
                         i++;
                     }
                 }
+                else
+                    query += "NULL)";
 
 
                 command = new SelectCommand(query);
@@ -444,12 +446,16 @@ namespace CYREVIA.Mercury.DataObjects
                     {
                         result.ChildOperationResults.Add(PosdeviceXLineDetailsDo.Inactivate(_transaction, pPosDeviceLineDetailsValues));
 
-                        if (!result.IsValid && pTransaction == null)
-                            _transaction.Rollback();
+                        if (!result.IsValid)
+                        {
+                            if (pTransaction == null)
+                                _transaction.Rollback();
+                        }
                         else
                         {
                             result.AddOperationMessage("DELETE_SUCCESSFUL");
-                            _transaction.Commit();
+                            if (pTransaction == null)
+                                _transaction.Commit();
                         }
                     }
                     else
@@ -488,12 +494,11 @@ namespace CYREVIA.Mercury.DataObjects
                         else
                             throw new Exception(result.OperationException.Message);
                     }
+                    result.AddOperationMessage("DELETE_SUCCESSFUL");
 
+                    if (pTransaction == null)
+                        _transaction.Commit();
                 }
-                result.AddOperationMessage("DELETE_SUCCESSFUL");
-
-                if (pTransaction == null)
-                    _transaction.Commit();
 
             }
             catch (Exception ex)
