@@ -209,10 +209,7 @@ namespace CYREVIA.Mercury.DataObjects
                
                 if (pFieldSections.ContainsKey(PosDevicexLineDetailsSectionsTd._PDLDS_STATUS))
                 {
-                    // This condition is built with the "PDLD." alias and bound by the PDLDS status
-                    // column name. A parameter of the same name is also added when both status
-                    // keys are given.
-                    lQuery += " AND PDLD." +
+                    lQuery += " AND PDLDS." +
                                 PosDevicexLineDetailsSectionsTd._PDLDS_STATUS.Name + " = >>" + PosDevicexLineDetailsSectionsTd._PDLDS_STATUS.Name;
                     lListFields.Add(PosDevicexLineDetailsSectionsTd._PDLDS_STATUS.Name, pFieldSections[PosDevicexLineDetailsSectionsTd._PDLDS_STATUS].ToString().ToUpper());
                 }
@@ -335,10 +332,12 @@ namespace CYREVIA.Mercury.DataObjects
             try
             {
                 lResult = Update(pConnInfo, lTransaction, pValues);
-                // This overload commits whenever no exception escapes, even when the inner Update
-                // reports an invalid result. The Insert and Delete overloads check IsValid before
-                // they commit.
-                lTransaction.Commit();
+                // This overload commits only when the inner Update reports a valid result, and
+                // rolls back otherwise, like the Insert and Delete overloads.
+                if (lResult.IsValid)
+                    lTransaction.Commit();
+                else
+                    lTransaction.Rollback();
 
             }
             catch (Exception ex)
