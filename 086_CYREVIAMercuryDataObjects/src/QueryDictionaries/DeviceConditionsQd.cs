@@ -61,6 +61,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						FROM 
 							DEVICECONDITIONS
 						WHERE								
+	                        1 = 1
 	                        AND DC_ID <> >>DC_ID           
 						";
             }
