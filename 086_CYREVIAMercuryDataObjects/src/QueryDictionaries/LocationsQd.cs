@@ -63,6 +63,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						FROM 
 							Locations
 						WHERE								
+	                        1 = 1
 	                        AND LOC_CODE <> >>LOC_CODE           
 						";
             }
