@@ -61,6 +61,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						FROM 
 							POS_CARDACTIONS
 						WHERE								
+	                        1 = 1
 	                        AND PCA_CODE <> >>PCA_CODE           
 						";
             }
