@@ -88,6 +88,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						FROM 
 							POS_DEVICE
 						WHERE								
+	                            1 = 1
 	                        AND PD_CODE <> >>PD_CODE           
 						";
             }
