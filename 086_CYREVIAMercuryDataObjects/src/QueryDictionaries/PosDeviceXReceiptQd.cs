@@ -90,7 +90,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						FROM 
 							POS_DEVICEXRECEIPT
 						WHERE								
-	                        AND PR_CODE <> >>PR_CODE  
+	                            PR_CODE <> >>PR_CODE  
                             AND PD_CODE <> >>PD_CODE
 						";
             }
