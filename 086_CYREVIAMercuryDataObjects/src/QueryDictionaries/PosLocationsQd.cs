@@ -74,6 +74,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						FROM 
 							POS_LOCATIONS
 						WHERE								
+	                            1 = 1
 	                        AND PL_CODE <> >>PL_CODE           
 						";
             }
