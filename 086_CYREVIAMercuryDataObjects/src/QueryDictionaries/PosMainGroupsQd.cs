@@ -62,6 +62,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						FROM 
 							POS_MAINGROUPS
 						WHERE								
+	                            1 = 1
 	                        AND PMG_CODE <> >>PMG_CODE           
 						";
             }
