@@ -80,6 +80,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						FROM 
 							POS_PAYMENTMODES
 						WHERE								
+							1 = 1
 	                        AND PPM_CODE <> >>PPM_CODE           
 						";
             }
