@@ -62,6 +62,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						FROM 
 							POS_PRODGROUPS
 						WHERE								
+	                            1 = 1
 	                        AND PPG_CODE <> >>PPG_CODE           
 						";
             }
