@@ -55,6 +55,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						FROM 
 							POS_PRODUCTSCONDITIONS
 						WHERE								
+	                        1 = 1
 	                        AND PPC_CODE <> >>PPC_CODE
 						";
             }
