@@ -149,6 +149,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						FROM 
 							POS_PRODUCTS
 						WHERE								
+	                        1 = 1
 	                        AND PP_CODE <> >>PP_CODE           
 						";
             }
