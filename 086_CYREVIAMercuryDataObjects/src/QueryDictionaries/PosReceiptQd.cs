@@ -60,6 +60,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						FROM 
 							POS_RECEIPT
 						WHERE								
+	                            1 = 1
 	                        AND PR_CODE <> >>PR_CODE           
 						";
             }
