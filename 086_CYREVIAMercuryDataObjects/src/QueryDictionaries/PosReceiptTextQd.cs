@@ -79,9 +79,9 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                         SELECT 
 							COUNT(PR_CODE)	                            
 						FROM 
-							POS_RECEIPT
+							POS_RECEIPTTEXT
 						WHERE								
-	                        AND PR_CODE <> >>PR_CODE  
+	                        PR_CODE <> >>PR_CODE  
                             AND PRT_LINENBR <> >>PRT_LINENBR
 						";
             }
