@@ -70,6 +70,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						FROM 
 							POS_RECEIPTTYPES
 						WHERE								
+	                        1 = 1
 	                        AND PRT_CODE <> >>PRT_CODE           
 						";
             }
