@@ -68,6 +68,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						FROM 
 							SCM_DEVICEPARAMETERS SDP
 						WHERE								
+	                            1 = 1
 	                        AND SD_ID <> >>SD_ID           
 						";
             }
