@@ -66,7 +66,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						FROM 
 							SCM_DEVICETYPES
 						WHERE								
-	                        AND SDT_ID <> >>SDT_ID           
+	                        SDT_ID <> >>SDT_ID           
 						";
             }
         }
