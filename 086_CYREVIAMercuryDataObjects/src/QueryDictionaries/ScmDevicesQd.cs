@@ -74,6 +74,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 						FROM 
 							SCM_DEVICES
 						WHERE								
+	                        1 = 1
 	                        AND SD_ID <> >>SD_ID           
 						";
             }
