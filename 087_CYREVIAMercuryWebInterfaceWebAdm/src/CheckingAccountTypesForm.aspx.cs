@@ -196,9 +196,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     txtDescription.Text = dr[TableDefinitions.ClrCheckingAccountTypesTd._CLRCAT_DESC.Name].ToString();
 
-                    // SelectedValue must match one of the combo values ("D", "C"); any other
-                    // stored value would make the assignment fail.
-                    ddlDebitCredit.SelectedValue = dr[TableDefinitions.ClrCheckingAccountTypesTd._CLRCAT_DEBITCREDIT.Name].ToString();
+                    // SelectedValue must match one of the combo values ("-1", "D", "C"); an empty
+                    // stored value selects "-1", and any other would make the assignment fail.
+                    string debitCredit = dr[TableDefinitions.ClrCheckingAccountTypesTd._CLRCAT_DEBITCREDIT.Name].ToString();
+                    ddlDebitCredit.SelectedValue = String.IsNullOrEmpty(debitCredit) ? "-1" : debitCredit;
 
                     ddlStatus.SelectedValue = dr[TableDefinitions.ClrCheckingAccountTypesTd._CLRCAT_STATUS.Name].ToString();
 
