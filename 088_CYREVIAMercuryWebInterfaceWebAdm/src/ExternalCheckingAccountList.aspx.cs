@@ -76,8 +76,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// </summary>
         private void Interface_LoadExternalCheckingAccountList()
         {
-            // Reloads the page the pager currently shows, so filtering or deleting keeps the user
-            // on that page number.
+            // Reloads the page the pager currently shows, so deleting keeps the user on that
+            // page number.
             Interface_LoadExternalCheckingAccountList(Wuc_Paginacao1.atualpage);
         }
 
@@ -166,7 +166,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// <param name="e">The <see cref="System.EventArgs" /> instance containing the event data.</param>
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            Interface_LoadExternalCheckingAccountList();
+            Interface_LoadExternalCheckingAccountList(1);
         }
 
         /// <summary>
