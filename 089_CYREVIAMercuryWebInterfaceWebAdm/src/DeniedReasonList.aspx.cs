@@ -75,6 +75,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (objValidator.IsValid)
             {
                 parameters = GetFilters();
+                if (parameters == null)
+                    return;
 
                 try
                 {
@@ -217,8 +219,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // The card is read as dot-separated parts: first the issuer, then the card id,
                     // then the serial, which may end in a "-" suffix that is cut off. For example,
                     // "12.34.5678-9" gives ISS_ID 12, CD_ID 34 and CRD_SNR 5678. With fewer than
-                    // three parts the indexing throws, and the catch below shows the error but
-                    // still returns the filters added so far.
+                    // three parts the indexing throws, and the catch below shows the error and
+                    // returns no filters, so no query runs.
                     Filters.Add("ISS_ID", txtCard.Text.Split('.')[0].ToString());
                     Filters.Add("CD_ID", txtCard.Text.Split('.')[1].ToString());
                     Filters.Add("CRD_SNR", txtCard.Text.Split('.')[2].ToString().Split('-')[0].ToString());
@@ -244,6 +246,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             catch (Exception ex)
             {
                 MasterPage.JavaScriptAlert(ex.Message);
+                Filters = null;
             }
 
             return Filters;
@@ -412,10 +415,16 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (drv["CU_DATETIME"] != null && drv["CU_DATETIME"] != DBNull.Value)
                 {
-                    // The value is replaced in the bound row with text in the configured
+                    // The cell bound to this value gets text in the configured
                     // DateOutPutConfig format before the cells render. Null and DBNull values are
                     // left as they are.
-                    drv["CU_DATETIME"] = Convert.ToDateTime(drv["CU_DATETIME"]).ToString(System.Configuration.ConfigurationManager.AppSettings["DateOutPutConfig"]);
+                    foreach (TableCell objCell in e.Row.Cells)
+                    {
+                        DataControlFieldCell objFieldCell = objCell as DataControlFieldCell;
+                        BoundField objBound = objFieldCell != null ? objFieldCell.ContainingField as BoundField : null;
+                        if (objBound != null && objBound.DataField == "CU_DATETIME")
+                            objCell.Text = Convert.ToDateTime(drv["CU_DATETIME"]).ToString(System.Configuration.ConfigurationManager.AppSettings["DateOutPutConfig"]);
+                    }
                 }
             }
         }
