@@ -29,9 +29,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             var validateFields = ValidateFields();
             if (validateFields.IsValid)
             {
-                fieldCol = GetFilters();
                 try
                 {
+                    fieldCol = GetFilters();
                     // The paged overload returns a Data object holding one page of rows plus
                     // paging info for the pager control.
                     ret = DeviceGenericLogList.List(LocalInstance.ConnectionInfo, fieldCol, pPage, Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize));
@@ -96,10 +96,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 valueStartDateConc = valueStartDate.ToString("dd/MM/yyyy") + " " + valueStartHour;
                 valueEndtDateConc = valueEndDate.ToString("dd/MM/yyyy") + " " + valueEndHour;
 
-                // Both bounds are rebuilt as "dd/MM/yyyy hh:mm:ss" strings and reparsed, so this
-                // comparison follows the server culture's date order; when a TryParse above
+                // Both bounds are compared as date plus time values; when a TryParse above
                 // failed, its value is the default and the error is already recorded.
-                if (DateTime.Parse(valueEndtDateConc) < DateTime.Parse(valueStartDateConc))
+                if (valueEndDate.Date + valueEndHour < valueStartDate.Date + valueStartHour)
                     ret.AddErrorMessage("InvalidDate");
             }
 
@@ -149,8 +148,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (!string.IsNullOrEmpty(txtCard.Text))
                 {
                     // A card is entered as three dot-separated parts; with fewer than three, the
-                    // index below throws and the catch turns it into an alert while the filters
-                    // gathered so far are still returned.
+                    // index below throws and the catch passes it on to the caller, so no
+                    // partial filter set is returned.
                     fieldCol.Add(DeviceGenericLogTd._ISS_ID, concatenatedCardBreakDown[0]);
                     fieldCol.Add(DeviceGenericLogTd._CD_ID, concatenatedCardBreakDown[1]);
                     // Only the text before the first '-' of the third part is kept as the serial
@@ -171,9 +170,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (ddlApplication.SelectedValue != "-1")
                     fieldCol.Add(DeviceGenericLogTd._APP_ID, ((string)ddlApplication.SelectedValue).DBToDecimal());
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, 0);
+                throw;
             }
 
             return fieldCol;
@@ -263,9 +262,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             DataTable DataTable;
             if (validateFields.IsValid)
             {
-                fieldCol = GetFilters();
                 try
                 {
+                    fieldCol = GetFilters();
                     // The overload without page arguments returns the whole filtered list as a
                     // DataTable, so the export is not limited to the grid's current page.
                     ret = DeviceGenericLogList.List(LocalInstance.ConnectionInfo, fieldCol);
