@@ -70,7 +70,7 @@ public partial class _ReportViewer_Search : BasePage
             }
 
             DirectoryInfo dir = new DirectoryInfo(ConfigurationManager.AppSettings["ReportStorage"].ToString() + "/Report");
-            FileInfo[] pdfList = dir.GetFiles("*.pdf").Where(p => p.Extension == ".pdf")
+            FileInfo[] pdfList = dir.GetFiles("*.pdf").Where(p => p.Extension == ".pdf" && p.LastWriteTime < DateTime.Now.AddMinutes(-Session.Timeout))
                                                       .ToArray();
             foreach (FileInfo finfo in pdfList)
             {
