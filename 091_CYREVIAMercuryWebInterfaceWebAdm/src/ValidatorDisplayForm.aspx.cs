@@ -222,10 +222,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					txtId.Text                = jsonData.Id;
 					txtDesc.Text              = jsonData.Desc;
 					// SelectedValue throws when the stored image or config id is not among the
-					// combo items, for example when that setting is no longer active. The
-					// exception is not caught here; Interface_LoadPage's catch reports it.
-					ddlBackgroundImage.SelectedValue = jsonData.Image;
-					ddlConfig.SelectedValue   = jsonData.Config;
+					// combo items, for example when that setting is no longer active. In that
+					// case the combo keeps its current selection.
+					if (ddlBackgroundImage.Items.FindByValue(jsonData.Image) != null)
+						ddlBackgroundImage.SelectedValue = jsonData.Image;
+					if (ddlConfig.Items.FindByValue(jsonData.Config) != null)
+						ddlConfig.SelectedValue   = jsonData.Config;
 
 
 					// The details are serialized to JSON in a hidden field so the client script
