@@ -96,9 +96,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 LoadHeader();
 
-                // On postback the profile ID also comes from the hidden field, so a profile opened
+                // On postback the profile ID comes only from the hidden field, so a profile opened
                 // for editing stays in update mode.
-                if (!string.IsNullOrEmpty(Page.Request["Profile"])) { this.hidProfileId.Value = Page.Request["Profile"]; }
+                if (!IsPostBack && !string.IsNullOrEmpty(Page.Request["Profile"])) { this.hidProfileId.Value = Page.Request["Profile"]; }
 
                 if (!IsPostBack)
                 {
