@@ -263,6 +263,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                             if (OpResult.IsValid) OpResult = LoadValidatorActions(gProfileId, dr[TableDefinitions.EodProfilesXApplicationsTd._APP_ID.Name].DBToDecimal(), dr[TableDefinitions.EodProfilesXApplicationsTd._ISS_ID.Name].DBToDecimal());
                             //Carregando as regras gerais
                             if (OpResult.IsValid) OpResult = LoadGeneralRules(gProfileId, dr[TableDefinitions.EodProfilesXApplicationsTd._APP_ID.Name].DBToDecimal(), dr[TableDefinitions.EodProfilesXApplicationsTd._ISS_ID.Name].DBToDecimal());
+                            if (!OpResult.IsValid) break;
 
                             // The same controls are reused for every row. They are reassigned and
                             // rendered again on each pass, and the HTML is collected in html.
@@ -302,8 +303,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     html = strBuilder.ToString();
                 }
 
-                // Only the last OpResult is checked here. It comes from the last row's loads, or
-                // from the listing itself when there are no rows.
+                // Only the last OpResult is checked here. It comes from the first row whose loads
+                // failed, else from the last row's loads, or from the listing itself when there are no rows.
                 if (OpResult.IsValid)
                 {
                     Page.Response.Write(html);
