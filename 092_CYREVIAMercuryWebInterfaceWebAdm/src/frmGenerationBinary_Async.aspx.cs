@@ -79,7 +79,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         if (!string.IsNullOrEmpty(directoryPath))
                             directoryPath = Path.GetFullPath(directoryPath);
 
-                        if (!string.IsNullOrEmpty(directoryPath))
+                        if (!string.IsNullOrEmpty(directoryPath) && Directory.Exists(directoryPath))
                         {
                             lProcesses = LoadXML(directoryPath);
                             // With no status files nothing is written, so the response is empty.
@@ -98,6 +98,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                 Response.End();                
                             }
                         }
+                        Response.End();
                     }
                 }
                 else
@@ -173,9 +174,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             foreach (string file in files)
             {
-                // Prefix match: for id 1, "STATUSBINARYFILE_1" also matches the files for 10, 11
-                // and so on, and the last matching file that parses wins.
-                if (Path.GetFileName(file).ToUpper().StartsWith("STATUSBINARYFILE_" + pTpId.ToString()))
+                // Exact match on the name without extension, so id 1 does not match the files for
+                // 10, 11 and so on; the last matching file that parses wins.
+                if (Path.GetFileNameWithoutExtension(file).ToUpper() == "STATUSBINARYFILE_" + pTpId.ToString())
                 {                    
                     try
                     {
