@@ -133,9 +133,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnClear_Click(object sender, EventArgs e)
         {
-            // After the reset, Page_Load has already set gTpId from the old selection, so the
-            // rebuilt script still embeds that previous provider id.
+            // Page_Load has already set gTpId from the old selection, so it is reset to the "All"
+            // value here before the script is rebuilt.
             ddlProviders.SelectedValue = "-1";
+            gTpId = 0;
 
             // Refresh
             AsyncGeneration();
