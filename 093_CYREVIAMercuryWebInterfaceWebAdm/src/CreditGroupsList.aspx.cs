@@ -196,7 +196,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            Interface_LoadCreditGroupsList();
+            Interface_LoadCreditGroupsList(1);
         }
 
 
