@@ -176,7 +176,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             txtCodUsuario.Text = row[PreRegistrationStudentTd._USR_ID.Name].ToString();
 
             if (!string.IsNullOrEmpty(row[UserAddressesTd._CIT_ID.Name].ToString()))
+            {
                 ddlCidade.SelectedValue = row[UserAddressesTd._CIT_ID.Name].ToString();
+                LoadDistricts(Convert.ToInt32(ddlCidade.SelectedValue));
+            }
 
             txtAno.Text = row[PreRegistrationStudentTd._PRSTU_ACADEMICYEAR.Name].ToString();
             txtEscola.Text = row[ProviderTd._PRV_DESC.Name].ToString();
@@ -295,7 +298,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
             }
 
-            DateTime birthDate = DateTime.Parse(txtNascimento.Text);
+            DateTime birthDate;
+            if (!DateTime.TryParse(txtNascimento.Text, out birthDate))
+            {
+                ShowAlert("Informe uma data de nascimento válida.", 1);
+                return;
+            }
             bool ageAllowed = false;
 
             if (latestBirthDate.HasValue && earliestBirthDate.HasValue)
@@ -479,16 +487,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 txtEndereco.Text = address.ENDERECO;
 
-                if (ddlBairro.Items.FindByText(address.BAIRRO.ToUpper()) != null)
-                {
-                    ddlBairro.ClearSelection();
-                    ddlBairro.Items.FindByText(address.BAIRRO.ToUpper()).Selected = true;
-                }
-
                 if (ddlCidade.Items.FindByText(address.CIDADE.ToUpper()) != null)
                 {
                     ddlCidade.ClearSelection();
                     ddlCidade.Items.FindByText(address.CIDADE.ToUpper()).Selected = true;
+                    LoadDistricts(Convert.ToInt32(ddlCidade.SelectedValue));
+                }
+
+                if (ddlBairro.Items.FindByText(address.BAIRRO.ToUpper()) != null)
+                {
+                    ddlBairro.ClearSelection();
+                    ddlBairro.Items.FindByText(address.BAIRRO.ToUpper()).Selected = true;
                 }
 
                 txtComplemento.Text = address.INFORMACAO_COMPLEMENTAR;
