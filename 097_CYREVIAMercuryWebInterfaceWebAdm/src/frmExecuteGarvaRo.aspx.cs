@@ -224,8 +224,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         /// <summary>
         /// Starts pCmd with pArgs. When pShow is false it runs with no window and without the
-        /// shell. If start fails, the exception is swallowed and the Process object is returned
-        /// anyway (or null if it was never created), so callers cannot tell that the start failed.
+        /// shell. If start fails, the exception is passed on to the caller.
         /// </summary>
         public static Process StartProcess(string pCmd, string pArgs, bool pShow, bool pWaitForExit)
         {
@@ -251,7 +250,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     proc.WaitForExit();
             }
             catch (Exception)
-            { }
+            {
+                throw;
+            }
 
             return proc;
         }
