@@ -249,6 +249,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 HiddenField _hidRowReadId = hidRowReadId;
                 string gUrl;
                 gUrl = MasterPage.BaseURL + @"Seltefen/IntegrZalriTro/frmExternalRejectCardList.aspx?RowId=E" + _hidRowReadId.Value;  
+                Response.Redirect(gUrl);
             }
 
         }
