@@ -139,7 +139,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         protected void dgdExternalRejectCard_ItemDataBound(Object sender, DataGridItemEventArgs e)
         {
             // The header checkbox drives the client-side CheckAll function that FunctionsCheckAll
-            // registers on first load.
+            // registers each time the list is loaded.
             if (e.Item.ItemType == ListItemType.Header)
                 (((CheckBox)e.Item.FindControl("chkAddAll"))).Attributes.Add("onclick", "javascript:CheckAll(this.checked);");
             else
@@ -232,10 +232,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     chkAdd = (CheckBox)ObjDataGridItem.FindControl("chkAdd");
                     if (chkAdd != null)
                     {
-                        // When the header box is ticked, every row with a chkAdd control is sent,
-                        // including rows whose checkbox was hidden; those rows may not be types
-                        // "1" or "3", and then nothing is added for them.
-                        if (chkAdd.Checked || chkAll)
+                        // Only rows whose checkbox is shown and ticked are sent; the header box
+                        // ticks the shown row checkboxes on the client.
+                        if (chkAdd.Checked && chkAdd.Visible)
                         {
                             objDataField = new DataFieldCollection();
 
@@ -396,6 +395,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // shows it.
                 if (objData.dataTable.Rows.Count == 0)
                     btnProcess.Visible = false;
+
+                FunctionsCheckAll();
             }
             else
             {
@@ -404,9 +405,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         }
 
         /// <summary>
-        /// Writes a CheckAll function that ticks each row checkbox by client id. It is registered
-        /// only on first load, so the function lists the checkboxes of the first page bound and no
-        /// others.
+        /// Writes a CheckAll function that ticks each shown row checkbox by client id. It is
+        /// registered each time the list is bound, so it lists the checkboxes of the current page.
         /// </summary>
         private void FunctionsCheckAll()
         {
@@ -415,8 +415,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             sJavascript += "function CheckAll(checktype){";
             foreach (DataGridItem ObjDataGridItem in dgdExternalRejectCard.Items)
             {
-                if ((ObjDataGridItem.ItemType == ListItemType.Item)
+                if (((ObjDataGridItem.ItemType == ListItemType.Item)
                 || (ObjDataGridItem.ItemType == ListItemType.AlternatingItem))
+                && ObjDataGridItem.FindControl("chkAdd") != null
+                && ObjDataGridItem.FindControl("chkAdd").Visible)
                 {
                     sJavascript += "document.getElementById('" + ((CheckBox)ObjDataGridItem.FindControl("chkAdd")).ClientID + "').checked = checktype;";
                 }
