@@ -177,13 +177,16 @@ public partial class uc_UserSearch : System.Web.UI.UserControl
     public void LoadFilter()
     {
         string lPostBackResult = string.Empty;
+        decimal lUserCode;
+
+        if (decimal.TryParse(txtCode.Text, out lUserCode))
 
         lPostBackResult = CYREVIA.Mercury.Utility.Reflection.InvokeStringMethod(  "CYREVIA.Mercury.DataObjects.WebSales", 
                                                           "CYREVIA.Mercury.DataObjects", 
                                                           "User",
                                                           "GetUserString", 
                                                           CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.LocalInstance.ConnectionInfo, 
-                                                          Convert.ToDecimal(txtCode.Text)
+                                                          lUserCode
                                                        );
 
 
