@@ -32,6 +32,8 @@ namespace CYREVIA.Mercury.Globalization
         /// </summary>
         private static Dictionary<string, Dictionary<string, string>> _CachedFields = new Dictionary<string, Dictionary<string, string>>();
 
+        private static readonly object _CacheLock = new object();
+
         public static Dictionary<string, Dictionary<string, string>> CachedFields
         {
             get { return GlobalTranslator._CachedFields; }
@@ -71,6 +73,8 @@ namespace CYREVIA.Mercury.Globalization
         public GlobalTranslator(GlobalizationType pType, bool pClearCache)
         {
             _Language = pType;
+            lock (_CacheLock)
+            {
             // The cache key is this full file path, so each language gets its own entry, e.g.
             // English reads Config/FieldsTrans_English.xml under the application base directory.
             _CurrentPath = Path.Combine(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory), Path.Combine(@"Config", string.Format(@"FieldsTrans_{0}.xml", _Language.ToString())));
@@ -98,6 +102,7 @@ namespace CYREVIA.Mercury.Globalization
             }
 
             #endregion " Carrega a tradução direto do xml (novo) "
+            }
         }
 
         #endregion ------------------------------------------------------------------------------|
@@ -116,8 +121,11 @@ namespace CYREVIA.Mercury.Globalization
         {
             // A missing key is shown as "[--- key ---]" so untranslated text stands out on the
             // page instead of showing blank.
+            lock (_CacheLock)
+            {
             var outValue = (_CachedFields.ContainsKey(_CurrentPath) && _CachedFields[_CurrentPath].ContainsKey(pKey)) ? _CachedFields[_CurrentPath][pKey] : "[--- " + pKey + " ---]";
             return outValue;
+            }
         }
 
         public static bool AllowGlobalization(string pKey)
@@ -126,8 +134,11 @@ namespace CYREVIA.Mercury.Globalization
 
             // A key whose value equals this marker means the text should be left blank rather than
             // translated.
+            lock (_CacheLock)
+            {
             if (_CachedFields.ContainsKey(_CurrentPath) && _CachedFields[_CurrentPath].ContainsKey(pKey) && _CachedFields[_CurrentPath][pKey] == "[---NULL_CYREVIA_VALUE---]")
                 allow = false;
+            }
 
             return allow;
         }
