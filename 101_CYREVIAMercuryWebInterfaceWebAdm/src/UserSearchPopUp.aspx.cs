@@ -189,9 +189,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         protected void Interface_SortingGrid(object sender, GridViewSortEventArgs e)
         {
             // The grid's DataSource does not survive a postback, so the list is reloaded here to
-            // give a DataTable to sort. This always reloads the code/name search, even when the
-            // page was opened with RowEditId.
-            Interface_LoadUserList();
+            // give a DataTable to sort. The source reloaded depends on whether the page was opened
+            // with RowEditId.
+            if (Request.QueryString["RowEditId"] == null)
+                Interface_LoadUserList();
+            else
+                Interface_LoadExternalUserList();
 
             String direction;
             DataView dataView;
@@ -259,7 +262,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // the display name, plus the two parent field ids kept in ViewState since the
                 // first request; a page opened without ParentFieldId or ParentFieldText in the
                 // query string has nothing stored under those keys.
-                imgSelect.OnClientClick = "return SelectValue('" + iValue + "','" + HttpUtility.JavaScriptStringEncode(sValue) + "','" + HttpUtility.JavaScriptStringEncode(this.ViewState["ParentFieldId"].ToString()) + "','" + HttpUtility.JavaScriptStringEncode(this.ViewState["ParentFieldText"].ToString()) + "');";
+                imgSelect.OnClientClick = "return SelectValue('" + iValue + "','" + HttpUtility.JavaScriptStringEncode(sValue) + "','" + HttpUtility.JavaScriptStringEncode(Convert.ToString(this.ViewState["ParentFieldId"])) + "','" + HttpUtility.JavaScriptStringEncode(Convert.ToString(this.ViewState["ParentFieldText"])) + "');";
             }
         }
         #endregion
