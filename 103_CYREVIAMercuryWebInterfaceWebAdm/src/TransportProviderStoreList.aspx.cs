@@ -144,7 +144,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// </summary>
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            Interface_LoadTransportProviderStoreList();
+            Interface_LoadTransportProviderStoreList(1);
         }
 
         /// <summary>
