@@ -62,7 +62,7 @@ public partial class _rc_ReportViewer_Search : BasePage
         try
         {
             gReport = new ReportDocument();
-            gReport.Load("../TalteTor/Reports/rptBillClosure.rpt");
+            gReport.Load(Server.MapPath("../TalteTor/Reports/rptBillClosure.rpt"));
             ConfigReportViewer();
 
             gReport.SetParameterValue("pm_IdBillClosure", Request.QueryString["BillClosureId"].ToString());
@@ -74,6 +74,16 @@ public partial class _rc_ReportViewer_Search : BasePage
         catch (Exception ex)
         {
             Response.Write(ex.StackTrace.ToString());
+        }
+    }
+
+    protected override void OnUnload(EventArgs e)
+    {
+        base.OnUnload(e);
+        if (gReport != null)
+        {
+            gReport.Close();
+            gReport.Dispose();
         }
     }
 
