@@ -246,14 +246,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         DFCCity.Add(TableDefinitions.ExportLineFareTypeTd._ELFT_ORIG_TYPE, "G");
                 }
 
-                // Each origin list is checked on its own index, not on the checked radio button.
+                // Only the origin list that matches the chosen type is read.
                 // Index 0 is the "select" placeholder with value -1, so only a real choice is
-                // sent. If both lists hold a choice, both IDs are saved, whichever type was
-                // picked.
-                if (this.ddlIntegrationOriginLine.SelectedIndex > 0)
+                // sent. A choice left in the other list is not saved.
+                if (this.rbNC.Checked == false && this.rbLine.Checked == true && this.ddlIntegrationOriginLine.SelectedIndex > 0)
                     DFCCity.Add(TableDefinitions.ExportLineFareTypeTd._LM_ID_ORIG, ddlIntegrationOriginLine.SelectedItem.Value);
 
-                if (this.ddlIntegrationOriginLineGroups.SelectedIndex > 0)
+                if (this.rbNC.Checked == false && this.rbLine.Checked == false && this.ddlIntegrationOriginLineGroups.SelectedIndex > 0)
                     DFCCity.Add(TableDefinitions.ExportLineFareTypeTd._LG_ID_ORIG, ddlIntegrationOriginLineGroups.SelectedItem.Value);
 
                 DFCCity.Add(TableDefinitions.ExportLineFareTypeTd._ELFT_STATUS, this.ddlStatus.SelectedValue);                
