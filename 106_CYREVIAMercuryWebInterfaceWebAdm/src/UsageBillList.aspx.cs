@@ -40,7 +40,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// </summary>
         private void Interface_LoadUsagePlanBillClosure()
         {
-            Interface_LoadUsagePlanBillClosureList(Wuc_Paginacao1.atualpage);
+            Interface_LoadUsagePlanBillClosureList(1);
         }
 
         /// <summary>
