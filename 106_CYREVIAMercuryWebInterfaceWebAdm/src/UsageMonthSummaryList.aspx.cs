@@ -189,7 +189,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// <param name="e">EventArgs</param> 
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            Interface_LoadRechargeValidityGroupsList();
+            Interface_LoadRechargeValidityGroupsList(1);
         }
 
         /// <summary>
