@@ -211,7 +211,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                 fieldCollection.Add(PreRegistrationStudentTd._PRSTU_REGUSER, SessionUser.Name);
                 fieldCollection.Add(PreRegistrationStudentTd._PRSTU_REGDATE, DateTime.Now);
 
-                if (DateTime.Parse(litBirthDateValue.Text) != DateTime.Parse(stuData.Rows[0]["PRSTU_BIRTHDATE"].ToString()))
+                if (stuData.Rows[0]["PRSTU_BIRTHDATE"].ToString() != "" && (litBirthDateValue.Text == "" || DateTime.Parse(litBirthDateValue.Text) != DateTime.Parse(stuData.Rows[0]["PRSTU_BIRTHDATE"].ToString())))
                 {
                     fieldCollection.Add(PreRegistrationStudentTd._PRSTU_BIRTHDATE, DateTime.Parse(stuData.Rows[0]["PRSTU_BIRTHDATE"].ToString()));
                 }
