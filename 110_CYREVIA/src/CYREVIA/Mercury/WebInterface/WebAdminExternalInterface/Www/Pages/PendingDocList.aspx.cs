@@ -118,7 +118,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            InterfaceLoadList();
+            InterfaceLoadList(1);
         }
 
         protected void btnInsert_Click(object sender, EventArgs e)
