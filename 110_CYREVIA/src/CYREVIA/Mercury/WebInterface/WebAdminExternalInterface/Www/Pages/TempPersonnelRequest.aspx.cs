@@ -43,10 +43,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// </summary>
         private void GenerateUsers()
         {
+            Transaction trans = null;
             try
             {
                 UsersXUserTypes clUserType = new UsersXUserTypes();
-                Transaction trans = new Transaction((CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase()));
+                trans = new Transaction((CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase()));
                 int PRS_HRID = 0;
                 int USR_ID = 0;
                 int nUTRO = 0;
@@ -123,10 +124,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // Commit is reached only after every account in the batch has passed all four
                 // steps. Any failed step rolls back the earlier inserts made through trans.
                 trans.Commit();
+                trans = null;
                 ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("SUCCESS_GENERATING_TEMP_USER").ToString(), AlertSuccess);
             }
             catch (Exception ex)
             {
+                if (trans != null)
+                    trans.Rollback();
                 ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, AlertError);
             }
         }
@@ -193,16 +197,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             DataFieldCollection dfCol = new DataFieldCollection();
             byte[] photo;
 
-            // The uploaded stream is read to its full length and disposed here. The bytes are
-            // taken from the current position of the stream.
-            using (Stream s = fUpload.PostedFile.InputStream)
-            {
-                using (BinaryReader br = new BinaryReader(s))
-                {
-                    photo = br.ReadBytes((int)s.Length);
-                    dfCol.Add(TableDefinitions.UserPhotoTd._USRPH_PHOTO, photo);
-                }
-            }
+            // The uploaded stream is read to its full length from the start and left open, so
+            // every user in the batch can read it again.
+            Stream s = fUpload.PostedFile.InputStream;
+            s.Position = 0;
+            BinaryReader br = new BinaryReader(s);
+            photo = br.ReadBytes((int)s.Length);
+            dfCol.Add(TableDefinitions.UserPhotoTd._USRPH_PHOTO, photo);
 
             //User Photo
             dfCol.Add(TableDefinitions.UserTd._USR_ID, pUSRID);
