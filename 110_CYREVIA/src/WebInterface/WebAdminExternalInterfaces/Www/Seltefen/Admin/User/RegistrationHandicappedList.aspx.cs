@@ -137,7 +137,10 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
                 // Without UsrId no user filter is added, and the card query runs with an empty
                 // parameter set.
                 if(Request["UsrId"] != null)
-                    parms.Add(CYREVIA.Mercury.DataObjects.TableDefinitions.UserTd._USR_ID, Convert.ToInt32(Request["UsrId"].ToString()));
+                {
+                    UserId = Convert.ToInt32(Request["UsrId"].ToString());
+                    parms.Add(CYREVIA.Mercury.DataObjects.TableDefinitions.UserTd._USR_ID, UserId);
+                }
 
                 //Consulta cartões do usuário
                 res = CYREVIA.Mercury.DataObjects.DataObjects.CardsXUsers.GetListCardAppByUsr(parms, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.LocalInstance.ConnectionInfo);
@@ -182,8 +185,8 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
                     string recordedUser = SessionUser.Name; //Responsável pela gravação
                     string requestStatus = "W"; //W - Nessa fase, por ser aguardando autorização do aluno
 
-                    // The request is filed for the session UserId, while the card check above used
-                    // UsrId from the query string.
+                    // The request is filed for UserId, which the card check above set from UsrId
+                    // in the query string when present.
                     OperationResult res1 = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.Handicapped.Insert(CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.LocalInstance.ConnectionInfo, requestStatus, UserId, DateTime.Now, recordedUser);
 
                     if (res1.IsValid)
