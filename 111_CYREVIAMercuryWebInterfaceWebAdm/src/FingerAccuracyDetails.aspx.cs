@@ -413,14 +413,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 oResult.AddErrorMessage(GetLocalResourceObject("RequestAccuracyNotNull").ToString());
            
             // The numeric check runs only when both fields are filled, because Convert.ToDecimal
-            // would throw on an empty string. Text that is not a number still throws a
-            // FormatException here.
+            // would throw on an empty string. Text that is not a number gets the limit message.
             if(oResult.IsValid)
             {
-                if (Convert.ToDecimal(txtRegisterAccuracy.Text) > 100)
+                decimal vRegisterAccuracy, vRequestAccuracy;
+                if (!decimal.TryParse(txtRegisterAccuracy.Text, out vRegisterAccuracy) || vRegisterAccuracy > 100)
                     oResult.AddErrorMessage(GetLocalResourceObject("RegisterAccuracyLimit").ToString());
 
-                if (Convert.ToDecimal(txtRequestAccuracy.Text) > 100)
+                if (!decimal.TryParse(txtRequestAccuracy.Text, out vRequestAccuracy) || vRequestAccuracy > 100)
                     oResult.AddErrorMessage(GetLocalResourceObject("RequestAccuracyLimit").ToString());
 
             }
