@@ -150,10 +150,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // so rebinding after the insert keeps what the operator has already entered.
                 var tbApplications = UpdateApplicationFingers();
 
-                // The input is expected as "id-description"; text without '-' makes splitApp[1]
-                // throw an IndexOutOfRangeException, and a description that contains '-' keeps
-                // only its part before the second '-'.
+                // The input is expected as "id-description"; text without '-' is ignored, and a
+                // description that contains '-' keeps only its part before the second '-'.
                 string[] splitApp = txtApplication.Value.Split('-');
+                if (splitApp.Length < 2)
+                    return;
 
                 // An empty session table is not reused: a new table with the same five columns is
                 // built, so the grid can still bind after every row has been removed.
@@ -234,10 +235,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (!string.IsNullOrEmpty(txtNumberUtil.Value))
                 {
 
-                    // The allowed number of tries is capped at 6. int.Parse throws on non-numeric
-                    // text, and since that happens before the try block the exception is not
-                    // caught here.
-                    if (int.Parse(txtNumberUtil.Value) <= 6)
+                    // The allowed number of tries is capped at 6. Non-numeric text is treated as
+                    // out of range.
+                    int tryCount;
+                    if (int.TryParse(txtNumberUtil.Value, out tryCount) && tryCount <= 6)
                     {
                         var operationResult = new OperationResult();
                         var transation = new Transaction(DataObjects.Instance.CreateDatabase(LocalInstance.ConnectionInfo));
@@ -266,9 +267,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                         {
                                             ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("RequiredQtdTransaction").ToString());
                                             // A checked row with an empty or zero count stops the
-                                            // whole save without commit or rollback; rows already
-                                            // updated in this loop are left in the uncommitted
-                                            // transaction.
+                                            // whole save; rows already updated in this loop are
+                                            // rolled back.
+                                            transation.Rollback();
                                             return;
                                         }
                                     }
@@ -341,6 +342,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                             }
                                         }
                                     }
+
+                                    if (!operationResult.IsValid)
+                                        break;
                                 }
                             }
 
@@ -787,8 +791,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("TemplateGenerationSuccess").ToString(), 1);
                         templatebytes = (byte[])operationResult.ReturnObject;
 
-                        // The template is written as a download in the current response; the alert
-                        // registered above goes into the same response.
+                        // The template is written as a download in the current response; the page
+                        // output, including the alert registered above, is suppressed after it.
                         Response.Clear();
 
                         Response.AddHeader("Content-Disposition", "attachment; filename=cardtemplate.perstemplate");
@@ -798,6 +802,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         Response.ContentType = "application/octet-stream";
 
                         Response.BinaryWrite(templatebytes);
+                        Response.Flush();
+                        Response.SuppressContent = true;
+                        ApplicationInstance.CompleteRequest();
                     }
                     else
                     {
@@ -863,6 +870,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                             // Verifica a Condicão de Reconhecimento
                             if (chkSolicitConditionChecked) dr["FlgInt"] = 1;
+                            else dr["FlgInt"] = 0;
                             
                             // Random finger
                             if (chkNumberFingerChecked)
@@ -873,6 +881,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                 {
                                     dr["APP_RANDOMFINGER"] = ((TextBox)row.FindControl("txtNumberFingers")).Text.DBToDecimal();
                                 }
+                            }
+                            else
+                            {
+                                dr["APP_RANDOMFINGER"] = 0;
                             }
 
                             break;
