@@ -196,9 +196,15 @@ public partial class Seltefen_Admin_WSCH_LimitsForm : BaseSeltefenPage, IRequire
 				txtOpenDate.Text = dr[RequestFormTd._DRFM_DATEOPEN.Name].ToString();
 				txtOpenDate.Enabled = false;
 				txtObservacao.Text = dr[RequestFormTd._DRFM_DESC.Name].ToString();
-				// This compares against the display text "FECHADO", not the code "C" written by
-				// the list page, so the close panel shows only when the stored status reads that
-				// way.
+				//Seleciona o status gravado. The status comes back as its text (ABERTO, FECHADO,
+				// ...), so the item is found by its text.
+				foreach (ListItem statusItem in ddlStatus.Items)
+				{
+					if (statusItem.Value != "" && statusItem.Text.ToUpper() == dr[RequestFormTd._DRFM_STATUS.Name].ToString())
+						ddlStatus.Value = statusItem.Value;
+				}
+				// This compares against the display text "FECHADO", which the data layer returns
+				// for the code "C".
 				if (dr[RequestFormTd._DRFM_STATUS.Name].ToString() == "FECHADO")
 				{
 					// A disabled status select leaves the status out of the save, so a closed form
