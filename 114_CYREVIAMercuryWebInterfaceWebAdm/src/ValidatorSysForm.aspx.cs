@@ -38,7 +38,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             try
             {
                 // Only active issuers are listed. When an edited record points to an inactive
-                // issuer, PrepareToUpdate cannot select it.
+                // issuer, PrepareToUpdate adds it to the list so it can be selected.
                 lFieldsSearch.Add(TableDefinitions.IssuerTd._ISS_STATUS, RegStatus.Active.ToString());
 
                 lObjOpResult = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.Issuer.List(lFieldsSearch, LocalInstance.ConnectionInfo);
@@ -77,7 +77,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             try
             {
                 // Only active key types are listed. When an edited record uses an inactive code,
-                // selecting it in PrepareToUpdate fails.
+                // PrepareToUpdate adds it to the list so it can be selected.
                 lFieldsSearch.Add(TableDefinitions.KeyTypesTd._KT_STATUS, RegStatus.Active.ToString());
 
                 lObjOpResult = CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.Applications.GetKeyTypes(LocalInstance.ConnectionInfo, lFieldsSearch);
@@ -252,11 +252,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     txtDescription.Text = drEditRecord[TableDefinitions.ValidatorSysTd._VST_DESC.Name].ToString();
                     txtPriority.Text = drEditRecord[TableDefinitions.ValidatorSysTd._VST_PRIORITY.Name].ToString();
                     txtSector.Text = drEditRecord[TableDefinitions.ValidatorSysTd._VST_SECTOR.Name].ToString();
-                    // SelectedValue must match an item already bound. A null column becomes "",
-                    // which matches no item.
-                    ddlIssuer.SelectedValue = drEditRecord[TableDefinitions.ValidatorSysTd._ISS_ID.Name].ToString();
-                    ddlSecType.SelectedValue = drEditRecord[TableDefinitions.ValidatorSysTd._VST_SECTYPE.Name].ToString();
-                    ddlKeyType.SelectedValue = drEditRecord[TableDefinitions.ValidatorSysTd._KT_CODE.Name].ToString();
+                    // A null column becomes "", which selects the "select" entry. A stored value
+                    // not in the list is added to it so it is kept.
+                    SelectComboValue(ddlIssuer, drEditRecord[TableDefinitions.ValidatorSysTd._ISS_ID.Name].ToString());
+                    SelectComboValue(ddlSecType, drEditRecord[TableDefinitions.ValidatorSysTd._VST_SECTYPE.Name].ToString());
+                    SelectComboValue(ddlKeyType, drEditRecord[TableDefinitions.ValidatorSysTd._KT_CODE.Name].ToString());
                     txtSlot.Text = drEditRecord[TableDefinitions.ValidatorSysTd._VST_SLOT.Name].ToString();
                     txtMoreInf.Text = drEditRecord[TableDefinitions.ValidatorSysTd._VST_MOREINF.Name].ToString();
                     ddlStatus.SelectedValue = drEditRecord[TableDefinitions.ValidatorSysTd._VST_STATUS.Name].ToString();
@@ -272,6 +272,20 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 ((BaseMaster)MasterPage).JavaScriptAlert(lObjOpResult.GetErrorMessages());
             }
+        }
+
+        private void SelectComboValue(System.Web.UI.WebControls.DropDownList ddl, string value)
+        {
+            if (ddl.Items.FindByValue(value) == null)
+            {
+                if (value == string.Empty)
+                {
+                    ddl.SelectedIndex = 0;
+                    return;
+                }
+                ddl.Items.Add(new System.Web.UI.WebControls.ListItem(value, value));
+            }
+            ddl.SelectedValue = value;
         }
 
         /// <summary>
