@@ -80,7 +80,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     ddlCardDesign.AppendDataBoundItems = true;
                     ddlCardDesign.DataTextField = TableDefinitions.CardDesignTd._CD_DESC.Name;
                     ddlCardDesign.DataValueField = TableDefinitions.CardDesignTd._CD_ID.Name;
-                    ddlCardDesign.Items.Add(new ListItem(GetLocalResourceObject("SelectItemDropDownList").ToString(),null));
+                    ddlCardDesign.Items.Add(new ListItem(GetLocalResourceObject("SelectItemDropDownList").ToString(),string.Empty));
                     ddlCardDesign.DataSource = (DataTable)oResult.ReturnObject;
                     ddlCardDesign.DataBind();
                 }
@@ -118,7 +118,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     oDataTable = (DataTable)oResult.ReturnObject;
 
                     ddlProtocolType.Items.Clear();
-                    ddlProtocolType.Items.Add(new ListItem(GetLocalResourceObject("SelectItemDropDownList").ToString(), null));
+                    ddlProtocolType.Items.Add(new ListItem(GetLocalResourceObject("SelectItemDropDownList").ToString(), string.Empty));
 
                     foreach (DataRow oDataTableRow in oDataTable.Rows)
                     {
