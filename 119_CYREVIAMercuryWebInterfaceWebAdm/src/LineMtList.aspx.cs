@@ -50,9 +50,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnFilter_OnClick(object sender, EventArgs e)
         {
-            // Reuses the pager's current page instead of page 1, so a narrower filter applied
-            // while on a later page can ask for a page past the end of the new result.
-            Interface_LoadLines();
+            // A new filter always starts on page 1, since the new result may have fewer pages.
+            Interface_LoadLines(1);
         }
 
         protected void btnInsertLines_OnClick(object sender, EventArgs e)
