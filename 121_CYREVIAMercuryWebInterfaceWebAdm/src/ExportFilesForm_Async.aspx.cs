@@ -124,8 +124,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     grdListFiles.RenderControl(hw);
                     gridHTML = tw.ToString();
                     // Line breaks are removed because the HTML is placed inside a single-quoted
-                    // JavaScript string; quotes inside the HTML are not escaped.
-                    gridHTML = gridHTML.Replace("\n", "").Replace("\r", "").Replace("\t", "");
+                    // JavaScript string; backslashes and single quotes inside the HTML are escaped.
+                    gridHTML = gridHTML.Replace("\n", "").Replace("\r", "").Replace("\t", "").Replace("\\", "\\\\").Replace("'", "\\'");
                     pages = 0;
                     numberOfRegisters = data.paging.numberofregisters;
                     pages = (numberOfRegisters / 10);
