@@ -51,10 +51,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // Only the text before the first dot is kept, so "A.B.TXT" gives the name "A"
                     // and the extension "B".
                     vFileName = System.IO.Path.GetFileName(pFile.PostedFile.FileName).Split('.')[0];//Nm do arquivo sem a extensão
-                    // The extension comes from the full client path, not the bare file name, so a
-                    // dot in a folder name shifts which part is read; a name with no dot throws
-                    // IndexOutOfRangeException and ends in the generic alert.
-                    vFileType = this.upl_Archive.PostedFile.FileName.Split('.')[1];//Extensão do arquivo
+                    // The extension comes from the bare file name, as the name does; a name with
+                    // no dot throws IndexOutOfRangeException and ends in the generic alert.
+                    vFileType = System.IO.Path.GetFileName(this.upl_Archive.PostedFile.FileName).Split('.')[1];//Extensão do arquivo
                     vPathDirectory = LocalInstance.ValidatedSettings.UploadPathFilesPOSFiscal;//Diretorio onde será salvo o arquivo
                     
                     vOpResult = ValidatedFile(vFileName, vFileType);                    
