@@ -179,7 +179,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (ddlQuoteType.SelectedValue != "0")
                     dataHash.Add(TableDefinitions.QuoteLimitUseTd._UQT_CODE, ddlQuoteType.SelectedValue);
 
-                if (!(string.IsNullOrEmpty(ddlStatus.SelectedValue) && ddlStatus.SelectedValue == "0"))
+                if (!(string.IsNullOrEmpty(ddlStatus.SelectedValue) || ddlStatus.SelectedValue == "0"))
                 { 
                     dataHash.Add(TableDefinitions.QuoteLimitUseTd._AAURM_STATUS, ddlStatus.SelectedValue);
                 }
