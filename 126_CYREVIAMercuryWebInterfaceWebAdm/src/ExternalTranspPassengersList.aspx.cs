@@ -126,7 +126,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            Interface_LoadExternalTranspPassengersList();
+            Interface_LoadExternalTranspPassengersList(1);
         }
 
         protected void btnInsert_Click(object sender, EventArgs e)
