@@ -304,7 +304,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         HtmlGenericControl divLabel = new HtmlGenericControl("div");
                         divLabel.Style.Add("width", "160px");
                         divContainer.Style.Add("float", "left");
-                        divLabel.InnerHtml = rowTranspProv[TableDefinitions.LineDetailsTd._LD_DESCSHORT.Name].ToString();
+                        divLabel.InnerText = rowTranspProv[TableDefinitions.LineDetailsTd._LD_DESCSHORT.Name].ToString();
 
                         cellHTable.Controls.Add(divLabel);
 
