@@ -82,6 +82,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // id and serial, e.g. "12.3.4567" gives 12, 3 and 4567; each part must parse
                     // as Int32, and at least three parts are expected.
                     string[] vCardInfo = txtCard.Text.Split(new Char[] { '.' });
+                    int iCardPart;
+                    if (vCardInfo.Length < 3 || !Int32.TryParse(vCardInfo[0], out iCardPart) || !Int32.TryParse(vCardInfo[1], out iCardPart) || !Int32.TryParse(vCardInfo[2], out iCardPart))
+                    {
+                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("CardNumberRequired").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                        return;
+                    }
                     oDfcCardInfo.Add(TableDefinitions.RechargeOrderDtTd._ISS_ID, (int)Convert.ChangeType(vCardInfo[0], typeof(Int32)));
                     oDfcCardInfo.Add(TableDefinitions.RechargeOrderDtTd._CD_ID, (int)Convert.ChangeType(vCardInfo[1], typeof(Int32)));
                     oDfcCardInfo.Add(TableDefinitions.RechargeOrderDtTd._CRD_SNR, (int)Convert.ChangeType(vCardInfo[2], typeof(Int32)));
