@@ -110,7 +110,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            Interface_LoadList();
+            Interface_LoadList(1);
         }
 
         protected void btnInsert_Click(object sender, EventArgs e)
