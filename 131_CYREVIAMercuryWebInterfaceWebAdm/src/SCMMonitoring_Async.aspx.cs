@@ -283,7 +283,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             decimal lWidthDefault = 100; //base widht of 100% to calculate consumed stock
             
             //Sum of balances from SAMs in M0
-            lWidth = (Convert.ToDecimal(100) / lDTCreditSerie["CRS_TOTALEMITTED"].DBToDecimal()) * lDTCreditSerie["TOTALBALANCE_M0"].DBToDecimal();
+            if (lDTCreditSerie["CRS_TOTALEMITTED"].DBToDecimal() > Convert.ToDecimal(0))
+                lWidth = (Convert.ToDecimal(100) / lDTCreditSerie["CRS_TOTALEMITTED"].DBToDecimal()) * lDTCreditSerie["TOTALBALANCE_M0"].DBToDecimal();
             // Decimal.ToString uses the current thread culture, so a comma separator is swapped
             // for a point. CSS only accepts a point as the decimal separator.
             divSerieStockM0.Style.Add("width", lWidth.ToString().Replace(",", ".") + "%");
@@ -293,13 +294,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             lWidthDefault -= lWidth; //calculates the remaining space
             
             //Sum of balances from SAMs in M1
-            lWidth = (Convert.ToDecimal(100) / lDTCreditSerie["CRS_TOTALEMITTED"].DBToDecimal()) * lDTCreditSerie["TOTALBALANCE_M1"].DBToDecimal();
+            if (lDTCreditSerie["CRS_TOTALEMITTED"].DBToDecimal() > Convert.ToDecimal(0))
+                lWidth = (Convert.ToDecimal(100) / lDTCreditSerie["CRS_TOTALEMITTED"].DBToDecimal()) * lDTCreditSerie["TOTALBALANCE_M1"].DBToDecimal();
             divSerieStockM1.Style.Add("width", lWidth.ToString().Replace(",", ".") + "%");
             lblSerieStockM1Value.InnerText = GetLocalResourceObject("SerieStockM1").ToString() + " " + String.Format(pCultInfo, gNumberFormat, lDTCreditSerie["TOTALBALANCE_M1"].DBToDecimal());
             lWidthDefault -= lWidth; //calculates the remaining space
 
             //Sum of balances from SAMs in M2
-            lWidth = (Convert.ToDecimal(100) / lDTCreditSerie["CRS_TOTALEMITTED"].DBToDecimal()) * lDTCreditSerie["TOTALBALANCE_M2"].DBToDecimal();
+            if (lDTCreditSerie["CRS_TOTALEMITTED"].DBToDecimal() > Convert.ToDecimal(0))
+                lWidth = (Convert.ToDecimal(100) / lDTCreditSerie["CRS_TOTALEMITTED"].DBToDecimal()) * lDTCreditSerie["TOTALBALANCE_M2"].DBToDecimal();
             divSerieStockM2.Style.Add("width", lWidth.ToString().Replace(",", ".") + "%");
             lblSerieStockM2Value.InnerText = GetLocalResourceObject("SerieStockM2").ToString() + " " + String.Format(pCultInfo, gNumberFormat, lDTCreditSerie["TOTALBALANCE_M2"].DBToDecimal());
             lWidthDefault -= lWidth; //calculates the remaining space
