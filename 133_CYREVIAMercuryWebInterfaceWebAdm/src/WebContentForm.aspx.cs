@@ -274,9 +274,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // The combos must be bound before SelectedValue is set. A value missing from
                     // the list throws, for example a software row whose status is not "A".
                     // Interface_LoadPage catches this and shows it as an alert.
-                    ddlSoftware.SelectedValue = lDataTable.Rows[0][TableDefinitions.SoftwaresTd._SF_ID.Name].ToString();
-                    ddlGroup.SelectedValue = lDataTable.Rows[0][TableDefinitions.WebContentTd._WCG_ID.Name].ToString();
-                    ddlType.SelectedValue = lDataTable.Rows[0][TableDefinitions.WebContentTd._WCT_ID.Name].ToString();
+                    ddlSoftware.SelectedValue = Convert.IsDBNull(lDataTable.Rows[0][TableDefinitions.SoftwaresTd._SF_ID.Name]) ? "-1" : lDataTable.Rows[0][TableDefinitions.SoftwaresTd._SF_ID.Name].ToString();
+                    ddlGroup.SelectedValue = Convert.IsDBNull(lDataTable.Rows[0][TableDefinitions.WebContentTd._WCG_ID.Name]) ? "-1" : lDataTable.Rows[0][TableDefinitions.WebContentTd._WCG_ID.Name].ToString();
+                    ddlType.SelectedValue = Convert.IsDBNull(lDataTable.Rows[0][TableDefinitions.WebContentTd._WCT_ID.Name]) ? "-1" : lDataTable.Rows[0][TableDefinitions.WebContentTd._WCT_ID.Name].ToString();
 
                     txtEditTitle.Text = lDataTable.Rows[0][TableDefinitions.WebContentTd._WC_TITLE.Name].ToString();
                     txtEditText.Text = lDataTable.Rows[0][TableDefinitions.WebContentTd._WC_TEXT.Name].ToString();
