@@ -74,7 +74,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         private void Interface_LoadWebContent()
         {
             // Reloads the page the pager currently shows, so filtering or deleting keeps the user
-            // on that page number rather than returning to the first.
+            // on that page number rather than returning to the first, unless that page is now empty.
             Interface_LoadWebContentList(Wuc_Paginacao1.atualpage);
         }
         /// <summary>
@@ -117,6 +117,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     Wuc_Paginacao1.Visible = true;
                     Wuc_Paginacao1.Paging(cData.paging);
+                }
+                else if (pPage > 1)
+                {
+                    Interface_LoadWebContentList(1);
                 }
                 else
                 {
