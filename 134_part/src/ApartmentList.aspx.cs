@@ -90,7 +90,7 @@ public partial class ApartmentList : CYREVIA.Mercury.WebInterface.WebAdminExtern
             // A filter that matches exactly one apartment skips the grid and opens that record in
             // the form. Searching by a unique registry number therefore lands straight on the edit
             // page.
-            if (datapaged.dataTable.Rows.Count == 1)
+            if (pPage == 1 && datapaged.dataTable.Rows.Count == 1)
             {
                 string url;
                 url = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/Apartment/ApartmentForm.aspx?RowEditId=" + datapaged.dataTable.Rows[0]["AP_ID"].ToString();
