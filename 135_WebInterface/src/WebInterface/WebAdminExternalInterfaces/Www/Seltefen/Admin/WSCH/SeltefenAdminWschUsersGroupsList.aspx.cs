@@ -34,7 +34,6 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                 if (!Page.IsPostBack)
                 {
                     Interface_LoadUsersGroupsList(1);
-                    Wuc_Paginacao1.Visible = false;
                 }
             }
             catch (Exception ex)
