@@ -246,9 +246,10 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
 	                    objFields.Add(DataObjectsTd.UserGroupTd._SO_OBJECTID, soId);
                         objFields.Add(DataObjectsTd.UserGroupTd._SGD_PERMISSION, permission);
 
-                        // Each object is saved in its own call. objResult keeps only the last
-                        // result, so the message below reflects the final save alone.
-                        objResult = DataObjects.UserGroup.SavePermissions(LocalInstance.ConnectionInfo, objFields);
+                        // Each object is saved in its own call. objResult keeps the first failed
+                        // result, or the last one when every save succeeds.
+                        OperationResult objSave = DataObjects.UserGroup.SavePermissions(LocalInstance.ConnectionInfo, objFields);
+                        if (objResult == null || objResult.IsValid) objResult = objSave;
                     }
 
                     if (objResult != null && objResult.IsValid)
@@ -260,6 +261,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                     else
                     {
                         MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(objResult));
+                        this.LoadSecurityObjects();
                     }
                 }
             }
