@@ -218,9 +218,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     //Insere todos os registros do grid de secoes que estao marcados como TO GONE ou TO BACK
                     foreach (DataRow Dr in TablePosDevicexLineDetailsSections.Rows)
                     {
-                        // Every session row is inserted under this device's PDLD_ID, whatever line
-                        // detail the row carries.
+                        // Only session rows for the current line detail are inserted under this
+                        // device's PDLD_ID.
                         decimal LD_ID = Dr[TableDefinitions.LineDetailsTd._LD_ID.Name].DBToDecimal();
+                        if (LD_ID != decimal.Parse(hidLD_ID.Value))
+                            continue;
 
                         Dictionary.Add(TableDefinitions.PosDevicexLineDetailsSectionsTd._PDLD_ID, decimal.Parse(hidPDLD_ID.Value));
                         Dictionary.Add(TableDefinitions.PosDevicexLineDetailsSectionsTd._LDR_ID, Dr[TableDefinitions.PosDevicexLineDetailsSectionsTd._LDR_ID.Name]);
