@@ -548,6 +548,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         private void Interface_InsertAllDevices()
         {
             lstRelatedDevices.Items.Clear();
+            ReceiptDevice_LoadListDevices();
             foreach (ListItem itemLstRelatedDevices in lstAvaliableDevices.Items)
             {
                 // ListItem instances are shared between the lists here. ReloadListBoxs then
@@ -665,12 +666,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     // Schedule fields are shown from the first association row only. Dates are
                     // stored as Julian numbers converted through UInt16.
-                    TextStartDate.Text = Julian.ToDate(Convert.ToUInt16(lTable.Rows[0][PosDeviceXReceiptTd._PDR_STARTDATE.Name])).ToShortDateString();
+                    TextStartDate.Text = lTable.Rows[0][PosDeviceXReceiptTd._PDR_STARTDATE.Name] is DBNull ? String.Empty : Julian.ToDate(Convert.ToUInt16(lTable.Rows[0][PosDeviceXReceiptTd._PDR_STARTDATE.Name])).ToShortDateString();
                     // The time is padded to five characters, so a short time such as "8:30" is
                     // shown as "08:30" for the masked input.
                     TextStartHour.Text = Julian.JulianToTime((int)lTable.Rows[0][PosDeviceXReceiptTd._PDR_STARTTIME.Name].DBToUInt16()).ToShortTimeString().PadLeft(5, '0');
 
-                    txtEndDate.Text = Julian.ToDate(Convert.ToUInt16(lTable.Rows[0][PosDeviceXReceiptTd._PDR_ENDDATE.Name])).ToShortDateString();
+                    txtEndDate.Text = lTable.Rows[0][PosDeviceXReceiptTd._PDR_ENDDATE.Name] is DBNull ? String.Empty : Julian.ToDate(Convert.ToUInt16(lTable.Rows[0][PosDeviceXReceiptTd._PDR_ENDDATE.Name])).ToShortDateString();
                     txtEndHour.Text = Julian.JulianToTime((int)lTable.Rows[0][PosDeviceXReceiptTd._PDR_ENDTIME.Name].DBToUInt16()).ToShortTimeString().PadLeft(5, '0');
 
                     chkSunday.Checked = Convert.ToBoolean(lTable.Rows[0][PosDeviceXReceiptTd._PDR_SUNDAY.Name]);
@@ -808,9 +809,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     DropDownList1.SelectedValue = lTable.Rows[0][PosReceiptTextTd._PRT_STATUS.Name].ToString();
 
                     // A flag counts as set only when its text is exactly "1". The radio buttons
-                    // are only set here, never cleared, so insert mode clears them first.
-                    if (lTable.Rows[0][PosReceiptTextTd._PRT_HEADERFLAG.Name].ToString() == "1") rblHeader.Checked = true;
-                    if (lTable.Rows[0][PosReceiptTextTd._PRT_FOOTERFLAG.Name].ToString() == "1") rblFooter.Checked = true;
+                    // are set or cleared from the stored flags.
+                    rblHeader.Checked = lTable.Rows[0][PosReceiptTextTd._PRT_HEADERFLAG.Name].ToString() == "1";
+                    rblFooter.Checked = lTable.Rows[0][PosReceiptTextTd._PRT_FOOTERFLAG.Name].ToString() == "1";
                    
                     ReceiptText_RowEditID.Value = ReceiptText_ID.Text;
 
