@@ -171,7 +171,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         ddlStatus.SelectedValue = vTable.Rows[0][DeviceConditionsTd._DC_STATUS.Name].ToString();
                         txtDescription.Text = vTable.Rows[0][DeviceConditionsTd._DC_DESC.Name].ToString();
                         txtBin.Text = vTable.Rows[0][DeviceConditionsTd._DC_BINID.Name].ToString();
-                        ddlDeviceType.SelectedValue = vTable.Rows[0][DeviceConditionsTd._DVT_ID.Name].ToString();
+                        string vDeviceType = vTable.Rows[0][DeviceConditionsTd._DVT_ID.Name].ToString();
+                        ddlDeviceType.SelectedValue = string.IsNullOrEmpty(vDeviceType) ? "-1" : vDeviceType;
 
                         // LoadListDeviceSelected reads the id from hidRowEditId, which must
                         // already hold the current id when this runs.
@@ -419,12 +420,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         }
 
         /// <summary>
-        /// Replaces the selection with every available device. Items that were already selected are
-        /// not in lstDevices, so they are dropped from the selection.
+        /// Adds every available device to the selection. Items that were already selected are
+        /// not in lstDevices, so they are kept and re-added before the available devices.
         /// </summary>
         private void Interface_InsertAllDevices()
         {
+            ListItem[] vPrevious = new ListItem[lstDeviceSelected.Items.Count];
+            lstDeviceSelected.Items.CopyTo(vPrevious, 0);
             lstDeviceSelected.Items.Clear();
+            lstDeviceSelected.Items.AddRange(vPrevious);
             foreach (ListItem Item in lstDevices.Items)
             {
 
