@@ -206,9 +206,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (operationResult.IsValid)
             {
                 ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), 1);
-                // After any successful save the form resets to insert mode, but hidRowEditId is
-                // left as it was, so a later save after an edit still runs as an update of the
-                // same receipt.
+                // After any successful save the form resets to insert mode and hidRowEditId is
+                // cleared, so a later save runs as an insert.
+                this.hidRowEditId.Value = 0.ToString();
                 PrepareToInsert();
             }
             else
