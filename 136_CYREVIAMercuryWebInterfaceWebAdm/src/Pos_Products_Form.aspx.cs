@@ -451,13 +451,16 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (!string.IsNullOrEmpty(txtPrice.Text.Trim()))
                 productParams.Add(PosProductsTd._PP_PRICE, ToDecimal(txtPrice.Text, null));
             
-            // These six fields always receive the fixed value 1. Nothing on this form edits them.
-            productParams.Add(PosProductsTd._PP_CERTIFICATE, 1);
-            productParams.Add(PosProductsTd._PP_CURRSTOCKQTY, 1);
-            productParams.Add(PosProductsTd._PP_DISCOUNT, 1);
-            productParams.Add(PosProductsTd._PP_MINSTOCKQTY, 1);
-            productParams.Add(PosProductsTd._PP_OPENPRESET, 1);
-            productParams.Add(PosProductsTd._PP_MAXSTOCKQTY, 1);
+            // On insert these six fields receive the fixed value 1. Nothing on this form edits them.
+            if (hidRowEditId.Value.DBToDecimal() <= 0)
+            {
+                productParams.Add(PosProductsTd._PP_CERTIFICATE, 1);
+                productParams.Add(PosProductsTd._PP_CURRSTOCKQTY, 1);
+                productParams.Add(PosProductsTd._PP_DISCOUNT, 1);
+                productParams.Add(PosProductsTd._PP_MINSTOCKQTY, 1);
+                productParams.Add(PosProductsTd._PP_OPENPRESET, 1);
+                productParams.Add(PosProductsTd._PP_MAXSTOCKQTY, 1);
+            }
         
 
             DataFieldCollection productParamsCardApplicationAction = new DataFieldCollection();
@@ -507,7 +510,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 _Result = PosProductsXCardActions.ListApplicationByProductId(LocalInstance.ConnectionInfo, productCardActionParam);
                 
-                if (_Result.IsValid)
+                if (_Result.IsValid && ((DataTable)_Result.ReturnObject).Rows.Count > 0)
                 {
                     ua = (DataTable)_Result.ReturnObject;
                     // The existing card action's PCA_CODE is taken from the first row. Update then
