@@ -185,6 +185,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (lResult.IsValid)
             {
                 ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lResult.GetOperationMessages(), CYREVIA.Mercury.DataObjects.MsgBoxIcons.Info);
+                hidRowEditId.Value = Convert.ToDecimal(0).ToString();
                 PrepareToInsert();
             }
             else
