@@ -81,6 +81,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         private void PrepareToInsert()
         {
             this.btnInsert.Text = GetLocalResourceObject("btnInsert.Insert.Text").ToString();
+            this.hidRowEditId.Value = 0M.ToString();
             this.txtId.Text = string.Empty;
             this.txtDataType.Text = string.Empty;
             this.txtValue.Text = string.Empty;
