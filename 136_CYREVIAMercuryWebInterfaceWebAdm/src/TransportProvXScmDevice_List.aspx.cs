@@ -107,9 +107,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnInsert_Click(object sender, EventArgs e)
         {
-            // This reads Session["SD_CODE"], while the list and the delete filter on
-            // Session["SD_ID"].
-            Decimal idDevice = Convert.ToDecimal(Session["SD_CODE"]);
+            // This reads Session["SD_ID"], the same device id the list and the delete filter
+            // on.
+            Decimal idDevice = Convert.ToDecimal(Session["SD_ID"]);
             // SelectedValue is "-1" while the placeholder is selected. Convert.ToDecimal then
             // yields -1, and that value goes to Insert as it is.
             Decimal idTransportProv = Convert.ToDecimal(this.ddlTransportProvider.SelectedValue);
