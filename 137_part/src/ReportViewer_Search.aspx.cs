@@ -113,8 +113,20 @@ public class _ReportViewer_Search : CYREVIA.Mercury.WebInterface.WebAdminExterna
         }
         catch (Exception ex)
         {
-            Response.Write(ex.StackTrace.ToString());
+            System.Diagnostics.Trace.TraceError(ex.ToString());
+            Response.Write("The report could not be displayed.");
         }
+    }
+
+    protected override void OnUnload(EventArgs e)
+    {
+        if (gReport != null)
+        {
+            gReport.Close();
+            gReport.Dispose();
+            gReport = null;
+        }
+        base.OnUnload(e);
     }
 
   
