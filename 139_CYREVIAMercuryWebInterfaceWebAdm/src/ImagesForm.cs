@@ -302,6 +302,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
 
             if (!String.IsNullOrEmpty(txtImageOrder.Text.Trim())) lParameters.Add(TableDefinitions.ImagesDTTd._IMGDT_ORDER, txtImageOrder.Text);
 
+            string lTempFilePath = null;
             if (!String.IsNullOrEmpty(hidImageFilePath.Value)) {
 
                 // The setting may be written with forward slashes, and they are turned into
@@ -334,8 +335,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 file.Close();
                 lParameters.Add(TableDefinitions.ImagesDTTd._IMGDT_DATA, lFileBinary);
                 // The uploaded file is only a temporary copy. Its bytes now travel in the
-                // parameters, so it is removed whether or not the save below succeeds.
-                File.Delete(lFilePath);
+                // parameters, so it is removed once the save below succeeds.
+                lTempFilePath = lFilePath;
             }
 
             lParameters.Add(TableDefinitions.ImagesDTTd._IMGDT_REGDATE, DateTime.Now);
@@ -351,6 +352,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
 
                 // The inputs are cleared only on success, so a failed save leaves the order and
                 // file ready to retry.
+                if (lTempFilePath != null) File.Delete(lTempFilePath);
                 txtImageOrder.Text = string.Empty;
                 hidImageFilePath.Value = string.Empty;
             } else {
