@@ -206,7 +206,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            Interface_LoadList();
+            // A new filter starts again from the first page of results.
+            Interface_LoadList(1);
         }
 
         protected void btnInsert_Click(object sender, EventArgs e)
