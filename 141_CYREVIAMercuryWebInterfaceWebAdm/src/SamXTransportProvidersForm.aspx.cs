@@ -69,9 +69,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
 		private bool gCanEdit;
 		/// <summary>
-		/// Shared by every request to this page: each page load reassigns it, and FormatDataRecord
-		/// changes and restores its RowFilter while building labels.
+		/// Kept per thread so each request works on its own view: each page load reassigns it, and
+		/// FormatDataRecord changes and restores its RowFilter while building labels.
 		/// </summary>
+		[ThreadStatic]
 		private static DataView TransportProviderView;
 		/// <summary>
 		/// Limpia la plantilla y al estado de sesión
@@ -258,9 +259,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			string allowIds = null;
 			string moveIds = null;
 			//Se controla lo seleccionado en el combo"TransportProvider" , indica la acción a realizar
-			if (!int.TryParse(ddlTP_ID.SelectedValue, out selectedTP))
+			if (!int.TryParse(ddlTP_ID.SelectedValue, out selectedTP) || selectedTP == -1)
 			{
 				((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("litSELECTTP.Text").ToString(), 0);
+				return;
 			}
 
 			if (!string.IsNullOrEmpty(avaliableIds))
@@ -326,6 +328,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 				Interface_FilterSAM();
 				((BaseMaster) MasterPage).JavaScriptAlert(lResult.GetOperationMessages(), 1);
 			}
+			else
+				((BaseMaster) MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), 0);
 		}
 
 		/// <summary>
@@ -377,6 +381,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 				{
 					LoadLinkedSAM();
 				}
+				else
+					lstSAM_LINKED.Items.Clear();
 			}
 			catch (Exception e)
 			{
