@@ -322,6 +322,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     if (Request.QueryString["DATE"] != null)
                     {
                         btnBack.Visible = false;
+                        LoadComboDeviceTypes();
+                        LoadComboTransportProvider();
+                        LoadListStatus();
+                        LoadListError();
+                        Interface_LoadFileStatusList(Wuc_Paginacao1.atualpage, String.Empty, Request.QueryString["DATE"]);
                     }
                     else
                     {
