@@ -83,6 +83,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					if (opResult.IsValid)
 					{
 						dataList = (Data)opResult.ReturnObject;
+
+						// A page past the end of the results steps back to the last page that has rows.
+						if (dataList.dataTable.Rows.Count == 0 && pPage > 1)
+						{
+							Interface_LoadScheduledHoursList(pPage - 1);
+							return;
+						}
+
 						grdScheduledHours.DataSource = dataList.dataTable;
 						grdScheduledHours.DataBind();
 						Wuc_Paginacao1.Paging(dataList.paging);
