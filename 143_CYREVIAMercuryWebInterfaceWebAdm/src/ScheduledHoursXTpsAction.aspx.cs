@@ -252,9 +252,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 							else
 								cortesiaAction.Add(tps_id, 0);
 
-							// The sum uses the typed quantity even for rows stored as 0, so
-							// negative entries lower the total.
-							accu_qty += tps_qty;
+							// The sum uses the stored quantity, so rows stored as 0 add
+							// nothing to the total.
+							accu_qty += cortesiaAction[tps_id];
 						}
 
 						// The maximum is read from the text box filled by LoadEditData. An empty
