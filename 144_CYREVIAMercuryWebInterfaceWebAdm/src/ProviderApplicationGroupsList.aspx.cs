@@ -68,7 +68,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            Interface_LoadList();
+            Interface_LoadList(1);
         }            
 
         public void PopulateSource(Data.Paging paging)
