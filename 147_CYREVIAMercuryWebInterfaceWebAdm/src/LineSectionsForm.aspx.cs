@@ -521,7 +521,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         // start date of 10 March gives the old row an end date of 9 March, so the
                         // two periods never overlap.
                         loDataFieldsCollection.Add(TableDefinitions.LineConnectionTd._LCO_ENDDATE, txtStartDate.Text.DBToDateTime().AddDays(-1));
-                        WebAdminExternalInterfaces.LineConnection.SaveRegister(LocalInstance.ConnectionInfo, loDataFieldsCollection);
+                        loOr = WebAdminExternalInterfaces.LineConnection.SaveRegister(LocalInstance.ConnectionInfo, loDataFieldsCollection);
+                        if (!loOr.IsValid)
+                        {
+                            ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetErrorMessages());
+                            continue;
+                        }
                     }
 
                     // The new connection record always gets status "A". Destination ids come from
