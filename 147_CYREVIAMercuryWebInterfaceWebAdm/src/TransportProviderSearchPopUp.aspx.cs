@@ -167,6 +167,15 @@ public partial class TransportProviderSearchPopUp : BaseSeltefenPage
         grdTranspProvider.PageIndex = e.NewPageIndex;
         Interface_LoadTransportProviderList();
 
+        DataTable SortSource = grdTranspProvider.DataSource as DataTable;
+        if (SortSource != null && this.ViewState["SortExpression"] != null)
+        {
+            System.Data.DataView myDataView = new System.Data.DataView(SortSource);
+            myDataView.Sort = this.ViewState["SortExpression"].ToString() + ((SortDirection)this.ViewState["SortDirection"] == SortDirection.Descending ? " DESC" : " ASC");
+            grdTranspProvider.DataSource = myDataView;
+            grdTranspProvider.DataBind();
+        }
+
     }
 
     protected void grdTranspProvider_RowDataBound(object sender, GridViewRowEventArgs e)
