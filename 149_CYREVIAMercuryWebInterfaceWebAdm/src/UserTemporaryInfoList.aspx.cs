@@ -31,7 +31,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages{
 		#endregion
 		#region Methods
 		private void Interface_LoadList() {
-			this.Interface_LoadList(Wuc_Paginacao1.atualpage);
+			this.Interface_LoadList(1);
 		}
 
 		private void Interface_LoadList(int pPage) {
