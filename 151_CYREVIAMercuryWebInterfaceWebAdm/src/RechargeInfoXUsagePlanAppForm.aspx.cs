@@ -239,6 +239,11 @@ using WebAdminExternalInterfaces = CYREVIA.Mercury.DataObjects.WebAdminExternalI
                          isPostpaid = dtDados.Rows[0][TableDefinitions.RechargeInfoTd._UT_ID.Name].ToString() == CYREVIA.Mercury.DataObjects.Select.SystemParameter("WEBCITYBUS", "UT_ID_POSTPAY", LocalInstance.ConnectionInfo).ReturnObject.ToString();
                      }
                  }
+                 else
+                 {
+                     MasterPage.JavaScriptAlert(current.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                     return;
+                 }
 
                  // The link id is passed only when a row already exists for this recharge record.
                  if (riupAppId != string.Empty)
