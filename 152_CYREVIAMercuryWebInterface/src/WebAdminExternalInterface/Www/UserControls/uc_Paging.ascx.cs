@@ -117,8 +117,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControl
         protected void btnGo_Click(object sender, EventArgs e)
         {
             // Whitespace-only input is ignored. Convert.ToInt32 throws on non-numeric text, so
-            // this relies on cstPage having run and rejected it.
-            if (txtPage.Text.Trim() != String.Empty)
+            // cstPage is run first and a page it rejects is not loaded.
+            cstPage.Validate();
+            if (cstPage.IsValid && txtPage.Text.Trim() != String.Empty)
             {
                 this.atualpage = Convert.ToInt32(txtPage.Text);
 
@@ -156,7 +157,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControl
         /// </summary>
         protected void txtPage_TextChanged(object sender, EventArgs e)
         {
-            if (txtPage.Text.Trim() != String.Empty)
+            cstPage.Validate();
+            if (cstPage.IsValid && txtPage.Text.Trim() != String.Empty)
             {
                 this.atualpage = Convert.ToInt32(txtPage.Text);
 
