@@ -101,8 +101,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     txtEndereco.Text = row[TableDefinitions.UserAddressesTd._USRADD_ADDRESS.Name].ToString();
                     txtNumero.Text = row[TableDefinitions.UserAddressesTd._USRADD_ADDNBR.Name].ToString();
                     txtComplemento.Text = row[TableDefinitions.UserAddressesTd._USRADD_ADDCOMP.Name].ToString();
-                    if (ddlBairro.Items.FindByValue(row[TableDefinitions.UserAddressesTd._USRADD_DISTRICT.Name].ToString()) != null)
-                        ddlBairro.SelectedValue = row[TableDefinitions.UserAddressesTd._USRADD_DISTRICT.Name].ToString();
+                    LoadDistricts(ddlCidade.SelectedValue);
+                    if (ddlBairro.Items.FindByText(row[TableDefinitions.UserAddressesTd._USRADD_DISTRICT.Name].ToString()) != null)
+                        ddlBairro.SelectedValue = ddlBairro.Items.FindByText(row[TableDefinitions.UserAddressesTd._USRADD_DISTRICT.Name].ToString()).Value;
                     txtCep.Text = row[TableDefinitions.UserAddressesTd._USRADD_ZIP.Name].ToString();
                     txtAreaTel.Text = row[TableDefinitions.UserTelephonesTd._USRTEL_AREACODE_RES.Name].ToString();
                     txtTelefone.Text = row[TableDefinitions.UserTelephonesTd._USRTEL_NUMBER_RES.Name].ToString();
@@ -1414,6 +1415,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             int prPosition;
             String seq;
 
+            if (string.IsNullOrEmpty(str)) return string.Empty;
             seq = str.Substring(0, 1);
 
             for (int prPos = 1; prPos < str.Length; prPos++)
