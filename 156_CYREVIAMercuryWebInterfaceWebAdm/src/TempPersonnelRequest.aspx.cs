@@ -163,10 +163,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             DataFieldCollection oDtFieldCol = new DataFieldCollection();
 
-            using (Stream fs = this.fUpload.PostedFile.InputStream)
+            Stream fs = this.fUpload.PostedFile.InputStream;
             {
-                using (BinaryReader br = new BinaryReader(fs))
+                BinaryReader br = new BinaryReader(fs);
                 {
+                    fs.Seek(0, SeekOrigin.Begin);
                     Byte[] bytes = br.ReadBytes((Int32)fs.Length);
                     oDtFieldCol.Add(TableDefinitions.UserPhotoTd._USRPH_PHOTO, bytes);
                 }
