@@ -178,9 +178,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     txtLineDesc.Text = dr[TableDefinitions.DTDIExternalLinesTd._DEL_DESCSHORT.Name].ToString();
 
                     // An empty issuer on the stored row falls back to the placeholder "-1". A
-                    // non-empty id that is not among the active issuers in the combo raises an
-                    // error here, and this method has no catch of its own.
-                    if (!string.IsNullOrEmpty(dr[TableDefinitions.DTDIExternalLinesTd._ISS_ID.Name].ToString()))
+                    // non-empty id that is not among the active issuers in the combo also falls
+                    // back to it.
+                    if (!string.IsNullOrEmpty(dr[TableDefinitions.DTDIExternalLinesTd._ISS_ID.Name].ToString())
+                        && ddlIssId.Items.FindByValue(dr[TableDefinitions.DTDIExternalLinesTd._ISS_ID.Name].ToString()) != null)
                         ddlIssId.SelectedValue = dr[TableDefinitions.DTDIExternalLinesTd._ISS_ID.Name].ToString();
                     else
                         ddlIssId.SelectedValue = "-1";
