@@ -172,7 +172,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     oFields.Add(DataObjectsTd.ProviderConditionsFeeTd._PC_ID, dllModality.SelectedValue);
                     // The description is taken from the selected item, so it is saved with the
                     // text shown in the list at save time.
-                    oFields.Add(DataObjectsTd.ProviderConditionsFeeTd._PCF_DESCRIPTION, dllModality.SelectedItem);
+                    oFields.Add(DataObjectsTd.ProviderConditionsFeeTd._PCF_DESCRIPTION, dllModality.SelectedItem.Text);
                 }
 
                 if (ddlStatus.SelectedValue != "-1")
