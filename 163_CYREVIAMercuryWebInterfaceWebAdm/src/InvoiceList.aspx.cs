@@ -172,10 +172,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                 response += (_node["DataEmissao"] != null ? _node["DataEmissao"].InnerText.Replace("\n", "") + "; " : "" + "; ");
 
 
-                                // When a parent element such as IdentificacaoRps is absent, none
-                                // of its fields are written, not even empty ones. Every column
-                                // after it then moves left by that group's width.
-                                _node1 = _node.SelectSingleNode("IdentificacaoRps");
+                                // When a parent element such as IdentificacaoRps is absent, an
+                                // empty stand-in element is used, so its fields are still written
+                                // as empty columns and later columns keep their positions.
+                                _node1 = _node.SelectSingleNode("IdentificacaoRps") ?? doc.CreateElement("IdentificacaoRps");
                                 if (_node1 != null)
 	                            {
 		                            response += (_node1["Numero"] != null ? _node1["Numero"].InnerText.Replace("\n", "") + "; " : "" + "; ");
@@ -190,10 +190,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                 response += (_node["IncentivadorCultural"] != null ? _node["IncentivadorCultural"].InnerText.Replace("\n", "") + "; " : "" + "; ");
                                 response += (_node["Competencia"] != null ? _node["Competencia"].InnerText.Replace("\n", "") + "; " : "" + "; ");
                               
-                                _node1 = _node.SelectSingleNode("Servico");
+                                _node1 = _node.SelectSingleNode("Servico") ?? doc.CreateElement("Servico");
                                 if (_node1 != null)
                                 {
-                                    _node2 = _node1.SelectSingleNode("Valores");
+                                    _node2 = _node1.SelectSingleNode("Valores") ?? doc.CreateElement("Valores");
                                     if (_node2 != null)
 	                                {
 		                                response += (_node2["ValorServicos"] != null ? _node2["ValorServicos"].InnerText.Replace("\n", "") + "; " : "" + "; ");
@@ -212,18 +212,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                 
                                 response += (_node["ValorCredito"] != null ? _node["ValorCredito"].InnerText.Replace("\n", "") + "; " : "" + "; ");
                                 
-                                _node1 = _node.SelectSingleNode("PrestadorServico/IdentificacaoPrestador");
+                                _node1 = _node.SelectSingleNode("PrestadorServico/IdentificacaoPrestador") ?? doc.CreateElement("IdentificacaoPrestador");
                                 if (_node1 != null)
 	                            {
                                     response += (_node1["Cnpj"] != null ? _node1["Cnpj"].InnerText.Replace("\n", "") + "; " : "" + "; ");
                                     response += (_node1["InscricaoMunicipal"] != null ? _node1["InscricaoMunicipal"].InnerText.Replace("\n", "") + "; " : "" + "; ");
 	                            }
                                 
-                                _node1 = _node.SelectSingleNode("PrestadorServico");
+                                _node1 = _node.SelectSingleNode("PrestadorServico") ?? doc.CreateElement("PrestadorServico");
                                 if (_node1 != null)
                                     response += (_node1["RazaoSocial"] != null ? _node1["RazaoSocial"].InnerText.Replace("\n", "") + "; " : "" + "; ");
                                 
-                                _node1 = _node.SelectSingleNode("PrestadorServico/Endereco");
+                                _node1 = _node.SelectSingleNode("PrestadorServico/Endereco") ?? doc.CreateElement("Endereco");
                                 if (_node1 != null)
 	                            {
                                     response += (_node1["Endereco"] != null ? _node1["Endereco"].InnerText.Replace("\n", "") + "; " : "" + "; ");
@@ -234,14 +234,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                     response += (_node1["Cep"] != null ? _node1["Cep"].InnerText.Replace("\n", "") + "; " : "" + "; ");
 	                            }
                                 
-                                _node1 = _node.SelectSingleNode("PrestadorServico/Contato");
+                                _node1 = _node.SelectSingleNode("PrestadorServico/Contato") ?? doc.CreateElement("Contato");
                                 if (_node1 != null)
                                 {
                                     response += (_node1["Telefone"] != null ? _node1["Telefone"].InnerText.Replace("\n", "") + "; " : "" + "; ");
                                     response += (_node1["Email"] != null ? _node1["Email"].InnerText.Replace("\n", "") + "; " : "" + "; ");
                                 }
                                
-                                _node1 = _node.SelectSingleNode("TomadorServico/IdentificacaoTomador/CpfCnpj");
+                                _node1 = _node.SelectSingleNode("TomadorServico/IdentificacaoTomador/CpfCnpj") ?? doc.CreateElement("CpfCnpj");
                                 if (_node1 != null)
 	                            {
                                     // The taker's document goes into a single column: Cnpj if
@@ -249,11 +249,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                     response += (_node1["Cnpj"] != null ? _node1["Cnpj"].InnerText.Replace("\n", "") + "; " : _node1["Cpf"] != null ? _node1["Cpf"].InnerText.Replace("\n", "") + "; " : "" + "; ");
 	                            }
                                 
-                                _node1 = _node.SelectSingleNode("TomadorServico");
+                                _node1 = _node.SelectSingleNode("TomadorServico") ?? doc.CreateElement("TomadorServico");
                                 if (_node1 != null)
                                     response += (_node1["RazaoSocial"] != null ? _node1["RazaoSocial"].InnerText.Replace("\n", "") + "; " : "" + "; ");
                                 
-                                _node1 = _node.SelectSingleNode("TomadorServico/Endereco");
+                                _node1 = _node.SelectSingleNode("TomadorServico/Endereco") ?? doc.CreateElement("Endereco");
                                 if (_node1 != null)
 	                            {
                                     response += (_node1["Endereco"] != null ? _node1["Endereco"].InnerText.Replace("\n", "") + "; " : "" + "; ");
@@ -264,14 +264,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                     response += (_node1["Cep"] != null ? _node1["Cep"].InnerText.Replace("\n", "") + "; " : "" + "; ");
 	                            }
                                
-                                _node1 = _node.SelectSingleNode("TomadorServico/Contato");
+                                _node1 = _node.SelectSingleNode("TomadorServico/Contato") ?? doc.CreateElement("Contato");
                                 if (_node1 != null)
                                 {
                                     response += (_node1["Telefone"] != null ? _node1["Telefone"].InnerText.Replace("\n", "") + "; " : "" + "; ");
                                     response += (_node1["Email"] != null ? _node1["Email"].InnerText.Replace("\n", "") + "; " : "" + "; ");
                                 }
                                 
-                                _node1 = _node.SelectSingleNode("OrgaoGerador");
+                                _node1 = _node.SelectSingleNode("OrgaoGerador") ?? doc.CreateElement("OrgaoGerador");
                                 if (_node1 != null)
                                 {
                                     response += (_node1["CodigoMunicipio"] != null ? _node1["CodigoMunicipio"].InnerText.Replace("\n", "") + "; " : "" + "; ");
