@@ -383,9 +383,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             foreach (DataRow dr in pDataTable.Rows)
                 totalPassQty += int.Parse(dr["TDT_QTYPSG"].ToString());
 
-            float totalValue = 0;
+            decimal totalValue = 0;
             foreach (DataRow dr in pDataTable.Rows)
-                totalValue += float.Parse(dr["TDT_QTYVAL"].ToString());
+                totalValue += decimal.Parse(dr["TDT_QTYVAL"].ToString());
 
             // With no rows the footer is left untouched, so an empty result shows no "Total" row.
             if (pDataTable.Rows.Count > 0)
@@ -400,7 +400,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 pGridView.FooterRow.Cells[5].Text = totalPassQty.ToString();
                 pGridView.FooterRow.Cells[5].HorizontalAlign = HorizontalAlign.Center;
 
-                // The float total is printed with the current culture's ToString, so the decimal
+                // The decimal total is printed with the current culture's ToString, so the decimal
                 // separator follows the server culture.
                 pGridView.FooterRow.Cells[6].Text = totalValue.ToString();
                 pGridView.FooterRow.Cells[6].HorizontalAlign = HorizontalAlign.Center;
@@ -415,17 +415,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             // Every row must hold parseable FAREVALUE, TDT_QTYPSG and TDT_QTYVAL values. A bad
             // value throws and is reported by the caller's catch.
-            float totalFareValue = 0;
+            decimal totalFareValue = 0;
             foreach (DataRow dr in pDataTable.Rows)
-                totalFareValue += float.Parse(dr["FAREVALUE"].ToString());
+                totalFareValue += decimal.Parse(dr["FAREVALUE"].ToString());
 
             int totalPassQty = 0;
             foreach (DataRow dr in pDataTable.Rows)
                 totalPassQty += int.Parse(dr["TDT_QTYPSG"].ToString());
 
-            float totalValue = 0;
+            decimal totalValue = 0;
             foreach (DataRow dr in pDataTable.Rows)
-                totalValue += float.Parse(dr["TDT_QTYVAL"].ToString());
+                totalValue += decimal.Parse(dr["TDT_QTYVAL"].ToString());
 
             if (pDataTable.Rows.Count > 0)
             {
@@ -651,6 +651,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // own radio button is checked, so the hidden view stays hidden.
             this.Interface_LoadListAnalitic(this.Wuc_Paginacao1.atualpage);
             this.Interface_LoadListSintetic(this.Wuc_Paginacao2.atualpage);
+
+            this.btnExportAnalitic.Visible = this.rbtOpcaoAnalitic.Checked;
+            this.btnExportSintetic.Visible = this.rbtOpcaoSintetic.Checked;
         }
 
         /// <summary>
