@@ -53,6 +53,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             DataFieldCollection lFilters = new DataFieldCollection();
             CYREVIA.Framework.DataBase.Data data;
 
+            lFilters.Add(TableDefinitions.PosDeviceXPaymentModesTd._PD_CODE, Convert.ToDecimal(Session["PD_CODE"]));
+
             // "-1" is the "select" placeholder; with it chosen the grid is not filtered by payment
             // mode.
             if (ddlPaymentMode.SelectedValue != "-1")
