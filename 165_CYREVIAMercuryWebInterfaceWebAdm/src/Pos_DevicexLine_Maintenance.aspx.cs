@@ -82,14 +82,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (e.CommandName.Equals("Editar"))
                 {
                     // The code and description are read from the rendered cell text, so they are
-                    // HTML-encoded values and are put into the query string without further
-                    // encoding.
+                    // HTML-encoded values; they are decoded and then URL-encoded for the query
+                    // string.
                     string wPD_CODE = grdTerminal.Rows[rowIndex].Cells[0].Text;
                     string wPD_DESC = grdTerminal.Rows[rowIndex].Cells[1].Text;
                     // The return path is stored in the session so the edit page can come back
                     // here.
                     Session["_PageBack"] = Request.Path;
-                    Response.Redirect("Pos_DeviceXLine_MainTenance_Edit.aspx?value1=" + wPD_CODE + "&value2=" + wPD_DESC);
+                    Response.Redirect("Pos_DeviceXLine_MainTenance_Edit.aspx?value1=" + HttpUtility.UrlEncode(HttpUtility.HtmlDecode(wPD_CODE)) + "&value2=" + HttpUtility.UrlEncode(HttpUtility.HtmlDecode(wPD_DESC)));
                 }
             }
         }
