@@ -411,6 +411,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // The selected list is cleared first, so the result is exactly the full set of active
             // products, with no duplicates.
             lstProductsSelected.Items.Clear();
+            LoadListProducts();
 
             foreach (ListItem item in lstProducts.Items)
             {
