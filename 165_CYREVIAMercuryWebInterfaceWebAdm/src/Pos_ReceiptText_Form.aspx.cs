@@ -206,6 +206,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetOperationMessages(), eMessageType.Success);
 
                 //Limpa a tela para inserir um próximo registro
+                this.hidRowEditId.Value = 0.ToString();
                 PrepareToInsert();
             }
             else
