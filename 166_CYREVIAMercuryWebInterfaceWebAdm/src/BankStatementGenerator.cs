@@ -38,6 +38,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         protected System.Web.UI.HtmlControls.HtmlGenericControl fdsMainForm;
 
         private int gPageSize = Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize);
+        private int gLastFileSequence = 0;
 
         protected new System.Web.Profile.DefaultProfile Profile
         {
@@ -180,10 +181,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                             {
                                 if (Pendencies_para_SemanticoInativo.Rows.Count > 0)
                                 {
-                                    // This call's return value is not stored. Once the first file
-                                    // has succeeded, whether the work is committed does not depend
-                                    // on how this second file turns out.
-                                    GenerateFileV2(Pendencies_para_SemanticoInativo.Rows, payeeData.Rows[0], true, transaction);
+                                    // This call's return value decides, together with the first
+                                    // file's, whether the work is committed.
+                                    result2 = GenerateFileV2(Pendencies_para_SemanticoInativo.Rows, payeeData.Rows[0], true, transaction);
                                 }
                             }
 
@@ -491,7 +491,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // The sequence is read through a separate database object, not through pTransaction.
             // In the split path, a master row saved earlier in the transaction may not be visible
             // to this read.
+            // A value not above the one used earlier in this request is moved past it.
             int fileSequence = Convert.ToInt32(ScheduledPaymentsFileMt.GetNextSeqSPFM(database, fields));
+            if (fileSequence <= gLastFileSequence)
+                fileSequence = gLastFileSequence + 1;
+            gLastFileSequence = fileSequence;
 
             filtersSaveSPFM.Add(TableDefinitions.ScheduledPaymentsFileMtTd._BK_ID, pPayeeData["BK_ID"]);
             filtersSaveSPFM.Add(TableDefinitions.ScheduledPaymentsFileMtTd._CED_ID, pPayeeData["CED_ID"]);
@@ -707,9 +711,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         ((BaseMaster)MasterPage).JavaScriptAlert(message, 0);
                         return false;
                     }
-                    // Convert.ToInt16 limits the returned master id to 32767. A larger id throws
-                    // an OverflowException, which ends the run through the caller's catch.
-                    SPFM_ID = Convert.ToInt16(resultSaveSPFM.ReturnObject);
+                    // The returned master id is kept for the later batch saves.
+                    SPFM_ID = Convert.ToInt32(resultSaveSPFM.ReturnObject);
                     listSaveSPFD.Clear();
                 }
                 recordQty += 1;
@@ -1079,11 +1082,16 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         filtersSaveSPFM[TableDefinitions.ScheduledPaymentsFileMtTd._SPFM_REGDATE] = SystemDate;
 
                     }
-                    // This save ignores IsValid. On failure, SPFM_ID becomes whatever
-                    // Convert.ToInt16 makes of the returned object, and the batch is still
-                    // cleared.
+                    // A failed save alerts and stops the run. Otherwise SPFM_ID takes the
+                    // returned master id, and the batch is cleared.
                     resultSaveSPFM = ScheduledPaymentsFileMt.Save(filtersSaveSPFM, listSaveSPFD, LocalInstance.ConnectionInfo);
-                    SPFM_ID = Convert.ToInt16(resultSaveSPFM.ReturnObject);
+                    if (!resultSaveSPFM.IsValid)
+                    {
+                        var message = string.Format(GetLocalResourceObject("Failure").ToString(), "Erro ao salvar arquivo");
+                        ((BaseMaster)MasterPage).JavaScriptAlert(message, 0);
+                        return false;
+                    }
+                    SPFM_ID = Convert.ToInt32(resultSaveSPFM.ReturnObject);
                     listSaveSPFD.Clear();
                 }
 
@@ -1091,10 +1099,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 detailP = new DetailP();
                 detailP.Action = OccorenceTypeReal.ToString();
                 detailP.NossoNumero = document.NossoNumero;
-                // The penalty amount is turned into text with the current culture, and commas are
-                // removed. Under a culture with a decimal comma, 2.5 becomes "25", and 2.50
-                // formatted as "2,50" becomes "250".
-                detailP.PenaltyAmnt = document.ValorMultaAtraso.ToString().Replace(",", "");
+                // The penalty amount is written with two fraction digits and no separator,
+                // whatever the culture. For example, 2.5 becomes "250".
+                detailP.PenaltyAmnt = document.ValorMultaAtraso.ToString("0.00", CultureInfo.InvariantCulture).Replace(".", "");
                 detailPs.Add(detailP);
                 detailPRegistersCount += 1;
             }
@@ -1714,8 +1721,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
 
                 // The patched lines are written back with a line break after each line. For bank
-                // 237 this adds back the final line break that ReleaseLastLine removed.
+                // 237 the final line break is removed again afterwards.
                 System.IO.File.WriteAllLines(path, lines.ToArray());
+                if (pPayeeData["BK_ID"].ToString() == "237")
+                {
+                    ReleaseLastLine(outputFilePathFinal, outputfilename);
+                }
             }
             #endregion
 
@@ -1751,9 +1762,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // fields stay empty, so this guard skips the rewrite on that path.
                     if (!String.IsNullOrEmpty(newBankCode) && !String.IsNullOrEmpty(bankName) && !String.IsNullOrEmpty(cedCarteira) && !String.IsNullOrEmpty(currency))
                     {
-                        // i still holds the last value left by the custom patching. If no patching
-                        // ran, it is 0 and the first title's "nosso numero" is used.
-                        ChangeBankCod(outputFilePathFinal, outputfilename, newBankCode, bankName, cedCarteira, currency, detailPs[i].NossoNumero);
+                        // i still holds the last value left by the custom patching, capped at the
+                        // last title. If no patching ran, it is 0 and the first title's "nosso
+                        // numero" is used.
+                        ChangeBankCod(outputFilePathFinal, outputfilename, newBankCode, bankName, cedCarteira, currency, detailPs[Math.Min(i, detailPs.Count - 1)].NossoNumero);
                     }
                 }
             }
