@@ -547,6 +547,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             grdPaymentOrders.Visible = false;
             Wuc_PaginacaoSPFM.Visible = false;
+            if (!Permissions.CanView(FunctionId.Installments)) return;
 
             CultureInfo lCulture = new CultureInfo(LocalInstance.ValidatedSettings.Culture);
             int pageSize = Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize);
