@@ -114,8 +114,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			{
 				MasterPage.JavaScriptAlert(vOperationResult.GetOperationMessages(), 1);
 				// After a successful save the form is cleared for a new insert, even when an
-				// existing fare was being edited. hidRowEditId keeps its value, so the next save
-				// sends the same ID again.
+				// existing fare was being edited. hidRowEditId is reset to zero, so the next save
+				// inserts a new fare.
+				hidRowEditId.Value = 0.ToString();
 				PrepareToInsert();
 			}
 			else
