@@ -69,7 +69,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 		private void Interface_LoadUsagePlanAppFare()
 		{
 			// Loads the page that the paging control currently shows. Filtering therefore keeps
-			// the current page instead of going back to the first one.
+			// the current page, unless that page is beyond the results.
 			this.Interface_LoadUsagePlanAppFareList(Wuc_Paginacao1.atualpage);
 		}
 
@@ -97,6 +97,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			if (vOperationResult.IsValid)
 			{
 				Data vData = (Data)vOperationResult.ReturnObject;
+
+				if (vData.dataTable.Rows.Count == 0 && pPage > 1)
+				{
+					this.Interface_LoadUsagePlanAppFareList(1);
+					return;
+				}
 
 				grdUsagePlanAppFare.DataSource = vData.dataTable;
 				grdUsagePlanAppFare.DataBind();
