@@ -140,6 +140,11 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
                         }
                     }
                     var ret = DataObjects.User.ReceiveCardBatch(LocalInstance.ConnectionInfo, lBatch, base.SessionUser.Name, txtStatus, DateTime.TryParse(splitBatchId[5], out DateTime dt) ? dt : DateTime.Now);
+                    if (!ret.IsValid)
+                    {
+                        ((BaseMaster)MasterPage).JavaScriptAlert(ret.GetErrorMessages(), (byte)MessageType.Error);
+                        return;
+                    }
                 }
                 ((BaseMaster)MasterPage).JavaScriptAlert("Operação realizada com sucesso.", (byte)MessageType.Information);
             }
@@ -183,6 +188,11 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
                 {
                     int lBatch = int.Parse(tStr);
                     var ret = DataObjects.User.RegisterCardBatch(LocalInstance.ConnectionInfo, lBatch, int.Parse(splitBatchId[1].ToString()), dtBatch, int.Parse(splitBatchId[3]), base.SessionUser.Name);
+                    if (!ret.IsValid)
+                    {
+                        ((BaseMaster)MasterPage).JavaScriptAlert(ret.GetErrorMessages(), (byte)MessageType.Error);
+                        return;
+                    }
                 }
                 ((BaseMaster)MasterPage).JavaScriptAlert("Operação realizada com sucesso.", (byte)MessageType.Information);
             }
@@ -395,6 +405,11 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
                     int crdSnr = Convert.ToInt32(cardSplit[2]);
 
                     var ret = DataObjects.User.ReceiveCard(LocalInstance.ConnectionInfo, 0, cdId, crdSnr, issId, base.SessionUser.Name, DateTime.Now, null, status);
+                    if (!ret.IsValid)
+                    {
+                        ((BaseMaster)MasterPage).JavaScriptAlert(ret.GetErrorMessages(), (byte)MessageType.Error);
+                        return;
+                    }
                 }
                 ((BaseMaster)MasterPage).JavaScriptAlert("Operação realizada com sucesso.", (byte)MessageType.Information);
                 ScriptManager.RegisterClientScriptBlock(this, GetType(), "Message", "alert('Operação realizada com sucesso')", true);
