@@ -155,6 +155,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 DataRowView dRow = (DataRowView)e.Row.DataItem;
 
+                // A bound field renders a null amount as "&nbsp;", which is treated as empty.
+                if (e.Row.Cells[5].Text == "&nbsp;") e.Row.Cells[5].Text = string.Empty;
+                if (e.Row.Cells[7].Text == "&nbsp;") e.Row.Cells[7].Text = string.Empty;
+
                 if (!string.IsNullOrEmpty(e.Row.Cells[5].Text) && double.Parse(e.Row.Cells[5].Text) > 0
                     && !string.IsNullOrEmpty(e.Row.Cells[7].Text) && double.Parse(e.Row.Cells[7].Text) > 0)
                 {
@@ -175,12 +179,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // All three cells are formatted only after the percentage has been computed,
                 // because the calculation above parses the raw numeric text, which would no longer
                 // parse once currency symbols are added.
-                e.Row.Cells[5].Text = string.Format(new CultureInfo(LocalInstance.ValidatedSettings.UICulture), "{0:c}", Convert.ToDecimal(e.Row.Cells[5].Text));
+                if (!string.IsNullOrEmpty(e.Row.Cells[5].Text))
+                    e.Row.Cells[5].Text = string.Format(new CultureInfo(LocalInstance.ValidatedSettings.UICulture), "{0:c}", Convert.ToDecimal(e.Row.Cells[5].Text));
                 // Cell 6 holds a value on a 0–100 scale, while the "p" format multiplies by 100,
                 // so it is divided by 100 first. 75 becomes 0.75 and then shows as 75% in the UI
                 // culture.
                 e.Row.Cells[6].Text = string.Format(new CultureInfo(LocalInstance.ValidatedSettings.UICulture), "{0:p}", Convert.ToDecimal(e.Row.Cells[6].Text) / 100);
-                e.Row.Cells[7].Text = string.Format(new CultureInfo(LocalInstance.ValidatedSettings.UICulture), "{0:c}", Convert.ToDecimal(e.Row.Cells[7].Text));
+                if (!string.IsNullOrEmpty(e.Row.Cells[7].Text))
+                    e.Row.Cells[7].Text = string.Format(new CultureInfo(LocalInstance.ValidatedSettings.UICulture), "{0:c}", Convert.ToDecimal(e.Row.Cells[7].Text));
             }
         }
 
