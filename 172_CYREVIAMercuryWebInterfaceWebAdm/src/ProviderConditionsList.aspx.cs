@@ -295,7 +295,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     Interface_LoadProviderConditionsList();
                 }
 
-                if (gSoftware.Contains(Library.Class.Softwares.Software_SF_COD.Expert.ToString()))
+                if (!string.IsNullOrEmpty(gSoftware) && gSoftware.Contains(Library.Class.Softwares.Software_SF_COD.Expert.ToString()))
                     MasterPage.PageH3 = GetLocalResourceObject("PageH3Corporate").ToString();
 
                 else
