@@ -175,6 +175,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             grdProvider.PageIndex = e.NewPageIndex;
             // The page index must be set before the rebind, so the grid shows the new page.
             Interface_LoadProviderList();            
+            if (this.ViewState["SortExpression"] != null && grdProvider.DataSource != null)
+            {
+                DataView dv = new DataView((DataTable)grdProvider.DataSource);
+                dv.Sort = this.ViewState["SortExpression"].ToString() + " "
+                    + ((SortDirection)this.ViewState["SortDirection"] == SortDirection.Ascending ? "ASC" : "DESC");
+                grdProvider.DataSource = dv;
+                grdProvider.DataBind();
+            }
         }
 
         protected void grdProvider_RowDataBound(object sender, GridViewRowEventArgs e)
