@@ -192,8 +192,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         protected void btnFilter_Click(object sender, EventArgs e)
         {
             // Filters take effect only here or on paging; changing a field alone does not reload
-            // the grid.
-            this.Interface_LoadWebProductList();
+            // the grid. A new filter starts again from the first page.
+            this.Interface_LoadWebProductList(1);
         }
 
         /// <summary>
@@ -246,8 +246,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (opResult.IsValid)
                 {
-                    // The list reloads at the current page with the current filter fields.
+                    // The list reloads at the current page with the current filter fields, or at the
+                    // previous page when the current one has become empty.
+                    int currentPage = this.Wuc_Paginacao1.atualpage;
                     this.Interface_LoadWebProductList();
+                    if (this.grdWebProduct.Rows.Count == 0 && currentPage > 1)
+                        this.Interface_LoadWebProductList(currentPage - 1);
                     base.MasterPage.JavaScriptAlert(opResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
