@@ -95,6 +95,10 @@ namespace CYREVIA.Mercury.DataObjects
             }
             catch (Exception ex)
             {
+                if (pTransaction != null)
+                {
+                    try { pTransaction.Rollback(); } catch { }
+                }
                 pOperationResult.OperationException = new SerializableException(ex);
             }
 
@@ -465,6 +469,7 @@ namespace CYREVIA.Mercury.DataObjects
                     _cardTemplatRegs.SecBkp = Convert.ToByte(Extensions.DBToDecimal(row[TableDefinitions2.ExternalCardTemplateTd._CTYAPPSEC_SECBU.Name]));
                     _cardTemplatRegs.Sector = Convert.ToByte(Extensions.DBToDecimal(row[TableDefinitions2.ExternalCardTemplateTd._CTYAPPSEC_SECTOR.Name]));
                     _cardTemplatRegs.SysId = Convert.ToUInt16(_strSysId);
+                    _cardTemplatRegs.TemplateId = Convert.ToByte(Extensions.DBToDecimal(row[TableDefinitions2.ExternalCardTemplateTd._CTE_ID.Name]));
                     _cardTemplatRegs.TemplateVersion = Convert.ToByte(Extensions.DBToDecimal(row[TableDefinitions2.ExternalCardTemplateTd._ECTE_VERSION.Name]));
                     _cardTemplatRegs.TimeGroup = Convert.ToByte(Extensions.DBToDecimal(row[TableDefinitions2.ExternalCardTemplateTd._TG_ID.Name]));
                     _cardTemplatRegs.ValDateQty = Convert.ToUInt16(Extensions.DBToUInt16(row[TableDefinitions2.ExternalCardTemplateTd._ECTE_VALDATEQTY.Name]));
@@ -528,7 +533,7 @@ namespace CYREVIA.Mercury.DataObjects
                 _memoryStreamHeader.Write(_byt, 0, _byt.Length);
                 // The header is written first, so the records follow it directly in the stream
                 // that gets encrypted.
-                _memoryStreamHeader.Write(_memoryStreamRegs.GetBuffer(), 0, _memoryStreamRegs.GetBuffer().Length);
+                _memoryStreamHeader.Write(_memoryStreamRegs.GetBuffer(), 0, (int)_memoryStreamRegs.Length);
 
                 pOperationResult.Trace("Encriptar e gravar arquivo...");
 
