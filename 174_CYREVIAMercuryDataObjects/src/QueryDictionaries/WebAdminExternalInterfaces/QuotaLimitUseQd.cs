@@ -185,8 +185,8 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries.WebAdminExternalInterfac
                        "\t\t\t          FROM SOFTWARES SF\r\n" +
                        "                    INNER JOIN SOFTWAREVERSIONS SFV                      \r\n" +
                        "                        ON SF.SF_ID = SFV.SF_ID\r\n" +
-                       "                     WHERE SFV.SF_ID <> >>SF_ID\r\n" +
-                       "                       AND SFV.SFV_ID <> >>SFV_ID\r\n" +
+                       "                     WHERE NOT (SFV.SF_ID = >>SF_ID\r\n" +
+                       "                       AND SFV.SFV_ID = >>SFV_ID)\r\n" +
                        "                       AND NOT EXISTS (SELECT 1\r\n" +
                        "                                         FROM SOFTWAREVERSIONDEPENDENCY SFVD\r\n" +
                        "                                        WHERE SFVD.SF_ID_PARENT = >>SF_ID\r\n" +
