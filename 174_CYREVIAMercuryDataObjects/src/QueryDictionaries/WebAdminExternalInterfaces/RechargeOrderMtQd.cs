@@ -117,7 +117,9 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries.WebAdminExternalInterfac
 															   	  		FROM USERDOCUMENTS USRDOC_AUX
 															   			   INNER JOIN DOCUMENTTYPES DT_AUX
 																		  ON DT_AUX.DT_ID = USRDOC_AUX.DT_ID
-															   		   WHERE USRDOC_AUX.USR_ID = USR.USR_ID)
+															   		   WHERE USRDOC_AUX.USR_ID = USR.USR_ID
+															   		     AND USRDOC_AUX.USRDOC_STATUS = 'A'
+															   		     AND DT_AUX.DT_STATUS = 'A')
                         WHERE APP.APP_STATUS         = 'A'
                             AND CAC.ATT_ID           =  8
                             AND CAC.CAC_STATUS       = 'X'
