@@ -50,7 +50,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries.WebAdminExternalInterfac
             {
                 return @"
                         DELETE FROM 
-                            EXTERNALUSER
+                            USAGEPLANBONUSMT
                         WHERE
                             1 = 1
 						";
