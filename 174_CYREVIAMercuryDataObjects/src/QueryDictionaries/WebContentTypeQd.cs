@@ -9,7 +9,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
                 return @" 
 			       SELECT DISTINCT  
                           WCT_ID, 
-                          WC_DESC                                          
+                          WCT_DESC                                          
 			         FROM WEBCONTENTTYPE
                     WHERE 1 = 1";
             }
