@@ -46,7 +46,7 @@ namespace CYREVIA.Mercury.DataObjects
         foreach (DataRow lRow in lTable.Rows)
         {
           // A fresh transaction is opened for every row. If the slip cannot be built, the
-          // transaction is neither committed nor rolled back.
+          // transaction is rolled back.
           lTrans = new Transaction(Instance.CreateDatabase(pConnInfo));
 
           // lResult is overwritten for each row, so the caller only sees the result of the last
@@ -72,6 +72,8 @@ namespace CYREVIA.Mercury.DataObjects
 
             lContaCorrente = null;
           }
+          else
+            lTrans.Rollback();
         }
 
       }
