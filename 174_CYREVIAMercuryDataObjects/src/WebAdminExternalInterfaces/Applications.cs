@@ -417,7 +417,7 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                 #endregion
 
                 #region Acciones de validadores condicionales configurables
-                if (lOperationResult.IsValid)
+                if (lOperationResult.IsValid && pValuesValAction != null)
                 {
                     DataFieldCollection lValAction = new DataFieldCollection();
                     lValAction.Add(ApplicationXValidatorActionTd._APP_ID, pValuesApp[ApplicationTd._APP_ID]);
@@ -437,7 +437,7 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                 #endregion
 
                 #region Estados de validadores condicionales configurables
-                if (lOperationResult.IsValid)
+                if (lOperationResult.IsValid && pValuesValStates != null)
                 {
                     DataFieldCollection lValStates = new DataFieldCollection();
                     lValStates.Add(ValidatorStatesXAppsTd._APP_ID, pValuesApp[ApplicationTd._APP_ID]);
@@ -457,7 +457,7 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                 #endregion
 
                 #region Proveedores de transporte
-                if (lOperationResult.IsValid)
+                if (lOperationResult.IsValid && pValuesValTP != null)
                 {
                     DataFieldCollection lValTP = new DataFieldCollection();
                     lValTP.Add(TransportProvidersXAppsTd._APP_ID, pValuesApp[ApplicationTd._APP_ID]);
@@ -477,7 +477,7 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                 #endregion
 
                 #region Línea MT
-                if (lOperationResult.IsValid)
+                if (lOperationResult.IsValid && pValuesLineException != null)
                 {
                     DataFieldCollection lAppXLineMT = new DataFieldCollection();
                     lAppXLineMT.Add(ApplicationsXLineMTTd._APP_ID, pValuesApp[ApplicationTd._APP_ID]);
@@ -504,7 +504,7 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                     else
                         lOperationResult = ExternalAppSaleRuleDo.Update(lTransaction, pValuesAppSaleRule);
 
-                    if (lOperationResult.IsValid)
+                    if (lOperationResult.IsValid && pValuesIncompatibleApp != null)
                     {
                         DataFieldCollection lValIncompleApp = new DataFieldCollection();
                         lValIncompleApp.Add(ExternalIncompatibleAppTd._ISS_ID, pValuesAppSaleRule[ExternalAppSaleRuleTd._ISS_ID]);
