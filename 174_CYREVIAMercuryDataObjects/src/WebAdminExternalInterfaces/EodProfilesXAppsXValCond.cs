@@ -44,7 +44,7 @@ public static class EodProfilesXAppsXValCond
                     }
                     else
                     {
-                        lSQL += " AND " + df.Name + " LIKE '%' || >>" + df.Name + " || '%'";
+                        lSQL += " AND UPPER(" + df.Name + ") LIKE '%' || >>" + df.Name + " || '%'";
                         lFl.Add(df.Name, pFilters[df].DBToString().ToUpper());
                     }
                 }
