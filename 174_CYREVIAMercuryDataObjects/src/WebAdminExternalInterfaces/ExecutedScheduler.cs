@@ -67,7 +67,7 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
         }
         if (pFilters.ContainsKey(ExecutedSchedulerTd._ESCH_TYPE))
         {
-          qSql = qSql + " AND " + ExecutedSchedulerTd.TableAlias + "." + ExecutedSchedulerTd._ESCH_TYPE.Name + "<= >>" + ExecutedSchedulerTd._ESCH_TYPE.Name;
+          qSql = qSql + " AND " + ExecutedSchedulerTd.TableAlias + "." + ExecutedSchedulerTd._ESCH_TYPE.Name + " = >>" + ExecutedSchedulerTd._ESCH_TYPE.Name;
           lParams.Add(ExecutedSchedulerTd._ESCH_TYPE.Name, pFilters[ExecutedSchedulerTd._ESCH_TYPE]);
         }
         if (pFilters.ContainsKey(ExecutedSchedulerTd._EVI_VERSION))
