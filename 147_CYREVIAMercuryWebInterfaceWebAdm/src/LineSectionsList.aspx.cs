@@ -231,7 +231,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            Interface_LoadLineSectionsList();
+            Interface_LoadLineSectionsList(1);
         }
 
         protected void btnInsert_Click(object sender, EventArgs e)
