@@ -198,6 +198,15 @@ public partial class LineDetailsSearchPopUp : BaseSeltefenPage
         grdLineDetails.PageIndex = e.NewPageIndex;
         Interface_LoadLineDetailsList();
 
+        // A sorted list keeps its sort order on the new page.
+        DataTable DataSource = grdLineDetails.DataSource as DataTable;
+        if (DataSource != null && this.ViewState["SortExpression"] != null)
+        {
+            System.Data.DataView myDataView = new System.Data.DataView(DataSource);
+            myDataView.Sort = this.ViewState["SortExpression"].ToString() + ((SortDirection)this.ViewState["SortDirection"] == SortDirection.Descending ? " DESC" : " ASC");
+            grdLineDetails.DataSource = myDataView;
+            grdLineDetails.DataBind();
+        }
     }
 
     protected void grdLineDetails_RowDataBound(object sender, GridViewRowEventArgs e)
