@@ -691,6 +691,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 if(ex.Message.Contains("no data found"))
                     ((BaseMaster)this.MasterPage).JavaScriptAlert("Não há cartões a ser gerado com o filtro utilizado", BaseMaster.JavaScriptAlertType.Error);
+                else
+                    ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
