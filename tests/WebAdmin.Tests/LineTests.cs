@@ -64,6 +64,16 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void LineFormSaveInactivatesTheLine()
+        {
+            string lEdit = LineForm + "?RowEditId=" + NewLine().Value("hidRowEditId");
+            Browser lForm = new Browser(gSite, lEdit).Click("btnSave", "ddlStatus=I");
+
+            Assert.EndsWith(LineList, lForm.Location);
+            Assert.Equal("I", lForm.Open(lEdit).Value("ddlStatus"));
+        }
+
+        [Fact]
         public void LineListNewOpensTheFormAndSavingInsertsTheLine()
         {
             string lName = "LINHA " + Unique(9);
