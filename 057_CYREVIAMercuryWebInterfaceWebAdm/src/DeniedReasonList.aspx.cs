@@ -58,6 +58,8 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
             if (validateFields.IsValid)
             {
                 var filters = GetFilters();
+                if (filters == null)
+                    return;
 
                 try
                 {
@@ -209,7 +211,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
                     // The card number is expected as three dot-separated parts, such as "A.B.C-D".
                     // Everything after the first '-' in the third part is dropped. With fewer than
                     // three parts the index throws, and the catch below shows the message and
-                    // returns the filters gathered up to that point.
+                    // returns no filters, so no query runs.
                     filters.Add("ISS_ID", cardNumberArray[0].ToString());
                     filters.Add("CD_ID", cardNumberArray[1].ToString());
                     filters.Add("CRD_SNR", cardNumberArray[2].ToString().Split('-')[0].ToString());
@@ -235,6 +237,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
             catch (Exception ex)
             {
                 ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                filters = null;
             }
 
             return filters;
@@ -374,12 +377,18 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
             if (e.Row.RowType == System.Web.UI.WebControls.DataControlRowType.DataRow)
             {
                 System.Data.DataRowView dataRowView = ((System.Data.DataRowView)e.Row.DataItem);
-                // The timestamp is rewritten as text in the format from the DateOutPutConfig app
-                // setting before the row renders. A DBNull value is not equal to null, so it still
-                // reaches Convert.ToDateTime.
+                // The cell bound to the timestamp gets text in the format from the DateOutPutConfig
+                // app setting. A DBNull value is not equal to null, so it still reaches
+                // Convert.ToDateTime.
                 if (dataRowView["CU_DATETIME"] != null)
                 {
-                    dataRowView["CU_DATETIME"] = Convert.ToDateTime(dataRowView["CU_DATETIME"]).ToString(ConfigurationManager.AppSettings["DateOutPutConfig"]);
+                    foreach (System.Web.UI.WebControls.TableCell objCell in e.Row.Cells)
+                    {
+                        System.Web.UI.WebControls.DataControlFieldCell objFieldCell = objCell as System.Web.UI.WebControls.DataControlFieldCell;
+                        System.Web.UI.WebControls.BoundField objBound = objFieldCell != null ? objFieldCell.ContainingField as System.Web.UI.WebControls.BoundField : null;
+                        if (objBound != null && objBound.DataField == "CU_DATETIME")
+                            objCell.Text = Convert.ToDateTime(dataRowView["CU_DATETIME"]).ToString(ConfigurationManager.AppSettings["DateOutPutConfig"]);
+                    }
                 }
             }
         }
