@@ -52,9 +52,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // Otherwise the validation messages are shown instead.
             if (vRes.IsValid)
             {
-                vFilters = this.GetFilters();
                 try
                 {
+                    vFilters = this.GetFilters();
                     // The page size comes from settings as text and is converted here. A
                     // non-numeric value throws and is reported by the catch below.
                     vResult = DeviceGenericLogList.List(LocalInstance.ConnectionInfo, vFilters, pPage, Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize));
@@ -130,12 +130,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // This comparison runs even when an earlier parse failed. It then uses the default
                 // value of the variable that failed, and the error already added still makes the
                 // result invalid.
-                String vDtInit = vStartDate.ToString("dd/MM/yyyy") + " " + vStartHour;
-                String vDtEnd = vEndDate.ToString("dd/MM/yyyy") + " " + vEndHour;
-
-                // Both strings are reparsed with the current culture. The range is rejected only
+                // Both bounds are compared as date plus time values. The range is rejected only
                 // when the end is strictly before the start, so equal instants pass.
-                if (DateTime.Parse(vDtEnd) < DateTime.Parse(vDtInit))
+                if (vEndDate.Date + vEndHour < vStartDate.Date + vStartHour)
                 {
                     vResult.AddErrorMessage("InvalidDate");
                 }
@@ -192,8 +189,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 if (!String.IsNullOrEmpty(txtCard.Text))
                 {
-                    // With fewer than three parts, indexing throws. The catch below shows the
-                    // message and returns whatever filters were already added.
+                    // With fewer than three parts, indexing throws. The catch below passes it on
+                    // to the caller, so no partial filter set is returned.
                     vFilters.Add(TableDefinitions.DeviceGenericLogTd._ISS_ID, vLogDev[0]);
                     vFilters.Add(TableDefinitions.DeviceGenericLogTd._CD_ID, vLogDev[1]);
                     vFilters.Add(TableDefinitions.DeviceGenericLogTd._CRD_SNR, vLogDev[2].Split('-')[0]);
@@ -221,9 +218,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     vFilters.Add(TableDefinitions.DeviceGenericLogTd._APP_ID, this.ddlApplication.SelectedValue.DBToDecimal());
                 }
             }
-            catch (Exception vEx)
+            catch (Exception)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                throw;
             }
             return vFilters;
         }
@@ -350,9 +347,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             OperationResult vRes = this.ValidateFields();
             if (vRes.IsValid)
             {
-                vFilters = this.GetFilters();
                 try
                 {
+                    vFilters = this.GetFilters();
                     // This overload takes no paging arguments and returns a DataTable with every
                     // matching row, not the paged Data wrapper.
                     vResult = DeviceGenericLogList.List(LocalInstance.ConnectionInfo, vFilters);
