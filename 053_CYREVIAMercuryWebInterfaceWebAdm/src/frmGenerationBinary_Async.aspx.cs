@@ -146,21 +146,20 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                         if (!string.IsNullOrEmpty(tStrPath))
                         {
-                            // The full path is resolved before GetFiles. Unlike the
-                            // single-provider branch, this one does not check Directory.Exists
-                            // first, so a missing folder raises an exception that is rethrown.
+                            // The full path is resolved before GetFiles; a missing folder is
+                            // skipped like in the single-provider branch.
                             tStrPath = Path.GetFullPath(tStrPath);
                         }
 
-                        if (!string.IsNullOrEmpty(tStrPath))
+                        if (!string.IsNullOrEmpty(tStrPath) && Directory.Exists(tStrPath))
                         {
 
                             lstTransportProvider = LoadXML(tStrPath);
 
 
 
-                            // With no status files, nothing is written and the normal page
-                            // renders.
+                            // With no status files, nothing is written and the response ends
+                            // empty.
                             if (lstTransportProvider.Count > 0)
                             {
 
@@ -182,6 +181,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                             }
 
                         }
+                        Response.End();
 
 
 
