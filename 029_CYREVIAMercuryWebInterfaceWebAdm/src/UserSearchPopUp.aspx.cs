@@ -245,9 +245,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 //Busca el boton
                 var imgSelect = (ImageButton)e.Row.FindControl("imgSelect");
                 // Reads ParentFieldId and ParentFieldText from ViewState, which Interface_LoadPage
-                // fills only when the query string carries them on first load; if either is
-                // absent, ToString throws here for every data row.
-                imgSelect.OnClientClick = "return SelectValue('" + Id + "','" + HttpUtility.JavaScriptStringEncode(Text) + "','" + HttpUtility.JavaScriptStringEncode(this.ViewState["ParentFieldId"].ToString()) + "','" + HttpUtility.JavaScriptStringEncode(this.ViewState["ParentFieldText"].ToString()) + "');";
+                // fills only when the query string carries them on first load; an absent one is
+                // passed as an empty string.
+                imgSelect.OnClientClick = "return SelectValue('" + Id + "','" + HttpUtility.JavaScriptStringEncode(Text) + "','" + HttpUtility.JavaScriptStringEncode(Convert.ToString(this.ViewState["ParentFieldId"])) + "','" + HttpUtility.JavaScriptStringEncode(Convert.ToString(this.ViewState["ParentFieldText"])) + "');";
             }
         }
 
