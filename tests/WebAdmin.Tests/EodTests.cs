@@ -108,6 +108,17 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void EodProfileFormOpenedForAMissingProfileInsertsOnSave()
+        {
+            string lDescription = "METROPOLITANO " + DateTime.Now.Ticks;
+
+            Browser lPage = new Browser(gSite, Eod + "frmEodProfileForm.aspx?Profile=999").Click("btnInsert",
+                "txtDescription=" + lDescription, "txtTimeout=45", "hidIdApps=702|70", "hidIdAppXValid=1|2|2|1|45");
+
+            Assert.Contains("<td>" + lDescription + "</td>", lPage.Open(Eod + "frmEodProfileList.aspx").Click("btnFilter", "txtDescription=" + lDescription).Html);
+        }
+
+        [Fact]
         public void EodProfileFormSaveWithoutApplicationShowsItIsRequired()
         {
             string lHtml = new Browser(gSite, Eod + "frmEodProfileForm.aspx").Click("btnInsert", "txtDescription=SEM APLICACAO").Html;

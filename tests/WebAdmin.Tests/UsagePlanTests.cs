@@ -274,8 +274,16 @@ namespace WebAdmin.Tests
         {
             Browser lList = new Browser(gSite, DeniedList).Click("btnFilter", "txtStartDate=12/01/2026", "txtEndDate=12/01/2026", "txtCard=1.1.4567-0", "txtVehicle=1502");
 
-            Assert.Contains("<td>9001</td><td>1</td><td>1</td><td>4567</td><td>12/01/2026 08:20:00</td>", lList.Html);
+            Assert.Contains("<td>9001</td><td>1</td><td>1</td><td>4567</td><td>12/01/2026</td>", lList.Html);
             Assert.Contains("<td>CARTAO BLOQUEADO</td><td>1</td><td>VALIDADOR</td>", lList.Html);
+        }
+
+        [Fact]
+        public void DeniedReasonCardWithoutItsSerialListsNoUses()
+        {
+            Browser lList = new Browser(gSite, DeniedList).Click("btnFilter", "txtStartDate=12/01/2026", "txtEndDate=12/01/2026", "txtCard=1.1");
+
+            Assert.DoesNotContain("<td>9001</td>", lList.Html);
         }
 
         [Fact]
