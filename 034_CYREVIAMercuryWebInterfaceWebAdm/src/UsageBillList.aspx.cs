@@ -19,11 +19,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         #region Private Methods
 
         /// <summary>
-        /// Reloads the list on the page the pager currently shows.
+        /// Loads the first page of the list for the current filter.
         /// </summary>
         private void Interface_LoadUsagePlanBillClosure()
         {
-            this.Interface_LoadUsagePlanBillClosureList(this.Wuc_Paginacao1.atualpage);
+            this.Interface_LoadUsagePlanBillClosureList(1);
         }
 
         /// <summary>
