@@ -68,10 +68,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     // Splitting on '.' keeps only the text before the first dot, so "ABC.V2.TXT"
                     // gives the name "ABC".
                     vFileName = vTpc_Name.Split('.')[0];
-                    // The extension is taken from the second segment of the raw posted name, so
+                    // The extension is taken from the second segment of the bare file name, so
                     // "ABC.V2.TXT" gives "V2"; a name with no dot makes this index throw, which
                     // the catch below shows as an alert.
-                    vFileExtension = upl_Archive.PostedFile.FileName.Split('.')[1];
+                    vFileExtension = vTpc_Name.Split('.')[1];
                     vFileDir = LocalInstance.ValidatedSettings.UploadPathFilesPOSFiscal;
 
                     vOp = ValidatedFile(vFileName, vFileExtension);
