@@ -480,7 +480,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 parentRepeater.DataSource = ds.Tables["FINGERPRINTACCURACYMT"];
                 parentRepeater.DataBind();
             }
-            
+
+            transation.Commit();
         }
 
 
@@ -673,10 +674,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         private void DeleteApp(decimal pAppId)
         {
-            // Only the first page of linked applications (PageSize rows) is loaded, so an
-            // application outside that page is never matched and only its random-finger count is
-            // reset.
-            var data = (Data)DataObjects.DataObjects.ApplicationsXValidatorActions.ListApplicationByBinId(16, LocalInstance.ConnectionInfo, 1, Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize)).ReturnObject;
+            // All linked applications are loaded, so any stored application is matched and its
+            // action and condition rows are deleted.
+            var data = (DataTable)DataObjects.DataObjects.ApplicationsXValidatorActions.ListApplicationByBinId(16, LocalInstance.ConnectionInfo).ReturnObject;
             var operationResult = new OperationResult();
             var transation = new Transaction(DataObjects.Instance.CreateDatabase(LocalInstance.ConnectionInfo));
 
@@ -684,14 +684,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 // When no application is linked in the database yet, the row exists only in
                 // Session, so removing it from the session table is enough.
-                if (data.dataTable.Rows.Count == 0)
+                if (data.Rows.Count == 0)
                 {
+                    transation.Rollback();
                     this.RemoveAppSession(pAppId);
                 }
                 else
                 {
                     decimal issId = DataObjects.Select.SystemParameter("GENERAL", "ISS_ID", LocalInstance.ConnectionInfo).ReturnObject.DBToDecimal();
-                    foreach (DataRow row in data.dataTable.Rows)
+                    foreach (DataRow row in data.Rows)
                     {
                         if (row["APP_ID"].DBToDecimal() == pAppId)
                         {
