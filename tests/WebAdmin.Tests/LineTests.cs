@@ -199,6 +199,17 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void FareTypeFormSavesOnlyTheOriginOfTheChosenType()
+        {
+            SiteDatabase.Run("DELETE FROM EXPORTLINEFARETYPE WHERE ELFT_ID = 901;"
+                + "INSERT INTO EXPORTLINEFARETYPE (ELFT_ID, ELFT_ORIG_TYPE, LM_ID_DEST, LM_ID_ORIG, ELFT_EXTCODE, ELFT_STATUS) VALUES (901, 'L', 100, 100, 7, 'A');");
+            new Browser(gSite, FareTypeForm + "?RowEditId=901").Click("btnInsert", "rbOrig=rbLineGroups", "ddlIntegrationOriginLineGroups=1");
+
+            System.Data.DataRow lRule = SiteDatabase.Query("SELECT ELFT_ORIG_TYPE, LM_ID_ORIG, LG_ID_ORIG FROM EXPORTLINEFARETYPE WHERE ELFT_ID = 901").Rows[0];
+            Assert.Equal("G||1", lRule[0] + "|" + lRule[1] + "|" + lRule[2]);
+        }
+
+        [Fact]
         public void FareTypeListNewOpensTheFormAndSavingInsertsTheRule()
         {
             string lCode = Unique(5).ToString();

@@ -284,6 +284,18 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void LetterFormKeepsTheStatusItDoesNotChange()
+        {
+            PutLetter(36905, "OFICIO EM ANDAMENTO", "A");
+            Browser lForm = new Browser(gSite, Letters + "RequestForm.aspx?DRFM_ID=36905");
+            Assert.Equal("A", lForm.Value("ddlStatus"));
+            lForm.Click("btnSalvar", "txtObservacao=OFICIO ALTERADO");
+
+            Assert.Contains("<td>OFICIO ALTERADO</td><td>03/02/2026</td><td>&nbsp;</td><td>EM ANDAMENTO</td>",
+                lForm.Open(Letters + "RequestFormList.aspx").Click("btnFilter", "txtNRequestForm=36905").Html);
+        }
+
+        [Fact]
         public void LetterFormSavesTheCardBatchOfAClosedLetter()
         {
             PutLetter(36904, "OFICIO FECHADO", "C");

@@ -68,6 +68,18 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void StoreListFilterFromALaterPageStartsOnTheFirstPage()
+        {
+            SiteDatabase.Run("DELETE FROM TRANSPPROVIDERSTORE WHERE TPS_ID BETWEEN 930 AND 950;"
+                + "INSERT INTO TRANSPPROVIDERSTORE (TPS_ID, TP_ID, TPS_DESC, TPS_ADDRESS, TPS_STATUS) SELECT 930 + SEQ, 1, CONCAT('POSTO PAGINADO ', 930 + SEQ), 'RUA 1', 'A' FROM SEQ_0_TO_20;");
+            Browser lList = new Browser(gSite, ListPage).Click("btnFilter", "txtDescription=PAGINADO").Raise("Wuc_Paginacao1$lnkProxima", "");
+            string lHtml = lList.Click("btnFilter", "txtDescription=PAGINADO 940").Html;
+            SiteDatabase.Run("DELETE FROM TRANSPPROVIDERSTORE WHERE TPS_ID BETWEEN 930 AND 950;");
+
+            Assert.Contains("<td>POSTO PAGINADO 940</td>", lHtml);
+        }
+
+        [Fact]
         public void StoreListEditOpensTheStoreForm()
         {
             Browser lList = new Browser(gSite, ListPage);
