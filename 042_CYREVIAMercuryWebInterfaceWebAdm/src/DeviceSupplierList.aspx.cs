@@ -38,8 +38,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// </summary>
         private void Interface_LoadList()
         {
-            // Reloads the page the pager currently shows, so filtering keeps the pager's current
-            // page rather than returning to the first.
+            // Reloads the page the pager currently shows.
             Interface_LoadList(this.Wuc_Paginacao1.atualpage);
         }
 
@@ -126,7 +125,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            Interface_LoadList();
+            Interface_LoadList(1);
         }
 
         protected void btnInsert_Click(object sender, EventArgs e)
