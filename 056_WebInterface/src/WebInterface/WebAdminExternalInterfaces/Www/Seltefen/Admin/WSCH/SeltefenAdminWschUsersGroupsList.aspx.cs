@@ -54,9 +54,6 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                 if (!Page.IsPostBack)
                 {
                     Interface_LoadUsersGroupsList(1);
-                    // This runs after the load, so the pager is hidden on first display even if
-                    // rows were found, since the load had set it from the row count.
-                    Wuc_Paginacao1.Visible = false;
                 }
             }
             catch (Exception ex)
