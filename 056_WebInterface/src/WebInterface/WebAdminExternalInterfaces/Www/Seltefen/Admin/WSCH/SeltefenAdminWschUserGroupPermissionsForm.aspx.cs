@@ -304,11 +304,12 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                         dataFields.Add(DataObjectsTd.UserGroupTd._SGD_PERMISSION, permissao);
 
                         // salva as permiões
-                        operResult = DataObjects.UserGroup.SavePermissions(LocalInstance.ConnectionInfo, dataFields);
+                        OperationResult saveResult = DataObjects.UserGroup.SavePermissions(LocalInstance.ConnectionInfo, dataFields);
+                        if (operResult == null || operResult.IsValid) operResult = saveResult;
                     }
 
-                    // Only the last save's result is checked, so an earlier failed row is not
-                    // reported when the final one succeeds.
+                    // operResult keeps the first failed save, or the last one when every save
+                    // succeeds.
                     if (operResult != null && operResult.IsValid)
                     {
                         this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
@@ -319,6 +320,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                     else
                     {
                         this.MasterPage.JavaScriptAlert(operResult.GetErrorMessages());
+                        this.LoadSecurityObjects();
                     }
                 }
             }
