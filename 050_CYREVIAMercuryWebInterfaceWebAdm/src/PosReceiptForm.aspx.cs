@@ -660,16 +660,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         }
 
         /// <summary>
-        /// The related list is emptied first, so copying every available item cannot create
-        /// duplicates.
+        /// Every available item is added to the related ones, skipping those already related.
         /// </summary>
         private void Interface_InsertAllDevices()
         {
-            lstRelatedDevices.Items.Clear();
-
             foreach (ListItem itm in lstAvaliableDevices.Items)
             {
-                lstRelatedDevices.Items.Add(itm);
+                if (!(lstRelatedDevices.Items.Contains(itm)))
+                    lstRelatedDevices.Items.Add(itm);
             }
 
             ReloadListBoxs();
