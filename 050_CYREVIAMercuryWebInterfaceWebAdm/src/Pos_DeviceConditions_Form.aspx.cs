@@ -479,11 +479,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         #region Interface_InsertAllDevices
         private void Interface_InsertAllDevices()
         {
-            // The selected list is emptied first, so "insert all" never puts a device in twice.
-            lstDeviceSelected.Items.Clear();
+            // Devices already selected are kept, and none is put in twice.
             foreach (ListItem li in this.lstDevices.Items)
             {
-                this.lstDeviceSelected.Items.Add(li);
+                if (!this.lstDeviceSelected.Items.Contains(li))
+                    this.lstDeviceSelected.Items.Add(li);
             }
 
             ReloadListBoxs();
