@@ -416,14 +416,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (!String.IsNullOrEmpty(this.txtPrice.Text.Trim()))
                 lFilter.Add(TableDefinitions.PosProductsTd._PP_PRICE, ToDecimal(this.txtPrice.Text));
 
-            // These stock, discount and certificate fields are always saved as 1. This form does
+            // On insert these stock, discount and certificate fields are saved as 1. This form does
             // not edit them.
-            lFilter.Add(TableDefinitions.PosProductsTd._PP_CERTIFICATE, 1);
-            lFilter.Add(TableDefinitions.PosProductsTd._PP_CURRSTOCKQTY, 1);
-            lFilter.Add(TableDefinitions.PosProductsTd._PP_DISCOUNT, 1);
-            lFilter.Add(TableDefinitions.PosProductsTd._PP_MINSTOCKQTY, 1);
-            lFilter.Add(TableDefinitions.PosProductsTd._PP_OPENPRESET, 1);
-            lFilter.Add(TableDefinitions.PosProductsTd._PP_MAXSTOCKQTY, 1);
+            if (this.hidRowEditId.Value.DBToDecimal() <= 0)
+            {
+                lFilter.Add(TableDefinitions.PosProductsTd._PP_CERTIFICATE, 1);
+                lFilter.Add(TableDefinitions.PosProductsTd._PP_CURRSTOCKQTY, 1);
+                lFilter.Add(TableDefinitions.PosProductsTd._PP_DISCOUNT, 1);
+                lFilter.Add(TableDefinitions.PosProductsTd._PP_MINSTOCKQTY, 1);
+                lFilter.Add(TableDefinitions.PosProductsTd._PP_OPENPRESET, 1);
+                lFilter.Add(TableDefinitions.PosProductsTd._PP_MAXSTOCKQTY, 1);
+            }
 
             //Campos para a Tebela PosCardActions
             DataFieldCollection lFilterCardActions = new DataFieldCollection();
@@ -478,11 +481,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 DataTable lCardActionsFilter = new DataTable();
                 loriOperationResult = PosProductsXCardActions.ListApplicationByProductId(LocalInstance.ConnectionInfo, lFilterProductsXCardActions);
 
-                if (loriOperationResult.IsValid)
+                if (loriOperationResult.IsValid && ((DataTable)loriOperationResult.ReturnObject).Rows.Count > 0)
                 {
                     lCardActionsFilter = (DataTable)loriOperationResult.ReturnObject;
-                    // This assumes the product already has a card action row. If the list comes
-                    // back empty, Rows[0] throws and the update never runs.
+                    // The existing card action's PCA_CODE is taken from the first row.
                     lFilterCardActions.Add(TableDefinitions.PosCardActionsTd._PCA_CODE, lCardActionsFilter.Rows[0]["PCA_CODE"].DBToDecimal());
 
                     foreach (DataFieldCollection lListCardActionsXApplicationsFilter in ListCardActionsXApplicationsFilters)
