@@ -173,7 +173,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         protected void btnInsert_Click(object sender, EventArgs e)
         { 
             decimal sd_code, tp_code;
-            sd_code = Convert.ToDecimal(Session["SD_CODE"]);
+            sd_code = Convert.ToDecimal(Session["SD_ID"]);
             // With the placeholder selected, this value is -1.
             tp_code = Convert.ToDecimal(ddlTransportProvider.SelectedValue);
 
