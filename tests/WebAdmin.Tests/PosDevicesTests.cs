@@ -506,6 +506,15 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void DeviceConditionInsertAllKeepsTheTerminalsAlreadyChosen()
+        {
+            SiteDatabase.Run("DELETE FROM POS_DEVICEXDEVICECONDITIONS WHERE DC_ID = 1 AND PD_CODE = 2;");
+            Browser lList = new Browser(gSite, PosSys + "Pos_DeviceConditions_Form.aspx?RowEditId=1").Click("btnInsertAll").Click("btnSave");
+            Assert.EndsWith("Pos_DeviceConditions_List.aspx", lList.Location);
+            Assert.Equal("1 2", string.Join(" ", SiteDatabase.Query("SELECT PD_CODE FROM POS_DEVICEXDEVICECONDITIONS WHERE DC_ID = 1 AND PD_CODE < 3 ORDER BY PD_CODE").Rows.Cast<DataRow>().Select(r => r[0])));
+        }
+
+        [Fact]
         public void DeviceConditionBinUpDoublesTheBin()
         {
             Browser lForm = new Browser(gSite, PosSys + "Pos_DeviceConditions_Form.aspx?RowEditId=1").Click("imgbtnBinUp");

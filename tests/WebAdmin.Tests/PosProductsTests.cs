@@ -125,6 +125,16 @@ namespace WebAdmin.Tests
             Assert.Contains(string.Format(pShown, gStamp), lList.Html);
         }
 
+        [Fact]
+        public void ProductFormUpdateKeepsTheStockValues()
+        {
+            SiteDatabase.Run("UPDATE POS_PRODUCTS SET PP_CURRSTOCKQTY = 40, PP_MAXSTOCKQTY = 90 WHERE PP_CODE = 2;");
+            Browser lList = new Browser(gSite, Dir + "Pos_Products_Form.aspx?RowEditId=2").Click("btnSave");
+
+            Assert.EndsWith("Pos_Products_List.aspx", lList.Location);
+            Assert.Equal("40 90", string.Join(" ", SiteDatabase.Query("SELECT PP_CURRSTOCKQTY, PP_MAXSTOCKQTY FROM POS_PRODUCTS WHERE PP_CODE = 2").Rows[0].ItemArray.Select(v => Convert.ToInt32(v))));
+        }
+
         #endregion
 
         #region The product form's locations and conditions

@@ -296,6 +296,14 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void OrderReactivationAsksForTheCardNumberWhenItHasNoDots()
+        {
+            Browser lPage = new Browser(gSite, Reactivation).Click("btnFilter", "txtCard=0101000012");
+
+            Assert.Equal(new[] { "Card number required" }, lPage.Alerts);
+        }
+
+        [Fact]
         public void OrderDetailShowsThePaymentOrderWithItsRechargeAndCard()
         {
             string lHtml = new Browser(gSite, "Seltefen/Admin/OrderDetailForm.aspx?&_Params=1201|1200").Html;
