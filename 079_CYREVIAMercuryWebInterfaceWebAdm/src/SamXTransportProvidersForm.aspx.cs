@@ -17,10 +17,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     {
         private bool gCanEdit;
         /// <summary>
-        /// Static, so one view is shared by every request in the application.
+        /// Kept per thread, so each request works on its own view.
         /// LoadTransportProviders replaces it on each page load, and FormatDataRecord changes its
         /// RowFilter for a moment and then sets it back.
         /// </summary>
+        [ThreadStatic]
         private static DataView TransportProviderView;
 
         //==========================================================================================---
@@ -75,11 +76,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             string linkList = null;
             string moveList = null;
 
-            // When parsing fails, the alert is queued and selectedTP is 0, so the filters below
-            // treat 0 as the current TP.
-            if (!int.TryParse(ddlTP_ID.SelectedValue, out selectedTP))
+            // Without a chosen TP (the "-1" placeholder) nothing is saved.
+            if (!int.TryParse(ddlTP_ID.SelectedValue, out selectedTP) || selectedTP == -1)
             {
                 MasterPage.JavaScriptAlert(GetLocalResourceObject("litSELECTTP.Text").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                return;
             }
 
             // SAMs taken back from the selected TP are removed
@@ -177,6 +178,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 //reload search
                 this.Interface_FilterSAM();
                 base.MasterPage.JavaScriptAlert(interfaceResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+            }
+            else
+            {
+                base.MasterPage.JavaScriptAlert(interfaceResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         private void Interface_Clean()
@@ -468,12 +473,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 LoadAvailableSAM();
 
-                // The linked list only has meaning for a chosen TP. Without one it is left as it
-                // was.
+                // The linked list only has meaning for a chosen TP. Without one it is emptied.
                 if (!String.IsNullOrEmpty(ddlTP_ID.SelectedValue) &&
                     ddlTP_ID.SelectedValue != "-1")
                 {
                     LoadLinkedSAM();
+                }
+                else
+                {
+                    lstSAM_LINKED.Items.Clear();
                 }
             }
             catch (Exception exception)
