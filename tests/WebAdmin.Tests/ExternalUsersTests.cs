@@ -384,6 +384,7 @@ namespace WebAdmin.Tests
             Assert.Equal("20/07/1950", lForm.Value("txtNascimento"));
             Assert.Equal("1234567", lForm.Value("txtNrDoc"));
             Assert.Equal("000123", lForm.Value("txtNrRegistro"));
+            Assert.Equal("1", lForm.Value("ddlBairro"));
         }
 
         [Fact]
@@ -499,6 +500,7 @@ namespace WebAdmin.Tests
             DataTable lPersonnel = SiteDatabase.Query("SELECT P.UT_ID, P.PRS_TEMPCARD, U.USR_NAME FROM PERSONNNEL P JOIN USERS U ON U.USR_ID = P.USR_ID WHERE P.PRS_HRID IN (" + (lFirst + 1) + ", " + (lFirst + 2) + ") ORDER BY P.PRS_HRID");
             Assert.Equal(2, lPersonnel.Rows.Count);
             Assert.Equal("1603 1 VIACAO CENTRAL MOTORISTA " + (lFirst + 2), string.Join(" ", lPersonnel.Rows[1].ItemArray));
+            Assert.Equal("3", SiteDatabase.Query("SELECT LENGTH(F.USRPH_PHOTO) FROM USERPHOTOS F JOIN PERSONNNEL P ON P.USR_ID = F.USR_ID WHERE P.PRS_HRID = " + (lFirst + 2)).Rows[0][0].ToString());
         }
 
         [Fact]

@@ -173,6 +173,17 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void SamProvidersWithoutAProviderListNoLinksAndSaveNothing()
+        {
+            Browser lForm = new Browser(gSite, SamProviders).Raise("ddlTP_ID", "", "ddlTP_ID=1").Raise("ddlTP_ID", "", "ddlTP_ID=-1");
+            Assert.DoesNotContain("value=\"1|1|1002|1\"", lForm.Html);
+
+            lForm.Click("btnSave", "hidLinked=:1|1|1001|0");
+            Assert.Equal(new[] { "Lit selecttp text" }, lForm.Alerts);
+            Assert.Contains("value=\"1|1|1001|0\"", lForm.Open(SamProviders).Html);
+        }
+
+        [Fact]
         public void ValidatorSysListShowsTheSystemsWithTheirSecurityTypeAndFilters()
         {
             Browser lList = new Browser(gSite, SysList);

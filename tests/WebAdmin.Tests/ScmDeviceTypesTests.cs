@@ -169,6 +169,14 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void FirmwareVersionListIgnoresAPageNumberThatIsNotANumber()
+        {
+            Browser lList = new Browser(gSite, FirmwareList).Click("btnGo", "txtPage=abc");
+
+            Assert.Contains("<td>1</td><td>VALIDADOR</td><td>ELETRO VALIDADORES</td><td>305</td>", lList.Html);
+        }
+
+        [Fact]
         public void FirmwareVersionFormInsertsAVersion()
         {
             long lVersion = Unique();
@@ -213,6 +221,12 @@ namespace WebAdmin.Tests
             Browser lPage = new Browser(gSite, FileStatus).Click("btnFilter", "txtStartDate=12/01/2026", "txtEndDate=12/01/2026");
 
             Assert.Contains("<td>UD_7001_20260112.DAT</td><td>Status c</td><td>VALIDADOR</td><td>Sem erro</td><td>20,0 Kb</td>", lPage.Html);
+        }
+
+        [Fact]
+        public void FileStatusOpenedFromTheCalendarListsTheFilesOfTheDay()
+        {
+            Assert.Contains("<td>UD_7001_20260112.DAT</td>", new Browser(gSite, FileStatus + "?DATE=12/01/2026").Html);
         }
 
         [Fact]
