@@ -51,6 +51,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         #region Fields
 
         private int gPageSize = Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize);
+        private int gLastFileSequence = 0;
 
         #endregion
 
@@ -523,6 +524,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
 
             int sequence = Convert.ToInt32(CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces.ScheduledPaymentsFileMt.GetNextSeqSPFM(databaseTransaction, searchFields));
+            if (sequence <= gLastFileSequence)
+                sequence = gLastFileSequence + 1;
+            gLastFileSequence = sequence;
 
             //Adciona na coleção de campos a serem gravados no banco, informacoes do header data
             fileHeaderFields.Add(CYREVIA.Mercury.DataObjects.TableDefinitions.ScheduledPaymentsFileMtTd._BK_ID,
@@ -1271,7 +1275,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 tempDetailP = new DetailP();
                 tempDetailP.Action = changingTitleCommand.ToString();
                 tempDetailP.NossoNumero = newDocument.NossoNumero;
-                tempDetailP.PenaltyAmnt = newDocument.ValorMultaAtraso.ToString().Replace(",", "");
+                tempDetailP.PenaltyAmnt = newDocument.ValorMultaAtraso.ToString("0.00", CultureInfo.InvariantCulture).Replace(".", "");
                 
                 detailPCollection.Add(tempDetailP);
                 
@@ -1882,6 +1886,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 //Ao final salvo as linhas de edição no arquivo
                 File.WriteAllLines(outputExistingFile, outputLinesList.ToArray());
+                if (pPayeeData["BK_ID"].ToString() == "237")
+                {
+                    this.ReleaseLastLine(outputFilePath, lFileName);
+                }
                 //fim de geração de layout
             }
                 
@@ -1921,7 +1929,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     if (!string.IsNullOrEmpty(newBankCod) && !string.IsNullOrEmpty(newBankName)
                          && !string.IsNullOrEmpty(carteira) && !string.IsNullOrEmpty(currency))
                     {
-                        this.ChangeBankCod(outputFilePath, lFileName, newBankCod, newBankName, carteira, currency, detailPCollection[counterDet].NossoNumero);
+                        this.ChangeBankCod(outputFilePath, lFileName, newBankCod, newBankName, carteira, currency, detailPCollection[Math.Min(counterDet, detailPCollection.Count - 1)].NossoNumero);
                     }
                 }
             }
