@@ -1244,9 +1244,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 lDetailInformation = new DetailP();
                 lDetailInformation.Action = liProtocolAction.ToString();
                 lDetailInformation.NossoNumero = lDocument.NossoNumero;
-                // The penalty text drops commas, so under a comma-decimal culture 2,50 becomes
+                // The penalty text has two decimals and no separator, so 2.50 becomes
                 // "250", ready for a zero-padded numeric field.
-                lDetailInformation.PenaltyAmnt = lDocument.ValorMultaAtraso.ToString().Replace(",", "");
+                lDetailInformation.PenaltyAmnt = lDocument.ValorMultaAtraso.ToString("0.00", CultureInfo.InvariantCulture).Replace(".", "");
                 lDetailPArray.Add(lDetailInformation);
 
                 lRecordQty += 1;
