@@ -140,7 +140,11 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
                             localDesc += " - " + deliveryLocalExtra;
                         }
                     }
-                    CYREVIA.Mercury.DataObjects.DataObjects.User.ReceiveCardBatch(LocalInstance.ConnectionInfo, localParam, this.SessionUser.Name, localDesc, DateTime.TryParse(valuesArray[5], out receiveDate) ? receiveDate : DateTime.Now);
+                    var result = CYREVIA.Mercury.DataObjects.DataObjects.User.ReceiveCardBatch(LocalInstance.ConnectionInfo, localParam, this.SessionUser.Name, localDesc, DateTime.TryParse(valuesArray[5], out receiveDate) ? receiveDate : DateTime.Now);
+                    if (!result.IsValid) {
+                        this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                        return;
+                    }
                 }
                 this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", BaseMaster.JavaScriptAlertType.Success);
             }
@@ -177,7 +181,11 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
                 foreach (var batch in batchListIds)
                 {
                     var localParam = int.Parse(batch);
-                    CYREVIA.Mercury.DataObjects.DataObjects.User.RegisterCardBatch(LocalInstance.ConnectionInfo, localParam, int.Parse(valuesArray[1]), dates, int.Parse(valuesArray[3]), this.SessionUser.Name);
+                    var result = CYREVIA.Mercury.DataObjects.DataObjects.User.RegisterCardBatch(LocalInstance.ConnectionInfo, localParam, int.Parse(valuesArray[1]), dates, int.Parse(valuesArray[3]), this.SessionUser.Name);
+                    if (!result.IsValid) {
+                        this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                        return;
+                    }
                 }
                 this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", BaseMaster.JavaScriptAlertType.Success);
             }
@@ -424,7 +432,11 @@ public partial class Seltefen_Admin_CardGenerate_ReceiveBatchCards : BaseSeltefe
                     var cdId = Convert.ToInt32(valueArray[1]);
                     var issId = Convert.ToInt32(valueArray[0]);
 
-                    CYREVIA.Mercury.DataObjects.DataObjects.User.ReceiveCard(LocalInstance.ConnectionInfo, 0, cdId, crdSnr, issId, this.SessionUser.Name, DateTime.Now, null, deliveryLocal);
+                    OperationResult result = CYREVIA.Mercury.DataObjects.DataObjects.User.ReceiveCard(LocalInstance.ConnectionInfo, 0, cdId, crdSnr, issId, this.SessionUser.Name, DateTime.Now, null, deliveryLocal);
+                    if (!result.IsValid) {
+                        this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                        return;
+                    }
                 }
 
                 this.MasterPage.JavaScriptAlert("Operação realizada com sucesso.", BaseMaster.JavaScriptAlertType.Success);
