@@ -219,6 +219,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // each page change re-runs the list with the current filter text.
             grdProvider.PageIndex = e.NewPageIndex;
             Interface_LoadProviderList();
+
+            if (ViewState["SortExpression"] != null && grdProvider.DataSource != null)
+            {
+                DataView sortedView = new DataView((DataTable)grdProvider.DataSource);
+                sortedView.Sort = ViewState["SortExpression"].ToString() + " "
+                    + ((SortDirection)ViewState["SortDirection"] == SortDirection.Ascending ? "ASC" : "DESC");
+                grdProvider.DataSource = sortedView;
+                grdProvider.DataBind();
+            }
         }
 
         protected void grdProvider_RowDataBound(object sender, GridViewRowEventArgs e)
