@@ -256,7 +256,7 @@ namespace WebAdmin.Tests
         public void MaintenanceEditsTheLinesOfTheTerminalFound()
         {
             Browser lEdit = new Browser(gSite, PosSys + "Pos_DevicexLine_Maintenance.aspx").Click("btnSearch", "txtDescription=loja centro").Raise("grdTerminal", "Editar$0");
-            Assert.EndsWith("Pos_DeviceXLine_MainTenance_Edit.aspx?value1=1&value2=POS LOJA CENTRO", lEdit.Location);
+            Assert.EndsWith("Pos_DeviceXLine_MainTenance_Edit.aspx?value1=1&value2=POS+LOJA+CENTRO", lEdit.Location);
             Assert.Contains("<td>100</td><td>CENTRO - AEROPORTO (IDA)</td>", lEdit.Html);
         }
 

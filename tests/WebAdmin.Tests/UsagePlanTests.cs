@@ -183,6 +183,17 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void FareSavedAfterAnEditIsANewFare()
+        {
+            string lDay = Day(Unique(6));
+            Browser lPage = new Browser(gSite, FareList).Click("btnFilter", "ddlAplication=31", "txtStartPeriod=01/01/2026", "txtEndPeriod=31/12/2026")
+                .Raise("grdUsagePlanAppFare", "Edit$0").Click("btnSave");
+
+            Assert.Equal(new[] { "InsertSucessfuly" }, lPage.Click("btnSave", "ddlAplication=31", "txtStartPeriod=" + lDay, "txtEndPeriod=" + lDay, "txtFareValue=5,75").Alerts);
+            Assert.Contains("<td>2</td><td>CITYBUS POS</td><td>01/01/2026</td><td>31/12/2026</td>", lPage.Open(FareList).Html);
+        }
+
+        [Fact]
         public void FareDeleteRowInactivatesIt()
         {
             string lDay = Day(Unique(6));
@@ -267,6 +278,18 @@ namespace WebAdmin.Tests
             Assert.Contains("<td>03/02/2026 18:40:00</td>", lList.Html);
 
             Assert.DoesNotContain("MARIA DA SILVA", lList.Click("btnFilter", "txtUserId=300").Html);
+        }
+
+        [Fact]
+        public void UsageHistoryListsAUsageWithoutAFare()
+        {
+            SiteDatabase.Run("DELETE FROM USAGEPLANCLOSUREDT WHERE UPCDT_ID = 90",
+                "INSERT INTO USAGEPLANCLOSUREDT (UPCDT_ID, UPCMT_ID, USR_ID, UPCDT_USRNAME, ISS_ID, CD_ID, CRD_SNR, UPCDT_CARDNUMBER, UPCDT_USAGEDATE, UPCDT_LINEDESC, UPCDT_STATUS)"
+                + " VALUES (90, 1, 1, 'MARIA DA SILVA', 1, 1, 4567, '1.1.4567', TIMESTAMP '2026-02-10 07:00:00', 'CENTRO - AEROPORTO', 'A')");
+
+            Browser lList = new Browser(gSite, UsageHistory).Click("btnFilter", "ddlMonth=2", "ddlYear=2026", "txtUserId=1");
+
+            Assert.Contains("<td>10/02/2026 07:00:00</td><td>CENTRO - AEROPORTO</td><td>&nbsp;</td><td></td><td>0,00%</td><td></td>", lList.Html);
         }
 
         [Fact]
