@@ -304,6 +304,23 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void OrderReactivationListsTheOrderWhenTheUsersFirstDocumentIsInactive()
+        {
+            SiteDatabase.Run("UPDATE RECHARGEORDERMT SET ROM_STATUS = 'Q', ROM_MEMODATE = DATE '2025-10-01' WHERE PRV_ID = 1200 AND ROM_TRANID = 1203;" +
+                " UPDATE CARDACCOUNT SET CAC_STATUS = 'X' WHERE CRD_SNR = 1201 AND CAC_SEQNBR = 3;" +
+                " DELETE FROM USERDOCUMENTS WHERE USR_ID = 1201 AND DT_ID = 1;" +
+                " INSERT INTO USERDOCUMENTS (DT_ID, USR_ID, USRDOC_SEQNBR, USRDOC_NUMBER, USRDOC_STATUS) VALUES (1, 1201, 2, '123456', 'I');");
+            try
+            {
+                Assert.Contains("<td>5003</td>", new Browser(gSite, Reactivation).Click("btnFilter", "txtCard=01.01.00001201").Html);
+            }
+            finally
+            {
+                SiteDatabase.Run("DELETE FROM USERDOCUMENTS WHERE USR_ID = 1201 AND DT_ID = 1;");
+            }
+        }
+
+        [Fact]
         public void OrderDetailShowsThePaymentOrderWithItsRechargeAndCard()
         {
             string lHtml = new Browser(gSite, "Seltefen/Admin/OrderDetailForm.aspx?&_Params=1201|1200").Html;
