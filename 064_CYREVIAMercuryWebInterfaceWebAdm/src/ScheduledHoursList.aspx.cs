@@ -96,6 +96,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (loResult.IsValid)
             {
                 var loData = (Data)loResult.ReturnObject;
+
+                // A page past the end of the results steps back to the last page that has rows.
+                if (loData.dataTable.Rows.Count == 0 && pPage > 1)
+                {
+                    Interface_LoadScheduledHoursList(pPage - 1);
+                    return;
+                }
+
                 grdScheduledHours.DataSource = loData.dataTable;
                 grdScheduledHours.DataBind();
                 Wuc_Paginacao1.Paging(loData.paging);
