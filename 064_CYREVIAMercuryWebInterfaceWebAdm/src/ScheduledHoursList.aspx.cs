@@ -96,6 +96,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (loResult.IsValid)
             {
                 var loData = (Data)loResult.ReturnObject;
+
+                // A page past the end of the results steps back to the last page that has rows.
+                if (loData.dataTable.Rows.Count == 0 && pPage > 1)
+                {
+                    Interface_LoadScheduledHoursList(pPage - 1);
+                    return;
+                }
+
                 grdScheduledHours.DataSource = loData.dataTable;
                 grdScheduledHours.DataBind();
                 Wuc_Paginacao1.Paging(loData.paging);
@@ -164,8 +172,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            // Applies the current filter fields at the pager's current page.
-            Interface_LoadScheduledHoursList();
+            // Applies the current filter fields starting from the first page.
+            Interface_LoadScheduledHoursList(1);
         }
 
         #endregion

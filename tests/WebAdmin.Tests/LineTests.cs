@@ -64,6 +64,16 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void LineFormSaveInactivatesTheLine()
+        {
+            string lEdit = LineForm + "?RowEditId=" + NewLine().Value("hidRowEditId");
+            Browser lForm = new Browser(gSite, lEdit).Click("btnSave", "ddlStatus=I");
+
+            Assert.EndsWith(LineList, lForm.Location);
+            Assert.Equal("I", lForm.Open(lEdit).Value("ddlStatus"));
+        }
+
+        [Fact]
         public void LineListNewOpensTheFormAndSavingInsertsTheLine()
         {
             string lName = "LINHA " + Unique(9);
@@ -186,6 +196,17 @@ namespace WebAdmin.Tests
 
             Assert.EndsWith(FareTypeList, lPage.Location);
             Assert.Equal(lCode, lPage.Open(FareTypeForm + "?RowEditId=1").Value("txtBilletType"));
+        }
+
+        [Fact]
+        public void FareTypeFormSavesOnlyTheOriginOfTheChosenType()
+        {
+            SiteDatabase.Run("DELETE FROM EXPORTLINEFARETYPE WHERE ELFT_ID = 901;"
+                + "INSERT INTO EXPORTLINEFARETYPE (ELFT_ID, ELFT_ORIG_TYPE, LM_ID_DEST, LM_ID_ORIG, ELFT_EXTCODE, ELFT_STATUS) VALUES (901, 'L', 100, 100, 7, 'A');");
+            new Browser(gSite, FareTypeForm + "?RowEditId=901").Click("btnInsert", "rbOrig=rbLineGroups", "ddlIntegrationOriginLineGroups=1");
+
+            System.Data.DataRow lRule = SiteDatabase.Query("SELECT ELFT_ORIG_TYPE, LM_ID_ORIG, LG_ID_ORIG FROM EXPORTLINEFARETYPE WHERE ELFT_ID = 901").Rows[0];
+            Assert.Equal("G||1", lRule[0] + "|" + lRule[1] + "|" + lRule[2]);
         }
 
         [Fact]

@@ -256,7 +256,7 @@ namespace WebAdmin.Tests
         public void MaintenanceEditsTheLinesOfTheTerminalFound()
         {
             Browser lEdit = new Browser(gSite, PosSys + "Pos_DevicexLine_Maintenance.aspx").Click("btnSearch", "txtDescription=loja centro").Raise("grdTerminal", "Editar$0");
-            Assert.EndsWith("Pos_DeviceXLine_MainTenance_Edit.aspx?value1=1&value2=POS LOJA CENTRO", lEdit.Location);
+            Assert.EndsWith("Pos_DeviceXLine_MainTenance_Edit.aspx?value1=1&value2=POS+LOJA+CENTRO", lEdit.Location);
             Assert.Contains("<td>100</td><td>CENTRO - AEROPORTO (IDA)</td>", lEdit.Html);
         }
 
@@ -501,6 +501,15 @@ namespace WebAdmin.Tests
         {
             Browser lList = new Browser(gSite, PosSys + "Pos_DeviceConditions_List.aspx").Click("btnFilter", "txtID=1").Raise("grdPos_DeviceConditions", "Edit$0")
                 .Click("btnRemoveAll").Click("btnInsertAll").Click("btnSave");
+            Assert.EndsWith("Pos_DeviceConditions_List.aspx", lList.Location);
+            Assert.Equal("1 2", string.Join(" ", SiteDatabase.Query("SELECT PD_CODE FROM POS_DEVICEXDEVICECONDITIONS WHERE DC_ID = 1 AND PD_CODE < 3 ORDER BY PD_CODE").Rows.Cast<DataRow>().Select(r => r[0])));
+        }
+
+        [Fact]
+        public void DeviceConditionInsertAllKeepsTheTerminalsAlreadyChosen()
+        {
+            SiteDatabase.Run("DELETE FROM POS_DEVICEXDEVICECONDITIONS WHERE DC_ID = 1 AND PD_CODE = 2;");
+            Browser lList = new Browser(gSite, PosSys + "Pos_DeviceConditions_Form.aspx?RowEditId=1").Click("btnInsertAll").Click("btnSave");
             Assert.EndsWith("Pos_DeviceConditions_List.aspx", lList.Location);
             Assert.Equal("1 2", string.Join(" ", SiteDatabase.Query("SELECT PD_CODE FROM POS_DEVICEXDEVICECONDITIONS WHERE DC_ID = 1 AND PD_CODE < 3 ORDER BY PD_CODE").Rows.Cast<DataRow>().Select(r => r[0])));
         }
