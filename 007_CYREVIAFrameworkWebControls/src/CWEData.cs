@@ -1273,18 +1273,7 @@ namespace CYREVIA.Framework.WebControls {
 
 			// A value that is not a complete, valid yyyyMMdd date, such as one that is too short,
 			// non-numeric or has month 13, is treated like an empty string and gives 1900-01-01.
-			if ( strData.Length == 8 && DateTime.TryParseExact( strData, "yyyyMMdd", objCultura.DateTimeFormat, System.Globalization.DateTimeStyles.None, out datRetorno ) ){
-
-				string strDia, strMes, strAno;
-
-				strAno = strData.Substring( 0, 4 );
-				strMes =  strData.Substring( 4, 2 );
-				strDia = strData.Substring( 6, 2 );
-
-				// "20241225" gives year 2024, month 12 and day 25.
-				datRetorno = new DateTime( int.Parse( strAno ),  int.Parse( strMes ), int.Parse( strDia ) );
-
-			}else{
+			if ( !( strData.Length == 8 && DateTime.TryParseExact( strData, "yyyyMMdd", objCultura.DateTimeFormat, System.Globalization.DateTimeStyles.None, out datRetorno ) ) ){
 				datRetorno = new DateTime( 1900, 1, 1);
 			}
 
