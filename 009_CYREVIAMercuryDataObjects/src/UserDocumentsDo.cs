@@ -188,23 +188,6 @@ namespace CYREVIA.Mercury.DataObjects
                 {
                     //Adiciona o erro na operação atual
                     operResult.OperationException = new SerializableException(ex);
-
-                    // A commit or rollback already happens in this block, so the block after it
-                    // is skipped for the same transaction.
-                    if (commit && pTransaction != null)
-                    {
-                        if (operResult.IsValid)
-                        {
-                            operResult.Trace("UserDocumentsDo: Insert finalizado, executando commit");
-                            pTransaction.Commit();
-                        }
-                        else
-                        {
-                            operResult.Trace("UserDocumentsDo: Insert realizado com erros, executando rollback");
-                            pTransaction.Rollback();
-                        }
-                        commit = false;
-                    }
                 }
             }
 
