@@ -43,13 +43,8 @@ namespace CYREVIA.Mercury.DataObjects.WebStockManager
                         validationResult = new OperationResult();
                         GenericDataObject.ValidateRequired(StockLocationXDevicesTd._DVT_ID, pValues, validationResult);
                     }
-                    if (!validationResult.IsValid)
-                    {
-                        validationResult = new OperationResult();
-                        GenericDataObject.ValidateRequired(StockLocationXDevicesTd._DV_ID, pValues, validationResult);
-                    }
-                    // When no identifier was found, the missing _DV_ID is reported on the result
-                    // object the caller passed in.
+                    // When neither of those was present, _DV_ID is checked on the result object
+                    // the caller passed in, so a missing identifier is reported there.
                     if (!validationResult.IsValid)
                         GenericDataObject.ValidateRequired(StockLocationXDevicesTd._DV_ID, pValues, pResult);
                 }
