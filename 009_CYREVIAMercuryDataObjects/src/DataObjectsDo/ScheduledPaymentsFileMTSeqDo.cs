@@ -84,7 +84,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
 
                     if (dbq.Parameters[1].Value.ToString() != "0")
                     {
-                        Result.AddErrorMessage(dbq.Parameters[2].Value.ToString());
                         throw new InvalidOperationException(dbq.Parameters[2].Value.ToString());
                     }
                     else
