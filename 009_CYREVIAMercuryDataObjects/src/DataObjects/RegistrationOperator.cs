@@ -27,9 +27,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
       int pRowCount,
       out int pTotalCount)
     {
-      // The transaction is created but never handed to RegistrationOperatorDo, so Rollback does
-      // not undo work done through pConnInfo.
-      Transaction transaction = null;
       OperationResult returnValue = null;
       int total = 0;
       try
@@ -40,19 +37,14 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         Validate(pValues, returnValue);
         if (returnValue.IsValid)
         {
-          transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
           returnValue = RegistrationOperatorDo.List(pConnInfo, pValues, pPageSize, pRowCount, out pTotalCount);
           // The out value is copied to a local so it can be reassigned on every path, which the
           // compiler requires before return.
           total = pTotalCount;
-          transaction.Rollback();
         }
       }
       catch (Exception ex)
       {
-        if (transaction != null)
-          transaction.Rollback();
-
         returnValue.OperationException = new SerializableException(ex);
       }
       // On an exception or failed validation the caller always receives a total of 0.
@@ -67,7 +59,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
     /// <param name="pValues">The p values.</param>
     public static OperationResult Insert(ConnectionInfo pConnInfo, DataFieldCollection pValues)
     {
-      Transaction transaction = null;
       OperationResult returnValue = null;
       try
       {
@@ -76,16 +67,11 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         Validate(pValues, returnValue);
         if (returnValue.IsValid)
         {
-          transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
           returnValue = RegistrationOperatorDo.Insert(pConnInfo, pValues);
-          transaction.Rollback();
         }
       }
       catch (Exception ex)
       {
-        if (transaction != null)
-          transaction.Rollback();
-
         returnValue.OperationException = new SerializableException(ex);
       }
 
@@ -99,7 +85,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
     /// <param name="pValues">The p values.</param>
     public static OperationResult Get(ConnectionInfo pConnInfo, DataFieldCollection pValues)
     {
-      Transaction transaction = null;
       OperationResult returnValue = null;
       try
       {
@@ -107,16 +92,11 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         Validate(pValues, returnValue);
         if (returnValue.IsValid)
         {
-          transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
           returnValue = RegistrationOperatorDo.Get(pConnInfo, pValues);
-          transaction.Rollback();
         }
       }
       catch (Exception ex)
       {
-        if (transaction != null)
-          transaction.Rollback();
-
         returnValue.OperationException = new SerializableException(ex);
       }
 
@@ -132,21 +112,15 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
     /// <param name="pCitId">The p cit identifier.</param>
     public static OperationResult BlockPeriod(ConnectionInfo pConnInfo, string pUseName, DateTime pRegdate, int pCitId)
     {
-      Transaction transaction = null;
       OperationResult returnValue = null;
       try
       {
         returnValue = new OperationResult();
         // No Validate call here, so pUseName, pRegdate and pCitId go straight to the data layer.
-        transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
         returnValue = RegistrationOperatorDo.BlockPeriod(pConnInfo, pUseName, pRegdate, pCitId);
-        transaction.Rollback();
       }
       catch (Exception ex)
       {
-        if (transaction != null)
-          transaction.Rollback();
-
         returnValue.OperationException = new SerializableException(ex);
       }
 
@@ -162,20 +136,14 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
     /// <param name="pRegdate">The registration date.</param>
     public static OperationResult UnblockOperator(ConnectionInfo pConnInfo, int pProId, string pUserName, DateTime pRegdate)
     {
-      Transaction transaction = null;
       OperationResult returnValue = null;
       try
       {
         returnValue = new OperationResult();
-        transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
         returnValue = RegistrationOperatorDo.UnblockOperator(pConnInfo, pProId, pUserName, pRegdate);
-        transaction.Rollback();
       }
       catch (Exception ex)
       {
-        if (transaction != null)
-          transaction.Rollback();
-
         returnValue.OperationException = new SerializableException(ex);
       }
 
@@ -191,7 +159,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
     /// <param name="pRegdate">The registration date.</param>
     public static OperationResult ResetPassword(ConnectionInfo pConnInfo, int pPrvId, string pUserName, DateTime pRegdate)
     {
-      Transaction transaction = null;
       OperationResult returnValue = null;
       try
       {
@@ -199,18 +166,13 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         // The list is created first so the catch block can append to it even when the data layer
         // throws.
         returnValue.ErrorMessages = new List<string>();
-        transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
         returnValue = RegistrationOperatorDo.ResetPassword(pConnInfo, pPrvId, pUserName, pRegdate);
-        transaction.Rollback();
         // On success ErrorMessages is set to null, so callers must handle null and not only an
         // empty list.
         returnValue.ErrorMessages = null;
       }
       catch (Exception ex)
       {
-        if (transaction != null)
-          transaction.Rollback();
-
         // If RegistrationOperatorDo returned a result and a later line threw, ErrorMessages may
         // already be null and this Add would throw.
         returnValue.ErrorMessages.Add(ex.Message);
@@ -230,7 +192,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
     /// <param name="pRegdate">The registration date.</param>
     public static OperationResult InsertDirector(ConnectionInfo pConnInfo, int pPrvId, string pPassword, string pUserName, DateTime pRegdate)
     {
-      Transaction transaction = null;
       OperationResult returnValue = null;
       try
       {
@@ -238,16 +199,11 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         // Same pattern as ResetPassword: the list exists only for the failure path and is cleared
         // on success.
         returnValue.ErrorMessages = new List<string>();
-        transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
         returnValue = RegistrationOperatorDo.InsertDirector(pConnInfo, pPrvId, pPassword, pUserName, pRegdate);
-        transaction.Rollback();
         returnValue.ErrorMessages = null;
       }
       catch (Exception ex)
       {
-        if (transaction != null)
-          transaction.Rollback();
-
         returnValue.ErrorMessages.Add(ex.Message);
         returnValue.OperationException = new SerializableException(ex);
       }
@@ -264,7 +220,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
     /// <param name="pCitId">The p cit identifier.</param>
     public static OperationResult GenerateAllPassword(ConnectionInfo pConnInfo, string pUserName, DateTime pRegdate, int pCitId)
     {
-      Transaction transaction = null;
       OperationResult returnValue = null;
       try
       {
@@ -272,16 +227,11 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         // Same pattern as ResetPassword: the list exists only for the failure path and is cleared
         // on success.
         returnValue.ErrorMessages = new List<string>();
-        transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
         returnValue = RegistrationOperatorDo.GenerateAllPassword(pConnInfo, pUserName, pRegdate, pCitId);
-        transaction.Rollback();
         returnValue.ErrorMessages = null;
       }
       catch (Exception ex)
       {
-        if (transaction != null)
-          transaction.Rollback();
-
         returnValue.ErrorMessages.Add(ex.Message);
         returnValue.OperationException = new SerializableException(ex);
       }
@@ -296,22 +246,16 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
     /// <param name="pCitId">The p cit identifier.</param>
     public static OperationResult ExportOperator(ConnectionInfo pConnInfo, int pCitId)
     {
-      Transaction transaction = null;
       OperationResult returnValue = null;
       try
       {
         returnValue = new OperationResult();
-        transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
         // The returned object is passed through as is; the export format is chosen in
         // RegistrationOperatorDo.
         returnValue = RegistrationOperatorDo.ExportOperator(pConnInfo, pCitId);
-        transaction.Rollback();
       }
       catch (Exception ex)
       {
-        if (transaction != null)
-          transaction.Rollback();
-
         returnValue.OperationException = new SerializableException(ex);
       }
 
