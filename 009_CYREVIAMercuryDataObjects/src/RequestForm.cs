@@ -23,7 +23,6 @@ namespace CYREVIA.Mercury.DataObjects
       int pRowCount
       )
     {
-      Transaction transaction = null;
       OperationResult returnValue = null;
       try
       {
@@ -32,20 +31,13 @@ namespace CYREVIA.Mercury.DataObjects
         // constructor sets it to false.
         if (returnValue.IsValid)
         {
-          // The transaction is not passed to RequestFormDo; a rollback here does not cover the
-          // data layer's own connection.
-          transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
           // pPage and pRowCount are forwarded unchecked, so zero or negative values reach the
           // query as given.
           returnValue = RequestFormDo.ListRequestForm(pConnInfo, pValues, pPage, pRowCount);
-          transaction.Rollback();
         }
       }
       catch (Exception ex)
       {
-        if (transaction != null)
-          transaction.Rollback();
-
         // returnValue is non-null here only if the constructor succeeded; the exception text is
         // kept in serializable form for remote callers.
         returnValue.OperationException = new SerializableException(ex);
@@ -62,23 +54,17 @@ namespace CYREVIA.Mercury.DataObjects
     public static OperationResult GetRequestForm(
     ConnectionInfo pConnInfo, DataFieldCollection pValues)
     {
-      Transaction transaction = null;
       OperationResult returnValue = null;
       try
       {
         returnValue = new OperationResult();
         if (returnValue.IsValid)
         {
-          transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
           returnValue = RequestFormDo.GetRequestForm(pConnInfo, pValues);
-          transaction.Rollback();
         }
       }
       catch (Exception ex)
       {
-        if (transaction != null)
-          transaction.Rollback();
-
         returnValue.OperationException = new SerializableException(ex);
       }
 
@@ -93,25 +79,19 @@ namespace CYREVIA.Mercury.DataObjects
     public static OperationResult AddRequestForm(
     ConnectionInfo pConnInfo, DataFieldCollection pValues)
     {
-      Transaction transaction = null;
       OperationResult returnValue = null;
       try
       {
         returnValue = new OperationResult();
         if (returnValue.IsValid)
         {
-          transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
           // A duplicate or constraint failure surfaces through OperationException, not as a thrown
           // exception.
           returnValue = RequestFormDo.AddRequestForm(pConnInfo, pValues);
-          transaction.Rollback();
         }
       }
       catch (Exception ex)
       {
-        if (transaction != null)
-          transaction.Rollback();
-
         returnValue.OperationException = new SerializableException(ex);
       }
 
@@ -126,25 +106,19 @@ namespace CYREVIA.Mercury.DataObjects
     public static OperationResult UpdateRequestForm(
     ConnectionInfo pConnInfo, DataFieldCollection pValues)
     {
-      Transaction transaction = null;
       OperationResult returnValue = null;
       try
       {
         returnValue = new OperationResult();
         if (returnValue.IsValid)
         {
-          transaction = new Transaction(Instance.CreateDatabase(pConnInfo));
           // The row to update is identified entirely by pValues; nothing here checks that a key
           // field is present.
           returnValue = RequestFormDo.UpdateRequestForm(pConnInfo, pValues);
-          transaction.Rollback();
         }
       }
       catch (Exception ex)
       {
-        if (transaction != null)
-          transaction.Rollback();
-
         returnValue.OperationException = new SerializableException(ex);
       }
 
