@@ -18,9 +18,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         /// <returns>Object information</returns>
         public static OperationResult Get(ConnectionInfo pConnInfo, DataFieldCollection pValues)
         {
-            // Every method here opens a transaction but passes only pConnInfo to UserGroupDo. The
-            // rollback in the catch therefore never undoes that work.
-            CYREVIA.Framework.DataBase.Transaction myTransaction = null;
             OperationResult myResult = null;
             try
             {
@@ -28,14 +25,11 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 Validate(pValues, myResult);
                 if (myResult.IsValid)
                 {
-                    myTransaction = new CYREVIA.Framework.DataBase.Transaction(Instance.CreateDatabase(pConnInfo));
                     myResult = DataObjectsDo.UserGroupDo.Get(pConnInfo, pValues);
-                    myTransaction.Rollback();
                 }
             }
             catch (Exception exc)
             {
-                if (myTransaction != null) myTransaction.Rollback();
                 myResult.OperationException = new SerializableException(exc);
             }
             return myResult;
@@ -51,7 +45,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         {
             // pCount is there so the out parameter is still assigned, as 0, when validation fails
             // or an exception is thrown.
-            CYREVIA.Framework.DataBase.Transaction myTransaction = null;
             OperationResult myResult = null;
             int pCount = 0;
 
@@ -62,15 +55,12 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 
                 if (myResult.IsValid)
                 {
-                    myTransaction = new CYREVIA.Framework.DataBase.Transaction(Instance.CreateDatabase(pConnInfo));
                     myResult = DataObjectsDo.UserGroupDo.List(pConnInfo, pValues, pPageSize, pRowCount, out pTotalCount);
-                    myTransaction.Rollback();
                     pCount = pTotalCount;
                 }
             }
             catch (Exception exc)
             {
-                if (myTransaction != null) myTransaction.Rollback();
                 myResult.OperationException = new SerializableException(exc);
             }
             // pTotalCount is always assigned on exit, because C# requires an out parameter to be
@@ -84,7 +74,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         /// </summary>
         public static OperationResult ListSecurytObjects(ConnectionInfo pConnInfo, DataFieldCollection pValues)
         {
-            CYREVIA.Framework.DataBase.Transaction myTransaction = null;
             OperationResult myResult = null;
             try
             {
@@ -92,14 +81,11 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 Validate(pValues, myResult);
                 if (myResult.IsValid)
                 {
-                    myTransaction = new CYREVIA.Framework.DataBase.Transaction(Instance.CreateDatabase(pConnInfo));
                     myResult = DataObjectsDo.UserGroupDo.ListSecurytObjects(pConnInfo, pValues);
-                    myTransaction.Rollback();
                 }
             }
             catch (Exception exc)
             {
-                if (myTransaction != null) myTransaction.Rollback();
                 myResult.OperationException = new SerializableException(exc);
             }
             return myResult;
@@ -114,7 +100,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         /// <returns>OperationResult object</returns>
         public static OperationResult Update(ConnectionInfo pConnInfo, DataFieldCollection pValues)
         {
-            CYREVIA.Framework.DataBase.Transaction myTransaction = null;
             OperationResult myResult = null;
             try
             {
@@ -122,14 +107,11 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 Validate(pValues, myResult);
                 if (myResult.IsValid)
                 {
-                    myTransaction = new CYREVIA.Framework.DataBase.Transaction(Instance.CreateDatabase(pConnInfo));
                     myResult = DataObjectsDo.UserGroupDo.Update(pConnInfo, pValues);
-                    myTransaction.Rollback();
                 }
             }
             catch (Exception exc)
             {
-                if (myTransaction != null) myTransaction.Rollback();
                 myResult.OperationException = new SerializableException(exc);
             }
             return myResult;
@@ -143,7 +125,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         /// <returns>OperationResult object</returns>
         public static OperationResult Insert(ConnectionInfo pConnInfo, DataFieldCollection pValues)
         {
-            CYREVIA.Framework.DataBase.Transaction myTransaction = null;
             OperationResult myResult = null;
             try
             {
@@ -151,14 +132,11 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 Validate(pValues, myResult);
                 if (myResult.IsValid)
                 {
-                    myTransaction = new CYREVIA.Framework.DataBase.Transaction(Instance.CreateDatabase(pConnInfo));
                     myResult = DataObjectsDo.UserGroupDo.Insert(pConnInfo, pValues);
-                    myTransaction.Rollback();
                 }
             }
             catch (Exception exc)
             {
-                if (myTransaction != null) myTransaction.Rollback();
                 myResult.OperationException = new SerializableException(exc);
             }
             return myResult;
@@ -183,7 +161,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         /// </summary>
         public static OperationResult SavePermissions(ConnectionInfo pConnInfo, DataFieldCollection pValues)
         {
-            CYREVIA.Framework.DataBase.Transaction myTransaction = null;
             OperationResult myResult = null;
             try
             {
@@ -191,14 +168,11 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
                 Validate(pValues, myResult);
                 if (myResult.IsValid)
                 {
-                    myTransaction = new CYREVIA.Framework.DataBase.Transaction(Instance.CreateDatabase(pConnInfo));
                     myResult = DataObjectsDo.UserGroupDo.SavePermissions(pConnInfo, pValues);
-                    myTransaction.Rollback();
                 }
             }
             catch (Exception exc)
             {
-                if (myTransaction != null) myTransaction.Rollback();
                 myResult.OperationException = new SerializableException(exc);
             }
             return myResult;
