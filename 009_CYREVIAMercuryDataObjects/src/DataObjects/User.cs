@@ -20,23 +20,18 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         /// <param name="pUserTypeId">Tipo de Usuario (Estudante, Professor..)</param>
         public static OperationResult PreviewBatch(ConnectionInfo pConnInfo, string pTranType, int? pCitId, DateTime? pBeginPeriod, DateTime? pEndPeriod, string pLetters, int pUserTypeId, int? pPrlId)
         {
-            // Only InsertPreviewCards, ReceiveCardBatch, RegisterCardBatch and ReceiveCard pass
-            // the transaction down and commit it. Here it is opened but never handed to UserDo, so
-            // the preview reads through its own connection.
-            CYREVIA.Framework.DataBase.Transaction myTransaction = null;
+            // Only InsertPreviewCards, ReceiveCardBatch, RegisterCardBatch and ReceiveCard open a
+            // transaction and pass it down. The preview reads through UserDo's own connection.
             OperationResult myResult = null;
             try
             {
                 myResult = new OperationResult();
-                myTransaction = new CYREVIA.Framework.DataBase.Transaction(Instance.CreateDatabase(pConnInfo));
                 // If UserDo throws, the OperationResult from the line above is still in place, so
                 // the catch always has a non-null result to attach the exception to.
                 myResult = UserDo.PreviewBatch(pConnInfo, pTranType, pCitId, pBeginPeriod, pEndPeriod, pLetters, pUserTypeId, pPrlId);
-                myTransaction.Rollback();
             }
             catch (Exception exc)
             {
-                if (myTransaction != null) myTransaction.Rollback();
                 myResult.OperationException = new SerializableException(exc);
             }
             return myResult;
@@ -48,18 +43,14 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         /// </summary>
         public static OperationResult DeliveryProtocolStudent(ConnectionInfo pConnInfo, string pUsrIds)
         {
-            CYREVIA.Framework.DataBase.Transaction myTransaction = null;
             OperationResult myResult = null;
             try
             {
                 myResult = new OperationResult();
-                myTransaction = new CYREVIA.Framework.DataBase.Transaction(Instance.CreateDatabase(pConnInfo));
                 myResult = UserDo.DeliveryProtocolStudent(pConnInfo, pUsrIds);
-                myTransaction.Rollback();
             }
             catch (Exception exc)
             {
-                if (myTransaction != null) myTransaction.Rollback();
                 myResult.OperationException = new SerializableException(exc);
             }
             return myResult;
@@ -97,7 +88,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         /// </summary>
         public static OperationResult GenerateCardBatch(ConnectionInfo pConnInfo, string pTranType, int? pCitId, DateTime? pBeginPeriod, DateTime? pEndPeriod, string pLetters, int? pHotListReasonId, int pUserTypeId, string pUsrIds, string pRegUser, string pComment, int pPrvID, int pPrvIDB, int pPrvIDA, int pPrvIDJ, int pPrvIDM, int pPrvIDMA, int pPrvIDE, int pPrlIDB, int pPrlIDA, int pPrlIDJ, int pPrlIDM, int pPrlIDMA, int pPrlIDE, int? pPrlId, decimal pSuId, out int pBatchId, out int pCountCards, out string psUsrIds)
         {
-            CYREVIA.Framework.DataBase.Transaction myTransaction = null;
             OperationResult myResult = null;
 
             pBatchId = 0;
@@ -107,16 +97,12 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
             try
             {
                 myResult = new OperationResult();
-                myTransaction = new CYREVIA.Framework.DataBase.Transaction(Instance.CreateDatabase(pConnInfo));
-                // The batch is generated with pConnInfo, not myTransaction, so nothing here
-                // commits or rolls back its writes. The rollback in the catch only touches the
-                // unused transaction.
+                // The batch is generated with pConnInfo, so nothing here commits or rolls back its
+                // writes.
                 myResult = UserDo.GenerateCardBatch(pConnInfo, pTranType, pCitId, pBeginPeriod, pEndPeriod, pLetters, pHotListReasonId, pUserTypeId, pUsrIds, pRegUser, pComment, pPrvID, pPrvIDB, pPrvIDA, pPrvIDJ, pPrvIDM, pPrvIDMA, pPrvIDE, pPrlIDB, pPrlIDA, pPrlIDJ, pPrlIDM, pPrlIDMA, pPrlIDE, pPrlId, pSuId, out pBatchId, out pCountCards, out psUsrIds);
-                myTransaction.Rollback();
             }
             catch (Exception exc)
             {
-                if (myTransaction != null) myTransaction.Rollback();
                 myResult.OperationException = new SerializableException(exc);
             }
             return myResult;
