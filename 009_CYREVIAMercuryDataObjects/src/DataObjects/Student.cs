@@ -17,7 +17,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         /// <returns>Retorna resultado da execução</returns>
         public static OperationResult Get (ConnectionInfo pConnInfo, DataFieldCollection pValues)
 		{
-			Transaction lcTransaction = null;
 			OperationResult lcReturn = null;
 
 			try
@@ -29,17 +28,11 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 
 				if (lcReturn.IsValid)
 				{
-					// The transaction is opened but never handed to the data-access call below, so
-					// it is only committed after the call, or rolled back if an exception is thrown
-					// before or during the call.
-					lcTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
 					lcReturn = DataObjectsDo.StudentDo.Get(pConnInfo, pValues);
-					lcTransaction.Commit();
 				}
 			}
 			catch (Exception ex)
 			{
-				if (lcTransaction != null) lcTransaction.Rollback();
 				// The exception is stored on the result instead of being rethrown, so callers must
 				// check the returned result rather than rely on a catch.
 				lcReturn.OperationException = new SerializableException(ex);
@@ -57,7 +50,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         /// <returns>Retorna resultado da execução</returns>
         public static OperationResult Update(ConnectionInfo pConnInfo, DataFieldCollection pValues)
         {
-            Transaction lcTransaction = null;
             OperationResult lcReturn = null;
 
             try
@@ -69,16 +61,13 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 
                 if (lcReturn.IsValid)
                 {
-                    lcTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
                     // The result returned by the data-access call replaces the one built here, so
                     // any messages added earlier are not kept.
                     lcReturn = DataObjectsDo.StudentDo.Update(pConnInfo, pValues);                   
-                    lcTransaction.Commit();
                 }
             }
             catch (Exception ex)
             {
-                if (lcTransaction != null) lcTransaction.Rollback();
                 lcReturn.OperationException = new SerializableException(ex);
             }
 
