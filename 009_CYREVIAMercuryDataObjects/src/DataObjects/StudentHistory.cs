@@ -17,26 +17,22 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         /// <returns>Retorna resultado da execução</returns>
         public static OperationResult Get(ConnectionInfo pConnInfo, DataFieldCollection pValues)
         {
-            Transaction lcTransaction = null;
             OperationResult lcReturn = null;
 
             try
             {
                 lcReturn = new OperationResult();
-                // Every operation in this class validates type conversion only, before it opens a
-                // transaction.
+                // Every operation in this class validates type conversion only, before it calls
+                // the data-access layer.
                 Validate(pValues, lcReturn);
 
                 if (lcReturn.IsValid)
                 {
-                    lcTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
                     lcReturn = DataObjectsDo.StudentHistoryDo.Get(pConnInfo, pValues);
-                    lcTransaction.Commit();
                 }
             }
             catch (Exception ex)
             {
-                if (lcTransaction != null) lcTransaction.Rollback();
                 lcReturn.OperationException = new SerializableException(ex);
             }
 
@@ -53,7 +49,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         {
             // pPageSize and pRowCount are passed to the data-access layer unchanged; their meaning
             // is defined there.
-            Transaction lcTransaction = null;
             OperationResult lcReturn = null;
             // The local total lets the out parameter be assigned on every path, including
             // validation failure and exceptions, where it ends up as zero.
@@ -66,17 +61,14 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 
                 if (lcReturn.IsValid)
                 {
-                    lcTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
                     lcReturn = DataObjectsDo.StudentHistoryDo.List(pConnInfo, pValues, pPageSize, pRowCount, out pTotalCount); 
                     // The data-access call has already set pTotalCount; copying it here keeps the
                     // final assignment below from overwriting it with zero.
                     TotalCount = pTotalCount;
-                    lcTransaction.Commit();
                 }
             }
             catch (Exception ex)
             {
-                if (lcTransaction != null) lcTransaction.Rollback();
                 lcReturn.OperationException = new SerializableException(ex);
             }
             // An out parameter must be assigned before return; when validation fails or an
@@ -94,7 +86,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         /// <returns>Retorna resultado da execução</returns>
         public static OperationResult Update(ConnectionInfo pConnInfo, DataFieldCollection pValues)
         {
-            Transaction lcTransaction = null;
             OperationResult lcReturn = null;
 
             try
@@ -104,16 +95,11 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 
                 if (lcReturn.IsValid)
                 {
-                    lcTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
-                    // As in Get, the transaction is not passed to the data-access call, so the
-                    // update is not committed or rolled back through it.
                     lcReturn = DataObjectsDo.StudentHistoryDo.Update(pConnInfo, pValues);
-                    lcTransaction.Commit();
                 }
             }
             catch (Exception ex)
             {
-                if (lcTransaction != null) lcTransaction.Rollback();
                 lcReturn.OperationException = new SerializableException(ex);
             }
 
@@ -128,7 +114,6 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
         /// <returns>Retorna resultado da execução</returns>
         public static OperationResult Delete(ConnectionInfo pConnInfo, DataFieldCollection pValues)
         {
-            Transaction lcTransaction = null;
             OperationResult lcReturn = null;
 
             try
@@ -138,16 +123,13 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 
                 if (lcReturn.IsValid)
                 {
-                    lcTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
                     // Delete uses the same conversion-only validation, so an empty collection
                     // passes here and reaches the data-access layer.
                     lcReturn = DataObjectsDo.StudentHistoryDo.Delete(pConnInfo, pValues);
-                    lcTransaction.Commit();
                 }
             }
             catch (Exception ex)
             {
-                if (lcTransaction != null) lcTransaction.Rollback();
                 lcReturn.OperationException = new SerializableException(ex);
             }
 
