@@ -11,12 +11,10 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
     public static class PreRegistrationLocal
     {
         /// <summary>
-        /// Conversion is validated before the list query; the transaction is used only for rollback
-        /// and is not passed to the data-access call.
+        /// Conversion is validated before the list query.
         /// </summary>
         public static OperationResult ListLocal(ConnectionInfo pConnInfo, DataFieldCollection pValues)
         {
-            Transaction lcTransaction = null;
             OperationResult lcReturn = null;
 
             try
@@ -26,14 +24,11 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
 
                 if (lcReturn.IsValid)
                 {
-                    lcTransaction = new Transaction(Instance.CreateDatabase(pConnInfo));
                     lcReturn = DataObjectsDo.PreRegsitrationLocalDo.ListLocal(pConnInfo, pValues);
-                    lcTransaction.Commit();
                 }
             }
             catch (Exception ex)
             {
-                if (lcTransaction != null) lcTransaction.Rollback();
                 lcReturn.OperationException = new SerializableException(ex);
             }
 
