@@ -403,22 +403,13 @@ namespace CYREVIA.Mercury.DataObjects
                         lInsertCommandUsersXUserTypes.Fields.Add("USRUT_REGUSER", pREGUSER, ItemType.String);
                         lInsertCommandUsersXUserTypes.Fields.Add("USRUT_REGDATE", DateTime.Now, ItemType.Date);
                         lInsertCommandUsersXUserTypes.Execute(pTransaction);
-                        lnUSRUT_SEQNBR = 1;
+                        lnUSRUT_SEQNBR = 1M;
                     }
                     else
                     {
                         //senao verifica qual usrut_seqnbr
                         lnUSRUT_SEQNBR = Convert.ToDecimal(lExistingSeqNbr);
                     }
-
-                    // The sequence number is read again inside pTransaction, so the value written
-                    // to RECHARGEINFO matches the row this transaction sees, including one it has
-                    // just inserted.
-                    SelectCommand lqSelectUsersXUserTypes = new SelectCommand(gQUERYUSERSXUSERTYPES);
-                    lqSelectUsersXUserTypes.Fields.Add("USR_ID", pRi.USR_ID, ItemType.Decimal);
-                    lqSelectUsersXUserTypes.Fields.Add("UT_ID", pRi.UT_ID, ItemType.Decimal);
-                    // When no row is returned, Convert.ToDecimal turns a null scalar into 0.
-                    lnUSRUT_SEQNBR = Convert.ToDecimal(lqSelectUsersXUserTypes.ReturnScalar(pTransaction));
                 }
 
                 Object lUSR_ID = null;
