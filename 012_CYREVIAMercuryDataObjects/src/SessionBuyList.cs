@@ -438,9 +438,7 @@ namespace CYREVIA.Mercury.DataObjects
                 }
                 else
                 {
-                    decimal Value = 0;
-                    foreach (SessionRechargeOrderDt Item in this.SessionRechargeOrderMt.SessionRechargeOrderDt)
-                        Value = Value + Item.RechargeValue;
+                    decimal Value = this.SessionRechargeOrderMt.RechargeValue;
 
                     Result = SearchItemOrderDetail(OrderDetailType.Type.PedidoRecarga);
                     if (Result.IsValid && Result.ReturnObject != null)
