@@ -828,26 +828,6 @@ namespace CYREVIA.Mercury.Library.Class
 
 		public static DataTable ListAPP_SHORTDESCCARDS(List<CardxUserType> pCards, string pAPP_ID)
 		{
-			string lISS_ID = "";
-			string lCD_ID = "";
-			string lCRD_SNR = "";
-			foreach (CardxUserType lItem in pCards)
-			{
-				// The first card starts each list and later cards are appended with a comma. For
-				// cards (1,20,5) and (1,21,6) this gives "1,1", "20,21" and "5,6".
-				if (string.IsNullOrEmpty(lISS_ID) && string.IsNullOrEmpty(lCD_ID) && string.IsNullOrEmpty(lCRD_SNR))
-				{
-					lISS_ID = lItem.ISS_ID.ToString();
-					lCD_ID = lItem.CD_ID.ToString();
-					lCRD_SNR = lItem.CRD_SNR.ToString();
-				}
-				else
-				{
-					lISS_ID = lISS_ID + "," + lItem.ISS_ID.ToString();
-					lCD_ID = lCD_ID + "," + lItem.CD_ID.ToString();
-					lCRD_SNR = lCRD_SNR + "," + lItem.CRD_SNR.ToString();
-				}
-			}
 			string lSQLStt = @"
                                 SELECT CXUXA.USR_ID, 
                                        CXUXA.ISS_ID, 
@@ -865,10 +845,6 @@ namespace CYREVIA.Mercury.Library.Class
                                     OR CXUXA.CRDUSRAPP_STATUS ='T') 
                                    AND APPLICATIONS.APP_ID IN (" + SanitizeIdList(pAPP_ID) + @") 
                                    AND CD_ID IN (" + Settings.ReturnSPValue("SUPPCDIDRECHARGEINFO", "VTWEB") + @")";
-			// This Format call has no placeholders left to fill. Any brace in the concatenated
-			// values would make it throw.
-			lSQLStt = string.Format(lSQLStt, lISS_ID, lCD_ID, lCRD_SNR);
-
 			var lCmdSlctQry = new CYREVIA.Framework.DataBase.SelectCommand(lSQLStt);
 			DataTable lDataTable = lCmdSlctQry.ReturnData(DataBase.Instance.CreateDatabase());
 
