@@ -105,10 +105,7 @@ namespace CYREVIA.Mercury.Library.Class {
             selectCTAInfo.Fields.Add("CTE_ID", pCte_id);
             selectCTAInfo.Fields.Add("ISS_ID", pIss_id);
 
-            if (database.DataBaseType == DataBaseType.Oracle)
-                selectCTAInfo.Fields.Add("APP_ID", Convert.ToDecimal(CardTemplateXApplications.PadLeftAppID(pApp_id.ToString()).Substring(3, 5)));
-            else
-                selectCTAInfo.Fields.Add("APP_ID", Convert.ToDecimal(CardTemplateXApplications.PadLeftAppID(pApp_id.ToString()).Substring(3, 5)));
+            selectCTAInfo.Fields.Add("APP_ID", Convert.ToDecimal(CardTemplateXApplications.PadLeftAppID(pApp_id.ToString()).Substring(3, 5)));
 
             // The row, not null-checked here, is copied into the properties by ReflectRow.
             DataRow row = selectCTAInfo.ReturnDataRow(database);
@@ -125,10 +122,7 @@ namespace CYREVIA.Mercury.Library.Class {
             SelectCommand selectCTAInfo = database.DataBaseType == DataBaseType.Oracle ? new SelectCommand(ORACLE_QUERYCONSTRUCTOR_APP_ID_ISS_ID) : new SelectCommand(SQL_QUERYCONSTRUCTOR_APP_ID_ISS_ID);
 
             selectCTAInfo.Fields.Add("APP_ID", pApp_id);
-            if (database.DataBaseType == DataBaseType.Oracle)
-                selectCTAInfo.Fields.Add("ISS_ID", pIss_id);
-            else
-                selectCTAInfo.Fields.Add("ISS_ID", pIss_id);
+            selectCTAInfo.Fields.Add("ISS_ID", pIss_id);
 
             DataRow row = selectCTAInfo.ReturnDataRow(database);
             ReflectRow(row);
