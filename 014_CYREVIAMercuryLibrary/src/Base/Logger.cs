@@ -183,7 +183,6 @@ namespace CYREVIA.Mercury.Library.Base
             {
                 gStackTrace = new StackTrace(ex, true);
                 string filename = gStackTrace.GetFrame(gStackTrace.FrameCount - 1).GetFileName();
-                if (filename != null && filename.LastIndexOf("Admin_Log") >= 0) filename = filename.Substring(filename.LastIndexOf("Admin_Log"));
                 int linenumber = gStackTrace.GetFrame(gStackTrace.FrameCount - 1).GetFileLineNumber();
                 gMethodBase = gStackTrace.GetFrame(gStackTrace.FrameCount - 1).GetMethod();
                 string methodname = gMethodBase.Name;
@@ -210,7 +209,6 @@ namespace CYREVIA.Mercury.Library.Base
             {
                 gStackTrace = new StackTrace(ex, true);
                 string filename = gStackTrace.GetFrame(gStackTrace.FrameCount - 1).GetFileName();
-                if (filename != null && filename.LastIndexOf("Admin_Log") >= 0) filename = filename.Substring(filename.LastIndexOf("Admin_Log"));
                 int linenumber = gStackTrace.GetFrame(gStackTrace.FrameCount - 1).GetFileLineNumber();
                 gMethodBase = gStackTrace.GetFrame(gStackTrace.FrameCount - 1).GetMethod();
                 string methodname = gMethodBase.Name;
