@@ -63,11 +63,12 @@ namespace CYREVIA.Mercury.DataObjects
 
                 // NumericIdList turns a null pstrCdId into an empty list; an empty list adds no
                 // clause.
-                if (NumericIdList(pstrCdId) != string.Empty)
+                string lstrCdIdList = NumericIdList(pstrCdId);
+                if (lstrCdIdList != string.Empty)
                 {
                     // The ids are put into the SQL text, not passed as parameters. NumericIdList
                     // keeps only whole numbers, so nothing else reaches the query.
-                    luqrySqlCardXUser.Query += " AND CRDUSR.CD_ID NOT IN(" + NumericIdList(pstrCdId) + ")";
+                    luqrySqlCardXUser.Query += " AND CRDUSR.CD_ID NOT IN(" + lstrCdIdList + ")";
                 }
 
                 ldtbCardXUser = luqrySqlCardXUser.ExecuteDataTable();
