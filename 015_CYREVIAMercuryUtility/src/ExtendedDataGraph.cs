@@ -889,18 +889,9 @@ namespace CYREVIA.Mercury.Utility
 			this.LabelValues.Clear();
 			long lTempMinValue;
 			long lTempMaxValue;
-			int lDTSpan = 0;
-			TimeSpan lTempTimeSpan;
 			
 			if (typeof(T) == typeof(DateTime))
 			{
-				lTempTimeSpan = TimeSpan.FromTicks(Convert.ToDateTime(this._MaxValue).Ticks - Convert.ToDateTime(this._MinValue).Ticks);
-				// Every date span leaves lDTSpan at 0, so the divisor below is LabelCount - 1.
-				if (lTempTimeSpan.TotalSeconds <= 60) lDTSpan = 0;
-				else if (lTempTimeSpan.TotalMinutes <= 60) lDTSpan = 0;
-				else if (lTempTimeSpan.TotalHours <= 24) lDTSpan = 0;
-				else lDTSpan = 0;
-
 				lTempMinValue = Convert.ToDateTime(this._MinValue).Ticks;
 				lTempMaxValue = Convert.ToDateTime(this._MaxValue).Ticks;
 			}
@@ -910,16 +901,15 @@ namespace CYREVIA.Mercury.Utility
 				lTempMaxValue = Convert.ToInt64(this._MaxValue);
 			}
 			long lValueDifference = lTempMaxValue - lTempMinValue;
-			// The span must divide evenly or this throws. A LabelCount of 1 with lDTSpan 0 divides
-			// by zero.
-			if (lValueDifference % (this._LabelCount - 1 + lDTSpan) != 0)
+			// The span must divide evenly or this throws. A LabelCount of 1 divides by zero.
+			if (lValueDifference % (this._LabelCount - 1) != 0)
 			{
 			  throw new Exception(string.Format("A diferença entre o menor [{0}] e o maior [{1}] valor deve ser divisível pela quantidade de labels [{3}] menos 1", this._MinValue, this._MaxValue, lValueDifference, this._LabelCount));
 			}
 
 			// Step between labels. Example: 0..100 with 11 labels gives 10, so the values are 0,
 			// 10, ..., 100.
-			long lAddition = Convert.ToInt64(lValueDifference / (this._LabelCount - 1 + lDTSpan));
+			long lAddition = Convert.ToInt64(lValueDifference / (this._LabelCount - 1));
 			for (int lLabel = 0; lLabel < this._LabelCount; lLabel++)
 			{
 				this.LabelValues.Add(lTempMinValue + lLabel * lAddition);
