@@ -14,7 +14,6 @@ namespace CYREVIA.Mercury.Library.Collections
   [Obsolete("Não deve ser utilizada. Não sofreu migração ainda", false)]
   public abstract class CollectionBase : System.Collections.CollectionBase, System.Collections.IComparer, Interface.ICollection
   {
-    Direction gTipoOrdenacao;
     [NonSerialized]
     protected DataTable gTable;
     [NonSerialized]
@@ -511,10 +510,7 @@ namespace CYREVIA.Mercury.Library.Collections
 
     public void Ordenacao(string member, Direction tipoOrdenacao)
     {
-      this.member = member;
-      gTipoOrdenacao = tipoOrdenacao;
-      direction = tipoOrdenacao;
-      InnerList.Sort(this);
+      Sort(member, tipoOrdenacao);
     }
 
     public int Count()
