@@ -756,16 +756,6 @@ namespace CYREVIA.Mercury.Library.Class
                         // file is still marked 'A' below, so those lines are never selected again.
                         if (lfile.ValidOccurrences.Contains(lFile.CodigoOcorrencia))
                         {
-                            // The line is marked 'A' before the payment type is known. Later
-                            // branches may overwrite this with 'A' or 'E'.
-                            UpdateCommand LUpdateCommand = new UpdateCommand("RETURNFILESDT");
-                            LUpdateCommand.Fields.Add("RFD_STATUS", "A", ItemType.String);
-                            LUpdateCommand.Condition = " WHERE RFM_FILENAME = <<RFM_FILENAME AND RFM_SEQNBR = <<RFM_SEQNBR AND RFD_ID = <<RFD_ID";
-                            LUpdateCommand.Conditions.Add("RFM_FILENAME", FILENAME, ItemType.String);
-                            LUpdateCommand.Conditions.Add("RFM_SEQNBR", SEQNBR, ItemType.Number);
-                            LUpdateCommand.Conditions.Add("RFD_ID", ID, ItemType.Number);
-                            LUpdateCommand.Execute(LTransaction);
-
                             SelectCommand LCMDSP = new SelectCommand(QUERYSP);
                             LCMDSP.Fields.Add("SP_NN", lFile.NossoNumero, ItemType.String);
                             LCMDSP.Fields.Add("BK_ID", BK_ID, ItemType.Number);
@@ -775,17 +765,18 @@ namespace CYREVIA.Mercury.Library.Class
                             // row to read; the line is then marked 'E' and skipped.
                             DataRow LDR_SP = LCMDSP.ReturnDataRow(LTransaction);
 
+                            // Otherwise the line is marked 'A' before the payment type is known.
+                            // Later branches may overwrite this with 'A' or 'E'.
+                            UpdateCommand LUpdateCommand = new UpdateCommand("RETURNFILESDT");
+                            LUpdateCommand.Fields.Add("RFD_STATUS", LDR_SP == null ? "E" : "A", ItemType.String);
+                            LUpdateCommand.Condition = " WHERE RFM_FILENAME = <<RFM_FILENAME AND RFM_SEQNBR = <<RFM_SEQNBR AND RFD_ID = <<RFD_ID";
+                            LUpdateCommand.Conditions.Add("RFM_FILENAME", FILENAME, ItemType.String);
+                            LUpdateCommand.Conditions.Add("RFM_SEQNBR", SEQNBR, ItemType.Number);
+                            LUpdateCommand.Conditions.Add("RFD_ID", ID, ItemType.Number);
+                            LUpdateCommand.Execute(LTransaction);
+
                             if (LDR_SP == null)
-                            {
-                                UpdateCommand LUpdateCommandNoSP = new UpdateCommand("RETURNFILESDT");
-                                LUpdateCommandNoSP.Fields.Add("RFD_STATUS", "E", ItemType.String);
-                                LUpdateCommandNoSP.Condition = " WHERE RFM_FILENAME = <<RFM_FILENAME AND RFM_SEQNBR = <<RFM_SEQNBR AND RFD_ID = <<RFD_ID";
-                                LUpdateCommandNoSP.Conditions.Add("RFM_FILENAME", FILENAME, ItemType.String);
-                                LUpdateCommandNoSP.Conditions.Add("RFM_SEQNBR", SEQNBR, ItemType.Number);
-                                LUpdateCommandNoSP.Conditions.Add("RFD_ID", ID, ItemType.Number);
-                                LUpdateCommandNoSP.Execute(LTransaction);
                                 continue;
-                            }
 
                             // Type "1" is a card order. It is marked paid, then the same amount is
                             // credited and debited, so the provider balance ends unchanged while
