@@ -232,16 +232,7 @@ namespace CYREVIA.Mercury.Library.DataBase
 
                 if (Rs == pName)
                 {
-                    sqlQuery = new SqlQuery(tran, "UPDATE SEQUENCESCONTROL SET CONTROLVALUE = CONTROLVALUE+1 WHERE CONTROLNAME = >>CONTROLNAME");
-                    //Elaboração do parametro
-                    sqlQuery.AddParameter("CONTROLNAME", pName);
-                    sqlQuery.ExecuteNonQuery();
-
-                    // Rereads the value after the UPDATE, so it returns the value this transaction
-                    // wrote. Example: a stored value of 7 returns 8.
-                    sqlQuery = new SqlQuery(tran, "SELECT CONTROLVALUE FROM SEQUENCESCONTROL WHERE CONTROLNAME = >>CONTROLNAME");
-                    sqlQuery.AddParameter("CONTROLNAME", pName);
-                    Vrs = Convert.ToDecimal(sqlQuery.ExecuteScalar());
+                    Vrs = IncrementAndReread(tran, pName);
                 }
                 else
                 {
@@ -310,14 +301,7 @@ namespace CYREVIA.Mercury.Library.DataBase
 
                 if (Rs == pName)
                 {
-                    sqlQuery = new SqlQuery(tran, "UPDATE SEQUENCESCONTROL SET CONTROLVALUE = CONTROLVALUE+1 WHERE CONTROLNAME = >>CONTROLNAME");
-                    //Elaboração do parametro
-                    sqlQuery.AddParameter("CONTROLNAME", pName);
-                    sqlQuery.ExecuteNonQuery();
-
-                    sqlQuery = new SqlQuery(tran, "SELECT CONTROLVALUE FROM SEQUENCESCONTROL WHERE CONTROLNAME = >>CONTROLNAME");
-                    sqlQuery.AddParameter("CONTROLNAME", pName);
-                    Vrs = Convert.ToDecimal(sqlQuery.ExecuteScalar());
+                    Vrs = IncrementAndReread(tran, pName);
                 }
                 else
                 {
@@ -360,6 +344,22 @@ namespace CYREVIA.Mercury.Library.DataBase
                 throw new Exception("Sequence não existe ou ocorreu uma falha no banco de dados. Nome da Sequence:" + pName + ex.ToString(), ex);
             }
         }
+        /// <summary>
+        /// Adds 1 to the counter pName inside tran and rereads it, so it returns the value this
+        /// transaction wrote. Example: a stored value of 7 returns 8. The caller commits.
+        /// </summary>
+        private static decimal IncrementAndReread(Transaction tran, string pName)
+        {
+            SqlQuery sqlQuery = new SqlQuery(tran, "UPDATE SEQUENCESCONTROL SET CONTROLVALUE = CONTROLVALUE+1 WHERE CONTROLNAME = >>CONTROLNAME");
+            //Elaboração do parametro
+            sqlQuery.AddParameter("CONTROLNAME", pName);
+            sqlQuery.ExecuteNonQuery();
+
+            sqlQuery = new SqlQuery(tran, "SELECT CONTROLVALUE FROM SEQUENCESCONTROL WHERE CONTROLNAME = >>CONTROLNAME");
+            sqlQuery.AddParameter("CONTROLNAME", pName);
+            return Convert.ToDecimal(sqlQuery.ExecuteScalar());
+        }
+
         /// <summary>
         /// Preenche os parametros de uma SqlQuery
         /// </summary>
