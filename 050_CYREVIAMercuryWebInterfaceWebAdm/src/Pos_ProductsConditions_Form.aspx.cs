@@ -299,21 +299,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 lstProductsSelected.DataValueField = TableDefinitions.PosProductsTd._PP_CODE.Name;
                 lstProductsSelected.DataTextField = TableDefinitions.PosProductsTd._PP_SHORTDESC.Name;
 
-                // Reads pages of 100 until a page comes back short, so every linked product is
-                // loaded into the selected list.
-                DataTable lSelected = null;
-                DataTable lPageTable;
-                int lPage = 1;
-                do
-                {
-                    lPageTable = ((Data)PosProductsXPosProdConditions.ListByPosProductId(LocalInstance.ConnectionInfo, lDataFilters, lPage, 100).ReturnObject).dataTable;
-                    if (lSelected == null)
-                        lSelected = lPageTable;
-                    else
-                        lSelected.Merge(lPageTable);
-                    lPage++;
-                } while (lPageTable.Rows.Count == 100);
-                lstProductsSelected.DataSource = lSelected;
+                // A page size of -1 returns every row, so every linked product is loaded into the
+                // selected list.
+                lstProductsSelected.DataSource = ((Data)PosProductsXPosProdConditions.ListByPosProductId(LocalInstance.ConnectionInfo, lDataFilters, 1, -1).ReturnObject).dataTable;
                 lstProductsSelected.DataBind();
             }
             catch (Exception ex)
