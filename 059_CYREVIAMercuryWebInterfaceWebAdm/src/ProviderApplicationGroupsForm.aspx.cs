@@ -21,7 +21,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// </summary>
         private DataTable gProviderAppGroup = null;
         static int gISS_ID;
-        static bool gIsUpdateMode;
         bool gIsUpdateModeApp;
         private decimal gRowEditId;
         static decimal gIssuerId;
@@ -254,14 +253,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             if (Request.QueryString["RowEditId"] == null || string.IsNullOrEmpty(Request.QueryString["RowEditId"].ToString()))
             {
-                gIsUpdateMode = false;
                 this.hidRowEditId.Value = (new decimal(0)).ToString();
                 this.PrepareToInsert();
             }
             else
             {
-                gIsUpdateMode = true;
-
                 this.hidRowEditId.Value = Request.QueryString["RowEditId"].ToString();
 
                 this.txtPAG_DESC.Text = Request.QueryString["RowDesc"].ToString();

@@ -83,8 +83,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 TimeSpan valueStartHour;
                 DateTime valueEndDate;
                 TimeSpan valueEndHour;
-                string valueStartDateConc;
-                string valueEndtDateConc;
 
                 if (!DateTime.TryParse(txtStartDate.Text, out valueStartDate)) ret.AddErrorMessage("InvalidStartDate");
                 if (!TimeSpan.TryParse(txtStartHour.Text, out valueStartHour)) ret.AddErrorMessage("InvalidStartHour");
@@ -92,9 +90,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // The end hour is typed without seconds; appending ":59" makes the end bound
                 // include the whole last minute, e.g. "17:30" becomes 17:30:59.
                 if (!TimeSpan.TryParse(txtEndHour.Text + ":59", out valueEndHour)) ret.AddErrorMessage("InvalidEndHour");
-
-                valueStartDateConc = valueStartDate.ToString("dd/MM/yyyy") + " " + valueStartHour;
-                valueEndtDateConc = valueEndDate.ToString("dd/MM/yyyy") + " " + valueEndHour;
 
                 // Both bounds are compared as date plus time values; when a TryParse above
                 // failed, its value is the default and the error is already recorded.

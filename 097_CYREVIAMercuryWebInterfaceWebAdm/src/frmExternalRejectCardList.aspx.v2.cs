@@ -220,10 +220,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             CheckBox chkAdd = null;
             DataFieldCollection objDataField;
 
-            // Reads the header checkbox from the grid's first child row; this depends on the
-            // DataGrid header being rendered there.
-            bool chkAll = ((CheckBox)(((DataGrid)this.dgdExternalRejectCard).Controls[0].Controls[0].FindControl("chkAddAll"))).Checked;
-            
             foreach (DataGridItem ObjDataGridItem in dgdExternalRejectCard.Items)
             {
                 if ((ObjDataGridItem.ItemType == ListItemType.AlternatingItem)
@@ -309,11 +305,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     LoadComboReason();
                     LoadComboFileType();
 
-                    // Must run before FunctionsCheckAll, which only emits lines for grid items
-                    // that are already bound.
+                    // Also registers the CheckAll script for the rows it binds.
                     Interface_LoadExternalRejectCardrList();
-
-                    FunctionsCheckAll();
                 }
             }
             catch (Exception error)
