@@ -551,11 +551,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             ReceiptDevice_LoadListDevices();
             foreach (ListItem itemLstRelatedDevices in lstAvaliableDevices.Items)
             {
-                // ListItem instances are shared between the lists here. ReloadListBoxs then
-                // rebinds the available list with new items and matches them by value and text.
+                // ListItem instances are shared between the lists here. Every active device is
+                // now related, so the available list is emptied without reading them again.
                 lstRelatedDevices.Items.Add(itemLstRelatedDevices);
             }
-            ReloadListBoxs();
+            lstAvaliableDevices.Items.Clear();
             
         }
 
