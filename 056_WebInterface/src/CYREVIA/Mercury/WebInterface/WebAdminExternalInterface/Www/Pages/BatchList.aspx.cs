@@ -197,9 +197,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         private void LiberarBatch(int pBatchId)
         {
+            OperationResult vOutPut = new OperationResult();
             try
             {
-                OperationResult vOutPut = new OperationResult();
                 DataFieldCollection vWoParam = new DataFieldCollection();
 
                 vWoParam.Add(DataObjectsTd.BatchTd._PRB_ID, pBatchId);
@@ -209,17 +209,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 vWoParam.Add(new DataField("PRLI_ID", 0), gPrliID);
 
                 vOutPut = DataObjects.Batch.UpdateBatch(Www.LocalInstance.ConnectionInfo, vWoParam);
-                if (!vOutPut.IsValid)
-                    throw new InvalidOperationException(vOutPut.GetFullErrorMessages());
-            }
-            catch (InvalidOperationException)
-            {
-                throw;
             }
             catch (Exception ex)
             {
                 ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
             }
+            // A failed update is passed on to the caller, so the batches are not reported approved.
+            if (!vOutPut.IsValid)
+                throw new InvalidOperationException(vOutPut.GetFullErrorMessages());
         }
 
 

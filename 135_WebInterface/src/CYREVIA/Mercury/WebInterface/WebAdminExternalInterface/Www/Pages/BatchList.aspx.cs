@@ -196,11 +196,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         }
         private void LiberarBatch(int pBatchId)
         {
+            // Variavel que recebe o retorno de sucesso/falha da Operação
+            OperationResult result = new OperationResult();
             try
             {
-                // Variavel que recebe o retorno de sucesso/falha da Operação
-                OperationResult result = new OperationResult();
-
                 // Inicializa a coleção de campos da tabela
                 DataFieldCollection dataField = new DataFieldCollection();
                 dataField.Add(DataObjectsTd.BatchTd._PRB_ID, pBatchId);
@@ -211,17 +210,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 dataField.Add(new DataField("PRLI_ID", DataFieldType.Number), gPrliID);
                 // Atualizando Registro
                 result = DataObjects.DataObjects.Batch.UpdateBatch(LocalInstance.ConnectionInfo, dataField);
-                if (!result.IsValid)
-                    throw new InvalidOperationException(result.GetFullErrorMessages());
-            }
-            catch (InvalidOperationException)
-            {
-                throw;
             }
             catch (Exception ex)
             {
                 this.MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
+            // A failed update is passed on to the caller, so the batches are not reported approved.
+            if (!result.IsValid)
+                throw new InvalidOperationException(result.GetFullErrorMessages());
         }
 
         #region Events
