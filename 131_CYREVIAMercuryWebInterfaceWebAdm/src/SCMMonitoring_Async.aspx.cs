@@ -281,10 +281,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             decimal lWidth = 0;
             decimal lWidthDefault = 100; //base widht of 100% to calculate consumed stock
+            // With nothing emitted, no share is computed and every width stays 0.
+            decimal lTotalEmitted = lDTCreditSerie["CRS_TOTALEMITTED"].DBToDecimal();
             
             //Sum of balances from SAMs in M0
-            if (lDTCreditSerie["CRS_TOTALEMITTED"].DBToDecimal() > Convert.ToDecimal(0))
-                lWidth = (Convert.ToDecimal(100) / lDTCreditSerie["CRS_TOTALEMITTED"].DBToDecimal()) * lDTCreditSerie["TOTALBALANCE_M0"].DBToDecimal();
+            if (lTotalEmitted > Convert.ToDecimal(0))
+                lWidth = (Convert.ToDecimal(100) / lTotalEmitted) * lDTCreditSerie["TOTALBALANCE_M0"].DBToDecimal();
             // Decimal.ToString uses the current thread culture, so a comma separator is swapped
             // for a point. CSS only accepts a point as the decimal separator.
             divSerieStockM0.Style.Add("width", lWidth.ToString().Replace(",", ".") + "%");
@@ -294,15 +296,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             lWidthDefault -= lWidth; //calculates the remaining space
             
             //Sum of balances from SAMs in M1
-            if (lDTCreditSerie["CRS_TOTALEMITTED"].DBToDecimal() > Convert.ToDecimal(0))
-                lWidth = (Convert.ToDecimal(100) / lDTCreditSerie["CRS_TOTALEMITTED"].DBToDecimal()) * lDTCreditSerie["TOTALBALANCE_M1"].DBToDecimal();
+            if (lTotalEmitted > Convert.ToDecimal(0))
+                lWidth = (Convert.ToDecimal(100) / lTotalEmitted) * lDTCreditSerie["TOTALBALANCE_M1"].DBToDecimal();
             divSerieStockM1.Style.Add("width", lWidth.ToString().Replace(",", ".") + "%");
             lblSerieStockM1Value.InnerText = GetLocalResourceObject("SerieStockM1").ToString() + " " + String.Format(pCultInfo, gNumberFormat, lDTCreditSerie["TOTALBALANCE_M1"].DBToDecimal());
             lWidthDefault -= lWidth; //calculates the remaining space
 
             //Sum of balances from SAMs in M2
-            if (lDTCreditSerie["CRS_TOTALEMITTED"].DBToDecimal() > Convert.ToDecimal(0))
-                lWidth = (Convert.ToDecimal(100) / lDTCreditSerie["CRS_TOTALEMITTED"].DBToDecimal()) * lDTCreditSerie["TOTALBALANCE_M2"].DBToDecimal();
+            if (lTotalEmitted > Convert.ToDecimal(0))
+                lWidth = (Convert.ToDecimal(100) / lTotalEmitted) * lDTCreditSerie["TOTALBALANCE_M2"].DBToDecimal();
             divSerieStockM2.Style.Add("width", lWidth.ToString().Replace(",", ".") + "%");
             lblSerieStockM2Value.InnerText = GetLocalResourceObject("SerieStockM2").ToString() + " " + String.Format(pCultInfo, gNumberFormat, lDTCreditSerie["TOTALBALANCE_M2"].DBToDecimal());
             lWidthDefault -= lWidth; //calculates the remaining space
