@@ -177,7 +177,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                 DivMain.RenderControl(htw);
 
                                 Response.Write(sb.ToString());
-                                Response.End();
                             }
 
                         }

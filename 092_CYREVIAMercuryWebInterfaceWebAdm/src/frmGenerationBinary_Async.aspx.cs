@@ -95,7 +95,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                 HtmlTextWriter writer = new HtmlTextWriter(sw);
                                 this.DivMain.RenderControl(writer);
                                 Response.Write(sb.ToString());
-                                Response.End();                
                             }
                         }
                         Response.End();
