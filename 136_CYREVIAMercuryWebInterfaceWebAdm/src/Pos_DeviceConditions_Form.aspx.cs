@@ -421,14 +421,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         /// <summary>
         /// Adds every available device to the selection. Items that were already selected are
-        /// not in lstDevices, so they are kept and re-added before the available devices.
+        /// not in lstDevices, so they are kept, ahead of the available devices.
         /// </summary>
         private void Interface_InsertAllDevices()
         {
-            ListItem[] vPrevious = new ListItem[lstDeviceSelected.Items.Count];
-            lstDeviceSelected.Items.CopyTo(vPrevious, 0);
-            lstDeviceSelected.Items.Clear();
-            lstDeviceSelected.Items.AddRange(vPrevious);
             foreach (ListItem Item in lstDevices.Items)
             {
 
