@@ -416,18 +416,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (!String.IsNullOrEmpty(this.txtPrice.Text.Trim()))
                 lFilter.Add(TableDefinitions.PosProductsTd._PP_PRICE, ToDecimal(this.txtPrice.Text));
 
-            // On insert these stock, discount and certificate fields are saved as 1. This form does
-            // not edit them.
-            if (this.hidRowEditId.Value.DBToDecimal() <= 0)
-            {
-                lFilter.Add(TableDefinitions.PosProductsTd._PP_CERTIFICATE, 1);
-                lFilter.Add(TableDefinitions.PosProductsTd._PP_CURRSTOCKQTY, 1);
-                lFilter.Add(TableDefinitions.PosProductsTd._PP_DISCOUNT, 1);
-                lFilter.Add(TableDefinitions.PosProductsTd._PP_MINSTOCKQTY, 1);
-                lFilter.Add(TableDefinitions.PosProductsTd._PP_OPENPRESET, 1);
-                lFilter.Add(TableDefinitions.PosProductsTd._PP_MAXSTOCKQTY, 1);
-            }
-
             //Campos para a Tebela PosCardActions
             DataFieldCollection lFilterCardActions = new DataFieldCollection();
             lFilterCardActions.Add(TableDefinitions.PosCardActionsTd._PCA_DESC, txtShortDescription.Text);
@@ -498,6 +486,15 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
+                // On insert these stock, discount and certificate fields are saved as 1. This form does
+                // not edit them.
+                lFilter.Add(TableDefinitions.PosProductsTd._PP_CERTIFICATE, 1);
+                lFilter.Add(TableDefinitions.PosProductsTd._PP_CURRSTOCKQTY, 1);
+                lFilter.Add(TableDefinitions.PosProductsTd._PP_DISCOUNT, 1);
+                lFilter.Add(TableDefinitions.PosProductsTd._PP_MINSTOCKQTY, 1);
+                lFilter.Add(TableDefinitions.PosProductsTd._PP_OPENPRESET, 1);
+                lFilter.Add(TableDefinitions.PosProductsTd._PP_MAXSTOCKQTY, 1);
+
                 // An insert has to carry a default PVC code. Without one the save stops before
                 // anything is written.
                 if (String.IsNullOrEmpty(CYREVIA.Mercury.Library.Class.SystemParameters.PVCDEFAULTCODE))

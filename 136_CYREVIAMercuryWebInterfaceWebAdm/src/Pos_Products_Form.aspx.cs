@@ -451,16 +451,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (!string.IsNullOrEmpty(txtPrice.Text.Trim()))
                 productParams.Add(PosProductsTd._PP_PRICE, ToDecimal(txtPrice.Text, null));
             
-            // On insert these six fields receive the fixed value 1. Nothing on this form edits them.
-            if (hidRowEditId.Value.DBToDecimal() <= 0)
-            {
-                productParams.Add(PosProductsTd._PP_CERTIFICATE, 1);
-                productParams.Add(PosProductsTd._PP_CURRSTOCKQTY, 1);
-                productParams.Add(PosProductsTd._PP_DISCOUNT, 1);
-                productParams.Add(PosProductsTd._PP_MINSTOCKQTY, 1);
-                productParams.Add(PosProductsTd._PP_OPENPRESET, 1);
-                productParams.Add(PosProductsTd._PP_MAXSTOCKQTY, 1);
-            }
         
 
             DataFieldCollection productParamsCardApplicationAction = new DataFieldCollection();
@@ -530,6 +520,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
+                // On insert these six fields receive the fixed value 1. Nothing on this form edits them.
+                productParams.Add(PosProductsTd._PP_CERTIFICATE, 1);
+                productParams.Add(PosProductsTd._PP_CURRSTOCKQTY, 1);
+                productParams.Add(PosProductsTd._PP_DISCOUNT, 1);
+                productParams.Add(PosProductsTd._PP_MINSTOCKQTY, 1);
+                productParams.Add(PosProductsTd._PP_OPENPRESET, 1);
+                productParams.Add(PosProductsTd._PP_MAXSTOCKQTY, 1);
+
                 // An insert cannot go ahead without a default PVC code. The save stops here and
                 // nothing is written.
                 if (string.IsNullOrEmpty(SystemParameters.PVCDEFAULTCODE))
