@@ -34,7 +34,6 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         #region "Declarations"
         private DataTable gProviderAppGroup = null;
         private static int gISS_ID;
-        private static bool gIsUpdateMode;
         private bool gIsUpdateModeApp;
         private Object gAppCod = null;
         private decimal gRowEditId;
@@ -215,13 +214,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             if (this.Request.QueryString["RowEditId"] == null || string.IsNullOrEmpty(this.Request.QueryString["RowEditId"].ToString()))
             {
-                gIsUpdateMode = false;
                 this.hidRowEditId.Value = (0).ToString();
                 PrepareToInsert();
             }
             else
             {
-                gIsUpdateMode = true;
                 this.hidRowEditId.Value = this.Request.QueryString["RowEditId"].ToString();
                 this.txtPAG_DESC.Text = this.Request.QueryString["RowDesc"].ToString();
                 this.ddlStatus.SelectedValue = this.Request.QueryString["RowStatus"].ToString();
