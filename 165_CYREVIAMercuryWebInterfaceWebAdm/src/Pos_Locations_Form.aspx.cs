@@ -418,7 +418,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 lstProductsSelected.Items.Add(item);
             }
 
-            ReloadListBoxs();
+            // Every active product is now selected, so none is left available. (ReloadListBoxs
+            // would run the same query again only to remove every item.)
+            lstProducts.Items.Clear();
         }
 
         private void Interface_RemoveAllProducts()
