@@ -102,8 +102,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     txtNumero.Text = row[TableDefinitions.UserAddressesTd._USRADD_ADDNBR.Name].ToString();
                     txtComplemento.Text = row[TableDefinitions.UserAddressesTd._USRADD_ADDCOMP.Name].ToString();
                     LoadDistricts(ddlCidade.SelectedValue);
-                    if (ddlBairro.Items.FindByText(row[TableDefinitions.UserAddressesTd._USRADD_DISTRICT.Name].ToString()) != null)
-                        ddlBairro.SelectedValue = ddlBairro.Items.FindByText(row[TableDefinitions.UserAddressesTd._USRADD_DISTRICT.Name].ToString()).Value;
+                    ListItem lBairro = ddlBairro.Items.FindByText(row[TableDefinitions.UserAddressesTd._USRADD_DISTRICT.Name].ToString());
+                    if (lBairro != null)
+                        ddlBairro.SelectedValue = lBairro.Value;
                     txtCep.Text = row[TableDefinitions.UserAddressesTd._USRADD_ZIP.Name].ToString();
                     txtAreaTel.Text = row[TableDefinitions.UserTelephonesTd._USRTEL_AREACODE_RES.Name].ToString();
                     txtTelefone.Text = row[TableDefinitions.UserTelephonesTd._USRTEL_NUMBER_RES.Name].ToString();
