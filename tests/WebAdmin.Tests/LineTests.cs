@@ -434,6 +434,14 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void SectionFormFilterByDestinationLineListsItsSections()
+        {
+            Browser lForm = new Browser(gSite, SectionForm + "?RowEditLdId=100&RowEditLsId=1").Click("btnFilter", "hidLineDetailsDestId=210");
+
+            Assert.Contains("<td>ESTACAO CENTRO</td>", lForm.Html);
+        }
+
+        [Fact]
         public void SectionFormFareSaveClosesTheOldFareAndTheFareListShowsTheNewOne()
         {
             string lPrice = Unique(2) + ",25";

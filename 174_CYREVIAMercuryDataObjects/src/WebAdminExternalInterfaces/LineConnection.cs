@@ -110,7 +110,7 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                 // inativar registros
                 pLineConnectionValues.Add(LineConnectionTd._LCO_STATUS, RegStatus.Inactive);
 
-                loReturn.ChildOperationResults.Add(LineSectionsDo.Update(loDbTransaction, pLineConnectionValues));
+                loReturn.ChildOperationResults.Add(LineConnectionDo.Update(loDbTransaction, pLineConnectionValues));
 
                 // The overall result is valid only if the child update reported valid. The success
                 // message is added only in that case, before the commit.
@@ -311,12 +311,12 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                
 
                 // These filters exclude the line and section being edited, using not-equal, so the
-                // section under edit is left out of the destination list. The parameter names are
-                // the same as those used for the equal filters above.
+                // section under edit is left out of the destination list. The line parameter has an
+                // edit suffix so it stays apart from the equal filter above.
                 if (pLineSectionEdit.ContainsKey(LineSectionsTd._LD_ID))
                 {
-                    lsQuery += " AND " + LineSectionsTd.TableAlias + "." + LineSectionsTd._LD_ID.Name + " <> >>" + LineSectionsTd._LD_ID.Name;
-                    loParams.Add(LineSectionsTd._LD_ID.Name, pLineSectionEdit[LineSectionsTd._LD_ID].DBToDecimal());
+                    lsQuery += " AND " + LineSectionsTd.TableAlias + "." + LineSectionsTd._LD_ID.Name + " <> >>" + LineSectionsTd._LD_ID.Name + "_EDIT";
+                    loParams.Add(LineSectionsTd._LD_ID.Name + "_EDIT", pLineSectionEdit[LineSectionsTd._LD_ID].DBToDecimal());
                 }
                 if (pLineSectionEdit.ContainsKey(LineSectionsTd._LS_ID))
                 {
