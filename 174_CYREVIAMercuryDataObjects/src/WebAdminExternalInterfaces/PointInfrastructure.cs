@@ -173,6 +173,8 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
 
       // This runs after the catch as well; an exception is recorded on the result, so the
       // transaction is still ended either way.
+      if (vTransaction == null)
+        return vOperationResult;
       if (vOperationResult.IsValid)
       vTransaction.Commit();
       else
