@@ -120,9 +120,9 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                                 DataRow row = (DataRow)GetRow(pConnInfo, pValues[ProviderXUsagePlanTd._PRVUP_ID].DBToDecimal()).ReturnObject;
 
                                 dtDataUltimoFaturamento = row[ProviderXUsagePlanTd._PRVUP_NEXTBILLPROCESS.Name].DBToDateTime();
-                                // A pay-limit day past the end of that month throws
-                                // ArgumentOutOfRangeException. For example, day 31 fails in April.
-                                dtDataUltimoFaturamento = new DateTime(dtDataUltimoFaturamento.Year, dtDataUltimoFaturamento.Month, pValues[ProviderXUsagePlanTd._PRVUP_PAYLIMITDAY].DBToUInt16());
+                                // A pay-limit day past the end of that month is capped at its
+                                // last day. For example, day 31 becomes the 30th in April.
+                                dtDataUltimoFaturamento = new DateTime(dtDataUltimoFaturamento.Year, dtDataUltimoFaturamento.Month, Math.Min((int)pValues[ProviderXUsagePlanTd._PRVUP_PAYLIMITDAY].DBToUInt16(), DateTime.DaysInMonth(dtDataUltimoFaturamento.Year, dtDataUltimoFaturamento.Month)));
 
                                 //Recupera a próxima data de pagamento, com base nos dias de antecedência no parametro
                                 dtDataPagamento = dtDataUltimoFaturamento.AddDays(diasPagamento * -1);
@@ -156,9 +156,9 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                             {
 
                                 dtDataUltimoFaturamento = DateTime.Now;
-                                // Uses the current month with the pay-limit day. An invalid day
-                                // for this month throws, just as in the update branch.
-                                dtDataUltimoFaturamento = new DateTime(dtDataUltimoFaturamento.Year, dtDataUltimoFaturamento.Month, pValues[ProviderXUsagePlanTd._PRVUP_PAYLIMITDAY].DBToUInt16());
+                                // Uses the current month with the pay-limit day. A day past the
+                                // end of this month is capped at its last day, just as in the update branch.
+                                dtDataUltimoFaturamento = new DateTime(dtDataUltimoFaturamento.Year, dtDataUltimoFaturamento.Month, Math.Min((int)pValues[ProviderXUsagePlanTd._PRVUP_PAYLIMITDAY].DBToUInt16(), DateTime.DaysInMonth(dtDataUltimoFaturamento.Year, dtDataUltimoFaturamento.Month)));
 
                                 //Recupera a próxima data de pagamento
                                 dtDataPagamento = dtDataUltimoFaturamento.AddDays(diasPagamento * -1);
