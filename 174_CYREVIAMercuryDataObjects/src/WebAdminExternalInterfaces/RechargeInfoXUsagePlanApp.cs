@@ -122,9 +122,12 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                             // For closure day 10: on day 5 the date is the 10th of this month; on
                             // day 10 or later it is the 10th of next month.
                             if (iClousureDay > DateTime.Now.Day)
-                                lEffectiveDate = DateTime.Parse(sClousureDay + "/" + DateTime.Now.ToString("MM/yyyy").ToString());
+                                lEffectiveDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, Math.Min(iClousureDay, DateTime.DaysInMonth(DateTime.Now.Year, DateTime.Now.Month)));
                             else
-                                lEffectiveDate = DateTime.Parse(sClousureDay + "/" + DateTime.Now.AddMonths(1).ToString("MM/yyyy").ToString());
+                            {
+                                DateTime lNextMonth = DateTime.Now.AddMonths(1);
+                                lEffectiveDate = new DateTime(lNextMonth.Year, lNextMonth.Month, Math.Min(iClousureDay, DateTime.DaysInMonth(lNextMonth.Year, lNextMonth.Month)));
+                            }
 
                             // QTYDAYSTARTCLOSURE and APP_ID_POSTPAY are read, but only the prepaid
                             // closure date uses a value.
