@@ -252,7 +252,7 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
             {
                 vResult = new OperationResult();
                 if (pValues.ContainsKey(SchedulerTd._SCH_ID))
-                    vResult = Update(pConnInfo, vTransaction, pValues, null);
+                    vResult = Update(pConnInfo, vTransaction, pValues, new List<DataFieldCollection>());
                 else
                     vResult = Insert(pConnInfo, vTransaction, pValues, pPrefixScheduleName);
 
