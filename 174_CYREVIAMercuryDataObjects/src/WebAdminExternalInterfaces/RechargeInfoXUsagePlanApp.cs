@@ -121,13 +121,12 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
 
                             // For closure day 10: on day 5 the date is the 10th of this month; on
                             // day 10 or later it is the 10th of next month.
+                            DateTime lMonth;
                             if (iClousureDay > DateTime.Now.Day)
-                                lEffectiveDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, Math.Min(iClousureDay, DateTime.DaysInMonth(DateTime.Now.Year, DateTime.Now.Month)));
+                                lMonth = DateTime.Now;
                             else
-                            {
-                                DateTime lNextMonth = DateTime.Now.AddMonths(1);
-                                lEffectiveDate = new DateTime(lNextMonth.Year, lNextMonth.Month, Math.Min(iClousureDay, DateTime.DaysInMonth(lNextMonth.Year, lNextMonth.Month)));
-                            }
+                                lMonth = DateTime.Now.AddMonths(1);
+                            lEffectiveDate = new DateTime(lMonth.Year, lMonth.Month, Math.Min(iClousureDay, DateTime.DaysInMonth(lMonth.Year, lMonth.Month)));
 
                             // QTYDAYSTARTCLOSURE and APP_ID_POSTPAY are read, but only the prepaid
                             // closure date uses a value.
