@@ -1,4 +1,4 @@
-// The GarvaRo program (shared/notes/batch-jobs.txt 17, 18) that frmExecuteGarvaRo starts with
+// The GarvaRo program that frmExecuteGarvaRo starts with
 // "now web" through the FolderExeServiceGarvaRo setting (GarvaRo.sh beside this file). It reads the
 // .config the page writes (FolderConfigServiceGarvaRo: an appSettings section per
 // MeldaNexBr.gSessionList entry) and runs every enabled section whose code is in the sources, then
