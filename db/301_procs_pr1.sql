@@ -1,4 +1,4 @@
--- Save (WADM_ADD_*) procedures of chunk 01: insert with a new id (MAX+1) returned through the IN OUT id, or update.
+-- Save (WADM_ADD_*) procedures: insert with a new id (MAX+1) returned through the IN OUT id, or update.
 
 DELIMITER $$
 

@@ -1,4 +1,4 @@
--- Procedures of chunk 03 (helper pr3); list procedures return their result set directly (Oracle's cursor OUT).
+-- Procedures the code calls; list procedures return their result set directly (Oracle's cursor OUT).
 -- Link columns the save procedures need that the TableDefinitions leave out (USERS, USERPHOTOS, USERSXPENDINGDOCS).
 
 ALTER TABLE USERS ADD COLUMN IF NOT EXISTS (USR_NAMEFATHER VARCHAR2(255), USR_NAMEMOTHER VARCHAR2(255),

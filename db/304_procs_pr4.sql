@@ -1,4 +1,4 @@
--- Procedures of chunk 04 (list procedures of the DataObjects layer, part 009).
+-- List procedures of the DataObjects layer (part 009).
 
 DELIMITER $$
 

@@ -1,4 +1,4 @@
--- Procedures of chunk 05 (helper pr5); list procedures return their result set directly (Oracle's cursor OUT).
+-- Procedures the code calls; list procedures return their result set directly (Oracle's cursor OUT).
 -- SAM credit accounts per credit series, which WADM_SEL_SCMMONITORINGDATA reads and no TableDefinition describes.
 CREATE TABLE IF NOT EXISTS SAMACCOUNT (
   CRS_ID                 NUMBER(18),

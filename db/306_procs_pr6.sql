@@ -1,4 +1,4 @@
--- Procedures of chunk 06 (pr6), written from their callers.
+-- Procedures, written from their callers.
 
 -- CardsxUsersTd / CardsXUsersXApplicationsTd columns the receive and list procedures use (115 creates the tables without them).
 ALTER TABLE CARDSXUSERS ADD COLUMN IF NOT EXISTS (CRDUSR_DATEDELIVERY DATE, CRDUSR_USERDELIVERY VARCHAR2(255),

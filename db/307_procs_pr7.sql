@@ -1,4 +1,4 @@
--- Student transport (WSCH) procedures of chunk 07: limits, batches, operators, groups, students, cards.
+-- Student transport (WSCH) procedures: limits, batches, operators, groups, students, cards.
 
 CREATE TABLE IF NOT EXISTS PREREGISTRATIONOPERATOR (
   PRO_ID        NUMBER(18)    NOT NULL,
