@@ -1,4 +1,4 @@
--- POS devices (area A03): the device conditions the list page Seltefen/POSSys/Pos_DeviceConditions_List.aspx
+-- POS devices: the device conditions the list page Seltefen/POSSys/Pos_DeviceConditions_List.aspx
 -- reads (DeviceConditions.List over DEVICECONDITIONS) and the device types of its filter combo
 -- (DeviceTypesQd.qListActives), with one type and one condition.
 

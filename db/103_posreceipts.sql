@@ -1,4 +1,4 @@
--- POS receipts (area A03): the receipt list page Seltefen/POSSys/Pos_Receipt_List.aspx reads
+-- POS receipts: the receipt list page Seltefen/POSSys/Pos_Receipt_List.aspx reads
 -- (PosReceipt.List over POS_RECEIPT, PosReceiptQd.qPosReceiptQd), with one receipt.
 
 -- PosReceiptTd

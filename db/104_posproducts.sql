@@ -1,4 +1,4 @@
--- POS product catalogue (area A04): the table the product list page Seltefen/POSSys/Pos_Products_List.aspx
+-- POS product catalogue: the table the product list page Seltefen/POSSys/Pos_Products_List.aspx
 -- reads (PosProducts.List over POS_PRODUCTS), with two products; the rows of the area's other tables
 -- (created by 900_tables.sql) are in 904_posproducts_rows.sql.
 

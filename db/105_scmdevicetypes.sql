@@ -1,4 +1,4 @@
--- Field devices (area A05): the tables of its pages that no other file gives in the form the code
+-- Field devices: the tables of its pages that no other file gives in the form the code
 -- reads, with their rows: SCM device types (Seltefen/POSSys/Scm_DeviceTypes_*), the transport providers
 -- of an SCM device (TranspProvXScmDevice_List), and the devices and the usage data files in error of
 -- Seltefen/Devices/FileStatusList. The rows of its other tables, created by db/900_tables.sql and other

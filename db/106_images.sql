@@ -1,4 +1,4 @@
--- Validator and device images (area A06): what the image pages Seltefen/Admin/Images/ImagesList.aspx and
+-- Validator and device images: what the image pages Seltefen/Admin/Images/ImagesList.aspx and
 -- ImagesForm.aspx use: the image types of their filter (ImagesMT.ListImageTypes over IMAGESTYPES), the images
 -- (ImagesMTDo: WADM_SEL_IMAGESMT, INS_IMAGESMT, UPD_IMAGESMT) and their files (ImagesDTDo: WADM_SEL_IMAGESDT,
 -- INS_IMAGESDT, UPD_IMAGESDT), with one type, three images and a file of each (a 1x1 GIF).

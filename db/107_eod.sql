@@ -1,4 +1,4 @@
--- EOD profiles (area A07): the profiles the list page Seltefen/Admin/EOD/frmEodProfileList.aspx reads
+-- EOD profiles: the profiles the list page Seltefen/Admin/EOD/frmEodProfileList.aspx reads
 -- (174 EodProfilesQd.qEodProfiles), with three profiles (their applications: db/907_eod_rows.sql).
 
 -- EodProfilesTd

@@ -1,4 +1,4 @@
--- Lines, line details and sections (area A08): the tables the section list page
+-- Lines, line details and sections: the tables the section list page
 -- Seltefen/LineConnection/LineSectionsList.aspx reads (174 LineSectionsQd.qLineSectionsList, joined
 -- with TRANSPORTPROVIDERS of db/114_transportproviders.sql), with one line of provider 1 and one
 -- section.

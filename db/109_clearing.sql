@@ -1,4 +1,4 @@
--- Clearing (area A09): the tables the Clr* pages of Seltefen/Admin/ read and write (174
+-- Clearing: the tables the Clr* pages of Seltefen/Admin/ read and write (174
 -- Clr*Qd and 009 Clr*Do, the line-group rates of 009 LineGroupRates*), with the rows the pages show
 -- and change, and the procedures their data objects insert through (INS_CLR*, parameters in the
 -- callers' order, version 10001, the new key the highest + 1). Periods 1 and 3 are in process (P: their external entries

@@ -1,4 +1,4 @@
--- Invoices (area A10): the service invoices the list page Seltefen/Admin/BankStatement/InvoiceList.aspx
+-- Invoices: the service invoices the list page Seltefen/Admin/BankStatement/InvoiceList.aspx
 -- reads (Invoice.List over InvoiceQd.qInvoice): invoice 1 issued (its XML receipt is what the list exports),
 -- invoice 2 of recharge order 88001 (db/960_bankstatement.sql) refused, which the list issues again.
 

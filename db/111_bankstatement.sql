@@ -1,4 +1,4 @@
--- Bank slips, remittance files and payment orders (area A10): the pages under Seltefen/Admin/BankStatement.
+-- Bank slips, remittance files and payment orders: the pages under Seltefen/Admin/BankStatement.
 -- Loaded before db/900_tables.sql, so CEDENTE and SCHEDULEDPAYMENTS stand
 -- here with the columns the pages' queries read that their TableDefinitions lack (CED_BILLETCOMPONENT,
 -- CED_FATORVCTO, CED_HASPARTICULARCONTRACT, CED_LOGOURL; SP.UPBC_ID; ROM.PRL_ID, ROM.PRVGRP_SEQNBR,

@@ -1,4 +1,4 @@
--- Recharge orders and restrictions (area A12): the recharge validity groups the list page
+-- Recharge orders and restrictions: the recharge validity groups the list page
 -- Seltefen/Admin/RechargeValidityGroupsList.aspx reads (DataObjects RechargeValidityGroups.List), with two groups,
 -- and the procedures that save the recharge and use restriction groups and their limits per period type.
 -- Rows of the tables that only 900_tables.sql creates are in db/912_recharge_rows.sql.

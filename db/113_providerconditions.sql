@@ -1,4 +1,4 @@
--- Card applications, issuers, correlation prices & providers (area A13): the tables of the pages of
+-- Card applications, issuers, correlation prices & providers: the tables of the pages of
 -- Seltefen/Admin/ProviderConditions, ProviderConditionsFee, ProviderApplicationGroups, Application and
 -- Seltefen/WebAdmin/Correlation that no other file creates in the form the code reads, their rows, and the
 -- procedures their data objects call that db/30x lack. Rows of tables that only db/900_tables.sql creates

@@ -1,4 +1,4 @@
--- Transport providers and their stores (area A14): the tables the store list page
+-- Transport providers and their stores: the tables the store list page
 -- Seltefen/TransportProvider/TransportProviderStoreList.aspx reads (012 TranspProviderStoreQd.
 -- qTranspProviderStoreWithoutFilter; the provider filter list: TransportProviderQd.
 -- qTransportProviderWithoutFilter), with one provider and one store.

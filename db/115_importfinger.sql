@@ -1,4 +1,4 @@
--- Fingerprint import (area A19, Seltefen/Finger/ImportFinger.aspx, WebAdminExternalInterfaces.UserFingerPrints):
+-- Fingerprint import (Seltefen/Finger/ImportFinger.aspx, WebAdminExternalInterfaces.UserFingerPrints):
 -- a line names a card by CRD_INTSNR (UserFingerPrintsQd.qUserId joins CARDS and CARDSXUSERS), its
 -- template goes to USERFINGERPRINTS, and the card-user link of the site's application (Web.config
 -- Iss_id/App_id/App_Iss_id = 1) and the card are flagged 'U'. One card 'FP0001' of user 1 is seeded.

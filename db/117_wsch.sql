@@ -1,4 +1,4 @@
--- Student transport (WSCH, area A17): the user groups the list page Seltefen/Admin/WSCH/
+-- Student transport (WSCH): the user groups the list page Seltefen/Admin/WSCH/
 -- UsersGroupsList.aspx reads through UserGroupDo.List (procedure WSCH_LISTUSERGROUP), with one group.
 
 -- UserGroupTd

@@ -1,4 +1,4 @@
--- Student transport (WSCH, area A17): one pre-registration limit (the number of students a
+-- Student transport (WSCH): one pre-registration limit (the number of students a
 -- location may register in a period) that the limit form Seltefen/Admin/WSCH/LimitsForm.aspx
 -- opens through LimitsDo.GetLimits (procedure WSCH_GETLIMITS), and its location.
 

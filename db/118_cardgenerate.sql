@@ -1,4 +1,4 @@
--- Card generation (area A18): the user types the batch page Seltefen/Admin/CardGenerate/
+-- Card generation: the user types the batch page Seltefen/Admin/CardGenerate/
 -- BatchList.aspx offers (012 UserTypeQd.qListUserType, ordered by UT_TYPE), with one type.
 
 -- UserTypesTd

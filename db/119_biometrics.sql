@@ -1,4 +1,4 @@
--- Biometrics (area A19): the accuracy page Seltefen/Finger/FingerAccuracy.aspx?fpamid=1 reads one
+-- Biometrics: the accuracy page Seltefen/Finger/FingerAccuracy.aspx?fpamid=1 reads one
 -- accuracy setting (FingerPrintAccuracyMt.List over 009_fingerprint.sql's FINGERPRINTACCURACYMT) and
 -- lists its active details (FingerPrintAccuracyDtQd.qList), with one setting and one detail; below,
 -- the tables FingerConfigForm's Generate files reads.

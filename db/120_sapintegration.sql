@@ -1,4 +1,4 @@
--- External integrations (area A20): the SAP integration runs the list page Seltefen/SAPIntegration/
+-- External integrations: the SAP integration runs the list page Seltefen/SAPIntegration/
 -- SAPIntegrationList.aspx reads (009 SAPIntegrationQd.qList, paged through WADM_SEL_WITHPAGING of
 -- db/014_collections.sql), with one finished automatic run.
 

@@ -1,4 +1,4 @@
--- The setting, procedures and function the line pages use that the other db files lack (issue 27, area A08).
+-- The setting, procedures and function the line pages use that the other db files lack.
 
 -- TransportProvidersXLineMt.Save: "1" keeps one operator a line, any other value replaces the
 -- line's operators with the list chosen on Seltefen/Admin/Line/LineMtForm.aspx.

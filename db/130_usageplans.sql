@@ -1,4 +1,4 @@
--- Usage plans, bonuses, usage history and usage bills (area A11, Seltefen/CityBus): the tables the CityBus
+-- Usage plans, bonuses, usage history and usage bills (Seltefen/CityBus): the tables the CityBus
 -- pages and 014's usage-plan closure (ProcessUsagePlanClosure, UsagePlanClosure, UsagePlanBillClosure,
 -- ProviderXUsagePlan, ScheduledPayments) read and write, columns as their SQL and TableDefinitions name
 -- them, with the rows the pages show. Rows of tables that other files create, the system parameters

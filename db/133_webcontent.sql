@@ -1,4 +1,4 @@
--- Web contents (area A15): the tables the list page Seltefen/WebContent/WebContentList.aspx reads
+-- Web contents: the tables the list page Seltefen/WebContent/WebContentList.aspx reads
 -- (012 WebContentQd.qWebContentGridList, 174 WebContentGroupQd/WebContentTypeQd for the combos),
 -- with one group, one type and one content.
 

@@ -1,4 +1,4 @@
--- Validator configuration, displays and SAMs (area A06): what the pages under Seltefen/Admin/ValidatorSys and
+-- Validator configuration, displays and SAMs: what the pages under Seltefen/Admin/ValidatorSys and
 -- Seltefen/Admin/Sam read and write, with the rows they need to show something: an issuer and a key type for the
 -- validator security systems (VALIDATORSYS, VST_ID 0 the own system), a transport provider of the own system
 -- (VST_ID 0) on line 100 of db/108_lines.sql, the validator fonts, a LED setting, a display with one text, one

@@ -1,4 +1,4 @@
--- The batch jobs' start (build/Services, shared/notes/batch-jobs.txt): the run log every job writes,
+-- The batch jobs' start (build/Services): the run log every job writes,
 -- the SYSTEMPARAMETERS rows and SEQUENCES rows the jobs read, and tables of the card paths they
 -- take (each with the columns every caller in the tree reads or writes).
 

@@ -1,4 +1,4 @@
--- Bank files run from the batch jobs' start (issue 13; shared/notes/batch-jobs.txt sections 2 to 4):
+-- Bank files run from the batch jobs' start:
 -- the return files (ProcessReceiveFileBank registers them, ProcessReturnBankFile applies them), the
 -- attendance tables of the remittance file's instruction text (ProcessDeliveryFileBank), the payee
 -- the jobs' settings name and the SYSTEMPARAMETERS rows they read. The payee, slip and recharge-tax

@@ -1,4 +1,4 @@
--- Batch jobs that need only the database and mail (issue 12, build/Services): the tables of the
+-- Batch jobs that need only the database and mail (build/Services): the tables of the
 -- provider period close (014 ProcessSendBillets), the QR-code usages (ProcessQRCodes), the usage-plan
 -- closure runs, the procedures CIT_* of ProcessUsagePlanClosure and EOD_DBSYNC_PROCESS of
 -- ProcessEodDbSync (each written from its caller), and the SYSTEMPARAMETERS rows they read.

@@ -1,4 +1,4 @@
--- The EOD batch jobs of the start (issue 15; build/Services EODGenerator and EODDistributor): the
+-- The EOD batch jobs of the start (build/Services EODGenerator and EODDistributor): the
 -- layout of the binary files, the depots and export locations, the procedures 010's
 -- EODBinGeneratorDo and EODBinFileDistributorDo call that the other db files lack, the system
 -- parameters they and 016's ClientConnection read, and EOD package 1 (EVI_CODE EOD, the package of the

@@ -1,4 +1,4 @@
--- Procedures of the POS device pages (area A03) that no other db/30x file holds, written from their
+-- Procedures of the POS device pages that no other db/30x file holds, written from their
 -- callers: the line and section links of a terminal (009 PosdeviceXLineDetailsDo,
 -- PosDevicexLineDetailsSectionsDo; a negative id is their failure) and the removal of an operator
 -- group's functions (009 PosOperatorGroupsXFunctionsDo.Delete).

@@ -1,4 +1,4 @@
--- POS devices, locations, operators & receipts (area A03): the rows the pages of Seltefen/POSSys and
+-- POS devices, locations, operators & receipts: the rows the pages of Seltefen/POSSys and
 -- Seltefen/Admin/PosOperatorGroups show, in tables db/900_tables.sql creates (named 903 so that it
 -- loads after it). One location; a terminal (POS_DEVICE 1) with its SCM device, issuer, SAM type
 -- and SAM, and its receipt, payment mode, condition, transport provider, parameter and line links.

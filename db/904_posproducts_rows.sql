@@ -1,4 +1,4 @@
--- Rows of the POS product catalogue (area A04) in the tables 900_tables.sql creates: main and product
+-- Rows of the POS product catalogue in the tables 900_tables.sql creates: main and product
 -- groups, the applications a product's card action and recharge are bound to, locations, product
 -- conditions, payment modes with a device, the links of products 1 and 2 of 104_posproducts.sql, the
 -- SEQUENCES counters the pages' inserts take codes from, and the system parameters the product form

@@ -1,4 +1,4 @@
--- Field devices (area A05): rows of tables that other files create (this file loads after them), and
+-- Field devices: rows of tables that other files create (this file loads after them), and
 -- the security objects its pages check, held by the administrator (SU_ID 1, db/138_web.sql).
 
 -- DeviceSupplierList/Form check object 1497, DeviceFirmwareVersionList/Form MenuValue.DeviceFirmwareVersion (1700).

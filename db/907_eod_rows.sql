@@ -1,4 +1,4 @@
--- EOD profiles, scheduling and monitoring (area A07): the rows the pages under Seltefen/Admin/EOD show,
+-- EOD profiles, scheduling and monitoring: the rows the pages under Seltefen/Admin/EOD show,
 -- in tables db/900_tables.sql creates (hence loaded after it). Ids 70.. in tables other areas also
 -- seed (ISSUERS, APPLICATIONS, TRANSPORTPROVIDERS).
 

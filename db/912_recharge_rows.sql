@@ -1,4 +1,4 @@
--- Rows of area A12's pages (recharge orders, manual low, reactivation, restrictions) for tables that only
+-- Rows of the recharge pages (recharge orders, manual low, reactivation, restrictions) for tables that only
 -- db/900_tables.sql creates, so this file loads after it.
 
 -- The period use types the restriction forms offer (WADM_SEL_PERIODUSETYPES); QuoteLimitUseForm saves its

@@ -1,4 +1,4 @@
--- Rows of area A13's pages (card applications, correlation prices, provider conditions and application
+-- Rows of the pages (card applications, correlation prices, provider conditions and application
 -- groups) in tables that db/900_tables.sql or db/138_web.sql create; the area's own tables and rows are in
 -- db/113_providerconditions.sql.
 

@@ -1,4 +1,4 @@
--- Transport provider stores' opening schedules (area A14): the rows the pages of Seltefen/Scheduled
+-- Transport provider stores' opening schedules: the rows the pages of Seltefen/Scheduled
 -- and the store's calendar pages (Seltefen/TransportProvider/TranspProviderStoreXScheduleTimeLimitsForm,
 -- TransportProviderStoreScheduleHoursDaysForm) show, in tables db/900_tables.sql creates (named 914
 -- so that it loads after it): two hours groups with their hours, the actions an hour takes, the time

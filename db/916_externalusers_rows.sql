@@ -1,4 +1,4 @@
--- Cardholders / users registration (area A16): the rows its pages show, in tables db/900_tables.sql
+-- Cardholders / users registration: the rows its pages show, in tables db/900_tables.sql
 -- creates (named 916 so that it loads after it).
 
 -- Condominiums and apartments (Seltefen/Admin/Condomínio, Seltefen/Admin/Apartment): two active

@@ -1,4 +1,4 @@
--- Student transport (WSCH, area A17): rows of the pages of Seltefen/Admin/WSCH and Admin/RequestForm in
+-- Student transport (WSCH): rows of the pages of Seltefen/Admin/WSCH and Admin/RequestForm in
 -- tables of other files: school 3600 (a provider of type 1, in city 3509502) with its director and a
 -- blocked operator (PasswordGeneratorList), two batches of its students (BatchList, BatchDetails), the
 -- students' changed data waiting for approval (StudentHistoryList/Details), the security objects of

@@ -1,4 +1,4 @@
--- Card generation and delivery batches (area A18): the rows its pages show, in tables of
+-- Card generation and delivery batches: the rows its pages show, in tables of
 -- db/900_tables.sql and of other files (loaded before this one).
 
 -- City 1801 of state PA (BatchList offers the cities of PA), delivery local 1801 (provider type 5, the

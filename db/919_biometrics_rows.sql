@@ -1,4 +1,4 @@
--- Rows of area A19's pages (biometrics) in tables that db/900_tables.sql creates; the accuracy settings
+-- Rows of the biometrics pages in tables that db/900_tables.sql creates; the accuracy settings
 -- and their details are in db/009_fingerprint.sql and db/119_biometrics.sql.
 
 -- FingerConfigForm: the validator action "request the fingerprint" (VA_BINID 16) and the condition

@@ -1,4 +1,4 @@
--- Report requests (area A21): the report demands the MRC report service's stand-in
+-- Report requests: the report demands the MRC report service's stand-in
 -- (stubs/MRCReportServer) lists to Seltefen/Reports/frmRequestReportList and frmDetailsReport, in
 -- RCREPORTDEMAND of db/900_tables.sql (named 921 so that it loads after it), and the service's log
 -- of the errors of a demand, which no code of the sources names (the service's own table).

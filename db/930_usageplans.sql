@@ -1,4 +1,4 @@
--- Usage plans, bonuses, usage history and usage bills (area A11): the rows its pages need in tables that
+-- Usage plans, bonuses, usage history and usage bills: the rows its pages need in tables that
 -- other files create (this file loads after db/900_tables.sql), the system parameters they read, and the
 -- column SCHEDULEDPAYMENTS.UPBC_ID that joins a payment to its usage bill (UsagePlanBillClosureQd, 014
 -- ScheduledPayments and UsagePlanBillClosure). The area's own tables are in db/130_usageplans.sql.

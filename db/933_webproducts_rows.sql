@@ -1,4 +1,4 @@
--- Web sales products and the e-mail queue (area A15): rows of tables that only db/900_tables.sql creates.
+-- Web sales products and the e-mail queue: rows of tables that only db/900_tables.sql creates.
 -- Product 340 is sold to user type 5 (db/951_services_rows.sql: design 4, template 1) with application 100 of
 -- issuer 1 (db/904_posproducts_rows.sql) by provider 150 (db/950_popups.sql); its conditions, recharge
 -- templates, fee band, payment mode and security object are those its pages (Seltefen/WebProduct) list.

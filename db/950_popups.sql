@@ -1,4 +1,4 @@
--- Shared lookup pop-ups (area A02). Named 950 so it loads after the files that create the tables it fills
+-- Shared lookup pop-ups. Named 950 so it loads after the files that create the tables it fills
 -- (LINEDETAILS of db/108_lines.sql, PROVIDERS, USERSXUSERTYPES, WEBPRODUCT and USERDOCUMENTS of
 -- db/900_tables.sql).
 

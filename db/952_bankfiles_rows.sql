@@ -1,4 +1,4 @@
--- Rows of the bank-file jobs (issue 13) in tables of db/900_tables.sql: bank 600, whose payee 1
+-- Rows of the bank-file jobs in tables of db/900_tables.sql: bank 600, whose payee 1
 -- (db/253_bankfiles.sql) the jobs' settings name and whose SFTP server is build/sftp/start's. The
 -- return file's payments are recorded with payment mode 1, the bank slip (VTWEB PMCODERETURNBANK;
 -- db/912_recharge_rows.sql's row).

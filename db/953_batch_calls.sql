@@ -1,5 +1,5 @@
--- The tables of the Library calls that no page or job in the sources makes (shared/notes/batch-jobs.txt,
--- sections 12 to 14): HotlistBatch (cards put on and taken off the hot list in bulk), RemotePrinterCards_Batch
+-- The tables of the Library calls that no page or job in the sources makes:
+-- HotlistBatch (cards put on and taken off the hot list in bulk), RemotePrinterCards_Batch
 -- (card batches for the remote printers) and TempUsersMTBatch (batches of temporary users), each with the
 -- columns every caller in the tree reads or writes, and the columns HOTLISTSINGLE and HOTLISTREASON lack.
 -- Loaded after db/900_tables.sql, which creates those two.

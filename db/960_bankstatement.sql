@@ -1,4 +1,4 @@
--- Rows of area A10 (bank slips, remittance files, payment orders): loaded after db/900_tables.sql, which creates
+-- Rows of bank slips, remittance files and payment orders: loaded after db/900_tables.sql, which creates
 -- BANKS, PROVIDERS and the other tables they go into, with the security objects and the system parameter the
 -- pages check. The payee and the tables whose columns the pages need are in db/111_bankstatement.sql.
 

@@ -1,4 +1,4 @@
--- Lines and sections (area A08): rows of tables that db/900_tables.sql and db/950_popups.sql (ENTITY)
+-- Lines and sections: rows of tables that db/900_tables.sql and db/950_popups.sql (ENTITY)
 -- create; this file loads after them.
 
 -- Operator 160 of provider 160 (entity 1600), which runs line 200 (db/108_lines.sql): the connection fares

@@ -1,4 +1,4 @@
--- External integrations (area A20), loaded after the files that make and widen their tables: the rows
+-- External integrations, loaded after the files that make and widen their tables: the rows
 -- the SAP integration pages (db/120_sapintegration.sql) and the GarvaRo/ZalriTro pages
 -- (db/254_garvaro.sql) show, and the trip direction the SAP queries read.
 
