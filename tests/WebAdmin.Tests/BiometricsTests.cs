@@ -9,7 +9,7 @@ using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Biometrics (area A19): the fingerprint settings page (readers, tries, the applications that ask
+    /// <summary>Biometrics: the fingerprint settings page (readers, tries, the applications that ask
     /// for the fingerprint, the accuracy settings), the accuracy setting and detail pages it leads to and the
     /// fingerprint import, on the rows of db/119_biometrics.sql and db/919_biometrics_rows.sql. A test that
     /// changes a setting puts setting 190 (detail 190, user type 5) in place first.</summary>

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Card generation and delivery batches (area A18): the batch page's user types, single
+    /// <summary>Card generation and delivery batches: the batch page's user types, single
     /// cards and batch generation, the receipt of batch 1801 and its cards, their return and the
     /// students' delivery protocol, with the rows of db/118_cardgenerate.sql and db/918_cardgenerate_rows.sql.</summary>
     [Collection("Site")]

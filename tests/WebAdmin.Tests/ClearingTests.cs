@@ -6,7 +6,7 @@ using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Clearing (area A09), each page reached from the one that leads to it: the lists show the
+    /// <summary>Clearing, each page reached from the one that leads to it: the lists show the
     /// rows of db/109_clearing.sql, their row commands open the forms, the forms insert and update, the
     /// external entries are deleted, ExecuteClearing moves a period through its statuses and the line
     /// groups of a provider's rate keep their lines and rates. New rows carry a number of this run.</summary>

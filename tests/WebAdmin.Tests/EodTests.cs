@@ -5,7 +5,7 @@ using Xunit;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>EOD profiles, scheduling and monitoring (area A07), on the rows of db/107_eod.sql and
+    /// <summary>EOD profiles, scheduling and monitoring, on the rows of db/107_eod.sql and
     /// db/907_eod_rows.sql: each page's list, filter, row commands, saves, pop-ups and the fragments the
     /// monitoring page loads.</summary>
     [Collection("Site")]

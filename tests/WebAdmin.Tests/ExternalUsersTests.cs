@@ -8,7 +8,7 @@ using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Cardholders / users registration (area A16): each job of its pages (apartments, condominiums,
+    /// <summary>Cardholders / users registration: each job of its pages (apartments, condominiums,
     /// document protocols, external users, pending documents, the handicapped's renewal, elderly, students and
     /// their pendencies, temporary personnel and temporary users) on the rows of db/116_externalusers.sql and
     /// db/916_externalusers_rows.sql. A test that changes a row puts it back in place first, or makes its own.</summary>

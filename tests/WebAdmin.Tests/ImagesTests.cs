@@ -9,7 +9,7 @@ using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Validator configuration, displays and SAMs (area A06): the jobs of the pages under
+    /// <summary>Validator configuration, displays and SAMs: the jobs of the pages under
     /// Seltefen/Admin/Images, Seltefen/Admin/Sam and Seltefen/Admin/ValidatorSys on the rows of db/106_images.sql
     /// and db/140_validators.sql. Rows that a test changes are its own (a new one, or a seeded one no other
     /// test reads), so the tests can run again on the same database.</summary>

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Bank slips, remittance files, payment orders and invoices (area A10): the jobs of the pages under
+    /// <summary>Bank slips, remittance files, payment orders and invoices: the jobs of the pages under
     /// Seltefen/Admin/BankStatement on the rows of db/110_invoices.sql, db/111_bankstatement.sql and
     /// db/960_bankstatement.sql (payee 1|10, payment orders 1 to 10 with our numbers 101 to 110, remittance file 1).
     /// A remittance file is made anew by each run; cancel and send again each take the next of provider 1003's

@@ -9,7 +9,7 @@ using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Lines, sections, fares and fare integration (area A08): the jobs of the pages under
+    /// <summary>Lines, sections, fares and fare integration: the jobs of the pages under
     /// Seltefen/Admin/Line, LineIntegrationGroup, ExportLineFareType, DTDI, Clearing/LineIntegrationDTTollForm and
     /// Seltefen/LineConnection on the rows of db/108_lines.sql and db/960_lines.sql. Rows that a test changes are
     /// its own (a new one, or a seeded one no other test reads), so the tests can run again on the same database.</summary>

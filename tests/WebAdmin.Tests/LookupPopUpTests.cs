@@ -2,7 +2,7 @@ using Xunit;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Shared lookup pop-ups (area A02), each opened with the query string its opener builds: each
+    /// <summary>Shared lookup pop-ups, each opened with the query string its opener builds: each
     /// lists the rows of db/950_popups.sql (and of the areas' files) and hands the chosen one back to the
     /// opener's fields (SelectValue of Js/Pages/SearchPopUp.js, or the opener's LoadItemSelected).</summary>
     [Collection("Site")]

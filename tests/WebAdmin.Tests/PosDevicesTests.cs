@@ -7,7 +7,7 @@ using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>POS devices, locations, operators and receipts (area A03): each job of the pages of
+    /// <summary>POS devices, locations, operators and receipts: each job of the pages of
     /// Seltefen/POSSys and Seltefen/Admin/PosOperatorGroups on the rows of db/103_posdevices.sql,
     /// db/103_posreceipts.sql and db/903_posdevices_rows.sql. Rows a test changes are its own, or
     /// changed so that running it again gives the same result.</summary>

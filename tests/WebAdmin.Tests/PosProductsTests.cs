@@ -4,7 +4,7 @@ using Xunit;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>POS product catalogue and payment modes (area A04): the lists of products, card actions, main
+    /// <summary>POS product catalogue and payment modes: the lists of products, card actions, main
     /// groups, payment modes, product groups and product conditions filter, open a row in its form and delete
     /// it; the forms insert and update, the product form adds and removes locations and conditions, the
     /// payment mode and condition forms link the devices and products moved to their chosen list. Rows of

@@ -5,7 +5,7 @@ using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Card applications, issuers, correlation prices and provider conditions (area A13): each job of
+    /// <summary>Card applications, issuers, correlation prices and provider conditions: each job of
     /// the pages of Seltefen/Admin/ProviderConditions, ProviderConditionsFee, ProviderApplicationGroups,
     /// Application and Seltefen/WebAdmin/Correlation, reached from the page that leads to it, on the rows of
     /// db/113_providerconditions.sql and db/913_providerconditions_rows.sql. New rows carry a number of this run.</summary>

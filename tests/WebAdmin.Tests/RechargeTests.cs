@@ -5,7 +5,7 @@ using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Recharge orders and restrictions (area A12): recharge validity groups, recharge and use
+    /// <summary>Recharge orders and restrictions: recharge validity groups, recharge and use
     /// restriction groups with their limits, quota use, users' blocked payment modes, a card's order history,
     /// reactivation of expired orders, a payment order's detail and the manual write-off of open requests,
     /// with the rows of db/112_recharge.sql and db/912_recharge_rows.sql; a test that changes an order puts

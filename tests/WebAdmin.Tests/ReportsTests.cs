@@ -4,7 +4,7 @@ using Xunit;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Report requests (area A21), on the demands of db/921_reports.sql, which the MRC report service's
+    /// <summary>Report requests, on the demands of db/921_reports.sql, which the MRC report service's
     /// stand-in (stubs/MRCReportServer, started by start.sh) answers: the requested-report list the list page's
     /// script loads, its quantity, and a demand's details from its row's link.</summary>
     [Collection("Site")]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>External integrations (area A20) on the rows of db/120_sapintegration.sql and
+    /// <summary>External integrations on the rows of db/120_sapintegration.sql and
     /// db/970_integrations_rows.sql: the SAP integration runs with their trips and logs, the POS fiscal
     /// export and upload, the GarvaRo imports, card and user exports with their rejections, and the GarvaRo
     /// program's settings page.</summary>

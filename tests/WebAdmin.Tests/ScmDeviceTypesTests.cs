@@ -4,7 +4,7 @@ using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Field devices (area A05): SCM device types, parameters and transport providers, device
+    /// <summary>Field devices: SCM device types, parameters and transport providers, device
     /// suppliers, firmware versions, the device log, the usage data files and the SCM monitoring, with the
     /// rows of db/105_scmdevicetypes.sql and db/905_fielddevices.sql, each job as the administrator does it.</summary>
     [Collection("Site")]

@@ -6,7 +6,7 @@ using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Student transport (area A17): user groups and their permissions, pre-registration limits,
+    /// <summary>Student transport: user groups and their permissions, pre-registration limits,
     /// official letters, the schools' operators and passwords, batches of students and their changes, staff
     /// cards, with the rows of db/117_wsch.sql, db/117_wsch_limits.sql and db/917_wsch_rows.sql; a test that
     /// changes a row puts it in place first.</summary>

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Transport providers, stores and opening schedules (area A14): each job of the pages of
+    /// <summary>Transport providers, stores and opening schedules: each job of the pages of
     /// Seltefen/TransportProvider (stores and their calendars) and Seltefen/Scheduled (hours, hours groups,
     /// the actions of an hour) on the rows of db/114_transportproviders.sql and
     /// db/914_transportproviders_rows.sql. A test that changes a row puts the row it needs in place

@@ -5,7 +5,7 @@ using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Usage plans (area A11, Seltefen/CityBus): bonuses and their ranges, application fares, the
+    /// <summary>Usage plans (Seltefen/CityBus): bonuses and their ranges, application fares, the
     /// plans of providers and card holders, the usage history, the denied uses and the usage bills, with
     /// the rows of db/130_usageplans.sql and db/930_usageplans.sql, each job as the administrator does it.</summary>
     [Collection("Site")]

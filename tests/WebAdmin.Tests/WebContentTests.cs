@@ -7,7 +7,7 @@ using static WebAdmin.Tests.TestRun;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>Web contents, web sales products and the e-mail queue (area A15): the content list filters,
+    /// <summary>Web contents, web sales products and the e-mail queue: the content list filters,
     /// opens a content in its form and deletes it, the form inserts and updates; the product list filters,
     /// opens a product and deletes it, the product form inserts and updates (its provider from the search
     /// pop-up) and leads to the product's conditions, recharge templates, security objects, fee bands and
