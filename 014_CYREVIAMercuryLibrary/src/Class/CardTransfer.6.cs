@@ -322,7 +322,7 @@ namespace CYREVIA.Mercury.Library.Class
             // can be matched to its order later.
             if (dtCardUsedButNotReleased.Rows.Count > 0)
             {
-                int rdtsn = 0;
+                int rdtId = 0;
                 DateTime Vencimento = DateTime.MinValue;
                 foreach (DataRow dtRow in dtCardUsedButNotReleased.Rows)
                 {
@@ -330,14 +330,14 @@ namespace CYREVIA.Mercury.Library.Class
                     // Convert.ToInt32, so a row missing PRV_ID, ROM_TRANID or ROM_SEQNBR must
                     // convert cleanly or it throws.
                     Vencimento = GetOrderExpirationDate(Convert.ToInt32(ProcessDbNull(dtRow["PRV_ID"])), Convert.ToInt32(ProcessDbNull(dtRow["ROM_TRANID"])), Convert.ToInt32(ProcessDbNull(dtRow["ROM_SEQNBR"])));
-                    rdtsn = GetOrderRdtId(Convert.ToInt32(ProcessDbNull(dtRow["PRV_ID"])), Convert.ToInt32(ProcessDbNull(dtRow["ROM_TRANID"])), Convert.ToInt32(ProcessDbNull(dtRow["ROM_SEQNBR"])), Convert.ToInt32(ProcessDbNull(dtRow["ROD_SEQNBR"])));
+                    rdtId = GetOrderRdtId(Convert.ToInt32(ProcessDbNull(dtRow["PRV_ID"])), Convert.ToInt32(ProcessDbNull(dtRow["ROM_TRANID"])), Convert.ToInt32(ProcessDbNull(dtRow["ROM_SEQNBR"])), Convert.ToInt32(ProcessDbNull(dtRow["ROD_SEQNBR"])));
                     if (pAppIssIdDest > 0 && pAppIdDest > 0)
                     {
-                        PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(dtRow["CAC_TRANVALUE"]), ProcessNullDate(dtRow["CAC_TRANDATE"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, 0, 0, Convert.ToDecimal(ProcessDbNull(dtRow["PRV_ID"])), Convert.ToDecimal(ProcessDbNull(dtRow["ROM_TRANID"])), Convert.ToDecimal(ProcessDbNull(dtRow["ROM_SEQNBR"])), Convert.ToDecimal(ProcessDbNull(dtRow["ROD_SEQNBR"])), Vencimento, rdtsn));                        
+                        PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(dtRow["CAC_TRANVALUE"]), ProcessNullDate(dtRow["CAC_TRANDATE"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, 0, 0, Convert.ToDecimal(ProcessDbNull(dtRow["PRV_ID"])), Convert.ToDecimal(ProcessDbNull(dtRow["ROM_TRANID"])), Convert.ToDecimal(ProcessDbNull(dtRow["ROM_SEQNBR"])), Convert.ToDecimal(ProcessDbNull(dtRow["ROD_SEQNBR"])), Vencimento, rdtId));                        
                     }
                     else
                     {
-                        PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(dtRow["CAC_TRANVALUE"]), ProcessNullDate(dtRow["CAC_TRANDATE"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), 0, 0, Convert.ToDecimal(ProcessDbNull(dtRow["PRV_ID"])), Convert.ToDecimal(ProcessDbNull(dtRow["ROM_TRANID"])), Convert.ToDecimal(ProcessDbNull(dtRow["ROM_SEQNBR"])), Convert.ToDecimal(ProcessDbNull(dtRow["ROD_SEQNBR"])), Vencimento, rdtsn));
+                        PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(dtRow["CAC_TRANVALUE"]), ProcessNullDate(dtRow["CAC_TRANDATE"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), 0, 0, Convert.ToDecimal(ProcessDbNull(dtRow["PRV_ID"])), Convert.ToDecimal(ProcessDbNull(dtRow["ROM_TRANID"])), Convert.ToDecimal(ProcessDbNull(dtRow["ROM_SEQNBR"])), Convert.ToDecimal(ProcessDbNull(dtRow["ROD_SEQNBR"])), Vencimento, rdtId));
                     }
                 }
             }
