@@ -154,7 +154,7 @@ namespace CYREVIA.Mercury.Library.Class
             int indexdata = 0;
             // Stays true until the first row is read, so no empty row is emitted before any hour
             // has been seen.
-            bool chggg = true;
+            bool firstRow = true;
 
             // Relies on rows sorted by SHO_ID and then date, so all days for one hour arrive
             // together in date order.
@@ -162,7 +162,7 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 // A change of hour ends the current row: it is saved and the day cursor restarts
                 // at today.
-                if (hora != dr["SHO_HOUR"].ToString() && !chggg)
+                if (hora != dr["SHO_HOUR"].ToString() && !firstRow)
                 {
                     odados[1] = hora;
                     DTRESULT.Rows.Add(odados);
@@ -173,9 +173,9 @@ namespace CYREVIA.Mercury.Library.Class
                 }
                 else
                 {
-                    if (chggg)
+                    if (firstRow)
                     {
-                        chggg = false;
+                        firstRow = false;
                     }
                 }
                 // Advances the day cursor to the row's date; cells for days without a slot stay
