@@ -832,11 +832,11 @@ namespace CYREVIA.Mercury.Library.Class
                 SelectCommand sqlRechargeOrder = new SelectCommand(QUERYDTRECHARGEORDERMT);
                 sqlRechargeOrder.Fields.Add("RI_ID", llastProcessed);
 
-                DataTable dtbssCord = sqlRechargeOrder.ReturnData(DataBase.Instance.CreateDatabase());
+                DataTable dtRechargeOrder = sqlRechargeOrder.ReturnData(DataBase.Instance.CreateDatabase());
 
                 // Every active recharge order line that references this RechargeInfo is stamped
                 // with the card's serial, design and issuer.
-                foreach (DataRow pCard in dtbssCord.Rows)
+                foreach (DataRow drRechargeOrder in dtRechargeOrder.Rows)
                 {
                     UpdateCommand ucRT = new UpdateCommand("RECHARGEORDERDT");
                     ucRT.Fields.Add("CRD_SNR", ri.Card.CRD_SNR);
@@ -846,9 +846,9 @@ namespace CYREVIA.Mercury.Library.Class
                     ucRT.Condition = @"WHERE RI_ID = <<RI_ID AND ROM_TRANID = <<ROM_TRANID AND ROM_SEQNBR = <<ROM_SEQNBR AND PRV_ID = <<PRV_ID";
 
                     ucRT.Conditions.Add("RI_ID", ri.RI_ID);
-                    ucRT.Conditions.Add("ROM_TRANID", pCard["ROM_TRANID"]);
-                    ucRT.Conditions.Add("ROM_SEQNBR", pCard["ROM_SEQNBR"]);
-                    ucRT.Conditions.Add("PRV_ID", pCard["PRV_ID"]);
+                    ucRT.Conditions.Add("ROM_TRANID", drRechargeOrder["ROM_TRANID"]);
+                    ucRT.Conditions.Add("ROM_SEQNBR", drRechargeOrder["ROM_SEQNBR"]);
+                    ucRT.Conditions.Add("PRV_ID", drRechargeOrder["PRV_ID"]);
 
                     ucRT.Execute(DataBase.Instance.CreateDatabase());
                 }
