@@ -483,7 +483,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             productCardActionParams.Add(productCardActionParam);
 
             DataFieldCollection rechargeProductParam = new DataFieldCollection();
-            DataTable ua = new DataTable();
+            DataTable productCardActions = new DataTable();
 
             string[] _pRechargeApp = ddlRechargeApplication.SelectedValue.DBToString().Trim().Split('-');
             rechargeProductParam.Add(RechargeProductsXApplicationsTd._APP_ID, _pRechargeApp[0]);
@@ -502,14 +502,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 
                 if (_Result.IsValid && ((DataTable)_Result.ReturnObject).Rows.Count > 0)
                 {
-                    ua = (DataTable)_Result.ReturnObject;
+                    productCardActions = (DataTable)_Result.ReturnObject;
                     // The existing card action's PCA_CODE is taken from the first row. Update then
                     // reuses that record instead of creating a new one.
-                    productParamsCardApplicationAction.Add(PosCardActionsTd._PCA_CODE, ua.Rows[0]["PCA_CODE"].DBToDecimal());
+                    productParamsCardApplicationAction.Add(PosCardActionsTd._PCA_CODE, productCardActions.Rows[0]["PCA_CODE"].DBToDecimal());
 
-                    foreach (DataFieldCollection aaa in applicationProductParams)
+                    foreach (DataFieldCollection applicationParam in applicationProductParams)
                     {
-                        aaa.Add(PosCardActionsXApplicationsTd._PCA_CODE, ua.Rows[0]["PCA_CODE"].DBToDecimal());
+                        applicationParam.Add(PosCardActionsXApplicationsTd._PCA_CODE, productCardActions.Rows[0]["PCA_CODE"].DBToDecimal());
                     }
                 }
 
