@@ -548,7 +548,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 return 0;
         }
 
-        double pvn(String nome1, String nome2, out int iMax)
+        double DoWordMatchFonetico(String nome1, String nome2, out int iMax)
         {
             int k, l, m;
             String campo;
@@ -1240,7 +1240,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     fone1 = fonetizar(pinome1.Trim(), false);
                     fone2 = fonetizar(pnome.Trim(), false);
                     int iMax;
-                    double d1 = pvn(fone2, fone1, out iMax);
+                    double d1 = DoWordMatchFonetico(fone2, fone1, out iMax);
                     imax = iMax;
                     pontnome = d1;
 
@@ -1253,7 +1253,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     mae1 = fonetizar(pinsmae.Trim(), false);
                     comp1 = fonetizar(pmae.Trim(), false);
                     int iMax;
-                    double d2 = pvn(comp1, mae1, out iMax);
+                    double d2 = DoWordMatchFonetico(comp1, mae1, out iMax);
                     pontmae = d2;
                     int imax2 = iMax;
                     if (imax2 <= 2) ppontoM = 50;
@@ -1294,7 +1294,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     fone1 = fonetizar(pinome1.Trim(), false);
                     fone2 = fonetizar(pnome.Trim(), false);
                     int iMax;
-                    double d3 = pvn(fone1, fone2, out iMax);
+                    double d3 = DoWordMatchFonetico(fone1, fone2, out iMax);
                     pontnome = d3;
                     imax = iMax;
 
@@ -1307,7 +1307,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     mae1 = fonetizar(pinsmae.Trim(), false);
                     comp1 = fonetizar(pmae.Trim(), false);
                     int iMax;
-                    double d4 = pvn(mae1, comp1, out iMax);
+                    double d4 = DoWordMatchFonetico(mae1, comp1, out iMax);
                     pontmae = d4;
                     int imax2 = iMax;
 
