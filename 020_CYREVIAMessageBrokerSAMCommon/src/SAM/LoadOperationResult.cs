@@ -10,12 +10,12 @@ namespace CYREVIA.MessageBroker.SAMCommon.SAM
     /// </summary>
     public class LoadOperationResult
     {
-        private ushort zzserie;
+        private ushort serie;
 
         public ushort Serie
         {
-            get    {   return zzserie; }
-            set { zzserie = value; }
+            get    {   return serie; }
+            set { serie = value; }
         }
 
         private DateTime datedeal;
