@@ -22,13 +22,13 @@ namespace CYREVIA.Framework.Mail
         /// <param name="pStrBody">Corpo da Mensagem.</param>
         /// <param name="pStrSmtpServer">Servidor STMP correspondente ao E-Mail do Remetente.</param>
         /// <param name="pIsHTML">Corpo da Mensagem está no Formato HTML?</param>
-        /// <param name="pAmtp_UserName">Usuário do STMP.</param>
+        /// <param name="pSmtp_UserName">Usuário do STMP.</param>
         /// <param name="pSmtp_PassWord">Senha do STMP.</param>
         /// <param name="pSmtp_EnableSsl">Habilita o Secure Sockets Layer (SSL), garante a segurança da comunicação.</param>
         public static void SendMail(string pStrFrom, string pStrTo, string pStrCC, string pStrBCC, string pStrSubject, string pStrBody, string pStrSmtpServer,
-            bool pIsHTML, string pAmtp_UserName, string pSmtp_PassWord, string pSmtp_EnableSsl)
+            bool pIsHTML, string pSmtp_UserName, string pSmtp_PassWord, string pSmtp_EnableSsl)
         {
-            Send(pStrFrom, pStrTo, pStrCC, pStrBCC, pStrSubject, pStrBody, pStrSmtpServer, pIsHTML, pAmtp_UserName, pSmtp_PassWord, pSmtp_EnableSsl, null, 0);
+            Send(pStrFrom, pStrTo, pStrCC, pStrBCC, pStrSubject, pStrBody, pStrSmtpServer, pIsHTML, pSmtp_UserName, pSmtp_PassWord, pSmtp_EnableSsl, null, 0);
         }
 
         /// <summary>
@@ -42,14 +42,14 @@ namespace CYREVIA.Framework.Mail
         /// <param name="pStrBody">Corpo da Mensagem.</param>
         /// <param name="pStrSmtpServer">Servidor STMP correspondente ao E-Mail do Remetente.</param>
         /// <param name="pIsHTML">Corpo da Mensagem está no Formato HTML?</param>
-        /// <param name="pAmtp_UserName">Usuário do STMP.</param>
+        /// <param name="pSmtp_UserName">Usuário do STMP.</param>
         /// <param name="pSmtp_PassWord">Senha do STMP.</param>
         /// <param name="pSmtp_EnableSsl">Habilita o Secure Sockets Layer (SSL), garante a segurança da comunicação.</param>
         /// <param name="pAttachmentPath">Caminho dos Anexos.</param>
         public static void SendMail(string pStrFrom, string pStrTo, string pStrCC, string pStrBCC, string pStrSubject, string pStrBody, string pStrSmtpServer,
-            bool pIsHTML, string pAmtp_UserName, string pSmtp_PassWord, string pSmtp_EnableSsl, string pAttachmentPath)
+            bool pIsHTML, string pSmtp_UserName, string pSmtp_PassWord, string pSmtp_EnableSsl, string pAttachmentPath)
         {
-            Send(pStrFrom, pStrTo, pStrCC, pStrBCC, pStrSubject, pStrBody, pStrSmtpServer, pIsHTML, pAmtp_UserName, pSmtp_PassWord, pSmtp_EnableSsl, pAttachmentPath, 0);
+            Send(pStrFrom, pStrTo, pStrCC, pStrBCC, pStrSubject, pStrBody, pStrSmtpServer, pIsHTML, pSmtp_UserName, pSmtp_PassWord, pSmtp_EnableSsl, pAttachmentPath, 0);
         }
 
 
@@ -64,15 +64,15 @@ namespace CYREVIA.Framework.Mail
         /// <param name="pStrBody">Corpo da Mensagem.</param>
         /// <param name="pStrSmtpServer">Servidor STMP correspondente ao E-Mail do Remetente.</param>
         /// <param name="pIsHTML">Corpo da Mensagem está no Formato HTML?</param>
-        /// <param name="pAmtp_UserName">Usuário do STMP.</param>
+        /// <param name="pSmtp_UserName">Usuário do STMP.</param>
         /// <param name="pSmtp_PassWord">Senha do STMP.</param>
         /// <param name="pSmtp_EnableSsl">Habilita o Secure Sockets Layer (SSL), garante a segurança da comunicação.</param>
         /// <param name="pAttachmentPath">Caminho dos Anexos.</param>
         /// <param name="pSMTP_PORT">Porta SMTP</param>
         public static void SendMail(string pStrFrom, string pStrTo, string pStrCC, string pStrBCC, string pStrSubject, string pStrBody, string pStrSmtpServer,
-            bool pIsHTML, string pAmtp_UserName, string pSmtp_PassWord, string pSmtp_EnableSsl, string pAttachmentPath, int pSMTP_PORT)
+            bool pIsHTML, string pSmtp_UserName, string pSmtp_PassWord, string pSmtp_EnableSsl, string pAttachmentPath, int pSMTP_PORT)
         {
-            Send(pStrFrom, pStrTo, pStrCC, pStrBCC, pStrSubject, pStrBody, pStrSmtpServer, pIsHTML, pAmtp_UserName, pSmtp_PassWord, pSmtp_EnableSsl, pAttachmentPath, pSMTP_PORT);
+            Send(pStrFrom, pStrTo, pStrCC, pStrBCC, pStrSubject, pStrBody, pStrSmtpServer, pIsHTML, pSmtp_UserName, pSmtp_PassWord, pSmtp_EnableSsl, pAttachmentPath, pSMTP_PORT);
         }
 
 
@@ -100,7 +100,7 @@ namespace CYREVIA.Framework.Mail
 
 
         private static void Send(string pStrFrom, string pStrTo, string pStrCC, string pStrBCC, string pStrSubject, string pStrBody, string pStrSmtpServer,
-            bool pIsHTML, string pAmtp_UserName, string pSmtp_PassWord, string pSmtp_EnableSsl, string pAttachmentPath, int pSMTP_Port)
+            bool pIsHTML, string pSmtp_UserName, string pSmtp_PassWord, string pSmtp_EnableSsl, string pAttachmentPath, int pSMTP_Port)
         {
             try
             {
@@ -174,10 +174,10 @@ namespace CYREVIA.Framework.Mail
 
                 // An empty user name sends with the process's Windows credentials; the password is
                 // ignored in that case.
-                if ((pAmtp_UserName == null || pAmtp_UserName.Length == 0))
+                if ((pSmtp_UserName == null || pSmtp_UserName.Length == 0))
                     olSmtpClient.Credentials = CredentialCache.DefaultNetworkCredentials;
                 else
-                    olSmtpClient.Credentials = new NetworkCredential(pAmtp_UserName, pSmtp_PassWord);
+                    olSmtpClient.Credentials = new NetworkCredential(pSmtp_UserName, pSmtp_PassWord);
 
                 olSmtpClient.Send(olMail);
                 }
