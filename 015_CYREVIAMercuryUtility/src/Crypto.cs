@@ -121,8 +121,7 @@ namespace CYREVIA.Mercury.Utility
 				/*
 				O UTF8 Codifica a Array do parâmetro que será descriptografada
 				*/
-				string descriptografado = Encoding.UTF8.GetString(outputBytes, 0, bytedecryptedCount);
-				return descriptografado;
+				return Encoding.UTF8.GetString(outputBytes, 0, bytedecryptedCount);
 			}
             catch (Exception _exc)
             {
@@ -138,8 +137,7 @@ namespace CYREVIA.Mercury.Utility
             try
             {
                 var chave = ConfigurationManager.AppSettings["Chave"];
-                var iniCripto = chave.Split(Convert.ToChar("|"))[1];
-                return iniCripto;
+                return chave.Split(Convert.ToChar("|"))[1];
             }
             catch (Exception _exc)
             {

@@ -123,8 +123,7 @@ namespace CYREVIA.Mercury.Globalization
             // page instead of showing blank.
             lock (_CacheLock)
             {
-            var outValue = (_CachedFields.ContainsKey(_CurrentPath) && _CachedFields[_CurrentPath].ContainsKey(pKey)) ? _CachedFields[_CurrentPath][pKey] : "[--- " + pKey + " ---]";
-            return outValue;
+            return (_CachedFields.ContainsKey(_CurrentPath) && _CachedFields[_CurrentPath].ContainsKey(pKey)) ? _CachedFields[_CurrentPath][pKey] : "[--- " + pKey + " ---]";
             }
         }
 

@@ -12,8 +12,7 @@ namespace CYREVIA.Framework.DataBase.Domain
 
         protected override string BuildCommand()
         {
-            var sql = "INSERT INTO " + Object + GetData();
-            return sql;
+            return "INSERT INTO " + Object + GetData();
         }
 
         protected override string GetData()
