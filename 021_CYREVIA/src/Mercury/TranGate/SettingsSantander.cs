@@ -7,8 +7,7 @@ namespace CYREVIA.Mercury.TranGate
     {
         public static string GetSetting(string pKey)
         {
-            string valor = SettingsTrangate.GetSetting(pKey, "settingsSantander");
-            return valor;
+            return SettingsTrangate.GetSetting(pKey, "settingsSantander");
         }
 
     }
