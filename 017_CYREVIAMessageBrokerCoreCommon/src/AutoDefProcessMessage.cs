@@ -528,7 +528,7 @@ namespace CYREVIA.MessageBroker.CoreCommon
                 // The header is re-serialised over the first GetSize() bytes, so the sent reply
                 // carries the new ContentLength.
                 Buffer.BlockCopy(StructureMarshal.FromStructure(lReceivedProtocolHeader.Structure, lReceivedProtocolHeader.GetSize()), 0,
-                                ResponseStruct.Data, 0, (int)lReceivedProtocolHeader.GetSize());
+                                ResponseStruct.Data, 0, lReceivedProtocolHeader.GetSize());
 
                 return true;
             }

@@ -78,7 +78,7 @@ namespace CYREVIA.MessageBroker.CoreCommon
 					var lCompressed = new byte[pDataWithoutCRC.Length - pHeader.GetSize()];
 					// The body after the header starts with the 4-byte original length written by
 					// CompactData.
-					Buffer.BlockCopy(pDataWithoutCRC, (int)pHeader.GetSize(), lCompressed, 0, lCompressed.Length);
+					Buffer.BlockCopy(pDataWithoutCRC, pHeader.GetSize(), lCompressed, 0, lCompressed.Length);
 
 					//Descompacta os dados.
 					var lDescompactado = Decompress(lCompressed);

@@ -439,7 +439,7 @@ namespace CYREVIA.MessageBroker.CoreCommon
                 lHeader.ContentDataSize = Convert.ToUInt16(ResponseStruct.Data.Length - lHeader.GetSize());
 
                 // Writes the updated header back over the first bytes of the response.
-                Buffer.BlockCopy(StructureMarshal.FromStructure(lHeader.GetStructure(), lHeader.GetSize()), 0, ResponseStruct.Data, 0, (int)lHeader.GetSize());
+                Buffer.BlockCopy(StructureMarshal.FromStructure(lHeader.GetStructure(), lHeader.GetSize()), 0, ResponseStruct.Data, 0, lHeader.GetSize());
                 return true;
             }
             catch (Exception err)

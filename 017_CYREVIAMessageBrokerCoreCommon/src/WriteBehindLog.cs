@@ -44,8 +44,7 @@ namespace CYREVIA.MessageBroker.CoreCommon
         {
             // Builds one file per hour inside a per-day folder, e.g.
             // root\logs\comp\2020-01-31\type\2020-01-31 13.log.
-            string vLogName = String.Format("{0}\\logs\\{1}\\{2}\\{3}\\{4}.log", pRoot, pComponent, DateTime.Now.ToString("yyyy-MM-dd"), pType, DateTime.Now.ToString("yyyy-MM-dd HH"));
-            return vLogName;
+            return String.Format("{0}\\logs\\{1}\\{2}\\{3}\\{4}.log", pRoot, pComponent, DateTime.Now.ToString("yyyy-MM-dd"), pType, DateTime.Now.ToString("yyyy-MM-dd HH"));
         }
 
         /// <summary>

@@ -299,7 +299,7 @@ namespace CYREVIA.MessageBroker.ProtocolAdapterStructs
                     {
                         // Reads the fixed part from offset 0. The reason bytes come after it and
                         // are not part of the structure.
-                        _TmpData = (VoucherRequestV1)StructureMarshal.FromBytes(pData, (int)VoucherRequestV1.GetSize(), typeof(VoucherRequestV1), 0);
+                        _TmpData = (VoucherRequestV1)StructureMarshal.FromBytes(pData, VoucherRequestV1.GetSize(), typeof(VoucherRequestV1), 0);
                         _issuer = _TmpData.IssuerId;
                         _cardSerialNumber = _TmpData.CrdIntSnr;
                         _appId = _TmpData.ApplicationId;
@@ -308,7 +308,7 @@ namespace CYREVIA.MessageBroker.ProtocolAdapterStructs
                         // The reason text follows directly after the fixed structure. It starts at
                         // offset GetSize() and spans ReasonLength ASCII bytes. A length that runs
                         // past the buffer makes GetString throw.
-                        _reason = System.Text.Encoding.ASCII.GetString(pData, (int)VoucherRequestV1.GetSize(), (int)_TmpData.ReasonLength);
+                        _reason = System.Text.Encoding.ASCII.GetString(pData, VoucherRequestV1.GetSize(), (int)_TmpData.ReasonLength);
                     }
                     else
                         Structure = new VoucherRequestV1();

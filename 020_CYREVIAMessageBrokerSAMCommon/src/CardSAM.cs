@@ -435,7 +435,7 @@ namespace CYREVIA.MessageBroker.SAMCommon
                 // bytes are copied at offset 18. A longer signature still adds its full length to
                 // Lc.
                 APDUForced[4] = (byte)(APDUForced[4] + 0x01 + pSignature.Length);
-                APDUForced[17] = (byte)(pDF);
+                APDUForced[17] = pDF;
                 Buffer.BlockCopy(pSignature, 0, APDUForced, 18, 12);
                 string dbg = BitConverter.ToString(APDUForced).Replace("-", "");
 
@@ -875,8 +875,8 @@ namespace CYREVIA.MessageBroker.SAMCommon
             }
             else
             {
-                byte[] ApduPCADbt = StructureMarshal.FromStructure(pDebitRequest, (int)SAMDebitRequest.GetSize());
-                Buffer.BlockCopy(ApduPCADbt, 0, PCA, 5, (int)SAMDebitRequest.GetSize());
+                byte[] ApduPCADbt = StructureMarshal.FromStructure(pDebitRequest, SAMDebitRequest.GetSize());
+                Buffer.BlockCopy(ApduPCADbt, 0, PCA, 5, SAMDebitRequest.GetSize());
             }
 
             ushort LVSW = SendAPDUEx(PCA, (ushort)PCA.Length, out LCSN, out size);
@@ -926,7 +926,7 @@ namespace CYREVIA.MessageBroker.SAMCommon
             ApduPCA[3] = pSFIPurse;
             ApduPCA[4] = (byte)SAMLoadCreditRequest.GetSize();
 
-            byte[] ApduPCAData = StructureMarshal.FromStructure(pLoadRequest, (int)SAMLoadCreditRequest.GetSize());
+            byte[] ApduPCAData = StructureMarshal.FromStructure(pLoadRequest, SAMLoadCreditRequest.GetSize());
             Buffer.BlockCopy(ApduPCAData, 0, ApduPCA, 5, SAMLoadCreditRequest.GetSize());
 
             // Execute
@@ -970,7 +970,7 @@ namespace CYREVIA.MessageBroker.SAMCommon
                 PCA[0] = (byte)pFileType;
                 PCA[2] = (byte)((byte)pCreditType | (byte)pPurseType);
                 PCA[3] = pSFIPurse;
-                PCA[4] = (byte)itemcount;
+                PCA[4] = itemcount;
                 if (itemcount == 4)
                 {
                     // Credit X sends the 4-byte amount in little-endian order.
@@ -978,8 +978,8 @@ namespace CYREVIA.MessageBroker.SAMCommon
                 }
                 else
                 {
-                    byte[] LApduPCACredit = StructureMarshal.FromStructure(pCreditRequest, (int)SAMLoadCreditRequest.GetSize());
-                    Buffer.BlockCopy(LApduPCACredit, 0, PCA, 5, (int)SAMLoadCreditRequest.GetSize());
+                    byte[] LApduPCACredit = StructureMarshal.FromStructure(pCreditRequest, SAMLoadCreditRequest.GetSize());
+                    Buffer.BlockCopy(LApduPCACredit, 0, PCA, 5, SAMLoadCreditRequest.GetSize());
                 }
                 ApduResult = SendAPDUEx(PCA, (ushort)PCA.Length, out LCSN, out LSize);
 

@@ -136,8 +136,7 @@ namespace CYREVIA.MessageBroker.SAMCommon
 
 		public override int EstablishContext(out IntPtr pContext)
 		{
-			int returnValue = SCardEstablishContext(DwScope, System.IntPtr.Zero, System.IntPtr.Zero, out pContext);
-			return returnValue;
+			return SCardEstablishContext(DwScope, System.IntPtr.Zero, System.IntPtr.Zero, out pContext);
 		}
 
 
@@ -162,7 +161,7 @@ namespace CYREVIA.MessageBroker.SAMCommon
 			System.Diagnostics.Debug.WriteLine("Obtendo lista de leitoras disponiveis.");
 			List<string> readers = new List<string>();
 			UInt32 cch = 0;
-			IntPtr hContext = (IntPtr)pContext;
+			IntPtr hContext = pContext;
 
 			// Retorna tamanho da struct que contem o nome das leitoras.
 			SCardListReaders(hContext, null, null, ref cch);

@@ -106,9 +106,7 @@ namespace CYREVIA.MessageBroker.MercuryStructs
             if (this.CreditInfoArray != null) writter.WriteBytes(this.CreditInfoArray);
             if (ApduCommand != null && ApduCommand.Length > 0) writter.WriteBytes(ApduCommand);
             
-            var result = writter.ToArray();
-
-            return result;
+            return writter.ToArray();
         }
     }
 }

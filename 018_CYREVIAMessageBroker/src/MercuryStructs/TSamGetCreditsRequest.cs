@@ -122,7 +122,7 @@ namespace CYREVIA.MessageBroker.MercuryStructs
         public TSamGetCreditsRequest()
         {
             this.Size = SamGetCreditRequest_V1.GetSize();
-            this.Version = (Int32)1;
+            this.Version = 1;
         }
         public TSamGetCreditsRequest(byte[] pData)
         {
