@@ -234,7 +234,7 @@ namespace CYREVIA.Mercury.DataObjects
           }
 
           vReturn.Trace("ClrEquivalenceValuesDo: Executando o Update");
-          ((UpdateCommand)vCommand).Execute(pTransaction);
+          vCommand.Execute(pTransaction);
 
         }
         catch (Exception e)

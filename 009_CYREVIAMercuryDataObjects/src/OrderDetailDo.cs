@@ -146,7 +146,7 @@ namespace CYREVIA.Mercury.DataObjects
 					// this text and the condition name must match.
 					pUpdateCommand.Condition = string.Format(" WHERE {0} = <<{0} ",  OrderDetailTd._OD_ID.Name);
 					pUpdateCommand.Conditions.Add(OrderDetailTd._OD_ID.Name, pValues[OrderDetailTd._OD_ID], (ItemType)OrderDetailTd ._OD_ID.DBType);
-					pUpdateCommand.Fields.Add(OrderDetailTd._ODDT_STATUS .Name, "I", (ItemType)ItemType.String);
+					pUpdateCommand.Fields.Add(OrderDetailTd._ODDT_STATUS .Name, "I", ItemType.String);
 					result.Trace("OrderDetailDo: Executando o Update");
 					pUpdateCommand.Execute(pTransaction);
 

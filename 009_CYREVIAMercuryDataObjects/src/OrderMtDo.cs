@@ -225,7 +225,7 @@ namespace CYREVIA.Mercury.DataObjects
                     pUpdateCommand.Condition = string.Format(" WHERE {0} = <<{0} AND {1} = <<{1} ", OrderMtTd._PRV_ID.Name, OrderMtTd._OD_ID.Name);
 					pUpdateCommand.Conditions.Add(OrderMtTd._PRV_ID.Name, pValues[OrderMtTd._PRV_ID], (ItemType)OrderMtTd._PRV_ID.DBType);
 					pUpdateCommand.Conditions.Add(OrderMtTd._OD_ID.Name, pValues[OrderMtTd._OD_ID], (ItemType)OrderMtTd._OD_ID.DBType);
-					pUpdateCommand.Fields.Add(OrderMtTd._OD_STATUS.Name, "D", (ItemType)ItemType.String);
+					pUpdateCommand.Fields.Add(OrderMtTd._OD_STATUS.Name, "D", ItemType.String);
 					result.Trace("OrderDo: Executando o Delete");
                     pUpdateCommand.Execute(pTransaction);
 
@@ -289,7 +289,7 @@ namespace CYREVIA.Mercury.DataObjects
                     pUpdateCommand = new UpdateCommand(OrderMtTd.TableName);
                     pUpdateCommand.Condition = string.Format(" WHERE {0} = <<{0} ", OrderMtTd._OD_ID.Name);
                     pUpdateCommand.Conditions.Add(OrderMtTd._OD_ID.Name, pValues[OrderMtTd._OD_ID], (ItemType)OrderMtTd._OD_ID.DBType);
-                    pUpdateCommand.Fields.Add(OrderMtTd._OD_STATUS.Name, "D", (ItemType)ItemType.String);
+                    pUpdateCommand.Fields.Add(OrderMtTd._OD_STATUS.Name, "D", ItemType.String);
                     result.Trace("OrderDo: Executando o Update");
                     pUpdateCommand.Execute(pTransaction);
                 }

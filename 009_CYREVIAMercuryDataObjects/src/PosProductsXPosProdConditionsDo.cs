@@ -78,7 +78,7 @@ namespace CYREVIA.Mercury.DataObjects
                     // The sequence is read through the transaction's database object rather than
                     // through ConnectionInfo. The result is converted to decimal before it is used
                     // as the key.
-                    decimal vPPPPCCode = ((object)DataBaseSequence.GetNext(pTransaction.DataBase, PosProductsXPosProdConditionsTd.SequenceName)).DBToDecimal();
+                    decimal vPPPPCCode = DataBaseSequence.GetNext(pTransaction.DataBase, PosProductsXPosProdConditionsTd.SequenceName).DBToDecimal();
 
                     // Adicionando o campo PK.
                     vResult.Trace("PosProductsXPosProdConditionsDo: Adicionando campos ao objeto de insert");

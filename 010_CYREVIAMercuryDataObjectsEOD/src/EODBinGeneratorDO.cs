@@ -41,7 +41,7 @@ namespace CYREVIA.Mercury.DataObjects.EOD
 
                 // For any other database type no parameters are added, so the procedure runs with
                 // an empty parameter list.
-                if ((Int32)pConnInfo.DataBaseType == (Int32)DataBaseType.Oracle)
+                if (pConnInfo.DataBaseType == (Int32)DataBaseType.Oracle)
                 {
                     oParameter = oSqlQuery.DataBase.CreateParameter();
                     oParameter.DbType = DbType.VarNumeric;
@@ -131,10 +131,10 @@ namespace CYREVIA.Mercury.DataObjects.EOD
 
             try
             {
-                oDataBase = new CYREVIA.Framework.DataBase.DataBase((CYREVIA.Framework.DataBase.DataBaseType)(Int32)pConnInfo.DataBaseType, pConnInfo.ConnectionString);
+                oDataBase = new CYREVIA.Framework.DataBase.DataBase((CYREVIA.Framework.DataBase.DataBaseType)pConnInfo.DataBaseType, pConnInfo.ConnectionString);
                 oSqlQuery = new SqlQuery(oDataBase, "EOD_LAYOUT");
 
-                if ((Int32)pConnInfo.DataBaseType == (Int32)DataBaseType.Oracle)
+                if (pConnInfo.DataBaseType == (Int32)DataBaseType.Oracle)
                 {
                     oParameter = oSqlQuery.DataBase.CreateParameter();
                     oParameter.DbType = DbType.VarNumeric;
@@ -212,7 +212,7 @@ namespace CYREVIA.Mercury.DataObjects.EOD
                 oSqlQuery = new SqlQuery(oDataBase, "EOD_RETURNPROVIDERS");
 
                 oListParam = new List<IDataParameter>();
-                if ((Int32)pConnInfo.DataBaseType == (Int32)DataBaseType.Oracle)
+                if (pConnInfo.DataBaseType == (Int32)DataBaseType.Oracle)
                 {
                     // PARAM PROC_VERSION
                     oParameter = oSqlQuery.DataBase.CreateParameter();
@@ -318,10 +318,10 @@ namespace CYREVIA.Mercury.DataObjects.EOD
 
             try
             {
-                oDataBase = new CYREVIA.Framework.DataBase.DataBase((CYREVIA.Framework.DataBase.DataBaseType)(Int32)pConnInfo.DataBaseType, pConnInfo.ConnectionString);
+                oDataBase = new CYREVIA.Framework.DataBase.DataBase((CYREVIA.Framework.DataBase.DataBaseType)pConnInfo.DataBaseType, pConnInfo.ConnectionString);
                 oSqlQuery = new SqlQuery(oDataBase, "EOD_DATAFILES");
 
-                if ((Int32)pConnInfo.DataBaseType == (Int32)DataBaseType.Oracle)
+                if (pConnInfo.DataBaseType == (Int32)DataBaseType.Oracle)
                 {
                     oParameter = oSqlQuery.DataBase.CreateParameter();
                     oParameter.DbType = DbType.VarNumeric;
@@ -420,10 +420,10 @@ namespace CYREVIA.Mercury.DataObjects.EOD
 
             try
             {
-                oDataBase = new CYREVIA.Framework.DataBase.DataBase((CYREVIA.Framework.DataBase.DataBaseType)(Int32)pConnInfo.DataBaseType, pConnInfo.ConnectionString);
+                oDataBase = new CYREVIA.Framework.DataBase.DataBase((CYREVIA.Framework.DataBase.DataBaseType)pConnInfo.DataBaseType, pConnInfo.ConnectionString);
                 oSqlQuery = new SqlQuery(oDataBase, "EOD_GETLASTVERSIONINFO");
 
-                if ((Int32)pConnInfo.DataBaseType == (Int32)DataBaseType.Oracle)
+                if (pConnInfo.DataBaseType == (Int32)DataBaseType.Oracle)
                 {
                     oParameter = oSqlQuery.DataBase.CreateParameter();
                     oParameter.DbType = DbType.VarNumeric;
@@ -486,7 +486,7 @@ namespace CYREVIA.Mercury.DataObjects.EOD
                 oSqlQuery = new SqlQuery(oDataBase, "EOD_GETEODPACKAGE");
 
                 oListParam = new List<IDataParameter>();
-                if ((Int32)pConnInfo.DataBaseType == (Int32)DataBaseType.Oracle)
+                if (pConnInfo.DataBaseType == (Int32)DataBaseType.Oracle)
                 {
                     // PARAM PROC_VERSION
                     oParameter = oSqlQuery.DataBase.CreateParameter();

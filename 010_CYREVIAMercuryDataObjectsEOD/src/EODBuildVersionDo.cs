@@ -39,7 +39,7 @@ namespace CYREVIA.Mercury.DataObjects.EOD
 
                 parameters = new List<IDataParameter>();
 
-                if ((Int32)pConnInfo.DataBaseType == (Int32)CYREVIA.Framework.DataBase.DataBaseType.Oracle)
+                if (pConnInfo.DataBaseType == (Int32)CYREVIA.Framework.DataBase.DataBaseType.Oracle)
                 {
                     parameter = oSqlQuery.DataBase.CreateParameter();
                     ((OracleParameter)parameter).OracleType = OracleType.Number;

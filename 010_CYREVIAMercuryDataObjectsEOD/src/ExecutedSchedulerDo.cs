@@ -41,7 +41,7 @@ namespace CYREVIA.Mercury.DataObjects.EOD
 
                 // Only Oracle is handled; for any other database type no procedure is called and
                 // an empty result is returned.
-                if ((Int32)pConnInfo.DataBaseType == (Int32)CYREVIA.Framework.DataBase.DataBaseType.Oracle)
+                if (pConnInfo.DataBaseType == (Int32)CYREVIA.Framework.DataBase.DataBaseType.Oracle)
                 {
                     // The results are read back by position, so this order must stay: index 1 is
                     // P_RESULT, 2 is P_RESULT_MSG and 3 is P_ESCH_ID.
@@ -164,7 +164,7 @@ namespace CYREVIA.Mercury.DataObjects.EOD
 
                 parameters = new List<IDataParameter>();
 
-                if ((Int32)pConnInfo.DataBaseType == (Int32)CYREVIA.Framework.DataBase.DataBaseType.Oracle)
+                if (pConnInfo.DataBaseType == (Int32)CYREVIA.Framework.DataBase.DataBaseType.Oracle)
                 {
                     // The same positional layout as Start applies: P_RESULT is at index 1 and
                     // P_RESULT_MSG at index 2.

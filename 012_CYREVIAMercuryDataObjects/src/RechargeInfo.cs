@@ -516,6 +516,6 @@ namespace CYREVIA.Mercury.DataObjects
             }
         }
 
-        public bool Transport = (Boolean)false;
+        public bool Transport = false;
     }
 }

@@ -267,9 +267,9 @@ namespace CYREVIA.Mercury.DataObjects
                     if (lrSessionRechargeOrderDt != null)
                     {
                         if (Convert.ToDecimal(lrSessionRechargeOrderDt.RechargeValue) != pRechargeValue)
-                            loOperationResult.ReturnObject = (bool)true;
+                            loOperationResult.ReturnObject = true;
                         else
-                            loOperationResult.ReturnObject = (bool)false;
+                            loOperationResult.ReturnObject = false;
                     }
                     else
                     {

@@ -178,7 +178,7 @@ namespace CYREVIA.Mercury.DataObjects
                 sqlQuery.AddParameter(UserRechargePermissionTd._APP_ID.Name, pPermissionValues[UserRechargePermissionTd._APP_ID].DBToDecimal());
                 DataTable dtable = sqlQuery.ExecuteDataTable();
 
-                values.ReturnObject = (object)dtable;
+                values.ReturnObject = dtable;
             }
             catch (Exception e)
             {
@@ -207,7 +207,7 @@ namespace CYREVIA.Mercury.DataObjects
                 sqlQuery.AddParameter(UserRechargePermissionTd._USRRP_ENDDATE.Name, DateTime.Now.DBToDateTime());
                 DataTable dtable = sqlQuery.ExecuteDataTable();
 
-                values.ReturnObject = (object)dtable;
+                values.ReturnObject = dtable;
             }
             catch (Exception e)
             {
@@ -227,7 +227,7 @@ namespace CYREVIA.Mercury.DataObjects
                 sqlQuery.AddParameter(UserRechargePermissionTd._USRRP_ENDDATE.Name, DateTime.Now.DBToDateTime());
                 DataTable dtable = sqlQuery.ExecuteDataTable();
 
-                values.ReturnObject = (object)dtable;
+                values.ReturnObject = dtable;
             }
             catch (Exception e)
             {
@@ -248,7 +248,7 @@ namespace CYREVIA.Mercury.DataObjects
                 sqlQuery.AddParameter(UserRechargePermissionTd._USRRP_STATUS.Name, pPermissionValues[UserRechargePermissionTd._USRRP_STATUS].ToString());
                 DataTable dtable = sqlQuery.ExecuteDataTable();
 
-                values.ReturnObject = (object)dtable;
+                values.ReturnObject = dtable;
             }
             catch (Exception e)
             {
@@ -270,7 +270,7 @@ namespace CYREVIA.Mercury.DataObjects
                 sqlQuery.AddParameter(pPermissionValues);
                 DataTable dtable = sqlQuery.ExecuteDataTable();
 
-                values.ReturnObject = (object)dtable;
+                values.ReturnObject = dtable;
             }
             catch (Exception e)
             {

@@ -262,14 +262,14 @@ namespace CYREVIA.Mercury.VtransInterface
 				if (_Sockt.SendBuffer(pMessage,pMessage.Length, out pBuffer, out srecv))
 				{
 				
-				MessageBroker.MercuryStructs.THeaderMessage header = (MessageBroker.MercuryStructs.THeaderMessage)(object)MessageBroker.CoreCommon.StructureMarshal.FromBytes(pBuffer , 
+				MessageBroker.MercuryStructs.THeaderMessage header = (MessageBroker.MercuryStructs.THeaderMessage)MessageBroker.CoreCommon.StructureMarshal.FromBytes(pBuffer , 
 					MessageBroker.MercuryStructs.THeaderMessage.GetSize() , typeof(MessageBroker.MercuryStructs.THeaderMessage));
 
-				MessageBroker.MercuryStructs.TFixedPartResp resp = (MessageBroker.MercuryStructs.TFixedPartResp)(object)MessageBroker.CoreCommon.StructureMarshal.FromBytes(pBuffer , 
+				MessageBroker.MercuryStructs.TFixedPartResp resp = (MessageBroker.MercuryStructs.TFixedPartResp)MessageBroker.CoreCommon.StructureMarshal.FromBytes(pBuffer , 
 					MessageBroker.MercuryStructs.TFixedPartResp.GetSize() , typeof(MessageBroker.MercuryStructs.TFixedPartResp), MessageBroker.MercuryStructs.THeaderMessage.GetSize());
 				if (resp.Status == 0)
 				{
-					MessageBroker.MercuryStructs.SignatureResponse respSU = (MessageBroker.MercuryStructs.SignatureResponse)(object)MessageBroker.CoreCommon.StructureMarshal.FromBytes(pBuffer , 
+					MessageBroker.MercuryStructs.SignatureResponse respSU = (MessageBroker.MercuryStructs.SignatureResponse)MessageBroker.CoreCommon.StructureMarshal.FromBytes(pBuffer , 
 						MessageBroker.MercuryStructs.SignatureResponse.GetSize() , typeof(MessageBroker.MercuryStructs.SignatureResponse), MessageBroker.MercuryStructs.THeaderMessage.GetSize() + MessageBroker.MercuryStructs.TFixedPartResp.GetSize());
 					pBuffer = respSU.Hash1;
 					Console.WriteLine("Arquivo Assinado com sucesso " + BitConverter.ToString(respSU.Hash1));

@@ -177,7 +177,7 @@ namespace CYREVIA.Mercury.DataObjects
                 fList.Add(PosDeviceTd._PD_CODE.Name, pPD_CODE);
                 command = new SelectCommand(query);
                 command.Fields.AddRange(fList);
-                result.ReturnObject = (DataTable)command.ReturnData(database);
+                result.ReturnObject = command.ReturnData(database);
             }
             catch (Exception ex)
             {
@@ -204,7 +204,7 @@ namespace CYREVIA.Mercury.DataObjects
                 fList.Add(PosDeviceTd._PD_CODE.Name, pPD_CODE);
                 command = new SelectCommand(query);
                 command.Fields.AddRange(fList);
-                result.ReturnObject = (DataTable)command.ReturnData(database);
+                result.ReturnObject = command.ReturnData(database);
             }
             catch (Exception ex)
             {

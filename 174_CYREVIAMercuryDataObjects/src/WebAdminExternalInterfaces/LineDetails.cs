@@ -65,25 +65,25 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                 if (pLineDetails.ContainsKey(TransportProvidersTd._TP_ID))
                 {
                   vQuery += " AND " + TransportProvidersTd.TableAlias + "." + TransportProvidersTd._TP_ID.Name + " = >>" + TransportProvidersTd._TP_ID.Name;
-                  vFildList.Add(TransportProvidersTd._TP_ID.Name, ((DataFieldCollection)pLineDetails)[TransportProvidersTd._TP_ID].DBToDecimal());
+                  vFildList.Add(TransportProvidersTd._TP_ID.Name, pLineDetails[TransportProvidersTd._TP_ID].DBToDecimal());
                 }
                 //Primary key
                 if (pLineDetails.ContainsKey(LineDetailsTd._LD_ID))
                 {
                     vQuery += " AND " + LineDetailsTd.TableAlias + "." + LineDetailsTd._LD_ID.Name + " = >>" + LineDetailsTd._LD_ID.Name;
-                    vFildList.Add(LineDetailsTd._LD_ID.Name, ((DataFieldCollection)pLineDetails)[LineDetailsTd._LD_ID].DBToDecimal());
+                    vFildList.Add(LineDetailsTd._LD_ID.Name, pLineDetails[LineDetailsTd._LD_ID].DBToDecimal());
                 }
                 if (pLineDetails.ContainsKey(LineDetailsTd._LD_DESC))
                 {
                     vQuery += " AND " + LineDetailsTd.TableAlias + "." + LineDetailsTd._LD_DESC.Name + " LIKE >>" + LineDetailsTd._LD_DESC.Name;
                     // Wraps the description in % so that it matches anywhere in the text. A % or _
                     // typed by the user still acts as a wildcard.
-                    vFildList.Add(LineDetailsTd._LD_DESC.Name, "%" + ((DataFieldCollection)pLineDetails)[LineDetailsTd._LD_DESC].DBToString() + "%");
+                    vFildList.Add(LineDetailsTd._LD_DESC.Name, "%" + pLineDetails[LineDetailsTd._LD_DESC].DBToString() + "%");
                 }
                 if (pLineDetails.ContainsKey(LineDetailsTd._LD_STATUS))
                 {
                     vQuery += " AND " + LineDetailsTd.TableAlias + "." + LineDetailsTd._LD_STATUS.Name + " = >>" + LineDetailsTd._LD_STATUS.Name;
-                    vFildList.Add(LineDetailsTd._LD_STATUS.Name, ((DataFieldCollection)pLineDetails)[LineDetailsTd._LD_STATUS].DBToString());
+                    vFildList.Add(LineDetailsTd._LD_STATUS.Name, pLineDetails[LineDetailsTd._LD_STATUS].DBToString());
                 }
                 #endregion
                 

@@ -150,7 +150,7 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
         vTransaction = new Transaction(vDB);
         vPointsField = new DataFieldCollection();
         vPointsField.Add(PointInfrastructureTd._VPT_ID, 
-        ((DataFieldCollection)pFieldValues)[PointInfrastructureTd._VPT_ID].DBToDecimal());
+        pFieldValues[PointInfrastructureTd._VPT_ID].DBToDecimal());
         // List filters on active status and sorts by sequence, so the loop walks the points in
         // their existing order.
         vDtBoardingPoints  = (DataTable)List(pConnInfo,vPointsField).ReturnObject;
@@ -265,12 +265,12 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                 if (pPointInfrastructure.ContainsKey(PointInfrastructureTd._VPT_ID))
                 {
           vQuery += " AND " + PointInfrastructureTd.TableAlias + "." + PointInfrastructureTd._VPT_ID.Name + " = >>" + PointInfrastructureTd._VPT_ID.Name;
-          vFildList.Add(PointInfrastructureTd._VPT_ID.Name, ((DataFieldCollection)pPointInfrastructure)[PointInfrastructureTd._VPT_ID].DBToString());
+          vFildList.Add(PointInfrastructureTd._VPT_ID.Name, pPointInfrastructure[PointInfrastructureTd._VPT_ID].DBToString());
                  }
         if (pPointInfrastructure.ContainsKey(PointInfrastructureTd._PTI_ID))
         {
           vQuery += " AND " + PointInfrastructureTd.TableAlias + "." + PointInfrastructureTd._PTI_ID.Name + " = >>" + PointInfrastructureTd._PTI_ID.Name;
-          vFildList.Add(PointInfrastructureTd._PTI_ID.Name, ((DataFieldCollection)pPointInfrastructure)[PointInfrastructureTd._PTI_ID].DBToString());
+          vFildList.Add(PointInfrastructureTd._PTI_ID.Name, pPointInfrastructure[PointInfrastructureTd._PTI_ID].DBToString());
         }
         // Inactive (soft-deleted) rows are always excluded, whatever the filter.
         vQuery += " AND " + PointInfrastructureTd._PTI_STATUS.Name + " = '" + RegStatus.Active + "'";

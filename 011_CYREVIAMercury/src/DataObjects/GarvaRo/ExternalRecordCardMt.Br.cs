@@ -226,7 +226,7 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
                     // The ID is set only after every row succeeds; if an exception is caught
                     // below, the header and any earlier rows still sit in the caller's
                     // transaction.
-                    lOperationResult.ReturnObject = (object)lERCM_ID;
+                    lOperationResult.ReturnObject = lERCM_ID;
                 }
             }
             catch (Exception ex)

@@ -69,7 +69,7 @@ namespace CYREVIA.Mercury.DataObjects
 						// The filter value is upper-cased but the column is not, so values stored
 						// in lower or mixed case never match here.
 						lQuery += " AND " + lDataField.Name + " LIKE '%' || >>" + lDataField.Name + " || '%'";
-						lFieldList.Add(lDataField.Name, ((string)pFilters[lDataField].DBToString()).ToUpper());
+						lFieldList.Add(lDataField.Name, pFilters[lDataField].DBToString().ToUpper());
 					}
 				}
 
@@ -118,7 +118,7 @@ namespace CYREVIA.Mercury.DataObjects
 					else
 					{
 						lQuery += " AND " + lDataField.Name + " LIKE '%' || >>" + lDataField.Name + " || '%'";
-						lFieldList.Add(lDataField.Name, ((string)pFilters[lDataField].DBToString()).ToUpper());
+						lFieldList.Add(lDataField.Name, pFilters[lDataField].DBToString().ToUpper());
 					}
 				}
 
@@ -177,7 +177,7 @@ namespace CYREVIA.Mercury.DataObjects
 					else
 					{
 						lQuery += " AND " + lDataField.Name + " LIKE '%' || >>" + lDataField.Name + " || '%'";
-						lFieldList.Add(lDataField.Name, ((string)pFilters[lDataField].DBToString()).ToUpper());
+						lFieldList.Add(lDataField.Name, pFilters[lDataField].DBToString().ToUpper());
 					}
 				}
 
@@ -399,7 +399,7 @@ namespace CYREVIA.Mercury.DataObjects
 					else
 					{
 						lQuery += " AND " + lDataField.Name + " LIKE '%' || >>" + lDataField.Name + " || '%'";
-						lFieldList.Add(lDataField.Name, ((string)pFilters[lDataField].DBToString()).ToUpper());
+						lFieldList.Add(lDataField.Name, pFilters[lDataField].DBToString().ToUpper());
 					}
 				}
 
@@ -446,7 +446,7 @@ namespace CYREVIA.Mercury.DataObjects
 					else
 					{
 						lQuery += " AND " + lDataField.Name + " LIKE '%' || >>" + lDataField.Name + " || '%'";
-						lFieldList.Add(lDataField.Name, ((string)pFilters[lDataField].DBToString()).ToUpper());
+						lFieldList.Add(lDataField.Name, pFilters[lDataField].DBToString().ToUpper());
 					}
 				}
 

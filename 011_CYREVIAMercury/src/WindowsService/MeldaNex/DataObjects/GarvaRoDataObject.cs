@@ -263,8 +263,8 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                 lDataFieldCollection = new DataFieldCollection();
                 lDataFieldCollectionCondition = new DataFieldCollection();
 
-                lDataFieldCollection.Add(Mercury.DataObjects.TableDefinitions.UserExportBatchTd._USREB_REGQTY, (decimal)lRegQty);
-                lDataFieldCollectionCondition.Add(Mercury.DataObjects.TableDefinitions.UserExportBatchTd._USREB_ID, (decimal)lUsrEbId);
+                lDataFieldCollection.Add(Mercury.DataObjects.TableDefinitions.UserExportBatchTd._USREB_REGQTY, lRegQty);
+                lDataFieldCollectionCondition.Add(Mercury.DataObjects.TableDefinitions.UserExportBatchTd._USREB_ID, lUsrEbId);
 
                 lOperationResult.ChildOperationResults.Add(UserExportBatchDo.Update(pConnectionInfo, lTransaction, lDataFieldCollection, lDataFieldCollectionCondition));
 
