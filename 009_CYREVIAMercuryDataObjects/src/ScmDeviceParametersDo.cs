@@ -146,9 +146,7 @@ namespace CYREVIA.Mercury.DataObjects
         public static OperationResult Delete(Transaction pTransaction, DataFieldCollection pScmDeviceParametersValues)
         {
             //--
-            OperationResult lResult = new OperationResult(ScmDeviceParametersTd.TableName, "Scm_DeviceParameters"); 
-
-            return lResult;
+            return new OperationResult(ScmDeviceParametersTd.TableName, "Scm_DeviceParameters");
         }
 
         #endregion DELETE

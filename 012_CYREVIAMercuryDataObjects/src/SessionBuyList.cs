@@ -93,8 +93,7 @@ namespace CYREVIA.Mercury.DataObjects
             {
                 // The cart value is the sum of both sub-orders. It relies on both objects being
                 // set, as the constructor does.
-                decimal Value = SessionRechargeOrderMt.RechargeValue + SessionCardOrderMt.CardValue;
-                return Value;
+                return SessionRechargeOrderMt.RechargeValue + SessionCardOrderMt.CardValue;
             }
         }
 

@@ -57,8 +57,7 @@ namespace CYREVIA.Mercury.DataObjects.WebStockManager
         /// </summary>
         public static OperationResult GetProductRequestMT(ConnectionInfo pConnInfo, DataFieldCollection pValues)
         {
-            OperationResult result = GetProductRequestMT(pConnInfo, pValues, 0, 0);
-            return result;
+            return GetProductRequestMT(pConnInfo, pValues, 0, 0);
         }
 
         /// <summary>

@@ -226,8 +226,7 @@ namespace CYREVIA.Mercury.DataObjects.WebStockManager
         /// </summary>
         public static OperationResult GetStockTransferMT(ConnectionInfo pConnInfo, DataFieldCollection pValues)
         {
-            OperationResult result = GetStockTransferMT(pConnInfo, pValues, 0, 0);
-            return result;
+            return GetStockTransferMT(pConnInfo, pValues, 0, 0);
         }
         /// <summary>
         /// Executa a Procedure <b>[WSTM_SEL_STOCKTRANSFERMT]</b>
