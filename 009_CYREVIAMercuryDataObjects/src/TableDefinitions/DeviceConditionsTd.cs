@@ -58,11 +58,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
          /// DC_ID is both the key and the sequence name. DC_BINID and DVT_ID take the same flag as
          /// the key.
          /// </summary>
-         private static DataField gDC_ID = new DataField("DC_ID", (byte)0);
-		 private static DataField gDC_BINID = new DataField("DC_BINID", (byte)0);
-		 private static DataField gDVT_ID = new DataField("DVT_ID", (byte)0);
-		 private static DataField gDC_DESC = new DataField("DC_DESC", (byte)1);
-		 private static DataField gDC_STATUS = new DataField("DC_STATUS", (byte)1);
+         private static DataField gDC_ID = new DataField("DC_ID", DataFieldType.Number);
+		 private static DataField gDC_BINID = new DataField("DC_BINID", DataFieldType.Number);
+		 private static DataField gDVT_ID = new DataField("DVT_ID", DataFieldType.Number);
+		 private static DataField gDC_DESC = new DataField("DC_DESC", DataFieldType.String);
+		 private static DataField gDC_STATUS = new DataField("DC_STATUS", DataFieldType.String);
 
 		 private static List<DataField> gTableFields = new List<DataField>() {
 			gDC_ID, gDC_BINID, gDVT_ID, gDC_DESC, gDC_STATUS			

@@ -73,11 +73,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// The static fields run in textual order before the lists below read them. Moving these
         /// lines under the lists would put nulls into the lists.
         /// </summary>
-        private static DataField gDOCPT_ID = new DataField("DOCPT_ID", (byte)0); //Numeric
-        private static DataField gDOCPT_REGUSER = new DataField("DOCPT_REGUSER", (byte)1); //String
-        private static DataField gDOCPT_DESC = new DataField("DOCPT_DESC", (byte)1); //String
-        private static DataField gDOCPT_REGDATE = new DataField("DOCPT_REGDATE", (byte)2); //Date
-        private static DataField gDOCPT_STATUS = new DataField("DOCPT_STATUS", (byte)1); //String
+        private static DataField gDOCPT_ID = new DataField("DOCPT_ID", DataFieldType.Number); //Numeric
+        private static DataField gDOCPT_REGUSER = new DataField("DOCPT_REGUSER", DataFieldType.String); //String
+        private static DataField gDOCPT_DESC = new DataField("DOCPT_DESC", DataFieldType.String); //String
+        private static DataField gDOCPT_REGDATE = new DataField("DOCPT_REGDATE", DataFieldType.Date); //Date
+        private static DataField gDOCPT_STATUS = new DataField("DOCPT_STATUS", DataFieldType.String); //String
 
         /// <summary>
         /// Query builders may use this order for the column list. Reordering changes the column

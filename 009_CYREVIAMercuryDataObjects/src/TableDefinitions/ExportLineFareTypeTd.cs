@@ -151,30 +151,30 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// Declared first, before the table's own columns. Its place has no effect on TableFields,
         /// which does not include it.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", (byte)0); //Number
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Number); //Number
 
-        private static DataField gELFT_ID = new DataField("ELFT_ID", (byte)0); //NUMBER8
+        private static DataField gELFT_ID = new DataField("ELFT_ID", DataFieldType.Number); //NUMBER8
         /// <summary>
         /// CHAR1 NOT NULL, so every insert must give it a value.
         /// </summary>
-        private static DataField gELFT_ORIG_TYPE = new DataField("ELFT_ORIG_TYPE", (byte)1); //CHAR1             NOT NULL, 
-        private static DataField gLM_ID_DEST = new DataField("LM_ID_DEST", (byte)0); //Numeric
-        private static DataField gLM_ID_ORIG = new DataField("LM_ID_ORIG", (byte)0); //Numeric
-        private static DataField gLG_ID_ORIG = new DataField("LG_ID_ORIG", (byte)0); //Numeric
+        private static DataField gELFT_ORIG_TYPE = new DataField("ELFT_ORIG_TYPE", DataFieldType.String); //CHAR1             NOT NULL, 
+        private static DataField gLM_ID_DEST = new DataField("LM_ID_DEST", DataFieldType.Number); //Numeric
+        private static DataField gLM_ID_ORIG = new DataField("LM_ID_ORIG", DataFieldType.Number); //Numeric
+        private static DataField gLG_ID_ORIG = new DataField("LG_ID_ORIG", DataFieldType.Number); //Numeric
         /// <summary>
         /// The entry and exit section numbers for the destination are both numeric.
         /// </summary>
-        private static DataField gELFT_DEST_SECENTRY = new DataField("ELFT_DEST_SECENTRY", (byte)0);  //Numeric
-        private static DataField gELFT_DEST_SECEXIT = new DataField("ELFT_DEST_SECEXIT", (byte)0);  //Numeric
-        private static DataField gELFT_EXTCODE = new DataField("ELFT_EXTCODE", (byte)0);  //Numeric
-        private static DataField gELFT_STATUS = new DataField("ELFT_STATUS", (byte)1); //String
-        private static DataField gELFT_REGDATE = new DataField("ELFT_REGDATE", (byte)2); //Date
-        private static DataField gELFT_REGUSER = new DataField("ELFT_REGUSER", (byte)1); //String
-        private static DataField gELFT_ORIG_ID = new DataField("ELFT_ORIG_ID", (byte)0); //NUMBER8
+        private static DataField gELFT_DEST_SECENTRY = new DataField("ELFT_DEST_SECENTRY", DataFieldType.Number);  //Numeric
+        private static DataField gELFT_DEST_SECEXIT = new DataField("ELFT_DEST_SECEXIT", DataFieldType.Number);  //Numeric
+        private static DataField gELFT_EXTCODE = new DataField("ELFT_EXTCODE", DataFieldType.Number);  //Numeric
+        private static DataField gELFT_STATUS = new DataField("ELFT_STATUS", DataFieldType.String); //String
+        private static DataField gELFT_REGDATE = new DataField("ELFT_REGDATE", DataFieldType.Date); //Date
+        private static DataField gELFT_REGUSER = new DataField("ELFT_REGUSER", DataFieldType.String); //String
+        private static DataField gELFT_ORIG_ID = new DataField("ELFT_ORIG_ID", DataFieldType.Number); //NUMBER8
         /// <summary>
         /// VARCHAR2(255). Longer descriptions will be rejected by the database.
         /// </summary>
-        private static DataField gELFT_ORIG_DESC = new DataField("ELFT_ORIG_DESC", (byte)1); //VARCHAR2255
+        private static DataField gELFT_ORIG_DESC = new DataField("ELFT_ORIG_DESC", DataFieldType.String); //VARCHAR2255
 
         /// <summary>
         /// Entries are kept in this exact order, and positional consumers rely on it. LG_ID_ORIG,

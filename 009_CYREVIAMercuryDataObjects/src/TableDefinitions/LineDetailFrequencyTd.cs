@@ -118,20 +118,20 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// These must stay above _PKFields and gTableFields, because static initialisers run top to
         /// bottom.
         /// </summary>
-        private static DataField gLDF_ID = new DataField("LDF_ID", (byte)0); //Numeric
-        private static DataField gLD_ID = new DataField("LD_ID", (byte)0); //Numeric
+        private static DataField gLDF_ID = new DataField("LDF_ID", DataFieldType.Number); //Numeric
+        private static DataField gLD_ID = new DataField("LD_ID", DataFieldType.Number); //Numeric
         /// <summary>
         /// This is a separate DataField from LineDetailFrequencyTypesTd._LDFT_ID, though both carry
         /// the same column name.
         /// </summary>
-        private static DataField gLDFT_ID = new DataField("LDFT_ID", (byte)0); //Numeric
-        private static DataField gLDF_TIMESTART = new DataField("LDF_TIMESTART", (byte)2); //Date
-        private static DataField gLDF_TIMEEND = new DataField("LDF_TIMEEND", (byte)2); //Date
-        private static DataField gLDF_VEHICLEQTY = new DataField("LDF_VEHICLEQTY", (byte)0); //Numeric
-        private static DataField gLDF_STATUS = new DataField("LDF_STATUS", (byte)1); //String
-        private static DataField gLDF_REGDATE = new DataField("LDF_REGDATE", (byte)2); //Date
-        private static DataField gLDF_REGUSER = new DataField("LDF_REGUSER", (byte)1); //String
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", (byte)0); //Number
+        private static DataField gLDFT_ID = new DataField("LDFT_ID", DataFieldType.Number); //Numeric
+        private static DataField gLDF_TIMESTART = new DataField("LDF_TIMESTART", DataFieldType.Date); //Date
+        private static DataField gLDF_TIMEEND = new DataField("LDF_TIMEEND", DataFieldType.Date); //Date
+        private static DataField gLDF_VEHICLEQTY = new DataField("LDF_VEHICLEQTY", DataFieldType.Number); //Numeric
+        private static DataField gLDF_STATUS = new DataField("LDF_STATUS", DataFieldType.String); //String
+        private static DataField gLDF_REGDATE = new DataField("LDF_REGDATE", DataFieldType.Date); //Date
+        private static DataField gLDF_REGUSER = new DataField("LDF_REGUSER", DataFieldType.String); //String
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Number); //Number
 
         /// <summary>
         /// Single-column key on LDF_ID. This list is declared before gTableFields, and both only

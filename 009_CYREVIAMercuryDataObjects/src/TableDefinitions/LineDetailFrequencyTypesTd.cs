@@ -70,11 +70,11 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// The type codes used are 0 numeric, 1 string and 2 date.
         /// </summary>
-        private static DataField gLDFT_ID = new DataField("LDFT_ID", (byte)0); //Numeric
-        private static DataField gLDFT_DESC = new DataField("LDFT_DESC", (byte)1); //String
-        private static DataField gLDFT_STATUS = new DataField("LDFT_STATUS", (byte)1); //String
-        private static DataField gLDFT_REGUSER = new DataField("LDFT_REGUSER", (byte)1); //String
-        private static DataField gLDFT_REGDATE = new DataField("LDFT_REGDATE", (byte)2); //Date
+        private static DataField gLDFT_ID = new DataField("LDFT_ID", DataFieldType.Number); //Numeric
+        private static DataField gLDFT_DESC = new DataField("LDFT_DESC", DataFieldType.String); //String
+        private static DataField gLDFT_STATUS = new DataField("LDFT_STATUS", DataFieldType.String); //String
+        private static DataField gLDFT_REGUSER = new DataField("LDFT_REGUSER", DataFieldType.String); //String
+        private static DataField gLDFT_REGDATE = new DataField("LDFT_REGDATE", DataFieldType.Date); //Date
 
         /// <summary>
         /// The order follows the declarations above. Positional readers rely on it.

@@ -76,12 +76,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Must precede the lists below, or those lists would hold null entries.
         /// </summary>
-        private static DataField gLDRNG_ID = new DataField("LDRNG_ID", (byte)0); //Numeric
-        private static DataField gLDRNG_DESC = new DataField("LDRNG_DESC", (byte)1); //String
-        private static DataField gLDRNG_STATUS = new DataField("LDRNG_STATUS", (byte)1); //String
-        private static DataField gLDRNG_REGDATE = new DataField("LDRNG_REGDATE", (byte)2); //Date
-        private static DataField gLDRNG_REGUSER = new DataField("LDRNG_REGUSER", (byte)1); //String
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", (byte)0); //Number
+        private static DataField gLDRNG_ID = new DataField("LDRNG_ID", DataFieldType.Number); //Numeric
+        private static DataField gLDRNG_DESC = new DataField("LDRNG_DESC", DataFieldType.String); //String
+        private static DataField gLDRNG_STATUS = new DataField("LDRNG_STATUS", DataFieldType.String); //String
+        private static DataField gLDRNG_REGDATE = new DataField("LDRNG_REGDATE", DataFieldType.Date); //Date
+        private static DataField gLDRNG_REGUSER = new DataField("LDRNG_REGUSER", DataFieldType.String); //String
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Number); //Number
 
         /// <summary>
         /// Single-column key on LDRNG_ID.

@@ -78,12 +78,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// The codes follow the pattern: 0 numeric, 1 string, 2 date.
         /// </summary>
-        private static DataField gLDT_CODE = new DataField("LDT_CODE", (byte)0); //Numeric
-        private static DataField gLDT_DESC = new DataField("LDT_DESC", (byte)1); //String
-        private static DataField gLDT_BINVALUE = new DataField("LDT_BINVALUE", (byte)0); //Numeric
-        private static DataField gLDT_STATUS = new DataField("LDT_STATUS", (byte)1); //String
-        private static DataField gLDT_REGDATE = new DataField("LDT_REGDATE", (byte)2); //Date
-        private static DataField gLDT_REGUSER = new DataField("LDT_REGUSER", (byte)1); //String
+        private static DataField gLDT_CODE = new DataField("LDT_CODE", DataFieldType.Number); //Numeric
+        private static DataField gLDT_DESC = new DataField("LDT_DESC", DataFieldType.String); //String
+        private static DataField gLDT_BINVALUE = new DataField("LDT_BINVALUE", DataFieldType.Number); //Numeric
+        private static DataField gLDT_STATUS = new DataField("LDT_STATUS", DataFieldType.String); //String
+        private static DataField gLDT_REGDATE = new DataField("LDT_REGDATE", DataFieldType.Date); //Date
+        private static DataField gLDT_REGUSER = new DataField("LDT_REGUSER", DataFieldType.String); //String
 
         /// <summary>
         /// Single-column key on LDT_CODE.

@@ -41,8 +41,8 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Declared before the lists so that they capture set fields.
         /// </summary>
-        private static DataField gLG_ID = new DataField("LG_ID", (byte)0); //Number
-        private static DataField gLM_ID = new DataField("LM_ID", (byte)0); //Number
+        private static DataField gLG_ID = new DataField("LG_ID", DataFieldType.Number); //Number
+        private static DataField gLM_ID = new DataField("LM_ID", DataFieldType.Number); //Number
 
         /// <summary>
         /// The same two columns as the key.

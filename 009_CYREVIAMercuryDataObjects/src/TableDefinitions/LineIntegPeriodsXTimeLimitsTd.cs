@@ -43,8 +43,8 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Declared before both lists so that the lists capture set fields.
         /// </summary>
-        private static DataField gLIP_ID = new DataField("LIP_ID", (byte)0); //Number
-        private static DataField gLIT_ID = new DataField("LIT_ID", (byte)0); //Number
+        private static DataField gLIP_ID = new DataField("LIP_ID", DataFieldType.Number); //Number
+        private static DataField gLIT_ID = new DataField("LIT_ID", DataFieldType.Number); //Number
 
         /// <summary>
         /// The same two columns as the key, in the same order.

@@ -44,8 +44,8 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// The LIP_ID field here is a separate DataField from the one in
         /// LineIntegPeriodsXTimeLimitsTd.
         /// </summary>
-        private static DataField gLITG_ID = new DataField("LITG_ID", (byte)0); //Number
-        private static DataField gLIP_ID = new DataField("LIP_ID", (byte)0); //Number
+        private static DataField gLITG_ID = new DataField("LITG_ID", DataFieldType.Number); //Number
+        private static DataField gLIP_ID = new DataField("LIP_ID", DataFieldType.Number); //Number
 
         /// <summary>
         /// The same columns and order as the key.

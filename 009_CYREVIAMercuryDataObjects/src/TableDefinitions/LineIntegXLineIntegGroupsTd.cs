@@ -44,8 +44,8 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Must stay above the lists, which read these fields during static initialisation.
         /// </summary>
-        private static DataField gLI_ID = new DataField("LI_ID", (byte)0); //Number
-        private static DataField gLIG_ID = new DataField("LIG_ID", (byte)0); //Number
+        private static DataField gLI_ID = new DataField("LI_ID", DataFieldType.Number); //Number
+        private static DataField gLIG_ID = new DataField("LIG_ID", DataFieldType.Number); //Number
 
         /// <summary>
         /// Every column is also a key column.

@@ -79,15 +79,15 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Codes follow the file-wide scheme: 0 numeric, 1 string, 2 date.
         /// </summary>
-        private static DataField gLIVT_ID = new DataField("LIVT_ID", (byte)0); //Numeric
-        private static DataField gLIVT_DESC = new DataField("LIVT_DESC", (byte)1); //String
-        private static DataField gLIVT_STATUS = new DataField("LIVT_STATUS", (byte)1); //String
-        private static DataField gLIVT_REGDATE = new DataField("LIVT_REGDATE", (byte)2); //Date
-        private static DataField gLIVT_REGUSER = new DataField("LIVT_REGUSER", (byte)1); //String
+        private static DataField gLIVT_ID = new DataField("LIVT_ID", DataFieldType.Number); //Numeric
+        private static DataField gLIVT_DESC = new DataField("LIVT_DESC", DataFieldType.String); //String
+        private static DataField gLIVT_STATUS = new DataField("LIVT_STATUS", DataFieldType.String); //String
+        private static DataField gLIVT_REGDATE = new DataField("LIVT_REGDATE", DataFieldType.Date); //Date
+        private static DataField gLIVT_REGUSER = new DataField("LIVT_REGUSER", DataFieldType.String); //String
         /// <summary>
         /// Typed numeric (code 0). The name suggests a flag, but only its type is fixed here.
         /// </summary>
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", (byte)0); //Number
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Number); //Number
 
         /// <summary>
         /// Single-column key on LIVT_ID.

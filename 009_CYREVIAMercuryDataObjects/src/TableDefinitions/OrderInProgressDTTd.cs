@@ -116,23 +116,23 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// The trailing comments record database types and NOT NULL constraints. Inserts must
         /// supply every NOT NULL column.
         /// </summary>
-        private static DataField gOIPD_ID = new DataField("OIPD_ID", (byte)0); //R_NUMBER16BYTES NOT NULL
-        private static DataField gOIPD_REGDATE = new DataField("OIPD_REGDATE", (byte)2); //DATE        NOT NULL
-        private static DataField gRISTF_ID = new DataField("RISTF_ID", (byte)0); //      NUMBER9       NOT NULL
-        private static DataField gOIPD_STATUS = new DataField("OIPD_STATUS", (byte)1); //    CHAR1        NOT NULL
-        private static DataField gRI_ID = new DataField("RI_ID", (byte)0); //          NUMBER6       NOT NULL
-        private static DataField gPRV_ID = new DataField("PRV_ID", (byte)0); //         NUMBER8       NOT NULL
+        private static DataField gOIPD_ID = new DataField("OIPD_ID", DataFieldType.Number); //R_NUMBER16BYTES NOT NULL
+        private static DataField gOIPD_REGDATE = new DataField("OIPD_REGDATE", DataFieldType.Date); //DATE        NOT NULL
+        private static DataField gRISTF_ID = new DataField("RISTF_ID", DataFieldType.Number); //      NUMBER9       NOT NULL
+        private static DataField gOIPD_STATUS = new DataField("OIPD_STATUS", DataFieldType.String); //    CHAR1        NOT NULL
+        private static DataField gRI_ID = new DataField("RI_ID", DataFieldType.Number); //          NUMBER6       NOT NULL
+        private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Number); //         NUMBER8       NOT NULL
         /// <summary>
         /// Only RECHARGEVALUE, PRVGRP_SEQNBR and OIPM_ID lack NOT NULL, so these may be left empty
         /// on insert.
         /// </summary>
-        private static DataField gOIPD_RECHARGEVALUE = new DataField("OIPD_RECHARGEVALUE", (byte)0); //NUMBER15,2 
-        private static DataField gPRVGRP_SEQNBR = new DataField("PRVGRP_SEQNBR", (byte)0); //NUMBER
-        private static DataField gOIPM_ID = new DataField("OIPM_ID", (byte)0); //NUMBER
+        private static DataField gOIPD_RECHARGEVALUE = new DataField("OIPD_RECHARGEVALUE", DataFieldType.Number); //NUMBER15,2 
+        private static DataField gPRVGRP_SEQNBR = new DataField("PRVGRP_SEQNBR", DataFieldType.Number); //NUMBER
+        private static DataField gOIPM_ID = new DataField("OIPM_ID", DataFieldType.Number); //NUMBER
         /// <summary>
         /// T_CODE is a database domain type, mapped here as a string (code 1).
         /// </summary>
-        private static DataField gOIPD_REGUSER = new DataField("OIPD_REGUSER", (byte)1); //T_CODE        NOT NULL
+        private static DataField gOIPD_REGUSER = new DataField("OIPD_REGUSER", DataFieldType.String); //T_CODE        NOT NULL
 
         /// <summary>
         /// The order follows the declarations above, so positional reads match the declaration

@@ -99,18 +99,18 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// All nine columns are NOT NULL according to their comments, so an insert must set each
         /// one.
         /// </summary>
-        private static DataField gOIPM_ID = new DataField("OIPM_ID", (byte)0); //NUMBER NOT NULL
-        private static DataField gPRV_ID = new DataField("PRV_ID", (byte)0); //NUMBER NOT NULL
-        private static DataField gOIPT_ID = new DataField("OIPT_ID", (byte)0); //NUMBER NOT NULL
+        private static DataField gOIPM_ID = new DataField("OIPM_ID", DataFieldType.Number); //NUMBER NOT NULL
+        private static DataField gPRV_ID = new DataField("PRV_ID", DataFieldType.Number); //NUMBER NOT NULL
+        private static DataField gOIPT_ID = new DataField("OIPT_ID", DataFieldType.Number); //NUMBER NOT NULL
         /// <summary>
         /// VARCHAR(100). Longer publishing names will be rejected by the database.
         /// </summary>
-        private static DataField gOIPM_PUBLISHINGNAME = new DataField("OIPM_PUBLISHINGNAME", (byte)1); //VARCHAR(100) NOT NULL, 
-        private static DataField gOIPM_BASEORDERID = new DataField("OIPM_BASEORDERID", (byte)0); //NUMBER NOT NULL, 
-        private static DataField gOIPM_DAYQTY = new DataField("OIPM_DAYQTY", (byte)0); //NUMBER NOT NULL, 
-        private static DataField gOIPM_STATUS = new DataField("OIPM_STATUS", (byte)1); //    CHAR1         NOT NULL, 
-        private static DataField gOIPM_REGDATE = new DataField("OIPM_REGDATE", (byte)2); //   DATE          NOT NULL, 
-        private static DataField gOIPM_REGUSER = new DataField("OIPM_REGUSER", (byte)1); //   T_CODE         NOT NULL
+        private static DataField gOIPM_PUBLISHINGNAME = new DataField("OIPM_PUBLISHINGNAME", DataFieldType.String); //VARCHAR(100) NOT NULL, 
+        private static DataField gOIPM_BASEORDERID = new DataField("OIPM_BASEORDERID", DataFieldType.Number); //NUMBER NOT NULL, 
+        private static DataField gOIPM_DAYQTY = new DataField("OIPM_DAYQTY", DataFieldType.Number); //NUMBER NOT NULL, 
+        private static DataField gOIPM_STATUS = new DataField("OIPM_STATUS", DataFieldType.String); //    CHAR1         NOT NULL, 
+        private static DataField gOIPM_REGDATE = new DataField("OIPM_REGDATE", DataFieldType.Date); //   DATE          NOT NULL, 
+        private static DataField gOIPM_REGUSER = new DataField("OIPM_REGUSER", DataFieldType.String); //   T_CODE         NOT NULL
 
         /// <summary>
         /// OIPT_ID is listed first, ahead of OIPM_ID, unlike the declaration order. Positional

@@ -67,13 +67,13 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// Declared before _PKFields and gTableFields so those lists capture initialised fields
         /// rather than null.
         /// </summary>
-        private static DataField gPGR_ID = new DataField("PGR_ID", (byte)0); //Numeric
-        private static DataField gOD_ID = new DataField("OD_ID", (byte)0); //Numeric
+        private static DataField gPGR_ID = new DataField("PGR_ID", DataFieldType.Number); //Numeric
+        private static DataField gOD_ID = new DataField("OD_ID", DataFieldType.Number); //Numeric
         /// <summary>
         /// Stored as numeric (code 0), so the gateway order id is bound as a number, not text.
         /// </summary>
-        private static DataField gPGR_PAYGATEORDERID = new DataField("PGR_PAYGATEORDERID", (byte)0); //Numeric
-        private static DataField gPGR_DATE = new DataField("PGR_DATE", (byte)2); //Date
+        private static DataField gPGR_PAYGATEORDERID = new DataField("PGR_PAYGATEORDERID", DataFieldType.Number); //Numeric
+        private static DataField gPGR_DATE = new DataField("PGR_DATE", DataFieldType.Date); //Date
 
         private static readonly List<DataField> _PKFields
             = new List<DataField>() { gPGR_ID };

@@ -79,16 +79,16 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Declared before the lists so the list initialisers read non-null fields.
         /// </summary>
-        private static DataField gPM_CODE = new DataField("PM_CODE", (byte)0); //Numeric
-        private static DataField gPM_DESC = new DataField("PM_DESC", (byte)1); //String
-        private static DataField gPM_STATUS = new DataField("PM_STATUS", (byte)1); //String
-        private static DataField gPM_REGUSER = new DataField("PM_REGUSER", (byte)1); //String
+        private static DataField gPM_CODE = new DataField("PM_CODE", DataFieldType.Number); //Numeric
+        private static DataField gPM_DESC = new DataField("PM_DESC", DataFieldType.String); //String
+        private static DataField gPM_STATUS = new DataField("PM_STATUS", DataFieldType.String); //String
+        private static DataField gPM_REGUSER = new DataField("PM_REGUSER", DataFieldType.String); //String
         /// <summary>
         /// Numeric (code 0), so gateway codes are compared and bound as numbers, and leading zeros
         /// are not kept.
         /// </summary>
-        private static DataField gPM_PAYGATECODE = new DataField("PM_PAYGATECODE", (byte)0); //Numeric
-        private static DataField gPM_REGDATE = new DataField("PM_REGDATE", (byte)2); //Date
+        private static DataField gPM_PAYGATECODE = new DataField("PM_PAYGATECODE", DataFieldType.Number); //Numeric
+        private static DataField gPM_REGDATE = new DataField("PM_REGDATE", DataFieldType.Date); //Date
 
         /// <summary>
         /// Column order used for queries. It matches the declaration order.

@@ -62,13 +62,13 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
          /// Only SDP_REGDATE and SDP_REGUSER take non-zero flags. Value and status take the same
          /// flag as the key columns.
          /// </summary>
-         private static DataField gSD_ID = new DataField("SD_ID", (byte)0);
-		 private static DataField gSDP_CODE = new DataField("SDP_CODE", (byte)0);
-		 private static DataField gSDP_DATATYPE = new DataField("SDP_DATATYPE", (byte)0);
-		 private static DataField gSDP_VALUE = new DataField("SDP_VALUE", (byte)0);
-		 private static DataField gSDP_STATUS = new DataField("SDP_STATUS", (byte)0);
-		 private static DataField gSDP_REGDATE = new DataField("SDP_REGDATE", (byte)2);
-		 private static DataField gSDP_REGUSER = new DataField("SDP_REGUSER", (byte)1);
+         private static DataField gSD_ID = new DataField("SD_ID", DataFieldType.Number);
+		 private static DataField gSDP_CODE = new DataField("SDP_CODE", DataFieldType.Number);
+		 private static DataField gSDP_DATATYPE = new DataField("SDP_DATATYPE", DataFieldType.Number);
+		 private static DataField gSDP_VALUE = new DataField("SDP_VALUE", DataFieldType.Number);
+		 private static DataField gSDP_STATUS = new DataField("SDP_STATUS", DataFieldType.Number);
+		 private static DataField gSDP_REGDATE = new DataField("SDP_REGDATE", DataFieldType.Date);
+		 private static DataField gSDP_REGUSER = new DataField("SDP_REGUSER", DataFieldType.String);
 
 		 /// <summary>
 		 /// This table has no SequenceName, because parameters are identified by device, code and

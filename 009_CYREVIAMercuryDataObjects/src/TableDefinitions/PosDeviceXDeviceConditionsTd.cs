@@ -41,8 +41,8 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
          /// <summary>
          /// A link table between devices and device conditions, with no sequence of its own.
          /// </summary>
-         private static DataField gPD_CODE = new DataField("PD_CODE", (byte)0);
-		 private static DataField gDC_ID = new DataField("DC_ID", (byte)0);
+         private static DataField gPD_CODE = new DataField("PD_CODE", DataFieldType.Number);
+		 private static DataField gDC_ID = new DataField("DC_ID", DataFieldType.Number);
 
 		 private static List<DataField> gTableFields = new List<DataField>() {
 			gPD_CODE, gDC_ID			

@@ -62,17 +62,17 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
          /// Every field except the two registration fields takes flag 0, including the amount
          /// limits and PDPM_CERTIFICATE.
          /// </summary>
-         private static DataField gPD_CODE = new DataField("PD_CODE", (byte)0);
-		 private static DataField gPPM_CODE = new DataField("PPM_CODE", (byte)0);
+         private static DataField gPD_CODE = new DataField("PD_CODE", DataFieldType.Number);
+		 private static DataField gPPM_CODE = new DataField("PPM_CODE", DataFieldType.Number);
 		 /// <summary>
 		 /// PDPM_AMNTMIN and PDPM_AMNTMAX form a per-device, per-payment-mode amount range. Nothing
 		 /// in this class checks that the minimum is not above the maximum.
 		 /// </summary>
-		 private static DataField gPDPM_AMNTMIN = new DataField("PDPM_AMNTMIN", (byte)0);
-		 private static DataField gPDPM_AMNTMAX = new DataField("PDPM_AMNTMAX", (byte)0);
-		 private static DataField gPDPM_CERTIFICATE = new DataField("PDPM_CERTIFICATE", (byte)0);
-		 private static DataField gPDPM_REGDATE = new DataField("PDPM_REGDATE", (byte)2);
-		 private static DataField gPDPM_REGUSER = new DataField("PDPM_REGUSER", (byte)1);
+		 private static DataField gPDPM_AMNTMIN = new DataField("PDPM_AMNTMIN", DataFieldType.Number);
+		 private static DataField gPDPM_AMNTMAX = new DataField("PDPM_AMNTMAX", DataFieldType.Number);
+		 private static DataField gPDPM_CERTIFICATE = new DataField("PDPM_CERTIFICATE", DataFieldType.Number);
+		 private static DataField gPDPM_REGDATE = new DataField("PDPM_REGDATE", DataFieldType.Date);
+		 private static DataField gPDPM_REGUSER = new DataField("PDPM_REGUSER", DataFieldType.String);
 
 		 private static List<DataField> gTableFields = new List<DataField>() {
 			gPD_CODE, gPPM_CODE, gPDPM_AMNTMIN, gPDPM_AMNTMAX, gPDPM_CERTIFICATE, gPDPM_REGDATE, gPDPM_REGUSER			

@@ -102,32 +102,32 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
          /// All the schedule columns, from the dates and times through the seven weekday fields,
          /// take flag 0. Only status and the registration fields differ.
          /// </summary>
-         private static DataField gPD_CODE = new DataField("PD_CODE", (byte)0);
-		 private static DataField gPR_CODE = new DataField("PR_CODE", (byte)0);
-		 private static DataField gPRT_CODE = new DataField("PRT_CODE", (byte)0);
+         private static DataField gPD_CODE = new DataField("PD_CODE", DataFieldType.Number);
+		 private static DataField gPR_CODE = new DataField("PR_CODE", DataFieldType.Number);
+		 private static DataField gPRT_CODE = new DataField("PRT_CODE", DataFieldType.Number);
 		 /// <summary>
 		 /// PDR_STARTDATE and PDR_ENDDATE set a date window, PDR_STARTTIME and PDR_ENDTIME set a
 		 /// time window, and the weekday columns pick the days. No check between these fields is
 		 /// made in this class.
 		 /// </summary>
-		 private static DataField gPDR_STARTDATE = new DataField("PDR_STARTDATE", (byte)0);
-		 private static DataField gPDR_ENDDATE = new DataField("PDR_ENDDATE", (byte)0);
-		 private static DataField gPDR_STARTTIME = new DataField("PDR_STARTTIME", (byte)0);
-		 private static DataField gPDR_ENDTIME = new DataField("PDR_ENDTIME", (byte)0);
+		 private static DataField gPDR_STARTDATE = new DataField("PDR_STARTDATE", DataFieldType.Number);
+		 private static DataField gPDR_ENDDATE = new DataField("PDR_ENDDATE", DataFieldType.Number);
+		 private static DataField gPDR_STARTTIME = new DataField("PDR_STARTTIME", DataFieldType.Number);
+		 private static DataField gPDR_ENDTIME = new DataField("PDR_ENDTIME", DataFieldType.Number);
 		 /// <summary>
 		 /// Each weekday is its own column. Adding one to TableFields without declaring it above
 		 /// would put a null entry in the list.
 		 /// </summary>
-		 private static DataField gPDR_MONDAY = new DataField("PDR_MONDAY", (byte)0);
-		 private static DataField gPDR_TUESDAY = new DataField("PDR_TUESDAY", (byte)0);
-		 private static DataField gPDR_WEDNESDAY = new DataField("PDR_WEDNESDAY", (byte)0);
-		 private static DataField gPDR_THURSDAY = new DataField("PDR_THURSDAY", (byte)0);
-		 private static DataField gPDR_FRIDAY = new DataField("PDR_FRIDAY", (byte)0);
-		 private static DataField gPDR_SATURDAY = new DataField("PDR_SATURDAY", (byte)0);
-		 private static DataField gPDR_SUNDAY = new DataField("PDR_SUNDAY", (byte)0);
-		 private static DataField gPDR_STATUS = new DataField("PDR_STATUS", (byte)1);
-		 private static DataField gPDR_REGDATE = new DataField("PDR_REGDATE", (byte)2);
-		 private static DataField gPDR_REGUSER = new DataField("PDR_REGUSER", (byte)1);
+		 private static DataField gPDR_MONDAY = new DataField("PDR_MONDAY", DataFieldType.Number);
+		 private static DataField gPDR_TUESDAY = new DataField("PDR_TUESDAY", DataFieldType.Number);
+		 private static DataField gPDR_WEDNESDAY = new DataField("PDR_WEDNESDAY", DataFieldType.Number);
+		 private static DataField gPDR_THURSDAY = new DataField("PDR_THURSDAY", DataFieldType.Number);
+		 private static DataField gPDR_FRIDAY = new DataField("PDR_FRIDAY", DataFieldType.Number);
+		 private static DataField gPDR_SATURDAY = new DataField("PDR_SATURDAY", DataFieldType.Number);
+		 private static DataField gPDR_SUNDAY = new DataField("PDR_SUNDAY", DataFieldType.Number);
+		 private static DataField gPDR_STATUS = new DataField("PDR_STATUS", DataFieldType.String);
+		 private static DataField gPDR_REGDATE = new DataField("PDR_REGDATE", DataFieldType.Date);
+		 private static DataField gPDR_REGUSER = new DataField("PDR_REGUSER", DataFieldType.String);
 
 		 /// <summary>
 		 /// The weekday fields appear in Monday to Sunday order, matching their declarations.

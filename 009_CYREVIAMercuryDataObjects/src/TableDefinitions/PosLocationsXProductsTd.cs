@@ -41,8 +41,8 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
          /// <summary>
          /// A link table with no sequence and no data columns beyond the two codes.
          /// </summary>
-         private static DataField gPL_CODE = new DataField("PL_CODE", (byte)0);
-		 private static DataField gPP_CODE = new DataField("PP_CODE", (byte)0);
+         private static DataField gPL_CODE = new DataField("PL_CODE", DataFieldType.Number);
+		 private static DataField gPP_CODE = new DataField("PP_CODE", DataFieldType.Number);
 
 		 private static List<DataField> gTableFields = new List<DataField>() {
 			gPL_CODE, gPP_CODE			

@@ -57,16 +57,16 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
          /// <summary>
          /// PMG_CODE is the key that Pos_Products references through its PMG_CODE foreign key.
          /// </summary>
-         private static DataField gPMG_CODE = new DataField("PMG_CODE", (byte)0);
-		 private static DataField gPMG_SHORTDESC = new DataField("PMG_SHORTDESC", (byte)1);
-		 private static DataField gPMG_LONGDESC = new DataField("PMG_LONGDESC", (byte)1);
-		 private static DataField gPMG_STATUS = new DataField("PMG_STATUS", (byte)1);
+         private static DataField gPMG_CODE = new DataField("PMG_CODE", DataFieldType.Number);
+		 private static DataField gPMG_SHORTDESC = new DataField("PMG_SHORTDESC", DataFieldType.String);
+		 private static DataField gPMG_LONGDESC = new DataField("PMG_LONGDESC", DataFieldType.String);
+		 private static DataField gPMG_STATUS = new DataField("PMG_STATUS", DataFieldType.String);
 		 /// <summary>
 		 /// PMG_REGDATE takes flag 2, following the registration-date pattern used by the other
 		 /// tables here.
 		 /// </summary>
-		 private static DataField gPMG_REGDATE = new DataField("PMG_REGDATE", (byte)2);
-		 private static DataField gPMG_REGUSER = new DataField("PMG_REGUSER", (byte)1);
+		 private static DataField gPMG_REGDATE = new DataField("PMG_REGDATE", DataFieldType.Date);
+		 private static DataField gPMG_REGUSER = new DataField("PMG_REGUSER", DataFieldType.String);
 
 		 /// <summary>
 		 /// The list order follows the declaration order. Code that maps fields by position depends

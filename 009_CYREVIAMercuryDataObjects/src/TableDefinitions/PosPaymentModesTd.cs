@@ -74,20 +74,20 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
          /// The flag columns PPM_OPENDRAWER, PPM_CALCCHANGE and PPM_NEEDCONFIRMATION take flag 0,
          /// while PPM_VALIDTOTAL takes flag 1.
          /// </summary>
-         private static DataField gPPM_CODE = new DataField("PPM_CODE", (byte)0);
-		 private static DataField gPPM_SHORTDESC = new DataField("PPM_SHORTDESC", (byte)1);
-		 private static DataField gPPM_LONGDESC = new DataField("PPM_LONGDESC", (byte)1);
-		 private static DataField gPPM_OPENDRAWER = new DataField("PPM_OPENDRAWER", (byte)0);
-		 private static DataField gPPM_CALCCHANGE = new DataField("PPM_CALCCHANGE", (byte)0);
+         private static DataField gPPM_CODE = new DataField("PPM_CODE", DataFieldType.Number);
+		 private static DataField gPPM_SHORTDESC = new DataField("PPM_SHORTDESC", DataFieldType.String);
+		 private static DataField gPPM_LONGDESC = new DataField("PPM_LONGDESC", DataFieldType.String);
+		 private static DataField gPPM_OPENDRAWER = new DataField("PPM_OPENDRAWER", DataFieldType.Number);
+		 private static DataField gPPM_CALCCHANGE = new DataField("PPM_CALCCHANGE", DataFieldType.Number);
 		 /// <summary>
 		 /// PPM_VALIDTOTAL differs in its flag from the three similar per-mode settings around it.
 		 /// Keep this in mind when adding a similar column.
 		 /// </summary>
-		 private static DataField gPPM_VALIDTOTAL = new DataField("PPM_VALIDTOTAL", (byte)1);
-		 private static DataField gPPM_NEEDCONFIRMATION = new DataField("PPM_NEEDCONFIRMATION", (byte)0);
-		 private static DataField gPPM_STATUS = new DataField("PPM_STATUS", (byte)1);
-		 private static DataField gPPM_REGDATE = new DataField("PPM_REGDATE", (byte)2);
-		 private static DataField gPPM_REGUSER = new DataField("PPM_REGUSER", (byte)1);
+		 private static DataField gPPM_VALIDTOTAL = new DataField("PPM_VALIDTOTAL", DataFieldType.String);
+		 private static DataField gPPM_NEEDCONFIRMATION = new DataField("PPM_NEEDCONFIRMATION", DataFieldType.Number);
+		 private static DataField gPPM_STATUS = new DataField("PPM_STATUS", DataFieldType.String);
+		 private static DataField gPPM_REGDATE = new DataField("PPM_REGDATE", DataFieldType.Date);
+		 private static DataField gPPM_REGUSER = new DataField("PPM_REGUSER", DataFieldType.String);
 
 		 /// <summary>
 		 /// The order here matches the declaration order above.

@@ -46,12 +46,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
          /// PPC_CODE is both the key and the sequence name, and link tables refer to this table by
          /// that column.
          /// </summary>
-         private static DataField gPPC_CODE = new DataField("PPC_CODE", (byte)0);
-		 private static DataField gPPC_DESCRIPTION = new DataField("PPC_DESCRIPTION", (byte)1);
+         private static DataField gPPC_CODE = new DataField("PPC_CODE", DataFieldType.Number);
+		 private static DataField gPPC_DESCRIPTION = new DataField("PPC_DESCRIPTION", DataFieldType.String);
 		 /// <summary>
 		 /// PPC_BINID takes flag 0, the same flag as the key column, unlike the description column.
 		 /// </summary>
-		 private static DataField gPPC_BINID = new DataField("PPC_BINID", (byte)0);
+		 private static DataField gPPC_BINID = new DataField("PPC_BINID", DataFieldType.Number);
 
 		 private static List<DataField> gTableFields = new List<DataField>() {
 			gPPC_CODE, gPPC_DESCRIPTION, gPPC_BINID			

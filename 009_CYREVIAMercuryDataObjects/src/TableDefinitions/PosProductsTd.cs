@@ -130,37 +130,37 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
          /// Static initializers run in textual order, so every DataField must be declared above the
          /// lists that use it; a list built earlier would capture null entries.
          /// </summary>
-         private static DataField gPP_CODE = new DataField("PP_CODE", (byte)0);
-		 private static DataField gPVC_CODE = new DataField("PVC_CODE", (byte)0);
-		 private static DataField gPPG_CODE = new DataField("PPG_CODE", (byte)0);
-		 private static DataField gPMG_CODE = new DataField("PMG_CODE", (byte)0);
-		 private static DataField gPP_SHORTDESC = new DataField("PP_SHORTDESC", (byte)1);
-		 private static DataField gPP_LONGDESC = new DataField("PP_LONGDESC", (byte)1);
-		 private static DataField gPP_OPENPRESET = new DataField("PP_OPENPRESET", (byte)1);
-		 private static DataField gPP_PRICE = new DataField("PP_PRICE", (byte)0);
-		 private static DataField gPP_DISCOUNT = new DataField("PP_DISCOUNT", (byte)1);
-		 private static DataField gPP_MINSELLQTY = new DataField("PP_MINSELLQTY", (byte)0);
-		 private static DataField gPP_MAXSELLQTY = new DataField("PP_MAXSELLQTY", (byte)0);
-		 private static DataField gPP_MINSTOCKQTY = new DataField("PP_MINSTOCKQTY", (byte)1);
-		 private static DataField gPP_MAXSTOCKQTY = new DataField("PP_MAXSTOCKQTY", (byte)1);
-		 private static DataField gPP_CURRSTOCKQTY = new DataField("PP_CURRSTOCKQTY", (byte)1);
-		 private static DataField gPP_CERTIFICATE = new DataField("PP_CERTIFICATE", (byte)1);
-		 private static DataField gPP_CANCEL = new DataField("PP_CANCEL", (byte)1);
+         private static DataField gPP_CODE = new DataField("PP_CODE", DataFieldType.Number);
+		 private static DataField gPVC_CODE = new DataField("PVC_CODE", DataFieldType.Number);
+		 private static DataField gPPG_CODE = new DataField("PPG_CODE", DataFieldType.Number);
+		 private static DataField gPMG_CODE = new DataField("PMG_CODE", DataFieldType.Number);
+		 private static DataField gPP_SHORTDESC = new DataField("PP_SHORTDESC", DataFieldType.String);
+		 private static DataField gPP_LONGDESC = new DataField("PP_LONGDESC", DataFieldType.String);
+		 private static DataField gPP_OPENPRESET = new DataField("PP_OPENPRESET", DataFieldType.String);
+		 private static DataField gPP_PRICE = new DataField("PP_PRICE", DataFieldType.Number);
+		 private static DataField gPP_DISCOUNT = new DataField("PP_DISCOUNT", DataFieldType.String);
+		 private static DataField gPP_MINSELLQTY = new DataField("PP_MINSELLQTY", DataFieldType.Number);
+		 private static DataField gPP_MAXSELLQTY = new DataField("PP_MAXSELLQTY", DataFieldType.Number);
+		 private static DataField gPP_MINSTOCKQTY = new DataField("PP_MINSTOCKQTY", DataFieldType.String);
+		 private static DataField gPP_MAXSTOCKQTY = new DataField("PP_MAXSTOCKQTY", DataFieldType.String);
+		 private static DataField gPP_CURRSTOCKQTY = new DataField("PP_CURRSTOCKQTY", DataFieldType.String);
+		 private static DataField gPP_CERTIFICATE = new DataField("PP_CERTIFICATE", DataFieldType.String);
+		 private static DataField gPP_CANCEL = new DataField("PP_CANCEL", DataFieldType.String);
 		 /// <summary>
 		 /// The column name passed here is RECHARGEMULT, with no PP_ prefix, and the public
 		 /// property _RECHARGEMULT exposes it under that name.
 		 /// </summary>
-		 private static DataField gPP_RECHARGEMULT = new DataField("RECHARGEMULT", (byte)1);
-		 private static DataField gPP_VISIBLE = new DataField("PP_VISIBLE", (byte)1);
-		 private static DataField gPP_TOTALPASSBACK = new DataField("PP_TOTALPASSBACK", (byte)1);
-		 private static DataField gPP_DEVICEPASSBACK = new DataField("PP_DEVICEPASSBACK", (byte)1);
-		 private static DataField gPP_STATUS = new DataField("PP_STATUS", (byte)1);
+		 private static DataField gPP_RECHARGEMULT = new DataField("RECHARGEMULT", DataFieldType.String);
+		 private static DataField gPP_VISIBLE = new DataField("PP_VISIBLE", DataFieldType.String);
+		 private static DataField gPP_TOTALPASSBACK = new DataField("PP_TOTALPASSBACK", DataFieldType.String);
+		 private static DataField gPP_DEVICEPASSBACK = new DataField("PP_DEVICEPASSBACK", DataFieldType.String);
+		 private static DataField gPP_STATUS = new DataField("PP_STATUS", DataFieldType.String);
 		 /// <summary>
 		 /// Registration-date columns in these definitions take the flag value 2, while the other
 		 /// non-key columns here take 1.
 		 /// </summary>
-		 private static DataField gPP_REGDATE = new DataField("PP_REGDATE", (byte)2);
-		 private static DataField gPP_REGUSER = new DataField("PP_REGUSER", (byte)1);
+		 private static DataField gPP_REGDATE = new DataField("PP_REGDATE", DataFieldType.Date);
+		 private static DataField gPP_REGUSER = new DataField("PP_REGUSER", DataFieldType.String);
 
 		 /// <summary>
 		 /// TableFields is a mutable List, not readonly, and it is shared by every caller through

@@ -41,8 +41,8 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
          /// <summary>
          /// A pure link table: both columns form the key and both are foreign keys.
          /// </summary>
-         private static DataField gPP_CODE = new DataField("PP_CODE", (byte)0);
-		 private static DataField gCA_CODE = new DataField("CA_CODE", (byte)0);
+         private static DataField gPP_CODE = new DataField("PP_CODE", DataFieldType.Number);
+		 private static DataField gCA_CODE = new DataField("CA_CODE", DataFieldType.Number);
 
 		 private static List<DataField> gTableFields = new List<DataField>() {
 			gPP_CODE, gCA_CODE			

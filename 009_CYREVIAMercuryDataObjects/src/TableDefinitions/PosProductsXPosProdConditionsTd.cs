@@ -46,9 +46,9 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
          /// These field declarations must stay above _FKFields. That list reads _PP_CODE, and the
          /// property returns gPP_CODE, which is still null until its initializer has run.
          /// </summary>
-         private static DataField gPP_CODE = new DataField("PP_CODE", (byte)0);
-		 private static DataField gPPC_CODE = new DataField("PPC_CODE", (byte)0);
-		 private static DataField gPPPPC_CODE = new DataField("PPPPC_CODE", (byte)0);
+         private static DataField gPP_CODE = new DataField("PP_CODE", DataFieldType.Number);
+		 private static DataField gPPC_CODE = new DataField("PPC_CODE", DataFieldType.Number);
+		 private static DataField gPPPPC_CODE = new DataField("PPPPC_CODE", DataFieldType.Number);
 
 		 /// <summary>
 		 /// PPPPC_CODE shares its text with SequenceName, but this class exposes no PKFields list.

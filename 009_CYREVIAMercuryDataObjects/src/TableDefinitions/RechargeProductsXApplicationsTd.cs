@@ -46,9 +46,9 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
          /// This table has no SequenceName, so key values must come from the Pos_Products rows it
          /// references.
          /// </summary>
-         private static DataField gPP_CODE = new DataField("PP_CODE", (byte)0);
-		 private static DataField gISS_ID = new DataField("ISS_ID", (byte)0);
-		 private static DataField gAPP_ID = new DataField("APP_ID", (byte)0);
+         private static DataField gPP_CODE = new DataField("PP_CODE", DataFieldType.Number);
+		 private static DataField gISS_ID = new DataField("ISS_ID", DataFieldType.Number);
+		 private static DataField gAPP_ID = new DataField("APP_ID", DataFieldType.Number);
 
 		 private static List<DataField> gTableFields = new List<DataField>() {
 			gPP_CODE, gISS_ID, gAPP_ID			

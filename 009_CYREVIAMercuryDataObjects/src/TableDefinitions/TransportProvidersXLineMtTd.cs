@@ -98,17 +98,17 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         /// <summary>
         /// Declared ahead of both lists so that the list initialisers capture set values.
         /// </summary>
-        private static DataField gLM_ID = new DataField("LM_ID", (byte)0); //Numeric
-        private static DataField gTP_ID = new DataField("TP_ID", (byte)0); //Numeric
-        private static DataField gTPLM_SEQNBR = new DataField("TPLM_SEQNBR", (byte)0); //Numeric
-        private static DataField gTPLM_STATUS = new DataField("TPLM_STATUS", (byte)1); //String
-        private static DataField gTPLM_REGDATE = new DataField("TPLM_REGDATE", (byte)2); //Date
-        private static DataField gTPLM_REGUSER = new DataField("TPLM_REGUSER", (byte)1); //String
+        private static DataField gLM_ID = new DataField("LM_ID", DataFieldType.Number); //Numeric
+        private static DataField gTP_ID = new DataField("TP_ID", DataFieldType.Number); //Numeric
+        private static DataField gTPLM_SEQNBR = new DataField("TPLM_SEQNBR", DataFieldType.Number); //Numeric
+        private static DataField gTPLM_STATUS = new DataField("TPLM_STATUS", DataFieldType.String); //String
+        private static DataField gTPLM_REGDATE = new DataField("TPLM_REGDATE", DataFieldType.Date); //Date
+        private static DataField gTPLM_REGUSER = new DataField("TPLM_REGUSER", DataFieldType.String); //String
         /// <summary>
         /// Bus quantity, typed numeric (code 0).
         /// </summary>
-        private static DataField gTPLM_BUSQTY = new DataField("TPLM_BUSQTY", (byte)0); //Numeric
-        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", (byte)0); //Number
+        private static DataField gTPLM_BUSQTY = new DataField("TPLM_BUSQTY", DataFieldType.Number); //Numeric
+        private static DataField gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Number); //Number
 
         /// <summary>
         /// Seven columns, without FL_UPDONLYSTATUS. The order follows the declarations.
