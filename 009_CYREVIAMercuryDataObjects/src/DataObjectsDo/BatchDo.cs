@@ -333,9 +333,9 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
                 // PRLI_ID is looked up by name and DBType 0 because no table-definition constant
                 // is used for it. A value of 0 or below is sent as DBNull, so a non-positive id
                 // means "none".
-                if (pFieldValues.Where(x => x.Key.Name == "PRLI_ID" && x.Key.DBType == 0).Any())
+                if (pFieldValues.Where(x => x.Key.Name == "PRLI_ID" && x.Key.DBType == DataFieldType.Number).Any())
                 {
-                    int value = int.Parse(pFieldValues.Where(x => x.Key.Name == "PRLI_ID" && x.Key.DBType == 0).First().Value.ToString());
+                    int value = int.Parse(pFieldValues.Where(x => x.Key.Name == "PRLI_ID" && x.Key.DBType == DataFieldType.Number).First().Value.ToString());
                     if (value > 0)
                         param.Value = value;
                     else

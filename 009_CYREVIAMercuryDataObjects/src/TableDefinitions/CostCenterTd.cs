@@ -11,15 +11,15 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
     /// These fields must stay above gTableFields, because static initializers run in text order.
     /// </summary>
     private static DataField
-    gONLY_UPD_STATUS = new DataField("ONLY_UPD_STATUS", 0),
-    gCC_ID = new DataField("CC_ID", 0),
-    gCC_ID_PARENT = new DataField("CC_ID_PARENT", 0),
-    gCC_CODE = new DataField("CC_CODE", 1),
-    gCC_REGUSER = new DataField("CC_REGUSER", 1),
-    gCC_STATUS = new DataField("CC_STATUS", 1),
-    gCC_DESC = new DataField("CC_DESC", 1),
-    gCC_REGDATE = new DataField("CC_REGDATE", 2),
-    gCC_STOCKCONTROL = new DataField("CC_STOCKCONTROL", 1);
+    gONLY_UPD_STATUS = new DataField("ONLY_UPD_STATUS", DataFieldType.Number),
+    gCC_ID = new DataField("CC_ID", DataFieldType.Number),
+    gCC_ID_PARENT = new DataField("CC_ID_PARENT", DataFieldType.Number),
+    gCC_CODE = new DataField("CC_CODE", DataFieldType.String),
+    gCC_REGUSER = new DataField("CC_REGUSER", DataFieldType.String),
+    gCC_STATUS = new DataField("CC_STATUS", DataFieldType.String),
+    gCC_DESC = new DataField("CC_DESC", DataFieldType.String),
+    gCC_REGDATE = new DataField("CC_REGDATE", DataFieldType.Date),
+    gCC_STOCKCONTROL = new DataField("CC_STOCKCONTROL", DataFieldType.String);
 
     /// <summary>
     /// One shared mutable list, returned as is by TableFields.

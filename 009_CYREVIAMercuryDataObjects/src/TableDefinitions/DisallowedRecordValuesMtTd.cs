@@ -13,12 +13,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     #region Class level variable declarations
 
     private static DataField
-      gDRVM_ID      = new DataField("DRVM_ID", 0),
-      gDRVM_CODE    = new DataField("DRVM_CODE", 1),
-      gDRVM_DESC    = new DataField("DRVM_DESC", 1),
-      gDRVM_STATUS  = new DataField("DRVM_STATUS", 1),
-      gDRVM_REGDATE = new DataField("DRVM_REGDATE", 2),
-      gDRVM_REGUSER = new DataField("DRVM_REGUSER", 1);
+      gDRVM_ID      = new DataField("DRVM_ID", DataFieldType.Number),
+      gDRVM_CODE    = new DataField("DRVM_CODE", DataFieldType.String),
+      gDRVM_DESC    = new DataField("DRVM_DESC", DataFieldType.String),
+      gDRVM_STATUS  = new DataField("DRVM_STATUS", DataFieldType.String),
+      gDRVM_REGDATE = new DataField("DRVM_REGDATE", DataFieldType.Date),
+      gDRVM_REGUSER = new DataField("DRVM_REGUSER", DataFieldType.String);
 
       /// <summary>
       /// The key is the single column DRVM_ID.

@@ -13,12 +13,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     #region Class level variable declarations
 
     private static DataField
-      gEPRF_ID = new DataField("EPRF_ID", 0),
-      gEPRF_DESC = new DataField("EPRF_DESC", 1),
-      gEPRF_TIMEOUT = new DataField("EPRF_TIMEOUT", 0),
-      gEPRF_STATUS = new DataField("EPRF_STATUS", 1),
-      gEPRF_REGDATE = new DataField("EPRF_REGDATE", 2),
-      gEPRF_REGUSER = new DataField("EPRF_REGUSER", 1);
+      gEPRF_ID = new DataField("EPRF_ID", DataFieldType.Number),
+      gEPRF_DESC = new DataField("EPRF_DESC", DataFieldType.String),
+      gEPRF_TIMEOUT = new DataField("EPRF_TIMEOUT", DataFieldType.Number),
+      gEPRF_STATUS = new DataField("EPRF_STATUS", DataFieldType.String),
+      gEPRF_REGDATE = new DataField("EPRF_REGDATE", DataFieldType.Date),
+      gEPRF_REGUSER = new DataField("EPRF_REGUSER", DataFieldType.String);
 
       /// <summary>
       /// The key is the single column EPRF_ID.

@@ -13,15 +13,15 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     #region Class level variable declarations
 
     private static DataField
-      gEPRF_ID = new DataField("EPRF_ID", 0),
-      gISS_ID = new DataField("ISS_ID", 0),
-      gAPP_ID = new DataField("APP_ID", 0),
-      gEPRFAPP_ID = new DataField("EPRFAPP_ID", 0),
-      gEPRFAPP_FARERULE = new DataField("EPRFAPP_FARERULE", 0),
-      gEPRFAPP_FAREGRACEPERIOD = new DataField("EPRFAPP_FAREGRACEPERIOD", 0),
-      gEPRFAPP_STATUS = new DataField("EPRFAPP_STATUS", 1),
-      gEPRFAPP_REGDATE = new DataField("EPRFAPP_REGDATE", 2),
-      gEPRFAPP_REGUSER = new DataField("EPRFAPP_REGUSER", 1);
+      gEPRF_ID = new DataField("EPRF_ID", DataFieldType.Number),
+      gISS_ID = new DataField("ISS_ID", DataFieldType.Number),
+      gAPP_ID = new DataField("APP_ID", DataFieldType.Number),
+      gEPRFAPP_ID = new DataField("EPRFAPP_ID", DataFieldType.Number),
+      gEPRFAPP_FARERULE = new DataField("EPRFAPP_FARERULE", DataFieldType.Number),
+      gEPRFAPP_FAREGRACEPERIOD = new DataField("EPRFAPP_FAREGRACEPERIOD", DataFieldType.Number),
+      gEPRFAPP_STATUS = new DataField("EPRFAPP_STATUS", DataFieldType.String),
+      gEPRFAPP_REGDATE = new DataField("EPRFAPP_REGDATE", DataFieldType.Date),
+      gEPRFAPP_REGUSER = new DataField("EPRFAPP_REGUSER", DataFieldType.String);
 
       /// <summary>
       /// The key is the single surrogate column EPRFAPP_ID. Nothing shown here keeps a profile and

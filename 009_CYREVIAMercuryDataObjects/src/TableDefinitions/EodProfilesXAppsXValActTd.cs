@@ -13,9 +13,9 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
 
     private static DataField
-      gEPRFAPPVA_ID = new DataField("EPRFAPPVA_ID", 0),
-      gVA_ID = new DataField("VA_ID", 0),
-      gEPRFAPP_ID = new DataField("EPRFAPP_ID", 0);
+      gEPRFAPPVA_ID = new DataField("EPRFAPPVA_ID", DataFieldType.Number),
+      gVA_ID = new DataField("VA_ID", DataFieldType.Number),
+      gEPRFAPP_ID = new DataField("EPRFAPP_ID", DataFieldType.Number);
 
       /// <summary>
       /// Keyed on the surrogate EPRFAPPVA_ID.

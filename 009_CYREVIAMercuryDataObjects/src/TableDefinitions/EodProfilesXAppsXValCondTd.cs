@@ -12,9 +12,9 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     #region Class level variable declarations
 
     private static DataField
-    gEPRFAPPVC_ID = new DataField("EPRFAPPVC_ID", 0),
-    gVC_ID = new DataField("VC_ID", 0),
-    gEPRFAPP_ID = new DataField("EPRFAPP_ID", 0);
+    gEPRFAPPVC_ID = new DataField("EPRFAPPVC_ID", DataFieldType.Number),
+    gVC_ID = new DataField("VC_ID", DataFieldType.Number),
+    gEPRFAPP_ID = new DataField("EPRFAPP_ID", DataFieldType.Number);
 
     /// <summary>
     /// Keyed on the surrogate EPRFAPPVC_ID.

@@ -13,21 +13,21 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
     /// The time and date columns use type code 2.
     /// </summary>
     private static DataField
-    gESCH_ID = new DataField("ESCH_ID", 0),
-    gSCH_ID = new DataField("SCH_ID", 0),
-    gSCHPRC_ID = new DataField("SCHPRC_ID", 0),
-    gSCHT_ID = new DataField("SCHT_ID", 0),
-    gEVI_CODE = new DataField("EVI_CODE", 1),
-    gEVI_VERSION = new DataField("EVI_VERSION", 0),
-    gESCH_TIME = new DataField("ESCH_TIME", 2),
-    gESCH_STARTDATE = new DataField("ESCH_STARTDATE", 2),
-    gESCH_ENDDATE = new DataField("ESCH_ENDDATE", 2),
-    gESCH_EXECSTATUS = new DataField("ESCH_EXECSTATUS", 1),
-    gESCH_COMMENT = new DataField("ESCH_COMMENT", 1),
-    gESCH_STATUS = new DataField("ESCH_STATUS", 1),
-    gESCH_REGDATE = new DataField("ESCH_REGDATE", 2),
-    gESCH_REGUSER = new DataField("ESCH_REGUSER", 1),
-    gESCH_TYPE = new DataField("ESCH_TYPE", 1);
+    gESCH_ID = new DataField("ESCH_ID", DataFieldType.Number),
+    gSCH_ID = new DataField("SCH_ID", DataFieldType.Number),
+    gSCHPRC_ID = new DataField("SCHPRC_ID", DataFieldType.Number),
+    gSCHT_ID = new DataField("SCHT_ID", DataFieldType.Number),
+    gEVI_CODE = new DataField("EVI_CODE", DataFieldType.String),
+    gEVI_VERSION = new DataField("EVI_VERSION", DataFieldType.Number),
+    gESCH_TIME = new DataField("ESCH_TIME", DataFieldType.Date),
+    gESCH_STARTDATE = new DataField("ESCH_STARTDATE", DataFieldType.Date),
+    gESCH_ENDDATE = new DataField("ESCH_ENDDATE", DataFieldType.Date),
+    gESCH_EXECSTATUS = new DataField("ESCH_EXECSTATUS", DataFieldType.String),
+    gESCH_COMMENT = new DataField("ESCH_COMMENT", DataFieldType.String),
+    gESCH_STATUS = new DataField("ESCH_STATUS", DataFieldType.String),
+    gESCH_REGDATE = new DataField("ESCH_REGDATE", DataFieldType.Date),
+    gESCH_REGUSER = new DataField("ESCH_REGUSER", DataFieldType.String),
+    gESCH_TYPE = new DataField("ESCH_TYPE", DataFieldType.String);
 
     /// <summary>
     /// Every declared field is listed, so TableFields covers the whole table. The list is shared

@@ -11,12 +11,12 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
     /// These fields must stay above gTableFields, because static initializers run in text order.
     /// </summary>
     private static DataField
-    gPRDT_ID = new DataField("PRDT_ID", 0),
-    gPRDT_STATUS = new DataField("PRDT_STATUS", 1),
-    gPRDT_DESC = new DataField("PRDT_DESC", 1),
-    gPRDT_REGDATE = new DataField("PRDT_REGDATE", 2),
-    gPRDT_REGUSER = new DataField("PRDT_REGUSER", 1),
-    gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", 0);
+    gPRDT_ID = new DataField("PRDT_ID", DataFieldType.Number),
+    gPRDT_STATUS = new DataField("PRDT_STATUS", DataFieldType.String),
+    gPRDT_DESC = new DataField("PRDT_DESC", DataFieldType.String),
+    gPRDT_REGDATE = new DataField("PRDT_REGDATE", DataFieldType.Date),
+    gPRDT_REGUSER = new DataField("PRDT_REGUSER", DataFieldType.String),
+    gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Number);
 
     /// <summary>
     /// Five columns, shared and mutable.

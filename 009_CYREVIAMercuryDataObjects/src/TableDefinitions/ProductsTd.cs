@@ -11,15 +11,15 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
     /// These fields must stay above gTableFields, because static initializers run in text order.
     /// </summary>
     private static DataField
-    gPRD_ID = new DataField("PRD_ID", 0),
-    gPRD_DESCSHORT = new DataField("PRD_DESCSHORT", 1),
-    gPRD_UNITDESC = new DataField("PRD_UNITDESC", 1),
-    gPRD_REGDATE = new DataField("PRD_REGDATE", 2),
-    gPRDT_ID = new DataField("PRDT_ID", 0),
-    gPRD_REGUSER = new DataField("PRD_REGUSER", 1),
-    gPRD_STATUS = new DataField("PRD_STATUS", 1),
-    gPRD_DESCLONG = new DataField("PRD_DESCLONG", 1),
-    gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", 0);
+    gPRD_ID = new DataField("PRD_ID", DataFieldType.Number),
+    gPRD_DESCSHORT = new DataField("PRD_DESCSHORT", DataFieldType.String),
+    gPRD_UNITDESC = new DataField("PRD_UNITDESC", DataFieldType.String),
+    gPRD_REGDATE = new DataField("PRD_REGDATE", DataFieldType.Date),
+    gPRDT_ID = new DataField("PRDT_ID", DataFieldType.Number),
+    gPRD_REGUSER = new DataField("PRD_REGUSER", DataFieldType.String),
+    gPRD_STATUS = new DataField("PRD_STATUS", DataFieldType.String),
+    gPRD_DESCLONG = new DataField("PRD_DESCLONG", DataFieldType.String),
+    gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Number);
 
     /// <summary>
     /// One shared mutable instance, returned by TableFields without copying.

@@ -12,14 +12,14 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
     /// These fields must stay above gTableFields, because static initializers run in text order.
     /// </summary>
     private static DataField
-    gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", 0),
-    gRRGPUT_ID = new DataField("RRGPUT_ID", 0),
-    gPUT_ID = new DataField("PUT_ID", 0),
-    gRRGPUT_STATUS = new DataField("RRGPUT_STATUS", 1),
-    gRRG_ID = new DataField("RRG_ID", 0),
-    gRRGPUT_PERRECLIMIT = new DataField("RRGPUT_PERRECLIMIT", 0),
-    gRRGPUT_REGDATE = new DataField("RRGPUT_REGDATE", 2),
-    gRRGPUT_REGUSER = new DataField("RRGPUT_REGUSER", 1);
+    gFL_UPDONLYSTATUS = new DataField("FL_UPDONLYSTATUS", DataFieldType.Number),
+    gRRGPUT_ID = new DataField("RRGPUT_ID", DataFieldType.Number),
+    gPUT_ID = new DataField("PUT_ID", DataFieldType.Number),
+    gRRGPUT_STATUS = new DataField("RRGPUT_STATUS", DataFieldType.String),
+    gRRG_ID = new DataField("RRG_ID", DataFieldType.Number),
+    gRRGPUT_PERRECLIMIT = new DataField("RRGPUT_PERRECLIMIT", DataFieldType.Number),
+    gRRGPUT_REGDATE = new DataField("RRGPUT_REGDATE", DataFieldType.Date),
+    gRRGPUT_REGUSER = new DataField("RRGPUT_REGUSER", DataFieldType.String);
 
     /// <summary>
     /// Seven columns, shared and mutable.

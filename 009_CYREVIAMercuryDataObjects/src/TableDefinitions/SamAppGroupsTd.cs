@@ -8,9 +8,9 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
     #region Class level variable declarations
 
     private static DataField
-    gSAG_ID = new DataField("SAG_ID", 0),
-    gSAG_DESC = new DataField("SAG_DESC", 1),
-    gSAG_CREDITTYPE = new DataField("SAG_CREDITTYPE", 1);
+    gSAG_ID = new DataField("SAG_ID", DataFieldType.Number),
+    gSAG_DESC = new DataField("SAG_DESC", DataFieldType.String),
+    gSAG_CREDITTYPE = new DataField("SAG_CREDITTYPE", DataFieldType.String);
 
     /// <summary>
     /// Declared after the fields so the static initializers see them set. The list is shared and

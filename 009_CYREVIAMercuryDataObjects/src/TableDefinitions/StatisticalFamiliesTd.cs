@@ -13,16 +13,16 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
     /// list would capture nulls.
     /// </summary>
     private static DataField
-    gSF_ID = new DataField("SF_ID", 0),
-    gSF_SHORTDESC = new DataField("SF_SHORTDESC", 1),
-    gSF_REGDATE = new DataField("SF_REGDATE", 2),
-    gSF_SORTORDER = new DataField("SF_SORTORDER", 0),
-    gSF_REGUSER = new DataField("SF_REGUSER", 1),
-    gSF_STATUS = new DataField("SF_STATUS", 1),
-    gSG_ID = new DataField("SG_ID", 0),
-    gSF_DESC = new DataField("SF_DESC", 1),
-    gSF_SWALLOWCOUNTER = new DataField("SF_SWALLOWCOUNTER", 0),
-    gSF_PRINTONRECEIPT = new DataField("SF_PRINTONRECEIPT", 0);
+    gSF_ID = new DataField("SF_ID", DataFieldType.Number),
+    gSF_SHORTDESC = new DataField("SF_SHORTDESC", DataFieldType.String),
+    gSF_REGDATE = new DataField("SF_REGDATE", DataFieldType.Date),
+    gSF_SORTORDER = new DataField("SF_SORTORDER", DataFieldType.Number),
+    gSF_REGUSER = new DataField("SF_REGUSER", DataFieldType.String),
+    gSF_STATUS = new DataField("SF_STATUS", DataFieldType.String),
+    gSG_ID = new DataField("SG_ID", DataFieldType.Number),
+    gSF_DESC = new DataField("SF_DESC", DataFieldType.String),
+    gSF_SWALLOWCOUNTER = new DataField("SF_SWALLOWCOUNTER", DataFieldType.Number),
+    gSF_PRINTONRECEIPT = new DataField("SF_PRINTONRECEIPT", DataFieldType.Number);
 
     /// <summary>
     /// The column list every call gets. It is one shared mutable List instance, so a change made by

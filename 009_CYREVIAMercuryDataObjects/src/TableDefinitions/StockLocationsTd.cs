@@ -11,14 +11,14 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
     /// These fields must stay above gTableFields, because static initializers run in text order.
     /// </summary>
     private static DataField
-    gONLY_UPD_STATUS = new DataField("ONLY_UPD_STATUS", 0),
-    gSL_ID = new DataField("SL_ID", 0),
-    gSL_STATUS = new DataField("SL_STATUS", 1),
-    gSL_DESC = new DataField("SL_DESC", 1),
-    gPRV_ID = new DataField("PRV_ID", 0),
-    gSL_REGUSER = new DataField("SL_REGUSER", 1),
-    gCC_ID = new DataField("CC_ID", 0),
-    gSL_REGDATE = new DataField("SL_REGDATE", 2);
+    gONLY_UPD_STATUS = new DataField("ONLY_UPD_STATUS", DataFieldType.Number),
+    gSL_ID = new DataField("SL_ID", DataFieldType.Number),
+    gSL_STATUS = new DataField("SL_STATUS", DataFieldType.String),
+    gSL_DESC = new DataField("SL_DESC", DataFieldType.String),
+    gPRV_ID = new DataField("PRV_ID", DataFieldType.Number),
+    gSL_REGUSER = new DataField("SL_REGUSER", DataFieldType.String),
+    gCC_ID = new DataField("CC_ID", DataFieldType.Number),
+    gSL_REGDATE = new DataField("SL_REGDATE", DataFieldType.Date);
 
     /// <summary>
     /// Holds the seven real columns. It is one shared mutable instance.

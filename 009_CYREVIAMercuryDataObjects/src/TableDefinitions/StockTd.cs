@@ -12,18 +12,18 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions {
     /// These fields must stay above gTableFields, because static initializers run in text order.
     /// </summary>
     private static DataField
-    gONLY_UPD_STATUS = new DataField("ONLY_UPD_STATUS", 0),
-    gSTK_ID = new DataField("STK_ID", 0),
-    gSTK_MAXQTY = new DataField("STK_MAXQTY", 0),
-    gSTK_AVAILQTY = new DataField("STK_AVAILQTY", 0),
-    gSTK_DESC = new DataField("STK_DESC", 1),
-    gSTK_REGUSER = new DataField("STK_REGUSER", 1),
-    gSTK_MINQTY = new DataField("STK_MINQTY", 0),
-    gPRD_ID = new DataField("PRD_ID", 0),
-    gSTK_STATUS = new DataField("STK_STATUS", 1),
-    gSL_ID = new DataField("SL_ID", 0),
-    gCC_ID = new DataField("CC_ID", 0),
-    gSTK_REGDATE = new DataField("STK_REGDATE", 2);
+    gONLY_UPD_STATUS = new DataField("ONLY_UPD_STATUS", DataFieldType.Number),
+    gSTK_ID = new DataField("STK_ID", DataFieldType.Number),
+    gSTK_MAXQTY = new DataField("STK_MAXQTY", DataFieldType.Number),
+    gSTK_AVAILQTY = new DataField("STK_AVAILQTY", DataFieldType.Number),
+    gSTK_DESC = new DataField("STK_DESC", DataFieldType.String),
+    gSTK_REGUSER = new DataField("STK_REGUSER", DataFieldType.String),
+    gSTK_MINQTY = new DataField("STK_MINQTY", DataFieldType.Number),
+    gPRD_ID = new DataField("PRD_ID", DataFieldType.Number),
+    gSTK_STATUS = new DataField("STK_STATUS", DataFieldType.String),
+    gSL_ID = new DataField("SL_ID", DataFieldType.Number),
+    gCC_ID = new DataField("CC_ID", DataFieldType.Number),
+    gSTK_REGDATE = new DataField("STK_REGDATE", DataFieldType.Date);
 
     /// <summary>
     /// Eleven columns in declaration order, apart from the flag. The list is shared and mutable.

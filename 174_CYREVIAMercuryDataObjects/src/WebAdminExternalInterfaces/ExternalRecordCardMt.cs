@@ -74,12 +74,12 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                 foreach (DataField df in pERCM_Values.Keys)
                 {
                     // DBType 0 fields are compared for equality with the value as given.
-                    if (df.DBType == 0)
+                    if (df.DBType == DataFieldType.Number)
                     {
                         query += " AND ERCM." + df.Name + " = " + " >>" + df.Name;
                         fields.Add(df.Name, pERCM_Values[df]);
                     }
-                    else if (df.DBType == 2)
+                    else if (df.DBType == DataFieldType.Date)
                     {
                         // DBType 2 fields go through trunc on both sides, so only the day is
                         // compared. A filter value with any time of day matches every row from
