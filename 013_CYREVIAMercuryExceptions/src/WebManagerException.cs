@@ -30,8 +30,7 @@ namespace CYREVIA.Mercury.Exceptions
             bool bIgnorarLog = true;
             if (InnerException != null)
             {
-                bool b = InnerException.GetType() == typeof(ThreadAbortException);
-                if (b == true)
+                if (InnerException.GetType() == typeof(ThreadAbortException))
                     bIgnorarLog = false;
             }
             else
@@ -62,8 +61,7 @@ namespace CYREVIA.Mercury.Exceptions
             bool bIgnorarLog = true;
             if (InnerException != null)
             {
-                bool b = InnerException.GetType() == typeof(ThreadAbortException);
-                if (b == true)
+                if (InnerException.GetType() == typeof(ThreadAbortException))
                     bIgnorarLog = false;
             }
             else
