@@ -1,4 +1,4 @@
--- Tables of the Framework layer (part 003).
+-- Tables of the Framework layer.
 
 -- Exceptions recorded by CYREVIAException (WE_ID = MAX + 1; lengths as the code cuts them).
 CREATE TABLE WEBEXCEPTIONS (

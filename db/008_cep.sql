@@ -1,4 +1,4 @@
--- Tables of the CEP lookup (part 008, CEPDatabase): the custom register CEPCADASTRO (CepCadastroTd)
+-- Tables of the CEP lookup (CEPDatabase): the custom register CEPCADASTRO (CepCadastroTd)
 -- and the postal tables it is joined with (municipalities, districts, streets, special codes),
 -- with a few rows. Codes are kept as 8-digit text, as CEPDatabase compares them with '{0}' and LIKE.
 

@@ -1,4 +1,4 @@
--- Tables, sequences and procedures of the DataObjects layer (part 009) that a job uses.
+-- Tables, sequences and procedures of the DataObjects layer that a job uses.
 
 -- PreregistrationLocalTd
 CREATE TABLE PREREGISTRATIONLOCAL (

@@ -1,4 +1,4 @@
--- Tables of the DataObjects layer's shared classes (part 009): DataBaseSequence and Select.
+-- Tables of the DataObjects layer's shared classes: DataBaseSequence and Select.
 
 -- SequenceTd: named counters advanced by DataBaseSequence.GetNext (SEQ_END/SEQ_STATUS as the
 -- Library's Sequence reads them).

@@ -1,4 +1,4 @@
--- Procedures of the Library layer's collections (part 014, Collections/CollectionBase).
+-- Procedures of the Library layer's collections (Collections/CollectionBase).
 
 DELIMITER $$
 

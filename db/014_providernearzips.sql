@@ -1,4 +1,4 @@
--- Table of the Library layer's ProviderNearZIPs (part 014, Class/ProviderNearZips.cs and
+-- Table of the Library layer's ProviderNearZIPs (Class/ProviderNearZips.cs and
 -- Collections/ProviderNearZIPsCollection.cs): the zips (and house-number ranges) near a provider.
 -- PNZ_ID is handed out by Max.NextValue; null bounds mean the whole zip.
 CREATE TABLE PROVIDERNEARZIPS (

@@ -1,5 +1,5 @@
 -- EOD profiles: the profiles the list page Seltefen/Admin/EOD/frmEodProfileList.aspx reads
--- (174 EodProfilesQd.qEodProfiles), with three profiles (their applications: db/907_eod_rows.sql).
+-- (EodProfilesQd.qEodProfiles), with three profiles (their applications: db/907_eod_rows.sql).
 
 -- EodProfilesTd
 CREATE TABLE EOD_PROFILES (
@@ -30,7 +30,7 @@ CREATE SEQUENCE SEQ_SCH_ID START WITH 10 INCREMENT BY 1 NOCACHE;
 CREATE SEQUENCE SEQ_SCHWKD_ID START WITH 10 INCREMENT BY 1 NOCACHE;
 
 -- The distribution of a generated version to each distribution point, read by the monitoring pages
--- (174 ExecutedSchedulerQd.qList, qGetDataDistribution) and written by 010 EODBinFileDistributorDO
+-- (ExecutedSchedulerQd.qList, qGetDataDistribution) and written by EODBinFileDistributorDO
 -- (INS_DATADISTRIBUTION: EL_CODE, DP_ID, DD_BATCHID, DD_SEQNBR, TP_ID, DD_STATUS, DD_REGDATE,
 -- DD_REGUSER). EL_CODE is the version's EVI_CODE, DD_BATCHID its EVI_VERSION.
 CREATE TABLE DATADISTRIBUTION (

@@ -1,5 +1,5 @@
 -- Lines, line details and sections: the tables the section list page
--- Seltefen/LineConnection/LineSectionsList.aspx reads (174 LineSectionsQd.qLineSectionsList, joined
+-- Seltefen/LineConnection/LineSectionsList.aspx reads (LineSectionsQd.qLineSectionsList, joined
 -- with TRANSPORTPROVIDERS of db/114_transportproviders.sql), with one line of provider 1 and one
 -- section.
 
@@ -302,7 +302,7 @@ VALUES (1, 1, 10, 1, 20, 2, 'A', DATE '2026-01-05', 'ADMIN');
 INSERT INTO DTDIEXTERNALLINES (DEL_ID, ISS_ID, DEL_LINEID, DEL_DESCSHORT, DEL_STATUS, DEL_REGDATE, DEL_REGUSER)
 VALUES (1, 1, 500, 'METRO LINHA 5', 'A', DATE '2026-01-05', 'ADMIN');
 
--- Origin percentage and tolls of an integration rule from a date (014 LineIntegrationDTToll),
+-- Origin percentage and tolls of an integration rule from a date (LineIntegrationDTToll),
 -- Seltefen/Admin/Clearing/LineIntegrationDTTollForm.aspx: rule 1 from 05/01/2026.
 CREATE TABLE LINEINTEGRATIONDT_TOLL (
   LI_ID               NUMBER(10)   NOT NULL,

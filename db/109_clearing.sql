@@ -1,5 +1,5 @@
--- Clearing: the tables the Clr* pages of Seltefen/Admin/ read and write (174
--- Clr*Qd and 009 Clr*Do, the line-group rates of 009 LineGroupRates*), with the rows the pages show
+-- Clearing: the tables the Clr* pages of Seltefen/Admin/ read and write
+-- (Clr*Qd and Clr*Do, the line-group rates of LineGroupRates*), with the rows the pages show
 -- and change, and the procedures their data objects insert through (INS_CLR*, parameters in the
 -- callers' order, version 10001, the new key the highest + 1). Periods 1 and 3 are in process (P: their external entries
 -- can be edited), 2 open (O), 4 closed (Z).
@@ -34,7 +34,7 @@ CREATE TABLE CLRCREDITCLASSTYPE (
   CONSTRAINT PK_CLRCREDITCLASSTYPE PRIMARY KEY (CLRCCT_ID)
 );
 
--- The boarding statuses of the credit-group form (174 ClrCreditGroupsQd.qListComboBoardingType).
+-- The boarding statuses of the credit-group form (ClrCreditGroupsQd.qListComboBoardingType).
 CREATE TABLE BOARDINGSTATUS (
   BS_ID     NUMBER(10)    NOT NULL,
   BS_DESC   VARCHAR2(100) NOT NULL,
@@ -140,7 +140,7 @@ CREATE TABLE LINEGROUPRATESDT (
   CONSTRAINT PK_LINEGROUPRATESDT PRIMARY KEY (LGRD_ID)
 );
 
--- LineGroupRateValidityTd: the rate (percent) of a group from a start date; the insert of 009
+-- LineGroupRateValidityTd: the rate (percent) of a group from a start date; the insert of
 -- LineGroupRateValidityDo gives no LGRV_ID, the key comes from SEQ_LGRV_ID.
 CREATE TABLE LINEGROUPRATEVALIDITY (
   LGRV_ID          NUMBER(10)   DEFAULT NEXT VALUE FOR SEQ_LGRV_ID NOT NULL,

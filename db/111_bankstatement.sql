@@ -106,8 +106,8 @@ CREATE TABLE SCHEDULEDPAYMENTS (
   CONSTRAINT PK_SCHEDULEDPAYMENTS PRIMARY KEY (SP_ID)
 );
 
--- The recharge taxes (014 RechargeTaxesMt, RechargeTaxesDt) and the taxes of a scheduled payment
--- (014 ScheduledPaymentsXRechTaxesDt), which the pending-slip queries join (ScheduledPaymentsQd).
+-- The recharge taxes (RechargeTaxesMt, RechargeTaxesDt) and the taxes of a scheduled payment
+-- (ScheduledPaymentsXRechTaxesDt), which the pending-slip queries join (ScheduledPaymentsQd).
 CREATE TABLE RECHARGETAXESMT (
   RTXM_ID           NUMBER(10)    NOT NULL,
   RTXM_TYPE         NUMBER(5),

@@ -79,7 +79,7 @@ CREATE TABLE CORRELATIONPRICE (
   CONSTRAINT PK_CORRELATIONPRICE PRIMARY KEY (CPRC_ID)
 );
 
--- The validator states an application can be used in (174 ValidatorStatesQd, 014 ValidatorStates).
+-- The validator states an application can be used in (ValidatorStatesQd, ValidatorStates).
 CREATE TABLE VALIDATORSTATES (
   VS_ID        NUMBER(10)   NOT NULL,
   VS_SHORTDESC VARCHAR2(50),
@@ -136,7 +136,7 @@ BEGIN
 END;
 $$
 
--- The application form's save (174 Applications.Save): ApplicationsDo.InsApplications (version 11001)
+-- The application form's save (Applications.Save): ApplicationsDo.InsApplications (version 11001)
 -- adds the application with its keys, UpdApplications (11002, run after the insert too) writes the
 -- form's values; ApplicationsDo reads P_RESULT 0 as done.
 CREATE OR REPLACE PROCEDURE INS_APPLICATIONS(P_PROC_VERSION IN NUMBER, P_RESULT OUT NUMBER, P_RESULT_MSG OUT VARCHAR2,
@@ -200,7 +200,7 @@ BEGIN
 END;
 $$
 
--- The application's lists (174 Applications.Save deletes each list of the application, then inserts the
+-- The application's lists (Applications.Save deletes each list of the application, then inserts the
 -- items chosen): validator conditions, actions and states, transport providers, line exceptions, and the
 -- incompatible applications of its sale rule. Version 11001.
 CREATE OR REPLACE PROCEDURE DEL_APPSXVALIDATORCONDITIONS(P_PROC_VERSION IN NUMBER, P_RESULT OUT NUMBER,
@@ -452,12 +452,12 @@ END;
 $$
 
 -- The application functions of value, period and attendant applications (with and without SAM) that
--- 174 IssuerQd.qListCorrelationIssuer names as Oracle calls functions without parameters (the correlation
+-- IssuerQd.qListCorrelationIssuer names as Oracle calls functions without parameters (the correlation
 -- pages' issuers): the AF_IDs the code uses for them (rows in db/913_providerconditions_rows.sql). Value 5 and
--- value SAM 28 (014 CardUsage's purses 5, 6, 28, 29; 020 ApplicationFunction.afValueSAM 0x1C), attendant 8 and
--- attendant SAM 31 (014 Application.IsAttendant; afAttendantSAM 0x1F); period 7, the function without SAM
--- (014 CardApplication) left between trip 6 and attendant 8, and period SAM 30, its SAM twin 23 above as
--- 5/28, 6/29 and 8/31 are (both in 014 Card's functions with a validity).
+-- value SAM 28 (CardUsage's purses 5, 6, 28, 29; ApplicationFunction.afValueSAM 0x1C), attendant 8 and
+-- attendant SAM 31 (Application.IsAttendant; afAttendantSAM 0x1F); period 7, the function without SAM
+-- (CardApplication) left between trip 6 and attendant 8, and period SAM 30, its SAM twin 23 above as
+-- 5/28, 6/29 and 8/31 are (both in Card's functions with a validity).
 CREATE OR REPLACE FUNCTION CAF_VALUE RETURN NUMBER AS BEGIN RETURN 5; END;
 $$
 CREATE OR REPLACE FUNCTION CAF_VALUE_SAM RETURN NUMBER AS BEGIN RETURN 28; END;
@@ -470,7 +470,7 @@ CREATE OR REPLACE FUNCTION CAF_ATTENDANT RETURN NUMBER AS BEGIN RETURN 8; END;
 $$
 CREATE OR REPLACE FUNCTION CAF_ATTENDANT_SAM RETURN NUMBER AS BEGIN RETURN 31; END;
 $$
--- The two other value functions 014 Card.GetValueApplications names (the applications whose credit a second
+-- The two other value functions Card.GetValueApplications names (the applications whose credit a second
 -- copy's CardTransfer moves); no source numbers them: the next AF_IDs after the functions without SAM (5-8)
 -- that none of the code's literal AF_IDs (4-8, 14, 19, 25-33, 35, 36, 45, 46) nor db/913's rows take.
 CREATE OR REPLACE FUNCTION CAF_VALUESPK RETURN NUMBER AS BEGIN RETURN 9; END;

@@ -1,5 +1,5 @@
 -- Transport providers and their stores: the tables the store list page
--- Seltefen/TransportProvider/TransportProviderStoreList.aspx reads (012 TranspProviderStoreQd.
+-- Seltefen/TransportProvider/TransportProviderStoreList.aspx reads (TranspProviderStoreQd.
 -- qTranspProviderStoreWithoutFilter; the provider filter list: TransportProviderQd.
 -- qTransportProviderWithoutFilter), with one provider and one store.
 

@@ -1,5 +1,5 @@
 -- Cardholders / users registration: the external users the list page
--- Seltefen/ExternalUser/ExternalUserList.aspx reads (012 ExternalUsersQd.qExternalUserWithoutFilter:
+-- Seltefen/ExternalUser/ExternalUserList.aspx reads (ExternalUsersQd.qExternalUserWithoutFilter:
 -- EXTERNALUSER joined to USERS for the user's name), with one user of the sales portal; the users, lists and
 -- procedures of the area's other pages (their rows in tables of db/900_tables.sql: db/916_externalusers_rows.sql).
 

@@ -1,5 +1,5 @@
 -- Card generation: the user types the batch page Seltefen/Admin/CardGenerate/
--- BatchList.aspx offers (012 UserTypeQd.qListUserType, ordered by UT_TYPE), with one type.
+-- BatchList.aspx offers (UserTypeQd.qListUserType, ordered by UT_TYPE), with one type.
 
 -- UserTypesTd
 CREATE TABLE USERTYPES (

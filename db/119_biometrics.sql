@@ -21,11 +21,11 @@ VALUES (1, 'PRECISAO PADRAO', 1, 3, 'A', DATE '2026-01-05', 'ADMIN');
 INSERT INTO FINGERPRINTACCURACYDT (FPAD_ID, FPAM_ID, FPAD_REGISTERACCURACY, FPAD_REQUESTACCURACY, FPAD_PRIORITY, FPAD_STATUS, FPAD_REGDATE, FPAD_REGUSER)
 VALUES (1, 1, 80, 60, 1, 'A', DATE '2026-01-05', 'ADMIN');
 
--- FingerConfigForm's Generate files: 174 ExternalCardTemplate.Process exports the active card templates
+-- FingerConfigForm's Generate files: ExternalCardTemplate.Process exports the active card templates
 -- (a new EXTERNALCARDTEMPLATE version, ECTE_ID from SEQUENCES, when a template's applications changed),
 -- each record with the system id GENERAL/SYS_ID, the last one with the key type RECORDER/KeyTypeLock
 -- (KEYTYPES 'M' of db/140_validators.sql); its queries read an application's function version and the
--- sectors of its card type (the tables of 014's ApplicationFunctionVersions and CardTypesXAppsSectors).
+-- sectors of its card type (the tables of ApplicationFunctionVersions and CardTypesXAppsSectors).
 -- CARDTEMPLATESXAPPLICATIONS is db/900_tables.sql's form less ECTE_VERSION and APP_COUNTERSAMTYPE, which
 -- those queries compute or read from APPLICATIONS (as columns of this table they are ambiguous there).
 CREATE TABLE CARDTEMPLATESXAPPLICATIONS (

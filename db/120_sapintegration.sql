@@ -1,5 +1,5 @@
 -- External integrations: the SAP integration runs the list page Seltefen/SAPIntegration/
--- SAPIntegrationList.aspx reads (009 SAPIntegrationQd.qList, paged through WADM_SEL_WITHPAGING of
+-- SAPIntegrationList.aspx reads (SAPIntegrationQd.qList, paged through WADM_SEL_WITHPAGING of
 -- db/014_collections.sql), with one finished automatic run.
 
 -- SAPIntegrationMtTd
@@ -26,7 +26,7 @@ VALUES (1, TIMESTAMP '2026-01-05 02:00:00', TIMESTAMP '2026-01-05 02:07:30', 12,
 -- after the run above.
 CREATE SEQUENCE SEQ_SIMT_ID START WITH 2 INCREMENT BY 1 NOCACHE;
 
--- The applications of a trip and their passengers (009 SAPIntegrationQd: the trip details the run's
+-- The applications of a trip and their passengers (SAPIntegrationQd: the trip details the run's
 -- detail list shows through SAPIntegration_Async, and the trip list SAPIntegrationTripList).
 CREATE TABLE USAGEDATATRIPDT (
   UDTM_ID    NUMBER(18)   NOT NULL,

@@ -1,5 +1,5 @@
 -- Usage plans, bonuses, usage history and usage bills (Seltefen/CityBus): the tables the CityBus
--- pages and 014's usage-plan closure (ProcessUsagePlanClosure, UsagePlanClosure, UsagePlanBillClosure,
+-- pages and the Library's usage-plan closure (ProcessUsagePlanClosure, UsagePlanClosure, UsagePlanBillClosure,
 -- ProviderXUsagePlan, ScheduledPayments) read and write, columns as their SQL and TableDefinitions name
 -- them, with the rows the pages show. Rows of tables that other files create, the system parameters
 -- and SCHEDULEDPAYMENTS.UPBC_ID are in db/930_usageplans.sql.
@@ -157,8 +157,8 @@ CREATE TABLE USAGEPLANCLOSUREDT (
 );
 
 -- UsagePlanBillClosureTd: the bill of a closure, paid through its SCHEDULEDPAYMENTS rows (UPBC_ID); the
--- provider's plan (PRVUP_ID, 014 UsagePlanClosure) and the user's document (DT_ID) and address; UPBC_STATUS
--- is 014's BillStatus (N pending, D cancelled, P paid); UPBC_BILLETHTML the slip (UsagePlanBillClosure.
+-- provider's plan (PRVUP_ID, UsagePlanClosure) and the user's document (DT_ID) and address; UPBC_STATUS
+-- is BillStatus (N pending, D cancelled, P paid); UPBC_BILLETHTML the slip (UsagePlanBillClosure.
 -- CreateBilletPostPay).
 CREATE TABLE USAGEPLANBILLCLOSURE (
   UPBC_ID                  NUMBER(18)   NOT NULL,

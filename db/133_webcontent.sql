@@ -1,5 +1,5 @@
 -- Web contents: the tables the list page Seltefen/WebContent/WebContentList.aspx reads
--- (012 WebContentQd.qWebContentGridList, 174 WebContentGroupQd/WebContentTypeQd for the combos),
+-- (WebContentQd.qWebContentGridList, WebContentGroupQd/WebContentTypeQd for the combos),
 -- with one group, one type and one content.
 
 -- WebContentGroupTd

@@ -1,6 +1,6 @@
--- Tables of the administration site's sign-in (parts 138, 174, 009): LoginHub.LogUser checks login,
--- password and status against SYSTEMUSERS (174 SystemUserQd.qListSystemUsers); LoginRedirect then
--- reads the user's permissions (009 SystemUserQd.qGetPermissions).
+-- Tables of the administration site's sign-in: LoginHub.LogUser checks login,
+-- password and status against SYSTEMUSERS (SystemUserQd.qListSystemUsers); LoginRedirect then
+-- reads the user's permissions (SystemUserQd.qGetPermissions).
 
 -- SystemUserTd (PRV_DESC comes from PROVIDERS in the queries that join it, so it is no column here).
 CREATE TABLE SYSTEMUSERS (
@@ -43,7 +43,7 @@ CREATE TABLE SECURITYUSERSDT (
 );
 
 -- The administrator: login ADMIN, password admin. LoginHub compares SU_LOGINNAME with the login in
--- upper case and SU_PASSWORD with 015 Crypto.Encode(password.ToUpper()); the value below is what
+-- upper case and SU_PASSWORD with Crypto.Encode(password.ToUpper()); the value below is what
 -- Crypto.Encode("ADMIN") returns.
 INSERT INTO SYSTEMUSERS (SU_ID, SU_LOGINNAME, SU_PASSWORD, SU_STATUS, SU_REGUSER)
 VALUES (1, 'ADMIN', '3431383C3B', 'A', 'ADMIN');

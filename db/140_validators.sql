@@ -5,7 +5,7 @@
 -- link of each matrix (provider, display, line section), a SAM type with three SAMs (1002 linked to provider 1)
 -- and two SAM validity parameters; the procedures the data objects call; the security objects the SAM pages check.
 
--- ValidatorFont.ListCombo (174): the fonts of the display editor, VFT_ID and VFT_NAME.
+-- ValidatorFont.ListCombo: the fonts of the display editor, VFT_ID and VFT_NAME.
 CREATE TABLE VALIDATORFONTS (
   VFT_ID   NUMBER(10)   NOT NULL,
   VFT_NAME VARCHAR2(50) NOT NULL,

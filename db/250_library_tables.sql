@@ -1,7 +1,7 @@
 -- Tables the Library code and the stored procedures use that no TableDefinitions (*Td) class describes,
 -- with the columns their callers read and write. IF NOT EXISTS: a later file creating one leaves it as here. No data rows.
 
--- RemotePrinters (014 Library): the remote card printers.
+-- RemotePrinters (Library): the remote card printers.
 CREATE TABLE IF NOT EXISTS REMOTEPRINTERS (
   RP_ID        NUMBER(18),
   RP_DESCSHORT VARCHAR2(255),
@@ -12,7 +12,7 @@ CREATE TABLE IF NOT EXISTS REMOTEPRINTERS (
   PRIMARY KEY (RP_ID)
 );
 
--- RemotePrinterCards (014 Library): cards queued on a remote printer.
+-- RemotePrinterCards (Library): cards queued on a remote printer.
 CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDS (
   RPC_ID               NUMBER(18),
   RP_ID                NUMBER(18),
@@ -32,7 +32,7 @@ CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDS (
   PRIMARY KEY (RPC_ID)
 );
 
--- RemotePrinterCards_Batch (014 Library), WADM_SEL_CARDBATCHRECEIVE: card print batches with the filters that built them.
+-- RemotePrinterCards_Batch (Library), WADM_SEL_CARDBATCHRECEIVE: card print batches with the filters that built them.
 CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDS_BATCH (
   RPCB_ID                       NUMBER(18),
   RPCB_STATUS                   VARCHAR2(255),
@@ -61,7 +61,7 @@ CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDS_BATCH (
   PRIMARY KEY (RPCB_ID)
 );
 
--- RemotePrinterCardsxBatch (014 Library), WADM_SEL_CARDSBATCH, WADM_UPD_RECEIVECARDBATCH: the cards of a batch.
+-- RemotePrinterCardsxBatch (Library), WADM_SEL_CARDSBATCH, WADM_UPD_RECEIVECARDBATCH: the cards of a batch.
 CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDSXBATCH (
   RPCB_ID    NUMBER(18),
   RPCXB_ID   NUMBER(18),
@@ -76,7 +76,7 @@ CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDSXBATCH (
   PRIMARY KEY (RPCB_ID, RPCXB_ID)
 );
 
--- RemotePrinterCardsBatchXLA (014 Library): local agendas of a batch.
+-- RemotePrinterCardsBatchXLA (Library): local agendas of a batch.
 CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDS_BATCHXLA (
   RPCBLA_ID NUMBER(18),
   RPCB_ID   NUMBER(18),
@@ -84,7 +84,7 @@ CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDS_BATCHXLA (
   PRIMARY KEY (RPCBLA_ID)
 );
 
--- RemotePrinterCardsBatchXPRV (014 Library): providers of a batch.
+-- RemotePrinterCardsBatchXPRV (Library): providers of a batch.
 CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDS_BATCHXPRV (
   RPCBPRV_ID NUMBER(18),
   RPCB_ID    NUMBER(18),
@@ -92,7 +92,7 @@ CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDS_BATCHXPRV (
   PRIMARY KEY (RPCBPRV_ID)
 );
 
--- RemotePrinterCardsBatchXTP (014 Library): transport providers of a batch.
+-- RemotePrinterCardsBatchXTP (Library): transport providers of a batch.
 CREATE TABLE IF NOT EXISTS REMOTEPRINTERCARDS_BATCHXTP (
   RPCBTP_ID NUMBER(18),
   RPCB_ID   NUMBER(18),
@@ -127,7 +127,7 @@ CREATE TABLE IF NOT EXISTS EOD_FILESMT (
   PRIMARY KEY (EFM_ID)
 );
 
--- Paygate (021 TranGate), PRC_VALIDATEORDER/PRC_INSERTORDER: payment gateway orders; SIGNATURE holds the confirmation XML.
+-- Paygate (TranGate), PRC_VALIDATEORDER/PRC_INSERTORDER: payment gateway orders; SIGNATURE holds the confirmation XML.
 CREATE TABLE IF NOT EXISTS PAYGATE_ORDERS (
   ORDERID                NUMBER(18),
   PROVIDERID             NUMBER(18),

@@ -1,5 +1,5 @@
 -- Tables the web-service procedures of db/308_procs_ws.sql use that db/ lacked. No TableDefinition
--- describes them: VEHICLETYPES and VEHICLES take the columns of 014 Class/VehicleTypes.cs and
+-- describes them: VEHICLETYPES and VEHICLES take the columns of Library/Class/VehicleTypes.cs and
 -- Class/Vehicles.cs; HOTLISTSAM is HOTLISTSINGLE's shape keyed by SAM (ISS_ID, STP_ID, SAM_SNR);
 -- EXTERNALHOTLISTAPPLICATIONS lists the applications of an external hot-list card (EHLDT_CRDINTSNR).
 

@@ -1,5 +1,5 @@
 -- Batch jobs that need only the database and mail (build/Services): the tables of the
--- provider period close (014 ProcessSendBillets), the QR-code usages (ProcessQRCodes), the usage-plan
+-- provider period close (ProcessSendBillets), the QR-code usages (ProcessQRCodes), the usage-plan
 -- closure runs, the procedures CIT_* of ProcessUsagePlanClosure and EOD_DBSYNC_PROCESS of
 -- ProcessEodDbSync (each written from its caller), and the SYSTEMPARAMETERS rows they read.
 -- Columns these jobs need in tables of db/900_tables.sql are added in db/953_batch_db_rows.sql.

@@ -1,7 +1,7 @@
 -- The EOD batch jobs of the start (build/Services EODGenerator and EODDistributor): the
--- layout of the binary files, the depots and export locations, the procedures 010's
+-- layout of the binary files, the depots and export locations, the procedures
 -- EODBinGeneratorDo and EODBinFileDistributorDo call that the other db files lack, the system
--- parameters they and 016's ClientConnection read, and EOD package 1 (EVI_CODE EOD, the package of the
+-- parameters they and ClientConnection read, and EOD package 1 (EVI_CODE EOD, the package of the
 -- scheduled processes of db/907_eod_rows.sql) with its two files.
 
 -- Levels of a file layout (EFL_LEVELORDER; EODBinaryGenerator.SetFiller takes EFL_ID 1 as the file
@@ -27,7 +27,7 @@ CREATE TABLE EOD_FILESDT (
   CONSTRAINT PK_EOD_FILESDT PRIMARY KEY (EFD_ID)
 );
 
--- Depots (the columns of 014 DepotsCollection), each of one operator (TP_ID, the DATADISTRIBUTION
+-- Depots (the columns of DepotsCollection), each of one operator (TP_ID, the DATADISTRIBUTION
 -- row's operator).
 CREATE TABLE DEPOTS (
   DP_ID         NUMBER(10)    NOT NULL,

@@ -1,4 +1,4 @@
--- The POS fiscal export and import (014 Pos_Fiscal through 009 PosFiscalDo; build/Services jobs
+-- The POS fiscal export and import (Pos_Fiscal through PosFiscalDo; build/Services jobs
 -- PosFiscalExport and PosFiscalImport): the tables the imported files fill, the work tables, the
 -- fiscal tickets the sales file exports, and the procedures, each written from its caller
 -- (parameters in order, version 10001, P_RESULT 0 done / 1 failed with P_RESULT_MSG). New keys are

@@ -1,8 +1,8 @@
 -- The GarvaRo program (build/Services job GarvaRo, started by frmExecuteGarvaRo): the tables of
--- 011's GarvaRo data objects whose TableDefinitions sit in *.Designer.cs files (missed by
+-- the GarvaRo data objects whose TableDefinitions sit in *.Designer.cs files (missed by
 -- db/900_tables.sql), USEREXPORTBATCH and EXTERNALREJECTFILETYPE (the ZalriTro pages),
--- VALIDATIONPERIODS (011 CardBr.CalculateValidationPeriod), and the system parameters
--- and SEQUENCES rows its user export reads (011 UserBr.ReturnUserToExport,
+-- VALIDATIONPERIODS (CardBr.CalculateValidationPeriod), and the system parameters
+-- and SEQUENCES rows its user export reads (UserBr.ReturnUserToExport,
 -- UserExportBr.CreateUserExportBatch).
 
 -- ExternalRecordCardMtTd: a batch of cards handed to the external card issuer.

@@ -1,4 +1,4 @@
--- List procedures of the DataObjects layer (part 009).
+-- List procedures of the DataObjects layer.
 
 DELIMITER $$
 

@@ -419,7 +419,7 @@ BEGIN
 END;
 $$
 
--- RegistrationOperatorDo.GenerateAllPassword: six random letters, stored as 015 Crypto.Encode does, per active operator.
+-- RegistrationOperatorDo.GenerateAllPassword: six random letters, stored as Crypto.Encode does, per active operator.
 CREATE OR REPLACE PROCEDURE WSCH_PASSWORDOPERATOR(P_PROC_VERSION IN NUMBER, P_RESULT OUT NUMBER,
   P_RESULT_MSG OUT VARCHAR2, P_PRO_REGUSER IN VARCHAR2, P_PRO_REGDATE IN DATE, P_CIT_ID IN NUMBER)
 AS

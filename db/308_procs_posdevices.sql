@@ -1,7 +1,7 @@
 -- Procedures of the POS device pages that no other db/30x file holds, written from their
--- callers: the line and section links of a terminal (009 PosdeviceXLineDetailsDo,
+-- callers: the line and section links of a terminal (PosdeviceXLineDetailsDo,
 -- PosDevicexLineDetailsSectionsDo; a negative id is their failure) and the removal of an operator
--- group's functions (009 PosOperatorGroupsXFunctionsDo.Delete).
+-- group's functions (PosOperatorGroupsXFunctionsDo.Delete).
 
 DELIMITER $$
 

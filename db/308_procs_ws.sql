@@ -1,6 +1,6 @@
--- Procedures of the web-service data objects (part 175, CYREVIA.Mercury.DataObjects.WebServiceMercury):
+-- Procedures of the web-service data objects (CYREVIA.Mercury.DataObjects.WebServiceMercury):
 -- each takes the request in P_ARQXML as <wsinput><TABLE><COLUMN>value</COLUMN>..</TABLE>..</wsinput>
--- and answers in P_ARQXMLRETORNO with the wsoutput envelope of 175 WSOutputError.cs/Content.cs:
+-- and answers in P_ARQXMLRETORNO with the wsoutput envelope of WSOutputError.cs/Content.cs:
 -- <wsoutput><return id="P_RESULT"><description descriptionvalue="P_RESULT_MSG"/><authticket/></return>
 -- <content>rows as <TABLE><COLUMN>..</COLUMN></TABLE></content></wsoutput>. P_RESULT 0 is success,
 -- 1 a wrong version, a malformed request or a row not found. The SNW_ procedures of NetSales are in

@@ -2,7 +2,7 @@
 -- in tables db/900_tables.sql creates (hence loaded after it). Ids 70.. in tables other areas also
 -- seed (ISSUERS, APPLICATIONS, TRANSPORTPROVIDERS).
 
--- Applications a profile takes (174 EodProfilesQd.qApplications: active application of an active
+-- Applications a profile takes (EodProfilesQd.qApplications: active application of an active
 -- issuer), with their validator conditions and actions and general rule (APP_FARERULE 17: partial
 -- integration, fare rule 1; EodProfiles.ConvertGeneralRuleToTypeRule).
 INSERT INTO ISSUERS (ISS_ID, ISS_DESCSHORT, ISS_DESCLONG, ISS_STATUS, ISS_REGDATE, ISS_REGUSER)
@@ -32,7 +32,7 @@ INSERT INTO EOD_PROFILESXAPPSXVALACTIONS (EPRFAPPVA_ID, VA_ID, EPRFAPP_ID) VALUE
 INSERT INTO TRANSPORTPROVIDERS (TP_ID, TP_DESC, TP_NAMEONCARD, TP_STATUS, TP_REGDATE, TP_REGUSER, EPRF_ID)
 VALUES (70, 'EXPRESSO METROPOLITANO', 'METROPOLITANO', 'A', DATE '2026-01-05', 'ADMIN', 1);
 
--- Scheduling (174 SchedulerQd, ScheduledProcessQd, ScheduleTypeQd, WeekDaysQd). The schedule form
+-- Scheduling (SchedulerQd, ScheduledProcessQd, ScheduleTypeQd, WeekDaysQd). The schedule form
 -- takes the first four types in this order as daily, eventual, monthly, weekly; the immediate
 -- generation form saves type 5.
 INSERT INTO SCHEDULETYPE (SCHT_ID, SCHT_DESC) VALUES (1, 'DIARIO');
@@ -50,7 +50,7 @@ INSERT INTO WEEKDAYS (WKD_ID, WKD_NAME, WKD_ABBREVIATION, WKD_STATUS, WKD_REGDAT
 INSERT INTO WEEKDAYS (WKD_ID, WKD_NAME, WKD_ABBREVIATION, WKD_STATUS, WKD_REGDATE, WKD_REGUSER) VALUES (7, 'SABADO', 'SAT', 'A', DATE '2026-01-05', 'ADMIN');
 
 -- The EOD list generation and distribution (EPKG_ID: their EOD package). The generation's status
--- files (STATUSBINARYFILE*.xml, 010 StatusBinaryFile) go to App_Data/EOD under the site folder.
+-- files (STATUSBINARYFILE*.xml, StatusBinaryFile) go to App_Data/EOD under the site folder.
 INSERT INTO SCHEDULEDPROCESS (SCHPRC_ID, SCHPRC_DESC, PRCT_ID, SCHPRC_FILENAME, SCHPRC_FULLPATH, SCHPRC_STATUS, SCHPRC_REGDATE, SCHPRC_REGUSER, EPKG_ID, SCHPRC_STATUSFILEPATH)
 VALUES (1, 'GERACAO DE LISTAS EOD', 1, 'EODGENERATOR.bat', '/opt/mercury/eod/', 'A', DATE '2026-01-05', 'ADMIN', 1, 'App_Data/EOD');
 INSERT INTO SCHEDULEDPROCESS (SCHPRC_ID, SCHPRC_DESC, PRCT_ID, SCHPRC_FILENAME, SCHPRC_FULLPATH, SCHPRC_STATUS, SCHPRC_REGDATE, SCHPRC_REGUSER, EPKG_ID, SCHPRC_STATUSFILEPATH)
@@ -71,7 +71,7 @@ INSERT INTO SCHEDULERXWEEKDAYS (SCHWKD_ID, SCH_ID, WKD_ID, SCHWKD_STATUS, SCHWKD
 INSERT INTO SCHEDULERXTRANSPORTPROVIDERS (SCH_ID, TP_ID, SCHTP_STATUS, SCHTP_REGDATE, SCHTP_REGUSER) VALUES (3, 1, 'A', DATE '2026-01-05', 'ADMIN');
 INSERT INTO SCHEDULERXTRANSPORTPROVIDERS (SCH_ID, TP_ID, SCHTP_STATUS, SCHTP_REGDATE, SCHTP_REGUSER) VALUES (4, 70, 'A', DATE '2026-01-05', 'ADMIN');
 
--- Runs (174 ExecutedSchedulerQd.qList joins their version): version 1 generated and distributed,
+-- Runs (ExecutedSchedulerQd.qList joins their version): version 1 generated and distributed,
 -- version 2 being generated.
 INSERT INTO EOD_VERSIONINFO (EVI_CODE, EVI_VERSION, EVI_REGDATE, EVI_REGUSER, EVI_STATUSVERSION, EVI_STARTDATE, EVI_ENDDATE, EVI_SELECTED)
 VALUES ('EOD', 1, DATE '2026-01-06', 'ADMIN', 1, TIMESTAMP '2026-01-06 02:00:00', TIMESTAMP '2026-01-06 02:10:00', 'A');

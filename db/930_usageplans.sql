@@ -1,6 +1,6 @@
 -- Usage plans, bonuses, usage history and usage bills: the rows its pages need in tables that
 -- other files create (this file loads after db/900_tables.sql), the system parameters they read, and the
--- column SCHEDULEDPAYMENTS.UPBC_ID that joins a payment to its usage bill (UsagePlanBillClosureQd, 014
+-- column SCHEDULEDPAYMENTS.UPBC_ID that joins a payment to its usage bill (UsagePlanBillClosureQd,
 -- ScheduledPayments and UsagePlanBillClosure). The area's own tables are in db/130_usageplans.sql.
 
 ALTER TABLE SCHEDULEDPAYMENTS ADD COLUMN IF NOT EXISTS UPBC_ID NUMBER(18);
@@ -18,7 +18,7 @@ INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS
 INSERT INTO SYSTEMPARAMETERS (SP_TYPE, SP_CODE, SP_DATATYPE, SP_VALUE, SP_STATUS, SP_REGUSER) VALUES ('WEBCITYBUS', 'QTYDAYSTARTCLOSURE', 'N', '5', 'A', 'ADMIN');
 
 -- The plans' applications; the fare pages offer the active applications that have a card action
--- (012 ApplicationQd.qListApplication).
+-- (ApplicationQd.qListApplication).
 INSERT INTO APPLICATIONS (ISS_ID, APP_ID, APP_DESCSHORT, APP_DESCLONG, APP_STATUS) VALUES (1, 30, 'CITYBUS PRE', 'CITYBUS PRE-PAGO', 'A');
 INSERT INTO APPLICATIONS (ISS_ID, APP_ID, APP_DESCSHORT, APP_DESCLONG, APP_STATUS) VALUES (1, 31, 'CITYBUS POS', 'CITYBUS POS-PAGO', 'A');
 INSERT INTO POS_CARDACTIONS (PCA_CODE, PCA_DESC, PCA_STATUS, PCA_REGUSER) VALUES (30, 'RECARGA CITYBUS', 'A', 'ADMIN');

@@ -3,7 +3,7 @@
 -- issuer 1 (db/904_posproducts_rows.sql) by provider 150 (db/950_popups.sql); its conditions, recharge
 -- templates, fee band, payment mode and security object are those its pages (Seltefen/WebProduct) list.
 
--- WebProductForm's skin list (012 Skin.List, active skins)
+-- WebProductForm's skin list (Skin.List, active skins)
 INSERT INTO SKIN (SKN_ID, SKN_DESC, SKN_CSS_PATH, SKN_STATUS, SKN_REGDATE, SKN_REGUSER)
 VALUES (340, 'PADRAO', 'Skin/Default', 'A', DATE '2026-01-05', 'ADMIN');
 
@@ -27,13 +27,13 @@ VALUES (340, 1, 'RECARGA SEMANAL', 25, 1, 'A', DATE '2026-01-05', 'ADMIN');
 INSERT INTO WEBPRODUCTRECHARGETEMPLATE (WPD_ID, WPDRT_SEQNBR, WPDRT_DESC, WPDRT_VALUE, WPDRT_PRIORITY, WPDRT_STATUS, WPDRT_REGDATE, WPDRT_REGUSER)
 VALUES (340, 2, 'RECARGA MENSAL', 100, 2, 'A', DATE '2026-01-05', 'ADMIN');
 
--- WebProductTaxForm: the fee types (012 WebProductTaxType.Type: 1 a value, 2 a percentage) and a band
+-- WebProductTaxForm: the fee types (WebProductTaxType.Type: 1 a value, 2 a percentage) and a band
 INSERT INTO WEBPRODUCTTAXTYPE (WPDTT_ID, WPDTT_DESC) VALUES (1, 'TAXA POR VALOR');
 INSERT INTO WEBPRODUCTTAXTYPE (WPDTT_ID, WPDTT_DESC) VALUES (2, 'TAXA POR PORCENTAGEM');
 INSERT INTO WEBPRODUCTTAX (WPDT_ID, WPD_ID, WPDTT_ID, WPDT_MINVALUE, WPDT_MAXVALUE, WPDT_ADMINTAX, WPDT_STATUS, WPDT_REGDATE, WPDT_REGUSER)
 VALUES (340, 340, 1, 0, 100, 2.5, 'A', DATE '2026-01-05', 'ADMIN');
 
--- WebProductXPaymentModesForm: the payment modes with a gateway code (012 PaymentModes.PayGateList)
+-- WebProductXPaymentModesForm: the payment modes with a gateway code (PaymentModes.PayGateList)
 INSERT INTO PAYMENTMODES (PM_CODE, PM_DESC, PM_STATUS, PM_PAYGATECODE, PM_REGDATE, PM_REGUSER)
 VALUES (340, 'CARTAO DE CREDITO', 'A', 1, DATE '2026-01-05', 'ADMIN');
 INSERT INTO PAYMENTMODES (PM_CODE, PM_DESC, PM_STATUS, PM_PAYGATECODE, PM_REGDATE, PM_REGUSER)

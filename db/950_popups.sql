@@ -2,7 +2,7 @@
 -- (LINEDETAILS of db/108_lines.sql, PROVIDERS, USERSXUSERTYPES, WEBPRODUCT and USERDOCUMENTS of
 -- db/900_tables.sql).
 
--- Seltefen/LineConnection/LineDetailsSearchPopUp.aspx (174 LineDetailsQd.qLineDetailsPopUpSearch): a
+-- Seltefen/LineConnection/LineDetailsSearchPopUp.aspx (LineDetailsQd.qLineDetailsPopUpSearch): a
 -- second line detail of line 100 (run by provider 1 of db/114_transportproviders.sql), and an inactive one
 -- it must leave out.
 INSERT INTO LINEDETAILS (LD_ID, LM_ID, LD_DESC, LD_STATUS, LD_REGDATE, LD_REGUSER)
@@ -11,10 +11,10 @@ VALUES (110, 100, 'CENTRO - AEROPORTO (VOLTA)', 'A', DATE '2026-01-05', 'ADMIN')
 INSERT INTO LINEDETAILS (LD_ID, LM_ID, LD_DESC, LD_STATUS, LD_REGDATE, LD_REGUSER)
 VALUES (111, 100, 'CENTRO - AEROPORTO (EXTINTA)', 'I', DATE '2026-01-05', 'ADMIN');
 
--- Seltefen/LineConnection/TransportProviderSearchPopUp.aspx (012 TransportProviderQd.
+-- Seltefen/LineConnection/TransportProviderSearchPopUp.aspx (TransportProviderQd.
 -- qTransportProviderWithProviderEntity) lists the transport providers that have a PROVIDERS row, with the
--- entity of that provider (no TableDefinition describes ENTITY; 174 LineConnectionQd reads the same two
--- columns). Seltefen/WebProduct/ProviderSearchPopUp.aspx and SearchPopup.aspx (012 ProviderQd, Provider.
+-- entity of that provider (no TableDefinition describes ENTITY; LineConnectionQd reads the same two
+-- columns). Seltefen/WebProduct/ProviderSearchPopUp.aspx and SearchPopup.aspx (ProviderQd, Provider.
 -- Search) list the active providers.
 CREATE TABLE ENTITY (
   EN_ENTID NUMBER(10) NOT NULL,
@@ -30,12 +30,12 @@ INSERT INTO ENTITY (EN_ENTID, PRV_ID) VALUES (1500, 150);
 INSERT INTO TRANSPORTPROVIDERS (TP_ID, TP_DESC, TP_NAMEONCARD, TP_STATUS, PRV_ID, TP_REGDATE, TP_REGUSER)
 VALUES (150, 'EXPRESSO METROPOLITANA', 'METROPOLITANA', 'A', 150, DATE '2026-01-05', 'ADMIN');
 
--- Seltefen/WebProduct/SecurityObjectsSearchPopUp.aspx (012 SecurityObjectsQd.qReturnObjectWithoutFilter):
+-- Seltefen/WebProduct/SecurityObjectsSearchPopUp.aspx (SecurityObjectsQd.qReturnObjectWithoutFilter):
 -- an active security object.
 INSERT INTO SECURITYOBJECTS (SO_OBJECTID, SO_DESC, SO_STATUS)
 VALUES (2100, 'RECARGA PELA INTERNET', 'A');
 
--- Seltefen/PopUp/UserSearchPopUp.aspx and LookupEntity.aspx (012 UserQd.qReturnUserWithoutFilter): user 1
+-- Seltefen/PopUp/UserSearchPopUp.aspx and LookupEntity.aspx (UserQd.qReturnUserWithoutFilter): user 1
 -- of db/116_externalusers.sql is of user type 2 (db/118_cardgenerate.sql), the type of a web product, and
 -- has the CPF that external user 1 is found by (the RowEditId search of the pop-up).
 INSERT INTO USERSXUSERTYPES (USR_ID, UT_ID, USRUT_SEQNBR, USRUT_STATUS, USRUT_REGDATE, USRUT_REGUSER)

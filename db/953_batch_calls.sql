@@ -4,7 +4,7 @@
 -- columns every caller in the tree reads or writes, and the columns HOTLISTSINGLE and HOTLISTREASON lack.
 -- Loaded after db/900_tables.sql, which creates those two.
 
--- HOTLISTSINGLE (db/900_tables.sql): when a card's block ends, and who detected a card (011 HotListSingleQd);
+-- HOTLISTSINGLE (db/900_tables.sql): when a card's block ends, and who detected a card (HotListSingleQd);
 -- HOTLISTREASON: the days until a card on the list for the reason comes off (0 none).
 ALTER TABLE HOTLISTSINGLE ADD COLUMN IF NOT EXISTS (HLS_REACTIVATIONDATE DATE, HLS_DETECTNAME VARCHAR2(255),
   HLS_DETECTDT_ID NUMBER(18), HLS_DETECTDOCNBR VARCHAR2(255));

@@ -3,7 +3,7 @@
 -- missing, so a fuller definition elsewhere stands), and the rows they need there.
 
 -- ProcessQRCodes joins a QR-code use to its trip, the trip's service and the service's file (as
--- 014 CardUsage and 009 SAPIntegrationQd do): line LD_ID of the trip, vehicle VEH_ID of the file.
+-- CardUsage and SAPIntegrationQd do): line LD_ID of the trip, vehicle VEH_ID of the file.
 ALTER TABLE USAGEDATATRIPMT ADD COLUMN IF NOT EXISTS UDS_ID NUMBER(18), ADD COLUMN IF NOT EXISTS LD_ID NUMBER(18);
 ALTER TABLE USAGEDATASERVICE ADD COLUMN IF NOT EXISTS UDS_ID NUMBER(18), ADD COLUMN IF NOT EXISTS UDF_ID NUMBER(18);
 ALTER TABLE USAGEDATAFILE ADD COLUMN IF NOT EXISTS UDF_ID NUMBER(18);

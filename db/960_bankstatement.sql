@@ -56,7 +56,7 @@ SELECT 1000 + SEQ, 1, 20, 1003, 1000 + SEQ, 10, 2.5, DATE '2030-01-10', DATE '20
   FROM SEQ_1_TO_200;
 
 -- A usage-plan bill of user 1 (db/116_externalusers.sql) whose slip (payment order 10) BilletGeneratorForm makes:
--- pending (N, 014 BillStatus), billed by provider 300 (its plan, db/130_usageplans.sql), the slip's PRV_ID UsageBillList shows.
+-- pending (N, BillStatus), billed by provider 300 (its plan, db/130_usageplans.sql), the slip's PRV_ID UsageBillList shows.
 INSERT INTO USAGEPLANBILLCLOSURE (UPBC_ID, USR_ID, UPBC_TOTALVALUE, UPBC_DISCOUNTVALUE, UPBC_SUMMARYVALUE,
   UPBC_GENERATIONDATE, UPBC_PAYLIMITDATE, UPBC_STATUS, UPBC_REGDATE, UPBC_REGUSER)
 VALUES (901, 1, 45, 5, 40, DATE '2026-01-05', DATE '2026-01-20', 'N', DATE '2026-01-05', 'ADMIN');

@@ -1,4 +1,4 @@
--- What an invoice's TX2 text needs (014 Invoice.CreateInvoiceTx2Data), both for the invoice a paid slip makes
+-- What an invoice's TX2 text needs (Invoice.CreateInvoiceTx2Data), both for the invoice a paid slip makes
 -- (ProcessReturnBankFile with ENABLENFE 1) and for InvoiceList's re-issue (Invoice.UpdateInvoiceStatus):
 -- the issuer, provider 1000 (VTWEB/PROVIDERISSUERS, one provider id, read as SystemParameters.PROVIDERMISSUERS),
 -- with its CNPJ (document type 8; the code takes type 6 or 8), municipal registration and address in

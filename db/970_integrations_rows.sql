@@ -2,7 +2,7 @@
 -- the SAP integration pages (db/120_sapintegration.sql) and the GarvaRo/ZalriTro pages
 -- (db/254_garvaro.sql) show, and the trip direction the SAP queries read.
 
--- 009 SAPIntegrationQd reads a trip's direction (0 outward, 1 return).
+-- SAPIntegrationQd reads a trip's direction (0 outward, 1 return).
 ALTER TABLE USAGEDATATRIPMT ADD COLUMN IF NOT EXISTS LDR_ID NUMBER(1);
 
 -- SAP run 1 (db/120_sapintegration.sql) sent the two trips of vehicle 1205's file of 05/01/2026 (company

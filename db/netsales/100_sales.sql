@@ -1,5 +1,5 @@
 -- NetSales database (db/start loads db/netsales/*.sql into database netsales): the online sales a
--- sales terminal (P_SD_ID, Mercury's SCM_DEVICES.SD_ID) confirms, and the procedures of 175
+-- sales terminal (P_SD_ID, Mercury's SCM_DEVICES.SD_ID) confirms, and the procedures of
 -- NetSales.cs, answering like the WS_ procedures of db/308_procs_ws.sql with their helpers
 -- (MERCURY.WS_*). SL_STATUS: P pending, any other letter the status a terminal or a resolution gives.
 

@@ -1,5 +1,5 @@
 -- QRCODEMEDIAUSAGE: the uses of NetSales' QR-code tickets (QRM_ID) NetSales registered, by vehicle,
--- line and date (014 ProcessQRCodes looks each Mercury use up here by these four).
+-- line and date (ProcessQRCodes looks each Mercury use up here by these four).
 CREATE TABLE QRCODEMEDIAUSAGE (
   QRMU_ID      NUMBER(18)   NOT NULL,
   QRM_ID       NUMBER(18)   NOT NULL,
