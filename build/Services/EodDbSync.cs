@@ -1,4 +1,4 @@
-// The start of 014 ProcessEodDbSync: StartProcessByProc runs procedure EOD_DBSYNC_PROCESS on a
+// The start of ProcessEodDbSync: StartProcessByProc runs procedure EOD_DBSYNC_PROCESS on a
 // background thread and returns at once, and the thread dies with the process. The procedure
 // records its run in RUNNINGSERVICES (RSRT_ID 10), so the start waits, through the class's own
 // DataProcess (latest type-10 runs), until a run newer than the last one before the start is no

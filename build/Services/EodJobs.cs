@@ -1,6 +1,6 @@
 // The EOD jobs of the start, for a scheduler row (SCHEDULER, its SCHEDULEDPROCESS's package):
-// the binary generation through 010's EODBinaryGenerator, and the distribution through 010's
-// EODBinFileDistributorDo with 016's ClientConnection signing the files (the engine that ran them
+// the binary generation through EODBinaryGenerator, and the distribution through
+// EODBinFileDistributorDo with ClientConnection signing the files (the engine that ran them
 // is not in the sources). The database is DataAccess.config's, as for the Library's jobs.
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@
 // "now web" through the FolderExeServiceGarvaRo setting (GarvaRo.sh beside this file). It reads the
 // .config the page writes (FolderConfigServiceGarvaRo: an appSettings section per
 // MeldaNexBr.gSessionList entry) and runs every enabled section whose code is in the sources, then
-// records the section's LastProcess there. Only UserExport's code is (011 UserBr, UserExportBr);
+// records the section's LastProcess there. Only UserExport's code is (UserBr, UserExportBr);
 // an enabled section without code is only named on the output (the README lists them).
 using System;
 using System.Collections.Generic;
@@ -18,7 +18,7 @@ namespace Services
 {
     public static class GarvaRo
     {
-        /// <summary>The program's SP_TYPE in SYSTEMPARAMETERS (as 011 CardBr names it), also its user.</summary>
+        /// <summary>The program's SP_TYPE in SYSTEMPARAMETERS (as CardBr names it), also its user.</summary>
         private const string gApplication = "GARVARO";
 
         public static void Run()

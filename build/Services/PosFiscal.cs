@@ -1,4 +1,4 @@
-// The POS fiscal programs (014 Pos_Fiscal): the export that
+// The POS fiscal programs (Pos_Fiscal): the export that
 // ExportFilesForm starts through the PathServiceExportPOSFiscal setting (PosFiscalExport.sh beside
 // this file) and the import of the files LowManual uploads. Folders are App.config settings,
 // relative to the checkout root where the job runs.

@@ -1,4 +1,4 @@
-// The start of the Library's batch jobs (014): the Windows service that ran them is not in the
+// The start of the Library's batch jobs: the Windows service that ran them is not in the
 // sources. Runs one named job once through the job's own start method, then ends: exit code 0, or
 // 1 with the error printed. Usage: Services JOB [ARGS] (the README lists the jobs and arguments).
 using System;

@@ -1,5 +1,5 @@
-// Sends the queued mails: the jobs queue rows in SENDMAILS (status N, 014 EMail.Add) and nothing in
-// the sources sends them. Each pending row (EMail.CONST_Info) goes out through 005's
+// Sends the queued mails: the jobs queue rows in SENDMAILS (status N, EMail.Add) and nothing in
+// the sources sends them. Each pending row (EMail.CONST_Info) goes out through
 // Message.SendMail to the SMTP server the AppSettings name (Smtp*); the try is counted with
 // EMail.UpdateTries; EMail.UpdateStatus marks a sent mail S (clearing the error of an earlier try)
 // and leaves a failed one pending with its error, to be tried again by the next run.
@@ -30,7 +30,7 @@ namespace Services
                 lMail.UpdateTries((lRow["SMA_NBROFRETRIES"] == DBNull.Value ? 0 : Convert.ToDecimal(lRow["SMA_NBROFRETRIES"])) + 1);
                 try
                 {
-                    // SMA_FORMATTYPE 1 (EMail.Add(Transaction), 009 SendMail) is an HTML body.
+                    // SMA_FORMATTYPE 1 (EMail.Add(Transaction), SendMail) is an HTML body.
                     Message.SendMail(lMail.SMA_FROM, lMail.SMA_TO, string.Empty, null, lMail.SMA_SUBJECT, lMail.SMA_BODY, lServer,
                         lRow["SMA_FORMATTYPE"].ToString() == "1", lUser, lPassword, lEnableSsl, null, lPort);
                     lMail.UpdateStatus(((char)Status.Success).ToString(), null);

@@ -2,7 +2,7 @@
 // it (a page's try/catch around Response.Redirect): the request ends with its worker thread still
 // AbortRequested, and the next page that thread serves fails in Page.ProcessRequest's
 // Thread.ResetAbort ("Unable to reset abort because no abort was requested"). .NET raises the abort
-// again at the end of the catch. site/Web.config's httpModules adds this module after 014's Global:
+// again at the end of the catch. site/Web.config's httpModules adds this module after the Library's Global:
 // when a request ends, it clears an abort left pending on its thread.
 using System;
 using System.Threading;
