@@ -14,7 +14,7 @@ namespace CYREVIA.Framework.DataBase
 		/// </summary>
 		SqlServer = 1,
 		/// <summary>
-		/// Outros bancos com que a Library (014) compara; a configuração atual não os produz.
+		/// Outros bancos com que a Library compara; a configuração atual não os produz.
 		/// </summary>
 		MySQL = 2,
 		FireBird = 3,

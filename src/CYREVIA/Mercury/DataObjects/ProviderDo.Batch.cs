@@ -5,7 +5,7 @@ using CYREVIA.Mercury.DataObjects.QueryDictionaries;
 namespace CYREVIA.Mercury.DataObjects
 {
     /// <summary>
-    /// Provider lookups of the remote card printing batches (the rest of ProviderDo is in 174).
+    /// Provider lookups of the remote card printing batches (the rest of ProviderDo is in ProviderDo.cs).
     /// </summary>
     public static partial class ProviderDo
     {

@@ -72,7 +72,7 @@ namespace CYREVIA.MessageBroker.MercuryStructs
     }
 
     /// <summary>
-    /// One signed entry of a signing response: the 16-byte signature (016 ClientConnection places it
+    /// One signed entry of a signing response: the 16-byte signature (ClientConnection places it
     /// in the 16 signature bytes of the signed file).
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]

@@ -56,7 +56,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
       Active = 'A',
       Inactive = 'I',
       Blocked = 'T',
-      // Set by 012 ExternalUser while a new user's data is checked; its letter is given nowhere else.
+      // Set by ExternalUser while a new user's data is checked; its letter is given nowhere else.
       BeingValidated = 'V'
     }
 

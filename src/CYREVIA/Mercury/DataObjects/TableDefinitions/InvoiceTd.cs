@@ -94,7 +94,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         public enum RejectCode
         {
             NoError = '0',
-            // The application failed before the invoice service answered (014 GenerateInvoice).
+            // The application failed before the invoice service answered (GenerateInvoice).
             PreException = 'E'
         }
 

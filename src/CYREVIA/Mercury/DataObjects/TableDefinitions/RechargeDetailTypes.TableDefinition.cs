@@ -26,7 +26,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
             Default = 0,
             Common = 1,
             FullTank = 2,
-            // Used by the Library and 012 but numbered nowhere in the sources: the next free ids.
+            // Used by the Library, ExternalUser and Order but numbered nowhere in the sources: the next free ids.
             ADM = 3,
             VTPOS = 4,
             Debit = 5,

@@ -4,7 +4,7 @@ namespace CYREVIA.Mercury.Library.Class
 {
     #region AccountAttribute
     /// <summary>
-    /// ATT_ID of a CARDACCOUNT movement (the values CardTransfer.3 and the 011 CreditTransferBr write
+    /// ATT_ID of a CARDACCOUNT movement (the values CardTransfer.ReleaseCredit and CreditTransferBr write
     /// for the same credit transfer).
     /// </summary>
     public enum AccountAttribute : int
@@ -27,7 +27,7 @@ namespace CYREVIA.Mercury.Library.Class
     public enum CreditSeriesAccountTransactionType : int
     {
         /// <summary>
-        /// Card to card credit transfer (15, as CardTransfer.3 and CreditTransferBr write it).
+        /// Card to card credit transfer (15, as CardTransfer.ReleaseCredit and CreditTransferBr write it).
         /// </summary>
         TransferCard = 15,
         /// <summary>
