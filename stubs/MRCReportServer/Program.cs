@@ -2,7 +2,7 @@
 // (gReportRequest.ReportRequest, SOAP 1.1 document/literal, namespace http://tempuri.org/): a console
 // program listening with HttpListener on the address of the site's MRCWebService setting (127.0.0.1).
 // It answers the operations the report pages call from the report demands queued in the database,
-// where 009's RCReportTDemandDo puts them (RCREPORTDEMAND), and from the errors the service logged for
+// where RCReportTDemandDo puts them (RCREPORTDEMAND), and from the errors the service logged for
 // them (RCREPORTDEMANDERRORS, db/921_reports.sql). It makes no report files: the report engine of the
 // service is not in the sources, so a demand stays as it was queued.
 // Run from the checkout root: mono stubs/MRCReportServer/bin/Debug/MRCReportServer.exe [site/Web.config]

@@ -13,7 +13,7 @@ namespace SignIn
 {
     public static class Program
     {
-        // The key LoginRedirect.aspx.cs (132, the copy built) passes to Cryptography.DecryptString.
+        // The key LoginRedirect.aspx.cs (the copy built) passes to Cryptography.DecryptString.
         public const string Key = "YOUR_DECRYPTION_KEY";
 
         public static string Link(string pSiteUrl, string pLogin, string pPassword, string pPageRedirect)

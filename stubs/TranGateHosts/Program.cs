@@ -1,4 +1,4 @@
-// Stand-in for the servers TranGate (part 021) calls over HTTP, none of which runs here: the banks'
+// Stand-in for the servers TranGate calls over HTTP, none of which runs here: the banks'
 // online slip registration (Bradesco, Itaú, Caruana, Santander, Sicoob; Banks.cs) and the municipal
 // NFS-e service (Nfse.cs). It reads the settings TranGate reads (Config/BanksResource.xml beside the
 // exe, or the file given as argument), listens with HttpListener on every host and port they name

@@ -1,6 +1,6 @@
 // Stand-in for the VTrans signing server, a host of the transit system that can't be had here. It
 // listens on 127.0.0.1 at the port given (the setting EODSYSTEM/PORT_VTRANS) and reads each request
-// in the framing 016 ClientConnection sends through 020 SocketConnection: THeaderMessage (HN, size of
+// in the framing ClientConnection sends through SocketConnection: THeaderMessage (HN, size of
 // what follows), TFixedPartMsg (command, terminal, date, time), then the body. Command 141 (sign) is
 // answered with status 0 and a SignatureResponse holding a 16-byte signature made from the body it
 // was sent (the SignatureRequest: the file's hash blocks and the issuer), its MD5 digest; any other
