@@ -6,7 +6,7 @@ using Xunit;
 
 namespace CYREVIA.Mercury.DataObjects.Tests
 {
-    /// <summary>174 DESCript: the card signature written on personalised cards.</summary>
+    /// <summary>DESCript: the card signature written on personalised cards.</summary>
     public class CardSignatureTests
     {
         [Fact]

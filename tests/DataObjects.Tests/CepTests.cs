@@ -6,7 +6,7 @@ using Xunit;
 
 namespace CYREVIA.Mercury.DataObjects.Tests
 {
-    /// <summary>008 CEPDatabase against the rows of db/008_cep.sql (instance "Mercury" of DataAccess.config).</summary>
+    /// <summary>CEPDatabase against the rows of db/008_cep.sql (instance "Mercury" of DataAccess.config).</summary>
     public class CepTests
     {
         [Fact]

@@ -18,7 +18,7 @@ using VersionSyncWs = CYREVIA.Mercury.DataObjects.WebServiceMercury.ExternalHotl
 
 namespace CYREVIA.Mercury.DataObjects.Tests
 {
-    /// <summary>The web-service data objects (part 175) against the WS_ procedures of db/308_procs_ws.sql
+    /// <summary>The web-service data objects (WebServiceMercury) against the WS_ procedures of db/308_procs_ws.sql
     /// and the SNW_ ones of db/netsales: each request does its work and is answered in wsoutput.</summary>
     public class WebServiceTests
     {

@@ -358,7 +358,7 @@ namespace WebAdmin.Tests
         [Fact]
         public void GenerationBinaryAsyncShowsTheOperatorsStatusFile()
         {
-            // the folder of SCHEDULEDPROCESS 1 (SCHPRC_STATUSFILEPATH, relative to the site), as 010 StatusBinaryFile writes it
+            // the folder of SCHEDULEDPROCESS 1 (SCHPRC_STATUSFILEPATH, relative to the site), as StatusBinaryFile writes it
             string lFolder = Path.Combine(SiteFixture.Root(), "site", "App_Data", "EOD");
             Directory.CreateDirectory(lFolder);
             File.WriteAllText(Path.Combine(lFolder, "STATUSBINARYFILE_70.xml"), "<?xml version=\"1.0\"?><Process><TransportProvider name=\"EXPRESSO METROPOLITANO\" "

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace WebAdmin.Tests
 {
-    /// <summary>The site's error module (014's Global, site/Web.config): an unhandled error of a page
+    /// <summary>The site's error module (the Library's Global, site/Web.config): an unhandled error of a page
     /// lands on the URLError page, which shows the exception's message inside the master.</summary>
     [Collection("Site")]
     public class ErrorPageTests
