@@ -301,7 +301,6 @@ namespace CYREVIA.MessageBroker.SAMCommon
 			
 			// Receive control block passed to SCardTransmit with cbPciLength set to 0xff.
 			scardioPci.cbPciLength = 0xff;
-			IntPtr dwxx = pioSendPci;
 
 			for (int i = 0; i < 3; i++)
 			{
