@@ -139,7 +139,7 @@ namespace CYREVIA.Framework.Mail
                     olMail.Bcc.Add(new MailAddress(pStrBCC));
 
                 olMail.Subject = pStrSubject;
-                olMail.IsBodyHtml = (bool)pIsHTML;
+                olMail.IsBodyHtml = pIsHTML;
 
                 string useImageMail = SystemParameters.USEIMAGEMAIL;
                 // Only the exact text "1" turns on the picture; any other value, including null or

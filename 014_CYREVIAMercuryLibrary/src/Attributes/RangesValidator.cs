@@ -29,7 +29,7 @@ namespace CYREVIA.Mercury.Library.Attributes
         public decimal Type {
             get
             {
-                return Convert.ToDecimal((System.Web.UI.WebControls.ValidationDataType)_Type);
+                return Convert.ToDecimal(_Type);
             }
         }
 

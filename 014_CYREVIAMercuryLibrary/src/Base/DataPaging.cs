@@ -65,7 +65,7 @@ namespace CYREVIA.Mercury.Library.Base
 
             lAux2 = lAux/pNumberofregs + (lAux % pNumberofregs == 0 ? 0 : 1);
 
-            return new DataProcess(ds.Tables[0], pPage += 1, pNumberofregs, Convert.ToInt32(lAux), lAux2);
+            return new DataProcess(ds.Tables[0], pPage += 1, pNumberofregs, lAux, lAux2);
         }
 
         public static DataTable ReturnDataPaging(string pQuery)

@@ -17,7 +17,7 @@ namespace CYREVIA.Mercury.Library.Base
         {
             try
             {
-                if (pInternalDataGrid != string.Empty && ((ListItemType)pEventArgs.Item.ItemType != ListItemType.Header && pEventArgs.Item.ItemType != ListItemType.Footer))
+                if (pInternalDataGrid != string.Empty && (pEventArgs.Item.ItemType != ListItemType.Header && pEventArgs.Item.ItemType != ListItemType.Footer))
                 {
 
                     DataGrid lDataGrid = (DataGrid)pEventArgs.Item.FindControl(pInternalDataGrid);

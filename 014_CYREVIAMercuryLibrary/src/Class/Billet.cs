@@ -1054,7 +1054,7 @@ namespace CYREVIA.Mercury.Library.Class
                 TransactionID = pTransactionID == DBNull.Value ? 0 : Convert.ToDecimal(pTransactionID);
                 _SP_DTVCTO = pSP_DTVCTO;
                 _SP_DTPROCESS = pSP_DTPROCESS;
-                _SP_NN = Convert.ToDecimal(pSP_NN);
+                _SP_NN = pSP_NN;
                 _SP_VALUE = pSP_VALUE;
                 _SP_DTPAYMENT = pSP_DTPAYMENT == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(pSP_DTPAYMENT);
                 _ROM_SEQNBR = pROM_SEQNBR == DBNull.Value ? 0 : Convert.ToDecimal(pROM_SEQNBR);
@@ -1083,7 +1083,7 @@ namespace CYREVIA.Mercury.Library.Class
                 PRV_ID = pPRV_ID;
                 _SP_DTVCTO = pSP_DTVCTO;
                 _SP_DTPROCESS = pSP_DTPROCESS;
-                _SP_NN = Convert.ToDecimal(pSP_NN);
+                _SP_NN = pSP_NN;
                 _SP_VALUE = pSP_VALUE;
                 _SP_DTPAYMENT = pSP_DTPAYMENT == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(pSP_DTPAYMENT);
                 _SP_VALORBOLETO = pSP_VALORBOLETO == DBNull.Value ? 0 : Convert.ToDecimal(pSP_VALORBOLETO);

@@ -864,7 +864,7 @@ namespace CYREVIA.Mercury.Library.Class
                     if(SystemParameters.SUMBANKBILLETTAX == "1")
 					{
 						decimal teste = Convert.ToDecimal(this.Process("VALOR_PAGO"));
-						teste =Convert.ToDecimal(teste + this.TarifaCobranca);
+						teste =teste + this.TarifaCobranca;
 
 						return teste;
 					}

@@ -91,7 +91,7 @@ namespace CYREVIA.Mercury.Library.Class
                 lICommand.Fields.Add("CD_ID", pCD_ID, ItemType.Integer);
                 lICommand.Fields.Add("CRD_SNR", lCRD_SNR, ItemType.Integer);
                 lICommand.Fields.Add("CTY_ID", pCTY_ID, ItemType.Integer);
-                lICommand.Fields.Add("CRD_CHKDG", (int) lDG, ItemType.Integer);
+                lICommand.Fields.Add("CRD_CHKDG", lDG, ItemType.Integer);
                 lICommand.Fields.Add("CRD_CERTIFICATE", 0, ItemType.Integer);
                 lICommand.Fields.Add("CRD_STATUS", "T", ItemType.Varchar);
                 lICommand.Fields.Add("CRD_REGDATE", pREGDATE, ItemType.Date);

@@ -68,7 +68,7 @@ namespace CYREVIA.Mercury.Library.Class
         #region Public Static Functions
         public static IObject[] List()
         {
-            return (IObject[])Base.Object.List(typeof(CardDesign), "SELECT CD_ID, CD_DESC FROM CARDDESIGN WHERE CD_STATUS = 'A'");
+            return Base.Object.List(typeof(CardDesign), "SELECT CD_ID, CD_DESC FROM CARDDESIGN WHERE CD_STATUS = 'A'");
         }
 
         /// <summary>
@@ -294,7 +294,7 @@ namespace CYREVIA.Mercury.Library.Class
             // This packing must stay the reverse of the split in AddApplication: issuer padded to
             // 3 digits followed by application padded to 5. The Oracle and SQL Server versions
             // have to produce the same number.
-            return (IObject[])Base.Object.List(typeof(CrossReferenceList),
+            return Base.Object.List(typeof(CrossReferenceList),
                 DataBase.Instance.CreateDatabase().DataBaseType == DataBaseType.Oracle ?
                 @"
             SELECT Cast(lpad(CAST(APPLICATIONS.ISS_ID AS VARCHAR2(20)),3,'000') || lpad(CAST(APPLICATIONS.APP_ID AS VARCHAR2(20)),5,'00000')as decimal) AS APP_ID , APP_DESCSHORT FROM APPLICATIONS WHERE APP_STATUS = 'A' ORDER BY APP_DESCSHORT" :
@@ -310,7 +310,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         public IObject[] GetBoundApplication(decimal pTG_ID)
         {
-            return (IObject[])Base.Object.List(typeof(CrossReferenceList),
+            return Base.Object.List(typeof(CrossReferenceList),
                 DataBase.Instance.CreateDatabase().DataBaseType == DataBaseType.Oracle ?
                 @"
             SELECT Cast(lpad(CAST(APPLICATIONS.ISS_ID AS VARCHAR2(20)),3,'000') || lpad(CAST(APPLICATIONS.APP_ID AS VARCHAR2(20)),5,'00000')as decimal) AS APP_ID , APPLICATIONS.APP_DESCSHORT " +

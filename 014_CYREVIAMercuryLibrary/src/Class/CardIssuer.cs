@@ -38,7 +38,7 @@ namespace CYREVIA.Mercury.Library.Class
         public static IObject[] List()
         {
             // Only issuers with status 'A' are listed.
-            return (IObject[])Base.Object.List(typeof(CardIssuer), "SELECT ISS_ID, ISS_DESCSHORT FROM ISSUERS WHERE ISS_STATUS = 'A'");
+            return Base.Object.List(typeof(CardIssuer), "SELECT ISS_ID, ISS_DESCSHORT FROM ISSUERS WHERE ISS_STATUS = 'A'");
         }
     }
 }

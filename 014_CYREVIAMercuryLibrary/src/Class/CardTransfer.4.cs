@@ -227,7 +227,7 @@ namespace CYREVIA.Mercury.Library.Class
                             // divided by 100 and the raw value, so a VALUE of 1250 adds an item of
                             // 12.50 with a raw value of 1250.
                             if (item.VALUE > 0)
-                                objOrder.Items.Add(new OrderItem(DestinationCard.RI_ID, (decimal)item.VALUE / 100, (decimal)item.VALUE, item.APP_ID_DEST, item.ISS_ID_DEST, DestinationCard.Code, item.RDT_ID));
+                                objOrder.Items.Add(new OrderItem(DestinationCard.RI_ID, item.VALUE / 100, item.VALUE, item.APP_ID_DEST, item.ISS_ID_DEST, DestinationCard.Code, item.RDT_ID));
 
                             // Credit series movements are recorded only for positive values whose
                             // CRS_ID is set and exists in the credit series table.

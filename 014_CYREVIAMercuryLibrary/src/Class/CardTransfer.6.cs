@@ -49,16 +49,16 @@ namespace CYREVIA.Mercury.Library.Class
                             // destination ids are positive. Otherwise credit stays on the origin
                             // application and issuer taken from the row.
                             if (pAppIssIdDest > 0 && pAppIdDest > 0)
-                                PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(cbRow["CAC_PURSEAVALUE"]), Convert.ToDateTime(ProcessNullDate(cbRow["CAC_PURSEADATE"])), Convert.ToDecimal(cbRow["APP_ID"]), Convert.ToDecimal(cbRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, Convert.ToDecimal(cbRow["CB_LASTTSN"]), Convert.ToDecimal(this.ProcessDbNull(cbRow["CAC_PURSEASERIE"]))));
+                                PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(cbRow["CAC_PURSEAVALUE"]), ProcessNullDate(cbRow["CAC_PURSEADATE"]), Convert.ToDecimal(cbRow["APP_ID"]), Convert.ToDecimal(cbRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, Convert.ToDecimal(cbRow["CB_LASTTSN"]), Convert.ToDecimal(this.ProcessDbNull(cbRow["CAC_PURSEASERIE"]))));
                             else
-                                PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(cbRow["CAC_PURSEAVALUE"]), Convert.ToDateTime(ProcessNullDate(cbRow["CAC_PURSEADATE"])), Convert.ToDecimal(cbRow["APP_ID"]), Convert.ToDecimal(cbRow["APP_ISS_ID"]), Convert.ToDecimal(cbRow["APP_ID"]), Convert.ToDecimal(cbRow["APP_ISS_ID"]), Convert.ToDecimal(cbRow["CB_LASTTSN"]), Convert.ToDecimal(this.ProcessDbNull(cbRow["CAC_PURSEASERIE"]))));
+                                PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(cbRow["CAC_PURSEAVALUE"]), ProcessNullDate(cbRow["CAC_PURSEADATE"]), Convert.ToDecimal(cbRow["APP_ID"]), Convert.ToDecimal(cbRow["APP_ISS_ID"]), Convert.ToDecimal(cbRow["APP_ID"]), Convert.ToDecimal(cbRow["APP_ISS_ID"]), Convert.ToDecimal(cbRow["CB_LASTTSN"]), Convert.ToDecimal(this.ProcessDbNull(cbRow["CAC_PURSEASERIE"]))));
                         }
                         if (Convert.ToDecimal(cbRow["CAC_PURSEBVALUE"]) != 0)
                         {
                             if (pAppIssIdDest > 0 && pAppIdDest > 0)
-                                PurseCards.Add(new PurseCard(PurseType.B, Convert.ToDecimal(cbRow["CAC_PURSEBVALUE"]), Convert.ToDateTime(ProcessNullDate(cbRow["CAC_PURSEBDATE"])), Convert.ToDecimal(cbRow["APP_ID"]), Convert.ToDecimal(cbRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, Convert.ToDecimal(cbRow["CB_LASTTSN"]), Convert.ToDecimal(this.ProcessDbNull(cbRow["CAC_PURSEBSERIE"]))));
+                                PurseCards.Add(new PurseCard(PurseType.B, Convert.ToDecimal(cbRow["CAC_PURSEBVALUE"]), ProcessNullDate(cbRow["CAC_PURSEBDATE"]), Convert.ToDecimal(cbRow["APP_ID"]), Convert.ToDecimal(cbRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, Convert.ToDecimal(cbRow["CB_LASTTSN"]), Convert.ToDecimal(this.ProcessDbNull(cbRow["CAC_PURSEBSERIE"]))));
                             else
-                                PurseCards.Add(new PurseCard(PurseType.B, Convert.ToDecimal(cbRow["CAC_PURSEBVALUE"]), Convert.ToDateTime(ProcessNullDate(cbRow["CAC_PURSEBDATE"])), Convert.ToDecimal(cbRow["APP_ID"]), Convert.ToDecimal(cbRow["APP_ISS_ID"]), Convert.ToDecimal(cbRow["APP_ID"]), Convert.ToDecimal(cbRow["APP_ISS_ID"]), Convert.ToDecimal(cbRow["CB_LASTTSN"]), Convert.ToDecimal(this.ProcessDbNull(cbRow["CAC_PURSEBSERIE"]))));
+                                PurseCards.Add(new PurseCard(PurseType.B, Convert.ToDecimal(cbRow["CAC_PURSEBVALUE"]), ProcessNullDate(cbRow["CAC_PURSEBDATE"]), Convert.ToDecimal(cbRow["APP_ID"]), Convert.ToDecimal(cbRow["APP_ISS_ID"]), Convert.ToDecimal(cbRow["APP_ID"]), Convert.ToDecimal(cbRow["APP_ISS_ID"]), Convert.ToDecimal(cbRow["CB_LASTTSN"]), Convert.ToDecimal(this.ProcessDbNull(cbRow["CAC_PURSEBSERIE"]))));
                         }
                     }
                 }
@@ -92,9 +92,9 @@ namespace CYREVIA.Mercury.Library.Class
                         queryCardUsage.Fields.Add("CRD_SNR", card.CRD_SNR.ToString());
                         // Each usage row is matched to its attached purses by application issuer,
                         // application id and usage TSN. The usage row's TSN becomes the purse TSN.
-                        queryCardUsage.Fields.Add("APP_ISS_ID", (object)cuRow["APP_ISS_ID"]);
-                        queryCardUsage.Fields.Add("APP_ID", (object)cuRow["APP_ID"]);
-                        queryCardUsage.Fields.Add("CU_TSN", (object)cuRow["CU_TSN"]);
+                        queryCardUsage.Fields.Add("APP_ISS_ID", cuRow["APP_ISS_ID"]);
+                        queryCardUsage.Fields.Add("APP_ID", cuRow["APP_ID"]);
+                        queryCardUsage.Fields.Add("CU_TSN", cuRow["CU_TSN"]);
                         dtAttachedPurses = queryCardUsage.ReturnData(dbase);
                         if (dtAttachedPurses.Rows.Count > 0)
                         {
@@ -103,16 +103,16 @@ namespace CYREVIA.Mercury.Library.Class
                                 if (Convert.ToDecimal(dtRow["CAC_PURSEAVALUE"]) != 0)
                                 {
                                     if (pAppIssIdDest > 0 && pAppIdDest > 0)
-                                        PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(dtRow["CAC_PURSEAVALUE"]), Convert.ToDateTime(ProcessNullDate(dtRow["CAC_PURSEADATE"])), Convert.ToDecimal(cuRow["APP_ID"]), Convert.ToDecimal(cuRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, Convert.ToDecimal(cuRow["CU_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEASERIE"]))));
+                                        PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(dtRow["CAC_PURSEAVALUE"]), ProcessNullDate(dtRow["CAC_PURSEADATE"]), Convert.ToDecimal(cuRow["APP_ID"]), Convert.ToDecimal(cuRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, Convert.ToDecimal(cuRow["CU_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEASERIE"]))));
                                     else
-                                        PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(dtRow["CAC_PURSEAVALUE"]), Convert.ToDateTime(ProcessNullDate(dtRow["CAC_PURSEADATE"])), Convert.ToDecimal(cuRow["APP_ID"]), Convert.ToDecimal(cuRow["APP_ISS_ID"]), Convert.ToDecimal(cuRow["APP_ID"]), Convert.ToDecimal(cuRow["APP_ISS_ID"]), Convert.ToDecimal(cuRow["CU_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEASERIE"]))));
+                                        PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(dtRow["CAC_PURSEAVALUE"]), ProcessNullDate(dtRow["CAC_PURSEADATE"]), Convert.ToDecimal(cuRow["APP_ID"]), Convert.ToDecimal(cuRow["APP_ISS_ID"]), Convert.ToDecimal(cuRow["APP_ID"]), Convert.ToDecimal(cuRow["APP_ISS_ID"]), Convert.ToDecimal(cuRow["CU_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEASERIE"]))));
                                 }
                                 if (Convert.ToDecimal(dtRow["CAC_PURSEBVALUE"]) != 0)
                                 {
                                     if (pAppIssIdDest > 0 && pAppIdDest > 0)
-                                        PurseCards.Add(new PurseCard(PurseType.B, Convert.ToDecimal(dtRow["CAC_PURSEBVALUE"]), Convert.ToDateTime(ProcessNullDate(dtRow["CAC_PURSEBDATE"])), Convert.ToDecimal(cuRow["APP_ID"]), Convert.ToDecimal(cuRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, Convert.ToDecimal(cuRow["CU_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEBSERIE"]))));
+                                        PurseCards.Add(new PurseCard(PurseType.B, Convert.ToDecimal(dtRow["CAC_PURSEBVALUE"]), ProcessNullDate(dtRow["CAC_PURSEBDATE"]), Convert.ToDecimal(cuRow["APP_ID"]), Convert.ToDecimal(cuRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, Convert.ToDecimal(cuRow["CU_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEBSERIE"]))));
                                     else
-                                        PurseCards.Add(new PurseCard(PurseType.B, Convert.ToDecimal(dtRow["CAC_PURSEBVALUE"]), Convert.ToDateTime(ProcessNullDate(dtRow["CAC_PURSEBDATE"])), Convert.ToDecimal(cuRow["APP_ID"]), Convert.ToDecimal(cuRow["APP_ISS_ID"]), Convert.ToDecimal(cuRow["APP_ID"]), Convert.ToDecimal(cuRow["APP_ISS_ID"]), Convert.ToDecimal(cuRow["CU_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEBSERIE"]))));
+                                        PurseCards.Add(new PurseCard(PurseType.B, Convert.ToDecimal(dtRow["CAC_PURSEBVALUE"]), ProcessNullDate(dtRow["CAC_PURSEBDATE"]), Convert.ToDecimal(cuRow["APP_ID"]), Convert.ToDecimal(cuRow["APP_ISS_ID"]), Convert.ToDecimal(cuRow["APP_ID"]), Convert.ToDecimal(cuRow["APP_ISS_ID"]), Convert.ToDecimal(cuRow["CU_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEBSERIE"]))));
                                 }
                             }
                         }
@@ -157,16 +157,16 @@ namespace CYREVIA.Mercury.Library.Class
                                 if (brd.PURSE == PurseType.A)
                                     PurseCards.Remove(brd);
                                 if (pAppIssIdDest > 0 && pAppIdDest > 0)
-                                    PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(dtRow["CAC_PURSEAVALUE"]), Convert.ToDateTime(ProcessNullDate(dtRow["CAC_PURSEADATE"])), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, Convert.ToDecimal(dtRow["CAC_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEASERIE"]))));
+                                    PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(dtRow["CAC_PURSEAVALUE"]), ProcessNullDate(dtRow["CAC_PURSEADATE"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, Convert.ToDecimal(dtRow["CAC_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEASERIE"]))));
                                 else
-                                    PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(dtRow["CAC_PURSEAVALUE"]), Convert.ToDateTime(ProcessNullDate(dtRow["CAC_PURSEADATE"])), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["CAC_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEASERIE"]))));
+                                    PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(dtRow["CAC_PURSEAVALUE"]), ProcessNullDate(dtRow["CAC_PURSEADATE"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["CAC_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEASERIE"]))));
                             }
                             else if (brd == null)
                             {
                                 if (pAppIssIdDest > 0 && pAppIdDest > 0)
-                                    PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(dtRow["CAC_PURSEAVALUE"]), Convert.ToDateTime(ProcessNullDate(dtRow["CAC_PURSEADATE"])), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, Convert.ToDecimal(dtRow["CAC_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEASERIE"]))));
+                                    PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(dtRow["CAC_PURSEAVALUE"]), ProcessNullDate(dtRow["CAC_PURSEADATE"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, Convert.ToDecimal(dtRow["CAC_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEASERIE"]))));
                                 else
-                                    PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(dtRow["CAC_PURSEAVALUE"]), Convert.ToDateTime(ProcessNullDate(dtRow["CAC_PURSEADATE"])), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["CAC_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEASERIE"]))));
+                                    PurseCards.Add(new PurseCard(PurseType.A, Convert.ToDecimal(dtRow["CAC_PURSEAVALUE"]), ProcessNullDate(dtRow["CAC_PURSEADATE"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["CAC_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEASERIE"]))));
                             }
                         }
                         if (dtRow["CAC_PURSEBVALUE"] != DBNull.Value && Convert.ToDecimal(dtRow["CAC_PURSEBVALUE"]) != 0)
@@ -187,16 +187,16 @@ namespace CYREVIA.Mercury.Library.Class
                                     PurseCards.Remove(brd);
                                 }
                                 if (pAppIssIdDest > 0 && pAppIdDest > 0)
-                                    PurseCards.Add(new PurseCard(PurseType.B, Convert.ToDecimal(dtRow["CAC_PURSEBVALUE"]), Convert.ToDateTime(ProcessNullDate(dtRow["CAC_PURSEBDATE"])), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, Convert.ToDecimal(dtRow["CAC_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEBSERIE"]))));
+                                    PurseCards.Add(new PurseCard(PurseType.B, Convert.ToDecimal(dtRow["CAC_PURSEBVALUE"]), ProcessNullDate(dtRow["CAC_PURSEBDATE"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, Convert.ToDecimal(dtRow["CAC_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEBSERIE"]))));
                                 else
-                                    PurseCards.Add(new PurseCard(PurseType.B, Convert.ToDecimal(dtRow["CAC_PURSEBVALUE"]), Convert.ToDateTime(ProcessNullDate(dtRow["CAC_PURSEBDATE"])), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["CAC_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEBSERIE"]))));
+                                    PurseCards.Add(new PurseCard(PurseType.B, Convert.ToDecimal(dtRow["CAC_PURSEBVALUE"]), ProcessNullDate(dtRow["CAC_PURSEBDATE"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["CAC_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEBSERIE"]))));
                             }
                             else if (brd == null)
                             {
                                 if (pAppIssIdDest > 0 && pAppIdDest > 0)
-                                    PurseCards.Add(new PurseCard(PurseType.B, Convert.ToDecimal(dtRow["CAC_PURSEBVALUE"]), Convert.ToDateTime(ProcessNullDate(dtRow["CAC_PURSEBDATE"])), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, Convert.ToDecimal(dtRow["CAC_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEBSERIE"]))));
+                                    PurseCards.Add(new PurseCard(PurseType.B, Convert.ToDecimal(dtRow["CAC_PURSEBVALUE"]), ProcessNullDate(dtRow["CAC_PURSEBDATE"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), pAppIdDest, pAppIssIdDest, Convert.ToDecimal(dtRow["CAC_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEBSERIE"]))));
                                 else
-                                    PurseCards.Add(new PurseCard(PurseType.B, Convert.ToDecimal(dtRow["CAC_PURSEBVALUE"]), Convert.ToDateTime(ProcessNullDate(dtRow["CAC_PURSEBDATE"])), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["CAC_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEBSERIE"]))));
+                                    PurseCards.Add(new PurseCard(PurseType.B, Convert.ToDecimal(dtRow["CAC_PURSEBVALUE"]), ProcessNullDate(dtRow["CAC_PURSEBDATE"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["APP_ID"]), Convert.ToDecimal(dtRow["APP_ISS_ID"]), Convert.ToDecimal(dtRow["CAC_TSN"]), Convert.ToDecimal(this.ProcessDbNull(dtRow["CAC_PURSEBSERIE"]))));
                             }
                         }
                     }

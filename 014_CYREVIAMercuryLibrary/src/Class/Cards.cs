@@ -95,7 +95,7 @@ namespace CYREVIA.Mercury.Library.Class
 			}
 
 			// concatenate with check. If are the same build !
-			if((int)Module11.Execute(string.Format("947{0:00}{1:00}{2:00000000}", digitos[0], digitos[1], digitos[2])) == Convert.ToDecimal(digitos[3]))
+			if(Module11.Execute(string.Format("947{0:00}{1:00}{2:00000000}", digitos[0], digitos[1], digitos[2])) == Convert.ToDecimal(digitos[3]))
 				Build(Convert.ToDecimal(digitos[0]), Convert.ToDecimal(digitos[1]), Convert.ToDecimal(digitos[2]));
 		}
 		public Card(string code, CYREVIA.Framework.DataBase.Transaction transaction)
@@ -114,7 +114,7 @@ namespace CYREVIA.Mercury.Library.Class
 			}
 
 			// concatenate with check. If are the same build !
-			if((int)Module11.Execute(string.Format("947{0:00}{1:00}{2:00000000}", digitos[0], digitos[1], digitos[2])) == Convert.ToDecimal(digitos[3]))
+			if(Module11.Execute(string.Format("947{0:00}{1:00}{2:00000000}", digitos[0], digitos[1], digitos[2])) == Convert.ToDecimal(digitos[3]))
 				Build(Convert.ToDecimal(digitos[0]), Convert.ToDecimal(digitos[1]), Convert.ToDecimal(digitos[2]), transaction);
 		}
 
@@ -572,7 +572,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // assigned.
                 if(pRI_ID != null)
                 {
-                    this.RI_ID = Convert.ToDecimal(pRI_ID);
+                    this.RI_ID = pRI_ID;
                 }
                 this.type = new CardType(pCTY_ID, pCTY_SECTORQTY, pCTY_BLOCKSIZE, pCTY_BLOCKSPERSECTOR, pCTY_DESC);
                 this.USR_ID = pUSR_ID;
@@ -615,17 +615,17 @@ namespace CYREVIA.Mercury.Library.Class
 						cmdBD = new UpdateCommand("CARDS");
 						cmdBD.Fields.Add("CRD_STATUS", (char) status, ItemType.String);
 						cmdBD.Condition = " WHERE ISS_ID=<<ISS_ID AND CD_ID=<<CD_ID AND CRD_SNR=<<CRD_SNR ";
-						cmdBD.Conditions.Add("ISS_ID", (decimal) this.issuer.ISS_ID, ItemType.Number);
-						cmdBD.Conditions.Add("CD_ID", (decimal) this.design.CD_ID, ItemType.Number);
-						cmdBD.Conditions.Add("CRD_SNR", (decimal) this.CRD_SNR, ItemType.Number);
+						cmdBD.Conditions.Add("ISS_ID", this.issuer.ISS_ID, ItemType.Number);
+						cmdBD.Conditions.Add("CD_ID", this.design.CD_ID, ItemType.Number);
+						cmdBD.Conditions.Add("CRD_SNR", this.CRD_SNR, ItemType.Number);
 						cmdBD.Execute(Tran);
 
 						cmdBD = new UpdateCommand("CARDSXUSERS");
 						cmdBD.Fields.Add("CRDUSR_STATUS", (char) status, ItemType.String);
 						cmdBD.Condition = " WHERE ISS_ID=<<ISS_ID AND CD_ID=<<CD_ID AND CRD_SNR=<<CRD_SNR ";
-						cmdBD.Conditions.Add("ISS_ID", (decimal) this.issuer.ISS_ID, ItemType.Number);
-						cmdBD.Conditions.Add("CD_ID", (decimal) this.design.CD_ID, ItemType.Number);
-						cmdBD.Conditions.Add("CRD_SNR", (decimal) this.CRD_SNR, ItemType.Number);
+						cmdBD.Conditions.Add("ISS_ID", this.issuer.ISS_ID, ItemType.Number);
+						cmdBD.Conditions.Add("CD_ID", this.design.CD_ID, ItemType.Number);
+						cmdBD.Conditions.Add("CRD_SNR", this.CRD_SNR, ItemType.Number);
 						cmdBD.Execute(Tran);
 
 						// A card that was enabled has no hotlist row yet, so one is inserted. For
@@ -656,9 +656,9 @@ namespace CYREVIA.Mercury.Library.Class
 							cmdBD.Fields.Add("HLS_REGUSER", pREGUSER, ItemType.String);
 							cmdBD.Fields.Add("HLS_REGDATE", DateTime.Now, ItemType.Date);
 							cmdBD.Condition = " WHERE ISS_ID=<<ISS_ID AND CD_ID=<<CD_ID AND CRD_SNR=<<CRD_SNR";
-							cmdBD.Conditions.Add("ISS_ID", (decimal) this.issuer.ISS_ID, ItemType.Number);
-							cmdBD.Conditions.Add("CD_ID", (decimal) this.design.CD_ID, ItemType.Number);
-							cmdBD.Conditions.Add("CRD_SNR", (decimal) this.CRD_SNR, ItemType.Number);
+							cmdBD.Conditions.Add("ISS_ID", this.issuer.ISS_ID, ItemType.Number);
+							cmdBD.Conditions.Add("CD_ID", this.design.CD_ID, ItemType.Number);
+							cmdBD.Conditions.Add("CRD_SNR", this.CRD_SNR, ItemType.Number);
 							cmdBD.Execute(Tran);
 						}						
 

@@ -101,7 +101,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             try
             {
-                return (Interface.IObject[])List(typeof(TransportProviders), 
+                return List(typeof(TransportProviders), 
                     "SELECT TP_ID, TP_DESC, TP_NAMEONCARD FROM TRANSPORTPROVIDERS WHERE TP_STATUS = 'A' ORDER BY TP_NAMEONCARD");
             }
             catch (Exception pException)
@@ -120,7 +120,7 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 string lIdList = SanitizeIdList(pNOT_TP_ID);
                 if (string.IsNullOrEmpty(lIdList)) return ListTransportProviders();
-                return (Interface.IObject[])List(typeof(TransportProviders),
+                return List(typeof(TransportProviders),
                     "SELECT TP_ID, TP_DESC, TP_NAMEONCARD FROM TRANSPORTPROVIDERS WHERE TP_STATUS = 'A' AND TP_ID NOT IN (" + lIdList + ") ORDER BY TP_NAMEONCARD");
             }
             catch (Exception pException)

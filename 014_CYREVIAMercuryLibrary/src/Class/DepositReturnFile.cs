@@ -237,7 +237,7 @@ namespace CYREVIA.Mercury.Library.Class
 
                 if (Records == 0)
                 {
-                    ID = Convert.ToDecimal(Max.NextValue("DEPOSITRETURNFILESMT", "DRF_ID", Transaction));
+                    ID = Max.NextValue("DEPOSITRETURNFILESMT", "DRF_ID", Transaction);
 
                     //Instancia o objeto para gravacao no banco de dados.
                     InsertCommand QueryInsert = new InsertCommand("DEPOSITRETURNFILESMT");
@@ -257,8 +257,8 @@ namespace CYREVIA.Mercury.Library.Class
                     {
                         foreach (CNAB240File.CNAB240Line cnab240Line in _cnab240.Lines)
                         {
-                            cnab240Line.ID = Convert.ToDecimal(Max.NextValue("DEPOSITRETURNFILESDT", "DFD_ID"
-                                ,Transaction));
+                            cnab240Line.ID = Max.NextValue("DEPOSITRETURNFILESDT", "DFD_ID"
+                                ,Transaction);
 
                             QueryInsert = new InsertCommand("DEPOSITRETURNFILESDT");
                             QueryInsert.Fields.Add("DRF_ID", ID);

@@ -140,7 +140,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // The key is taken from Max.NextValue before inserting and written back to
                 // FCTP_ID, so after Add the object holds the id of the new row. Any id set earlier
                 // is overwritten.
-                FCTP_ID = (decimal) Max.NextValue("FORECASTTRIP", "FCTP_ID");
+                FCTP_ID = Max.NextValue("FORECASTTRIP", "FCTP_ID");
 
                 InsertCommand insert = new InsertCommand("FORECASTTRIP");
 

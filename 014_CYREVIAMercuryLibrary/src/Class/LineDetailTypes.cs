@@ -29,7 +29,7 @@ namespace CYREVIA.Mercury.Library.Class
 			SelectCommand lSelectCommand = new SelectCommand(CYREVIA.Mercury.Library.Class.LineDetailTypes.QUERYCONSTRUCTOR);
 			lSelectCommand.Fields.Add("LDT_CODE", pLdt_code, ItemType.Number);
 
-            System.Data.DataRow row = (System.Data.DataRow)lSelectCommand.ReturnDataRow(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
+            System.Data.DataRow row = lSelectCommand.ReturnDataRow(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
 
 			ReflectRow(row);
 		}

@@ -96,7 +96,7 @@ namespace CYREVIA.Mercury.Library.Class
             SelectCommand lSelectCommand = new SelectCommand(QUERYCONSTRUCTOR_LD_ID);
             lSelectCommand.Fields.Add("LD_ID", pLd_id, ItemType.Number);
 
-            DataRow row = (DataRow)lSelectCommand.ReturnDataRow(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
+            DataRow row = lSelectCommand.ReturnDataRow(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
 
             ReflectRow(row);
         }
@@ -106,7 +106,7 @@ namespace CYREVIA.Mercury.Library.Class
             SelectCommand lSelectCommand = new SelectCommand(QUERYCONSTRUCTOR_LD_DESCSHORT);
             lSelectCommand.Fields.Add("LD_DESCSHORT", pLd_descshort, ItemType.String);
 
-            DataRow row = (DataRow)lSelectCommand.ReturnDataRow(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
+            DataRow row = lSelectCommand.ReturnDataRow(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
 
             ReflectRow(row);
         }
@@ -167,8 +167,8 @@ namespace CYREVIA.Mercury.Library.Class
             this.LD_REGDATE = pLd_regdate;
             this.LD_REGUSER = pLd_reguser;
             this.LD_PBMULTFACT = pLd_pbmultfact == System.DBNull.Value ? 0 : (decimal)pLd_pbmultfact;
-            this.LD_EXTCODE = (string)(pLd_extcode == System.DBNull.Value ? "" : pLd_extcode.ToString());
-            this.LM_DESCSHORT = (string)(pLmDescShort == System.DBNull.Value ? "" : pLmDescShort.ToString());
+            this.LD_EXTCODE = (pLd_extcode == System.DBNull.Value ? "" : pLd_extcode.ToString());
+            this.LM_DESCSHORT = (pLmDescShort == System.DBNull.Value ? "" : pLmDescShort.ToString());
 
             BuildRow(Row, new object[] { pLd_id, pLm_id, pLdt_code, pLd_desc, pLd_descshort, pLd_tpintcode, pLd_sectionsqty, pLd_status, pLd_regdate, pLd_reguser, pLd_pbmultfact, pLd_extcode, pLmDescShort});
         }
@@ -178,7 +178,7 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 string query = "SELECT MAX(LD_ID) FROM LINEDETAILS";
                 SqlQuery lSQLQuery = new SqlQuery(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase(), query);
-                object result = (object)(lSQLQuery.ExecuteScalar());
+                object result = lSQLQuery.ExecuteScalar();
                 if (result == System.DBNull.Value)
                 {
                     LD_ID = 1;
@@ -294,7 +294,7 @@ namespace CYREVIA.Mercury.Library.Class
             Transaction lTransaction = new Transaction(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
             try
             {
-                SqlQuery lSQLQuery = new SqlQuery(lTransaction, (string)CYREVIA.Mercury.Library.Class.LineDetails.gDeleteLineDetailsXLineConditions);
+                SqlQuery lSQLQuery = new SqlQuery(lTransaction, CYREVIA.Mercury.Library.Class.LineDetails.gDeleteLineDetailsXLineConditions);
                 lSQLQuery.AddParameter("LD_ID", _LD_ID);
                 lSQLQuery.ExecuteNonQuery();
 

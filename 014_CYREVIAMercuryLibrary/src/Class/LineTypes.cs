@@ -74,14 +74,14 @@ namespace CYREVIA.Mercury.Library.Class
 		#region Methods
 		public void Build(System.String pLt_code, System.String pLt_desc, System.Decimal pLt_valcode, object pLt_status, System.DateTime pLt_regdate, System.String pLt_reguser)
 		{
-			this.LT_CODE = Convert.ToString(pLt_code);
-			this.LT_DESC = Convert.ToString(pLt_desc);
-			this.LT_VALCODE = Convert.ToDecimal(pLt_valcode);
+			this.LT_CODE = pLt_code;
+			this.LT_DESC = pLt_desc;
+			this.LT_VALCODE = pLt_valcode;
 			// A DBNull status becomes an empty string; any other value must already be a string,
 			// or the cast throws InvalidCastException.
 			this.LT_STATUS = pLt_status == DBNull.Value ? "" : (string)pLt_status;
-			this.LT_REGDATE = Convert.ToDateTime(pLt_regdate);
-			this.LT_REGUSER = Convert.ToString(pLt_reguser);
+			this.LT_REGDATE = pLt_regdate;
+			this.LT_REGUSER = pLt_reguser;
 
 			// The row gets the raw status argument, so it can keep DBNull while LT_STATUS holds an
 			// empty string.

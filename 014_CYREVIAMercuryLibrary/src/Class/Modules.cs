@@ -194,7 +194,7 @@ namespace CYREVIA.Mercury.Library.Class
 		public CYREVIA.Mercury.Library.Interface.IObject[] GetSoftwares()
 		{
 			// Only active softwares are offered, sorted by description.
-			return (CYREVIA.Mercury.Library.Interface.IObject[])CYREVIA.Mercury.Library.Base.Object.List(typeof(CrossReferenceList), "SELECT SF_ID , SF_DESC FROM SOFTWARES ", " WHERE SF_STATUS = 'A' ORDER BY SF_DESC");
+			return CYREVIA.Mercury.Library.Base.Object.List(typeof(CrossReferenceList), "SELECT SF_ID , SF_DESC FROM SOFTWARES ", " WHERE SF_STATUS = 'A' ORDER BY SF_DESC");
 		}
 
 		/// <summary>
@@ -204,7 +204,7 @@ namespace CYREVIA.Mercury.Library.Class
 		{
 			// The join excludes links to inactive softwares, so linked but inactive entries are
 			// not returned.
-			return (CYREVIA.Mercury.Library.Interface.IObject[])CYREVIA.Mercury.Library.Base.Object.List(typeof(CrossReferenceList), @"select SOFTX.SF_ID,SF.SF_DESC from MODULESXSOFTWARES SOFTX JOIN SOFTWARES SF ON SOFTX.SF_ID = SF.SF_ID WHERE SOFTX.MOD_ID = " + pMOD_ID + " AND SF.SF_STATUS = 'A'");
+			return CYREVIA.Mercury.Library.Base.Object.List(typeof(CrossReferenceList), @"select SOFTX.SF_ID,SF.SF_DESC from MODULESXSOFTWARES SOFTX JOIN SOFTWARES SF ON SOFTX.SF_ID = SF.SF_ID WHERE SOFTX.MOD_ID = " + pMOD_ID + " AND SF.SF_STATUS = 'A'");
 		}
 		#endregion
 		#region FORMS	
@@ -270,7 +270,7 @@ namespace CYREVIA.Mercury.Library.Class
 		public CYREVIA.Mercury.Library.Interface.IObject[] GetForms()
 		{
 			// Only active forms are offered, sorted by description.
-			return (CYREVIA.Mercury.Library.Interface.IObject[])CYREVIA.Mercury.Library.Base.Object.List(typeof(CrossReferenceList), "SELECT FRM_ID , FRM_DESC FROM FORMS ", " WHERE FRM_STATUS = 'A' ORDER BY FRM_DESC");
+			return CYREVIA.Mercury.Library.Base.Object.List(typeof(CrossReferenceList), "SELECT FRM_ID , FRM_DESC FROM FORMS ", " WHERE FRM_STATUS = 'A' ORDER BY FRM_DESC");
 		}
 
 		/// <summary>
@@ -279,7 +279,7 @@ namespace CYREVIA.Mercury.Library.Class
 		public CYREVIA.Mercury.Library.Interface.IObject[] GetBoundForms(decimal pMOD_ID)
 		{
 			// The join excludes links to inactive forms.
-			return (CYREVIA.Mercury.Library.Interface.IObject[])CYREVIA.Mercury.Library.Base.Object.List(typeof(CrossReferenceList), @"select FORX.FRM_ID,FM.FRM_DESC from MODULESXFORMS FORX JOIN FORMS FM ON FORX.FRM_ID = FM.FRM_ID WHERE FORX.MOD_ID = " + pMOD_ID + " AND FM.FRM_STATUS = 'A' ");
+			return CYREVIA.Mercury.Library.Base.Object.List(typeof(CrossReferenceList), @"select FORX.FRM_ID,FM.FRM_DESC from MODULESXFORMS FORX JOIN FORMS FM ON FORX.FRM_ID = FM.FRM_ID WHERE FORX.MOD_ID = " + pMOD_ID + " AND FM.FRM_STATUS = 'A' ");
 		}
 		#endregion
 

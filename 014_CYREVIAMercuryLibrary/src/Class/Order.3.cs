@@ -107,7 +107,7 @@ namespace CYREVIA.Mercury.Library.Class
                 ((OracleParameter)wParameter).Size = 10;
                 wParameter.ParameterName = "P_PAYMENTVALUE";
                 wParameter.Direction = ParameterDirection.Input;
-                wParameter.Value = Convert.ToDecimal(p_PAYMENTVALUE);
+                wParameter.Value = p_PAYMENTVALUE;
                 wParameters.Add(wParameter);
 
                 wParameter = wCommand.DataBase.CreateParameter();

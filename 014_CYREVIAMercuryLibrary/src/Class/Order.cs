@@ -264,7 +264,7 @@ namespace CYREVIA.Mercury.Library.Class
 
             this.ProviderID = pProviderID;
             // The issuer id comes from the caller, not from the row.
-            this.ProviderIssID = Convert.ToDecimal(pPRVISS_ID);
+            this.ProviderIssID = pPRVISS_ID;
             this._TransacionID = pTransactionID;
             this._SequenceID = pSequenceID;
             if (Row == null) return;

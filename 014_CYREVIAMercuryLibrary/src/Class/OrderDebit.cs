@@ -153,7 +153,7 @@ namespace CYREVIA.Mercury.Library.Class
                 ((OracleParameter)vParameterResult).Size = 10;
                 vParameterResult.ParameterName = "P_PAYMENTVALUE";
                 vParameterResult.Direction = ParameterDirection.Input;
-                vParameterResult.Value = Convert.ToDecimal(p_PAYMENTVALUE);
+                vParameterResult.Value = p_PAYMENTVALUE;
                 vEnumerableParameters.Add(vParameterResult);        
               
 

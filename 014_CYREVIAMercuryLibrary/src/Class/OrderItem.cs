@@ -273,7 +273,7 @@ namespace CYREVIA.Mercury.Library.Class
 				// Loaded lazily with APP_ID, unless the loading constructor or the setter already
 				// filled it.
 				if (user == null)
-                    user = new RechargeInfo(Convert.ToDecimal(RI_ID), APP_ID);
+                    user = new RechargeInfo(RI_ID, APP_ID);
 
                 return user;
 			}
@@ -299,11 +299,11 @@ namespace CYREVIA.Mercury.Library.Class
 				try
 				{
 					if (userWithApp == null)
-						userWithApp = new RechargeInfo(Convert.ToDecimal(RI_ID), APP_ID);
+						userWithApp = new RechargeInfo(RI_ID, APP_ID);
 				}
 				catch
 				{
-					userWithApp = new RechargeInfo(Convert.ToDecimal(RI_ID));
+					userWithApp = new RechargeInfo(RI_ID);
 				}
 
 				return userWithApp;
@@ -658,8 +658,8 @@ namespace CYREVIA.Mercury.Library.Class
 			this.RomSequenceID = pROM_SEQNBR;
 			this.RodSequenceID = pROD_SEQNBR;
 			
-			this.ROD_AMOUNT = Convert.ToDecimal(pROD_AMOUNT);
-			this.ROD_CREDITS = Convert.ToDecimal(pROD_CREDITS);
+			this.ROD_AMOUNT = pROD_AMOUNT;
+			this.ROD_CREDITS = pROD_CREDITS;
 
 			// A null or empty status leaves the enum at its default value.
 			if (!string.IsNullOrEmpty(pROD_STATUS))

@@ -204,7 +204,7 @@ namespace CYREVIA.Mercury.Library.Class
 
                 pRechargeOrderMt = new RechargeOrderMt();
                 pCardOrdermt = new CardOrdermt();
-                qRowOderMt = RowById(Convert.ToDecimal(pOdId));
+                qRowOderMt = RowById(pOdId);
                 qOrderDetail = new OrderDetail();
                 qTableOrderDetail = qOrderDetail.ListByOdId(pOdId);
                 RechargeProviderAccountMt qAccountMt = new RechargeProviderAccountMt(Convert.ToDecimal(qRowOderMt["PRV_ID"]));
@@ -257,9 +257,9 @@ namespace CYREVIA.Mercury.Library.Class
                 // slip fee and service fee when a slip row is given. Example: 50 − 5 + 2 + 3 + 0 =
                 // 50.
                 if (pRowSp != null)
-                    vOrderValueToTest = Convert.ToDecimal(qRowOderMt["OD_VALUE"]) - Convert.ToDecimal(qRowOderMt["OD_DISCOUNTVALUE"].DBToDecimal()) + Convert.ToDecimal(qRowOderMt["OD_ADMINTAX"]) + Convert.ToDecimal(pRowSp["SP_VALORBOLETO"]) + pRowSp["SP_SERVICEFEE"].DBToDecimal();
+                    vOrderValueToTest = Convert.ToDecimal(qRowOderMt["OD_VALUE"]) - qRowOderMt["OD_DISCOUNTVALUE"].DBToDecimal() + Convert.ToDecimal(qRowOderMt["OD_ADMINTAX"]) + Convert.ToDecimal(pRowSp["SP_VALORBOLETO"]) + pRowSp["SP_SERVICEFEE"].DBToDecimal();
                 else
-                    vOrderValueToTest = Convert.ToDecimal(qRowOderMt["OD_VALUE"]) - Convert.ToDecimal(qRowOderMt["OD_DISCOUNTVALUE"].DBToDecimal()) + Convert.ToDecimal(qRowOderMt["OD_ADMINTAX"]);
+                    vOrderValueToTest = Convert.ToDecimal(qRowOderMt["OD_VALUE"]) - qRowOderMt["OD_DISCOUNTVALUE"].DBToDecimal() + Convert.ToDecimal(qRowOderMt["OD_ADMINTAX"]);
 
                 // Converted to cents to match pPayAmount, so the 50 above becomes 5000.
                 vOrderValueToTest = vOrderValueToTest * 100;
@@ -353,8 +353,8 @@ namespace CYREVIA.Mercury.Library.Class
                         pRunningServExec.AddLogMessage(pSequence.ToString(), (pItemIndex + 1).ToString(), DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"), vTextLog, pRegUser);
 
                         FieldList qFields = new FieldList();
-                        qFields.Add("SP_DTPAYMENT", Convert.ToDateTime(pBankLine.DataPagamento));
-                        qFields.Add("SP_DTCREDIT", Convert.ToDateTime(pBankLine.DataCredito));
+                        qFields.Add("SP_DTPAYMENT", pBankLine.DataPagamento);
+                        qFields.Add("SP_DTCREDIT", pBankLine.DataCredito);
                         pScheduledPayments.Update(pTransaction, pOdId, 0, Convert.ToDecimal(qRowOderMt["PRV_ID"]),qFields);
                     }
                 }
@@ -561,7 +561,7 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 pRechargeOrderMt = new RechargeOrderMt();
                 pCardOrdermt = new CardOrdermt();
-                qRow = RowById(Convert.ToDecimal(pOdId));
+                qRow = RowById(pOdId);
                 qOrderDetail = new OrderDetail();
                 qTable = qOrderDetail.ListByOdId(pOdId);
 

@@ -206,7 +206,7 @@ namespace CYREVIA.Mercury.Library.Class
                             eMail = new EMail();
                             eMail.SMA_ID = eMail.NextValue();
                             eMail.SMA_FROM = GetMessage("EMAIL_FROM");
-                            tblProvider = new Provider(Convert.ToDecimal(lOrder.ProviderID));
+                            tblProvider = new Provider(lOrder.ProviderID);
                             eMail.SMA_TO = tblProvider.PRVEM_ACCOUNT;
                             lMailBody = GetMessage("EMAIL_BODY_PEDIDO_LIBERADO").Replace("$Usuario$", tblProvider.PRV_SHORTDESC.Trim());
                             eMail.SMA_BODY = lMailBody.Replace("$Pedido$", lOrder.ROM_RECEIPTNBR.ToString());

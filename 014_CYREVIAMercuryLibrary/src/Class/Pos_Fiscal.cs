@@ -269,8 +269,8 @@ namespace CYREVIA.Mercury.Library.Class
           field = fileLine.ToString().Replace("\"", String.Empty).Split(new Char[] { gSeparatorCharacter });
           if (field != null && field.Length > 2 && field[0] == gValidLinePosition0 && field[1] == gValidLinePosition1)
           {
-            Log("3", String.Format("Processando a linha {0} com a descrição {1}.", (((String[])field)[2]), ((String[])field)[4]), EventLogEntryType.Information, EventLogLevel.MethodProcessInfo);
-            returnId = PosFiscalDo.ImportLine(transaction, out message, ((String[])field)[2].DBToDecimal(), ((String[])field)[4], ((String[])field)[5], pUserName);
+            Log("3", String.Format("Processando a linha {0} com a descrição {1}.", field[2], field[4]), EventLogEntryType.Information, EventLogLevel.MethodProcessInfo);
+            returnId = PosFiscalDo.ImportLine(transaction, out message, field[2].DBToDecimal(), field[4], field[5], pUserName);
             if (returnId != 0)
             {
               break;
@@ -314,10 +314,10 @@ namespace CYREVIA.Mercury.Library.Class
           field = fileLine.ToString().Replace("\"", String.Empty).Split(new Char[] { gSeparatorCharacter });
           if (field != null && field.Length > 2 && field[0] == gValidLinePosition0 && field[1] == gValidLinePosition1)
           {
-            Log("3", String.Format("Processando o ponto {0} com a descrição {1}.", ((String[])field)[2], ((String[])field)[3]), EventLogEntryType.Information, EventLogLevel.MethodProcessInfo);
+            Log("3", String.Format("Processando o ponto {0} com a descrição {1}.", field[2], field[3]), EventLogEntryType.Information, EventLogLevel.MethodProcessInfo);
             // Field 2 is passed twice, once as a number and once as the original text, so the
             // point code feeds both parameters.
-            returnId = PosFiscalDo.ImportPoint(transaction, out message, ((String[])field)[2].DBToDecimal(), ((String[])field)[2], ((String[])field)[3], pUserName);
+            returnId = PosFiscalDo.ImportPoint(transaction, out message, field[2].DBToDecimal(), field[2], field[3], pUserName);
 
             if (returnId != 0)
             {
@@ -418,34 +418,34 @@ namespace CYREVIA.Mercury.Library.Class
               // minute out of range, throws.
               departureTime = new DateTime(1, 1, 1, field[6].Substring(0, field[6].Length - 2).DBToUInt16(), field[6].Substring(field[6].Length - 2, 2).DBToUInt16(), 0);
 
-              Log("3", String.Format("Processando a linha {0} para o sentido {1} com o horário {2}.", ((String[])field)[2], ((String[])field)[9], departureTime.ToString("HH:mm")), EventLogEntryType.Information, EventLogLevel.MethodProcessInfo);
+              Log("3", String.Format("Processando a linha {0} para o sentido {1} com o horário {2}.", field[2], field[9], departureTime.ToString("HH:mm")), EventLogEntryType.Information, EventLogLevel.MethodProcessInfo);
             
               // "V" maps to 1 and "I" to 0. Any other value keeps the direction of the previous
               // row, and 0 on the first row.
-              if (((String[])field)[9].ToString() == "V")
+              if (field[9].ToString() == "V")
                 statusTypeDirection = 1;
-              else if (((String[])field)[9].ToString() == "I")
+              else if (field[9].ToString() == "I")
                 statusTypeDirection = 0;
 
-              returnId = PosFiscalDo.ImportLineDeParture(transaction ,out message, ((String[])field)[2].DBToDecimal(), statusTypeDirection,
-                                                              departureTime, pUserName, ((String[])field)[3].DBToDecimal());
+              returnId = PosFiscalDo.ImportLineDeParture(transaction ,out message, field[2].DBToDecimal(), statusTypeDirection,
+                                                              departureTime, pUserName, field[3].DBToDecimal());
 
               if (returnId != 0)
               {
                 break;
               }
 
-              Log("3", String.Format("Inserindo na tabela temporária a linha {0} para o sentido {1} com o horário {2}.", ((String[])field)[2], ((String[])field)[9], departureTime.ToString("HH:mm")), EventLogEntryType.Information, EventLogLevel.MethodProcessInfo);
-              returnId = PosFiscalDo.ImportTmpLineDeParture(transaction, out message, ((String[])field)[2].DBToDecimal(), ((String[])field)[3].DBToDecimal(), ((String[])field)[4],
-                                                              ((String[])field)[5], departureTime, ((String[])field)[7].DBToDecimal(), ((String[])field)[8].DBToDecimal(),
-                                                              ((String[])field)[9], onForAllInNextOperation);
+              Log("3", String.Format("Inserindo na tabela temporária a linha {0} para o sentido {1} com o horário {2}.", field[2], field[9], departureTime.ToString("HH:mm")), EventLogEntryType.Information, EventLogLevel.MethodProcessInfo);
+              returnId = PosFiscalDo.ImportTmpLineDeParture(transaction, out message, field[2].DBToDecimal(), field[3].DBToDecimal(), field[4],
+                                                              field[5], departureTime, field[7].DBToDecimal(), field[8].DBToDecimal(),
+                                                              field[9], onForAllInNextOperation);
 
               if (returnId != 0)
               {
                 break;
               }
   
-              field33Old = (((String[])field)[2]);
+              field33Old = field[2];
               onForAllInNextOperation = false;
             }
           }
@@ -501,10 +501,10 @@ namespace CYREVIA.Mercury.Library.Class
           field = fileLine.ToString().Replace("\"", String.Empty).Split(new Char[] { gSeparatorCharacter });
           if (field != null && field.Length > 2 && field[0] == gValidLinePosition0 && field[1] == gValidLinePosition1)
           {
-            Log("3", String.Format("Inserindo na tabela temporária a linha {0} com o tipo de usuário {1} e o valor {2}.", ((String[])field)[5], ((String[])field)[2], ((String[])field)[4]), EventLogEntryType.Information, EventLogLevel.MethodProcessInfo);
-            returnId = PosFiscalDo.ImportTmpExternalUserTypes(transaction, out message, ((String[])field)[2], ((String[])field)[3],
-                                                                   Convert.ToDecimal(((String[])field)[4].Replace(".", ","), new CultureInfo("pt-BR")),
-                                                                   ((String[])field)[5].DBToDecimal(), ((String[])field)[6], ((String[])field)[7], ((String[])field)[8],
+            Log("3", String.Format("Inserindo na tabela temporária a linha {0} com o tipo de usuário {1} e o valor {2}.", field[5], field[2], field[4]), EventLogEntryType.Information, EventLogLevel.MethodProcessInfo);
+            returnId = PosFiscalDo.ImportTmpExternalUserTypes(transaction, out message, field[2], field[3],
+                                                                   Convert.ToDecimal(field[4].Replace(".", ","), new CultureInfo("pt-BR")),
+                                                                   field[5].DBToDecimal(), field[6], field[7], field[8],
                                                                    onTmpExternalUserForAllInNextOperation);
 
             if (returnId != 0)
@@ -565,13 +565,13 @@ namespace CYREVIA.Mercury.Library.Class
             Log("3", String.Format("Processando o ponto de origem {0}, ponto de destino {1} para a rota {2} com a data de vigência da tarifa {3}.", new Object[]{field[3], field[4], 
                                                                                                                field[2], field[15]}), EventLogEntryType.Information, EventLogLevel.MethodProcessInfo);
       
-            returnId = PosFiscalDo.ImportEcfPointXPriceMT(transaction, out message, ((String[])field)[3].DBToDecimal(), ((String[])field)[4].DBToDecimal(), ((String[])field)[2].DBToDecimal(),
-                                                    Convert.ToDecimal(((String[])field)[8].Replace(".", ","), new CultureInfo("pt-BR")),
-                                                    new DateTime(((String[])field)[15].Substring(0, 2).DBToUInt16() + 2000, ((String[])field)[15].Substring(2, 2).DBToUInt16(), ((String[])field)[15].Substring(4,2).DBToUInt16()),
-                                                    Convert.ToDecimal(((String[])field)[9].Replace(".", ","), new CultureInfo("pt-BR")),
-                                                    Convert.ToDecimal(((String[])field)[10].Replace(".", ","), new CultureInfo("pt-BR")),
-                                                    Convert.ToDecimal(((String[])field)[11].Replace(".", ","), new CultureInfo("pt-BR")),
-                                                    Convert.ToDecimal(((String[])field)[12].Replace(".", ","), new CultureInfo("pt-BR")),
+            returnId = PosFiscalDo.ImportEcfPointXPriceMT(transaction, out message, field[3].DBToDecimal(), field[4].DBToDecimal(), field[2].DBToDecimal(),
+                                                    Convert.ToDecimal(field[8].Replace(".", ","), new CultureInfo("pt-BR")),
+                                                    new DateTime(field[15].Substring(0, 2).DBToUInt16() + 2000, field[15].Substring(2, 2).DBToUInt16(), field[15].Substring(4,2).DBToUInt16()),
+                                                    Convert.ToDecimal(field[9].Replace(".", ","), new CultureInfo("pt-BR")),
+                                                    Convert.ToDecimal(field[10].Replace(".", ","), new CultureInfo("pt-BR")),
+                                                    Convert.ToDecimal(field[11].Replace(".", ","), new CultureInfo("pt-BR")),
+                                                    Convert.ToDecimal(field[12].Replace(".", ","), new CultureInfo("pt-BR")),
                                                     pUserName);
 
             if (returnId != 0)
@@ -580,11 +580,11 @@ namespace CYREVIA.Mercury.Library.Class
               {
                 logMessage = String.Empty;
                 if (returnId == 2)
-                  logMessage = String.Format("Ponto de Origem ({0}) não associado a rota ({1}).", ((String[])field)[3], ((String[])field)[2]);
+                  logMessage = String.Format("Ponto de Origem ({0}) não associado a rota ({1}).", field[3], field[2]);
                 else if (returnId == 3)
-                  logMessage = String.Format("Ponto de destino ({0}) não associado a rota ({1}).", ((String[])field)[4], ((String[])field)[2]);
+                  logMessage = String.Format("Ponto de destino ({0}) não associado a rota ({1}).", field[4], field[2]);
                 else if (returnId == 4)
-                  logMessage = String.Format("Ponto de Origem ({0}) e Ponto de Destino ({1}) não associado a rota ({2}).", ((String[])field)[3], ((String[])field)[4], ((String[])field)[2]);
+                  logMessage = String.Format("Ponto de Origem ({0}) e Ponto de Destino ({1}) não associado a rota ({2}).", field[3], field[4], field[2]);
               
                 Log("3", logMessage, EventLogEntryType.Error, EventLogLevel.Error);
               }

@@ -287,14 +287,14 @@ namespace CYREVIA.Mercury.Library.Class
             this.UT_ID = ut_id;
             // DBNull.Value is a single shared instance, so the reference comparison detects a
             // database NULL. NULL becomes "", and any other value becomes its ToString() text.
-            this.PIU_KEY1 = (((object)piu_key1) != DBNull.Value ? piu_key1.ToString() : "");
-            this.PIU_KEY2 = (((object)piu_key2) != DBNull.Value ? piu_key2.ToString() : "");
-            this.PIU_KEY3 = (((object)piu_key3) != DBNull.Value ? piu_key3.ToString() : "");
-            this.PIU_KEY4 = (((object)piu_key4) != DBNull.Value ? piu_key4.ToString() : "");
-            this.PIU_KEY5 = (((object)piu_key5) != DBNull.Value ? piu_key5.ToString() : "");
-            this.PIU_KEY6 = (((object)piu_key6) != DBNull.Value ? piu_key6.ToString() : "");
-            this.PIU_KEY7 = (((object)piu_key7) != DBNull.Value ? piu_key7.ToString() : "");
-            this.PIU_KEY8 = (((object)piu_key8) != DBNull.Value ? piu_key8.ToString() : "");
+            this.PIU_KEY1 = (piu_key1 != DBNull.Value ? piu_key1.ToString() : "");
+            this.PIU_KEY2 = (piu_key2 != DBNull.Value ? piu_key2.ToString() : "");
+            this.PIU_KEY3 = (piu_key3 != DBNull.Value ? piu_key3.ToString() : "");
+            this.PIU_KEY4 = (piu_key4 != DBNull.Value ? piu_key4.ToString() : "");
+            this.PIU_KEY5 = (piu_key5 != DBNull.Value ? piu_key5.ToString() : "");
+            this.PIU_KEY6 = (piu_key6 != DBNull.Value ? piu_key6.ToString() : "");
+            this.PIU_KEY7 = (piu_key7 != DBNull.Value ? piu_key7.ToString() : "");
+            this.PIU_KEY8 = (piu_key8 != DBNull.Value ? piu_key8.ToString() : "");
             this.PIU_STATUS = piu_status;
 
 

@@ -267,8 +267,8 @@ namespace CYREVIA.Mercury.Library.Class
                                     // ValorPago is multiplied by 100 before crediting, so the
                                     // account methods receive cents. For example, 12.34 paid is
                                     // credited as 1234.
-                                    rpAccountMt.Credit(gTransaction, Convert.ToDecimal(strLine.ValorPago) * 100, "FILE_BANK", 4, 2, "RETORNO BANCÁRIO-REF PED.CARTÃO " + cardTranID);
-                                    rpAccountMt.Debit(gTransaction, Convert.ToDecimal(strLine.ValorPago) * 100, "FILE_BANK", 4, 2, strLine.NossoNumero.ToString(), cardTranID, false);
+                                    rpAccountMt.Credit(gTransaction, strLine.ValorPago * 100, "FILE_BANK", 4, 2, "RETORNO BANCÁRIO-REF PED.CARTÃO " + cardTranID);
+                                    rpAccountMt.Debit(gTransaction, strLine.ValorPago * 100, "FILE_BANK", 4, 2, strLine.NossoNumero.ToString(), cardTranID, false);
                                     message = "Pedido/Pagamento de cartões do boleto " + strLine.NossoNumero;
                                     sequence++;
                                     arr.Add(FormatLogMessage(sequence.ToString(), (itensCount + 1).ToString(), DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"), message));
@@ -281,7 +281,7 @@ namespace CYREVIA.Mercury.Library.Class
                                     decimal spValorBoleto = Convert.ToDecimal(drSp["SP_VALORBOLETO"]);
 
                                     RechargeProviderAccountMt rpAccountMt = new RechargeProviderAccountMt(prvID, gTransaction);
-                                    rpAccountMt.Credit(gTransaction, Convert.ToDecimal(strLine.ValorPago) * 100, "FILE_BANK", 4, 2, "RETORNO BANCÁRIO-REF CRED.");
+                                    rpAccountMt.Credit(gTransaction, strLine.ValorPago * 100, "FILE_BANK", 4, 2, "RETORNO BANCÁRIO-REF CRED.");
                                     message = "Créditos financeiros, sem pedido atrelado";
                                     sequence++;
                                     arr.Add(FormatLogMessage(sequence.ToString(), (itensCount + 1).ToString(), DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"), message));
@@ -313,7 +313,7 @@ namespace CYREVIA.Mercury.Library.Class
                                     sysPayment.SetOuterTransaction(gTransaction);
 
                                     RechargeProviderAccountMt rpAccountMt = new RechargeProviderAccountMt(prvID, gTransaction);
-                                    rpAccountMt.Credit(gTransaction, Convert.ToDecimal(strLine.ValorPago) * 100, "FILE_BANK", 4, 2, "RETORNO BANCÁRIO-REF. PEDIDO " + sysPayment.ROM_RECEIPTNBR, romTransID);
+                                    rpAccountMt.Credit(gTransaction, strLine.ValorPago * 100, "FILE_BANK", 4, 2, "RETORNO BANCÁRIO-REF. PEDIDO " + sysPayment.ROM_RECEIPTNBR, romTransID);
 
                                     SelectCommand cRes = new SelectCommand(QUERYSCHEDULEDPAYMENTSSP_VALORBOLETO);
                                     cRes.Fields.Add("PRV_ID", sysPayment.ProviderID);
@@ -327,8 +327,8 @@ namespace CYREVIA.Mercury.Library.Class
 
                                     // Atualiza a data de pagamento e crédito
                                     dbCommand = new UpdateCommand("SCHEDULEDPAYMENTS");
-                                    dbCommand.Fields.Add("SP_DTPAYMENT", Convert.ToDateTime(strLine.DataPagamento));
-                                    dbCommand.Fields.Add("SP_DTCREDIT", Convert.ToDateTime(strLine.DataCredito));
+                                    dbCommand.Fields.Add("SP_DTPAYMENT", strLine.DataPagamento);
+                                    dbCommand.Fields.Add("SP_DTCREDIT", strLine.DataCredito);
                                     dbCommand.Condition = "WHERE SP_NN = <<SP_NN AND BK_ID = <<BK_ID";
                                     dbCommand.Conditions.Add("SP_NN", strLine.NossoNumero);
                                     dbCommand.Conditions.Add("BK_ID", bankId);
@@ -352,7 +352,7 @@ namespace CYREVIA.Mercury.Library.Class
                                         {
                                             orderMt.Release();
 
-                                            rpAccountMt.Debit(gTransaction, Convert.ToDecimal(strLine.ValorPago) * 100, "FILE_BANK", 4, 2, strLine.NossoNumero.ToString(), romTransID, false);
+                                            rpAccountMt.Debit(gTransaction, strLine.ValorPago * 100, "FILE_BANK", 4, 2, strLine.NossoNumero.ToString(), romTransID, false);
                                             Pos_TranMtAdminTax tMtAdminTax = new Pos_TranMtAdminTax();
                                             tMtAdminTax.AddToAccount(gRegUser, sysPayment.ROM_ADMINTAX, sysPayment, gTransaction);
 
@@ -401,7 +401,7 @@ namespace CYREVIA.Mercury.Library.Class
                                     arr.Add(FormatLogMessage(sequence.ToString(), (itensCount + 1).ToString(), DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"), message));
 
                                     LogProcess("4", message);
-                                    rpAccountMt.Credit(gTransaction, Convert.ToDecimal(strLine.ValorPago) * 100, "FILE_BANK", 4, 2, "RETORNO BANCÁRIO-REF. PEDIDO " + sysPayment.ROM_RECEIPTNBR, romTransID);
+                                    rpAccountMt.Credit(gTransaction, strLine.ValorPago * 100, "FILE_BANK", 4, 2, "RETORNO BANCÁRIO-REF. PEDIDO " + sysPayment.ROM_RECEIPTNBR, romTransID);
 
                                     SelectCommand cRes = new SelectCommand(QUERYSCHEDULEDPAYMENTSSP_VALORBOLETO);
                                     cRes.Fields.Add("PRV_ID", sysPayment.ProviderID);
@@ -420,8 +420,8 @@ namespace CYREVIA.Mercury.Library.Class
 
                                     // Atualiza a data de pagamento e crédito
                                     dbCommand = new UpdateCommand("SCHEDULEDPAYMENTS");
-                                    dbCommand.Fields.Add("SP_DTPAYMENT", Convert.ToDateTime(strLine.DataPagamento));
-                                    dbCommand.Fields.Add("SP_DTCREDIT", Convert.ToDateTime(strLine.DataCredito));
+                                    dbCommand.Fields.Add("SP_DTPAYMENT", strLine.DataPagamento);
+                                    dbCommand.Fields.Add("SP_DTCREDIT", strLine.DataCredito);
                                     dbCommand.Condition = "WHERE SP_NN = <<SP_NN AND BK_ID = <<BK_ID";
                                     dbCommand.Conditions.Add("SP_NN", strLine.NossoNumero);
                                     dbCommand.Conditions.Add("BK_ID", bankId);
@@ -444,7 +444,7 @@ namespace CYREVIA.Mercury.Library.Class
                                             arr.Add(FormatLogMessage(sequence.ToString(), (itensCount + 1).ToString(), DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"), message));
                                             LogProcess("4", message);
 
-                                            rpAccountMt.Debit(gTransaction, Convert.ToDecimal(strLine.ValorPago) * 100, "FILE_BANK", 4, 2, strLine.NossoNumero.ToString(), romTransID, false);
+                                            rpAccountMt.Debit(gTransaction, strLine.ValorPago * 100, "FILE_BANK", 4, 2, strLine.NossoNumero.ToString(), romTransID, false);
                                             message = "Registrando taxa administrativa do pedido.";
                                             LogProcess("4", message);
                                             Pos_TranMtAdminTax tMtAdminTax = new Pos_TranMtAdminTax();
@@ -694,7 +694,7 @@ namespace CYREVIA.Mercury.Library.Class
             }
             else
             {
-                rpAccountMt.Credit(pTransaction, Convert.ToDecimal(pBankLine.ValorPago) * 100, gRegUser, pPmCode, pmCodeReturnBank, "RETORNO BANCÁRIO-REF. PEDIDO " + sysPayment.ROM_RECEIPTNBR, romTransID, dbPGDate);
+                rpAccountMt.Credit(pTransaction, pBankLine.ValorPago * 100, gRegUser, pPmCode, pmCodeReturnBank, "RETORNO BANCÁRIO-REF. PEDIDO " + sysPayment.ROM_RECEIPTNBR, romTransID, dbPGDate);
             }
 
             // Payment and credit dates are stored on the slip only when the order is fully
@@ -708,8 +708,8 @@ namespace CYREVIA.Mercury.Library.Class
 
                 // Atualiza a data de pagamento e crédito
                 UpdateCommand dbCommand = new UpdateCommand("SCHEDULEDPAYMENTS");
-                dbCommand.Fields.Add("SP_DTPAYMENT", Convert.ToDateTime(pBankLine.DataPagamento));
-                dbCommand.Fields.Add("SP_DTCREDIT", Convert.ToDateTime(pBankLine.DataCredito));
+                dbCommand.Fields.Add("SP_DTPAYMENT", pBankLine.DataPagamento);
+                dbCommand.Fields.Add("SP_DTCREDIT", pBankLine.DataCredito);
                 dbCommand.Condition = "WHERE SP_NN = <<SP_NN AND BK_ID = <<BK_ID";
                 dbCommand.Conditions.Add("SP_NN", pBankLine.NossoNumero);
                 dbCommand.Conditions.Add("BK_ID", pBankId);
@@ -872,7 +872,7 @@ namespace CYREVIA.Mercury.Library.Class
                 ((System.Data.OracleClient.OracleParameter)param).Size = 10;
                 param.ParameterName = "P_PAYMENTVALUE";
                 param.Direction = System.Data.ParameterDirection.Input;
-                param.Value = Convert.ToDecimal(pP_PAYMENTVALUE);
+                param.Value = pP_PAYMENTVALUE;
                 inParams.Add(param);
 
                 param = sqlComplemento.DataBase.CreateParameter();

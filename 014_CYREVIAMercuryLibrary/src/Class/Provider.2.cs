@@ -100,7 +100,7 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 RechargeInfoCollection result = new RechargeInfoCollection();
 
-                return (RechargeInfoCollection)result.GetRechargeInfoCollection_v1(this, pPage, pNumberOfReg, pFilter, pApplicationCardBalance);
+                return result.GetRechargeInfoCollection_v1(this, pPage, pNumberOfReg, pFilter, pApplicationCardBalance);
             }
             catch (Exception e)
             {
@@ -136,7 +136,7 @@ namespace CYREVIA.Mercury.Library.Class
 
                 RechargeInfoCollection result = new RechargeInfoCollection();
 
-                return (RechargeInfoCollection)result.GetRechargeInfoCollection_v2(this, pPage, pNumberOfReg, pFilter, cardStatusFilter, pApplicationCardBalance);
+                return result.GetRechargeInfoCollection_v2(this, pPage, pNumberOfReg, pFilter, cardStatusFilter, pApplicationCardBalance);
             }
             catch (Exception e)
             {
@@ -155,7 +155,7 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 RechargeInfoCollection result = new RechargeInfoCollection();
 
-                return (RechargeInfoCollection)result.GetRechargeInfoCollection_v3(this, pPage, pNumberOfReg, pFilter, pApplicationCardBalance);
+                return result.GetRechargeInfoCollection_v3(this, pPage, pNumberOfReg, pFilter, pApplicationCardBalance);
             }
             catch (Exception e)
             {

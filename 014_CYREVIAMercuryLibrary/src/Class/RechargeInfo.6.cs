@@ -278,7 +278,7 @@ namespace CYREVIA.Mercury.Library.Class
                             lParameter.OracleType = OracleType.VarChar;
                             lParameter.ParameterName = "P_USR_NAME";
                             lParameter.Direction = ParameterDirection.Input;
-                            lParameter.Value = Convert.ToString(lCurrentLineValues["NOME"].ToString().Trim());
+                            lParameter.Value = lCurrentLineValues["NOME"].ToString().Trim();
                             lColumnsValues.Add(lParameter);
 
                             lParameter = (OracleParameter)lSql.DataBase.CreateParameter();
@@ -286,7 +286,7 @@ namespace CYREVIA.Mercury.Library.Class
                             lParameter.Size = 200;
                             lParameter.ParameterName = "P_USRDOC_CPF";
                             lParameter.Direction = ParameterDirection.Input;
-                            lParameter.Value = Convert.ToString(lCurrentLineValues["CPF"].ToString().Trim());
+                            lParameter.Value = lCurrentLineValues["CPF"].ToString().Trim();
                             lColumnsValues.Add(lParameter);
 
                             lParameter = (OracleParameter)lSql.DataBase.CreateParameter();
@@ -294,7 +294,7 @@ namespace CYREVIA.Mercury.Library.Class
                             lParameter.Size = 200;
                             lParameter.ParameterName = "P_USRDOC_RG";
                             lParameter.Direction = ParameterDirection.Input;
-                            lParameter.Value = Convert.ToString(lCurrentLineValues["RG"].ToString().Trim());
+                            lParameter.Value = lCurrentLineValues["RG"].ToString().Trim();
                             lColumnsValues.Add(lParameter);
 
                             lParameter = (OracleParameter)lSql.DataBase.CreateParameter();
@@ -302,7 +302,7 @@ namespace CYREVIA.Mercury.Library.Class
                             lParameter.Size = 200;
                             lParameter.ParameterName = "P_USR_COMMENT";
                             lParameter.Direction = ParameterDirection.Input;
-                            lParameter.Value = Convert.ToString(lCurrentLineValues["FUNCAO"].ToString().Trim());
+                            lParameter.Value = lCurrentLineValues["FUNCAO"].ToString().Trim();
                             lColumnsValues.Add(lParameter);
 
                             lParameter = (OracleParameter)lSql.DataBase.CreateParameter();
@@ -646,7 +646,7 @@ namespace CYREVIA.Mercury.Library.Class
                             lParameter.OracleType = OracleType.VarChar;
                             lParameter.ParameterName = "P_USR_NAME";
                             lParameter.Direction = ParameterDirection.Input;
-                            lParameter.Value = Convert.ToString(lCurrentLineValues["NOME"].ToString().Trim());
+                            lParameter.Value = lCurrentLineValues["NOME"].ToString().Trim();
                             lColumnsValues.Add(lParameter);
 
                             lParameter = (OracleParameter)lSql.DataBase.CreateParameter();

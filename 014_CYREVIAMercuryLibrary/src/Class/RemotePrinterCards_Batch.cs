@@ -759,7 +759,7 @@ namespace CYREVIA.Mercury.Library.Class
     {
         // The fields and the underlying Row are both set, so the object and its row hold the same
         // values.
-        RPCB_ID = (decimal) pRPCB_ID;
+        RPCB_ID = pRPCB_ID;
         RPCB_STATUS =  pRPCB_STATUS;
         RPCB_REGDATE =  pRPCB_REGDATE;
         RPCB_REGUSER =  pRPCB_REGUSER;

@@ -298,7 +298,7 @@ namespace CYREVIA.Mercury.Library.Class
                 _UPLOADDATE = DateTime.Now;
                 REGDATE = DateTime.Now;
                 // 'W' is Waiting. The stored column is set to 'W' again when the insert is built.
-                STATUSFILE = (EnumFileStatus)Convert.ToChar('W');
+                STATUSFILE = (EnumFileStatus)'W';
                 STATUS = "A";
                 REGUSER = pReguser;
 
@@ -793,8 +793,8 @@ namespace CYREVIA.Mercury.Library.Class
                                 RechargeProviderAccountMt lAccount = new RechargeProviderAccountMt(LPRVID, LTransaction);
                                 // The credit is ValorPago × 100; for example, 150.75 is posted as
                                 // 15075.
-                                lAccount.Credit(LTransaction, Convert.ToDecimal(lFile.ValorPago) * 100, "FILE_BANK", 4, 2, "RETORNO BANCÁRIO-REF PED.CARTÃO " + LCOM_ID, 0);
-                                lAccount.Debit(LTransaction, Convert.ToDecimal(lFile.ValorPago) * 100, "FILE_BANK", 4, 2, lFile.NossoNumero.ToString(), LCOM_ID, false, null);
+                                lAccount.Credit(LTransaction, lFile.ValorPago * 100, "FILE_BANK", 4, 2, "RETORNO BANCÁRIO-REF PED.CARTÃO " + LCOM_ID, 0);
+                                lAccount.Debit(LTransaction, lFile.ValorPago * 100, "FILE_BANK", 4, 2, lFile.NossoNumero.ToString(), LCOM_ID, false, null);
 
 
                             }
@@ -825,7 +825,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 // The credit is posted only while the order is New, before the
                                 // amounts are compared, so it is booked even when they do not match.
                                 if (lOrder.Status == OrderStatusType.New)
-                                    lAccount.Credit(LTransaction, Convert.ToDecimal(lFile.ValorPago) * 100, "FILE_BANK", 4, 2,
+                                    lAccount.Credit(LTransaction, lFile.ValorPago * 100, "FILE_BANK", 4, 2,
                                         "RETORNO BANCÁRIO-REF. PEDIDO " + lOrder.ROM_RECEIPTNBR, LTRANID);
 
                                 SelectCommand LCMVBR = new SelectCommand(QUERYVALUE);
@@ -848,8 +848,8 @@ namespace CYREVIA.Mercury.Library.Class
                                 UpdateCommand LUpdateCommandSP = new UpdateCommand("SCHEDULEDPAYMENTS");
                                 // The payment and credit dates are written on every scheduled
                                 // payment with this "nosso número" and bank.
-                                LUpdateCommandSP.Fields.Add("SP_DTPAYMENT", Convert.ToDateTime(lFile.DataPagamento), ItemType.Date);
-                                LUpdateCommandSP.Fields.Add("SP_DTCREDIT", Convert.ToDateTime(lFile.DataCredito), ItemType.Date);
+                                LUpdateCommandSP.Fields.Add("SP_DTPAYMENT", lFile.DataPagamento, ItemType.Date);
+                                LUpdateCommandSP.Fields.Add("SP_DTCREDIT", lFile.DataCredito, ItemType.Date);
                                 LUpdateCommandSP.Condition = " WHERE SP_NN = <<SP_NN and BK_ID = <<BK_ID";
                                 LUpdateCommandSP.Conditions.Add("SP_NN", lFile.NossoNumero, ItemType.String);
                                 LUpdateCommandSP.Conditions.Add("BK_ID", BK_ID, ItemType.Number);
@@ -874,7 +874,7 @@ namespace CYREVIA.Mercury.Library.Class
 
                                         // This debit uses ValorPago without the × 100 applied to
                                         // the credit above.
-                                        lAccount.Debit(LTransaction, Convert.ToDecimal(lFile.ValorPago), "FILE_BANK", 4, 2, lFile.NossoNumero.ToString(), LTRANID, false, null);
+                                        lAccount.Debit(LTransaction, lFile.ValorPago, "FILE_BANK", 4, 2, lFile.NossoNumero.ToString(), LTRANID, false, null);
                                         Pos_TranMtAdminTax ltax = new Pos_TranMtAdminTax();
                                         ltax.AddToAccount("FILE_BANK", lOrder.ROM_ADMINTAX, lOrder, LTransaction);
 
@@ -914,7 +914,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 RechargeProviderAccountMt lAccount = new RechargeProviderAccountMt(LPRVID, LTransaction);
                                 if (lOrder.Status == OrderStatusType.New)
                                 {
-                                    lAccount.Credit(LTransaction, Convert.ToDecimal(lFile.ValorPago) * 100, "FILE_BANK", 4, 2,
+                                    lAccount.Credit(LTransaction, lFile.ValorPago * 100, "FILE_BANK", 4, 2,
                                         "RETORNO BANCÁRIO-REF. PEDIDO " + lOrder.ROM_RECEIPTNBR, LTRANID);
 
 
@@ -933,8 +933,8 @@ namespace CYREVIA.Mercury.Library.Class
 
                                     //Atualização da data do credito ou pagamento
                                     UpdateCommand LUpdateCommandSP = new UpdateCommand("SCHEDULEDPAYMENTS");
-                                    LUpdateCommandSP.Fields.Add("SP_DTPAYMENT", Convert.ToDateTime(lFile.DataPagamento), ItemType.Date);
-                                    LUpdateCommandSP.Fields.Add("SP_DTCREDIT", Convert.ToDateTime(lFile.DataCredito), ItemType.Date);
+                                    LUpdateCommandSP.Fields.Add("SP_DTPAYMENT", lFile.DataPagamento, ItemType.Date);
+                                    LUpdateCommandSP.Fields.Add("SP_DTCREDIT", lFile.DataCredito, ItemType.Date);
                                     LUpdateCommandSP.Condition = " WHERE SP_NN = <<SP_NN and BK_ID = <<BK_ID";
                                     LUpdateCommandSP.Conditions.Add("SP_NN", lFile.NossoNumero, ItemType.String);
                                     LUpdateCommandSP.Conditions.Add("BK_ID", BK_ID, ItemType.Number);
@@ -948,7 +948,7 @@ namespace CYREVIA.Mercury.Library.Class
                                     }
                                     else
                                     {
-                                        lAccount.Debit(LTransaction, Convert.ToDecimal(lFile.ValorPago), "FILE_BANK", 4, 2, lFile.NossoNumero.ToString(), LTRANID, false);
+                                        lAccount.Debit(LTransaction, lFile.ValorPago, "FILE_BANK", 4, 2, lFile.NossoNumero.ToString(), LTRANID, false);
                                         Pos_TranMtAdminTax ltax = new Pos_TranMtAdminTax();
                                         ltax.AddToAccount("FILE_BANK", lOrder.ROM_ADMINTAX, lOrder, LTransaction);
 

@@ -726,7 +726,7 @@ namespace CYREVIA.Mercury.Library.Class
                     // The check is against "" only; a null from the read would be turned into ""
                     // by Convert.ToString below, so null and empty both lead to another read.
                     if (_providerIssuersId == "")
-                        _providerIssuersId = Convert.ToString(Settings.ReturnSPValue("PROVIDERISSUERS", SP_TYPE__VTWeb));
+                        _providerIssuersId = Settings.ReturnSPValue("PROVIDERISSUERS", SP_TYPE__VTWeb);
                 }
                 catch
                 {

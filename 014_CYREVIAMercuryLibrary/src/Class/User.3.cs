@@ -284,7 +284,7 @@ namespace CYREVIA.Mercury.Library.Class
 
             filters = null;
 
-            decimal ldc_Seq = (decimal)DataBase.Max.NextValue("USERADDRESSES", "USRADD_SEQNBR", pTransaction, itemsFK);
+            decimal ldc_Seq = DataBase.Max.NextValue("USERADDRESSES", "USRADD_SEQNBR", pTransaction, itemsFK);
 
             InsertCommand insert = new InsertCommand("USERADDRESSES");
 
@@ -411,7 +411,7 @@ namespace CYREVIA.Mercury.Library.Class
 
             filters = null;
 
-            decimal ldc_Seq = (decimal)DataBase.Max.NextValue("USERDOCUMENTS", "USRDOC_SEQNBR", pTransaction, itemsFK);
+            decimal ldc_Seq = DataBase.Max.NextValue("USERDOCUMENTS", "USRDOC_SEQNBR", pTransaction, itemsFK);
 
             InsertCommand insert = new InsertCommand("USERDOCUMENTS");
 
@@ -492,7 +492,7 @@ namespace CYREVIA.Mercury.Library.Class
 
             filters = null;
 
-            decimal ldc_Seq = (decimal)DataBase.Max.NextValue("USERDOCUMENTS", "USRDOC_SEQNBR", pTransaction, itemsFK);
+            decimal ldc_Seq = DataBase.Max.NextValue("USERDOCUMENTS", "USRDOC_SEQNBR", pTransaction, itemsFK);
 
             SelectCommand sc = new SelectCommand(QUERYSELECTUSERDOCUMENTS4);
 

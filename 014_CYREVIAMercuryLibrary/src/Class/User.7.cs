@@ -606,7 +606,7 @@ namespace CYREVIA.Mercury.Library.Class
                         strRetorno.Append(";" + cardApps.Count + ";[");
                         foreach (CrdApplications crdApps in cardApps)
                         {
-                            crdAppaux = (CrdApplications)crdApps;
+                            crdAppaux = crdApps;
                             strRetorno.Append(crdAppaux.AppId);
                             strRetorno.Append(";" + crdAppaux.ValStaDate);
                             strRetorno.Append(";" + crdAppaux.ValEndDate);
@@ -651,7 +651,7 @@ namespace CYREVIA.Mercury.Library.Class
                     strRetorno.Append(";" + cardApps.Count + ";[");
                     foreach (CrdApplications crdApps in cardApps)
                     {
-                        crdAppaux = (CrdApplications)crdApps;
+                        crdAppaux = crdApps;
                         strRetorno.Append(crdAppaux.AppId);
                         strRetorno.Append(";" + crdAppaux.ValStaDate);
                         strRetorno.Append(";" + crdAppaux.ValEndDate);

@@ -290,7 +290,7 @@ namespace CYREVIA.Mercury.Library.Class
 			{
 				// The new id is the next value over the table's WOM_ID and is assigned to this
 				// object before the insert. If the insert fails, the object still holds that id.
-				WOM_ID = (decimal)DataBase.Max.NextValue("WHOLESALEORDERMT", "WOM_ID");
+				WOM_ID = DataBase.Max.NextValue("WHOLESALEORDERMT", "WOM_ID");
 
 				CYREVIA.Framework.DataBase.InsertCommand insrtcmd = new CYREVIA.Framework.DataBase.InsertCommand("WHOLESALEORDERMT");
 				insrtcmd.Fields.Add("WOM_ID", WOM_ID, CYREVIA.Framework.DataBase.ItemType.Number);

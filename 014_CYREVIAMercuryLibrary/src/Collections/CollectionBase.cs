@@ -339,13 +339,13 @@ namespace CYREVIA.Mercury.Library.Collections
         switch (pOperatorType)
         {
           case Operator.Equal:
-            pass = ((bool)(innerListValue.Equals(pMemberValue)));
+            pass = innerListValue.Equals(pMemberValue);
             break;
           case Operator.NotEqual:
-            pass = Convert.ToBoolean(!(innerListValue.Equals(pMemberValue)));
+            pass = !(innerListValue.Equals(pMemberValue));
             break;
           default:
-            pass = ((bool)(innerListValue.Equals(pMemberValue)));
+            pass = innerListValue.Equals(pMemberValue);
             break;
         }
         if (pass) vResult.Add(vInnerListItem);
