@@ -55,7 +55,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 // Page size comes from the text box, set to 100 on first load; a value that does
                 // not convert to UInt16 is left to DBToUInt16 to handle.
-                objOperationResult = SAPIntegration.ListLog(LocalInstance.ConnectionInfo, fields, pPage, ((UInt16)txtPageSize.Text.DBToUInt16()));
+                objOperationResult = SAPIntegration.ListLog(LocalInstance.ConnectionInfo, fields, pPage, txtPageSize.Text.DBToUInt16());
                 if (objOperationResult.IsValid)
                 {
                     Data data = (Data)objOperationResult.ReturnObject;

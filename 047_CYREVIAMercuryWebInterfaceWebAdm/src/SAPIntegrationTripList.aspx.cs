@@ -615,8 +615,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 // Cells 0 and 1 must stay the receive-date and billing-link-date columns in any
                 // grid that uses this handler.
-                e.Row.Cells[0].Text = Convert.ToDateTime(row["UDF_RECEIVEDATE"].DBToDateTime()).ToString(LocalInstance.ValidatedSettings.DateTimeOutPut);
-                e.Row.Cells[1].Text = Convert.ToDateTime(row["UDS_STADATE_VINC_COB"].DBToDateTime()).ToString(LocalInstance.ValidatedSettings.DateTimeOutPut);
+                e.Row.Cells[0].Text = row["UDF_RECEIVEDATE"].DBToDateTime().ToString(LocalInstance.ValidatedSettings.DateTimeOutPut);
+                e.Row.Cells[1].Text = row["UDS_STADATE_VINC_COB"].DBToDateTime().ToString(LocalInstance.ValidatedSettings.DateTimeOutPut);
             }
         }
 

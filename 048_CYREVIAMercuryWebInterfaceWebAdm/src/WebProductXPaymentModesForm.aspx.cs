@@ -75,7 +75,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     Data valResult = (Data)valOpResult.ReturnObject;
 
-                    grdPaymentModes.DataSource = (DataTable)valResult.dataTable;
+                    grdPaymentModes.DataSource = valResult.dataTable;
                     grdPaymentModes.DataBind();
 
                     Wuc_Paginacao1.Paging(valResult.paging);

@@ -194,7 +194,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else //ERRO DE CONSULTA
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(((CYREVIA.Mercury.DataObjects.OperationResult)vOpResult).GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(vOpResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -346,7 +346,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (!vIsUpdate)
                 {
-                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(((CYREVIA.Mercury.DataObjects.OperationResult)vOpResult).GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(vOpResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
 
                     // After an insert the new id is read from the first child result. Storing it
                     // in the hidden field turns later saves on this page into updates, and
@@ -368,7 +368,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else //Erro na transacao
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(((CYREVIA.Mercury.DataObjects.OperationResult)vOpResult).GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(vOpResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

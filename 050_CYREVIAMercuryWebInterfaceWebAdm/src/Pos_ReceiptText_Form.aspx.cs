@@ -24,7 +24,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             get
             {
-                return ((global::System.Web.HttpApplication)(this.Context.ApplicationInstance));
+                return this.Context.ApplicationInstance;
             }
         }
         #endregion

@@ -30,8 +30,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             // Both ids are read on every request, postbacks included, because the client refresh
             // script is rebuilt from them.
-            gRowEditId = ((string)Request.QueryString["RowEditId"]).DBToDecimal();
-            gProcessId = ((string)Page.Request.QueryString["_ProcessId"]).DBToDecimal();
+            gRowEditId = Request.QueryString["RowEditId"].DBToDecimal();
+            gProcessId = Page.Request.QueryString["_ProcessId"].DBToDecimal();
 
             this.hidEditId.Value = gRowEditId.ToString();
             this.hidProcessId.Value = gProcessId.ToString();

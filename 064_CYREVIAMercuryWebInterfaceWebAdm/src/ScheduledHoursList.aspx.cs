@@ -109,7 +109,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 Wuc_Paginacao1.Paging(loData.paging);
 
                 // Hides the pager when the requested page returns no rows.
-                if (((System.Data.DataTable)loData.dataTable).Rows.Count == 0)
+                if (loData.dataTable.Rows.Count == 0)
                 {
                     Wuc_Paginacao1.Visible = false;
                 }

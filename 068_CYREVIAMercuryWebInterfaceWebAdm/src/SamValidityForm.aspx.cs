@@ -287,14 +287,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     if (Record[SamValidityParameterTd._SVP_STATUS.Name].Equals(RegStatus.Active))
                     {
                         btnStatusChange.ImageUrl = ResolveUrl("~/Images/icon-delete.gif");
-                        ((ImageButton)btnStatusChange).OnClientClick = "if(!ConfirmStatusChange(1)) return (false);";
+                        btnStatusChange.OnClientClick = "if(!ConfirmStatusChange(1)) return (false);";
                     }
                     else
                     {
                         btnStatusChange.ImageUrl = ResolveUrl("~/Images/icon-reativar.gif");
-                        ((ImageButton)btnStatusChange).OnClientClick = "if(!ConfirmStatusChange(0)) return (false);";
+                        btnStatusChange.OnClientClick = "if(!ConfirmStatusChange(0)) return (false);";
                     }
-                    ((ImageButton)btnStatusChange).CommandArgument = e.Row.RowIndex.ToString() +
+                    btnStatusChange.CommandArgument = e.Row.RowIndex.ToString() +
                                                                      "-" +
                                                                      Record[SamValidityParameterTd._SVP_ID.Name].
                                                                          ToString() +

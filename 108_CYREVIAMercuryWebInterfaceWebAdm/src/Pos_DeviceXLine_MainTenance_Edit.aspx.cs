@@ -229,11 +229,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // decide which checkboxes start ticked.
                     this.gDeviceXLine = ((CYREVIA.Framework.DataBase.Data)PosDevicexLineDetails.List(LocalInstance.ConnectionInfo, pWhere, 1, 100).ReturnObject).dataTable;
 
-                    DataTable lDtLine = (DataTable)((CYREVIA.Framework.DataBase.Data)lOperation.ReturnObject).dataTable;
+                    DataTable lDtLine = ((CYREVIA.Framework.DataBase.Data)lOperation.ReturnObject).dataTable;
 
                     this.grdLine.DataSource = lDtLine;
                     this.grdLine.DataBind();
-                    this.Wuc_Paginacao1.Paging((CYREVIA.Framework.DataBase.Data.Paging)((CYREVIA.Framework.DataBase.Data)lOperation.ReturnObject).paging);
+                    this.Wuc_Paginacao1.Paging(((CYREVIA.Framework.DataBase.Data)lOperation.ReturnObject).paging);
 
                     if (this.grdLine.Rows.Count > 0)
                         this.FunctionsCheckAll();

@@ -355,7 +355,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
 				DataFieldCollection samTypeFilters = new DataFieldCollection();
 				// The filter uses SamTd's issuer column even though the list comes from SamTypes.
-				samTypeFilters.Add(TableDefinitionsPOSSCHEME.SamTd._ISS_ID, ((string)ddlIssuer.SelectedValue).DBToDecimal());
+				samTypeFilters.Add(TableDefinitionsPOSSCHEME.SamTd._ISS_ID, ddlIssuer.SelectedValue.DBToDecimal());
                 ddlSAMType.DataSource = (DataTable)SamTypes.ListByIssuer(LocalInstance.ConnectionInfo, samTypeFilters).ReturnObject;
                 ddlSAMType.DataBind();
 
@@ -392,8 +392,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 ddlSAMNumber.Items.Add(new ListItem(GetLocalResourceObject("SelectItemDropDownList").ToString(), "-1"));
 
 				DataFieldCollection samFilters = new DataFieldCollection();
-				samFilters.Add(TableDefinitionsPOSSCHEME.SamTd._ISS_ID, ((string)ddlIssuer.SelectedValue).DBToDecimal());
-				samFilters.Add(TableDefinitionsPOSSCHEME.SamTd._STP_ID, ((string)ddlSAMType.SelectedValue).DBToDecimal());
+				samFilters.Add(TableDefinitionsPOSSCHEME.SamTd._ISS_ID, ddlIssuer.SelectedValue.DBToDecimal());
+				samFilters.Add(TableDefinitionsPOSSCHEME.SamTd._STP_ID, ddlSAMType.SelectedValue.DBToDecimal());
                 ddlSAMNumber.DataSource = (DataTable)Sam.ActiveList(LocalInstance.ConnectionInfo, samFilters).ReturnObject;
                 ddlSAMNumber.DataBind();
             }

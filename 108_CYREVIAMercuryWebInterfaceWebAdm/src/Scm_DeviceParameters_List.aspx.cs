@@ -80,7 +80,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 // The pager is refreshed only on success, so after an error it keeps showing its
                 // previous state.
-                Wuc_Paginacao.Paging((CYREVIA.Framework.DataBase.Data.Paging)dataGrid.paging);
+                Wuc_Paginacao.Paging(dataGrid.paging);
             }
             else
             {

@@ -55,7 +55,7 @@ public partial class Seltefen_Admin_WSCH_LimitsForm : BaseSeltefenPage, IRequire
 	}
 	protected new HttpApplication ApplicationInstance
 	{
-		get { return (HttpApplication)base.Context.ApplicationInstance; }
+		get { return base.Context.ApplicationInstance; }
 	}
 	/// <summary>
 	/// The id is kept in ViewState so it survives postbacks. It reads as 0 when unset, and

@@ -45,7 +45,7 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 	}
 	protected new HttpApplication ApplicationInstance
 	{
-		get { return (HttpApplication)base.Context.ApplicationInstance; }
+		get { return base.Context.ApplicationInstance; }
 	}
 	private void Interface_LoadBatchList()
 	{

@@ -63,7 +63,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         protected System.Web.UI.HtmlControls.HtmlForm frmMain;
 
         protected System.Web.Profile.DefaultProfile Profile { get { return (System.Web.Profile.DefaultProfile)Context.Profile; } }
-        protected System.Web.HttpApplication ApplicationInstance { get { return (System.Web.HttpApplication)Context.ApplicationInstance; } }
+        protected System.Web.HttpApplication ApplicationInstance { get { return Context.ApplicationInstance; } }
         private string gNumberFormat;
 
         #region Page initialization

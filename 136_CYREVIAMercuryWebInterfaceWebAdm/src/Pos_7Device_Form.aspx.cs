@@ -641,7 +641,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             DataTable lTable;
             OperationResult lResult;
-            decimal mgRowEdit = Convert.ToDecimal(gRowEditId);
+            decimal mgRowEdit = gRowEditId;
             btnSaveReceipt.Text = GetLocalResourceObject("btnSave.Update.Text").ToString();
 
 

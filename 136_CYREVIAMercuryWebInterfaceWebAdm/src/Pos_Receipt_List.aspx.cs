@@ -176,7 +176,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             // The page is read from the pager's current page, so it depends on the control having
             // updated atualpage before calling.
-            this.Interface_LoadPos_ReceiptList((int)Wuc_Paginacao1.atualpage);
+            this.Interface_LoadPos_ReceiptList(Wuc_Paginacao1.atualpage);
         }
 
         #endregion

@@ -283,7 +283,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     gLineIntegrationDTToll = null;
                     Session["LineIntegrationDTToll"] = null;
                     MasterPage.JavaScriptAlert("Percentuais inserido com sucesso para a Integração", BaseMaster.JavaScriptAlertType.Success);
-                    PopulaGrid(Convert.ToInt32(Wuc_Paginacao1.atualpage));
+                    PopulaGrid(Wuc_Paginacao1.atualpage);
                 }
                 catch (Exception erro)
                 {
@@ -299,7 +299,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// </summary>
         public void PopulateSource(Data.Paging paging)
         {
-            PopulaGrid(Convert.ToInt32(Wuc_Paginacao1.atualpage));
+            PopulaGrid(Wuc_Paginacao1.atualpage);
         }
 
         protected void btnUpdate_Click(object sender, EventArgs e)
@@ -321,7 +321,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     Session["LineIntegrationDTToll"] = null;
                     CleanFields();
                     MasterPage.JavaScriptAlert("Percentuais atualizado com sucesso para a Integração", BaseMaster.JavaScriptAlertType.Success);
-                    PopulaGrid(Convert.ToInt32(Wuc_Paginacao1.atualpage));
+                    PopulaGrid(Wuc_Paginacao1.atualpage);
                 }
                 catch (Exception erro)
                 {
@@ -340,7 +340,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             gLineIntegrationDTToll = null;
             Session["LineIntegrationDTToll"] = null;
             CleanFields();
-            PopulaGrid(Convert.ToInt32(Wuc_Paginacao1.atualpage));
+            PopulaGrid(Wuc_Paginacao1.atualpage);
         }
 
         /// <summary>
@@ -392,7 +392,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     else
                         MasterPage.JavaScriptAlert("Para excluir a data deve ser maior que a data atual.", BaseMaster.JavaScriptAlertType.Error);
 
-                    PopulaGrid(Convert.ToInt32(Wuc_Paginacao1.atualpage));
+                    PopulaGrid(Wuc_Paginacao1.atualpage);
                 }
             }
             catch (Exception erro)

@@ -169,10 +169,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // PageSize must be present in the configuration and be an integer, otherwise int.Parse
             // throws before any data is read.
             OperationResult opResult = PosDevicexLineDetails.List(LocalInstance.ConnectionInfo, dataFields, pPage, Int32.Parse(ConfigurationManager.AppSettings["PageSize"].ToString()));
-            DataTable dtResult = ((Data)(object)opResult.ReturnObject).dataTable;
+            DataTable dtResult = ((Data)opResult.ReturnObject).dataTable;
             this.grdLine.DataSource = dtResult;
             this.grdLine.DataBind();
-            this.Wuc_Paginacao1.Paging((((Data)(object)opResult.ReturnObject)).paging);
+            this.Wuc_Paginacao1.Paging(((Data)opResult.ReturnObject).paging);
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
                 DataRowView dr = (DataRowView)e.Row.DataItem;
-                TableCell tcMessage = (TableCell)e.Row.Cells[5];
+                TableCell tcMessage = e.Row.Cells[5];
                 String sSeparatorTemp = ", ";
                 String[] sTemp = dr["DESCRIPTION"].ToString().Split(new char[] { '|' });
                 tcMessage.Text = String.Join(sSeparatorTemp, sTemp.Where<String>(x => !String.IsNullOrEmpty(x)).ToArray());

@@ -39,7 +39,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 DateTime usageDateIni = DateTime.ParseExact("01" + "/" + month + "/" + this.ddlYear.SelectedValue, "dd/MM/yyyy", CultureInfo.InvariantCulture);
                 // The end of the range is the last second of the chosen month. For March 2024 the
                 // start is 01/03/2024 00:00:00 and the end is 31/03/2024 23:59:59.
-                DateTime usageDateFim = Convert.ToDateTime(usageDateIni).AddMonths(1).AddSeconds(-1);
+                DateTime usageDateFim = usageDateIni.AddMonths(1).AddSeconds(-1);
 
                 fields.Add(TableDefinitions.UsagePlanClosureDtTd._UPCDT_USAGEDATE_INI, usageDateIni);
                 fields.Add(TableDefinitions.UsagePlanClosureDtTd._UPCDT_USAGEDATE_FIM, usageDateFim);

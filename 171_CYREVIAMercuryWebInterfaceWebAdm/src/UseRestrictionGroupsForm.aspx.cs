@@ -129,7 +129,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // the entered values, and hidRowEditId now has the new id returned by the save.
             if (pAfterInsert)
             {
-                txtID.Text = (string)hidRowEditId.Value.ToString();
+                txtID.Text = hidRowEditId.Value.ToString();
 
                 Interface_LoadRestrictions();
                 pnlTabs.Visible = true;

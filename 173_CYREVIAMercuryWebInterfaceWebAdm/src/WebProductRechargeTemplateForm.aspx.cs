@@ -356,7 +356,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         }
         protected global::System.Web.HttpApplication ApplicationInstance
         {
-            get { return ((global::System.Web.HttpApplication)(base.Context.ApplicationInstance)); }
+            get { return base.Context.ApplicationInstance; }
         }
     }
 }

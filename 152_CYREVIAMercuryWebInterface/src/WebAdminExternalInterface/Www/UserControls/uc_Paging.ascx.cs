@@ -89,7 +89,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.UserControl
         /// </summary>
         private void SetPage()
         {
-            Page pagina = (Page)this.Parent.Page;
+            Page pagina = this.Parent.Page;
             ((IPaging)pagina).PopulateSource((Paging)this.ViewState["paging"]);
         }
 

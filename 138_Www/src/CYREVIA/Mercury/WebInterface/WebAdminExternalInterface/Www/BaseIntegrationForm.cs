@@ -478,7 +478,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www
                     // "0" when it fails.
                     objOperationResult2 = Select.SystemParameter("VTWEB", "ENABLE_SECTION_INTEG", LocalInstance.ConnectionInfo);
                     if (objOperationResult2.IsValid)
-                        DecimalSeparator = ((object)objOperationResult2.ReturnObject).ToString();
+                        DecimalSeparator = objOperationResult2.ReturnObject.ToString();
                     else
                         DecimalSeparator = "0";
 

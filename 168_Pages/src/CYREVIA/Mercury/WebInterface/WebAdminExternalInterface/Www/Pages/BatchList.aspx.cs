@@ -515,7 +515,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 Int32.TryParse((string)Select.SystemParameter("VTWEB", "HLRIDCHIPDEAD", LocalInstance.ConnectionInfo).ReturnObject, out lblockedHotListId);
 
-                string lcaracteristicaLote = ((object)Select.SystemParameter("VTWEB", "PRVENTREGALOTE", LocalInstance.ConnectionInfo).ReturnObject).ToString();
+                string lcaracteristicaLote = Select.SystemParameter("VTWEB", "PRVENTREGALOTE", LocalInstance.ConnectionInfo).ReturnObject.ToString();
 
                 if (!string.IsNullOrEmpty(lcaracteristicaLote))
                 {
@@ -629,9 +629,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (lTransType == "PROVISORIO")
                 {
-                    if (lUserType != Int32.Parse(((object)Select.SystemParameter("WEBSTUDENT", "UTPERSONNELDETTACARD", LocalInstance.ConnectionInfo).ReturnObject).ToString()))
+                    if (lUserType != Int32.Parse(Select.SystemParameter("WEBSTUDENT", "UTPERSONNELDETTACARD", LocalInstance.ConnectionInfo).ReturnObject.ToString()))
                     {
-                        string lUtDesc = ddlUserType.Items.FindByValue(((object)Select.SystemParameter("WEBSTUDENT", "UTPERSONNELDETTACARD", LocalInstance.ConnectionInfo).ReturnObject).ToString()).Text;
+                        string lUtDesc = ddlUserType.Items.FindByValue(Select.SystemParameter("WEBSTUDENT", "UTPERSONNELDETTACARD", LocalInstance.ConnectionInfo).ReturnObject.ToString()).Text;
                         ((BaseMaster)this.MasterPage).JavaScriptAlert("Para geração de cartão provisório selecion o tipo de usuário " + lUtDesc, BaseMaster.JavaScriptAlertType.Error);
                         return;
                     }
