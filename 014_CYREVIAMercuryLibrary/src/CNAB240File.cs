@@ -60,8 +60,7 @@ namespace CYREVIA.Mercury.Library
                         // the integer value is divided by 100. For example, "000000012345" becomes
                         // 123.45. Because the text holds only digits, the current culture's
                         // decimal separator does not change the result.
-                        decimal _valuedec = _conver / (decimal)100;
-                        return _valuedec;
+                        return _conver / (decimal)100;
                     }
                     catch { throw new Exception("Não foi possivel converter valor em numérico"); }
                 }

@@ -1267,14 +1267,12 @@ namespace CYREVIA.Mercury.Library.Class
         #region ValidatorAction
         public IObject[] GetValidatorAction()
         {
-            IObject[] result = List(typeof(CrossReferenceList), "SELECT VA_ID,VA_DESC FROM Validatoractions WHERE VA_STATUS = 'A'");
-            return result;
+            return List(typeof(CrossReferenceList), "SELECT VA_ID,VA_DESC FROM Validatoractions WHERE VA_STATUS = 'A'");
         }
 
         public IObject[] GetBoundValidatorAction(decimal APP_ID, decimal ISS_ID)
         {
-            IObject[] result = List(typeof(CrossReferenceList), "SELECT APPXVA.VA_ID,VA.VA_DESC FROM APPSXVALIDATORACTIONS APPXVA JOIN VALIDATORACTIONS VA ON APPXVA.VA_ID = VA.VA_ID WHERE APPXVA.ISS_ID = " + ISS_ID + " AND APPXVA.APP_ID=" + APP_ID);
-            return result;
+            return List(typeof(CrossReferenceList), "SELECT APPXVA.VA_ID,VA.VA_DESC FROM APPSXVALIDATORACTIONS APPXVA JOIN VALIDATORACTIONS VA ON APPXVA.VA_ID = VA.VA_ID WHERE APPXVA.ISS_ID = " + ISS_ID + " AND APPXVA.APP_ID=" + APP_ID);
         }
         #endregion
 
@@ -1331,14 +1329,12 @@ namespace CYREVIA.Mercury.Library.Class
 
         public IObject[] GetValidatorConditions()
         {
-            IObject[] result = List(typeof(CrossReferenceList), "SELECT VC_ID,VC_DESC FROM ValidatorConditions WHERE VC_STATUS = 'A'");
-            return result;
+            return List(typeof(CrossReferenceList), "SELECT VC_ID,VC_DESC FROM ValidatorConditions WHERE VC_STATUS = 'A'");
         }
 
         public IObject[] GetBoundValidatorConditions(decimal pAPP_ID, decimal pISS_ID)
         {
-            IObject[] result = List(typeof(CrossReferenceList), "SELECT APPXVC.VC_ID,VC.VC_DESC FROM APPSXVALIDATORCONDITIONS APPXVC JOIN VALIDATORCONDITIONS VC ON APPXVC.VC_ID = VC.VC_ID WHERE APPXVC.ISS_ID = " + pISS_ID + " AND APPXVC.APP_ID=" + pAPP_ID);
-            return result;
+            return List(typeof(CrossReferenceList), "SELECT APPXVC.VC_ID,VC.VC_DESC FROM APPSXVALIDATORCONDITIONS APPXVC JOIN VALIDATORCONDITIONS VC ON APPXVC.VC_ID = VC.VC_ID WHERE APPXVC.ISS_ID = " + pISS_ID + " AND APPXVC.APP_ID=" + pAPP_ID);
         }
         #endregion
 
@@ -1400,14 +1396,12 @@ namespace CYREVIA.Mercury.Library.Class
 
         public IObject[] GetValidatorStates()
         {
-            IObject[] result = List(typeof(CrossReferenceList), "SELECT VS_ID,VS_SHORTDESC FROM ValidatorStates WHERE VS_STATUS = 'A'");
-            return result;
+            return List(typeof(CrossReferenceList), "SELECT VS_ID,VS_SHORTDESC FROM ValidatorStates WHERE VS_STATUS = 'A'");
         }
 
         public IObject[] GetBoundValidatorStates(decimal pAPP_ID, decimal pISS_ID)
         {
-            IObject[] result = List(typeof(CrossReferenceList), "SELECT APPXVS.VS_ID,VS.VS_SHORTDESC FROM Validatorstatesxapps APPXVS JOIN VALIDATORSTATES VS ON APPXVS.VS_ID = VS.VS_ID WHERE APPXVS.ISS_ID = " + pISS_ID + " AND APPXVS.APP_ID=" + pAPP_ID);
-            return result;
+            return List(typeof(CrossReferenceList), "SELECT APPXVS.VS_ID,VS.VS_SHORTDESC FROM Validatorstatesxapps APPXVS JOIN VALIDATORSTATES VS ON APPXVS.VS_ID = VS.VS_ID WHERE APPXVS.ISS_ID = " + pISS_ID + " AND APPXVS.APP_ID=" + pAPP_ID);
         }
         #endregion
 
@@ -1468,14 +1462,12 @@ namespace CYREVIA.Mercury.Library.Class
 
         public IObject[] GetCardDesign()
         {
-            IObject[] result = List(typeof(CrossReferenceList), "SELECT CD_ID,CD_DESC FROM CARDDESIGN WHERE CD_STATUS = 'A'");
-            return result;
+            return List(typeof(CrossReferenceList), "SELECT CD_ID,CD_DESC FROM CARDDESIGN WHERE CD_STATUS = 'A'");
         }
 
         public IObject[] GetBoundCardDesign(decimal pAPP_ID, decimal pISS_ID)
         {
-            IObject[] result = List(typeof(CrossReferenceList), "SELECT APPXCD.CD_ID,CD.CD_DESC FROM CARDDESIGNXAPPLICATIONS APPXCD JOIN CARDDESIGN CD ON APPXCD.CD_ID = CD.CD_ID WHERE APPXCD.ISS_ID = " + pISS_ID + " AND APPXCD.APP_ID=" + pAPP_ID);
-            return result;
+            return List(typeof(CrossReferenceList), "SELECT APPXCD.CD_ID,CD.CD_DESC FROM CARDDESIGNXAPPLICATIONS APPXCD JOIN CARDDESIGN CD ON APPXCD.CD_ID = CD.CD_ID WHERE APPXCD.ISS_ID = " + pISS_ID + " AND APPXCD.APP_ID=" + pAPP_ID);
         }
         #endregion
 
@@ -1536,14 +1528,12 @@ namespace CYREVIA.Mercury.Library.Class
 
         public IObject[] GetTransportProvider()
         {
-            IObject[] result = List(typeof(CrossReferenceList), "SELECT TP_ID,TP_DESC FROM TRANSPORTPROVIDERS WHERE TP_STATUS = 'A'");
-            return result;
+            return List(typeof(CrossReferenceList), "SELECT TP_ID,TP_DESC FROM TRANSPORTPROVIDERS WHERE TP_STATUS = 'A'");
         }
 
         public IObject[] GetBoundTransportProvider(decimal APP_ID, decimal ISS_ID)
         {
-            IObject[] result = List(typeof(CrossReferenceList), "SELECT APPXTP.TP_ID,TP.TP_DESC FROM TRANSPORTPROVIDERSXAPPS APPXTP JOIN TRANSPORTPROVIDERS TP ON APPXTP.TP_ID = TP.TP_ID WHERE APPXTP.ISS_ID = " + ISS_ID + " AND APPXTP.APP_ID=" + APP_ID);
-            return result;
+            return List(typeof(CrossReferenceList), "SELECT APPXTP.TP_ID,TP.TP_DESC FROM TRANSPORTPROVIDERSXAPPS APPXTP JOIN TRANSPORTPROVIDERS TP ON APPXTP.TP_ID = TP.TP_ID WHERE APPXTP.ISS_ID = " + ISS_ID + " AND APPXTP.APP_ID=" + APP_ID);
         }
         #endregion
 
@@ -1598,14 +1588,12 @@ namespace CYREVIA.Mercury.Library.Class
 
         public IObject[] GetUserTypes()
         {
-            IObject[] result = List(typeof(CrossReferenceList), "SELECT UT_ID,UT_DESC FROM USERTYPES WHERE UT_STATUS = 'A'");
-            return result;
+            return List(typeof(CrossReferenceList), "SELECT UT_ID,UT_DESC FROM USERTYPES WHERE UT_STATUS = 'A'");
         }
 
         public IObject[] GetBoundUserTypes(decimal pAPP_ID, decimal pISS_ID)
         {
-            IObject[] result = List(typeof(CrossReferenceList), "SELECT APPXUT.UT_ID,UT.UT_DESC FROM USERTYPESXAPPLICATIONS APPXUT JOIN USERTYPES UT ON APPXUT.UT_ID = UT.UT_ID WHERE APPXUT.ISS_ID = " + pISS_ID + " AND APPXUT.APP_ID=" + pAPP_ID);
-            return result;
+            return List(typeof(CrossReferenceList), "SELECT APPXUT.UT_ID,UT.UT_DESC FROM USERTYPESXAPPLICATIONS APPXUT JOIN USERTYPES UT ON APPXUT.UT_ID = UT.UT_ID WHERE APPXUT.ISS_ID = " + pISS_ID + " AND APPXUT.APP_ID=" + pAPP_ID);
         }
         #endregion
 
@@ -1675,14 +1663,12 @@ namespace CYREVIA.Mercury.Library.Class
 
         public IObject[] GetLinemt()
         {
-            IObject[] result = List(typeof(CrossReferenceList), "SELECT LM_ID,LM_DESC FROM LINEMT WHERE LM_STATUS = 'A'");
-            return result;
+            return List(typeof(CrossReferenceList), "SELECT LM_ID,LM_DESC FROM LINEMT WHERE LM_STATUS = 'A'");
         }
 
         public IObject[] GetBoundLinemt(decimal APP_ID, decimal ISS_ID)
         {
-            IObject[] result = List(typeof(CrossReferenceList), "SELECT APPXLM.LM_ID,LM.LM_DESC FROM APPLICATIONSXLINEMT APPXLM JOIN LINEMT LM ON APPXLM.LM_ID = LM.LM_ID WHERE APPXLM.ISS_ID = " + ISS_ID + " AND APPXLM.APP_ID=" + APP_ID);
-            return result;
+            return List(typeof(CrossReferenceList), "SELECT APPXLM.LM_ID,LM.LM_DESC FROM APPLICATIONSXLINEMT APPXLM JOIN LINEMT LM ON APPXLM.LM_ID = LM.LM_ID WHERE APPXLM.ISS_ID = " + ISS_ID + " AND APPXLM.APP_ID=" + APP_ID);
         }
         #endregion
 
@@ -1744,9 +1730,8 @@ namespace CYREVIA.Mercury.Library.Class
         /// <returns>Retorna um CrossReferenceList.</returns>
         public IObject[] GetDeviceOperationMode()
         {
-            IObject[] result = List(typeof(CrossReferenceList), "SELECT DVOM_ID, DVOM_DESCRIPTION " +
+            return List(typeof(CrossReferenceList), "SELECT DVOM_ID, DVOM_DESCRIPTION " +
                                                                 "FROM DEVICEOPERATIONMODE WHERE DVOM_STATUS = 'A'");
-            return result;
         }
 
         /// <summary>
@@ -1757,11 +1742,10 @@ namespace CYREVIA.Mercury.Library.Class
         /// <returns>Retorna um CrossReferenceList.</returns>
         public IObject[] GetBoundDeviceOperationMode(decimal APP_ID, decimal ISS_ID)
         {
-            IObject[] result = List(typeof(CrossReferenceList), "SELECT DVOM.DVOM_ID, DVOM.DVOM_DESCRIPTION " +
+            return List(typeof(CrossReferenceList), "SELECT DVOM.DVOM_ID, DVOM.DVOM_DESCRIPTION " +
                                                                 "FROM APPSXDEVICEOPERATIONMODE APPDVOM " +
                                                                 "INNER JOIN DEVICEOPERATIONMODE DVOM ON DVOM.DVOM_ID = APPDVOM.DVOM_ID " +
                                                                 "WHERE APPDVOM.APP_ID = " + APP_ID + " AND APPDVOM.ISS_ID = " + ISS_ID);
-            return result;
         }
         #endregion
         #endregion

@@ -386,8 +386,7 @@ namespace CYREVIA.Mercury.Library.Class
                         {
                             string intParse = SafeParse(_FieldInformation.Start, _FieldInformation.Length);
                             decimal DecParse = Convert.ToDecimal(SafeParse(_FieldInformation.Start, _FieldInformation.Length));
-                            decimal DecDevolucao = DecParse/100;
-                            return DecDevolucao;
+                            return DecParse/100;
                         }
                         catch
                         {

@@ -735,8 +735,7 @@ namespace CYREVIA.Mercury.Library.Class
 							decimal ddd = Convert.ToDecimal(this.SafeParse(info.Start, info.Length));
 							// Decimal fields carry two implied decimal places, so the text
 							// "0000012345" becomes 123.45.
-							decimal ss = ddd / 100;
-							return ss;
+							return ddd / 100;
 						}
 						catch
 						{
@@ -750,8 +749,7 @@ namespace CYREVIA.Mercury.Library.Class
 							string sSafeData = SafeParse(info.Start, info.Length);
 							// Two-digit years are always placed in the 2000s, so "150324" reads as
 							// 15 March 2024 and "311299" as 31 December 2099.
-							DateTime dDate = new DateTime(Convert.ToInt32("20" + sSafeData.Substring(4, 2)), Convert.ToInt32(sSafeData.Substring(2, 2)), Convert.ToInt32(sSafeData.Substring(0, 2)));
-							return dDate;
+							return new DateTime(Convert.ToInt32("20" + sSafeData.Substring(4, 2)), Convert.ToInt32(sSafeData.Substring(2, 2)), Convert.ToInt32(sSafeData.Substring(0, 2)));
 						}
 						catch
 						{
@@ -763,8 +761,7 @@ namespace CYREVIA.Mercury.Library.Class
 						try
 						{
 							string sSafeData = SafeParse(info.Start, info.Length);
-							DateTime dDate = new DateTime(Convert.ToInt32(sSafeData.Substring(4, 4)), Convert.ToInt32(sSafeData.Substring(2, 2)), Convert.ToInt32(sSafeData.Substring(0, 2)));
-							return dDate;
+							return new DateTime(Convert.ToInt32(sSafeData.Substring(4, 4)), Convert.ToInt32(sSafeData.Substring(2, 2)), Convert.ToInt32(sSafeData.Substring(0, 2)));
 						}
 						catch
 						{
@@ -778,8 +775,7 @@ namespace CYREVIA.Mercury.Library.Class
 							string sSafeData = SafeParse(info.Start, info.Length);
 							// Same century rule as the ddmmyy branch, with the parts in year,
 							// month, day order: "240315" becomes 15 March 2024.
-							DateTime dDate = new DateTime(Convert.ToInt32("20" + sSafeData.Substring(0, 2)), Convert.ToInt32(sSafeData.Substring(2, 2)), Convert.ToInt32(sSafeData.Substring(4, 2)));
-							return dDate;
+							return new DateTime(Convert.ToInt32("20" + sSafeData.Substring(0, 2)), Convert.ToInt32(sSafeData.Substring(2, 2)), Convert.ToInt32(sSafeData.Substring(4, 2)));
 						}
 						catch
 						{
@@ -791,8 +787,7 @@ namespace CYREVIA.Mercury.Library.Class
 						try
 						{
 							string sSafeData = SafeParse(info.Start, info.Length);
-							DateTime dDate = new DateTime(Convert.ToInt32(sSafeData.Substring(0, 4)), Convert.ToInt32(sSafeData.Substring(4, 2)), Convert.ToInt32(sSafeData.Substring(6, 2)));
-							return dDate;
+							return new DateTime(Convert.ToInt32(sSafeData.Substring(0, 4)), Convert.ToInt32(sSafeData.Substring(4, 2)), Convert.ToInt32(sSafeData.Substring(6, 2)));
 						}
 						catch
 						{

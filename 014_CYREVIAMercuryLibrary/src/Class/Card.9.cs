@@ -374,8 +374,7 @@ namespace CYREVIA.Mercury.Library.Class
             cmd_waiting_card.Fields.Add("USR_ID", USR_ID, ItemType.Number);
             if (!is_spark)
                 cmd_waiting_card.Fields.Add("CD_ID", CD_ID, ItemType.Number);
-            DataTable dt = cmd_waiting_card.ReturnData(DataBase.Instance.CreateDatabase());
-            return dt;
+            return cmd_waiting_card.ReturnData(DataBase.Instance.CreateDatabase());
         }
 
         // verifica se o usuário possui cartão de outro design

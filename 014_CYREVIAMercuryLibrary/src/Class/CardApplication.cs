@@ -822,8 +822,7 @@ namespace CYREVIA.Mercury.Library.Class
 			lSQLStt = string.Format(lSQLStt, pUSR_ID, pISS_ID, pCD_ID, pCRD_SNR);
 
 			var lCmdSlctQry = new CYREVIA.Framework.DataBase.SelectCommand(lSQLStt);
-			DataTable lDataTable = lCmdSlctQry.ReturnData(DataBase.Instance.CreateDatabase());
-			return lDataTable;
+			return lCmdSlctQry.ReturnData(DataBase.Instance.CreateDatabase());
 		}
 
 		public static DataTable ListAPP_SHORTDESCCARDS(List<CardxUserType> pCards, string pAPP_ID)
@@ -846,9 +845,7 @@ namespace CYREVIA.Mercury.Library.Class
                                    AND APPLICATIONS.APP_ID IN (" + SanitizeIdList(pAPP_ID) + @") 
                                    AND CD_ID IN (" + Settings.ReturnSPValue("SUPPCDIDRECHARGEINFO", "VTWEB") + @")";
 			var lCmdSlctQry = new CYREVIA.Framework.DataBase.SelectCommand(lSQLStt);
-			DataTable lDataTable = lCmdSlctQry.ReturnData(DataBase.Instance.CreateDatabase());
-
-			return lDataTable;
+			return lCmdSlctQry.ReturnData(DataBase.Instance.CreateDatabase());
 		}
 
 		public static DataTable ListAPP_SHORTDESCCARDS(List<CardxUserType> pCards, string pAPP_ID, string pPRV_ID)
@@ -897,8 +894,7 @@ namespace CYREVIA.Mercury.Library.Class
 			lQRY = string.Format(lQRY, SanitizeIdList(pPRV_ID), lISS_ID, lCD_ID, SanitizeIdList(pAPP_ID), Settings.ReturnSPValue("SUPPCDIDRECHARGEINFO", "VTWEB"));
 
 			var lCmdSlctQry = new CYREVIA.Framework.DataBase.SelectCommand(lQRY);
-			DataTable lDataTable = lCmdSlctQry.ReturnData(DataBase.Instance.CreateDatabase());
-			return lDataTable;
+			return lCmdSlctQry.ReturnData(DataBase.Instance.CreateDatabase());
 		}
 
 		public static List<OrderItemLite> CompleteOrderItemsLite(List<OrderItemLite> pOrdersItemsLite, string pAPP_ID, string pPRV_ID)

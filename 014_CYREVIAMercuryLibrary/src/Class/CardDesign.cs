@@ -366,9 +366,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             SelectCommand objCommand = new SelectCommand(QUERYCARDDESIGN);
             objCommand.Fields.Add("CD_ID", pCd_id, ItemType.Number);
-            DataRow objRow = objCommand.ReturnDataRow(DataBase.Instance.CreateDatabase());
-
-            return objRow;
+            return objCommand.ReturnDataRow(DataBase.Instance.CreateDatabase());
         }
         #endregion
 
@@ -393,9 +391,7 @@ namespace CYREVIA.Mercury.Library.Class
             query.Fields.Add("USR_ID", pUsrId);
 
             //Retorna o Datarow
-            DataTable row = query.ReturnData(DataBase.Instance.CreateDatabase());
-
-            return row;
+            return query.ReturnData(DataBase.Instance.CreateDatabase());
         }
 
         /// <summary>

@@ -113,9 +113,7 @@ namespace CYREVIA.Mercury.Library.Class
 
         public decimal GetCardIntSnr(decimal pIss_id, decimal pCd_id, decimal pCrd_snr)
         {
-            decimal vReturn = new decimal(-1);
-
-            return vReturn;
+            return new decimal(-1);
         }
 
 		/// <summary>

@@ -318,8 +318,7 @@ namespace CYREVIA.Mercury.Library.Class
             query = string.Format(query, pIDs);
 
             var selectCommand = new SelectCommand(query);
-            var data = selectCommand.ReturnData(DataBase.Instance.CreateDatabase());
-            return data;
+            return selectCommand.ReturnData(DataBase.Instance.CreateDatabase());
         }
 
         public static bool ValidateDocument(string pDT_ID, string pDocumentNumber)

@@ -856,9 +856,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         public DataTable ReturnHotListCardMultiple()
         {
-            DataTable dt = null;
-
-            return dt;
+            return null;
         }
     }
 }

@@ -49,8 +49,7 @@ namespace CYREVIA.Mercury.Library.Class
             select.Fields.Add("LI_STATUS", "A");
             // Throws an invalid cast if no active image exists, because the cast cannot turn a
             // missing value into a byte array.
-            Byte[] result = (byte[]) select.ReturnScalar(DataBase.Instance.CreateDatabase());
-            return result;
+            return (byte[]) select.ReturnScalar(DataBase.Instance.CreateDatabase());
         }
 
         public static string ReturnLogo(String pLIT_ID)
@@ -60,8 +59,7 @@ namespace CYREVIA.Mercury.Library.Class
             select.Fields.Add("LI_STATUS", "A");
             object result = select.ReturnScalar(DataBase.Instance.CreateDatabase());
             // Returns an empty string when no active logo exists.
-            string fileName = (result == null ? String.Empty : result.ToString());
-            return fileName;
+            return (result == null ? String.Empty : result.ToString());
         }
     }
 }

@@ -124,20 +124,17 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         public OrderItemCollection Itens(decimal pPRV_ID, decimal pROM_TRANID, decimal pROM_SEQNR, int pPage, int pNumerofRegs)
         {
-            OrderItemCollection col = new OrderItemCollection(pPRV_ID, pROM_TRANID, pROM_SEQNR, pPage, pNumerofRegs);
-            return col;
+            return new OrderItemCollection(pPRV_ID, pROM_TRANID, pROM_SEQNR, pPage, pNumerofRegs);
         }
 
         public OrderItemCollection Itens(decimal pPRV_ID, decimal pROM_TRANID, decimal pROM_SEQNR, string pExceptionStatus, int pPage, int pNumerofRegs)
         {
-            OrderItemCollection col = new OrderItemCollection(pPRV_ID, pROM_TRANID, pROM_SEQNR, pExceptionStatus, pPage, pNumerofRegs);
-            return col;
+            return new OrderItemCollection(pPRV_ID, pROM_TRANID, pROM_SEQNR, pExceptionStatus, pPage, pNumerofRegs);
         }
 
         public OrderItemCollection Itens(decimal pPRV_ID, decimal pROM_TRANID, decimal pROM_SEQNR, int pPage, int pNumerofRegs, string filter)
         {
-            OrderItemCollection col = new OrderItemCollection(pPRV_ID, pROM_TRANID, pROM_SEQNR, pPage, pNumerofRegs, filter);
-            return col;
+            return new OrderItemCollection(pPRV_ID, pROM_TRANID, pROM_SEQNR, pPage, pNumerofRegs, filter);
         }
 
 

@@ -80,9 +80,7 @@ namespace CYREVIA.Mercury.Library.Class
                 var _BaseCommand = new SelectCommand(gQUERYORDERDETAILBYODID);
                 _BaseCommand.Fields.Add("OD_ID", pOdId);
 
-                var _DataTable = _BaseCommand.ReturnData(_Connection);
-
-                return _DataTable;
+                return _BaseCommand.ReturnData(_Connection);
             }
             catch (Exception eException)
             {

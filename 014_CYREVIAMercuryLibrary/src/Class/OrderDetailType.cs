@@ -42,9 +42,7 @@ namespace CYREVIA.Mercury.Library.Class
                 var _Connection = DataBase.Instance.CreateDatabase();
                 var _BaseCommand = new SelectCommand(gQUERYORDERDETAILBYODID);
                 _BaseCommand.Fields.Add("OD_ID", pOdId);
-                var _DataTable = _BaseCommand.ReturnDataRow(_Connection);
-
-                return _DataTable;
+                return _BaseCommand.ReturnDataRow(_Connection);
             }
             catch (Exception eException)
             {

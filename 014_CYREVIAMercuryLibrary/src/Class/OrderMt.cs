@@ -129,9 +129,7 @@ namespace CYREVIA.Mercury.Library.Class
                 SelectCommand qSelect = new SelectCommand(gQUERYORDERBYID);
                 qSelect.Fields.Add("OD_ID", pOdId);
 
-                DataRow qRow = qSelect.ReturnDataRow(DataBase.Instance.CreateDatabase());  
-
-                return qRow;
+                return qSelect.ReturnDataRow(DataBase.Instance.CreateDatabase());  
             }
             catch (Exception e)
             {
@@ -153,9 +151,7 @@ namespace CYREVIA.Mercury.Library.Class
                 qSelect.Fields.Add("PRV_ID", pPrvId);
                 qSelect.Fields.Add("ROM_TRANID", pRomTranId);                
 
-                DataRow qRow = qSelect.ReturnDataRow(DataBase.Instance.CreateDatabase());
-
-                return qRow;
+                return qSelect.ReturnDataRow(DataBase.Instance.CreateDatabase());
             }
             catch (Exception e)
             {

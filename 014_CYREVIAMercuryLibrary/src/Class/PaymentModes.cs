@@ -33,9 +33,7 @@ namespace CYREVIA.Mercury.Library.Class
             SelectCommand qryData = new SelectCommand(gReturnPlanClose);
             // Each call opens a new database connection and runs the query again; nothing is
             // cached.
-            System.Data.DataTable DataTableProduct = qryData.ReturnData(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
-
-            return DataTableProduct;
+            return qryData.ReturnData(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
         }
 
         /// <summary>

@@ -598,8 +598,7 @@ namespace CYREVIA.Mercury.Library.Class
             try
             {
                 SelectCommand selectRunningService = new SelectCommand(QUERYRUNNINGSERVICES);
-                DataRow rowRunningService = selectRunningService.ReturnDataRow(DataBase.Instance.CreateDatabase());
-                return rowRunningService;
+                return selectRunningService.ReturnDataRow(DataBase.Instance.CreateDatabase());
             }
             catch
             {

@@ -602,9 +602,7 @@ namespace CYREVIA.Mercury.Library.Class
             strSqlCommandText = string.Format(strSqlCommandText, pIDProvider.ToString(), pIDsDocument);
 
             SelectCommand command = new SelectCommand(strSqlCommandText);
-            DataTable results = command.ReturnData(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
-
-            return results;
+            return command.ReturnData(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
         }
 
         public static bool HasExceptionToDocument(decimal DT_ID, string PRV_DOCUMENT)
@@ -633,8 +631,7 @@ namespace CYREVIA.Mercury.Library.Class
             idataAdapter.SelectCommand.CommandText = sql;
             DataSet ds = new DataSet();
             Adapter.Fill(ds, 0, 10, "TOP");
-            DataTable dt = ds.Tables[0];
-            return dt;
+            return ds.Tables[0];
         }
 
         /// <summary>
@@ -652,8 +649,7 @@ namespace CYREVIA.Mercury.Library.Class
             idataAdapter.SelectCommand.CommandText = sql;
             DataSet ds = new DataSet();
             Adapter.Fill(ds, 0, 10, "TOP");
-            DataTable dt = ds.Tables[0];
-            return dt;
+            return ds.Tables[0];
         }
 
         /// <remarks>

@@ -195,8 +195,7 @@ namespace CYREVIA.Mercury.Library.Class
                 query = string.Format(query, pPAG_ID);
 
                 var cmd = new SelectCommand(query);
-                var result = cmd.ReturnData(Library.DataBase.Instance.CreateDatabase());
-                return result;
+                return cmd.ReturnData(Library.DataBase.Instance.CreateDatabase());
             }
             catch (Exception e)
             {

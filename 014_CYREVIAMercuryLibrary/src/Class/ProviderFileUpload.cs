@@ -586,9 +586,7 @@ namespace CYREVIA.Mercury.Library.Class
                 // Returns an empty table, not null, when no rows match, as far as ReturnData fills
                 // a DataTable.
                 var query = new SelectCommand(gQueryGetRowProcessing);
-                DataTable lSearchResults = query.ReturnData(DataBase.Instance.CreateDatabase());
-
-                return lSearchResults;
+                return query.ReturnData(DataBase.Instance.CreateDatabase());
             }
             catch (Exception ex)
             {

@@ -116,8 +116,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 decimal lTotal = Convert.ToDecimal(this.SafeParse(lFieldInformation.Start, lFieldInformation.Length));
                                 // The file stores decimals with two implied places: "12345"
                                 // becomes 123.45.
-                                decimal lDecTotal = lTotal / 100M;
-                                return lDecTotal;
+                                return lTotal / 100M;
                             }
                             catch
                             {

@@ -188,10 +188,9 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         public bool CardValues(PurseCard pPursecard)
         {
-            bool has = (pPursecard.APP_ID_ORIG == AppID &&
+            return (pPursecard.APP_ID_ORIG == AppID &&
                                 pPursecard.ISS_ID_ORIG == ISS_ID &&
                                 pPursecard.PURSE == this.PurseType);
-            return has;
         }
     }
 }

@@ -232,9 +232,7 @@ namespace CYREVIA.Mercury.Library.Class
 
                 // The record is read back by id so the returned object holds the values the
                 // database actually stored, defaults included.
-                ReIssueControl ric = new ReIssueControl(RIC_ID);
-
-                return ric;
+                return new ReIssueControl(RIC_ID);
             }
             catch (Exception ex)
             {

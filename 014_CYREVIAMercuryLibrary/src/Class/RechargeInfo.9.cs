@@ -280,8 +280,7 @@ namespace CYREVIA.Mercury.Library.Class
         {
             SqlQuery _query = new SqlQuery(DataBase.Instance.CreateDatabase(), gGetAddressByUserId);
             _query.AddParameter("USR_ID", pUsrId);
-            DataTable dt = _query.ExecuteDataTable();
-            return dt;
+            return _query.ExecuteDataTable();
 
         }
 

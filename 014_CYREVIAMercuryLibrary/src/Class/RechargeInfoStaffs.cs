@@ -116,9 +116,7 @@ namespace CYREVIA.Mercury.Library.Class
             SelectCommand lCmd = new SelectCommand(gQuery_GetStatusGenerationCard);
             lCmd.Fields.Add("RI_ID", pRiId, ItemType.Number);
 
-            string lReturn = Convert.ToString(lCmd.ReturnScalar(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase()));
-
-            return lReturn;
+            return Convert.ToString(lCmd.ReturnScalar(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase()));
         }
 
         #endregion

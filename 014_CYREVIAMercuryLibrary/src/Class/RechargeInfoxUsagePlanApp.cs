@@ -78,8 +78,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// </summary>
         public OperationResult Add(DataFieldCollection pValues)
         {
-            OperationResult oOperationResult = Add(pValues, null);
-            return oOperationResult;
+            return Add(pValues, null);
         }
 
         private const string gGetProviderXUsagePlan = @"SELECT

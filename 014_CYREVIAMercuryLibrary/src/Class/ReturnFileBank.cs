@@ -632,9 +632,7 @@ namespace CYREVIA.Mercury.Library.Class
             byte[] array_db_hashbytes;
             var sha1 = new System.Security.Cryptography.SHA1CryptoServiceProvider();
             array_db_hashbytes = sha1.ComputeHash(bytes);
-            string lHash = BitConverter.ToString(array_db_hashbytes).Replace("-", "");
-
-            return lHash;
+            return BitConverter.ToString(array_db_hashbytes).Replace("-", "");
         }
 
         /// <summary>

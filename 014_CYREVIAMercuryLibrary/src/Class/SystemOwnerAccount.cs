@@ -634,8 +634,7 @@ namespace CYREVIA.Mercury.Library.Class
             var _s = "SELECT DISTINCT ROM_TRANID FROM RECHARGEORDERMT WHERE ROM_RECEIPTNBR = >>ROM_RECEIPTNBR";
             _sq = new CYREVIA.Framework.DataBase.SqlQuery(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase(), _s);
             _sq.AddParameter("ROM_RECEIPTNBR", pROM_RECEIPTNBR);
-            decimal _result = Convert.ToDecimal(_sq.ExecuteScalar());
-            return _result;
+            return Convert.ToDecimal(_sq.ExecuteScalar());
         }
 
         /// <summary>
@@ -647,8 +646,7 @@ namespace CYREVIA.Mercury.Library.Class
             var _s = "SELECT DISTINCT ROM_TRANID FROM RECHARGEORDERMT WHERE ROM_RECEIPTNBR = >>ROM_RECEIPTNBR";
             _sq = new CYREVIA.Framework.DataBase.SqlQuery(pTransaction, _s);
             _sq.AddParameter("ROM_RECEIPTNBR", pROM_RECEIPTNBR);
-            decimal _result = Convert.ToDecimal(_sq.ExecuteScalar());
-            return _result;
+            return Convert.ToDecimal(_sq.ExecuteScalar());
         }
 
         /// <summary>
@@ -1093,9 +1091,7 @@ namespace CYREVIA.Mercury.Library.Class
                 consulta.AddParameter("ROM_DATE", _date);
             }
 
-            DataTable _DATA = consulta.ExecuteDataTable();
-
-            return _DATA;
+            return consulta.ExecuteDataTable();
         }
 
         /// <summary>

@@ -470,8 +470,7 @@ namespace CYREVIA.Mercury.Library.Class
             "WHERE userd.usr_id = {0} AND doc.DT_DUPALLOWED = 'N' AND doc.DT_ID IN ({1}) ORDER BY doc.DT_DESC";
             sql = string.Format(sql, pIDUser.ToString(), SanitizeIdList(pIDsDocument));
             SelectCommand sc = new SelectCommand(sql);
-            DataTable dt = sc.ReturnData(DataBase.Instance.CreateDatabase());
-            return dt;
+            return sc.ReturnData(DataBase.Instance.CreateDatabase());
         }
 
         /// <summary>
@@ -522,8 +521,7 @@ namespace CYREVIA.Mercury.Library.Class
                                   AND userd.RISTF_STATUS = 'A'";
             sql = string.Format(sql, pIDUser.ToString(), pIDsDocument, pIDUser.ToString(), pIDsDocument);
             SelectCommand sc = new SelectCommand(sql);
-            DataTable dt = sc.ReturnData(DataBase.Instance.CreateDatabase());
-            return dt;
+            return sc.ReturnData(DataBase.Instance.CreateDatabase());
         }
 
         public static string GetUserByDocument(string pDocumentNumber, int pDocumentType, int pcdId, string pafId)

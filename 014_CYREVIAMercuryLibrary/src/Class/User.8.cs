@@ -144,7 +144,7 @@ namespace CYREVIA.Mercury.Library.Class
             // Each nullable column falls back to 0, string.Empty or default(DateTime) when DBNull,
             // so callers cannot tell a stored zero or empty value from a missing one. FG_ID and
             // SC_ID are nullable properties but also receive 0 here, never null.
-            var user = new User()
+            return new User()
             {
                 USR_ID = Convert.ToDecimal(resultUserInfo["USR_ID"]),
                 NAT_ID = resultUserInfo["NAT_ID"] != DBNull.Value ? Convert.ToDecimal(resultUserInfo["NAT_ID"]) : 0,
@@ -163,8 +163,6 @@ namespace CYREVIA.Mercury.Library.Class
                 FG_ID = resultUserInfo["FG_ID"] != DBNull.Value ? Convert.ToDecimal(resultUserInfo["FG_ID"]) : 0,
                 SC_ID = resultUserInfo["SC_ID"] != DBNull.Value ? Convert.ToDecimal(resultUserInfo["SC_ID"]) : 0,
             };
-
-            return user;
         }
 
 

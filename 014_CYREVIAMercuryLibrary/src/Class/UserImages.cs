@@ -112,9 +112,7 @@ namespace CYREVIA.Mercury.Library.Class
             SelectCommand lSelectCommand = new SelectCommand(QUERYUSERIMAGES);
             lSelectCommand.Fields.Add("USR_ID", pUSR_ID, ItemType.Decimal);
 
-            DataTable lDataTable = lSelectCommand.ReturnData(DataBase.Instance.CreateDatabase());
-
-            return lDataTable;
+            return lSelectCommand.ReturnData(DataBase.Instance.CreateDatabase());
         }
 
         #endregion

@@ -104,9 +104,7 @@ namespace CYREVIA.Mercury.Library.Class
             selectCommand.ParseQuery();
             // The cast returns null when no active photo exists, so callers must handle a null
             // result.
-            byte[] lResult = (byte[])selectCommand.ExecuteScalar();
-
-            return lResult;
+            return (byte[])selectCommand.ExecuteScalar();
         }
 
         /// <summary>

@@ -330,9 +330,7 @@ namespace CYREVIA.Mercury.Library.Class
 			SelectCommand sl = new SelectCommand(DRQUERYWHOLESALEORDERMT);
 			sl.Fields.Add("WOM_ID", WOM_ID);
 			
-			DataRow di = sl.ReturnDataRow(DataBase.Instance.CreateDatabase());
-
-			return di;
+			return sl.ReturnDataRow(DataBase.Instance.CreateDatabase());
 		}
 
 		#endregion
@@ -423,8 +421,7 @@ namespace CYREVIA.Mercury.Library.Class
 				
 				qry.ParseQuery();
 				
-				decimal retorno = Convert.ToDecimal(qry.ExecuteScalar());
-				return retorno; 
+				return Convert.ToDecimal(qry.ExecuteScalar());
 			}
 		}
 		
