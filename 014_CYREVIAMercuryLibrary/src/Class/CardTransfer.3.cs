@@ -194,7 +194,7 @@ namespace CYREVIA.Mercury.Library.Class
                                                 // Status 5 is set on the detail row of the purse
                                                 // card that was the source of the link, so the
                                                 // source row and the new row refer to each other.
-                                                luc.Fields.Add("ROD_STATUS", 5);
+                                                luc.Fields.Add("ROD_STATUS", (int)OrderItemStatusType.Transferred);
                                                 luc.Condition = "WHERE PRV_ID=<<PRV_ID AND ROM_TRANID=<<ROM_TRANID AND ROD_SEQNBR=<<ROD_SEQNBR";
                                                 luc.Conditions.Add("PRV_ID", lLastPurseOrder.PRV_ID);
                                                 luc.Conditions.Add("ROM_TRANID", lLastPurseOrder.ROM_TRANID);
@@ -275,13 +275,13 @@ namespace CYREVIA.Mercury.Library.Class
                                     // line, numbered 1. The ledger row below refers to the same
                                     // sequence number.
                                     linsertcsad.Fields.Add("CSAD_SEQNBR", 1, ItemType.Number);
-                                    linsertcsad.Fields.Add("SAMTTP_ID", 15, ItemType.Number);
+                                    linsertcsad.Fields.Add("SAMTTP_ID", (int)CreditSeriesAccountTransactionType.TransferCard, ItemType.Number);
                                     linsertcsad.Fields.Add("APP_ISS_ID", lPurseCard.ISS_ID_ORIG, ItemType.Number);
                                     linsertcsad.Fields.Add("APP_ID", lPurseCard.APP_ID_ORIG, ItemType.Number);
                                     // The amount is the raw VALUE, in the same units as
                                     // CAC_TRANVALUE below, not the /100 item amount.
                                     linsertcsad.Fields.Add("CSAD_AMOUNT", lPurseCard.VALUE, ItemType.Number);
-                                    linsertcsad.Fields.Add("CSAD_CARDTYPE", 2, ItemType.Number);
+                                    linsertcsad.Fields.Add("CSAD_CARDTYPE", (int)CreditSeriesAccountCardType.Full, ItemType.Number);
                                     linsertcsad.Fields.Add("CSAD_CARDKEY1", this.OriginCard.Issuer.ISS_ID, ItemType.Number);
                                     linsertcsad.Fields.Add("CSAD_CARDKEY2", this.OriginCard.Design.CD_ID, ItemType.Number);
                                     linsertcsad.Fields.Add("CSAD_CARDKEY3", this.OriginCard.CRD_SNR, ItemType.Number);
@@ -417,7 +417,7 @@ namespace CYREVIA.Mercury.Library.Class
                                     // The destination row is type D with status O and ATT_ID 6.
                                     // The origin row further down is type C with status C and
                                     // ATT_ID 2.
-                                    lInsertCard.Fields.Add("ATT_ID", 6, ItemType.Number);
+                                    lInsertCard.Fields.Add("ATT_ID", (int)AccountAttribute.PropertyRechargePurse, ItemType.Number);
                                     lInsertCard.Fields.Add("CAC_TYPE", "D", ItemType.String);
                                     lInsertCard.Fields.Add("CAC_TRANVALUE", (lPurseCard.VALUE * -1), ItemType.Number);
                                     lInsertCard.Fields.Add("CAC_TRANDATE", DateTime.Now, ItemType.Date);
@@ -498,7 +498,7 @@ namespace CYREVIA.Mercury.Library.Class
                                     lInsertCard.Fields.Add("APP_ID", lPurseCard.APP_ID_ORIG, ItemType.Number);
                                     lInsertCard.Fields.Add("CIAPP_SEQNBR", lciapp_seqnbr, ItemType.Number);
                                     lInsertCard.Fields.Add("CAC_SEQNBR", lcac_seqnbr, ItemType.Number);
-                                    lInsertCard.Fields.Add("ATT_ID", 2, ItemType.Number);
+                                    lInsertCard.Fields.Add("ATT_ID", (int)AccountAttribute.RechargePurse, ItemType.Number);
                                     lInsertCard.Fields.Add("CAC_TYPE", "C", ItemType.String);
                                     lInsertCard.Fields.Add("CAC_TRANVALUE", (lPurseCard.VALUE * -1), ItemType.Number);
                                     lInsertCard.Fields.Add("CAC_TRANDATE", DateTime.Now, ItemType.Date);
@@ -589,7 +589,7 @@ namespace CYREVIA.Mercury.Library.Class
                                         lInsertCard.Fields.Add("APP_ID", lPurseCard.APP_ID_ORIG, ItemType.Number);
                                         lInsertCard.Fields.Add("CIAPP_SEQNBR", lciapp_seqnbr, ItemType.Number);
                                         lInsertCard.Fields.Add("CAC_SEQNBR", lcac_seqnbr, ItemType.Number);
-                                        lInsertCard.Fields.Add("ATT_ID", 2, ItemType.Number);
+                                        lInsertCard.Fields.Add("ATT_ID", (int)AccountAttribute.RechargePurse, ItemType.Number);
                                         // The row is linked to a credit series transaction only
                                         // when one was created for this same purse card in the
                                         // block above.
@@ -734,7 +734,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 lUpdateRechargeOrderDT.Execute(lTranDB);
 
                                 UpdateCommand luc = new UpdateCommand("RECHARGEORDERDT");
-                                luc.Fields.Add("ROD_STATUS", 5);
+                                luc.Fields.Add("ROD_STATUS", (int)OrderItemStatusType.Transferred);
                                 luc.Condition = "WHERE PRV_ID=<<PRV_ID AND ROM_TRANID=<<ROM_TRANID AND ROD_SEQNBR=<<ROD_SEQNBR";
                                 luc.Conditions.Add("PRV_ID", lLastPurseOrder.PRV_ID);
                                 luc.Conditions.Add("ROM_TRANID", lLastPurseOrder.ROM_TRANID);

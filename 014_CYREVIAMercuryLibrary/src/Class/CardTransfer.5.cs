@@ -78,7 +78,7 @@ namespace CYREVIA.Mercury.Library.Class
 						vInsertCommand1.Fields.Add("APP_ISS_ID", vPurseCard.ISS_ID_ORIG);
 						vInsertCommand1.Fields.Add("APP_ID", vPurseCard.APP_ID_ORIG);
 						vInsertCommand1.Fields.Add("CSAD_AMOUNT", vPurseCard.VALUE);
-						vInsertCommand1.Fields.Add("CSAD_CARDTYPE", 2);
+						vInsertCommand1.Fields.Add("CSAD_CARDTYPE", (int)CreditSeriesAccountCardType.Full);
 						vInsertCommand1.Fields.Add("CSAD_CARDKEY1", OriginCard.Issuer.ISS_ID);
 						vInsertCommand1.Fields.Add("CSAD_CARDKEY2", OriginCard.Design.CD_ID);
 						vInsertCommand1.Fields.Add("CSAD_CARDKEY3", OriginCard.CRD_SNR);

@@ -250,7 +250,7 @@ namespace CYREVIA.Mercury.Library.Class
             lCmd.Fields.Add("RSR_ID", ldPUP_ID);
             // 15 is the RSRT_ID this service writes; its meaning is defined by the RUNNINGSERVICES
             // type data.
-            lCmd.Fields.Add("RSRT_ID", 15m);
+            lCmd.Fields.Add("RSRT_ID", (decimal)RunningServicesTypes.RunningServicesType.InvoiceEmission);
             lCmd.Fields.Add("RSR_START", DateTime.Now);
             // The row starts as "O" and later becomes "C" on completion, "E" on error, or "P"/"R"
             // on a manual stop.
