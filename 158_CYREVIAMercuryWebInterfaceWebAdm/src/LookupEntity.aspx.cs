@@ -30,8 +30,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             String lNamespace = pNamespace;
             String lClass = pClass;
             String lMethod = pMethod;
-            String lReturn = Reflection.InvokeStringMethod(lAssemblyName, lNamespace, lClass, lMethod, WebInterface.WebAdminExternalInterface.Www.LocalInstance.ConnectionInfo, pId);
-            return lReturn;
+            return Reflection.InvokeStringMethod(lAssemblyName, lNamespace, lClass, lMethod, WebInterface.WebAdminExternalInterface.Www.LocalInstance.ConnectionInfo, pId);
         }
     }
 }

@@ -94,8 +94,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www
                 try
                 {
                     AppSettingsSection appConfig = (AppSettingsSection)(System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration("~").Sections[this._Section]);
-                    string check_rstrvar = appConfig.Settings[_WebContent_EmailBodyPasswordChange].Value;
-                    return check_rstrvar;
+                    return appConfig.Settings[_WebContent_EmailBodyPasswordChange].Value;
 
                 }
                 catch (Exception) { return string.Empty; }
