@@ -7,6 +7,7 @@ using System;
 using System.Data;
 using System.Threading;
 using CYREVIA.Mercury.Library.Class;
+using RunningServicesStatus = CYREVIA.Mercury.Library.Class.Services.RunningServicesTypes.RunningServicesStatus;
 
 namespace Services
 {
@@ -31,7 +32,7 @@ namespace Services
             while (true)
             {
                 DataRow lRun = LastRun();
-                if (lRun != null && Convert.ToDecimal(lRun["RSR_ID"]) > lLastId && lRun["RSR_STATUS"].ToString() != "O")
+                if (lRun != null && Convert.ToDecimal(lRun["RSR_ID"]) > lLastId && lRun["RSR_STATUS"].ToString() != RunningServicesStatus.Open)
                 {
                     Console.WriteLine("EOD_DBSYNC_PROCESS: run " + lRun["RSR_ID"] + " status " + lRun["RSR_STATUS"] + ": " + lRun["RSR_PROCESS1"]);
                     return;

@@ -29,7 +29,7 @@ namespace Services
         {
             ConnectionInfo lConnInfo = CYREVIA.Mercury.Library.DataBase.Instance.GetConnectionInfo();
             EODBinaryGenerator lGenerator = new EODBinaryGenerator(lConnInfo, pSchId);
-            if (!lGenerator.ControlGenerator(Package(lConnInfo, pSchId).ToString(), (int?)pSchId))
+            if (!lGenerator.ControlGenerator(Package(lConnInfo, pSchId).ToString(), pSchId))
                 throw new Exception("EOD generation of scheduler " + pSchId + " failed: " + lGenerator.LogEvent.GetLogFormatted());
         }
 
