@@ -853,11 +853,7 @@ namespace CYREVIA.Mercury.Library.Class
                     ucRT.Execute(DataBase.Instance.CreateDatabase());
                 }
 
-                decimal ua = ri.Card.Issuer.ISS_ID;
-                decimal ub = ri.Card.Design.CD_ID;
-                decimal uc1 = ri.Card.CRD_SNR;
-
-                Cardsxrechargeinfo.UpdateLastRegistry(ua, ub, uc1);
+                Cardsxrechargeinfo.UpdateLastRegistry(ri.Card.Issuer.ISS_ID, ri.Card.Design.CD_ID, ri.Card.CRD_SNR);
 
                 ri = null;
                 RIB = null;

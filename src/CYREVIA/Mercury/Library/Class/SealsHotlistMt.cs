@@ -172,7 +172,7 @@ namespace CYREVIA.Mercury.Library.Class
                     }
                     SelectCommand shldt = new SelectCommand(QUERYSELTEMP);
                     shldt.Fields.Add("I", pos);
-                    object shldtKey = shldt.ReturnScalar(trans);
+                    shldt.ReturnScalar(trans);
 
                     //gravando o range de selo do lote na SealsHotlistDt
                     InsertCommand rDt = new InsertCommand("SEALSHOTLISTDT");
