@@ -83,12 +83,12 @@ public partial class ApartmentForm : BaseSeltefenPage
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages());
+                MasterPage.JavaScriptAlert(operationResult.GetErrorMessages());
             }
         }
         catch (Exception ex)
         {
-            ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+            MasterPage.JavaScriptAlert(ex.Message);
         }
     }
 
@@ -126,7 +126,7 @@ public partial class ApartmentForm : BaseSeltefenPage
         }
         catch (Exception ex)
         {
-            ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+            MasterPage.JavaScriptAlert(ex.Message);
         }
     }
 
@@ -225,12 +225,12 @@ public partial class ApartmentForm : BaseSeltefenPage
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert((string)GetLocalResourceObject("REGISTER_NON_EXISTS"));
+                    MasterPage.JavaScriptAlert((string)GetLocalResourceObject("REGISTER_NON_EXISTS"));
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages());
+                MasterPage.JavaScriptAlert(operationResult.GetErrorMessages());
             }
         }
     }
@@ -300,14 +300,14 @@ public partial class ApartmentForm : BaseSeltefenPage
             if (operationResult.IsValid)
             {
                 //**************************************************
-                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), 1);
+                MasterPage.JavaScriptAlert(operationResult.GetOperationMessages(), 1);
 
                 //**************************************************
                 if (canUpdate)
                 {
                     // After an update the page returns to the list; after an insert it stays on
                     // the form in edit mode.
-                    Response.Redirect(((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/Apartment/ApartmentList.aspx");
+                    Response.Redirect(MasterPage.BaseURL + "Seltefen/Admin/Apartment/ApartmentList.aspx");
                 }
                 else
                 {
@@ -320,12 +320,12 @@ public partial class ApartmentForm : BaseSeltefenPage
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages());
+                MasterPage.JavaScriptAlert(operationResult.GetErrorMessages());
             }
         }
         catch (Exception ex)
         {
-            ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+            MasterPage.JavaScriptAlert(ex.Message);
         }
     }
 
@@ -362,7 +362,7 @@ public partial class ApartmentForm : BaseSeltefenPage
     /// <param name="e"></param>
     protected void btnCancel_Click(object sender, EventArgs e)
     {
-        Response.Redirect(((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/Apartment/ApartmentList.aspx");
+        Response.Redirect(MasterPage.BaseURL + "Seltefen/Admin/Apartment/ApartmentList.aspx");
     }
 
     #endregion

@@ -86,12 +86,12 @@ public partial class ApartmentList : BaseSeltefenPage, IPaging
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages());
+                MasterPage.JavaScriptAlert(operationResult.GetErrorMessages());
             }
         }
         catch (Exception ex)
         {
-            ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+            MasterPage.JavaScriptAlert(ex.Message);
         }
     }
 
@@ -166,7 +166,7 @@ public partial class ApartmentList : BaseSeltefenPage, IPaging
             // the grid and pager are not updated.
             if (objData.dataTable.Rows.Count == 1 && pPage == 1)
             {
-                string url = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/Apartment/ApartmentForm.aspx?RowEditId=" + objData.dataTable.Rows[0]["AP_ID"].ToString();
+                string url = MasterPage.BaseURL + "Seltefen/Admin/Apartment/ApartmentForm.aspx?RowEditId=" + objData.dataTable.Rows[0]["AP_ID"].ToString();
                 Response.Redirect(url);
             }
             else
@@ -182,7 +182,7 @@ public partial class ApartmentList : BaseSeltefenPage, IPaging
         }
         else
         {
-            ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages());
+            MasterPage.JavaScriptAlert(operationResult.GetErrorMessages());
         }
     }
 
@@ -205,7 +205,7 @@ public partial class ApartmentList : BaseSeltefenPage, IPaging
         }
         catch (Exception ex)
         {
-            ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+            MasterPage.JavaScriptAlert(ex.Message);
         }
     }
 
@@ -237,7 +237,7 @@ public partial class ApartmentList : BaseSeltefenPage, IPaging
         }
         catch (Exception ex)
         {
-            ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+            MasterPage.JavaScriptAlert(ex.Message);
         }
     }
 
@@ -292,7 +292,7 @@ public partial class ApartmentList : BaseSeltefenPage, IPaging
             GridViewRow row = grdApartment.Rows[rowIndex];
             HiddenField hidfRowId = (HiddenField)row.FindControl("hidRowId");
 
-            string url = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/Apartment/ApartmentForm.aspx?RowEditId=" + hidfRowId.Value.ToString();
+            string url = MasterPage.BaseURL + "Seltefen/Admin/Apartment/ApartmentForm.aspx?RowEditId=" + hidfRowId.Value.ToString();
             Response.Redirect(url);
         }
         else if (e.CommandName == "UpdateStatus")
@@ -324,11 +324,11 @@ public partial class ApartmentList : BaseSeltefenPage, IPaging
                 // Reloads the current page so the row shows its new state. If only one match
                 // remains, this redirects to the form.
                 Interface_LoadImagesList(Wuc_Paginacao1.atualpage);
-                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), 1);
+                MasterPage.JavaScriptAlert(operationResult.GetOperationMessages(), 1);
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages());
+                MasterPage.JavaScriptAlert(operationResult.GetErrorMessages());
             }
         }
     }

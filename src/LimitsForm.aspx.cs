@@ -94,7 +94,7 @@ public class SeltefenAdminWschLimitsForm : BaseSeltefenPage
         }
         catch (Exception ex)
         {
-            ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+            this.MasterPage.JavaScriptAlert(ex.Message);
         }
     }
 
@@ -148,15 +148,15 @@ public class SeltefenAdminWschLimitsForm : BaseSeltefenPage
                 }
                 if (vOutPut.IsValid)
                 {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert("Periodo salvo com sucesso");
+                    this.MasterPage.JavaScriptAlert("Periodo salvo com sucesso");
                 }
             }
             else
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert("Já existe um Período para as datas cadastradas");
+                this.MasterPage.JavaScriptAlert("Já existe um Período para as datas cadastradas");
         }
         catch (Exception ex)
         {
-            ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+            this.MasterPage.JavaScriptAlert(ex.Message);
         }
     }
     #endregion
@@ -174,7 +174,7 @@ public class SeltefenAdminWschLimitsForm : BaseSeltefenPage
     }
     protected void btnBack_Click(object sender, EventArgs e)
     {
-        string vURL = ((Www.MasterPages.BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/WSCH/ListLimits.aspx";
+        string vURL = this.MasterPage.BaseURL + "Seltefen/Admin/WSCH/ListLimits.aspx";
         Response.Redirect(vURL);
     }
 

@@ -46,12 +46,12 @@ public partial class Seltefen_Admin_WSCH_ListLimits : BaseSeltefenPage, IPaging,
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(_OperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(_OperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
         catch (Exception ex)
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+            this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
     #endregion
@@ -88,7 +88,7 @@ public partial class Seltefen_Admin_WSCH_ListLimits : BaseSeltefenPage, IPaging,
         }
         catch (Exception ex)
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+            this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
     #endregion
@@ -107,7 +107,7 @@ public partial class Seltefen_Admin_WSCH_ListLimits : BaseSeltefenPage, IPaging,
     protected void btnNovo_Click(Object sender, EventArgs e)
     {
 
-        String _URL = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/WSCH/LimitsForm.aspx";
+        String _URL = this.MasterPage.BaseURL + "Seltefen/Admin/WSCH/LimitsForm.aspx";
         Response.Redirect(_URL);
     }
 
@@ -124,7 +124,7 @@ public partial class Seltefen_Admin_WSCH_ListLimits : BaseSeltefenPage, IPaging,
             // If the key does not parse, _Id stays 0 and the form opens with LimitId=0.
             Int32.TryParse(grdLimits.DataKeys[id].Value.ToString(), out _Id);
 
-            _URL = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/WSCH/LimitsForm.aspx?LimitId=" + _Id;
+            _URL = this.MasterPage.BaseURL + "Seltefen/Admin/WSCH/LimitsForm.aspx?LimitId=" + _Id;
             Response.Redirect(_URL);
         }
 
@@ -150,7 +150,7 @@ public partial class Seltefen_Admin_WSCH_ListLimits : BaseSeltefenPage, IPaging,
 
                 if (_OperationResult.IsValid)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Status alterado com sucesso.", BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert("Status alterado com sucesso.", BaseMaster.JavaScriptAlertType.Error);
                     // The list is reloaded only on success, and always from page 1, so the user
                     // loses the current page after a status change.
                     Interface_LoadBatchList();
@@ -158,7 +158,7 @@ public partial class Seltefen_Admin_WSCH_ListLimits : BaseSeltefenPage, IPaging,
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -181,13 +181,13 @@ public partial class Seltefen_Admin_WSCH_ListLimits : BaseSeltefenPage, IPaging,
 
                 if (_OperationResult.IsValid)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Status alterado com sucesso.", BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert("Status alterado com sucesso.", BaseMaster.JavaScriptAlertType.Error);
                     Interface_LoadBatchList();
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
     }
@@ -236,7 +236,7 @@ public partial class Seltefen_Admin_WSCH_ListLimits : BaseSeltefenPage, IPaging,
         }
         catch (Exception ex)
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+            this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
     #endregion

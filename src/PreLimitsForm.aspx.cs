@@ -65,7 +65,7 @@ public partial class Seltefen_Admin_WSCH_PreLimitsForm : BaseSeltefenPage {
             }
         }
         catch (Exception ex) {
-            ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+            MasterPage.JavaScriptAlert(ex.Message);
         }
 
     }
@@ -82,19 +82,19 @@ public partial class Seltefen_Admin_WSCH_PreLimitsForm : BaseSeltefenPage {
         try {
             int qtyGenerated;
             if (!int.TryParse(txtQtyGenerated.Text, out qtyGenerated)) {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Quantidade inserida está incorreta.");
+                MasterPage.JavaScriptAlert("Quantidade inserida está incorreta.");
                 return;
             }
 
             if (!fUpload.HasFile) {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Selecione uma foto para a geração de cartão");
+                MasterPage.JavaScriptAlert("Selecione uma foto para a geração de cartão");
                 return;
             }
 
             // Only the upper bound is checked here, so zero or a negative quantity passes and
             // creates nothing.
             if (qtyGenerated > 1000) {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert("O quantidade maxima de a ser gerada é 1000.");
+                MasterPage.JavaScriptAlert("O quantidade maxima de a ser gerada é 1000.");
                 return;
             }
             byte[] _Photo = null;
@@ -153,14 +153,14 @@ public partial class Seltefen_Admin_WSCH_PreLimitsForm : BaseSeltefenPage {
                 }
             }
 
-            ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Os cartões estão pendentes para impressão. Para gerar a impressão utilize o menu Geração de Cartão em lote no menu Bureau", MasterPages.BaseMaster.JavaScriptAlertType.Information);
+            MasterPage.JavaScriptAlert("Os cartões estão pendentes para impressão. Para gerar a impressão utilize o menu Geração de Cartão em lote no menu Bureau", MasterPages.BaseMaster.JavaScriptAlertType.Information);
         } catch (Exception ex) {
-            ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+            MasterPage.JavaScriptAlert(ex.Message);
         }
     }
 
     protected void btnBack_Click(object sender, EventArgs e) {
-        String newURL = ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/RequestForm/RequestFormList.aspx";
+        String newURL = MasterPage.BaseURL + "Seltefen/Admin/RequestForm/RequestFormList.aspx";
         Response.Redirect(newURL);
 
     }

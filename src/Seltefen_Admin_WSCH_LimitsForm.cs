@@ -162,7 +162,7 @@ public partial class Seltefen_Admin_WSCH_LimitsForm : BaseSeltefenPage, IRequire
 		}
 		catch (Exception ex)
 		{
-			((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+			this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 		}
 	}
 
@@ -222,7 +222,7 @@ public partial class Seltefen_Admin_WSCH_LimitsForm : BaseSeltefenPage, IRequire
 		}
 		catch (Exception ex)
 		{
-			((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+			this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 		}
 	}
 		
@@ -260,16 +260,16 @@ public partial class Seltefen_Admin_WSCH_LimitsForm : BaseSeltefenPage, IRequire
 
 			if (outOpResult.IsValid)
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert("Ofício salvo com sucesso", BaseMaster.JavaScriptAlertType.Information);
+				this.MasterPage.JavaScriptAlert("Ofício salvo com sucesso", BaseMaster.JavaScriptAlertType.Information);
 			}
 			else
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert(outOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
+				this.MasterPage.JavaScriptAlert(outOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
 			}
 		}
 		catch (Exception ex)
 		{
-			((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+			this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 		}
 	}
 
@@ -287,7 +287,7 @@ public partial class Seltefen_Admin_WSCH_LimitsForm : BaseSeltefenPage, IRequire
 	{
 		//Áqui que monta o caminho da pagina de destino.
 		string newURL =
-			((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/RequestForm/RequestFormList.aspx";
+			this.MasterPage.BaseURL + "Seltefen/Admin/RequestForm/RequestFormList.aspx";
 
 		//Redirecionando o browser para a pagina de redirecionamento.
 		this.Response.Redirect(newURL);

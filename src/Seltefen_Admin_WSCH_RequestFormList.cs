@@ -89,12 +89,12 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 			}
 			else
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert(outOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
+				this.MasterPage.JavaScriptAlert(outOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
 			}
 		}
 		catch(Exception ex)
 		{
-			((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+			this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 		}
 	}
 	private void Interface_LoadPage()
@@ -150,7 +150,7 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 		}
 		catch (Exception ex)
 		{
-			((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+			this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 		}
 	}
 	/// <summary>
@@ -174,7 +174,7 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 		#endregion
 
 		// Obtém a URL base da aplicação
-		stURL = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/RequestForm/RequestForm.aspx";
+		stURL = this.MasterPage.BaseURL + "Seltefen/Admin/RequestForm/RequestForm.aspx";
 
 		//Redirecionando para pagina de alteração
 		Response.Redirect(stURL);
@@ -204,7 +204,7 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 				int.TryParse(grdRequestForm.DataKeys[nIndex].Value.ToString(), out nRequestForm);
 
 				//Obtém a URL base da aplicação
-				stURL = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/RequestForm/RequestForm.aspx?DRFM_ID=" + nRequestForm;
+				stURL = this.MasterPage.BaseURL + "Seltefen/Admin/RequestForm/RequestForm.aspx?DRFM_ID=" + nRequestForm;
 				//Redirecionando para pagina de alteração
 				Response.Redirect(stURL);
 			}
@@ -237,7 +237,7 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 					outOpResult = RequestForm.UpdateRequestForm(LocalInstance.ConnectionInfo, inDataFields);
 					if (outOpResult.IsValid)
 					{
-						((BaseMaster)this.MasterPage).JavaScriptAlert(@"Ofício Fechado com sucesso!", BaseMaster.JavaScriptAlertType.Information);
+						this.MasterPage.JavaScriptAlert(@"Ofício Fechado com sucesso!", BaseMaster.JavaScriptAlertType.Information);
 
 						// After a successful update the list reloads at page 1 with the current
 						// filters, so the user leaves the page they were on.
@@ -245,13 +245,13 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 					}
 					else
 					{
-						((BaseMaster)this.MasterPage).JavaScriptAlert(outOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
+						this.MasterPage.JavaScriptAlert(outOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
 					}
 				}
 				catch (Exception errEx)
 				{
 					err = errEx;
-					((BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, BaseMaster.JavaScriptAlertType.Error);
+					this.MasterPage.JavaScriptAlert(err.Message, BaseMaster.JavaScriptAlertType.Error);
 				}
 			}
 		#endregion
@@ -282,7 +282,7 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 					outOpResult = RequestForm.UpdateRequestForm(LocalInstance.ConnectionInfo, inDataFields);
 					if (outOpResult.IsValid)
 					{
-						((BaseMaster)this.MasterPage).JavaScriptAlert(@"Ofício Inativo com sucesso!", BaseMaster.JavaScriptAlertType.Information);
+						this.MasterPage.JavaScriptAlert(@"Ofício Inativo com sucesso!", BaseMaster.JavaScriptAlertType.Information);
 
 						Interface_LoadBatchList();
 					}
@@ -290,7 +290,7 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 				catch (Exception errEx)
 				{
 					err = errEx;
-					((BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, BaseMaster.JavaScriptAlertType.Error);
+					this.MasterPage.JavaScriptAlert(err.Message, BaseMaster.JavaScriptAlertType.Error);
 				}
 			}
 		#endregion
@@ -310,7 +310,7 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 				// Ticks make every report title unique, so repeated prints of the same form open
 				// separate documents.
 				string repTitle        = "Oficio" + DateTime.Now.Ticks;
-				string repFileName     = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/ReportViewer/wfm_ReportViewerPDF.aspx?Report=" + repReport + "&Title=" + repTitle + "&FileName=" + "ReportPreviewCard" + "&Parameters=" + repParameters;
+				string repFileName     = this.MasterPage.BaseURL + "Seltefen/ReportViewer/wfm_ReportViewerPDF.aspx?Report=" + repReport + "&Title=" + repTitle + "&FileName=" + "ReportPreviewCard" + "&Parameters=" + repParameters;
 
 				// Cria a Impressão do Relatorio
 				ScriptManager.RegisterStartupScript(this, this.GetType(), Guid.NewGuid().ToString(), "window.open('" + repFileName + "');", true);
@@ -331,7 +331,7 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 			string repReport       = "REQUESTFORMDT_SINTETICO.rpt";
 			string repParameters   = "P_DRFM_ID=" + nRequestFormDT;
 			string repTitle        = "Oficio" + DateTime.Now.Ticks;
-			string repFileName     = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/ReportViewer/wfm_ReportViewerPDF.aspx?Report=" + repReport + "&Title=" + repTitle + "&FileName=" + "ReportPreviewCard" + "&Parameters=" + repParameters;
+			string repFileName     = this.MasterPage.BaseURL + "Seltefen/ReportViewer/wfm_ReportViewerPDF.aspx?Report=" + repReport + "&Title=" + repTitle + "&FileName=" + "ReportPreviewCard" + "&Parameters=" + repParameters;
 
 			// Cria a Impressão do Relatorio
 			ScriptManager.RegisterStartupScript(this, this.GetType(), Guid.NewGuid().ToString(), "window.open('" + repFileName + "');", true);
@@ -351,7 +351,7 @@ public partial class Seltefen_Admin_WSCH_RequestFormList : BaseSeltefenPage, IRe
 			}
 			catch (Exception ex)
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+				this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 			}
 		}
 

@@ -45,7 +45,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             try
             {
-                ((BaseMaster)this.MasterPage).AddJavaScript("Pages/SearchPopUp.js");
+                this.MasterPage.AddJavaScript("Pages/SearchPopUp.js");
                 this.HasMasterPageHidden = true;
                 this.HasGrid = true;
                 base.LoadHeader();
@@ -58,7 +58,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, 0);
+                this.MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
         #endregion
@@ -97,7 +97,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(res), 0);
+                this.MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(res), 0);
             }
         }
 

@@ -78,7 +78,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             bool allowed = Permissions.CanEdit(1659);
             if (!allowed)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("NotAllowed").ToString(), 0);
+                this.MasterPage.JavaScriptAlert(GetLocalResourceObject("NotAllowed").ToString(), 0);
             } 
         }
         #endregion
@@ -104,7 +104,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (SP_Data == null || SP_Data.Length != 2)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).
+                this.MasterPage.
                     JavaScriptAlert(String.Format(GetLocalResourceObject("litSelectCED.Text").ToString(), ddlCED_ID.SelectedItem.Text), 0);
                 return;
             }
@@ -117,7 +117,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (!result.IsValid)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).
+                this.MasterPage.
                     JavaScriptAlert(String.Format(GetLocalResourceObject("SelectPayeeError").ToString(),
                     ddlCED_ID.SelectedItem.Text), 0);
 
@@ -128,7 +128,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             
             if (payeeInfo == null || payeeInfo.Rows == null || payeeInfo.Rows.Count <= 0)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).
+                this.MasterPage.
                     JavaScriptAlert(String.Format(GetLocalResourceObject("NoPayee").ToString(), ddlCED_ID.SelectedItem.Text), 0);
                 return;
             }
@@ -142,7 +142,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (!resultSP.IsValid)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).
+                this.MasterPage.
                     JavaScriptAlert(String.Format(GetLocalResourceObject("SelectError").ToString(),
                     ddlCED_ID.SelectedItem.Text), 0);
 
@@ -155,7 +155,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (pending == null || pending.Rows == null || pending.Rows.Count <= 0)
             {
                  //Mensagem de alerta
-                ((MasterPages.BaseMaster)this.MasterPage).
+                this.MasterPage.
                     JavaScriptAlert(String.Format(GetLocalResourceObject("NoPendencies").ToString(), ddlCED_ID.SelectedItem.Text), 0);
 
                 //Apresenta o grid com o histórico de arquivos já gerados
@@ -176,7 +176,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (GetLocalResourceObject("TransmissionCode_Pattern_" + payeeInfo.Rows[0]["CED_ID"].ToString()) == null)
                 {
                     //Mensagem de alerta
-                    ((MasterPages.BaseMaster)this.MasterPage).
+                    this.MasterPage.
                         JavaScriptAlert(String.Format(GetLocalResourceObject("NoTransmissionCodePattern").ToString(), ddlCED_ID.SelectedItem.Text), 0);
                     
                     return;
@@ -245,7 +245,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     
                     string errorMsg = String.Format(GetLocalResourceObject("Failure").ToString(), errorMessage);
 
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(errorMsg, 0);
+                    this.MasterPage.JavaScriptAlert(errorMsg, 0);
                 }
 
                 if (processOk)
@@ -260,7 +260,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         PopulateFileGrid(1);
 
                         //Mensagem de alerta
-                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(
+                        this.MasterPage.JavaScriptAlert(
                             String.Format(GetLocalResourceObject("Success").ToString(), (inactivesBillerComponents.Rows.Count + activesBilletComponents.Rows.Count)
                             ), 1);
                     }
@@ -468,7 +468,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 string errorMsg = String.Format(GetLocalResourceObject("FileLayoutNotSet").ToString());
 
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(errorMsg, 0);
+                this.MasterPage.JavaScriptAlert(errorMsg, 0);
 
                 return false;
             }
@@ -803,7 +803,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         //Mensagem de erro
                         string msg = String.Format(GetLocalResourceObject("Failure").ToString(), "Erro ao salvar arquivo");
 
-                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(msg, 0);
+                        this.MasterPage.JavaScriptAlert(msg, 0);
 
                         return false;
                     }
@@ -864,7 +864,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     //Mensagem de erro
                     string msg = String.Format(GetLocalResourceObject("Failure").ToString(), "Erro ao salvar arquivo");
 
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(msg, 0);
+                    this.MasterPage.JavaScriptAlert(msg, 0);
 
                     return false;
                 }
@@ -915,7 +915,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 string msg = String.Format(GetLocalResourceObject("Failure").ToString(), errorMsg);
 
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(msg, 0);
+                this.MasterPage.JavaScriptAlert(msg, 0);
                             
                 return false;
             }
@@ -931,13 +931,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 PopulateFileGrid(1);
 
                 //Mensagem de alerta
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(
+                this.MasterPage.JavaScriptAlert(
                     String.Format(GetLocalResourceObject("Success").ToString(), counter
                     ), 1);
 
                 if (GetLocalResourceObject("DownloadType").ToString() == "1")
                 {
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(
+                    this.MasterPage.JavaScriptAlert(
                         String.Format(GetLocalResourceObject("DownloadMessage").ToString(), counter
                         ), 1);
                 }
@@ -1031,7 +1031,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 //Licença informada não encontrada
                 string msg = String.Format(GetLocalResourceObject("LicenseFileNotFound").ToString(), this.Server.MapPath(cobreBemXConfigPath + licenseFile));
 
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(msg, 0);
+                this.MasterPage.JavaScriptAlert(msg, 0);
 
                 return false;
             }
@@ -1262,7 +1262,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         //Mensagem de erro
                         string msg = String.Format(GetLocalResourceObject("Failure").ToString(), "Erro ao salvar arquivo");
 
-                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(msg, 0);
+                        this.MasterPage.JavaScriptAlert(msg, 0);
 
                         return false;
                     }
@@ -1920,7 +1920,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     string errorMsg = GetLocalResourceObject("ChangeBankCodParameter").ToString();
 
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(errorMsg, 0);
+                    this.MasterPage.JavaScriptAlert(errorMsg, 0);
 
                     return false;
                 }
@@ -1987,7 +1987,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     //Mensagem de erro
                     string msg = String.Format(GetLocalResourceObject("Failure").ToString(), "Erro ao salvar arquivo");
 
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(msg, 0);
+                    this.MasterPage.JavaScriptAlert(msg, 0);
 
                     return false;
                 }
@@ -1997,13 +1997,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             PopulateFileGrid(1);
                 
             //Mensagem de alerta
-            ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(
+            this.MasterPage.JavaScriptAlert(
                 String.Format(GetLocalResourceObject("Success").ToString(), counter
                 ), 1);
 
             if (GetLocalResourceObject("DownloadType").ToString() == "1")
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(
+                this.MasterPage.JavaScriptAlert(
                     String.Format(GetLocalResourceObject("DownloadMessage").ToString(), counter
                     ), 1);
             }
@@ -2041,7 +2041,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 //Arquivo de remessa não localizado
                 string msg = String.Format(GetLocalResourceObject("StatementFileNotFound").ToString(), pFilename);
 
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(msg, 0);
+                this.MasterPage.JavaScriptAlert(msg, 0);
 
                 return;
             }
@@ -2422,7 +2422,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     string msg = String.Format(GetLocalResourceObject("StatementFileNotFound").ToString(), Path.GetFileName(paramArgument[1]));
 
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(msg, 0);
+                    this.MasterPage.JavaScriptAlert(msg, 0);
 
                     return;
                 }
@@ -2436,7 +2436,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 if (!Permissions.CanEdit(1659))
                 {
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("NotAllowed").ToString(), 0);
+                    this.MasterPage.JavaScriptAlert(GetLocalResourceObject("NotAllowed").ToString(), 0);
 
                     return;
                 }
@@ -2457,7 +2457,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (!result.IsValid)
                 {
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(result.OperationException.ToString(), 0);
+                    this.MasterPage.JavaScriptAlert(result.OperationException.ToString(), 0);
                 }
 
                 PopulateFileGrid(1);
@@ -2520,7 +2520,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (SP_Data == null || SP_Data.Length != 2)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).
+                this.MasterPage.
                     JavaScriptAlert(String.Format(GetLocalResourceObject("litSelectCED.Text").ToString(), ddlCED_ID.SelectedItem.Text), 0);
                        
                 return;
@@ -2535,7 +2535,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (!result.IsValid)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).
+                this.MasterPage.
                     JavaScriptAlert(String.Format(GetLocalResourceObject("NoData").ToString(), ddlCED_ID.SelectedItem.Text), 0);
                         
                 return;
@@ -2556,7 +2556,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 Wuc_PaginacaoSPFM.Visible = false;
                 grdScheduledPaymentsFile.Visible = false;
-                ((MasterPages.BaseMaster)this.MasterPage).
+                this.MasterPage.
                     JavaScriptAlert(String.Format(GetLocalResourceObject("NoData").ToString(), ddlCED_ID.SelectedItem.Text), 0);
             }
         }

@@ -40,7 +40,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             bool IsEditAllowed = Permissions.CanEdit(Convert.ToInt32(MenuValue.BankStatementGenerator));
             if (!IsEditAllowed)
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NotAllowed").ToString(), 0);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("NotAllowed").ToString(), 0);
 		}
 
 		/// <summary>
@@ -77,7 +77,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             //Check items selected on combobox, if not, return message
             if (SelectedItem == null || SelectedItem.Length != 2)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(
+                MasterPage.JavaScriptAlert(
                     string.Format(GetLocalResourceObject("litSelectCED.Text").ToString(), ddlCED_ID.SelectedItem.Text), 0);
                 return;
             }
@@ -86,7 +86,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // ParseExact below and shows the same message.
             if (string.IsNullOrEmpty(txtSTARTDATE.Text) && string.IsNullOrEmpty(txtENDDATE.Text))
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("dateNotFound").ToString(), 0);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("dateNotFound").ToString(), 0);
                 return;
             }
 
@@ -101,7 +101,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch(Exception err)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("dateNotFound").ToString(), 0);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("dateNotFound").ToString(), 0);
                 return;
             }
 
@@ -116,7 +116,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (!gOpResult.IsValid)
             {
                 //If returns is invalid shows message
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(
+                MasterPage.JavaScriptAlert(
                     string.Format(GetLocalResourceObject("SelectPayeeError").ToString(), ddlCED_ID.SelectedItem.Text), 0);
                 return;
             }
@@ -126,7 +126,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (gPayeeInfo == null || gPayeeInfo.Rows == null || gPayeeInfo.Rows.Count <= 0)
             {
                 //If no payee found, show message
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(
+                MasterPage.JavaScriptAlert(
                     string.Format(GetLocalResourceObject("NoPayee").ToString(), ddlCED_ID.SelectedItem.Text), 0);
                 return;
             }
@@ -137,7 +137,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // IndexOutOfRangeException, and that is not caught here.
             if (lManualProcessFile[0] == "0")
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("ManualProcessFile").ToString(), 0);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("ManualProcessFile").ToString(), 0);
                 return;
             }
 
@@ -152,7 +152,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (gBK_ID != SelectedItem[1])
             {
                 //Show message if not valid
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(
+                MasterPage.JavaScriptAlert(
                     GetLocalResourceObject("ManualProcessFileCedInvalid").ToString(), 0);
                 return;
             }
@@ -169,7 +169,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (!gOpResult.IsValid)
             {
                 //If returns is invalid shows message
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(
+                MasterPage.JavaScriptAlert(
                     string.Format(GetLocalResourceObject("SelectError").ToString(), ddlCED_ID.SelectedItem.Text), 0);
                 return;
             }
@@ -179,7 +179,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (gPendencies == null || gPendencies.Rows == null || gPendencies.Rows.Count <= 0)
             {
                 //If no have pendencies, show message
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(
+                MasterPage.JavaScriptAlert(
                     string.Format(GetLocalResourceObject("NoPendencies").ToString(), ddlCED_ID.SelectedItem.Text), 0);
                 return;
             }
@@ -193,7 +193,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (GetLocalResourceObject("TransmissionCode_Pattern_" + gPayeeInfo.Rows[0]["CED_ID"].ToString()) == null)
                 {
                     //If no transmission code pattern, show message
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(
+                    MasterPage.JavaScriptAlert(
                         string.Format(GetLocalResourceObject("NoTransmissionCodePattern").ToString(), ddlCED_ID.SelectedItem.Text), 0);
                     return;
                 }
@@ -267,7 +267,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         lInner = lInner.InnerException;
                     };
                     string gMessage = string.Format(GetLocalResourceObject("Failure").ToString(), lMessageException);
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(gMessage, 0);
+                    MasterPage.JavaScriptAlert(gMessage, 0);
                 }
 
                 // Commit or rollback covers only the database rows; files already written to disk
@@ -279,7 +279,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // GenerateFileV2 with pMultiple set to true shows none itself.
                     if (lMultipleFile && lPendenciesMtError != null && lPendenciesGood != null)
                     {
-                        ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(
+                        MasterPage.JavaScriptAlert(
                             string.Format(GetLocalResourceObject("Success").ToString(), lPendenciesMtError.Rows.Count + lPendenciesGood.Rows.Count), 1);
                     }
                     
@@ -529,7 +529,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 string lMessage = string.Format(
                     GetLocalResourceObject("FileLayoutNotSet").ToString());
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lMessage, 0);
+                MasterPage.JavaScriptAlert(lMessage, 0);
                 return false;
             }
 
@@ -791,7 +791,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     {
                         //If failue, then show message to user
                         string lMessage = string.Format(GetLocalResourceObject("Failure").ToString(), "Erro ao salvar arquivo");
-                        ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lMessage, 0);
+                        MasterPage.JavaScriptAlert(lMessage, 0);
                         return false;
                     }
 
@@ -860,7 +860,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     //If failue, then show message to user
                     string lMessage = string.Format(GetLocalResourceObject("Failure").ToString(), "Erro ao salvar arquivo");
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lMessage, 0);
+                    MasterPage.JavaScriptAlert(lMessage, 0);
                     return false;
                 }
                 
@@ -911,7 +911,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     lInner = lInner.InnerException;
                 };
                 string lMessage = string.Format(GetLocalResourceObject("Failure").ToString(), lMessageException);
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lMessage, 0);
+                MasterPage.JavaScriptAlert(lMessage, 0);
                 return false;
             }
 
@@ -928,10 +928,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             //Show success message
             if (!pMultiple)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(string.Format(
+                MasterPage.JavaScriptAlert(string.Format(
                     GetLocalResourceObject("Success").ToString(), lFileControlRegisteringSeq), 1);
                 if (GetLocalResourceObject("DownloadType").ToString() == "1")
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(string.Format(
+                    MasterPage.JavaScriptAlert(string.Format(
                         GetLocalResourceObject("DownloadMessage").ToString(), lFileControlRegisteringSeq), 1);
             }
                 
@@ -1023,7 +1023,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 //If failue, then show message to user
                 string gMessage = string.Format(GetLocalResourceObject("LicenseFileNotFound").ToString(), Server.MapPath(lCobreBemXConfigPath + lLicenseFile));
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(gMessage, 0);
+                MasterPage.JavaScriptAlert(gMessage, 0);
                 return false;
             }
 
@@ -1229,7 +1229,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     {
                         //If failue, then show message to user
                         string lMessage = string.Format(GetLocalResourceObject("Failure").ToString(), "Erro ao salvar arquivo");
-                        ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lMessage, 0);
+                        MasterPage.JavaScriptAlert(lMessage, 0);
                         return false;
                     }
 
@@ -1915,7 +1915,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 catch (IndexOutOfRangeException)
                 {
                     string lMessage = GetLocalResourceObject("ChangeBankCodParameter").ToString();
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lMessage, 0);
+                    MasterPage.JavaScriptAlert(lMessage, 0);
                     return false;
                 }
                 finally
@@ -1987,16 +1987,16 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     //If failue, then show message to user
                     string lMessage = string.Format(GetLocalResourceObject("Failure").ToString(), "Erro ao salvar arquivo");
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lMessage, 0);
+                    MasterPage.JavaScriptAlert(lMessage, 0);
                     return false;
                 }
             }
 
             //Show success message
-            ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(string.Format(
+            MasterPage.JavaScriptAlert(string.Format(
                 GetLocalResourceObject("Success").ToString(), lRecordQty), 1);
             if(GetLocalResourceObject("DownloadType").ToString() == "1")
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(string.Format(
+                MasterPage.JavaScriptAlert(string.Format(
                     GetLocalResourceObject("DownloadMessage").ToString(), lRecordQty), 1);
 
             return true;
@@ -2045,7 +2045,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (!lCurrentFilePath.StartsWith(lBaseFilePath, StringComparison.OrdinalIgnoreCase) || !lCurrentFiles.Exists)
             {
                 string lMessage = string.Format(GetLocalResourceObject("StatementFileNotFound").ToString(), pFilename);
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lMessage, 0);
+                MasterPage.JavaScriptAlert(lMessage, 0);
                 return;
             }
             Response.ClearContent();
@@ -2391,7 +2391,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 if (!Permissions.CanEdit(Convert.ToInt32(MenuValue.BankStatementGenerator)))
                 {
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NotAllowed").ToString(), 0);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("NotAllowed").ToString(), 0);
                     return;
                 }
 

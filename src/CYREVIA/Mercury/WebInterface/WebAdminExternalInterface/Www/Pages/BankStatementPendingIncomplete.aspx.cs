@@ -71,7 +71,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (oResultSpiFile.IsValid == false)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NoData").ToString(), 0);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("NoData").ToString(), 0);
                 return;
             }
 
@@ -89,7 +89,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 Wuc_PaginacaoSPI.Visible = false;
                 grdScheduledPaymentsInfo.Visible = false;
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NoData").ToString(), 0);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("NoData").ToString(), 0);
                 return;
             }
         }

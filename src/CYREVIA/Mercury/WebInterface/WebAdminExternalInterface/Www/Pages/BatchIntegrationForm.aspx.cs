@@ -271,9 +271,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             LoadHeader();
 
-            ((BaseMaster)this.MasterPage).AddJavaScript("IntegrationForm/BatchIntegrationForm.js");
-            ((BaseMaster)this.MasterPage).AddJavaScript("jquery/js/jquery.price_format.1.3.js");
-            ((BaseMaster)this.MasterPage).AddCSS(((BaseMaster)this.MasterPage).SkinFolder + "/BatchIntegrationForm.css");
+            this.MasterPage.AddJavaScript("IntegrationForm/BatchIntegrationForm.js");
+            this.MasterPage.AddJavaScript("jquery/js/jquery.price_format.1.3.js");
+            this.MasterPage.AddCSS(this.MasterPage.SkinFolder + "/BatchIntegrationForm.css");
             
             // _Class, _Method, _Namespace and _AssemblyName name the type and method the search
             // control uses to look up lines. _ClassHidId and _ClassTxtSearch are the CSS class
@@ -384,7 +384,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -576,12 +576,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages());
+                    this.MasterPage.JavaScriptAlert(lOperationResult.GetErrorMessages());
                 }
             }
             catch(Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -770,12 +770,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("A página não foi chamada corretamente. Parâmetro RequestGroup é obrigatório");
+                    this.MasterPage.JavaScriptAlert("A página não foi chamada corretamente. Parâmetro RequestGroup é obrigatório");
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 

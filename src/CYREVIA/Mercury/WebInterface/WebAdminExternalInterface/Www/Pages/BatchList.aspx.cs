@@ -173,22 +173,22 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     string lReportTitle = "Previsão de geração de cartão";
 
-                    string lScript = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/ReportViewer/wfm_ReportViewerPDF.aspx?" +
+                    string lScript = this.MasterPage.BaseURL + "Seltefen/ReportViewer/wfm_ReportViewerPDF.aspx?" +
                                     "Report=" + lReportName +
                                     "&Title=" + lReportTitle +
                                     "&FileName=ReportPreviewCard" +
                                     "&Parameters=" + lQueryStringParameters;
 
-                    ((BaseMaster)this.MasterPage).AddJavaScriptBodyOnLoad("window.open('" + lScript + "')");
+                    this.MasterPage.AddJavaScriptBodyOnLoad("window.open('" + lScript + "')");
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -409,17 +409,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 string lReportTitle = "Usuários com pendências de geração de cartão";
                 
-                string lScript = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/ReportViewer/wfm_ReportViewerPDF.aspx?" +
+                string lScript = this.MasterPage.BaseURL + "Seltefen/ReportViewer/wfm_ReportViewerPDF.aspx?" +
                                  "Report=" + lReportName +
                                  "&Title=" + lReportTitle +
                                  "&FileName=ReportPreviewCard" +
                                  "&Parameters=" + lQueryStringParameters;
 
-                 ((BaseMaster)this.MasterPage).AddJavaScriptBodyOnLoad("window.open('" + lScript + "')");
+                 this.MasterPage.AddJavaScriptBodyOnLoad("window.open('" + lScript + "')");
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -623,7 +623,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (lTransType == "CHIPMORTO" && lblockedHotListId == 0)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Por favor selecione um Motivo de Chip Morto", BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert("Por favor selecione um Motivo de Chip Morto", BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
 
@@ -632,7 +632,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     if (lUserType != Int32.Parse(Select.SystemParameter("WEBSTUDENT", "UTPERSONNELDETTACARD", LocalInstance.ConnectionInfo).ReturnObject.ToString()))
                     {
                         string lUtDesc = ddlUserType.Items.FindByValue(Select.SystemParameter("WEBSTUDENT", "UTPERSONNELDETTACARD", LocalInstance.ConnectionInfo).ReturnObject.ToString()).Text;
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert("Para geração de cartão provisório selecion o tipo de usuário " + lUtDesc, BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert("Para geração de cartão provisório selecion o tipo de usuário " + lUtDesc, BaseMaster.JavaScriptAlertType.Error);
                         return;
                     }
                 }
@@ -674,25 +674,25 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     if (lNewBatchQTY > 0)
                     {
-                        ((BaseMaster)this.MasterPage).AddJavaScriptBodyOnLoad("pageLoad('" + lSite + "', '" + ConfigurationManager.AppSettings["WebSiteWebAdmin"] + "', " + lNewBatchID + " );");
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert("Cartões Gerados com sucesso!", BaseMaster.JavaScriptAlertType.Information);
+                        this.MasterPage.AddJavaScriptBodyOnLoad("pageLoad('" + lSite + "', '" + ConfigurationManager.AppSettings["WebSiteWebAdmin"] + "', " + lNewBatchID + " );");
+                        this.MasterPage.JavaScriptAlert("Cartões Gerados com sucesso!", BaseMaster.JavaScriptAlertType.Information);
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert("Não há cartões a ser gerado com o filtro utilizado", BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert("Não há cartões a ser gerado com o filtro utilizado", BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch(Exception ex)
             {
                 if(ex.Message.Contains("no data found"))
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Não há cartões a ser gerado com o filtro utilizado", BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert("Não há cartões a ser gerado com o filtro utilizado", BaseMaster.JavaScriptAlertType.Error);
                 else
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -721,7 +721,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -802,7 +802,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             if (this.ddlUserType.Value == string.Empty)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert("Selecione um tipo de usuário", BaseMaster.JavaScriptAlertType.Information);
+                this.MasterPage.JavaScriptAlert("Selecione um tipo de usuário", BaseMaster.JavaScriptAlertType.Information);
                 ((System.Web.UI.WebControls.RadioButton)sender).Checked = false;
                 return;
             }
@@ -811,7 +811,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.Interface_LoadUserAvulso();
                 if (ddlUserAvulso.Items.Count == 0)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Nenhum Usuário Encontrado", BaseMaster.JavaScriptAlertType.Information);
+                    this.MasterPage.JavaScriptAlert("Nenhum Usuário Encontrado", BaseMaster.JavaScriptAlertType.Information);
                     ((System.Web.UI.WebControls.RadioButton)sender).Checked = false;
                     this.Load_Combos();
                 }
@@ -822,7 +822,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             if (this.ddlUserType.Value == string.Empty)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert("Selecione um tipo de usuário", BaseMaster.JavaScriptAlertType.Information);
+                this.MasterPage.JavaScriptAlert("Selecione um tipo de usuário", BaseMaster.JavaScriptAlertType.Information);
                 this.rbtAvulso1Via.Checked = false;
                 this.rbtAvulso2Via.Checked = false;
                 return;
@@ -832,7 +832,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.Interface_LoadUserAvulso();
                 if (ddlUserAvulso.Items.Count == 0)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Nenhum Usuário Encontrado", BaseMaster.JavaScriptAlertType.Information);
+                    this.MasterPage.JavaScriptAlert("Nenhum Usuário Encontrado", BaseMaster.JavaScriptAlertType.Information);
                     this.rbtAvulso1Via.Checked = false;
                     this.rbtAvulso2Via.Checked = false;
                     this.Load_Combos();

@@ -69,13 +69,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // is shown, so the operator only hears about errors.
                 if (!vResult.IsValid)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(vResult.GetErrorMessages(), 0);
+                    MasterPage.JavaScriptAlert(vResult.GetErrorMessages(), 0);
                     return;
                 }                
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, 0);
+                MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 
@@ -85,13 +85,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // instead of an error page.
             try
             {
-                ((BaseMaster)MasterPage).AddJavaScript("Pages/GeneratorBilletForm.js");
+                MasterPage.AddJavaScript("Pages/GeneratorBilletForm.js");
                 LoadHeader();
-                ((BaseMaster)MasterPage).AddJavaScriptBodyOnLoad("PageIni();");
+                MasterPage.AddJavaScriptBodyOnLoad("PageIni();");
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, 0);
+                MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 

@@ -86,7 +86,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, 0);
+                MasterPage.JavaScriptAlert(ex.Message, 0);
             }
 
         }
@@ -98,7 +98,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             // "0" in hidRowEditId means insert mode and anything else means edit, so this must run
             // after LoadEditMode has set the field on the first request.
-            if (hidRowEditId.Value.ToString().Trim() != new decimal(0).ToString()) ((BaseMaster)MasterPage).PageH3 = GetLocalResourceObject("PageH3Edit").ToString(); else ((BaseMaster)MasterPage).PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
+            if (hidRowEditId.Value.ToString().Trim() != new decimal(0).ToString()) MasterPage.PageH3 = GetLocalResourceObject("PageH3Edit").ToString(); else MasterPage.PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
 
         }
 
@@ -210,7 +210,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 else
                 {
 
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), 1);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), 1);
 
                 }
 
@@ -218,7 +218,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             else
             {
 
-                ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(OpResult), 0);
+                MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(OpResult), 0);
 
             }
 
@@ -270,7 +270,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (OpResult.IsValid)
             {
 
-                ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetOperationMessages(OpResult), 1);
+                MasterPage.JavaScriptAlert(Extensions.GetOperationMessages(OpResult), 1);
 
                 if (isEdit)
                 {
@@ -288,7 +288,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             else
             {
 
-                ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(OpResult), 0);
+                MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(OpResult), 0);
 
             }
 
@@ -320,7 +320,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         protected void btnBack_Click(object sender, EventArgs e)
         {
 
-            string Url = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/ClrCheckingAccountTypes/CheckingAccountTypesList.aspx";
+            string Url = this.MasterPage.BaseURL + "Seltefen/Admin/ClrCheckingAccountTypes/CheckingAccountTypesList.aspx";
             // A fixed path from BaseURL is used here, not GoBackPage, so Back always goes to the
             // list.
             Response.Redirect(Url);

@@ -104,7 +104,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             else
             {
 
-                ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(OpResult), 0);
+                MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(OpResult), 0);
 
             }
 
@@ -139,7 +139,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, 0);
+                MasterPage.JavaScriptAlert(ex.Message, 0);
             }
 
         }
@@ -183,7 +183,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 System.Web.UI.WebControls.GridViewRow EditRow = grdCheckingAccountTypes.Rows[index];
 
                 // Assumes column 0 of the grid holds the record id as plain text.
-                var link = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/ClrCheckingAccountTypes/CheckingAccountTypesForm.aspx?RowEditId=" + EditRow.Cells[0].Text;
+                var link = this.MasterPage.BaseURL + "Seltefen/Admin/ClrCheckingAccountTypes/CheckingAccountTypesForm.aspx?RowEditId=" + EditRow.Cells[0].Text;
                 Response.Redirect(link);
 
 

@@ -43,7 +43,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -96,7 +96,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -132,20 +132,20 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                            this.MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                         }
 
                     }
                     else
                     {
-                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
 
                 }
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -201,12 +201,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (operationResult.IsValid)
                 {
 
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                    this.MasterPage.JavaScriptAlert(operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
 
                     if (isUpdate == true)
                     {
                        
-                        var url = ((MasterPages.BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/Condomínio/CondomínioList.aspx";
+                        var url = this.MasterPage.BaseURL + "Seltefen/Admin/Condomínio/CondomínioList.aspx";
 
                         Response.Redirect(url);
                     }
@@ -223,13 +223,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -248,7 +248,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         }
         protected void btnCancel_Click(object sender, EventArgs e)
         {
-            var url = ((MasterPages.BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/Condomínio/CondomínioList.aspx";
+            var url = this.MasterPage.BaseURL + "Seltefen/Admin/Condomínio/CondomínioList.aspx";
 
             Response.Redirect(url);
         }

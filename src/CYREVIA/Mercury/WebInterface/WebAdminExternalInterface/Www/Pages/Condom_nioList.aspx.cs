@@ -62,7 +62,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
@@ -73,14 +73,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     this.Wuc_Paginacao1.Visible = false;
 
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert("O campo Nome é obrigatório.", MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert("O campo Nome é obrigatório.", MasterPages.BaseMaster.JavaScriptAlertType.Error);
 
                 }
 
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -112,7 +112,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     HiddenField hidRowId = (HiddenField)row.FindControl("hidRowId");
 
-                    url = string.Concat(((MasterPages.BaseMaster)this.MasterPage).BaseURL, "Seltefen/Admin/Condomínio/CondomínioForm.aspx?RowEditId=" + hidRowId.Value.ToString());
+                    url = string.Concat(this.MasterPage.BaseURL, "Seltefen/Admin/Condomínio/CondomínioForm.aspx?RowEditId=" + hidRowId.Value.ToString());
 
                     Response.Redirect(url);
 
@@ -154,11 +154,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         // icon show. This reload still needs the search box to be non-blank.
                         Interface_LoadImagesList(Wuc_Paginacao1.atualpage);
 
-                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                        this.MasterPage.JavaScriptAlert(operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                     }
                     else
                     {
-                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
 
                 }
@@ -166,7 +166,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -188,7 +188,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -240,7 +240,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }

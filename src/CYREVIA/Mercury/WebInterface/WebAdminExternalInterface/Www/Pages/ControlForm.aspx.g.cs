@@ -65,7 +65,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			}
 			catch (Exception ex)
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+				this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 			}
 		}
 
@@ -73,9 +73,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 		{
 			// Edit Mode
 			if (hidRowEditId.Value.ToString().Trim() != 0.ToString())
-				((BaseMaster)this.MasterPage).PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
+				this.MasterPage.PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
 			else // Insert Mode
-				((BaseMaster)this.MasterPage).PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
+				this.MasterPage.PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
 		}
 
 		private void LoadEditMode()
@@ -135,10 +135,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					txtPeriod.Focus();
 				}
 				else
-					((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Information);
+					this.MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Information);
 			}
 			else
-				((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+				this.MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 		}
 
 		private void Interface_SaveRegister()
@@ -178,7 +178,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
 			if (oResult.IsValid)
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
+				this.MasterPage.JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
 
 				if (EditMode)
 				{
@@ -189,7 +189,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					PrepareToInsert();
 			}
 			else
-				((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+				this.MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 		}
 		#endregion
 
@@ -206,7 +206,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
 		protected void btnBack_Click(object sender, EventArgs e)
 		{
-			String PageURL = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/ClrControl/ControlList.aspx";              
+			String PageURL = MasterPage.BaseURL + "Seltefen/Admin/ClrControl/ControlList.aspx";              
 			Response.Redirect(PageURL);
 		}
 		#endregion

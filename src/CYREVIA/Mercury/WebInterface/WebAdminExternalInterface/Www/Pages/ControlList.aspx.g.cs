@@ -95,7 +95,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 Wuc_Paginacao1.Paging(oData.paging);
             }
             else
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
         }
 
         private void Interface_LoadPage()
@@ -115,7 +115,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }     
         #endregion
@@ -143,7 +143,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 int RowIdex = Convert.ToInt32(e.CommandArgument);
                 GridViewRow row = grdControls.Rows[RowIdex];
 
-                string PageURL = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/ClrControl/ControlForm.aspx?RowEditId=" + row.Cells[0].Text;
+                string PageURL = MasterPage.BaseURL + "Seltefen/Admin/ClrControl/ControlForm.aspx?RowEditId=" + row.Cells[0].Text;
                 
                 Response.Redirect(PageURL);                
             }

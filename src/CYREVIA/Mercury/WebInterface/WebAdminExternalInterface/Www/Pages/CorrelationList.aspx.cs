@@ -330,13 +330,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                 }
 
-                ((Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(sMessages, Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(sMessages, Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 // On a failed save the user is sent back to the edit form for the same entry.
                 EnterEditMode(lCprcID);
                 return;
             }
 
-            ((Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("SaveSuccess").ToString(), Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
+            MasterPage.JavaScriptAlert(GetLocalResourceObject("SaveSuccess").ToString(), Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
             LeaveEditMode();
             ResetForm();
         }
@@ -406,7 +406,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NoLongerAvailable").ToString(), Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("NoLongerAvailable").ToString(), Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     LeaveEditMode();
                 }
             }
@@ -431,7 +431,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                     }
 
-                    ((Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(sMessages, Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(sMessages, Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
 
@@ -465,7 +465,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         private void EnterEditMode(int lCorrelationPriceId)
         {
-            string lUrl = ((Www.MasterPages.BaseMaster)MasterPage).BaseURL + "Seltefen/WebAdmin/Correlation/CorrelationForm.aspx?CPRC_ID=" + lCorrelationPriceId;
+            string lUrl = MasterPage.BaseURL + "Seltefen/WebAdmin/Correlation/CorrelationForm.aspx?CPRC_ID=" + lCorrelationPriceId;
             // Response.Redirect ends the current response, so nothing after the call runs.
             Response.Redirect(lUrl);
         }

@@ -80,7 +80,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 //BLOCO DO ERRO E SUCESSO
                 if (retorno.IsValid)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetOperationMessages(retorno), BaseMaster.JavaScriptAlertType.Success);
+                    MasterPage.JavaScriptAlert(global::Extensions.GetOperationMessages(retorno), BaseMaster.JavaScriptAlertType.Success);
 
                     // After an update the saved row is reloaded from the database to show its
                     // stored values. After an insert the form is cleared, and hidRowId keeps "-1",
@@ -92,12 +92,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {                    
-                    ((BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(retorno), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(retorno), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -137,7 +137,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -146,12 +146,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             //SE FOR PAGE EDIT
             if (hidRowId.Value.ToString().Trim() != 0m.ToString() && hidRowId.Value.ToString().Trim() != "-1")
             {
-                ((BaseMaster)MasterPage).PageH3 = GetLocalResourceObject("PageH3.Update").ToString();
+                MasterPage.PageH3 = GetLocalResourceObject("PageH3.Update").ToString();
             }
             //SE FOR PAGE INSERT
             else
             {
-                ((BaseMaster)MasterPage).PageH3 = GetLocalResourceObject("PageH3.Insert").ToString();
+                MasterPage.PageH3 = GetLocalResourceObject("PageH3.Insert").ToString();
             }
         }
 
@@ -173,7 +173,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -190,7 +190,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch(Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -210,7 +210,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -263,18 +263,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
+                        MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
                     }
                     //#################################
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(retorno), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(retorno), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -294,7 +294,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch(Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -311,7 +311,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         protected void btnBack_Click(object sender, EventArgs e)
         {
             //NAVEGAÇÃO PARA TELA DE LISTAGEM
-            string s_URL = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/ClrCreditGroups/CreditGroupsList.aspx";
+            string s_URL = MasterPage.BaseURL + "Seltefen/Admin/ClrCreditGroups/CreditGroupsList.aspx";
             Response.Redirect(s_URL);
         }
     }

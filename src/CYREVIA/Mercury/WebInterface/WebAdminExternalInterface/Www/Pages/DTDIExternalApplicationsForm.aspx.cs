@@ -91,7 +91,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -99,11 +99,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             if (this.hidRowEditId.Value.ToString().Trim() != string.Empty)
             {
-                ((BaseMaster)this.MasterPage).PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
+                this.MasterPage.PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
             }
             else
             {
-                ((BaseMaster)this.MasterPage).PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
+                this.MasterPage.PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
             }
         }
 
@@ -152,7 +152,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 catch
                 {
-                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
                 if (lRow != null)
                 {
@@ -174,7 +174,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
             }
             else
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(oResult), BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(oResult), BaseMaster.JavaScriptAlertType.Error);
         }
 
         private void Interface_SaveRegister()
@@ -223,14 +223,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             oResult = WebAdminExternalInterface.DTDIExternalApplications.Save(LocalInstance.ConnectionInfo, lFields);
             if (oResult.IsValid)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetOperationMessages(oResult), Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                this.MasterPage.JavaScriptAlert(global::Extensions.GetOperationMessages(oResult), Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
                 // Resetting the form clears hidRowEditId, so the next save is an insert again. The
                 // grid is reloaded so it shows the saved values.
                 this.PrepareToInsert();
                 this.Interface_LoadList();
             }
             else
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(oResult), BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(oResult), BaseMaster.JavaScriptAlertType.Error);
         }
 
         private void Interface_LoadList()
@@ -245,7 +245,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.grdExternalApps.DataBind();
             }
             else
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(oResult), BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(oResult), BaseMaster.JavaScriptAlertType.Error);
         }
         #endregion
 
@@ -335,11 +335,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     this.PrepareToInsert();
                     this.Interface_LoadList();
 
-                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetOperationMessages(oResult), Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                    this.MasterPage.JavaScriptAlert(global::Extensions.GetOperationMessages(oResult), Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(oResult), BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(oResult), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -85,17 +85,17 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
                     }
                     else
                     {
-                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ret.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert(ret.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 catch (Exception ex)
                 {
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(validateFields.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(validateFields.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -184,7 +184,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -236,7 +236,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 filters = null;
             }
 
@@ -278,7 +278,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -338,7 +338,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
                 // first, the previous list stays in place.
                 this.ddlDeniedReason.DataSource = (DataTable)ret.ReturnObject;
                 this.ddlDeniedReason.DataBind();
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ret.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ret.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

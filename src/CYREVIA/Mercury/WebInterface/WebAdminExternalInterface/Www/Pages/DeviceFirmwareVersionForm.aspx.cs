@@ -76,12 +76,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages());
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages());
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -108,12 +108,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages());
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages());
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -162,7 +162,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -235,12 +235,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                    this.MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages());
+                this.MasterPage.JavaScriptAlert(result.GetErrorMessages());
             }
 
         }
@@ -290,7 +290,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (result.IsValid)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                this.MasterPage.JavaScriptAlert(result.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 // After an update the form reloads the saved row. After an insert it is cleared
                 // for the next entry, and the new row's id is never read back.
                 if (Inserted)
@@ -303,7 +303,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages());
+                this.MasterPage.JavaScriptAlert(result.GetErrorMessages());
             }
         }
 
@@ -328,7 +328,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             // Builds the path from BaseURL, so the redirect works whatever folder this page is
             // served from.
-            string Url = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/DeviceFirmwareVersion/DeviceFirmwareVersionList.aspx";
+            string Url = this.MasterPage.BaseURL + "Seltefen/Admin/DeviceFirmwareVersion/DeviceFirmwareVersionList.aspx";
             Response.Redirect(Url);
         }
 

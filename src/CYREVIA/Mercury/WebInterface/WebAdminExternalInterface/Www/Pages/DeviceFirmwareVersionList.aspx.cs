@@ -73,12 +73,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages());
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages());
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -103,12 +103,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages());
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages());
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -159,11 +159,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     Wuc_Paginacao1.Visible = (data.dataTable.Rows.Count > 0);
                 }
                 else
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages());
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages());
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -190,7 +190,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -219,7 +219,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             if (e.CommandName == "Edit")
             {
-                string Url = ((BaseMaster)this.MasterPage).BaseURL;
+                string Url = this.MasterPage.BaseURL;
                 Url += "Seltefen/Admin/DeviceFirmwareVersion/DeviceFirmwareVersionForm.aspx?RowEditId=";
                 // CommandArgument is the row index on the current page. The id is read from the PK
                 // cell that RowDataBound filled, and it is added to the URL as is.

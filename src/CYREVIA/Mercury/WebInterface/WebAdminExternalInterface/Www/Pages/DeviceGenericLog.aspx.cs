@@ -71,17 +71,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(vResult), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(vResult), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 catch (Exception vEx)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(vEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(vRes), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(vRes), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -162,7 +162,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception vEx)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(vEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -263,7 +263,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception vEx)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(vEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -363,22 +363,22 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("NoDataToExport").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                            this.MasterPage.JavaScriptAlert(this.GetLocalResourceObject("NoDataToExport").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                         }
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("NoDateFilterSelected").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert(this.GetLocalResourceObject("NoDateFilterSelected").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 catch (Exception vEx)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(vEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(vRes), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(vRes), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -447,7 +447,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 catch (Exception vEx)
                 {
                     pObj = null;
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(vEx.ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(vEx.ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             finally

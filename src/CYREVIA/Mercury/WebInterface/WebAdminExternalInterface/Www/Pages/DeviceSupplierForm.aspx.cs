@@ -75,7 +75,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -151,12 +151,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Warning);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Warning);
                 }
             }
             else
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(wResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(wResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -200,7 +200,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             wResult = WebAdminExternalInterfaces.DeviceSupplier.Save(LocalInstance.ConnectionInfo, wFields);
             if (wResult.IsValid)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(wResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Warning);
+                MasterPage.JavaScriptAlert(wResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Warning);
                 // After an update the record is read back to show the saved values; after an
                 // insert the form is cleared for the next entry.
                 if (wUpdate)
@@ -215,7 +215,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(wResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(wResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -234,7 +234,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnBack_Click(object sender, EventArgs e)
         {
-            var redirectURL = ((MasterPages.BaseMaster)this.MasterPage).BaseURL + ("Seltefen/Admin/DeviceSupplier/DeviceSupplierList.aspx");
+            var redirectURL = this.MasterPage.BaseURL + ("Seltefen/Admin/DeviceSupplier/DeviceSupplierList.aspx");
             Response.Redirect(redirectURL);
         }
         #endregion

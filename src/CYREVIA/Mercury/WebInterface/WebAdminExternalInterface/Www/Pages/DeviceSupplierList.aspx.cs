@@ -82,12 +82,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(wResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(wResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -111,7 +111,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -142,7 +142,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // Obtém a linha da GridView com base no índice.
                 var row = grdDeviceSupplier.Rows[rowIndex];
                 // Constrói a URL para a página de edição, passando o ID do registro como parâmetro.
-                var redirectURL = ((MasterPages.BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/DeviceSupplier/DeviceSupplierForm.aspx?RowEditId=" + row.Cells[0].Text;
+                var redirectURL = MasterPage.BaseURL + "Seltefen/Admin/DeviceSupplier/DeviceSupplierForm.aspx?RowEditId=" + row.Cells[0].Text;
                 // Redireciona o usuário para a página de edição.
                 Response.Redirect(redirectURL);
             }

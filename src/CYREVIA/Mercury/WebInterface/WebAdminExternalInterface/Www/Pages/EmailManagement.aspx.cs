@@ -42,7 +42,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             try
             {
                 //----- Inclui extensão para está página
-                ((MasterPages.BaseMaster)this.MasterPage).AddJavaScript("Pages/Admin/EmailManagement/EmailManagement.js");
+                this.MasterPage.AddJavaScript("Pages/Admin/EmailManagement/EmailManagement.js");
 
                 //----- Controla as configurações
                 HasGrid = true;
@@ -59,7 +59,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -214,7 +214,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages());
+                this.MasterPage.JavaScriptAlert(result.GetErrorMessages());
             }
         }
 

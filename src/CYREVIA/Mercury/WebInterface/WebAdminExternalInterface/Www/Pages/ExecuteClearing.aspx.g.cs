@@ -81,7 +81,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			}
 			catch (Exception ex)
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+				this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
 			}
 		}
 
@@ -92,7 +92,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			// Verifica se o período foi selecionado
 			if (ddlPeriod.SelectedValue == "-1")
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("NO_PERIOD_SELECTED").ToString(), BaseMaster.JavaScriptAlertType.Error);
+				this.MasterPage.JavaScriptAlert(GetLocalResourceObject("NO_PERIOD_SELECTED").ToString(), BaseMaster.JavaScriptAlertType.Error);
 				return;
 			}
 
@@ -106,11 +106,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
 			if (oResult.IsValid)
 			{
-				((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
+				this.MasterPage.JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
 				FormatPage();
 			}
 			else
-				((BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+				this.MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 		}
 		#endregion
 

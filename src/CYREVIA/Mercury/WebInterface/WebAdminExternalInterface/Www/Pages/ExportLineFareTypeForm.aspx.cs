@@ -80,7 +80,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception error)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(error.Message);
+                this.MasterPage.JavaScriptAlert(error.Message);
             }
         }
 
@@ -123,12 +123,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             try
             {
-                ((BaseMaster)this.MasterPage).PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
+                this.MasterPage.PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
                 this.btnInsert.Text = GetLocalResourceObject("btnInsert").ToString();
             }
             catch (Exception error)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(error.Message);
+                this.MasterPage.JavaScriptAlert(error.Message);
             }
         }
 
@@ -140,7 +140,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             try
             {
-                ((BaseMaster)this.MasterPage).PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
+                this.MasterPage.PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
                 this.btnInsert.Text = GetLocalResourceObject("btnUpdate").ToString();
 
                 if (!pAfterInsert)
@@ -196,18 +196,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString());
+                            this.MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString());
                         }
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(lReturn));
+                        this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(lReturn));
                     }
                 }
             }
             catch (Exception error)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(error.Message);
+                this.MasterPage.JavaScriptAlert(error.Message);
             }
         }
 
@@ -281,28 +281,28 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (lResult.IsValid)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetOperationMessages(lResult), 1);
+                    this.MasterPage.JavaScriptAlert(global::Extensions.GetOperationMessages(lResult), 1);
                     // Both branches go back to the same list page. The success alert is queued
                     // just before the redirect.
                     if (isUpdating)
                     {
-                        string lURLUpdateMode = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/ExportLineFareType/ExportLineFareTypeList.aspx";
+                        string lURLUpdateMode = this.MasterPage.BaseURL + "Seltefen/Admin/ExportLineFareType/ExportLineFareTypeList.aspx";
                         this.Response.Redirect(lURLUpdateMode);
                     }
                     else
                     {
-                        string lURLPrepareToUpdateMode = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/ExportLineFareType/ExportLineFareTypeList.aspx";
+                        string lURLPrepareToUpdateMode = this.MasterPage.BaseURL + "Seltefen/Admin/ExportLineFareType/ExportLineFareTypeList.aspx";
                         this.Response.Redirect(lURLPrepareToUpdateMode);
                     }
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(lResult));
+                    this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(lResult));
                 }
             }
             catch (Exception pException)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(pException.Message);
+                this.MasterPage.JavaScriptAlert(pException.Message);
             }
         }
 
@@ -346,12 +346,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(lReturn));
+                    this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(lReturn));
                 }
             }
             catch (Exception error)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(error.Message);
+                this.MasterPage.JavaScriptAlert(error.Message);
             }
         }
 
@@ -404,12 +404,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(lReturn));
+                    this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(lReturn));
                 }
             }
             catch (Exception error)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(error.Message);
+                this.MasterPage.JavaScriptAlert(error.Message);
             }
         }
 
@@ -418,9 +418,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // The heading is set again on every request, using the hidden field, because
             // PrepareToInsert and PrepareToUpdate run only on the first load.
             if (hidRowEditId.Value.ToString().Trim() != "-1")
-                ((BaseMaster)this.MasterPage).PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
+                this.MasterPage.PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
             else
-                ((BaseMaster)this.MasterPage).PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
+                this.MasterPage.PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
         }
 
         protected void Page_Load(object sender, EventArgs e)
@@ -435,7 +435,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnBack_Click(object sender, EventArgs e)
         {
-            string lURLUpdateMode = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/ExportLineFareType/ExportLineFareTypeList.aspx";
+            string lURLUpdateMode = this.MasterPage.BaseURL + "Seltefen/Admin/ExportLineFareType/ExportLineFareTypeList.aspx";
             this.Response.Redirect(lURLUpdateMode);
         }        
     }

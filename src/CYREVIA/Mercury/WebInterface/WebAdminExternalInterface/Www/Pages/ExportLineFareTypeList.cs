@@ -145,11 +145,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     }
                 }
                 else {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages());
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages());
                 }
             }
             catch (Exception ex) {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
         
@@ -176,11 +176,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     }
                 }
                 else {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages());
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages());
                 }
             }
             catch (Exception ex) {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
         
@@ -243,7 +243,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 Wuc_Paginacao1.Visible = (dataResult.dataTable.Rows.Count > 0);
             }
             else {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages());
+                this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages());
             }
         }
         
@@ -266,7 +266,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 }
             }
             catch (Exception ex) {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
         
@@ -275,7 +275,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
         /// the current response here.
         /// </summary>
         protected void btnInsertPassageType_click(object sender, System.EventArgs e) {
-            string urlRedirect = (((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/ExportLineFareType/ExportLineFareTypeForm.aspx");
+            string urlRedirect = (this.MasterPage.BaseURL + "Seltefen/Admin/ExportLineFareType/ExportLineFareTypeForm.aspx");
             Response.Redirect(urlRedirect);
         }
         
@@ -297,7 +297,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 HiddenField hidRowId = ((HiddenField)(rowSelect.FindControl("hidRowId")));
                 // The form page treats the presence of RowEditId as edit mode; without it, as in
                 // the insert button, it opens a new rule.
-                urlRedirect = (((BaseMaster)this.MasterPage).BaseURL + ("Seltefen/Admin/ExportLineFareType/ExportLineFareTypeForm.aspx?RowEditId=" + hidRowId.Value.ToString()));
+                urlRedirect = (this.MasterPage.BaseURL + ("Seltefen/Admin/ExportLineFareType/ExportLineFareTypeForm.aspx?RowEditId=" + hidRowId.Value.ToString()));
                 Response.Redirect(urlRedirect);
             }
         }

@@ -108,7 +108,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -120,9 +120,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         private void SetPageH3()
         {
             if (hidRowEditId.Value.ToString().Trim() != ((decimal)0).ToString())
-                ((BaseMaster)MasterPage).PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
+                MasterPage.PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
             else
-                ((BaseMaster)MasterPage).PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
+                MasterPage.PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
         }
 
 
@@ -215,12 +215,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Information);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -273,7 +273,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             lReturn = WebAdminExternalInterfaces.ClrExternalCheckingAccount.SaveRegister(LocalInstance.ConnectionInfo, lClrBaseHourDataFieldCollection);
             if (lReturn.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
+                MasterPage.JavaScriptAlert(lReturn.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 if (lInsert)
                 {
                     // After an update the same row is reloaded from the hidden id. After an insert
@@ -286,7 +286,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }        
 
@@ -319,7 +319,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             // An absolute URL is built from BaseURL so the redirect does not depend on the current
             // page's folder.
-            string lURL = ((BaseMaster)MasterPage).BaseURL;
+            string lURL = MasterPage.BaseURL;
             lURL = lURL + "Seltefen/Admin/ClrExternalCheckingAccount/ExternalCheckingAccountList.aspx";
 
             Response.Redirect(lURL);

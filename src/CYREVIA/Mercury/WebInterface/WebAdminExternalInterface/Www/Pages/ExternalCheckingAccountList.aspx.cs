@@ -115,7 +115,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -145,7 +145,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -195,7 +195,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // and opens in edit mode for id 0.
                 decimal.TryParse(e.CommandArgument.ToString(), out lValue);
 
-                lURLBase = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/ClrExternalCheckingAccount/ExternalCheckingAccountForm.aspx?RowEditId=" + lValue.ToString();
+                lURLBase = MasterPage.BaseURL + "Seltefen/Admin/ClrExternalCheckingAccount/ExternalCheckingAccountForm.aspx?RowEditId=" + lValue.ToString();
                 Response.Redirect(lURLBase);
             }
             else if (e.CommandName == "DeleteRow")
@@ -220,11 +220,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // The list is reloaded before the alert so the deleted row is already gone
                     // when the message shows.
                     Interface_LoadExternalCheckingAccountList();
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationReturn.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
+                    MasterPage.JavaScriptAlert(lOperationReturn.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(lOperationReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -68,7 +68,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -77,9 +77,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // Compares against the text of decimal zero, the value LoadEditMode stores for insert
             // mode.
             if (hidRowEditId.Value.ToString().Trim() != decimal.Zero.ToString())
-                ((BaseMaster)MasterPage).PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
+                MasterPage.PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
             else
-                ((BaseMaster)MasterPage).PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
+                MasterPage.PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
         }
 
         private void LoadEditMode()
@@ -152,12 +152,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -201,7 +201,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (lResult.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetOperationMessages(lResult), BaseMaster.JavaScriptAlertType.Success);
+                MasterPage.JavaScriptAlert(Extensions.GetOperationMessages(lResult), BaseMaster.JavaScriptAlertType.Success);
 
                 if (lIsUpdate)
                 {
@@ -215,7 +215,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -232,7 +232,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnBack_Click(object sender, EventArgs e)
         {
-            string lURL = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/ClrExternalExpenses/ExternalExpensesList.aspx";
+            string lURL = MasterPage.BaseURL + "Seltefen/Admin/ClrExternalExpenses/ExternalExpensesList.aspx";
             Response.Redirect(lURL);
         }
     }

@@ -86,7 +86,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -112,7 +112,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -145,7 +145,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // The TryParse result is ignored, so an unparsable argument leaves lId at 0 and
                 // the form opens in insert mode.
                 decimal.TryParse(e.CommandArgument.ToString(), out lId);
-                lURL = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/ClrExternalExpenses/ExternalExpensesForm.aspx?RowEditId=" + lId.ToString();
+                lURL = MasterPage.BaseURL + "Seltefen/Admin/ClrExternalExpenses/ExternalExpensesForm.aspx?RowEditId=" + lId.ToString();
                 Response.Redirect(lURL);
             }
             else if (e.CommandName == "DeleteRow")
@@ -170,11 +170,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // Reloads the current page after a delete; the pager is expected to cope if
                     // that page is now empty.
                     Interface_LoadExternalExpensesList();
-                    ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetOperationMessages(lResult), BaseMaster.JavaScriptAlertType.Success);
+                    MasterPage.JavaScriptAlert(Extensions.GetOperationMessages(lResult), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(lResult), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

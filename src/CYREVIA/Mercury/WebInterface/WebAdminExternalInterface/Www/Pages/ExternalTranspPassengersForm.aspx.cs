@@ -72,7 +72,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
             }
             catch (Exception ex)
             {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, 0);
+                this.MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 
@@ -81,9 +81,9 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
             // The hidden field stores "0" for insert mode and the record id for edit mode. It is
             // kept across postbacks, unlike gRowEditId, which is lost after each request.
             if (hidRowEditId.Value.ToString().Trim() != (new decimal(0)).ToString())
-                ((Www.MasterPages.BaseMaster)this.MasterPage).PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
+                this.MasterPage.PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
             else
-                ((Www.MasterPages.BaseMaster)this.MasterPage).PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
+                this.MasterPage.PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
         }
 
         private void LoadEditMode()
@@ -156,12 +156,12 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
                 }
                 else
                 {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), 1);
+                    this.MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), 1);
                 }
             }
             else
             {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), 0);
+                this.MasterPage.JavaScriptAlert(lReturn.GetErrorMessages(), 0);
             }
         }
 
@@ -205,7 +205,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
             if (lReturn.IsValid)
             {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(lReturn.GetOperationMessages(), 1);
+                this.MasterPage.JavaScriptAlert(lReturn.GetOperationMessages(), 1);
                 if (lIsUpdate)//carrega o regitro recem-atualizado
                 {
                     // gRowEditId is not preserved across the postback, so it is restored from the
@@ -218,7 +218,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
             }
             else 
             {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), 0);
+                this.MasterPage.JavaScriptAlert(lReturn.GetErrorMessages(), 0);
             }
         }
 
@@ -240,7 +240,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
         protected void btnBack_Click(object sender, EventArgs e)
         {
-            string lURL = ((Www.MasterPages.BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/ClrExternalTranspPassengers/ExternalTranspPassengersList.aspx";
+            string lURL = this.MasterPage.BaseURL + "Seltefen/Admin/ClrExternalTranspPassengers/ExternalTranspPassengersList.aspx";
             Response.Redirect(lURL);
         }
         #endregion

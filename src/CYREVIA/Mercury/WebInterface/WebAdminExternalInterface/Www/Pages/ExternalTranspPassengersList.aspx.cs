@@ -80,7 +80,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
             }
             else
             {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), 0);
+                this.MasterPage.JavaScriptAlert(lReturn.GetErrorMessages(), 0);
             }
         }
 
@@ -109,7 +109,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
             }
             catch (Exception ex)
             {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, 0);
+                this.MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 
@@ -143,7 +143,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
                 // no record.
                 decimal.TryParse(e.CommandArgument.ToString(), out lExtTransPassId);
 
-                string lURL = ((Www.MasterPages.BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/ClrExternalTranspPassengers/ExternalTranspPassengersForm.aspx?RowEditId=" + lExtTransPassId.ToString();
+                string lURL = this.MasterPage.BaseURL + "Seltefen/Admin/ClrExternalTranspPassengers/ExternalTranspPassengersForm.aspx?RowEditId=" + lExtTransPassId.ToString();
                 Response.Redirect(lURL);
             }
             else if (e.CommandName == "DeleteRow")
@@ -168,11 +168,11 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
                     // and the current page is kept.
                     Interface_LoadExternalTranspPassengersList();
 
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(lReturn.GetOperationMessages(), 1);
+                    this.MasterPage.JavaScriptAlert(lReturn.GetOperationMessages(), 1);
                 }
                 else
                 {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), 0);
+                    this.MasterPage.JavaScriptAlert(lReturn.GetErrorMessages(), 0);
                 }
             }
         }

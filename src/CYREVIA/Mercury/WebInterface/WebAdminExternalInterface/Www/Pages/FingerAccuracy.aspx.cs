@@ -171,9 +171,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     // Reloading after delete refreshes the grid without the removed entry.
                     PrepareToUpdate();
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject(Result.OperationMessages[0]).ToString(), 1);
+                    this.MasterPage.JavaScriptAlert(GetLocalResourceObject(Result.OperationMessages[0]).ToString(), 1);
                 }
-                else ((BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(Result), 0);
+                else this.MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(Result), 0);
 
             }
         }
@@ -239,11 +239,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 hdnIsUpdate.Value = Result.ReturnObject.ToString();
                 PrepareToUpdate();
 
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject(Result.OperationMessages[0]).ToString(), 1);
+                this.MasterPage.JavaScriptAlert(GetLocalResourceObject(Result.OperationMessages[0]).ToString(), 1);
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(Result), 0);
+                this.MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(Result), 0);
             }
 
         }

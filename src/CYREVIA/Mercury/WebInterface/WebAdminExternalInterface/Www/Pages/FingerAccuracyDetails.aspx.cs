@@ -392,9 +392,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // Reloads the lists from the database, so the screen shows what was actually
                 // stored.
                 PrepareToUpdate();
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject(oResult.OperationMessages[0]).ToString(), (byte)BaseMaster.JavaScriptAlertType.Information);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject(oResult.OperationMessages[0]).ToString(), (byte)BaseMaster.JavaScriptAlertType.Information);
             }else{
-                ((BaseMaster)MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Error);
             } 
         }
 

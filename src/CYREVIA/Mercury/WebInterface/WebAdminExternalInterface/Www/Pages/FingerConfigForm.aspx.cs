@@ -189,7 +189,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         txtApplication.Value = string.Empty;
                     }
                     else
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("AlreadyExistApp").ToString());
+                        MasterPage.JavaScriptAlert(GetLocalResourceObject("AlreadyExistApp").ToString());
                 }
                 else
                 {
@@ -265,7 +265,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                         }
                                         else
                                         {
-                                            ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("RequiredQtdTransaction").ToString());
+                                            MasterPage.JavaScriptAlert(GetLocalResourceObject("RequiredQtdTransaction").ToString());
                                             // A checked row with an empty or zero count stops the
                                             // whole save; rows already updated in this loop are
                                             // rolled back.
@@ -400,7 +400,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                             if (operationResult.IsValid)
                             {
                                 transation.Commit();
-                                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("RecordSucesfuly").ToString(), 1);
+                                MasterPage.JavaScriptAlert(GetLocalResourceObject("RecordSucesfuly").ToString(), 1);
                             }
                             else
                             {
@@ -411,18 +411,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         catch (Exception ex)
                         {
                             transation.Rollback();
-                            ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                            MasterPage.JavaScriptAlert(ex.Message);
                         }
                     }
                     else
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("MaxTryFinger").ToString());                  
+                        MasterPage.JavaScriptAlert(GetLocalResourceObject("MaxTryFinger").ToString());                  
                 }
                 else
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NotNumberUtil").ToString());
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("NotNumberUtil").ToString());
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NotApplications").ToString());
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("NotApplications").ToString());
             }
         }
 
@@ -633,7 +633,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NotexistsPARAMBUSVAL").ToString());
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("NotexistsPARAMBUSVAL").ToString());
                 btnSave.Enabled = false;
                 return retVal;
             }
@@ -730,19 +730,19 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         // The session row is removed only after a successful commit, so the grid
                         // never loses a row that is still stored.
                         RemoveAppSession(pAppId);
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("DeleteSuccess").ToString(), 1); 
+                        MasterPage.JavaScriptAlert(GetLocalResourceObject("DeleteSuccess").ToString(), 1); 
                     }
                      else
                     {
                         transation.Rollback();
-                        ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages());
+                        MasterPage.JavaScriptAlert(operationResult.GetErrorMessages());
                     }
                 }
             }
             catch (Exception ex)
             {
                 transation.Rollback();
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -789,7 +789,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     if (operationResult.ReturnObject != null)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("TemplateGenerationSuccess").ToString(), 1);
+                        MasterPage.JavaScriptAlert(GetLocalResourceObject("TemplateGenerationSuccess").ToString(), 1);
                         templatebytes = (byte[])operationResult.ReturnObject;
 
                         // The template is written as a download in the current response; the page
@@ -809,12 +809,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("TemplateGenerationError").ToString());
+                        MasterPage.JavaScriptAlert(GetLocalResourceObject("TemplateGenerationError").ToString());
                     }
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages());
+                    MasterPage.JavaScriptAlert(operationResult.GetErrorMessages());
                 }
 
                 // The old accuracy file is deleted before it is generated again, so when
@@ -842,7 +842,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
 
         }

@@ -110,10 +110,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     ddlImageType.DataSource = (DataTable)lSourceValueType.ReturnObject;
                     ddlImageType.DataBind();
                 } else {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lSourceValueType.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(lSourceValueType.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             } catch (Exception ex) {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -130,7 +130,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 if (!Page.IsPostBack) LoadEditMode();
                 SetPageH3();
             } catch (Exception ex) {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -140,8 +140,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
         private void SetPageH3() {
             // The hidden field holds "0" for a new record, and any other value selects the edit
             // heading.
-            if (hidRowEditId.Value.ToString().Trim() != 0.ToString()) ((BaseMaster)this.MasterPage).PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
-            else ((BaseMaster)this.MasterPage).PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
+            if (hidRowEditId.Value.ToString().Trim() != 0.ToString()) this.MasterPage.PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
+            else this.MasterPage.PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
         }
 
         /// <summary>
@@ -228,11 +228,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
 
                         ddlImageType.Focus();
                     } else {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
 
                 } else {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(loOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(loOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }
@@ -269,9 +269,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
             lOperationResult = ImagesMT.SaveRegister(LocalInstance.ConnectionInfo, lParameters);
 
             if (lOperationResult.IsValid) {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                this.MasterPage.JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 if (lInsertFlag) {
-                    var vURL = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/Images/ImagesList.aspx";
+                    var vURL = this.MasterPage.BaseURL + "Seltefen/Admin/Images/ImagesList.aspx";
                     Response.Redirect(vURL);
                 } else {
                     // On insert, ReturnObject carries the id of the new record. It is kept in the
@@ -281,7 +281,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     PrepareToUpdate(true);
                 }
             } else {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -347,7 +347,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
             lOperationResult = ImagesDT.SaveRegister(LocalInstance.ConnectionInfo, lParameters);
 
             if (lOperationResult.IsValid) {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                this.MasterPage.JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 Interface_LoadImages();
 
                 // The inputs are cleared only on success, so a failed save leaves the order and
@@ -356,7 +356,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 txtImageOrder.Text = string.Empty;
                 hidImageFilePath.Value = string.Empty;
             } else {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -375,7 +375,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 grdImages.DataSource = (DataTable)lOperationResult.ReturnObject;
                 grdImages.DataBind();
             } else {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -388,7 +388,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
         }
 
         protected void btnBack_Click(object sender, EventArgs e) {
-            var vURL = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/Images/ImagesList.aspx";
+            var vURL = this.MasterPage.BaseURL + "Seltefen/Admin/Images/ImagesList.aspx";
             Response.Redirect(vURL);
         }
 
@@ -445,9 +445,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
 
                 if (lOperationResult.IsValid) {
                     Interface_LoadImages();
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                    this.MasterPage.JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 } else {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -66,12 +66,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(pResultado.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(pResultado.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -126,7 +126,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(oResultado.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(oResultado.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -148,7 +148,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -184,7 +184,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -241,7 +241,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 grdImagesRow = grdImages.Rows[_rowIndex];
                 // The edit form receives the record ID from the first cell's rendered text, so
                 // that column must stay first and hold the ID.
-                url = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/Images/ImagesForm.aspx?RowEditId=" + grdImagesRow.Cells[0].Text;
+                url = MasterPage.BaseURL + "Seltefen/Admin/Images/ImagesForm.aspx?RowEditId=" + grdImagesRow.Cells[0].Text;
                 Response.Redirect(url);
             }
             else if (e.CommandName == "UpdateStatus")
@@ -268,11 +268,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // Reloads the page the pager is showing so the user stays on the same page of
                     // results after the toggle.
                     Interface_LoadImagesList(Wuc_Paginacao1.atualpage);
-                    ((BaseMaster)MasterPage).JavaScriptAlert(oResultado.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                    MasterPage.JavaScriptAlert(oResultado.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(oResultado.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(oResultado.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }

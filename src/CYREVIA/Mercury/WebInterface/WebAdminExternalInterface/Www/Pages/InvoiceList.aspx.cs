@@ -47,7 +47,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             this.HasCalendar = true;
             this.HasMaskedInput = true;
 
-            ((BaseMaster)MasterPage).AddJavaScript("Pages/Invoice/Invoice.js");
+            MasterPage.AddJavaScript("Pages/Invoice/Invoice.js");
             this.LoadHeader();
 
             //Loads page for first time
@@ -73,7 +73,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
         }
         #endregion
@@ -147,14 +147,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lvOperationResult.GetErrorMessages());
+                MasterPage.JavaScriptAlert(lvOperationResult.GetErrorMessages());
             }
 
             // The no-data alert runs only after a successful query. A failed query leaves lvData
             // null, so only the error alert appears.
             if (lvData != null && lvData.dataTable.Rows.Count <= 0)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NoData").ToString());
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("NoData").ToString());
             }            
         }
 

@@ -20,13 +20,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             try
             {
-                ((BaseMaster)MasterPage).AddJavaScript("Pages/SearchPopUp.js");
+                MasterPage.AddJavaScript("Pages/SearchPopUp.js");
                 base.HasValidation = true;
                 base.HasGrid = true;
                 base.HasCalendar = true;
                 base.HasMaskedInput = true;
                 base.LoadHeader();
-                ((BaseMaster)MasterPage).AddJavaScript("Pages/LineConnection/LineConnectionsForm.js");
+                MasterPage.AddJavaScript("Pages/LineConnection/LineConnectionsForm.js");
 
                 LoadEditMode();
                 // The search popup writes only the id into the hidden field, so the visible
@@ -34,11 +34,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (!string.IsNullOrEmpty(hidTranspProviderId.Value)) LoadTranspProviderDesc();
                 if (!string.IsNullOrEmpty(hidLineDetailsId.Value)) LoadLineDetailsDesc();
                 
-                ((BaseMaster)MasterPage).AddJavaScriptBodyOnLoad("SetPageSettings('#" + hidRowEditLdId.ClientID + "');");
+                MasterPage.AddJavaScriptBodyOnLoad("SetPageSettings('#" + hidRowEditLdId.ClientID + "');");
             }
             catch (Exception e)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message);
+                MasterPage.JavaScriptAlert(e.Message);
             }
         }
         /// <summary>
@@ -49,17 +49,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         private decimal gRowEditLsId;
         private void LoadEditMode()
         {
-            imgTranspProviderSearch.Src = "~/Skin/" + ((BaseMaster)MasterPage).SkinFolder + "/Img/ico_lista.gif";
-            imgTranspProviderClear.Src = "~/Skin/" + ((BaseMaster)MasterPage).SkinFolder + "/Img/textfield_delete.png";
+            imgTranspProviderSearch.Src = "~/Skin/" + MasterPage.SkinFolder + "/Img/ico_lista.gif";
+            imgTranspProviderClear.Src = "~/Skin/" + MasterPage.SkinFolder + "/Img/textfield_delete.png";
             
-            imgLineDetailsSearch.Src = "~/Skin/" + ((BaseMaster)MasterPage).SkinFolder + "/Img/ico_lista.gif";
-            imgLineClear.Src = "~/Skin/" + ((BaseMaster)MasterPage).SkinFolder + "/Img/textfield_delete.png";
+            imgLineDetailsSearch.Src = "~/Skin/" + MasterPage.SkinFolder + "/Img/ico_lista.gif";
+            imgLineClear.Src = "~/Skin/" + MasterPage.SkinFolder + "/Img/textfield_delete.png";
 
-            imgTranspProviderDestSearch.Src = "~/Skin/" + ((BaseMaster)MasterPage).SkinFolder + "/Img/ico_lista.gif";
-            imgTranspProviderDestClear.Src = "~/Skin/" + ((BaseMaster)MasterPage).SkinFolder + "/Img/textfield_delete.png";
+            imgTranspProviderDestSearch.Src = "~/Skin/" + MasterPage.SkinFolder + "/Img/ico_lista.gif";
+            imgTranspProviderDestClear.Src = "~/Skin/" + MasterPage.SkinFolder + "/Img/textfield_delete.png";
 
-            imgLineDetailsDestSearch.Src = "~/Skin/" + ((BaseMaster)MasterPage).SkinFolder + "/Img/ico_lista.gif";
-            imgLineDetailsDestClear.Src = "~/Skin/" + ((BaseMaster)MasterPage).SkinFolder + "/Img/textfield_delete.png";
+            imgLineDetailsDestSearch.Src = "~/Skin/" + MasterPage.SkinFolder + "/Img/ico_lista.gif";
+            imgLineDetailsDestClear.Src = "~/Skin/" + MasterPage.SkinFolder + "/Img/textfield_delete.png";
 
             bool vbEditMode;
 
@@ -159,12 +159,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Information);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(loLineSections.GetErrorMessages());
+                MasterPage.JavaScriptAlert(loLineSections.GetErrorMessages());
             }
         }
         
@@ -225,13 +225,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 gRowEditLdId = hidRowEditLdId.Value.DBToDecimal();
                 gRowEditLsId = hidRowEditLsId.Value.DBToDecimal();
 
-                ((BaseMaster)MasterPage).JavaScriptAlert(loLineSections.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
+                MasterPage.JavaScriptAlert(loLineSections.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
 
                 this.PrepareToUpdate();
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(loLineSections.GetErrorMessages());
+                MasterPage.JavaScriptAlert(loLineSections.GetErrorMessages());
             }
         }
 
@@ -254,7 +254,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (loOr.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
+                MasterPage.JavaScriptAlert(loOr.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 HiddenValPointId.Value = loOr.ReturnObject.ToString();
                 // A newly saved point can receive devices immediately, and its next device
                 // position is shown.
@@ -264,7 +264,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetErrorMessages());
+                MasterPage.JavaScriptAlert(loOr.GetErrorMessages());
             }
         }
 
@@ -318,7 +318,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (loOr.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
+                MasterPage.JavaScriptAlert(loOr.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 btnSavePointInfra.Enabled = true;
                 // Clearing the device id puts the form back into insert mode, matching the button
                 // text set below.
@@ -331,7 +331,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetErrorMessages());
+                MasterPage.JavaScriptAlert(loOr.GetErrorMessages());
             }
         }
 
@@ -363,7 +363,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetErrorMessages());
+                MasterPage.JavaScriptAlert(loOr.GetErrorMessages());
             }
         }
 
@@ -524,7 +524,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         loOr = WebAdminExternalInterfaces.LineConnection.SaveRegister(LocalInstance.ConnectionInfo, loDataFieldsCollection);
                         if (!loOr.IsValid)
                         {
-                            ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetErrorMessages());
+                            MasterPage.JavaScriptAlert(loOr.GetErrorMessages());
                             continue;
                         }
                     }
@@ -567,7 +567,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     loOr = WebAdminExternalInterfaces.LineConnection.SaveRegister(LocalInstance.ConnectionInfo, loDataFieldsCollection);
 
-                    if (!loOr.IsValid) ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetErrorMessages());
+                    if (!loOr.IsValid) MasterPage.JavaScriptAlert(loOr.GetErrorMessages());
                 }
 
             }
@@ -576,7 +576,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // inside the loop.
             if (loOr.IsValid) 
             { 
-                ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
+                MasterPage.JavaScriptAlert(loOr.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 this.Interface_ClearFilter();
             }
         }
@@ -697,13 +697,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     {
                         LoadPointInfraGrid();
                         LoadValPointRepeater();
-                        ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
+                        MasterPage.JavaScriptAlert(loOr.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                     }
-                    else ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetErrorMessages());
+                    else MasterPage.JavaScriptAlert(loOr.GetErrorMessages());
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(loOr.GetErrorMessages());
+                    MasterPage.JavaScriptAlert(loOr.GetErrorMessages());
                 }
             }
         }

@@ -98,7 +98,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -161,7 +161,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 base.LoadHeader();
 
                 // Add scripts for pop-up windows.
-                ((MasterPages.BaseMaster)this.MasterPage).AddJavaScript("Pages/SearchPopUp.js");
+                this.MasterPage.AddJavaScript("Pages/SearchPopUp.js");
 
                 // These run on every request, including postbacks, so the text boxes show the
                 // descriptions that belong to the ids the pop-ups wrote. If an id matches no row,
@@ -176,17 +176,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (!this.Page.IsPostBack)
                 {
                     //Buttons Set-up
-                    imgTranspProviderSearch.ImageUrl = "~/Skin/" + ((MasterPages.BaseMaster)this.MasterPage).SkinFolder + "/Img/ico_lista.gif";
+                    imgTranspProviderSearch.ImageUrl = "~/Skin/" + this.MasterPage.SkinFolder + "/Img/ico_lista.gif";
                     // The pop-up gets the client ids of the hidden field and the text box, so it
                     // can write the chosen provider id and description back into this page.
                     imgTranspProviderSearch.OnClientClick = "popUpSearchList('TransportProviderSearchPopUp.aspx" +
                                                             "?ParentFieldId=" + hidTranspProviderId.ClientID +
                                                             "&ParentFieldText="+ txtTranspProvider.ClientID +
                                                             "','TransportProviderSearchPopUp');";
-                    imgTranspProviderClear.ImageUrl = "~/Skin/" + ((MasterPages.BaseMaster)this.MasterPage).SkinFolder + "/Img/textfield_delete.png";
+                    imgTranspProviderClear.ImageUrl = "~/Skin/" + this.MasterPage.SkinFolder + "/Img/textfield_delete.png";
 
-                    imgLineSearch.ImageUrl = "~/Skin/" + ((MasterPages.BaseMaster)this.MasterPage).SkinFolder + "/Img/ico_lista.gif";
-                    imgLineClear.ImageUrl = "~/Skin/" + ((MasterPages.BaseMaster)this.MasterPage).SkinFolder + "/Img/textfield_delete.png";
+                    imgLineSearch.ImageUrl = "~/Skin/" + this.MasterPage.SkinFolder + "/Img/ico_lista.gif";
+                    imgLineClear.ImageUrl = "~/Skin/" + this.MasterPage.SkinFolder + "/Img/textfield_delete.png";
 
                     Interface_LoadLineSectionsList();
 
@@ -195,7 +195,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -304,7 +304,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 HiddenField hidLsID = (HiddenField)vRow.FindControl("hidLsId");
 
                 /* Carrega Variáveis locais */
-                String outURL = ((MasterPages.BaseMaster)this.MasterPage).BaseURL + "Seltefen/LineConnection/LineSectionsForm.aspx" 
+                String outURL = this.MasterPage.BaseURL + "Seltefen/LineConnection/LineSectionsForm.aspx" 
                     + "?RowEditLdId=" + hidldID.Value 
                     + "&RowEditLsId=" + hidLsID.Value
                 ;
@@ -342,11 +342,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // The list is reloaded only after a successful delete, using the current pager
                     // page.
                     Interface_LoadLineSectionsList();
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetOperationMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                    this.MasterPage.JavaScriptAlert(oResult.GetOperationMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

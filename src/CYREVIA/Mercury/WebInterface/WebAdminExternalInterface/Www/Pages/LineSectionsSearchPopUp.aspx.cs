@@ -124,7 +124,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(vOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(vOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -137,7 +137,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             try
             {
-                ((BaseMaster)this.MasterPage).AddJavaScript("Pages/SearchPopUp.js");
+                this.MasterPage.AddJavaScript("Pages/SearchPopUp.js");
                 this.HasMasterPageHidden = true;
                 this.HasGrid = true;
                 this.LoadHeader();
@@ -207,7 +207,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception vException)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(vException.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(vException.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -54,7 +54,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
 				//Verifica o dígito da carteira
 				if (!Card.ValidityCardDigit(txtCardNumber.Text.Trim()))
                 {
-					((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("InvalidCardNumber").ToString());
+					this.MasterPage.JavaScriptAlert(GetLocalResourceObject("InvalidCardNumber").ToString());
 					// An invalid check digit stops here before any database call, so the grid
 					// keeps whatever it showed before.
 					return;
@@ -63,7 +63,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
 				//Verifica a existência da carteira
 				if (!Card.CardExists(txtCardNumber.Text.Trim(), LocalInstance.ConnectionInfo))
                 {
-					((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("CardNumberNotFound").ToString());
+					this.MasterPage.JavaScriptAlert(GetLocalResourceObject("CardNumberNotFound").ToString());
 					// The existence check runs only after the check digit passes, so the database
 					// is queried only for well-formed numbers.
 					return;
@@ -112,14 +112,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     }
                     else
                     {
-                        ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ret.GetErrorMessages());
+                        this.MasterPage.JavaScriptAlert(ret.GetErrorMessages());
                     }
 
                 }
                 
             } catch (Exception ex) {
 
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
         
@@ -148,7 +148,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
             }
             catch (Exception ex){
 
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -224,7 +224,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
             }
             catch (Exception ex) {
 
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
         #endregion
@@ -246,7 +246,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
             }
             catch (Exception ex) {
 
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
 
         }

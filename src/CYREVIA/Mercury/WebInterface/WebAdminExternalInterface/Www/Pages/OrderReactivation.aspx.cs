@@ -85,7 +85,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     int iCardPart;
                     if (vCardInfo.Length < 3 || !Int32.TryParse(vCardInfo[0], out iCardPart) || !Int32.TryParse(vCardInfo[1], out iCardPart) || !Int32.TryParse(vCardInfo[2], out iCardPart))
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("CardNumberRequired").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                        MasterPage.JavaScriptAlert(GetLocalResourceObject("CardNumberRequired").ToString(), BaseMaster.JavaScriptAlertType.Error);
                         return;
                     }
                     oDfcCardInfo.Add(TableDefinitions.RechargeOrderDtTd._ISS_ID, (int)Convert.ChangeType(vCardInfo[0], typeof(Int32)));
@@ -94,7 +94,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else 
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("CardNumberRequired").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("CardNumberRequired").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
                 
@@ -125,7 +125,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(oOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(oOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
 
@@ -148,7 +148,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 catch (Exception ex)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }
@@ -210,9 +210,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // listed until the user filters or pages again.
                 OperationResult oOpResult = RechargeOrderMtDo.Reactivate(oDfcOrder, LocalInstance.ConnectionInfo);
                 if (oOpResult.IsValid)
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("OrderReactivatedSuccessfully").ToString(), BaseMaster.JavaScriptAlertType.Information);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("OrderReactivatedSuccessfully").ToString(), BaseMaster.JavaScriptAlertType.Information);
                 else
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("OrderReactivationError").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("OrderReactivationError").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     
             }
         }

@@ -61,7 +61,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(res), 0);
+                    MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(res), 0);
                 }
             }
         }
@@ -88,7 +88,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(res), 0);
+                MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(res), 0);
             }
         }
 
@@ -155,12 +155,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else //Não é estudante
                     {
-                        ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Usuário não possui o tipo Estudante", 1);
+                        MasterPage.JavaScriptAlert("Usuário não possui o tipo Estudante", 1);
                     }
                 }
                 catch
                 {
-                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Registro não encontrado!", 1);
+                    MasterPage.JavaScriptAlert("Registro não encontrado!", 1);
                 }
             }
         }
@@ -185,12 +185,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             
             if(res.IsValid)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetOperationMessages(res), 1);
+                MasterPage.JavaScriptAlert(global::Extensions.GetOperationMessages(res), 1);
                 LoadUserPendings();
             }
             else
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(res), 0);
+                MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(res), 0);
             }
         }
 
@@ -218,12 +218,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 
                 if (res.IsValid)
                 {
-                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetOperationMessages(res), 1);
+                    MasterPage.JavaScriptAlert(global::Extensions.GetOperationMessages(res), 1);
                     LoadUserPendings();
                 }
                 else
                 {
-                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(res), 0);
+                    MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(res), 0);
                 }
             }
         }

@@ -72,11 +72,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     Wuc_Paginacao1.Visible = dListPending.dataTable.Rows.Count > 0;
                 }
                 else //Mostra Valores de Retorno Erro:
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(orBusca), AlertError);
+                    this.MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(orBusca), AlertError);
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, AlertError);                
+                this.MasterPage.JavaScriptAlert(ex.Message, AlertError);                
             }
         }
 
@@ -107,7 +107,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, AlertError);
+                this.MasterPage.JavaScriptAlert(ex.Message, AlertError);
             }
         }
         
@@ -130,7 +130,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             if (e.CommandName == "Edit")
             {
-                string linkEdit = ((MasterPages.BaseMaster)this.MasterPage).BaseURL;
+                string linkEdit = this.MasterPage.BaseURL;
                 linkEdit += "Seltefen/Admin/User/PendingDocForm.aspx?RowEditId=";                
                 // CommandArgument is the row index within the current page, not a record id. The
                 // id is read from the first cell's text, so the first column must stay the id

@@ -62,9 +62,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // The hidden field holds "0" in insert mode and the record id in edit mode. It
             // survives postbacks, but gRowEditId goes back to 0 on every request.
             if (hidRowEditId.Value.ToString().Trim() != 0.ToString())
-                ((BaseMaster)MasterPage).PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
+                MasterPage.PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
             else
-                ((BaseMaster)MasterPage).PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
+                MasterPage.PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
         }
 
         /// <summary>
@@ -136,12 +136,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -178,14 +178,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (objOperationResult.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(objOperationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
+                MasterPage.JavaScriptAlert(objOperationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 string strPage;
 
                 // The flag is set only when an id was sent. So after an edit the page returns to
                 // the list, and after a new group the form is cleared for another entry.
                 if (isInsert)
                 {
-                    strPage = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/PosOperatorGroups/PosOperatorGroupsList.aspx";
+                    strPage = MasterPage.BaseURL + "Seltefen/Admin/PosOperatorGroups/PosOperatorGroupsList.aspx";
                     Response.Redirect(strPage);
                 }
                 else
@@ -195,7 +195,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

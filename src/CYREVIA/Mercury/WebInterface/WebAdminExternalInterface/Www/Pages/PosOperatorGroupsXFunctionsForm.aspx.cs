@@ -49,7 +49,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
         }
         #endregion
@@ -90,11 +90,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // opeRes holds whichever call ran last, so this reports a failure of either the
                 // group lookup or the function listing, but not both.
                 if (!opeRes.IsValid)
-                    ((BaseMaster)MasterPage).JavaScriptAlert(opeRes.GetErrorMessages());
+                    MasterPage.JavaScriptAlert(opeRes.GetErrorMessages());
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
         }
         #endregion
@@ -123,10 +123,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     lstAllFunctions.DataBind();
                  }
                 else
-                    ((BaseMaster)MasterPage).JavaScriptAlert(opeRes.GetErrorMessages());
+                    MasterPage.JavaScriptAlert(opeRes.GetErrorMessages());
             }
             catch (Exception ex)
-            { ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message); }
+            { MasterPage.JavaScriptAlert(ex.Message); }
         }
         #endregion
 
@@ -163,13 +163,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (opeRes.IsValid)
             {
                 //regresa a la forma anterior
-                string strURLToRedirect = ((BaseMaster)MasterPage).BaseURL + @"Seltefen/Admin/PosOperatorGroups/PosOperatorGroupsList.aspx";
+                string strURLToRedirect = MasterPage.BaseURL + @"Seltefen/Admin/PosOperatorGroups/PosOperatorGroupsList.aspx";
                 // Redirect only after a valid save; on failure the page stays open so the alert
                 // shows and the selection is not lost.
                 Response.Redirect(strURLToRedirect);
             }
             else
-                ((BaseMaster)MasterPage).JavaScriptAlert(opeRes.GetErrorMessages());
+                MasterPage.JavaScriptAlert(opeRes.GetErrorMessages());
         }
         #endregion
 
@@ -204,7 +204,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         protected void btnBack_Click(object sender, EventArgs e)
         {
             //regresa a la forma anterior
-            string strURLToRedirect = ((BaseMaster)MasterPage).BaseURL + @"Seltefen/Admin/PosOperatorGroups/PosOperatorGroupsList.aspx";
+            string strURLToRedirect = MasterPage.BaseURL + @"Seltefen/Admin/PosOperatorGroups/PosOperatorGroupsList.aspx";
             Response.Redirect(strURLToRedirect);
         }
         #endregion

@@ -150,12 +150,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             if (objOperationResult.IsValid)
             {
                 string strPage;
-                strPage = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/PosOperatorGroups/PosOperatorGroupsList.aspx";
+                strPage = MasterPage.BaseURL + "Seltefen/Admin/PosOperatorGroups/PosOperatorGroupsList.aspx";
                 Response.Redirect(strPage);
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(objOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -145,8 +145,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             try
             {
-                ((BaseMaster)MasterPage).AddJavaScript("Pages/POSSys/PosReceiptForm.js");
-                ((BaseMaster)MasterPage).AddJavaScriptBodyOnLoad("SetPageSettings('#" + hidRowEditLdId.ClientID + "');");
+                MasterPage.AddJavaScript("Pages/POSSys/PosReceiptForm.js");
+                MasterPage.AddJavaScriptBodyOnLoad("SetPageSettings('#" + hidRowEditLdId.ClientID + "');");
 
                 // If Not Post Back Of Page - Will Be First Load Of Page Data
                 if (!Page.IsPostBack)
@@ -160,7 +160,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exc)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -264,12 +264,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
                 }                
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -316,7 +316,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // added. After an update it returns to the list.
                 if (!lUpdate)
                 {
-                     ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("InsertSucessfuly").ToString(), BaseMaster.JavaScriptAlertType.Success);
+                     MasterPage.JavaScriptAlert(GetLocalResourceObject("InsertSucessfuly").ToString(), BaseMaster.JavaScriptAlertType.Success);
                     // The new receipt key comes from the first child result of the insert.
                     // hidRowEditId must be set before PrepareToUpdate, because the tabs read the
                     // key from it.
@@ -332,7 +332,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -392,7 +392,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -611,7 +611,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     lReturn = CYREVIA.Mercury.DataObjects.PosDeviceXReceipt.Update(LocalInstance.ConnectionInfo, lData, TableList);
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NoDeviceValues").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("NoDeviceValues").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
             }
@@ -621,13 +621,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     lReturn = CYREVIA.Mercury.DataObjects.PosDeviceXReceipt.Insert(LocalInstance.ConnectionInfo, TableList);
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NoDeviceValues").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("NoDeviceValues").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
             }
             if (lReturn.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
+                MasterPage.JavaScriptAlert(lReturn.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 // The hidden key is copied to the field, so the reload that follows works on the
                 // same receipt.
                 gRowEditId = hidRowEditId.Value.DBToDecimal();
@@ -635,7 +635,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
              }
             else
             {                
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -784,7 +784,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -811,7 +811,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exc)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -836,7 +836,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exc)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -938,12 +938,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -1060,13 +1060,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     if (lReturn.IsValid)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
+                        MasterPage.JavaScriptAlert(lReturn.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                         Interface_LoadPos_ReceiptTextList();
                         PrepareToUpdate();
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                        MasterPage.JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
@@ -1084,17 +1084,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         lReturn = CYREVIA.Mercury.DataObjects.PosReceiptText.Insert(LocalInstance.ConnectionInfo, lDataFields);
                         if (lReturn.IsValid)
                         {
-                            ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
+                            MasterPage.JavaScriptAlert(lReturn.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                             PrepareToUpdate();
                         }
                         else
                         {
-                            ((BaseMaster)MasterPage).JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                            MasterPage.JavaScriptAlert(lReturn.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                         }
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("RegistryAlreadyExist").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                        MasterPage.JavaScriptAlert(GetLocalResourceObject("RegistryAlreadyExist").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
             }
@@ -1104,7 +1104,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // text.
                 foreach (string err in lErrorFields)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("Required") + err, BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("Required") + err, BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -43,7 +43,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception Err)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(Err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(Err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -63,7 +63,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception Err)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(Err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(Err.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -90,7 +90,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -169,12 +169,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -198,7 +198,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("Required_PCA_DESC").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("Required_PCA_DESC").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
             mFieldCollectionSave.Add(TableDefinitions.PosCardActionsTd._PCA_REGDATE, DateTime.Now.DBToDateTime());
             mFieldCollectionSave.Add(TableDefinitions.PosCardActionsTd._PCA_REGUSER, SessionUser.Name.DBToString());
@@ -225,7 +225,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("Required_APP_ID").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("Required_APP_ID").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
             // Multiplo vinculo de produto - ação de cartão.
@@ -242,7 +242,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("Required_PP_CODE").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("Required_PP_CODE").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
             // A value above 0 means update, 0 means insert. Both paths need one application, one
@@ -263,7 +263,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                            MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                         }
                     }                   
                 }
@@ -277,7 +277,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         operationResult = DataObjects.PosCardActions.Insert(LocalInstance.ConnectionInfo, mFieldCollectionSave, mFieldCollectionPosApplications, mFieldCollectionPosProducts);
                         if (operationResult.IsValid == true)
                         {                            
-                            ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                            MasterPage.JavaScriptAlert(operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                             // The new key is read from the first child result's return object.
                             // Storing it in the hidden field and reloading turns the form into
                             // edit mode, so the next save updates the record.
@@ -287,7 +287,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                            MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                         }
                     }                    
                 }

@@ -87,7 +87,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(_operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(_operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -108,7 +108,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         } 
@@ -162,7 +162,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 GridViewRow selRow = grdPos_CardActions.Rows[index];
                 HiddenField hidId = (HiddenField)selRow.FindControl("hidRowId");
 
-                Location = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/POSSys/Pos_CardActions_Form.aspx?RowEditId=" + hidId.Value;
+                Location = this.MasterPage.BaseURL + "Seltefen/POSSys/Pos_CardActions_Form.aspx?RowEditId=" + hidId.Value;
                 Response.Redirect(Location);
                 
             }
@@ -189,11 +189,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // The list reloads at page 1 after a delete, because the current page may have
                     // become empty.
                     Interface_LoadPos_CardActionsList();
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(_operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                    this.MasterPage.JavaScriptAlert(_operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(_operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(_operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

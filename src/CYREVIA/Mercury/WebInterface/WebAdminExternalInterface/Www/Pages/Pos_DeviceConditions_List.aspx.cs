@@ -100,7 +100,7 @@ public class Pos_DeviceConditions_List : BaseSeltefenPage, IRequiresSessionState
         }
         catch (Exception exception)
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(exception.Message, BaseMaster.JavaScriptAlertType.Error);
+            this.MasterPage.JavaScriptAlert(exception.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
 
@@ -129,7 +129,7 @@ public class Pos_DeviceConditions_List : BaseSeltefenPage, IRequiresSessionState
         }
         catch (Exception exception)
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(exception.Message, BaseMaster.JavaScriptAlertType.Error);
+            this.MasterPage.JavaScriptAlert(exception.Message, BaseMaster.JavaScriptAlertType.Error);
         }
     }
 
@@ -183,7 +183,7 @@ public class Pos_DeviceConditions_List : BaseSeltefenPage, IRequiresSessionState
         }
         else
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+            this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
         }
     }
 
@@ -217,7 +217,7 @@ public class Pos_DeviceConditions_List : BaseSeltefenPage, IRequiresSessionState
             // id; the id is read from the hidden field in that row.
             GridViewRow selectedRow = this.grdPos_DeviceConditions.Rows[index];
             HiddenField rowIdValue = (HiddenField)selectedRow.FindControl("hidRowId");
-            urlRedirect = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/POSSys/Pos_DeviceConditions_Form.aspx?RowEditId=" + rowIdValue.Value;
+            urlRedirect = this.MasterPage.BaseURL + "Seltefen/POSSys/Pos_DeviceConditions_Form.aspx?RowEditId=" + rowIdValue.Value;
             Response.Redirect(urlRedirect);
         }
     }

@@ -126,7 +126,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
            }
            else
            {
-               ((BaseMaster)MasterPage).JavaScriptAlert(vResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+               MasterPage.JavaScriptAlert(vResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
            }
         }
 
@@ -153,7 +153,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			}
 			catch(Exception Ex)
 			{
- 				((BaseMaster)MasterPage).JavaScriptAlert(Ex.Message, BaseMaster.JavaScriptAlertType.Error);
+ 				MasterPage.JavaScriptAlert(Ex.Message, BaseMaster.JavaScriptAlertType.Error);
 			}
         }
 
@@ -214,12 +214,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (lResult.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
+                MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
 
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -262,11 +262,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 						// The grid is reloaded before the alert, so the removed row disappears in
 						// the same response.
 						Interface_LoadPos_DeviceXDeviceConditionsList();
-						((BaseMaster)MasterPage).JavaScriptAlert(result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
+						MasterPage.JavaScriptAlert(result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
 					}
 					else
 					{
-						((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+						MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 					}
   				}
 				break;

@@ -92,7 +92,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (System.Exception criticalEx)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(criticalEx.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(criticalEx.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -158,7 +158,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             try
             {
-                ((BaseMaster)this.MasterPage).AddJavaScript("Pages/SearchPopUp.js");
+                this.MasterPage.AddJavaScript("Pages/SearchPopUp.js");
                 base.HasGrid = true;
 
                 base.LoadHeader();
@@ -191,7 +191,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (System.Exception criticalEx)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(criticalEx.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(criticalEx.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -407,7 +407,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
 
                 if (lMessage.Length > 0)
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lMessage.ToString(), (byte)BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(lMessage.ToString(), (byte)BaseMaster.JavaScriptAlertType.Error);
 
                 // The commit happens only if at least one line reached the insert step. Otherwise
                 // the transaction is rolled back and, when no other message was shown, the user is
@@ -417,14 +417,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     hasInclude = false;
                     lTransaction.Commit();
 
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("MessageSaveSucessfully").ToString(), (byte)BaseMaster.JavaScriptAlertType.Information);
+                    this.MasterPage.JavaScriptAlert(this.GetLocalResourceObject("MessageSaveSucessfully").ToString(), (byte)BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {
                     lTransaction.Rollback();
 
                     if (lMessage.Length == 0)
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("MessageNoLineSelected").ToString(), (byte)BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert(this.GetLocalResourceObject("MessageNoLineSelected").ToString(), (byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (System.Exception criticalEx)
@@ -434,7 +434,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (lTransaction.DataBase != null)
                     lTransaction.Rollback();
 
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(criticalEx.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(criticalEx.Message, (byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

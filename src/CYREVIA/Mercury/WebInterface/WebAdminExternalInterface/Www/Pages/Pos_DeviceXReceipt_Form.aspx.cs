@@ -54,7 +54,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, 0);
+                this.MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 
@@ -145,12 +145,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), 1);
+                    this.MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), 1);
                 }
             }
             else
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), 0);
+                this.MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), 0);
             }
 
         }
@@ -205,7 +205,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (operationResult.IsValid)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), 1);
+                this.MasterPage.JavaScriptAlert(operationResult.GetOperationMessages(), 1);
                 // After any successful save the form resets to insert mode and hidRowEditId is
                 // cleared, so a later save runs as an insert.
                 this.hidRowEditId.Value = 0.ToString();
@@ -213,7 +213,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), 0);
+                this.MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), 0);
             }
         }
 

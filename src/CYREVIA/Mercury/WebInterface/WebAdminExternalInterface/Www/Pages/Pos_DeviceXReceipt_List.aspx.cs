@@ -83,7 +83,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
            }
            else
            {
-               ((BaseMaster)MasterPage).JavaScriptAlert(vResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+               MasterPage.JavaScriptAlert(vResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
            }
         }
 
@@ -107,7 +107,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			}
 			catch(Exception Ex)
 			{
- 				((BaseMaster)MasterPage).JavaScriptAlert(Ex.Message, BaseMaster.JavaScriptAlertType.Error);
+ 				MasterPage.JavaScriptAlert(Ex.Message, BaseMaster.JavaScriptAlertType.Error);
 			}
         }
 
@@ -167,7 +167,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					HiddenField lRowEditId = (HiddenField)row.FindControl("hidRowId");
 					// The edit form gets the row key from the row's hidden field, not from the
 					// index.
-					String vUrl = ((BaseMaster)MasterPage).BaseURL + "Seltefen/POSSys/Pos_DeviceXReceipt_Form.aspx?RowEditId=" + lRowEditId.Value;
+					String vUrl = MasterPage.BaseURL + "Seltefen/POSSys/Pos_DeviceXReceipt_Form.aspx?RowEditId=" + lRowEditId.Value;
 
 					// Response.Redirect(string) ends the response, so nothing after this line runs
 					// for Edit.
@@ -205,11 +205,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 						// The grid is reloaded before the alert is shown, so the deleted row is
 						// already gone from the page.
 						Interface_LoadPos_DeviceXReceiptList();
-						((BaseMaster)MasterPage).JavaScriptAlert(result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
+						MasterPage.JavaScriptAlert(result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
 					}
 					else
 					{
-						((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+						MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 					}
   				}
 				break;

@@ -111,7 +111,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -161,7 +161,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -267,7 +267,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 HiddenField hidRowId = (HiddenField)row.FindControl("hidRowId");
 
-                redirect = ((BaseMaster)MasterPage).BaseURL + "Seltefen/POSSys/Pos_Device_Form.aspx?RowEditId=" + hidRowId.Value;
+                redirect = MasterPage.BaseURL + "Seltefen/POSSys/Pos_Device_Form.aspx?RowEditId=" + hidRowId.Value;
 
                 // Response.Redirect ends the request here, so nothing after it runs.
                 Response.Redirect(redirect);
@@ -296,12 +296,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // gone when the message shows.
                     this.Interface_LoadPos_DeviceList();
 
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
+                    MasterPage.JavaScriptAlert(operationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
     
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -76,7 +76,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (Session["_TerminalValue"] == null)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("MessageNoTerminalSelected").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("MessageNoTerminalSelected").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
 
@@ -137,7 +137,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 catch (Exception ex)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             /// <summary>
@@ -167,7 +167,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 catch (Exception ex)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
                 }
             }
 
@@ -210,7 +210,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 try
                 {
-                    ((BaseMaster)MasterPage).AddJavaScript("Pages/SearchPopUp.js");
+                    MasterPage.AddJavaScript("Pages/SearchPopUp.js");
                     HasGrid = true;
                     LoadHeader();
 
@@ -242,7 +242,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 catch (Exception ex)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             /// <summary>
@@ -452,11 +452,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                         // The screen and session state are cleared only after a successful commit.
                         clear();
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("MessageSaveSucessfully").ToString(), BaseMaster.JavaScriptAlertType.Success);
+                        MasterPage.JavaScriptAlert(GetLocalResourceObject("MessageSaveSucessfully").ToString(), BaseMaster.JavaScriptAlertType.Success);
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("MessageNoLineSelected").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                        MasterPage.JavaScriptAlert(GetLocalResourceObject("MessageNoLineSelected").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 catch (Exception ex)
@@ -466,7 +466,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         lTransaction.Rollback();
                     }
 
-                    ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             /// <summary>

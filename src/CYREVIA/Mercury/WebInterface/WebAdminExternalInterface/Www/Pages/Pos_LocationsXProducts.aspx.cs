@@ -50,7 +50,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, 0);
+                this.MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 
@@ -82,7 +82,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operResult.GetErrorMessages(), 0);
+                this.MasterPage.JavaScriptAlert(operResult.GetErrorMessages(), 0);
             }
         }
 
@@ -102,7 +102,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, 0);
+                this.MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 
@@ -128,11 +128,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             operResult = PosLocationsXProducts.Insert(LocalInstance.ConnectionInfo, values);
             if (operResult.IsValid)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operResult.GetOperationMessages(), 1);
+                this.MasterPage.JavaScriptAlert(operResult.GetOperationMessages(), 1);
             }
             else
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operResult.GetErrorMessages(), 0);
+                this.MasterPage.JavaScriptAlert(operResult.GetErrorMessages(), 0);
             }
         }
 
@@ -164,11 +164,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // The grid is reloaded before the alert so the removed row disappears at the
                     // current page number.
                     Interface_LoadPos_LocationsXProductsList();
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operResult.GetOperationMessages(), 1);
+                    this.MasterPage.JavaScriptAlert(operResult.GetOperationMessages(), 1);
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operResult.GetErrorMessages(), 0);
+                    this.MasterPage.JavaScriptAlert(operResult.GetErrorMessages(), 0);
                 }
             }
         }

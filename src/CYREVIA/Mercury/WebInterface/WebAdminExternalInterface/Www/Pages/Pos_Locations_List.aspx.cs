@@ -62,7 +62,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
         
@@ -84,7 +84,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -133,7 +133,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 int liRow = Convert.ToInt32(e.CommandArgument);
                 GridViewRow oGridViewRow = grdPos_Locations.Rows[liRow];
                 HiddenField oHiddenField = (HiddenField)oGridViewRow.FindControl("hidRowId");
-                gsTargetURL = ((BaseMaster)MasterPage).BaseURL + "Seltefen/POSSys/Pos_Locations_Form.aspx?RowEditId=" + oHiddenField.Value;
+                gsTargetURL = MasterPage.BaseURL + "Seltefen/POSSys/Pos_Locations_Form.aspx?RowEditId=" + oHiddenField.Value;
                 Response.Redirect(gsTargetURL);
             }
             else if ((e.CommandName == "DeleteRow"))
@@ -157,11 +157,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     // After a delete the list reloads at page 1, not the page the user was on.
                     Interface_LoadPos_LocationsList();
-                    ((BaseMaster)MasterPage).JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
+                    MasterPage.JavaScriptAlert(oResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(oResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

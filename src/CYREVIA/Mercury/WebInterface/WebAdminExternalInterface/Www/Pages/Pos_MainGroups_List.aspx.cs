@@ -68,7 +68,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(objORResult.GetErrorMessages(), 0);
+                MasterPage.JavaScriptAlert(objORResult.GetErrorMessages(), 0);
             }
         }
 
@@ -89,7 +89,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, 0);
+                MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 
@@ -136,7 +136,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 GridViewRow vvGridViewRow = this.grdPos_MainGroups.Rows[vvIndex];
                 HiddenField vvHiddenField = (HiddenField)vvGridViewRow.FindControl("hidRowId");
 
-                vvVarPath = ((BaseMaster)this.MasterPage).BaseURL + (@"Seltefen/POSSys/Pos_MainGroups_Form.aspx?RowEditId=" + vvHiddenField.Value);
+                vvVarPath = this.MasterPage.BaseURL + (@"Seltefen/POSSys/Pos_MainGroups_Form.aspx?RowEditId=" + vvHiddenField.Value);
                 Response.Redirect(vvVarPath);
             }
 
@@ -165,11 +165,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     // After a delete the list is reloaded from page 1 with the current filters.
                     Interface_LoadPos_MainGroupsList();
-                    ((BaseMaster)MasterPage).JavaScriptAlert(objORFamilyService.GetOperationMessages(), 1);
+                    MasterPage.JavaScriptAlert(objORFamilyService.GetOperationMessages(), 1);
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(objORFamilyService.GetErrorMessages(), 0);
+                    MasterPage.JavaScriptAlert(objORFamilyService.GetErrorMessages(), 0);
                 }
             }
         }

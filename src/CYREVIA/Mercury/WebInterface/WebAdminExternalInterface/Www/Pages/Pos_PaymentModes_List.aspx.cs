@@ -106,7 +106,7 @@ public class Pos_PaymentModes_List : BaseSeltefenPage, IRequiresSessionState, IP
         }
         else
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+            this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
         }
     }
     #endregion
@@ -130,7 +130,7 @@ public class Pos_PaymentModes_List : BaseSeltefenPage, IRequiresSessionState, IP
         }
         catch (Exception exception)
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(exception.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+            this.MasterPage.JavaScriptAlert(exception.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
         }
     }
 
@@ -168,7 +168,7 @@ public class Pos_PaymentModes_List : BaseSeltefenPage, IRequiresSessionState, IP
             // read from the hidden field "hidRowId".
             selectedRow = this.grdPos_PaymentModes.Rows[index];
             rowIdValue = (HiddenField)selectedRow.FindControl("hidRowId");
-            urlRedirect = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/POSSys/Pos_PaymentModes_Form.aspx?RowEditId=" + rowIdValue.Value;
+            urlRedirect = this.MasterPage.BaseURL + "Seltefen/POSSys/Pos_PaymentModes_Form.aspx?RowEditId=" + rowIdValue.Value;
             Response.Redirect(urlRedirect);
         }
         else if (e.CommandName == "DeleteRow")
@@ -191,11 +191,11 @@ public class Pos_PaymentModes_List : BaseSeltefenPage, IRequiresSessionState, IP
                 // removed row disappears and paging is recomputed.
                 this.Interface_LoadPos_PaymentModesList();
 
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                this.MasterPage.JavaScriptAlert(result.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
     }

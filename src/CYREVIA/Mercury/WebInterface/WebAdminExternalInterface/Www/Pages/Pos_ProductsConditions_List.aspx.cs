@@ -92,7 +92,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 Wuc_Paginacao1.Paging(ldtPos_ProductsConditions.paging);
             }
             else
-                (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), MasterPages.BaseMaster.JavaScriptAlertType.Error);
         }
 
         private void Interface_LoadPage()
@@ -113,7 +113,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception lException)
             {
-                (((BaseMaster)MasterPage)).JavaScriptAlert(lException.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(lException.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -156,7 +156,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 HiddenField lrHidRowId = (HiddenField)lkRow.FindControl("hidRowId");
 
-                var lsURL = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/POSSys/Pos_ProductsConditions_Form.aspx?RowEditId=" + lrHidRowId.Value;
+                var lsURL = this.MasterPage.BaseURL + "Seltefen/POSSys/Pos_ProductsConditions_Form.aspx?RowEditId=" + lrHidRowId.Value;
 
                 Response.Redirect(lsURL);
             }
@@ -185,10 +185,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // After a delete the grid goes back to page 1 with the current filter.
                     Interface_LoadPos_ProductsConditionsList();
 
-                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetOperationMessages(lrOpResult), MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                    MasterPage.JavaScriptAlert(global::Extensions.GetOperationMessages(lrOpResult), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
-                    (((BaseMaster)MasterPage)).JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(lrOpResult), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

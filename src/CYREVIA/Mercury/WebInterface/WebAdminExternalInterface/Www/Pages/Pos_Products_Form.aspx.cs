@@ -67,7 +67,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -106,7 +106,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception loEx)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(loEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(loEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -124,7 +124,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -135,8 +135,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 HasMaskedInput = true;
                 this.LoadHeader();
 
-                ((BaseMaster)MasterPage).AddJavaScript("Pages/POSSys/PosReceiptForm.js");
-                ((BaseMaster)MasterPage).AddJavaScript("jquery/js/js_FEntrada.js");
+                MasterPage.AddJavaScript("Pages/POSSys/PosReceiptForm.js");
+                MasterPage.AddJavaScript("jquery/js/js_FEntrada.js");
 
                 // The combos and the edit or insert mode are built only on the first request. On
                 // postbacks the controls keep their state through view state.
@@ -154,11 +154,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     DeviceXCodition_LoadComboCondition();
                     LoadEditMode();
                 }
-                ((BaseMaster)MasterPage).AddJavaScriptBodyOnLoad("SetPageSettings('#" + "" + "');");
+                MasterPage.AddJavaScriptBodyOnLoad("SetPageSettings('#" + "" + "');");
             }
             catch (Exception e)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -311,12 +311,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(loriOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(loriOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -499,7 +499,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // anything is written.
                 if (String.IsNullOrEmpty(CYREVIA.Mercury.Library.Class.SystemParameters.PVCDEFAULTCODE))
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("DefaultPvcCodeNotSet").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("DefaultPvcCodeNotSet").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
                 else
@@ -520,7 +520,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(loriOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                    MasterPage.JavaScriptAlert(loriOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                     // The new product code is taken from the first child result of the insert.
                     // After that the page switches to edit mode in place, without redirecting, so
                     // the locations and conditions tabs become available.
@@ -532,7 +532,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(loriOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(loriOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -593,24 +593,24 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     OperationResult lOperationResult = PosLocationsXProducts.Insert(LocalInstance.ConnectionInfo, lFilter);
                     if (lOperationResult.IsValid)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                        MasterPage.JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                         gRowEditId = lProductsCode;
 
                         LocationXProducts_Interface_LoadPos_LocationsXProductsList();
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                        MasterPage.JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("AlreadyExists").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("AlreadyExists").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("ConditionNotSelected").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("ConditionNotSelected").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -644,11 +644,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (lOperationResult.IsValid)
                 {
                     LocationXProducts_Interface_LoadPos_LocationsXProductsList();
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                    MasterPage.JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }
@@ -683,7 +683,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -701,7 +701,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -734,7 +734,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -788,22 +788,22 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     OperationResult lOperationResult = PosProductsXPosProdConditions.Insert(LocalInstance.ConnectionInfo, lTransaction, lFilter);
                     if (lOperationResult.IsValid)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                        MasterPage.JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                         DeviceXCodition_Interface_LoadPos_DeviceXDeviceConditionsList();
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                        MasterPage.JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("AlreadyExists").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("AlreadyExists").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("ConditionNotSelected").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("ConditionNotSelected").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -830,13 +830,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (lOperationResult.IsValid)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                    MasterPage.JavaScriptAlert(lOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                     this.gRowEditId = lPpCode;
                     DeviceXCodition_Interface_LoadPos_DeviceXDeviceConditionsList();
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }
@@ -875,7 +875,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(e.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -905,7 +905,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(lOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -68,7 +68,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -90,7 +90,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			}
 			catch (Exception ex)
 			{
-				((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+				MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
 			}
 		}
 
@@ -149,7 +149,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 hidRowIdentifier = (HiddenField)lGridRow.FindControl("hidRowId");
                 
                 //Abre o form para edição!
-                lUrl = ((MasterPages.BaseMaster)MasterPage).BaseURL + "Seltefen/POSSys/Pos_Products_Form.aspx?RowEditId=" + hidRowIdentifier.Value;
+                lUrl = MasterPage.BaseURL + "Seltefen/POSSys/Pos_Products_Form.aspx?RowEditId=" + hidRowIdentifier.Value;
                 Response.Redirect(lUrl);
             }
             else if (e.CommandName == "DeleteRow")
@@ -174,11 +174,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     // After a delete, the list reloads on page 1 with the current filters.
                     Interface_LoadPos_ProductsList();
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                    MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }

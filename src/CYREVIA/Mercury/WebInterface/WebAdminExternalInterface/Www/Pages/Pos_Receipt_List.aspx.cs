@@ -62,7 +62,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -82,7 +82,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -119,7 +119,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 mGridRowIndex = Convert.ToInt32(e.CommandArgument);
                 GridViewRow mGridViewRow = grdPos_Receipt.Rows[mGridRowIndex];
                 HiddenField mRowEditId = (HiddenField)mGridViewRow.FindControl("hidRowId");
-                mUrlPerformaceLog = ((BaseMaster)MasterPage).BaseURL + "Seltefen/POSSys/Pos_Receipt_Form.aspx?RowEditId=" + mRowEditId.Value;
+                mUrlPerformaceLog = MasterPage.BaseURL + "Seltefen/POSSys/Pos_Receipt_Form.aspx?RowEditId=" + mRowEditId.Value;
                 Response.Redirect(mUrlPerformaceLog);
             }
             else if (e.CommandName == "DeleteRow")
@@ -145,11 +145,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // After a delete the list reloads from page 1, not from the page the user was
                     // on.
                     this.Interface_LoadPos_ReceiptList();
-                    ((BaseMaster)MasterPage).JavaScriptAlert(mOperationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
+                    MasterPage.JavaScriptAlert(mOperationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(mOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(mOperationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

@@ -81,7 +81,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
         }
         #endregion
@@ -140,7 +140,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
         }
         #endregion
@@ -227,7 +227,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
         }
         #endregion
@@ -298,11 +298,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // The selection is removed only after every insert has succeeded.
                 Session.Remove("_TABLESECTION");
 
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(base.GetLocalResourceObject("SaveSuccessfully").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                MasterPage.JavaScriptAlert(base.GetLocalResourceObject("SaveSuccessfully").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
             }
             else
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(base.GetLocalResourceObject("NoSectionSelected").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(base.GetLocalResourceObject("NoSectionSelected").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion

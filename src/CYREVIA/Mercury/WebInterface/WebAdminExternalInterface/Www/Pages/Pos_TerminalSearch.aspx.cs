@@ -73,7 +73,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert("Selecione pelo menos um item", BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert("Selecione pelo menos um item", BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -105,7 +105,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception Err)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(Err.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(Err.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

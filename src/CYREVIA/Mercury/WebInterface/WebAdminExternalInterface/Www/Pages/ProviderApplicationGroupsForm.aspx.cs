@@ -92,7 +92,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.txtPAGAPP_PRIORITYORDER.Text = string.Empty;
                 this.btnAPP.Text = GetLocalResourceObject("btnSaveApp.Insert.Text").ToString();
 
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
+                this.MasterPage.JavaScriptAlert(olrResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
 
                 this.pnlInsertApp.Visible = true;
                 if (!isSuccessfull)
@@ -102,7 +102,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
             }
             else
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
          
         }
 
@@ -123,7 +123,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             olrResult = ProviderApplicationGroup.SaveGroup(LocalInstance.ConnectionInfo, dicFieldCollection);
             if (olrResult.IsValid)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
+                this.MasterPage.JavaScriptAlert(olrResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
 
                 if (this.hidRowEditId.Value == "0")
                 {
@@ -134,7 +134,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.PrepareToUpdate();
             }
             else
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
         }
 
         private bool ValidaInsertApp()
@@ -148,7 +148,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     if (dr["APP_ID"].ToString() == this.ddlAPP_DESCSHORT.SelectedValue)
                     {
                         verify = false;
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("APP_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
+                        this.MasterPage.JavaScriptAlert(GetLocalResourceObject("APP_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
 
                         break;
                     }
@@ -156,7 +156,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         if (dr["PAGAPP_PRIORITYORDER"].ToString() == this.txtPAGAPP_PRIORITYORDER.Text)
                         {
                             verify = false;
-                            ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("PRIORITY_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
+                            this.MasterPage.JavaScriptAlert(GetLocalResourceObject("PRIORITY_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Success);
 
                             break;
                         }
@@ -181,7 +181,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.grdProviderAppGroup.DataBind();
             }
             else
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
         }
 
         private void LoadComboApplication()
@@ -200,7 +200,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.ddlAPP_DESCSHORT.DataBind();
             }
             else
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
         }
 
         private void LoadComboStatus()
@@ -261,7 +261,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             catch (Exception)
             {
                 this.txtPAGAPP_PRIORITYORDER.Text = string.Empty;
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("Required_PAGAPP_PRIORITYORDER_VALIDATE").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(GetLocalResourceObject("Required_PAGAPP_PRIORITYORDER_VALIDATE").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 return false;
             }
         }
@@ -342,11 +342,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     olrResult = ProviderApplicationGroup.SaveApp(LocalInstance.ConnectionInfo, dicFieldCollection);
                     if (olrResult.IsValid)
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("INACTIVE_SUCCESFULLY").ToString(), BaseMaster.JavaScriptAlertType.Success);
+                        this.MasterPage.JavaScriptAlert(GetLocalResourceObject("INACTIVE_SUCCESFULLY").ToString(), BaseMaster.JavaScriptAlertType.Success);
                         this.PopulateGrid();
                     }
                     else
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
 
                     break;
                 default:
@@ -368,7 +368,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnBack_Click(Object sender, EventArgs e)
         {
-            string url = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/ProviderApplicationGroups/ProviderApplicationGroupsList.aspx";
+            string url = this.MasterPage.BaseURL + "Seltefen/Admin/ProviderApplicationGroups/ProviderApplicationGroupsList.aspx";
             this.Response.Redirect(url);
         }
         #endregion

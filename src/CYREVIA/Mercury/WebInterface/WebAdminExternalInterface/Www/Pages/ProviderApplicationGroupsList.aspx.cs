@@ -37,7 +37,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             if (e.CommandName == "Edit")
             {
-                string url = ((BaseMaster)this.MasterPage).BaseURL;
+                string url = this.MasterPage.BaseURL;
                 url += "Seltefen/Admin/ProviderApplicationGroups/ProviderApplicationGroupsForm.aspx?RowEditId=";
                 url += grdProviderAppGroup.Rows[System.Convert.ToInt16(e.CommandArgument)].Cells[0].Text;
                 url += "&RowDesc=" + HttpUtility.UrlEncode(HttpUtility.HtmlDecode(grdProviderAppGroup.Rows[System.Convert.ToInt16(e.CommandArgument)].Cells[1].Text));
@@ -131,11 +131,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     this.Wuc_Paginacao1.Visible = objData.dataTable.Rows.Count > 0;
                 }
                 else
-                    ((BaseMaster)MasterPage).JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(olrResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

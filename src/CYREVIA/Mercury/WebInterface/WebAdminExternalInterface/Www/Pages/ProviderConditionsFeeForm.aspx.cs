@@ -54,7 +54,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// </summary>  
         protected void btnBack_Click(object sender, EventArgs e)
         {
-            string URL = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/ProviderConditionsFee/ProviderConditionsFeeList.aspx";
+            string URL = this.MasterPage.BaseURL + "Seltefen/Admin/ProviderConditionsFee/ProviderConditionsFeeList.aspx";
             Response.Redirect(URL);
         }
 
@@ -105,7 +105,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
         /// <summary>
@@ -132,12 +132,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderCondition.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(rsProviderCondition.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -164,7 +164,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -185,7 +185,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -226,12 +226,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditions.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(rsProviderConditions.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -283,18 +283,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), (Byte)BaseMaster.JavaScriptAlertType.Error);
+                            this.MasterPage.JavaScriptAlert(this.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), (Byte)BaseMaster.JavaScriptAlertType.Error);
                         }
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditionsFee.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert(rsProviderConditionsFee.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -330,7 +330,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }        
 
@@ -396,13 +396,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 rsProviderConditionsFee = DataObjects.DataObjects.ProviderConditionsFee.Save(LocalInstance.ConnectionInfo, regProviderConditionsFee);
                 if (rsProviderConditionsFee.IsValid)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditionsFee.GetOperationMessages(), (Byte)BaseMaster.JavaScriptAlertType.Success);
+                    this.MasterPage.JavaScriptAlert(rsProviderConditionsFee.GetOperationMessages(), (Byte)BaseMaster.JavaScriptAlertType.Success);
 
                     // After an update the user goes back to the list. After an insert the form
                     // stays open in edit mode for the new id.
                     if (updateMode)
                     {
-                        string URL = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/ProviderConditionsFee/ProviderConditionsFeeList.aspx";
+                        string URL = this.MasterPage.BaseURL + "Seltefen/Admin/ProviderConditionsFee/ProviderConditionsFeeList.aspx";
                         Response.Redirect(URL);
                     }
                     else
@@ -417,12 +417,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditionsFee.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(rsProviderConditionsFee.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion

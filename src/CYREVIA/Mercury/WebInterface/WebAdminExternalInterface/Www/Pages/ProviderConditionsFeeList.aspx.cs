@@ -62,13 +62,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     GridViewRow gvrProvCondFeeList = grdProviderConditionsFeeList.Rows[rowIndex];
                     // Cell 0 is taken to be the tier id column. The form reads that value as its
                     // RowEditId.
-                    URL = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/ProviderConditionsFee/ProviderConditionsFeeForm.aspx?RowEditId=" + gvrProvCondFeeList.Cells[0].Text;
+                    URL = this.MasterPage.BaseURL + "Seltefen/Admin/ProviderConditionsFee/ProviderConditionsFeeForm.aspx?RowEditId=" + gvrProvCondFeeList.Cells[0].Text;
                     Response.Redirect(URL);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -115,7 +115,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -145,7 +145,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -163,7 +163,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -224,12 +224,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditionFee.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(rsProviderConditionFee.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -288,12 +288,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(rsProviderConditions.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(rsProviderConditions.GetErrorMessages(), (Byte)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception e)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(e.Message, (Byte)BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion

@@ -84,7 +84,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -96,9 +96,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // PageH3 is used for SaudeFacil. Every other software value gets the PageH3Corporate
             // text.
             if (gSoftware.Contains(CYREVIA.Mercury.Library.Class.Softwares.Software_SF_COD.SaudeFacil.ToString()))
-                ((BaseMaster)MasterPage).PageH3 = this.GetLocalResourceObject("PageH3").ToString();
+                MasterPage.PageH3 = this.GetLocalResourceObject("PageH3").ToString();
             else
-                ((BaseMaster)MasterPage).PageH3 = this.GetLocalResourceObject("PageH3Corporate").ToString();
+                MasterPage.PageH3 = this.GetLocalResourceObject("PageH3Corporate").ToString();
         }
 
         /// <summary>
@@ -131,14 +131,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }
             catch (Exception ex)
             {
 
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -173,14 +173,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }
             catch (Exception ex)
             {
 
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
 
         }
@@ -224,7 +224,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -264,7 +264,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -334,19 +334,19 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         }
                         else
                         {
-                            ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                            MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), BaseMaster.JavaScriptAlertType.Error);
                         }
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                        MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
 
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -415,13 +415,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 operationResult = DataObjects.DataObjects.ProviderConditions.Save(LocalInstance.ConnectionInfo, dataFieldCollection);
                 if (operationResult.IsValid)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
+                    MasterPage.JavaScriptAlert(operationResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Information);
 
 
                     // Do rebind operation.
                     if (bNew)
                     {
-                        string redirectUrl = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/ProviderConditions/ProviderConditionsList.aspx?" + "Software=" + gSoftware;
+                        string redirectUrl = MasterPage.BaseURL + "Seltefen/Admin/ProviderConditions/ProviderConditionsList.aspx?" + "Software=" + gSoftware;
                         Response.Redirect(redirectUrl);
                     }
                     else
@@ -440,13 +440,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
 
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -476,12 +476,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 // The Software value goes back to the list page so that it opens filtered to the
                 // same product.
-                string redirectUrl = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/ProviderConditions/ProviderConditionsList.aspx?" + "Software=" + gSoftware;
+                string redirectUrl = MasterPage.BaseURL + "Seltefen/Admin/ProviderConditions/ProviderConditionsList.aspx?" + "Software=" + gSoftware;
                 Response.Redirect(redirectUrl);
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

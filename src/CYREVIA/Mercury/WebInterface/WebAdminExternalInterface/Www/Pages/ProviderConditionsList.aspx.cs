@@ -76,12 +76,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(_Result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(_Result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -155,12 +155,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // Software value, uses the default heading.
                 if (!String.IsNullOrEmpty(gSoftware) && gSoftware.Contains(Library.Class.Softwares.Software_SF_COD.SIGSS.ToString()))
                 {
-                    ((BaseMaster)this.MasterPage).PageH3 = GetLocalResourceObject("PageH3Corporate").ToString();
+                    this.MasterPage.PageH3 = GetLocalResourceObject("PageH3Corporate").ToString();
 
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).PageH3 = GetLocalResourceObject("PageH3").ToString();
+                    this.MasterPage.PageH3 = GetLocalResourceObject("PageH3").ToString();
 
                 }
 
@@ -169,7 +169,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
 
             
@@ -233,11 +233,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         // After a toggle, the list reloads on the page being viewed rather than
                         // page 1, so the user stays where they were.
                         this.Interface_LoadProviderConditionsList(this.Wuc_Paginacao1.atualpage);
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(_Result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
+                        this.MasterPage.JavaScriptAlert(_Result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(_Result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert(_Result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else if (e.CommandName == "Permissions")
@@ -250,7 +250,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // The description is taken from the second cell's rendered text, which is
                     // HTML-encoded, so it is decoded before being URL-encoded into the query
                     // string.
-                    redirectURL = ((BaseMaster)this.MasterPage).BaseURL +
+                    redirectURL = this.MasterPage.BaseURL +
                           String.Concat("Seltefen/Admin/ProviderConditions/SecurityObjectsXProviderCondForm.aspx?ProviderCondId=",
                               System.Web.HttpUtility.UrlEncode(_CodHiddenField.Value.ToString()), "&ProviderCondName=", System.Web.HttpUtility.UrlEncode(System.Web.HttpUtility.HtmlDecode(_CurrentRow.Cells[1].Text.Trim())), "&Software=" + System.Web.HttpUtility.UrlEncode(gSoftware));
 
@@ -260,7 +260,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -317,7 +317,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -338,7 +338,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

@@ -87,7 +87,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             else
             {
                 #region (Mensagem padrão ao usuário quando a operação falhar)
-                ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(valOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 #endregion
             }
             #endregion
@@ -100,7 +100,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 #region ---[Atualizações das propriedades da página para utilização da base de código]---
 
                 #region (Código JavaScript da página)
-                ((BaseMaster)MasterPage).AddJavaScript("Pages/SearchPopUp.js");
+                MasterPage.AddJavaScript("Pages/SearchPopUp.js");
                 #endregion
 
                 #region (Configurações zonas da página)
@@ -140,7 +140,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exc)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

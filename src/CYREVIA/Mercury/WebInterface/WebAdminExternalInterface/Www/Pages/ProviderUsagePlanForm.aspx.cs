@@ -151,13 +151,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             try
             {
-                ((BaseMaster)this.MasterPage).AddJavaScript("Pages/Admin/ProviderUsagePlanForm.js");
+                this.MasterPage.AddJavaScript("Pages/Admin/ProviderUsagePlanForm.js");
                 this.HasCalendar = true;
                 this.HasValidation = true;
                 this.HasMaskedInput = true;
                 this.LoadHeader();
 
-                ((BaseMaster)this.MasterPage).AddJavaScriptBodyOnLoad("PageIni();");
+                this.MasterPage.AddJavaScriptBodyOnLoad("PageIni();");
 
                 if (!Page.IsPostBack)
                 {
@@ -175,7 +175,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -249,7 +249,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -300,16 +300,16 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // Reloads from the database so that hidPrvUpId holds the saved row's id. A
                     // later save then carries that id.
                     Interface_LoadRegister();
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
+                    this.MasterPage.JavaScriptAlert(result.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

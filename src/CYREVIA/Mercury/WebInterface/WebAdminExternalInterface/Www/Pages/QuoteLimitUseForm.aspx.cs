@@ -74,7 +74,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -118,7 +118,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -167,7 +167,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -182,7 +182,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -264,7 +264,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -288,7 +288,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -346,7 +346,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -368,17 +368,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 //Validações
                 if (ddlApplications.SelectedValue == "0")
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Campo Aplicação obrigatório!", BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert("Campo Aplicação obrigatório!", BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
                 if (ddlStartMonths.SelectedValue == "0")
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Campo Mês Início obrigatório!", BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert("Campo Mês Início obrigatório!", BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
                 if (ddlEndMonths.SelectedValue == "0")
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Campo Mês Fim obrigatório!", BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert("Campo Mês Fim obrigatório!", BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
 
@@ -387,7 +387,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // so 20/5 to 3/5 passes.
                 if (Convert.ToInt16(ddlEndMonths.SelectedValue) < Convert.ToInt16(ddlStartMonths.SelectedValue))
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Mês início deve ser menor que mês fim!", BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert("Mês início deve ser menor que mês fim!", BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
 
@@ -395,7 +395,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 // one of daily or monthly must be chosen.
                 if (Convert.ToInt16(ddlQuotaTypePeriodDaily.SelectedValue) == 0 && Convert.ToInt16(ddlQuotaTypePeriodMontlhy.SelectedValue) == 0)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Selecione o tipo de cota entre Diário e/ou Mensal!", BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert("Selecione o tipo de cota entre Diário e/ou Mensal!", BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
 
@@ -444,7 +444,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         opResulPeriodDay = QuoteLimitUse.SaveDetails(keys, LocalInstance.ConnectionInfo);
                         if (!opResulPeriodDay.IsValid)
                         {
-                            ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(opResulPeriodDay), BaseMaster.JavaScriptAlertType.Error);
+                            this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(opResulPeriodDay), BaseMaster.JavaScriptAlertType.Error);
                             // A failing detail save stops here but the rule header saved above is
                             // kept, so a rule can exist with only some of its details.
                             return;
@@ -471,7 +471,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         opResulPeriodMonthly = QuoteLimitUse.SaveDetails(keys, LocalInstance.ConnectionInfo);
                         if (!opResulPeriodMonthly.IsValid)
                         {
-                            ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(opResulPeriodMonthly), BaseMaster.JavaScriptAlertType.Error);
+                            this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(opResulPeriodMonthly), BaseMaster.JavaScriptAlertType.Error);
                             return;
                         }
                     }
@@ -481,12 +481,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // the request, so the lines after it run only on insert.
                     if (!string.IsNullOrEmpty(hidAAURM_ID.Value))//Alteracao
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("UPDATE_SUCCESS").ToString(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                        this.MasterPage.JavaScriptAlert(GetLocalResourceObject("UPDATE_SUCCESS").ToString(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
                         Interface_btnBack();
                     }
                     else //Insercao
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("INSERT_SUCCESS").ToString(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                        this.MasterPage.JavaScriptAlert(GetLocalResourceObject("INSERT_SUCCESS").ToString(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
                     }
 
                     // After an insert the page switches to edit mode on the new id so a second
@@ -497,12 +497,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(opResult), BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(opResult), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -514,7 +514,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion

@@ -62,12 +62,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             try
             {
-                var url = ((MasterPages.BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/Sys/QuoteLimitUseForm.aspx";
+                var url = this.MasterPage.BaseURL + "Seltefen/Admin/Sys/QuoteLimitUseForm.aspx";
                 this.Response.Redirect(url);
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, 0);
+                this.MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
         protected void btnSearch_Click(object sender, EventArgs e)
@@ -80,7 +80,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, 0);
+                this.MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
         protected void btnClear_Click(object sender, EventArgs e)
@@ -99,7 +99,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, 0);
+                this.MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
         protected void grdList_RowCommand(object sender, GridViewCommandEventArgs e)
@@ -116,13 +116,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     var Id = grdList.Rows[index].Cells[0].Text;
                     // The id goes into the query string as it is, and the form page reads it under
                     // the AAURM_ID key.
-                    var url = ((MasterPages.BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/Sys/QuoteLimitUseForm.aspx?AAURM_ID=" + Id;
+                    var url = this.MasterPage.BaseURL + "Seltefen/Admin/Sys/QuoteLimitUseForm.aspx?AAURM_ID=" + Id;
                     this.Response.Redirect(url);
                 }
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, 0);
+                this.MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
         protected void grdList_RowDataBound(object sender, GridViewRowEventArgs e)
@@ -136,7 +136,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, 0);
+                this.MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 
@@ -182,7 +182,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, 0);
+                this.MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
         private void Interface_LoadGrid()
@@ -244,7 +244,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), 0);
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), 0);
                 }
 
                 // Runs after a good or a failed load, counting whatever rows the grid holds. After
@@ -253,7 +253,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, 0);
+                this.MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 
@@ -333,7 +333,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, 0);
+                this.MasterPage.JavaScriptAlert(ex.Message, 0);
             }
 
         }
@@ -352,7 +352,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, 0);
+                this.MasterPage.JavaScriptAlert(ex.Message, 0);
             }
 
         }
@@ -369,7 +369,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, 0);
+                this.MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 

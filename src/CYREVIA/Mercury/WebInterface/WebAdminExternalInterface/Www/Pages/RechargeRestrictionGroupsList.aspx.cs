@@ -94,7 +94,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -117,7 +117,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception expt)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(expt.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(expt.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -150,7 +150,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception expt)
             {
-                ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(expt.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(expt.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -215,7 +215,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 GridViewRow row = grdRechargeRestrictionGroups.Rows[index];
                 // The key for editing is read from the first cell's rendered text, so column 0
                 // must stay the ID column.
-                string strURL = ((MasterPages.BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/RestrictionGroups/RechargeRestrictionGroupsForm.aspx?RowEditId=" + row.Cells[0].Text;
+                string strURL = this.MasterPage.BaseURL + "Seltefen/Admin/RestrictionGroups/RechargeRestrictionGroupsForm.aspx?RowEditId=" + row.Cells[0].Text;
 
                 Response.Redirect(strURL);
             }
@@ -257,11 +257,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // After a change, the list reloads on the page the pager is on instead of page
                     // 1, so the edited row stays in view when the filter still matches it.
                     this.Interface_LoadRechargeRestrictionGroupsList(this.Wuc_Paginacao1.atualpage);
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                    this.MasterPage.JavaScriptAlert(operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

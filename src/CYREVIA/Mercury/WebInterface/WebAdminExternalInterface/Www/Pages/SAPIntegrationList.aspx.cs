@@ -84,17 +84,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), (int)BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert(objOperationResult.GetErrorMessages(), (int)BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), (int)BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(objOperationResult.GetErrorMessages(), (int)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (int)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, (int)BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -137,17 +137,17 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // cancellation from the page that redirected here, shown once on first load.
                     if (Request.QueryString["ManualRequest"] == "0")
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("ManualRequestSuccess").ToString(), (int)BaseMaster.JavaScriptAlertType.Success);
+                        this.MasterPage.JavaScriptAlert(GetLocalResourceObject("ManualRequestSuccess").ToString(), (int)BaseMaster.JavaScriptAlertType.Success);
                     }
                     if (Request.QueryString["Cancel"] == "0")
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("CancelSuccess").ToString(), (int)BaseMaster.JavaScriptAlertType.Success);
+                        this.MasterPage.JavaScriptAlert(GetLocalResourceObject("CancelSuccess").ToString(), (int)BaseMaster.JavaScriptAlertType.Success);
                     }
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (int)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, (int)BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion

@@ -67,12 +67,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), (int)BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(objOperationResult.GetErrorMessages(), (int)BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (int)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, (int)BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion
@@ -102,7 +102,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (int)BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, (int)BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

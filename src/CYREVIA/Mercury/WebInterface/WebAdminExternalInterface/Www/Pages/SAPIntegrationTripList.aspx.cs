@@ -176,11 +176,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     this.Wuc_Paginacao1.Visible = ((resultData.dataTable.Rows.Count > 0) && rbtOpcaoAnalitic.Checked);
                 }
                 else
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(result), BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(result), BaseMaster.JavaScriptAlertType.Error);
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -240,11 +240,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     exporter.Export(this.GenerateExportFilenameAnalitic());
                 }
                 else
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(result), BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(result), BaseMaster.JavaScriptAlertType.Error);
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -310,11 +310,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     this.Wuc_Paginacao2.Visible = ((resultData.dataTable.Rows.Count > 0) && rbtOpcaoSintetic.Checked);
                 }
                 else
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(result), BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(result), BaseMaster.JavaScriptAlertType.Error);
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -368,11 +368,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     exporter.Export(this.GenerateExportFilenameSintetic());
                 }
                 else
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(global::Extensions.GetErrorMessages(result), BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(global::Extensions.GetErrorMessages(result), BaseMaster.JavaScriptAlertType.Error);
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -491,7 +491,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

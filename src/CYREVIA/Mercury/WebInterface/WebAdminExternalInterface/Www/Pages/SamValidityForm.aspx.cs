@@ -63,7 +63,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             gCanEdit = this.Permissions.CanEdit(MenuOption.SVP);
             if (!gCanEdit)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NOT_ALLOWED").ToString());
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("NOT_ALLOWED").ToString());
             }
         }
         #endregion
@@ -85,7 +85,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception gEx)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(gEx.Message);
+                MasterPage.JavaScriptAlert(gEx.Message);
             }
         }
 
@@ -124,12 +124,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(gResult.GetErrorMessages());
+                    MasterPage.JavaScriptAlert(gResult.GetErrorMessages());
                 }
             }
             catch (Exception gEx)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(gEx.Message);
+                MasterPage.JavaScriptAlert(gEx.Message);
             }
         }
         #endregion
@@ -161,7 +161,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 gResult = SamValidityParameter.Save(LocalInstance.ConnectionInfo, gDataFieldCollection);
                 if (gResult.IsValid)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(gResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                    MasterPage.JavaScriptAlert(gResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
 
                     txtSVP_QTYDAYSVALIDITY.Text = String.Empty;
                     txtSVP_QTYDAYSWARNING.Text = String.Empty;
@@ -169,13 +169,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(gResult.GetErrorMessages());
+                    MasterPage.JavaScriptAlert(gResult.GetErrorMessages());
                 }
                 Interface_LoadList();
             }
             catch (Exception gEx)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(gEx.Message);
+                MasterPage.JavaScriptAlert(gEx.Message);
             }
         }
         #endregion
@@ -241,7 +241,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     gResult = SamValidityParameter.Save(LocalInstance.ConnectionInfo, gDataFieldCollection);
                     if (gResult.IsValid)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(gResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                        MasterPage.JavaScriptAlert(gResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
 
                         txtSVP_QTYDAYSVALIDITY.Text = String.Empty;
                         txtSVP_QTYDAYSWARNING.Text = String.Empty;
@@ -249,7 +249,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(gResult.GetErrorMessages());
+                        MasterPage.JavaScriptAlert(gResult.GetErrorMessages());
                     }
                     
                     Interface_LoadList();
@@ -257,7 +257,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 catch (Exception gEx)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(gEx.Message);
+                    MasterPage.JavaScriptAlert(gEx.Message);
                 }
             }
         }

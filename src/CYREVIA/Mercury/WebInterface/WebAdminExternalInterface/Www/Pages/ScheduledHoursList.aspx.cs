@@ -121,7 +121,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(loResult.GetErrorMessages(), 0);
+                MasterPage.JavaScriptAlert(loResult.GetErrorMessages(), 0);
             }
         }
 
@@ -139,7 +139,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 this.HasMaskedInput = true;
                 this.LoadHeader();
 
-                ((BaseMaster)MasterPage).AddJavaScriptBodyOnLoad("SetDatepickers();");
+                MasterPage.AddJavaScriptBodyOnLoad("SetDatepickers();");
 
                 // The combo and first list load only on the initial request. On postbacks the
                 // controls keep their state, so reloading here would reset the user's group
@@ -152,7 +152,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, 0);
+                MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 
@@ -194,7 +194,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 int lnResult = Convert.ToInt32(e.CommandArgument);
                 HiddenField lbRowEditId = new HiddenField();
                 lbRowEditId.Value = lnResult.ToString();
-                baseInsertFormURL = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Scheduled/ScheduledHoursForm.aspx" + "?RowEditId=" + lbRowEditId.Value;
+                baseInsertFormURL = MasterPage.BaseURL + "Seltefen/Scheduled/ScheduledHoursForm.aspx" + "?RowEditId=" + lbRowEditId.Value;
                 Response.Redirect(baseInsertFormURL);
             }
             else if (e.CommandName == "DeleteRow")
@@ -220,12 +220,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // the success alert is shown.
                     this.Interface_LoadScheduledHoursList();
 
-                    ((BaseMaster)MasterPage).JavaScriptAlert(loResult.GetOperationMessages(), 1);
+                    MasterPage.JavaScriptAlert(loResult.GetOperationMessages(), 1);
                 }
                 else
                 {
 
-                    ((BaseMaster)MasterPage).JavaScriptAlert(loResult.GetErrorMessages(), 0);
+                    MasterPage.JavaScriptAlert(loResult.GetErrorMessages(), 0);
                 }
             }
             else if (e.CommandName == "Action")
@@ -233,7 +233,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 int lnResult = Convert.ToInt32(e.CommandArgument);
                 HiddenField lbRowEditId = new HiddenField();
                 lbRowEditId.Value = lnResult.ToString();
-                baseInsertFormURL = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Scheduled/ScheduledHoursXTpsAction.aspx" + "?RowEditId=" + lbRowEditId.Value;
+                baseInsertFormURL = MasterPage.BaseURL + "Seltefen/Scheduled/ScheduledHoursXTpsAction.aspx" + "?RowEditId=" + lbRowEditId.Value;
                 Response.Redirect(baseInsertFormURL);
             }
         }

@@ -41,7 +41,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -131,11 +131,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     this.ddlStatus.SelectedValue = dataTableAux.Rows[0][TableDefinitions.ScmDeviceParametersTd._SDP_STATUS.Name].ToString();
                 }
                 else
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), Alerts.Warning);
+                    this.MasterPage.JavaScriptAlert(this.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), Alerts.Warning);
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages());
+                this.MasterPage.JavaScriptAlert(operationResult.GetErrorMessages());
             }
         }
 
@@ -184,7 +184,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (operationResult.IsValid)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), Alerts.Warning);
+                this.MasterPage.JavaScriptAlert(operationResult.GetOperationMessages(), Alerts.Warning);
                 // After a successful save the form returns to insert mode and hidRowEditId is
                 // reset to 0, so the next save creates a new row instead of updating the same one
                 // again.
@@ -192,7 +192,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(operationResult.GetErrorMessages());
+                this.MasterPage.JavaScriptAlert(operationResult.GetErrorMessages());
             }
         }
 

@@ -85,7 +85,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             else
             {
                 // Apresenta o erro na tela
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(lOr.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(lOr.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -110,7 +110,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (System.Exception criticalEx)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(criticalEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(criticalEx.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -158,7 +158,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 GridViewRow currentRow = this.grdScm_DeviceParameters.Rows[rowID];
                 HiddenField hidRowId = (HiddenField)currentRow.FindControl("hidRowId");
 
-                string url = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/POSSys/Scm_DeviceParameters_Form.aspx?" +
+                string url = this.MasterPage.BaseURL + "Seltefen/POSSys/Scm_DeviceParameters_Form.aspx?" +
                                                                                                       "RowEditId=" + hidRowId.Value;
                 
                 Response.Redirect(url);

@@ -104,7 +104,7 @@ public class Scm_DeviceTypes_Form : BaseSeltefenPage, IRequiresSessionState
         }
         catch (Exception exception)
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(exception.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+            this.MasterPage.JavaScriptAlert(exception.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
         }
     }
 
@@ -180,12 +180,12 @@ public class Scm_DeviceTypes_Form : BaseSeltefenPage, IRequiresSessionState
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                this.MasterPage.JavaScriptAlert(this.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
             }
         }
         else
         {
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+            this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
         }
     }
 
@@ -228,7 +228,7 @@ public class Scm_DeviceTypes_Form : BaseSeltefenPage, IRequiresSessionState
         {
             if (!isUpdate)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(this.GetLocalResourceObject("InsertSucessfuly").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                this.MasterPage.JavaScriptAlert(this.GetLocalResourceObject("InsertSucessfuly").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
                 // The new id is read from the first child result; storing it in the hidden field
                 // makes the next save an update instead of a second insert.
                 this.gRowEditId = result.ChildOperationResults[0].ReturnObject.DBToDecimal();
@@ -243,7 +243,7 @@ public class Scm_DeviceTypes_Form : BaseSeltefenPage, IRequiresSessionState
             }
         }
         else
-            ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+            this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
     }
 
     #endregion

@@ -96,7 +96,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -120,7 +120,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -189,7 +189,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 HiddenField hidRowId = (HiddenField)row.FindControl("hidRowId");
 
-                redirect = ((BaseMaster)MasterPage).BaseURL + "Seltefen/POSSys/Scm_DeviceTypes_Form.aspx?RowEditId=" + hidRowId.Value;
+                redirect = MasterPage.BaseURL + "Seltefen/POSSys/Scm_DeviceTypes_Form.aspx?RowEditId=" + hidRowId.Value;
 
                 Response.Redirect(redirect);
             }
@@ -215,12 +215,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // row.
                     this.Interface_LoadScmDeviceTypesList();
 
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                    MasterPage.JavaScriptAlert(operationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
     
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(operationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

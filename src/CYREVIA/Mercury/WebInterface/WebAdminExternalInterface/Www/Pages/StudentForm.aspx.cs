@@ -20,12 +20,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         private void ShowAlert(string message, byte type)
         {
-            ((BaseMaster)MasterPage).JavaScriptAlert(message, type);
+            MasterPage.JavaScriptAlert(message, type);
         }
 
         private void ShowAlert(string[] messages, byte type)
         {
-            ((BaseMaster)MasterPage).JavaScriptAlert(messages, type);
+            MasterPage.JavaScriptAlert(messages, type);
         }
 
         private void LoadCities()

@@ -40,7 +40,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             if (String.IsNullOrEmpty(txtUSR_NAME.Text) || String.IsNullOrEmpty(txtPRS_HRID.Text) || String.IsNullOrEmpty(txtQty.Text) || fUpload.FileBytes.Length == 0)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("ERROR_REQUIRED_FIELDS"), BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert((string)GetLocalResourceObject("ERROR_REQUIRED_FIELDS"), BaseMaster.JavaScriptAlertType.Error);
                 return;
             }
             else
@@ -65,7 +65,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (UT_ID == 0)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("UserTypeNotConfigured"), BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert((string)GetLocalResourceObject("UserTypeNotConfigured"), BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
 
@@ -79,7 +79,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     OperationResult opr1 = UserDo.Insert(GetUserDataField(PRS_HRID), oTransaction, LocalInstance.ConnectionInfo);
                     if (!opr1.IsValid)
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("ERROR_GENERATING_TEMP_USER"), BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert((string)GetLocalResourceObject("ERROR_GENERATING_TEMP_USER"), BaseMaster.JavaScriptAlertType.Error);
                         oTransaction.Rollback();
                         return;
                     }
@@ -89,7 +89,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     opr1 = PreRegistrationStudent.SaveUserPhoto(LocalInstance.ConnectionInfo, this.GetUserPhotosDataField(USR_ID));
                     if (!opr1.IsValid)
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("ERROR_GENERATING_TEMP_USER"), BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert((string)GetLocalResourceObject("ERROR_GENERATING_TEMP_USER"), BaseMaster.JavaScriptAlertType.Error);
                         oTransaction.Rollback();
                         return;
                     }
@@ -100,7 +100,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     catch (Exception ex)
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("ERROR_GENERATING_TEMP_USER"), BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert((string)GetLocalResourceObject("ERROR_GENERATING_TEMP_USER"), BaseMaster.JavaScriptAlertType.Error);
                         oTransaction.Rollback();
                         return;
                     }
@@ -108,19 +108,19 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     opr1 = Personnel.AddPersonnel(oTransaction, GetPersonnelDataField(USR_ID, PRS_HRID, UT_ID));
                     if (!opr1.IsValid)
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("ERROR_GENERATING_TEMP_USER"), BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert((string)GetLocalResourceObject("ERROR_GENERATING_TEMP_USER"), BaseMaster.JavaScriptAlertType.Error);
                         oTransaction.Rollback();
                         return;
                     }
                 }
                 oTransaction.Commit();
 
-                ((BaseMaster)this.MasterPage).JavaScriptAlert((string)GetLocalResourceObject("SUCCESS_GENERATING_TEMP_USER"), BaseMaster.JavaScriptAlertType.Success);
+                this.MasterPage.JavaScriptAlert((string)GetLocalResourceObject("SUCCESS_GENERATING_TEMP_USER"), BaseMaster.JavaScriptAlertType.Success);
 
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         private DataFieldCollection GetUserDataField(int pPRS_HRID)
@@ -211,7 +211,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
 
 

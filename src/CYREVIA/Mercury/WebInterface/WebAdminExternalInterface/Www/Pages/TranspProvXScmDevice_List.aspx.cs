@@ -107,7 +107,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(vResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                MasterPage.JavaScriptAlert(vResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
             }
         }
 
@@ -133,7 +133,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 			}
 			catch(Exception Ex)
 			{
- 				((BaseMaster)MasterPage).JavaScriptAlert(Ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Information);
+ 				MasterPage.JavaScriptAlert(Ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Information);
 			}
         }
 
@@ -193,12 +193,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (lResult.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
 
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
             }
         }
 
@@ -240,11 +240,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 						// The grid is reloaded before the success alert, so the page reflects the
 						// delete.
 						Interface_LoadPos_TransportProviderList();
-						((BaseMaster)MasterPage).JavaScriptAlert(result.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
+						MasterPage.JavaScriptAlert(result.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Success);
 					}
 					else
 					{
-						((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+						MasterPage.JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
 					}
   				}
 				break;

@@ -91,7 +91,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -117,7 +117,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -175,7 +175,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 grdRow = grdTranspProviderStore.Rows[rowIndex];
                 rowId = (HiddenField)grdRow.FindControl("hidRowId");
 
-                responsePage = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/TransportProvider/TransportProviderStoreForm.aspx?RowEditId=" + rowId.Value;
+                responsePage = this.MasterPage.BaseURL + "Seltefen/TransportProvider/TransportProviderStoreForm.aspx?RowEditId=" + rowId.Value;
                 Response.Redirect(responsePage);
             }
             else if (e.CommandName == "DeleteRow")
@@ -205,11 +205,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     // The list is reloaded on the current page before the result alert is shown.
                     Interface_LoadTransportProviderStoreList();
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
+                    this.MasterPage.JavaScriptAlert(opResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
         }

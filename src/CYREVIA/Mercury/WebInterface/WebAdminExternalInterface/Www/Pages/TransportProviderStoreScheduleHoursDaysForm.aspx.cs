@@ -112,12 +112,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(lOpResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Information);
+                    this.MasterPage.JavaScriptAlert(lOpResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Information);
                 }
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("TransportProviderStoreNotFound").ToString(), (byte)BaseMaster.JavaScriptAlertType.Information);
+                this.MasterPage.JavaScriptAlert(GetLocalResourceObject("TransportProviderStoreNotFound").ToString(), (byte)BaseMaster.JavaScriptAlertType.Information);
             }
         }
 
@@ -129,7 +129,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             try
             {
                 // Carregando os javascript.
-                ((BaseMaster)this.MasterPage).AddJavaScript("Pages/TransportProvider/TpsScheduleHoursDays.js");
+                this.MasterPage.AddJavaScript("Pages/TransportProvider/TpsScheduleHoursDays.js");
 
                 // Carregando os calendários.
                 this.HasCalendar = true;
@@ -142,7 +142,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 // Carregando o cabeçalho dos javascripts.
                 LoadHeader();
-                ((BaseMaster)this.MasterPage).AddJavaScriptBodyOnLoad("PageIni();");
+                this.MasterPage.AddJavaScriptBodyOnLoad("PageIni();");
 
                 // Alimentando os combos.
                 if (!this.Page.IsPostBack)
@@ -153,7 +153,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (byte)BaseMaster.JavaScriptAlertType.Information);
+                this.MasterPage.JavaScriptAlert(ex.Message, (byte)BaseMaster.JavaScriptAlertType.Information);
                 return;
             }
         }
@@ -240,7 +240,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     if (lResult.IsValid)
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(lResult.GetOperationMessages(), (byte)BaseMaster.JavaScriptAlertType.Information);
+                        this.MasterPage.JavaScriptAlert(lResult.GetOperationMessages(), (byte)BaseMaster.JavaScriptAlertType.Information);
                         // Clears before reloading so the form goes back to insert mode with empty
                         // fields after a save succeeds.
                         this.Interface_ClearFields();
@@ -248,18 +248,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Information);
+                        this.MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Information);
                     }
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("TransportProviderStoreNotFound").ToString(), (byte)BaseMaster.JavaScriptAlertType.Information);
+                    this.MasterPage.JavaScriptAlert(GetLocalResourceObject("TransportProviderStoreNotFound").ToString(), (byte)BaseMaster.JavaScriptAlertType.Information);
                     return;
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, (byte)BaseMaster.JavaScriptAlertType.Information);
+                this.MasterPage.JavaScriptAlert(ex.Message, (byte)BaseMaster.JavaScriptAlertType.Information);
                 return;
             }
         }
@@ -357,11 +357,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     {
                         this.Interface_ClearFields();
                         Interface_LoadTpsScheduleHoursDays();
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), (byte)BaseMaster.JavaScriptAlertType.Information);
+                        this.MasterPage.JavaScriptAlert(lOperationResult.GetOperationMessages(), (byte)BaseMaster.JavaScriptAlertType.Information);
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Information);
+                        this.MasterPage.JavaScriptAlert(lOperationResult.GetErrorMessages(), (byte)BaseMaster.JavaScriptAlertType.Information);
                     }
 
                     break;

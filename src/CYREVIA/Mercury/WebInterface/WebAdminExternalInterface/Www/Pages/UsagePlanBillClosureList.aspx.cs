@@ -71,7 +71,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -81,7 +81,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // because the page output is rebuilt each time.
             try
             {
-                ((BaseMaster)MasterPage).AddJavaScript(@"Pages/UsagePlanBillClosure/UsagePlanBillClosureList.js");
+                MasterPage.AddJavaScript(@"Pages/UsagePlanBillClosure/UsagePlanBillClosureList.js");
                 base.HasGrid = true;
                 base.HasCalendar = true;
                 base.HasMaskedInput = true;
@@ -95,7 +95,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 

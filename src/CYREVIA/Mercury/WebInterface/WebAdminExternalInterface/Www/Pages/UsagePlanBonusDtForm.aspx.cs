@@ -71,10 +71,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     {
       try
       {
-        ((BaseMaster)MasterPage).AddJavaScript("Pages/UsagePlanBonus/UsagePlanBonusDtForm.js");
+        MasterPage.AddJavaScript("Pages/UsagePlanBonus/UsagePlanBonusDtForm.js");
         HasValidation = true;
         LoadHeader();
-        ((BaseMaster)MasterPage).AddJavaScriptBodyOnLoad("PageIni();");
+        MasterPage.AddJavaScriptBodyOnLoad("PageIni();");
 
         // Combos and field values are filled only on the first request; on postback the controls
         // keep their posted values, and reloading them would overwrite the user's input before the
@@ -90,7 +90,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
       }
       catch (Exception ex)
       {
-        ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+        MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
       }
     }
 
@@ -127,7 +127,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
       }
       catch (Exception ex)
       {
-        ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+        MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
       }
     }
 
@@ -184,12 +184,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         }
         else
         {
-          ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), (byte)1);
+          MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), (byte)1);
         }
       }
       else
       {
-        ((BaseMaster)MasterPage).JavaScriptAlert(objData.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+        MasterPage.JavaScriptAlert(objData.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
       }
     }
 
@@ -227,7 +227,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
       if (objData.IsValid)
       {
-        ((BaseMaster)MasterPage).JavaScriptAlert(objData.GetOperationMessages(), (byte)1);
+        MasterPage.JavaScriptAlert(objData.GetOperationMessages(), (byte)1);
         // After a successful save the form is reset to insert mode, and the hidden edit id is
         // cleared so that the next save from the same page inserts a new row.
         hidRowEditId.Value = decimal.Zero.ToString();
@@ -235,7 +235,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
       }
       else
       {
-        ((BaseMaster)MasterPage).JavaScriptAlert(objData.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+        MasterPage.JavaScriptAlert(objData.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
       }
     }
 
@@ -259,7 +259,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
     {
       // Back returns to the plan page using the plan id kept in session, so that page reopens the
       // same plan.
-      string strURL = string.Concat(((BaseMaster)MasterPage).BaseURL, "Seltefen/CityBus/UsagePlanBonus/UsagePlanBonusMtForm.aspx?RowEditId=", Session[TableDefinitions.UsagePlanBonusMtTd._UPBMT_ID.Name]);
+      string strURL = string.Concat(MasterPage.BaseURL, "Seltefen/CityBus/UsagePlanBonus/UsagePlanBonusMtForm.aspx?RowEditId=", Session[TableDefinitions.UsagePlanBonusMtTd._UPBMT_ID.Name]);
       Response.Redirect(strURL);
     }
 

@@ -33,13 +33,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 				HasMaskedInput = true;
 				LoadHeader();
 
-				((BaseMaster)MasterPage).AddCSS("ValidatorDisplayForm.css");
-				((BaseMaster)MasterPage).AddCSS("../Js/jquery/colorPicker/css/colorpicker.css");
-				((BaseMaster)MasterPage).AddCSS("../Js/jquery/colorPicker/css/layout.css");
-				((BaseMaster)MasterPage).AddJavaScript("jquery/colorPicker/js/colorpicker.js");
-				((BaseMaster)MasterPage).AddJavaScript("jquery/colorPicker/js/eye.js");
-				((BaseMaster)MasterPage).AddJavaScript("jquery/colorPicker/js/utils.js");
-				((BaseMaster)MasterPage).AddJavaScript("jquery/colorPicker/js/layout.js");
+				MasterPage.AddCSS("ValidatorDisplayForm.css");
+				MasterPage.AddCSS("../Js/jquery/colorPicker/css/colorpicker.css");
+				MasterPage.AddCSS("../Js/jquery/colorPicker/css/layout.css");
+				MasterPage.AddJavaScript("jquery/colorPicker/js/colorpicker.js");
+				MasterPage.AddJavaScript("jquery/colorPicker/js/eye.js");
+				MasterPage.AddJavaScript("jquery/colorPicker/js/utils.js");
+				MasterPage.AddJavaScript("jquery/colorPicker/js/layout.js");
 
 				// View state keeps the combo items across postbacks, so they are bound only on the
 				// first load.
@@ -57,7 +57,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 				LoadEditMode();
 			}
 			catch (Exception ex)
-			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
+			{ MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 		}
 
 		/// <summary>
@@ -81,7 +81,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 				}
 			}
 			catch (Exception ex)
-			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
+			{ MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 		}
 
 		/// <summary>
@@ -111,11 +111,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 				}
 				else
 				{
-					((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+					MasterPage.JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
 				}
 			}
 			catch (Exception ex)
-			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
+			{ MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 		}
 
 		/// <summary>
@@ -147,10 +147,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					this.ddlBackgroundImage.DataBind();
 				}
 				else
-				{ ((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error); }
+				{ MasterPage.JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 			}
 			catch (Exception ex)
-			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
+			{ MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 		}
 
 		/// <summary>
@@ -201,7 +201,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 				btnSave.Value = GetLocalResourceObject("btnSave.Insert.Text").ToString();
 			}
 			catch (Exception ex)
-			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
+			{ MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 		}
 
 		/// <summary>
@@ -239,10 +239,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					txtDesc.Focus();
 				}
 				else
-				{ ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error); }
+				{ MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 			}
 			else
-			{ ((BaseMaster)MasterPage).JavaScriptAlert(resultado.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error); }
+			{ MasterPage.JavaScriptAlert(resultado.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 		}
 
 		/// <summary>
@@ -277,10 +277,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 					hidIdFontDefault.Value = ddlConfigDtDispFont.SelectedValue;
 				}
 				else
-				{ ((BaseMaster)MasterPage).JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error); }
+				{ MasterPage.JavaScriptAlert(result.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 			}
 			catch (Exception ex)
-			{ ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
+			{ MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); }
 		}
 
 		#region Eventos

@@ -57,12 +57,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lObjOpResult.GetErrorMessages());
+                    MasterPage.JavaScriptAlert(lObjOpResult.GetErrorMessages());
                 }
             }
             catch (Exception exE)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(exE.Message);
+                MasterPage.JavaScriptAlert(exE.Message);
             }
         }
 
@@ -96,12 +96,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lObjOpResult.GetErrorMessages());
+                    MasterPage.JavaScriptAlert(lObjOpResult.GetErrorMessages());
                 }
             }
             catch (Exception exE)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(exE.Message);
+                MasterPage.JavaScriptAlert(exE.Message);
             }
         }
 
@@ -126,7 +126,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exE)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(exE.Message);
+                MasterPage.JavaScriptAlert(exE.Message);
             }
         }
 
@@ -156,7 +156,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exE)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(exE.Message);
+                MasterPage.JavaScriptAlert(exE.Message);
             }
         }
 
@@ -168,9 +168,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // "-1" marks insert mode. This is the same sentinel that LoadEditMode writes and that
             // Interface_SaveRegister compares against.
             if (hidRowEditId.Value.ToString().Trim() != "-1")
-                ((BaseMaster)MasterPage).PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
+                MasterPage.PageH3 = GetLocalResourceObject("PageH3Edit").ToString();
             else
-                ((BaseMaster)MasterPage).PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
+                MasterPage.PageH3 = GetLocalResourceObject("PageH3Insert").ToString();
         }
 
 
@@ -265,12 +265,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString());
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString());
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lObjOpResult.GetErrorMessages());
+                MasterPage.JavaScriptAlert(lObjOpResult.GetErrorMessages());
             }
         }
 
@@ -345,13 +345,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (lObjOpResult.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lObjOpResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                MasterPage.JavaScriptAlert(lObjOpResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
 
                 // After an edit the page returns to the list. After an insert the form is cleared
                 // for another entry while the hidden id stays "-1".
                 if (lbIsFormEdition)
                 {
-                    string strRedirectUrl = ((BaseMaster)MasterPage).BaseURL + @"Seltefen/Admin/ValidatorSys/ValidatorSysList.aspx";
+                    string strRedirectUrl = MasterPage.BaseURL + @"Seltefen/Admin/ValidatorSys/ValidatorSysList.aspx";
 
                     // Response.Redirect(string) ends the request, so nothing after it runs.
                     Response.Redirect(strRedirectUrl);
@@ -363,7 +363,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lObjOpResult.GetErrorMessages());
+                MasterPage.JavaScriptAlert(lObjOpResult.GetErrorMessages());
             }
         }
 
@@ -379,7 +379,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnBack_Click(object sender, EventArgs e)
         {
-            string strRedirectUrl = ((BaseMaster)MasterPage).BaseURL + @"Seltefen/Admin/ValidatorSys/ValidatorSysList.aspx";
+            string strRedirectUrl = MasterPage.BaseURL + @"Seltefen/Admin/ValidatorSys/ValidatorSysList.aspx";
 
             Response.Redirect(strRedirectUrl);
         }

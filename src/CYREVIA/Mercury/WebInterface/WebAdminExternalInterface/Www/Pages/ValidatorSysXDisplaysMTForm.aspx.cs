@@ -69,7 +69,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); ;
+                MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); ;
             }
         }
 
@@ -341,19 +341,19 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     ReturnValue = ValidatorSysXDisplaysMT.Save(LocalInstance.ConnectionInfo, ListUpdate);
                     if (ReturnValue.IsValid == true)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetOperationMessages(ReturnValue), (byte)MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                        MasterPage.JavaScriptAlert(Extensions.GetOperationMessages(ReturnValue), (byte)MasterPages.BaseMaster.JavaScriptAlertType.Success);
                         // On success the grid and hidden field are reloaded from the database.
                         FormatForm();
                     }
                     else
-                        ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(ReturnValue), MasterPages.BaseMaster.JavaScriptAlertType.Error); 
+                        MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(ReturnValue), MasterPages.BaseMaster.JavaScriptAlertType.Error); 
                 }
                 else
-                    ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(ReturnValue), MasterPages.BaseMaster.JavaScriptAlertType.Error); 
+                    MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(ReturnValue), MasterPages.BaseMaster.JavaScriptAlertType.Error); 
             }
             catch (Exception Ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(Ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); 
+                MasterPage.JavaScriptAlert(Ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); 
             }
 
             // to restore
@@ -703,12 +703,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 #endregion
 
                 if (ReturnValue.IsValid == false)
-                    ((BaseMaster)MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(ReturnValue), MasterPages.BaseMaster.JavaScriptAlertType.Error); 
+                    MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(ReturnValue), MasterPages.BaseMaster.JavaScriptAlertType.Error); 
 
             }
             catch (Exception Ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(Ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); 
+                MasterPage.JavaScriptAlert(Ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error); 
             }
         }
 

@@ -41,7 +41,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -120,7 +120,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     if (objOperationResult.IsValid)
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(objOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
+                        this.MasterPage.JavaScriptAlert(objOperationResult.GetOperationMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Information);
 
                         // The grid is rebuilt after a successful save so that newly inserted
                         // mappings get their ids into "lsvalue". Without that, a second save would
@@ -128,12 +128,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         FormatForm();
                     }
                     else
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(objOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert(objOperationResult.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         /// <summary>
@@ -449,11 +449,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
 
                 if (!objOptRes.IsValid)
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(objOptRes.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(objOptRes.GetErrorMessages(), MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, MasterPages.BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion

@@ -171,12 +171,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // values kept for correction.
             if (lOperationResult.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetOperationMessages(), 1);
-                Response.Redirect(((BaseMaster)this.MasterPage).BaseURL + "/Seltefen/WebContent/WebContentList.aspx");
+                MasterPage.JavaScriptAlert(lOperationResult.GetOperationMessages(), 1);
+                Response.Redirect(this.MasterPage.BaseURL + "/Seltefen/WebContent/WebContentList.aspx");
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), 0);
+                MasterPage.JavaScriptAlert(lOperationResult.GetErrorMessages(), 0);
             }
         }
 
@@ -229,7 +229,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, 0);
+                MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 
@@ -283,12 +283,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), 1);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), 1);
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(lOperationResult.GetErrorMessages(), 0);
+                MasterPage.JavaScriptAlert(lOperationResult.GetErrorMessages(), 0);
             }
         }
 

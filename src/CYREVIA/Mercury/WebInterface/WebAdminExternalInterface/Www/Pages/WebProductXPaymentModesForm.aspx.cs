@@ -86,13 +86,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 else
                 {
                     #region (Mensagem padrão ao usuário quando a operação falhar)
-                    ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(valOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     #endregion
                 }
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("WebProductXPaymentModesNotFound").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("WebProductXPaymentModesNotFound").ToString(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -115,10 +115,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 base.LoadHeader();
 
                 #region (Código JavaScript da página)
-                ((BaseMaster)MasterPage).AddJavaScript("jquery/js/jquery.price_format.1.3.js");
+                MasterPage.AddJavaScript("jquery/js/jquery.price_format.1.3.js");
                 #endregion
 
-                ((BaseMaster)MasterPage).PageH3 += " - " + HttpUtility.HtmlEncode(Request.QueryString[TableDefinitions.WebProductTd._WPD_DESC.Name]);
+                MasterPage.PageH3 += " - " + HttpUtility.HtmlEncode(Request.QueryString[TableDefinitions.WebProductTd._WPD_DESC.Name]);
 
                 #region [1. Realizar XXX.]
 
@@ -140,7 +140,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exc)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -196,7 +196,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     if (valOpResult.IsValid)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
+                        MasterPage.JavaScriptAlert(valOpResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                         // Fields are cleared before reloading so the form returns to insert mode
                         // after a successful save.
                         Interface_ClearFields();
@@ -205,18 +205,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     else
                     {
                         #region (Mensagem padrão ao usuário quando a operação falhar)
-                        ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                        MasterPage.JavaScriptAlert(valOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                         #endregion
                     }
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("WebProductNotFound").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("WebProductNotFound").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 }
             }
             catch (Exception exc)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(exc.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -316,7 +316,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("WebProductNotFound").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                        MasterPage.JavaScriptAlert(GetLocalResourceObject("WebProductNotFound").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     }
                 }
                 else
@@ -331,12 +331,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 if (valOpResult.IsValid)
                 {
                     Interface_LoadGrid();
-                    ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
+                    MasterPage.JavaScriptAlert(valOpResult.GetOperationMessages(), BaseMaster.JavaScriptAlertType.Success);
                 }
                 else
                 {
                     #region (Mensagem padrão ao usuário quando a operação falhar)
-                    ((BaseMaster)MasterPage).JavaScriptAlert(valOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(valOpResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                     #endregion
                 }
             }

@@ -246,7 +246,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     txtSectionFunction.Text = String.Empty;
                 }
             } catch(System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -271,12 +271,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     }
                     else
                     {
-                        ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                        this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                     }
                 }
             }
             catch(System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -334,10 +334,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 // This runs on every request, not only the first, so the update heading is also
                 // set after postbacks.
                 if(this.Page.Request.QueryString["APP"] != null && !String.IsNullOrEmpty(this.Page.Request.QueryString["APP"]) && this.Page.Request.QueryString["ISS"] != null && !String.IsNullOrEmpty(this.Page.Request.QueryString["ISS"])) {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).PageH3 = this.GetLocalResourceObject("PageH3.Update").ToString();
+                    this.MasterPage.PageH3 = this.GetLocalResourceObject("PageH3.Update").ToString();
                 }
             } catch(System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -769,14 +769,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                         this.PrepareToInsert();
                     else
                         this.Response.Redirect("frmApplicationsList.aspx");
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetOperationMessages(), ((byte)(1)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetOperationMessages(), ((byte)(1)));
                 }
                 else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             }
             catch(System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -918,7 +918,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                             this.hidListValCondSel.Value = strResult;
                         }
                         else {
-                            ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                            this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                         }
 
                         opResult = Applications.ListAppXValidatorAction(Www.LocalInstance.ConnectionInfo, condition);
@@ -935,7 +935,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                             this.hidListValActionSel.Value = strResult;
                         }
                         else {
-                            ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                            this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                         }
 
                         opResult = Applications.ListValidatorStatesXApps(Www.LocalInstance.ConnectionInfo, condition);
@@ -952,7 +952,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                             this.hidListValStatesSel.Value = strResult;
                         }
                         else {
-                            ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                            this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                         }
 
                         opResult = Applications.ListTransportProvidersXApps(Www.LocalInstance.ConnectionInfo, condition);
@@ -969,7 +969,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                             this.hidListTranspProvidersSel.Value = strResult;
                         }
                         else {
-                            ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                            this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                         }
 
                         opResult = Applications.ListApplicationsXLineMT(Www.LocalInstance.ConnectionInfo, condition);
@@ -986,7 +986,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                             this.hidListLineExceptionsSel.Value = strResult;
                         }
                         else {
-                            ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                            this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                         }
 
                         // This only checks the result of the line-exception query just above. An
@@ -1051,26 +1051,26 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                                         this.hidListIncompatibleAppSel.Value = strResult;
                                     }
                                     else {
-                                        ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                                        this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                                     }
                                 }
                             }
                             else {
-                                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                                this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                             }
                         }
 
                     }
                     else {
-                        ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert("APPLICATION_NO_EXISTS", ((byte)(0)));
+                        this.MasterPage.JavaScriptAlert("APPLICATION_NO_EXISTS", ((byte)(0)));
                     }
                 }
                 else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             }
             catch(System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1155,7 +1155,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 this.dllCreditTransfer.SelectedValue = "0";
                 this.ddlCreditExtraction.SelectedValue = "0";
             } catch(System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1166,7 +1166,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 this.rblStatus.Items.Add(new ListItem(this.GetLocalResourceObject("InactiveStatusItemDropDownList").ToString(), RegStatus.Inactive.ToString()));
                 this.rblStatus.Items[0].Selected = true;
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1190,10 +1190,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     ddlIssuer.DataBind();
                 }
                 else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1213,10 +1213,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     ddlFunction.DataSource = ((System.Data.DataTable)(opResult.ReturnObject));
                     ddlFunction.DataBind();
                 } else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1243,10 +1243,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     ddlSectionDescSecFunc.DataSource = ((System.Data.DataTable)(opResult.ReturnObject));
                     ddlSectionDescSecFunc.DataBind();
                 } else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1266,10 +1266,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     ddlStatisticalUsage.DataSource = ((System.Data.DataTable)(opResult.ReturnObject));
                     ddlStatisticalUsage.DataBind();
                 } else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
         /// <summary>Hace la funcionalidad de cargar combo de Familia Estadística(Integración).</summary>
@@ -1288,10 +1288,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     ddlStatisticalIntegr.DataSource = ((System.Data.DataTable)(opResult.ReturnObject));
                     ddlStatisticalIntegr.DataBind();
                 } else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1310,10 +1310,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     ddlSamAppGroup.DataSource = ((System.Data.DataTable)(opResult.ReturnObject));
                     ddlSamAppGroup.DataBind();
                 } else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1333,10 +1333,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     this.ddlKeyType.DataSource = ((System.Data.DataTable)(opResult.ReturnObject));
                     this.ddlKeyType.DataBind();
                 } else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1356,10 +1356,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     ddlPrimaryDisplay.DataSource = ((System.Data.DataTable)(opResult.ReturnObject));
                     ddlPrimaryDisplay.DataBind();
                 } else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1379,10 +1379,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     this.ddlSecondDisplay.DataSource = ((System.Data.DataTable)(opResult.ReturnObject));
                     this.ddlSecondDisplay.DataBind();
                 } else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1396,7 +1396,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 this.ddlUseFareRule.Items.Add(new ListItem(this.GetLocalResourceObject("UseFareRulePurchasingPeriod").ToString(), 32.ToString()));
                 this.ddlUseFareRule.Items.Add(new ListItem(this.GetLocalResourceObject("UseFareRulePurchasingPeriodInDefineTime").ToString(), 64.ToString()));
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1410,7 +1410,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 this.ddlIntegFareRule.Items.Add(new ListItem(this.GetLocalResourceObject("IntegrationFareRulePurchasingPeriod").ToString(), 2.ToString()));
                 this.ddlIntegFareRule.Items.Add(new ListItem(this.GetLocalResourceObject("IntegrationFareRulePurchasingPeriodInDefineTime").ToString(), 4.ToString()));
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1426,11 +1426,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     lstAllValCond.DataSource = ((System.Data.DataTable)(opResult.ReturnObject));
                     lstAllValCond.DataBind();
                 } else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             }
             catch(System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1446,10 +1446,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     lstAllValAction.DataSource = ((System.Data.DataTable)(opResult.ReturnObject));
                     lstAllValAction.DataBind();
                 } else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1467,10 +1467,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     lstAllValStates.DataSource = ((System.Data.DataTable)(opResult.ReturnObject));
                     lstAllValStates.DataBind();
                 } else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1497,10 +1497,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     lstAllIncompatibleApp.DataSource = tableAppCboData;
                     lstAllIncompatibleApp.DataBind();
                 } else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1517,11 +1517,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     lstAllTranspProviders.DataBind();
                 }
                 else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             }
             catch(System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1540,11 +1540,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                     lstAllLineExceptions.DataBind();
                 }
                 else {
-                    ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
+                    this.MasterPage.JavaScriptAlert(opResult.GetErrorMessages(), ((byte)(0)));
                 }
             }
             catch(System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1554,7 +1554,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 this.ddlStartTypeValidity.Items.Add(new ListItem(this.GetLocalResourceObject("StartTypeValidityWithSales").ToString(), 1.ToString()));
                 this.ddlStartTypeValidity.Items.Add(new ListItem(this.GetLocalResourceObject("StartTypeValidityWithUse").ToString(), 2.ToString()));
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1566,7 +1566,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 this.ddlCreditAllows.Items.Add(new ListItem(this.GetLocalResourceObject("DescriptionNo").ToString(), 0.ToString()));
                 this.ddlCreditAllows.Items.Add(new ListItem(this.GetLocalResourceObject("DescriptionYes").ToString(), 1.ToString()));
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1576,7 +1576,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 this.ddlDiscount.Items.Add(new ListItem(this.GetLocalResourceObject("DiscountTypeSUBE").ToString(), 1.ToString()));
                 this.ddlDiscount.Items.Add(new ListItem(this.GetLocalResourceObject("DiscountTypeApplication").ToString(), 2.ToString()));
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1590,7 +1590,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 this.ddlAutoReloadPeriod.Items.Add(new ListItem(this.GetLocalResourceObject("DescriptionWeek").ToString(), 2.ToString()));
                 this.ddlAutoReloadPeriod.Items.Add(new ListItem(this.GetLocalResourceObject("DescriptionMonth").ToString(), 3.ToString()));
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1600,7 +1600,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 this.ddlTimeGroup.Items.Add(new ListItem(this.GetLocalResourceObject("DescriptionNo").ToString(), 0.ToString()));
                 this.ddlTimeGroup.Items.Add(new ListItem(this.GetLocalResourceObject("DescriptionYes").ToString(), 1.ToString()));
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1612,7 +1612,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 this.ddlTravelPeriod.Items.Add(new ListItem(this.GetLocalResourceObject("DescriptionWeek").ToString(), 2.ToString()));
                 this.ddlTravelPeriod.Items.Add(new ListItem(this.GetLocalResourceObject("DescriptionMonth").ToString(), 3.ToString()));
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1622,7 +1622,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 this.ddlValidateMaturity.Items.Add(new ListItem(this.GetLocalResourceObject("DescriptionNo").ToString(), 0.ToString()));
                 this.ddlValidateMaturity.Items.Add(new ListItem(this.GetLocalResourceObject("DescriptionYes").ToString(), 1.ToString()));
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1632,7 +1632,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 this.dllCreditTransfer.Items.Add(new ListItem(this.GetLocalResourceObject("DescriptionNo").ToString(), 0.ToString()));
                 this.dllCreditTransfer.Items.Add(new ListItem(this.GetLocalResourceObject("DescriptionYes").ToString(), 1.ToString()));
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1642,7 +1642,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 this.ddlUpDataTable.Items.Add(new ListItem(this.GetLocalResourceObject("DescriptionNo").ToString(), 0.ToString()));
                 this.ddlUpDataTable.Items.Add(new ListItem(this.GetLocalResourceObject("DescriptionYes").ToString(), 1.ToString()));
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
 
@@ -1652,7 +1652,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages {
                 this.ddlCreditExtraction.Items.Add(new ListItem(this.GetLocalResourceObject("DescriptionNo").ToString(), 0.ToString()));
                 this.ddlCreditExtraction.Items.Add(new ListItem(this.GetLocalResourceObject("DescriptionYes").ToString(), 1.ToString()));
             } catch (System.Exception ex) {
-                ((Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, ((byte)(0)));
+                this.MasterPage.JavaScriptAlert(ex.Message, ((byte)(0)));
             }
         }
     }

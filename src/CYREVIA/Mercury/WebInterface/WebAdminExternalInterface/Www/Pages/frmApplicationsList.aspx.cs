@@ -103,7 +103,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -125,7 +125,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -161,12 +161,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(loperationResult.GetErrorMessages());
+                    MasterPage.JavaScriptAlert(loperationResult.GetErrorMessages());
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -228,12 +228,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert(loperationResult.GetErrorMessages());
+                    MasterPage.JavaScriptAlert(loperationResult.GetErrorMessages());
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -257,13 +257,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                     // The edit form is opened with both keys because an application is identified
                     // by the pair of application and issuer.
-                    string strQueryString = ((BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/Application/frmApplicationsForm.aspx?APP=" + lapp + "&ISS=" + liss;
+                    string strQueryString = MasterPage.BaseURL + "Seltefen/Admin/Application/frmApplicationsForm.aspx?APP=" + lapp + "&ISS=" + liss;
                     Response.Redirect(strQueryString);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 

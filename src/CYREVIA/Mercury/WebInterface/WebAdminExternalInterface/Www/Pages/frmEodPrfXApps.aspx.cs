@@ -73,7 +73,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// <param name="e"></param>
         protected void btnBack_Click(object sender, EventArgs e)
         {
-            Response.Redirect(((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/Eod/frmEodProfileList.aspx");
+            Response.Redirect(this.MasterPage.BaseURL + "Seltefen/Admin/Eod/frmEodProfileList.aspx");
         }
         #endregion
         #endregion
@@ -110,7 +110,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -125,7 +125,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -147,12 +147,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -174,12 +174,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -319,19 +319,19 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                 if (!result.IsValid)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 }
                 else
                 {
                     // After a successful update the page returns to the list. After an insert the
                     // form is cleared for the next new profile.
-                    if (!string.IsNullOrEmpty(this.hidProfileId.Value)) { Response.Redirect(((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/Eod/frmEodProfileList.aspx"); }
+                    if (!string.IsNullOrEmpty(this.hidProfileId.Value)) { Response.Redirect(this.MasterPage.BaseURL + "Seltefen/Admin/Eod/frmEodProfileList.aspx"); }
                     else { PrepareToInsert(); }
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -378,19 +378,19 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }
                     else
                     {
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(string.Format(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), pProfile), BaseMaster.JavaScriptAlertType.Warning);
+                        this.MasterPage.JavaScriptAlert(string.Format(GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(), pProfile), BaseMaster.JavaScriptAlertType.Warning);
                         this.hidProfileId.Value = string.Empty;
                         this.hidLoadTableApp.Value = string.Empty;
                     }
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Warning);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -423,7 +423,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
         #endregion

@@ -75,7 +75,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
             }
             catch (Exception exception)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(exception.Message, 0);
+                this.MasterPage.JavaScriptAlert(exception.Message, 0);
             }
         }
 
@@ -114,7 +114,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
             }
             catch (Exception exception)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(exception.Message, 0);
+                this.MasterPage.JavaScriptAlert(exception.Message, 0);
             }
         }
 
@@ -142,17 +142,17 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
                     }
                     else
                     {
-                        ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(string.Format(base.GetLocalResourceObject("INVALID_APP_ISS").ToString(), Extensions.DBToDecimal(this.hidApplicationId.Value), Extensions.DBToDecimal(this.hidIssuerId.Value)), 1);
+                        this.MasterPage.JavaScriptAlert(string.Format(base.GetLocalResourceObject("INVALID_APP_ISS").ToString(), Extensions.DBToDecimal(this.hidApplicationId.Value), Extensions.DBToDecimal(this.hidIssuerId.Value)), 1);
                     }
                 }
                 else
                 {
-                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), 1);
+                    this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), 1);
                 }
             }
             catch (Exception exception)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(exception.Message, 0);
+                this.MasterPage.JavaScriptAlert(exception.Message, 0);
             }
         }
 

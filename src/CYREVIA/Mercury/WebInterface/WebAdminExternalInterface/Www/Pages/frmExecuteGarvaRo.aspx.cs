@@ -196,7 +196,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             try
             {
-                ((BaseMaster)this.MasterPage).AddJavaScript("Pages/frmExecuteGarvaRo.js");
+                this.MasterPage.AddJavaScript("Pages/frmExecuteGarvaRo.js");
                 this.HasValidation = true;
                 this.LoadHeader();
 
@@ -217,7 +217,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -287,22 +287,22 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 vProcessa = StartProcess(vLocalFolderExeServiceGarvaRo, "now web", false, false);
                 if (vProcessa == null)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Erro ao executar o serviço GarvaRo.");
+                    this.MasterPage.JavaScriptAlert("Erro ao executar o serviço GarvaRo.");
                     return;
                 }
 
                 #endregion
 
-                ((BaseMaster)this.MasterPage).JavaScriptAlert("Processo iniciado com sucesso.");
+                this.MasterPage.JavaScriptAlert("Processo iniciado com sucesso.");
 
-                string vURL = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/IntegrZalriTro/frmExternalFileImportMtList.aspx";
+                string vURL = this.MasterPage.BaseURL + "Seltefen/IntegrZalriTro/frmExternalFileImportMtList.aspx";
                 // Response.Redirect ends the request with ThreadAbortException, which the catch
                 // below also intercepts.
                 Response.Redirect(vURL);
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert("Erro ao executar o serviço GarvaRo. [" + ex.Message + "]");
+                this.MasterPage.JavaScriptAlert("Erro ao executar o serviço GarvaRo. [" + ex.Message + "]");
             }
         }
 
@@ -318,7 +318,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert("Erro ao salvar configuração do serviço GarvaRo. [" + ex.Message + "]");
+                this.MasterPage.JavaScriptAlert("Erro ao salvar configuração do serviço GarvaRo. [" + ex.Message + "]");
             }
         }
 

@@ -52,10 +52,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             try
             {
-                ((BaseMaster)this.MasterPage).AddJavaScript("Pages/frmExternalFileImportDtList.js");
+                this.MasterPage.AddJavaScript("Pages/frmExternalFileImportDtList.js");
                 this.HasGrid = true;
                 this.LoadHeader();
-                ((BaseMaster)this.MasterPage).AddJavaScriptBodyOnLoad("PageIni();");
+                this.MasterPage.AddJavaScriptBodyOnLoad("PageIni();");
 
                 // The batch id is kept in hidRowEditId because gEFI_Id is a field that does not
                 // survive postbacks; later loads and paging read the hidden field.
@@ -81,7 +81,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -133,7 +133,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(vOpResult.GetErrorMessages());
+                this.MasterPage.JavaScriptAlert(vOpResult.GetErrorMessages());
             }
         }
 
@@ -234,7 +234,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 GridViewRow gvrow = gvExternalFileImportDt.Rows[vRowIndex];
                 HiddenField hidRowId = (HiddenField)gvrow.FindControl("hidRowId");
 
-                string vURL = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/IntegrZalriTro/frmExternalRejectCardList.aspx?RowId=" + hidRowId.Value;
+                string vURL = this.MasterPage.BaseURL + "Seltefen/IntegrZalriTro/frmExternalRejectCardList.aspx?RowId=" + hidRowId.Value;
                 Response.Redirect(vURL);
                 #endregion
             }
@@ -242,7 +242,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnBack_Click(object sender, EventArgs e)
         {
-            string vURL = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/IntegrZalriTro/frmExternalFileImportMtList.aspx";
+            string vURL = this.MasterPage.BaseURL + "Seltefen/IntegrZalriTro/frmExternalFileImportMtList.aspx";
             Response.Redirect(vURL);
 
         }
@@ -282,7 +282,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                             if (!vOpresult.IsValid)
                             {
-                              ((BaseMaster)this.MasterPage).JavaScriptAlert(vOpresult.GetErrorMessages());
+                              this.MasterPage.JavaScriptAlert(vOpresult.GetErrorMessages());
                             }
                         }
                     }
@@ -295,7 +295,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 

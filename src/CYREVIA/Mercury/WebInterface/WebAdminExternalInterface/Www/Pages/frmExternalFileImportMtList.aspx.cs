@@ -48,7 +48,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             try
             {
-                ((BaseMaster)this.MasterPage).AddJavaScript(@"Pages/frmExternalFileImportMtList.js");
+                this.MasterPage.AddJavaScript(@"Pages/frmExternalFileImportMtList.js");
 
                 // visualizar a div do esqueleto da GridList
                 base.HasGrid = true;
@@ -67,7 +67,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -119,7 +119,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(opRes.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(opRes.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -221,7 +221,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 GridViewRow selectedRow = gvExternalFileImportMt.Rows[index];
                 HiddenField hidRowId = (HiddenField)selectedRow.FindControl("hidRowId");
 
-                UrlConsult = ((BaseMaster)this.MasterPage).BaseURL + @"Seltefen/IntegrZalriTro/frmExternalFileImportDtList.aspx?RowId=" + hidRowId.Value;
+                UrlConsult = this.MasterPage.BaseURL + @"Seltefen/IntegrZalriTro/frmExternalFileImportDtList.aspx?RowId=" + hidRowId.Value;
 
                 // Opens the detail list for the selected file, passing its RowId in the query
                 // string.

@@ -81,7 +81,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             LoadHeader();
 
-            ((MasterPages.BaseMaster)MasterPage).AddJavaScript("js_FEntrada.js");
+            MasterPage.AddJavaScript("js_FEntrada.js");
 
             if (!Page.IsPostBack)
             {
@@ -121,7 +121,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     btnInsertLine.Enabled = false;
                     btnInsertValidity.Enabled = false;
 
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(this.GetLocalResourceObject("PARAMS_IS_EMPTY").ToString());
+                    MasterPage.JavaScriptAlert(this.GetLocalResourceObject("PARAMS_IS_EMPTY").ToString());
                 }
                 else
                 {
@@ -196,7 +196,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(err.Message.ToString());
+                MasterPage.JavaScriptAlert(err.Message.ToString());
             }
         }
 
@@ -235,7 +235,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(err.Message.ToString());
+                MasterPage.JavaScriptAlert(err.Message.ToString());
             }
         }
 
@@ -298,7 +298,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(err.Message.ToString());
+                MasterPage.JavaScriptAlert(err.Message.ToString());
             }
         }
 
@@ -328,7 +328,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception err)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(err.Message.ToString());
+                MasterPage.JavaScriptAlert(err.Message.ToString());
             }
         }
 
@@ -344,7 +344,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception exc)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(exc.Message);
+                MasterPage.JavaScriptAlert(exc.Message);
             }
         }
 
@@ -379,7 +379,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message.ToString());
+                MasterPage.JavaScriptAlert(ex.Message.ToString());
             }
         }
 
@@ -403,13 +403,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(objResult.GetErrorMessages());
+                    MasterPage.JavaScriptAlert(objResult.GetErrorMessages());
                 }
 
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message.ToString());
+                MasterPage.JavaScriptAlert(ex.Message.ToString());
             }
         }
 
@@ -475,7 +475,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
                         if (!objResultMaster.IsValid)
                         {
-                            ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(objResultMaster.GetErrorMessages());
+                            MasterPage.JavaScriptAlert(objResultMaster.GetErrorMessages());
                         }
                     }
                     else
@@ -483,7 +483,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         //Caso a pesquisa não retorne nada
 
                         //Alert para o usuario informando o codigo buscado
-                        ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(
+                        MasterPage.JavaScriptAlert(
                             string.Format(this.GetLocalResourceObject("REGISTER_NON_EXISTS").ToString(),
                             hidLGRM_ID.Value), MasterPages.BaseMaster.JavaScriptAlertType.Information);
 
@@ -495,12 +495,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(objResultMaster.GetErrorMessages());
+                    MasterPage.JavaScriptAlert(objResultMaster.GetErrorMessages());
                 }
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message.ToString());
+                MasterPage.JavaScriptAlert(ex.Message.ToString());
             }
         }
 
@@ -544,7 +544,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message.ToString());
+                MasterPage.JavaScriptAlert(ex.Message.ToString());
             }
         }
 
@@ -588,7 +588,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message.ToString());
+                MasterPage.JavaScriptAlert(ex.Message.ToString());
             }
         }
 
@@ -689,12 +689,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(this.GetLocalResourceObject("VALUE_PERCENT__AND__START_DATE__Required").ToString());
+                    MasterPage.JavaScriptAlert(this.GetLocalResourceObject("VALUE_PERCENT__AND__START_DATE__Required").ToString());
                 }
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message.ToString());
+                MasterPage.JavaScriptAlert(ex.Message.ToString());
             }
         }
 
@@ -795,18 +795,18 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     else
                     {
                         this.PrepareToInsert();
-                        ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(this.GetLocalResourceObject("INSERT_SUCCESS").ToString());
+                        MasterPage.JavaScriptAlert(this.GetLocalResourceObject("INSERT_SUCCESS").ToString());
                     }
                 }
                 else
                 {
-                    ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(objResult.GetErrorMessages());
+                    MasterPage.JavaScriptAlert(objResult.GetErrorMessages());
                 }
 
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message.ToString());
+                MasterPage.JavaScriptAlert(ex.Message.ToString());
             }
 
         }
@@ -826,7 +826,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-                ((MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message.ToString());
+                MasterPage.JavaScriptAlert(ex.Message.ToString());
             }
         }
         #endregion

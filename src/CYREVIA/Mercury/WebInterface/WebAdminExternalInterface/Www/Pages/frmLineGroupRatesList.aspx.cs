@@ -56,12 +56,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         {
             try
             {
-                String paramsSend = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/ClrTransportProvidersRates/frmLineGroupRatesForm.aspx?TP_ID=" + hidTP_ID.Value.ToString() + "&TPR_ID=" + hidTPR_ID.Value.ToString();
+                String paramsSend = this.MasterPage.BaseURL + "Seltefen/Admin/ClrTransportProvidersRates/frmLineGroupRatesForm.aspx?TP_ID=" + hidTP_ID.Value.ToString() + "&TPR_ID=" + hidTPR_ID.Value.ToString();
                 Response.Redirect(paramsSend);
             }
             catch (Exception ex)
             {
-               ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+               this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -75,7 +75,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-               ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+               this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -94,7 +94,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-               ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+               this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         protected void gvList_RowCommand(object sender, GridViewCommandEventArgs e)
@@ -110,14 +110,14 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     // must stay the id column and be rendered as plain text.
                     decimal id = gvList.Rows[SelectedRow].Cells[0].Text.DBToDecimal();
                     
-                    String paramsSend = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/ClrTransportProvidersRates/frmLineGroupRatesForm.aspx?TP_ID=" + hidTP_ID.Value.ToString() + "&TPR_ID=" + hidTPR_ID.Value.ToString() + "&LGRM_ID=" + id.ToString();
+                    String paramsSend = this.MasterPage.BaseURL + "Seltefen/Admin/ClrTransportProvidersRates/frmLineGroupRatesForm.aspx?TP_ID=" + hidTP_ID.Value.ToString() + "&TPR_ID=" + hidTPR_ID.Value.ToString() + "&LGRM_ID=" + id.ToString();
                     Response.Redirect(paramsSend);
                     
                 }
             }
             catch (Exception ex)
             {
-               ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+               this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -153,7 +153,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-               ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+               this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -218,7 +218,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     if (string.IsNullOrEmpty(hidTP_ID.Value) || string.IsNullOrEmpty(hidTPR_ID.Value))
                     {
                         this.btnInsert.Enabled = false;
-                        ((BaseMaster)this.MasterPage).JavaScriptAlert(GetLocalResourceObject("PARAMS_IS_EMPTY").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                        this.MasterPage.JavaScriptAlert(GetLocalResourceObject("PARAMS_IS_EMPTY").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     }
                     else
                     {
@@ -231,7 +231,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-               ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+               this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         private void Interface_LoadGroupInteration()
@@ -289,7 +289,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-               ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+               this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         private void LoadComboStatus()
@@ -305,7 +305,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception ex)
             {
-               ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
+               this.MasterPage.JavaScriptAlert(ex.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
         #endregion

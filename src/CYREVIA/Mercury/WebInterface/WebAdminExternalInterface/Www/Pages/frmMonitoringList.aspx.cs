@@ -131,7 +131,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             // type and an empty key would be ignored by ClientScriptManager.
             Page.ClientScript.RegisterClientScriptBlock(GetType(), "", @"<script language='javascript' type='text/javascript'>function RefreshForm()
                     {   
-                        var lUrl = '" + ((BaseMaster)MasterPage).BaseURL + @"';
+                        var lUrl = '" + MasterPage.BaseURL + @"';
                         
                         var lType = '" + gType + @"';
 
@@ -153,7 +153,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     }</script> 
                     ");
             Page.ClientScript.RegisterClientScriptBlock(GetType(), "RefreshForm", "<script language=\"javascript\" type=\"text/javascript\">jQuery(document).ready(LoadForm('" + interval_.ToString() + "'));;</script>");
-            ((BaseMaster)this.MasterPage).AddJavaScriptBodyOnLoad("RefreshForm();");
+            this.MasterPage.AddJavaScriptBodyOnLoad("RefreshForm();");
         }
         protected void btnFilter_Click(object sender, EventArgs e)
         {
@@ -355,7 +355,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 int row = Convert.ToInt32(e.CommandArgument);
                 GridViewRow gridViewRow = gvExecutedScheduler.Rows[row];
-                string url = ((BaseMaster)this.MasterPage).BaseURL + @"Seltefen/Admin/EOD/frmMonitoringDetails.aspx?RowEditId=" + gridViewRow.Cells[9].Text + @"&_ProcessId=" + gridViewRow.Cells[10].Text;
+                string url = this.MasterPage.BaseURL + @"Seltefen/Admin/EOD/frmMonitoringDetails.aspx?RowEditId=" + gridViewRow.Cells[9].Text + @"&_ProcessId=" + gridViewRow.Cells[10].Text;
                 Response.Redirect(url);
             }
         }

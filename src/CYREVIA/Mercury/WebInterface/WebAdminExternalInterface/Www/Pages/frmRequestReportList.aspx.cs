@@ -80,7 +80,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                                                              lTimerRefrest.ToString() + "'));;</script>"
                                                              );
 
-            ((BaseMaster)MasterPage).AddJavaScriptBodyOnLoad("RefreshForm();");    
+            MasterPage.AddJavaScriptBodyOnLoad("RefreshForm();");    
         }
 
         private void FillComboQtdPages()

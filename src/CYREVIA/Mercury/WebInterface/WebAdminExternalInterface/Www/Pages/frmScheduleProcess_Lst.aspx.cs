@@ -43,14 +43,14 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
 
         protected void btnImmediate_Click(object sender, EventArgs e)
         {
-            string baseURL = ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).BaseURL;
+            string baseURL = this.MasterPage.BaseURL;
             string url = baseURL + "Seltefen/Admin/EOD/frmImmediateGenerationForm.aspx";
             this.Response.Redirect(url);
         }
 
         protected void btnInsert_Click(object sender, EventArgs e)
         {
-            string baseURL = ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).BaseURL;
+            string baseURL = this.MasterPage.BaseURL;
             string url = baseURL + "Seltefen/Admin/EOD/frmScheduleProcess_Ins.aspx";
             this.Response.Redirect(url);
         }
@@ -90,11 +90,11 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
                 // edit.
                 if (row.Cells[7].Text == "5")
                 {
-                    str2 = ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/EOD/frmImmediateGenerationForm.aspx?RowEditId=" + row.Cells[0].Text;
+                    str2 = this.MasterPage.BaseURL + "Seltefen/Admin/EOD/frmImmediateGenerationForm.aspx?RowEditId=" + row.Cells[0].Text;
                 }
                 else
                 {
-                    str2 = ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/EOD/frmScheduleProcess_Ins.aspx?RowEditId=" + row.Cells[0].Text;
+                    str2 = this.MasterPage.BaseURL + "Seltefen/Admin/EOD/frmScheduleProcess_Ins.aspx?RowEditId=" + row.Cells[0].Text;
                 }
                 this.Response.Redirect(str2);
             }
@@ -174,7 +174,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
             }
             catch (Exception exception)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(exception.Message, 0);
+                this.MasterPage.JavaScriptAlert(exception.Message, 0);
             }
         }
 
@@ -227,7 +227,7 @@ using TableDefinitions = CYREVIA.Mercury.DataObjects.TableDefinitions;
             }
             else
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(result.GetErrorMessages(), 0);
+                this.MasterPage.JavaScriptAlert(result.GetErrorMessages(), 0);
             }
             this.gvList.Columns[7].Visible = false;
         }

@@ -53,10 +53,10 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             try
             {
 
-                ((BaseMaster)this.MasterPage).AddJavaScript("Pages/frmUserExportBatchList.js");
+                this.MasterPage.AddJavaScript("Pages/frmUserExportBatchList.js");
                 HasGrid = true;
                 LoadHeader();
-                ((BaseMaster)this.MasterPage).AddJavaScriptBodyOnLoad("PageIni();"); 
+                this.MasterPage.AddJavaScriptBodyOnLoad("PageIni();"); 
 
                 // Only the first request loads the list; postbacks rely on view state, and the
                 // search and paging events reload it themselves.
@@ -67,7 +67,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             catch (Exception error)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(error.Message, BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(error.Message, BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -111,7 +111,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
             else
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(Extensions.GetErrorMessages(ObjOperationResult), BaseMaster.JavaScriptAlertType.Error);
+                this.MasterPage.JavaScriptAlert(Extensions.GetErrorMessages(ObjOperationResult), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -168,7 +168,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 GridViewRow row = gvUserExportBatch.Rows[gvUserExportBatchRow];
                 HiddenField hidRowEditId = (HiddenField)row.FindControl("hidRowId");
                 // Passes the batch's hidden row id as RowId to the user-export list page.
-                string strURL = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/IntegrZalriTro/frmUserExportList.aspx?RowId=" + hidRowEditId.Value;
+                string strURL = this.MasterPage.BaseURL + "Seltefen/IntegrZalriTro/frmUserExportList.aspx?RowId=" + hidRowEditId.Value;
                 Response.Redirect(strURL);
             }
         }

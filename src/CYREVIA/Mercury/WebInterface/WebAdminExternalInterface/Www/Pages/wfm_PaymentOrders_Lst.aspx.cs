@@ -181,7 +181,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     string[] lScheduledPaymentParameters = e.CommandArgument.ToString().Split('|');
                     if (lScheduledPaymentParameters.Length != 4)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("InvalidParameterCount").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                        MasterPage.JavaScriptAlert(GetLocalResourceObject("InvalidParameterCount").ToString(), BaseMaster.JavaScriptAlertType.Error);
                         return;
                     }
 
@@ -209,12 +209,12 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     OperationResult lResult = ScheduledPayments.CancelScheduledPayment(lValues, Www.LocalInstance.ConnectionInfo);
                     if (lResult.IsValid == false)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                        MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                         return;
                     }
                     LoadPaymentOrderGrid(Wuc_PaginacaoSPFM.atualpage);
                     string lCancelSuccessful = GetLocalResourceObject("CancelSuccessful").ToString();
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(string.Format(lCancelSuccessful, lProviderIdNn, lScheduledPaymentNumber), BaseMaster.JavaScriptAlertType.Information);
+                    this.MasterPage.JavaScriptAlert(string.Format(lCancelSuccessful, lProviderIdNn, lScheduledPaymentNumber), BaseMaster.JavaScriptAlertType.Information);
                     break;
                 case "details":
                     string lSpId = e.CommandArgument.ToString();
@@ -223,7 +223,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     string[] lParameters = e.CommandArgument.ToString().Split('|');
                     if (lParameters.Length != 3)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("InvalidParameterCount").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                        MasterPage.JavaScriptAlert(GetLocalResourceObject("InvalidParameterCount").ToString(), BaseMaster.JavaScriptAlertType.Error);
                         return;
                     }
 
@@ -242,13 +242,13 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                     OperationResult lUpdateStatusResult = ScheduledPayments.UpdateScheduledPayment(lUpdateStatusValues, Www.LocalInstance.ConnectionInfo);
                     if (lUpdateStatusResult.IsValid == false)
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert(lUpdateStatusResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                        MasterPage.JavaScriptAlert(lUpdateStatusResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                         return;
                     }
 
                     LoadPaymentOrderGrid(Wuc_PaginacaoSPFM.atualpage);
                     string lSuccessMessage = GetLocalResourceObject("ResendSuccessful").ToString();
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(string.Format(lSuccessMessage, lProviderNn), BaseMaster.JavaScriptAlertType.Information);
+                    this.MasterPage.JavaScriptAlert(string.Format(lSuccessMessage, lProviderNn), BaseMaster.JavaScriptAlertType.Information);
                     break;
             }
         }
@@ -590,11 +590,11 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                 {
                     Wuc_PaginacaoSPFM.Visible = false;
                     grdPaymentOrders.Visible = false;
-                    ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NoData").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                    MasterPage.JavaScriptAlert(GetLocalResourceObject("NoData").ToString(), BaseMaster.JavaScriptAlertType.Error);
                     return;
                 }
 
-                ((BaseMaster)MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), BaseMaster.JavaScriptAlertType.Error);
                 return;
             }
 
@@ -613,7 +613,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             {
                 Wuc_PaginacaoSPFM.Visible = false;
                 this.grdPaymentOrders.Visible = false;
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NoData").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("NoData").ToString(), BaseMaster.JavaScriptAlertType.Error);
             }
         }
 
@@ -663,7 +663,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
             if (!lAllow)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(GetLocalResourceObject("NOT_ALLOWED").ToString(), BaseMaster.JavaScriptAlertType.Error);
+                MasterPage.JavaScriptAlert(GetLocalResourceObject("NOT_ALLOWED").ToString(), BaseMaster.JavaScriptAlertType.Error);
                 btnSearch.Enabled = false;
                 grdPaymentOrders.Visible = false;
                 return;

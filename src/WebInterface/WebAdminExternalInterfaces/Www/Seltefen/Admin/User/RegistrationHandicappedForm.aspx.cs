@@ -67,7 +67,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
 
       catch (Exception ex)
       {
-        ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+        MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
       }
     }
 
@@ -92,12 +92,12 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
         }
         else
         {
-          ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(_orResult.GetErrorMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+          MasterPage.JavaScriptAlert(_orResult.GetErrorMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
         }
       }
       catch (Exception ex)
       {
-        ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+        MasterPage.JavaScriptAlert(ex.Message, CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
       }
     }
 
@@ -109,7 +109,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
       // postbacks included, while it stays in the session.
       if (Session["HistoryMsg"] != null)
       {
-        ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(Session["HistoryMsg"].ToString(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
+        MasterPage.JavaScriptAlert(Session["HistoryMsg"].ToString(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
       }
     }
 
@@ -175,11 +175,11 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
             // that case is the fixed success text shown instead.
             if (_orResult.GetFullOperationMessages() != "<No Operation Messages>")
             {
-              ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(_orResult.GetFullOperationMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
+              MasterPage.JavaScriptAlert(_orResult.GetFullOperationMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
             }
             else
             {
-              ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Recadastro efetuado com sucesso!", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
+              MasterPage.JavaScriptAlert("Recadastro efetuado com sucesso!", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
             }
             // UserId is reset from the request before reloading, so the grid reflects the row just
             // inserted.
@@ -192,12 +192,12 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
           }
           else
           {
-            ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(_orResult.GetErrorMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+            MasterPage.JavaScriptAlert(_orResult.GetErrorMessages(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
           }
         }
         else
         {
-          ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Este usuário tem um cartão válido", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
+          MasterPage.JavaScriptAlert("Este usuário tem um cartão válido", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Error);
         }
       }
       catch (Exception)

@@ -85,7 +85,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                                 
                                 if (string.IsNullOrEmpty(operador) || string.IsNullOrEmpty(senha))
                                 {
-                                    ((BaseMaster)MasterPage).JavaScriptAlert("Operador e/ou senha não encontrado(s).", 0);
+                                    MasterPage.JavaScriptAlert("Operador e/ou senha não encontrado(s).", 0);
                                     return;
                                 }
 
@@ -109,26 +109,26 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
 
                                 if (lMessage.IsValid)
                                 {
-                                    ((BaseMaster)MasterPage).JavaScriptAlert("E-mail enviado com sucesso.", 1);
+                                    MasterPage.JavaScriptAlert("E-mail enviado com sucesso.", 1);
                                 }
                                 else
-                                    ((BaseMaster)MasterPage).JavaScriptAlert("Endereço de e-mail não encontrado.", 0);
+                                    MasterPage.JavaScriptAlert("Endereço de e-mail não encontrado.", 0);
 
                             }
                             else
                             {
-                                ((BaseMaster)MasterPage).JavaScriptAlert("Endereço de e-mail não encontrado.", 0);
+                                MasterPage.JavaScriptAlert("Endereço de e-mail não encontrado.", 0);
                             }
                         }
                         else
                         {
-                            ((BaseMaster)MasterPage).JavaScriptAlert("Endereço de e-mail não encontrado.", 0);
+                            MasterPage.JavaScriptAlert("Endereço de e-mail não encontrado.", 0);
                         }
                     }
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert("Selecione o item para enviar o e-mail.", 0);
+                    MasterPage.JavaScriptAlert("Selecione o item para enviar o e-mail.", 0);
                     return;
                 }
             }
@@ -138,12 +138,12 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                 OperationResult lMessage = DataObjects.RegistrationOperator.UnblockOperator(LocalInstance.ConnectionInfo, lPrvId, this.SessionUser.Name, DateTime.Now);
                 if (lMessage.IsValid)
                 {
-                   ((BaseMaster)MasterPage).JavaScriptAlert("Usuários Desbloqueados com sucesso!", 1);
+                   MasterPage.JavaScriptAlert("Usuários Desbloqueados com sucesso!", 1);
                    
                 }
                 else
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert("Erro ao Desbloquear os usuários. Por favor tente novamente", 1);
+                    MasterPage.JavaScriptAlert("Erro ao Desbloquear os usuários. Por favor tente novamente", 1);
                    
                 }
             }
@@ -160,11 +160,11 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             OperationResult lMessage = DataObjects.RegistrationOperator.BlockPeriod(LocalInstance.ConnectionInfo, this.SessionUser.Name, DateTime.Now, pCity);
             if (lMessage.IsValid)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert("Usuários Bloqueados com sucesso!", 1);
+                MasterPage.JavaScriptAlert("Usuários Bloqueados com sucesso!", 1);
             }
             else
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert("Erro ao bloquear os usuários. Por favor tente novamente", 1);
+                MasterPage.JavaScriptAlert("Erro ao bloquear os usuários. Por favor tente novamente", 1);
             }
         }
         protected void btnExportar_Click(object sender, EventArgs e)
@@ -210,7 +210,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, 0);
+                MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
         protected void btnPassGeneration_Click(object sender, System.EventArgs e)
@@ -237,11 +237,11 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                     if (ret.IsValid)
                     {
                         Interface_LoadPage();
-                        ((BaseMaster)MasterPage).JavaScriptAlert("Senha(s) gerada(s) com sucesso.", 1);
+                        MasterPage.JavaScriptAlert("Senha(s) gerada(s) com sucesso.", 1);
                     }
                     else
                     {
-                        ((BaseMaster)MasterPage).JavaScriptAlert("Erro na geração de senha.", 0);
+                        MasterPage.JavaScriptAlert("Erro na geração de senha.", 0);
                     }
 
                 }
@@ -251,7 +251,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, 0);
+                MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 
@@ -264,12 +264,12 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                 OperationResult ret = DataObjects.RegistrationOperator.GenerateAllPassword(LocalInstance.ConnectionInfo, this.SessionUser.Name, DateTime.Now, pCity);
                 if (ret.IsValid)
                 {
-                    ((BaseMaster)MasterPage).JavaScriptAlert("Senha(s) gerada(s) com sucesso.", 1);
+                    MasterPage.JavaScriptAlert("Senha(s) gerada(s) com sucesso.", 1);
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, 0);
+                MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 
@@ -303,7 +303,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
 
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, 0);
+                MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 
@@ -341,11 +341,11 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                     btnPassGeneration.Visible = grdSendMails.Rows.Count > 0;
                 }
                 else
-                    ((BaseMaster)MasterPage).JavaScriptAlert(lResult.GetErrorMessages(), 0);
+                    MasterPage.JavaScriptAlert(lResult.GetErrorMessages(), 0);
             }
             catch (Exception ex)
             {
-                ((BaseMaster)MasterPage).JavaScriptAlert(ex.Message, 0);
+                MasterPage.JavaScriptAlert(ex.Message, 0);
             }
         }
 

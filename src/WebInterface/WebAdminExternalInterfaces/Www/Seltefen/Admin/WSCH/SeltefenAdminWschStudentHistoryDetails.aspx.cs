@@ -59,7 +59,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             }
             catch (Exception ex)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -244,12 +244,12 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                     }
                     else
                     {
-                        ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert("Erro ao atualizar o histórico do aluno.");
+                        this.MasterPage.JavaScriptAlert("Erro ao atualizar o histórico do aluno.");
                     }
                 }
                 else
                 {
-                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert("Erro ao atualizar os dados do aluno.");
+                    this.MasterPage.JavaScriptAlert("Erro ao atualizar os dados do aluno.");
                 }
             }
         }
@@ -278,7 +278,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             }
             catch (Exception ex)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -307,7 +307,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             }
             else
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).JavaScriptAlert(resultStudentHistory.GetErrorMessages());
+                this.MasterPage.JavaScriptAlert(resultStudentHistory.GetErrorMessages());
             }
           
         }
@@ -322,13 +322,13 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             // tem que carregar o Id da escola para que ao voltar mostre os registro a que aquele perfil/escola tenha acesso.
             if (gPrvId > 0)
             {
-                string url = ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/WSCH/StudentHistoryList.aspx" + "?EscolaId=" + gPrvId;
+                string url = this.MasterPage.BaseURL + "Seltefen/Admin/WSCH/StudentHistoryList.aspx" + "?EscolaId=" + gPrvId;
 
                 Response.Redirect(url);
             }
             else
             {
-                string url = ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/WSCH/StudentHistoryList.aspx";
+                string url = this.MasterPage.BaseURL + "Seltefen/Admin/WSCH/StudentHistoryList.aspx";
                 Response.Redirect(url);
             }
         }

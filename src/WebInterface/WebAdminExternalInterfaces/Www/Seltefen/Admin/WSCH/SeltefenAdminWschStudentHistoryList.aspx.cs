@@ -105,7 +105,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             }
             catch (Exception ex)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
 
         }
@@ -177,12 +177,12 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                 }
                 else
                 {
-                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(StudentHistoryOR.GetErrorMessages());
+                    MasterPage.JavaScriptAlert(StudentHistoryOR.GetErrorMessages());
                 }
             }
             catch (Exception ex)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -198,7 +198,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             // every load while it is set.
             if (Session["HistoryMsg"] != null)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(Session["HistoryMsg"].ToString(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                MasterPage.JavaScriptAlert(Session["HistoryMsg"].ToString(), CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
             }            
         }
 
@@ -231,7 +231,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                 String schID = ddlNameSchool.Value;
                 if (!string.IsNullOrEmpty(schID))
                 {
-                    string appPath = ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/WSCH/StudentHistoryDetails.aspx?StudentId=" + historyId;
+                    string appPath = MasterPage.BaseURL + "Seltefen/Admin/WSCH/StudentHistoryDetails.aspx?StudentId=" + historyId;
                     // Response.Redirect(string) ends the request, so the result alert after this
                     // branch is not reached on select.
                     Response.Redirect(appPath);
@@ -240,7 +240,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                 {
                     // When no school is selected, the details page gets _EscolaId=0 along with the
                     // student id.
-                    string appPath = ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/WSCH/StudentHistoryDetails.aspx?StudentId=" + historyId + "&_EscolaId=" + 0;
+                    string appPath = MasterPage.BaseURL + "Seltefen/Admin/WSCH/StudentHistoryDetails.aspx?StudentId=" + historyId + "&_EscolaId=" + 0;
                     Response.Redirect(appPath);
                 }
                 
@@ -262,11 +262,11 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             
             if (updateOR.IsValid)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Operação realizada com sucesso.", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                MasterPage.JavaScriptAlert("Operação realizada com sucesso.", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
             }
             else
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(updateOR.GetErrorMessages());
+                MasterPage.JavaScriptAlert(updateOR.GetErrorMessages());
             }
         }
 
@@ -285,7 +285,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             }
             catch (Exception ex)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
 
         #endregion

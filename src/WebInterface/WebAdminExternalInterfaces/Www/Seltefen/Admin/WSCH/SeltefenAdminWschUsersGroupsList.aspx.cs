@@ -58,7 +58,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             }
             catch (Exception ex)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -112,18 +112,18 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                 }
                 else
                 {
-                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(lUsersGroupsListOR.GetErrorMessages());
+                    MasterPage.JavaScriptAlert(lUsersGroupsListOR.GetErrorMessages());
                 }
             }
             catch (Exception ex)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
         private void Interface_LoadFormInsert()
         {
-            string appPath = ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/WSCH/UserGroupForm.aspx";
+            string appPath = MasterPage.BaseURL + "Seltefen/Admin/WSCH/UserGroupForm.aspx";
             Response.Redirect(appPath);
         }
         #endregion Métodos
@@ -155,7 +155,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
 
             if (e.CommandName == "PermissionRow")
             {
-                string appPath = ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).BaseURL + "Seltefen/Admin/WSCH/UserGroupPermissionsForm.aspx?GroupId=" + groupId;
+                string appPath = MasterPage.BaseURL + "Seltefen/Admin/WSCH/UserGroupPermissionsForm.aspx?GroupId=" + groupId;
                 Page.Response.Redirect(appPath);
             }
             else if (e.CommandName == "DeleteRow")
@@ -170,7 +170,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                 OperationResult deleteOR = DataObjects.UserGroup.Update(LocalInstance.ConnectionInfo, dataCollectionColl);
                 if (deleteOR.IsValid)
                 {
-                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert("Operação realizada com sucesso.", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
+                    MasterPage.JavaScriptAlert("Operação realizada com sucesso.", CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster.JavaScriptAlertType.Success);
 
                     // After a successful deactivation the list reloads at page 1, keeping the
                     // current description filter.
@@ -178,7 +178,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                 }
                 else
                 {
-                    ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(deleteOR.GetErrorMessages());
+                    MasterPage.JavaScriptAlert(deleteOR.GetErrorMessages());
                 }
             }
         }   
@@ -199,7 +199,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             }
             catch (Exception ex)
             {
-                ((CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.MasterPages.BaseMaster)MasterPage).JavaScriptAlert(ex.Message);
+                MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 

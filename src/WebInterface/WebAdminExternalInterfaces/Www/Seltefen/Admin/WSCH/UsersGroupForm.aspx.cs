@@ -44,17 +44,17 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                 vOutPut = DataObjects.UserGroup.Insert(CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.LocalInstance.ConnectionInfo, param);
                 if (vOutPut.IsValid)
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert("Grupo salvo com sucesso", BaseMaster.JavaScriptAlertType.Error);
+                    this.MasterPage.JavaScriptAlert("Grupo salvo com sucesso", BaseMaster.JavaScriptAlertType.Error);
                     txtDesc.Text = string.Empty;
                 }
                 else
                 {
-                    ((BaseMaster)this.MasterPage).JavaScriptAlert(vOutPut.GetErrorMessages());
+                    this.MasterPage.JavaScriptAlert(vOutPut.GetErrorMessages());
                 }
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -68,7 +68,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
             }
             catch (Exception ex)
             {
-                ((BaseMaster)this.MasterPage).JavaScriptAlert(ex.Message);
+                this.MasterPage.JavaScriptAlert(ex.Message);
             }
         }
 
@@ -87,7 +87,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
 
         protected void btnReturn_Click(object sender, EventArgs e)
         {
-            string vURL = ((BaseMaster)this.MasterPage).BaseURL + "Seltefen/Admin/WSCH/UsersGroupsList.aspx";
+            string vURL = this.MasterPage.BaseURL + "Seltefen/Admin/WSCH/UsersGroupsList.aspx";
             Response.Redirect(vURL);
         }
 
