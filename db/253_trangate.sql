@@ -1,6 +1,6 @@
 -- TranGate's Paygate (Paygate/Model/Paygate.cs, Paygate/Util/Audit.cs): it works only on its database
 -- (setting "database" of BanksResource.xml), the orders of db/250_library_tables.sql (PAYGATE_ORDERS, and
--- PRC_VALIDATEORDER in db/300_procs_pr0.sql), the shops that sign in with shopid/password, and its audit
+-- PRC_VALIDATEORDER in db/300_procs_eod.sql), the shops that sign in with shopid/password, and its audit
 -- events. A new order is in status 10 (open); 20 and 70 are paid (PRC_VALIDATEORDER, ValidateRechargeOrderPayment).
 
 CREATE TABLE PAYGATE_SHOPS (
