@@ -41,15 +41,12 @@ namespace CYREVIA.Mercury.DataObjects
 
             try
             {
-                // The shop, service type and date values are placed into the query text in this
-                // order, so they must match the placeholder positions {0}, {1} and {2}.
-                string vSql = string.Format(QueryDictionaries.DataScheduledHoursQd.qGetDataScheduledHours,
-                    pFields[DataScheduledHoursTd._SHO_ID],
-                    pFields[DataScheduledHoursTd._TPS_ID],
-                    pFields[DataScheduledHoursTd._DSH_DATE]);
-
-                var select = new SelectCommand(vSql);
-                start.ReturnObject = select.ReturnData(Instance.CreateDatabase(pConnInfo));
+                // The shop, service type and date values go to the query as its parameters.
+                var select = new SqlQuery(Instance.CreateDatabase(pConnInfo), QueryDictionaries.DataScheduledHoursQd.qGetDataScheduledHours);
+                select.AddParameter(DataScheduledHoursTd._SHO_ID.Name, pFields[DataScheduledHoursTd._SHO_ID]);
+                select.AddParameter(DataScheduledHoursTd._TPS_ID.Name, pFields[DataScheduledHoursTd._TPS_ID]);
+                select.AddParameter(DataScheduledHoursTd._DSH_DATE.Name, pFields[DataScheduledHoursTd._DSH_DATE]);
+                start.ReturnObject = select.ExecuteDataTable();
 
                 // An empty result is reported as a not-found error, but the empty table stays in
                 // ReturnObject, so callers must check OperationException before reading rows.

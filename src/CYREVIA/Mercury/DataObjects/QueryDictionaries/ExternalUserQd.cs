@@ -36,8 +36,8 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 								ExternalUser LEFT JOIN ExternalUserxTransportProvider 
 									ON	ExternalUser.EUSR_ID = ExternalUserxTransportProvider.EUSR_ID
 							WHERE 
-									EUSR_LOGIN		= '{0}'
-								AND EUSR_PASSWORD	= '{1}'
+									EUSR_LOGIN		= >>EUSR_LOGIN
+								AND EUSR_PASSWORD	= >>EUSR_PASSWORD
 								AND EUSR_STATUS		= 'A'";
             }
         }
