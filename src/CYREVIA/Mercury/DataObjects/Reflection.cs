@@ -16,10 +16,13 @@ namespace CYREVIA.Mercury.DataObjects
             try
             {
                 // The data-object assemblies the callers name are built into this one, so a type the
-                // named assembly does not give is taken from here; one found nowhere is null, the next
-                // line then throws, and the catch turns that into an error result.
+                // named assembly does not give is taken from here; one found nowhere, or outside the data
+                // objects, is null, the call then throws, and the catch turns that into an error result.
                 Type lType = Type.GetType(namespaceName + "." + typeName + "," + assemblyName)
                              ?? typeof(Reflection).Assembly.GetType(namespaceName + "." + typeName);
+                // The names come from a page's query string: only the data objects are called.
+                if (lType != null && !lType.FullName.StartsWith(typeof(Reflection).Namespace + "."))
+                    lType = null;
                 // The method must return an OperationResult, or the cast fails. Exceptions thrown
                 // inside the method reach the catch wrapped in TargetInvocationException.
                 lReturn = (OperationResult)lType.InvokeMember(methodName, BindingFlags.Static | BindingFlags.Public | BindingFlags.InvokeMethod, null, null, pParams);

@@ -24,6 +24,9 @@ namespace CYREVIA.Mercury.Utility
                         break;
                 }
             }
+            // The names come from the lookup page's query string: only the data objects are called.
+            if (!lType.FullName.StartsWith("CYREVIA.Mercury.DataObjects."))
+                throw new ArgumentException("Type not allowed: " + lTypeName);
             return (string)lType.InvokeMember(pMethod, BindingFlags.Static | BindingFlags.Public | BindingFlags.InvokeMethod, null, null, pParams);
         }
     }
