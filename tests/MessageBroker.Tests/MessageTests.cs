@@ -232,6 +232,24 @@ namespace MessageBroker.Tests
             Assert.Equal(new byte[] { 1, 2 }, back.WriteTransactionBuffer);
         }
 
+        [Serializable]
+        public class Foreign
+        {
+            public static int Built;
+            [System.Runtime.Serialization.OnDeserialized]
+            void Done(System.Runtime.Serialization.StreamingContext pContext) { Built++; }
+        }
+
+        [Fact]
+        public void SerializedMessages_BuildNoOtherTypeFromTheBody()
+        {
+            var stream = new MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, new Foreign());
+            Assert.ThrowsAny<Exception>(() => new CreditPrvSaleNetworkMessage(stream.ToArray(), 1));
+            Assert.ThrowsAny<Exception>(() => new MifareHandlePeriodMessage(new MifareHandleMessageWraper { Version = 1, Body = stream.ToArray() }));
+            Assert.Equal(0, Foreign.Built);
+        }
+
         [Fact]
         public void MifareHandlePeriodMessage_RoundTripThroughItsWrapper()
         {

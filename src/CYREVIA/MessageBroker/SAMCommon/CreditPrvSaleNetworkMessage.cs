@@ -186,6 +186,7 @@ namespace CYREVIA.MessageBroker.SAMCommon
                 using (MemoryStream tempStream = new System.IO.MemoryStream(pData))
                 {
                     BinaryFormatter binaryFormatter = new BinaryFormatter();
+                    binaryFormatter.Binder = new StructBinder(Type.GetType(ObjectsVersion[_version]));
                     newObject = Convert.ChangeType(
                                         binaryFormatter.Deserialize(tempStream),
                                         Type.GetType(ObjectsVersion[_version]));

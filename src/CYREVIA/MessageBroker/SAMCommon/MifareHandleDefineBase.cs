@@ -47,6 +47,7 @@ namespace CYREVIA.MessageBroker.SAMCommon
                 using (MemoryStream stream = new MemoryStream(pData))
                 {
                     BinaryFormatter formatter = new BinaryFormatter();
+                    formatter.Binder = new StructBinder(Type.GetType(ObjectsVersion[_version]));
                     packet = Convert.ChangeType(formatter.Deserialize(stream), Type.GetType(ObjectsVersion[_version]));
                 }
                 
