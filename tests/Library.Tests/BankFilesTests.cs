@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Text.RegularExpressions;
 using CYREVIA.Mercury.Library.Class;
 using Xunit;
 
@@ -136,6 +137,38 @@ namespace CYREVIA.Mercury.Library.Tests
             Assert.Equal("A", Scalar("SELECT RFM_STATUSFILE FROM RETURNFILESMT WHERE RFM_FILENAME = >>P0", "R" + slip + ".RET"));
             Assert.Equal(27.5m, Convert.ToDecimal(Scalar("SELECT SP_PAIDVALUE FROM SCHEDULEDPAYMENTS WHERE SP_ID = >>P0 AND SP_DTPAYMENT = TRUNC(SYSDATE)", slip)));
             Assert.Equal("Q", Scalar("SELECT ROM_STATUS FROM RECHARGEORDERMT WHERE PRV_ID = >>P0 AND ROM_TRANID = >>P1", provider, slip));
+        }
+
+        [Fact]
+        public void BankFileJobsSendAndTakeNothingWhenTheSftpServerHasAnotherHostKey()
+        {
+            decimal provider = NewProvider(), slip = NewProvider();
+            AddSlip(provider, slip, 0);
+            Run("UPDATE CEDENTE SET CED_BILLETCOMPONENT = '1' WHERE BK_ID = 600 AND CED_ID = 1");
+            string sent = Path.Combine(Root(), "run", "sftp", "root", "retorno", "R" + slip + ".ret");
+            File.WriteAllText(sent, ReturnFile(slip, "06", "2750"));
+            // the start's settings trusting another server's host key, put back afterwards
+            string config = Path.Combine(Root(), "build", "Services", "bin", "Debug", "Services.exe.config");
+            string kept = File.ReadAllText(config);
+            File.WriteAllText(config, Regex.Replace(kept, "key=\"HostKeySFTP\" value=\"[^\"]*\"",
+                "key=\"HostKeySFTP\" value=\"AAAAC3NzaC1lZDI1NTE5AAAAIAn3RXDzP1TKXLexNjE7287V0GBd9vXqoMCyWbya/ike\""));
+            try
+            {
+                RunJob("ProcessDeliveryFileBank", 11);
+                RunJob("ProcessReceiveFileBank", 12);
+            }
+            finally
+            {
+                File.WriteAllText(config, kept);
+            }
+
+            string name;
+            object status;
+            RemittanceFileOf(slip, out name, out status);
+            Assert.False(File.Exists(Path.Combine(Root(), "run", "sftp", "root", "retorno", name)));
+            Assert.Equal("P", status);
+            Assert.True(File.Exists(sent));
+            File.Delete(sent);
         }
 
         [Fact]

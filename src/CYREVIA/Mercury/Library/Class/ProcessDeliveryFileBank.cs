@@ -2277,6 +2277,7 @@ namespace CYREVIA.Mercury.Library.Class
                 string sftpusr = System.Configuration.ConfigurationManager.AppSettings["UsernameSFTP"];
                 string sftppwd = System.Configuration.ConfigurationManager.AppSettings["PasswordSFTP"];
                 string sftppath = System.Configuration.ConfigurationManager.AppSettings["RemoteFilePath"];
+                string sftphostkey = System.Configuration.ConfigurationManager.AppSettings["HostKeySFTP"];
 
                 string sftpserver1 = sftpserver;
                 string sftpusr1 = sftpusr;
@@ -2291,6 +2292,8 @@ namespace CYREVIA.Mercury.Library.Class
                     {
                         try
                         {
+                            // Only the server whose host key is HostKeySFTP is trusted; any other makes Connect throw.
+                            sftp.HostKeyReceived += (sender, e) => e.CanTrust = Convert.ToBase64String(e.HostKey) == sftphostkey;
                             sftp.Connect();
 
                             using (var uploadfilestream = File.OpenRead(lFilePathName))

@@ -329,6 +329,7 @@ namespace CYREVIA.Mercury.Library.Class
             var vPassword = ConfigurationManager.AppSettings["PasswordSFTP"];
             var vPathProcess = ConfigurationManager.AppSettings["PathProcess"];
             var vRemoteFilePath = ConfigurationManager.AppSettings["RemoteFilePath"];
+            var vHostKey = ConfigurationManager.AppSettings["HostKeySFTP"];
            
             //Salvar os arquivos na pasta do RetornoBancario
             
@@ -337,6 +338,8 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 try
                 {
+                    // Only the server whose host key is HostKeySFTP is trusted; any other makes Connect throw.
+                    client.HostKeyReceived += (sender, e) => e.CanTrust = Convert.ToBase64String(e.HostKey) == vHostKey;
                     client.Connect();
                     var files = client.ListDirectory(vRemoteFilePath);
                     // Only regular files are counted; directory entries such as "." and ".." are
