@@ -59,14 +59,16 @@ namespace CYREVIA.Mercury.Library.Base
         {
             string lRet = "";
             TKey lKey = new TKey();
-            lKey.lPos1 = 1;
-            lKey.lPos2 = 2;
-            lKey.lPos3 = 3;
-            lKey.lPos4 = 4;
-            lKey.lPos5 = 5;
-            lKey.lPos6 = 6;
-            lKey.lPos7 = 7;
-            lKey.lPos8 = 8;
+            byte[] lRandom = new byte[8];
+            using (RandomNumberGenerator lRng = RandomNumberGenerator.Create()) lRng.GetBytes(lRandom);
+            lKey.lPos1 = lRandom[0];
+            lKey.lPos2 = lRandom[1];
+            lKey.lPos3 = lRandom[2];
+            lKey.lPos4 = lRandom[3];
+            lKey.lPos5 = lRandom[4];
+            lKey.lPos6 = lRandom[5];
+            lKey.lPos7 = lRandom[6];
+            lKey.lPos8 = lRandom[7];
             
             TIV lIV = new TIV();
 

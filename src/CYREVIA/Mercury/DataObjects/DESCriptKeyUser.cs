@@ -68,15 +68,17 @@ namespace CYREVIA.Mercury.DataObjects
 
             string sCrypto = "";
             DESCriptKeyUser.TKey lKey = new DESCriptKeyUser.TKey();
-			// the key of the Library's copy (014 Base/DESCriptKeyUser), which computes the same user key
-			lKey.lPos1 = 0x01;	
-			lKey.lPos2 = 0x02;	
-			lKey.lPos3 = 0x03;	
-			lKey.lPos4 = 0x04;	
-			lKey.lPos5 = 0x05;	
-			lKey.lPos6 = 0x06;	
-			lKey.lPos7 = 0x07;	
-			lKey.lPos8 = 0x08;	
+			// a new random key for each user key, so that no one can compute a user's key from its ids
+			byte[] lRandom = new byte[8];
+			using (RandomNumberGenerator lRng = RandomNumberGenerator.Create()) lRng.GetBytes(lRandom);
+			lKey.lPos1 = lRandom[0];	
+			lKey.lPos2 = lRandom[1];	
+			lKey.lPos3 = lRandom[2];	
+			lKey.lPos4 = lRandom[3];	
+			lKey.lPos5 = lRandom[4];	
+			lKey.lPos6 = lRandom[5];	
+			lKey.lPos7 = lRandom[6];	
+			lKey.lPos8 = lRandom[7];	
 
             DESCriptKeyUser.TIV lIV = new DESCriptKeyUser.TIV();
             
