@@ -337,6 +337,8 @@ namespace WebAdmin.Tests
             lList.Raise(lList.RowControl("<td>DIR3600</td>", "lnkSendMail", "grdSendMails"), "", lList.RowControl("<td>DIR3600</td>", "chkRow", "grdSendMails") + "=on");
 
             Assert.Equal(new[] { "E-mail enviado com sucesso." }, lList.Alerts);
+            // the password as the list shows it, not as it is stored
+            Assert.Equal("OPERADOR: DIR3600 SENHA: ESCOLA", SiteDatabase.Query("SELECT SMA_BODY FROM SENDMAILS WHERE SMA_BODY LIKE 'Operador: DIR3600 %' ORDER BY SMA_ID DESC LIMIT 1").Rows[0][0]);
         }
 
         [Fact]
