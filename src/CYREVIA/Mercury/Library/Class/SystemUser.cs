@@ -285,7 +285,7 @@ namespace CYREVIA.Mercury.Library.Class
                 _CommandUpdate.Fields.Add("LNG_ID", LNG_ID);
                 _CommandUpdate.Fields.Add("SU_HRID", SU_HRID);
                 _CommandUpdate.Fields.Add("SU_LOGINNAME", SU_LOGINNAME.ToUpper());
-                _CommandUpdate.Fields.Add("SU_PASSWORD", (_SU_PASSWORD == string.Empty ? "SU_PASSWORD" : _SU_PASSWORD), ItemType.String);
+                if (!string.IsNullOrEmpty(_SU_PASSWORD)) _CommandUpdate.Fields.Add("SU_PASSWORD", _SU_PASSWORD, ItemType.String);
                 _CommandUpdate.Fields.Add("SU_REGUSER", pREGUSER);
                 _CommandUpdate.Condition = "WHERE SU_ID = <<SU_ID";
                 _CommandUpdate.Conditions.Add("SU_ID", SU_ID);
