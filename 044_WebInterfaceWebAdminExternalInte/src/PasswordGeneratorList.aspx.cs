@@ -93,7 +93,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                             collPt.Add(TableDefinitions.SendMailsTd._SMA_SUBJECT, SendMail.Rows[0].ItemArray[5]);
                             collPt.Add(TableDefinitions.SendMailsTd._SMA_BODY, SendMail.Rows[0].ItemArray[6].ToString()
                                 .Replace("{Operador}", ((DataTable)resultOperator.ReturnObject).Rows[0].ItemArray[3].ToString())
-                                .Replace("{Senha}", ((DataTable)resultOperator.ReturnObject).Rows[0].ItemArray[4].ToString())); ;
+                                .Replace("{Senha}", Crypto.Decode(((DataTable)resultOperator.ReturnObject).Rows[0].ItemArray[4].ToString()).ToUpper())); ;
                             collPt.Add(TableDefinitions.SendMailsTd._SMA_DELIVERYDATE, DateTime.Now);
                             collPt.Add(TableDefinitions.SendMailsTd._SMA_STATUS, "N");
                             collPt.Add(TableDefinitions.SendMailsTd._SMA_REGDATE, DateTime.Now);
