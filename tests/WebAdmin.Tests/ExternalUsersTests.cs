@@ -115,23 +115,27 @@ namespace WebAdmin.Tests
         [Fact]
         public void ExternalUserSaveInsertsASalesLoginWithTheUsersKeyDocument()
         {
-            SiteDatabase.Run("DELETE FROM EXTERNALUSER WHERE USR_ID = 1604");
-            SiteDatabase.Run("DELETE FROM USERDOCUMENTS WHERE USR_ID = 1604 AND DT_ID = 88");
-            Browser lForm = new Browser(gSite, ExternalUser + "ExternalUserForm.aspx")
-                .Click("btnSave", "ddlLoginType=2", "ddlWebProduct=340", "txtEmail=CLIMAV@EXAMPLE.COM", "hidUserId=1604",
-                    "txtPassword=abc123", "txtPasswordConf=abc123");
-            Assert.Contains("InsertSucessfuly", lForm.Alerts);
+            Browser Save()
+            {
+                SiteDatabase.Run("DELETE FROM EXTERNALUSER WHERE USR_ID = 1604");
+                SiteDatabase.Run("DELETE FROM USERDOCUMENTS WHERE USR_ID = 1604 AND DT_ID = 88");
+                return new Browser(gSite, ExternalUser + "ExternalUserForm.aspx")
+                    .Click("btnSave", "ddlLoginType=2", "ddlWebProduct=340", "txtEmail=CLIMAV@EXAMPLE.COM", "hidUserId=1604",
+                        "txtPassword=abc123", "txtPasswordConf=abc123");
+            }
+            string Key()
+            {
+                return SiteDatabase.Query("SELECT USRDOC_NUMBER FROM USERDOCUMENTS WHERE USR_ID = 1604 AND DT_ID = 88").Rows[0][0].ToString();
+            }
+
+            Assert.Contains("InsertSucessfuly", Save().Alerts);
             Assert.Equal("CLIMAV@EXAMPLE.COM 2 A", string.Join(" ", SiteDatabase.Query("SELECT EUSR_LOGIN, EUSR_TYPE, EUSR_STATUS FROM EXTERNALUSER WHERE USR_ID = 1604").Rows[0].ItemArray));
-            string lKey = SiteDatabase.Query("SELECT USRDOC_NUMBER FROM USERDOCUMENTS WHERE USR_ID = 1604 AND DT_ID = 88").Rows[0][0].ToString();
+            string lKey = Key();
             Assert.Equal(16, lKey.Length);
 
             // the same user, system, issuer and sequence again: the key can't be worked out from them
-            SiteDatabase.Run("DELETE FROM EXTERNALUSER WHERE USR_ID = 1604");
-            SiteDatabase.Run("DELETE FROM USERDOCUMENTS WHERE USR_ID = 1604 AND DT_ID = 88");
-            new Browser(gSite, ExternalUser + "ExternalUserForm.aspx")
-                .Click("btnSave", "ddlLoginType=2", "ddlWebProduct=340", "txtEmail=CLIMAV@EXAMPLE.COM", "hidUserId=1604",
-                    "txtPassword=abc123", "txtPasswordConf=abc123");
-            Assert.NotEqual(lKey, SiteDatabase.Query("SELECT USRDOC_NUMBER FROM USERDOCUMENTS WHERE USR_ID = 1604 AND DT_ID = 88").Rows[0][0].ToString());
+            Save();
+            Assert.NotEqual(lKey, Key());
         }
 
         [Fact]

@@ -98,7 +98,7 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.WSCH
                                     (rosletter.Rows[0].ItemArray[6])
                                     .ToString()
                                     .Replace("{Operador}", ((DataTable)lOperationResult.ReturnObject).Rows[0].ItemArray[3].ToString())
-                                    .Replace("{Senha}", Crypto.Decode(((DataTable)lOperationResult.ReturnObject).Rows[0].ItemArray[4].ToString()).ToUpper()));
+                                    .Replace("{Senha}", Crypto.Decode(senha).ToUpper()));
                                 lSendMail.Add(TableDefinitions.SendMailsTd._SMA_DELIVERYDATE, DateTime.Now);
                                 lSendMail.Add(TableDefinitions.SendMailsTd._SMA_STATUS, "N");
                                 lSendMail.Add(TableDefinitions.SendMailsTd._SMA_REGDATE, DateTime.Now);
