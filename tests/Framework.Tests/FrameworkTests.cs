@@ -5,6 +5,7 @@ using System.Text;
 using CYREVIA.CryptHash.Crypt;
 using CYREVIA.CryptHash.Hash;
 using CYREVIA.CryptHash.Password;
+using CYREVIA.Framework.ConfigObfuscator;
 using CYREVIA.Framework.DataBase;
 using CYREVIA.Framework.IO.Parser;
 using CYREVIA.Framework.Math;
@@ -45,6 +46,17 @@ namespace CYREVIA.Framework.Tests
             Hash hash = new Hash();
             Assert.Equal(hash.GetHash("abc"), new Hash().GetHash("abc"));
             Assert.NotEqual(hash.GetHash("abc"), hash.GetHash("abd"));
+        }
+
+        [Fact]
+        public void EncryptedConfigKeepsValuesThatHoldAnEqualsSign()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "<config><conn>Data Source=db;Token=YWJj==;Password=secret1;</conn></config>");
+            ConfigServices.SaveEncryptedConfig(file, "/config/conn", "password");
+            Assert.Contains("Token=YWJj==;", ConfigServices.ReadConfig(file, "/config/conn"));
+            Assert.Equal("Data Source=db;Token=YWJj==;password=secret1;", ConfigServices.ReadEncryptedConfig(file, "/config/conn", "password"));
+            File.Delete(file);
         }
     }
 

@@ -36,9 +36,9 @@ namespace CYREVIA.Framework.ConfigObfuscator
                 foreach (var entryStr in propeties)
                 {
                     if (string.IsNullOrEmpty(entryStr)) continue;
-                    var entry = entryStr.Split('=');
-                    // Entries without exactly one '=' are dropped from the rewritten text, so a
-                    // value that itself contains '=' is lost here.
+                    // Split at the first '=' only, so a value that itself contains '=' (Base64
+                    // padding) is kept whole; entries without any '=' are dropped.
+                    var entry = entryStr.Split(new[] { '=' }, 2);
                     if (entry.Length != 2) continue;
                     // The key match ignores case; every matching entry is encrypted, so calling
                     // this twice encrypts the value twice.
@@ -100,12 +100,12 @@ namespace CYREVIA.Framework.ConfigObfuscator
                 foreach (var entryStr in propeties)
                 {
                     if (string.IsNullOrEmpty(entryStr)) continue;
-                    var entry = entryStr.Split('=');
+                    var entry = entryStr.Split(new[] { '=' }, 2);
                     // password encryption is case sensitive so we need to deal with that condition
                     if (entryStr.ToLower().Contains("password="))
                     {
                         // Everything after the first '=' is kept, so an encrypted value containing
-                        // '=' padding survives, unlike the plain Split result.
+                        // '=' padding survives.
                         var cred = entryStr.Substring(entryStr.IndexOf("=", System.StringComparison.Ordinal) + 1).Replace(";", string.Empty);
                         // The key is rewritten in lower case, whatever case the file used.
                         entry = new[] { "password", cred };
