@@ -438,6 +438,20 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void RemovingACardLeavesTheCardSummaryAtTheRemainingCardsValue()
+        {
+            DataObjects.SessionBuyList cart = new DataObjects.SessionBuyList();
+            cart.SessionCardOrderMt.SessionCardOrderDt.Add(new DataObjects.SessionCardOrderDt(1, 0, 0, 0, 0, 0, 0, 0, 10m, "A", false, false, 0));
+            cart.SessionCardOrderMt.SessionCardOrderDt.Add(new DataObjects.SessionCardOrderDt(2, 0, 0, 0, 0, 0, 0, 0, 15m, "B", false, false, 0));
+            cart.SessionOrderDetail.Add(new DataObjects.SessionOrderDetail(DataObjects.OrderDetailType.Type.PedidoCartao, 25m));
+
+            Assert.True(cart.RemoveCardOrder(1).IsValid);
+            Assert.Equal(15m, Assert.Single(cart.SessionOrderDetail).OrderDtValue);
+            Assert.True(cart.RemoveCardOrder(2).IsValid);
+            Assert.Empty(cart.SessionOrderDetail);
+        }
+
+        [Fact]
         public void HotlistBatchPutsCardsOnAndTakesThemOffTheHotList()
         {
             decimal serial = NewSerial(), reason = NewProvider();

@@ -751,9 +751,9 @@ namespace CYREVIA.Mercury.DataObjects
                 //exclui os cartões do carrinho de compra
                 this.SessionCardOrderMt.Remove(pWpdId);
 
-                //valida se ao excluir todas as recargas, resta somente as compras de cartões
-                //caso positivo, exclui a referencia da compra de recarga, para poder calcular valor de impostos de item de compras
-                if (this.SessionRechargeOrderMt.SessionRechargeOrderDt.Count == 0)
+                //valida se ao excluir todos os cartões, resta somente as compras de recargas
+                //caso positivo, exclui a referencia da compra de cartão, para poder calcular valor de impostos de item de compras
+                if (this.SessionCardOrderMt.SessionCardOrderDt.Count == 0)
                 {
                     Result = SearchItemOrderDetail(OrderDetailType.Type.PedidoCartao);
 
@@ -761,9 +761,15 @@ namespace CYREVIA.Mercury.DataObjects
                         //obtem o objeto a excluir
                         SessionCardOrderTmp = (SessionOrderDetail)Result.ReturnObject;
 
-                    //exclui o item que representa o pedido de recarga.
+                    //exclui o item que representa o pedido de cartão.
                     if (SessionCardOrderTmp != null)
                         this.SessionOrderDetail.Remove(SessionCardOrderTmp);
+                }
+                else
+                {
+                    Result = SearchItemOrderDetail(OrderDetailType.Type.PedidoCartao);
+                    if (Result.IsValid && Result.ReturnObject != null)
+                        ((SessionOrderDetail)Result.ReturnObject).OrderDtValue = this.SessionCardOrderMt.CardValue;
                 }
             }
             catch (Exception ex)
