@@ -587,6 +587,15 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void InvoiceByOrderQueryReadsOnlyTheInvoiceOfThatOrder()
+        {
+            // invoice 1 of order 500 among the invoices of db/110_invoices.sql
+            SqlQuery query = new SqlQuery(Instance.CreateDatabase(), DataObjects.QueryDictionaries.WebAdminExternalInterfaces.InvoiceQd.qInvoiceByOrder);
+            query.AddParameter("OD_ID", 500m);
+            Assert.Equal(1m, Convert.ToDecimal(Assert.Single(query.ExecuteDataTable().Rows.Cast<System.Data.DataRow>())["INV_ID"]));
+        }
+
+        [Fact]
         public void CollectionReportsTheDatabaseError()
         {
             Exception error = Record.Exception(() => new ProviderNearZIPsCollection(1, 2, "WHERE NOCOLUMN = 1"));

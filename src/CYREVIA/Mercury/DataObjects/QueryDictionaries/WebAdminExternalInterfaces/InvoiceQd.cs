@@ -114,8 +114,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries.WebAdminExternalInterfac
         {
             get
             {
-                // The text has no WHERE clause, so the order filter has to be appended by the
-                // caller; as it stands it returns every invoice.
+                // Same columns as the id query, filtered by the single >>OD_ID parameter.
                 return @"
                             SELECT      INV_ID,
                                         OD_ID,
@@ -136,6 +135,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries.WebAdminExternalInterfac
                                         INV_EXTERNALMESSAGERECEIPT,
                                         INV_CANCELDATE
                                         FROM INVOICE
+                                       WHERE OD_ID = >>OD_ID
 						    ";
             }
         }
