@@ -438,6 +438,25 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void RechargeOrderDetailsOfACardCarryOnlyTheirOwnProvidersHeader()
+        {
+            // two providers' orders under the same transaction and sequence number, the item on the first one's
+            decimal provider = NewProvider(), tran = NewProvider(), serial = NewSerial();
+            foreach (decimal prv in new[] { provider, provider + 1 })
+                Run(@"INSERT INTO RECHARGEORDERMT (PRV_ID, ROM_TRANID, ROM_SEQNBR, ROM_DATE, ROM_RECEIPTNBR, ROM_RECSTAT, ROM_STATUS, ROM_TYPE)
+                      VALUES (>>P0, >>P1, 1, SYSDATE, >>P0, 'A', 'D', 'VTW')", prv, tran);
+            Run(@"INSERT INTO RECHARGEORDERDT (PRV_ID, ROM_TRANID, ROM_SEQNBR, ROD_SEQNBR, ISS_ID, CD_ID, CRD_SNR, APP_ISS_ID, APP_ID, ROD_AMOUNT, ROD_CREDITS, ROD_STATUS)
+                  VALUES (>>P0, >>P1, 1, 1, 1, 4, >>P2, 1, 1, 25, 25, '0')", provider, tran, serial);
+
+            System.Data.DataTable rows = new SqlQuery(Instance.CreateDatabase(), string.Format(
+                DataObjects.QueryDictionaries.RechargeOrderQd.qRechargeOrderDetailsList, provider, 1, 4, serial)).ExecuteDataTable();
+            Run("DELETE FROM RECHARGEORDERDT WHERE ROM_TRANID = >>P0", tran);
+            Run("DELETE FROM RECHARGEORDERMT WHERE ROM_TRANID = >>P0", tran);
+
+            Assert.Equal(provider, Convert.ToDecimal(Assert.Single(rows.Rows.Cast<System.Data.DataRow>())["ROM_RECEIPTNBR"]));
+        }
+
+        [Fact]
         public void RemovingACardLeavesTheCardSummaryAtTheRemainingCardsValue()
         {
             DataObjects.SessionBuyList cart = new DataObjects.SessionBuyList();

@@ -41,9 +41,9 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
             {
 
                 // The values are filled in by string.Format in this order: {0} provider id, {1}
-                // ISS_ID, {2} CD_ID, {3} CRD_SNR. The join matches only transaction and sequence
-                // number, and header status is not filtered. PRV_ID, ROM_TRANID and ROM_SEQNBR
-                // appear twice in the result, once from each table.
+                // ISS_ID, {2} CD_ID, {3} CRD_SNR. The join matches provider, transaction and
+                // sequence number, and header status is not filtered. PRV_ID, ROM_TRANID and
+                // ROM_SEQNBR appear twice in the result, once from each table.
                 return @"
                         SELECT 
 							ROD.PRV_ID,
@@ -93,7 +93,8 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
 
                         FROM rechargeorderdt rod
                         inner join rechargeordermt rom
-                        ON rod.rom_tranid = rom.rom_tranid AND
+                        ON rod.prv_id = rom.prv_id AND
+                        rod.rom_tranid = rom.rom_tranid AND
                         rod.rom_seqnbr = rom.rom_seqnbr
                         WHERE rod.prv_id    = {0} AND 
                         ISS_ID              = {1} AND
@@ -108,8 +109,7 @@ namespace CYREVIA.Mercury.DataObjects.QueryDictionaries
             {
 
                 // Returns the same columns as the details list for one card. Here the parameters
-                // are named, the join also matches provider, and headers with status 'D' are
-                // excluded.
+                // are named and headers with status 'D' are excluded.
                 return @"
                         SELECT 
                             ROD.PRV_ID,
