@@ -75,5 +75,17 @@ namespace CYREVIA.Mercury.DataObjects.Tests
             Assert.Equal("boom", answer.SelectSingleNode("/wsoutput/return/description/@descriptionvalue").Value);
             Assert.Equal("-1", answer.SelectSingleNode("/wsoutput/return/@id").Value);
         }
+
+        [Fact]
+        public void PayGateRequestWithoutItsOrderIdIsReportedInTheResult()
+        {
+            DataFieldCollection values = new DataFieldCollection();
+            values.Add(PayGateRequestTd._PGR_PAYGATEORDERID, 555m);
+
+            OperationResult result = DataObjects.PayGateRequest.Save(null, values);
+
+            Assert.False(result.IsValid);
+            Assert.Equal(typeof(System.Collections.Generic.KeyNotFoundException).FullName, result.OperationException.ExceptionType);
+        }
     }
 }

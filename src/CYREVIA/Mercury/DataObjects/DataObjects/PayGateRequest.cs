@@ -81,16 +81,16 @@ namespace CYREVIA.Mercury.DataObjects.DataObjects
             Transaction lcTransaction = null;
             OperationResult lcReturn = new OperationResult();
             DataFieldCollection lcValuesToUpdate = new DataFieldCollection();
-			// These values are read before validation and outside the try block, so a missing key
-			// or a bad value throws straight to the caller instead of being recorded on the
-			// result.
-			lcValuesToUpdate.Add(TableDefinitions.OrderMtTd._OD_ID, pValues[TableDefinitions.PayGateRequestTd._OD_ID].DBToDecimal());
-			// The gateway order id from the request row is copied to the order table's matching
-			// column, keyed by the same order id.
-			lcValuesToUpdate.Add(TableDefinitions.OrderMtTd._OD_PAYGATEORDERID, pValues[TableDefinitions.PayGateRequestTd._PGR_PAYGATEORDERID].DBToDecimal());
 
             try
             {
+                // These values are read before validation but inside the try block, so a missing
+                // key is recorded on the result like any other error.
+                lcValuesToUpdate.Add(TableDefinitions.OrderMtTd._OD_ID, pValues[TableDefinitions.PayGateRequestTd._OD_ID].DBToDecimal());
+                // The gateway order id from the request row is copied to the order table's matching
+                // column, keyed by the same order id.
+                lcValuesToUpdate.Add(TableDefinitions.OrderMtTd._OD_PAYGATEORDERID, pValues[TableDefinitions.PayGateRequestTd._PGR_PAYGATEORDERID].DBToDecimal());
+
                 ValidateSave(pValues, lcReturn);
 
                 if ( lcReturn.IsValid )
