@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
 {
     /// <summary>
-    /// Column definitions for the PREREGISTRATIONLIMITS table, aliased PRLI. Fields declared
+    /// Column definitions for the PREREGISTRATIONBATCH table, aliased PRB. Fields declared
     /// without a type use the DataField constructor's default type; string and date columns name
     /// their type explicitly.
     /// </summary>
@@ -40,14 +40,14 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsTd
         /// </summary>
         public static string TableName
         {
-            get { return "PREREGISTRATIONLIMITS"; }
+            get { return "PREREGISTRATIONBATCH"; }
         }
         /// <summary>
         /// This is the short prefix for this table when a query joins it with others.
         /// </summary>
         public static string TableAlias
         {
-            get { return "PRLI"; }
+            get { return "PRB"; }
         }
         public static DataField _PRB_ID
         {
