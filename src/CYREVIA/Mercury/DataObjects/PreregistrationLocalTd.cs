@@ -29,12 +29,9 @@ namespace CYREVIA.Mercury.DataObjects
         public static DataField _PRL_REGDATE { get { return gPRL_REGDATE; } }
 
 
-        /// <summary>
-        /// PRL_COMMENT is defined above but left out of TableFields. Code that goes through this
-        /// list will skip that column.
-        /// </summary>
         private static List<DataField> gTableFields = new List<DataField> { PreregistrationLocalTd._PRL_ID,
                                                                              PreregistrationLocalTd._PRL_DESC,
+                                                                             PreregistrationLocalTd._PRL_COMMENT,
                                                                              PreregistrationLocalTd._PRL_STATUS,
                                                                              PreregistrationLocalTd._PRL_REGUSER,
                                                                              PreregistrationLocalTd._PRL_REGDATE
