@@ -13,10 +13,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         static DataField gCD_ID_ORIG = new DataField("CD_ID_ORIG");
         static DataField gCD_ID_DEST = new DataField("CD_ID_DEST");
         static DataField gCDT_STATUS = new DataField("CDT_STATUS", DataFieldType.String);
-        /// <summary>
-        /// The registration date and user have no explicit type here.
-        /// </summary>
-        static DataField gCDT_REGDATE = new DataField("CDT_REGDATE");
+        static DataField gCDT_REGDATE = new DataField("CDT_REGDATE", DataFieldType.Date);
         static DataField gCDT_REGUSER = new DataField("CDT_REGUSER");
         #endregion
 
