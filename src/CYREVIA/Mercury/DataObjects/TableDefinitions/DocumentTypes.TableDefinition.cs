@@ -14,7 +14,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         private static DataField gDT_ID = new DataField("DT_ID", DataFieldType.Int);
 
         public static DataField _DT_DESC { get { return gDT_DESC; } }
-        private static DataField gDT_DESC = new DataField("DT_DESC", DataFieldType.Int);
+        private static DataField gDT_DESC = new DataField("DT_DESC", DataFieldType.String);
 
         /// <summary>
         /// Numbers are DT_ID values, not a dense range. Gaps, as between 1 and 6, are intentional
