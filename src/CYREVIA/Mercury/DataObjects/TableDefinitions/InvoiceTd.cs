@@ -22,11 +22,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         private static DataField gOD_ID = new DataField("OD_ID", DataFieldType.Integer);
         private static DataField gINV_ROMRECEIPTNBR = new DataField("INV_ROMRECEIPTNBR", DataFieldType.Integer);
         private static DataField gINV_INVOICESTATUS = new DataField("INV_INVOICESTATUS", DataFieldType.Integer);
-        /// <summary>
-        /// INV_FILEPATH and INV_TXDATA are declared as Integer despite their names. Values bound
-        /// through these definitions are typed as integers.
-        /// </summary>
-        private static DataField gINV_FILEPATH = new DataField("INV_FILEPATH", DataFieldType.Integer);
+        private static DataField gINV_FILEPATH = new DataField("INV_FILEPATH", DataFieldType.String);
         private static DataField gINV_STATUS = new DataField("INV_STATUS", DataFieldType.String);
         private static DataField gINV_REGDATE = new DataField("INV_REGDATE", DataFieldType.DateTime);
         /// <summary>
@@ -38,7 +34,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         private static DataField gINV_EXTERNALHANDLEID = new DataField("INV_EXTERNALHANDLEID", DataFieldType.Integer);
         private static DataField gINV_EXTERNALRECEIPTNBR = new DataField("INV_EXTERNALRECEIPTNBR", DataFieldType.Integer);
         private static DataField gINV_EXTERNALBATCHNBR = new DataField("INV_EXTERNALBATCHNBR", DataFieldType.Integer);
-        private static DataField gINV_TXDATA = new DataField("INV_TXDATA", DataFieldType.Integer);
+        private static DataField gINV_TXDATA = new DataField("INV_TXDATA", DataFieldType.String);
         /// <summary>
         /// The _MIN and _MAX date fields pair with INV_REGDATE and INV_EMISSIONDATE. They are
         /// absent from TableFields and are not insert columns.
