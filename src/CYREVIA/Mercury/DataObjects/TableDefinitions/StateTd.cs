@@ -8,7 +8,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
     #region Attributes
 
     private static DataField gST_CODE    = new DataField("ST_CODE", DataFieldType.String);
-    private static DataField gST_DESC    = new DataField("ST_DESC", DataFieldType.Number);
+    private static DataField gST_DESC    = new DataField("ST_DESC", DataFieldType.String);
 
     #endregion
 
