@@ -47,11 +47,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         private static DataField gISS_ID = new DataField("ISS_ID", (byte)DataFieldType.Integer);
         private static DataField gCD_ID = new DataField("CD_ID", (byte)DataFieldType.Integer);
         private static DataField gCRD_SNR = new DataField("CRD_SNR", (byte)DataFieldType.Integer);
-        /// <summary>
-        /// The card number is declared with DateTimeType. Any conversion driven by this type treats
-        /// the value as a date.
-        /// </summary>
-        private static DataField gUPCDT_CARDNUMBER = new DataField("UPCDT_CARDNUMBER", (byte) DataFieldType.DateTime);
+        private static DataField gUPCDT_CARDNUMBER = new DataField("UPCDT_CARDNUMBER", (byte) DataFieldType.String);
         private static DataField gUPCDT_USAGEDATE = new DataField("UPCDT_USAGEDATE", (byte) DataFieldType.DateTime);
         /// <summary>
         /// The INI and FIM bounds are not in TableFields either.
