@@ -39,10 +39,6 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         private static DataField gUPCMT_ID = new DataField("UPCMT_ID", (byte) DataFieldType.Integer);
         private static DataField gUSR_ID = new DataField("USR_ID", (byte) DataFieldType.Integer);
         private static DataField gUPCDT_USRNAME = new DataField("UPCDT_USRNAME", (byte) DataFieldType.String);
-        /// <summary>
-        /// USREMAIL is declared but left out of TableFields, so anything built from that list never
-        /// reads or writes it.
-        /// </summary>
         private static DataField gUPCDT_USREMAIL = new DataField("UPCDT_USREMAIL", (byte)DataFieldType.String);
         private static DataField gISS_ID = new DataField("ISS_ID", (byte)DataFieldType.Integer);
         private static DataField gCD_ID = new DataField("CD_ID", (byte)DataFieldType.Integer);
@@ -50,7 +46,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
         private static DataField gUPCDT_CARDNUMBER = new DataField("UPCDT_CARDNUMBER", (byte) DataFieldType.String);
         private static DataField gUPCDT_USAGEDATE = new DataField("UPCDT_USAGEDATE", (byte) DataFieldType.DateTime);
         /// <summary>
-        /// The INI and FIM bounds are not in TableFields either.
+        /// The INI and FIM bounds are not in TableFields.
         /// </summary>
         private static DataField gUPCDT_USAGEDATE_INI = new DataField("UPCDT_USAGEDATE_INI", (byte)DataFieldType.DateTime);
         private static DataField gUPCDT_USAGEDATE_FIM = new DataField("UPCDT_USAGEDATE_FIM", (byte)DataFieldType.DateTime);
@@ -176,14 +172,15 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 
         #region Table Field List
         /// <summary>
-        /// This list has 18 entries, three fewer than the 21 fields declared above, because
-        /// USREMAIL, USAGEDATE_INI and USAGEDATE_FIM are missing.
+        /// This list has 19 entries, two fewer than the 21 fields declared above, because
+        /// USAGEDATE_INI and USAGEDATE_FIM are missing.
         /// </summary>
         private static List<DataField> gTableFields = new List<DataField>
                                                      { gUPCDT_ID,
                                                        gUPCMT_ID,
                                                        gUSR_ID,
                                                        gUPCDT_USRNAME,
+                                                       gUPCDT_USREMAIL,
                                                        gISS_ID,
                                                        gCD_ID,
                                                        gCRD_SNR,
