@@ -15,7 +15,7 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 		/// <summary>
 		/// Returns a new list on every call, so callers may modify it freely. Each entry is a
 		/// two-element array: index 0 is the target column in a user table (UserTd,
-		/// UserDocumentsTd, UserEmailsTd or UserAddressesTd), and index 1 is the source
+		/// UserDocumentsTd, UserEmailsTd, UserTelephonesTd or UserAddressesTd), and index 1 is the source
 		/// PreInsertUsers column. Keep that order when adding pairs.
 		/// </summary>
 		public static List<DataField[]> ReturnTableFieldCollectionAssociatedUser()
@@ -70,6 +70,10 @@ namespace CYREVIA.Mercury.DataObjects.TableDefinitions
 			f = new DataField[2];
 			f[1] = gPIU_AREA_CODE;
 			f[0] = UserTelephonesTd._USRTEL_AREACODE;
+			fieldsList.Add(f);
+			f = new DataField[2];
+			f[1] = gPIU_PHONE_NUMBER;
+			f[0] = UserTelephonesTd._USRTEL_NUMBER;
 			fieldsList.Add(f);
 			f = new DataField[2];
 			f[1] = gPIU_ADDRESS;
