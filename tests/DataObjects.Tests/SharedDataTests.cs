@@ -28,6 +28,14 @@ namespace CYREVIA.Mercury.DataObjects.Tests
             query.ExecuteNonQuery();
         }
 
+        private static decimal Count(string pSql, params object[] pValues)
+        {
+            SqlQuery query = new SqlQuery(gConn.CreateDatabase(), pSql);
+            for (int i = 0; i < pValues.Length; i++)
+                query.AddParameter("P" + i, pValues[i]);
+            return Convert.ToDecimal(query.ExecuteScalar());
+        }
+
         [Fact]
         public void SequencesHandOutNextValues()
         {
@@ -65,6 +73,21 @@ namespace CYREVIA.Mercury.DataObjects.Tests
             List<DBItem> parent = new List<DBItem> { new DBItem("SEQ_STATUS", status, ItemType.String) };
             Assert.Equal(10m, DataBaseSequence.GetNext(SequenceTd.TableName, SequenceTd._SEQ_VALUE.Name, gConn, parent, prefix));
             Assert.Equal(11m, DataBaseSequence.GetNext(SequenceTd.TableName, SequenceTd._SEQ_VALUE.Name, gConn, parent, prefix));
+        }
+
+        [Fact]
+        public void InsertsGivenOnlyTheCallersTransactionTakeTheirNumbersAndRollBackWithIt()
+        {
+            Transaction transaction = new Transaction(gConn.CreateDatabase());
+            DataFieldCollection template = new DataFieldCollection();
+            template.Add(TableDefinitions2.ExternalCardTemplateTd._CTE_ID, 1m);
+            template.Add(TableDefinitions2.ExternalCardTemplateTd._ISS_ID, 1m);
+            template.Add(TableDefinitions2.ExternalCardTemplateTd._APP_ID, 1m);
+            template.Add(TableDefinitions2.ExternalCardTemplateTd._ECTE_VERSION, 1m);
+            Assert.True(ExternalCardTemplateDo.Insert(transaction, template).IsValid);
+            transaction.Rollback();
+
+            Assert.Equal(0m, Count("SELECT COUNT(*) FROM EXTERNALCARDTEMPLATE WHERE ECTE_ID = >>P0", template[TableDefinitions2.ExternalCardTemplateTd._ECTE_ID]));
         }
 
         [Fact]

@@ -87,9 +87,10 @@ namespace CYREVIA.Mercury.DataObjects
                     vInsertCommand = new InsertCommand(ExternalCardTemplateTd.TableName);
                     vResult.Trace("ExternalCardTemplateDo: Pegando Sequence");
 
-                    // The sequence is read from pDataBase, not from the transaction. On the
-                    // Insert(Transaction, ...) path pDataBase is null.
-                    decimal vNewId = DataBaseSequence.GetNext(pDataBase, ExternalCardTemplateTd.SequenceName);
+                    // The sequence is read on a DataBase of its own: pDataBase is null on the
+                    // Insert(Transaction, ...) path, and a read on the transaction's DataBase would
+                    // take its connection.
+                    decimal vNewId = DataBaseSequence.GetNext(new DataBase(pTransaction.DataBase.DataBaseType, pTransaction.DataBase.ConnectionString), ExternalCardTemplateTd.SequenceName);
 
                     vResult.Trace("ExternalCardTemplateDo: Adicionando campos ao objeto de insert");
                     // This adds ECTE_ID to the caller's collection, so the collection is changed.

@@ -78,9 +78,10 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                     lCommand = new InsertCommand(TableDefinitions.ExternalCardTemplateTd.TableName);
 
                     lResult.Trace("ExternalCardTemplateDo: Pegando Sequence");
-                    // This uses pDataBase, which is null when the caller passed only a
-                    // transaction.
-                    decimal lSeq = DataBaseSequence.GetNext(pDataBase, TableDefinitions.ExternalCardTemplateTd.SequenceName);
+                    // The sequence is read on a DataBase of its own: pDataBase is null when the
+                    // caller passed only a transaction, and a read on the transaction's DataBase
+                    // would take its connection.
+                    decimal lSeq = DataBaseSequence.GetNext(new DataBase(pTransaction.DataBase.DataBaseType, pTransaction.DataBase.ConnectionString), TableDefinitions.ExternalCardTemplateTd.SequenceName);
 
                     lResult.Trace("ExternalCardTemplateDo: Adicionando campos ao objeto de insert");
                     // If pValues already has ECTE_ID, this Add call meets a duplicate key. A
