@@ -78,16 +78,38 @@ namespace CYREVIA.Mercury.DataObjects.Tests
         [Fact]
         public void InsertsGivenOnlyTheCallersTransactionTakeTheirNumbersAndRollBackWithIt()
         {
-            Transaction transaction = new Transaction(gConn.CreateDatabase());
-            DataFieldCollection template = new DataFieldCollection();
-            template.Add(TableDefinitions2.ExternalCardTemplateTd._CTE_ID, 1m);
-            template.Add(TableDefinitions2.ExternalCardTemplateTd._ISS_ID, 1m);
-            template.Add(TableDefinitions2.ExternalCardTemplateTd._APP_ID, 1m);
-            template.Add(TableDefinitions2.ExternalCardTemplateTd._ECTE_VERSION, 1m);
-            Assert.True(ExternalCardTemplateDo.Insert(transaction, template).IsValid);
-            transaction.Rollback();
+            // The seed rows hold no receipt-number sequence: one is lent for the test when missing.
+            bool added = Count("SELECT COUNT(*) FROM SEQUENCES WHERE SEQ_NAME = 'ROM_RECEIPTNBR'") == 0;
+            if (added)
+                Run("INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE) VALUES ('ROM_RECEIPTNBR', 0)");
+            try
+            {
+                Transaction transaction = new Transaction(gConn.CreateDatabase());
+                DataFieldCollection template = new DataFieldCollection();
+                template.Add(TableDefinitions2.ExternalCardTemplateTd._CTE_ID, 1m);
+                template.Add(TableDefinitions2.ExternalCardTemplateTd._ISS_ID, 1m);
+                template.Add(TableDefinitions2.ExternalCardTemplateTd._APP_ID, 1m);
+                template.Add(TableDefinitions2.ExternalCardTemplateTd._ECTE_VERSION, 1m);
+                Assert.True(ExternalCardTemplateDo.Insert(transaction, template).IsValid);
 
-            Assert.Equal(0m, Count("SELECT COUNT(*) FROM EXTERNALCARDTEMPLATE WHERE ECTE_ID = >>P0", template[TableDefinitions2.ExternalCardTemplateTd._ECTE_ID]));
+                DataFieldCollection order = new DataFieldCollection();
+                order.Add(RechargeOrderMtTd._PRV_ID, 1m);
+                order.Add(RechargeOrderMtTd._ROM_DATE, DateTime.Now);
+                order.Add(RechargeOrderMtTd._ROM_STATUS, "W");
+                order.Add(RechargeOrderMtTd._ROM_REGDATE, DateTime.Now);
+                order.Add(RechargeOrderMtTd._ROM_REGUSER, "ADMIN");
+                OperationResult inserted = RechargeOrderMtDo.Insert(transaction, order);
+                Assert.True(inserted.IsValid);
+                transaction.Rollback();
+
+                Assert.Equal(0m, Count("SELECT COUNT(*) FROM EXTERNALCARDTEMPLATE WHERE ECTE_ID = >>P0", template[TableDefinitions2.ExternalCardTemplateTd._ECTE_ID]));
+                Assert.Equal(0m, Count("SELECT COUNT(*) FROM RECHARGEORDERMT WHERE PRV_ID = 1 AND ROM_TRANID = >>P0", inserted.ReturnObject));
+            }
+            finally
+            {
+                if (added)
+                    Run("DELETE FROM SEQUENCES WHERE SEQ_NAME = 'ROM_RECEIPTNBR'");
+            }
         }
 
         [Fact]

@@ -108,10 +108,11 @@ namespace CYREVIA.Mercury.DataObjects {
                     mNextSeq += 1;
                     mResult.ReturnObject = mNextSeq;
 
-                    // The receipt number comes from a database sequence read through pDataBase,
-                    // not through the transaction. On the pTransaction-only overload pDataBase is
-                    // null.
-                    Decimal mReceiptNbr = DataBaseSequence.GetNext(pDataBase, RechargeOrderMtTd._ROM_RECEIPTNBR.Name);
+                    // The receipt number comes from a database sequence read on a DataBase of its
+                    // own: pDataBase is null on the pTransaction-only overload, and a read on the
+                    // transaction's DataBase would take its connection.
+                    DataBase mSequenceDataBase = new DataBase(pTransaction.DataBase.DataBaseType, pTransaction.DataBase.ConnectionString);
+                    Decimal mReceiptNbr = DataBaseSequence.GetNext(mSequenceDataBase, RechargeOrderMtTd._ROM_RECEIPTNBR.Name);
                     SelectCommand mCmd = new SelectCommand("Select count(1) from rechargeordermt where rom_receiptnbr = >>ROM_RECEIPTNBR");
                     
                     mCmd.Fields.Add("ROM_RECEIPTNBR", mReceiptNbr);
@@ -119,7 +120,7 @@ namespace CYREVIA.Mercury.DataObjects {
                     // The sequence value is drawn again until no existing header holds it, so a
                     // number already present in the table is skipped rather than reused.
                     while(Convert.ToDecimal(res) > 0) {
-                        mReceiptNbr = DataBaseSequence.GetNext(pDataBase, RechargeOrderMtTd._ROM_RECEIPTNBR.Name);
+                        mReceiptNbr = DataBaseSequence.GetNext(mSequenceDataBase, RechargeOrderMtTd._ROM_RECEIPTNBR.Name);
                         mCmd = new SelectCommand("Select count(1) from rechargeordermt where rom_receiptnbr = >>ROM_RECEIPTNBR");
                         mCmd.Fields.Add("ROM_RECEIPTNBR", mReceiptNbr);
                         res = mCmd.ReturnScalar(pTransaction);
