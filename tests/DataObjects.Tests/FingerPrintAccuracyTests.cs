@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using CYREVIA.Framework.DataBase;
@@ -49,6 +50,41 @@ namespace CYREVIA.Mercury.DataObjects.Tests
 
             filter[FingerPrintAccuracyMtTd._FPAM_DESC] = desc.Substring(0, 10);
             Assert.Empty(((DataTable)FingerPrintAccuracyMt.List(filter, gConn, null).ReturnObject).Rows);
+        }
+
+        private static OperationResult InsertDetail(Transaction pTransaction)
+        {
+            DataFieldCollection detail = new DataFieldCollection();
+            detail.Add(FingerPrintAccuracyDtTd._FPAM_ID, 1m);
+            detail.Add(FingerPrintAccuracyDtTd._FPAD_REGISTERACCURACY, 70m);
+            detail.Add(FingerPrintAccuracyDtTd._FPAD_REQUESTACCURACY, 50m);
+            detail.Add(FingerPrintAccuracyDtTd._FPAD_STATUS, "A");
+            DataFieldCollection userType = new DataFieldCollection();
+            userType.Add(FingerPrintAccuracyDtXUserTypeTd._UT_ID, 5m);
+            userType.Add(FingerPrintAccuracyDtXUserTypeTd._FPADUT_STATUS, "A");
+            DataFieldCollection condition = new DataFieldCollection();
+            condition.Add(FingerPrintAccDtXConditionTd._FPAC_ID, 1m);
+            condition.Add(FingerPrintAccDtXConditionTd._FPAFPAC_STATUS, "A");
+            return FingerPrintAccuracyDt.Insert(detail, new List<DataFieldCollection> { condition }, new List<DataFieldCollection> { userType }, gConn, pTransaction);
+        }
+
+        [Fact]
+        public void DetailsSavedAtOnceTakeDifferentIds()
+        {
+            // Two sessions each save a detail with a user type and a condition, neither committed yet.
+            Transaction first = new Transaction(Instance.CreateDatabase(gConn)), second = new Transaction(Instance.CreateDatabase(gConn));
+            try
+            {
+                OperationResult firstSaved = InsertDetail(first), secondSaved = InsertDetail(second);
+                Assert.True(firstSaved.IsValid);
+                Assert.True(secondSaved.IsValid);
+                Assert.NotEqual(firstSaved.ReturnObject, secondSaved.ReturnObject);
+            }
+            finally
+            {
+                first.Rollback();
+                second.Rollback();
+            }
         }
 
         [Fact]

@@ -119,8 +119,8 @@ namespace CYREVIA.Mercury.DataObjects
         }
 
         /// <summary>
-        /// Takes MAX(FPAFPAC_ID)+1 inside the transaction and returns the new id in ReturnObject.
-        /// pConnInfo is not used.
+        /// Takes the new FPAFPAC_ID from the SEQUENCESCONTROL counter of that name, through
+        /// pConnInfo, and returns it in ReturnObject.
         /// </summary>
         public static OperationResult Insert(DataFieldCollection pValues, Transaction pTransaction, ConnectionInfo pConnInfo)
         {
@@ -141,14 +141,11 @@ namespace CYREVIA.Mercury.DataObjects
 
                     vResult.Trace("FingerPrintAccDtXConditionDo: Pegando Sequence");
 
-                    // A max-plus-one id is not reserved. Two concurrent inserts can read the same
-                    // max and collide on the key. If the table is empty, the result depends on
-                    // what GetMaxValueField returns.
-                    decimal vMaxId = DataBaseSequence.GetMaxValueField(FingerPrintAccDtXConditionTd.TableName,
-                        FingerPrintAccDtXConditionTd._FPAFPAC_ID.Name, pTransaction);
+                    // The counter starts after the highest FPAFPAC_ID and hands out each value
+                    // once, so two sessions inserting at once get different ids.
+                    decimal vMaxId = DataBaseSequence.GetNext(FingerPrintAccDtXConditionTd.TableName,
+                        FingerPrintAccDtXConditionTd._FPAFPAC_ID.Name, pConnInfo, null, FingerPrintAccDtXConditionTd._FPAFPAC_ID.Name);
 
-
-                    vMaxId++;
 
                     vResult.Trace("FingerPrintAccDtXConditionDo: Adicionando campos ao objeto de insert");
                     // Adds the new id to the caller's collection. A collection that already holds

@@ -65,8 +65,8 @@ namespace CYREVIA.Mercury.DataObjects
         }
 
         /// <summary>
-        /// The new FPAD_ID is MAX+1, read within the caller's transaction, and it is returned in
-        /// ReturnObject. pConnInfo is not used.
+        /// The new FPAD_ID comes from the SEQUENCESCONTROL counter of that name, through pConnInfo,
+        /// and it is returned in ReturnObject.
         /// </summary>
         public static OperationResult Insert(DataFieldCollection pValues, Transaction pTransaction, ConnectionInfo pConnInfo)
         {
@@ -87,13 +87,11 @@ namespace CYREVIA.Mercury.DataObjects
 
                     vResult.Trace("FingerPrintAccuracyDt: Pegando Sequence");
 
-                    // Max-plus-one ids are not reserved, so concurrent inserts can get the same
-                    // id.
-                    decimal vMaxId = DataBaseSequence.GetMaxValueField(FingerPrintAccuracyDtTd.TableName,
-                        FingerPrintAccuracyDtTd._FPAD_ID.Name, pTransaction);
+                    // The counter starts after the highest FPAD_ID and hands out each value once,
+                    // so concurrent inserts get different ids.
+                    decimal vMaxId = DataBaseSequence.GetNext(FingerPrintAccuracyDtTd.TableName,
+                        FingerPrintAccuracyDtTd._FPAD_ID.Name, pConnInfo, null, FingerPrintAccuracyDtTd._FPAD_ID.Name);
 
-
-                    vMaxId++;
 
                     vResult.Trace("FingerPrintAccuracyDt: Adicionando campos ao objeto de insert");
                     // This changes the caller's collection. Reusing the collection means FPAD_ID

@@ -64,11 +64,10 @@ namespace CYREVIA.Mercury.DataObjects {
                 try {
                     CYREVIA.Framework.DataBase.InsertCommand cmd = new Framework.DataBase.InsertCommand(TableDefinitions.FingerPrintAccuracyDtXUserTypeTd.TableName);
                     loReturn.Trace("FingerPrintAccuracyDtXUserTypeDo: Pegando Sequence");
-                    // The new id is the current maximum plus one, read inside the caller's
-                    // transaction. For example, a maximum of 41 gives 42. Two concurrent inserts
-                    // can read the same maximum.
-                    decimal maxValue = CYREVIA.Mercury.DataObjects.DataBaseSequence.GetMaxValueField(TableDefinitions.FingerPrintAccuracyDtXUserTypeTd.TableName, TableDefinitions.FingerPrintAccuracyDtXUserTypeTd._FPADUT_ID.Name, pTransaction);
-                    maxValue++;
+                    // The new id comes from the SEQUENCESCONTROL counter FPADUT_ID, which starts
+                    // after the highest id and hands out each value once, so two concurrent
+                    // inserts get different ids.
+                    decimal maxValue = CYREVIA.Mercury.DataObjects.DataBaseSequence.GetNext(TableDefinitions.FingerPrintAccuracyDtXUserTypeTd.TableName, TableDefinitions.FingerPrintAccuracyDtXUserTypeTd._FPADUT_ID.Name, pConnInfo, null, TableDefinitions.FingerPrintAccuracyDtXUserTypeTd._FPADUT_ID.Name);
 
                     loReturn.Trace("FingerPrintAccuracyDtXUserTypeDo: Adicionando campos ao objeto de insert");
                     // This adds the generated id to the caller's own collection, so the same
