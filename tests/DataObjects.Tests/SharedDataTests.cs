@@ -113,6 +113,33 @@ namespace CYREVIA.Mercury.DataObjects.Tests
         }
 
         [Fact]
+        public void ProviderLinksOfTwoSessionsAtOnceTakeDifferentKeys()
+        {
+            OperationResult Link(Transaction pTransaction)
+            {
+                DataFieldCollection link = new DataFieldCollection();
+                link.Add(TransportProvidersXScmDevicesTd._TP_ID, 1m);
+                link.Add(TransportProvidersXScmDevicesTd._SD_ID, 1m);
+                return TransportProvidersXScmDevicesDo.Insert(link, pTransaction, gConn);
+            }
+
+            // Neither session has committed when the second one inserts.
+            Transaction first = new Transaction(gConn.CreateDatabase()), second = new Transaction(gConn.CreateDatabase());
+            try
+            {
+                OperationResult firstSaved = Link(first), secondSaved = Link(second);
+                Assert.True(firstSaved.IsValid);
+                Assert.True(secondSaved.IsValid);
+                Assert.NotEqual(firstSaved.ReturnObject, secondSaved.ReturnObject);
+            }
+            finally
+            {
+                first.Rollback();
+                second.Rollback();
+            }
+        }
+
+        [Fact]
         public void SystemParameterReadsTheValueOrReportsItMissing()
         {
             string type = NewName(), code = NewName();

@@ -29,8 +29,7 @@ namespace CYREVIA.Mercury.DataObjects
         /// <returns>Retorna o resultado da operação</returns>
         public static OperationResult Insert(DataFieldCollection pValues, Transaction pTransaction, ConnectionInfo pConnInfo)
         {
-            // Unlike the sequence-based tables, this key is max-plus-one inside the caller's
-            // transaction.
+            // The key comes from the SEQUENCESCONTROL counter TPSD_ID, through pConnInfo.
             OperationResult vOperationResult = new OperationResult(TableDefinitions.TransportProvidersXScmDevicesTd.TableName, "TransportProvidersXScm_Devices");
 
             // Conversion errors are recorded on the result, so IsValid below turns false and
@@ -44,11 +43,11 @@ namespace CYREVIA.Mercury.DataObjects
                     InsertCommand vInsertCommand = new InsertCommand(TableDefinitions.TransportProvidersXScmDevicesTd.TableName);
 
                     vOperationResult.Trace("TransportProvidersXScmDevicesDo: Pegando Sequence");
-                    // Example: if the highest _TPSD_ID is 41 the new row gets 42. Two transactions
-                    // reading the same max before either commits would compute the same value.
+                    // Example: if the highest _TPSD_ID is 41 the counter starts at 42. It hands
+                    // out each value once, so two transactions inserting at once get different keys.
                     decimal vID =
-                        DataBaseSequence.GetMaxValueField(TableDefinitions.TransportProvidersXScmDevicesTd.TableName,
-                                TableDefinitions.TransportProvidersXScmDevicesTd._TPSD_ID.Name, pTransaction).DBToDecimal() + 1;
+                        DataBaseSequence.GetNext(TableDefinitions.TransportProvidersXScmDevicesTd.TableName,
+                                TableDefinitions.TransportProvidersXScmDevicesTd._TPSD_ID.Name, pConnInfo, null, TableDefinitions.TransportProvidersXScmDevicesTd._TPSD_ID.Name);
 
 
                     vOperationResult.Trace(
