@@ -28,6 +28,14 @@ namespace CYREVIA.Mercury.DataObjects.Tests
             query.ExecuteNonQuery();
         }
 
+        private static decimal Count(string pSql, params object[] pValues)
+        {
+            SqlQuery query = new SqlQuery(gConn.CreateDatabase(), pSql);
+            for (int i = 0; i < pValues.Length; i++)
+                query.AddParameter("P" + i, pValues[i]);
+            return Convert.ToDecimal(query.ExecuteScalar());
+        }
+
         [Fact]
         public void SequencesHandOutNextValues()
         {
@@ -65,6 +73,70 @@ namespace CYREVIA.Mercury.DataObjects.Tests
             List<DBItem> parent = new List<DBItem> { new DBItem("SEQ_STATUS", status, ItemType.String) };
             Assert.Equal(10m, DataBaseSequence.GetNext(SequenceTd.TableName, SequenceTd._SEQ_VALUE.Name, gConn, parent, prefix));
             Assert.Equal(11m, DataBaseSequence.GetNext(SequenceTd.TableName, SequenceTd._SEQ_VALUE.Name, gConn, parent, prefix));
+        }
+
+        [Fact]
+        public void InsertsGivenOnlyTheCallersTransactionTakeTheirNumbersAndRollBackWithIt()
+        {
+            // The seed rows hold no receipt-number sequence: one is lent for the test when missing.
+            bool added = Count("SELECT COUNT(*) FROM SEQUENCES WHERE SEQ_NAME = 'ROM_RECEIPTNBR'") == 0;
+            if (added)
+                Run("INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE) VALUES ('ROM_RECEIPTNBR', 0)");
+            try
+            {
+                Transaction transaction = new Transaction(gConn.CreateDatabase());
+                DataFieldCollection template = new DataFieldCollection();
+                template.Add(TableDefinitions2.ExternalCardTemplateTd._CTE_ID, 1m);
+                template.Add(TableDefinitions2.ExternalCardTemplateTd._ISS_ID, 1m);
+                template.Add(TableDefinitions2.ExternalCardTemplateTd._APP_ID, 1m);
+                template.Add(TableDefinitions2.ExternalCardTemplateTd._ECTE_VERSION, 1m);
+                Assert.True(ExternalCardTemplateDo.Insert(transaction, template).IsValid);
+
+                DataFieldCollection order = new DataFieldCollection();
+                order.Add(RechargeOrderMtTd._PRV_ID, 1m);
+                order.Add(RechargeOrderMtTd._ROM_DATE, DateTime.Now);
+                order.Add(RechargeOrderMtTd._ROM_STATUS, "W");
+                order.Add(RechargeOrderMtTd._ROM_REGDATE, DateTime.Now);
+                order.Add(RechargeOrderMtTd._ROM_REGUSER, "ADMIN");
+                OperationResult inserted = RechargeOrderMtDo.Insert(transaction, order);
+                Assert.True(inserted.IsValid);
+                transaction.Rollback();
+
+                Assert.Equal(0m, Count("SELECT COUNT(*) FROM EXTERNALCARDTEMPLATE WHERE ECTE_ID = >>P0", template[TableDefinitions2.ExternalCardTemplateTd._ECTE_ID]));
+                Assert.Equal(0m, Count("SELECT COUNT(*) FROM RECHARGEORDERMT WHERE PRV_ID = 1 AND ROM_TRANID = >>P0", inserted.ReturnObject));
+            }
+            finally
+            {
+                if (added)
+                    Run("DELETE FROM SEQUENCES WHERE SEQ_NAME = 'ROM_RECEIPTNBR'");
+            }
+        }
+
+        [Fact]
+        public void ProviderLinksOfTwoSessionsAtOnceTakeDifferentKeys()
+        {
+            OperationResult Link(Transaction pTransaction)
+            {
+                DataFieldCollection link = new DataFieldCollection();
+                link.Add(TransportProvidersXScmDevicesTd._TP_ID, 1m);
+                link.Add(TransportProvidersXScmDevicesTd._SD_ID, 1m);
+                return TransportProvidersXScmDevicesDo.Insert(link, pTransaction, gConn);
+            }
+
+            // Neither session has committed when the second one inserts.
+            Transaction first = new Transaction(gConn.CreateDatabase()), second = new Transaction(gConn.CreateDatabase());
+            try
+            {
+                OperationResult firstSaved = Link(first), secondSaved = Link(second);
+                Assert.True(firstSaved.IsValid);
+                Assert.True(secondSaved.IsValid);
+                Assert.NotEqual(firstSaved.ReturnObject, secondSaved.ReturnObject);
+            }
+            finally
+            {
+                first.Rollback();
+                second.Rollback();
+            }
         }
 
         [Fact]
