@@ -296,6 +296,16 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void ProviderAccountKeepsTheCentsOfALargeBalance()
+        {
+            decimal provider = NewProvider();
+            Run("INSERT INTO RECHARGEPROVIDERACCOUNTMT (PRV_ID, RPAM_DEBIT, RPAM_CREDIT, RPAM_SALDO) VALUES (>>P0, 1000.05, 124456.83, 123456.78)", provider);
+
+            Account account = new Provider(provider, "EMPRESA").Account;
+            Assert.Equal(new[] { 123456.78m, 1000.05m, 124456.83m }, new[] { account.RPAM_SALDO, account.RPAM_DEBIT, account.RPAM_CREDIT });
+        }
+
+        [Fact]
         public void BookingAndCancellingASlotMovesItsCountUpAndBackDown()
         {
             // a slot of hour 08:00 (SHO_ID 1, db/914_transportproviders_rows.sql) today, 3 of its 10 places booked

@@ -14,9 +14,9 @@ namespace CYREVIA.Mercury.Library.Class
     public sealed class Account : CYREVIA.Mercury.Library.Base.Object 
     {
         private decimal _PRV_ID;
-        private float _RPAM_SALDO;
-        private float _RPAM_DEBIT;
-        private float _RPAM_CREDIT;
+        private decimal _RPAM_SALDO;
+        private decimal _RPAM_DEBIT;
+        private decimal _RPAM_CREDIT;
 
         #region Construtores
 
@@ -39,11 +39,11 @@ namespace CYREVIA.Mercury.Library.Class
             ReflectRow( lDataRow );
 
             _PRV_ID		= pProvider.PRV_ID;
-            // Convert.ToSingle turns a database null into 0 but throws on DBNull, so a null
+            // Convert.ToDecimal turns a database null into 0 but throws on DBNull, so a null
             // balance column stops construction here.
-            _RPAM_SALDO	= Convert.ToSingle( Row["RPAM_SALDO"	] );
-            _RPAM_DEBIT	= Convert.ToSingle( Row["RPAM_DEBIT"	] );
-            _RPAM_CREDIT= Convert.ToSingle( Row["RPAM_CREDIT"	] );
+            _RPAM_SALDO	= Convert.ToDecimal( Row["RPAM_SALDO"	] );
+            _RPAM_DEBIT	= Convert.ToDecimal( Row["RPAM_DEBIT"	] );
+            _RPAM_CREDIT= Convert.ToDecimal( Row["RPAM_CREDIT"	] );
 
         }
 
@@ -59,7 +59,7 @@ namespace CYREVIA.Mercury.Library.Class
 
         #region Propriedades
 
-        public float  RPAM_SALDO
+        public decimal RPAM_SALDO
         {
             get
             {
@@ -67,7 +67,7 @@ namespace CYREVIA.Mercury.Library.Class
             }
         }
 
-        public float  RPAM_DEBIT
+        public decimal RPAM_DEBIT
         {
             get
             {
@@ -75,7 +75,7 @@ namespace CYREVIA.Mercury.Library.Class
             }
         }
 
-        public float  RPAM_CREDIT
+        public decimal RPAM_CREDIT
         {
             get
             {
