@@ -306,6 +306,18 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void UnblockTakesAHotlistedCardBackToActive()
+        {
+            decimal serial = NewSerial();
+            AddCard(serial, serial);
+            Run("UPDATE CARDS SET CRD_STATUS = 'H', CRD_SECONDCOPYTAX = '0' WHERE ISS_ID = 1 AND CD_ID = 4 AND CRD_SNR = >>P0", serial);
+
+            new Card(1, 4, serial).Unblock();
+            Assert.Equal("A", Scalar("SELECT CRD_STATUS FROM CARDS WHERE ISS_ID = 1 AND CD_ID = 4 AND CRD_SNR = >>P0", serial));
+            Assert.Equal("A", Scalar("SELECT CRDUSR_STATUS FROM CARDSXUSERS WHERE ISS_ID = 1 AND CD_ID = 4 AND CRD_SNR = >>P0", serial));
+        }
+
+        [Fact]
         public void BookingAndCancellingASlotMovesItsCountUpAndBackDown()
         {
             // a slot of hour 08:00 (SHO_ID 1, db/914_transportproviders_rows.sql) today, 3 of its 10 places booked

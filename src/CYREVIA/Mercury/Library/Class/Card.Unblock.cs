@@ -71,7 +71,7 @@ namespace CYREVIA.Mercury.Library.Class
                             // The status is written to memory before the commands below, because
                             // both the CARDS and the CARDSXUSERS updates read it through the char
                             // cast.
-                            status = StatusType.InHotlist;
+                            status = StatusType.Enabled;
                             
                             cmd = new UpdateCommand("CARDS");
                             cmd.Fields.Add("CRD_STATUS", (char)status, ItemType.String);
