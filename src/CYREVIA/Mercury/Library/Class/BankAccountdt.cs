@@ -253,10 +253,11 @@ namespace CYREVIA.Mercury.Library.Class
                 edit.Fields.Add("BAD_BANKCONFIRMATION", BAD_BANKCONFIRMATION, ItemType.Varchar);
 
                 //O campo BAM_ID nunca devera ser alterado, por ser parte de uma chave primaria da tabela banco de dados, criamos a condicao abaixos para ter uma segurança do registro que será atualizado.
-                edit.Condition = "BAM_ID = <<BAM_ID";
-                // The condition value is bound from BAM_ID under the same name as the "<<BAM_ID"
-                // marker in the Condition text.
+                edit.Condition = "BAM_ID = <<BAM_ID AND BAD_TRANID = <<BAD_TRANID";
+                // The condition values are bound from BAM_ID and BAD_TRANID under the same names as
+                // the "<<" markers in the Condition text, so only this entry of the account changes.
                 edit.Conditions.Add("BAM_ID", BAM_ID, ItemType.Decimal);
+                edit.Conditions.Add("BAD_TRANID", BAD_TRANID, ItemType.Decimal);
 
                 // Runs on a new database object. Errors are wrapped the same way as in Add.
                 edit.Execute(DataBase.Instance.CreateDatabase());
