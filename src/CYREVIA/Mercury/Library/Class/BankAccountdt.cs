@@ -241,7 +241,7 @@ namespace CYREVIA.Mercury.Library.Class
                 UpdateCommand edit = new UpdateCommand("BANKACCOUNTDT");
                 edit.Fields.Add("BAD_TRANID", BAD_TRANID, ItemType.Decimal);
                 edit.Fields.Add("BAD_DATE", BAD_DATE, ItemType.Date);
-                edit.Fields.Add("BAD_OPERATIONTYPE ", BAD_OPERATIONTYPE, ItemType.Decimal);
+                edit.Fields.Add("BAD_OPERATIONTYPE", BAD_OPERATIONTYPE, ItemType.Decimal);
                 edit.Fields.Add("BAD_KEY1", BAD_KEY1, ItemType.Varchar);
                 edit.Fields.Add("BAD_VALUE", BAD_VALUE, ItemType.Decimal);
                 edit.Fields.Add("BAD_KEY2", BAD_KEY2, ItemType.Varchar);
