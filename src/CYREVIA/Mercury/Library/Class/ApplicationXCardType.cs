@@ -45,10 +45,9 @@ namespace CYREVIA.Mercury.Library.Class
             // constructor takes the issuer before the application.
             SelectCommand cmd = new SelectCommand(QUERYCARDTYPESXAPPLICATIONS);
             cmd.Fields.Add("CTY_ID", pCty_id);
-            // This keeps 4 characters starting at index 3 of the number's text. For example,
-            // 1200345 gives "0345", which becomes 345. Text shorter than 7 characters throws
-            // ArgumentOutOfRangeException.
-            cmd.Fields.Add("APP_ID", System.Convert.ToDecimal(pApp_id.ToString().Substring(3, 4)));
+            // The combined value is padded to 8 digits and its last 5 are the application, as in
+            // Add. For example, 1200345 gives "01200345" and "00345", which becomes 345.
+            cmd.Fields.Add("APP_ID", System.Convert.ToDecimal(Base.Object.PadLeftAppID(pApp_id.ToString()).Substring(3, 5)));
             cmd.Fields.Add("ISS_ID", pIss_id);
             DataRow row = cmd.ReturnDataRow(DB.Instance.CreateDatabase());
             
