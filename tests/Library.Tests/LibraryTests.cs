@@ -377,6 +377,26 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void TransferOfANegativeItemCreditsTheOriginCardOnItsOwnApplicationImage()
+        {
+            // application 1.1 at image sequence 2 on the origin card, at 1 on the destination
+            decimal origin = NewSerial(), destination = NewSerial();
+            AddCard(origin, origin);
+            AddCard(destination, destination);
+            Run("UPDATE CARDIMAGESXAPPLICATIONS SET CIAPP_SEQNBR = 2 WHERE USR_ID = >>P0", origin);
+            Run("UPDATE CARDSXUSERSXAPPLICATIONS SET CIAPP_SEQNBR = 2 WHERE USR_ID = >>P0", origin);
+            CardTransfer transfer = new CardTransfer { OriginCard = new Card(1, 4, origin) };
+            transfer.PurseCards.Add(new PurseCard(PurseType.A, -500, DateTime.Today, 1, 1, 1, 1, 0, 0));
+
+            Transaction transaction = new Transaction(Instance.CreateDatabase());
+            transfer.ReleaseTransferCredit("TESTE", new Card(1, 4, destination), transaction);
+            transaction.Commit();
+
+            Assert.Equal(2m, Convert.ToDecimal(Scalar("SELECT CIAPP_SEQNBR FROM CARDACCOUNT WHERE CRD_SNR = >>P0 AND CAC_TYPE = 'C'", origin)));
+            Assert.Equal(2m, Convert.ToDecimal(Scalar("SELECT CRDUSRAPP_CACSEQNBR FROM CARDSXUSERSXAPPLICATIONS WHERE CRD_SNR = >>P0", origin)));
+        }
+
+        [Fact]
         public void ReleaseOrderReleasesTheCardAndRechargeOrdersOfAPurchase()
         {
             decimal provider = NewProvider(), order = NewProvider();

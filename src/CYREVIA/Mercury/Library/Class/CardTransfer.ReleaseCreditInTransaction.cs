@@ -312,6 +312,7 @@ namespace CYREVIA.Mercury.Library.Class
                                 // the item's origin application. The counter lookup and update
                                 // below are keyed on it.
                                 decimal ciapSequence = Convert.ToDecimal(objNextApp.ReturnScalar(pTransaction));
+                                decimal ciapSequenceOrig = ciapSequence;
 
                                 SelectCommand objSCard = new SelectCommand(query);
                                 objSCard.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Decimal);
@@ -452,7 +453,8 @@ namespace CYREVIA.Mercury.Library.Class
 
                                 // This re-reads the origin card's counter so that the origin
                                 // credit row gets the next sequence number after the one written
-                                // earlier in this branch.
+                                // earlier in this branch, keyed again on the origin's sequence.
+                                ciapSequence = ciapSequenceOrig;
                                 objSCard = new SelectCommand(query);
                                 objSCard.Fields.Add("USR_ID", OriginCard.USR_ID, ItemType.Decimal);
                                 objSCard.Fields.Add("CI_ID", OriginCard.Image.CI_ID, ItemType.Decimal);
