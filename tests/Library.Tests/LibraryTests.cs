@@ -377,6 +377,20 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void CardUpdateAddsANewApplicationWithTheSettingsOfItsOwnTemplate()
+        {
+            // the new application in two templates, the one asked for (tag 2) entered after another (tag 1)
+            decimal serial = NewSerial(), app = NewSerial(), template = NewProvider();
+            AddCard(serial, serial);
+            Run("INSERT INTO CARDTEMPLATESXAPPLICATIONS (CTE_ID, ISS_ID, APP_ID, TG_ID) VALUES (>>P0 - 1, 1, >>P1, 1)", template, app);
+            Run("INSERT INTO CARDTEMPLATESXAPPLICATIONS (CTE_ID, ISS_ID, APP_ID, TG_ID) VALUES (>>P0, 1, >>P1, 2)", template, app);
+
+            new Card(1, 4, serial).Update(serial, new[] { new CardApplication { APP_ID = app, ISS_ID = 1, CTE_ID = template } }, "TESTE");
+
+            Assert.Equal(2m, Convert.ToDecimal(Scalar("SELECT TG_ID FROM CARDIMAGESXAPPLICATIONS WHERE USR_ID = >>P0 AND APP_ID = >>P1", serial, app)));
+        }
+
+        [Fact]
         public void TransferOfANegativeItemCreditsTheOriginCardOnItsOwnApplicationImage()
         {
             // application 1.1 at image sequence 2 on the origin card, at 1 on the destination

@@ -99,7 +99,7 @@ namespace CYREVIA.Mercury.Library.Class
                             sCardApp = QUERYCARDTEMPLATEXAPPS;
                             if (ca.CTE_ID != 0) sCardApp += " AND CTE_ID = >>CTE_ID"; 
 
-                            cSelect  = new Database.SelectCommand(QUERYCARDTEMPLATEXAPPS);
+                            cSelect  = new Database.SelectCommand(sCardApp);
                             if (ca.CTE_ID != 0) cSelect.Fields.Add("CTE_ID", ca.CTE_ID, Database.ItemType.Decimal);
 							cSelect.Fields.Add("APP_ID", ca.APP_ID, Database.ItemType.Decimal); 
 
