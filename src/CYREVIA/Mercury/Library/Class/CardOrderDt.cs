@@ -253,7 +253,6 @@ namespace CYREVIA.Mercury.Library.Class
         {
             try
             {
-                // The command is built but never executed, and COM_SEQNBR is added twice.
                 UpdateCommand _UpdateCommand = new UpdateCommand("CARDORDERDT");
                 _UpdateCommand.Fields.Add("COM_SEQNBR", COM_SEQNBR, ItemType.Numeric);
                 _UpdateCommand.Fields.Add("COD_STATUS", COD_STATUS, ItemType.String);
@@ -261,7 +260,10 @@ namespace CYREVIA.Mercury.Library.Class
                 _UpdateCommand.Fields.Add("COD_REGDATE", COD_REGDATE, ItemType.Date);
                 _UpdateCommand.Fields.Add("COD_REGUSER", COD_REGUSER, ItemType.String);
                 _UpdateCommand.Fields.Add("COD_VALUE", COD_VALUE, ItemType.Numeric);
-                _UpdateCommand.Fields.Add("COM_SEQNBR", COM_SEQNBR, ItemType.Numeric);
+                _UpdateCommand.Condition = "WHERE COM_ID = <<COM_ID AND COD_SEQNBR = <<COD_SEQNBR";
+                _UpdateCommand.Conditions.Add("COM_ID", COM_ID, ItemType.Numeric);
+                _UpdateCommand.Conditions.Add("COD_SEQNBR", COD_SEQNBR, ItemType.Numeric);
+                _UpdateCommand.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception _Exception)
             {
