@@ -399,6 +399,40 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void CardUpdateAddsANewApplicationWithTheSettingsOfItsOwnTemplate()
+        {
+            // the new application in two templates, the one asked for (tag 2) entered after another (tag 1)
+            decimal serial = NewSerial(), app = NewSerial(), template = NewProvider();
+            AddCard(serial, serial);
+            Run("INSERT INTO CARDTEMPLATESXAPPLICATIONS (CTE_ID, ISS_ID, APP_ID, TG_ID) VALUES (>>P0 - 1, 1, >>P1, 1)", template, app);
+            Run("INSERT INTO CARDTEMPLATESXAPPLICATIONS (CTE_ID, ISS_ID, APP_ID, TG_ID) VALUES (>>P0, 1, >>P1, 2)", template, app);
+
+            new Card(1, 4, serial).Update(serial, new[] { new CardApplication { APP_ID = app, ISS_ID = 1, CTE_ID = template } }, "TESTE");
+
+            Assert.Equal(2m, Convert.ToDecimal(Scalar("SELECT TG_ID FROM CARDIMAGESXAPPLICATIONS WHERE USR_ID = >>P0 AND APP_ID = >>P1", serial, app)));
+        }
+
+        [Fact]
+        public void TransferOfANegativeItemCreditsTheOriginCardOnItsOwnApplicationImage()
+        {
+            // application 1.1 at image sequence 2 on the origin card, at 1 on the destination
+            decimal origin = NewSerial(), destination = NewSerial();
+            AddCard(origin, origin);
+            AddCard(destination, destination);
+            Run("UPDATE CARDIMAGESXAPPLICATIONS SET CIAPP_SEQNBR = 2 WHERE USR_ID = >>P0", origin);
+            Run("UPDATE CARDSXUSERSXAPPLICATIONS SET CIAPP_SEQNBR = 2 WHERE USR_ID = >>P0", origin);
+            CardTransfer transfer = new CardTransfer { OriginCard = new Card(1, 4, origin) };
+            transfer.PurseCards.Add(new PurseCard(PurseType.A, -500, DateTime.Today, 1, 1, 1, 1, 0, 0));
+
+            Transaction transaction = new Transaction(Instance.CreateDatabase());
+            transfer.ReleaseTransferCredit("TESTE", new Card(1, 4, destination), transaction);
+            transaction.Commit();
+
+            Assert.Equal(2m, Convert.ToDecimal(Scalar("SELECT CIAPP_SEQNBR FROM CARDACCOUNT WHERE CRD_SNR = >>P0 AND CAC_TYPE = 'C'", origin)));
+            Assert.Equal(2m, Convert.ToDecimal(Scalar("SELECT CRDUSRAPP_CACSEQNBR FROM CARDSXUSERSXAPPLICATIONS WHERE CRD_SNR = >>P0", origin)));
+        }
+
+        [Fact]
         public void ReleaseOrderReleasesTheCardAndRechargeOrdersOfAPurchase()
         {
             decimal provider = NewProvider(), order = NewProvider();
