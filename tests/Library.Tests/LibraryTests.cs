@@ -296,6 +296,28 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void ProviderAccountKeepsTheCentsOfALargeBalance()
+        {
+            decimal provider = NewProvider();
+            Run("INSERT INTO RECHARGEPROVIDERACCOUNTMT (PRV_ID, RPAM_DEBIT, RPAM_CREDIT, RPAM_SALDO) VALUES (>>P0, 1000.05, 124456.83, 123456.78)", provider);
+
+            Account account = new Provider(provider, "EMPRESA").Account;
+            Assert.Equal(new[] { 123456.78m, 1000.05m, 124456.83m }, new[] { account.RPAM_SALDO, account.RPAM_DEBIT, account.RPAM_CREDIT });
+        }
+
+        [Fact]
+        public void UnblockTakesAHotlistedCardBackToActive()
+        {
+            decimal serial = NewSerial();
+            AddCard(serial, serial);
+            Run("UPDATE CARDS SET CRD_STATUS = 'H', CRD_SECONDCOPYTAX = '0' WHERE ISS_ID = 1 AND CD_ID = 4 AND CRD_SNR = >>P0", serial);
+
+            new Card(1, 4, serial).Unblock();
+            Assert.Equal("A", Scalar("SELECT CRD_STATUS FROM CARDS WHERE ISS_ID = 1 AND CD_ID = 4 AND CRD_SNR = >>P0", serial));
+            Assert.Equal("A", Scalar("SELECT CRDUSR_STATUS FROM CARDSXUSERS WHERE ISS_ID = 1 AND CD_ID = 4 AND CRD_SNR = >>P0", serial));
+        }
+
+        [Fact]
         public void BookingAndCancellingASlotMovesItsCountUpAndBackDown()
         {
             // a slot of hour 08:00 (SHO_ID 1, db/914_transportproviders_rows.sql) today, 3 of its 10 places booked
@@ -377,6 +399,40 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void CardUpdateAddsANewApplicationWithTheSettingsOfItsOwnTemplate()
+        {
+            // the new application in two templates, the one asked for (tag 2) entered after another (tag 1)
+            decimal serial = NewSerial(), app = NewSerial(), template = NewProvider();
+            AddCard(serial, serial);
+            Run("INSERT INTO CARDTEMPLATESXAPPLICATIONS (CTE_ID, ISS_ID, APP_ID, TG_ID) VALUES (>>P0 - 1, 1, >>P1, 1)", template, app);
+            Run("INSERT INTO CARDTEMPLATESXAPPLICATIONS (CTE_ID, ISS_ID, APP_ID, TG_ID) VALUES (>>P0, 1, >>P1, 2)", template, app);
+
+            new Card(1, 4, serial).Update(serial, new[] { new CardApplication { APP_ID = app, ISS_ID = 1, CTE_ID = template } }, "TESTE");
+
+            Assert.Equal(2m, Convert.ToDecimal(Scalar("SELECT TG_ID FROM CARDIMAGESXAPPLICATIONS WHERE USR_ID = >>P0 AND APP_ID = >>P1", serial, app)));
+        }
+
+        [Fact]
+        public void TransferOfANegativeItemCreditsTheOriginCardOnItsOwnApplicationImage()
+        {
+            // application 1.1 at image sequence 2 on the origin card, at 1 on the destination
+            decimal origin = NewSerial(), destination = NewSerial();
+            AddCard(origin, origin);
+            AddCard(destination, destination);
+            Run("UPDATE CARDIMAGESXAPPLICATIONS SET CIAPP_SEQNBR = 2 WHERE USR_ID = >>P0", origin);
+            Run("UPDATE CARDSXUSERSXAPPLICATIONS SET CIAPP_SEQNBR = 2 WHERE USR_ID = >>P0", origin);
+            CardTransfer transfer = new CardTransfer { OriginCard = new Card(1, 4, origin) };
+            transfer.PurseCards.Add(new PurseCard(PurseType.A, -500, DateTime.Today, 1, 1, 1, 1, 0, 0));
+
+            Transaction transaction = new Transaction(Instance.CreateDatabase());
+            transfer.ReleaseTransferCredit("TESTE", new Card(1, 4, destination), transaction);
+            transaction.Commit();
+
+            Assert.Equal(2m, Convert.ToDecimal(Scalar("SELECT CIAPP_SEQNBR FROM CARDACCOUNT WHERE CRD_SNR = >>P0 AND CAC_TYPE = 'C'", origin)));
+            Assert.Equal(2m, Convert.ToDecimal(Scalar("SELECT CRDUSRAPP_CACSEQNBR FROM CARDSXUSERSXAPPLICATIONS WHERE CRD_SNR = >>P0", origin)));
+        }
+
+        [Fact]
         public void ReleaseOrderReleasesTheCardAndRechargeOrdersOfAPurchase()
         {
             decimal provider = NewProvider(), order = NewProvider();
@@ -435,6 +491,39 @@ namespace CYREVIA.Mercury.Library.Tests
             Assert.Equal("Q", Scalar("SELECT COM_STATUS FROM CARDORDERMT WHERE COM_ID = >>P0", order));
             Assert.Equal("Q", Scalar("SELECT ROM_STATUS FROM RECHARGEORDERMT WHERE PRV_ID = >>P0 AND ROM_TRANID = >>P1 AND ROM_RECSTAT = 'A'", provider, order));
             Assert.Equal("Q", Scalar("SELECT ROM_STATUS FROM RECHARGEORDERMT WHERE PRV_ID = >>P0 AND ROM_TRANID = >>P1 AND ROM_RECSTAT = 'A'", provider, order + 1));
+        }
+
+        [Fact]
+        public void RechargeOrderDetailsOfACardCarryOnlyTheirOwnProvidersHeader()
+        {
+            // two providers' orders under the same transaction and sequence number, the item on the first one's
+            decimal provider = NewProvider(), tran = NewProvider(), serial = NewSerial();
+            foreach (decimal prv in new[] { provider, provider + 1 })
+                Run(@"INSERT INTO RECHARGEORDERMT (PRV_ID, ROM_TRANID, ROM_SEQNBR, ROM_DATE, ROM_RECEIPTNBR, ROM_RECSTAT, ROM_STATUS, ROM_TYPE)
+                      VALUES (>>P0, >>P1, 1, SYSDATE, >>P0, 'A', 'D', 'VTW')", prv, tran);
+            Run(@"INSERT INTO RECHARGEORDERDT (PRV_ID, ROM_TRANID, ROM_SEQNBR, ROD_SEQNBR, ISS_ID, CD_ID, CRD_SNR, APP_ISS_ID, APP_ID, ROD_AMOUNT, ROD_CREDITS, ROD_STATUS)
+                  VALUES (>>P0, >>P1, 1, 1, 1, 4, >>P2, 1, 1, 25, 25, '0')", provider, tran, serial);
+
+            System.Data.DataTable rows = new SqlQuery(Instance.CreateDatabase(), string.Format(
+                DataObjects.QueryDictionaries.RechargeOrderQd.qRechargeOrderDetailsList, provider, 1, 4, serial)).ExecuteDataTable();
+            Run("DELETE FROM RECHARGEORDERDT WHERE ROM_TRANID = >>P0", tran);
+            Run("DELETE FROM RECHARGEORDERMT WHERE ROM_TRANID = >>P0", tran);
+
+            Assert.Equal(provider, Convert.ToDecimal(Assert.Single(rows.Rows.Cast<System.Data.DataRow>())["ROM_RECEIPTNBR"]));
+        }
+
+        [Fact]
+        public void RemovingACardLeavesTheCardSummaryAtTheRemainingCardsValue()
+        {
+            DataObjects.SessionBuyList cart = new DataObjects.SessionBuyList();
+            cart.SessionCardOrderMt.SessionCardOrderDt.Add(new DataObjects.SessionCardOrderDt(1, 0, 0, 0, 0, 0, 0, 0, 10m, "A", false, false, 0));
+            cart.SessionCardOrderMt.SessionCardOrderDt.Add(new DataObjects.SessionCardOrderDt(2, 0, 0, 0, 0, 0, 0, 0, 15m, "B", false, false, 0));
+            cart.SessionOrderDetail.Add(new DataObjects.SessionOrderDetail(DataObjects.OrderDetailType.Type.PedidoCartao, 25m));
+
+            Assert.True(cart.RemoveCardOrder(1).IsValid);
+            Assert.Equal(15m, Assert.Single(cart.SessionOrderDetail).OrderDtValue);
+            Assert.True(cart.RemoveCardOrder(2).IsValid);
+            Assert.Empty(cart.SessionOrderDetail);
         }
 
         [Fact]
@@ -570,6 +659,15 @@ namespace CYREVIA.Mercury.Library.Tests
             Assert.NotEqual(DBNull.Value, Scalar("SELECT INV_EXTERNALRECEIPTNBR FROM INVOICE WHERE INV_ID = >>P0", invoice));
             Assert.Contains("<IdentificacaoRps><Numero>" + invoice + "</Numero>", Convert.ToString(Scalar("SELECT INV_XMLRECEIPT FROM INVOICE WHERE INV_ID = >>P0", invoice)));
             Assert.Equal("C", Scalar("SELECT RSR_STATUS FROM RUNNINGSERVICES WHERE RSR_ID = (SELECT MAX(RSR_ID) FROM RUNNINGSERVICES WHERE RSRT_ID = 15)"));
+        }
+
+        [Fact]
+        public void InvoiceByOrderQueryReadsOnlyTheInvoiceOfThatOrder()
+        {
+            // invoice 1 of order 500 among the invoices of db/110_invoices.sql
+            SqlQuery query = new SqlQuery(Instance.CreateDatabase(), DataObjects.QueryDictionaries.WebAdminExternalInterfaces.InvoiceQd.qInvoiceByOrder);
+            query.AddParameter("OD_ID", 500m);
+            Assert.Equal(1m, Convert.ToDecimal(Assert.Single(query.ExecuteDataTable().Rows.Cast<System.Data.DataRow>())["INV_ID"]));
         }
 
         [Fact]
