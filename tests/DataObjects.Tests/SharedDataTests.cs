@@ -20,20 +20,22 @@ namespace CYREVIA.Mercury.DataObjects.Tests
             return "T" + Guid.NewGuid().ToString("N").Substring(0, 12).ToUpper();
         }
 
-        private static void Run(string pSql, params object[] pValues)
+        private static SqlQuery Query(string pSql, object[] pValues)
         {
             SqlQuery query = new SqlQuery(gConn.CreateDatabase(), pSql);
             for (int i = 0; i < pValues.Length; i++)
                 query.AddParameter("P" + i, pValues[i]);
-            query.ExecuteNonQuery();
+            return query;
+        }
+
+        private static void Run(string pSql, params object[] pValues)
+        {
+            Query(pSql, pValues).ExecuteNonQuery();
         }
 
         private static decimal Count(string pSql, params object[] pValues)
         {
-            SqlQuery query = new SqlQuery(gConn.CreateDatabase(), pSql);
-            for (int i = 0; i < pValues.Length; i++)
-                query.AddParameter("P" + i, pValues[i]);
-            return Convert.ToDecimal(query.ExecuteScalar());
+            return Convert.ToDecimal(Query(pSql, pValues).ExecuteScalar());
         }
 
         [Fact]
