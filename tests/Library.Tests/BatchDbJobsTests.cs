@@ -112,6 +112,19 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void ClosedLineUpdateLeavesTheSameLineOfAnotherClosing()
+        {
+            // line "line" of two closings, as the numbers restart at 1 for each closing
+            decimal closing = NewProvider(), line = NewProvider();
+            Run("INSERT INTO PROVIDERCLOSEDTRANSDT (PCTM_ID, PCTD_SEQNBR, PTM_TRANNBR, PD_CODE, PCTD_STATUS) VALUES (>>P0, >>P1, 1, 1, 'A'), (>>P0 + 1, >>P1, 1, 1, 'A')", closing, line);
+
+            new ProviderClosedTransdt(line, 1, 1, DateTime.Now, "TESTE", "I", closing).Update();
+
+            Assert.Equal("I", Scalar("SELECT PCTD_STATUS FROM PROVIDERCLOSEDTRANSDT WHERE PCTM_ID = >>P0 AND PCTD_SEQNBR = >>P1", closing, line));
+            Assert.Equal("A", Scalar("SELECT PCTD_STATUS FROM PROVIDERCLOSEDTRANSDT WHERE PCTM_ID = >>P0 + 1 AND PCTD_SEQNBR = >>P1", closing, line));
+        }
+
+        [Fact]
         public void EodDbSyncFromTheStartSynchronisesTheWaitingSchedules()
         {
             decimal schedule = NewProvider();

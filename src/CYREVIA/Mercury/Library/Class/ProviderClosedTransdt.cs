@@ -115,7 +115,8 @@ namespace CYREVIA.Mercury.Library.Class
         }
 
         /// <summary>
-        /// Updates by PCTD_SEQNBR alone and leaves PCTM_ID and the amount columns unchanged.
+        /// Updates the line PCTD_SEQNBR of the closing PCTM_ID and leaves PCTM_ID and the amount
+        /// columns unchanged.
         /// </summary>
         public void Update()
         {
@@ -128,7 +129,8 @@ namespace CYREVIA.Mercury.Library.Class
                 uc.Fields.Add("PCTD_REGUSER", this.PCTD_REGUSER, ItemType.String);
                 uc.Fields.Add("PCTD_STATUS", this.PCTD_STATUS, ItemType.String);
                 uc.Conditions.Add("PCTD_SEQNBR", this.PCTD_SEQNBR);
-                uc.Condition = "WHERE PCTD_SEQNBR = <<PCTD_SEQNBR ";
+                uc.Conditions.Add("PCTM_ID", this.PCTM_ID);
+                uc.Condition = "WHERE PCTD_SEQNBR = <<PCTD_SEQNBR AND PCTM_ID = <<PCTM_ID ";
                 uc.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception ex)
