@@ -110,7 +110,7 @@ namespace CYREVIA.Mercury.Library.Class
             try
             {
                 UpdateCommand gComando = new UpdateCommand("DELIVERYPARAMS");
-                // DLP_ID is among the updated fields, while DLT_ID alone selects the rows.
+                // DLP_ID is among the updated fields, and with DLT_ID it also selects the row.
                 gComando.Fields.Add("DLP_ID", this.DLP_ID);
                 gComando.Fields.Add("DLP_NAME", this.DLP_NAME);
                 gComando.Fields.Add("DLP_VALUE", this.DLP_VALUE);
@@ -118,9 +118,10 @@ namespace CYREVIA.Mercury.Library.Class
                 gComando.Fields.Add("DLP_REGUSER", this.DLP_REGUSER);
 
                 // The condition uses the << placeholder form, as the other classes do.
-                gComando.Condition = "WHERE DLT_ID = <<DLT_ID";
-                // Every parameter row of this delivery type gets the same name, value and DLP_ID.
+                gComando.Condition = "WHERE DLT_ID = <<DLT_ID AND DLP_ID = <<DLP_ID";
+                // Only this parameter row of the delivery type gets the name and value.
                 gComando.Conditions.Add("DLT_ID", this.DLT_ID);
+                gComando.Conditions.Add("DLP_ID", this.DLP_ID);
                 gComando.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception ex)
