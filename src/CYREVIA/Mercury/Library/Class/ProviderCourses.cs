@@ -163,7 +163,7 @@ namespace CYREVIA.Mercury.Library.Class
         /// <summary>
         /// This is an upsert for the pair PRV_ID and COU_ID in one transaction. When no row exists
         /// it inserts one with status 'A'. When a row exists it turns it back to 'A' and updates
-        /// the registration date and user.
+        /// the authorization flag and the registration date and user.
         /// </summary>
         public void AddToProvider(decimal pPRV_ID,string pREGUSER)
         {
@@ -192,14 +192,15 @@ namespace CYREVIA.Mercury.Library.Class
                 }
                 else
                 {
-                    // The update branch does not write PRVCOU_AUTHORIZED, so a relinked course
-                    // keeps its stored flag.
+                    // The update branch writes PRVCOU_AUTHORIZED as the insert does, so a relinked
+                    // course takes the flag chosen now.
                     var updateCommand = new UpdateCommand("PROVIDERSXCOURSES");
                     updateCommand.Fields.Add("PRV_ID", pPRV_ID);
                     updateCommand.Fields.Add("COU_ID", COU_ID);
                     updateCommand.Fields.Add("PRVCOU_STATUS", 'A');
                     updateCommand.Fields.Add("PRVCOU_REGDATE", DateTime.Now);
                     updateCommand.Fields.Add("PRVCOU_REGUSER", pREGUSER);
+                    updateCommand.Fields.Add("PRVCOU_AUTHORIZED", PRVCOU_AUTHORIZED);
 
                     updateCommand.Condition = "WHERE PRV_ID = <<PRV_ID AND COU_ID = <<COU_ID";
 
