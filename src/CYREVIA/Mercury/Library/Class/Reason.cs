@@ -80,8 +80,7 @@ namespace CYREVIA.Mercury.Library.Class
         #region // Metodos de instancia
 
         /// <summary>
-        /// Matches on RE_ID, UT_ID and RT_ID; if either type id was changed on the object, no row
-        /// matches and nothing is updated.
+        /// Matches on RE_ID and writes the user type and reason type with the other fields.
         /// </summary>
         public void Update()
         {
@@ -89,16 +88,16 @@ namespace CYREVIA.Mercury.Library.Class
             {
                 UpdateCommand xUpdateComm = new UpdateCommand("REASONS");
 
+                xUpdateComm.Fields.Add("UT_ID", this.UT_ID, ItemType.Decimal);
+                xUpdateComm.Fields.Add("RT_ID", this.RT_ID, ItemType.Decimal);
                 xUpdateComm.Fields.Add("RE_DESC", this.RE_DESC, ItemType.String);
                 xUpdateComm.Fields.Add("RE_STATUS", this.RE_STATUS, ItemType.String);
                 xUpdateComm.Fields.Add("RE_REGDATE", this.RE_REGDATE, ItemType.Date);
                 xUpdateComm.Fields.Add("RE_REGUSER", this.RE_REGUSER, ItemType.String);
 
-                xUpdateComm.Condition = " WHERE RE_ID = <<RE_ID AND UT_ID = <<UT_ID AND RT_ID=<<RT_ID";
+                xUpdateComm.Condition = " WHERE RE_ID = <<RE_ID";
 
                 xUpdateComm.Conditions.Add("RE_ID", this.RE_ID, ItemType.Decimal);
-                xUpdateComm.Conditions.Add("UT_ID", this.UT_ID, ItemType.Decimal);
-                xUpdateComm.Conditions.Add("RT_ID", this.RT_ID, ItemType.Decimal);
 
                 // Runs without a transaction, so the write is not grouped with other changes.
                 xUpdateComm.Execute(DataBase.Instance.CreateDatabase());
