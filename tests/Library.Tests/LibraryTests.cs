@@ -513,6 +513,30 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void RechargeOrdersOfAProviderListedByUserNameAreOnlyThatUsersOrders()
+        {
+            // two open orders of the provider, one for ANA's staff row and one for BIA's
+            decimal provider = NewProvider(), ana = NewProvider(), bia = ana + 1;
+            foreach (decimal id in new[] { ana, bia })
+            {
+                Run("INSERT INTO USERS (USR_ID, USR_NAME, USR_STATUS) VALUES (>>P0, >>P1, 'A')", id, id == ana ? "ANA TESTE" : "BIA TESTE");
+                Run("INSERT INTO RECHARGEINFO (RI_ID, PRV_ID, USR_ID, RI_STATUS, RI_REGDATE, RI_REGUSER) VALUES (>>P0, >>P1, >>P0, 'A', SYSDATE, 'TESTE')", id, provider);
+                Run(@"INSERT INTO RECHARGEORDERMT (PRV_ID, ROM_TRANID, ROM_SEQNBR, ROM_DATE, ROM_RECEIPTNBR, ROM_ADMINTAX, ROM_RECSTAT, ROM_STATUS, ROM_TYPE)
+                      VALUES (>>P0, >>P1, 1, SYSDATE, >>P1, 0, 'A', 'N', 'VTW')", provider, id);
+                Run(@"INSERT INTO RECHARGEORDERDT (PRV_ID, ROM_TRANID, ROM_SEQNBR, ROD_SEQNBR, APP_ISS_ID, APP_ID, ROD_AMOUNT, ROD_CREDITS, ROD_STATUS, RI_ID)
+                      VALUES (>>P0, >>P1, 1, 1, 1, 1, 25, 25, '0', >>P1)", provider, id);
+            }
+
+            System.Data.DataTable rows = new RechargeOrderMt().ListByPrvId(provider, "ana", "-1", 1, 10, false).dataTable;
+            Run("DELETE FROM RECHARGEORDERDT WHERE PRV_ID = >>P0", provider);
+            Run("DELETE FROM RECHARGEORDERMT WHERE PRV_ID = >>P0", provider);
+            Run("DELETE FROM RECHARGEINFO WHERE PRV_ID = >>P0", provider);
+            Run("DELETE FROM USERS WHERE USR_ID IN (>>P0, >>P1)", ana, bia);
+
+            Assert.Equal(ana, Convert.ToDecimal(Assert.Single(rows.Rows.Cast<System.Data.DataRow>())["ROM_TRANID"]));
+        }
+
+        [Fact]
         public void RemovingACardLeavesTheCardSummaryAtTheRemainingCardsValue()
         {
             DataObjects.SessionBuyList cart = new DataObjects.SessionBuyList();

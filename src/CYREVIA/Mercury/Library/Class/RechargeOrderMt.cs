@@ -72,7 +72,6 @@ namespace CYREVIA.Mercury.Library.Class
                                                      ON ROD.RI_ID = RI.RI_ID
                                                    LEFT OUTER JOIN USERS USR 
                                                      ON USR.USR_ID = RI.USR_ID
-                                                    AND ( >>USR_NAME IS NULL OR USR.USR_NAME LIKE >>USR_NAME) 
                                                    LEFT OUTER JOIN (SELECT OD.OD_ID,
                                                                            OD.PRV_ID,
                                                                            ODD.ODDT_ORDER_ID,
@@ -85,6 +84,7 @@ namespace CYREVIA.Mercury.Library.Class
                                                      ON ORD.PRV_ID = ROM.PRV_ID
                                                     AND ORD.ODDT_ORDER_ID = ROM.ROM_TRANID
                                                   WHERE ROM.PRV_ID = >>PRV_ID
+                                                    AND ( >>USR_NAME IS NULL OR USR.USR_NAME LIKE >>USR_NAME) 
                                                     AND ( >>ROM_RECEIPTNBR = -1 OR ROM.ROM_RECEIPTNBR = >>ROM_RECEIPTNBR)                                                                                                        
                                                     AND ROM.ROM_RECSTAT = 'A'  
                                                     #FILTERSTATUS#
