@@ -220,6 +220,26 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void VerifyingAReturnFileLineLeavesTheSameLineOfTheFilesOtherLoadInError()
+        {
+            // the same file loaded twice (sequences 1 and 2), line 1 in error in both
+            string file = NewName() + ".RET";
+            foreach (decimal seq in new[] { 1m, 2m })
+            {
+                Run("INSERT INTO RETURNFILESMT (RFM_FILENAME, RFM_SEQNBR, RFM_STATUSFILE, BK_ID) VALUES (>>P0, >>P1, 'E', 600)", file, seq);
+                Run("INSERT INTO RETURNFILESDT (RFM_FILENAME, RFM_SEQNBR, RFD_ID, RFD_NN, RFD_STATUS) VALUES (>>P0, >>P1, 1, '1', 'E')", file, seq);
+            }
+
+            ReturnFileBankItem.VerifyRegistry(file, 1, 1);
+            object verified = Scalar("SELECT RFD_STATUS FROM RETURNFILESDT WHERE RFM_FILENAME = >>P0 AND RFM_SEQNBR = 1", file);
+            object other = Scalar("SELECT RFD_STATUS FROM RETURNFILESDT WHERE RFM_FILENAME = >>P0 AND RFM_SEQNBR = 2", file);
+            Run("DELETE FROM RETURNFILESDT WHERE RFM_FILENAME = >>P0", file);
+            Run("DELETE FROM RETURNFILESMT WHERE RFM_FILENAME = >>P0", file);
+
+            Assert.Equal(new object[] { "V", "E" }, new[] { verified, other });
+        }
+
+        [Fact]
         public void ReturnBankFileMarksTheSlipTheBankRefused()
         {
             decimal provider = NewProvider(), slip = NewProvider();

@@ -260,15 +260,16 @@ namespace CYREVIA.Mercury.Library.Class
         }
 
         /// <summary>
-        /// Sets the line to status 'V'. The filter uses the file name and line id but not the
-        /// sequence number, so every sequence of the same file with that line id is updated.
+        /// Sets the line to status 'V'. The filter uses the file name, sequence number and line
+        /// id, so only that load's line is updated.
         /// </summary>
-        public static void VerifyRegistry(string pRfm_filename, decimal pRfd_id)
+        public static void VerifyRegistry(string pRfm_filename, decimal pRfm_seqnbr, decimal pRfd_id)
         {
             UpdateCommand cmdReturnFileBankUPD = new UpdateCommand("returnfilesdt");
             cmdReturnFileBankUPD.Fields.Add("RFD_STATUS", "V", ItemType.String);
-            cmdReturnFileBankUPD.Condition = " WHERE RFM_FILENAME = <<RFM_FILENAME AND RFD_ID = <<RFD_ID";
+            cmdReturnFileBankUPD.Condition = " WHERE RFM_FILENAME = <<RFM_FILENAME AND RFM_SEQNBR = <<RFM_SEQNBR AND RFD_ID = <<RFD_ID";
             cmdReturnFileBankUPD.Conditions.Add("RFM_FILENAME", pRfm_filename, ItemType.String);
+            cmdReturnFileBankUPD.Conditions.Add("RFM_SEQNBR", pRfm_seqnbr, ItemType.Decimal);
             // The line id is bound as a string even though it is passed in as a decimal.
             cmdReturnFileBankUPD.Conditions.Add("RFD_ID", pRfd_id, ItemType.String);
             cmdReturnFileBankUPD.Execute(CYREVIA.Mercury.Library.DataBase.Instance.CreateDatabase());
