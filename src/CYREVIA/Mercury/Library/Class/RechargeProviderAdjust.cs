@@ -107,6 +107,7 @@ namespace CYREVIA.Mercury.Library.Class
 				insert.Fields.Add("PRV_ID", PRV_ID, ItemType.Decimal);
 				insert.Fields.Add("ROM_TRANID", ROM_TRANID, ItemType.Decimal);
 				insert.Fields.Add("ROM_SEQNBR", ROM_SEQNBR, ItemType.Decimal);
+				insert.Fields.Add("ROD_SEQNBR", ROD_SEQNBR, ItemType.Decimal);
 				insert.Fields.Add("PAJT_ID", PAJT_ID, ItemType.Decimal);
 				// A property still at -1 is written as -1, not as NULL.
 				insert.Fields.Add("RPAD_TRANID", RPAD_TRANID, ItemType.Decimal);
@@ -137,6 +138,7 @@ namespace CYREVIA.Mercury.Library.Class
 				update.Fields.Add("PRV_ID", PRV_ID, ItemType.Decimal);
 				update.Fields.Add("ROM_TRANID", ROM_TRANID, ItemType.Decimal);
 				update.Fields.Add("ROM_SEQNBR", ROM_SEQNBR, ItemType.Decimal);
+				update.Fields.Add("ROD_SEQNBR", ROD_SEQNBR, ItemType.Decimal);
 				update.Fields.Add("PAJT_ID", PAJT_ID, ItemType.Decimal);
 				update.Fields.Add("RPAD_TRANID", RPAD_TRANID, ItemType.Decimal);
 				update.Fields.Add("RPAJ_DC", RPAJ_DC, ItemType.String);
