@@ -232,5 +232,29 @@ namespace CYREVIA.Mercury.Library.Tests
             Assert.Equal(4m, Convert.ToDecimal(Scalar("SELECT SP_FILEGENERATED FROM SCHEDULEDPAYMENTS WHERE SP_ID = >>P0", slip)));
             Assert.Equal("N", Scalar("SELECT ROM_STATUS FROM RECHARGEORDERMT WHERE PRV_ID = >>P0 AND ROM_TRANID = >>P1", provider, slip));
         }
+
+        [Fact]
+        public void ReturnBankFileStoppedByTheOperatorLeavesTheNextFileWaiting()
+        {
+            decimal provider = NewProvider(), slip = NewProvider(), otherProvider = NewProvider(), otherSlip = NewProvider();
+            AddSlip(provider, slip, 1);
+            AddSlip(otherProvider, otherSlip, 1);
+            RegisterReturnFile(slip, "06", "2750");
+            RegisterReturnFile(otherSlip, "06", "2750");
+            // the operator stops the run (stop and commit) once the line of one of the two files is done
+            string trigger = "T" + slip;
+            Run("CREATE TRIGGER " + trigger + " AFTER UPDATE ON RETURNFILESDT FOR EACH ROW UPDATE RUNNINGSERVICES SET RSRC_ID = 1 WHERE NEW.RFM_FILENAME IN ('R"
+                + slip + ".RET', 'R" + otherSlip + ".RET') AND RSRT_ID = 2 AND RSR_STATUS = 'O' AND RSR_END IS NULL");
+            try
+            {
+                Assert.Equal("P", RunJob("ProcessReturnBankFile", 2));
+            }
+            finally
+            {
+                Run("DROP TRIGGER " + trigger);
+            }
+
+            Assert.Equal(1m, Convert.ToDecimal(Scalar("SELECT COUNT(1) FROM RETURNFILESDT WHERE RFM_FILENAME IN (>>P0, >>P1) AND RFD_STATUS = 'W'", "R" + slip + ".RET", "R" + otherSlip + ".RET")));
+        }
     }
 }

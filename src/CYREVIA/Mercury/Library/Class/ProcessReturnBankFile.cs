@@ -1880,6 +1880,8 @@ namespace CYREVIA.Mercury.Library.Class
                     // Each file receives the same starting sequence number, because
                     // ProcessReturnFileMt gets sequence by value.
                     ProcessReturnFileMt(dtFiles.Rows[fileCount], dbValue, sequence, dtFiles.Rows.Count, this.gPathLayout);
+                    if (gStopRequested)
+                        return;
                 }
                 if (!VerifyStatusRunningServices())
                     return;
