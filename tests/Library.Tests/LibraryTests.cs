@@ -246,6 +246,24 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void SequenceClearingWithoutATransactionKeepsTheLastInactiveDocuments()
+        {
+            decimal user = NewProvider();
+            Run("INSERT INTO USERS (USR_ID, USR_NAME, USR_STATUS, USR_REGUSER) VALUES (>>P0, 'ANA TESTE', 'A', 'TESTE')", user);
+            for (int seq = 1; seq <= 100; seq++)
+                Run("INSERT INTO USERDOCUMENTS (DT_ID, USR_ID, USRDOC_SEQNBR, USRDOC_NUMBER, USRDOC_STATUS) VALUES (1, >>P0, >>P1, >>P2, 'I')", user, seq, "D" + seq);
+
+            // Clear (internal to the Library) with no transaction of the caller's
+            object cleared = typeof(User).Assembly.GetType("CYREVIA.Mercury.Library.DataBase.Clear").GetMethod("OnlyLastSequences").Invoke(null, new object[] {
+                "USERDOCUMENTS", 99m, 0m, null, new List<DBItem> { new DBItem("USR_ID", user) }, new DBItem("USRDOC_SEQNBR", null), null,
+                new List<DBItem> { new DBItem("USRDOC_STATUS", "I") } });
+
+            Assert.Equal(true, cleared);
+            Assert.Equal(5m, Convert.ToDecimal(Scalar("SELECT COUNT(1) FROM USERDOCUMENTS WHERE USR_ID = >>P0", user)));
+            Assert.Equal(5m, Convert.ToDecimal(Scalar("SELECT USRDOC_SEQNBR FROM USERDOCUMENTS WHERE USR_ID = >>P0 AND USRDOC_NUMBER = 'D100'", user)));
+        }
+
+        [Fact]
         public void SlipNumberRestartsAtTheNewRangesFirstValueWhenTheRangeRunsOut()
         {
             // a cedente whose active range (from 5000) is one number short of NOSSONUMERO_FINAL (9999999999)

@@ -68,7 +68,7 @@ namespace CYREVIA.Mercury.Library.DataBase
 				if (pOnlyLastSequence == 0) { pOnlyLastSequence = 5; }
 				if (pMaxSequence == 0) { pMaxSequence = pOnlyLastSequence; }
 				//Estabelecendo uma transação.
-				if (t == null) { t = Instance.CreateDatabase().Transaction; }
+				if (t == null) { t = new Transaction(Instance.CreateDatabase()); }
 				//Montando Query Pk
 				if (pFieldKey != null && pFieldKey.Count > 0)
 				{
@@ -145,6 +145,8 @@ namespace CYREVIA.Mercury.Library.DataBase
 					q.ExecuteNonQuery();
 					ok = true;
 				}
+				//Confirmando a transação estabelecida aqui.
+				if (pTransaction == null) { t.Commit(); }
 			}
 			catch (Exception ex)
 			{
