@@ -133,7 +133,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             }
 
             // The page size comes from settings as text and is converted on each call. pPage is
-            // the page index held by the paging control.
+            // the page index held by the paging control, or 1 for a new filter.
             lResult = PosDevice.List(LocalInstance.ConnectionInfo, lFields, pPage, Convert.ToInt32(LocalInstance.ValidatedSettings.PageSize));
 
             if (lResult.IsValid)
@@ -249,7 +249,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            Interface_LoadPos_DeviceList();
+            Interface_LoadPos_DeviceList(1);
         }
 
         protected void btnInsertPosDevice_Click(object sender, EventArgs e)

@@ -41,6 +41,18 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void DeviceListFilterFromALaterPageStartsOnTheFirstPage()
+        {
+            SiteDatabase.Run("DELETE FROM POS_DEVICE WHERE PD_CODE BETWEEN 930 AND 950;"
+                + "INSERT INTO POS_DEVICE (PD_CODE, PL_CODE, PD_DESC, PD_STATUS) SELECT 930 + SEQ, 1, CONCAT('POS PAGINADO ', 930 + SEQ), 'A' FROM SEQ_0_TO_20;");
+            Browser lList = new Browser(gSite, PosSys + "Pos_Device_List.aspx").Click("btnFilter", "txtDescription=PAGINADO").Raise("Wuc_Paginacao1$lnkProxima", "");
+            string lHtml = lList.Click("btnFilter", "txtDescription=PAGINADO 940").Html;
+            SiteDatabase.Run("DELETE FROM POS_DEVICE WHERE PD_CODE BETWEEN 930 AND 950;");
+
+            Assert.Contains("<td>POS PAGINADO 940</td>", lHtml);
+        }
+
+        [Fact]
         public void DeviceListEditOpensTheTerminal()
         {
             Browser lForm = new Browser(gSite, PosSys + "Pos_Device_List.aspx").Click("btnFilter", "txtDescription=loja centro").Raise("grdPos_Device", "Edit$0");

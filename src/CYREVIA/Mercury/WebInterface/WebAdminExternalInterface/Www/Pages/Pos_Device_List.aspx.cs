@@ -61,8 +61,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// </summary>
         private void Interface_LoadPos_DeviceList()
         {
-            // Reloads whatever page the paging control currently holds, so a filter or delete
-            // keeps the current page number rather than returning to the first.
+            // Reloads whatever page the paging control currently holds, so a delete keeps the
+            // current page number rather than returning to the first.
             Interface_LoadPos_DeviceList(Wuc_Paginacao1.atualpage);
         }
 
@@ -237,7 +237,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            this.Interface_LoadPos_DeviceList();
+            this.Interface_LoadPos_DeviceList(1);
         }
 
         /// <summary>
