@@ -86,9 +86,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         _dFC.Add(TableDefinitions.ValidatorSysXLineXSectionTd._VSLS_STATUS, RegStatus.Active);
                         _dFC.Add(TableDefinitions.ValidatorSysXLineXSectionTd._VSLS_REGDATE, DateTime.Now);
                         _dFC.Add(TableDefinitions.ValidatorSysXLineXSectionTd._VSLS_REGUSER, SessionUser.TruncName);
-                        // Active saves send 1 here and deactivations send 0. The two branches must
-                        // keep these values apart.
-                        _dFC.Add(TableDefinitions.ValidatorSysXLineXSectionTd._FL_UPDONLYSTATUS, 1);
+                        // Active saves send 0 here (every field) and deactivations send 1 (status
+                        // only). The two branches must keep these values apart.
+                        _dFC.Add(TableDefinitions.ValidatorSysXLineXSectionTd._FL_UPDONLYSTATUS, 0);
                     }
                     else
                     {
@@ -100,7 +100,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                             _dFC.Add(TableDefinitions.ValidatorSysXLineXSectionTd._VSLS_STATUS, RegStatus.Inactive);
                             _dFC.Add(TableDefinitions.ValidatorSysXLineXSectionTd._VSLS_REGDATE, DateTime.Now);
                             _dFC.Add(TableDefinitions.ValidatorSysXLineXSectionTd._VSLS_REGUSER, SessionUser.TruncName);
-                            _dFC.Add(TableDefinitions.ValidatorSysXLineXSectionTd._FL_UPDONLYSTATUS, 0);
+                            _dFC.Add(TableDefinitions.ValidatorSysXLineXSectionTd._FL_UPDONLYSTATUS, 1);
                         }
                     }
 

@@ -90,7 +90,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                         drfDataFieldRelacao.Add(TableDefinitions.ValidatorSysXLineXSectionTd._VSLS_STATUS, RegStatus.Active);
                         drfDataFieldRelacao.Add(TableDefinitions.ValidatorSysXLineXSectionTd._VSLS_REGDATE, DateTime.Now);
                         drfDataFieldRelacao.Add(TableDefinitions.ValidatorSysXLineXSectionTd._VSLS_REGUSER, this.SessionUser.TruncName);
-                        drfDataFieldRelacao.Add(TableDefinitions.ValidatorSysXLineXSectionTd._FL_UPDONLYSTATUS, 1);
+                        drfDataFieldRelacao.Add(TableDefinitions.ValidatorSysXLineXSectionTd._FL_UPDONLYSTATUS, 0);
                     }
                     else
                     {
@@ -102,9 +102,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
                             drfDataFieldRelacao.Add(TableDefinitions.ValidatorSysXLineXSectionTd._VSLS_STATUS, RegStatus.Inactive);
                             drfDataFieldRelacao.Add(TableDefinitions.ValidatorSysXLineXSectionTd._VSLS_REGDATE, DateTime.Now);
                             drfDataFieldRelacao.Add(TableDefinitions.ValidatorSysXLineXSectionTd._VSLS_REGUSER, this.SessionUser.TruncName);
-                            // Deactivation sends 0 for this flag, while active saves send 1. Keep
-                            // the pairing if either branch changes.
-                            drfDataFieldRelacao.Add(TableDefinitions.ValidatorSysXLineXSectionTd._FL_UPDONLYSTATUS, 0);
+                            // Deactivation sends 1 for this flag (status only), while active saves
+                            // send 0 (every field). Keep the pairing if either branch changes.
+                            drfDataFieldRelacao.Add(TableDefinitions.ValidatorSysXLineXSectionTd._FL_UPDONLYSTATUS, 1);
                         }
                     }
 
