@@ -78,7 +78,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            this.Interface_LoadList();
+            this.Interface_LoadList(1);
         }
 
 
@@ -127,7 +127,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         private void Interface_LoadList()
         {
-            // Uses the pager's current page, so a new filter does not reset it to the first page.
+            // Uses the pager's current page (the first page on the first request).
             this.Interface_LoadList(Wuc_Paginacao1.atualpage);
         }
 
