@@ -362,6 +362,19 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void HandicappedListPagesOnToTheEleventhPerson()
+        {
+            string lDelete = "DELETE FROM HANDICAPPED WHERE HC_ID BETWEEN 1660 AND 1670; DELETE FROM USERS WHERE USR_ID BETWEEN 1660 AND 1670;";
+            SiteDatabase.Run(lDelete + "INSERT INTO USERS (USR_ID, USR_NAME, USR_STATUS) SELECT 1660 + SEQ, CONCAT('DEFICIENTE PAGINADO ', 1660 + SEQ), 'A' FROM SEQ_0_TO_10;"
+                + "INSERT INTO HANDICAPPED (HC_ID, USR_ID, HC_STATUS) SELECT 1660 + SEQ, 1660 + SEQ, 'A' FROM SEQ_0_TO_10;");
+            Browser lList = new Browser(gSite, User + "RegistrationHandicappedList.aspx").Click("btnFilter", "txtName=deficiente paginado");
+            string lHtml = lList.Raise("Wuc_Paginacao1$lnkProxima", "").Html;
+            SiteDatabase.Run(lDelete);
+
+            Assert.Contains("<td>1670</td><td>DEFICIENTE PAGINADO 1670</td>", lHtml);
+        }
+
+        [Fact]
         public void HandicappedSelectOpensTheRenewals()
         {
             Browser lList = new Browser(gSite, User + "RegistrationHandicappedList.aspx").Click("btnFilter", "txtName=antonio");

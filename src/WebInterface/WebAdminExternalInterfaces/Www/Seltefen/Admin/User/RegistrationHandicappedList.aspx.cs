@@ -45,8 +45,8 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
 
         private void Interface_LoadHandicappedList()
         {
-            // A new filter always starts from the first page (0).
-            Interface_LoadStudentHistoryList(0);
+            // A new filter always starts from the first page (1, as the pager counts).
+            Interface_LoadStudentHistoryList(1);
         }
 
         private void Interface_LoadStudentHistoryList(int pPage)
@@ -71,6 +71,9 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
                 {
                     dataFields.Add(UserTd._USR_BIRTHDATE, txtBirthDate.Text);
                 }
+
+                // The total-count key makes the check below take count as the total.
+                dataFields.Add(StudentHistoryTd._P_TOTAL_COUNT, 0);
                 
                 int count;
                 // Requests page pPage with 10 rows per page; count receives the total number of
@@ -81,8 +84,8 @@ namespace WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
                     var regs = 0;
                     grdHistory.DataSource = operationResult.ReturnObject;
                     grdHistory.DataBind();
-                    // regs stays 0 unless the filter collection carries the total-count key, and
-                    // the pager is then built from 0 records.
+                    // regs is count when the filter collection carries the total-count key, as it
+                    // does from above.
                     if (dataFields.ContainsKey(StudentHistoryTd._P_TOTAL_COUNT))
                     {
                         regs = count;

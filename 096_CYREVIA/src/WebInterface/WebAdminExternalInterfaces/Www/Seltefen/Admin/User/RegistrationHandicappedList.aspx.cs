@@ -39,8 +39,8 @@ namespace  WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
         }
 
         private void Interface_LoadHandicappedList() {
-            // A new filter always starts again at the first page, index 0.
-            Interface_LoadStudentHistoryList(0);
+            // A new filter always starts again at the first page, index 1 as the pager counts.
+            Interface_LoadStudentHistoryList(1);
 
         }
         private void Interface_LoadStudentHistoryList(int pPage)
@@ -58,7 +58,9 @@ namespace  WebInterface.WebAdminExternalInterfaces.Www.Seltefen.Admin.User
                     filter.Add(TableDefinitions.UserTd._USR_NAMEMOTHER, txtNameMother.Text.ToUpper());
                 
                 if (!String.IsNullOrEmpty(txtBirthDate.Text))
-                    filter.Add(TableDefinitions.UserTd._USR_NAMEMOTHER, txtBirthDate.Text);
+                    filter.Add(TableDefinitions.UserTd._USR_BIRTHDATE, txtBirthDate.Text);
+
+                filter.Add(DataObjectsTd.StudentHistoryTd._P_TOTAL_COUNT, 0);
 
 
                 // Pages hold 10 rows. The same 10 must be used below for the page count and rows
