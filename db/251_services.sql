@@ -86,10 +86,12 @@ $$
 DELIMITER ;
 
 -- Counters of Sequence.NextValue: ReturnFileBank.Add (RFM_ID), EMail.NextValue (SMA_ID),
--- ProcessSendBillets (PCTM_ID).
+-- ProcessSendBillets (PCTM_ID), UserAccountMt.Credit/Debit (USRA_ID, USRAD_ID).
 INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE, SEQ_END, SEQ_STATUS) VALUES ('RFM_ID', 0, 999999999999, 'A');
 INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE, SEQ_END, SEQ_STATUS) VALUES ('SMA_ID', 0, 999999999999, 'A');
 INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE, SEQ_END, SEQ_STATUS) VALUES ('PCTM_ID', 0, 999999999999, 'A');
+INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE, SEQ_END, SEQ_STATUS) VALUES ('USRA_ID', 0, 999999999999, 'A');
+INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE, SEQ_END, SEQ_STATUS) VALUES ('USRAD_ID', 0, 999999999999, 'A');
 
 -- SYSTEMPARAMETERS the jobs read (Settings.ReturnSPValue; the one-argument form reads the type of
 -- AppSettings ApplicationName, VTWEB in build/Services/App.config). Without a row the code falls

@@ -306,6 +306,27 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void TwoCreditsToOneUsersAccountAtOnceBothCount()
+        {
+            // an account of 100; a credit of 5 runs while a credit of 10 waits uncommitted in another transaction
+            decimal user = NewProvider();
+            Run("INSERT INTO USERACCOUNTMT (USRA_ID, USR_ID, USRA_DEBIT, USRA_CREDIT, USRA_AMOUNT, USRA_STATUS) VALUES (>>P0, >>P0, 0, 100, 100, 'A')", user);
+            Transaction first = new Transaction(Instance.CreateDatabase());
+            new UserAccountMt().Credit(first, user, 10, 1, null, "TESTE");
+            System.Threading.Tasks.Task second = System.Threading.Tasks.Task.Run(() =>
+            {
+                Transaction transaction = new Transaction(Instance.CreateDatabase());
+                new UserAccountMt().Credit(transaction, user, 5, 1, null, "TESTE");
+                transaction.Commit();
+            });
+            System.Threading.Thread.Sleep(1000);
+            first.Commit();
+            second.Wait();
+
+            Assert.Equal(115m, Convert.ToDecimal(Scalar("SELECT USRA_AMOUNT FROM USERACCOUNTMT WHERE USR_ID = >>P0", user)));
+        }
+
+        [Fact]
         public void UnblockTakesAHotlistedCardBackToActive()
         {
             decimal serial = NewSerial();

@@ -41,6 +41,7 @@ namespace CYREVIA.Mercury.Library.Class
                                         
                                     WHERE
                                         USR_ID = >>USR_ID    
+                                    FOR UPDATE
                                               ";
         #endregion
         #endregion
@@ -65,8 +66,8 @@ namespace CYREVIA.Mercury.Library.Class
                 DateTime currentDateTime = DateTime.Now;
                 decimal UserAccountMT_ID = 0;
 
-                // The read and the later write are not locked together; two parallel credits for
-                // one user could both read the same balance.
+                // The read locks the account row until the caller's transaction ends, so a parallel
+                // credit or debit for the same user waits and then reads the new balance.
                 SqlQuery sqlQuery = new SqlQuery(pTransaction, gQueryRowById);
                 sqlQuery.AddParameter("USR_ID", pUSR_ID);
                 DataRow dr = sqlQuery.ExecuteDataRow();
