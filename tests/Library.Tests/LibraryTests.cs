@@ -246,6 +246,17 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void UserIsFoundByNameAndBirthDateWhenNoMotherOrDocumentIsGiven()
+        {
+            decimal user = NewProvider();
+            string name = NewName();
+            Run("INSERT INTO USERS (USR_ID, USR_NAME, USR_NAMEMOTHER, USR_BIRTHDATE, USR_STATUS, USR_REGUSER) VALUES (>>P0, >>P1, 'MAE TESTE', >>P2, 'A', 'TESTE')", user, name, new DateTime(1980, 5, 17));
+            Run("INSERT INTO USERDOCUMENTS (DT_ID, USR_ID, USRDOC_SEQNBR, USRDOC_NUMBER, USRDOC_STATUS) VALUES (6, >>P0, 1, >>P1, 'A')", user, name);
+
+            Assert.True(User.HaveUserforData(string.Empty, 0, string.Empty, new DateTime(1980, 5, 17), name));
+        }
+
+        [Fact]
         public void SlipNumberRestartsAtTheNewRangesFirstValueWhenTheRangeRunsOut()
         {
             // a cedente whose active range (from 5000) is one number short of NOSSONUMERO_FINAL (9999999999)

@@ -21,16 +21,19 @@ namespace CYREVIA.Mercury.Library.Class
             bool hasUsuario = false;
             StringBuilder strQuery = new StringBuilder();
             strQuery.Append(@"SELECT COUNT(*) FROM USERS JOIN USERDOCUMENTS ON USERS.USR_ID = USERDOCUMENTS.USR_ID 
-            WHERE USERS.USR_NAME = >>USERSUSR_NAME AND (USERS.USR_NAMEMOTHER = >>USERSUSR_NAMEMOTHER OR USERS.USR_NAMEMOTHER IS NULL) 
+            WHERE USERS.USR_NAME = >>USERSUSR_NAME 
             AND (USERS.USR_BIRTHDATE = >>USERSUSR_BIRTHDATE OR USERS.USR_BIRTHDATE IS NULL) 
-            AND USERDOCUMENTS.USRDOC_NUMBER = >>USERDOCUMENTSUSRDOC_NUMBER AND USERDOCUMENTS.DT_ID = >>USERDOCUMENTSDT_ID 
             AND USERDOCUMENTS.USRDOC_STATUS = 'A' AND USERS.USR_STATUS = 'A'");
+            if(pDocument != string.Empty && pType != 0)
+                strQuery.Append(" AND USERDOCUMENTS.USRDOC_NUMBER = >>USERDOCUMENTSUSRDOC_NUMBER AND USERDOCUMENTS.DT_ID = >>USERDOCUMENTSDT_ID");
+            if(pNameMother != string.Empty)
+                strQuery.Append(" AND (USERS.USR_NAMEMOTHER = >>USERSUSR_NAMEMOTHER OR USERS.USR_NAMEMOTHER IS NULL)");
 
             SelectCommand comm = new SelectCommand(strQuery.ToString());
-            // Document number and type are bound only when both are given, and the mother's name
-            // only when it is non-empty. Birth date and name are always bound. In the table, a
-            // null mother's name or birth date matches any value supplied, and both user and
-            // document rows must have status 'A'.
+            // Document number and type are matched and bound only when both are given, and the
+            // mother's name only when it is non-empty. Birth date and name are always bound. In
+            // the table, a null mother's name or birth date matches any value supplied, and both
+            // user and document rows must have status 'A'.
             if(pDocument != string.Empty && pType != 0)
             {
                 comm.Fields.Add("USERDOCUMENTSUSRDOC_NUMBER", (object)pDocument, ItemType.String);
