@@ -246,10 +246,12 @@ namespace CYREVIA.Mercury.Library.Class
                 UpdateCommand lCommand = new UpdateCommand("USERTYPESXAPPLICATIONS");
                 lCommand.Fields.Add("ISS_ID", this._ISS_ID);
                 lCommand.Fields.Add("APP_ID", this._APP_ID);
-                // The condition matches on UT_ID alone, so every link row of this user type gets
-                // the same ISS_ID and APP_ID.
-                lCommand.Condition = "WHERE UT_ID = <<UT_ID";
+                // The condition matches the link as loaded (Row keeps its combined APP_ID), so
+                // only that row of the user type gets the new ISS_ID and APP_ID.
+                lCommand.Condition = "WHERE UT_ID = <<UT_ID AND ISS_ID = <<ISS_ID_WHERE AND APP_ID = <<APP_ID_WHERE";
                 lCommand.Conditions.Add("UT_ID", this._UT_ID);
+                lCommand.Conditions.Add("ISS_ID_WHERE", Convert.ToDecimal(PadLeftAppID(this.Row["APP_ID"].ToString()).Substring(0, 3)));
+                lCommand.Conditions.Add("APP_ID_WHERE", Convert.ToDecimal(PadLeftAppID(this.Row["APP_ID"].ToString()).Substring(3, 5)));
                 lCommand.Execute(DataBase.Instance.CreateDatabase());
             }
             catch (Exception ex)
