@@ -210,6 +210,20 @@ namespace CYREVIA.Mercury.Library.Tests
             Assert.Equal(3, page.Count());
             Assert.Equal("01000003", page[0].PNZ_ZIP);
         }
+
+        [Fact]
+        public void TelephoneCollectionListsThePhonesOfTheProviderGiven()
+        {
+            decimal provider = NewProvider();
+            Run("INSERT INTO PROVIDERTELEPHONES (PRV_ID, TT_ID, PRVTEL_SEQNBR, PRVTEL_AREACODE, PRVTEL_NUMBER, PRVTEL_STATUS) VALUES (>>P0, 2, 1, 13, '32221111', 'A')", provider);
+
+            // marked obsolete as an error, so made through reflection
+            Type collection = typeof(Telephone).Assembly.GetType("CYREVIA.Mercury.Library.Collections.TelephoneCollection");
+            System.Collections.ICollection phones = (System.Collections.ICollection)Activator.CreateInstance(collection, new Provider(provider, "EMPRESA"));
+
+            Assert.Equal("32221111", ((Telephone)Assert.Single(phones.Cast<object>())).Number);
+        }
+
             [Fact]
         public void ParametersMissingFromTheTableComeFromSystemParametersXml()
         {

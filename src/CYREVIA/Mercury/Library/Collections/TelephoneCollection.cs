@@ -19,7 +19,7 @@ namespace CYREVIA.Mercury.Library.Collections
             : this(Provider, "SELECT TT_ID AS TEL_TYPE, PRVTEL_AREACODE AS TEL_AREACODE, PRVTEL_NUMBER AS TEL_NUMBER, ",
             "PRVTEL_COMPLEMENT AS TEL_COMPLEMENT ",
             "FROM PROVIDERTELEPHONES ",
-            "WHERE PRVTEL_STATUS = 'A' AND PRV_ID = 120") { }
+            "WHERE PRVTEL_STATUS = 'A' AND PRV_ID = " + Provider.PRV_ID) { }
 
         /// <summary>
         ///     Private constructor from Collection 
@@ -27,7 +27,7 @@ namespace CYREVIA.Mercury.Library.Collections
         /// <param name="owner"></param>
         /// <param name="query"></param>
         private TelephoneCollection(object owner, params object[] query)
-            : base(new object[] { owner, query })
+            : base((Base.Object)owner, query)
         {
             foreach (System.Data.DataRow row in gTable.Rows)
                 InnerList.Add(new Telephone(
