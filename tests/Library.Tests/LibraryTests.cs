@@ -210,6 +210,20 @@ namespace CYREVIA.Mercury.Library.Tests
             Assert.Equal(3, page.Count());
             Assert.Equal("01000003", page[0].PNZ_ZIP);
         }
+
+        [Fact]
+        public void TelephoneCollectionListsThePhonesOfTheProviderGiven()
+        {
+            decimal provider = NewProvider();
+            Run("INSERT INTO PROVIDERTELEPHONES (PRV_ID, TT_ID, PRVTEL_SEQNBR, PRVTEL_AREACODE, PRVTEL_NUMBER, PRVTEL_STATUS) VALUES (>>P0, 2, 1, 13, '32221111', 'A')", provider);
+
+            // marked obsolete as an error, so made through reflection
+            Type collection = typeof(Telephone).Assembly.GetType("CYREVIA.Mercury.Library.Collections.TelephoneCollection");
+            System.Collections.ICollection phones = (System.Collections.ICollection)Activator.CreateInstance(collection, new Provider(provider, "EMPRESA"));
+
+            Assert.Equal("32221111", ((Telephone)Assert.Single(phones.Cast<object>())).Number);
+        }
+
             [Fact]
         public void ParametersMissingFromTheTableComeFromSystemParametersXml()
         {
@@ -261,6 +275,17 @@ namespace CYREVIA.Mercury.Library.Tests
             Assert.Equal(true, cleared);
             Assert.Equal(5m, Convert.ToDecimal(Scalar("SELECT COUNT(1) FROM USERDOCUMENTS WHERE USR_ID = >>P0", user)));
             Assert.Equal(5m, Convert.ToDecimal(Scalar("SELECT USRDOC_SEQNBR FROM USERDOCUMENTS WHERE USR_ID = >>P0 AND USRDOC_NUMBER = 'D100'", user)));
+        }
+
+        [Fact]
+        public void UserIsFoundByNameAndBirthDateWhenNoMotherOrDocumentIsGiven()
+        {
+            decimal user = NewProvider();
+            string name = NewName();
+            Run("INSERT INTO USERS (USR_ID, USR_NAME, USR_NAMEMOTHER, USR_BIRTHDATE, USR_STATUS, USR_REGUSER) VALUES (>>P0, >>P1, 'MAE TESTE', >>P2, 'A', 'TESTE')", user, name, new DateTime(1980, 5, 17));
+            Run("INSERT INTO USERDOCUMENTS (DT_ID, USR_ID, USRDOC_SEQNBR, USRDOC_NUMBER, USRDOC_STATUS) VALUES (6, >>P0, 1, >>P1, 'A')", user, name);
+
+            Assert.True(User.HaveUserforData(string.Empty, 0, string.Empty, new DateTime(1980, 5, 17), name));
         }
 
         [Fact]
@@ -321,6 +346,27 @@ namespace CYREVIA.Mercury.Library.Tests
 
             Account account = new Provider(provider, "EMPRESA").Account;
             Assert.Equal(new[] { 123456.78m, 1000.05m, 124456.83m }, new[] { account.RPAM_SALDO, account.RPAM_DEBIT, account.RPAM_CREDIT });
+        }
+
+        [Fact]
+        public void TwoCreditsToOneUsersAccountAtOnceBothCount()
+        {
+            // an account of 100; a credit of 5 runs while a credit of 10 waits uncommitted in another transaction
+            decimal user = NewProvider();
+            Run("INSERT INTO USERACCOUNTMT (USRA_ID, USR_ID, USRA_DEBIT, USRA_CREDIT, USRA_AMOUNT, USRA_STATUS) VALUES (>>P0, >>P0, 0, 100, 100, 'A')", user);
+            Transaction first = new Transaction(Instance.CreateDatabase());
+            new UserAccountMt().Credit(first, user, 10, 1, null, "TESTE");
+            System.Threading.Tasks.Task second = System.Threading.Tasks.Task.Run(() =>
+            {
+                Transaction transaction = new Transaction(Instance.CreateDatabase());
+                new UserAccountMt().Credit(transaction, user, 5, 1, null, "TESTE");
+                transaction.Commit();
+            });
+            System.Threading.Thread.Sleep(1000);
+            first.Commit();
+            second.Wait();
+
+            Assert.Equal(115m, Convert.ToDecimal(Scalar("SELECT USRA_AMOUNT FROM USERACCOUNTMT WHERE USR_ID = >>P0", user)));
         }
 
         [Fact]
