@@ -241,14 +241,20 @@ namespace CYREVIA.Mercury.Library.Tests
             Assert.Contains("Sequence não existe", Assert.ThrowsAny<Exception>(() => Sequence.NextValue(NewName())).Message);
         }
 
-        [Fact]
-        public void NewDocumentPastTheSequenceLimitKeepsTheLastInactiveDocuments()
+        /// <summary>A user with 100 inactive documents, D1 the oldest and D100 the newest.</summary>
+        private decimal UserWithInactiveDocuments()
         {
-            // 100 inactive documents, D1 the oldest and D100 the newest
             decimal user = NewProvider();
             Run("INSERT INTO USERS (USR_ID, USR_NAME, USR_STATUS, USR_REGUSER) VALUES (>>P0, 'ANA TESTE', 'A', 'TESTE')", user);
             for (int seq = 1; seq <= 100; seq++)
                 Run("INSERT INTO USERDOCUMENTS (DT_ID, USR_ID, USRDOC_SEQNBR, USRDOC_NUMBER, USRDOC_STATUS) VALUES (1, >>P0, >>P1, >>P2, 'I')", user, seq, "D" + seq);
+            return user;
+        }
+
+        [Fact]
+        public void NewDocumentPastTheSequenceLimitKeepsTheLastInactiveDocuments()
+        {
+            decimal user = UserWithInactiveDocuments();
 
             new User(user).AddDocuments(6, "NOVO");
 
@@ -262,10 +268,7 @@ namespace CYREVIA.Mercury.Library.Tests
         [Fact]
         public void SequenceClearingWithoutATransactionKeepsTheLastInactiveDocuments()
         {
-            decimal user = NewProvider();
-            Run("INSERT INTO USERS (USR_ID, USR_NAME, USR_STATUS, USR_REGUSER) VALUES (>>P0, 'ANA TESTE', 'A', 'TESTE')", user);
-            for (int seq = 1; seq <= 100; seq++)
-                Run("INSERT INTO USERDOCUMENTS (DT_ID, USR_ID, USRDOC_SEQNBR, USRDOC_NUMBER, USRDOC_STATUS) VALUES (1, >>P0, >>P1, >>P2, 'I')", user, seq, "D" + seq);
+            decimal user = UserWithInactiveDocuments();
 
             // Clear (internal to the Library) with no transaction of the caller's
             object cleared = typeof(User).Assembly.GetType("CYREVIA.Mercury.Library.DataBase.Clear").GetMethod("OnlyLastSequences").Invoke(null, new object[] {
