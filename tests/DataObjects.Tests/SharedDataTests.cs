@@ -142,6 +142,31 @@ namespace CYREVIA.Mercury.DataObjects.Tests
         }
 
         [Fact]
+        public void CreditTransfersOfTwoSessionsAtOnceTakeDifferentIds()
+        {
+            DataFieldCollection Transfer(Transaction pTransaction)
+            {
+                DataFieldCollection transfer = new DataFieldCollection();
+                transfer.Add(CreditTransferTd._CTS_CODE, "W");
+                transfer.Add(CreditTransferTd._CTT_ID, 1m);
+                Assert.True(CreditTransferDo.Insert(pTransaction, transfer).IsValid);
+                return transfer;
+            }
+
+            // Neither session has committed when the second one inserts.
+            Transaction first = new Transaction(gConn.CreateDatabase()), second = new Transaction(gConn.CreateDatabase());
+            try
+            {
+                Assert.NotEqual(Transfer(first)[CreditTransferTd._CT_ID], Transfer(second)[CreditTransferTd._CT_ID]);
+            }
+            finally
+            {
+                first.Rollback();
+                second.Rollback();
+            }
+        }
+
+        [Fact]
         public void SystemParameterReadsTheValueOrReportsItMissing()
         {
             string type = NewName(), code = NewName();

@@ -6,8 +6,7 @@ using CYREVIA.Mercury.DataObjects.TableDefinitions;
 namespace CYREVIA.Mercury.DataObjects
 {
     /// <summary>
-    /// Inserts credit transfers. The key is derived from the current maximum rather than from a
-    /// sequence.
+    /// Inserts credit transfers. The key comes from the SEQUENCESCONTROL counter CT_ID.
     /// </summary>
     public static class CreditTransferDo
     {
@@ -61,16 +60,13 @@ namespace CYREVIA.Mercury.DataObjects
 
                     InsertCommand lCommand = new InsertCommand(CreditTransferTd.TableName);
 
-                    // The trace mentions a sequence, but the ID below is computed as the current
-                    // maximum plus one.
                     lResult.Trace("CreditTransferDo: Obter sequence " + CreditTransferTd.SequenceName + "...");
-                    // The maximum is read inside pTransaction, so it sees this transaction's own
-                    // earlier inserts. Two separate transactions can still read the same maximum
-                    // and both try to insert the same ID.
-                    decimal lNewID = DataBaseSequence.GetMaxValueField(CreditTransferTd.TableName, CreditTransferTd._CT_ID.Name, pTransaction, null);
-                    // With existing IDs up to 57, the new ID is 58. The result depends on how
-                    // GetMaxValueField reports an empty table.
-                    lNewID = lNewID + 1;
+                    // The ID comes from the SEQUENCESCONTROL counter CT_ID, with which CardTransfer
+                    // numbers credit transfers too, read through the connection settings of the
+                    // transaction. With existing IDs up to 57 the counter gives 58; it hands out
+                    // each value once, so two transactions inserting at once get different IDs.
+                    decimal lNewID = DataBaseSequence.GetNext(CreditTransferTd.TableName, CreditTransferTd._CT_ID.Name,
+                        new ConnectionInfo(pTransaction.DataBase.ConnectionString, (int)pTransaction.DataBase.DataBaseType, null), null, CreditTransferTd.SequenceName);
 
                     lResult.Trace("CreditTransferDo: Montar comando insert...");
                     pValues.Add(CreditTransferTd._CT_ID, lNewID);
