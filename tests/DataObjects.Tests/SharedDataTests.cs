@@ -80,10 +80,17 @@ namespace CYREVIA.Mercury.DataObjects.Tests
         [Fact]
         public void InsertsGivenOnlyTheCallersTransactionTakeTheirNumbersAndRollBackWithIt()
         {
-            // The seed rows hold no receipt-number sequence: one is lent for the test when missing.
-            bool added = Count("SELECT COUNT(*) FROM SEQUENCES WHERE SEQ_NAME = 'ROM_RECEIPTNBR'") == 0;
-            if (added)
-                Run("INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE) VALUES ('ROM_RECEIPTNBR', 0)");
+            // The seed rows hold no receipt-number, GarvaRo batch, card or file sequences: each is
+            // lent for the test when missing.
+            List<string> lent = new List<string>();
+            foreach (string name in new[] { "ROM_RECEIPTNBR", "ERCM_ID", "ERCD_ID", "EFI_ID" })
+            {
+                if (Count("SELECT COUNT(*) FROM SEQUENCES WHERE SEQ_NAME = >>P0", name) == 0)
+                {
+                    Run("INSERT INTO SEQUENCES (SEQ_NAME, SEQ_VALUE) VALUES (>>P0, 0)", name);
+                    lent.Add(name);
+                }
+            }
             try
             {
                 Transaction transaction = new Transaction(gConn.CreateDatabase());
@@ -102,15 +109,36 @@ namespace CYREVIA.Mercury.DataObjects.Tests
                 order.Add(RechargeOrderMtTd._ROM_REGUSER, "ADMIN");
                 OperationResult inserted = RechargeOrderMtDo.Insert(transaction, order);
                 Assert.True(inserted.IsValid);
+
+                DataFieldCollection file = new DataFieldCollection();
+                file.Add(ExternalFileImportMtTd._EFI_FILENAME, "CARTOES.TXT");
+                file.Add(ExternalFileImportMtTd._EFI_TYPE, "C");
+                file.Add(ExternalFileImportMtTd._EFI_STATUS, "W");
+                file.Add(ExternalFileImportMtTd._EFI_REGDATE, DateTime.Now);
+                file.Add(ExternalFileImportMtTd._EFI_VERSION, 1m);
+                OperationResult imported = GarvaRo.ExternalFileImportMtDo.Insert(transaction, file);
+                Assert.True(imported.IsValid);
+
+                DataFieldCollection batch = new DataFieldCollection();
+                batch.Add(ExternalRecordCardMtTd._ERCM_STATUS, "A");
+                OperationResult batchSaved = GarvaRo.ExternalRecordCardMtDo.Insert(transaction, batch);
+                Assert.True(batchSaved.IsValid);
+                DataFieldCollection card = new DataFieldCollection();
+                card.Add(ExternalRecordCardDtTd._ERCM_ID, batchSaved.ReturnObject);
+                card.Add(ExternalRecordCardDtTd._ERCD_REGDATE, DateTime.Now);
+                card.Add(ExternalRecordCardDtTd._ERCD_REGUSER, "ADMIN");
+                Assert.True(WindowsService.MeldaNex.DataObjects.ExternalRecordCardDtDo.Insert(transaction, card).IsValid);
                 transaction.Rollback();
 
                 Assert.Equal(0m, Count("SELECT COUNT(*) FROM EXTERNALCARDTEMPLATE WHERE ECTE_ID = >>P0", template[TableDefinitions2.ExternalCardTemplateTd._ECTE_ID]));
                 Assert.Equal(0m, Count("SELECT COUNT(*) FROM RECHARGEORDERMT WHERE PRV_ID = 1 AND ROM_TRANID = >>P0", inserted.ReturnObject));
+                Assert.Equal(0m, Count("SELECT COUNT(*) FROM EXTERNALFILEIMPORTMT WHERE EFI_ID = >>P0", imported.ReturnObject));
+                Assert.Equal(0m, Count("SELECT COUNT(*) FROM EXTERNALRECORDCARDDT WHERE ERCM_ID = >>P0", batchSaved.ReturnObject));
             }
             finally
             {
-                if (added)
-                    Run("DELETE FROM SEQUENCES WHERE SEQ_NAME = 'ROM_RECEIPTNBR'");
+                foreach (string name in lent)
+                    Run("DELETE FROM SEQUENCES WHERE SEQ_NAME = >>P0", name);
             }
         }
 

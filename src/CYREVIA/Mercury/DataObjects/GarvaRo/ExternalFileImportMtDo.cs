@@ -104,7 +104,10 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
                     if (!pValues.ContainsKey(TableDefinitions.ExternalFileImportMtTd._EFI_ID))
                     {
                         lResult.Trace($"Obter sequence {TableDefinitions.ExternalFileImportMtTd.SequenceName}...");
-                        lSeq = DataBaseSequence.GetNext(pDataBase, TableDefinitions.ExternalFileImportMtTd.SequenceName);
+                        // The sequence is read on a DataBase of its own: pDataBase is null on the
+                        // Insert(Transaction, ...) path, and a read on the transaction's DataBase
+                        // would take its connection.
+                        lSeq = DataBaseSequence.GetNext(new DataBase(pTransaction.DataBase.DataBaseType, pTransaction.DataBase.ConnectionString), TableDefinitions.ExternalFileImportMtTd.SequenceName);
                         pValues.Add(TableDefinitions.ExternalFileImportMtTd._EFI_ID, lSeq);
                     }
 

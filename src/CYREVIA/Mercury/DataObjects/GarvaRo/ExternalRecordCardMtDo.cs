@@ -74,9 +74,10 @@ namespace CYREVIA.Mercury.DataObjects.GarvaRo
                     insCmd = new InsertCommand(ExternalRecordCardMtTd.TableName);
 
                     result.Trace("ExternalRecordCardMtDo: Pegando Sequence");
-                    // The sequence is read through pDataBase, which the transaction-only overload
-                    // passes as null.
-                    decimal seqData = DataBaseSequence.GetNext(pDataBase, ExternalRecordCardMtTd.SequenceName);
+                    // The sequence is read on a DataBase of its own: pDataBase is null when the
+                    // caller passed only a transaction, and a read on the transaction's DataBase
+                    // would take its connection.
+                    decimal seqData = DataBaseSequence.GetNext(new DataBase(pTransaction.DataBase.DataBaseType, pTransaction.DataBase.ConnectionString), ExternalRecordCardMtTd.SequenceName);
 
                     result.Trace("ExternalRecordCardMtDo: Adicionando campos ao objeto de insert");
 

@@ -98,9 +98,10 @@ namespace CYREVIA.Mercury.WindowsService.MeldaNex.DataObjects
                     insCmd = new InsertCommand(ExternalRecordCardDtTd.TableName);
 
                     result.Trace("ExternalRecordCardDtDo: Pegando Sequence");
-                    // The sequence is read from pDataBase, not the transaction, so a call through
-                    // the transaction-only overload passes null here.
-                    decimal seqData = DataBaseSequence.GetNext(pDataBase, ExternalRecordCardDtTd.SequenceName);
+                    // The sequence is read on a DataBase of its own: pDataBase is null when the
+                    // caller passed only a transaction, and a read on the transaction's DataBase
+                    // would take its connection.
+                    decimal seqData = DataBaseSequence.GetNext(new DataBase(pTransaction.DataBase.DataBaseType, pTransaction.DataBase.ConnectionString), ExternalRecordCardDtTd.SequenceName);
 
                     result.Trace("ExternalRecordCardDtDo: Adicionando campos ao objeto de insert");
 
