@@ -166,6 +166,18 @@ namespace WebAdmin.Tests
                 "txtDescription=ev " + gRun, "ddlGroup=1", "txtStartDate=01/03/2026", "txtPercentage=25");
         }
 
+        [Fact]
+        public void EquivalenceValueFilterFromALaterPageStartsOnTheFirstPage()
+        {
+            SiteDatabase.Run("DELETE FROM CLREQUIVALENCEVALUES WHERE CLREV_ID BETWEEN 930 AND 950;"
+                + "INSERT INTO CLREQUIVALENCEVALUES (CLREV_ID, CLRCG_ID, CLREV_DESC, CLREV_STARTDATE, CLREV_PERCENTAGE) SELECT 930 + SEQ, 1, CONCAT('EV PAGINADO ', 930 + SEQ), DATE '2026-01-01', 10 FROM SEQ_0_TO_20;");
+            Browser lList = new Browser(gSite, Admin + "ClrEquivalenceValues/EquivalenceValuesList.aspx").Click("btnFilter", "txtDescription=PAGINADO").Raise("Wuc_Paginacao1$lnkProxima", "");
+            string lHtml = lList.Click("btnFilter", "txtDescription=PAGINADO 940").Html;
+            SiteDatabase.Run("DELETE FROM CLREQUIVALENCEVALUES WHERE CLREV_ID BETWEEN 930 AND 950;");
+
+            Assert.Contains("<td>EV PAGINADO 940</td>", lHtml);
+        }
+
         /// <summary>Saves a new entry (its list row pRow among provider 150's) and deletes it with the
         /// row's delete button.</summary>
         private void AssertEntryInsertedAndDeleted(string pList, string pRow, params string[] pFields)

@@ -54,8 +54,8 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         private void Interface_LoadEquivalenceValuesList()
         {
-            // Reloads at the page the paging control currently shows, so filtering keeps the
-            // present page index.
+            // Reloads at the page the paging control currently shows (the first page on the
+            // first request).
             Interface_LoadEquivalenceValuesList(Wuc_Paginacao1.atualpage);
         }
 
@@ -135,7 +135,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
 
         protected void btnFilter_Click(object sender, EventArgs e)
         {
-            Interface_LoadEquivalenceValuesList();
+            Interface_LoadEquivalenceValuesList(1);
         }
 
         protected void btnInsert_Click(object sender, EventArgs e)
