@@ -949,7 +949,7 @@ namespace CYREVIA.Mercury.DataObjects
                 ((OracleParameter)lparamSuId).OracleType = OracleType.Number;
                 lparamSuId.ParameterName = "P_SU_ID";
                 lparamSuId.Direction = ParameterDirection.Input;
-                if (pPrlId != null)
+                if (pSuId != 0)
                     lparamSuId.Value = pSuId;
                 else
                     lparamSuId.Value = DBNull.Value;
