@@ -102,6 +102,26 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void TerminalWhoseDeleteFailsKeepsItsScmDevice()
+        {
+            string lCode = NewTerminal("POS " + Unique(8)).Value("hidRowEditId");
+            string lScmDevice = SiteDatabase.Query("SELECT SD_ID FROM POS_DEVICE WHERE PD_CODE = " + lCode).Rows[0][0].ToString();
+            // The database refuses this terminal's row, as Oracle does while rows of its tabs refer to it.
+            SiteDatabase.Run("DELIMITER $$\nCREATE TRIGGER TEST_KEEP_POS_DEVICE BEFORE DELETE ON POS_DEVICE FOR EACH ROW BEGIN IF :OLD.PD_CODE = "
+                + lCode + " THEN SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'CHILD RECORD FOUND'; END IF; END $$\nDELIMITER ;");
+            try
+            {
+                new Browser(gSite, PosSys + "Pos_Device_List.aspx").Click("btnFilter", "txtID=" + lCode).Click("grdPos_Device_ctl02_lnkDelete");
+            }
+            finally
+            {
+                SiteDatabase.Run("DROP TRIGGER TEST_KEEP_POS_DEVICE");
+            }
+
+            Assert.Single(SiteDatabase.Query("SELECT SD_ID FROM SCM_DEVICES WHERE SD_ID = " + lScmDevice).Rows);
+        }
+
+        [Fact]
         public void TerminalReceiptLinkIsUpdated()
         {
             Browser lForm = new Browser(gSite, PosSys + "Pos_Device_Form.aspx?RowEditId=1").Raise("grdPos_DeviceXReceipt", "Edit$0");

@@ -96,11 +96,14 @@ namespace CYREVIA.Mercury.DataObjects
                 // lookup fails before anything is deleted and the exception is caught below.
                 lScmDeviceValues.Add(ScmDevicesTd._SD_ID,pPosDeviceValues[PosDeviceTd._SD_ID].ToString());
 
-                // The linked device is deleted through its own connection info, not through
-                // lTransaction, so its removal is not undone by the rollback further down if the
-                // terminal delete fails.
-                lOperationResult.ChildOperationResults.Add(ScmDevices.Delete(pConnInfo,lScmDeviceValues));
-                if (!lOperationResult.IsValid) return lOperationResult;
+                // The linked device is deleted on lTransaction, so the rollback further down
+                // restores it if the terminal delete fails.
+                lOperationResult.ChildOperationResults.Add(ScmDevicesDo.Delete(lTransaction,lScmDeviceValues));
+                if (!lOperationResult.IsValid)
+                {
+                    lTransaction.Rollback();
+                    return lOperationResult;
+                }
 
                 lOperationResult.ChildOperationResults.Add(PosDeviceDo.Delete(lTransaction, pPosDeviceValues));
                 if (lOperationResult.IsValid)
