@@ -142,6 +142,29 @@ namespace CYREVIA.Mercury.DataObjects.Tests
         }
 
         [Fact]
+        public void ProductLinksOfEveryGivenCardActionAreDeleted()
+        {
+            decimal first = Count("SELECT NVL(MAX(CA_CODE), 0) + 1 FROM POS_PRODUCTSXCARDACTIONS");
+            List<DataFieldCollection> actions = new List<DataFieldCollection>();
+            foreach (decimal action in new[] { first, first + 1 })
+            {
+                Run("INSERT INTO POS_PRODUCTSXCARDACTIONS (PP_CODE, CA_CODE) VALUES (1, >>P0)", action);
+                DataFieldCollection key = new DataFieldCollection();
+                key.Add(PosProductsXCardActionsTd._CA_CODE, action);
+                actions.Add(key);
+            }
+
+            Transaction transaction = new Transaction(gConn.CreateDatabase());
+            OperationResult deleted = PosProductsXCardActionsDo.Delete(transaction, actions);
+            if (deleted.IsValid) transaction.Commit(); else transaction.Rollback();
+            decimal left = Count("SELECT COUNT(*) FROM POS_PRODUCTSXCARDACTIONS WHERE CA_CODE >= >>P0", first);
+            Run("DELETE FROM POS_PRODUCTSXCARDACTIONS WHERE CA_CODE >= >>P0", first);
+
+            Assert.True(deleted.IsValid);
+            Assert.Equal(0m, left);
+        }
+
+        [Fact]
         public void SystemParameterReadsTheValueOrReportsItMissing()
         {
             string type = NewName(), code = NewName();

@@ -46,8 +46,8 @@ namespace CYREVIA.Mercury.DataObjects
 		}
 
 		/// <summary>
-		/// List overload: one DELETE statement is built and a CA_CODE parameter is added once per
-		/// element before a single execution.
+		/// List overload: one DELETE statement is built and run once per element, with that
+		/// element's CA_CODE.
 		/// </summary>
 		public static OperationResult Delete(Transaction pTransaction, List<DataFieldCollection> pPosCardActionsValues)
 		{
@@ -63,17 +63,16 @@ namespace CYREVIA.Mercury.DataObjects
                                                           CA_CODE = >>CA_CODE
 					                                  ");
 
-				// Each pass adds a parameter with the same name, so how the repeated values bind
-				// depends on SqlQuery; an empty list executes the statement with no parameter
-				// added.
+				// The statement runs once per element, bound to that element's CA_CODE alone; an
+				// empty list runs nothing.
 				foreach(DataFieldCollection values in pPosCardActionsValues)
 				{
+					s_QueryExec.Parameters.Clear();
 					s_QueryExec.AddParameter(PosProductsXCardActionsTd._CA_CODE.Name, values[PosProductsXCardActionsTd._CA_CODE].DBToDecimal());
+
+					r_Result.Trace("PosProductsXCardActionsDo: Executando o Delete");
+					s_QueryExec.ExecuteNonQuery();
 				}
-
-
-				r_Result.Trace("PosProductsXCardActionsDo: Executando o Delete");
-				s_QueryExec.ExecuteNonQuery();
 
 			}
 			catch (Exception ex)
