@@ -108,7 +108,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             DataFieldCollection lConditions;
             DataTable lData;
             //Coloca nome do botão para modo de "atualização"
-            decimal PrId = Convert.ToDecimal(Request.QueryString[""].ToString());
+            decimal PrId = Convert.ToDecimal(Request.QueryString["PosReceiptID"].ToString());
             btnSave.Text = GetLocalResourceObject("btnSave.Update.Text").ToString();
 
             lConditions = new DataFieldCollection();

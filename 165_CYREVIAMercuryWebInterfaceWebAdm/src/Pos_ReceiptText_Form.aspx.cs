@@ -102,9 +102,9 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
         //Método para preparar a tela para atualizar
         private void PrepareToUpdate()
         {
-            // Reads RowEditId again with Convert.ToDecimal, so a non-numeric value throws here and
-            // the alert in Interface_LoadPage shows the exception message.
-            decimal vPosReceiptCode = Convert.ToDecimal(Request.QueryString["RowEditId"].ToString());
+            // The receipt is the one the list passes (PosReceiptID); a non-numeric value throws here
+            // and the alert in Interface_LoadPage shows the exception message.
+            decimal vPosReceiptCode = Convert.ToDecimal(Request.QueryString["PosReceiptID"].ToString());
 
             //Ajustar o caption para [alterar]
             this.btnSave.Text = GetLocalResourceObject("btnSave.Update.Text").ToString();
@@ -112,7 +112,7 @@ namespace CYREVIA.Mercury.WebInterface.WebAdminExternalInterface.Www.Pages
             //Filtrar os dados pelo ID
             DataFieldCollection fields = new DataFieldCollection();
 
-            // The receipt code and the line number are both taken from the same RowEditId value.
+            // The receipt code comes from PosReceiptID and the line number from RowEditId.
             fields.Add(PosReceiptTd._PR_CODE, vPosReceiptCode);
             fields.Add(PosReceiptTextTd._PRT_LINENBR, this.gRowEditId);
 
