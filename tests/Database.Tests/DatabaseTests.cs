@@ -52,6 +52,15 @@ namespace CYREVIA.Framework.Tests.Database
         }
 
         [Fact]
+        public void FailedScalarQueryGivesItsConnectionBack()
+        {
+            // a pool of one connection: the next query gets it only if the failed one gave it back
+            DataBase.DataBase db = new DataBase.DataBase(DataBaseType.Oracle, Db().ConnectionString + ";Maximum Pool Size=1;Connect Timeout=2");
+            Assert.ThrowsAny<Exception>(() => new SqlQuery(db, "SELECT NO_SUCH_COLUMN FROM DUAL").ExecuteScalar());
+            Assert.True(NextExceptionId(db) > 0);
+        }
+
+        [Fact]
         public void InsertAndUpdateLastOnlyWhenCommitted()
         {
             decimal id = NextExceptionId(Db());

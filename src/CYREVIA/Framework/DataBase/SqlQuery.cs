@@ -238,9 +238,15 @@ namespace CYREVIA.Framework.DataBase
 				// here; Commit or Rollback closes it.
 				rCommand.Connection = gDataBase.Connection;
 			}
-			rRetorno = rCommand.ExecuteScalar();
-			if (gDataBase.Transaction == null)
-				ManualDispose(rCommand);
+			try
+			{
+				rRetorno = rCommand.ExecuteScalar();
+			}
+			finally
+			{
+				if (gDataBase.Transaction == null)
+					ManualDispose(rCommand);
+			}
 			return rRetorno;
 		}
 
@@ -258,9 +264,15 @@ namespace CYREVIA.Framework.DataBase
 			{
 				rCommand.Connection = gDataBase.Connection;
 			}
-			rRetorno = rCommand.ExecuteScalar();
-			if (gDataBase.Transaction == null)
-				ManualDispose(rCommand);
+			try
+			{
+				rRetorno = rCommand.ExecuteScalar();
+			}
+			finally
+			{
+				if (gDataBase.Transaction == null)
+					ManualDispose(rCommand);
+			}
 			// A null or DBNull result, or a value of a different boxed type, makes this cast
 			// throw.
 			return (T)rRetorno;
