@@ -170,6 +170,16 @@ namespace CYREVIA.Mercury.DataObjects.Tests
         }
 
         [Fact]
+        public void HotListSamReadGivesItsConnectionBack()
+        {
+            // a pool of one connection: the second read gets it only if the first gave it back
+            ConnectionInfo conn = new ConnectionInfo(string.Format(CONN, "mercury") + ";Maximum Pool Size=1;Connect Timeout=2", (int)DataBaseType.Oracle, CultureInfo.InvariantCulture);
+            HotListSAMWs ws = new HotListSAMWs();
+            Ok(ws.HotListSAMGet("<wsinput><HOTLISTSAM><ISS_ID>1</ISS_ID></HOTLISTSAM></wsinput>", conn));
+            Ok(ws.HotListSAMGet("<wsinput><HOTLISTSAM><ISS_ID>1</ISS_ID></HOTLISTSAM></wsinput>", conn));
+        }
+
+        [Fact]
         public void LineDetailsOfALineAreListed()
         {
             XmlDocument answer = Ok(new LineDetailsWs().GetLineDetails("<wsinput><LINEDETAILS><LM_ID>100</LM_ID></LINEDETAILS></wsinput>", gConn));

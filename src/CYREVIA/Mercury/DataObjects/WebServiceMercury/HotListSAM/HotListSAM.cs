@@ -27,13 +27,14 @@ namespace CYREVIA.Mercury.DataObjects.WebServiceMercury.HotListSAM
             String vResultMessage = string.Empty;
             Int32 vProcVersion = 10001;
             string xml = string.Empty;
+            DataBase oDataBase = Instance.CreateDatabase(pConnInfo);
 
             #endregion
 
 
             try
             {
-                SqlQuery oQuery = new SqlQuery(Instance.CreateDatabase(pConnInfo), "WS_UCAHOTLISTSAMGET");
+                SqlQuery oQuery = new SqlQuery(oDataBase, "WS_UCAHOTLISTSAMGET");
 
                 //Procedure Version
                 IDataParameter pProcVersion = oQuery.DataBase.CreateParameter();
@@ -92,6 +93,9 @@ namespace CYREVIA.Mercury.DataObjects.WebServiceMercury.HotListSAM
                 xml = ErrorControl.LogError(ex);
             }
 
+            // Releases the connection the procedure call left open, after both success and a caught error.
+            oDataBase.Dispose();
+
             return xml;
 
         }
@@ -110,12 +114,13 @@ namespace CYREVIA.Mercury.DataObjects.WebServiceMercury.HotListSAM
             String vResultMessage = string.Empty;
             Int32 vProcVersion = 10001;
             string xml = string.Empty;
+            DataBase oDataBase = Instance.CreateDatabase(pConnInfo);
 
             #endregion
 
             try
             {
-                SqlQuery oQuery = new SqlQuery(Instance.CreateDatabase(pConnInfo), "WS_UCAHOTLISTSAMINSERT");
+                SqlQuery oQuery = new SqlQuery(oDataBase, "WS_UCAHOTLISTSAMINSERT");
 
                 //Procedure Version
                 IDataParameter pProcVersion = oQuery.DataBase.CreateParameter();
@@ -170,6 +175,9 @@ namespace CYREVIA.Mercury.DataObjects.WebServiceMercury.HotListSAM
             {
                 xml = ErrorControl.LogError(ex);
             }
+
+            // Releases the connection the procedure call left open, after both success and a caught error.
+            oDataBase.Dispose();
 
             return xml;
 
