@@ -137,6 +137,25 @@ namespace CYREVIA.Mercury.Library.Tests
         }
 
         [Fact]
+        public void EodDbSyncRecordsTheErrorOfAFailedProcedureCall()
+        {
+            // a run already holds the number the procedure takes next, so its call fails on the key
+            decimal run = CYREVIA.Mercury.Library.DataBase.SequenceControl.NextValue("RSR_ID", "RUNNINGSERVICES", "RSR_ID") + 1;
+            Run("INSERT INTO RUNNINGSERVICES (RSR_ID, RSRT_ID, RSR_STATUS) VALUES (>>P0, 3, 'C')", run);
+
+            ProcessEodDbSync.StartProcessByProc();
+
+            // the call runs on a thread of its own: its error is waited for up to 10 s
+            object count = 0m;
+            for (int i = 0; i < 50 && Convert.ToDecimal(count) == 0; i++)
+            {
+                System.Threading.Thread.Sleep(200);
+                count = Scalar("SELECT COUNT(1) FROM WEBEXCEPTIONS WHERE UPPER(WE_DESC) LIKE >>P0", "%DUPLICATE%'" + run + "'%");
+            }
+            Assert.Equal(1m, Convert.ToDecimal(count));
+        }
+
+        [Fact]
         public void ProcessQRCodesFlagsTheUsesNetSalesHolds()
         {
             decimal use = NewProvider();

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Data.OracleClient;
 using CYREVIA.Mercury.Library;
 using CYREVIA.Framework.DataBase;
+using CYREVIA.Framework.Exceptions;
 
 namespace CYREVIA.Mercury.Library.Class
 {
@@ -75,11 +76,12 @@ namespace CYREVIA.Mercury.Library.Class
 					p.Value = string.Empty;
 					query.Parameters.Add(p);
 
-					// Any failure here is dropped, and P_RESULT and P_RESULT_MSG are never read,
-					// so whether the run worked can be checked only in RUNNINGSERVICES.
+					// P_RESULT and P_RESULT_MSG are not read; the procedure records its run in
+					// RUNNINGSERVICES. A call that fails is recorded by CYREVIAException
+					// (WEBEXCEPTIONS and the event log).
 					query.ExecuteNonQueryProc();
 				}
-				catch (Exception) { }
+				catch (Exception ex) { new CYREVIAException("Erro ao executar a procedure EOD_DBSYNC_PROCESS", ex); }
 			}
 		}
 
