@@ -7,6 +7,7 @@ using CYREVIA.CryptHash.Hash;
 using CYREVIA.CryptHash.Password;
 using CYREVIA.Framework.ConfigObfuscator;
 using CYREVIA.Framework.DataBase;
+using CYREVIA.Framework.IO;
 using CYREVIA.Framework.IO.Parser;
 using CYREVIA.Framework.Math;
 using CYREVIA.Framework.WebControls;
@@ -72,6 +73,14 @@ namespace CYREVIA.Framework.Tests
             Assert.Throws<Exception>(() => sequence["c"]);
             sequence.SetLine("XYZ1");
             Assert.Throws<IndexOutOfRangeException>(() => sequence["b"]);
+        }
+
+        [Fact]
+        public void FileLineIsEmptyOnlyWhenBlank()
+        {
+            MemoryFile file = new MemoryFile(new MemoryStream(Encoding.UTF8.GetBytes("HEADER\n   \n")));
+            Assert.False(file.Lines[0].IsEmpty);
+            Assert.True(file.Lines[1].IsEmpty);
         }
 
         [Fact]

@@ -53,9 +53,8 @@ namespace CYREVIA.Framework.IO
         {
             get
             {
-                // This returns true when the line has non-whitespace text and false when it is
-                // blank, so read it as "has content". A null gText throws here.
-                return ((gText.Trim().Length == 0) == false);
+                // True when the line is blank or whitespace only. A null gText throws here.
+                return (gText.Trim().Length == 0);
             }
         }
         #endregion
