@@ -299,9 +299,15 @@ namespace CYREVIA.Framework.DataBase
 				{
 					rCommand.Connection = gDataBase.Connection;
 				}
-				rRetorno = rCommand.ExecuteNonQuery();
-				if (gDataBase.Transaction == null)
-					ManualDispose(rCommand);
+				try
+				{
+					rRetorno = rCommand.ExecuteNonQuery();
+				}
+				finally
+				{
+					if (gDataBase.Transaction == null)
+						ManualDispose(rCommand);
+				}
 			}
 			catch (Exception e)
 			{
@@ -348,7 +354,17 @@ namespace CYREVIA.Framework.DataBase
 			{
 				rCommand.Connection = gDataBase.Connection;
 			}
-			rRetorno = rCommand.ExecuteNonQuery();
+			try
+			{
+				rRetorno = rCommand.ExecuteNonQuery();
+			}
+			catch
+			{
+				// A failed call has no output to read, so its connection is closed at once.
+				if (gDataBase.Transaction == null)
+					ManualDispose(rCommand);
+				throw;
+			}
 			// The command and its connection are not closed now but only when Dispose runs on this
 			// query.
 			if (gDataBase.Transaction == null)
@@ -373,13 +389,13 @@ namespace CYREVIA.Framework.DataBase
 				// SingleRow limits the reader to the first row; any later rows are never read.
 				using (rReader = rCommand.ExecuteReader(CommandBehavior.SingleRow))
 					rTable.Load(rReader);
-				if (gDataBase.Transaction == null) ManualDispose(rCommand);
 				if (rTable.Rows.Count != 0) return rTable.Rows[0];
 				else return null;
 			}
 			catch (SystemException) { }
 			finally
 			{
+				if (gDataBase.Transaction == null) ManualDispose(rCommand);
 				if (rReader != null) rReader.Dispose();
 				// The returned row still belongs to this table, which is disposed here; the row's
 				// data stays readable.
@@ -421,7 +437,16 @@ namespace CYREVIA.Framework.DataBase
 				// reopened before Fill.
 				if (gDataBase.Connection.State != ConnectionState.Open) gDataBase.Connection.Open();
 			}
-			rDataAdapter.Fill(rDataSetAux);
+			try
+			{
+				rDataAdapter.Fill(rDataSetAux);
+			}
+			catch
+			{
+				if (gDataBase.Transaction == null)
+					ManualDispose(rDataAdapter.SelectCommand);
+				throw;
+			}
 			if (gDataBase.Transaction == null)
 			{
 				rDataAdapter.SelectCommand.Connection.Close();
@@ -449,7 +474,16 @@ namespace CYREVIA.Framework.DataBase
 				rDataAdapter.SelectCommand.Transaction = gDataBase.Transaction.InternalTransaction;
 				if (gDataBase.Connection.State != ConnectionState.Open) gDataBase.Connection.Open();
 			}
-			rDataAdapter.Fill(rDataSetAux);
+			try
+			{
+				rDataAdapter.Fill(rDataSetAux);
+			}
+			catch
+			{
+				if (gDataBase.Transaction == null)
+					ManualDispose(rDataAdapter.SelectCommand);
+				throw;
+			}
 			if (gDataBase.Transaction == null)
 			{
 				rDataAdapter.SelectCommand.Connection.Close();
@@ -489,9 +523,18 @@ namespace CYREVIA.Framework.DataBase
 				rDataAdapter.SelectCommand.Transaction = (DbTransaction)gDataBase.Transaction.InternalTransaction;
 				if (gDataBase.Connection.State != ConnectionState.Open) gDataBase.Connection.Open();
 			}
-			rDataAdapter.Fill(rDataSetAux, rStart, pNumberOfRegisters, "Table");
-			// The query runs a second time to count all rows, so the total needs a full fetch.
-			rDataAdapter.Fill(rDataSetAux, "TableFull");
+			try
+			{
+				rDataAdapter.Fill(rDataSetAux, rStart, pNumberOfRegisters, "Table");
+				// The query runs a second time to count all rows, so the total needs a full fetch.
+				rDataAdapter.Fill(rDataSetAux, "TableFull");
+			}
+			catch
+			{
+				if (gDataBase.Transaction == null)
+					ManualDispose(rDataAdapter.SelectCommand);
+				throw;
+			}
 			int rRegisters = rDataSetAux.Tables["TableFull"].Rows.Count;
 			// Ceiling division: 45 rows at 20 per page gives 2 pages plus a remainder, so 3.
 			int rPages = (rRegisters) / pNumberOfRegisters;
@@ -533,8 +576,17 @@ namespace CYREVIA.Framework.DataBase
 				rDataAdapter.SelectCommand.Transaction = (DbTransaction)gDataBase.Transaction.InternalTransaction;
 				if (gDataBase.Connection.State != ConnectionState.Open) gDataBase.Connection.Open();
 			}
-			rDataAdapter.Fill(rDataSetAux, rStart, pNumberOfRegisters, "Table");
-			rDataAdapter.Fill(rDataSetAux, "TableFull");
+			try
+			{
+				rDataAdapter.Fill(rDataSetAux, rStart, pNumberOfRegisters, "Table");
+				rDataAdapter.Fill(rDataSetAux, "TableFull");
+			}
+			catch
+			{
+				if (gDataBase.Transaction == null)
+					ManualDispose(rDataAdapter.SelectCommand);
+				throw;
+			}
 			int rRegisters = rDataSetAux.Tables["TableFull"].Rows.Count;
 			int rPages = (rRegisters) / pNumberOfRegisters;
 			int rReminder = (rRegisters) % pNumberOfRegisters;
@@ -578,7 +630,16 @@ namespace CYREVIA.Framework.DataBase
 			}
 			// Here all rows are fetched once, sorted in memory, then sliced by the Data
 			// constructor, so the sort applies to the whole result and not to one page.
-			rDataAdapter.Fill(rDataSetAux, "TableFull");
+			try
+			{
+				rDataAdapter.Fill(rDataSetAux, "TableFull");
+			}
+			catch
+			{
+				if (gDataBase.Transaction == null)
+					ManualDispose(rDataAdapter.SelectCommand);
+				throw;
+			}
 			int rRegisters = rDataSetAux.Tables["TableFull"].Rows.Count;
 			int rPages = (rRegisters) / pNumberOfRegisters;
 			int rReminder = (rRegisters) % pNumberOfRegisters;
@@ -623,7 +684,16 @@ namespace CYREVIA.Framework.DataBase
 			catch (SystemException) { }
 			finally
 			{
-				rDataAdapter.Fill(rDataSetAux);
+				try
+				{
+					rDataAdapter.Fill(rDataSetAux);
+				}
+				catch
+				{
+					if (gDataBase.Transaction == null)
+						ManualDispose(rDataAdapter.SelectCommand);
+					throw;
+				}
 				if (gDataBase.Transaction == null)
 				{
 					rDataAdapter.SelectCommand.Connection.Close();
