@@ -364,6 +364,21 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void ProviderPlanSaveKeepsNoHolderPlanWhenTheSecondFails()
+        {
+            string lProvider = (1000000 + Unique(6)).ToString();
+            // two holders of the provider without a plan; the key the second holder's plan takes is in use
+            SiteDatabase.Run("INSERT INTO RECHARGEINFO (RI_ID, PRV_ID, RI_STATUS) VALUES (" + lProvider + "1, " + lProvider + ", 'A')",
+                "INSERT INTO RECHARGEINFO (RI_ID, PRV_ID, RI_STATUS) VALUES (" + lProvider + "2, " + lProvider + ", 'A')",
+                "INSERT INTO RECHARGEINFOXUSAGEPLANAPP (RIUPAPP_ID, RIUPAPP_STATUS) SELECT SEQ_VALUE + 3, 'I' FROM SEQUENCES WHERE SEQ_NAME = 'RIUPAPP_ID'");
+
+            new Browser(gSite, ProviderPlan + lProvider).Raise("ddlUsagePlan", "", "ddlUsagePlan=1")
+                .Click("btnSave", "ddlApplication=30", "ddlUsagePlanBonusMT=1", "ddlPayDayOption=20");
+
+            Assert.Equal("0", SiteDatabase.Value("SELECT COUNT(*) FROM RECHARGEINFOXUSAGEPLANAPP WHERE RI_ID IN (" + lProvider + "1, " + lProvider + "2)"));
+        }
+
+        [Fact]
         public void HolderPlanFormShowsTheHolderAndThePlan()
         {
             Browser lForm = new Browser(gSite, HolderPlan + "300");

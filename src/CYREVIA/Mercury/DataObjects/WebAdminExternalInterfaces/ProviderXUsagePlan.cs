@@ -207,8 +207,8 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                         {
 
                             pDataField.Clear();
-                            // A null RIUPAPP_ID leaves the id out, so SaveRegister presumably
-                            // inserts a new record instead of updating an existing one.
+                            // A null RIUPAPP_ID leaves the id out, so a new record is inserted
+                            // below instead of updating an existing one.
                             if (row[RechargeInfoXUsagePlanAppTd._RIUPAPP_ID.Name] != DBNull.Value)
                                 pDataField.Add(RechargeInfoXUsagePlanAppTd._RIUPAPP_ID, row[RechargeInfoXUsagePlanAppTd._RIUPAPP_ID.Name].DBToDecimal());
                             pDataField.Add(RechargeInfoXUsagePlanAppTd._RI_ID, row[RechargeInfoTd._RI_ID.Name].DBToDecimal());
@@ -220,10 +220,14 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                             pDataField.Add(RechargeInfoXUsagePlanAppTd._RIUPAPP_REGDATE, DateTime.Now);
                             pDataField.Add(RechargeInfoXUsagePlanAppTd._RIUPAPP_REGUSER, pValues[ProviderXUsagePlanTd._PRVUP_REGUSER].DBToDecimal());
 
-                            // This call receives the connection info rather than tran, and each
-                            // iteration overwrites result. Only the last row's outcome decides the
-                            // commit below.
-                            result = RechargeInfoXUsagePlanApp.SaveRegister(pConnInfo, pDataField);
+                            // Saved in tran, so a failed row stops the loop and the rollback below
+                            // also undoes the rows saved before it.
+                            if (pDataField.ContainsKey(RechargeInfoXUsagePlanAppTd._RIUPAPP_ID))
+                                result = RechargeInfoXUsagePlanApp.Update(tran, pDataField);
+                            else
+                                result = RechargeInfoXUsagePlanApp.Insert(pConnInfo, tran, pDataField);
+                            if (!result.IsValid)
+                                break;
                         } // End foreach
 
                         

@@ -244,7 +244,7 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
         /// Assigns the next key from the sequence, validates the values, and inserts through the
         /// given transaction.
         /// </summary>
-        private static OperationResult Insert(ConnectionInfo pConnInfo, Transaction pTransaction, DataFieldCollection pValues)
+        internal static OperationResult Insert(ConnectionInfo pConnInfo, Transaction pTransaction, DataFieldCollection pValues)
         {
             decimal lKeyValue = 0;
             OperationResult lOperationResult = null;
