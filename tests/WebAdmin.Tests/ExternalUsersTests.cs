@@ -423,6 +423,15 @@ namespace WebAdmin.Tests
         }
 
         [Fact]
+        public void ElderlySaveStoresTheEmailAsTheUsersEmail()
+        {
+            string lEmail = "IDOSO" + gRun + "@EXAMPLE.COM";
+            Browser lForm = new Browser(gSite, User + "ElderlyForm.aspx").Click("btnSearch", "txtCpf=123.456.789-09");
+            lForm.Raise(lForm.RowControl("<td>1602</td>", "lnkEdit"), "").Click("btnSalvar", "txtEmail=" + lEmail);
+            Assert.Equal("1", SiteDatabase.Value("SELECT EMT_ID FROM USEREMAILS WHERE USR_ID = 1602 AND USREM_ACCOUNT = '" + lEmail + "'"));
+        }
+
+        [Fact]
         public void ElderlySaveRegistersANewElderly()
         {
             new Browser(gSite, User + "ElderlyForm.aspx").Click("btnSalvar", "txtNome=BENEDITA " + gRun, "txtNascimento=10/10/1945",

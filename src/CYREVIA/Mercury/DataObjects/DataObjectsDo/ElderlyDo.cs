@@ -242,9 +242,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
                 ((OracleParameter)parameter).OracleType = OracleType.Number;
                 parameter.ParameterName = "P_EMT_ID";
                 parameter.Direction = ParameterDirection.Input;
-                // P_EMT_ID is filled from the e-mail account key, converted to decimal, not from a
-                // key of its own. A non-numeric account string would go through DBToDecimal.
-                if (pValues.ContainsKey(UserEmailsTd._USREM_ACCOUNT)) parameter.Value = pValues[UserEmailsTd._USREM_ACCOUNT].DBToDecimal();
+                if (pValues.ContainsKey(UserEmailsTd._EMT_ID)) parameter.Value = pValues[UserEmailsTd._EMT_ID].DBToDecimal();
                 else parameter.Value = DBNull.Value;
                 lParameters.Add(parameter);
 
