@@ -142,6 +142,18 @@ namespace CYREVIA.Mercury.DataObjects.Tests
         }
 
         [Fact]
+        public void ProviderConditionPermissionsGiveTheirConnectionBack()
+        {
+            // a pool of one connection: a read that keeps it leaves none for the next read
+            ConnectionInfo single = new ConnectionInfo(gConn.ConnectionString + ";Maximum Pool Size=1;Connection Timeout=2", (int)DataBaseType.Oracle, CultureInfo.InvariantCulture);
+            DataFieldCollection provider = new DataFieldCollection();
+            provider.Add(DataObjectsTd.ProvidersXConditionsTd._PRV_ID, 1m);
+
+            Assert.True(DataObjectsDo.ProvidersXConditionsDo.GetPermission(single, provider).IsValid);
+            Assert.True(DataObjectsDo.ProvidersXConditionsDo.GetPermission(single, provider).IsValid);
+        }
+
+        [Fact]
         public void SystemParameterReadsTheValueOrReportsItMissing()
         {
             string type = NewName(), code = NewName();

@@ -282,7 +282,7 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
 			OperationResult vDataOperationResult = new OperationResult();
 			DataBase vDb = Instance.CreateDatabase(pConnInfo);
 			// The query runs through a new Transaction opened on a database created just for this
-			// call.
+			// call; it only reads, so it is rolled back in finally, which also closes its connection.
 			Transaction vTransaction = new Transaction(vDb);
 			List<IDataParameter> vParams = new List<IDataParameter>();
 			DataBase vDbExtended = Instance.CreateDatabase(pConnInfo);
@@ -338,6 +338,10 @@ namespace CYREVIA.Mercury.DataObjects.DataObjectsDo
 				// Exceptions are stored on the result. Callers must check OperationException
 				// before reading the table.
 				vDataOperationResult.OperationException = new SerializableException(e);
+			}
+			finally
+			{
+				vTransaction.Rollback();
 			}
 			return vDataOperationResult;
 		}
