@@ -154,6 +154,21 @@ namespace CYREVIA.Mercury.DataObjects.Tests
         }
 
         [Fact]
+        public void NewKeyIsRefusedAndRolledBackWhenTheOldKeyIsNotInactivated()
+        {
+            decimal user = Count("SELECT GREATEST(NVL((SELECT MAX(USR_ID) FROM USERDOCUMENTS), 0), NVL((SELECT MAX(USR_ID) FROM USERRECHARGEPERMISSION), 0)) + 1 FROM DUAL");
+            Run("INSERT INTO USERDOCUMENTS (DT_ID, USR_ID, USRDOC_SEQNBR, USRDOC_NUMBER, USRDOC_STATUS) VALUES (88, >>P0, 1, 'CHAVE', 'A')", user);
+            Run("INSERT INTO USERRECHARGEPERMISSION (USR_ID, USRRP_SEQNBR, USRRP_STATUS) VALUES (>>P0, 1, 'A')", user);
+
+            // the user without the sequence number of the key document to inactivate
+            DataFieldCollection key = new DataFieldCollection();
+            key.Add(UserDocumentsTd._USR_ID, user);
+
+            Assert.False(UserRechargePermission.GenerateNewKey(gConn, key).IsValid);
+            Assert.Equal(1m, Count("SELECT COUNT(*) FROM USERRECHARGEPERMISSION WHERE USR_ID = >>P0", user));
+        }
+
+        [Fact]
         public void SystemParameterReadsTheValueOrReportsItMissing()
         {
             string type = NewName(), code = NewName();

@@ -467,9 +467,7 @@ namespace CYREVIA.Mercury.DataObjects
                 // This is the document type used for the update filter. It is passed as a decimal,
                 // whereas the key lookups use Convert.ToInt16 of the enum.
                 pUserDocValues.Add(UserDocumentsTd._DT_ID, 88m);
-                // This result is not added to ChildOperationResults, so a failed inactivation does
-                // not block the commit unless it throws.
-                UserDocumentsDo.Update(trans, pUserDocValues);
+                values.ChildOperationResults.Add(UserDocumentsDo.Update(trans, pUserDocValues));
 
                 // The status field is swapped in place, so the new key reuses the same collection
                 // with Active status.
