@@ -169,6 +169,25 @@ namespace CYREVIA.Mercury.DataObjects.Tests
         }
 
         [Fact]
+        public void CorporateUsersUpdateOfARechargeLeavesItsInactiveUsers()
+        {
+            decimal user = Count("SELECT NVL(MAX(RICUSR_ID), 0) + 1 FROM RECHARGEINFOCORPUSER"), recharge = Count("SELECT NVL(MAX(RI_ID), 0) + 1 FROM RECHARGEINFOCORPUSER");
+            Run("INSERT INTO RECHARGEINFOCORPUSER (RICUSR_ID, RI_ID, RICUSR_NAME, RICUSR_STATUS) VALUES (>>P0, >>P1, 'ATIVO', 'A')", user, recharge);
+            Run("INSERT INTO RECHARGEINFOCORPUSER (RICUSR_ID, RI_ID, RICUSR_NAME, RICUSR_STATUS, RICUSR_DATEINACTIVE) VALUES (>>P0, >>P1, 'INATIVO', 'I', DATE '2020-01-01')", user + 1, recharge);
+
+            Transaction transaction = new Transaction(gConn.CreateDatabase());
+            DataFieldCollection values = new DataFieldCollection();
+            values.Add(RechargeInfoCorpUserTd._RI_ID, recharge);
+            values.Add(RechargeInfoCorpUserTd._RICUSR_STATUS, RegStatus.Inactive);
+            values.Add(RechargeInfoCorpUserTd._RICUSR_DATEINACTIVE, DateTime.Today);
+            Assert.True(RechargeInfoCorpUserDo.Update(transaction, values).IsValid);
+            transaction.Commit();
+
+            Assert.Equal(2m, Count("SELECT COUNT(*) FROM RECHARGEINFOCORPUSER WHERE RI_ID = >>P0 AND RICUSR_STATUS = 'I'", recharge));
+            Assert.Equal(1m, Count("SELECT COUNT(*) FROM RECHARGEINFOCORPUSER WHERE RI_ID = >>P0 AND RICUSR_DATEINACTIVE = DATE '2020-01-01'", recharge));
+        }
+
+        [Fact]
         public void SystemParameterReadsTheValueOrReportsItMissing()
         {
             string type = NewName(), code = NewName();

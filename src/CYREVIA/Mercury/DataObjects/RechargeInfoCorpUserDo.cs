@@ -119,9 +119,10 @@ namespace CYREVIA.Mercury.DataObjects
                 try
                 {
                     Command = new UpdateCommand(RechargeInfoCorpUserTd.TableName);
-                    // Format uses only its first argument, so the condition compares RI_ID alone.
-                    // The arguments after it are ignored.
-                    Command.Condition = string.Format(" WHERE {0} = <<{0} " , RechargeInfoCorpUserTd._RI_ID.Name , " AND " , RechargeInfoCorpUserTd._RICUSR_STATUS ," = 'A'");
+                    // Only the recharge's active users are updated. The status they must have is a
+                    // parameter of its own, apart from a new RICUSR_STATUS the fields may set.
+                    Command.Condition = string.Format(" WHERE {0} = <<{0} AND {1} = <<{1}_ACTIVE ", RechargeInfoCorpUserTd._RI_ID.Name, RechargeInfoCorpUserTd._RICUSR_STATUS.Name);
+                    Command.Conditions.Add(RechargeInfoCorpUserTd._RICUSR_STATUS.Name + "_ACTIVE", RegStatus.Active, ItemType.String);
 
                     foreach (DataField fld in pValues.Keys)
                     {
