@@ -218,6 +218,52 @@ namespace CYREVIA.Mercury.DataObjects.Tests
         }
 
         [Fact]
+        public void ProviderConditionPermissionsGiveTheirConnectionBack()
+        {
+            // a pool of one connection: a read that keeps it leaves none for the next read
+            ConnectionInfo single = new ConnectionInfo(gConn.ConnectionString + ";Maximum Pool Size=1;Connection Timeout=2", (int)DataBaseType.Oracle, CultureInfo.InvariantCulture);
+            DataFieldCollection provider = new DataFieldCollection();
+            provider.Add(DataObjectsTd.ProvidersXConditionsTd._PRV_ID, 1m);
+
+            Assert.True(DataObjectsDo.ProvidersXConditionsDo.GetPermission(single, provider).IsValid);
+            Assert.True(DataObjectsDo.ProvidersXConditionsDo.GetPermission(single, provider).IsValid);
+        }
+
+        [Fact]
+        public void NewKeyIsRefusedAndRolledBackWhenTheOldKeyIsNotInactivated()
+        {
+            decimal user = Count("SELECT GREATEST(NVL((SELECT MAX(USR_ID) FROM USERDOCUMENTS), 0), NVL((SELECT MAX(USR_ID) FROM USERRECHARGEPERMISSION), 0)) + 1 FROM DUAL");
+            Run("INSERT INTO USERDOCUMENTS (DT_ID, USR_ID, USRDOC_SEQNBR, USRDOC_NUMBER, USRDOC_STATUS) VALUES (88, >>P0, 1, 'CHAVE', 'A')", user);
+            Run("INSERT INTO USERRECHARGEPERMISSION (USR_ID, USRRP_SEQNBR, USRRP_STATUS) VALUES (>>P0, 1, 'A')", user);
+
+            // the user without the sequence number of the key document to inactivate
+            DataFieldCollection key = new DataFieldCollection();
+            key.Add(UserDocumentsTd._USR_ID, user);
+
+            Assert.False(UserRechargePermission.GenerateNewKey(gConn, key).IsValid);
+            Assert.Equal(1m, Count("SELECT COUNT(*) FROM USERRECHARGEPERMISSION WHERE USR_ID = >>P0", user));
+        }
+
+        [Fact]
+        public void CorporateUsersUpdateOfARechargeLeavesItsInactiveUsers()
+        {
+            decimal user = Count("SELECT NVL(MAX(RICUSR_ID), 0) + 1 FROM RECHARGEINFOCORPUSER"), recharge = Count("SELECT NVL(MAX(RI_ID), 0) + 1 FROM RECHARGEINFOCORPUSER");
+            Run("INSERT INTO RECHARGEINFOCORPUSER (RICUSR_ID, RI_ID, RICUSR_NAME, RICUSR_STATUS) VALUES (>>P0, >>P1, 'ATIVO', 'A')", user, recharge);
+            Run("INSERT INTO RECHARGEINFOCORPUSER (RICUSR_ID, RI_ID, RICUSR_NAME, RICUSR_STATUS, RICUSR_DATEINACTIVE) VALUES (>>P0, >>P1, 'INATIVO', 'I', DATE '2020-01-01')", user + 1, recharge);
+
+            Transaction transaction = new Transaction(gConn.CreateDatabase());
+            DataFieldCollection values = new DataFieldCollection();
+            values.Add(RechargeInfoCorpUserTd._RI_ID, recharge);
+            values.Add(RechargeInfoCorpUserTd._RICUSR_STATUS, RegStatus.Inactive);
+            values.Add(RechargeInfoCorpUserTd._RICUSR_DATEINACTIVE, DateTime.Today);
+            Assert.True(RechargeInfoCorpUserDo.Update(transaction, values).IsValid);
+            transaction.Commit();
+
+            Assert.Equal(2m, Count("SELECT COUNT(*) FROM RECHARGEINFOCORPUSER WHERE RI_ID = >>P0 AND RICUSR_STATUS = 'I'", recharge));
+            Assert.Equal(1m, Count("SELECT COUNT(*) FROM RECHARGEINFOCORPUSER WHERE RI_ID = >>P0 AND RICUSR_DATEINACTIVE = DATE '2020-01-01'", recharge));
+        }
+
+        [Fact]
         public void SystemParameterReadsTheValueOrReportsItMissing()
         {
             string type = NewName(), code = NewName();
