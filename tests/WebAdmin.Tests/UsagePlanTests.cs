@@ -341,6 +341,7 @@ namespace WebAdmin.Tests
         public void ProviderPlanSaveInsertsThePlanOfAProviderWithoutOne()
         {
             string lProvider = (1000000 + Unique(6)).ToString();
+            SiteDatabase.Run("INSERT INTO RECHARGEINFO (RI_ID, PRV_ID, RI_STATUS) VALUES (" + lProvider + "1, " + lProvider + ", 'A')");
             Browser lForm = new Browser(gSite, ProviderPlan + lProvider).Raise("ddlUsagePlan", "", "ddlUsagePlan=1");
             Assert.Contains("<option value=\"30\">CITYBUS PRE</option>", lForm.Html);
 
@@ -349,6 +350,7 @@ namespace WebAdmin.Tests
             Assert.DoesNotContain("$hidPrvUpId\" value=\"\"", lForm.Html);
             Assert.Contains(Selected("20", "20"), lForm.Open(ProviderPlan + lProvider).Html);
             Assert.Contains(Selected("30", "CITYBUS PRE"), lForm.Html);
+            Assert.Equal("ADMIN", SiteDatabase.Value("SELECT RIUPAPP_REGUSER FROM RECHARGEINFOXUSAGEPLANAPP WHERE RI_ID = " + lProvider + "1"));
         }
 
         [Fact]

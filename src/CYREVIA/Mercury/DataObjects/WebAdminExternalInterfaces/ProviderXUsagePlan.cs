@@ -218,7 +218,7 @@ namespace CYREVIA.Mercury.DataObjects.WebAdminExternalInterfaces
                             pDataField.Add(RechargeInfoXUsagePlanAppTd._RIUPAPP_NEXTCLOSUREPROCESS, pValues[ProviderXUsagePlanTd._PRVUP_NEXTBILLPROCESS]);
                             pDataField.Add(RechargeInfoXUsagePlanAppTd._RIUPAPP_STATUS, "A");
                             pDataField.Add(RechargeInfoXUsagePlanAppTd._RIUPAPP_REGDATE, DateTime.Now);
-                            pDataField.Add(RechargeInfoXUsagePlanAppTd._RIUPAPP_REGUSER, pValues[ProviderXUsagePlanTd._PRVUP_REGUSER].DBToDecimal());
+                            pDataField.Add(RechargeInfoXUsagePlanAppTd._RIUPAPP_REGUSER, pValues[ProviderXUsagePlanTd._PRVUP_REGUSER]);
 
                             // Saved in tran, so a failed row stops the loop and the rollback below
                             // also undoes the rows saved before it.
