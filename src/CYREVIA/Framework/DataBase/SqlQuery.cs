@@ -437,16 +437,7 @@ namespace CYREVIA.Framework.DataBase
 				// reopened before Fill.
 				if (gDataBase.Connection.State != ConnectionState.Open) gDataBase.Connection.Open();
 			}
-			try
-			{
-				rDataAdapter.Fill(rDataSetAux);
-			}
-			catch
-			{
-				if (gDataBase.Transaction == null)
-					ManualDispose(rDataAdapter.SelectCommand);
-				throw;
-			}
+			FillClosingOnError(rDataAdapter, () => rDataAdapter.Fill(rDataSetAux));
 			if (gDataBase.Transaction == null)
 			{
 				rDataAdapter.SelectCommand.Connection.Close();
@@ -474,16 +465,7 @@ namespace CYREVIA.Framework.DataBase
 				rDataAdapter.SelectCommand.Transaction = gDataBase.Transaction.InternalTransaction;
 				if (gDataBase.Connection.State != ConnectionState.Open) gDataBase.Connection.Open();
 			}
-			try
-			{
-				rDataAdapter.Fill(rDataSetAux);
-			}
-			catch
-			{
-				if (gDataBase.Transaction == null)
-					ManualDispose(rDataAdapter.SelectCommand);
-				throw;
-			}
+			FillClosingOnError(rDataAdapter, () => rDataAdapter.Fill(rDataSetAux));
 			if (gDataBase.Transaction == null)
 			{
 				rDataAdapter.SelectCommand.Connection.Close();
@@ -523,18 +505,12 @@ namespace CYREVIA.Framework.DataBase
 				rDataAdapter.SelectCommand.Transaction = (DbTransaction)gDataBase.Transaction.InternalTransaction;
 				if (gDataBase.Connection.State != ConnectionState.Open) gDataBase.Connection.Open();
 			}
-			try
+			FillClosingOnError(rDataAdapter, () =>
 			{
 				rDataAdapter.Fill(rDataSetAux, rStart, pNumberOfRegisters, "Table");
 				// The query runs a second time to count all rows, so the total needs a full fetch.
 				rDataAdapter.Fill(rDataSetAux, "TableFull");
-			}
-			catch
-			{
-				if (gDataBase.Transaction == null)
-					ManualDispose(rDataAdapter.SelectCommand);
-				throw;
-			}
+			});
 			int rRegisters = rDataSetAux.Tables["TableFull"].Rows.Count;
 			// Ceiling division: 45 rows at 20 per page gives 2 pages plus a remainder, so 3.
 			int rPages = (rRegisters) / pNumberOfRegisters;
@@ -576,17 +552,11 @@ namespace CYREVIA.Framework.DataBase
 				rDataAdapter.SelectCommand.Transaction = (DbTransaction)gDataBase.Transaction.InternalTransaction;
 				if (gDataBase.Connection.State != ConnectionState.Open) gDataBase.Connection.Open();
 			}
-			try
+			FillClosingOnError(rDataAdapter, () =>
 			{
 				rDataAdapter.Fill(rDataSetAux, rStart, pNumberOfRegisters, "Table");
 				rDataAdapter.Fill(rDataSetAux, "TableFull");
-			}
-			catch
-			{
-				if (gDataBase.Transaction == null)
-					ManualDispose(rDataAdapter.SelectCommand);
-				throw;
-			}
+			});
 			int rRegisters = rDataSetAux.Tables["TableFull"].Rows.Count;
 			int rPages = (rRegisters) / pNumberOfRegisters;
 			int rReminder = (rRegisters) % pNumberOfRegisters;
@@ -630,16 +600,7 @@ namespace CYREVIA.Framework.DataBase
 			}
 			// Here all rows are fetched once, sorted in memory, then sliced by the Data
 			// constructor, so the sort applies to the whole result and not to one page.
-			try
-			{
-				rDataAdapter.Fill(rDataSetAux, "TableFull");
-			}
-			catch
-			{
-				if (gDataBase.Transaction == null)
-					ManualDispose(rDataAdapter.SelectCommand);
-				throw;
-			}
+			FillClosingOnError(rDataAdapter, () => rDataAdapter.Fill(rDataSetAux, "TableFull"));
 			int rRegisters = rDataSetAux.Tables["TableFull"].Rows.Count;
 			int rPages = (rRegisters) / pNumberOfRegisters;
 			int rReminder = (rRegisters) % pNumberOfRegisters;
@@ -684,16 +645,7 @@ namespace CYREVIA.Framework.DataBase
 			catch (SystemException) { }
 			finally
 			{
-				try
-				{
-					rDataAdapter.Fill(rDataSetAux);
-				}
-				catch
-				{
-					if (gDataBase.Transaction == null)
-						ManualDispose(rDataAdapter.SelectCommand);
-					throw;
-				}
+				FillClosingOnError(rDataAdapter, () => rDataAdapter.Fill(rDataSetAux));
 				if (gDataBase.Transaction == null)
 				{
 					rDataAdapter.SelectCommand.Connection.Close();
@@ -703,6 +655,24 @@ namespace CYREVIA.Framework.DataBase
 				((DbDataAdapter)rDataAdapter).Dispose();
 			}
 			return rDataSetAux;
+		}
+
+		/// <summary>
+		/// Runs pFill; when it throws outside a transaction, the adapter's connection is closed and
+		/// disposed before the exception goes on.
+		/// </summary>
+		private void FillClosingOnError(IDbDataAdapter pDataAdapter, Action pFill)
+		{
+			try
+			{
+				pFill();
+			}
+			catch
+			{
+				if (gDataBase.Transaction == null)
+					ManualDispose(pDataAdapter.SelectCommand);
+				throw;
+			}
 		}
 
 		/// <summary>
